@@ -1,0 +1,40 @@
+using System;
+using UnityEngine;
+[Serializable]
+public class LoopAnimation : MonoBehaviour
+{
+
+    /// <summary>
+    /// Needs an Animation with a clip named "run". This only sets its wrap mode and speed, it does
+    /// not play it.
+    /// </summary>
+    public virtual void Start()
+    {
+        ((Component)this).animation["run"].wrapMode = WrapMode.Loop;
+        ((Component)this).animation["run"].speed = (float)2;
+    }
+    public virtual void Update()
+    {
+    }
+    public void Main()
+    {
+    }
+}
+[Serializable]
+public class DustAnimator : MonoBehaviour
+{
+    public float xSpeed;
+    public float ySpeed;
+    /// <summary>
+    /// With xSpeed 0.5, the offset at Time.time 4 is 2.
+    /// </summary>
+    public virtual void Update()
+    {
+        float offsetX = Time.time * xSpeed;
+        float offsetY = Time.time * ySpeed;
+        ((Component)this).renderer.material.mainTextureOffset = new Vector2(offsetX, offsetY);
+    }
+    public void Main()
+    {
+    }
+}

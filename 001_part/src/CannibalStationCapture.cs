@@ -1,0 +1,55 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using Object = UnityEngine.Object;
+[Serializable]
+public partial class CannibalStationCapture : MonoBehaviour
+{
+    public GameObject Station;
+    public GameObject[] StationShips;
+    public Transform MissionControl;
+    public Transform MessageWindow1;
+    public int MessageWindow1Number;
+    public float DestructionTimer;
+    public bool DestroyBaseTriggered;
+    public CannibalStationCapture()
+    {
+        MessageWindow1Number = (int)32421;
+        DestructionTimer = (float)30;
+    }
+    /// <summary>
+    /// Start runs as a coroutine, so Looper starts one second after the component starts.
+    /// </summary>
+    public virtual IEnumerator Start()
+    {
+        yield return new WaitForSeconds(1f);
+        StartCoroutine_Auto(Looper());
+    }
+    public virtual IEnumerator DestroyBase()
+    {
+        // The tag is cleared at once and again after the wait. HitPoints is set to -100 after
+        // DestructionTimer seconds, 30 by default.
+        DestroyBaseTriggered = (bool)true;
+        ((Component)Station.transform).tag = "Untagged";
+        yield return new WaitForSeconds((float)DestructionTimer);
+        ((Component)Station.transform).tag = "Untagged";
+        ((ShipStats)Station.GetComponent(typeof(ShipStats))).HitPoints = (int)-100;
+    }
+    public virtual IEnumerator DestroyBase2()
+    {
+        DestroyBaseTriggered = (bool)true;
+        yield return new WaitForSeconds(5f);
+        // Goes on only if Station still exists after 5 seconds. The total delay is 5 +
+        // DestructionTimer, 35 seconds by default.
+        if ((Boolean)Station) 
+        {
+            ((Component)Station.transform).tag = "Untagged";
+            yield return new WaitForSeconds((float)DestructionTimer);
+            ((Component)Station.transform).tag = "Untagged";
+            ((ShipStats)Station.GetComponent(typeof(ShipStats))).HitPoints = (int)-100;
+        }
+    }
+    public void Main()
+    {
+    }
+}

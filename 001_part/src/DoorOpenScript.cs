@@ -1,0 +1,111 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Drives every door animation in the array together; the Test flags let a door be opened or closed
+/// from the inspector.
+/// </summary>
+[Serializable]
+public class DoorOpenScript : MonoBehaviour
+{
+    public Animation[] DoorAnimation;
+
+    public bool TestOpen;
+
+    public bool TestClose;
+
+    public float SpeedOpen = 2;
+
+    public float SpeedClose = 2;
+
+    public virtual void Start()
+    {
+    }
+
+    public virtual void Update()
+    {
+        // Each flag is cleared after one use, so one tick opens or closes once instead of
+        // restarting the clip every frame.
+        if (TestOpen)
+        {
+            BayDoors(true);
+            //Will make door open and continue to stay open
+            TestOpen = false;
+        }
+
+        if (TestClose)
+        {
+            BayDoors(false);
+            //Will make door close 
+            TestClose = false;
+        }
+    }
+
+    public virtual void BayDoors(bool Open)
+    {
+        // An empty array only logs, so nothing is played.
+        if (((Array) this.DoorAnimation).Length == 0)
+        {
+            MonoBehaviour.print("No Door animation");
+        }
+        else if (Open)
+        {
+            MonoBehaviour.print("Open");
+            int num = 0;
+            Animation[] animations = this.DoorAnimation;
+            for (int length = ((Array) animations).Length; num < length; ++num)
+            {
+                // ClampForever holds the last frame, which keeps an opened door open after the
+                // clip ends.
+                animations[num].wrapMode = WrapMode.ClampForever;
+                if (!animations[num].isPlaying)
+                {
+                    // The speed is set only on a door at rest; a door already moving is switched
+                    // to the open clip at its current speed.
+                    animations[num].animation["Open Door"].speed = this.SpeedOpen;
+                    animations[num].animation.Play("Open Door");
+                }
+                else
+                {
+                    animations[num].animation.Play("Open Door");
+                }
+            }
+        }
+        else
+        {
+            MonoBehaviour.print("Close");
+            int num2 = 0;
+            Animation[] animations2 = this.DoorAnimation;
+            for (int length2 = ((Array) animations2).Length; num2 < length2; ++num2)
+            {
+                animations2[num2].wrapMode = WrapMode.ClampForever;
+                if (!animations2[num2].isPlaying)
+                {
+                    // A door without its own "Close Door" clip plays "Open Door" backwards from
+                    // its end instead.
+                    if (animations2[num2].animation["Close Door"])
+                    {
+                        animations2[num2].animation["Close Door"].speed = this.SpeedClose;
+                        animations2[num2].animation.Play("Close Door");
+                    }
+                    else
+                    {
+                        animations2[num2].animation["Open Door"].speed = -this.SpeedOpen;
+                        // With negative speed the clip must start at its full length, or it would
+                        // sit at frame zero and not move.
+                        animations2[num2].animation["Open Door"].time = animations2[num2].animation["Open Door"].length;
+                        animations2[num2].animation.Play("Open Door");
+                    }
+                }
+                else
+                {
+                    animations2[num2].animation.Play("Close Door");
+                }
+            }
+        }
+    }
+
+    public virtual void Main()
+    {
+    }
+}

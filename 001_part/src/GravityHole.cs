@@ -1,0 +1,104 @@
+using UnityEngine;
+using System.Collections;
+using UnityScript.Lang;
+
+/// <summary>
+/// Pulls rigidbodies within Range toward this point and damages those within DamageRange.
+/// </summary>
+[System.Serializable]
+public class GravityHole : MonoBehaviour
+{
+    public float DamageMod = (float)1;
+    public int Range = 400;
+    public int DamageRange = 400;
+    public float Force = (float)400;
+    /// <summary>
+    /// Rebuilt on every scan; FixedUpdate applies force only to bodies in the latest list.
+    /// </summary>
+    public Array Rigids = new Array();
+    public ParticleSystem Ps = null;
+    public virtual void Start()
+    {
+        // This object is discarded, so the scan starts without any delay.
+        new WaitForSeconds((float)1);
+        StartCoroutine(CheckForObjects());
+    }
+    /// <summary>
+    /// Rescans every rigidbody in the scene, yielding one frame per body, so a full pass takes as
+    /// many frames as there are bodies, plus 0.5 s.
+    /// </summary>
+    public virtual IEnumerator CheckForObjects()
+    {
+        while (true)
+        {
+            Array allObjects = (Array)(Rigidbody[])FindObjectsOfType(typeof(Rigidbody));
+            float dist = default(float);
+            Rigids = new Array();
+            IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(allObjects);
+            while (enumerator.MoveNext())
+            {
+                Rigidbody child = (Rigidbody)enumerator.Current;
+                if (child)
+                {
+                    dist = (transform.position - child.transform.position).magnitude;
+                    UnityRuntimeServices.Update(enumerator, child);
+                    // A body is pulled only when closer than Range, and damaged only when also
+                    // closer than DamageRange.
+                    if (!(dist >= Range))
+                    {
+                        Rigids.Add(child);
+                        UnityRuntimeServices.Update(enumerator, child);
+                        if (!(dist >= DamageRange))
+                        {
+                            // Damage grows as the body gets closer: with DamageRange 400 and
+                            // DamageMod 1, a body at 100 takes 4, one at 200 takes 2.
+                            child.SendMessage("ApplyPressureDamage", Mathf.RoundToInt((float)DamageRange / dist * DamageMod), SendMessageOptions.DontRequireReceiver);
+                            UnityRuntimeServices.Update(enumerator, child);
+                            Debug.DrawLine(transform.position, child.transform.position, Color.red, (float)1);
+                            UnityRuntimeServices.Update(enumerator, child);
+                        }
+                    }
+                }
+                yield return null;
+            }
+            yield return new WaitForSeconds((float)0.5F);
+        }
+    }
+    public virtual void OnTriggerEnter(Collider other)
+    {
+        // Anything entering the trigger gets a damage value large enough to count as destroying
+        // it.
+        other.SendMessageUpwards("ApplyPressureDamage", 900000, SendMessageOptions.DontRequireReceiver);
+    }
+    public virtual void FixedUpdate()
+    {
+        float distance = default(float);
+        Vector3 direction = default(Vector3);
+        Rigidbody current;
+        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(Rigids);
+        while (enumerator.MoveNext())
+        {
+            current = (Rigidbody)enumerator.Current;
+            if (current)
+            {
+                if (!current.isKinematic)
+                {
+                    direction = transform.position - current.transform.position;
+                    UnityRuntimeServices.Update(enumerator, current);
+                    distance = direction.magnitude;
+                    // Force falls with distance: with Force 400, a body at 100 gets 400/100*100 =
+                    // 400, at 200 gets 200, along the unit direction.
+                    current.AddForce(direction / distance * Force / distance * 100);
+                    UnityRuntimeServices.Update(enumerator, current);
+                }
+            }
+        }
+    }
+    public virtual void OnDrawGizmosSelected()
+    {
+        Gizmos.color = Color.white;
+        Gizmos.DrawWireSphere(transform.position, (float)Range);
+        Gizmos.color = Color.red;
+        Gizmos.DrawWireSphere(transform.position, (float)DamageRange);
+    }
+}

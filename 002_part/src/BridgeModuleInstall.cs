@@ -1,0 +1,113 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+[Serializable]
+public class BridgeModuleInstall : MonoBehaviour
+{
+	public GameObject Module;
+
+	public BridgeModuleInstall()
+	{
+	}
+
+	/// <summary>
+	/// Spawns the module once under this mount, reports it to the parent ship, then removes this
+	/// installer component.
+	/// </summary>
+	public virtual void Start()
+	{
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Module, ((Component)this).transform.position, Quaternion.identity);
+		((UnityEngine.Object)gameObject).name = ((UnityEngine.Object)Module).name;
+		gameObject.transform.position = ((Component)this).transform.position;
+		gameObject.transform.parent = ((Component)this).transform;
+		gameObject.transform.localRotation = Quaternion.identity;
+		// Modules on non-player ships go to layer 11, where their renderers are hidden.
+		if (((Component)((Component)this).transform.parent).tag != "Player")
+		{
+			ChangeLayerRecursive(gameObject.transform, 11);
+		}
+		// Only a mount named exactly "Bridge" gets hologram material variants.
+		if (((UnityEngine.Object)((Component)this).transform).name == "Bridge")
+		{
+			AddHoloScriptstoExternalMeshes(gameObject);
+		}
+		((Component)((Component)this).transform.parent).SendMessage("SetBridge", gameObject.transform, SendMessageOptions.DontRequireReceiver);
+		UnityEngine.Object.Destroy(this);
+	}
+
+	/// <summary>
+	/// Fills slots 0 to 2 of each renderer's SwitchMaterial: original, loaded flicker, and a tinted
+	/// transparent copy of the texture.
+	/// </summary>
+	public virtual void AddHoloScriptstoExternalMeshes(GameObject targ)
+	{
+		Component[] meshRenderers = targ.GetComponentsInChildren(typeof(MeshRenderer));
+		for (int i = 0; i < meshRenderers.Length; i++)
+		{
+			MeshRenderer meshRenderer = (MeshRenderer)meshRenderers[i];
+			SwitchMaterial switchMaterial;
+			if (!(SwitchMaterial)meshRenderer.gameObject.GetComponent(typeof(SwitchMaterial)))
+			{
+				switchMaterial = (SwitchMaterial)meshRenderer.gameObject.AddComponent(typeof(SwitchMaterial));
+			}
+			else
+			{
+				switchMaterial = (SwitchMaterial)meshRenderer.gameObject.GetComponent(typeof(SwitchMaterial));
+			}
+			// Reading material gives a per-renderer instance, so the stored original is not shared
+			// with other objects.
+			switchMaterial.Mymaterials[0] = meshRenderer.material;
+			switchMaterial.Mymaterials[1] = (Material)Resources.Load("Materials/HologramFlicker");
+			Material material = new Material(Shader.Find("Transparent/Diffuse"));
+			material.mainTexture = meshRenderer.material.mainTexture;
+			material.color = (Color)new Color32((byte)0, (byte)213, byte.MaxValue, byte.MaxValue);
+			switchMaterial.Mymaterials[2] = material;
+		}
+	}
+
+	/// <summary>
+	/// Layer 0 shows renderers and layer 11 hides them; other layers leave visibility unchanged.
+	/// "MuzzleFlash" objects keep their visibility.
+	/// </summary>
+	public virtual void ChangeLayerRecursive(Transform root, int newLayer)
+	{
+		((Component)root).gameObject.layer = newLayer;
+		if ((bool)((Component)root).gameObject.renderer && ((UnityEngine.Object)((Component)root).gameObject).name != "MuzzleFlash")
+		{
+			if (newLayer == 0)
+			{
+				((Component)root).gameObject.renderer.enabled = true;
+			}
+			if (newLayer == 11)
+			{
+				((Component)root).gameObject.renderer.enabled = false;
+			}
+		}
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(root);
+		while (enumerator.MoveNext())
+		{
+			object current = enumerator.Current;
+			if (!(current is Transform))
+			{
+				current = RuntimeServices.Coerce(current, typeof(Transform));
+			}
+			Transform root2 = (Transform)current;
+			ChangeLayerRecursive(root2, newLayer);
+			UnityRuntimeServices.Update(enumerator, root2);
+		}
+		// Line renderers under this installer are forced back to layer 0 after every recursive
+		// call, not just once at the top.
+		Component[] lineRenderers = GetComponentsInChildren(typeof(LineRenderer));
+		for (int i = 0; i < lineRenderers.Length; i++)
+		{
+			((Component)(LineRenderer)lineRenderers[i]).gameObject.layer = 0;
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

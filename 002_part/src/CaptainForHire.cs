@@ -1,0 +1,481 @@
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+/// <summary>
+/// Hire state for one captain. TriggerVal takes dialog response 0 (hire), 1 (haggle) and 2
+/// (dismiss); CheckIfHireByPlayer removes duplicate copies of an already hired captain.
+/// </summary>
+[Serializable]
+public class CaptainForHire : MonoBehaviour
+{
+	public int CaptainID;
+
+	public int StartPrice = 200;
+
+	public int HagglePrice = 100;
+
+	public int PricePerDay = 50;
+
+	public int HagglePricePerDay = 35;
+
+	public bool CurrentlyHired;
+
+	public FleetInventory FleetInv;
+
+	public string OriginalTag = " Woopie";
+
+	public Transform OriginTrans;
+
+	public Vector3 OriginPoint;
+
+	public bool OpenForHire = true;
+
+	public Transform HiredDialog;
+
+	public Transform NotHiredDialog;
+
+	public Transform DismissDialog;
+
+	public string TimeHired;
+
+	public bool RemoveDialogHireOptions = true;
+
+	public int negativeResponse;
+
+	public int PositiveResponse = 1;
+
+	public Transform DialogPosNegResponse;
+
+	public virtual void Start()
+	{
+		// Only the exact value "Woopie" is replaced from the Captain component; any other value
+		// set here is kept as the tag to restore on dismissal.
+		if (OriginalTag == "Woopie")
+		{
+			OriginalTag = ((Captain)((Component)transform).GetComponent(typeof(Captain))).GetTagFromCaptain();
+		}
+		if (!OriginTrans)
+		{
+			OriginPoint = ((Component)this).transform.position;
+		}
+		else
+		{
+			OriginPoint = OriginTrans.position;
+		}
+		if (CurrentlyHired)
+		{
+			if ((bool)NotHiredDialog && (bool)((DialogTreeTrigger)((Component)NotHiredDialog).GetComponent(typeof(DialogTreeTrigger))))
+			{
+				((DialogTreeTrigger)((Component)NotHiredDialog).GetComponent(typeof(DialogTreeTrigger))).EventerTriggeredBool = true;
+			}
+		}
+		else
+		{
+			// The duplicate check runs only for captains not already marked hired.
+			StartCoroutine_Auto(CheckIfHireByPlayer());
+		}
+	}
+
+	public virtual void SetHiredDialog()
+	{
+		if (CurrentlyHired && (bool)HiredDialog)
+		{
+			((Captain)((Component)transform).GetComponent(typeof(Captain))).DialogOptions = HiredDialog;
+		}
+	}
+
+	public virtual void Hired()
+	{
+		// This guard stops a second fee deduction and a second LoopCost schedule if Hired is
+		// reached twice.
+		if (!CurrentlyHired)
+		{
+			TimeHired = ((TimeControl)GameObject.Find("Gui").GetComponent(typeof(TimeControl))).CurrentTime;
+			CurrentlyHired = true;
+			FleetInv = (FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory));
+			// No funds check is made here; TriggerVal(0) calls CanYouHireTheCaptain first.
+			FleetInv.Money -= StartPrice;
+			if ((bool)HiredDialog)
+			{
+				((Captain)((Component)transform).GetComponent(typeof(Captain))).DialogOptions = HiredDialog;
+			}
+			// The ID is registered before the stations regather, so they regather with this hire
+			// already recorded.
+			CaptainHireManager.GetInstance().AddToDataBase(CaptainID);
+			SpaceStationEncounter[] array = (SpaceStationEncounter[])UnityEngine.Object.FindObjectsOfType(typeof(SpaceStationEncounter));
+			int index = 0;
+			for (int length = array.Length; index < length; index++)
+			{
+				array[index].GatherShipsForHire();
+			}
+			// The first wage is charged 3600 seconds after hiring and again every 3600 seconds
+			// after that, in scaled game time.
+			InvokeRepeating("LoopCost", 3600, 3600);
+		}
+	}
+
+	public virtual IEnumerator CheckIfHireByPlayer()
+	{
+		// The 2 s wait and the poll below let the player's units register before they are
+		// compared; this never proceeds while the list stays empty.
+		yield return new WaitForSeconds(2f);
+		MonoBehaviour.print((object)("Checking if hired " + UnitManager.GetInstance().PlayerUnitsList.length));
+		while (UnitManager.GetInstance().PlayerUnitsList.length == 0)
+		{
+			yield return new WaitForSeconds(0.1f);
+		}
+		if (!(bool)((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip))))
+		{
+			yield break;
+		}
+		if ((bool)((Component)transform).transform.parent)
+		{
+			string name = ((UnityEngine.Object)((Component)transform).transform.parent).name;
+			// A captain parented under "Captains" is the player's own copy and is never removed.
+			if (name == "Captains")
+			{
+				yield break;
+			}
+		}
+		// Only non-player ships are checked, against three sources: the hire database, the
+		// player's ships' "Ship Captain" children, and PlayerFleet/Captains.
+		if (((Component)((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip)))).tag != "Player")
+		{
+			GameObject RootShip = ((Component)((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip)))).gameObject;
+			if (CaptainHireManager.GetInstance().CheckIfHired(CaptainID))
+			{
+				string name2 = ((UnityEngine.Object)((Component)transform).transform.parent).name;
+				// A copy waiting at a station is removed on its own; otherwise the whole ship
+				// carrying it goes.
+				if (name2 == "CaptainsForHire")
+				{
+					MonoBehaviour.print((object)"Captain hired");
+					UnityEngine.Object.Destroy(((Component)this).gameObject);
+				}
+				else
+				{
+					// The ship is taken out of UnitManager before Destroy so the list holds no
+					// destroyed object.
+					UnitManager.GetInstance().ClearUnitFromList(RootShip);
+					MonoBehaviour.print((object)("1Destroying root Ship " + RootShip));
+					UnityEngine.Object.Destroy(RootShip);
+				}
+			}
+			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
+			while (enumerator.MoveNext())
+			{
+				object current = enumerator.Current;
+				GameObject gameObject = default(GameObject);
+				if (!(current is GameObject))
+				{
+					gameObject = (GameObject)RuntimeServices.Coerce(current, typeof(GameObject));
+				}
+				else
+				{
+					gameObject = (GameObject)current;
+				}
+				GameObject ship = gameObject;
+				if ((bool)ship && (bool)ship.transform.Find("Ship Captain") && ((bool)((CaptainForHire)((Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(CaptainForHire)))) && ((CaptainForHire)((Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(CaptainForHire))).CaptainID == CaptainID)
+				{
+					string name3 = ((UnityEngine.Object)((Component)transform).transform.parent).name;
+					if (name3 == "CaptainsForHire")
+					{
+						MonoBehaviour.print((object)("2Destroying Captain " + ((Component)transform).gameObject));
+						UnityEngine.Object.Destroy(((Component)this).gameObject);
+					}
+					else
+					{
+						UnitManager.GetInstance().ClearUnitFromList(RootShip);
+						MonoBehaviour.print((object)("2Destroying root Ship " + RootShip));
+						UnityEngine.Object.Destroy(RootShip);
+					}
+				}
+			}
+			IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(GameObject.Find("PlayerFleet/Captains").transform);
+			while (enumerator2.MoveNext())
+			{
+				object current2 = enumerator2.Current;
+				Transform captTransform = default(Transform);
+				if (!(current2 is Transform))
+				{
+					captTransform = (Transform)RuntimeServices.Coerce(current2, typeof(Transform));
+				}
+				else
+				{
+					captTransform = (Transform)current2;
+				}
+				Transform Capt = captTransform;
+				if ((bool)Capt && (bool)((CaptainForHire)((Component)Capt).GetComponent(typeof(CaptainForHire)))
+					&& ((CaptainForHire)((Component)Capt).GetComponent(typeof(CaptainForHire))).CaptainID == CaptainID)
+				{
+					string name4 = ((UnityEngine.Object)((Component)transform).transform.parent).name;
+					if (name4 == "CaptainsForHire")
+					{
+						MonoBehaviour.print((object)("3Destroying root Ship " + ((Component)this).gameObject));
+						UnityEngine.Object.Destroy(((Component)this).gameObject);
+					}
+					else
+					{
+						UnitManager.GetInstance().ClearUnitFromList(RootShip);
+						MonoBehaviour.print((object)("4Destroying root Ship " + RootShip));
+						UnityEngine.Object.Destroy(RootShip);
+					}
+				}
+			}
+		}
+	}
+
+	/// <summary>
+	/// Charges PricePerDay per interval; when money is short it calls Quit instead and nothing is
+	/// deducted.
+	/// </summary>
+	public virtual void LoopCost()
+	{
+		if (FleetInv.Money >= PricePerDay)
+		{
+			FleetInv.Money -= PricePerDay;
+		}
+		else
+		{
+			Quit();
+		}
+	}
+
+	public virtual void Fired()
+	{
+		CurrentlyHired = false;
+	}
+
+	public virtual IEnumerator TriggerVal(int val)
+	{
+		if (val == 0)
+		{
+			if (!CanYouHireTheCaptain())
+			{
+				yield break;
+			}
+			// Only speeds above 1 are reset to 1; slowed time is kept.
+			if (Time.timeScale > 1)
+			{
+				Time.timeScale = 1f;
+			}
+			if ((bool)DialogPosNegResponse)
+			{
+				((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, true);
+				((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, false);
+				((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).SetDialogNumber(0);
+			}
+			else
+			{
+				Debug.LogError((object)("No DialogPosNegResponse for " + ((UnityEngine.Object)((Component)transform).transform.root).name));
+			}
+			Hired();
+			// The ship leaves UnitManager under its old tag before being retagged "Player" and
+			// added again.
+			UnitManager.GetInstance().ClearUnitFromList(((Component)((Component)transform).transform.root).gameObject);
+			((Component)((Component)transform).transform.root).gameObject.SendMessage("SetTag", "Player");
+			((Component)((Component)transform).transform.root).gameObject.SendMessage("AddToUnitManager");
+			((Component)((Component)transform).transform.root).gameObject.SendMessage("SetAsPlayer");
+			((Component)((Component)((Component)transform).transform.root).gameObject.transform.Find("AudioForOrders")).SendMessage("Start", SendMessageOptions.DontRequireReceiver);
+			((SpaceShip)((Component)((Component)transform).transform.root).gameObject.GetComponent(typeof(SpaceShip))).SetTargetDirectionObj(((Component)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip).gameObject);
+			((Component)GameObject.Find("CombatCamera").transform).SendMessage("SmoothMoveToo", ((Component)((Component)transform).transform.root).gameObject, SendMessageOptions.DontRequireReceiver);
+			((MouseOrbit)((Component)GameObject.Find("CombatCamera").transform).GetComponent(typeof(MouseOrbit))).TargetDistance = 100f;
+			// Hire options are removed only when there is no HiredDialog to replace them.
+			if (RemoveDialogHireOptions && !HiredDialog)
+			{
+				((Captain)((Component)transform).GetComponent(typeof(Captain))).DialogOptions = null;
+			}
+			// PerkHandler restarts one second after the ship has become a player unit.
+			yield return new WaitForSeconds(1f);
+			if ((bool)((PerkHandler)((Component)transform).GetComponent(typeof(PerkHandler))))
+			{
+				StartCoroutine_Auto(((PerkHandler)((Component)transform).GetComponent(typeof(PerkHandler))).Start());
+			}
+		}
+		if (val == 1)
+		{
+			// Haggling overwrites the prices for good: with the defaults, 200 becomes 100 and 50 a
+			// day becomes 35. Repeating it changes nothing more.
+			StartPrice = HagglePrice;
+			PricePerDay = HagglePricePerDay;
+			if ((bool)NotHiredDialog)
+			{
+				MonoBehaviour.print((object)"Sent toggle");
+				((DialogTreeScript)((Component)NotHiredDialog).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
+				((DialogTreeScript)((Component)NotHiredDialog).GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
+				((DialogTreeScript)((Component)NotHiredDialog).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
+			}
+			else
+			{
+				Debug.LogWarning((object)"NO HIRE DIALOG ");
+			}
+		}
+		if (val == 2)
+		{
+			StartCoroutine_Auto(DismissCaptain());
+		}
+	}
+
+	public virtual void SetDialogPosNegRes(Transform trans)
+	{
+		DialogPosNegResponse = trans;
+	}
+
+	/// <summary>
+	/// Returns false for an already hired captain without changing any dialog.
+	/// </summary>
+	public virtual bool CanYouHireTheCaptain()
+	{
+		if (!CurrentlyHired)
+		{
+			// Refusal happens only when the ship count is already above the maximum. With a max of
+			// 5 and 5 ships, this check passes.
+			if (GameSettings.GetInstance().MaxPlayerShipNumber < UnitManager.GetInstance().GetPlayerShipsnumber())
+			{
+				MonoBehaviour.print((object)("Too many ships " + UnitManager.GetInstance().GetPlayerShipsnumber()));
+				((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
+				((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
+				((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
+				return false;
+			}
+			FleetInv = (FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory));
+			// Money equal to the price is enough: 200 against a price of 200 passes and leaves 0
+			// after Hired.
+			if (FleetInv.Money >= StartPrice)
+			{
+				return true;
+			}
+			MonoBehaviour.print((object)"Not enough funds");
+			((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
+			((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
+			((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
+			return false;
+		}
+		return false;
+	}
+
+	public virtual void OpenDismissCaptainDialog()
+	{
+		// The dismiss dialog is created once, kept as a child and reused on later calls.
+		if (!DismissDialog)
+		{
+			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("CaptainsPrefs/DismissDialog"), ((Component)this).transform.position, Quaternion.identity);
+			((UnityEngine.Object)gameObject).name = "DissmissDialog";
+			DismissDialog = gameObject.transform;
+			((Component)DismissDialog).transform.parent = ((Component)this).transform;
+		}
+		((DialogTreeScript)((Component)DismissDialog).GetComponent(typeof(DialogTreeScript))).SetImage((Texture2D)((Captain)((Component)transform).GetComponent(typeof(Captain))).Image);
+		((DialogTreeScript)((Component)DismissDialog).GetComponent(typeof(DialogTreeScript))).SetFrom(((Captain)((Component)transform).GetComponent(typeof(Captain))).Name);
+		((DialogTreeScript)((Component)DismissDialog).GetComponent(typeof(DialogTreeScript))).DialogString[0] = "Commander? \nAre you sure you don't need my services anymore?";
+		((DialogTreeScript)((Component)DismissDialog.Find("Dismissed")).GetComponent(typeof(DialogTreeScript))).DialogString[0] = "Allright you can find me at the nearest station";
+		((DialogTreeScript)((Component)DismissDialog).GetComponent(typeof(DialogTreeScript))).ResponseTriggerLink[0] = ((Component)this).transform;
+		((Component)DismissDialog).SendMessage("MaximizeWindow");
+	}
+
+	public virtual IEnumerator DismissCaptain()
+	{
+		if ((bool)NotHiredDialog)
+		{
+			((Captain)((Component)transform).GetComponent(typeof(Captain))).DialogOptions = NotHiredDialog;
+		}
+		CurrentlyHired = false;
+		((Captain)((Component)transform).GetComponent(typeof(Captain))).CalcHireCost();
+		((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip))).NotSelected();
+		// The starting distance is larger than any expected station distance, so the first station
+		// found is taken.
+		float Dist = 99900000f;
+		GameObject Closest = null;
+		Vector3 point = ((Component)((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip)))).transform.position;
+		SpaceStationEncounter[] array = (SpaceStationEncounter[])UnityEngine.Object.FindObjectsOfType(typeof(SpaceStationEncounter));
+		int index = 0;
+		for (int length = array.Length; index < length; index++)
+		{
+			// A strict less-than, so on equal distances the station found first is kept.
+			if (!(Vector3.Distance(((Component)array[index]).gameObject.transform.position, point) >= Dist))
+			{
+				Closest = ((Component)array[index]).gameObject;
+				Dist = Vector3.Distance(((Component)array[index]).gameObject.transform.position, point);
+			}
+		}
+		MonoBehaviour.print((object)Dist);
+		MonoBehaviour.print((object)"Dismissing");
+		// Within 700 units, point is still the ship's own position and the ship stays put. Beyond
+		// that, a spot is sought near the closest station.
+		if (!(Dist <= 700f))
+		{
+			Vector3 GeneratePosition = Closest.transform.position;
+			point = Closest.transform.position;
+			int GenerateShipBubble = 500;
+			int MaxTries = 150;
+			int ObjectRadius = 60;
+			bool NoPoint = false;
+			// Candidates lie on a 500-unit sphere around the station. Each is rejected while any
+			// collider lies within 60 units.
+			point = UnityEngine.Random.onUnitSphere * (float)GenerateShipBubble + GeneratePosition;
+			int tries = 0;
+			NoPoint = false;
+			while (Physics.CheckSphere(point, (float)ObjectRadius))
+			{
+				point = UnityEngine.Random.onUnitSphere * (float)GenerateShipBubble + GeneratePosition;
+				tries++;
+				// After 150 rejected tries the last candidate is used anyway.
+				if (tries > MaxTries)
+				{
+					NoPoint = true;
+					break;
+				}
+				// One frame passes per retry, so a crowded area spreads the search over many
+				// frames.
+				yield return null;
+			}
+		}
+		if ((bool)((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip))))
+		{
+			// A captain that cannot be reassigned goes back with the whole ship, which returns to
+			// OriginalTag. Otherwise the captain alone moves to the station's CaptainsForHire.
+			if (!((Captain)((Component)transform).GetComponent(typeof(Captain))).CanBeReAsigned)
+			{
+				((Component)((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip)))).transform.position = point;
+				UnitManager.GetInstance().ClearUnitFromList(((Component)((Component)transform).transform.root).gameObject);
+				((Component)((Component)transform).transform.root).gameObject.SendMessage("SetTag", OriginalTag);
+				((Component)((Component)transform).transform.root).gameObject.SendMessage("AddToUnitManager");
+			}
+			else
+			{
+				CaptainHireManager.GetInstance().DisMissCaptainNoShip(((Component)this).gameObject, Closest);
+				((Component)this).transform.position = ((Component)Closest.transform.Find("CaptainsForHire")).transform.position;
+				((Component)this).transform.parent = ((Component)Closest.transform.Find("CaptainsForHire")).transform;
+				((ShipStats)((Component)((Component)transform).GetComponentInParent(typeof(ShipStats)))).RemoveCaptain();
+			}
+		}
+		else
+		{
+			CaptainHireManager.GetInstance().DisMissCaptainNoShip(((Component)this).gameObject, Closest);
+			((Component)this).transform.position = ((Component)Closest.transform.Find("CaptainsForHire")).transform.position;
+			((Component)this).transform.parent = ((Component)Closest.transform.Find("CaptainsForHire")).transform;
+		}
+	}
+
+	public virtual void Quit()
+	{
+		MonoBehaviour.print((object)"Fuck Off I'm leaving!");
+		CurrentlyHired = false;
+	}
+
+	public virtual void RevertBackToOriginal()
+	{
+		MonoBehaviour.print((object)"Reverting Back");
+		// This uses the direct parent, not the root as the hire path does.
+		UnitManager.GetInstance().ClearUnitFromList(((Component)((Component)transform).transform.parent).gameObject);
+		((Component)((Component)transform).transform.parent).SendMessage("SetTag", "Player");
+		((Component)((Component)transform).transform.parent).SendMessage("AddToUnitManager");
+		((Component)((Component)transform).transform.parent).SendMessage("SetCaptain");
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,60 @@
+using UnityEngine;
+using UnityScript.Lang;
+
+[System.Serializable]
+public class DragDrop : MonoBehaviour
+{
+	[System.NonSerialized]
+	public static GameObject item;
+
+	[System.NonSerialized]
+	public static bool toolSelected;
+
+	private bool mouseDown;
+
+	private float rightdown;
+
+	static DragDrop()
+	{
+	}
+
+	public virtual void CaptureMouse()
+	{
+		bool flag = Input.GetMouseButtonDown(0);
+		if (flag)
+		{
+			this.mouseDown = true;
+		}
+		bool flag2 = Input.GetMouseButtonUp(0);
+		// The tool is only deselected on a release that follows a press this component saw.
+		bool flag3 = flag2 && this.mouseDown;
+		if (flag3)
+		{
+			this.mouseDown = false;
+			DragDrop.toolSelected = false;
+		}
+	}
+
+	public virtual void Update()
+	{
+		this.CaptureMouse();
+	}
+
+	public virtual void OnGUI()
+	{
+		bool flag = DragDrop.toolSelected && this.mouseDown;
+		if (flag)
+		{
+			GUI.depth = 10;
+			Vector3 mousePos = Input.mousePosition;
+			// GUI space has y pointing down, so y is flipped from mouse space; the label is
+			// shifted 25 pixels up and left of the cursor.
+			Rect itemRect = new Rect(mousePos.x - 25f, (float)Screen.height - mousePos.y - 25f, 60f, 60f);
+			GUI.Label(itemRect, DragDrop.item.name);
+		}
+	}
+
+	public virtual void Main()
+	{
+	}
+}

@@ -1,0 +1,40 @@
+using UnityScript.Lang;
+using System;
+using UnityEngine;
+[Serializable]
+public class GUIFleetHandler : MonoBehaviour
+{
+	public UnityScript.Lang.Array PlayerOwnedModules = new UnityScript.Lang.Array();
+	public UnityScript.Lang.Array EquipedModules = new UnityScript.Lang.Array();
+	public int Xinterval = ((int)5);
+	public int Yinterval = ((int)5);
+	public Texture TestImage;
+	public virtual void OnGUI()
+	{
+		// A 100 px wide, full-height area holding ten rows of two 25 px buttons.
+		GUILayout.BeginArea(new Rect(((float)10), ((float)10), ((float)100), ((float)Screen.height)));
+		GUILayout.Label("Available Modules", new GUILayoutOption[]{});
+		for(int row = 0; row < 10; row++)
+		{
+			// Begin and End calls must stay paired and nested in this order, or GUILayout throws.
+			GUILayout.BeginVertical(new GUILayoutOption[]{});
+			GUILayout.BeginHorizontal(new GUILayoutOption[]{});
+			for(int column = 0; column < 2; column++)
+			{
+				// The grid is a fixed 10 by 2, with every button showing TestImage.
+				if(GUILayout.Button(TestImage, new GUILayoutOption[]{GUILayout.Width(((float)25))}))
+				{
+					MonoBehaviour.print("ww");
+				}
+			}
+			GUILayout.EndHorizontal();
+			GUILayout.EndVertical();
+		}
+		GUILayout.EndArea();
+	}
+
+	public virtual void Main()
+	{
+	}
+
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+
+/// <summary>
+/// Component with empty Start and Update; it currently does nothing.
+/// </summary>
+[System.Serializable]
+public class LocalizationScriptGUI : MonoBehaviour {
+
+	
+	
+	// Use this for initialization
+	public void Start () {	
+		
+	}
+	
+	// Update is called once per frame
+	public void Update () {
+	
+	}
+}

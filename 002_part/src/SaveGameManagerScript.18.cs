@@ -1,0 +1,456 @@
+using System;
+using System.Collections;
+using UnityScript.Lang;
+using Boo.Lang.Runtime;
+
+public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
+{
+    internal sealed partial class ys : Boo.Lang.GenericGenerator<object>
+    {
+        internal sealed partial class yt : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        {
+            public override bool MoveNext()
+            {
+                switch (_state)
+                {
+                    case 1:
+                        return false;
+                    case 2:
+                        // Runs on the resume after the previous wreck's yield, so the loaded flag
+                        // is set only once the last id has had its frame. Example: with 3 ids it
+                        // turns true when index 2 resumes, one frame after the third LoadWreck.
+                        if (dyi == dyj.WrecksIds.Length - 1)
+                            dyj.BoolWrecksLoaded = true;
+                        dyi++;
+                        break;
+                    default:
+                        dyj.BoolWrecksLoaded = false;
+                        // With no save file the flag stays false and the routine ends at once
+                        // without yielding.
+                        if (!ES2.Exists(dyj.filename))
+                            return false;
+                        UnityEngine.Debug.Log("Loading All Wrecks");
+                        dyj.WrecksIds = ES2.LoadArray<int>(dyj.filename + "?tag=WrecksIds");
+                        // An empty id list never reaches the resume branch, so the flag has to be
+                        // set here or it would stay false.
+                        if (dyj.WrecksIds.Length == 0)
+                            dyj.BoolWrecksLoaded = true;
+                        dyj.AllWrecks = UnityEngine.GameObject.FindGameObjectsWithTag("Wreck");
+                        dyi = 0;
+                        break;
+                }
+
+                // One wreck is loaded per frame; ids of 0 are skipped, yet they still use a frame
+                // and still count toward setting the flag.
+                if (dyi < dyj.WrecksIds.Length)
+                {
+                    if (dyj.WrecksIds[dyi] != 0)
+                        dyj.LoadWreck(dyj.WrecksIds[dyi]);
+                    return YieldDefault(2);
+                }
+
+                // State 1 makes any later MoveNext return false right away.
+                YieldDefault(1);
+                return false;
+            }
+        }
+    }
+
+    [Serializable]
+    internal sealed class yu : Boo.Lang.GenericGenerator<object>
+    {
+        internal SaveGameManagerScript self;
+
+        public yu(SaveGameManagerScript self_)
+        {
+            self = self_;
+        }
+
+        public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
+        {
+            return new SaveGameManagerScript.yu.yv(self);
+        }
+
+        [Serializable]
+        internal sealed class yv : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        {
+            internal UnityEngine.GameObject module;
+            internal int moduleId;
+            internal string prefabName;
+            internal UnityEngine.Transform playerModules;
+            internal UnityEngine.Transform child;
+            internal System.Collections.IEnumerator childEnumerator;
+            internal UnityEngine.Transform inventoryItem;
+            internal System.Collections.IEnumerator inventoryEnumerator;
+            internal UnityEngine.GameObject prefab;
+            internal int index;
+            internal string[] entries;
+            internal int count;
+            internal SaveGameManagerScript self;
+
+            public yv(SaveGameManagerScript self_)
+            {
+                self = self_;
+            }
+
+            /// <summary>
+            /// Rebuilds the player's modules from the save: first removes every current module and
+            /// inventory item, then instantiates one stored module per frame.
+            /// </summary>
+            public override bool MoveNext()
+            {
+                switch (_state)
+                {
+                    case 1:
+                        return false;
+                    case 2:
+                        index++;
+                        break;
+                    default:
+                        self.AllPlayerModules = ES2.LoadArray<string>(self.filename + "?tag=StoredPlayerModules");
+                        module = null;
+                        moduleId = 0;
+                        prefabName = null;
+                        playerModules = UnityEngine.GameObject.FindGameObjectWithTag("PlayerModules").transform;
+                        // Destroy is deferred to the end of the frame, so the children are still
+                        // present while this loop walks them.
+                        childEnumerator = UnityRuntimeServices.GetEnumerator(UnityEngine.GameObject.FindGameObjectWithTag("PlayerModules").transform);
+                        while (childEnumerator.MoveNext())
+                        {
+                            object current = childEnumerator.Current;
+                            if (!(current is UnityEngine.Transform))
+                                current = RuntimeServices.Coerce(current, typeof(UnityEngine.Transform));
+                            child = (UnityEngine.Transform)current;
+                            UnityEngine.Object.Destroy(child.gameObject);
+                            UnityRuntimeServices.Update(childEnumerator, child);
+                        }
+
+                        // The inventory is cleared but nothing is loaded back into it here.
+                        inventoryEnumerator = UnityRuntimeServices.GetEnumerator(UnityEngine.GameObject.Find("PlayerInventory").transform);
+                        while (inventoryEnumerator.MoveNext())
+                        {
+                            object current = inventoryEnumerator.Current;
+                            if (!(current is UnityEngine.Transform))
+                                current = RuntimeServices.Coerce(current, typeof(UnityEngine.Transform));
+                            inventoryItem = (UnityEngine.Transform)current;
+                            UnityEngine.Object.Destroy(inventoryItem.gameObject);
+                            UnityRuntimeServices.Update(inventoryEnumerator, inventoryItem);
+                        }
+
+                        prefab = null;
+                        index = 0;
+                        entries = self.AllPlayerModules;
+                        count = entries.Length;
+                        break;
+                }
+
+                if (index < count)
+                {
+                    // Each entry has the form "id:prefabName", split at the first colon. Example:
+                    // "12:Laser" gives id 12 and prefab "Laser". An entry with no colon makes
+                    // IndexOf return -1, so Substring throws.
+                    moduleId = int.Parse(entries[index].Substring(0, entries[index].IndexOf(":")));
+                    prefabName = entries[index].Substring(entries[index].IndexOf(":") + 1);
+                    prefab = self.AllPrefs.ReturnObj(prefabName);
+                    // A prefab name that is not found is skipped, but it still uses up its frame.
+                    if ((bool)prefab)
+                    {
+                        module = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(self.AllPrefs.ReturnObj(prefabName));
+                        module.transform.parent = playerModules;
+                        module.transform.position = UnityEngine.Vector3.zero;
+                        // Armor modules read their data under the "ArmorScript" key and all others
+                        // under "ModuleScript"; a module has its data loaded as one or the other,
+                        // never both.
+                        if ((bool)module.GetComponent(typeof(Armor)))
+                            self.LoadScript(moduleId, module.GetComponent(typeof(Armor)) as Armor, "ArmorScript");
+                        else
+                            self.LoadScript(moduleId, module.GetComponent(typeof(ModuleBase)) as ModuleBase, "ModuleScript");
+                        // Clears the "(Clone)" suffix Instantiate adds, so name checks such as
+                        // "Ship AI" below can match.
+                        module.name = self.AllPrefs.ReturnObj(prefabName).name;
+                        // Find picks the first active object with this name, which may not be the
+                        // module just made; that module is active at this point, so it can be
+                        // found.
+                        if (module.name == "Ship AI" && (bool)UnityEngine.GameObject.Find("Ship AI"))
+                            ((ShipAI)UnityEngine.GameObject.Find("Ship AI").GetComponentInChildren(typeof(ShipAI))).CheckIfIHaveAWrongParent();
+                        if ((bool)module.GetComponent(typeof(ModuleBase)))
+                            ((ModuleBase)module.GetComponent(typeof(ModuleBase))).SetLanguage(UnityEngine.PlayerPrefs.GetInt("Language"));
+                        else if ((bool)module.GetComponent(typeof(FactoryInfo)))
+                            self.StartCoroutine_Auto(((FactoryInfo)module.GetComponent(typeof(FactoryInfo))).SetLanguage(UnityEngine.PlayerPrefs.GetInt("Language")));
+                        // Restored modules start inactive.
+                        module.SetActive(false);
+                    }
+
+                    return YieldDefault(2);
+                }
+
+                YieldDefault(1);
+                return false;
+            }
+        }
+    }
+
+    [Serializable]
+    internal sealed class yw : Boo.Lang.GenericGenerator<object>
+    {
+        internal SaveGameManagerScript self;
+
+        public yw(SaveGameManagerScript self_)
+        {
+            self = self_;
+        }
+
+        public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
+        {
+            return new SaveGameManagerScript.yw.yx(self);
+        }
+
+        [Serializable]
+        internal sealed class yx : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        {
+            internal int index;
+            internal SaveGameManagerScript self;
+
+            public yx(SaveGameManagerScript self_)
+            {
+                self = self_;
+            }
+
+            /// <summary>
+            /// Saves every asteroid, one per frame. The count is written first, and the id array is
+            /// written only once the loop ends.
+            /// </summary>
+            public override bool MoveNext()
+            {
+                switch (_state)
+                {
+                    case 1:
+                        return false;
+                    case 2:
+                        index++;
+                        break;
+                    default:
+                        // The count includes destroyed entries that are skipped below, so it can
+                        // be larger than the number of asteroids actually saved.
+                        ES2.Save((object)self.AllAsteroids.length, self.filename + "?tag=AllAsteroidsCount");
+                        index = 0;
+                        break;
+                }
+
+                if (index < self.AllAsteroids.length)
+                {
+                    // Entries that are destroyed or null are skipped but still use a frame.
+                    if (RuntimeServices.ToBool(self.AllAsteroids[index]))
+                    {
+                        // An asteroid with a parent is saved under the parent's name; one with no
+                        // parent is saved under "Root".
+                        if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(self.AllAsteroids[index], "transform"), "parent")))
+                        {
+                            object asteroidTransform = UnityRuntimeServices.GetProperty(self.AllAsteroids[index], "transform");
+                            if (!(asteroidTransform is UnityEngine.Transform))
+                                asteroidTransform = RuntimeServices.Coerce(asteroidTransform, typeof(UnityEngine.Transform));
+                            object parentName = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(self.AllAsteroids[index], "transform"), "parent"), "name");
+                            if (!(parentName is string))
+                                parentName = RuntimeServices.Coerce(parentName, typeof(string));
+                            self.SaveMineralAsteroid((UnityEngine.Transform)asteroidTransform, (string)parentName);
+                        }
+                        else
+                        {
+                            object asteroidTransform = UnityRuntimeServices.GetProperty(self.AllAsteroids[index], "transform");
+                            if (!(asteroidTransform is UnityEngine.Transform))
+                                asteroidTransform = RuntimeServices.Coerce(asteroidTransform, typeof(UnityEngine.Transform));
+                            self.SaveMineralAsteroid((UnityEngine.Transform)asteroidTransform, "Root");
+                        }
+                    }
+
+                    return YieldDefault(2);
+                }
+
+                // AsteroidIds is written after every SaveMineralAsteroid call, so it includes
+                // whatever those calls added to it.
+                ES2.Save((System.Array)self.AsteroidIds, self.filename + "?tag=AsteroidIds");
+                YieldDefault(1);
+                return false;
+            }
+        }
+    }
+
+    [Serializable]
+    internal sealed class yz : Boo.Lang.GenericGenerator<object>
+    {
+        internal SaveGameManagerScript self;
+
+        public yz(SaveGameManagerScript self_)
+        {
+            self = self_;
+        }
+
+        public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
+        {
+            return new SaveGameManagerScript.yz.za(self);
+        }
+
+        [Serializable]
+        internal sealed class za : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        {
+            internal int count;
+            internal int index;
+            internal SaveGameManagerScript self;
+
+            public za(SaveGameManagerScript self_)
+            {
+                self = self_;
+            }
+
+            public override bool MoveNext()
+            {
+                switch (_state)
+                {
+                    case 1:
+                        return false;
+                    case 2:
+                        // Same per-frame pattern as the wreck loader: BoolShipsLoaded becomes true
+                        // only when the last index resumes.
+                        if (index == count - 1)
+                            self.BoolShipsLoaded = true;
+                        index++;
+                        break;
+                    default:
+                        // Unlike the wreck loader, an empty id array never sets the flag, so it
+                        // stays false.
+                        self.BoolShipsLoaded = false;
+                        if (!ES2.Exists(self.filename))
+                            return false;
+                        self.ObjIds = ES2.LoadArray<int>(self.filename + "?tag=SpaceShipIds");
+                        count = self.ObjIds.Length;
+                        UnityEngine.Debug.Log("Loading " + self.ObjIds.Length + " ships");
+                        index = 0;
+                        break;
+                }
+
+                if (index < count)
+                {
+                    // Id 0 entries are skipped but still take a frame.
+                    if (self.ObjIds[index] != 0)
+                        self.LoadPrefab(self.ObjIds[index]);
+                    return YieldDefault(2);
+                }
+
+                YieldDefault(1);
+                return false;
+            }
+        }
+    }
+
+    [Serializable]
+    internal sealed class zb : Boo.Lang.GenericGenerator<object>
+    {
+        internal SaveGameManagerScript self;
+
+        public zb(SaveGameManagerScript self_)
+        {
+            self = self_;
+        }
+
+        public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
+        {
+            return new SaveGameManagerScript.zb.zc(self);
+        }
+
+        [Serializable]
+        internal sealed class zc : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        {
+            internal float startTime;
+            internal SaveGameManagerScript self;
+
+            public zc(SaveGameManagerScript self_)
+            {
+                self = self_;
+            }
+
+            public override bool MoveNext()
+            {
+                switch (_state)
+                {
+                    case 1:
+                        return false;
+                    case 2:
+                        break;
+                    default:
+                        // Uses real time, because the time scale is reduced right below and scaled
+                        // time would run slower.
+                        startTime                  = UnityEngine.Time.realtimeSinceStartup;
+                        // Slows the game to a tenth of its speed for about 0.1 real seconds before
+                        // saving, then freezes it at 0 for the write.
+                        UnityEngine.Time.timeScale = 0.1f;
+                        break;
+                }
+
+                // Checked once per frame, so the actual wait is rounded up to the next frame after
+                // 0.1 seconds.
+                if (UnityEngine.Time.realtimeSinceStartup < startTime + 0.1f)
+                    return YieldDefault(2);
+
+                // The time scale is left at 0 when this ends, so the game stays paused after
+                // saving until something else restores it.
+                UnityEngine.Time.timeScale = 0.0f;
+                self.NewSaveGame(self.SaveGameNameStr, false);
+                YieldDefault(1);
+                return false;
+            }
+        }
+    }
+
+    [Serializable]
+    internal sealed class zd : Boo.Lang.GenericGenerator<object>
+    {
+        internal SaveGameManagerScript self;
+
+        public zd(SaveGameManagerScript self_)
+        {
+            self = self_;
+        }
+
+        public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
+        {
+            return new SaveGameManagerScript.zd.ze(self);
+        }
+
+        [Serializable]
+        internal sealed class ze : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        {
+            internal float startTime;
+            internal SaveGameManagerScript self;
+
+            public ze(SaveGameManagerScript self_)
+            {
+                self = self_;
+            }
+
+            public override bool MoveNext()
+            {
+                switch (_state)
+                {
+                    case 1:
+                        return false;
+                    case 2:
+                        break;
+                    default:
+                        // Same slow-then-freeze sequence as the named save, but it writes into the
+                        // overwrite file name.
+                        startTime                  = UnityEngine.Time.realtimeSinceStartup;
+                        UnityEngine.Time.timeScale = 0.1f;
+                        break;
+                }
+
+                if (UnityEngine.Time.realtimeSinceStartup < startTime + 0.1f)
+                    return YieldDefault(2);
+
+                UnityEngine.Time.timeScale = 0.0f;
+                self.NewSaveGame(self.SaveGameFileNameStringOverWrite, false);
+                YieldDefault(1);
+                return false;
+            }
+        }
+    }
+}

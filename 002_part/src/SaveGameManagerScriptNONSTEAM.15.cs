@@ -1,0 +1,592 @@
+using UnityEngine;
+using System;
+using System.IO;
+using System.Collections;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using UnityScript.Lang;
+using Boo.Lang;
+using Boo.Lang.Runtime;
+
+public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
+{
+	//LoadAllSceneLoaded
+	internal sealed partial class zn : GenericGenerator<WaitForSeconds>
+	{
+		internal sealed partial class zo : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		{
+			/// <summary>
+			/// Runs in stages. Default: build the path and wait for the scene. State 2: poll again.
+			/// State 3: restore everything after the delay. State 1: finished.
+			/// </summary>
+			public override bool MoveNext()
+			{
+				switch ( _state )
+				{
+					case 1:
+					{
+						return false;
+					}
+					
+					case 2:
+					{
+						break;
+					}
+					
+					case 3:
+					{
+						Debug.Log("Loading all ships");
+						Debug.Log(RuntimeServices.op_Addition("Starting Load Ships ", Time.realtimeSinceStartup));
+						ebc.LoadAllShips();
+						Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllLoot ", Time.realtimeSinceStartup));
+						ebc.LoadAllLoot();
+						Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllMissions ", Time.realtimeSinceStartup));
+						ebc.LoadAllMissions();
+						Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllWrecks ", Time.realtimeSinceStartup));
+						ebc.LoadAllWrecks();
+						Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllMineralAsteroids ", Time.realtimeSinceStartup));
+						ebc.LoadAllMineralAsteroids();
+						Debug.Log(RuntimeServices.op_Addition("Starting Load LoadLandMarkData ", Time.realtimeSinceStartup));
+						ebc.LoadLandMarkData();
+						Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllPlacesOfInterest ", Time.realtimeSinceStartup));
+						ebc.LoadAllPlacesOfInterest();
+						// Replaces the scene segment with the shared player file, e.g.
+						// ".../CurrentGameSession/Mars" becomes
+						// ".../CurrentGameSession/PlayerData". Everything loaded after this point
+						// reads the player file, not the scene file.
+						ebc.filename = ebc.filename.Substring(0, ebc.filename.LastIndexOf("/"));
+						ebc.filename = RuntimeServices.op_Addition(ebc.filename, "/PlayerData");
+						Debug.Log(ebc.filename);
+						Debug.Log("Loading player ships");
+						Debug.Log(RuntimeServices.op_Addition("Starting Load Player Ships ", Time.realtimeSinceStartup));
+						// When the previous level was the Solar System, the player ships, modules
+						// and fleet are not reloaded here.
+						if (ebb != "Solar System")
+						{
+							ebc.LoadAllPlayerShips();
+							ebc.LoadPlayerModules();
+							ebc.LoadPlayerFleet();
+						}
+						
+						eat = ES2.Load<int>(RuntimeServices.op_Addition(ebc.filename, "?tag=MainPlayerID"));
+						eax = 0;
+						eay = GameObject.FindGameObjectsWithTag("Player");
+						eaz = eay.Length;
+						while (eax < eaz)
+						{
+							// The main ship is the Player-tagged object with no Collider whose
+							// SaveGID equals MainPlayerID. The loop does not stop at a match, so
+							// every matching object is processed.
+							if (!(bool)((UnityEngine.Collider)eay[eax].GetComponent(typeof(Collider)))
+							    && ((SaveGameID)eay[eax].GetComponent(typeof(SaveGameID))).SaveGID == eat)
+							{
+								// Takes the player ship off the do-not-load list that was set
+								// before the two-second wait.
+								UnitManager.GetInstance().RemoveFromDoNotLoadList(eay[eax]);
+								ebc.LoadScript(0, eaq, "playerHandler");
+								eaq.SetPlayerShip(eay[eax].transform);
+								ebc.gameObject.transform.BroadcastMessage("EnableAudio", SendMessageOptions.DontRequireReceiver);
+								if (ES2.Exists(RuntimeServices.op_Addition(ebc.filename, "?tag=CeresBoolData")))
+								{
+									eav = ES2.LoadArray<bool>(RuntimeServices.op_Addition(ebc.filename, "?tag=CeresBoolData"));
+									ebc.StartCoroutine(((CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(eav));
+									// Achievements are read only when Ceres data exists. A missing
+									// Ceres tag skips both.
+									if (ES2.Exists(RuntimeServices.op_Addition(ebc.filename, "?tag=AchievementsData")))
+									{
+										eaw = ES2.LoadArray<int>(RuntimeServices.op_Addition(ebc.filename, "?tag=AchievementsData"));
+										((Achievements)GameObject.Find("GameControl/SteamStuff").GetComponent(typeof(Achievements))).LoadValues(eaw);
+									}
+									
+								}
+								else
+								{
+									Debug.LogError("Ceres Bool Data does not EXISTS!");
+								}
+							}
+							
+							eax++;
+						}
+						
+						((MouseOrbit)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = true;
+						((CameraNumpadMove)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
+						((CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2))).inputEnabled = true;
+						// The camera centres on the ship set by SetPlayerShip above.
+						Camera.main.SendMessage("SetCameraLookatPosition", eaq.PlayerShip.gameObject, SendMessageOptions.DontRequireReceiver);
+						Camera.main.BroadcastMessage("SetDistance", 120);
+						((GUITest)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(GUITest))).AllGUIBool(true);
+						// Turns player checking back on; it stays off from before the wait until
+						// loading has finished.
+						eaq.CheckPlayer = true;
+						Debug.Log(RuntimeServices.op_Addition("Loading done ", Time.realtimeSinceStartup));
+						YieldDefault(1);
+						return false;
+					}
+					
+					default:
+					{
+						Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Starting to load ", eba), "  LoadAllSceneLoaded"), "Last Level "), ebb));
+						ebc.Scenesave = eba;
+						// Scene file path, e.g. persistentDataPath + "/CurrentGameSession/" +
+						// scene name.
+						ebc.filename = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath, "/"), "CurrentGameSession"), "/"), ebc.Scenesave);
+						break;
+					}
+				}
+				
+				// Polls until the requested scene is the active level; state 2 re-enters here each
+				// frame through YieldDefault, which yields null.
+				if (Application.loadedLevelName != ebc.Scenesave)
+				{
+					return YieldDefault(2);
+				}
+				
+				Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Current Scene ", Application.loadedLevelName), " "), ebc.Scenesave));
+				// Without a scene file nothing is restored, and the input disabled by other code
+				// stays as it is.
+				if (!ES2.Exists(ebc.filename))
+				{
+					Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("file ", ebc.filename), " does not exist"));
+					return false;
+				}
+				
+				// From here Scenesave holds the name stored inside the file, not the requested
+				// one. The DoNotLoadList tag below is built from this stored value.
+				ebc.Scenesave = ES2.Load<string>(RuntimeServices.op_Addition(ebc.filename, "?tag=CurrentSceneSaved"));
+				Debug.Log(RuntimeServices.op_Addition("Data Path ", ebc.filename));
+				// The Solar System has its own loader coroutine. Only two camera inputs are
+				// re-enabled here, and the rest of this method is skipped.
+				if (Application.loadedLevelName == "Solar System")
+				{
+					ebc.StartCoroutine(ebc.LoadSolarSystem());
+					((MouseOrbit)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = true;
+					((CameraNumpadMove)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
+					return false;
+				}
+				
+				eaq = (PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
+				eaq.CheckPlayer = false;
+				ebc.AllPrefs = (AllPrefabs)GameObject.Find("HeadshotList").GetComponent(typeof(AllPrefabs));
+				if (ES2.Exists(ebc.filename))
+				{
+					// The tag is the stored scene name plus "DoNotLoadList", e.g. "Mars" gives
+					// "?tag=MarsDoNotLoadList".
+					ear = ES2.LoadArray<int>(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(ebc.filename, "?tag="), ebc.Scenesave), "DoNotLoadList"));
+					eas = new UnityScript.Lang.Array((IEnumerable)ear);
+					Debug.Log(RuntimeServices.op_Addition("DoNotLoad Length ", eas.length));
+					UnitManager.GetInstance().SetDoNotLoadList(eas);
+				}
+				else
+				{
+					UnitManager.GetInstance().SetDoNotLoadList(new UnityScript.Lang.Array());
+				}
+				
+				// WaitForSeconds counts scaled time, so a paused timeScale of 0 would stall the
+				// two-second wait below forever; this resets it first.
+				Time.timeScale = 1f;
+				Debug.Log(RuntimeServices.op_Addition(ebc.Scenesave, " Loaded"));
+				((MouseOrbit)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = false;
+				((CameraNumpadMove)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = false;
+				((CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2))).inputEnabled = false;
+				ebc.ShowSaveGameWindow = false;
+				ebc.ShowSaveGameDoneWindow = false;
+				((InGameGUI)GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI))).showGUI = false;
+				// Waits two seconds, with camera input and menus hidden, before the bulk load in
+				// state 3.
+				return Yield(3, new WaitForSeconds(2f));
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Restores the player data in the Solar System: ships, dialogs, messages, standings,
+	/// formations, groups and unit manager state.
+	/// </summary>
+	[Serializable]
+	internal sealed class zp : GenericGenerator<WaitForSeconds>
+	{
+		internal SaveGameManagerScriptNONSTEAM owner;
+		
+		public zp(SaveGameManagerScriptNONSTEAM self_)			{ owner = self_; }
+		public override IEnumerator<WaitForSeconds> GetEnumerator() { return new zq(owner);  }
+
+		[Serializable]
+		internal sealed class zq : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		{
+			internal int playerID;
+
+			internal PlayerHandler playerHandler;
+
+			internal GameObject playerObject;
+
+			internal bool[] ceresBoolData;
+
+			internal int[] achievementsData;
+
+			internal StoredDialogs storedDialogs;
+
+			internal UnityScript.Lang.Array loadedArray;
+
+			internal int playerIndex;
+
+			internal GameObject[] players;
+
+			internal int playerCount;
+
+			internal SaveGameManagerScriptNONSTEAM owner;
+
+			public zq(SaveGameManagerScriptNONSTEAM self_)			{ owner = self_; }
+			public override bool MoveNext()
+			{
+				switch ( _state )
+				{
+					case 1:
+					{
+						return false;
+					}
+
+					case 2:
+					{
+						GameObject.Find("GameControl").BroadcastMessage("Start");
+						YieldDefault(1);
+						return false;
+					}
+				}
+				
+				// Same path rewrite as the scene loader: the last segment is swapped for
+				// "/PlayerData".
+				owner.filename = owner.filename.Substring(0, owner.filename.LastIndexOf("/"));
+				owner.filename = RuntimeServices.op_Addition(owner.filename, "/PlayerData");
+				Debug.Log(owner.filename);
+				Debug.Log("Loading player ships");
+				owner.LoadAllPlayerShips();
+				owner.LoadPlayerModules();
+				owner.LoadPlayerFleet();
+				playerID = ES2.Load<int>(RuntimeServices.op_Addition(owner.filename, "?tag=MainPlayerID"));
+				Debug.Log(RuntimeServices.op_Addition("Loaded player ID ", playerID));
+				playerHandler = (PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
+				// Player checking stays off for the rest of this load, as nothing below sets it
+				// back.
+				playerHandler.CheckPlayer = false;
+				playerIndex = 0;
+				players = GameObject.FindGameObjectsWithTag("Player");
+				playerCount = players.Length;
+				while (playerIndex < playerCount)
+				{
+					if (!(bool)((UnityEngine.Collider)players[playerIndex].GetComponent(typeof(Collider)))
+					    && ((SaveGameID)players[playerIndex].GetComponent(typeof(SaveGameID))).SaveGID == playerID)
+					{
+						owner.LoadScript(0, playerHandler, "playerHandler");
+						playerHandler.SetPlayerShip(players[playerIndex].transform);
+						// Unlike the scene loader, CeresBoolData is read here without an existence
+						// check.
+						ceresBoolData = ES2.LoadArray<bool>(RuntimeServices.op_Addition(owner.filename, "?tag=CeresBoolData"));
+						owner.StartCoroutine(((CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(ceresBoolData));
+						if (ES2.Exists(RuntimeServices.op_Addition(owner.filename, "?tag=AchievementsData")))
+						{
+							achievementsData = ES2.LoadArray<int>(RuntimeServices.op_Addition(owner.filename, "?tag=AchievementsData"));
+							((Achievements)GameObject.Find("GameControl/SteamStuff").GetComponent(typeof(Achievements))).LoadValues(achievementsData);
+						}
+						
+					}
+					
+					playerIndex++;
+				}
+				
+				GameObject.Find("SolarPlayerFleet").SendMessage("DisableAllButPlayerShip");
+				GameObject.Find("SolarPlayerFleet").SendMessage("SetEndDestination", ((LineRendererLength)GameObject.FindGameObjectWithTag("Bexier").GetComponent(typeof(LineRendererLength))).ii);
+				GameObject.Find("0_SUN").SendMessage("SetTimeToStop", SendMessageOptions.DontRequireReceiver);
+				Debug.Log("Loading Stored Dialogs");
+				storedDialogs = (StoredDialogs)GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs));
+				loadedArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(owner.filename, "?tag=StoredDialogName")));
+				storedDialogs.StoredDialogName = loadedArray;
+				loadedArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(owner.filename, "?tag=StoredDialogPlace")));
+				storedDialogs.StoredDialogPlace = loadedArray;
+				loadedArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(owner.filename, "?tag=StoredDialogDate")));
+				storedDialogs.StoredDialogDate = loadedArray;
+				loadedArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(owner.filename, "?tag=StoredDialogDate")));
+				storedDialogs.StoredDialogDate = loadedArray;
+				loadedArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(owner.filename, "?tag=StoredDialogString")));
+				storedDialogs.StoredDialogString = loadedArray;
+				loadedArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<int>(RuntimeServices.op_Addition(owner.filename, "?tag=StoreDialogId")));
+				storedDialogs.StoreDialogId = loadedArray;
+				loadedArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(owner.filename, "?tag=StoredMessages")));
+				((DataBaseScript)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).StoredMessages = loadedArray;
+				((DataBaseScript)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).InfoAvailable = ES2.LoadArray<bool>(RuntimeServices.op_Addition(owner.filename, "?tag=InfoAvailable"));
+				loadedArray = ((UnityScript.Lang.Array)(System.Array)ES2.LoadArray<float>(RuntimeServices.op_Addition(owner.filename, "?tag=FactionStandingsFloats")));
+				((DataBaseScript)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).UploadStandingsFloat(loadedArray.ToBuiltin(typeof(float)) as float[]);
+				// Formations and groups run as separate coroutines that each wait one second
+				// before reading, so they finish after this method returns.
+				owner.LoadAllMissionHandlers();
+				owner.StartCoroutine(owner.LoadFormationsFleet(owner.filename));
+				owner.StartCoroutine(owner.LoadGroups(owner.filename));
+				owner.LoadUnitManager();
+				((MouseOrbit)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = true;
+				((CameraNumpadMove)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
+				owner.ShowSaveGameWindow = false;
+				((SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui))).ShowMenu = false;
+				// After a 0.2 s wait, state 2 broadcasts Start. This calls every Start method
+				// under GameControl again, now that the loaded data is in place.
+				return Yield(2, new WaitForSeconds(0.2f));
+			}
+		}
+	}
+	
+	//LoadGroups
+	[Serializable]
+	internal sealed class zr : GenericGenerator<WaitForSeconds>
+	{
+		internal string file;
+		
+		public zr(string _file)			{ file = _file; }
+		public override IEnumerator<WaitForSeconds> GetEnumerator() { return new zs(file);  }
+
+		[Serializable]
+		internal sealed class zs : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		{
+			internal string file;
+
+			internal Transform groups;
+
+			internal int[] groupShips;
+
+			public zs(string _file)			{ file = _file; }
+			public override bool MoveNext()
+			{
+				switch ( _state )
+				{
+					case 1:
+					{
+						return false;
+					}
+
+					case 2:
+					{
+						Debug.Log("Loading Groups ");
+						// Groups load only when an object named "Gui" exists; otherwise nothing is
+						// restored and the coroutine just ends.
+						if ((bool)GameObject.Find("Gui"))
+						{
+							groups = GameObject.Find("Gui").transform;
+							// Tags Group1 to Group4 map to the children of the same name under
+							// Gui.
+							groupShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Group1"));
+							((Group)((UnityEngine.Component)groups.Find("Group1")).GetComponent(typeof(Group))).SetGroupShips(groupShips);
+							groupShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Group2"));
+							((Group)((UnityEngine.Component)groups.Find("Group2")).GetComponent(typeof(Group))).SetGroupShips(groupShips);
+							groupShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Group3"));
+							((Group)((UnityEngine.Component)groups.Find("Group3")).GetComponent(typeof(Group))).SetGroupShips(groupShips);
+							groupShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Group4"));
+							((Group)((UnityEngine.Component)groups.Find("Group4")).GetComponent(typeof(Group))).SetGroupShips(groupShips);
+							YieldDefault(1);
+						}
+						
+						return false;
+					}
+					
+					default:
+					{
+						// The first step waits one second before any data is read.
+						return Yield(2, new WaitForSeconds(1f));
+					}
+				}
+			}
+		}
+	}
+	
+	//LoadFormationsFleet
+	[Serializable]
+	internal sealed class zt : GenericGenerator<WaitForSeconds>
+	{
+		internal string file;
+
+		public zt(string _file)			{ file = _file; }
+		public override IEnumerator<WaitForSeconds> GetEnumerator() { return new zu(file);  }
+
+		[Serializable]
+		internal sealed class zu : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		{
+			internal string file;
+
+			internal Transform fleet;
+
+			internal Vector3[] formationPoints;
+
+			internal int[] formationShips;
+
+			public zu(string _file)			{ file = _file; }
+			public override bool MoveNext()
+			{
+				switch ( _state )
+				{
+					case 1:
+					{
+						return false;
+					}
+
+					case 2:
+					{
+						Debug.Log("Loading Fleet formations");
+						fleet = GameObject.Find("PlayerFleet").transform.Find("FleetFormations").transform;
+						// Only formations 5 to 8 are restored. The points are set before the ship
+						// IDs for each formation.
+						formationPoints = ES2.LoadArray<Vector3>(RuntimeServices.op_Addition(file, "?tag=Formation5Points"));
+						((DragFormation)((UnityEngine.Component)fleet.Find("Formation5")).GetComponent(typeof(DragFormation))).SetFormationPoints(formationPoints);
+						formationPoints = ES2.LoadArray<Vector3>(RuntimeServices.op_Addition(file, "?tag=Formation6Points"));
+						((DragFormation)((UnityEngine.Component)fleet.Find("Formation6")).GetComponent(typeof(DragFormation))).SetFormationPoints(formationPoints);
+						formationPoints = ES2.LoadArray<Vector3>(RuntimeServices.op_Addition(file, "?tag=Formation7Points"));
+						((DragFormation)((UnityEngine.Component)fleet.Find("Formation7")).GetComponent(typeof(DragFormation))).SetFormationPoints(formationPoints);
+						formationPoints = ES2.LoadArray<Vector3>(RuntimeServices.op_Addition(file, "?tag=Formation8Points"));
+						((DragFormation)((UnityEngine.Component)fleet.Find("Formation8")).GetComponent(typeof(DragFormation))).SetFormationPoints(formationPoints);
+						formationShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Formation5SGIDs"));
+						((DragFormation)((UnityEngine.Component)fleet.Find("Formation5")).GetComponent(typeof(DragFormation))).SetFormationShips(formationShips);
+						formationShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Formation6SGIDs"));
+						((DragFormation)((UnityEngine.Component)fleet.Find("Formation6")).GetComponent(typeof(DragFormation))).SetFormationShips(formationShips);
+						formationShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Formation7SGIDs"));
+						((DragFormation)((UnityEngine.Component)fleet.Find("Formation7")).GetComponent(typeof(DragFormation))).SetFormationShips(formationShips);
+						formationShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Formation8SGIDs"));
+						((DragFormation)((UnityEngine.Component)fleet.Find("Formation8")).GetComponent(typeof(DragFormation))).SetFormationShips(formationShips);
+						YieldDefault(1);
+						return false;
+					}
+					
+					default:
+					{
+						// The first step waits one second before any data is read.
+						return Yield(2, new WaitForSeconds(1f));
+					}
+				}
+			}
+		}
+	}
+	
+	/// <summary>
+	/// Fills SaveGameNameList from owner.fileInfo, one entry per file.
+	/// </summary>
+	[Serializable]
+	internal sealed class zv : GenericGenerator<object>
+	{
+		internal SaveGameManagerScriptNONSTEAM owner;
+		
+		public zv(SaveGameManagerScriptNONSTEAM self_)			{ owner = self_; }
+		public override IEnumerator<object> GetEnumerator() { return new zw(owner);  }
+
+		[Serializable]
+		internal sealed class zw : GenericGeneratorEnumerator<object>, IEnumerator
+		{
+			internal int nameIndex;
+			
+			internal FileInfo currentFile;
+			
+			internal int fileIndex;
+			
+			internal FileInfo[] files;
+			
+			internal int fileCount;
+			
+			internal SaveGameManagerScriptNONSTEAM owner;
+			
+			public zw(SaveGameManagerScriptNONSTEAM self_)			{ owner = self_; }
+			public override bool MoveNext()
+			{
+				switch ( _state )
+				{
+					case 1:
+					{
+						return false;
+					}
+					
+					case 2:
+					{
+						fileIndex++;
+						break;
+					}
+					
+					default:
+					{
+						// The list is sized from fileInfo before the loop, so an empty fileInfo
+						// gives an empty list and the coroutine ends on its first step.
+						owner.SaveGameNameList = new string[owner.fileInfo.Length];
+						nameIndex = 0;
+						fileIndex = 0;
+						files = owner.fileInfo;
+						fileCount = files.Length;
+						break;
+					}
+				}
+				
+				if (fileIndex < fileCount)
+				{
+					// Keeps the text after the last backslash, e.g. "C:\Saves\slot1.txt" gives
+					// "slot1.txt". With no backslash, LastIndexOf returns -1, so the whole string
+					// is kept.
+					owner.FileSaveName = files[fileIndex].ToString().Substring(files[fileIndex].ToString().LastIndexOf("\\") + 1);
+					// nameIndex advances together with fileIndex, so each name lands at its file's
+					// index.
+					owner.SaveGameNameList[nameIndex] = owner.ExtractSaveGameSaveName(owner.FileSaveName);
+					nameIndex++;
+					// Yields null after each file, so one name is processed per frame.
+					return YieldDefault(2);
+				}
+				
+				YieldDefault(1);
+				return false;
+			}
+		}
+	}
+	
+	[Serializable]
+	internal sealed partial class zx : GenericGenerator<WaitForSeconds>
+	{
+		internal SaveGameManagerScriptNONSTEAM ecf;
+		
+		public zx(SaveGameManagerScriptNONSTEAM self_)			{ ecf = self_; }
+		public override IEnumerator<WaitForSeconds> GetEnumerator() { return new zy(ecf);  }
+		
+		[Serializable]
+		internal sealed partial class zy : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		{
+			internal Transform ecg;
+			
+			internal IEnumerator ech;
+
+			internal Transform eci;
+
+			internal IEnumerator ecj;
+
+			internal string eck;
+
+			internal string ecl;
+
+			internal string ecm;
+
+			internal PlayerHandler ecn;
+
+			internal int[] eco;
+
+			internal UnityScript.Lang.Array ecp;
+
+			internal int ecq;
+
+			internal GameObject ecr;
+
+			internal bool[] ecs;
+
+			internal int[] ect;
+
+			internal StoredDialogs ecu;
+
+			internal UnityScript.Lang.Array ecv;
+
+			internal int ecw;
+
+			internal GameObject[] ecx;
+
+			internal int ecy;
+
+			internal SaveGameManagerScriptNONSTEAM ecz;
+
+			public zy(SaveGameManagerScriptNONSTEAM self_)			{ ecz = self_; }
+		}
+	}
+}

@@ -1,0 +1,557 @@
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+using System.Collections;
+
+public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
+{
+	internal sealed partial class zx
+	{
+		internal sealed partial class zy
+		{
+			/// <summary>
+			/// Load steps run across frames. State 0 clears the old player objects. State 2 reads
+			/// the paths and opens the load scene. States 3 and 4 wait for each scene, then restore
+			/// data. State 6 restarts GameControl. Each Yield stores the next state.
+			/// </summary>
+			public override bool MoveNext()
+			{
+				if (_state == 0)
+				{
+					if (GameObject.Find("SolarPlayerFleet"))
+					{
+						UnityEngine.Object.Destroy(GameObject.Find("SolarPlayerFleet"));
+					}
+					GameObject.Find("LoadScreen").SendMessage("BringUpScreen", SendMessageOptions.DontRequireReceiver);
+					// Destroy is deferred to the end of the frame, so removing children while
+					// walking this transform does not disturb the enumeration.
+					ech = UnityRuntimeServices.GetEnumerator(GameObject.Find("ShipReserves").transform);
+					while (ech.MoveNext())
+					{
+						object obj = ech.Current;
+						if (!(obj is Transform))
+						{
+							obj = RuntimeServices.Coerce(obj, typeof(Transform));
+						}
+						ecg = (Transform)obj;
+						if (ecg)
+						{
+							UnityEngine.Object.Destroy(ecg.gameObject);
+							UnityRuntimeServices.Update(ech, ecg);
+						}
+					}
+					ecj = UnityRuntimeServices.GetEnumerator(GameObject.Find("PlayerModules").transform);
+					while (ecj.MoveNext())
+					{
+						object obj2 = ecj.Current;
+						if (!(obj2 is Transform))
+						{
+							obj2 = RuntimeServices.Coerce(obj2, typeof(Transform));
+						}
+						eci = (Transform)obj2;
+						if (eci)
+						{
+							UnityEngine.Object.Destroy(eci.gameObject);
+							UnityRuntimeServices.Update(ecj, eci);
+						}
+					}
+					// The 0.6 s wait lets those destroys complete before ClearAllData runs.
+					return Yield(2, new WaitForSeconds(0.6f));
+				}
+				if (_state == 2)
+				{
+					ecz.ClearAllData();
+					eck = null;
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load All ", Time.realtimeSinceStartup));
+					// The first file only points elsewhere: it gives the scene tag and the save
+					// folder.
+					ecz.Scenesave = ES2.Load<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=ScenePlayerIn"));
+					ecz.filename = ES2.Load<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=FolderPath"));
+					ecl = RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath, "/"), ecz.filename);
+					ecz.filename = ecz.filename.Substring(0, ecz.filename.IndexOf("-Data"));
+					// For folder F and scene S, filename becomes <persistentDataPath>/F/S, the
+					// per-scene file.
+					ecz.filename = RuntimeServices.op_Addition(RuntimeServices.op_Addition(ecl, "/"), ecz.Scenesave);
+					// ecm keeps the per-scene path so it can be restored after each switch to
+					// PlayerData.
+					ecm = ecz.filename;
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Data Path ", ecz.filename));
+					// This read replaces Scenesave, so the value from the per-scene file is the
+					// level loaded in state 3.
+					ecz.Scenesave = ES2.Load<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=CurrentSceneSaved"));
+					eck = ES2.Load<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=CurrentGameTime"));
+					// LoadLevel finishes on a later frame, so state 3 polls loadedLevelName once
+					// per frame.
+					Application.LoadLevel("LoadLevelScreen");
+					_state = 3;
+				}
+				if (_state == 3)
+				{
+					if (global::UnityEngine.Application.loadedLevelName != "LoadLevelScreen")
+					{
+						return YieldDefault(3);
+					}
+					// Drops the last path segment, so <persistentDataPath>/F/S becomes
+					// <persistentDataPath>/F/PlayerData. Mission handlers come from that shared
+					// file.
+					ecz.filename = ecz.filename.Substring(0, ecz.filename.LastIndexOf("/"));
+					ecz.filename = RuntimeServices.op_Addition(ecz.filename, "/PlayerData");
+					ecz.LoadAllMissionHandlers();
+					ecz.filename = ecm;
+					Application.LoadLevel(ecz.Scenesave);
+					_state = 4;
+				}
+				if (_state == 4)
+				{
+					if (global::UnityEngine.Application.loadedLevelName != ecz.Scenesave)
+					{
+						return YieldDefault(4);
+					}
+					ecn = (PlayerHandler)(object)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
+					// Player checks stay off until SetPlayerShip below has a ship, and are turned
+					// back on near the end of state 5.
+					ecn.CheckPlayer = false;
+					ecz.AllPrefs = (AllPrefabs)(object)GameObject.Find("HeadshotList").GetComponent(typeof(AllPrefabs));
+					// The solar system is handed to its own coroutines and this one ends here, so
+					// nothing after this branch runs for that scene.
+					if (global::UnityEngine.Application.loadedLevelName == "Solar System")
+					{
+						global::UnityEngine.Debug.Log("Loading Solar System");
+						if (ES2.Exists(RuntimeServices.op_Addition(ecz.filename, "?tag=CurrentGameTime")))
+						{
+							((SolarTimeControl)(object)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl))).SetTimeFromString(eck);
+						}
+						ecz.StartCoroutine_Auto(ecz.LoadSolarSystem());
+						ecz.StartCoroutine_Auto(ecz.LoadSolarSystem2());
+						return false;
+					}
+					if (ES2.Exists(RuntimeServices.op_Addition(ecz.filename, "?tag=CurrentGameTime")))
+					{
+						((TimeControl)(object)GameObject.Find("Gui").GetComponent(typeof(TimeControl))).SetTimeFromString(eck);
+					}
+					// The tag joins the scene name and a suffix, so scene S reads tag
+					// "SDoNotLoadList".
+					eco = ES2.LoadArray<int>(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(ecz.filename, "?tag="), ecz.Scenesave), "DoNotLoadList"));
+					ecp = new Array((IEnumerable)eco);
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("DoNotLoad Length ", ecp.length));
+					UnitManager.GetInstance().SetDoNotLoadList(ecp);
+					// A save leaves timeScale at 0, so loading resumes at normal speed here. The
+					// WaitForSeconds calls below use scaled time and would never finish at 0.
+					Time.timeScale = 1f;
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(ecz.Scenesave, " Loaded "), Time.realtimeSinceStartup));
+					((MouseOrbit)(object)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = false;
+					((CameraNumpadMove)(object)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = false;
+					((CameraClickLookAt2)(object)Camera.main.GetComponent(typeof(CameraClickLookAt2))).inputEnabled = false;
+					ecz.ShowSaveGameWindow = false;
+					ecz.ShowSaveGameDoneWindow = false;
+					((InGameGUI)(object)GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI))).showGUI = false;
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load Missions ", Time.realtimeSinceStartup));
+					ecz.LoadAllMissions();
+					// Ships and everything after them load only after this 2 s wait following the
+					// missions.
+					return Yield(5, new WaitForSeconds(2f));
+				}
+				if (_state == 5)
+				{
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Loading all ships ", Time.realtimeSinceStartup));
+					ecz.LoadAllShips();
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load Mineral Asteroids ", Time.realtimeSinceStartup));
+					ecz.LoadAllMineralAsteroids();
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load Places of interest ", Time.realtimeSinceStartup));
+					ecz.LoadAllPlacesOfInterest();
+					ecz.LoadLandMarkData();
+					// Player ships, modules, fleet, formations and groups come from the shared
+					// PlayerData file, using the same truncation as in state 3.
+					ecz.filename = ecz.filename.Substring(0, ecz.filename.LastIndexOf("/"));
+					ecz.filename = RuntimeServices.op_Addition(ecz.filename, "/PlayerData");
+					global::UnityEngine.Debug.Log(ecz.filename);
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Loading player data ", Time.realtimeSinceStartup));
+					ecz.LoadAllPlayerShips();
+					ecz.LoadPlayerModules();
+					ecz.LoadPlayerFleet();
+					// The path string is passed as an argument, so these coroutines keep the
+					// PlayerData path after filename is reset below.
+					ecz.StartCoroutine_Auto(ecz.LoadFormationsFleet(ecz.filename));
+					ecz.StartCoroutine_Auto(ecz.LoadGroups(ecz.filename));
+					ecz.LoadUnitManager();
+					ecq = ES2.Load<int>(RuntimeServices.op_Addition(ecz.filename, "?tag=MainPlayerID"));
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Loaded player ID ", ecq));
+					ecw = 0;
+					// The main ship is a Player-tagged object without a Collider whose SaveGameID
+					// matches MainPlayerID. If several match, the last one in this array becomes
+					// the player ship.
+					ecx = GameObject.FindGameObjectsWithTag("Player");
+					ecy = ecx.Length;
+					while (ecw < ecy)
+					{
+						if (!ecx[ecw].GetComponent(typeof(Collider)) && ecx[ecw].GetComponent(typeof(SaveGameID)) && ((SaveGameID)(object)ecx[ecw].GetComponent(typeof(SaveGameID))).SaveGID == ecq)
+						{
+							ecz.LoadScript(0, ecn, "playerHandler");
+							ecn.SetPlayerShip(ecx[ecw].transform);
+							// Achievements are read only when CeresBoolData is also present.
+							if (ES2.Exists(RuntimeServices.op_Addition(ecz.filename, "?tag=CeresBoolData")))
+							{
+								ecs = ES2.LoadArray<bool>(RuntimeServices.op_Addition(ecz.filename, "?tag=CeresBoolData"));
+								ecz.StartCoroutine_Auto(((CeresAIManager)(object)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(ecs));
+								if (ES2.Exists(RuntimeServices.op_Addition(ecz.filename, "?tag=AchievementsData")))
+								{
+									ect = ES2.LoadArray<int>(RuntimeServices.op_Addition(ecz.filename, "?tag=AchievementsData"));
+									((Achievements)(object)GameObject.Find("GameControl/SteamStuff").GetComponent(typeof(Achievements))).LoadValues(ect);
+								}
+							}
+						}
+						ecw++;
+					}
+					global::UnityEngine.Debug.Log("Loading Stored Dialogs");
+					ecu = (StoredDialogs)(object)GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs));
+					ecv = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoredDialogName")));
+					ecu.StoredDialogName = ecv;
+					ecv = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoredDialogPlace")));
+					ecu.StoredDialogPlace = ecv;
+					ecv = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoredDialogDate")));
+					ecu.StoredDialogDate = ecv;
+					ecv = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoredDialogDate")));
+					ecu.StoredDialogDate = ecv;
+					ecv = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoredDialogString")));
+					ecu.StoredDialogString = ecv;
+					ecv = new Array((IEnumerable)ES2.LoadArray<int>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoreDialogId")));
+					ecu.StoreDialogId = ecv;
+					global::UnityEngine.Debug.Log("Loading StoredMessages");
+					ecv = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoredMessages")));
+					((DataBaseScript)(object)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).StoredMessages = ecv;
+					global::UnityEngine.Debug.Log("Loading InfoAvailable");
+					((DataBaseScript)(object)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).InfoAvailable = ES2.LoadArray<bool>(RuntimeServices.op_Addition(ecz.filename, "?tag=InfoAvailable"));
+					ecv = (Array)(System.Array)ES2.LoadArray<float>(RuntimeServices.op_Addition(ecz.filename, "?tag=FactionStandingsFloats"));
+					((DataBaseScript)(object)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).UploadStandingsFloat(ecv.ToBuiltin(typeof(float)) as float[]);
+					// The load screen and camera input return only after all player data is in
+					// place.
+					GameObject.Find("LoadScreen").SendMessage("BringDownScreen", SendMessageOptions.DontRequireReceiver);
+					((MouseOrbit)(object)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = true;
+					((CameraNumpadMove)(object)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
+					((CameraClickLookAt2)(object)Camera.main.GetComponent(typeof(CameraClickLookAt2))).inputEnabled = true;
+					Camera.main.SendMessage("SetCameraLookatPosition", ecn.PlayerShip.gameObject, SendMessageOptions.DontRequireReceiver);
+					Camera.main.BroadcastMessage("SetDistance", 120);
+					((GUITest)(object)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(GUITest))).AllGUIBool(true);
+					ecn.CheckPlayer = true;
+					GameObject.Find("GameControl").transform.position = Vector3.one * 30000f;
+					// Loot and wrecks are per-scene, so the per-scene path held in ecm is restored
+					// first.
+					ecz.filename = ecm;
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Data Path for wrecks ", ecz.filename));
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load Loot ", Time.realtimeSinceStartup));
+					ecz.LoadAllLoot();
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load Wrecks ", Time.realtimeSinceStartup));
+					ecz.LoadAllWrecks();
+					return Yield(6, new WaitForSeconds(0.2f));
+				}
+				if (_state == 6)
+				{
+					// Calls Start on GameControl and all its children a second time, after loot
+					// and wrecks had 0.2 s to spawn.
+					GameObject.Find("GameControl").BroadcastMessage("Start", SendMessageOptions.DontRequireReceiver);
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Load savegame done ", Time.realtimeSinceStartup));
+					// The yield result is discarded and false is returned, so the load ends here.
+					YieldDefault(1);
+				}
+				return false;
+			}
+		}
+	}
+
+	/// <summary>
+	/// Saves one loot object per frame and writes LootIds last, so a save cut short has LootCount
+	/// but no LootIds.
+	/// </summary>
+	[System.Serializable]
+	internal sealed class LootSaveGenerator : Boo.Lang.GenericGenerator<object>
+	{
+		[System.Serializable]
+		internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+		{
+			internal int i;
+
+			internal SaveGameManagerScriptNONSTEAM self;
+
+			public Enumerator(SaveGameManagerScriptNONSTEAM self_)
+			{
+				self = self_;
+			}
+
+			public override bool MoveNext()
+			{
+				if (_state == 0)
+				{
+					// Takes a snapshot of LootListArray, so loot added during the save is not
+					// written.
+					self.AllLoot = self.LootListArray.ToBuiltin(typeof(GameObject)) as GameObject[];
+					self.LootIds = new int[self.AllLoot.Length];
+					// LootCount counts every entry, including ones skipped below for being
+					// destroyed or lacking SaveGameID or Loot.
+					ES2.Save((object)self.AllLoot.Length, RuntimeServices.op_Addition(self.filename, "?tag=LootCount"));
+					i = 0;
+				}
+				else if (_state == 2)
+				{
+					i++;
+				}
+				else
+				{
+					return false;
+				}
+				if (i < self.AllLoot.Length)
+				{
+					// The Unity null test also catches loot destroyed in the frames since the
+					// snapshot.
+					if (self.AllLoot[i] && self.AllLoot[i].GetComponent(typeof(SaveGameID)) && self.AllLoot[i].GetComponent(typeof(Loot)))
+					{
+						if (self.AllLoot[i].transform.parent)
+						{
+							// Objects without a parent are stored under the name "Root".
+							self.SaveLoot(self.AllLoot[i].transform, self.AllLoot[i].transform.parent.name);
+						}
+						else
+						{
+							self.SaveLoot(self.AllLoot[i].transform, "Root");
+						}
+					}
+					return YieldDefault(2);
+				}
+				Debug.Log(RuntimeServices.op_Addition("All Loot Saved ", Time.realtimeSinceStartup));
+				ES2.Save((System.Array)self.LootIds, RuntimeServices.op_Addition(self.filename, "?tag=LootIds"));
+				YieldDefault(1);
+				return false;
+			}
+		}
+
+		internal SaveGameManagerScriptNONSTEAM self;
+
+		public LootSaveGenerator(SaveGameManagerScriptNONSTEAM self_)
+		{
+			self = self_;
+		}
+
+		public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
+		{
+			return new Enumerator(self);
+		}
+	}
+
+	/// <summary>
+	/// Uses the same one-item-per-frame scheme as loot, over the objects tagged Wreck at the start.
+	/// WreckCount includes entries skipped as destroyed.
+	/// </summary>
+	[System.Serializable]
+	internal sealed class WreckSaveGenerator : Boo.Lang.GenericGenerator<object>
+	{
+		[System.Serializable]
+		internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+		{
+			internal int i;
+
+			internal SaveGameManagerScriptNONSTEAM self;
+
+			public Enumerator(SaveGameManagerScriptNONSTEAM self_)
+			{
+				self = self_;
+			}
+
+			public override bool MoveNext()
+			{
+				if (_state == 0)
+				{
+					self.AllWrecks = GameObject.FindGameObjectsWithTag("Wreck");
+					self.WrecksIds = new int[self.AllWrecks.Length];
+					ES2.Save((object)self.AllWrecks.Length, RuntimeServices.op_Addition(self.filename, "?tag=WreckCount"));
+					// SavedWrecks restarts at 0 for each save.
+					self.SavedWrecks = 0;
+					i = 0;
+				}
+				else if (_state == 2)
+				{
+					i++;
+				}
+				else
+				{
+					return false;
+				}
+				if (i < self.AllWrecks.Length)
+				{
+					if (self.AllWrecks[i])
+					{
+						if (self.AllWrecks[i].transform.parent)
+						{
+							self.SaveWreck(self.AllWrecks[i].transform, self.AllWrecks[i].transform.parent.name);
+						}
+						else
+						{
+							self.SaveWreck(self.AllWrecks[i].transform, "Root");
+						}
+					}
+					return YieldDefault(2);
+				}
+				ES2.Save((System.Array)self.WrecksIds, RuntimeServices.op_Addition(self.filename, "?tag=WrecksIds"));
+				YieldDefault(1);
+				return false;
+			}
+		}
+
+		internal SaveGameManagerScriptNONSTEAM self;
+
+		public WreckSaveGenerator(SaveGameManagerScriptNONSTEAM self_)
+		{
+			self = self_;
+		}
+
+		public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
+		{
+			return new Enumerator(self);
+		}
+	}
+
+	/// <summary>
+	/// Unlike loot and wrecks, AllAsteroids is not copied. Its length is read every frame, so
+	/// changes during the save change how many are written.
+	/// </summary>
+	[System.Serializable]
+	internal sealed class MineralAsteroidSaveGenerator : Boo.Lang.GenericGenerator<object>
+	{
+		[System.Serializable]
+		internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+		{
+			internal int i;
+
+			internal SaveGameManagerScriptNONSTEAM self;
+
+			public Enumerator(SaveGameManagerScriptNONSTEAM self_)
+			{
+				self = self_;
+			}
+
+			public override bool MoveNext()
+			{
+				if (_state == 0)
+				{
+					// AllAsteroidsCount is the length at the start and can differ from the number
+					// iterated.
+					ES2.Save((object)self.AllAsteroids.length, RuntimeServices.op_Addition(self.filename, "?tag=AllAsteroidsCount"));
+					i = 0;
+				}
+				else if (_state == 2)
+				{
+					i++;
+				}
+				else
+				{
+					return false;
+				}
+				if (i < self.AllAsteroids.length)
+				{
+					object obj = self.AllAsteroids[i];
+					if (RuntimeServices.ToBool(obj))
+					{
+						// Members are reached through runtime property lookup because AllAsteroids
+						// is an untyped Array.
+						object obj2 = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(self.AllAsteroids[i], "transform"), "parent");
+						if (RuntimeServices.ToBool(obj2))
+						{
+							object obj3 = UnityRuntimeServices.GetProperty(self.AllAsteroids[i], "transform");
+							if (!(obj3 is Transform))
+							{
+								obj3 = RuntimeServices.Coerce(obj3, typeof(Transform));
+							}
+							object obj4 = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(self.AllAsteroids[i], "transform"), "parent"), "name");
+							if (!(obj4 is string))
+							{
+								obj4 = RuntimeServices.Coerce(obj4, typeof(string));
+							}
+							self.SaveMineralAsteroid((Transform)obj3, (string)obj4);
+						}
+						else
+						{
+							object obj5 = UnityRuntimeServices.GetProperty(self.AllAsteroids[i], "transform");
+							if (!(obj5 is Transform))
+							{
+								obj5 = RuntimeServices.Coerce(obj5, typeof(Transform));
+							}
+							self.SaveMineralAsteroid((Transform)obj5, "Root");
+						}
+					}
+					return YieldDefault(2);
+				}
+				// AsteroidIds is not allocated or cleared here, so its contents at the end are
+				// saved as they stand.
+				ES2.Save((System.Array)self.AsteroidIds, RuntimeServices.op_Addition(self.filename, "?tag=AsteroidIds"));
+				YieldDefault(1);
+				return false;
+			}
+		}
+
+		internal SaveGameManagerScriptNONSTEAM self;
+
+		public MineralAsteroidSaveGenerator(SaveGameManagerScriptNONSTEAM self_)
+		{
+			self = self_;
+		}
+
+		public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
+		{
+			return new Enumerator(self);
+		}
+	}
+
+	/// <summary>
+	/// Slows the game to 0.1 for 0.1 s of real time, then pauses it completely and saves.
+	/// </summary>
+	[System.Serializable]
+	internal sealed class DelayedSaveGenerator : Boo.Lang.GenericGenerator<object>
+	{
+		[System.Serializable]
+		internal sealed class Enumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+		{
+			internal float startTime;
+
+			internal SaveGameManagerScriptNONSTEAM self;
+
+			public Enumerator(SaveGameManagerScriptNONSTEAM self_)
+			{
+				self = self_;
+			}
+
+			public override bool MoveNext()
+			{
+				if (_state == 0)
+				{
+					startTime = Time.realtimeSinceStartup;
+					Time.timeScale = 0.1f;
+				}
+				else if (_state != 2)
+				{
+					return false;
+				}
+				// realtimeSinceStartup ignores timeScale, so this wait lasts 0.1 s of real time
+				// even with time slowed.
+				if (Time.realtimeSinceStartup < startTime + 0.1f)
+				{
+					return YieldDefault(2);
+				}
+				// The game is left paused, and loading sets timeScale back to 1.
+				Time.timeScale = 0f;
+				self.NewSaveGame(self.SaveGameNameStr, false);
+				YieldDefault(1);
+				return false;
+			}
+		}
+
+		internal SaveGameManagerScriptNONSTEAM self;
+
+		public DelayedSaveGenerator(SaveGameManagerScriptNONSTEAM self_)
+		{
+			self = self_;
+		}
+
+		public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
+		{
+			return new Enumerator(self);
+		}
+	}
+}

@@ -1,0 +1,552 @@
+#pragma warning disable 168
+#pragma warning disable 219
+
+using System;
+using System.Collections;
+using Boo.Lang.Runtime;
+using UnityEngine;
+using UnityScript.Lang;
+
+public partial class SpaceStationEncounter : MonoBehaviour
+{
+    public override void ModulesSpaceStationTrade()
+    {
+        GUILayout.BeginArea(ModuleSTwindowRect, string.Empty, "AreaBack");
+        GameObject gameObject = Station;
+        // Without a "TradeModules" child the station has nothing to list. The area still has to be
+        // closed so that GUILayout begin and end calls stay balanced.
+        if (!(bool)gameObject.transform.Find("TradeModules"))
+        {
+            GUILayout.EndArea();
+            return;
+        }
+        Transform transform = gameObject.transform.Find("TradeModules").transform;
+        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+        // The children are copied into a list first, so the rows below are drawn from a snapshot
+        // of the station's modules at this frame.
+        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
+        while (enumerator.MoveNext())
+        {
+            object current = enumerator.Current;
+            if (!(current is Transform))
+            {
+                current = RuntimeServices.Coerce(current, typeof(Transform));
+            }
+            Transform transform2 = (Transform)current;
+            array.push(transform2.gameObject);
+            UnityRuntimeServices.Update(enumerator, transform2);
+        }
+        GUILayout.BeginHorizontal();
+        GUILayout.Label(Name_, GUILayout.Width(ModuleNameSize));
+        GUILayout.Label(Solaris_, GUILayout.Width(PrizeSize));
+        GUILayout.EndHorizontal();
+        scrollViewVectorMSST2 = GUILayout.BeginScrollView(scrollViewVectorMSST2);
+        GUILayout.BeginVertical();
+        for (int i = 0; i < array.length; i++)
+        {
+            // Entries that have become null or destroyed are skipped.
+            if (!RuntimeServices.ToBool(array[i]))
+            {
+                continue;
+            }
+            object obj = array[i];
+            if (!(obj is GameObject))
+            {
+                obj = RuntimeServices.Coerce(obj, typeof(GameObject));
+            }
+            GameObject gameObject2 = (GameObject)obj;
+            ModuleBase moduleBase = (ModuleBase)gameObject2.GetComponent(typeof(ModuleBase));
+            int num = (int)moduleBase.Size;
+            // Modules filtered out by DisplayModule or by the size filter get no row.
+            if (!DisplayModule(moduleBase, gameObject2) || !CheckSize(UnityBuiltins.parseInt(num)))
+            {
+                continue;
+            }
+            string text = string.Empty;
+            string text2 = string.Empty;
+            string text3 = string.Empty;
+            // A RayTurret result overwrites a GunTurret result when both exist. text3, text and
+            // text2 are filled here but never drawn in the row.
+            if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(array[i], "GetComponent", new object[1] { "GunTurret" }, typeof(MonoBehaviour))))
+            {
+                text3 = ((!RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(array[i], "GetComponent", new object[1] { "GunTurret" }, typeof(MonoBehaviour)), "FixedFire"))) ? "T" : "F");
+            }
+            if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(array[i], "GetComponent", new object[1] { "RayTurret" }, typeof(MonoBehaviour))))
+            {
+                text3 = ((!RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(array[i], "GetComponent", new object[1] { "RayTurret" }, typeof(MonoBehaviour)), "FixedFire"))) ? "T" : "F");
+            }
+            int num2 = UnityBuiltins.parseInt(num);
+            if (num2 == 0)
+            {
+                text = "S";
+            }
+            else if (num2 == 1)
+            {
+                text = "M";
+            }
+            else if (num2 == 2)
+            {
+                text = "L";
+            }
+            else if (num2 == 3)
+            {
+                text = "VL";
+            }
+            int num3 = UnityBuiltins.parseInt((int)moduleBase.ModuleType);
+            if (num3 == 0)
+            {
+                text2 = "Ga";
+            }
+            else if (num3 == 1)
+            {
+                text2 = "En";
+            }
+            else if (num3 == 2)
+            {
+                text2 = "Ra";
+            }
+            else if (num3 == 3)
+            {
+                text2 = "Po";
+            }
+            else if (num3 == 5)
+            {
+                text2 = "Ar";
+            }
+            else if (num3 == 6)
+            {
+                text2 = "Ca";
+            }
+            else if (num3 == 7)
+            {
+                text2 = "St";
+            }
+            else if (num3 == 8)
+            {
+                text2 = "Re";
+            }
+            else if (num3 == 9)
+            {
+                text2 = "Dr";
+            }
+            else if (num3 == 10)
+            {
+                text2 = "Fa";
+            }
+            else if (num3 == 11)
+            {
+                text2 = "Ha";
+            }
+            else if (num3 == 12)
+            {
+                text2 = "RT";
+            }
+            else if (num3 == 13)
+            {
+                text2 = "La";
+            }
+            else if (num3 == 14)
+            {
+                text2 = "Br";
+            }
+            else if (num3 == 15)
+            {
+                text2 = "AI";
+            }
+            // The station's sell price is base cost times PriceMod times ModuleAndShipPriceModSell
+            // times the structure fraction, then rounded. For example, 1000 × 1.2 × 1 × 0.5 = 600.
+            float num4 = Mathf.Round(((FactoryInfo)gameObject2.GetComponent(typeof(FactoryInfo))).BaseBuyCost * PriceMod * ModuleAndShipPriceModSell * ((ModuleBase)gameObject2.GetComponent(typeof(ModuleBase))).GetStructurePerc());
+            GUILayout.BeginHorizontal();
+            GUILayout.Label(((ModuleBase)gameObject2.GetComponent(typeof(ModuleBase))).ModuleName, GUILayout.Width(ModuleNameSize));
+            GUILayout.Label(RuntimeServices.op_Addition(num4, string.Empty), GUILayout.Width(PrizeSize));
+            if (GUILayout.Button(Info_, "TradeButton"))
+            {
+                // Pressing Info a second time on the same module hides its details.
+                if (moduleShow == gameObject2)
+                {
+                    moduleShow = null;
+                }
+                else
+                {
+                    moduleBase.SetLanguage(Language);
+                    moduleShow = gameObject2;
+                }
+            }
+            if (GUILayout.Button(Buy_, "TradeButton"))
+            {
+                // The rounded price shown in the row is the one passed to the trade, cast to int.
+                TradeModule(Player, Station, gameObject2, 1, (int)num4, 1);
+            }
+            GUILayout.EndHorizontal();
+        }
+        GUILayout.EndVertical();
+        GUILayout.EndScrollView();
+        GUILayout.EndArea();
+    }
+
+    public override void ModulesPlayerTrade()
+    {
+        GUILayout.BeginArea(ModulePTwindowRect, string.Empty, "AreaBack");
+        GameObject player = Player;
+        GameObject station = Station;
+        int money = ((FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money;
+        // If there are no player modules, the area still has to be closed to keep GUILayout
+        // balanced.
+        if (!PlayerModules)
+        {
+            GUILayout.EndArea();
+            return;
+        }
+        GUILayout.BeginHorizontal();
+        GUILayout.Label(Name_, GUILayout.Width(ModuleNameSize));
+        GUILayout.Label(Solaris_, GUILayout.Width(PrizeSize));
+        GUILayout.EndHorizontal();
+        scrollViewVectorMPT2 = GUILayout.BeginScrollView(scrollViewVectorMPT2);
+        GUILayout.BeginVertical();
+        for (int i = 0; i < AllModules.length; i++)
+        {
+            if (!RuntimeServices.ToBool(AllModules[i]))
+            {
+                continue;
+            }
+            object obj = AllModules[i];
+            if (!(obj is GameObject))
+            {
+                obj = RuntimeServices.Coerce(obj, typeof(GameObject));
+            }
+            GameObject gameObject = (GameObject)obj;
+            // This component's own object stands in for the fleet in AllModules. It is shown as a
+            // heading, not as a tradeable row.
+            if (gameObject == base.gameObject)
+            {
+                GUILayout.Label(Fleet_, "ModuleShipName");
+                continue;
+            }
+            // Ships in the list act as group headings for the modules that follow them. They
+            // cannot be sold here.
+            if ((bool)(ShipStats)gameObject.GetComponent(typeof(ShipStats)))
+            {
+                GUILayout.Label(((ShipStats)gameObject.GetComponent(typeof(ShipStats))).Name, "ModuleShipName");
+                continue;
+            }
+            ModuleBase moduleBase = (ModuleBase)gameObject.GetComponent(typeof(ModuleBase));
+            int num = (int)moduleBase.Size;
+            if (!DisplayModule(moduleBase, gameObject) || !CheckSize((int)moduleBase.Size))
+            {
+                continue;
+            }
+            string text = string.Empty;
+            string text2 = string.Empty;
+            int num2 = UnityBuiltins.parseInt(num);
+            if (num2 == 0)
+            {
+                text = "S";
+            }
+            else if (num2 == 1)
+            {
+                text = "M";
+            }
+            else if (num2 == 2)
+            {
+                text = "L";
+            }
+            else if (num2 == 3)
+            {
+                text = "VL";
+            }
+            int num3 = UnityBuiltins.parseInt((int)moduleBase.ModuleType);
+            if (num3 == 0)
+            {
+                text2 = "Ga";
+            }
+            else if (num3 == 1)
+            {
+                text2 = "En";
+            }
+            else if (num3 == 2)
+            {
+                text2 = "Ra";
+            }
+            else if (num3 == 3)
+            {
+                text2 = "Po";
+            }
+            else if (num3 == 5)
+            {
+                text2 = "Ar";
+            }
+            else if (num3 == 6)
+            {
+                text2 = "Ca";
+            }
+            else if (num3 == 7)
+            {
+                text2 = "St";
+            }
+            else if (num3 == 8)
+            {
+                text2 = "Re";
+            }
+            else if (num3 == 9)
+            {
+                text2 = "Dr";
+            }
+            else if (num3 == 10)
+            {
+                text2 = "Fa";
+            }
+            else if (num3 == 11)
+            {
+                text2 = "Ha";
+            }
+            else if (num3 == 12)
+            {
+                text2 = "RT";
+            }
+            else if (num3 == 13)
+            {
+                text2 = "La";
+            }
+            else if (num3 == 14)
+            {
+                text2 = "Br";
+            }
+            else if (num3 == 15)
+            {
+                text2 = "AI";
+            }
+            // The buy price factor applies here, mirroring line 152. Damaged modules sell for
+            // proportionally less.
+            float num4 = Mathf.Round(((FactoryInfo)gameObject.GetComponent(typeof(FactoryInfo))).BaseBuyCost * PriceMod * ModuleAndShipPriceModBuy * ((ModuleBase)gameObject.GetComponent(typeof(ModuleBase))).GetStructurePerc());
+            GUILayout.BeginHorizontal();
+            GUILayout.Label(((ModuleBase)gameObject.GetComponent(typeof(ModuleBase))).ModuleName, GUILayout.Width(ModuleNameSize));
+            GUILayout.Label(RuntimeServices.op_Addition(num4, string.Empty), GUILayout.Width(PrizeSize));
+            if (GUILayout.Button(Info_, "TradeButton"))
+            {
+                if (moduleShow2 == gameObject)
+                {
+                    moduleShow2 = null;
+                }
+                else
+                {
+                    moduleShow2 = gameObject;
+                }
+            }
+            // Only modules whose parent is named "PlayerModules" can be sold. Others are listed
+            // with Info only.
+            if (gameObject.transform.parent.name == "PlayerModules")
+            {
+                if (GUILayout.Button(Sell_, "TradeButton"))
+                {
+                    TradeModule(Station, Player, gameObject, 1, (int)num4, 1);
+                }
+            }
+            GUILayout.EndHorizontal();
+        }
+        GUILayout.EndVertical();
+        GUILayout.EndScrollView();
+        GUILayout.EndArea();
+    }
+
+    public override void DroneStationTrade()
+    {
+        GUILayout.BeginArea(TradeDronePwindowRect, string.Empty, "AreaBack");
+        GameObject station = Station;
+        int[] dronesNumber = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).DronesNumber;
+        int money = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money;
+        UnityScript.Lang.Array array = UnitManager.GetInstance().GetAllSelected();
+        GUILayout.BeginHorizontal();
+        GUILayout.Space(10f);
+        GUILayout.Label(RuntimeServices.op_Addition(Tradeamount_, ":"));
+        // The field allows at most 4 characters, so amounts stay at or below 9999.
+        AmountToBuyStr = GUILayout.TextField(RuntimeServices.op_Addition(AmountToBuy, string.Empty), 4, GUILayout.Width(60f));
+        AmountToBuy = 1;
+        // Only a successful parse of a value below 1 is raised back to 1. When parsing fails,
+        // TryParse has already set AmountToBuy to 0, so a blank or non-numeric field leaves the
+        // amount at 0 for this frame.
+        if (int.TryParse(AmountToBuyStr, out AmountToBuy) && AmountToBuy < 1)
+        {
+            AmountToBuy = 1;
+        }
+        // realamount starts each frame as the typed amount. A sell handler may lower it to the
+        // stock on hand, so any buy that adds realamount later in the same frame uses that lowered
+        // count.
+        realamount = AmountToBuy;
+        GUILayout.EndHorizontal();
+        GUILayout.Space(10f);
+        GUILayout.BeginHorizontal();
+        GUILayout.Label(Nukes_);
+        GUILayout.FlexibleSpace();
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round((float)TradeStuff.MunitionsCost[0] * PriceMod * (float)AmountToBuy)), "TradeButton2"))
+        {
+            float f = (float)money;
+            float num = TradeStuff.MunitionsCost[0];
+            // The affordability check uses money read at the top of the method. A trade made
+            // earlier in the same frame is not reflected in it.
+            if (f >= num * PriceMod * (float)AmountToBuy)
+            {
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).NukeAmmo = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).NukeAmmo + AmountToBuy;
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round((float)TradeStuff.MunitionsCost[0] * PriceMod * (float)AmountToBuy));
+                // The station's gain here is computed from its own fixed base of 300 per unit, not
+                // from the cost charged to the fleet. The two sides of this trade need not
+                // balance.
+                Money = (int)((float)Money + Mathf.Round(300f * PriceMod * (float)AmountToBuy));
+            }
+        }
+        GUILayout.Space(10f);
+        // The sell label is priced from AmountToBuy, but the payout uses realamount after capping.
+        // For example, at cost 90, a PriceMod of 1 and 5 typed with 2 held, the label shows 150
+        // and 60 is paid.
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), Mathf.Round((float)TradeStuff.MunitionsCost[0] * PriceMod * (float)AmountToBuy / 3f)), "TradeButton2"))
+        {
+            int nukeAmmo = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).NukeAmmo;
+            if (nukeAmmo > 0)
+            {
+                // Selling more than is held is capped at the stock. For example, with 3 nukes and
+                // an amount of 10, only 3 are removed and paid for.
+                if (nukeAmmo <= realamount)
+                {
+                    realamount = nukeAmmo;
+                }
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).NukeAmmo = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).NukeAmmo - realamount;
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round((float)TradeStuff.MunitionsCost[0] * PriceMod * (float)realamount / 3f));
+                // The station pays 100 per unit scaled by PriceMod, while the fleet receives a
+                // third of the munitions cost. The two amounts can differ.
+                Money = (int)((float)Money - Mathf.Round(100f * PriceMod * (float)realamount));
+            }
+        }
+        GUILayout.Space(10f);
+        GUILayout.Label(RuntimeServices.op_Addition(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).NukeAmmo, string.Empty), GUILayout.Width(45f));
+        GUILayout.EndHorizontal();
+        GUILayout.BeginHorizontal();
+        GUILayout.Label(Torpedoes_);
+        GUILayout.FlexibleSpace();
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round((float)TradeStuff.MunitionsCost[1] * PriceMod * (float)AmountToBuy)), "TradeButton2"))
+        {
+            float f2 = (float)money;
+            float num2 = TradeStuff.MunitionsCost[1];
+            if (f2 >= Mathf.Round(num2 * PriceMod * (float)AmountToBuy))
+            {
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes + realamount;
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round((float)TradeStuff.MunitionsCost[1] * PriceMod * (float)AmountToBuy));
+                Money = (int)((float)Money + Mathf.Round((float)TradeStuff.MunitionsCost[1] * PriceMod * (float)AmountToBuy));
+            }
+        }
+        GUILayout.Space(10f);
+        // The label is left unrounded, while the credited amount is rounded. The button acts only
+        // while at least one torpedo is held.
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), (float)TradeStuff.MunitionsCost[1] * PriceMod * (float)AmountToBuy / 2f), "TradeButton2") && ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes > 0)
+        {
+            if (((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes <= realamount)
+            {
+                realamount = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes;
+            }
+            ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes - realamount;
+            ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round((float)TradeStuff.MunitionsCost[1] * PriceMod * (float)realamount / 2f));
+            Money = (int)((float)Money - Mathf.Round((float)TradeStuff.MunitionsCost[1] * PriceMod * (float)realamount / 2f));
+        }
+        GUILayout.Space(10f);
+        GUILayout.Label(RuntimeServices.op_Addition(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes, string.Empty), GUILayout.Width(45f));
+        GUILayout.EndHorizontal();
+        GUILayout.BeginHorizontal();
+        GUILayout.Label(Missiles_);
+        GUILayout.FlexibleSpace();
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round((float)TradeStuff.MunitionsCost[2] * PriceMod * (float)AmountToBuy)), "TradeButton2"))
+        {
+            float f3 = (float)money;
+            float num3 = TradeStuff.MunitionsCost[2];
+            if (f3 >= Mathf.Round(num3 * PriceMod * (float)AmountToBuy))
+            {
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles + realamount;
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round((float)TradeStuff.MunitionsCost[2] * PriceMod * (float)AmountToBuy));
+                Money = (int)((float)Money + Mathf.Round((float)TradeStuff.MunitionsCost[2] * PriceMod * (float)AmountToBuy));
+            }
+        }
+        GUILayout.Space(10f);
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), Mathf.Round((float)TradeStuff.MunitionsCost[2] * PriceMod * (float)AmountToBuy / 2f)), "TradeButton2") && ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles > 0)
+        {
+            if (((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles <= realamount)
+            {
+                realamount = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles;
+            }
+            ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles - realamount;
+            // After realamount is capped to the stock, the clamp to zero guards against a negative
+            // count.
+            if (((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles < 0)
+            {
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles = 0;
+            }
+            ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round((float)TradeStuff.MunitionsCost[2] * PriceMod * (float)realamount / 2f));
+            Money = (int)((float)Money - Mathf.Round((float)TradeStuff.MunitionsCost[2] * PriceMod * (float)realamount / 2f));
+        }
+        GUILayout.Space(10f);
+        GUILayout.Label(RuntimeServices.op_Addition(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles, string.Empty), GUILayout.Width(45f));
+        GUILayout.EndHorizontal();
+        GUILayout.BeginHorizontal();
+        GUILayout.Label(Slugs_);
+        GUILayout.FlexibleSpace();
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round((float)TradeStuff.MunitionsCost[3] * PriceMod * (float)AmountToBuy)), "TradeButton2"))
+        {
+            float f4 = (float)money;
+            float num4 = TradeStuff.MunitionsCost[3];
+            if (f4 >= Mathf.Round(num4 * PriceMod * (float)AmountToBuy))
+            {
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo + AmountToBuy;
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round((float)TradeStuff.MunitionsCost[3] * PriceMod * (float)AmountToBuy));
+                Money = (int)((float)Money + Mathf.Round((float)TradeStuff.MunitionsCost[3] * PriceMod * (float)AmountToBuy));
+            }
+        }
+        GUILayout.Space(10f);
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), Mathf.Round((float)TradeStuff.MunitionsCost[3] * PriceMod * (float)AmountToBuy / 2f)), "TradeButton2") && ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo > 0)
+        {
+            if (((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo <= realamount)
+            {
+                realamount = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo;
+            }
+            ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo - realamount;
+            if (((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo < 0)
+            {
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo = 0;
+            }
+            ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round((float)TradeStuff.MunitionsCost[3] * PriceMod * (float)realamount / 2f));
+            Money = (int)((float)Money - Mathf.Round((float)TradeStuff.MunitionsCost[3] * PriceMod * (float)realamount / 2f));
+        }
+        GUILayout.Space(10f);
+        GUILayout.Label(RuntimeServices.op_Addition(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo, string.Empty), GUILayout.Width(45f));
+        GUILayout.EndHorizontal();
+        // droneTextList drives the row count. TradeStuff.DronePrice and DronesNumber are indexed
+        // by the same i, so they must be at least as long.
+        for (int i = 0; i < droneTextList.Length; i++)
+        {
+            GUILayout.BeginHorizontal();
+            GUILayout.Label(droneTextList[i]);
+            GUILayout.FlexibleSpace();
+            if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round((float)TradeStuff.DronePrice[i] * PriceMod * (float)AmountToBuy)), "TradeButton2"))
+            {
+                float f5 = (float)money;
+                float num5 = TradeStuff.DronePrice[i];
+                if (f5 >= Mathf.Round(num5 * PriceMod * (float)AmountToBuy))
+                {
+                    ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).AddDrone(i, AmountToBuy);
+                    ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round((float)TradeStuff.DronePrice[i] * PriceMod * (float)AmountToBuy));
+                    Money = (int)((float)Money + Mathf.Round((float)TradeStuff.DronePrice[i] * PriceMod * (float)AmountToBuy));
+                }
+            }
+            GUILayout.Space(10f);
+            if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), Mathf.Round((float)TradeStuff.DronePrice[i] * PriceMod * (float)AmountToBuy * 0.5f)), "TradeButton2") && ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).DronesNumber[i] > 0)
+            {
+                if (((FleetInventory)Player.GetComponent(typeof(FleetInventory))).DronesNumber[i] <= realamount)
+                {
+                    realamount = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).DronesNumber[i];
+                }
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).RemoveDrone(i, realamount);
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + (float)TradeStuff.DronePrice[i] * 0.5f * (float)realamount);
+                Money = (int)((float)Money - Mathf.Round((float)TradeStuff.DronePrice[i] * PriceMod * (float)realamount * 0.5f));
+            }
+            GUILayout.Space(10f);
+            GUILayout.Label(RuntimeServices.op_Addition(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).DronesNumber[i], string.Empty), GUILayout.Width(45f));
+            GUILayout.EndHorizontal();
+        }
+        GUILayout.EndArea();
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using UnityEngine;
+
+[System.Serializable]
+public class TemporaryTagChanger : MonoBehaviour {
+
+	public string OldTag = string.Empty;
+	public string NewTag = string.Empty;
+	public float Duration = 5f;
+	public float StartTime = 0;
+	public bool Controlled = false;
+	public UnitManager UnitM;
+	public bool ShowTimer = false;
+	public float TimeLeft = 3000f;
+
+	public virtual void Start () {
+	}
+
+	public virtual void ChangeTags (string TagToChangeTo, float Durat, bool ShowTime) {
+		OldTag = ((Transform)transform).tag;
+		NewTag = TagToChangeTo;
+		// This expects a UnitManager object and an AudioForOrders child; if either is missing, the
+		// calls below throw.
+		UnitM = (UnitManager)((GameObject)GameObject.Find("UnitManager")).GetComponent(typeof(UnitManager));
+		((Transform)transform).tag = NewTag;
+		StartTime = Time.time;
+		Duration = Durat;
+		Controlled = true;
+		ShowTimer = ShowTime;
+		((UnitManager)((GameObject)GameObject.Find("UnitManager")).GetComponent(typeof(UnitManager))).ClearUnitFromList(gameObject);
+		((Transform)transform).SendMessage("SetTag", "Player");
+		((Transform)transform).SendMessage("NotSelected");
+		((Component)((Transform)transform).transform.Find("AudioForOrders")).SendMessage("Start");
+		((Transform)transform).SendMessage("AddToUnitManager", SendMessageOptions.DontRequireReceiver);
+		((Transform)transform).SendMessage("Attack", null, SendMessageOptions.DontRequireReceiver);
+		((Transform)transform).BroadcastMessage("AttackTarget", null, SendMessageOptions.DontRequireReceiver);
+	}
+
+	/// <summary>
+	/// Restores a saved control period: the timer starts now and runs for the time that was left.
+	/// </summary>
+	public virtual void LoadControl (float TimeLeftf, string OldTagS) {
+		StartTime = UnityEngine.Time.time;
+		Duration = TimeLeftf;
+		Controlled = true;
+		OldTag = OldTagS;
+		((Transform)transform).BroadcastMessage("SetCaptainAI", true, SendMessageOptions.DontRequireReceiver);
+	}
+
+	public virtual void Update () {
+		if (!(Controlled))
+			return;
+		// Control ends once the current time passes StartTime plus Duration, checked every frame.
+		if (!(Time.time <= (StartTime + Duration)))
+			SetToOld();
+		// This is StartTime plus Duration minus now, the seconds still left.
+		TimeLeft = (StartTime + (Duration - Time.time));
+	}
+
+	public virtual void SetToOld () {
+		((Transform)transform).tag = OldTag;
+		((UnitManager)((GameObject)GameObject.Find("UnitManager")).GetComponent(typeof(UnitManager))).ClearUnitFromList(gameObject);
+		((UnitManager)((GameObject)GameObject.Find("UnitManager")).GetComponent(typeof(UnitManager))).RemoveSelectedPlayerUnit(gameObject);
+		((Transform)transform).SendMessage("SetTag", OldTag);
+		((Transform)transform).SendMessage("NotSelected");
+		((Component)((Transform)transform).transform.Find("AudioForOrders")).SendMessage("Start");
+		((Transform)transform).SendMessage("AddToUnitManager", SendMessageOptions.DontRequireReceiver);
+		if ((SpaceShip)((Transform)transform).GetComponent(typeof(SpaceShip)))
+			((SpaceShip)((Transform)transform).GetComponent(typeof(SpaceShip))).EnableFire();
+		// If this ship is still selected in the GUI, it is deselected so the player no longer
+		// gives it orders.
+		if (((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ShipSelected == ((UnityEngine.Object)transform))
+			((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).SelectedShip((Transform)null);
+		((Transform)transform).SendMessage("Attack", null, SendMessageOptions.DontRequireReceiver);
+		((Transform)transform).BroadcastMessage("AttackTarget", null, SendMessageOptions.DontRequireReceiver);
+		// Ships that go back to a non-player tag get their power toggled.
+		if (((Transform)transform).tag != "Player")
+			((Transform)transform).BroadcastMessage("TogglePower", SendMessageOptions.DontRequireReceiver);
+		print("TempTag Removed");
+		// Only this component is removed; the ship stays.
+		Destroy(this);
+	}
+
+	public virtual void AddToUnitManager () {
+		GameObject UManager = GameObject.Find("UnitManager");
+		if (UManager) {
+			if (((Transform)transform).tag == "Player")
+				UManager.SendMessage("AddPlayerUnit", gameObject);
+			else
+				UManager.SendMessage("AddEnemyUnit", gameObject);
+		}
+	}
+
+}
