@@ -1,0 +1,7 @@
+// Replaces UnityScript's namespace of UnityScript's runtime.
+namespace UnityScript
+{
+	public static class Builtins
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// Replaces Boo.Lang.Compiler's namespace of UnityScript's runtime.
+namespace Boo.Lang.Compiler
+{
+	public class CompilerGeneratedAttribute : System.Attribute
+	{
+	}
+}

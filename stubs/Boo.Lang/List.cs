@@ -1,0 +1,7 @@
+// Replaces Boo.Lang.List<T> of UnityScript's runtime.
+namespace Boo.Lang
+{
+	public class List<T> : System.Collections.Generic.List<T>
+	{
+	}
+}

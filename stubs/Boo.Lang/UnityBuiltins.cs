@@ -1,0 +1,7 @@
+// Replaces UnityScript.Lang.UnityBuiltins of UnityScript's runtime.
+namespace UnityScript.Lang
+{
+	public static class UnityBuiltins
+	{
+	}
+}

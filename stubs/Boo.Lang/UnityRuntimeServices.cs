@@ -1,0 +1,7 @@
+// Replaces UnityScript.Lang.UnityRuntimeServices of UnityScript's runtime.
+namespace UnityScript.Lang
+{
+	public static class UnityRuntimeServices
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: Animation.
+namespace UnityEngine
+{
+	public class Animation : Behaviour
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: AudioClip.
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: AudioListener.
+namespace UnityEngine
+{
+	public class AudioListener : Behaviour
+	{
+	}
+}

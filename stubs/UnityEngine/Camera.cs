@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: Camera.
+namespace UnityEngine
+{
+	public class Camera : Behaviour
+	{
+	}
+}

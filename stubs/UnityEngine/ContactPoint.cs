@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: ContactPoint.
+namespace UnityEngine
+{
+	public struct ContactPoint
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: EventType.
+namespace UnityEngine
+{
+	public enum EventType
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: GUIContent.
+namespace UnityEngine
+{
+	public class GUIContent
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: GUILayout.
+namespace UnityEngine
+{
+	public static class GUILayout
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: GUILayoutOption.
+namespace UnityEngine
+{
+	public class GUILayoutOption
+	{
+	}
+}

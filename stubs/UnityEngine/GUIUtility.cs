@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: GUIUtility.
+namespace UnityEngine
+{
+	public static class GUIUtility
+	{
+	}
+}

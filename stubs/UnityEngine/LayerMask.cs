@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: LayerMask.
+namespace UnityEngine
+{
+	public struct LayerMask
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: LensFlare.
+namespace UnityEngine
+{
+	public class LensFlare : Behaviour
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: LineRenderer.
+namespace UnityEngine
+{
+	public class LineRenderer : Renderer
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: Material.
+namespace UnityEngine
+{
+	public class Material : Object
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: Object.
+namespace UnityEngine
+{
+	public class Object
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: RaycastHit.
+namespace UnityEngine
+{
+	public struct RaycastHit
+	{
+	}
+}

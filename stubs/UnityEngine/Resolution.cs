@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: Resolution.
+namespace UnityEngine
+{
+	public struct Resolution
+	{
+	}
+}

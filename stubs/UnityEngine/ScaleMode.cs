@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: ScaleMode.
+namespace UnityEngine
+{
+	public enum ScaleMode
+	{
+	}
+}

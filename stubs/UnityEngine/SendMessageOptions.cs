@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: SendMessageOptions.
+namespace UnityEngine
+{
+	public enum SendMessageOptions
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: TextAsset.
+namespace UnityEngine
+{
+	public class TextAsset : Object
+	{
+	}
+}

@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: Time.
+namespace UnityEngine
+{
+	public static class Time
+	{
+	}
+}
