@@ -3,5 +3,9 @@ namespace UnityEngine
 {
 	public static class Input
 	{
+		// Called by the frame loop at the end of each frame: what was pressed this frame is no longer new.
+		internal static void EndFrame()
+		{
+		}
 	}
 }
