@@ -43,6 +43,11 @@ namespace UnityScript.Lang
 			return items == null ? null : new Array((IEnumerable)items);
 		}
 
+		// Null is a valid element.
+		protected override void OnValidate(object value)
+		{
+		}
+
 		public object this[int index]
 		{
 			get { return InnerList[index]; }
@@ -91,6 +96,11 @@ namespace UnityScript.Lang
 			object last = InnerList[InnerList.Count - 1];
 			InnerList.RemoveAt(InnerList.Count - 1);
 			return last;
+		}
+
+		public object pop()
+		{
+			return Pop();
 		}
 
 		public object Shift()
@@ -145,6 +155,13 @@ namespace UnityScript.Lang
 		public Array concat(ICollection value, params ICollection[] items)
 		{
 			return Concat(value, items);
+		}
+
+		// Reverses the elements in place and returns this array.
+		public Array Reverse()
+		{
+			InnerList.Reverse();
+			return this;
 		}
 
 		// A typed System.Array of the elements, each converted to the element type.

@@ -1,4 +1,4 @@
-// Replaces UnityScript.Lang.Extensions of UnityScript's runtime: the "length" of builtin arrays.
+// Replaces UnityScript.Lang.Extensions of UnityScript's runtime: the "length" of builtin arrays and strings.
 namespace UnityScript.Lang
 {
 	public static class Extensions
@@ -6,6 +6,11 @@ namespace UnityScript.Lang
 		public static int get_length(System.Array a)
 		{
 			return a.Length;
+		}
+
+		public static int get_length(string s)
+		{
+			return s.Length;
 		}
 	}
 }

@@ -7,5 +7,16 @@ namespace UnityScript.Lang
 		{
 			return value;
 		}
+
+		// The whole part of value, as a cast does.
+		public static int parseInt(float value)
+		{
+			return (int)value;
+		}
+
+		public static int parseInt(string value)
+		{
+			return int.Parse(value, System.Globalization.CultureInfo.InvariantCulture);
+		}
 	}
 }
