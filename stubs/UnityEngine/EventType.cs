@@ -3,5 +3,11 @@ namespace UnityEngine
 {
 	public enum EventType
 	{
+		MouseDown = 0,
+		MouseUp = 1,
+		KeyDown = 4,
+		Repaint = 7,
+		Used = 12,
+		mouseUp = 1
 	}
 }

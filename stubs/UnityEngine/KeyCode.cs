@@ -1,7 +1,53 @@
 // A stand-in for the Unity engine: KeyCode.
 namespace UnityEngine
 {
+	// Unity's names and values for the keys the game names.
 	public enum KeyCode
 	{
+		None = 0,
+		Return = 13,
+		Escape = 27,
+		Space = 32,
+		Alpha1 = 49,
+		Alpha2 = 50,
+		Alpha3 = 51,
+		Alpha4 = 52,
+		Alpha5 = 53,
+		A = 97,
+		D = 100,
+		E = 101,
+		F = 102,
+		H = 104,
+		I = 105,
+		K = 107,
+		M = 109,
+		O = 111,
+		P = 112,
+		Q = 113,
+		S = 115,
+		V = 118,
+		W = 119,
+		KeypadMinus = 269,
+		KeypadPlus = 270,
+		KeypadEnter = 271,
+		UpArrow = 273,
+		DownArrow = 274,
+		RightArrow = 275,
+		LeftArrow = 276,
+		PageUp = 280,
+		PageDown = 281,
+		F1 = 282,
+		F2 = 283,
+		F3 = 284,
+		F4 = 285,
+		F5 = 286,
+		F6 = 287,
+		F7 = 288,
+		F8 = 289,
+		RightShift = 303,
+		LeftShift = 304,
+		RightControl = 305,
+		LeftControl = 306,
+		LeftAlt = 308
 	}
 }
