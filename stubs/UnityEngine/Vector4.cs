@@ -1,7 +1,51 @@
 // A stand-in for the Unity engine: Vector4.
+using System.Globalization;
+
 namespace UnityEngine
 {
 	public struct Vector4
 	{
+		public float x;
+		public float y;
+		public float z;
+		public float w;
+
+		public Vector4(float x, float y, float z, float w)
+		{
+			this.x = x;
+			this.y = y;
+			this.z = z;
+			this.w = w;
+		}
+
+		public static Vector4 zero
+		{
+			get { return new Vector4(0f, 0f, 0f, 0f); }
+		}
+
+		public static implicit operator Vector4(Vector3 v)
+		{
+			return new Vector4(v.x, v.y, v.z, 0f);
+		}
+
+		public static implicit operator Vector3(Vector4 v)
+		{
+			return new Vector3(v.x, v.y, v.z);
+		}
+
+		public static implicit operator Vector4(Vector2 v)
+		{
+			return new Vector4(v.x, v.y, 0f, 0f);
+		}
+
+		public static implicit operator Vector2(Vector4 v)
+		{
+			return new Vector2(v.x, v.y);
+		}
+
+		public override string ToString()
+		{
+			return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
+		}
 	}
 }
