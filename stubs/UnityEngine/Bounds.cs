@@ -15,19 +15,16 @@ namespace UnityEngine
 		public Vector3 center
 		{
 			get { return m_Center; }
-			set { m_Center = value; }
 		}
 
 		public Vector3 size
 		{
 			get { return m_Extents * 2f; }
-			set { m_Extents = value * 0.5f; }
 		}
 
 		public Vector3 extents
 		{
 			get { return m_Extents; }
-			set { m_Extents = value; }
 		}
 
 		public Vector3 min

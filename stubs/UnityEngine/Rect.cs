@@ -38,34 +38,9 @@ namespace UnityEngine
 			get { return y + height; }
 		}
 
-		public Vector2 center
-		{
-			get { return new Vector2(x + width / 2f, y + height / 2f); }
-		}
-
 		public bool Contains(Vector2 point)
 		{
 			return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
-		}
-
-		public static bool operator ==(Rect a, Rect b)
-		{
-			return a.x == b.x && a.y == b.y && a.width == b.width && a.height == b.height;
-		}
-
-		public static bool operator !=(Rect a, Rect b)
-		{
-			return !(a == b);
-		}
-
-		public override bool Equals(object other)
-		{
-			return other is Rect && this == (Rect)other;
-		}
-
-		public override int GetHashCode()
-		{
-			return x.GetHashCode() ^ (width.GetHashCode() << 2) ^ (y.GetHashCode() >> 2) ^ (height.GetHashCode() >> 1);
 		}
 
 		public override string ToString()

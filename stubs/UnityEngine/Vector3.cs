@@ -52,7 +52,7 @@ namespace UnityEngine
 			get { return new Vector3(-1f, 0f, 0f); }
 		}
 
-		public float sqrMagnitude
+		internal float sqrMagnitude
 		{
 			get { return x * x + y * y + z * z; }
 		}

@@ -43,16 +43,14 @@ namespace UnityEngine
 			return new Vector2(v.x, v.y);
 		}
 
-		public static Vector4 operator -(Vector4 a, Vector4 b)
-		{
-			return new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
-		}
-
 		// Unity compares vectors approximately.
 		public static bool operator ==(Vector4 a, Vector4 b)
 		{
-			Vector4 d = a - b;
-			return d.x * d.x + d.y * d.y + d.z * d.z + d.w * d.w < 9.99999944E-11f;
+			float dx = a.x - b.x;
+			float dy = a.y - b.y;
+			float dz = a.z - b.z;
+			float dw = a.w - b.w;
+			return dx * dx + dy * dy + dz * dz + dw * dw < 9.99999944E-11f;
 		}
 
 		public static bool operator !=(Vector4 a, Vector4 b)
