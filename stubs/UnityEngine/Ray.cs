@@ -20,6 +20,7 @@ namespace UnityEngine
 		public Vector3 direction
 		{
 			get { return m_Direction; }
+			set { m_Direction = value.normalized; }
 		}
 
 		public Vector3 GetPoint(float distance)
