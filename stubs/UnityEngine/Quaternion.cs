@@ -70,7 +70,7 @@ namespace UnityEngine
 			{
 				angle -= 360f;
 			}
-			return angle;
+			return angle == 0f ? 0f : angle;
 		}
 
 		public static Quaternion Euler(float x, float y, float z)
