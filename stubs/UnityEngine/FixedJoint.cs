@@ -1,7 +1,7 @@
 // A stand-in for the Unity engine: FixedJoint.
 namespace UnityEngine
 {
-	public class FixedJoint : Component
+	public class FixedJoint : Joint
 	{
 	}
 }
