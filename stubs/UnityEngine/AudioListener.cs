@@ -3,5 +3,6 @@ namespace UnityEngine
 {
 	public class AudioListener : Behaviour
 	{
+		public static bool pause;
 	}
 }

@@ -3,5 +3,6 @@ namespace UnityEngine
 {
 	public class LensFlare : Behaviour
 	{
+		public float brightness = 1f;
 	}
 }

@@ -1,0 +1,8 @@
+// A stand-in for the Unity engine: TextureFormat.
+namespace UnityEngine
+{
+	public enum TextureFormat
+	{
+		RGB24 = 3
+	}
+}

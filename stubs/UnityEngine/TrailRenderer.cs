@@ -1,0 +1,7 @@
+// A stand-in for the Unity engine: TrailRenderer.
+namespace UnityEngine
+{
+	public class TrailRenderer : Renderer
+	{
+	}
+}
