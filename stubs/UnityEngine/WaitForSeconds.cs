@@ -1,7 +1,13 @@
 // A stand-in for the Unity engine: WaitForSeconds.
 namespace UnityEngine
 {
-	public class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds : YieldInstruction
 	{
+		internal float seconds;
+
+		public WaitForSeconds(float seconds)
+		{
+			this.seconds = seconds;
+		}
 	}
 }
