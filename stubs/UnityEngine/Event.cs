@@ -28,6 +28,8 @@ namespace UnityEngine
 		internal static void BeginFrame()
 		{
 			Event e = new Event();
+			Vector3 mouse = Input.mousePosition;
+			e.mousePosition = new Vector2(mouse.x, Screen.height - mouse.y);
 			e.keyCode = Input.FirstKeyDown();
 			if (e.keyCode != KeyCode.None)
 			{

@@ -1,15 +1,262 @@
 // A stand-in for the Unity engine: GUI.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
+	// Draws nothing: records the text of every control drawn in a frame, and answers a click
+	// the host names by the text of a control.
 	public static class GUI
 	{
+		public delegate void WindowFunction(int id);
+
+		// Host side: the texts drawn in the last completed frame, in order.
+		public static List<string> LastFrameText = new List<string>();
+
+		// Host side: the text of a control to click in the next OnGUI pass; cleared at the end of the frame.
+		public static string Click;
+
+		static List<string> drawing = new List<string>();
+		static readonly GUISkin defaultSkin = new GUISkin();
+		static GUISkin current;
+		static string focused = "";
+
+		public static Color color = Color.white;
+
+		public static Color contentColor = Color.white;
+
+		public static bool enabled = true;
+
+		public static int depth;
+
+		public static string tooltip = "";
+
+		public static bool changed;
+
+		public static Matrix4x4 matrix = Matrix4x4.identity;
+
+		public static GUISkin skin
+		{
+			get { return current ?? defaultSkin; }
+			set { current = value; }
+		}
+
 		// Called by the frame loop around the OnGUI pass of a frame.
 		internal static void BeginFrame()
 		{
+			drawing = new List<string>();
+			changed = false;
+			Event.BeginFrame();
 		}
 
 		internal static void EndFrame()
 		{
+			LastFrameText = drawing;
+			drawing = new List<string>();
+			Click = null;
+		}
+
+		internal static void Record(string text)
+		{
+			if (!string.IsNullOrEmpty(text))
+			{
+				drawing.Add(text);
+			}
+		}
+
+		internal static void Record(GUIContent content)
+		{
+			Record(content == null ? null : content.text);
+		}
+
+		// Records the control's text and tells whether the host clicks it.
+		internal static bool Pressed(string text)
+		{
+			Record(text);
+			return !string.IsNullOrEmpty(text) && text == Click;
+		}
+
+		internal static bool Pressed(GUIContent content)
+		{
+			return Pressed(content == null ? null : content.text);
+		}
+
+		internal static bool Toggle(bool value, string text)
+		{
+			if (Pressed(text))
+			{
+				changed = true;
+				return !value;
+			}
+			return value;
+		}
+
+		internal static int Choose(int selected, string[] texts)
+		{
+			for (int i = 0; i < texts.Length; i++)
+			{
+				if (Pressed(texts[i]) && i != selected)
+				{
+					changed = true;
+					selected = i;
+				}
+			}
+			return selected;
+		}
+
+		public static void Label(Rect position, string text)
+		{
+			Record(text);
+		}
+
+		public static void Label(Rect position, Texture image)
+		{
+		}
+
+		public static void Label(Rect position, GUIContent content)
+		{
+			Record(content);
+		}
+
+		public static void Label(Rect position, string text, GUIStyle style)
+		{
+			Record(text);
+		}
+
+		public static void Label(Rect position, Texture image, GUIStyle style)
+		{
+		}
+
+		public static void Label(Rect position, GUIContent content, GUIStyle style)
+		{
+			Record(content);
+		}
+
+		public static void Box(Rect position, string text)
+		{
+			Record(text);
+		}
+
+		public static void Box(Rect position, Texture image)
+		{
+		}
+
+		public static void Box(Rect position, GUIContent content)
+		{
+			Record(content);
+		}
+
+		public static void Box(Rect position, string text, GUIStyle style)
+		{
+			Record(text);
+		}
+
+		public static void Box(Rect position, Texture image, GUIStyle style)
+		{
+		}
+
+		public static void Box(Rect position, GUIContent content, GUIStyle style)
+		{
+			Record(content);
+		}
+
+		public static bool Button(Rect position, string text)
+		{
+			return Pressed(text);
+		}
+
+		public static bool Button(Rect position, Texture image)
+		{
+			return false;
+		}
+
+		public static bool Button(Rect position, GUIContent content)
+		{
+			return Pressed(content);
+		}
+
+		public static bool Button(Rect position, string text, GUIStyle style)
+		{
+			return Pressed(text);
+		}
+
+		public static bool Button(Rect position, Texture image, GUIStyle style)
+		{
+			return false;
+		}
+
+		public static bool Button(Rect position, GUIContent content, GUIStyle style)
+		{
+			return Pressed(content);
+		}
+
+		public static bool RepeatButton(Rect position, GUIContent content, GUIStyle style)
+		{
+			return Pressed(content);
+		}
+
+		public static void DrawTexture(Rect position, Texture image)
+		{
+		}
+
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode)
+		{
+		}
+
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend)
+		{
+		}
+
+		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode, bool alphaBlend, float imageAspect)
+		{
+		}
+
+		// The window function runs at once; the window is never dragged, so its rect comes back as it was.
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
+		{
+			Record(text);
+			func(id);
+			return clientRect;
+		}
+
+		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
+		{
+			Record(text);
+			func(id);
+			return clientRect;
+		}
+
+		public static void DragWindow()
+		{
+		}
+
+		public static void DragWindow(Rect position)
+		{
+		}
+
+		public static void BringWindowToFront(int windowID)
+		{
+		}
+
+		public static void BeginGroup(Rect position)
+		{
+		}
+
+		public static void EndGroup()
+		{
+		}
+
+		public static void SetNextControlName(string name)
+		{
+		}
+
+		public static void FocusControl(string name)
+		{
+			focused = name ?? "";
+		}
+
+		public static string GetNameOfFocusedControl()
+		{
+			return focused;
 		}
 	}
 }

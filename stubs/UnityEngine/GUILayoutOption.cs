@@ -3,5 +3,8 @@ namespace UnityEngine
 {
 	public class GUILayoutOption
 	{
+		internal GUILayoutOption()
+		{
+		}
 	}
 }

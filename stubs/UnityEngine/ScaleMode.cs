@@ -3,5 +3,7 @@ namespace UnityEngine
 {
 	public enum ScaleMode
 	{
+		StretchToFill = 0,
+		ScaleToFit = 2
 	}
 }

@@ -1,0 +1,8 @@
+// A stand-in for the Unity engine: GUIStyleState.
+namespace UnityEngine
+{
+	public class GUIStyleState
+	{
+		public Color textColor = Color.black;
+	}
+}
