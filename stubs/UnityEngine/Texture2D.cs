@@ -9,18 +9,21 @@ namespace UnityEngine
 	{
 		readonly int w;
 		readonly int h;
-		readonly TextureFormat format;
+		readonly bool alpha = true;
 		readonly Color[] pixels;
 
-		public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
+		public Texture2D(int width, int height)
 		{
+			w = width;
+			h = height;
+			pixels = new Color[width * height];
 		}
 
 		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
 		{
 			w = width;
 			h = height;
-			this.format = format;
+			alpha = format != TextureFormat.RGB24;
 			pixels = new Color[width * height];
 		}
 
@@ -54,7 +57,6 @@ namespace UnityEngine
 
 		public byte[] EncodeToPNG()
 		{
-			bool alpha = format != TextureFormat.RGB24;
 			int channels = alpha ? 4 : 3;
 			MemoryStream raw = new MemoryStream();
 			using (ZLibStream z = new ZLibStream(raw, CompressionLevel.Optimal, true))
