@@ -119,11 +119,7 @@ namespace UnityEngine
 		{
 			foreach (Object o in Object.FindObjectsOfType(typeof(Rigidbody)))
 			{
-				Rigidbody body = (Rigidbody)o;
-				if (IsActive(body.gameObject))
-				{
-					body.Integrate(deltaTime, s_Gravity);
-				}
+				((Rigidbody)o).Integrate(deltaTime, s_Gravity);
 			}
 			FireContacts();
 		}
@@ -256,30 +252,19 @@ namespace UnityEngine
 			return found;
 		}
 
+		// Enabled colliders on active objects.
 		private static List<Collider> ActiveColliders()
 		{
 			List<Collider> list = new List<Collider>();
 			foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
 			{
 				Collider c = (Collider)o;
-				if (c.enabled && IsActive(c.gameObject))
+				if (c.enabled)
 				{
 					list.Add(c);
 				}
 			}
 			return list;
-		}
-
-		private static bool IsActive(GameObject go)
-		{
-			for (Transform t = go.transform; t != null; t = t.parent)
-			{
-				if (!t.gameObject.activeSelf)
-				{
-					return false;
-				}
-			}
-			return true;
 		}
 
 		private static bool InMask(Collider c, int layerMask)
