@@ -151,6 +151,7 @@ namespace UnityEngine
 		{
 			List<Collider> all = new List<Collider>();
 			List<Rigidbody> bodies = new List<Rigidbody>();
+			List<Bounds> boxes = new List<Bounds>();
 			foreach (Collider c in ActiveColliders())
 			{
 				Rigidbody body = c.attachedRigidbody;
@@ -158,6 +159,7 @@ namespace UnityEngine
 				{
 					all.Add(c);
 					bodies.Add(body);
+					boxes.Add(c.bounds);
 				}
 			}
 			Dictionary<(Collider, Collider), bool> now = new Dictionary<(Collider, Collider), bool>();
@@ -178,7 +180,7 @@ namespace UnityEngine
 					{
 						continue;
 					}
-					if (!a.Overlaps(b))
+					if (!Near(boxes[i], boxes[j]) || !a.Overlaps(b))
 					{
 						continue;
 					}
@@ -265,6 +267,13 @@ namespace UnityEngine
 				}
 			}
 			return list;
+		}
+
+		private static bool Near(Bounds a, Bounds b)
+		{
+			Vector3 d = a.center - b.center;
+			Vector3 e = a.extents + b.extents;
+			return System.Math.Abs(d.x) < e.x && System.Math.Abs(d.y) < e.y && System.Math.Abs(d.z) < e.z;
 		}
 
 		private static bool InMask(Collider c, int layerMask)
