@@ -116,6 +116,11 @@ namespace UnityEngine
 			get { return children.Count; }
 		}
 
+		public int GetChildCount()
+		{
+			return children.Count;
+		}
+
 		public Transform GetChild(int index)
 		{
 			return children[index];
