@@ -196,5 +196,15 @@ namespace UnityEngine
 		{
 			get { return go.particleSystem; }
 		}
+
+		public GUIText guiText
+		{
+			get { return go.guiText; }
+		}
+
+		public GUITexture guiTexture
+		{
+			get { return go.guiTexture; }
+		}
 	}
 }

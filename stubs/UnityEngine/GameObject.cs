@@ -361,5 +361,15 @@ namespace UnityEngine
 		{
 			get { return GetComponent<ParticleSystem>(); }
 		}
+
+		public GUIText guiText
+		{
+			get { return GetComponent<GUIText>(); }
+		}
+
+		public GUITexture guiTexture
+		{
+			get { return GetComponent<GUITexture>(); }
+		}
 	}
 }
