@@ -95,6 +95,11 @@ namespace UnityEngine
 			return GUI.Pressed(text);
 		}
 
+		public static bool RepeatButton(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
+		{
+			return GUI.Pressed(content);
+		}
+
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
 		{
 			return GUI.Toggle(value, text);
