@@ -80,7 +80,7 @@ namespace UnityEngine
 			return textures.TryGetValue(propertyName, out value) ? value : null;
 		}
 
-		private void SetTextureOffset(string propertyName, Vector2 offset)
+		public void SetTextureOffset(string propertyName, Vector2 offset)
 		{
 			offsets[propertyName] = offset;
 		}
