@@ -9,7 +9,7 @@ using UnityScript.Lang;
 
 public partial class SpaceStationEncounter : MonoBehaviour
 {
-    public override void ModulesSpaceStationTrade()
+    public virtual void ModulesSpaceStationTrade()
     {
         GUILayout.BeginArea(ModuleSTwindowRect, string.Empty, "AreaBack");
         GameObject gameObject = Station;
@@ -184,7 +184,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
         GUILayout.EndArea();
     }
 
-    public override void ModulesPlayerTrade()
+    public virtual void ModulesPlayerTrade()
     {
         GUILayout.BeginArea(ModulePTwindowRect, string.Empty, "AreaBack");
         GameObject player = Player;
@@ -348,7 +348,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
         GUILayout.EndArea();
     }
 
-    public override void DroneStationTrade()
+    public virtual void DroneStationTrade()
     {
         GUILayout.BeginArea(TradeDronePwindowRect, string.Empty, "AreaBack");
         GameObject station = Station;
