@@ -77,7 +77,7 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
             UnityEngine.GameObject ship = (UnityEngine.GameObject)current;
             // Only ships whose ShipType parses above 2 are listed. A ship also needs ShipStats and
             // FactoryInfo components, or the casts fail.
-            if (ship && UnityScript.Lang.UnityBuiltins.parseInt(((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType) > 2)
+            if (ship && (int)((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType > 2)
             {
                 float distance = UnityEngine.Vector3.Distance(ship.transform.position, MyTransform.position);
                 UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)ship);

@@ -692,7 +692,7 @@ public class StarMapGui : MonoBehaviour{
 	static object GetProp(object target, string name){
 		if(target == null)
 			return null;
-		Type type = target.GetType();
+		System.Type type = target.GetType();
 		PropertyInfo property = type.GetProperty(name);
 		if(property != null)
 			return property.GetValue(target, null);
@@ -707,7 +707,7 @@ public class StarMapGui : MonoBehaviour{
 	static void SetProp(object target, string name, object value){
 		if(target == null)
 			return;
-		Type type = target.GetType();
+		System.Type type = target.GetType();
 		PropertyInfo property = type.GetProperty(name);
 		if(property != null){
 			property.SetValue(target, value, null);
