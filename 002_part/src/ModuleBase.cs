@@ -155,7 +155,7 @@ public class ModuleBase : MonoBehaviour
              if( ModuleType == ModuleTyp.GunTurret )
                 GT.enabled = true;
              if( ModuleType == ModuleTyp.RayTurret )
-                RT.active = true;
+                RT.enabled = true;
           }
           else
           {
