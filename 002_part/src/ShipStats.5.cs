@@ -814,6 +814,11 @@ public partial class ShipStats : MonoBehaviour
 		}
 	}
 
+	public virtual IEnumerator ManageArmor()
+	{
+		return new ArmorUpdateRoutine(this).GetEnumerator();
+	}
+
 	[Serializable]
 	internal sealed partial class ArmorUpdateRoutine : GenericGenerator<WaitForSeconds>
 	{
@@ -832,27 +837,27 @@ public partial class ShipStats : MonoBehaviour
 		[Serializable]
 		internal sealed partial class ArmorUpdateEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
-			internal Armor armor;
+			internal Armor evp;
 
-			internal float value;
+			internal float evq;
 
-			internal bool flag;
+			internal bool evr;
 
-			internal int index;
+			internal int evs;
 
-			internal Transform slot;
+			internal Transform evt;
 
-			internal int location;
+			internal int evu;
 
-			internal IEnumerator slotEnumerator;
+			internal IEnumerator evv;
 
-			internal int count;
+			internal int evw;
 
-			internal ShipStats owner;
+			internal ShipStats evx;
 
 			public ArmorUpdateEnumerator(ShipStats self_)
 			{
-				this.owner = self_;
+				this.evx = self_;
 			}
 		}
 	}

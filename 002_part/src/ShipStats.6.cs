@@ -6,9 +6,9 @@ using UnityScript.Lang;
 
 public partial class ShipStats : MonoBehaviour
 {
-    internal sealed partial class ahy : GenericGenerator<WaitForSeconds>
+    internal sealed partial class ArmorUpdateRoutine : GenericGenerator<WaitForSeconds>
     {
-        internal sealed partial class ahz : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed partial class ArmorUpdateEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             public override bool MoveNext()
             {
