@@ -57,7 +57,20 @@ public class ModuleBase : MonoBehaviour
     public float CaptainMod = 100.0f;
     public float pp;
     public float ActiveEnergyCostPerSecond;
-    public UnityScript.Lang.Array ModuleDataArray = new UnityScript.Lang.Array(new object[]{0, 0, 0, 0, 0, 0, 0, false, false, false, false, false, 0});
+    public UnityScript.Lang.Array ModuleDataArray = new UnityScript.Lang.Array(new object[]{0, 0, 0, 0, 0, 0, 0, false, false, false, false, false, 0, 0});
+    // Indexes into ModuleDataArray, as Interval fills it.
+    public enum ModuleInfo
+    {
+       PowerCapacity = 2,
+       Speed = 3,
+       RotateSpeed = 4,
+       RadarRange = 6,
+       RepairTurret = 7,
+       RepairM = 8,
+       HackingM = 9,
+       ThreatScore = 12,
+       ActiveEnergyCost = 13
+    }
     public float CheckInterval = 1.0f;
     public int MaterialNumber;
     public float PowerPercDamage;
@@ -409,7 +422,7 @@ public class ModuleBase : MonoBehaviour
           CaptainMod = 100;
           return;
        }
-       ModuleDataArray = new UnityScript.Lang.Array(new object[]{0, 0, 0, 0, 0, 0, 0, false, false, false, false, false, 0});
+       ModuleDataArray = new UnityScript.Lang.Array(new object[]{0, 0, 0, 0, 0, 0, 0, false, false, false, false, false, 0, 0});
        if( ModuleType == ModuleTyp.Armor )
           return;
        // When the ship's energy is negative, every module except energy plants freezes its current

@@ -18,6 +18,25 @@ public class ShipDamageControl :  MonoBehaviour
     /// </summary>
     public bool[] SystemDamaged = new bool[17];
 
+    // Indexes into SystemDamaged, in the order of Systems.
+    public enum ShipDamageSystems
+    {
+        Thrusters = 0,
+        PowerGridOnline = 1,
+        MainTransPiping = 2,
+        FuelSystem = 3,
+        RadarOnline = 4,
+        MainThrust = 5,
+        Maneuvering = 6,
+        CommandBridge = 7,
+        AmmoFeed = 8,
+        Coolant = 9,
+        TargetingSystem = 10,
+        AmmoFeedSystem = 11,
+        RepairBay = 12,
+        TurretTraverse = 14
+    }
+
     public float[] RecoveryTime = {30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f};
 
     public float[] CurrentRecoveryTime = {30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f, 30f

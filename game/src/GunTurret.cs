@@ -38,8 +38,11 @@ public class GunTurret : MonoBehaviour
 	public bool AutomaticTargeting = true;
 	public bool HoldFireOrder;
 	public bool HoldFireType;
-	public bool CanRotate = true;
-	public bool CanFire = true;
+	// Damage control effects last DamageEffectTime after the ship last reported the damage.
+	public float DamageEffectTime = 2.5f;
+	protected float NoFireUntil;
+	protected float NoRotateUntil;
+	protected float CoolantLeakUntil;
 	public float FireAngle = 5;
 	public GameObject Target;
 	public GameObject TargetModule;
@@ -73,15 +76,15 @@ public class GunTurret : MonoBehaviour
 		if (!aim)
 			return;
 		Vector3 aimPos = aim.transform.position;
-		if (!FixedFire && CanRotate)
+		if (!FixedFire && Time.time >= NoRotateUntil)
 			TurnTo(aimPos);
 		Transform fp = FirePoint.transform;
 		if (Vector3.Distance(fp.position, aimPos) > AttackRange || Vector3.Angle(fp.forward, aimPos - fp.position) > FireAngle)
 			return;
-		if (CanFire && !HoldFireOrder && !HoldFireType && Time.time >= NextShot)
+		if (Time.time >= NoFireUntil && !HoldFireOrder && !HoldFireType && Time.time >= NextShot)
 		{
-			// Cannon Frenzy and Missile Barrage halve the reload; ModuleBase doubles the energy drain for it.
-			NextShot = Time.time + (BoostedRateOfFire ? reloadTime / 2 : reloadTime);
+			// Cannon Frenzy and Missile Barrage halve the reload (ModuleBase doubles the energy drain for it); a coolant leak doubles it.
+			NextShot = Time.time + (BoostedRateOfFire ? reloadTime / 2 : reloadTime) * (Time.time < CoolantLeakUntil ? 2 : 1);
 			StartCoroutine(Fire(aim));
 		}
 	}
@@ -268,15 +271,20 @@ public class GunTurret : MonoBehaviour
 		UsesAmmo = val;
 	}
 
-	// Damage control: a broken feed stops the gun, a broken traverse stops its turning.
+	// Damage control: a broken feed stops the gun, a broken traverse stops its turning, a coolant leak slows the reload.
 	public virtual void NoFire()
 	{
-		CanFire = false;
+		NoFireUntil = Time.time + DamageEffectTime;
 	}
 
 	public virtual void NoRotate()
 	{
-		CanRotate = false;
+		NoRotateUntil = Time.time + DamageEffectTime;
+	}
+
+	public virtual void CoolantLeakOn()
+	{
+		CoolantLeakUntil = Time.time + DamageEffectTime;
 	}
 
 	public virtual void RemoveShoot()

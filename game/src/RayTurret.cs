@@ -33,7 +33,12 @@ public class RayTurret : MonoBehaviour
 	public bool AutomaticTargeting = true;
 	public bool HoldFireOrder;
 	public bool HoldFireType;
-	public bool CanRotate = true;
+	public float OrgAttackRange;
+	// Damage control effects last DamageEffectTime after the ship last reported the damage.
+	public float DamageEffectTime = 2.5f;
+	protected float NoRotateUntil;
+	protected float HalfRangeUntil;
+	protected float CoolantLeakUntil;
 	public float FireAngle = 5;
 	public GameObject Target;
 	public GameObject TargetModule;
@@ -45,6 +50,7 @@ public class RayTurret : MonoBehaviour
 	{
 		// The inspector values are the baseline that ModuleBase rescales every second.
 		OrgDamageMod = DamageMod;
+		OrgAttackRange = AttackRange;
 		OrgBaseRotateSpeed = BaseRotateSpeed;
 		OrgCannonRotateSpeed = CannonRotateSpeed;
 		if (!TurretBase)
@@ -63,17 +69,18 @@ public class RayTurret : MonoBehaviour
 
 	public virtual void Update()
 	{
+		AttackRange = Time.time < HalfRangeUntil ? OrgAttackRange / 2 : OrgAttackRange;
 		GameObject aim = TargetModule ? TargetModule : Target;
 		if (!aim && (AutomaticTargeting || PointDefence))
 			aim = FindTarget();
-		if (aim && !FixedFire && CanRotate)
+		if (aim && !FixedFire && Time.time >= NoRotateUntil)
 			TurnTo(aim.transform.position);
 		if (FireT)
 		{
 			if (Time.time >= FireEnd || HoldFireOrder || HoldFireType)
 			{
 				FireTFalse();
-				NextFire = Time.time + CoolDown;
+				NextFire = Time.time + CoolDown * (Time.time < CoolantLeakUntil ? 2 : 1);
 			}
 			else if (Time.time >= NextTick)
 			{
@@ -236,15 +243,20 @@ public class RayTurret : MonoBehaviour
 			Boosted = !Boosted;
 	}
 
-	// Damage control: a damaged focus halves the reach, a broken traverse stops the turning.
+	// Damage control: damaged targeting halves the reach, a broken traverse stops the turning, a coolant leak doubles the cooldown.
 	public virtual void HalfRange()
 	{
-		AttackRange /= 2;
+		HalfRangeUntil = Time.time + DamageEffectTime;
 	}
 
 	public virtual void NoRotate()
 	{
-		CanRotate = false;
+		NoRotateUntil = Time.time + DamageEffectTime;
+	}
+
+	public virtual void CoolantLeakOn()
+	{
+		CoolantLeakUntil = Time.time + DamageEffectTime;
 	}
 
 	public virtual void RemoveShoot()
