@@ -14,6 +14,7 @@ namespace UnityEngine
 
 		public string tag = "Untagged";
 		public int layer;
+		public bool isStatic;
 
 		public GameObject() : this("New Game Object")
 		{
@@ -359,6 +360,16 @@ namespace UnityEngine
 		public ParticleSystem particleSystem
 		{
 			get { return GetComponent<ParticleSystem>(); }
+		}
+
+		public GUIText guiText
+		{
+			get { return GetComponent<GUIText>(); }
+		}
+
+		public GUITexture guiTexture
+		{
+			get { return GetComponent<GUITexture>(); }
 		}
 	}
 }
