@@ -1,15 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-public enum BoardDState
-{
-	Target,
-	NoTarget,
-	Returning,
-	Boarding,
-	WillNotUseNayOfThis
-}
-
 [System.Serializable]
 public class DroneBoarding : MonoBehaviour {
 	
