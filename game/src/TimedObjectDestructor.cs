@@ -1,0 +1,17 @@
+// Destroys its game object timeOut seconds after it starts; removing this component keeps the object alive.
+using System;
+using UnityEngine;
+
+[Serializable]
+public class TimedObjectDestructor : MonoBehaviour
+{
+	public float timeOut = 1;
+	public float Elapsed;
+
+	public virtual void Update()
+	{
+		Elapsed += Time.deltaTime;
+		if (Elapsed >= timeOut)
+			Destroy(gameObject);
+	}
+}
