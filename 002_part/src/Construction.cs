@@ -60,8 +60,8 @@ public class Construction : MonoBehaviour
         {
             // Only entries above zero count, so an item listing 0 for a mineral builds even with
             // none of it in cargo.
-            if (RuntimeServices.ToBool((object) RuntimeServices.InvokeBinaryOperator("op_GreaterThan", new object[] {array[i], 0}))
-                && RuntimeServices.ToBool((object) RuntimeServices.InvokeBinaryOperator("op_LessThan", new object[] {ShipC.TradeAmount[i], array[i]})))
+            if (RuntimeServices.ToBool((object) RuntimeServices.InvokeBinaryOperator("op_GreaterThan", array[i], 0))
+                && RuntimeServices.ToBool((object) RuntimeServices.InvokeBinaryOperator("op_LessThan", ShipC.TradeAmount[i], array[i])))
             {
                 return false;
             }
@@ -96,7 +96,7 @@ public class Construction : MonoBehaviour
                     && RuntimeServices.ToBool((object) UnityRuntimeServices.GetProperty((object) module.GetComponent("ModuleBase"), "ModuleOn")) && module.GetComponent("NanoFactory"))
                 {
                     ConstructTimeModifier =
-                        RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Multiply", new object[] {ConstructTimeModifier, UnityRuntimeServices.GetProperty((object) module.GetComponent("NanoFactory"), "ConstructTimeModifier")}));
+                        RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Multiply", ConstructTimeModifier, UnityRuntimeServices.GetProperty((object) module.GetComponent("NanoFactory"), "ConstructTimeModifier")));
                 }
             }
 
@@ -181,9 +181,9 @@ public class Construction : MonoBehaviour
             var ObjFactAmount = ((UnityScript.Lang.Array) ((FactoryInfo) BuildObj.GetComponent(typeof(FactoryInfo))).AmountToCreate);
             for (int i = 0; i < ObjFactAmount.length; i++)
             {
-                if (RuntimeServices.ToBool((object) RuntimeServices.InvokeBinaryOperator("op_GreaterThan", new object[] {ObjFactAmount[i], 0}))
-                    && RuntimeServices.ToBool((object) RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", new object[] {ShipC.TradeAmount[i], ObjFactAmount[i]}))) ShipC.TradeAmount[i] =
-                    RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Subtraction", new object[] {ShipC.TradeAmount[i], ObjFactAmount[i]}));
+                if (RuntimeServices.ToBool((object) RuntimeServices.InvokeBinaryOperator("op_GreaterThan", ObjFactAmount[i], 0))
+                    && RuntimeServices.ToBool((object) RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", ShipC.TradeAmount[i], ObjFactAmount[i]))) ShipC.TradeAmount[i] =
+                    RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Subtraction", ShipC.TradeAmount[i], ObjFactAmount[i]));
             }
 
             Loot lootScr;

@@ -204,7 +204,7 @@ public class DroneController : MonoBehaviour
         GameObject closest = null;
         // Only targets nearer than the mothership's SeekTargetDistance can be chosen, so the
         // result is null when nothing lies within that range.
-        var distance = mothership.SeekTargetDistance;
+        float distance = mothership.SeekTargetDistance;
         bool bBreakLoop;
         if (mothership.Target != null)
         {

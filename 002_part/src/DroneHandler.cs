@@ -1155,7 +1155,7 @@ public       class DroneHandler : MonoBehaviour
     {
         var As = (SpaceShip)transform.GetComponent (typeof(SpaceShip));
         GameObject closest = null;
-        var distance = As.SeekTargetDistance;
+        float distance = As.SeekTargetDistance;
         var hasTag = false;
         if (As.Target != null) {
             foreach (GameObject g in As.Target) {

@@ -425,18 +425,13 @@ public class HackingScript : MonoBehaviour
 	{
 		UnityScript.Lang.Array MListCopy = new UnityScript.Lang.Array();
 		Transform rndMod = null;
-		MListCopy = this.targetShipStats.ModulesList;
+		MListCopy = new UnityScript.Lang.Array(this.targetShipStats.ModulesList);
 		for (int i = 0; i < MListCopy.length; i++) {
 			try {rndMod = (Transform) MListCopy[i]; } catch { rndMod = (Transform) RuntimeServices.Coerce(MListCopy[i], typeof(Transform)); }
-			// Removing an item while moving forward skips the item after it, so two Armor modules
-			// in a row leave the second one in the list. MListCopy is the same array as
-			// ModulesList, so these modules are also taken out of the ship's list.
-			if ((string) ((ModuleBase) rndMod.GetComponent(typeof(ModuleBase))).ModuleType == "Armor" || (string) ((ModuleBase) rndMod.GetComponent(typeof(ModuleBase))).ModuleType == "Struture") MListCopy.RemoveAt(i);
+			if (((ModuleBase) rndMod.GetComponent(typeof(ModuleBase))).ModuleType == ModuleTyp.Armor || ((ModuleBase) rndMod.GetComponent(typeof(ModuleBase))).ModuleType == ModuleTyp.Structure) { MListCopy.RemoveAt(i); i--; }
 		}
 		if (!((bool) this.SpecificModule)) {
-			// The index is taken from ModulesList's length after the removals; both names point to
-			// the same array.
-			int rndnum = UnityEngine.Random.Range( 0, this.targetShipStats.ModulesList.length );
+			int rndnum = UnityEngine.Random.Range( 0, MListCopy.length );
 			try {rndMod = (Transform) MListCopy[rndnum]; } catch { rndMod = (Transform) RuntimeServices.Coerce(MListCopy[rndnum], typeof(Transform)); }
 		}  else   {
 			rndMod = this.SpecificModule;
@@ -450,13 +445,13 @@ public class HackingScript : MonoBehaviour
 	{
 		UnityScript.Lang.Array MListCopy = new UnityScript.Lang.Array();
 		Transform rndMod = null;
-		MListCopy = this.targetShipStats.ModulesList;
+		MListCopy = new UnityScript.Lang.Array(this.targetShipStats.ModulesList);
 		for (int i = 0; i < MListCopy.length; i++) {
 			try {rndMod = (Transform) MListCopy[i]; } catch { rndMod = (Transform) RuntimeServices.Coerce(MListCopy[i], typeof(Transform)); }
-			if ((string) ((ModuleBase) rndMod.GetComponent(typeof(ModuleBase))).ModuleType == "Armor" || (string) ((ModuleBase) rndMod.GetComponent(typeof(ModuleBase))).ModuleType == "Struture") MListCopy.RemoveAt(i);
+			if (((ModuleBase) rndMod.GetComponent(typeof(ModuleBase))).ModuleType == ModuleTyp.Armor || ((ModuleBase) rndMod.GetComponent(typeof(ModuleBase))).ModuleType == ModuleTyp.Structure) { MListCopy.RemoveAt(i); i--; }
 		}
 		if (!((bool) this.SpecificModule)) {
-			int rndnum = UnityEngine.Random.Range( 0, this.targetShipStats.ModulesList.length );
+			int rndnum = UnityEngine.Random.Range( 0, MListCopy.length );
 			try {rndMod = (Transform) MListCopy[rndnum]; } catch { rndMod = (Transform) RuntimeServices.Coerce(MListCopy[rndnum], typeof(Transform)); }
 		}  else   {
 			rndMod = this.SpecificModule;

@@ -1,9 +1,8 @@
 // Holds the captain headshots and background images, and picks them by name, by faction and sex, or at random.
-using System;
 using UnityEngine;
 using UnityScript.Lang;
 
-[Serializable]
+[System.Serializable]
 public class CaptainGeadshotList : MonoBehaviour
 {
 	public Texture[] HeadShots = new Texture[0];

@@ -1,9 +1,8 @@
 // Queues two-line notices (a headline and a detail line) and shows them one after another, each for DisplayTime seconds.
-using System;
 using UnityEngine;
 using UnityScript.Lang;
 
-[Serializable]
+[System.Serializable]
 public class NotifierQueuer : MonoBehaviour
 {
 	public Array Line1Queue = new Array();

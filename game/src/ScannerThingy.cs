@@ -1,8 +1,7 @@
 // The scan ray effect: keeps pointing at ScanTarget and stretches its line toward it, no longer than RayMaxLength.
-using System;
 using UnityEngine;
 
-[Serializable]
+[System.Serializable]
 public class ScannerThingy : MonoBehaviour
 {
 	public Transform ScanTarget;

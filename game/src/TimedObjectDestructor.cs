@@ -1,8 +1,7 @@
 // Destroys its game object timeOut seconds after it starts; removing this component keeps the object alive.
-using System;
 using UnityEngine;
 
-[Serializable]
+[System.Serializable]
 public class TimedObjectDestructor : MonoBehaviour
 {
 	public float timeOut = 1;

@@ -48,5 +48,18 @@ namespace UnityEngine
 		{
 			playing = false;
 		}
+
+		// Like the engine: a temporary "One shot audio" object at the position plays the clip and is
+		// destroyed when the clip ends.
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
+		{
+			GameObject go = new GameObject("One shot audio");
+			go.transform.position = position;
+			AudioSource source = go.AddComponent<AudioSource>();
+			source.clip = clip;
+			source.volume = volume;
+			source.Play();
+			Object.Destroy(go, clip != null ? clip.length : 0f);
+		}
 	}
 }
