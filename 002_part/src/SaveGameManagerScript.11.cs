@@ -2,7 +2,6 @@ using System;
 using System.Security.Permissions;
 using UnityEngine;
 
-[Serializable]
 public partial class SaveGameManagerScript : MonoBehaviour
 {
     /// <summary>

@@ -668,8 +668,8 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 			System.IO.Directory.CreateDirectory((path));
 			dir = (new System.IO.DirectoryInfo((path)));
 		}
-		// Saves are ordered newest first by the duh key, and DeleteAutoSave walks this list.
-		fileInfo = System.Linq.Enumerable.ToArray<System.IO.FileInfo>(System.Linq.Enumerable.OrderByDescending<System.IO.FileInfo, System.DateTime>(dir.GetFiles(), new System.Func<System.IO.FileInfo, System.DateTime>(duh)));
+		// Saves are ordered newest first by creation time, and DeleteAutoSave walks this list.
+		fileInfo = System.Linq.Enumerable.ToArray<System.IO.FileInfo>(System.Linq.Enumerable.OrderByDescending<System.IO.FileInfo, System.DateTime>(dir.GetFiles(), new System.Func<System.IO.FileInfo, System.DateTime>(file => file.CreationTime)));
 		StartCoroutine_Auto(ExtractAllSaveGameNames());
 	}
 }

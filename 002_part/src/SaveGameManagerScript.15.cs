@@ -9,27 +9,6 @@ using UnityScript.Lang;
 
 public partial class SaveGameManagerScript : MonoBehaviour
 {
-    IEnumerator Start()
-    {
-        if (Application.loadedLevelName == "CeresFind")
-        {
-            // In CeresFind saving stays blocked until the "Lost souls" mission is accepted; in
-            // every other scene the block is lifted.
-            if ((this.TempNoSaveAllowed == true) && ((MissionScript)GameObject.Find("Lost souls").GetComponent(typeof(MissionScript))).MissionAcceptedByPlayer)
-                this.TempNoSaveAllowed = false;
-        }
-        else
-            this.TempNoSaveAllowed = false;
-        this.SavingBool = false;
-        this.Language = PlayerPrefs.GetInt("Language", this.Language);
-        this.SetLanguage(this.Language);
-        this.BindingFl = BindingFlags.Public;
-        this.SetWindows();
-        // The list is built a tenth of a second later so mission and captain data can load first.
-        yield return new WaitForSeconds(0.1f);//Delay used to allow any mission data and captain data to be loaded too.
-        UpdateSaveGameList();
-    }
-
     public virtual void SetWindows()
     {
         this.SaveGameRect.x = (Screen.width / 2) - (this.SaveGameRect.width / 2);

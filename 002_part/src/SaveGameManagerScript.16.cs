@@ -9,8 +9,25 @@ using System.Collections.Generic;
 
 public partial class SaveGameManagerScript : MonoBehaviour
 {
+    public virtual IEnumerator CheckSaveGameIDsAuto()
+    {
+        return new xw(this).GetEnumerator();
+    }
+
     internal sealed partial class xw : GenericGenerator<object>
     {
+        internal SaveGameManagerScript self;
+
+        public xw(SaveGameManagerScript self_)
+        {
+            self = self_;
+        }
+
+        public override IEnumerator<object> GetEnumerator()
+        {
+            return new xy(self);
+        }
+
         /// <summary>
         /// Generator state for saving free-standing scene objects. It is resumed once per frame,
         /// handles one SaveGameID per step, and writes the id list when the scan ends.

@@ -64,6 +64,11 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 	}
 
 	[Serializable]
+	public virtual System.Collections.IEnumerator ExtractAllSaveGameNames()
+	{
+		return new yj(this).GetEnumerator();
+	}
+
 	internal sealed class yj : GenericGenerator<object>
 	{
 		internal SaveGameManagerScript manager;
@@ -516,6 +521,11 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 	}
 
 	[Serializable]
+	public virtual System.Collections.IEnumerator SaveAllWrecksAuto()
+	{
+		return new yq(this).GetEnumerator();
+	}
+
 	internal sealed class yq : GenericGenerator<object>
 	{
 		internal SaveGameManagerScript manager;

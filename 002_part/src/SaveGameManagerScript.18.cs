@@ -5,6 +5,11 @@ using Boo.Lang.Runtime;
 
 public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 {
+    public virtual System.Collections.IEnumerator LoadAllWrecks()
+    {
+        return new ys(this).GetEnumerator();
+    }
+
     internal sealed partial class ys : Boo.Lang.GenericGenerator<object>
     {
         internal sealed partial class yt : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
@@ -276,6 +281,11 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     }
 
     [Serializable]
+    public virtual System.Collections.IEnumerator LoadAllShips()
+    {
+        return new yz(this).GetEnumerator();
+    }
+
     internal sealed class yz : Boo.Lang.GenericGenerator<object>
     {
         internal SaveGameManagerScript self;

@@ -155,7 +155,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		if (toLookAt != "None") {
 			GameObject ObjectToLookAt = GameObject.Find(toLookAt);
 			g.transform.LookAt(ObjectToLookAt.transform.position);
-			((SolarFleet)g.GetComponent(typeof(SolarFleet))).ObjectNextTo = (SaveGameID)ObjectToLookAt.GetComponent(typeof(SaveGameID));
+			((SolarFleet)g.GetComponent(typeof(SolarFleet))).ObjectNextTo = ObjectToLookAt;
 		}
 	}
 	public virtual void SaveSolarMiscellaneous(Transform prefabToSave,string prefabPath) {
