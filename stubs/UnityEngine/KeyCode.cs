@@ -48,6 +48,18 @@ namespace UnityEngine
 		LeftShift = 304,
 		RightControl = 305,
 		LeftControl = 306,
-		LeftAlt = 308
+		LeftAlt = 308,
+		C = 99,
+		G = 103,
+		J = 106,
+		L = 108,
+		N = 110,
+		R = 114,
+		T = 116,
+		X = 120,
+		Z = 122,
+		AltGr = 313,
+		Mouse0 = 323,
+		Mouse1 = 324
 	}
 }
