@@ -3,69 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-[Serializable]
 public partial class FleetView1 : MonoBehaviour {
-    public bool ShowFleet;
-    public GameObject PlayerFleet;
-    public new bool MoreInfo;
-    public UnityScript.Lang.Array PlayerShips;
-
-    protected Rect FleetCounterRect;
-
-    protected Rect SolarisRect;
-
-    static public int BarHeight;
-
-    public Vector2 scrollViewVectorShipList;
-
-    public new bool ShowShips;
-    public bool ShowInventory;
-    public new bool ShowCaptains;
-    public bool ShowFormations;
-    public new bool ShowConstruction;
-    protected Rect CloseRect;
-
-    public Transform FleetFormationCam;
-    public Rect GroupRect;
-
-    // Link to all the Formation Groups
-    public Transform[] GroupLink;
-
-    // Link to all the Formations
-    public Transform[] FormationLink;
-
-    // Formation Names
-    public string[] FormationName;
-    // Toggle for the formations
-    public bool[] FormToggle;
-
-    static public Rect FormationRect;
-
-    public Transform SelectedFormation;
-
-    #region Captains
-    public float BoxWidth;
-    public float BoxHeight;
-
-    public Captain SelectedCapt;
-
-    protected string[] SkillNames;
-
-    public UnityScript.Lang.Array CaptainsList;
-    public float CaptainListWidth;
-
-    #endregion
-    public bool AssignShipBool;
-
-    #region Draging
-
-    public GameObject DragObject;
-    public Texture DragImage;
-    static public Rect DragObjRect;
-
-    #endregion
-
-    public bool DisplayModuleBox;
 
     //Fleet Menu - control and organise your ships, Formations, Construction and Captains - create fleet templates
 

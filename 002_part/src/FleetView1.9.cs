@@ -247,15 +247,6 @@ public partial class FleetView1 : MonoBehaviour
 		style = backupStyle;
 	}
 
-	IEnumerator Start () {
-		print ("Replace code works, add it to the fleet menu thingy then also to the buy function, ships bought there go straight to fleet reserves if over number.");
-		print ("Also, ship without captain operates at 20%");
-		yield return new WaitForSeconds (2.0f);
-		ReplaceShip (test2, test1);
-		yield return new WaitForSeconds (15.0f);
-		ReplaceShip (test1, test2);
-	}
-
 	/// <summary>
 	/// Ship value is the hull buy cost scaled by hitpoint fraction plus each module's buy cost
 	/// scaled by its structure fraction; e.g. 1000 at 50% plus a 200 module at 75% gives 500 + 150
