@@ -1070,6 +1070,16 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     }
     
     /// <summary>
+    /// Ends the drag box; the next press has to move past 15 pixels again to count as a drag.
+    /// </summary>
+    public virtual void Mouse1Up(Vector2 screenPosition)
+    {
+        this.mouseButton1UpPoint = screenPosition;
+        this.mouseLeftDrag = false;
+        this.drag = false;
+    }
+    
+    /// <summary>
     /// A double click is a second right press within 0.3 real seconds. The timer is then zeroed so
     /// a third quick press starts a new pair.
     /// </summary>

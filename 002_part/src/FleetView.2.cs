@@ -140,7 +140,7 @@ public partial class FleetView : MonoBehaviour
         {
             // A lower depth draws this box above the fleet window, which was drawn at depth 0.
             GUI.depth = -100;
-            GUI.Window(175544, DisplayModuleRect, id => DisplayModuleInfoMouseOver(id), string.Empty, "CustomWindow");
+            GUI.Window(175544, DisplayModuleRect, id => DisplayModuleInfoMouseOver(), string.Empty, "CustomWindow");
         }
 
     }
@@ -416,7 +416,7 @@ public partial class FleetView : MonoBehaviour
             }
             else
                 if (Input.GetMouseButton(0))
-                    if (UnitManager.GetInstance().PlayerUnitsList.Length > 0)
+                    if (UnitManager.GetInstance().PlayerUnitsList.length > 0)
                     {
                         GUI.depth = -1000;//refocus
                         GUI.Button(DragObjRect, DragImage, "ShipImage");

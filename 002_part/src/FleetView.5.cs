@@ -7,7 +7,7 @@ public partial class FleetView
 	/// Draws the ship detail panel every IMGUI pass: the name row, the tab toggles, then whichever
 	/// sections are on, and finally the details of the selected module if one is set.
 	/// </summary>
-	public override  void 	MoreInfoFunc2 ()
+	public virtual  void 	MoreInfoFunc2 ()
 	{
 		GUILayout.BeginArea (MoreInfoBox);
 		GUILayout.BeginVertical ();

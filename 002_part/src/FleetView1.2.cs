@@ -150,7 +150,7 @@ public partial class FleetView1 : MonoBehaviour {
                     GUI.depth = 0;
                 }
             }
-            else if (Input.GetMouseButton(0) && UnitManager.GetInstance().PlayerUnitsList.Length > 0) { /* if we have a ship and we have the mouse button pressed get ready to drag */
+            else if (Input.GetMouseButton(0) && UnitManager.GetInstance().PlayerUnitsList.length > 0) { /* if we have a ship and we have the mouse button pressed get ready to drag */
                 GUI.depth = -1000;
                 GUI.Button(DragObjRect, this.DragImage, "ShipImage");
                 GUI.depth = 0;
@@ -345,7 +345,7 @@ public partial class FleetView1 : MonoBehaviour {
             // when one is found.
             if (this.SelectedCapt.transform.parent.GetComponent<ShipStats>())
                 GUILayout.Label(this.SelectedCapt.transform.parent.GetComponent<ShipStats>().Name);
-            if (GUILayout.Button("Details")) this.SelectedCapt.transform.parent.GetComponent<ShipStats>().ToggleCaptain(!this.SelectedCapt.transform.parent.GetComponent<ShipStats>().ShowCaptain);
+            if (GUILayout.Button("Details")) this.SelectedCapt.ToggleCaptain(!this.SelectedCapt.ShowCaptain);
             if (GUILayout.Button("Cancel"))
             {
                 this.AssignShipBool = false;

@@ -84,7 +84,7 @@ public partial class FleetView1 : MonoBehaviour
             shippos = PlayerShip.position + Vector3.right * 80 * multiplier;
         }
         else
-            shippos = UnitManager.GetInstance().PlayerUnitsList[0].transform.position + Vector3.right * 60;
+            shippos = ((GameObject)UnitManager.GetInstance().PlayerUnitsList[0]).transform.position + Vector3.right * 60;
         return shippos;
     }
     public virtual void ReplaceShip(GameObject ship2, GameObject ship1)

@@ -123,7 +123,7 @@ public partial class FleetView1 : MonoBehaviour
             }
             // ShipType is parsed as an integer; types of 1 or below take the plain weapon list at
             // the bottom instead of the module tabs.
-            if (UnityBuiltins.parseInt(this.SelectedShipStats.ShipType) > 1)
+            if (UnityBuiltins.parseInt((int)this.SelectedShipStats.ShipType) > 1)
             {
                 if (this.ShowArmor)
                 {

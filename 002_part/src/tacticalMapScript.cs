@@ -261,7 +261,7 @@ public class tacticalMapScript : MonoBehaviour
 			// The radar ring appears only when DetectLvl is at least 2, and each ring is only
 			// created if no child of that name exists.
 			if(((CombatLayerChanger)transform.GetComponent(typeof(CombatLayerChanger))) && 
-				((CombatLayerChanger)transform.GetComponent(typeof(CombatLayerChanger))).DetectLvl >=2 &&
+				(int)((CombatLayerChanger)transform.GetComponent(typeof(CombatLayerChanger))).DetectLvl >=2 &&
 				!transform.Find("RadarRange"))
 				DisplayRadarRange();
 			
