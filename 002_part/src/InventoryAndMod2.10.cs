@@ -657,31 +657,31 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 		[System.Serializable]
 		internal sealed partial class MountModuleEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
 		{
-			internal Transform hardpoint;
+			internal Transform fhh;
 
-			internal Transform attachedModule;
+			internal Transform fhg;
 
-			internal System.Collections.IEnumerator hardpointEnumerator;
+			internal System.Collections.IEnumerator fhi;
 
-			internal Transform child;
+			internal Transform fhj;
 
-			internal Transform childPart;
+			internal Transform fhk;
 
-			internal System.Collections.IEnumerator childEnumerator;
+			internal System.Collections.IEnumerator fhl;
 
-			internal float waitStart;
+			internal float fhm;
 
-			internal Transform hardpoints;
+			internal Transform fhn;
 
-			internal Transform module;
+			internal Transform fho;
 
-			internal InventoryAndMod2 owner;
+			internal InventoryAndMod2 fhp;
 
 			public MountModuleEnumerator(Transform HPS, Transform module, InventoryAndMod2 inventory)
 			{
-				hardpoints = HPS;
-				this.module = module;
-				owner = inventory;
+				fhn = HPS;
+				fho = module;
+				fhp = inventory;
 			}
 		}
 	}

@@ -3,8 +3,8 @@ using System.Collections;
 using Boo.Lang;
 
 public partial class InventoryAndMod2 : MonoBehaviour {
-	internal sealed partial class als : GenericGenerator<object> {
-		internal sealed partial class alt : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator {
+	internal sealed partial class MountModuleGenerator : GenericGenerator<object> {
+		internal sealed partial class MountModuleEnumerator : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator {
 			/// <summary>
 			/// State 1 means finished, states 2 and 3 resume the two timed waits, and any other
 			/// state is the first call that does the install.

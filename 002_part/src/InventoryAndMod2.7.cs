@@ -1,52 +1,6 @@
-using System;using Boo.Lang.Runtime;using UnityEngine;using UnityEngine.Rendering;using UnityScript.Lang;[System.Serializable]
-public class InventoryAndMod2 : MonoBehaviour
+using System;using Boo.Lang.Runtime;using UnityEngine;using UnityEngine.Rendering;using UnityScript.Lang;
+public partial class InventoryAndMod2 : MonoBehaviour
 {
-    public UnityScript.Lang.Array ArmorLocation;
-    public GameObject PlayerFleet;
-    public Transform SelectedHPModule;
-    public Vector2 scrollViewVectorDSMD;
-    protected Rect DisplaySelModRect;
-    public string Maxcrew_;
-    public string Skeletoncrew_;
-    public string Performance_;
-    public string EnginePower_;
-    public string Capacitors_;
-    public string Calculatedradarrange_;
-    public string CargoSpace_;
-    public string Missiles_;
-    public string Structure_;
-    public string Energy_;
-    public string Location_;
-    public string Poweruptime_;
-    public string Resistances_;
-    public string Explosive_;
-    public string Armor_;
-    public string Repairamountpermineral_;
-    public string RepairArmorRate_;
-    public string RepairstructureRate_;
-    public string Dronelimit_;
-    public string Firetime_;
-    public string Cooldowntime_;
-    public string DmgLowHigh_;
-    public string Rotatespeed_;
-    public string Range_;
-    public string Reloadtime_;
-    public string Burst_;
-    public string SKILLSMODIFIER_;
-    public string Moduletexture_;
-    public string TypeLaser_;
-    public string TypeCannon_;
-    public string TypeMissile_;
-    public string TypeTorpedo_;
-    public string Size_;
-    public string Kinetic_;
-    public string Corrosive_;
-    public string RadarStrength_;
-    public string Type_;
-    public string Repair_;
-    public string Damageresistance_;
-    public string Turret_;
-    public string Fixed_;
     /// <summary>
     /// Draws the selected module's detail panel with IMGUI; call it from OnGUI, since it runs once
     /// per GUI event and every Begin call here is paired with an End before returning.
