@@ -336,8 +336,8 @@ namespace UnityEngine
 				{
 					CallMessage(mb, "OnDestroy");
 				}
-				Forget(c);
 				c.go.components.Remove(c);
+				Forget(c);
 			}
 			else
 			{
@@ -382,14 +382,14 @@ namespace UnityEngine
 				{
 					Forget(c);
 				}
-				t.go.destroyed = true;
 				objects.Remove(t.go);
+				t.go.destroyed = true;
 			}
 		}
 
+		// Lists are cleared before the flag is set: Object.Equals treats destroyed objects as equal to null.
 		static void Forget(Component c)
 		{
-			c.destroyed = true;
 			MonoBehaviour mb = c as MonoBehaviour;
 			if (mb != null)
 			{
@@ -397,6 +397,7 @@ namespace UnityEngine
 				StopRoutines(mb, null);
 				CancelInvokes(mb, null);
 			}
+			c.destroyed = true;
 		}
 
 		// ---- Finding ----
@@ -760,6 +761,14 @@ namespace UnityEngine
 			if (!more || c.done)
 			{
 				c.done = true;
+				// A routine that waited for this one goes on at once, in the same frame.
+				foreach (Coroutine r in routines.ToArray())
+				{
+					if (!r.done && r.waitFor == c && r.owner)
+					{
+						Advance(r);
+					}
+				}
 				return;
 			}
 			c.yieldFrame = Time.frames;
