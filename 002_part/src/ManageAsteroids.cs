@@ -48,7 +48,7 @@ public class ManageAsteroids : MonoBehaviour
 		int i = 0;
 		int index = 0;
 		Transform[] items = Asteroids;
-		int count = ((Array)items).Length;
+		int count = ((System.Array)items).Length;
 		while (index < count) {
 			// i and index advance together, so the three arrays must stay parallel as filled by
 			// AddAsteroidsToList.
