@@ -82,7 +82,7 @@ public class Recon : MonoBehaviour
     {
         // RadarRange is read by name, so the comparisons below go through the dynamic less-than
         // operator rather than a typed float compare.
-        object RadarRange = UnityRuntimeServices.GetProperty(transform.GetComponent("ShipRadar"), "RadarRange");
+        object RadarRange = UnityRuntimeServices.GetProperty(transform.GetComponent("ShipRadarSolarSystem"), "RadarRange");
         int Asts = 0;
         int Debris = 0;
         GameObject[] tmpFieldaA = GameObject.FindGameObjectsWithTag("AsteroidEarth");
