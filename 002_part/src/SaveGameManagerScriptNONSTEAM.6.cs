@@ -555,11 +555,11 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
     }
 
     /// <summary>
-    /// Iterates the zz helper, which holds this manager.
+    /// Iterates the LootSaveGenerator helper, which holds this manager.
     /// </summary>
     public virtual IEnumerator SaveAllLootAuto()
     {
-        return new zz(this).GetEnumerator();
+        return new LootSaveGenerator(this).GetEnumerator();
     }
 
     public virtual void SaveAllLoot()
