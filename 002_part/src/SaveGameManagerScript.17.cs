@@ -63,12 +63,12 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		}
 	}
 
-	[Serializable]
 	public virtual System.Collections.IEnumerator ExtractAllSaveGameNames()
 	{
 		return new yj(this).GetEnumerator();
 	}
 
+	[Serializable]
 	internal sealed class yj : GenericGenerator<object>
 	{
 		internal SaveGameManagerScript manager;
@@ -520,12 +520,12 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		}
 	}
 
-	[Serializable]
 	public virtual System.Collections.IEnumerator SaveAllWrecksAuto()
 	{
 		return new yq(this).GetEnumerator();
 	}
 
+	[Serializable]
 	internal sealed class yq : GenericGenerator<object>
 	{
 		internal SaveGameManagerScript manager;

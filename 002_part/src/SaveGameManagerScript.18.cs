@@ -280,12 +280,12 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
         }
     }
 
-    [Serializable]
     public virtual System.Collections.IEnumerator LoadAllShips()
     {
         return new yz(this).GetEnumerator();
     }
 
+    [Serializable]
     internal sealed class yz : Boo.Lang.GenericGenerator<object>
     {
         internal SaveGameManagerScript self;
