@@ -13,8 +13,44 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 	//LoadAllSceneLoaded
 	internal sealed partial class zn : GenericGenerator<WaitForSeconds>
 	{
+		internal string SceneToLoad;
+		internal string LastLevel;
+		internal SaveGameManagerScriptNONSTEAM self;
+
+		public zn(string SceneToLoad_, string LastLevel_, SaveGameManagerScriptNONSTEAM self_)
+		{
+			SceneToLoad = SceneToLoad_;
+			LastLevel = LastLevel_;
+			self = self_;
+		}
+
+		public override IEnumerator<WaitForSeconds> GetEnumerator()
+		{
+			return new zo(SceneToLoad, LastLevel, self);
+		}
+
 		internal sealed partial class zo : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
+			internal PlayerHandler eaq;
+			internal int[] ear;
+			internal UnityScript.Lang.Array eas;
+			internal int eat;
+			internal bool[] eav;
+			internal int[] eaw;
+			internal int eax;
+			internal GameObject[] eay;
+			internal int eaz;
+			internal string eba;
+			internal string ebb;
+			internal SaveGameManagerScriptNONSTEAM ebc;
+
+			public zo(string SceneToLoad, string LastLevel, SaveGameManagerScriptNONSTEAM self_)
+			{
+				eba = SceneToLoad;
+				ebb = LastLevel;
+				ebc = self_;
+			}
+
 			/// <summary>
 			/// Runs in stages. Default: build the path and wait for the scene. State 2: poll again.
 			/// State 3: restore everything after the delay. State 1: finished.
@@ -460,6 +496,11 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 		}
 	}
 	
+	public virtual IEnumerator ExtractAllSaveGameNames()
+	{
+		return new zv(this).GetEnumerator();
+	}
+
 	/// <summary>
 	/// Fills SaveGameNameList from owner.fileInfo, one entry per file.
 	/// </summary>
