@@ -81,7 +81,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                 int k = 0;
                 Component[] components2 = captain.GetComponents(typeof(MonoBehaviour));
                 for (int length3 = components2.Length; k < length3; k++) {
-                    SaveScript(id, captain.GetComponent((Type)((MonoBehaviour)components2[k]).GetType()), captain.name + ":" + ((MonoBehaviour)components2[k]).GetType().Name + "Script");
+                    SaveScript(id, captain.GetComponent((System.Type)((MonoBehaviour)components2[k]).GetType()), captain.name + ":" + ((MonoBehaviour)components2[k]).GetType().Name + "Script");
                 } 
             }
 
@@ -95,7 +95,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 					Component[] components3 = item.GetComponents(typeof(MonoBehaviour));
 					for (int length4 = components3.Length; k2 < length4; k2++)
 					{
-						SaveScript(id, item.GetComponent((Type)((MonoBehaviour)components3[k2]).GetType()), item.name + ":" + ((MonoBehaviour)components3[k2]).GetType().Name + "Script");
+						SaveScript(id, item.GetComponent((System.Type)((MonoBehaviour)components3[k2]).GetType()), item.name + ":" + ((MonoBehaviour)components3[k2]).GetType().Name + "Script");
 						// UnityRuntimeServices.Update writes the loop variable back into the
 						// enumerator; the same call follows each use of a loop variable below.
 						UnityRuntimeServices.Update(enumerator, item);
@@ -139,7 +139,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 						// Hireable captain scripts are keyed by that position (arrayCount), not by
 						// the ship id, so captains of different ships with the same position share
 						// keys.
-						SaveScript(arrayCount, captain.GetComponent((Type)((MonoBehaviour)components4[k3]).GetType()), captain.name + ":" + ((MonoBehaviour)components4[k3]).GetType().Name + "Script");
+						SaveScript(arrayCount, captain.GetComponent((System.Type)((MonoBehaviour)components4[k3]).GetType()), captain.name + ":" + ((MonoBehaviour)components4[k3]).GetType().Name + "Script");
 						UnityRuntimeServices.Update(enumerator2, captain);
 					}
 					if ((bool)captain.Find("Perks"))
@@ -155,7 +155,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 							{
 								// Perks here are keyed by SavedCaptains rather than arrayCount, so
 								// they do not follow the per-captain keys used just above.
-								SaveScript(SavedCaptains, item2.GetComponent((Type)((MonoBehaviour)components5[k4]).GetType()), item2.name + ":" + ((MonoBehaviour)components5[k4]).GetType().Name + "Script");
+								SaveScript(SavedCaptains, item2.GetComponent((System.Type)((MonoBehaviour)components5[k4]).GetType()), item2.name + ":" + ((MonoBehaviour)components5[k4]).GetType().Name + "Script");
 								UnityRuntimeServices.Update(enumerator3, item2);
 							}
 						}

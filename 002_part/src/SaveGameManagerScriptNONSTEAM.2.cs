@@ -61,9 +61,9 @@ public virtual void SaveAll()
         // GameControl exists, its child "GameControl/SteamStuff" must exist as well.
         if ((bool)UnityEngine.GameObject.Find("GameControl"))
         {
-        CeresData = ((CeresAIManager)(((UnityEngine.Component)UnityEngine.GameObject.Find("GameControl")).GetComponent(typeof(CeresAIManager)))).GatherBoolData();
+        CeresData = ((CeresAIManager)(UnityEngine.GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager)))).GatherBoolData();
         ES2.Save(CeresData, filename + "?tag=CeresBoolData");
-        ES2.Save(((Achievements)(((UnityEngine.Component)UnityEngine.GameObject.Find("GameControl/SteamStuff")).GetComponent(typeof(Achievements)))).SaveValues(), filename + "?tag=AchievementsData");
+        ES2.Save(((Achievements)(UnityEngine.GameObject.Find("GameControl/SteamStuff").GetComponent(typeof(Achievements)))).SaveValues(), filename + "?tag=AchievementsData");
         }
         UnityEngine.Debug.Log("Save Player Preferences " + UnityEngine.Time.realtimeSinceStartup);
         SaveGeneralPlayerInfo();
@@ -74,7 +74,7 @@ public virtual void SaveAll()
         UnityEngine.Debug.Log("Saving PlayerFleet info " + UnityEngine.Time.realtimeSinceStartup);
         SavePlayerFleet();
         UnityEngine.Debug.Log("Save Stored Dialogs");
-        _StoredDialogs = (StoredDialogs)(((UnityEngine.Component)UnityEngine.GameObject.Find("DialogManagerGC")).GetComponent(typeof(StoredDialogs)));
+        _StoredDialogs = (StoredDialogs)(UnityEngine.GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs)));
         // ToBuiltin turns the UnityScript Array into a typed array for ES2. Each of the five
         // dialog lists goes to its own tag in the same file.
         StoredStrings = _StoredDialogs.StoredDialogName.ToBuiltin(typeof(string)) as string[];
@@ -87,11 +87,11 @@ public virtual void SaveAll()
         ES2.Save(StoredStrings, filename + "?tag=StoredDialogString");
         storeIDStrings = _StoredDialogs.StoreDialogId.ToBuiltin(typeof(int)) as int[];
         ES2.Save(storeIDStrings, filename + "?tag=StoreDialogId");
-        StoredStrings = ((DataBaseScript)(((UnityEngine.Component)UnityEngine.GameObject.Find("DataBaseManager")).GetComponent(typeof(DataBaseScript)))).StoredMessages.ToBuiltin(typeof(string)) as string[];
+        StoredStrings = ((DataBaseScript)(UnityEngine.GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript)))).StoredMessages.ToBuiltin(typeof(string)) as string[];
         ES2.Save(StoredStrings, filename + "?tag=StoredMessages");
-        storeBoolStrings = ((DataBaseScript)(((UnityEngine.Component)UnityEngine.GameObject.Find("DataBaseManager")).GetComponent(typeof(DataBaseScript)))).InfoAvailable;
+        storeBoolStrings = ((DataBaseScript)(UnityEngine.GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript)))).InfoAvailable;
         ES2.Save(storeBoolStrings, filename + "?tag=InfoAvailable");
-        storeFacInfluence = ((DataBaseScript)(((UnityEngine.Component)UnityEngine.GameObject.Find("DataBaseManager")).GetComponent(typeof(DataBaseScript)))).GatherStandingsFloat();
+        storeFacInfluence = ((DataBaseScript)(UnityEngine.GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript)))).GatherStandingsFloat();
         ES2.Save(storeFacInfluence, filename + "?tag=FactionStandingsFloats");
         SaveFormationFleet();
         SaveGroups();
@@ -127,7 +127,7 @@ public virtual void SaveAll()
     }
     else
     {
-        CurrentGameDate = ((TimeControl)(((UnityEngine.Component)UnityEngine.GameObject.Find("Gui")).GetComponent(typeof(TimeControl)))).CurrentTime;
+        CurrentGameDate = ((TimeControl)(UnityEngine.GameObject.Find("Gui").GetComponent(typeof(TimeControl)))).CurrentTime;
         ES2.Save((object)CurrentGameDate, filename + "?tag=CurrentGameTime");
         AllAsteroids = (Array)UnityEngine.GameObject.FindGameObjectsWithTag("Minerable");
         ((SpaceShips as UnityScript.Lang.Array)).Clear();
@@ -238,9 +238,9 @@ public virtual void SaveAll()
         ES2.Save((object)UnityEngine.Application.loadedLevel, (string)(filename + "?tag=SceneAreaNumber"));
         if ((bool)UnityEngine.GameObject.Find("GameControl"))
         {
-        CeresData = ((CeresAIManager)(((UnityEngine.Component)UnityEngine.GameObject.Find("GameControl")).GetComponent(typeof(CeresAIManager)))).GatherBoolData();
+        CeresData = ((CeresAIManager)(UnityEngine.GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager)))).GatherBoolData();
         ES2.Save(CeresData, filename + "?tag=CeresBoolData");
-        ES2.Save(((Achievements)(((UnityEngine.Component)UnityEngine.GameObject.Find("GameControl/SteamStuff")).GetComponent(typeof(Achievements)))).SaveValues(), filename + "?tag=AchievementsData");
+        ES2.Save(((Achievements)(UnityEngine.GameObject.Find("GameControl/SteamStuff").GetComponent(typeof(Achievements)))).SaveValues(), filename + "?tag=AchievementsData");
         }
         UnityEngine.Debug.Log("Save Player Preferences " + UnityEngine.Time.realtimeSinceStartup);
         UnityEngine.Debug.Log("Saving Player modules " + UnityEngine.Time.realtimeSinceStartup);
@@ -251,7 +251,7 @@ public virtual void SaveAll()
         SavePlayerFleet();
         SaveAllMissionHandlers();
         UnityEngine.Debug.Log("Save Stored Dialogs");
-        _StoredDialogs = (StoredDialogs)(((UnityEngine.Component)UnityEngine.GameObject.Find("DialogManagerGC")).GetComponent(typeof(StoredDialogs)));
+        _StoredDialogs = (StoredDialogs)(UnityEngine.GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs)));
         StoredStrings = _StoredDialogs.StoredDialogName.ToBuiltin(typeof(string)) as string[];
         ES2.Save(StoredStrings, filename + "?tag=StoredDialogName");
         StoredStrings = _StoredDialogs.StoredDialogPlace.ToBuiltin(typeof(string)) as string[];
@@ -262,11 +262,11 @@ public virtual void SaveAll()
         ES2.Save(StoredStrings, filename + "?tag=StoredDialogString");
         storeIDStrings = _StoredDialogs.StoreDialogId.ToBuiltin(typeof(int)) as int[];
         ES2.Save(storeIDStrings, filename + "?tag=StoreDialogId");
-        StoredStrings = ((DataBaseScript)(((UnityEngine.Component)UnityEngine.GameObject.Find("DataBaseManager")).GetComponent(typeof(DataBaseScript)))).StoredMessages.ToBuiltin(typeof(string)) as string[];
+        StoredStrings = ((DataBaseScript)(UnityEngine.GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript)))).StoredMessages.ToBuiltin(typeof(string)) as string[];
         ES2.Save(StoredStrings, filename + "?tag=StoredMessages");
-        storeBoolStrings = ((DataBaseScript)(((UnityEngine.Component)UnityEngine.GameObject.Find("DataBaseManager")).GetComponent(typeof(DataBaseScript)))).InfoAvailable;
+        storeBoolStrings = ((DataBaseScript)(UnityEngine.GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript)))).InfoAvailable;
         ES2.Save(storeBoolStrings, filename + "?tag=InfoAvailable");
-        storeFacInfluence = ((DataBaseScript)(((UnityEngine.Component)UnityEngine.GameObject.Find("DataBaseManager")).GetComponent(typeof(DataBaseScript)))).GatherStandingsFloat();
+        storeFacInfluence = ((DataBaseScript)(UnityEngine.GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript)))).GatherStandingsFloat();
         ES2.Save(storeFacInfluence, filename + "?tag=FactionStandingsFloats");
         SaveFormationFleet();
         SaveGroups();

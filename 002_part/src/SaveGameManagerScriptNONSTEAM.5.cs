@@ -27,7 +27,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
             yield return (object)null;
         }
         while (true);
-        Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Current Scene ", (object)Application.loadedLevelName), (object)" "), (object)this.Scenesave)));
+        Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Current Scene ", (object)Application.loadedLevelName), (object)" "), (object)this.Scenesave));
         if (!(bool)ES2.Exists(this.filename))
         {
             Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("file ", (object)this.filename), (object)" does not exist"));

@@ -205,7 +205,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                     Debug.Log(((Object)myArray[i]).name);
 
                     // Only ships with a ShipType above 2 are saved from this list.
-                    if (ship.GetComponent<ShipStats>().ShipType > 2)
+                    if ((int)ship.GetComponent<ShipStats>().ShipType > 2)
                     {
                         // A ship under temporary control keeps its current SaveGID and does not
                         // take a new number from the sequence.
