@@ -144,7 +144,7 @@ public partial class UnitManager : MonoBehaviour
 		{	
 					if((DroneHandler) go1.GetComponent(typeof(DroneHandler)))
 					{
-					 ((DroneHandler) go1.GetComponent(typeof(DroneHandler))).RepairTargetGo(go);
+					 ((DroneHandler) go1.GetComponent(typeof(DroneHandler))).RepairTarget(go);
 					}
 		}
 	}
