@@ -63,6 +63,11 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		}
 	}
 
+	public virtual System.Collections.IEnumerator ExtractAllSaveGameNames()
+	{
+		return new yj(this).GetEnumerator();
+	}
+
 	[Serializable]
 	internal sealed class yj : GenericGenerator<object>
 	{
@@ -513,6 +518,11 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				return false;
 			}
 		}
+	}
+
+	public virtual System.Collections.IEnumerator SaveAllWrecksAuto()
+	{
+		return new yq(this).GetEnumerator();
 	}
 
 	[Serializable]

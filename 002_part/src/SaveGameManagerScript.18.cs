@@ -5,6 +5,11 @@ using Boo.Lang.Runtime;
 
 public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 {
+    public virtual System.Collections.IEnumerator LoadAllWrecks()
+    {
+        return new ys(this).GetEnumerator();
+    }
+
     internal sealed partial class ys : Boo.Lang.GenericGenerator<object>
     {
         internal sealed partial class yt : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
@@ -273,6 +278,11 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                 return false;
             }
         }
+    }
+
+    public virtual System.Collections.IEnumerator LoadAllShips()
+    {
+        return new yz(this).GetEnumerator();
     }
 
     [Serializable]
