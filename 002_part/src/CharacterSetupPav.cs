@@ -988,9 +988,9 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 		UnityEngine.GUILayout.Space(10);
 		UnityEngine.GUILayout.BeginHorizontal();
 		UnityEngine.GUILayout.BeginVertical();
-		// ShipType is a string parsed as an integer. Types above 1 list module components found on
+		// ShipType is taken as an integer. Types above 1 list module components found on
 		// the children of each mount point.
-		if (UnityScript.Lang.UnityBuiltins.parseInt(TempShipStats.ShipType) > 1)
+		if (UnityScript.Lang.UnityBuiltins.parseInt((int)TempShipStats.ShipType) > 1)
 		{
 			UnityEngine.GUILayout.Label("Weapon Mounts", (UnityEngine.GUIStyle) "ModuleLabel");
 			UnityEngine.Transform child;

@@ -384,15 +384,15 @@ public class ShipGUI1 : MonoBehaviour
 			ModuleBase module=(ModuleBase)modules[i];
 			if(module.GetModuleType()=="GunTurret"||module.GetModuleType()=="RayTurret")
 				if(module.ModuleOn)
-					WeaponPower=module.PowerPercentage;
+					WeaponPower=(int)module.PowerPercentage;
 			
 			if(module.GetModuleType()=="Engine" && module.ModuleOn)
-				EnginePower=module.PowerPercentage;
+				EnginePower=(int)module.PowerPercentage;
 			
 			if(module.GetModuleType()=="Repair" && module.ModuleOn)
-				RepairPower=module.PowerPercentage;
+				RepairPower=(int)module.PowerPercentage;
 			if(module.GetModuleType()=="Radar" && module.ModuleOn)
-				RadarPower=module.PowerPercentage;
+				RadarPower=(int)module.PowerPercentage;
 		}
 	}
 	

@@ -1,5 +1,6 @@
 using System;
 using UnityScript.Lang;
+using Type = System.Type;
 
 [Serializable]
 public partial class ShipGUI2 : UnityEngine.MonoBehaviour

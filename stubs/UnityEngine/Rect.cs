@@ -47,5 +47,13 @@ namespace UnityEngine
 		{
 			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", x, y, width, height);
 		}
+
+		public Rect(Rect source)
+		{
+			x = source.x;
+			y = source.y;
+			width = source.width;
+			height = source.height;
+		}
 	}
 }
