@@ -1,6 +1,5 @@
 using System;
 using UnityScript.Lang;
-using Type = System.Type;
 
 [Serializable]
 public partial class ShipGUI2 : UnityEngine.MonoBehaviour
@@ -419,7 +418,7 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 		ShipSelected = UnityEngine.GameObject.FindGameObjectWithTag("Player").transform;
 		// This requires a camera tagged MainCamera. Camera.main is null otherwise and this line
 		// throws.
-		InputC = (CameraClickLookAt2)UnityEngine.Camera.main.GetComponent((Type)typeof(CameraClickLookAt2));
+		InputC = (CameraClickLookAt2)UnityEngine.Camera.main.GetComponent(typeof(CameraClickLookAt2));
 		// Loopy starts after 1 second and then repeats every 0.1 seconds. CheckDialog runs
 		// immediately and then every 10 seconds.
 		InvokeRepeating("Loopy", (float)1, (float)0.1);
@@ -427,14 +426,14 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 		InvokeRepeating("CheckDialog", (float)0, (float)10);
 		if (ShipSelected)
 		{
-			Carg = (ShipCargo)ShipSelected.GetComponent((Type)typeof(ShipCargo));
-			DroneScript = (DroneHandler)ShipSelected.GetComponent((Type)typeof(DroneHandler));
+			Carg = (ShipCargo)ShipSelected.GetComponent(typeof(ShipCargo));
+			DroneScript = (DroneHandler)ShipSelected.GetComponent(typeof(DroneHandler));
 		}
 		// GameObject.Find returns null when no object named Notifier exists, and the GetComponent
 		// call then throws. Start stops here in that case and SetWindows is never reached.
-		NotifierS = (NotifierScript)UnityEngine.GameObject.Find("Notifier").GetComponent((Type)typeof(NotifierScript));
+		NotifierS = (NotifierScript)UnityEngine.GameObject.Find("Notifier").GetComponent(typeof(NotifierScript));
 		if (UnityEngine.GameObject.Find("DialogManagerGC"))
-		StoredD = (StoredDialogs)UnityEngine.GameObject.Find("DialogManagerGC").GetComponent((Type)typeof(StoredDialogs));
+		StoredD = (StoredDialogs)UnityEngine.GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs));
 		SetWindows();
 	}
 	/// <summary>
@@ -473,13 +472,13 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void SetupArmorLoc()
 	{
-		newArmFront = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/damage_front", (Type)typeof(UnityEngine.Texture));
-		newArmBack = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/damage_aft", (Type)typeof(UnityEngine.Texture));
-		newArmRight = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/damage_right", (Type)typeof(UnityEngine.Texture));
-		newArmLeft = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/damage_left", (Type)typeof(UnityEngine.Texture));
-		newArmTop = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/damage_top", (Type)typeof(UnityEngine.Texture));
-		newArmBottom = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/damage_bottom", (Type)typeof(UnityEngine.Texture));
-		newArmStruct = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/damage_structure", (Type)typeof(UnityEngine.Texture));
-		BackgroundArmor = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/armor-layout-background", (Type)typeof(UnityEngine.Texture));
+		newArmFront = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/damage_front", typeof(UnityEngine.Texture));
+		newArmBack = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/damage_aft", typeof(UnityEngine.Texture));
+		newArmRight = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/damage_right", typeof(UnityEngine.Texture));
+		newArmLeft = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/damage_left", typeof(UnityEngine.Texture));
+		newArmTop = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/damage_top", typeof(UnityEngine.Texture));
+		newArmBottom = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/damage_bottom", typeof(UnityEngine.Texture));
+		newArmStruct = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/damage_structure", typeof(UnityEngine.Texture));
+		BackgroundArmor = (UnityEngine.Texture)UnityEngine.Resources.Load("Textures/Symbols/ArmorLoc/armor-layout-background", typeof(UnityEngine.Texture));
 	}
 }
