@@ -136,7 +136,7 @@ public partial class CaptureVestaScript : MonoBehaviour
         while (_items13.MoveNext())
         {
             GameObject ship = (GameObject)_items13.Current;
-            if (RuntimeServices.EqualityOperator(((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType, Type.DRONE))
+            if (RuntimeServices.EqualityOperator(((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType, Type.Drone))
             {
                 Drones.push(ship);
                 UnityRuntimeServices.Update(_items13, ship);

@@ -105,7 +105,7 @@ public void StartWaypointFollowing()
 		followingWayPoints = true;
 		Waypointscript.enabled = true;
 		Waypointscript.StartWaypoints();
-		((SpaceShip)Charon.GetComponent(typeof(SpaceShip))).CurrentMovementState = MovementState.WaypointFollowing;
+		((SpaceShip)Charon.GetComponent(typeof(SpaceShip))).CurrentMovementState = MovementState.FollowingWaypoints;
 		InvokeRepeating("CheckLastWaypointDistance", 1, 2);
 	}
 
@@ -115,13 +115,13 @@ public void StartWaypointFollowing()
 	/// </summary>
 	public void StopWaypointFollowing()
 	{
-		((SpaceShip)Charon.GetComponent(typeof(SpaceShip))).CurrentMovementState = MovementState.Stopped;
+		((SpaceShip)Charon.GetComponent(typeof(SpaceShip))).CurrentMovementState = MovementState.Stop;
 	}
 
 
 	public void ContinueWaypointFollowing()
 	{
-		((SpaceShip)Charon.GetComponent(typeof(SpaceShip))).CurrentMovementState = MovementState.WaypointFollowing;
+		((SpaceShip)Charon.GetComponent(typeof(SpaceShip))).CurrentMovementState = MovementState.FollowingWaypoints;
 	}
 
 
@@ -134,7 +134,7 @@ public void StartWaypointFollowing()
 		// Reverses the route on the ship, then polls every 2 seconds until within 50 units of the
 		// return waypoint.
 		Charon.SendMessage("ReverseWaypoints");
-		((SpaceShip)Charon.GetComponent(typeof(SpaceShip))).CurrentMovementState = MovementState.WaypointFollowing;
+		((SpaceShip)Charon.GetComponent(typeof(SpaceShip))).CurrentMovementState = MovementState.FollowingWaypoints;
 		InvokeRepeating("CheckReturnWaypointDistance", 1, 2);
 		
 	}

@@ -20,7 +20,7 @@ public class CharonTriggerAttack : MonoBehaviour
 			// Checked in both directions, Independent toward Player and Player toward Independent.
 			UnitManager.GetInstance().CheckForHostility("Independent", "Player");
 			UnitManager.GetInstance().CheckForHostility("Player", "Independent");
-			((SpaceShip)Charon.GetComponent(typeof(SpaceShip))).CicleStance(WStance.Offensive);
+			((SpaceShip)Charon.GetComponent(typeof(SpaceShip))).CicleStance(WStance.Aggressive);
 		}
     }
 }

@@ -307,11 +307,11 @@ public class DiiConsentesScript : MonoBehaviour
             if ((bool)CharonNoMissionStartedDialog)
             {
                 ((Component)CharonNoMissionStartedDialog).gameObject.SetActive(false);
-                // Before the first dialog finishes, a dialog still waiting on MissionNotCompleted
-                // is switched to fire on Enter and reset, so it plays when the player arrives.
-                if (!FirstDialogCompleted && ((DialogTreeTrigger)((Component)CharonMissionStartedDialog).GetComponent(typeof(DialogTreeTrigger))).@event == TriggerOn.MissionNotCompleted)
+                // Before the first dialog finishes, a dialog still waiting on MissionStarted
+                // is switched to fire on Proximity and reset, so it plays when the player arrives.
+                if (!FirstDialogCompleted && ((DialogTreeTrigger)((Component)CharonMissionStartedDialog).GetComponent(typeof(DialogTreeTrigger))).@event == TriggerOn.MissionStarted)
                 {
-                    ((DialogTreeTrigger)((Component)CharonMissionStartedDialog).GetComponent(typeof(DialogTreeTrigger))).@event = TriggerOn.Enter;
+                    ((DialogTreeTrigger)((Component)CharonMissionStartedDialog).GetComponent(typeof(DialogTreeTrigger))).@event = TriggerOn.Proximity;
                     ((DialogTreeTrigger)((Component)CharonMissionStartedDialog).GetComponent(typeof(DialogTreeTrigger))).EventerTriggeredBool = false;
                 }
                 // Marks the dialog as already triggered, so it does not replay after the first run
@@ -335,7 +335,7 @@ public class DiiConsentesScript : MonoBehaviour
             }
             if ((bool)Charon)
             {
-                ((SpaceShip)Charon.GetComponent(typeof(SpaceShip))).CicleStance(WStance.NeutralStance);
+                ((SpaceShip)Charon.GetComponent(typeof(SpaceShip))).CicleStance(WStance.Neutral);
             }
         }
         else
@@ -543,7 +543,7 @@ public class DiiConsentesScript : MonoBehaviour
     {
         yield return new WaitForSeconds(3f);
         ((DialogTreeTrigger)((Component)DiiArrivalDialog).GetComponent(typeof(DialogTreeTrigger))).DialogID = 301111;
-        ((DialogTreeTrigger)((Component)DiiArrivalDialog).GetComponent(typeof(DialogTreeTrigger))).@event = TriggerOn.Enemy;
+        ((DialogTreeTrigger)((Component)DiiArrivalDialog).GetComponent(typeof(DialogTreeTrigger))).@event = TriggerOn.TriggerOnCommand;
         if (HostilesAtGateSeen)
         {
             yield break;
@@ -776,7 +776,7 @@ public class DiiConsentesScript : MonoBehaviour
                     StartCoroutine_Auto(MoveDiiToGate());
                     yield break;
                 }
-                if (((SpaceShip)Jupiter.GetComponent(typeof(SpaceShip))).CurrentMovementState == MovementState.Stopped && ((SpaceShip)Jupiter.GetComponent(typeof(SpaceShip))).Target.length == 0)
+                if (((SpaceShip)Jupiter.GetComponent(typeof(SpaceShip))).CurrentMovementState == MovementState.Stop && ((SpaceShip)Jupiter.GetComponent(typeof(SpaceShip))).Target.length == 0)
                 {
                     Jupiter.SendMessage("SetTargetDirection", JupiterEndPosition.position);
                 }

@@ -176,7 +176,7 @@ public class FortheNeedyCtrl : MonoBehaviour
 		CurrentWaypointScript.enabled = true;
 		EscortShipFollowingWaypoints = true;
 		CurrentWaypointScript.StartWaypoints();
-		((SpaceShip)EscortShip.GetComponent(typeof(SpaceShip))).CurrentMovementState = MovementState.vFollowWaypoints;
+		((SpaceShip)EscortShip.GetComponent(typeof(SpaceShip))).CurrentMovementState = MovementState.FollowingWaypoints;
 		// Each call adds another repeating distance check; CancelInvoke at arrival clears them
 		// all.
 		InvokeRepeating("CheckLastWaypointDistance", 1.0f, 2.0f);

@@ -89,7 +89,7 @@ public class TheLostViking : MonoBehaviour
 		this.WaypointScript.enabled = true;
 		StartCoroutine_Auto(CheckIfVikingHasReachedStation());
 		this.WaypointScript.StartWaypoints();
-		((SpaceShip)arz.GetComponent(typeof(SpaceShip))).CurrentMovementState = MovementState.Waypoint;
+		((SpaceShip)arz.GetComponent(typeof(SpaceShip))).CurrentMovementState = MovementState.FollowingWaypoints;
 		
 		// The pirates appear only after the ship has started moving.
 		PirateGroup.SetActive(true);
@@ -176,7 +176,7 @@ public class TheLostViking : MonoBehaviour
 		}
 		this.WaypointScript.enabled = true;
 		this.WaypointScript.StartWaypoints();
-		((SpaceShip)arz.GetComponent(typeof(SpaceShip))).CurrentMovementState = MovementState.Waypoint;
+		((SpaceShip)arz.GetComponent(typeof(SpaceShip))).CurrentMovementState = MovementState.FollowingWaypoints;
 	}
 	
 	public virtual void  StopWaypointFollowing ()

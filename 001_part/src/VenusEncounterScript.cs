@@ -297,8 +297,8 @@ public class VenusEncounterScript : MonoBehaviour
         	PyskhaiCaptAI.CaptainAIEnabled = true;
         	PyskhaiCaptAI.AttackThreat = true;
         	
-        	((SpaceShip) Pyskhai.GetComponent(typeof(SpaceShip))).CurrentState = State.OFFENSIVE;
-			((SpaceShip) Pyskhai.GetComponent(typeof(SpaceShip))).BehavioralState = State.OFFENSIVE;
+        	((SpaceShip) Pyskhai.GetComponent(typeof(SpaceShip))).CurrentState = State.Aggressive;
+			((SpaceShip) Pyskhai.GetComponent(typeof(SpaceShip))).BehavioralState = State.Aggressive;
     		Pyskhai.SendMessage("AttackAndTrackSelectedUnit",	ClosestTo(Pyskhai), SendMessageOptions.DontRequireReceiver);
     		
     		// Cancelled after the first hit so the pirates are released only once from here.
