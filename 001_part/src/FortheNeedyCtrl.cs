@@ -275,7 +275,7 @@ public class FortheNeedyCtrl : MonoBehaviour
 			Enc.EventGO[i] = Waypointhandler2.GetChild(i).gameObject;
 			Enc.EventGOCompletedBool[i] = false;
 		}
-		Enc.eventStatus = EventStat.Idle;
+		Enc.eventStatus = EventStat.Running;
 		CurrentWaypointScript = SecondWaypointScript;
 		LastWayPoint = CurrentWaypointScript.transform.Find("Wp6");
 		StartWaypointFollowing();

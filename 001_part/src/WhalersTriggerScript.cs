@@ -32,7 +32,7 @@ public class WhalersTriggerScript : MonoBehaviour
         if (!((bool)EncounterScript))
             Debug.LogWarning((object)"No Encounter Script!");
         // Only the matching trigger number acts, and only while the encounter is idle.
-        if (numb != TriggerNumber || EncounterScript.eventStatus != EventStat.Idle)
+        if (numb != TriggerNumber || EncounterScript.eventStatus != EventStat.Running)
             return;
         ((EncounterMap)Target.GetComponent(typeof(EncounterMap))).EventBool[EventBoolNumber] = true;
         ChangeDialog();
@@ -49,13 +49,13 @@ public class WhalersTriggerScript : MonoBehaviour
             // MissionLink is checked first because it may be unset.
             if ((bool)((EncounterMap)Target.GetComponent(typeof(EncounterMap))).MissionLink && ((MissionScript)((EncounterMap)Target.GetComponent(typeof(EncounterMap))).MissionLink.GetComponent(typeof(MissionScript))).MissionCompleted)
                 yield break;
-            if (EncounterScript.eventStatus == EventStat.Succesfull)
+            if (EncounterScript.eventStatus == EventStat.Completed)
                 yield break;
             // ChangeDialog always sets this flag, so once the dialogue has changed the loop ends
             // at its next pass.
             if (dialogChanged)
                 yield break;
-            if (EncounterScript.eventStatus == EventStat.Idle)
+            if (EncounterScript.eventStatus == EventStat.Running)
             {
                 // While the encounter is idle, options 3 and 4 are re-enabled on every pass, so
                 // they stay open even if turned off in between.
