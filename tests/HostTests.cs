@@ -1,10 +1,78 @@
+// The host: it starts on the first scene through the same path as the program and answers its commands.
+using System;
+using System.IO;
+using System.Runtime.CompilerServices;
+using UnityEngine;
 using Xunit;
 
 public class HostTests
 {
-	[Fact]
-	public void HostStarts()
+	// Saves and player prefs go to a fresh temp folder, before any test touches Application.persistentDataPath.
+	[ModuleInitializer]
+	internal static void UseTempDataFolder()
 	{
-		Assert.Equal(0, Program.Main(new string[0]));
+		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "host-tests-" + Guid.NewGuid().ToString("N")));
+	}
+
+	static string Play(string commands)
+	{
+		StringWriter output = new StringWriter();
+		Assert.Equal(0, Program.Run(new StringReader(commands), output));
+		return output.ToString();
+	}
+
+	[Fact]
+	public void StartsOnTheFirstSceneAndSetsItUp()
+	{
+		Play("frames 2\n");
+		Assert.Equal("FirstStartMenu", Application.loadedLevelName);
+		Assert.Equal(0, Application.loadedLevel);
+		Assert.NotNull(GameObject.Find("GameControl/GUIInGameMenu"));
+		Assert.NotNull(GameObject.Find("GameControl/Music"));
+		Assert.NotNull(GameObject.Find("SaveGameManager"));
+		Assert.NotNull(GameObject.Find("GUI"));
+		Assert.Equal("MainCamera", GameObject.Find("Camera").tag);
+		Assert.IsType<TextAsset>(Resources.Load("TextFiles/Buttons & Labels", typeof(TextAsset)));
+	}
+
+	[Fact]
+	public void ReadsTheLabelsAtTheLinesTheMenuReads()
+	{
+		Play("");
+		string[] lines = ((TextAsset)Resources.Load("TextFiles/Buttons & Labels1", typeof(TextAsset))).text.Split('\n');
+		Assert.Equal("Close", lines[79]);
+		Assert.Equal("Game Controls", lines[213]);
+		Assert.Equal("Yes", lines[539]);
+	}
+
+	[Fact]
+	public void LoadsAScene()
+	{
+		Play("load Solar System\nframes 1\n");
+		Assert.Equal("Solar System", Application.loadedLevelName);
+		Assert.NotNull(GameObject.Find("CombatCamera"));
+		Assert.NotNull(GameObject.Find("GameControl"));
+		Assert.Null(GameObject.Find("Camera"));
+	}
+
+	[Fact]
+	public void EndsAtQuit()
+	{
+		Assert.Equal("", Play("quit\nnot read\n"));
+		Assert.True(UnityEngine.Engine.QuitRequested);
+	}
+
+	[Fact(Skip = "menu scripts not in the build yet")]
+	public void ShowsTheMenusText()
+	{
+		Assert.Contains("Start", Play("frames 2\nscreen\n"));
+		string buttons = Play("click Start\nframes 1\nscreen\n");
+		Assert.Contains("New Game", buttons);
+		Assert.Contains("Load Game", buttons);
+		Assert.Contains("Quit", buttons);
+		string menu = Play("click Start\nkey Escape\nframes 1\nscreen\n");
+		Assert.Contains("Close", menu);
+		Assert.Contains("Game Controls", menu);
+		Assert.Contains("Volume Controls", menu);
 	}
 }

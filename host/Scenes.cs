@@ -1,0 +1,202 @@
+// The scenes: the objects each scene holds that its scripts find by name or tag, with the components they take
+// from them. Game components are named, not typed, so that the host builds while the scripts are still out of the build.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+
+public static class Scenes
+{
+	// One object: its path (parent/child), its tag, and its components in the order they are added.
+	public class Thing
+	{
+		public string path;
+		public string tag;
+		public string[] components;
+
+		public Thing(string path, string tag, params string[] components)
+		{
+			this.path = path;
+			this.tag = tag;
+			this.components = components;
+		}
+	}
+
+	// The first scene: no script loads it by name; it and "StartMenu" are levels 0 and 1, the scenes without a player.
+	public const string First = "FirstStartMenu";
+
+	// Build order: 0 and 1 are the menus (PlayerHandler), 0 to 2 skip the fleet's set-up (FleetInventory).
+	public static readonly string[] Levels =
+	{
+		"FirstStartMenu", "StartMenu", "LoadLevelScreen", "Solar System", "TutorialScene", "SolarSystem",
+		"FleetControl", "CombatScene", "ReconArea", "CeresFind", "StationTrade"
+	};
+
+	// In every scene: nothing is kept across a load (DontDestroyMeOnLoad does nothing), so each scene holds these.
+	static readonly Thing[] Shared =
+	{
+		new Thing("GameControl", "GameController", "GameControlSolarM", "LoadScene", "DontDestroyMeOnLoad"),
+		new Thing("GameControl/LoadScreen", ""),
+		new Thing("GameControl/Music", "", "AudioSource", "MusicController"),
+		new Thing("GameControl/Music/AmbientMusic", ""),
+		new Thing("GameControl/Music/AmbientMusic/Ambient", "", "AudioSource"),
+		new Thing("GameControl/Music/CombatMusic", ""),
+		new Thing("GameControl/Music/CombatMusic/Combat", "", "AudioSource"),
+		// InGameGUI.Awake destroys its object when another holds the same tag: the tag is the menu's own.
+		new Thing("GameControl/GUIInGameMenu", "GUIInGameMenu", "AudioSource", "InGameGUI"),
+		new Thing("SaveGameManager", "", "SaveGameManagerScript"),
+		new Thing("UnitManager", "", "UnitManager"),
+		new Thing("PlayerManager", "", "PlayerHandler"),
+		new Thing("Game", "", "GameSettings")
+	};
+
+	// MusicList reads its children's audio sources in Awake: added after the children exist.
+	static readonly Thing[] SharedLast =
+	{
+		new Thing("GameControl/Music/AmbientMusic", "", "MusicList"),
+		new Thing("GameControl/Music/CombatMusic", "", "MusicList")
+	};
+
+	static readonly Thing[] Menu =
+	{
+		new Thing("Camera", "MainCamera", "Camera", "AudioListener", "AudioSource"),
+		new Thing("GUI", "", "AudioSource", "StartMenuDemo")
+	};
+
+	static readonly Thing[] Loading =
+	{
+		new Thing("Camera", "MainCamera", "Camera", "AudioListener")
+	};
+
+	// The solar map: its "GUI" carries the solar clock (LoadScene) and the solar GUI (InGameGUI).
+	static readonly Thing[] Solar =
+	{
+		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource"),
+		new Thing("GUI", "", "AudioSource", "SolarSystemGui", "SolarTimeControl"),
+		new Thing("EventGManager", "", "GameEventManager"),
+		new Thing("Notifier", "", "NotifierScript")
+	};
+
+	// A combat scene: its "Gui" is tagged GUI and carries the ship GUI and the clock (InGameGUI, LoadScene).
+	static readonly Thing[] Combat =
+	{
+		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource"),
+		new Thing("Gui", "GUI", "AudioSource", "ShipGUI2", "TimeControl"),
+		new Thing("EventGManager", "", "GameEventManager"),
+		new Thing("Notifier", "", "NotifierScript")
+	};
+
+	static readonly Thing[] Tutorial =
+	{
+		new Thing("1Introduction", "", "DoYouNeedInstructions1")
+	};
+
+	static readonly HashSet<string> missing = new HashSet<string>();
+
+	// Engine.SceneSetup: builds the named scene.
+	public static void Setup(string scene)
+	{
+		List<Thing[]> parts = new List<Thing[]>();
+		if (GameObject.Find("GameControl") == null)
+		{
+			parts.Add(Shared);
+			parts.Add(SharedLast);
+		}
+		switch (scene)
+		{
+			case "FirstStartMenu":
+			case "StartMenu":
+				parts.Add(Menu);
+				break;
+			case "LoadLevelScreen":
+				parts.Add(Loading);
+				break;
+			case "Solar System":
+			case "SolarSystem":
+				parts.Add(Solar);
+				break;
+			case "TutorialScene":
+				parts.Add(Combat);
+				parts.Add(Tutorial);
+				break;
+			default:
+				parts.Add(Combat);
+				break;
+		}
+		// All objects first, so that each Awake finds the scene's objects; then the components in order.
+		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+		foreach (Thing[] part in parts)
+		{
+			foreach (Thing t in part)
+			{
+				Make(t, made);
+			}
+		}
+		foreach (Thing[] part in parts)
+		{
+			foreach (Thing t in part)
+			{
+				foreach (string name in t.components)
+				{
+					Add(made[t.path], name);
+				}
+			}
+		}
+	}
+
+	static GameObject Make(Thing t, Dictionary<string, GameObject> made)
+	{
+		GameObject g;
+		if (made.TryGetValue(t.path, out g))
+		{
+			return g;
+		}
+		int cut = t.path.LastIndexOf('/');
+		g = new GameObject(t.path.Substring(cut + 1));
+		if (t.tag != "")
+		{
+			g.tag = t.tag;
+		}
+		if (cut >= 0)
+		{
+			g.transform.parent = made[t.path.Substring(0, cut)].transform;
+		}
+		made[t.path] = g;
+		return g;
+	}
+
+	// Adds a component by its class name; a name no loaded assembly holds yet is skipped and told once.
+	public static Component Add(GameObject g, string name)
+	{
+		Type type = TypeNamed(name);
+		if (type == null)
+		{
+			if (missing.Add(name))
+			{
+				Debug.Log("host: no component class " + name + " in the build yet");
+			}
+			return null;
+		}
+		return g.AddComponent(type);
+	}
+
+	static Type TypeNamed(string name)
+	{
+		try
+		{
+			Assembly.Load("Assembly-UnityScript");
+		}
+		catch (Exception)
+		{
+		}
+		foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+		{
+			Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
+			if (t != null && typeof(Component).IsAssignableFrom(t))
+			{
+				return t;
+			}
+		}
+		return null;
+	}
+}
