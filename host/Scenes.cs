@@ -97,11 +97,8 @@ public static class Scenes
 	public static void Setup(string scene)
 	{
 		List<Thing[]> parts = new List<Thing[]>();
-		if (GameObject.Find("GameControl") == null)
-		{
-			parts.Add(Shared);
-			parts.Add(SharedLast);
-		}
+		parts.Add(Shared);
+		parts.Add(SharedLast);
 		switch (scene)
 		{
 			case "FirstStartMenu":
@@ -124,7 +121,21 @@ public static class Scenes
 				break;
 		}
 		// All objects first, so that each Awake finds the scene's objects; then the components in order.
+		// An object kept from the scene before (DontDestroyOnLoad) stands in for its copy, with its own components.
 		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+		HashSet<string> kept = new HashSet<string>();
+		foreach (Thing[] part in parts)
+		{
+			foreach (Thing t in part)
+			{
+				GameObject g = GameObject.Find("/" + t.path);
+				if (g != null && !made.ContainsKey(t.path))
+				{
+					made[t.path] = g;
+					kept.Add(t.path);
+				}
+			}
+		}
 		foreach (Thing[] part in parts)
 		{
 			foreach (Thing t in part)
@@ -136,6 +147,10 @@ public static class Scenes
 		{
 			foreach (Thing t in part)
 			{
+				if (kept.Contains(t.path))
+				{
+					continue;
+				}
 				foreach (string name in t.components)
 				{
 					Add(made[t.path], name);
