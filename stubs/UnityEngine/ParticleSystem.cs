@@ -43,5 +43,11 @@ namespace UnityEngine
 		{
 			public Vector3 intersection;
 		}
+
+		// No particles are simulated: a looping system that plays stays alive, a one-shot one counts as played out.
+		public bool IsAlive()
+		{
+			return playing && loop;
+		}
 	}
 }
