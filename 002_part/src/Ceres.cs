@@ -79,6 +79,14 @@ public class Ceres : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The armour percentage Ceres gives its ship: 100 plus its gathered structural engineering.
+	/// </summary>
+	public virtual int GetArmorData()
+	{
+		return 100 + CeresAI.SkillValues[10];
+	}
+
 	public virtual bool[] GatherBoolData()
 	{
 		// Slot order is the save format and must match UploadBoolData.

@@ -341,11 +341,11 @@ public class ExplosionAdvanced : MonoBehaviour {
             col.isTrigger = true;
             CloudBehaviorCombat CBC = (CloudBehaviorCombat)go.AddComponent(typeof(CloudBehaviorCombat));
             CBC.CauseDamage = true;
-            // The value is copied, changed and written back, which works whether DamageRateperSec
+            // The value is copied, changed and written back, which works whether DamageSecAndAmount
             // is a field or a property.
-            var rate = CBC.DamageRateperSec;
+            var rate = CBC.DamageSecAndAmount;
             rate.y = 1;
-            CBC.DamageRateperSec = rate;
+            CBC.DamageSecAndAmount = rate;
 
             // Left unparented so the cloud outlives this explosion.
             go.transform.parent = null;

@@ -64,7 +64,7 @@ public class ObjectDestroy : MonoBehaviour
 		for (int i = 0; i < amount; i++) {
 			// Requires at least one prefab under Resources/Debris, and each needs a Rigidbody for
 			// the force below.
-			object prefab = debrisitems[UnityEngine.Random.Range(0,((Array)debrisitems).Length)];
+			object prefab = debrisitems[UnityEngine.Random.Range(0,debrisitems.Length)];
 			if (!(prefab is UnityEngine.Object)) prefab = RuntimeServices.Coerce(prefab, typeof(UnityEngine.Object));
 			object instance = Instantiate((UnityEngine.Object)prefab,transform.position,transform.rotation);
 			if (!(instance is GameObject)) instance = RuntimeServices.Coerce(instance, typeof(GameObject));

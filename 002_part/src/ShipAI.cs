@@ -18,6 +18,19 @@ public class ShipAI : MonoBehaviour
 	public bool CeresAI;
 	public bool SlaveAI;
 	public int[] SkillValues;
+	// Index 6 holds the price a station asks for the AI.
+	public int[] AttributeValues;
+	// Indexes into SkillValues, in the order of SkillArray.
+	public enum SkillValueNames
+	{
+		PowerManagement = 2,
+		Sensors = 3,
+		BeamWeapons = 4,
+		KineticWeapons = 5,
+		GuidedWeapons = 6,
+		OtherWeapons = 7,
+		CrewEngager = 9,
+	}
 	[NonSerialized]
 	public static string[] SkillArray = new string[] {
 		"Leadership",

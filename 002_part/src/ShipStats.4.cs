@@ -133,10 +133,10 @@ public partial class ShipStats : MonoBehaviour {
 				
 				if ((ShipA) && (!DamageC.SystemDamaged[(int)ShipDamageControl.ShipDamageSystems.CommandBridge])) // aboard commander
 				{
-					KineticMod += ShipA.SkillValues[(int)AIShipAI.SkillValueNames.KineticWeapons];
-					BeamMod += ShipA.SkillValues[(int)AIShipAI.SkillValueNames.BeamWeapons];
-					GuidedMod += ShipA.SkillValues[(int)AIShipAI.SkillValueNames.GuidedWeapons];
-					OtherMod += ShipA.SkillValues[(int)AIShipAI.SkillValueNames.OtherWeapons];
+					KineticMod += ShipA.SkillValues[(int)ShipAI.SkillValueNames.KineticWeapons];
+					BeamMod += ShipA.SkillValues[(int)ShipAI.SkillValueNames.BeamWeapons];
+					GuidedMod += ShipA.SkillValues[(int)ShipAI.SkillValueNames.GuidedWeapons];
+					OtherMod += ShipA.SkillValues[(int)ShipAI.SkillValueNames.OtherWeapons];
 				}
 				
 					
@@ -352,10 +352,10 @@ public partial class ShipStats : MonoBehaviour {
 			if ((ShipA))
 			{
 				//commander bonus stats		
-				TotalEnergyProvidedPerInterval *= 1 + (ShipA.SkillValues[(int)AIShipAI.SkillValueNames.PowerManagement]/100);
-				RadarRange *= 1 + (ShipA.SkillValues[(int)AIShipAI.SkillValueNames.Sensors]/100);					
-				Speed *= 1 + (ShipA.SkillValues[(int)AIShipAI.SkillValueNames.CrewEngager]/100);
-				RotateSpeed *= 1 + (ShipA.SkillValues[(int)AIShipAI.SkillValueNames.CrewEngager]/100);
+				TotalEnergyProvidedPerInterval *= 1 + (ShipA.SkillValues[(int)ShipAI.SkillValueNames.PowerManagement]/100);
+				RadarRange *= 1 + (ShipA.SkillValues[(int)ShipAI.SkillValueNames.Sensors]/100);					
+				Speed *= 1 + (ShipA.SkillValues[(int)ShipAI.SkillValueNames.CrewEngager]/100);
+				RotateSpeed *= 1 + (ShipA.SkillValues[(int)ShipAI.SkillValueNames.CrewEngager]/100);
 
 				if (ShipA.CeresAI) 
 				{

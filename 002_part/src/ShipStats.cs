@@ -429,7 +429,7 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
             aiobject.transform.parent = ShipAI.transform;
             // ShipA is looked up in the children of the instantiated prefab, not on the holder
             // object.
-            this.ShipA = ((global::ShipAI)(((UnityEngine.Component)(aiobject)).GetComponentInChildren(typeof(global::ShipAI))));
+            this.ShipA = ((global::ShipAI)((aiobject).GetComponentInChildren(typeof(global::ShipAI))));
         }
         else {
             this.ShipA = ((ShipAI)(((UnityEngine.Component)(((UnityEngine.Component)(((UnityEngine.Component)(this)).transform.Find("Ship AI"))))).GetComponentInChildren(typeof(ShipAI))));
