@@ -1,11 +1,16 @@
 using System;
 using UnityEngine;
 /// <summary>
-/// Declares no Unity callbacks, so attaching it changes nothing at runtime.
+/// Keeps its object through scene loads.
 /// </summary>
 [Serializable]
 public class DontDestroyMeOnLoad : MonoBehaviour
 {
+	public virtual void Awake()
+	{
+		DontDestroyOnLoad(this.gameObject);
+	}
+
 	public virtual void Main()
 	{
 	}
