@@ -56,7 +56,7 @@ public class AsteroidLoader : MonoBehaviour
             }
             int i = (int)0;
             GameObject[] prefabs = AsteroidPrefs;
-            int prefabCount = ((Array)prefabs).Length;
+            int prefabCount = ((System.Array)prefabs).Length;
             for (int index = 0;index < prefabCount; ++index) {
                 // Names are compared exactly. Instantiated copies carry a "(Clone)" suffix, so
                 // they match no prefab.
@@ -76,9 +76,9 @@ public class AsteroidLoader : MonoBehaviour
     public virtual IEnumerator LoadAllAsteroids()
     {
         int countup = (int)0;
-        MonoBehaviour.print(RuntimeServices.op_Addition("restoring ", ((Array)AstNumber).Length));
+        MonoBehaviour.print(RuntimeServices.op_Addition("restoring ", ((System.Array)AstNumber).Length));
         int[] n = AstNumber;
-        int length = ((Array)n).Length;
+        int length = ((System.Array)n).Length;
         for (int index = 0;index < length; ++index) {
             AstObj = (GameObject)UnityEngine.Object.Instantiate(AsteroidPrefs[n[index]], AstPos[(int)countup], AstRot[(int)countup]);
             AstObj.transform.localScale = AstScale[(int)countup];

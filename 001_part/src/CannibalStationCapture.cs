@@ -25,6 +25,34 @@ public partial class CannibalStationCapture : MonoBehaviour
         yield return new WaitForSeconds(1f);
         StartCoroutine_Auto(Looper());
     }
+    /// <summary>
+    /// Polls once a second until every station ship is gone, then shows the first message window
+    /// and starts the station's destruction, unless DestroyBase was already triggered.
+    /// </summary>
+    public virtual IEnumerator Looper()
+    {
+        while (!DestroyBaseTriggered)
+        {
+            bool allGone = true;
+            for (int i = 0; i < StationShips.Length; i++)
+            {
+                if ((Boolean)StationShips[i])
+                {
+                    allGone = false;
+                }
+            }
+            if (allGone)
+            {
+                if ((Boolean)MessageWindow1)
+                {
+                    MessageWindow1.SendMessage("ShowWindow", MessageWindow1Number);
+                }
+                StartCoroutine_Auto(DestroyBase2());
+                yield break;
+            }
+            yield return new WaitForSeconds(1f);
+        }
+    }
     public virtual IEnumerator DestroyBase()
     {
         // The tag is cleared at once and again after the wait. HitPoints is set to -100 after

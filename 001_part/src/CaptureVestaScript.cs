@@ -79,6 +79,22 @@ public partial class CaptureVestaScript : MonoBehaviour
         StartCoroutine_Auto(LooperLightning());
     }
 
+    /// <summary>
+    /// Polls once a second until Vesta is launched. If the player then has Ceres aboard, the
+    /// Ceres completion dialog is set looping so it fires by its own trigger.
+    /// </summary>
+    public virtual System.Collections.IEnumerator CheckIfPlayerHasCeres()
+    {
+        while (!VestaLaunched)
+        {
+            yield return new WaitForSeconds(1f);
+        }
+        if (CeresCompletionDialog && ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerHasCeres)
+        {
+            CeresCompletionDialog.SendMessage("StartLooper");
+        }
+    }
+
     public virtual System.Collections.IEnumerator LooperLightning()
     {
         yield return new WaitForSeconds(1f);

@@ -86,4 +86,10 @@ public partial class CeresFindStart : MonoBehaviour
                 layerChanger.enabled = @bool;
         }
     }
+
+    public virtual void PlayGreeting()
+    {
+        if ((bool)(UnityEngine.Object)GreetingsAudio)
+            GreetingsAudio.Play();
+    }
 }

@@ -40,7 +40,7 @@ public class EnterAreaApolloForFirstTime : MonoBehaviour
         MonoBehaviour.print("Start AsterpodArea  ");
         // Waits frame by frame until the player ship exists, since the camera below needs it as
         // its target.
-        while (!((PlayerHandler) ((Component) GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip))
+        while (!(((PlayerHandler) GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip))
         {
             yield return null;
         }
@@ -67,7 +67,7 @@ public class EnterAreaApolloForFirstTime : MonoBehaviour
         // The camera glides to the player ship, then its orbit distance and angles are set from
         // the inspector values.
         GameObject PlayerStartShip =
-            ((Component) ((PlayerHandler) ((Component) GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)))
+            ((Component) (((PlayerHandler) GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)))
                 .PlayerShip)).gameObject;
         ((Component) GameObject.Find("CombatCamera").transform).SendMessage("SmoothMoveToo", PlayerStartShip,
             SendMessageOptions.DontRequireReceiver);

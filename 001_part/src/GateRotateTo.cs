@@ -7,7 +7,7 @@ public class GateRotateTo : MonoBehaviour
 	protected Quaternion targetRotation;
 	public float RotateSpeed = 1f;
 	public Transform RotateTo;
-	public Type angle = typeof(Vector3);
+	public System.Type angle = typeof(Vector3);
 	public virtual void Start()
 	{
 	}

@@ -15,7 +15,7 @@ public class HostilityTagList : MonoBehaviour {
 	/// This list of hostile units is a UnityScript Array, not a fixed string array, so it can grow
 	/// at run time.
 	/// </summary>
-	public Array PlayerHostileUnitsList = new Array();
+	public UnityScript.Lang.Array PlayerHostileUnitsList = new UnityScript.Lang.Array();
 	public string[] PirateHostileTags = new string[10];
 	public string[] PirateFriendlyTags = new string[10];
 	public string[] PirateNeutralTags = new string[10];

@@ -48,4 +48,15 @@ public partial class JunoCode : MonoBehaviour {
 			}
 		}
 	}
+
+	/// <summary>
+	/// Juno's location becomes the encounter's event point JunoLocationNumb and is listed as a
+	/// mission point.
+	/// </summary>
+	public virtual void TriggerJunoEncounter() {
+		JunoLocation.gameObject.SetActive(true);
+		Enc.EventGO[JunoLocationNumb] = JunoLocation.gameObject;
+		Enc.EventGOCompletedBool[JunoLocationNumb] = false;
+		Enc.SetLandMarks();
+	}
 }

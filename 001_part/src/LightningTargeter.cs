@@ -176,6 +176,29 @@ public partial class LightningTargeter : MonoBehaviour
         }
     }
     
+    /// <summary>
+    /// Once a second the current target takes lightning damage from MinDamage to MaxDamage and
+    /// gains EnergyBoostToShip energy; a random thunder sound plays at the strike unless one is
+    /// still playing.
+    /// </summary>
+    public virtual IEnumerator ApplyDamageToTarget()
+    {
+        while(true)
+        {
+            yield return new WaitForSeconds(1f);
+            if((bool)((UnityEngine.Object)target))
+            {
+                target.SendMessage("ApplyLightningCloudDamage", UnityEngine.Random.Range(MinDamage, MaxDamage + 1), SendMessageOptions.DontRequireReceiver);
+                target.SendMessage("ChangeCurrentEnergy", EnergyBoostToShip, SendMessageOptions.DontRequireReceiver);
+                if(AudioPrefabs.Length > 0 && !(bool)((UnityEngine.Object)AudioInUse))
+                {
+                    RandAudio = UnityEngine.Random.Range(0, AudioPrefabs.Length);
+                    AudioInUse = (GameObject)Instantiate(AudioPrefabs[RandAudio], target.position, Quaternion.identity);
+                }
+            }
+        }
+    }
+    
     public virtual void SetIfNoTargetUseEndPos(bool @bool)
     {
         IfNoTargetUseEndPos = @bool;

@@ -175,6 +175,71 @@ public partial class SleepingBeautyCtrl : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// Polls once a second until the salvage of the cruiser is paid for, then completes the event.
+	/// </summary>
+	public virtual IEnumerator CheckIfShipSalvaged()
+	{
+		while (!ShipSalvaged)
+		{
+			if (MissionCompleted)
+			{
+				yield break;
+			}
+			yield return new WaitForSeconds(1f);
+		}
+		GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 20);
+		MissionCompleted = true;
+	}
+
+	/// <summary>
+	/// Polls once a second until the launched tube sits in the player's inventory, then completes
+	/// the event.
+	/// </summary>
+	public virtual IEnumerator CheckIfCryoTubeIsInPlayerInventory()
+	{
+		while (!CryoTubeInPlayerInventory)
+		{
+			if (MissionCompleted)
+			{
+				yield break;
+			}
+			if (CryoTubeLanched && Cryotube && Cryotube.transform.parent && Cryotube.transform.parent.name == "PlayerInventory")
+			{
+				CryoTubeInPlayerInventory = true;
+				break;
+			}
+			yield return new WaitForSeconds(1f);
+		}
+		GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 20);
+		MissionCompleted = true;
+	}
+
+	/// <summary>
+	/// Launches a tube from the cruiser toward the gravity hole and keeps its save id in CryoID,
+	/// so the tube can be found again when the reference is lost.
+	/// </summary>
+	public virtual IEnumerator LaunchCryotube()
+	{
+		if (CryoTubeLanched)
+		{
+			yield break;
+		}
+		CryoTubeLanched = true;
+		Cryotube = (GameObject) UnityEngine.Object.Instantiate(Cryotube, CruiserTrans.position, CruiserTrans.rotation);
+		Cryotube.SetActive(true);
+		if (Cryotube.rigidbody && GravityHole)
+		{
+			Cryotube.rigidbody.AddForce((GravityHole.position - CruiserTrans.position).normalized * 10f, ForceMode.VelocityChange);
+		}
+		// SaveGameID hands out its id in Start, one frame after the tube is made.
+		yield return null;
+		if (Cryotube && Cryotube.GetComponent(typeof (SaveGameID)))
+		{
+			CryoID = ((SaveGameID) Cryotube.GetComponent(typeof (SaveGameID))).SaveGID;
+		}
+	}
+
 	public virtual void OnDrawGizmos()
 	{
 		if (!MessageTrans)

@@ -106,5 +106,15 @@ namespace UnityEngine
 		{
 			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 		}
+
+		public static bool operator ==(Color lhs, Color rhs)
+		{
+			return (Vector4)lhs == (Vector4)rhs;
+		}
+
+		public static bool operator !=(Color lhs, Color rhs)
+		{
+			return !(lhs == rhs);
+		}
 	}
 }
