@@ -60,6 +60,13 @@ public class AmbientLightController : MonoBehaviour
         t = (float)0;
         StartCoroutine_Auto(Lerp());
     }
+    public virtual void SetColorToLight()
+    {
+        Entering = false;
+        Exiting = true;
+        t = (float)1;
+        RenderSettings.ambientLight = ColorOutside;
+    }
     public virtual System.Collections.IEnumerator Lerp()
     {
         // Color.Lerp clamps t, so the last pass sets exactly endColor before the loop stops. With

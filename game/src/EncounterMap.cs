@@ -237,4 +237,9 @@ public class EncounterMap : MonoBehaviour
 		if (MissionLink)
 			((MissionScript)MissionLink.GetComponent(typeof(MissionScript))).EventFailed(MissionID);
 	}
+
+	public virtual void ToggleAllowToEnd()
+	{
+		AllowEventToEnd = !AllowEventToEnd;
+	}
 }
