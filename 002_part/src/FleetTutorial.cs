@@ -484,4 +484,3 @@ public class FleetTutorial : MonoBehaviour
 
 }
 
-public enum TutorialE { first, second, third, fourth, fifth, sixth, seventh, eighth, ninth, tenth};
