@@ -54,6 +54,7 @@ public       class DroneHandler : MonoBehaviour
     public Array DroneLineOrder = new Array();
     public bool QueueRunning = false;
     public bool AddingToQueue = false;
+    public bool ShowDroneMenu = false;
 
     public Animation[] DoorAnimation;
 

@@ -2064,31 +2064,31 @@ public class ShipGUI1 : MonoBehaviour
 		{
 			GUILayout.BeginHorizontal();
 			if(i!=1)
-				GUILayout.Label(DroneScript.droneTextList[i]+": "+((IList)DroneScript.DronesNumber)[i],GUILayout.Width(130));
+				GUILayout.Label(DroneScript.droneTextList[i]+": "+((IList)DroneScript.ShipC.Drones)[i],GUILayout.Width(130));
 			if(i==0)
 			if(GUILayout.Button(new GUIContent(LaunchDronestexture),"DroneTexture")) 
 			{
-				// Row 0 uses EjectDrone, while rows 2–4 use LaunchAttackDrones with their own
-				// index.
+				// Row 0 uses EjectDrone, while rows 2–4 use LaunchAttackDrone with their own
+				// index and no target, so the closest enemy is picked at release.
 				DroneScript.EjectDrone(0);
 			}
 			
 			if(i==2)
 			if(GUILayout.Button(new GUIContent(LaunchDronestexture),"DroneTexture")) 
 			{
-				DroneScript.LaunchAttackDrones(2);
+				DroneScript.LaunchAttackDrone(2, null);
 			}
 			
 			if(i==3)
 			if(GUILayout.Button(new GUIContent(LaunchDronestexture),"DroneTexture")) 
 			{
-				DroneScript.LaunchAttackDrones(3);
+				DroneScript.LaunchAttackDrone(3, null);
 			}
 			
 			if(i==4)
 			if(GUILayout.Button(new GUIContent(LaunchDronestexture),"DroneTexture")) 
 			{
-				DroneScript.LaunchAttackDrones(4);
+				DroneScript.LaunchAttackDrone(4, null);
 			}
 			if(i!=1)
 			if(GUILayout.Button(new GUIContent(RecallDronestexture),"DroneTexture")) 

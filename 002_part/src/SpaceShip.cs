@@ -258,6 +258,8 @@ public class SpaceShip : MonoBehaviour
 	public Array SelectedTargetList = new Array();
 	public bool CanFireNuke = false;
 	public Array PrefTargets = new Array();
+	// Ship types (Type values 0 to 9) the player ranks first, second and third in the ship menu
+	public int[] PriorityTargets = new int[3];
 	public UnitManager UnitManag;
 	//Ignore the following targets when selecting targets
 	public GameObject[] IgnoreTargets;
