@@ -124,4 +124,16 @@ public class Ceres : MonoBehaviour
 	public virtual void Main()
 	{
 	}
+
+	// Shows or hides Ceres's model aboard its ship (the fleet view hides it while open).
+	public virtual bool ShowCeres
+	{
+		set
+		{
+			foreach (Renderer r in GetComponentsInChildren(typeof(Renderer)))
+			{
+				r.enabled = value;
+			}
+		}
+	}
 }

@@ -19,6 +19,7 @@ public class ModuleBase : MonoBehaviour
     public int Armor;
     public int MaxArmor;
     public bool LootAble = true;
+    public bool Module;
     public int ThreatLevel = 10;
     public int OrgThreatLevel = 10;
     public bool ModuleOn = true;

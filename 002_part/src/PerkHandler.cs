@@ -37,6 +37,8 @@ public class PerkHandler : MonoBehaviour {
 	public bool MonsterHunterBool;
 	[System.NonSerialized]
 	public static float[] PerkBonusString = new float[30];
+	// The PerkBonusString slots that BasePerkScript.GatherData fills from RadarBonus and SignatureBonus.
+	public enum PerkBonusStringEnum { RadarRange = 13, StealthDetection = 21 }
 	
 	public void  Awake (){
 		// Only the player's ship gets missing perks added. Other ships keep only the perks they

@@ -121,7 +121,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 			GameObject original = AllPrefs.ReturnObj(ES2.Load<string>(filename + "?tag=" + RootID + "LootName"));
 			GameObject gameObject3 = (GameObject)Instantiate(original, gameObject.transform.position, Quaternion.identity);
 			ModuleBase componentInChildren = (ModuleBase)gameObject3.GetComponentInChildren(typeof(ModuleBase));
-			RuntimeServices.SetProperty(componentInChildren, "Name", gameObject3.name);
+			RuntimeServices.SetProperty(componentInChildren, "ModuleName", gameObject3.name);
 			// Structure and armor are read back as float and cast to int, which drops any
 			// fractional part.
 			componentInChildren.Structure = (int)ES2.Load<float>(filename + "?tag=" + RootID + "LootStructure");

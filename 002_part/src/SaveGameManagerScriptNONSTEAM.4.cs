@@ -248,7 +248,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour{
                 // refreshed from the new state.
                 GameObject.Find("SolarPlayerFleet").transform.localScale = GameObject.Find(ES2.Load<string>(filename + "?tag=ObjectNextTo")).transform.localScale;
                 GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().cachedScale = GameObject.Find("SolarPlayerFleet").transform.localScale;
-                GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().cachedSpeed = GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().speed;
+                GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().cachedSpeed = GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().FleetSpeed;
                 // Places the fleet 100 units from the neighbour on both x and z. If no object with
                 // the saved name exists, the exception is swallowed and the fleet keeps its
                 // position. Lines 199 to 200 run outside this try, so they are not covered.
@@ -269,7 +269,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour{
                 // With no neighbour saved, the fleet goes back to unit scale.
                 GameObject.Find("SolarPlayerFleet").transform.localScale = new Vector3(1.0f, 1.0f, 1.0f);
                 GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().cachedScale = GameObject.Find("SolarPlayerFleet").transform.localScale;
-                GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().cachedSpeed = GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().speed;
+                GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().cachedSpeed = GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().FleetSpeed;
             }
 
         }

@@ -161,7 +161,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 			
 			ModuleBase lootmodule =(ModuleBase)LootToLoad.GetComponentInChildren(typeof(ModuleBase));
 
-			lootmodule.Name=LootToLoad.name;
+			lootmodule.ModuleName=LootToLoad.name;
 			lootmodule.Structure=(int)ES2.Load<float>(filename+"?tag="+RootID+"LootStructure");
 			lootmodule.Armor=(int)ES2.Load<float>(filename+"?tag="+RootID+"LootArmor");
 		

@@ -49,6 +49,10 @@ public class SolarFleet : MonoBehaviour
 
 	public bool EnablingStart;
 
+	public Vector3 cachedScale;
+
+	public float cachedSpeed;
+
 	public SolarFleet()
 	{
 		this.Text = string.Empty;

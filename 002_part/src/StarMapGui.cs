@@ -333,8 +333,7 @@ public class StarMapGui : MonoBehaviour{
 			// Unity objects test false once destroyed, so rows for modules removed since the copy
 			// are skipped.
 			if((Transform)tempTrades[i]){
-				// The base price is truncated to a whole number, so 99.9 shows and charges as 99.
-				int price = (int)(((ModuleBase)((Transform)tempTrades[i]).GetComponent(typeof(ModuleBase))).ModuleBasePrize);
+				int price = (int)(((FactoryInfo)((Transform)tempTrades[i]).GetComponent(typeof(FactoryInfo))).BaseBuyCost);
 				GUILayout.BeginHorizontal(GUILayout.Width(300));
 				GUILayout.Label (((Transform)tempTrades[i]).name + string.Empty, GUILayout.Width(MineralSize));
 				if(GUILayout.Button("Buy", GUILayout.Width(ButtonSize))){
@@ -396,7 +395,7 @@ public class StarMapGui : MonoBehaviour{
 		GUILayout.EndHorizontal();
 		for(int i=0; i < tempTrades.length; i++){
 			if((Transform)tempTrades[i]){
-				int price = (int)(((ModuleBase)((Transform)tempTrades[i]).GetComponent(typeof(ModuleBase))).ModuleBasePrize);
+				int price = (int)(((FactoryInfo)((Transform)tempTrades[i]).GetComponent(typeof(FactoryInfo))).BaseBuyCost);
 				GUILayout.BeginHorizontal(GUILayout.Width(300));
 				GUILayout.Label (((Transform)tempTrades[i]).name + string.Empty, GUILayout.Width(MineralSize));
 				if(GUILayout.Button("Sell", GUILayout.Width(ButtonSize))){

@@ -309,6 +309,14 @@ public partial class UnitManager : MonoBehaviour
     }
 
     /// <summary>
+    /// Empties the unit registry and runs Start again, so a loaded game begins from clean lists.
+    /// </summary>
+    public virtual void ResetAndReLoadGame (){
+        ClearArrays();
+        Start();
+    }
+
+    /// <summary>
     /// Duplicates are judged by the GameObject, so two PlaceOfInterest references to the same
     /// object are stored once.
     /// </summary>

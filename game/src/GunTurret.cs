@@ -94,7 +94,7 @@ public class GunTurret : MonoBehaviour
 	/// </summary>
 	public virtual GameObject FindTarget()
 	{
-		Array list = null;
+		UnityScript.Lang.Array list = null;
 		if (PointDefence && UnitManager.GetInstance())
 			list = UnitManager.GetInstance().AllMissiles;
 		else if (BaseShip && BaseShip.GetComponent(typeof(SpaceShip)))

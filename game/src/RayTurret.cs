@@ -112,7 +112,7 @@ public class RayTurret : MonoBehaviour
 		RaycastHit hit;
 		if (!Physics.Raycast(fp.position, fp.forward, out hit, AttackRange) || hit.transform.root == BaseShip)
 			return;
-		float dmg = Random.Range(lowDamage, highDamage + 1) * DamageMod * DamageInterval;
+		float dmg = UnityEngine.Random.Range(lowDamage, highDamage + 1) * DamageMod * DamageInterval;
 		if (Boosted)
 			dmg *= 2;
 		// Armor reads slot 5 as the damage kind: 2 energy for lasers and lightning, 4 for plasma.
@@ -125,7 +125,7 @@ public class RayTurret : MonoBehaviour
 	/// </summary>
 	public virtual GameObject FindTarget()
 	{
-		Array list = null;
+		UnityScript.Lang.Array list = null;
 		if (PointDefence && UnitManager.GetInstance())
 			list = UnitManager.GetInstance().AllMissiles;
 		else if (BaseShip && BaseShip.GetComponent(typeof(SpaceShip)))
