@@ -183,7 +183,7 @@ public static class Scenes
 	// Adds a component by its class name; a name no loaded assembly holds yet is skipped and told once.
 	public static Component Add(GameObject g, string name)
 	{
-		Type type = TypeNamed(name);
+		System.Type type = TypeNamed(name);
 		if (type == null)
 		{
 			if (missing.Add(name))
@@ -195,7 +195,7 @@ public static class Scenes
 		return g.AddComponent(type);
 	}
 
-	static Type TypeNamed(string name)
+	static System.Type TypeNamed(string name)
 	{
 		try
 		{
@@ -206,7 +206,7 @@ public static class Scenes
 		}
 		foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 		{
-			Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
+			System.Type t = a.GetType(name) ?? a.GetType("UnityEngine." + name);
 			if (t != null && typeof(Component).IsAssignableFrom(t))
 			{
 				return t;

@@ -5,6 +5,8 @@ using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 public class HostTests
 {
 	// Saves and player prefs go to a fresh temp folder, before any test touches Application.persistentDataPath.
