@@ -44,7 +44,8 @@ public static class Scenes
 		new Thing("GameControl/Music/CombatMusic/Combat", "", "AudioSource"),
 		// InGameGUI.Awake destroys its object when another holds the same tag: the tag is the menu's own.
 		new Thing("GameControl/GUIInGameMenu", "GUIInGameMenu", "AudioSource", "InGameGUI"),
-		new Thing("SaveGameManager", "", "SaveGameManagerScript"),
+		// Kept across loads: a save's load runs as its coroutine through "LoadLevelScreen" into the saved scene.
+		new Thing("SaveGameManager", "", "SaveGameManagerScript", "DontDestroyMeOnLoad"),
 		new Thing("UnitManager", "", "UnitManager"),
 		new Thing("PlayerManager", "", "PlayerHandler"),
 		new Thing("Game", "", "GameSettings")
@@ -91,6 +92,26 @@ public static class Scenes
 		new Thing("1Introduction", "", "DoYouNeedInstructions1")
 	};
 
+	// ---- Loading a save (SaveGameManagerScript.LoadAll) ----
+	// In the menu the load empties the ship reserves and the player's modules and pauses the events; in
+	// "LoadLevelScreen" it reads the mission handlers; in the saved scene it takes the head shots list.
+	static readonly Thing[] LoadFromMenu =
+	{
+		new Thing("ShipReserves", ""),
+		new Thing("PlayerModules", "PlayerModules"),
+		new Thing("EventGManager", "", "GameEventManager")
+	};
+
+	static readonly Thing[] LoadLoading =
+	{
+		new Thing("MissionHandler", "")
+	};
+
+	static readonly Thing[] LoadIntoSolar =
+	{
+		new Thing("HeadshotList", "", "AllPrefabs")
+	};
+
 	static readonly HashSet<string> missing = new HashSet<string>();
 
 	// Engine.SceneSetup: builds the named scene.
@@ -104,13 +125,16 @@ public static class Scenes
 			case "FirstStartMenu":
 			case "StartMenu":
 				parts.Add(Menu);
+				parts.Add(LoadFromMenu);
 				break;
 			case "LoadLevelScreen":
 				parts.Add(Loading);
+				parts.Add(LoadLoading);
 				break;
 			case "Solar System":
 			case "SolarSystem":
 				parts.Add(Solar);
+				parts.Add(LoadIntoSolar);
 				break;
 			case "TutorialScene":
 				parts.Add(Combat);
@@ -156,6 +180,17 @@ public static class Scenes
 					Add(made[t.path], name);
 				}
 			}
+		}
+		WireSaves(made["SaveGameManager"]);
+	}
+
+	// The save manager's inspector values: a preview image a level, shown for the selected save (no art: blank).
+	static void WireSaves(GameObject g)
+	{
+		SaveGameManagerScript saves = (SaveGameManagerScript)g.GetComponent(typeof(SaveGameManagerScript));
+		if (saves != null && saves.SceneImages == null)
+		{
+			saves.SceneImages = new Texture2D[Levels.Length];
 		}
 	}
 

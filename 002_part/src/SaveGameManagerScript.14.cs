@@ -510,8 +510,8 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		// below include it. NewSaveGameAuto uses the SteamUserName path.
 		System.IO.DirectoryInfo newSaveGameFolder = (System.IO.Directory.CreateDirectory((UnityEngine.Application.persistentDataPath) + "/" + filename + ("-Data")));
 		UnityEngine.MonoBehaviour.print((crntFilePath) + "/" + filename + ("-Data"));
-		// newSaveGameFolder turns into its full path when concatenated as a string.
-		crntFilePath = (crntFilePath) + "/" + (newSaveGameFolder);
+		// The folder is joined by its name (what the DirectoryInfo of Unity's runtime gave as a string).
+		crntFilePath = (crntFilePath) + "/" + (newSaveGameFolder.Name);
 		filename = (crntFilePath) + "/" + (crntFilename);
 		UnityEngine.MonoBehaviour.print((filename));
 		SaveAll();
@@ -544,7 +544,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		System.Int32 ar1 = perfileInfo.Length;
 		for (; n < ar1; n++)
 		{
-			tempPath = System.IO.Path.Combine(crntFilePath + "/" + newSaveGameFolder, perfileInfo[n].Name);
+			tempPath = System.IO.Path.Combine(crntFilePath + "/" + newSaveGameFolder.Name, perfileInfo[n].Name);
 			perfileInfo[n].CopyTo(tempPath, true);
 		}
 		ShowSaveGameNotifier = false;
@@ -588,7 +588,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 			ES2.Save(("False"), filename + "?tag=AutoSave");
 		}
 		System.IO.DirectoryInfo newSaveGameFolder = (System.IO.Directory.CreateDirectory((crntFilePath) + "/" + filename + ("-Data")));
-		crntFilePath = (crntFilePath) + "/" + (newSaveGameFolder);
+		crntFilePath = (crntFilePath) + "/" + (newSaveGameFolder.Name);
 		filename = (crntFilePath) + "/" + (crntFilename);
 		UnityEngine.MonoBehaviour.print((filename));
 		SaveAllAuto();
@@ -617,7 +617,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		System.Int32 ar1 = perfileInfo.Length;
 		for (; n < ar1; n++)
 		{
-			tempPath = System.IO.Path.Combine(crntFilePath + "/" + newSaveGameFolder, perfileInfo[n].Name);
+			tempPath = System.IO.Path.Combine(crntFilePath + "/" + newSaveGameFolder.Name, perfileInfo[n].Name);
 			perfileInfo[n].CopyTo(tempPath, true);
 		}
 	}

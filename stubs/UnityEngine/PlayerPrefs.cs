@@ -1,4 +1,5 @@
-// A stand-in for the Unity engine: PlayerPrefs, kept in the file playerprefs.txt in Application.persistentDataPath.
+// A stand-in for the Unity engine: PlayerPrefs, kept in the file PlayerPrefs/playerprefs.txt in Application.persistentDataPath
+// (in a folder of its own: the game takes every file in persistentDataPath for a save).
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -12,7 +13,7 @@ namespace UnityEngine
 
 		static string FilePath
 		{
-			get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); }
+			get { return Path.Combine(Application.persistentDataPath, "PlayerPrefs", "playerprefs.txt"); }
 		}
 
 		// One line a key: type letter (i or f), tab, key, tab, value.
@@ -87,6 +88,7 @@ namespace UnityEngine
 				string value = pair.Value is int ? ((int)pair.Value).ToString(CultureInfo.InvariantCulture) : ((float)pair.Value).ToString("R", CultureInfo.InvariantCulture);
 				text.Append(type).Append('\t').Append(pair.Key).Append('\t').Append(value).Append('\n');
 			}
+			Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
 			File.WriteAllText(FilePath, text.ToString());
 		}
 	}

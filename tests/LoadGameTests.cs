@@ -1,0 +1,52 @@
+// Loading a saved game from the start menu: the save manager lists the saves, and a click loads one into its scene.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class LoadGameTests
+{
+	static string Play(string commands)
+	{
+		StringWriter output = new StringWriter();
+		Assert.Equal(0, Program.Run(new StringReader(commands), output));
+		return output.ToString();
+	}
+
+	// A save of the solar map as NewSaveGame and SaveAll write it: the index file in the save folder, the scene
+	// file and PlayerData in its "-Data" folder (only the tags a load from the menu reads).
+	static void WriteSolarSave(string stamp, string name, string time)
+	{
+		ES2.Save("Solar System", stamp + "?tag=ScenePlayerIn");
+		ES2.Save(stamp + "-Data", stamp + "?tag=FolderPath");
+		ES2.Save(name, stamp + "?tag=FileSaveName");
+		ES2.Save("False", stamp + "?tag=AutoSave");
+		string folder = Application.persistentDataPath + "/" + stamp + "-Data/";
+		ES2.Save(time, folder + "Solar System?tag=CurrentGameTime");
+		ES2.Save("Solar System", folder + "Solar System?tag=CurrentSceneSaved");
+		ES2.Save("Nova", folder + "PlayerData?tag=MainPlayerName");
+		ES2.Save(7, folder + "PlayerData?tag=MainPlayerLevel");
+		ES2.Save("Sol", folder + "PlayerData?tag=SceneAreaName");
+		ES2.Save(3, folder + "PlayerData?tag=SceneAreaNumber");
+		ES2.Save(0, folder + "PlayerData?tag=AllMissionHandlersCount");
+		ES2.Save(new int[0], folder + "PlayerData?tag=MissionHandlerIds");
+	}
+
+	[Fact]
+	public void ListsASaveInTheStartMenuAndLoadsItIntoItsScene()
+	{
+		WriteSolarSave("2101-03-04 05-06-07", "Before the jump", "2101/03/04:05");
+		string window = Play("frames 3\nclick Start\nclick Load Game\nframes 3\nscreen\n");
+		Assert.Contains("Before the jump", window);
+		string details = Play("frames 3\nclick Start\nclick Load Game\nframes 3\nclick Before the jump\nframes 1\nscreen\n");
+		Assert.Contains("Player: Nova", details);
+		Assert.Contains("Area: Sol", details);
+		Play("frames 3\nclick Start\nclick Load Game\nframes 3\nclick Before the jump\nclick Load\nframes 60\n");
+		Assert.Equal("Solar System", Application.loadedLevelName);
+		SaveGameManagerScript saves = (SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript));
+		Assert.False(saves.LoadingData);
+		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
+		Assert.Equal(new int[] { 2101, 3, 4, 5 }, new int[] { clock.YearPassed, clock.MonthsPassed, clock.DaysPassed, clock.HoursPassed });
+		Assert.True(File.Exists(Application.persistentDataPath + "/CurrentGameSession/PlayerData"));
+	}
+}
