@@ -49,4 +49,16 @@ public class LoadGameTests
 		Assert.Equal(new int[] { 2101, 3, 4, 5 }, new int[] { clock.YearPassed, clock.MonthsPassed, clock.DaysPassed, clock.HoursPassed });
 		Assert.True(File.Exists(Application.persistentDataPath + "/CurrentGameSession/PlayerData"));
 	}
+
+	// UpdateSaveGameList: newest save first, each listed under the name stored in it.
+	[Fact]
+	public void ListsTheNewestSaveFirst()
+	{
+		WriteSolarSave("2101-05-01 00-00-00", "Later by date, saved first", "2101/05/01:00");
+		System.Threading.Thread.Sleep(20);
+		WriteSolarSave("2101-01-01 00-00-00", "Saved last", "2101/01/01:00");
+		string window = Play("frames 3\nclick Start\nclick Load Game\nframes 3\nscreen\n");
+		int last = window.IndexOf("Saved last");
+		Assert.True(last >= 0 && last < window.IndexOf("Later by date, saved first"), window);
+	}
 }
