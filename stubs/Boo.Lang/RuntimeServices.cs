@@ -2,6 +2,7 @@
 // operators and conversions, done here through reflection.
 using System;
 using System.Collections;
+using System.Numerics;
 using System.Reflection;
 
 namespace Boo.Lang.Runtime
@@ -249,57 +250,31 @@ namespace Boo.Lang.Runtime
 			Type r = rhs.GetType();
 			if (l == typeof(double) || r == typeof(double) || l == typeof(decimal) || r == typeof(decimal))
 			{
-				double a = Convert.ToDouble(lhs);
-				double b = Convert.ToDouble(rhs);
-				switch (operatorName)
-				{
-					case "op_Addition": return a + b;
-					case "op_Subtraction": return a - b;
-					case "op_Multiply": return a * b;
-					case "op_Division": return a / b;
-					case "op_Modulus": return a % b;
-				}
-				return Compare(operatorName, a.CompareTo(b));
+				return Arithmetic(operatorName, Convert.ToDouble(lhs), Convert.ToDouble(rhs));
 			}
 			if (l == typeof(float) || r == typeof(float))
 			{
-				float a = Convert.ToSingle(lhs);
-				float b = Convert.ToSingle(rhs);
-				switch (operatorName)
-				{
-					case "op_Addition": return a + b;
-					case "op_Subtraction": return a - b;
-					case "op_Multiply": return a * b;
-					case "op_Division": return a / b;
-					case "op_Modulus": return a % b;
-				}
-				return Compare(operatorName, a.CompareTo(b));
+				return Arithmetic(operatorName, Convert.ToSingle(lhs), Convert.ToSingle(rhs));
 			}
 			if (l == typeof(long) || r == typeof(long) || l == typeof(ulong) || r == typeof(ulong) || l == typeof(uint) || r == typeof(uint))
 			{
-				long a = Convert.ToInt64(lhs);
-				long b = Convert.ToInt64(rhs);
-				switch (operatorName)
-				{
-					case "op_Addition": return a + b;
-					case "op_Subtraction": return a - b;
-					case "op_Multiply": return a * b;
-					case "op_Division": return a / b;
-					case "op_Modulus": return a % b;
-				}
-				return Compare(operatorName, a.CompareTo(b));
+				return Arithmetic(operatorName, Convert.ToInt64(lhs), Convert.ToInt64(rhs));
 			}
-			int x = Convert.ToInt32(lhs);
-			int y = Convert.ToInt32(rhs);
+			return Arithmetic(operatorName, Convert.ToInt32(lhs), Convert.ToInt32(rhs));
+		}
+
+		// One operator on two numbers of the promoted type.
+		static object Arithmetic<T>(string operatorName, T a, T b) where T : INumber<T>
+		{
 			switch (operatorName)
 			{
-				case "op_Addition": return x + y;
-				case "op_Subtraction": return x - y;
-				case "op_Multiply": return x * y;
-				case "op_Division": return x / y;
-				case "op_Modulus": return x % y;
+				case "op_Addition": return a + b;
+				case "op_Subtraction": return a - b;
+				case "op_Multiply": return a * b;
+				case "op_Division": return a / b;
+				case "op_Modulus": return a % b;
 			}
-			return Compare(operatorName, x.CompareTo(y));
+			return Compare(operatorName, a.CompareTo(b));
 		}
 
 		static object Compare(string operatorName, int order)
