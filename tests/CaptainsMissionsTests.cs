@@ -1,0 +1,78 @@
+// Captains, perks, missions, dialogs, drones, hacking and scanning: their jobs played through the game's scripts.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class CaptainsMissionsTests
+{
+	static GameObject Make(string path, string tag, params System.Type[] components)
+	{
+		int slash = path.LastIndexOf('/');
+		GameObject g = new GameObject(path.Substring(slash + 1));
+		if (slash >= 0)
+		{
+			g.transform.parent = GameObject.Find(path.Substring(0, slash)).transform;
+		}
+		if (tag != "")
+		{
+			g.tag = tag;
+		}
+		foreach (System.Type t in components)
+		{
+			g.AddComponent(t);
+		}
+		return g;
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	// The objects that a combat scene's captains reach by name or tag: the game control, the GUI with its notifiers.
+	static void CombatScene()
+	{
+		UnityEngine.Engine.Reset();
+		Make("GameControl", "GameController", typeof(GameControlSolarM));
+		Make("Gui", "GUI", typeof(LevelNotifierScript));
+		Make("Gui/NotifierQ", "", typeof(NotifierQueuer));
+	}
+
+	// A player ship with its captain, and the perks under the captain's "Perks" child.
+	static Captain PlayerCaptain(params string[] perks)
+	{
+		Make("Ship", "Player");
+		Captain captain = (Captain)Make("Ship/Captain", "", typeof(Captain)).GetComponent(typeof(Captain));
+		Make("Ship/Ship Captain/Perks", "");
+		foreach (string perk in perks)
+		{
+			Make("Ship/Ship Captain/Perks/" + perk, "", typeof(BasePerkScript));
+		}
+		return captain;
+	}
+
+	[Fact]
+	public void ACaptainGainsXpLevelsUpAndIsListedForItsSkillPoints()
+	{
+		CombatScene();
+		Captain captain = PlayerCaptain();
+		int threshold = captain.NextLevel;
+		GameObject.Find("Ship").BroadcastMessage("AddXP", threshold, SendMessageOptions.DontRequireReceiver);
+		Frames(3);
+		Assert.Equal(threshold, captain.Experience);
+		Assert.Equal(2, captain.level);
+		Assert.Equal(10, captain.AvailableSkillPoints);
+		Assert.True(captain.NextLevel > threshold);
+		Frames(20);
+		LevelNotifierScript notifier = (LevelNotifierScript)GameObject.Find("Gui").GetComponent(typeof(LevelNotifierScript));
+		Assert.Equal(1, notifier.CaptainsGainedLevel.length);
+		NotifierQueuer queue = (NotifierQueuer)GameObject.Find("Gui/NotifierQ").GetComponent(typeof(NotifierQueuer));
+		Assert.Equal("A Captain has gained a level!", queue.Line1);
+		captain.AvailableSkillPoints = 0;
+		Frames(70);
+		Assert.Equal(0, notifier.CaptainsGainedLevel.length);
+	}
+}
