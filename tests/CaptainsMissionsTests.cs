@@ -75,4 +75,38 @@ public class CaptainsMissionsTests
 		Frames(70);
 		Assert.Equal(0, notifier.CaptainsGainedLevel.length);
 	}
+
+	// The perk window's button: a point buys the perk, its bonuses go to the captain, the perk handler sees it
+	// (Swift learner: more XP); a second point raises the perk's level.
+	[Fact]
+	public void ACaptainTakesAPerkAndRaisesItsLevel()
+	{
+		CombatScene();
+		Captain captain = PlayerCaptain("Swift learner");
+		BasePerkScript perk = (BasePerkScript)GameObject.Find("Ship/Ship Captain/Perks/Swift learner").GetComponent(typeof(BasePerkScript));
+		perk.ExperienceGainBonus = 0.5f;
+		perk.Leadership = 5;
+		perk.SkillBonusIncrease = 2;
+		PerkHandler handler = (PerkHandler)captain.gameObject.AddComponent(typeof(PerkHandler));
+		CaptainPerkList window = (CaptainPerkList)captain.gameObject.AddComponent(typeof(CaptainPerkList));
+		window.Capt = captain;
+		window.PerkList = perk.transform.parent;
+		window.PerkSelected = perk.transform;
+		captain.Perkpoints = 2;
+		Frames(2);
+		window.StartCoroutine(window.GainPerkLevel());
+		Frames(30);
+		Assert.True(perk.PerkActive);
+		Assert.Equal(1, captain.Perkpoints);
+		Assert.Equal(30, captain.Leadership);
+		Assert.True(handler.SwiftLernerBool);
+		captain.StartCoroutine(captain.AddXP(10));
+		Assert.Equal(15, captain.Experience);
+		window.StartCoroutine(window.GainPerkLevel());
+		Frames(30);
+		Assert.Equal(2, perk.PerkLevel);
+		Assert.Equal(0, captain.Perkpoints);
+		Assert.Equal(30, captain.Leadership);
+		Assert.Equal(12, captain.skillpointsPerLevel);
+	}
 }
