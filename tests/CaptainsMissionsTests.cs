@@ -32,6 +32,20 @@ public class CaptainsMissionsTests
 		}
 	}
 
+	// The label files that the host registers from game/Resources, and a text asset at a resource path.
+	static void TextFiles()
+	{
+		foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "TextFiles")))
+		{
+			Text("TextFiles/" + System.IO.Path.GetFileNameWithoutExtension(file), System.IO.File.ReadAllText(file));
+		}
+	}
+
+	static void Text(string path, string text)
+	{
+		UnityEngine.Engine.RegisterResource(path, new TextAsset(text));
+	}
+
 	// The objects that a combat scene's captains reach by name or tag: the game control, the GUI with its notifiers.
 	static void CombatScene()
 	{
@@ -108,5 +122,48 @@ public class CaptainsMissionsTests
 		Assert.Equal(0, captain.Perkpoints);
 		Assert.Equal(30, captain.Leadership);
 		Assert.Equal(12, captain.skillpointsPerLevel);
+	}
+
+	// A secondary mission as the mission log holds it: received, listed, then completed: the fleet is paid, the
+	// player's ships share the XP, the log moves it to the completed list and the notices tell of each step.
+	[Fact]
+	public void AMissionIsReceivedAndCompletedForItsRewards()
+	{
+		CombatScene();
+		TextFiles();
+		Text("TextFiles/MissionList", "#Escort-Mission#\nName :Escort the freighter*Place:Ceres*\nText : Keep it whole*Completed :Well done*Failed :It was lost*#ENDOFFILE#");
+		Make("Gui/NotifierQ2", "", typeof(NotifierQueuer));
+		Make("Fleets", "");
+		FleetInventory fleet = (FleetInventory)Make("Fleets/PlayerFleet", "", typeof(FleetInventory)).GetComponent(typeof(FleetInventory));
+		UnitManager units = (UnitManager)Make("UnitManager", "", typeof(UnitManager)).GetComponent(typeof(UnitManager));
+		Captain captain = PlayerCaptain();
+		GameObject ship = GameObject.Find("Ship");
+		ShipStats stats = (ShipStats)ship.AddComponent(typeof(ShipStats));
+		stats.ShipType = Type.Frigate;
+		units.PlayerUnitsList.Add(ship);
+		MissionHandler log = (MissionHandler)Make("MissionHandler", "", typeof(MissionHandler)).GetComponent(typeof(MissionHandler));
+		MissionScript mission = (MissionScript)Make("MissionHandler/Escort", "", typeof(MissionScript)).GetComponent(typeof(MissionScript));
+		mission.MissionID = 7;
+		mission.MoneyReward = 500;
+		mission.ExperienceAward = 200;
+		Frames(2);
+		Assert.Equal("Escort the freighter", mission.MissionName);
+		Assert.Equal("Keep it whole", mission.MissionText);
+		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 7);
+		Frames(1);
+		Assert.True(mission.MissionActive);
+		Assert.Equal(1, log.MissionList.length);
+		NotifierQueuer notices = (NotifierQueuer)GameObject.Find("Gui/NotifierQ2").GetComponent(typeof(NotifierQueuer));
+		Assert.Equal("Escort the freighter", notices.Line2);
+		int money = fleet.Money;
+		GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 7);
+		Frames(2);
+		Assert.True(mission.MissionCompleted);
+		Assert.Equal(money + 500, fleet.Money);
+		Assert.Equal(200, captain.Experience);
+		Assert.Equal("Well done", mission.MissionResultText);
+		Assert.Equal(0, log.MissionList.length);
+		Assert.Equal(1, log.CompletedMissionList.length);
+		Assert.Contains("500", mission.AwardText);
 	}
 }
