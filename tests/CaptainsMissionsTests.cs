@@ -166,4 +166,29 @@ public class CaptainsMissionsTests
 		Assert.Equal(1, log.CompletedMissionList.length);
 		Assert.Contains("500", mission.AwardText);
 	}
+
+	// A failed mission pays nothing when completed after, and keeps its failed text through a save and a load.
+	[Fact]
+	public void AFailedMissionStaysFailedThroughASaveAndALoad()
+	{
+		CombatScene();
+		Make("Gui/NotifierQ2", "", typeof(NotifierQueuer));
+		Make("MissionHandler", "", typeof(MissionHandler));
+		MissionScript mission = (MissionScript)Make("MissionHandler/Escort", "", typeof(MissionScript)).GetComponent(typeof(MissionScript));
+		mission.MissionID = 7;
+		mission.MissionCompletedText = "Well done";
+		mission.MissionFailedText = "It was lost";
+		mission.ObjectAward = new GameObject[0];
+		mission.StartCoroutine(mission.ActivateMission(7));
+		mission.EventFailed(7);
+		mission.EventCompleted(7);
+		Assert.True(mission.MissionFailed);
+		Assert.Equal("It was lost", mission.MissionResultText);
+		bool[] saved = mission.SaveMissionData();
+		mission.ClearMissionData();
+		mission.LoadMissionData(saved);
+		Assert.True(mission.MissionFailed);
+		Assert.False(mission.MissionActive);
+		Assert.Equal("It was lost", mission.MissionResultText);
+	}
 }

@@ -731,16 +731,14 @@ public class MissionScript : MonoBehaviour
 		{
 			MoneyReward = SkillSuccessMoneyReward;
 		}
-		if (MissionFailed)
-		{
-			MissionResultText = MissionFailedText;
-		}
-		// This runs after the failed check, so when both flags are set the completed text wins.
-		// EventFailed also sets MissionCompleted, so a failed mission restores the completed text
-		// here.
 		if (MissionCompleted)
 		{
 			MissionResultText = MissionCompletedText;
+		}
+		// EventFailed also sets MissionCompleted, so the failed check runs last and its text wins.
+		if (MissionFailed)
+		{
+			MissionResultText = MissionFailedText;
 		}
 		// The reward text is rebuilt last, so it reflects a money reward that was possibly
 		// replaced above.
