@@ -32,12 +32,13 @@ public class CaptainsMissionsTests
 		}
 	}
 
-	// The label files that the host registers from game/Resources, and a text asset at a resource path.
+	// The label files that the host registers from game/Resources (the hacking labels read up to line 736, past
+	// their end: empty lines stand for the missing ones), and a text asset at a resource path.
 	static void TextFiles()
 	{
 		foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "TextFiles")))
 		{
-			Text("TextFiles/" + System.IO.Path.GetFileNameWithoutExtension(file), System.IO.File.ReadAllText(file));
+			Text("TextFiles/" + System.IO.Path.GetFileNameWithoutExtension(file), System.IO.File.ReadAllText(file) + new string('\n', 10));
 		}
 	}
 
@@ -190,5 +191,42 @@ public class CaptainsMissionsTests
 		Assert.True(mission.MissionFailed);
 		Assert.False(mission.MissionActive);
 		Assert.Equal("It was lost", mission.MissionResultText);
+	}
+
+	// A ship with its AI and captain children, as the combat scene holds them.
+	static GameObject CrewedShip(string name, string tag)
+	{
+		GameObject ship = Make(name, tag);
+		Make(name + "/AI", "", typeof(ShipAI));
+		Make(name + "/Captain", "", typeof(Captain));
+		ship.AddComponent(typeof(ShipStats));
+		return ship;
+	}
+
+	// The hacking module's order: the hack runs for its time, then the roll; a sure hack that disables the ship
+	// powers the target down, and the hacker then recharges.
+	[Fact]
+	public void AShipHacksAnotherAndDisablesIt()
+	{
+		CombatScene();
+		TextFiles();
+		UnityEngine.Engine.RegisterResource("Other/HackEffect", UnityEngine.Engine.CreatePrefab("HackEffect"));
+		GameObject hacker = CrewedShip("Hacker", "Player");
+		GameObject target = CrewedShip("Target", "Enemy");
+		((ShipStats)hacker.GetComponent(typeof(ShipStats))).CurrentEnergy = 1000;
+		HackingScript hacking = (HackingScript)hacker.AddComponent(typeof(HackingScript));
+		Frames(2);
+		hacking.DisableShipStrength = 200;
+		hacking.DisableShipTime = 2;
+		hacking.HackEnemyShip(target, 2);
+		Assert.Equal(hackingStat.Hacking, hacking.HackStatus);
+		Frames(60);
+		Assert.Equal(hackingStat.Hacking, hacking.HackStatus);
+		Assert.True(((ShipStats)hacker.GetComponent(typeof(ShipStats))).CurrentEnergy < 1000);
+		Frames(70);
+		ShipStats targetStats = (ShipStats)target.GetComponent(typeof(ShipStats));
+		Assert.True(targetStats.PowerAllDown);
+		Assert.Equal(-100, targetStats.CurrentEnergy);
+		Assert.Equal(hackingStat.Recharging, hacking.HackStatus);
 	}
 }
