@@ -229,4 +229,25 @@ public class CaptainsMissionsTests
 		Assert.Equal(-100, targetStats.CurrentEnergy);
 		Assert.Equal(hackingStat.Recharging, hacking.HackStatus);
 	}
+
+	// Notices queued together show one after another, each for its display time; a timed effect goes after its time.
+	[Fact]
+	public void NoticesShowInTurnAndTimedObjectsGo()
+	{
+		CombatScene();
+		NotifierQueuer queue = (NotifierQueuer)GameObject.Find("Gui/NotifierQ").GetComponent(typeof(NotifierQueuer));
+		queue.AddMessageToQueue("Mission Received:", "Escort");
+		queue.AddMessageToQueue("Mission Completed:", "Escort");
+		Make("XpPopup", "", typeof(TimedObjectDestructor));
+		Frames(1);
+		Assert.Equal("Mission Received:", queue.Line1);
+		Frames(120);
+		Assert.Equal("Mission Received:", queue.Line1);
+		Assert.Null(GameObject.Find("XpPopup"));
+		Frames(70);
+		Assert.Equal("Mission Completed:", queue.Line1);
+		Assert.Equal("Escort", queue.Line2);
+		Frames(200);
+		Assert.False(queue.Showing);
+	}
 }
