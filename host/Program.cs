@@ -32,6 +32,9 @@ public static class Program
 				case "":
 					break;
 				case "click":
+					// A left click: the button goes down and up in this frame, on the control named.
+					Input.PressMouseButton(0);
+					Input.ReleaseMouseButton(0);
 					GUI.Click = rest;
 					UnityEngine.Engine.Step();
 					break;

@@ -157,6 +157,21 @@ public static class Scenes
 				}
 			}
 		}
+		Wire(made, kept);
+	}
+
+	// Inspector values the scripts use without a check, set on the scene's new objects before their Start.
+	static void Wire(Dictionary<string, GameObject> made, HashSet<string> kept)
+	{
+		// Every scene: the in-game menu plays its click on the audio source of its own object, and offers
+		// the choice of the three language files it loads.
+		if (!kept.Contains("GameControl/GUIInGameMenu"))
+		{
+			GameObject menu = made["GameControl/GUIInGameMenu"];
+			InGameGUI gui = (InGameGUI)menu.GetComponent(typeof(InGameGUI));
+			gui.ClickSound = (AudioSource)menu.GetComponent(typeof(AudioSource));
+			gui.ShowLanguageOptions = true;
+		}
 	}
 
 	static GameObject Make(Thing t, Dictionary<string, GameObject> made)

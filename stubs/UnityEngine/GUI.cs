@@ -68,11 +68,18 @@ namespace UnityEngine
 			Record(content == null ? null : content.text);
 		}
 
-		// Records the control's text and tells whether the host clicks it.
+		// Records the control's text and tells whether the host clicks it. A click, as in Unity, changes
+		// the GUI and uses the frame's event.
 		internal static bool Pressed(string text)
 		{
 			Record(text);
-			return !string.IsNullOrEmpty(text) && text == Click;
+			if (string.IsNullOrEmpty(text) || text != Click)
+			{
+				return false;
+			}
+			changed = true;
+			Event.current.type = EventType.Used;
+			return true;
 		}
 
 		internal static bool Pressed(GUIContent content)

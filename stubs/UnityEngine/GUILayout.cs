@@ -151,9 +151,10 @@ namespace UnityEngine
 			return text;
 		}
 
+		// The host drags no slider: it holds its value, kept within its range as Unity's does.
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
 		{
-			return value;
+			return leftValue < rightValue ? Mathf.Clamp(value, leftValue, rightValue) : Mathf.Clamp(value, rightValue, leftValue);
 		}
 
 		public static float VerticalSlider(float value, float topValue, float bottomValue, GUIStyle slider, GUIStyle thumb, params GUILayoutOption[] options)

@@ -12,6 +12,7 @@ public static class cInput
 	static readonly HashSet<KeyCode> forbidden = new HashSet<KeyCode>();
 	static int waitingAction = -1;
 	static int waitingColumn;
+	static int waitingSince;
 
 	// How many actions are defined.
 	public static int length
@@ -41,11 +42,12 @@ public static class cInput
 		forbidden.Add(KeyFromName(key));
 	}
 
-	// Waits for the next key the player presses and binds it to the action's column.
+	// Waits for the next key the player presses, from the next frame on, and binds it to the action's column.
 	public static void ChangeKey(int action, int column)
 	{
 		waitingAction = action;
 		waitingColumn = column;
+		waitingSince = Time.frameCount;
 	}
 
 	// Binds the named key as the action's primary key.
@@ -114,7 +116,7 @@ public static class cInput
 	// While a rebind waits, the first allowed key pressed is taken.
 	static void Poll()
 	{
-		if (waitingAction < 0)
+		if (waitingAction < 0 || Time.frameCount <= waitingSince)
 		{
 			return;
 		}
