@@ -63,18 +63,4 @@ public class HostTests
 		Assert.Equal("", Play("quit\nnot read\n"));
 		Assert.True(UnityEngine.Engine.QuitRequested);
 	}
-
-	[Fact(Skip = "menu scripts not in the build yet")]
-	public void ShowsTheMenusText()
-	{
-		Assert.Contains("Start", Play("frames 2\nscreen\n"));
-		string buttons = Play("click Start\nframes 1\nscreen\n");
-		Assert.Contains("New Game", buttons);
-		Assert.Contains("Load Game", buttons);
-		Assert.Contains("Quit", buttons);
-		string menu = Play("click Start\nkey Escape\nframes 1\nscreen\n");
-		Assert.Contains("Close", menu);
-		Assert.Contains("Game Controls", menu);
-		Assert.Contains("Volume Controls", menu);
-	}
 }

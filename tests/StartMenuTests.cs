@@ -1,0 +1,160 @@
+// The start menu and the in-game menu's options, through the host and the menu's own scripts.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StartMenuTests
+{
+	// Runs the host on the commands; what the scripts log (exceptions too) goes to the log.
+	static string Play(string commands, StringWriter log)
+	{
+		StringWriter output = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			Assert.Equal(0, Program.Run(new StringReader(commands), output));
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+		return output.ToString();
+	}
+
+	static string Play(string commands)
+	{
+		StringWriter log = new StringWriter();
+		string shown = Play(commands, log);
+		Assert.DoesNotContain("Exception", log.ToString());
+		return shown;
+	}
+
+	static InGameGUI Menu()
+	{
+		return (InGameGUI)GameObject.Find("GameControl/GUIInGameMenu").GetComponent(typeof(InGameGUI));
+	}
+
+	const string Open = "frames 2\nclick Start\nframes 1\nkey Escape\nframes 2\n";
+
+	static string After(string shown, string marker)
+	{
+		return shown.Substring(shown.LastIndexOf(marker + "\n", StringComparison.Ordinal));
+	}
+
+	[Fact]
+	public void ShowsTheStartMenusButtons()
+	{
+		string title = Play("frames 3\nscreen\n");
+		Assert.Equal("Start", title.Trim());
+		string buttons = Play("frames 3\nclick Start\nframes 1\nscreen\n");
+		Assert.Equal(new[] { "New Game", "Tutorial", "Load Game", "Quit" }, buttons.Trim().Split('\n'));
+	}
+
+	[Fact]
+	public void EscapeOpensTheInGameMenuOnceTheMainButtonsShow()
+	{
+		Assert.DoesNotContain("Close", Play("frames 2\nkey Escape\nframes 2\nscreen\n"));
+		string menu = Play(Open + "screen\n");
+		Assert.Equal(new[] { "Close", "Game Controls", "Volume Controls", "New Game" }, menu.Trim().Split('\n')[0..4]);
+		Assert.DoesNotContain("Save Game", menu);
+		Assert.DoesNotContain("Close", Play(Open + "key Escape\nframes 2\nscreen\n"));
+	}
+
+	[Fact]
+	public void GameControlsShowTheKeyBindingsAndRebindAKey()
+	{
+		try
+		{
+			string keys = Play(Open + "click Game Controls\nframes 1\nclick Input\nframes 1\nscreen\nclick M\nframes 1\nscreen\nkey W\nframes 1\nscreen\n");
+			string[] shown = keys.Split("Primary\n");
+			Assert.EndsWith("Action\nMove order\nStop order\nLook order\nRotate camera\n", shown[0].Substring(0, shown[0].IndexOf("Attack order")));
+			Assert.StartsWith("M\nS\nL\n", shown[1]);
+			Assert.StartsWith("...\nS\n", shown[2]);
+			Assert.StartsWith("W\nS\n", shown[3]);
+			Assert.Equal("W", cInput.GetText("MoveOrder"));
+			Assert.Equal((int)KeyCode.W, PlayerPrefs.GetInt("cInput.MoveOrder.1"));
+		}
+		finally
+		{
+			cInput.ResetInputs();
+		}
+	}
+
+	[Fact]
+	public void VolumeControlsShowTheVolumesAndPlayTheMusicAtTheMusicVolume()
+	{
+		Play("");
+		PlayerPrefs.SetFloat("musicVolume", 0.25f);
+		string volumes = After(Play(Open + "click Volume Controls\nframes 1\nscreen\n"), "Music volume");
+		Assert.StartsWith("Music volume\nCaptain volume\nDialog volume\nEffect volume\nClose\n", volumes);
+		Assert.DoesNotContain("Next song", volumes);
+		Assert.Equal(0.25f, ((MusicController)GameObject.Find("GameControl/Music").GetComponent(typeof(MusicController))).MusicVolume);
+		Assert.Equal(0.25f, GameObject.Find("Camera").audio.volume);
+	}
+
+	[Fact]
+	public void ChoosingALanguageReadsItsFileAndKeepsIt()
+	{
+		try
+		{
+			string misc = Play(Open + "click Game Controls\nframes 1\nclick Miscellaneous\nframes 1\nclick Deutsch\nframes 1\nscreen\n");
+			Assert.Contains("English\nDeutsch\nНемецкий\nClose\nGame Controls\n", misc);
+			Assert.Equal(1, Menu().Language);
+			Assert.Equal(1, PlayerPrefs.GetInt("Language"));
+			Assert.Equal("Close", Menu().ToolTipFile[79]);
+			Play("frames 1\n");
+			Assert.Equal(1, Menu().Language);
+		}
+		finally
+		{
+			PlayerPrefs.SetInt("Language", 0);
+		}
+	}
+
+	[Fact]
+	public void ScreenOptionsChangeTheQualityAndTheResolution()
+	{
+		try
+		{
+			string screen = Play(Open + "click Game Controls\nframes 1\nclick <\nframes 1\nclick 1280 x 1024\nframes 1\nscreen\n");
+			Assert.Contains("Screen options\nInput\nAntialiasing\nMiscellaneous\nWindowed\nFull screen\nQuality Setting : Beautiful\n", screen);
+			Assert.Equal(1280, Screen.width);
+			Assert.Equal(1024, Screen.height);
+		}
+		finally
+		{
+			QualitySettings.IncreaseLevel();
+			Screen.SetResolution(1280, 720, false);
+		}
+	}
+
+	[Fact]
+	public void AChangedSettingAsksToBeSavedOnClose()
+	{
+		try
+		{
+			string misc = Open + "click Game Controls\nframes 1\nclick Miscellaneous\nframes 1\nclick >\nframes 1\n";
+			string asked = Play(misc + "click Close\nframes 1\nscreen\nclick Yes\nframes 2\nscreen\n");
+			Assert.Contains("Save game settings\nYes\nNo\n", asked);
+			Assert.Equal(4, PlayerPrefs.GetInt("DifficultyLevel"));
+			Assert.Equal(4, ((GameSettings)GameObject.Find("Game").GetComponent(typeof(GameSettings))).DifficultyLevel);
+			Assert.False(Menu().showGUI);
+		}
+		finally
+		{
+			PlayerPrefs.SetInt("DifficultyLevel", 3);
+		}
+	}
+
+	[Fact]
+	public void NoClosesWithoutSaving()
+	{
+		PlayerPrefs.SetInt("DifficultyLevel", 3);
+		string misc = Open + "click Game Controls\nframes 1\nclick Miscellaneous\nframes 1\nclick >\nframes 1\n";
+		Play(misc + "click Close\nframes 1\nclick No\nframes 2\n");
+		Assert.Equal(3, PlayerPrefs.GetInt("DifficultyLevel"));
+		Assert.False(Menu().showGUI);
+	}
+}
