@@ -35,7 +35,7 @@ public static class Scenes
 	// In every scene: nothing is kept across a load (DontDestroyMeOnLoad does nothing), so each scene holds these.
 	static readonly Thing[] Shared =
 	{
-		new Thing("GameControl", "GameController", "GameControlSolarM", "LoadScene", "DontDestroyMeOnLoad"),
+		new Thing("GameControl", "GameController", "GameControlSolarM", "LoadScene", "CeresAIManager", "DontDestroyMeOnLoad"),
 		new Thing("GameControl/LoadScreen", ""),
 		new Thing("GameControl/Music", "", "AudioSource", "MusicController"),
 		new Thing("GameControl/Music/AmbientMusic", ""),

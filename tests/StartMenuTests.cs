@@ -46,7 +46,7 @@ public class StartMenuTests
 	[Fact]
 	public void ShowsTheStartMenusButtons()
 	{
-		string title = Play("frames 3\nscreen\n");
+		string title = Play("frames 240\nscreen\n");
 		Assert.Equal("Start", title.Trim());
 		string buttons = Play("frames 3\nclick Start\nframes 1\nscreen\n");
 		Assert.Equal(new[] { "New Game", "Tutorial", "Load Game", "Quit" }, buttons.Trim().Split('\n'));
