@@ -86,6 +86,40 @@ public static class Scenes
 		new Thing("Notifier", "", "NotifierScript")
 	};
 
+	// A new game's solar map ("Solar System"): the captain selection (CharacterSetupSolar on "CharacterStartSetupSol") with
+	// its three candidate ships parked at hide spots, the player's solar fleet, the sun, the course curve and the objects
+	// the solar scripts find. Inspector fields are set in WireNewGame.
+	static readonly Thing[] NewGame =
+	{
+		new Thing("CombatCamera", "MainCamera", "MouseOrbit", "CameraNumpadMove", "AntialiasingAsPostEffect"),
+		new Thing("CameraLookAt", ""),
+		new Thing("Cameras", ""),
+		new Thing("Notifier", "", "SolarNotifier"),
+		new Thing("0_SUN", "SolarSystem", "SolarSystem"),
+		new Thing("Bezier", "Bexier", "HandleBezier"),
+		new Thing("Bezier/1Start", ""),
+		new Thing("Bezier/4End", ""),
+		new Thing("Player1HideSpot", ""),
+		new Thing("Player2HideSpot", ""),
+		new Thing("Player3HideSpot", ""),
+		new Thing("PlayerStartPosition", ""),
+		new Thing("PlayerEndPosition", ""),
+		new Thing("SolarPlayerFleet", "PlayerFleet"),
+		new Thing("SolarPlayerFleet/LightBeacon", "", "Light"),
+		new Thing("MissionHandler", "MissionHandler"),
+		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
+		new Thing("DataBaseManager", ""),
+		new Thing("PointsOfInterest", ""),
+		new Thing("LevelNotifier", ""),
+		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar")
+	};
+
+	// The children of each candidate ship, found by path; its components follow in NewGameShipParts.
+	static readonly string[] NewGameShipParts =
+	{
+		"Ship Captain", "Ship Captain/Perks", "AudioForOrders"
+	};
+
 	static readonly Thing[] Tutorial =
 	{
 		new Thing("1Introduction", "", "DoYouNeedInstructions1")
@@ -111,6 +145,10 @@ public static class Scenes
 			case "Solar System":
 			case "SolarSystem":
 				parts.Add(Solar);
+				if (scene == "Solar System")
+				{
+					parts.Add(NewGame);
+				}
 				break;
 			case "TutorialScene":
 				parts.Add(Combat);
@@ -157,6 +195,63 @@ public static class Scenes
 				}
 			}
 		}
+		if (parts.Contains(NewGame))
+		{
+			WireNewGame();
+		}
+	}
+
+	// A new game's inspector fields: the candidate ships and the captain window's placeholder art (a head shot named after
+	// its captain, so that `click <captain>` picks it), the click sounds, the solar GUI's course curve.
+	static void WireNewGame()
+	{
+		CharacterSetupSolar setup = (CharacterSetupSolar)GameObject.Find("CharacterStartSetupSol").GetComponent(typeof(CharacterSetupSolar));
+		for (int i = 0; i < 3; i++)
+		{
+			setup.CaptainsShip[i] = NewGameShip(setup.ShipNames[i], setup.PerkStart[i]);
+			Texture2D headShot = new Texture2D(1, 1);
+			headShot.name = setup.CaptainName[i];
+			setup.HeadShots[i] = headShot;
+		}
+		setup.ShipImages = new Texture[3];
+		setup.ShipDescText = setup.ShipDescryption;
+		setup.ClickSound = setup.audio;
+		setup.ClickSound2 = setup.audio;
+		SolarSystemGui gui = (SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui));
+		gui.HBezier = (HandleBezier)GameObject.Find("Bezier").GetComponent(typeof(HandleBezier));
+		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
+		clock.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
+		GameObject.Find("GameControl/Music/AmbientMusic/Ambient").audio.clip = new AudioClip();
+		GameObject.Find("GameControl/Music/CombatMusic/Combat").audio.clip = new AudioClip();
+	}
+
+	// A candidate ship, made as a prefab with its inspector values and put in the scene: its stats, its captain with the
+	// starting perk, its voice.
+	static GameObject NewGameShip(string name, string perk)
+	{
+		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
+		ship.tag = "Terran Alliance";
+		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+		made[""] = ship;
+		foreach (string path in NewGameShipParts)
+		{
+			int cut = path.LastIndexOf('/');
+			GameObject g = new GameObject(path.Substring(cut + 1));
+			g.transform.parent = made[cut < 0 ? "" : path.Substring(0, cut)].transform;
+			made[path] = g;
+		}
+		GameObject perkObject = new GameObject(perk);
+		perkObject.transform.parent = made["Ship Captain/Perks"].transform;
+		Add(ship, "Rigidbody");
+		Add(ship, "ShipStats");
+		Add(made["Ship Captain"], "Captain");
+		Add(made["AudioForOrders"], "AudioSource");
+		Add(made["AudioForOrders"], "ShipAudioHandler");
+		Add(perkObject, perk.Replace(" ", ""));
+		((ShipStats)ship.GetComponent(typeof(ShipStats))).Modules = new Component[0];
+		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
+		copy.name = name;
+		return copy;
 	}
 
 	static GameObject Make(Thing t, Dictionary<string, GameObject> made)

@@ -179,9 +179,10 @@ namespace UnityEngine
 			return Pressed(text);
 		}
 
+		// A picture button is named by its picture.
 		public static bool Button(Rect position, Texture image, GUIStyle style)
 		{
-			return false;
+			return image != null && Pressed(image.name);
 		}
 
 		public static bool Button(Rect position, GUIContent content, GUIStyle style)
