@@ -104,7 +104,7 @@ public static class Scenes
 		new Thing("Player3HideSpot", ""),
 		new Thing("PlayerStartPosition", ""),
 		new Thing("PlayerEndPosition", ""),
-		new Thing("SolarPlayerFleet", "PlayerFleet"),
+		new Thing("SolarPlayerFleet", "PlayerFleet", "SolarFleet"),
 		new Thing("SolarPlayerFleet/LightBeacon", "", "Light"),
 		new Thing("MissionHandler", "MissionHandler"),
 		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
@@ -208,7 +208,7 @@ public static class Scenes
 		CharacterSetupSolar setup = (CharacterSetupSolar)GameObject.Find("CharacterStartSetupSol").GetComponent(typeof(CharacterSetupSolar));
 		for (int i = 0; i < 3; i++)
 		{
-			setup.CaptainsShip[i] = NewGameShip(setup.ShipNames[i], setup.PerkStart[i]);
+			setup.CaptainsShip[i] = NewGameShip(setup.ShipNames[i], setup.PerkStart);
 			Texture2D headShot = new Texture2D(1, 1);
 			headShot.name = setup.CaptainName[i];
 			setup.HeadShots[i] = headShot;
@@ -226,8 +226,8 @@ public static class Scenes
 	}
 
 	// A candidate ship, made as a prefab with its inspector values and put in the scene: its stats, its captain with the
-	// starting perk, its voice.
-	static GameObject NewGameShip(string name, string perk)
+	// starting perks (each a BasePerkScript and the perk's own script, named as the perk), its voice.
+	static GameObject NewGameShip(string name, string[] perks)
 	{
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
 		ship.tag = "Terran Alliance";
@@ -240,14 +240,18 @@ public static class Scenes
 			g.transform.parent = made[cut < 0 ? "" : path.Substring(0, cut)].transform;
 			made[path] = g;
 		}
-		GameObject perkObject = new GameObject(perk);
-		perkObject.transform.parent = made["Ship Captain/Perks"].transform;
+		foreach (string perk in perks)
+		{
+			GameObject perkObject = new GameObject(perk);
+			perkObject.transform.parent = made["Ship Captain/Perks"].transform;
+			Add(perkObject, "BasePerkScript");
+			Add(perkObject, perk.Replace(" ", ""));
+		}
 		Add(ship, "Rigidbody");
 		Add(ship, "ShipStats");
 		Add(made["Ship Captain"], "Captain");
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");
-		Add(perkObject, perk.Replace(" ", ""));
 		((ShipStats)ship.GetComponent(typeof(ShipStats))).Modules = new Component[0];
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
 		copy.name = name;
