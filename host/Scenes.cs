@@ -106,6 +106,8 @@ public static class Scenes
 		new Thing("PlayerEndPosition", ""),
 		new Thing("SolarPlayerFleet", "PlayerFleet", "SolarFleet"),
 		new Thing("SolarPlayerFleet/LightBeacon", "", "Light"),
+		new Thing("PlayerFleet", "", "FleetView"),
+		new Thing("CeresAIManager", "", "CeresAIManager"),
 		new Thing("MissionHandler", "MissionHandler"),
 		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
 		new Thing("DataBaseManager", ""),
@@ -219,6 +221,7 @@ public static class Scenes
 		setup.ClickSound2 = setup.audio;
 		SolarSystemGui gui = (SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui));
 		gui.HBezier = (HandleBezier)GameObject.Find("Bezier").GetComponent(typeof(HandleBezier));
+		gui.ToolTipTextResult = "";
 		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
 		clock.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
 		GameObject.Find("GameControl/Music/AmbientMusic/Ambient").audio.clip = new AudioClip();
