@@ -107,6 +107,7 @@ public static class Scenes
 		new Thing("SolarPlayerFleet", "PlayerFleet", "SolarFleet"),
 		new Thing("SolarPlayerFleet/LightBeacon", "", "Light"),
 		new Thing("PlayerFleet", "", "FleetView"),
+		new Thing("PlayerFleet/FleetFormationCam", ""),
 		new Thing("CeresAIManager", "", "CeresAIManager"),
 		new Thing("MissionHandler", "MissionHandler"),
 		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
@@ -222,6 +223,8 @@ public static class Scenes
 		SolarSystemGui gui = (SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui));
 		gui.HBezier = (HandleBezier)GameObject.Find("Bezier").GetComponent(typeof(HandleBezier));
 		gui.ToolTipTextResult = "";
+		((SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ObjectNextTo = GameObject.Find("PlayerStartPosition");
+		((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).FleetFormationCam = GameObject.Find("PlayerFleet/FleetFormationCam").transform;
 		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
 		clock.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
 		GameObject.Find("GameControl/Music/AmbientMusic/Ambient").audio.clip = new AudioClip();
