@@ -35,7 +35,7 @@ public static class Scenes
 	// In every scene: nothing is kept across a load (DontDestroyMeOnLoad does nothing), so each scene holds these.
 	static readonly Thing[] Shared =
 	{
-		new Thing("GameControl", "GameController", "GameControlSolarM", "LoadScene", "DontDestroyMeOnLoad"),
+		new Thing("GameControl", "GameController", "GameControlSolarM", "LoadScene", "CeresAIManager", "DontDestroyMeOnLoad"),
 		new Thing("GameControl/LoadScreen", ""),
 		new Thing("GameControl/Music", "", "AudioSource", "MusicController"),
 		new Thing("GameControl/Music/AmbientMusic", ""),
@@ -87,6 +87,43 @@ public static class Scenes
 		new Thing("Notifier", "", "NotifierScript")
 	};
 
+	// A new game's solar map ("Solar System"): the captain selection (CharacterSetupSolar on "CharacterStartSetupSol") with
+	// its three candidate ships parked at hide spots, the player's solar fleet, the sun, the course curve and the objects
+	// the solar scripts find. Inspector fields are set in WireNewGame.
+	static readonly Thing[] NewGame =
+	{
+		new Thing("CombatCamera", "MainCamera", "MouseOrbit", "CameraNumpadMove", "AntialiasingAsPostEffect"),
+		new Thing("CameraLookAt", ""),
+		new Thing("Cameras", ""),
+		new Thing("Notifier", "", "SolarNotifier"),
+		new Thing("0_SUN", "SolarSystem", "SolarSystem"),
+		new Thing("Bezier", "Bexier", "HandleBezier"),
+		new Thing("Bezier/1Start", ""),
+		new Thing("Bezier/4End", ""),
+		new Thing("Player1HideSpot", ""),
+		new Thing("Player2HideSpot", ""),
+		new Thing("Player3HideSpot", ""),
+		new Thing("PlayerStartPosition", ""),
+		new Thing("PlayerEndPosition", ""),
+		new Thing("SolarPlayerFleet", "PlayerFleet", "SolarFleet"),
+		new Thing("SolarPlayerFleet/LightBeacon", "", "Light"),
+		new Thing("PlayerFleet", "", "FleetView"),
+		new Thing("PlayerFleet/FleetFormationCam", ""),
+		new Thing("CeresAIManager", "", "CeresAIManager"),
+		new Thing("MissionHandler", "MissionHandler"),
+		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
+		new Thing("DataBaseManager", ""),
+		new Thing("PointsOfInterest", ""),
+		new Thing("LevelNotifier", ""),
+		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar")
+	};
+
+	// The children of each candidate ship, found by path; its components follow in NewGameShipParts.
+	static readonly string[] NewGameShipParts =
+	{
+		"Ship Captain", "Ship Captain/Perks", "AudioForOrders"
+	};
+
 	static readonly Thing[] Tutorial =
 	{
 		new Thing("1Introduction", "", "DoYouNeedInstructions1")
@@ -135,6 +172,10 @@ public static class Scenes
 			case "SolarSystem":
 				parts.Add(Solar);
 				parts.Add(LoadIntoSolar);
+				if (scene == "Solar System")
+				{
+					parts.Add(NewGame);
+				}
 				break;
 			case "TutorialScene":
 				parts.Add(Combat);
@@ -181,7 +222,72 @@ public static class Scenes
 				}
 			}
 		}
+		WireMenu(made, kept);
 		WireSaves(made["SaveGameManager"]);
+		if (parts.Contains(NewGame))
+		{
+			WireNewGame();
+		}
+	}
+
+	// A new game's inspector fields: the candidate ships and the captain window's placeholder art (a head shot named after
+	// its captain, so that `click <captain>` picks it), the click sounds, the solar GUI's course curve.
+	static void WireNewGame()
+	{
+		CharacterSetupSolar setup = (CharacterSetupSolar)GameObject.Find("CharacterStartSetupSol").GetComponent(typeof(CharacterSetupSolar));
+		for (int i = 0; i < 3; i++)
+		{
+			setup.CaptainsShip[i] = NewGameShip(setup.ShipNames[i], setup.PerkStart);
+			Texture2D headShot = new Texture2D(1, 1);
+			headShot.name = setup.CaptainName[i];
+			setup.HeadShots[i] = headShot;
+		}
+		setup.ShipImages = new Texture[3];
+		setup.ShipDescText = setup.ShipDescryption;
+		setup.ClickSound = setup.audio;
+		setup.ClickSound2 = setup.audio;
+		SolarSystemGui gui = (SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui));
+		gui.HBezier = (HandleBezier)GameObject.Find("Bezier").GetComponent(typeof(HandleBezier));
+		gui.ToolTipTextResult = "";
+		((SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ObjectNextTo = GameObject.Find("PlayerStartPosition");
+		((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).FleetFormationCam = GameObject.Find("PlayerFleet/FleetFormationCam").transform;
+		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
+		clock.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
+		GameObject.Find("GameControl/Music/AmbientMusic/Ambient").audio.clip = new AudioClip();
+		GameObject.Find("GameControl/Music/CombatMusic/Combat").audio.clip = new AudioClip();
+	}
+
+	// A candidate ship, made as a prefab with its inspector values and put in the scene: its stats, its captain with the
+	// starting perks (each a BasePerkScript and the perk's own script, named as the perk), its voice.
+	static GameObject NewGameShip(string name, string[] perks)
+	{
+		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
+		ship.tag = "Terran Alliance";
+		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
+		made[""] = ship;
+		foreach (string path in NewGameShipParts)
+		{
+			int cut = path.LastIndexOf('/');
+			GameObject g = new GameObject(path.Substring(cut + 1));
+			g.transform.parent = made[cut < 0 ? "" : path.Substring(0, cut)].transform;
+			made[path] = g;
+		}
+		foreach (string perk in perks)
+		{
+			GameObject perkObject = new GameObject(perk);
+			perkObject.transform.parent = made["Ship Captain/Perks"].transform;
+			Add(perkObject, "BasePerkScript");
+			Add(perkObject, perk.Replace(" ", ""));
+		}
+		Add(ship, "Rigidbody");
+		Add(ship, "ShipStats");
+		Add(made["Ship Captain"], "Captain");
+		Add(made["AudioForOrders"], "AudioSource");
+		Add(made["AudioForOrders"], "ShipAudioHandler");
+		((ShipStats)ship.GetComponent(typeof(ShipStats))).Modules = new Component[0];
+		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
+		copy.name = name;
+		return copy;
 	}
 
 	// The save manager's inspector values: a preview image a level, shown for the selected save (no art: blank).
@@ -191,6 +297,20 @@ public static class Scenes
 		if (saves != null && saves.SceneImages == null)
 		{
 			saves.SceneImages = new Texture2D[Levels.Length];
+		}
+	}
+
+	// The in-game menu's inspector values, set on the scene's new objects before their Start.
+	static void WireMenu(Dictionary<string, GameObject> made, HashSet<string> kept)
+	{
+		// Every scene: the in-game menu plays its click on the audio source of its own object, and offers
+		// the choice of the three language files it loads.
+		if (!kept.Contains("GameControl/GUIInGameMenu"))
+		{
+			GameObject menu = made["GameControl/GUIInGameMenu"];
+			InGameGUI gui = (InGameGUI)menu.GetComponent(typeof(InGameGUI));
+			gui.ClickSound = (AudioSource)menu.GetComponent(typeof(AudioSource));
+			gui.ShowLanguageOptions = true;
 		}
 	}
 
