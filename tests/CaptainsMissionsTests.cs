@@ -91,6 +91,32 @@ public class CaptainsMissionsTests
 		Assert.Equal(0, notifier.CaptainsGainedLevel.length);
 	}
 
+	// Two captains listed for their points: the list keeps checking each second, dropping only the one whose points
+	// are spent (and the one after it is not skipped), until the last is spent too.
+	[Fact]
+	public void TheLevelUpListDropsOnlyTheCaptainsWithNoPointsLeft()
+	{
+		CombatScene();
+		Captain first = PlayerCaptain();
+		Make("Ship2", "Player");
+		Captain second = (Captain)Make("Ship2/Captain", "", typeof(Captain)).GetComponent(typeof(Captain));
+		LevelNotifierScript notifier = (LevelNotifierScript)GameObject.Find("Gui").GetComponent(typeof(LevelNotifierScript));
+		first.AvailableSkillPoints = 5;
+		second.AvailableSkillPoints = 5;
+		notifier.StartCoroutine(notifier.GainedLevel(first.transform));
+		notifier.StartCoroutine(notifier.GainedLevel(second.transform));
+		Frames(20);
+		Assert.Equal(2, notifier.CaptainsGainedLevel.length);
+		first.AvailableSkillPoints = 0;
+		Frames(70);
+		Assert.Equal(1, notifier.CaptainsGainedLevel.length);
+		Assert.Same(second, notifier.Capt[0]);
+		second.AvailableSkillPoints = 0;
+		Frames(70);
+		Assert.Equal(0, notifier.CaptainsGainedLevel.length);
+		Assert.False(notifier.ShowWindow);
+	}
+
 	// The perk window's button: a point buys the perk, its bonuses go to the captain, the perk handler sees it
 	// (Swift learner: more XP); a second point raises the perk's level.
 	[Fact]
