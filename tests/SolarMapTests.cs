@@ -116,4 +116,44 @@ public class SolarMapTests
 		Assert.Equal(3, clock.Timelevel);
 		Assert.Equal(1f, clock.SolarScript.TimeSpeed, 3);
 	}
+
+	// A place of interest that a player ship comes within radar range of is discovered: its children show, a notice
+	// is queued, and a landmark is put at it.
+	[Fact]
+	public void APlaceOfInterestInRadarRangeIsDiscovered()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject gui = new GameObject("Gui");
+		gui.tag = "GUI";
+		gui.AddComponent(typeof(SwitchCamera));
+		GameObject notices = new GameObject("NotifierQ");
+		notices.transform.parent = gui.transform;
+		NotifierQueuer queue = (NotifierQueuer)notices.AddComponent(typeof(NotifierQueuer));
+		UnitManager units = (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
+		LandMarks marks = (LandMarks)new GameObject("PointsOfInterest").AddComponent(typeof(LandMarks));
+		GameObject place = new GameObject("Derelict");
+		place.transform.position = new Vector3(0f, 0f, 300f);
+		PlaceOfInterest poi = (PlaceOfInterest)place.AddComponent(typeof(PlaceOfInterest));
+		poi.Text = "Derelict";
+		poi.TextArray = new string[] { "", "", "" };
+		poi.DescriptionArray = new string[] { "", "", "" };
+		GameObject wreck = new GameObject("Wreck");
+		wreck.transform.parent = place.transform;
+		GameObject ship = new GameObject("Scout");
+		ship.tag = "Player";
+		ShipStats stats = (ShipStats)ship.AddComponent(typeof(ShipStats));
+		stats.enabled = false;
+		stats.RadarRange = 100f;
+		Frames(1);
+		units.AddPlayerUnit(ship);
+		Frames(60 * 8);
+		Assert.False(wreck.activeSelf);
+		Assert.False(poi.Discovered);
+		ship.transform.position = new Vector3(0f, 0f, 220f);
+		Frames(60 * 2);
+		Assert.True(poi.Discovered);
+		Assert.True(wreck.activeSelf);
+		Assert.Contains("Place of interest detected!", queue.Line1 + (queue.Line1Queue.length > 0 ? queue.Line1Queue[0] : ""));
+		Assert.Equal(1, marks.Place.length);
+	}
 }
