@@ -35,7 +35,7 @@ public static class Scenes
 	// In every scene: nothing is kept across a load (DontDestroyMeOnLoad does nothing), so each scene holds these.
 	static readonly Thing[] Shared =
 	{
-		new Thing("GameControl", "GameController", "GameControlSolarM", "LoadScene", "CeresAIManager", "DontDestroyMeOnLoad"),
+		new Thing("GameControl", "", "GameControlSolarM", "LoadScene", "CeresAIManager", "DontDestroyMeOnLoad"),
 		new Thing("GameControl/LoadScreen", ""),
 		new Thing("GameControl/Music", "", "AudioSource", "MusicController"),
 		new Thing("GameControl/Music/AmbientMusic", ""),
@@ -48,7 +48,7 @@ public static class Scenes
 		new Thing("SaveGameManager", "", "SaveGameManagerScript", "DontDestroyMeOnLoad"),
 		new Thing("UnitManager", "", "UnitManager"),
 		new Thing("PlayerManager", "", "PlayerHandler"),
-		new Thing("Game", "", "GameSettings")
+		new Thing("Game", "GameController", "GameSettings")
 	};
 
 	// MusicList reads its children's audio sources in Awake: added after the children exist.

@@ -64,19 +64,21 @@ public class LevelNotifierScript : MonoBehaviour {
 		while (true)
 			{
 				int i = 0;
-				foreach (Transform Captas in CaptainsGainedLevel)
+				foreach (Transform Captas in new Array(CaptainsGainedLevel))
 					{
 						if (((bool)Captas) && Captas.parent.tag != "Player")
 							{
 								CaptainsGainedLevel.RemoveAt(i);
 								HeadShot.RemoveAt(i);
 								Capt.RemoveAt(i);
+								i--;
 							}
-						if (((bool)Captas) && ((Captain)Captas.GetComponent(typeof(Captain))).AvailableSkillPoints == 0)
+						else if (((bool)Captas) && ((Captain)Captas.GetComponent(typeof(Captain))).AvailableSkillPoints == 0)
 							{
 								CaptainsGainedLevel.RemoveAt(i);
 								HeadShot.RemoveAt(i);
 								Capt.RemoveAt(i);
+								i--;
 							}
 						i++;
 					}
@@ -113,13 +115,14 @@ public class LevelNotifierScript : MonoBehaviour {
 				Capt.Add((Captain)Captn.GetComponent(typeof(Captain)));
 			}
 		int i = 0;
-		foreach (Transform Captas in CaptainsGainedLevel)
+		foreach (Transform Captas in new Array(CaptainsGainedLevel))
 			{
 				if (((Captain)Captas.GetComponent(typeof(Captain))).AvailableSkillPoints == 0)
 					{
 						CaptainsGainedLevel.RemoveAt(i);
 						HeadShot.RemoveAt(i);
 						Capt.RemoveAt(i);
+						i--;
 					}
 				i++;
 			}
@@ -159,7 +162,7 @@ public class LevelNotifierScript : MonoBehaviour {
 	{
 		var i = 0;
 		Transform captain;
-		foreach (Transform listedCaptain in CaptainsGainedLevel)
+		foreach (Transform listedCaptain in new Array(CaptainsGainedLevel))
 			{
 				captain = listedCaptain;
 				if (captain)
@@ -169,6 +172,7 @@ public class LevelNotifierScript : MonoBehaviour {
 								CaptainsGainedLevel.RemoveAt(i);
 								HeadShot.RemoveAt(i);
 								Capt.RemoveAt(i);
+								i--;
 							}
 					}
 				else
@@ -176,6 +180,7 @@ public class LevelNotifierScript : MonoBehaviour {
 						CaptainsGainedLevel.RemoveAt(i);
 						HeadShot.RemoveAt(i);
 						Capt.RemoveAt(i);
+						i--;
 					}
 				i++;
 			}
