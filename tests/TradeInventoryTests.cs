@@ -67,4 +67,57 @@ public class TradeInventoryTests
 		cargo.CheckAmount();
 		Assert.Equal(30, cargo.UsedCargoSpace);
 	}
+
+	// A full hold takes what fits; the rest goes back into space as a new crate of the same goods.
+	[Fact]
+	public void AFullHoldDropsTheRestAsANewCrate()
+	{
+		Scene();
+		GameObject drop = UnityEngine.Engine.CreatePrefab("Loot");
+		Add<BoxCollider>(drop);
+		Add<Rigidbody>(drop);
+		Add<Loot>(drop);
+		UnityEngine.Engine.RegisterResource("Objects/Loot", drop);
+		ShipCargo cargo = PlayerShip(true);
+		cargo.TradeAmount[0] = 90;
+		Loot crate = Crate(new Vector3(2f, 0f, 0f));
+		crate.TradeTypeNumber = 1;
+		crate.Amount = 25;
+		Frames(2);
+		Assert.Equal(10, cargo.TradeAmount[1]);
+		Assert.False(crate);
+		GameObject rest = GameObject.FindGameObjectWithTag("Loot");
+		Assert.NotNull(rest);
+		Loot restLoot = (Loot)rest.GetComponent(typeof(Loot));
+		Assert.Equal(1, restLoot.TradeTypeNumber);
+		Assert.Equal(15, restLoot.Amount);
+	}
+
+	// Money crates pay the fleet; a module crate builds its module into the fleet's module store.
+	[Fact]
+	public void MoneyCratesPayTheFleetAndModuleCratesStoreTheModule()
+	{
+		FleetInventory fleet = Scene();
+		GameObject store = new GameObject("PlayerModules");
+		GameObject laser = UnityEngine.Engine.CreatePrefab("Laser");
+		Add<FactoryInfo>(laser).Name = "Laser";
+		UnityEngine.Engine.RegisterResource("Modules/Laser", laser);
+		PickupLoot pickup = (PickupLoot)PlayerShip(false).GetComponent(typeof(PickupLoot));
+		Loot money = Crate(Vector3.zero);
+		money.MoneyLoot = true;
+		money.Amount = 250;
+		Loot module = Crate(Vector3.zero);
+		module.Module = true;
+		module.ModuleFiles = new string[] { "Assets\\Resources\\Modules\\Laser.prefab" };
+		Frames(1);
+		pickup.PickUpLoot(money.gameObject);
+		pickup.PickUpLoot(module.gameObject);
+		Frames(1);
+		Assert.Equal(1250, fleet.Money);
+		Assert.False(money);
+		Assert.False(module);
+		Assert.Equal(1, store.transform.childCount);
+		Assert.Equal("Laser", store.transform.GetChild(0).name);
+		Assert.False(store.transform.GetChild(0).gameObject.activeSelf);
+	}
 }

@@ -141,6 +141,8 @@ public class PickupLoot : MonoBehaviour
                     if (!object.Equals(TradeName[((int)lootType)], "Money"))
                     {
                         UnityEngine.MonoBehaviour.Destroy(go);
+                        // Untagged, the crate (destroyed only at the frame's end) takes no overflow.
+                        go.tag = "Untagged";
                         this.StartCoroutine_Auto(((ShipCargo)base.GetComponent(typeof(ShipCargo)))
                             .ChangeAmount(((int)LootAmount), ((int)lootType)));
                         this.DisplayLootString = LootAmount + " " + TradeName[((int)lootType)];
