@@ -37,6 +37,7 @@ public class MiningAsteroid : MonoBehaviour
 	public int x;
 	public int y;
 	public Camera Ccamera;
+	public float MineRateMod;
 	public MiningAsteroid () {
 		materialname = new string[]{"Water", "Minerals", "Rare minerals", "Fissionable materials", "Combustibles"};
 		AsteroidContains = AsteroidCont.Minerals;
@@ -50,6 +51,7 @@ public class MiningAsteroid : MonoBehaviour
 		yoffset = 10;
 		xx = 160;
 		yy = 50;
+		MineRateMod = 1f;
 	}
 	public virtual void Start ()
 	{
