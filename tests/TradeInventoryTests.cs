@@ -187,4 +187,27 @@ public class TradeInventoryTests
 		Assert.Equal(0, fleet.Money);
 		Assert.Equal(1, tree.DialogNumbers);
 	}
+
+	// A trader docked at a station loads the station's goods into its bays, a pass a frame, until the station is empty.
+	[Fact]
+	public void ATraderLoadsAStationsGoodsIntoItsBays()
+	{
+		Scene();
+		GameObject station = new GameObject("Station");
+		SpaceStationScript goods = Add<SpaceStationScript>(station);
+		goods.enabled = false;
+		goods.TradeAmount[0] = 30;
+		GameObject ship = new GameObject("Trader");
+		GameObject bay = new GameObject("Bay");
+		bay.tag = "Player";
+		bay.transform.parent = ship.transform;
+		ShipCargo hold = Add<ShipCargo>(bay);
+		TraderScript trader = Add<TraderScript>(ship);
+		Frames(1);
+		trader.StartCoroutine(trader.Trade(goods));
+		Frames(90);
+		Assert.Equal(0, goods.TradeAmount[0]);
+		Assert.Equal(30, hold.TradeAmount[0]);
+		Assert.Equal(30, trader.TradeAmount[0]);
+	}
 }

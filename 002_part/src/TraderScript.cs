@@ -96,8 +96,6 @@ public class TraderScript : MonoBehaviour {
 			}
 			// Put the cargo in the designated cargo bays.
 			DistributeCargo();
-			// Update the Trade Goods of this ship.
-			UpdateSpace();
 			// if this ship is full or the space station is empty.
 			bool full = false;
 			// Only the last ShipCargo child decides whether the ship counts as full.
@@ -130,6 +128,8 @@ public class TraderScript : MonoBehaviour {
 			// One loading pass per frame.
 			yield return null;
 		}
+		// Update the Trade Goods of this ship (inside the loop it poured the stowed goods into the bays again).
+		UpdateSpace();
 	}
 	
 	public void TransportFromStation ( Component StationScript, int i, int amount ) {
@@ -208,6 +208,6 @@ public class TraderScript : MonoBehaviour {
 	}
 	
 	private static object CallMethod ( Component target, string name, params object[] args ) {
-		return target.GetType().GetMethod(name).Invoke(target, args);
+		return target.GetType().GetMethod(name, System.Type.GetTypeArray(args)).Invoke(target, args);
 	}
 }
