@@ -1,0 +1,262 @@
+// Fleets, units, formations and the tactical camera: the unit registry, selection and saved groups, formation
+// markers, unit moves and the combat camera, played through the game's own scripts.
+using System;
+using Array = UnityScript.Lang.Array;
+using System.Collections;
+using UnityEngine;
+using Xunit;
+
+public class FleetUnitsTests
+{
+	static void Steps(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static GameObject Ship(string name, string tag, Vector3 position)
+	{
+		GameObject ship = new GameObject(name);
+		ship.tag = tag;
+		ship.transform.position = position;
+		return ship;
+	}
+
+	// The scene's UnitManager, found by name as the game's scripts find it.
+	static UnitManager Manager()
+	{
+		return (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
+	}
+
+	// A unit that records the selection messages it gets.
+	public class Selectable : MonoBehaviour
+	{
+		public bool selected;
+
+		public void IsSelected()
+		{
+			selected = true;
+		}
+
+		public void NotSelected()
+		{
+			selected = false;
+		}
+	}
+
+	[Fact]
+	public void MoveObjectGlidesAUnitToItsDestination()
+	{
+		UnityEngine.Engine.Reset();
+		MoveObject mover = (MoveObject)new GameObject("MoveObject").AddComponent(typeof(MoveObject));
+		Transform ship = new GameObject("Ship").transform;
+		mover.StartCoroutine(mover.Translation(ship, Vector3.zero, new Vector3(100, 0, 0), 1f, MoveType.Time));
+		Steps(30);
+		Assert.InRange(ship.position.x, 30f, 70f);
+		Steps(40);
+		Assert.Equal(new Vector3(100, 0, 0), ship.position);
+		// As a speed: 100 units at 50 a second take 2 s.
+		mover.StartCoroutine(mover.Translation(ship, new Vector3(100, 0, 0), new Vector3(200, 0, 0), 50f, MoveType.Speed));
+		Steps(60);
+		Assert.InRange(ship.position.x, 140f, 160f);
+		Steps(70);
+		Assert.Equal(new Vector3(200, 0, 0), ship.position);
+		Quaternion turned = Quaternion.Euler(0, 90, 0);
+		mover.StartCoroutine(mover.Rotation(ship, Quaternion.identity, turned, 0.5f));
+		Steps(40);
+		Assert.True(Quaternion.Angle(turned, ship.rotation) < 0.01f);
+	}
+
+	[Fact]
+	public void LineFormationAndCreateLinePlaceMarkersInARow()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject holder = new GameObject("Formation");
+		holder.transform.position = new Vector3(0, 0, 0);
+		LineFormation line = (LineFormation)holder.AddComponent(typeof(LineFormation));
+		Array ships = new Array(new object[] { Ship("A", "Player", Vector3.zero), Ship("B", "Player", Vector3.zero), Ship("C", "Player", Vector3.zero) });
+		Array markers = line.CreateFormation(ships);
+		Assert.Equal(3, markers.length);
+		Assert.Equal(new Vector3(2, 0, 0), ((GameObject)markers[2]).transform.position);
+		Assert.Equal(holder.transform, ((GameObject)markers[0]).transform.parent);
+
+		GameObject start = new GameObject("Line");
+		start.transform.position = new Vector3(0, 0, 10);
+		CreateLine create = (CreateLine)start.AddComponent(typeof(CreateLine));
+		create.number = 3;
+		create.intveral = 5f;
+		Steps(1);
+		Assert.Equal(4, start.transform.childCount);
+		Assert.Equal(new Vector3(5, 0, 10), start.transform.Find("Pos0").position);
+		Assert.Equal(new Vector3(20, 0, 10), start.transform.Find("Pos3").position);
+	}
+
+	[Fact]
+	public void ObjSeenHidesAUnitAndItsPartsOutOfSight()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject ship = new GameObject("Ship");
+		ship.AddComponent(typeof(MeshRenderer));
+		GameObject turret = new GameObject("Turret");
+		turret.AddComponent(typeof(MeshRenderer));
+		turret.transform.parent = ship.transform;
+		GameObject flash = new GameObject("MuzzleFlash");
+		flash.AddComponent(typeof(MeshRenderer));
+		flash.transform.parent = turret.transform;
+		ObjSeen seen = (ObjSeen)ship.AddComponent(typeof(ObjSeen));
+		seen.IsSeen(false);
+		Assert.False(seen.GetSeen());
+		Assert.Equal(11, flash.layer);
+		Assert.False(ship.renderer.enabled);
+		Assert.False(turret.renderer.enabled);
+		Assert.True(flash.renderer.enabled);
+		seen.IsSeen(true);
+		Assert.Equal(0, turret.layer);
+		Assert.True(turret.renderer.enabled);
+	}
+
+	[Fact]
+	public void UnitManagerRegistersUnitsByFactionOnce()
+	{
+		UnityEngine.Engine.Reset();
+		UnitManager units = Manager();
+		GameObject pirate = Ship("Raider", "Pirates", Vector3.zero);
+		units.AddShipUnit(pirate);
+		units.AddShipUnit(pirate);
+		Assert.Equal(1, units.PirateUnitsList.length);
+		Assert.Equal(1, units.allUnitsList.length);
+		Assert.Same(pirate, units.GetUnitList("Pirates")[0]);
+		// A ship whose save ID is on the do-not-load list (destroyed before) is removed, not registered.
+		GameObject wreck = Ship("Lost", "Pirates", Vector3.zero);
+		((SaveGameID)wreck.AddComponent(typeof(SaveGameID))).SaveGID = 42;
+		units.DoNotLoadList.Add(42);
+		units.AddShipUnit(wreck);
+		Steps(1);
+		Assert.True(wreck == null);
+		Assert.Equal(1, units.PirateUnitsList.length);
+		units.ClearUnitFromList(pirate);
+		Assert.Equal(0, units.PirateUnitsList.length);
+	}
+
+	[Fact]
+	public void UnitManagerTellsHostileFactionsApart()
+	{
+		UnityEngine.Engine.Reset();
+		UnitManager units = Manager();
+		units.PlayerHostileTags = new string[] { "Pirates" };
+		Assert.True(units.IsTagHostile("Player", "Pirates"));
+		Assert.False(units.IsTagHostile("Player", "Civilian"));
+		Assert.False(units.IsTagHostile("Player", "Player"));
+		Assert.True(units.IsTagHostile("Player", "Wreck"));
+		units.CheckForHostility("Player", "Civilian");
+		Assert.True(units.IsTagHostile("Player", "Civilian"));
+		Assert.Contains("Pirates", units.PlayerHostileTags);
+	}
+
+	[Fact]
+	public void UnitManagerSelectsPlayerUnitsAndClearsTheSelection()
+	{
+		UnityEngine.Engine.Reset();
+		UnitManager units = Manager();
+		GameObject a = Ship("A", "Player", Vector3.zero);
+		Selectable sa = (Selectable)a.AddComponent(typeof(Selectable));
+		GameObject b = Ship("B", "Player", new Vector3(10, 0, 0));
+		units.AddSelectedPlayerUnit(a);
+		units.AddSelectedPlayerUnit(a);
+		units.AddSelectedPlayerUnit(b);
+		sa.selected = true;
+		Assert.Equal(2, units.GetSelectedPlayerUnitsCount());
+		Assert.True(units.IsSelecteded(b));
+		units.RemoveSelectedPlayerUnit(b);
+		Assert.Equal(1, units.GetSelectedPlayerUnitsCount());
+		units.ClearselectedPlayerUnitsList();
+		Assert.Equal(0, units.GetSelectedPlayerUnitsCount());
+		Assert.False(sa.selected);
+	}
+
+	[Fact]
+	public void GivePlayerControlHandsTargetsToThePlayer()
+	{
+		UnityEngine.Engine.Reset();
+		UnitManager units = Manager();
+		GameObject ally = Ship("Ally", "Civilian", Vector3.zero);
+		new GameObject("AudioForOrders").transform.parent = ally.transform;
+		Tagger tagger = (Tagger)ally.AddComponent(typeof(Tagger));
+		units.AddShipUnit(ally);
+		GivePlayerControl give = (GivePlayerControl)new GameObject("Trigger").AddComponent(typeof(GivePlayerControl));
+		give.Targets = new GameObject[] { ally };
+		give.TriggerVal(44);
+		Assert.Equal("Civilian", ally.tag);
+		give.TriggerVal(45);
+		Assert.Equal("Player", ally.tag);
+		Assert.Equal(0, units.CivilianUnitsList.length);
+		Assert.True(tagger.added);
+	}
+
+	// A unit's tag handlers as the ship scripts answer GivePlayerControl.
+	public class Tagger : MonoBehaviour
+	{
+		public bool added;
+
+		public void SetTag(string tag)
+		{
+			gameObject.tag = tag;
+		}
+
+		public void NotSelected()
+		{
+		}
+
+		public void AddToUnitManager()
+		{
+			added = true;
+		}
+	}
+
+	[Fact]
+	public void MouseOrbitCirclesTheCameraRoundItsTarget()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject look = new GameObject("CameraLookAt");
+		look.transform.position = new Vector3(0, 0, 50);
+		GameObject cam = new GameObject("CombatCamera");
+		MouseOrbit orbit = (MouseOrbit)cam.AddComponent(typeof(MouseOrbit));
+		orbit.SetDistance(20);
+		Steps(1);
+		Assert.Equal(look.transform, orbit.target);
+		Assert.True(Vector3.Distance(new Vector3(0, 0, 30), cam.transform.position) < 0.01f);
+		orbit.SetSelfXY(0, 90, false);
+		Steps(1);
+		Assert.True(Vector3.Distance(new Vector3(-20, 0, 50), cam.transform.position) < 0.01f);
+		// A smooth turn gets there over some frames; 350 from 90 goes the short way, through 0.
+		orbit.SetSelfXY(0, 350, true);
+		Steps(120);
+		Assert.True(Vector3.Distance(new Vector3(3.47f, 0, 30.3f), cam.transform.position) < 0.1f, cam.transform.position.ToString());
+		orbit.SetDistance(1);
+		Steps(1);
+		Assert.Equal(orbit.distanceMin, orbit.distance);
+	}
+
+	[Fact]
+	public void TheTacticalViewTogglesAndTheFormationButtonsKeepOneOn()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject cam = new GameObject("CombatCamera");
+		cam.AddComponent(typeof(Camera));
+		ModifyCamera modify = (ModifyCamera)cam.AddComponent(typeof(ModifyCamera));
+		modify.ToggleTacticalView();
+		Assert.True(modify.TacticalView && modify.TacticalViewLoot);
+		modify.ToggleTacticalView();
+		Assert.False(modify.TacticalView || modify.TacticalViewLoot);
+		modify.ChangeFieldOfView(45);
+		Assert.Equal(45f, cam.camera.fieldOfView);
+
+		UnitDisplayer display = (UnitDisplayer)new GameObject("Gui").AddComponent(typeof(UnitDisplayer));
+		display.ToggleFormations(2);
+		Assert.Equal(new bool[] { false, false, true, false }, display.FormToggle);
+		display.ToggleFormations(-1);
+		Assert.Equal(new bool[4], display.FormToggle);
+	}
+}
