@@ -259,4 +259,102 @@ public class FleetUnitsTests
 		display.ToggleFormations(-1);
 		Assert.Equal(new bool[4], display.FormToggle);
 	}
+
+	// A ship's order handlers as the ship scripts answer the UnitManager's move orders.
+	public class Mover : MonoBehaviour
+	{
+		public Vector3 destination;
+		public string move = "";
+
+		public void SetDirection(Vector3 point)
+		{
+			destination = point;
+		}
+
+		public void GroupMove(int formation)
+		{
+			move = "group";
+		}
+
+		public void SingleMove()
+		{
+			move = "single";
+		}
+	}
+
+	[Fact]
+	public void SelectedShipsMoveToAPointKeepingTheirPlaces()
+	{
+		UnityEngine.Engine.Reset();
+		UnitManager units = Manager();
+		units.Group = new GameObject("Group");
+		GameObject a = Ship("A", "Player", new Vector3(-10, 0, 0));
+		GameObject b = Ship("B", "Player", new Vector3(10, 0, 0));
+		Mover ma = (Mover)a.AddComponent(typeof(Mover));
+		Mover mb = (Mover)b.AddComponent(typeof(Mover));
+		units.AddSelectedPlayerUnit(a);
+		// Ships lost since they were selected drop out of the selection at the order.
+		GameObject lost1 = Ship("Lost1", "Player", Vector3.zero);
+		GameObject lost2 = Ship("Lost2", "Player", Vector3.zero);
+		units.AddSelectedPlayerUnit(lost1);
+		units.AddSelectedPlayerUnit(lost2);
+		units.AddSelectedPlayerUnit(b);
+		UnityEngine.Object.Destroy(lost1);
+		UnityEngine.Object.Destroy(lost2);
+		Steps(1);
+		units.SetMoveDirection(new Vector3(0, 0, 100), false);
+		Assert.Equal(2, units.GetSelectedPlayerUnitsCount());
+		Assert.Equal(new Vector3(-10, 0, 100), ma.destination);
+		Assert.Equal(new Vector3(10, 0, 100), mb.destination);
+		Assert.Equal("group", mb.move);
+		units.RemoveSelectedPlayerUnit(a);
+		units.SetMoveDirection(new Vector3(50, 0, 0), false);
+		Assert.Equal(new Vector3(50, 0, 0), mb.destination);
+		Assert.Equal("single", mb.move);
+	}
+
+	[Fact]
+	public void ASavedGroupIsSelectedAgainByItsNumber()
+	{
+		UnityEngine.Engine.Reset();
+		UnitManager units = Manager();
+		UnitDisplayer display = (UnitDisplayer)new GameObject("Gui").AddComponent(typeof(UnitDisplayer));
+		new GameObject("Group");
+		GameObject[] ships = new GameObject[4];
+		for (int i = 0; i < ships.Length; i++)
+		{
+			ships[i] = Ship("Ship" + i, "Player", new Vector3(i * 10, 0, 0));
+			ships[i].AddComponent(typeof(Selectable));
+			units.AddSelectedPlayerUnit(ships[i]);
+		}
+		units.CreateSavedGroup(1);
+		Steps(10);
+		Group group = (Group)GameObject.Find("Group1").GetComponent(typeof(Group));
+		Assert.Equal(4, group.GroupList.length);
+		Assert.Equal(new Vector3(15, 0, 0), group.transform.position);
+		units.ClearselectedPlayerUnitsList();
+		// Two ships given away since the group was saved leave it when it is selected.
+		ships[1].tag = "Civilian";
+		ships[2].tag = "Civilian";
+		units.StartCoroutine(units.SelectGroup(1));
+		Steps(5);
+		Assert.Equal(2, units.GetSelectedPlayerUnitsCount());
+		Assert.True(units.IsSelecteded(ships[3]));
+		Assert.Equal(new object[] { ships[0], ships[3] }, group.GroupList.ToBuiltin(typeof(object)));
+		Assert.Equal(1, display.GroupSelected);
+		Assert.True(((Selectable)ships[0].GetComponent(typeof(Selectable))).selected);
+	}
+
+	[Fact]
+	public void TheUnitManagerGathersUnitsDebrisAndLootAsLightningTargets()
+	{
+		UnityEngine.Engine.Reset();
+		UnitManager units = Manager();
+		GameObject pirate = Ship("Raider", "Pirates", Vector3.zero);
+		units.AddShipUnit(pirate);
+		GameObject debris = Ship("Debris", "Debris", Vector3.zero);
+		GameObject loot = Ship("Crate", "Loot", Vector3.zero);
+		Steps(10);
+		Assert.Equal(new object[] { pirate, debris, loot }, units.LightningTargets.ToBuiltin(typeof(object)));
+	}
 }

@@ -68,7 +68,7 @@ public partial class UnitManager : MonoBehaviour {
                 yield return null;
             }
             var ListofItems = GameObject.FindGameObjectsWithTag("Debris");
-            var enumerator3 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(UnityScript.Lang.UnityRuntimeServices.GetProperty(GetInstance(), "ListofItems"));
+            var enumerator3 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(ListofItems);
             while (enumerator3.MoveNext()) {
                 var child = (GameObject)enumerator3.Current;
                 LightningTargets.Add(child);
@@ -76,7 +76,7 @@ public partial class UnitManager : MonoBehaviour {
                 yield return null;
             }
             ListofItems = GameObject.FindGameObjectsWithTag("Loot");
-            var enumerator4 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(UnityScript.Lang.UnityRuntimeServices.GetProperty(GetInstance(), "ListofItems"));
+            var enumerator4 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(ListofItems);
             while (enumerator4.MoveNext()) {
                 var child = (GameObject)enumerator4.Current;
                 LightningTargets.Add(child);

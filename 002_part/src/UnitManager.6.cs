@@ -63,7 +63,7 @@ public partial class UnitManager : MonoBehaviour
         GroupList.Clear();
         // Members whose tag is no longer "Player" are pruned from the saved group itself, so this
         // change persists in the group.
-        for (int i = 0; i < GroupScript.GroupList.length; i++)
+        for (int i = GroupScript.GroupList.length - 1; i >= 0; i--)
         {
             if (GroupScript.GroupList[i].tag != "Player")
             {
@@ -650,7 +650,7 @@ public partial class UnitManager : MonoBehaviour
     public virtual void UpdateSelectedList()
     {
         // Drops selection entries whose objects have been destroyed.
-        for (int i = 0; i < selectedPlayerUnitsList.length; i++)
+        for (int i = selectedPlayerUnitsList.length - 1; i >= 0; i--)
             if (!((dynamic)selectedPlayerUnitsList[i]).gameObject)
                 selectedPlayerUnitsList.RemoveAt(i);
     }
