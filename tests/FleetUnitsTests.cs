@@ -357,4 +357,29 @@ public class FleetUnitsTests
 		Steps(10);
 		Assert.Equal(new object[] { pirate, debris, loot }, units.LightningTargets.ToBuiltin(typeof(object)));
 	}
+
+	[Fact]
+	public void AHackedShipServesThePlayerForAWhileThenGoesBack()
+	{
+		UnityEngine.Engine.Reset();
+		UnitManager units = Manager();
+		ShipGUI2 gui = (ShipGUI2)new GameObject("Gui").AddComponent(typeof(ShipGUI2));
+		gui.enabled = false;
+		GameObject ship = Ship("Raider", "Pirates", Vector3.zero);
+		new GameObject("AudioForOrders").transform.parent = ship.transform;
+		ship.AddComponent(typeof(Tagger));
+		units.AddShipUnit(ship);
+		TemporaryTagChanger hack = (TemporaryTagChanger)ship.AddComponent(typeof(TemporaryTagChanger));
+		hack.ChangeTags("Player", 1f, true);
+		Assert.Equal("Player", ship.tag);
+		Assert.Equal(0, units.PirateUnitsList.length);
+		Assert.Equal(1, units.PlayerUnitsList.length);
+		Steps(30);
+		Assert.Equal("Player", ship.tag);
+		Assert.InRange(hack.TimeLeft, 0.4f, 0.6f);
+		Steps(40);
+		Assert.Equal("Pirates", ship.tag);
+		Assert.Equal(0, units.PlayerUnitsList.length);
+		Assert.Null(ship.GetComponent(typeof(TemporaryTagChanger)));
+	}
 }

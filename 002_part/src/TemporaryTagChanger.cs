@@ -27,7 +27,7 @@ public class TemporaryTagChanger : MonoBehaviour {
 		Duration = Durat;
 		Controlled = true;
 		ShowTimer = ShowTime;
-		((UnitManager)((GameObject)GameObject.Find("UnitManager")).GetComponent(typeof(UnitManager))).ClearUnitFromList(gameObject);
+		((UnitManager)((GameObject)GameObject.Find("UnitManager")).GetComponent(typeof(UnitManager))).ClearUnitFromListALL(gameObject);
 		((Transform)transform).SendMessage("SetTag", "Player");
 		((Transform)transform).SendMessage("NotSelected");
 		((Component)((Transform)transform).transform.Find("AudioForOrders")).SendMessage("Start");
@@ -59,7 +59,7 @@ public class TemporaryTagChanger : MonoBehaviour {
 
 	public virtual void SetToOld () {
 		((Transform)transform).tag = OldTag;
-		((UnitManager)((GameObject)GameObject.Find("UnitManager")).GetComponent(typeof(UnitManager))).ClearUnitFromList(gameObject);
+		((UnitManager)((GameObject)GameObject.Find("UnitManager")).GetComponent(typeof(UnitManager))).ClearUnitFromListALL(gameObject);
 		((UnitManager)((GameObject)GameObject.Find("UnitManager")).GetComponent(typeof(UnitManager))).RemoveSelectedPlayerUnit(gameObject);
 		((Transform)transform).SendMessage("SetTag", OldTag);
 		((Transform)transform).SendMessage("NotSelected");
