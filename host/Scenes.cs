@@ -105,10 +105,21 @@ public static class Scenes
 		new Thing("Player3HideSpot", ""),
 		new Thing("PlayerStartPosition", ""),
 		new Thing("PlayerEndPosition", ""),
-		new Thing("SolarPlayerFleet", "PlayerFleet", "SolarFleet"),
+		new Thing("SolarPlayerFleet", "", "SolarFleet"),
 		new Thing("SolarPlayerFleet/LightBeacon", "", "Light"),
-		new Thing("PlayerFleet", "", "FleetView"),
-		new Thing("PlayerFleet/FleetFormationCam", ""),
+		// The fleet view's object is the one tagged PlayerFleet (SolarSystemGui toggles it by the tag); it holds the
+		// fleet's inventory, reserves and formations (four, each a DragFormation on the plane selector).
+		new Thing("PlayerFleet", "PlayerFleet", "FleetInventory", "FleetView"),
+		new Thing("PlayerFleet/FleetFormationCam", "", "Camera"),
+		new Thing("PlayerFleet/FleetBackground", "", "GUITexture"),
+		new Thing("PlayerFleet/ShipReserves", ""),
+		new Thing("PlayerFleet/FleetFormations", ""),
+		new Thing("PlayerFleet/FleetFormations/Formation5", "", "DragFormation"),
+		new Thing("PlayerFleet/FleetFormations/Formation6", "", "DragFormation"),
+		new Thing("PlayerFleet/FleetFormations/Formation7", "", "DragFormation"),
+		new Thing("PlayerFleet/FleetFormations/Formation8", "", "DragFormation"),
+		new Thing("PlaneSelector", ""),
+		new Thing("TradeStuff", "", "TradeStuff"),
 		new Thing("CeresAIManager", "", "CeresAIManager"),
 		new Thing("MissionHandler", "MissionHandler"),
 		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
@@ -250,7 +261,17 @@ public static class Scenes
 		gui.HBezier = (HandleBezier)GameObject.Find("Bezier").GetComponent(typeof(HandleBezier));
 		gui.ToolTipTextResult = "";
 		((SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ObjectNextTo = GameObject.Find("PlayerStartPosition");
-		((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).FleetFormationCam = GameObject.Find("PlayerFleet/FleetFormationCam").transform;
+		GameObject fleet = GameObject.Find("PlayerFleet");
+		FleetView view = (FleetView)fleet.GetComponent(typeof(FleetView));
+		view.FleetFormationCam = fleet.transform.Find("FleetFormationCam");
+		view.FleetBackground = fleet.transform.Find("FleetBackground");
+		for (int i = 0; i < 4; i++)
+		{
+			view.FormationLink[i] = fleet.transform.Find("FleetFormations/Formation" + (i + 5));
+		}
+		FleetInventory inventory = (FleetInventory)fleet.GetComponent(typeof(FleetInventory));
+		inventory.FactoryObjectsAtStartOfGame = new GameObject[0];
+		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;
 		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
 		clock.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
 		GameObject.Find("GameControl/Music/AmbientMusic/Ambient").audio.clip = new AudioClip();
