@@ -113,6 +113,9 @@ public static class Scenes
 		new Thing("PlayerFleet/FleetFormationCam", "", "Camera"),
 		new Thing("PlayerFleet/FleetBackground", "", "GUITexture"),
 		new Thing("PlayerFleet/ShipReserves", ""),
+		new Thing("PlayerFleet/Captains", ""),
+		new Thing("PlayerFleet/PlayerModules", "PlayerModules"),
+		new Thing("PlayerFleet/PlayerInventory", ""),
 		new Thing("PlayerFleet/FleetFormations", ""),
 		new Thing("PlayerFleet/FleetFormations/Formation5", "", "DragFormation"),
 		new Thing("PlayerFleet/FleetFormations/Formation6", "", "DragFormation"),
@@ -121,9 +124,9 @@ public static class Scenes
 		new Thing("PlaneSelector", ""),
 		new Thing("TradeStuff", "", "TradeStuff"),
 		new Thing("CeresAIManager", "", "CeresAIManager"),
-		new Thing("MissionHandler", "MissionHandler"),
+		new Thing("MissionHandler", "MissionHandler", "MissionHandler"),
 		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
-		new Thing("DataBaseManager", ""),
+		new Thing("DataBaseManager", "", "DataBaseScript"),
 		new Thing("PointsOfInterest", ""),
 		new Thing("LevelNotifier", ""),
 		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar")
@@ -274,6 +277,9 @@ public static class Scenes
 		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;
 		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
 		clock.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
+		clock.SolarS = clock.SolarScript;
+		// The time level that gives the sun's starting speed of 1 (0.001 × 10^3).
+		clock.Timelevel = 3;
 		GameObject.Find("GameControl/Music/AmbientMusic/Ambient").audio.clip = new AudioClip();
 		GameObject.Find("GameControl/Music/CombatMusic/Combat").audio.clip = new AudioClip();
 	}

@@ -211,9 +211,13 @@ public partial class FleetView : MonoBehaviour
 
         // Ceres indicators on carried ships are hidden whenever the view toggles. They are shown
         // again only by CloseAll or by Escape.
-        foreach (GameObject Ship in PlayerShips)
+        // UnityScript's for-in: PlayerShips is null until the view has been open a frame.
+        for (IEnumerator ships = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(PlayerShips); ships.MoveNext();)
+        {
+            GameObject Ship = (GameObject)ships.Current;
             if (Ship && ((ShipStats)Ship.GetComponent(typeof(ShipStats))).CeresOnBoard)
                 ((Ceres)((ShipStats)Ship.GetComponent(typeof(ShipStats))).CeresOnBoard.GetComponent(typeof(Ceres))).ShowCeres = false;
+        }
 
     }
     public virtual void ToggleView()
@@ -264,9 +268,13 @@ public partial class FleetView : MonoBehaviour
         SelectedShipStats = null;
         SelectedShipSpace = null;
 
-        foreach (GameObject Ship in PlayerShips)
+        // UnityScript's for-in: PlayerShips is null until the view has been open a frame.
+        for (IEnumerator ships = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(PlayerShips); ships.MoveNext();)
+        {
+            GameObject Ship = (GameObject)ships.Current;
             if (Ship && ((ShipStats)Ship.GetComponent(typeof(ShipStats))).CeresOnBoard)
                 ((Ceres)((ShipStats)Ship.GetComponent(typeof(ShipStats))).CeresOnBoard.GetComponent(typeof(Ceres))).ShowCeres = false;
+        }
 
     }
     /// <summary>

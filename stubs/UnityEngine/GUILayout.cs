@@ -65,9 +65,10 @@ namespace UnityEngine
 			return GUI.Pressed(text);
 		}
 
+		// A button without text (a picture in its style) is named by its style.
 		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
-			return GUI.Pressed(text);
+			return GUI.Pressed(string.IsNullOrEmpty(text) && style != null ? style.name : text);
 		}
 
 		public static bool Button(Texture image, params GUILayoutOption[] options)
@@ -87,7 +88,7 @@ namespace UnityEngine
 
 		public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
 		{
-			return GUI.Pressed(content);
+			return Button(content == null ? null : content.text, style);
 		}
 
 		public static bool RepeatButton(string text, GUIStyle style, params GUILayoutOption[] options)
