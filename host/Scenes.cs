@@ -123,6 +123,7 @@ public static class Scenes
 		new Thing("PlayerFleet/FleetFormations/Formation8", "", "DragFormation"),
 		new Thing("PlaneSelector", ""),
 		new Thing("TradeStuff", "", "TradeStuff"),
+		new Thing("DialogManagerGC", "", "StoredDialogs"),
 		new Thing("CeresAIManager", "", "CeresAIManager"),
 		new Thing("MissionHandler", "MissionHandler", "MissionHandler"),
 		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
@@ -135,7 +136,7 @@ public static class Scenes
 	// The children of each candidate ship, found by path; its components follow in NewGameShipParts.
 	static readonly string[] NewGameShipParts =
 	{
-		"Ship Captain", "Ship Captain/Perks", "AudioForOrders"
+		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules"
 	};
 
 	static readonly Thing[] Tutorial =
@@ -285,7 +286,7 @@ public static class Scenes
 	}
 
 	// A candidate ship, made as a prefab with its inspector values and put in the scene: its stats, its captain with the
-	// starting perks (each a BasePerkScript and the perk's own script, named as the perk), its voice.
+	// starting perks (each a BasePerkScript and the perk's own script, named as the perk), its voice, its save id.
 	static GameObject NewGameShip(string name, string[] perks)
 	{
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
@@ -308,6 +309,7 @@ public static class Scenes
 		}
 		Add(ship, "Rigidbody");
 		Add(ship, "ShipStats");
+		Add(ship, "SaveGameID");
 		Add(made["Ship Captain"], "Captain");
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");

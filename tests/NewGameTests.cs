@@ -53,4 +53,37 @@ public class NewGameTests
 		Assert.Null(GameObject.Find("Bunny"));
 		Assert.Equal(GameObject.Find("SolarPlayerFleet").transform, ship.parent);
 	}
+
+	const string IntoTheSolarSystem = ToCaptainWindow + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\n";
+
+	// The solar clock: two clicks on Plus raise the time level from 3 to its top, 5, where the sun's speed is 100 and
+	// the clock gains ten seconds a second; Minus takes it down to 10; the hour glass pauses the game.
+	[Fact]
+	public void TheTimeButtonsSetTheSolarSpeedAndTheClockRuns()
+	{
+		Play(IntoTheSolarSystem + "click Plus\nframes 1\nclick Plus\nframes 600\n");
+		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
+		SolarSystem sun = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
+		Assert.Equal(100f, sun.TimeSpeed, 3);
+		Assert.InRange(clock.MinutesPassed * 60 + clock.SecondsPassed, 90, 110);
+		string paused = Play(IntoTheSolarSystem + "click Plus\nframes 1\nclick Plus\nframes 1\nclick Minus\nframes 1\nclick HourGlass\nframes 2\nscreen\n");
+		Assert.Equal(10f, ((SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem))).TimeSpeed, 3);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.Contains("2100/10/22:00[0]", paused);
+	}
+
+	// The in-game menu's Save Game: a new save of the solar map through the save manager, then listed in the start
+	// menu's load window with its player and date.
+	[Fact]
+	public void TheInGameMenuSavesTheGameAndTheLoadWindowListsIt()
+	{
+		Play(IntoTheSolarSystem + "key Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60\n");
+		SaveGameManagerScript saves = (SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript));
+		string name = saves.SaveGameNameStr;
+		Assert.False(saves.ShowSaveGameNotifier);
+		Assert.Equal("Solar System", ES2.Load<string>(Application.persistentDataPath + "/" + name + "-Data/Solar System?tag=CurrentSceneSaved"));
+		string details = Play("frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nscreen\n");
+		Assert.Contains("Player: Domitianus", details);
+		Assert.Contains("Date: 2100/10/22:00", details);
+	}
 }
