@@ -105,14 +105,29 @@ public static class Scenes
 		new Thing("Player3HideSpot", ""),
 		new Thing("PlayerStartPosition", ""),
 		new Thing("PlayerEndPosition", ""),
-		new Thing("SolarPlayerFleet", "PlayerFleet", "SolarFleet"),
+		new Thing("SolarPlayerFleet", "", "SolarFleet"),
 		new Thing("SolarPlayerFleet/LightBeacon", "", "Light"),
-		new Thing("PlayerFleet", "", "FleetView"),
-		new Thing("PlayerFleet/FleetFormationCam", ""),
+		// The fleet view's object is the one tagged PlayerFleet (SolarSystemGui toggles it by the tag); it holds the
+		// fleet's inventory, reserves and formations (four, each a DragFormation on the plane selector).
+		new Thing("PlayerFleet", "PlayerFleet", "FleetInventory", "FleetView"),
+		new Thing("PlayerFleet/FleetFormationCam", "", "Camera"),
+		new Thing("PlayerFleet/FleetBackground", "", "GUITexture"),
+		new Thing("PlayerFleet/ShipReserves", ""),
+		new Thing("PlayerFleet/Captains", ""),
+		new Thing("PlayerFleet/PlayerModules", "PlayerModules"),
+		new Thing("PlayerFleet/PlayerInventory", ""),
+		new Thing("PlayerFleet/FleetFormations", ""),
+		new Thing("PlayerFleet/FleetFormations/Formation5", "", "DragFormation"),
+		new Thing("PlayerFleet/FleetFormations/Formation6", "", "DragFormation"),
+		new Thing("PlayerFleet/FleetFormations/Formation7", "", "DragFormation"),
+		new Thing("PlayerFleet/FleetFormations/Formation8", "", "DragFormation"),
+		new Thing("PlaneSelector", ""),
+		new Thing("TradeStuff", "", "TradeStuff"),
+		new Thing("DialogManagerGC", "", "StoredDialogs"),
 		new Thing("CeresAIManager", "", "CeresAIManager"),
-		new Thing("MissionHandler", "MissionHandler"),
+		new Thing("MissionHandler", "MissionHandler", "MissionHandler"),
 		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
-		new Thing("DataBaseManager", ""),
+		new Thing("DataBaseManager", "", "DataBaseScript"),
 		new Thing("PointsOfInterest", ""),
 		new Thing("LevelNotifier", ""),
 		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar")
@@ -121,7 +136,7 @@ public static class Scenes
 	// The children of each candidate ship, found by path; its components follow in NewGameShipParts.
 	static readonly string[] NewGameShipParts =
 	{
-		"Ship Captain", "Ship Captain/Perks", "AudioForOrders"
+		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules"
 	};
 
 	static readonly Thing[] Tutorial =
@@ -250,15 +265,28 @@ public static class Scenes
 		gui.HBezier = (HandleBezier)GameObject.Find("Bezier").GetComponent(typeof(HandleBezier));
 		gui.ToolTipTextResult = "";
 		((SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ObjectNextTo = GameObject.Find("PlayerStartPosition");
-		((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).FleetFormationCam = GameObject.Find("PlayerFleet/FleetFormationCam").transform;
+		GameObject fleet = GameObject.Find("PlayerFleet");
+		FleetView view = (FleetView)fleet.GetComponent(typeof(FleetView));
+		view.FleetFormationCam = fleet.transform.Find("FleetFormationCam");
+		view.FleetBackground = fleet.transform.Find("FleetBackground");
+		for (int i = 0; i < 4; i++)
+		{
+			view.FormationLink[i] = fleet.transform.Find("FleetFormations/Formation" + (i + 5));
+		}
+		FleetInventory inventory = (FleetInventory)fleet.GetComponent(typeof(FleetInventory));
+		inventory.FactoryObjectsAtStartOfGame = new GameObject[0];
+		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;
 		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
 		clock.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
+		clock.SolarS = clock.SolarScript;
+		// The time level that gives the sun's starting speed of 1 (0.001 × 10^3).
+		clock.Timelevel = 3;
 		GameObject.Find("GameControl/Music/AmbientMusic/Ambient").audio.clip = new AudioClip();
 		GameObject.Find("GameControl/Music/CombatMusic/Combat").audio.clip = new AudioClip();
 	}
 
 	// A candidate ship, made as a prefab with its inspector values and put in the scene: its stats, its captain with the
-	// starting perks (each a BasePerkScript and the perk's own script, named as the perk), its voice.
+	// starting perks (each a BasePerkScript and the perk's own script, named as the perk), its voice, its save id.
 	static GameObject NewGameShip(string name, string[] perks)
 	{
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
@@ -281,6 +309,7 @@ public static class Scenes
 		}
 		Add(ship, "Rigidbody");
 		Add(ship, "ShipStats");
+		Add(ship, "SaveGameID");
 		Add(made["Ship Captain"], "Captain");
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");
