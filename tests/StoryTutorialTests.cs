@@ -1,0 +1,190 @@
+// The story encounters, the tutorials and the effect settings: each job played through the game's own scripts.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class StoryTutorialTests
+{
+	// A receiver of the messages the encounter scripts send, keeping what it got.
+	public class Listener : MonoBehaviour
+	{
+		public List<int> Triggers = new List<int>();
+		public List<int> Damage = new List<int>();
+
+		public void TriggerVal(int val)
+		{
+			Triggers.Add(val);
+		}
+
+		public void ApplyPressureDamage(int val)
+		{
+			Damage.Add(val);
+		}
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static UnitManager Units()
+	{
+		return (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
+	}
+
+	// A player ship at a point, listed with the unit manager as the ship's own set-up lists it.
+	static GameObject PlayerShip(Vector3 at)
+	{
+		GameObject ship = new GameObject("Player Ship");
+		ship.tag = "Player";
+		ship.transform.position = at;
+		UnitManager.GetInstance().AddPlayerUnit(ship);
+		return ship;
+	}
+
+	[Fact]
+	public void ARestrictedAreaWarnsThenTurnsItsOwnerHostile()
+	{
+		UnityEngine.Engine.Reset();
+		Units();
+		RestrictedArea area = (RestrictedArea)new GameObject("Station").AddComponent(typeof(RestrictedArea));
+		area.TagOwner = "Mars Nation";
+		GameObject ship = PlayerShip(new Vector3(1800, 0, 0));
+		Frames(70);
+		Assert.True(area.WithinWarningRange);
+		Assert.Equal(area.WarningMessage, area.Message);
+		Assert.False(UnitManager.GetInstance().IsTagHostile("Mars Nation", "Player"));
+		Assert.Contains(area.WarningMessage, GUI.LastFrameText);
+		ship.transform.position = new Vector3(1000, 0, 0);
+		Frames(60);
+		Assert.True(area.WithinAttackRange);
+		Assert.Equal(area.AttackMessage, area.Message);
+		Assert.True(UnitManager.GetInstance().IsTagHostile("Mars Nation", "Player"));
+		Assert.True(UnitManager.GetInstance().IsTagHostile("Player", "Mars Nation"));
+		GUI.Click = "Close message";
+		Frames(1);
+		Assert.False(area.ShowGui);
+	}
+
+	[Fact]
+	public void AGravityHolePullsAndCrushesWhatComesNear()
+	{
+		UnityEngine.Engine.Reset();
+		new GameObject("Hole").AddComponent(typeof(GravityHole));
+		GameObject rock = new GameObject("Rock");
+		rock.transform.position = new Vector3(100, 0, 0);
+		Rigidbody body = (Rigidbody)rock.AddComponent(typeof(Rigidbody));
+		body.useGravity = false;
+		Listener hit = (Listener)rock.AddComponent(typeof(Listener));
+		GameObject far = new GameObject("Far");
+		far.transform.position = new Vector3(1000, 0, 0);
+		((Rigidbody)far.AddComponent(typeof(Rigidbody))).useGravity = false;
+		Frames(10);
+		Assert.True(body.velocity.x < 0f);
+		Assert.True(rock.transform.position.x < 100f);
+		Assert.Equal(4, hit.Damage[0]);
+		Assert.Equal(Vector3.zero, ((Rigidbody)far.GetComponent(typeof(Rigidbody))).velocity);
+	}
+
+	[Fact]
+	public void APlayerUnitComingNearSendsItsTriggerOnce()
+	{
+		UnityEngine.Engine.Reset();
+		Units();
+		GameObject beacon = new GameObject("Beacon");
+		Listener got = (Listener)beacon.AddComponent(typeof(Listener));
+		SendTriggerValOnProximity trigger = (SendTriggerValOnProximity)new GameObject("Trigger").AddComponent(typeof(SendTriggerValOnProximity));
+		trigger.Receiver = beacon.transform;
+		trigger.TriggerValue = 45;
+		GameObject ship = PlayerShip(new Vector3(1000, 0, 0));
+		Frames(3);
+		Assert.Empty(got.Triggers);
+		ship.transform.position = new Vector3(300, 0, 0);
+		Frames(3);
+		Assert.Equal(new List<int> { 45 }, got.Triggers);
+	}
+
+	[Fact]
+	public void AMissionOpensWhenTheOneBeforeIsCompletedOrItsTriggerComes()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject missions = new GameObject("Missions");
+		MissionScript first = (MissionScript)new GameObject("First").AddComponent(typeof(MissionScript));
+		MissionScript second = (MissionScript)new GameObject("Second").AddComponent(typeof(MissionScript));
+		second.MissionAvailable = true;
+		MissionAvailability gate = (MissionAvailability)missions.AddComponent(typeof(MissionAvailability));
+		gate.MissionToEnable = second;
+		gate.EnableOnMissionCompletion = first;
+		Frames(200);
+		Assert.False(second.MissionAvailable);
+		first.MissionCompleted = true;
+		Frames(130);
+		Assert.True(second.MissionAvailable);
+
+		second.MissionAvailable = false;
+		missions.SendMessage("TriggerVal", 31);
+		Assert.False(second.MissionAvailable);
+		missions.SendMessage("TriggerVal", 32);
+		Assert.True(second.MissionAvailable);
+	}
+
+	[Fact]
+	public void TheCannibalStationFallsOnceItsShipsAreGone()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject station = new GameObject("Station");
+		station.tag = "Pirates";
+		ShipStats stats = (ShipStats)station.AddComponent(typeof(ShipStats));
+		GameObject guard = new GameObject("Guard");
+		GameObject window = new GameObject("Message");
+		CannibalStationCapture capture = (CannibalStationCapture)new GameObject("Capture").AddComponent(typeof(CannibalStationCapture));
+		capture.Station = station;
+		capture.StationShips = new GameObject[] { guard };
+		capture.MessageWindow1 = window.transform;
+		capture.DestructionTimer = 2;
+		Frames(180);
+		Assert.False(capture.DestroyBaseTriggered);
+		UnityEngine.Object.Destroy(guard);
+		Frames(120);
+		Assert.True(capture.DestroyBaseTriggered);
+		Frames(450);
+		Assert.Equal("Untagged", station.tag);
+		Assert.Equal(-100, stats.HitPoints);
+	}
+
+	[Fact]
+	public void ATutorialMessageShowsUntilClosed()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject popup = new GameObject("Popup");
+		Tutorial tutorial = (Tutorial)popup.AddComponent(typeof(Tutorial));
+		tutorial.MovementText = "Click a ship to select it.";
+		tutorial.ShowMessage = true;
+		Frames(2);
+		Assert.Contains("Click a ship to select it.", GUI.LastFrameText);
+		GUI.Click = "Close message";
+		Frames(2);
+		Assert.False(popup);
+	}
+
+	[Fact]
+	public void TheTutorialTakesTheShipTaggedPlayerAsThePlayersShip()
+	{
+		UnityEngine.Engine.Reset();
+		PlayerHandler player = (PlayerHandler)new GameObject("PlayerManager").AddComponent(typeof(PlayerHandler));
+		new GameObject("CeresAIManager").AddComponent(typeof(CeresAIManager));
+		GameObject ship = new GameObject("Flagship");
+		ship.tag = "Player";
+		GameObject captain = new GameObject("Ship Captain");
+		captain.transform.parent = ship.transform;
+		captain.AddComponent(typeof(Captain));
+		new GameObject("TutorialControl").AddComponent(typeof(TutorialControl));
+		Frames(3);
+		Assert.Equal(ship.transform, player.PlayerShip);
+		Assert.Equal(captain.GetComponent(typeof(Captain)), player.PlayerCapt);
+	}
+}
