@@ -31,6 +31,12 @@ public class StoryTutorialTests
 		}
 	}
 
+	// Starts the program and loads a scene through it, as the host does: its resources, objects and managers.
+	static void Scene(string name)
+	{
+		Assert.Equal(0, Program.Run(new System.IO.StringReader("load " + name + "\n"), new System.IO.StringWriter()));
+	}
+
 	static UnitManager Units()
 	{
 		return (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
@@ -186,5 +192,83 @@ public class StoryTutorialTests
 		Frames(3);
 		Assert.Equal(ship.transform, player.PlayerShip);
 		Assert.Equal(captain.GetComponent(typeof(Captain)), player.PlayerCapt);
+	}
+
+	// The tutorial's text file in the layout its readers cut: a section marker, then "#" and one more character
+	// before each message, which runs to the next "*"; the section ends at a run of asterisks.
+	static void TutorialText()
+	{
+		string text = "Intro.txt*****\n#Do you need instructions?*\n***********************\n"
+			+ "Movement.txt*****\n#\nSelect your ship.*\n#\nGive a move order.*\n#\nFly to the beacon.*\n"
+			+ "#\nStop at the next beacon.*\n#\nLook at something.*\n#\nMovement done.*\n***********************\n";
+		UnityEngine.Engine.RegisterResource("TextFiles/tutorial", new TextAsset(text));
+	}
+
+	// The captain who talks to the player: a ship with its "Ship Captain" child.
+	static GameObject Speaker()
+	{
+		GameObject ship = new GameObject("Lieutenant");
+		GameObject captain = new GameObject("Ship Captain");
+		captain.transform.parent = ship.transform;
+		captain.AddComponent(typeof(Captain));
+		return ship;
+	}
+
+	[Fact]
+	public void TheMovementTutorialFollowsThePlayerFromSelectionToTheBeacons()
+	{
+		Scene("CombatScene");
+		TutorialText();
+		GameObject cam = GameObject.Find("CombatCamera");
+		CameraClickLookAt2 input = (CameraClickLookAt2)cam.AddComponent(typeof(CameraClickLookAt2));
+		new GameObject("Cameras");
+		GameObject ship = new GameObject("Player Ship");
+		ship.tag = "Player";
+		SpaceShip drive = (SpaceShip)ship.AddComponent(typeof(SpaceShip));
+		drive.enabled = false;
+		GameObject group = new GameObject("Movement");
+		GameObject beacon1 = new GameObject("LightBeacon");
+		beacon1.transform.parent = group.transform;
+		beacon1.transform.position = new Vector3(200, 0, 0);
+		beacon1.SetActive(false);
+		GameObject beacon2 = new GameObject("LightBeacon2");
+		beacon2.transform.parent = group.transform;
+		beacon2.transform.position = new Vector3(600, 0, 0);
+		GameObject holder = new GameObject("MovementTutorial");
+		holder.transform.parent = group.transform;
+		MovementTutorial tutorial = (MovementTutorial)holder.AddComponent(typeof(MovementTutorial));
+		tutorial.MessageFrom = Speaker();
+		tutorial.MoveToObj = beacon1;
+		Frames(2);
+		Assert.Equal("Select your ship.", tutorial.FirstText);
+		Assert.Equal("Movement done.", tutorial.EndMovementTutorial);
+		holder.SendMessage("StartDialog");
+		Frames(2);
+		Assert.Contains("Select your ship.", GUI.LastFrameText);
+
+		UnitManager.GetInstance().AddSelectedPlayerUnit(ship);
+		Frames(1);
+		Assert.Equal(TutorialE.second, tutorial.TutorialStep);
+		input.MoveOrder = true;
+		Frames(1);
+		Assert.Equal(TutorialE.third, tutorial.TutorialStep);
+		Assert.True(beacon1.activeSelf);
+		Assert.Contains("Fly to the beacon.", GUI.LastFrameText);
+		ship.transform.position = new Vector3(190, 0, 0);
+		Frames(1);
+		Assert.Equal(TutorialE.fourth, tutorial.TutorialStep);
+		Assert.Equal(new Vector3(600, 0, 0), beacon1.transform.position);
+		ship.transform.position = new Vector3(590, 0, 0);
+		drive.CurrentMovementState = MovementState.Stop;
+		tutorial.Mouse2Up();
+		Frames(1);
+		tutorial.Mouse2Up();
+		Frames(1);
+		Assert.Equal(TutorialE.fifth, tutorial.TutorialStep);
+		Assert.False(beacon1.activeSelf);
+		drive.CurrentMovementState = MovementState.LookAt;
+		Frames(1);
+		Assert.Equal(TutorialE.sixth, tutorial.TutorialStep);
+		Assert.Contains("Movement done.", GUI.LastFrameText);
 	}
 }
