@@ -318,4 +318,33 @@ public class StoryTutorialTests
 		intro.SetUnitManagerForGeneral();
 		Assert.True(UnitManager.GetInstance().IsTagHostile("Pirates", "Terran Alliance"));
 	}
+
+	// The walking figures: keys steer the character; it stands on the floor and walks where it faces.
+	[Fact]
+	public void AWalkerMovesWithTheKeysOnTheFloor()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject floor = new GameObject("Floor");
+		((BoxCollider)floor.AddComponent(typeof(BoxCollider))).size = new Vector3(1000, 1, 1000);
+		GameObject pilot = new GameObject("Pilot");
+		pilot.transform.position = new Vector3(0, 2, 0);
+		pilot.transform.rotation = Quaternion.Euler(0, 90, 0);
+		pilot.AddComponent(typeof(FPSInputController));
+		GameObject walker = new GameObject("Walker");
+		walker.transform.position = new Vector3(20, 2, 0);
+		walker.AddComponent(typeof(FPSWalker));
+		Frames(60);
+		Assert.True(pilot.transform.position.y < 2f && pilot.transform.position.y > 0f);
+		Assert.True(walker.transform.position.y < 2f && walker.transform.position.y > 0f);
+		Input.PressKey(KeyCode.W);
+		Input.PressKey(KeyCode.D);
+		Frames(60);
+		Input.ReleaseKey(KeyCode.W);
+		Input.ReleaseKey(KeyCode.D);
+		Assert.True(pilot.transform.position.x > 3f);
+		Assert.True(pilot.transform.position.z < -3f);
+		Assert.True(walker.transform.position.x > 23f);
+		Assert.True(walker.transform.position.z > 3f);
+		Assert.True(walker.transform.position.y > 0f);
+	}
 }

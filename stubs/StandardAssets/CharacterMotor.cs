@@ -1,6 +1,7 @@
 // A working replacement of the engine's standard-assets script CharacterMotor: moves the object's CharacterController each frame from inputMoveDirection, with gravity, and jumps on inputJump while grounded.
 using UnityEngine;
 
+[RequireComponent(typeof(CharacterController))]
 public class CharacterMotor : MonoBehaviour
 {
 	public Vector3 inputMoveDirection = Vector3.zero;
