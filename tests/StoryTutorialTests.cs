@@ -347,4 +347,44 @@ public class StoryTutorialTests
 		Assert.True(walker.transform.position.z > 3f);
 		Assert.True(walker.transform.position.y > 0f);
 	}
+
+	// The whalers' encounter: its trigger number marks the encounter's event and turns the whalers' dialog.
+	[Fact]
+	public void TheWhalersTriggerMarksTheEventAndTurnsTheirDialog()
+	{
+		UnityEngine.Engine.Reset();
+		EncounterMap map = (EncounterMap)new GameObject("Whalers Encounter").AddComponent(typeof(EncounterMap));
+		map.EventBool = new bool[2];
+		map.eventStatus = EventStat.Running;
+		GameObject waypoint = new GameObject("Waypoint");
+		Listener got = (Listener)waypoint.AddComponent(typeof(Listener));
+		DialogTreeScript dialog = (DialogTreeScript)new GameObject("Whaler").AddComponent(typeof(DialogTreeScript));
+		dialog.DialogString = new string[2];
+		dialog.DialogStringAvailable = new bool[] { true, false };
+		dialog.ResponeOptions = new string[5];
+		dialog.ResponeOptionsAvailable = new bool[] { true, true, true, false, false };
+		GameObject holder = new GameObject("WhalersTrigger");
+		holder.SetActive(false);
+		WhalersTriggerScript whalers = (WhalersTriggerScript)holder.AddComponent(typeof(WhalersTriggerScript));
+		whalers.EncounterScript = map;
+		whalers.Target = map.transform;
+		whalers.EventBoolNumber = 1;
+		whalers.WaypointTrans = waypoint.transform;
+		whalers.WhalerDialog = dialog;
+		holder.SetActive(true);
+		Frames(200);
+		Assert.Equal(new List<int> { 2 }, got.Triggers);
+		holder.SendMessage("TriggerVal", 44);
+		Assert.False(map.EventBool[1]);
+		holder.SendMessage("TriggerVal", 45);
+		Assert.True(map.EventBool[1]);
+		Assert.True(whalers.dialogChanged);
+		Assert.Equal(new bool[] { false, true }, dialog.DialogStringAvailable);
+		Assert.Equal(new bool[] { true, false, false, true, true }, dialog.ResponeOptionsAvailable);
+
+		map.EventBool[1] = false;
+		map.eventStatus = EventStat.Completed;
+		holder.SendMessage("TriggerVal", 45);
+		Assert.False(map.EventBool[1]);
+	}
 }
