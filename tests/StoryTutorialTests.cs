@@ -1,0 +1,390 @@
+// The story encounters, the tutorials and the effect settings: each job played through the game's own scripts.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class StoryTutorialTests
+{
+	// A receiver of the messages the encounter scripts send, keeping what it got.
+	public class Listener : MonoBehaviour
+	{
+		public List<int> Triggers = new List<int>();
+		public List<int> Damage = new List<int>();
+
+		public void TriggerVal(int val)
+		{
+			Triggers.Add(val);
+		}
+
+		public void ApplyPressureDamage(int val)
+		{
+			Damage.Add(val);
+		}
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	// Starts the program and loads a scene through it, as the host does: its resources, objects and managers.
+	static void Scene(string name)
+	{
+		Assert.Equal(0, Program.Run(new System.IO.StringReader("load " + name + "\n"), new System.IO.StringWriter()));
+	}
+
+	static UnitManager Units()
+	{
+		return (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
+	}
+
+	// A player ship at a point, listed with the unit manager as the ship's own set-up lists it.
+	static GameObject PlayerShip(Vector3 at)
+	{
+		GameObject ship = new GameObject("Player Ship");
+		ship.tag = "Player";
+		ship.transform.position = at;
+		UnitManager.GetInstance().AddPlayerUnit(ship);
+		return ship;
+	}
+
+	[Fact]
+	public void ARestrictedAreaWarnsThenTurnsItsOwnerHostile()
+	{
+		UnityEngine.Engine.Reset();
+		Units();
+		RestrictedArea area = (RestrictedArea)new GameObject("Station").AddComponent(typeof(RestrictedArea));
+		area.TagOwner = "Mars Nation";
+		GameObject ship = PlayerShip(new Vector3(1800, 0, 0));
+		Frames(70);
+		Assert.True(area.WithinWarningRange);
+		Assert.Equal(area.WarningMessage, area.Message);
+		Assert.False(UnitManager.GetInstance().IsTagHostile("Mars Nation", "Player"));
+		Assert.Contains(area.WarningMessage, GUI.LastFrameText);
+		ship.transform.position = new Vector3(1000, 0, 0);
+		Frames(60);
+		Assert.True(area.WithinAttackRange);
+		Assert.Equal(area.AttackMessage, area.Message);
+		Assert.True(UnitManager.GetInstance().IsTagHostile("Mars Nation", "Player"));
+		Assert.True(UnitManager.GetInstance().IsTagHostile("Player", "Mars Nation"));
+		GUI.Click = "Close message";
+		Frames(1);
+		Assert.False(area.ShowGui);
+	}
+
+	[Fact]
+	public void AGravityHolePullsAndCrushesWhatComesNear()
+	{
+		UnityEngine.Engine.Reset();
+		new GameObject("Hole").AddComponent(typeof(GravityHole));
+		GameObject rock = new GameObject("Rock");
+		rock.transform.position = new Vector3(100, 0, 0);
+		Rigidbody body = (Rigidbody)rock.AddComponent(typeof(Rigidbody));
+		body.useGravity = false;
+		Listener hit = (Listener)rock.AddComponent(typeof(Listener));
+		GameObject far = new GameObject("Far");
+		far.transform.position = new Vector3(1000, 0, 0);
+		((Rigidbody)far.AddComponent(typeof(Rigidbody))).useGravity = false;
+		Frames(10);
+		Assert.True(body.velocity.x < 0f);
+		Assert.True(rock.transform.position.x < 100f);
+		Assert.Equal(4, hit.Damage[0]);
+		Assert.Equal(Vector3.zero, ((Rigidbody)far.GetComponent(typeof(Rigidbody))).velocity);
+	}
+
+	[Fact]
+	public void APlayerUnitComingNearSendsItsTriggerOnce()
+	{
+		UnityEngine.Engine.Reset();
+		Units();
+		GameObject beacon = new GameObject("Beacon");
+		Listener got = (Listener)beacon.AddComponent(typeof(Listener));
+		SendTriggerValOnProximity trigger = (SendTriggerValOnProximity)new GameObject("Trigger").AddComponent(typeof(SendTriggerValOnProximity));
+		trigger.Receiver = beacon.transform;
+		trigger.TriggerValue = 45;
+		GameObject ship = PlayerShip(new Vector3(1000, 0, 0));
+		Frames(3);
+		Assert.Empty(got.Triggers);
+		ship.transform.position = new Vector3(300, 0, 0);
+		Frames(3);
+		Assert.Equal(new List<int> { 45 }, got.Triggers);
+	}
+
+	[Fact]
+	public void AMissionOpensWhenTheOneBeforeIsCompletedOrItsTriggerComes()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject missions = new GameObject("Missions");
+		MissionScript first = (MissionScript)new GameObject("First").AddComponent(typeof(MissionScript));
+		MissionScript second = (MissionScript)new GameObject("Second").AddComponent(typeof(MissionScript));
+		second.MissionAvailable = true;
+		MissionAvailability gate = (MissionAvailability)missions.AddComponent(typeof(MissionAvailability));
+		gate.MissionToEnable = second;
+		gate.EnableOnMissionCompletion = first;
+		Frames(200);
+		Assert.False(second.MissionAvailable);
+		first.MissionCompleted = true;
+		Frames(130);
+		Assert.True(second.MissionAvailable);
+
+		second.MissionAvailable = false;
+		missions.SendMessage("TriggerVal", 31);
+		Assert.False(second.MissionAvailable);
+		missions.SendMessage("TriggerVal", 32);
+		Assert.True(second.MissionAvailable);
+	}
+
+	[Fact]
+	public void TheCannibalStationFallsOnceItsShipsAreGone()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject station = new GameObject("Station");
+		station.tag = "Pirates";
+		ShipStats stats = (ShipStats)station.AddComponent(typeof(ShipStats));
+		GameObject guard = new GameObject("Guard");
+		GameObject window = new GameObject("Message");
+		CannibalStationCapture capture = (CannibalStationCapture)new GameObject("Capture").AddComponent(typeof(CannibalStationCapture));
+		capture.Station = station;
+		capture.StationShips = new GameObject[] { guard };
+		capture.MessageWindow1 = window.transform;
+		capture.DestructionTimer = 2;
+		Frames(180);
+		Assert.False(capture.DestroyBaseTriggered);
+		UnityEngine.Object.Destroy(guard);
+		Frames(120);
+		Assert.True(capture.DestroyBaseTriggered);
+		Frames(450);
+		Assert.Equal("Untagged", station.tag);
+		Assert.Equal(-100, stats.HitPoints);
+	}
+
+	[Fact]
+	public void ATutorialMessageShowsUntilClosed()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject popup = new GameObject("Popup");
+		Tutorial tutorial = (Tutorial)popup.AddComponent(typeof(Tutorial));
+		tutorial.MovementText = "Click a ship to select it.";
+		tutorial.ShowMessage = true;
+		Frames(2);
+		Assert.Contains("Click a ship to select it.", GUI.LastFrameText);
+		GUI.Click = "Close message";
+		Frames(2);
+		Assert.False(popup);
+	}
+
+	[Fact]
+	public void TheTutorialTakesTheShipTaggedPlayerAsThePlayersShip()
+	{
+		UnityEngine.Engine.Reset();
+		PlayerHandler player = (PlayerHandler)new GameObject("PlayerManager").AddComponent(typeof(PlayerHandler));
+		new GameObject("CeresAIManager").AddComponent(typeof(CeresAIManager));
+		GameObject ship = new GameObject("Flagship");
+		ship.tag = "Player";
+		GameObject captain = new GameObject("Ship Captain");
+		captain.transform.parent = ship.transform;
+		captain.AddComponent(typeof(Captain));
+		new GameObject("TutorialControl").AddComponent(typeof(TutorialControl));
+		Frames(3);
+		Assert.Equal(ship.transform, player.PlayerShip);
+		Assert.Equal(captain.GetComponent(typeof(Captain)), player.PlayerCapt);
+	}
+
+	// The tutorial's text file in the layout its readers cut: a section marker, then "#" and one more character
+	// before each message, which runs to the next "*"; the section ends at a run of asterisks.
+	static void TutorialText()
+	{
+		string text = "Intro.txt*****\n#Do you need instructions?*\n***********************\n"
+			+ "Movement.txt*****\n#\nSelect your ship.*\n#\nGive a move order.*\n#\nFly to the beacon.*\n"
+			+ "#\nStop at the next beacon.*\n#\nLook at something.*\n#\nMovement done.*\n***********************\n";
+		UnityEngine.Engine.RegisterResource("TextFiles/tutorial", new TextAsset(text));
+	}
+
+	// The captain who talks to the player: a ship with its "Ship Captain" child.
+	static GameObject Speaker()
+	{
+		GameObject ship = new GameObject("Lieutenant");
+		GameObject captain = new GameObject("Ship Captain");
+		captain.transform.parent = ship.transform;
+		captain.AddComponent(typeof(Captain));
+		return ship;
+	}
+
+	[Fact]
+	public void TheMovementTutorialFollowsThePlayerFromSelectionToTheBeacons()
+	{
+		Scene("CombatScene");
+		TutorialText();
+		GameObject cam = GameObject.Find("CombatCamera");
+		CameraClickLookAt2 input = (CameraClickLookAt2)cam.AddComponent(typeof(CameraClickLookAt2));
+		new GameObject("Cameras");
+		GameObject ship = new GameObject("Player Ship");
+		ship.tag = "Player";
+		SpaceShip drive = (SpaceShip)ship.AddComponent(typeof(SpaceShip));
+		drive.enabled = false;
+		GameObject group = new GameObject("Movement");
+		GameObject beacon1 = new GameObject("LightBeacon");
+		beacon1.transform.parent = group.transform;
+		beacon1.transform.position = new Vector3(200, 0, 0);
+		beacon1.SetActive(false);
+		GameObject beacon2 = new GameObject("LightBeacon2");
+		beacon2.transform.parent = group.transform;
+		beacon2.transform.position = new Vector3(600, 0, 0);
+		GameObject holder = new GameObject("MovementTutorial");
+		holder.transform.parent = group.transform;
+		MovementTutorial tutorial = (MovementTutorial)holder.AddComponent(typeof(MovementTutorial));
+		tutorial.MessageFrom = Speaker();
+		tutorial.MoveToObj = beacon1;
+		Frames(2);
+		Assert.Equal("Select your ship.", tutorial.FirstText);
+		Assert.Equal("Movement done.", tutorial.EndMovementTutorial);
+		holder.SendMessage("StartDialog");
+		Frames(2);
+		Assert.Contains("Select your ship.", GUI.LastFrameText);
+
+		UnitManager.GetInstance().AddSelectedPlayerUnit(ship);
+		Frames(1);
+		Assert.Equal(TutorialE.second, tutorial.TutorialStep);
+		input.MoveOrder = true;
+		Frames(1);
+		Assert.Equal(TutorialE.third, tutorial.TutorialStep);
+		Assert.True(beacon1.activeSelf);
+		Assert.Contains("Fly to the beacon.", GUI.LastFrameText);
+		ship.transform.position = new Vector3(190, 0, 0);
+		Frames(1);
+		Assert.Equal(TutorialE.fourth, tutorial.TutorialStep);
+		Assert.Equal(new Vector3(600, 0, 0), beacon1.transform.position);
+		ship.transform.position = new Vector3(590, 0, 0);
+		drive.CurrentMovementState = MovementState.Stop;
+		tutorial.Mouse2Up();
+		Frames(1);
+		tutorial.Mouse2Up();
+		Frames(1);
+		Assert.Equal(TutorialE.fifth, tutorial.TutorialStep);
+		Assert.False(beacon1.activeSelf);
+		drive.CurrentMovementState = MovementState.LookAt;
+		Frames(1);
+		Assert.Equal(TutorialE.sixth, tutorial.TutorialStep);
+		Assert.Contains("Movement done.", GUI.LastFrameText);
+	}
+
+	[Fact]
+	public void TheTutorialIntroLocksTheCameraAsksItsQuestionThenOpensTheMenu()
+	{
+		Scene("CombatScene");
+		TutorialText();
+		GameObject cam = GameObject.Find("CombatCamera");
+		MouseOrbit orbit = (MouseOrbit)cam.AddComponent(typeof(MouseOrbit));
+		CameraNumpadMove numpad = (CameraNumpadMove)cam.AddComponent(typeof(CameraNumpadMove));
+		CameraClickLookAt2 click = (CameraClickLookAt2)cam.AddComponent(typeof(CameraClickLookAt2));
+		GameObject ship = new GameObject("Player Ship");
+		ship.tag = "Player";
+		GameObject menu = new GameObject("TutorialMenu");
+		menu.SetActive(false);
+		GameObject group = new GameObject("Tutorials");
+		GameObject holder = new GameObject("1Introduction");
+		holder.transform.parent = group.transform;
+		holder.SetActive(false);
+		DoYouNeedInstructions1 intro = (DoYouNeedInstructions1)holder.AddComponent(typeof(DoYouNeedInstructions1));
+		intro.MessageFrom = Speaker();
+		intro.StartDest = group.transform;
+		intro.FirstAudio = (AudioSource)holder.AddComponent(typeof(AudioSource));
+		intro.TutorialMenu = menu;
+		intro.Blinkers = new GameObject("Blinkers");
+		intro.Blinker1 = new GameObject("Blinker1");
+		intro.Blinker2 = new GameObject("Blinker2");
+		intro.StartTutorialOnStart = true;
+		intro.waitTime = 1;
+		holder.SetActive(true);
+		Assert.False(intro.Blinkers.activeSelf);
+		Frames(12);
+		Assert.Equal("Do you need instructions?", intro.MessageText);
+		Assert.Equal(1, UnitManager.GetInstance().GetSelectedPlayerUnitsCount());
+		Assert.False(orbit.inputEnabled || numpad.inputEnabled || click.inputEnabled);
+		Assert.Equal("", UnitManager.GetInstance().PirateHostileTags[1]);
+		Assert.Equal("", UnitManager.GetInstance().TerranAllianceHostileTags[0]);
+		Assert.False(intro.ShowFirstMessage);
+		Frames(60);
+		Assert.True(orbit.inputEnabled && numpad.inputEnabled && click.inputEnabled);
+		Frames(120);
+		Assert.True(intro.ShowFirstMessage);
+		Assert.Contains("Do you need instructions?", GUI.LastFrameText);
+		Assert.True(menu.activeSelf);
+		Assert.True(intro.Blinkers.activeSelf);
+		intro.SetUnitManagerForGeneral();
+		Assert.True(UnitManager.GetInstance().IsTagHostile("Pirates", "Terran Alliance"));
+	}
+
+	// The walking figures: keys steer the character; it stands on the floor and walks where it faces.
+	[Fact]
+	public void AWalkerMovesWithTheKeysOnTheFloor()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject floor = new GameObject("Floor");
+		((BoxCollider)floor.AddComponent(typeof(BoxCollider))).size = new Vector3(1000, 1, 1000);
+		GameObject pilot = new GameObject("Pilot");
+		pilot.transform.position = new Vector3(0, 2, 0);
+		pilot.transform.rotation = Quaternion.Euler(0, 90, 0);
+		pilot.AddComponent(typeof(FPSInputController));
+		GameObject walker = new GameObject("Walker");
+		walker.transform.position = new Vector3(20, 2, 0);
+		walker.AddComponent(typeof(FPSWalker));
+		Frames(60);
+		Assert.True(pilot.transform.position.y < 2f && pilot.transform.position.y > 0f);
+		Assert.True(walker.transform.position.y < 2f && walker.transform.position.y > 0f);
+		Input.PressKey(KeyCode.W);
+		Input.PressKey(KeyCode.D);
+		Frames(60);
+		Input.ReleaseKey(KeyCode.W);
+		Input.ReleaseKey(KeyCode.D);
+		Assert.True(pilot.transform.position.x > 3f);
+		Assert.True(pilot.transform.position.z < -3f);
+		Assert.True(walker.transform.position.x > 23f);
+		Assert.True(walker.transform.position.z > 3f);
+		Assert.True(walker.transform.position.y > 0f);
+	}
+
+	// The whalers' encounter: its trigger number marks the encounter's event and turns the whalers' dialog.
+	[Fact]
+	public void TheWhalersTriggerMarksTheEventAndTurnsTheirDialog()
+	{
+		UnityEngine.Engine.Reset();
+		EncounterMap map = (EncounterMap)new GameObject("Whalers Encounter").AddComponent(typeof(EncounterMap));
+		map.EventBool = new bool[2];
+		map.eventStatus = EventStat.Running;
+		GameObject waypoint = new GameObject("Waypoint");
+		Listener got = (Listener)waypoint.AddComponent(typeof(Listener));
+		DialogTreeScript dialog = (DialogTreeScript)new GameObject("Whaler").AddComponent(typeof(DialogTreeScript));
+		dialog.DialogString = new string[2];
+		dialog.DialogStringAvailable = new bool[] { true, false };
+		dialog.ResponeOptions = new string[5];
+		dialog.ResponeOptionsAvailable = new bool[] { true, true, true, false, false };
+		GameObject holder = new GameObject("WhalersTrigger");
+		holder.SetActive(false);
+		WhalersTriggerScript whalers = (WhalersTriggerScript)holder.AddComponent(typeof(WhalersTriggerScript));
+		whalers.EncounterScript = map;
+		whalers.Target = map.transform;
+		whalers.EventBoolNumber = 1;
+		whalers.WaypointTrans = waypoint.transform;
+		whalers.WhalerDialog = dialog;
+		holder.SetActive(true);
+		Frames(200);
+		Assert.Equal(new List<int> { 2 }, got.Triggers);
+		holder.SendMessage("TriggerVal", 44);
+		Assert.False(map.EventBool[1]);
+		holder.SendMessage("TriggerVal", 45);
+		Assert.True(map.EventBool[1]);
+		Assert.True(whalers.dialogChanged);
+		Assert.Equal(new bool[] { false, true }, dialog.DialogStringAvailable);
+		Assert.Equal(new bool[] { true, false, false, true, true }, dialog.ResponeOptionsAvailable);
+
+		map.EventBool[1] = false;
+		map.eventStatus = EventStat.Completed;
+		holder.SendMessage("TriggerVal", 45);
+		Assert.False(map.EventBool[1]);
+	}
+}
