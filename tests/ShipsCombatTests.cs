@@ -21,6 +21,7 @@ public class ShipsCombatTests
 		g.AddComponent(typeof(SpaceShip));
 		stats.HitPoints = hitPoints;
 		stats.MaxHitpoints = hitPoints;
+		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
 		return stats;
 	}
 
@@ -53,29 +54,94 @@ public class ShipsCombatTests
 			UnityEngine.Engine.Step();
 	}
 
+	// A gun turret on the ship's bow, as a fitted module: a cannon firing bullets of a fixed damage, ammunition not counted.
+	static GunTurret Gun(ShipStats ship, int damage)
+	{
+		GameObject gun = new GameObject("Cannon");
+		gun.SetActive(false);
+		gun.transform.parent = ship.transform.Find("ExteriorModules");
+		gun.transform.localPosition = new Vector3(0, 0, 11);
+		GunTurret turret = (GunTurret)gun.AddComponent(typeof(GunTurret));
+		turret.Projectile = BulletPrefab();
+		turret.lowDamage = damage;
+		turret.highDamage = damage;
+		turret.UsesAmmo = false;
+		return turret;
+	}
+
+	// The ship's armour: one plate in the first armour slot, with points on each of the six faces.
+	static Armor Plate(ShipStats ship, int points)
+	{
+		Transform slots = new GameObject("ArmorSlots").transform;
+		slots.parent = ship.transform;
+		Transform slot = new GameObject("Slot").transform;
+		slot.parent = slots;
+		GameObject plate = new GameObject("Plate");
+		plate.transform.parent = slot;
+		Armor armor = (Armor)plate.AddComponent(typeof(Armor));
+		for (int i = 0; i < 6; i++)
+			armor.cen[i] = armor.MaxArmor[i] = armor.OrgMaxArmor[i] = points;
+		return armor;
+	}
+
+	static void Wake(params Component[] parts)
+	{
+		foreach (Component c in parts)
+			c.gameObject.SetActive(true);
+	}
+
 	[Fact]
 	public void AGunTurretShootsItsTargetAndTheHitCostsHull()
 	{
 		Reset();
 		ShipStats shooter = Ship("Shooter", "Player", Vector3.zero, 100);
 		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
-		GameObject gun = new GameObject("Cannon");
-		gun.SetActive(false);
-		gun.transform.parent = shooter.transform;
-		gun.transform.localPosition = new Vector3(0, 0, 11);
-		GunTurret turret = (GunTurret)gun.AddComponent(typeof(GunTurret));
-		turret.Projectile = BulletPrefab();
-		turret.lowDamage = 7;
-		turret.highDamage = 7;
-		turret.UsesAmmo = false;
-		shooter.gameObject.SetActive(true);
-		target.gameObject.SetActive(true);
-		gun.SetActive(true);
+		GunTurret gun = Gun(shooter, 7);
+		Wake(shooter, target, gun);
 		Steps(2);
 		gun.SendMessage("AttackTarget", target.gameObject);
 		Steps(60);
 		// One shot in the first second (the reload is two seconds); no armour, so the hull takes all of it.
 		Assert.Equal(93, target.HitPoints);
 		Assert.Equal(shooter.transform, target.UnderAttackFrom);
+		Assert.Equal(7, target.DamageByFaction[0]);
+	}
+
+	[Fact]
+	public void ArmourOnTheStruckFaceTakesTheHitBeforeTheHull()
+	{
+		Reset();
+		ShipStats shooter = Ship("Shooter", "Player", Vector3.zero, 100);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
+		Armor plate = Plate(target, 5);
+		GunTurret gun = Gun(shooter, 7);
+		Wake(shooter, target, gun);
+		Steps(2);
+		gun.SendMessage("AttackTarget", target.gameObject);
+		Steps(60);
+		// The bullet flies along +z and meets the raider's rear face (1): its 5 points go first, 2 reach the hull.
+		Assert.Equal(new int[] { 5, 0, 5, 5, 5, 5 }, plate.cen);
+		Assert.Equal(98, target.HitPoints);
+	}
+
+	[Fact]
+	public void AShipShotToPiecesIsDestroyedAndLeavesTheUnitList()
+	{
+		Reset();
+		ShipStats shooter = Ship("Shooter", "Player", Vector3.zero, 100);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 5);
+		SpaceShipDestroyed wreck = (SpaceShipDestroyed)target.gameObject.AddComponent(typeof(SpaceShipDestroyed));
+		wreck.Wreck = new Transform[0];
+		wreck.Bigexplosion = new GameObject[0];
+		GunTurret gun = Gun(shooter, 7);
+		Wake(shooter, target, gun);
+		Steps(10);
+		GameObject raider = target.gameObject;
+		Assert.Contains(raider, (GameObject[])UnitManager.GetInstance().allUnitsList.ToBuiltin(typeof(GameObject)));
+		gun.SendMessage("AttackTarget", raider);
+		Steps(90);
+		Assert.True(wreck.DestroyStart);
+		Assert.False(raider);
+		Assert.DoesNotContain(raider, (GameObject[])UnitManager.GetInstance().allUnitsList.ToBuiltin(typeof(GameObject)));
 	}
 }
