@@ -144,4 +144,35 @@ public class ShipsCombatTests
 		Assert.False(raider);
 		Assert.DoesNotContain(raider, (GameObject[])UnitManager.GetInstance().allUnitsList.ToBuiltin(typeof(GameObject)));
 	}
+
+	[Fact]
+	public void ALaserTurretBurnsItsTargetWhileItFiresThenCoolsDown()
+	{
+		Reset();
+		ShipStats shooter = Ship("Shooter", "Player", Vector3.zero, 100);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
+		GameObject mount = new GameObject("Laser");
+		mount.SetActive(false);
+		mount.transform.parent = shooter.transform.Find("ExteriorModules");
+		mount.transform.localPosition = new Vector3(0, 0, 11);
+		RayTurret laser = (RayTurret)mount.AddComponent(typeof(RayTurret));
+		laser.RayType = RayTyp.Laser;
+		laser.lowDamage = 8;
+		laser.highDamage = 8;
+		Wake(shooter, target, laser);
+		Steps(2);
+		mount.SendMessage("AttackTarget", target.gameObject);
+		int[] hull = new int[6];
+		for (int s = 0; s < 6; s++)
+		{
+			Steps(30);
+			hull[s] = target.HitPoints;
+		}
+		// 8 a second in quarter-second ticks for the two seconds of FireTime, then the three seconds of CoolDown.
+		Assert.Equal(new int[] { 96, 92, 88, 84, 84, 84 }, hull);
+		Assert.False(laser.FireT);
+		Steps(150);
+		Assert.True(laser.FireT);
+		Assert.True(target.HitPoints < 84);
+	}
 }
