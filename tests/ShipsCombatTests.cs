@@ -175,4 +175,33 @@ public class ShipsCombatTests
 		Assert.True(laser.FireT);
 		Assert.True(target.HitPoints < 84);
 	}
+
+	// A bullet's hit as Bullet sends it: damage, shooter, normal, module, module damage, kind, target, point, direction, source.
+	static void Hit(ShipStats target, ShipStats shooter, int damage)
+	{
+		Vector3 point = target.transform.position - new Vector3(0, 0, 10);
+		target.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { damage, shooter.transform, -Vector3.forward, null, null, 0, target.gameObject, point, Vector3.forward, "Bullet" }));
+	}
+
+	[Fact]
+	public void TheKillGoesToTheShipThatDealtTheMostDamage()
+	{
+		Reset();
+		ShipStats first = Ship("First", "Player", new Vector3(-50, 0, 0), 100);
+		ShipStats second = Ship("Second", "Player", new Vector3(50, 0, 0), 100);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
+		first.gameObject.AddComponent(typeof(SaveGameID));
+		second.gameObject.AddComponent(typeof(SaveGameID));
+		Wake(first, second, target);
+		Steps(10);
+		Hit(target, first, 3);
+		Hit(target, second, 10);
+		Hit(target, second, 10);
+		Assert.Equal(77, target.HitPoints);
+		// Each attacker's damage is tallied in its own row under its save id.
+		int firstId = ((SaveGameID)first.GetComponent(typeof(SaveGameID))).SaveGID;
+		int secondId = ((SaveGameID)second.GetComponent(typeof(SaveGameID))).SaveGID;
+		Assert.Equal(new int[] { firstId, 3, secondId, 20 }, new int[] { target.DamageBy[0, 0], target.DamageBy[0, 1], target.DamageBy[1, 0], target.DamageBy[1, 1] });
+		Assert.Equal(second.transform, target.FindHighestDamageDealer());
+	}
 }

@@ -605,8 +605,7 @@ public partial class ShipStats : MonoBehaviour
 			{
 				int uid = ((SaveGameID)((UnityEngine.Component)UnderAttackFrom).GetComponent(typeof(SaveGameID))).SaveGID;
 				int i = 0;
-				// The loop runs at most once: it only inspects slot 0, adding to it when the
-				// attacker's id matches, and otherwise stops without recording the new attacker.
+				// The attacker's row gets the damage; a new attacker takes the first empty row.
 				while (i < 100)
 				{
 					if (DamageBy[i, 0] != 0)
@@ -614,8 +613,10 @@ public partial class ShipStats : MonoBehaviour
 						if (DamageBy[i, 0] == uid)
 						{
 							DamageBy[i, 1] += Damage;
+							break;
 						}
-						break;
+						i++;
+						continue;
 					}
 					DamageBy[i, 0] = uid;
 					DamageBy[i, 1] = Damage;
