@@ -68,11 +68,18 @@ namespace UnityEngine
 			Record(content == null ? null : content.text);
 		}
 
-		// Records the control's text and tells whether the host clicks it.
+		// Records the control's text and tells whether the host clicks it. A click, as in Unity, changes
+		// the GUI and uses the frame's event.
 		internal static bool Pressed(string text)
 		{
 			Record(text);
-			return !string.IsNullOrEmpty(text) && text == Click;
+			if (string.IsNullOrEmpty(text) || text != Click)
+			{
+				return false;
+			}
+			changed = true;
+			Event.current.type = EventType.Used;
+			return true;
 		}
 
 		internal static bool Pressed(GUIContent content)
@@ -179,9 +186,10 @@ namespace UnityEngine
 			return Pressed(text);
 		}
 
+		// A picture button is named by its picture.
 		public static bool Button(Rect position, Texture image, GUIStyle style)
 		{
-			return false;
+			return image != null && Pressed(image.name);
 		}
 
 		public static bool Button(Rect position, GUIContent content, GUIStyle style)
