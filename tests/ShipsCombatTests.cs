@@ -1,0 +1,207 @@
+// Ships in combat: turrets fire on their targets, hits cost armour and hull, a wrecked ship is destroyed.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class ShipsCombatTests
+{
+	// A ship as a scene holds it: a rigidbody, a box hull and its stats, with the inspector values set before it wakes.
+	static ShipStats Ship(string name, string tag, Vector3 position, int hitPoints)
+	{
+		GameObject g = new GameObject(name);
+		g.SetActive(false);
+		g.tag = tag;
+		g.transform.position = position;
+		g.AddComponent(typeof(Rigidbody));
+		((Rigidbody)g.GetComponent(typeof(Rigidbody))).useGravity = false;
+		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = new Vector3(20, 20, 20);
+		new GameObject("ExteriorModules").transform.parent = g.transform;
+		new GameObject("InteriorModules").transform.parent = g.transform;
+		ShipStats stats = (ShipStats)g.AddComponent(typeof(ShipStats));
+		g.AddComponent(typeof(SpaceShip));
+		stats.HitPoints = hitPoints;
+		stats.MaxHitpoints = hitPoints;
+		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
+		return stats;
+	}
+
+	// A bullet prefab as the gun turrets fire it: its collider starts off and the bullet turns it on.
+	static GameObject BulletPrefab()
+	{
+		GameObject p = UnityEngine.Engine.CreatePrefab("Bullet");
+		Rigidbody body = (Rigidbody)p.AddComponent(typeof(Rigidbody));
+		body.useGravity = false;
+		((SphereCollider)p.AddComponent(typeof(SphereCollider))).enabled = false;
+		((Bullet)p.AddComponent(typeof(Bullet))).Explosion = UnityEngine.Engine.CreatePrefab("Explosion");
+		return p;
+	}
+
+	// The engine starts afresh with what a battle scene holds: the unit manager, the game settings, the damage popup and
+	// the ship name lists that ShipStats translates names by.
+	static void Reset()
+	{
+		UnityEngine.Engine.Reset();
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
+		UnityEngine.Engine.RegisterResource("Other/DamagePopup", UnityEngine.Engine.CreatePrefab("DamagePopup"));
+		new GameObject("UnitManager").AddComponent(typeof(UnitManager));
+		new GameObject("Game").AddComponent(typeof(GameSettings));
+	}
+
+	static void Steps(int n)
+	{
+		for (int i = 0; i < n; i++)
+			UnityEngine.Engine.Step();
+	}
+
+	// A gun turret on the ship's bow, as a fitted module: a cannon firing bullets of a fixed damage, ammunition not counted.
+	static GunTurret Gun(ShipStats ship, int damage)
+	{
+		GameObject gun = new GameObject("Cannon");
+		gun.SetActive(false);
+		gun.transform.parent = ship.transform.Find("ExteriorModules");
+		gun.transform.localPosition = new Vector3(0, 0, 11);
+		GunTurret turret = (GunTurret)gun.AddComponent(typeof(GunTurret));
+		turret.Projectile = BulletPrefab();
+		turret.lowDamage = damage;
+		turret.highDamage = damage;
+		turret.UsesAmmo = false;
+		return turret;
+	}
+
+	// The ship's armour: one plate in the first armour slot, with points on each of the six faces.
+	static Armor Plate(ShipStats ship, int points)
+	{
+		Transform slots = new GameObject("ArmorSlots").transform;
+		slots.parent = ship.transform;
+		Transform slot = new GameObject("Slot").transform;
+		slot.parent = slots;
+		GameObject plate = new GameObject("Plate");
+		plate.transform.parent = slot;
+		Armor armor = (Armor)plate.AddComponent(typeof(Armor));
+		for (int i = 0; i < 6; i++)
+			armor.cen[i] = armor.MaxArmor[i] = armor.OrgMaxArmor[i] = points;
+		return armor;
+	}
+
+	static void Wake(params Component[] parts)
+	{
+		foreach (Component c in parts)
+			c.gameObject.SetActive(true);
+	}
+
+	[Fact]
+	public void AGunTurretShootsItsTargetAndTheHitCostsHull()
+	{
+		Reset();
+		ShipStats shooter = Ship("Shooter", "Player", Vector3.zero, 100);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
+		GunTurret gun = Gun(shooter, 7);
+		Wake(shooter, target, gun);
+		Steps(2);
+		gun.SendMessage("AttackTarget", target.gameObject);
+		Steps(60);
+		// One shot in the first second (the reload is two seconds); no armour, so the hull takes all of it.
+		Assert.Equal(93, target.HitPoints);
+		Assert.Equal(shooter.transform, target.UnderAttackFrom);
+		Assert.Equal(7, target.DamageByFaction[0]);
+	}
+
+	[Fact]
+	public void ArmourOnTheStruckFaceTakesTheHitBeforeTheHull()
+	{
+		Reset();
+		ShipStats shooter = Ship("Shooter", "Player", Vector3.zero, 100);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
+		Armor plate = Plate(target, 5);
+		GunTurret gun = Gun(shooter, 7);
+		Wake(shooter, target, gun);
+		Steps(2);
+		gun.SendMessage("AttackTarget", target.gameObject);
+		Steps(60);
+		// The bullet flies along +z and meets the raider's rear face (1): its 5 points go first, 2 reach the hull.
+		Assert.Equal(new int[] { 5, 0, 5, 5, 5, 5 }, plate.cen);
+		Assert.Equal(98, target.HitPoints);
+	}
+
+	[Fact]
+	public void AShipShotToPiecesIsDestroyedAndLeavesTheUnitList()
+	{
+		Reset();
+		ShipStats shooter = Ship("Shooter", "Player", Vector3.zero, 100);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 5);
+		SpaceShipDestroyed wreck = (SpaceShipDestroyed)target.gameObject.AddComponent(typeof(SpaceShipDestroyed));
+		wreck.Wreck = new Transform[0];
+		wreck.Bigexplosion = new GameObject[0];
+		GunTurret gun = Gun(shooter, 7);
+		Wake(shooter, target, gun);
+		Steps(10);
+		GameObject raider = target.gameObject;
+		Assert.Contains(raider, (GameObject[])UnitManager.GetInstance().allUnitsList.ToBuiltin(typeof(GameObject)));
+		gun.SendMessage("AttackTarget", raider);
+		Steps(90);
+		Assert.True(wreck.DestroyStart);
+		Assert.False(raider);
+		Assert.DoesNotContain(raider, (GameObject[])UnitManager.GetInstance().allUnitsList.ToBuiltin(typeof(GameObject)));
+	}
+
+	[Fact]
+	public void ALaserTurretBurnsItsTargetWhileItFiresThenCoolsDown()
+	{
+		Reset();
+		ShipStats shooter = Ship("Shooter", "Player", Vector3.zero, 100);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
+		GameObject mount = new GameObject("Laser");
+		mount.SetActive(false);
+		mount.transform.parent = shooter.transform.Find("ExteriorModules");
+		mount.transform.localPosition = new Vector3(0, 0, 11);
+		RayTurret laser = (RayTurret)mount.AddComponent(typeof(RayTurret));
+		laser.RayType = RayTyp.Laser;
+		laser.lowDamage = 8;
+		laser.highDamage = 8;
+		Wake(shooter, target, laser);
+		Steps(2);
+		mount.SendMessage("AttackTarget", target.gameObject);
+		int[] hull = new int[6];
+		for (int s = 0; s < 6; s++)
+		{
+			Steps(30);
+			hull[s] = target.HitPoints;
+		}
+		// 8 a second in quarter-second ticks for the two seconds of FireTime, then the three seconds of CoolDown.
+		Assert.Equal(new int[] { 96, 92, 88, 84, 84, 84 }, hull);
+		Assert.False(laser.FireT);
+		Steps(150);
+		Assert.True(laser.FireT);
+		Assert.True(target.HitPoints < 84);
+	}
+
+	// A bullet's hit as Bullet sends it: damage, shooter, normal, module, module damage, kind, target, point, direction, source.
+	static void Hit(ShipStats target, ShipStats shooter, int damage)
+	{
+		Vector3 point = target.transform.position - new Vector3(0, 0, 10);
+		target.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { damage, shooter.transform, -Vector3.forward, null, null, 0, target.gameObject, point, Vector3.forward, "Bullet" }));
+	}
+
+	[Fact]
+	public void TheKillGoesToTheShipThatDealtTheMostDamage()
+	{
+		Reset();
+		ShipStats first = Ship("First", "Player", new Vector3(-50, 0, 0), 100);
+		ShipStats second = Ship("Second", "Player", new Vector3(50, 0, 0), 100);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
+		first.gameObject.AddComponent(typeof(SaveGameID));
+		second.gameObject.AddComponent(typeof(SaveGameID));
+		Wake(first, second, target);
+		Steps(10);
+		Hit(target, first, 3);
+		Hit(target, second, 10);
+		Hit(target, second, 10);
+		Assert.Equal(77, target.HitPoints);
+		// Each attacker's damage is tallied in its own row under its save id.
+		int firstId = ((SaveGameID)first.GetComponent(typeof(SaveGameID))).SaveGID;
+		int secondId = ((SaveGameID)second.GetComponent(typeof(SaveGameID))).SaveGID;
+		Assert.Equal(new int[] { firstId, 3, secondId, 20 }, new int[] { target.DamageBy[0, 0], target.DamageBy[0, 1], target.DamageBy[1, 0], target.DamageBy[1, 1] });
+		Assert.Equal(second.transform, target.FindHighestDamageDealer());
+	}
+}
