@@ -18,7 +18,17 @@ public class MenusGuiTests
 			string path = Path.GetRelativePath(folder, file).Replace('\\', '/');
 			UnityEngine.Engine.RegisterResource(path.Substring(0, path.Length - Path.GetExtension(path).Length), new TextAsset(File.ReadAllText(file)));
 		}
-		UnityEngine.Engine.RegisterResource("TextFiles/Buttons & Labels English", Resources.Load("TextFiles/Buttons & Labels", typeof(TextAsset)));
+		// The labels of the exit dialog, at the lines the top bar reads them (the file holds the start menu's).
+		string[] lines = ((TextAsset)Resources.Load("TextFiles/Buttons & Labels", typeof(TextAsset))).text.Split('\n');
+		Array.Resize(ref lines, Math.Max(lines.Length, 744));
+		lines[180] = "Exit area";
+		lines[326] = "No";
+		lines[740] = "Leave #AreaName#?";
+		lines[741] = "Hostiles are near";
+		lines[743] = "Your hired ships come along";
+		TextAsset labels = new TextAsset(string.Join("\n", lines));
+		UnityEngine.Engine.RegisterResource("TextFiles/Buttons & Labels", labels);
+		UnityEngine.Engine.RegisterResource("TextFiles/Buttons & Labels English", labels);
 		Time.timeScale = 1f;
 		PlayerPrefs.SetInt("Language", 0);
 	}
@@ -165,5 +175,74 @@ public class MenusGuiTests
 		Frames(240);
 		Assert.Empty(GUI.LastFrameText);
 		NoErrors("SolarNotifier");
+	}
+
+	// A combat scene's top bar on its "Gui" with the objects the exit dialog asks: the player's ship, the area's settings,
+	// the save manager and the unit manager. The camera rig's scripts stay disabled (they want the whole camera set).
+	GUITest TopBar(bool exitAllowed)
+	{
+		Begin();
+		Make("CombatCamera", "MainCamera", typeof(Camera), typeof(AudioListener), typeof(CameraClickLookAt2), typeof(ModifyCamera));
+		((Behaviour)Camera.main.GetComponent(typeof(CameraClickLookAt2))).enabled = false;
+		((Behaviour)Camera.main.GetComponent(typeof(ModifyCamera))).enabled = false;
+		Make("Manager", "");
+		Make("NormalClickSound", "", typeof(AudioSource));
+		Make("GameControl", "", typeof(GameControlSolarM), typeof(ExitScene));
+		((Behaviour)GameObject.Find("GameControl").GetComponent(typeof(GameControlSolarM))).enabled = false;
+		GameSettings area = (GameSettings)Make("Game", "GameController", typeof(GameSettings)).GetComponent(typeof(GameSettings));
+		area.AreaName = "Ceres";
+		area.ExitSceneAllowed = exitAllowed;
+		area.ExitSceneNotAllowedText = "The jump drive is offline";
+		Make("PlayerFleet", "PlayerFleet", typeof(FleetInventory));
+		((Behaviour)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).enabled = false;
+		Make("UnitManager", "", typeof(UnitManager));
+		Make("SaveGameManager", "", typeof(SaveGameManagerScript));
+		((Behaviour)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).enabled = false;
+		Make("PlayerManager", "", typeof(PlayerHandler));
+		((Behaviour)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).enabled = false;
+		((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip = new GameObject("Vanguard").transform;
+		GameObject gui = Make("Gui", "GUI", typeof(AudioSource), typeof(SwitchCamera), typeof(TimeControl));
+		SwitchCamera cameras = (SwitchCamera)gui.GetComponent(typeof(SwitchCamera));
+		cameras.enabled = false;
+		cameras.currentCam = Camera.main;
+		((Behaviour)gui.AddComponent(typeof(ShipGUI2))).enabled = false;
+		GUITest bar = (GUITest)gui.AddComponent(typeof(GUITest));
+		bar.HardP = new GameObject("HardP");
+		return bar;
+	}
+
+	[Fact]
+	public void TheExitDialogOffersToLeaveTheAreaOrSaysWhyNot()
+	{
+		GUITest bar = TopBar(false);
+		Frames(2);
+		bar.EnableGUI();
+		bar.TriggerExitGui(null);
+		Frames(1);
+		Assert.True(GUI.LastFrameText.Contains("The jump drive is offline"), log.ToString());
+		Click("Close");
+		Assert.False(bar.LeaveArea);
+		NoErrors("GUITest");
+
+		bar = TopBar(true);
+		Frames(2);
+		bar.EnableGUI();
+		bar.ExitAvailable = true;
+		bar.TriggerExitGui(null);
+		Frames(1);
+		Assert.True(GUI.LastFrameText.Contains("Leave Ceres?"), string.Join("|", GUI.LastFrameText) + log);
+		UnitManager.GetInstance().PlayerHostileUnitsList.Add(new GameObject("Raider"));
+		Frames(1);
+		Assert.Contains("Hostiles are near", GUI.LastFrameText);
+		UnitManager.GetInstance().PlayerHostileUnitsList.Clear();
+		NoErrors("GUITest");
+		// Yes hands the leaving fleet on to GameControl's ExitScene (another part's, which wants the fleet prefabs).
+		Time.timeScale = 0f;
+		Click("Yes");
+		Assert.True(bar.ExititingArea);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(((TimeControl)bar.GetComponent(typeof(TimeControl))).InputDisabled);
+		Frames(1);
+		Assert.DoesNotContain("Leave Ceres?", GUI.LastFrameText);
 	}
 }

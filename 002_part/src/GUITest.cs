@@ -61,7 +61,7 @@ public class GUITest : MonoBehaviour
 	public bool ShowStationWithinRange;
 	public Transform StationWithinRange;
 	public int Language;
-	public string ToolTipTextResult;
+	public string ToolTipTextResult = string.Empty;
 	public TextAsset[] TooltipsFiles;
 	public string[] ToolTipFile;
 	public string[] ToolTipFileEnglish;
