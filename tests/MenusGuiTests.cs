@@ -245,4 +245,23 @@ public class MenusGuiTests
 		Frames(1);
 		Assert.DoesNotContain("Leave Ceres?", GUI.LastFrameText);
 	}
+
+	[Fact]
+	public void AKillAwardsThePlayersShareToTheKillsOfItsShipType()
+	{
+		Begin();
+		Make("UnitManager", "", typeof(UnitManager));
+		GameSettings settings = (GameSettings)Make("Game", "", typeof(GameSettings)).GetComponent(typeof(GameSettings));
+		GameObject raider = Make("Raider", "Enemy", typeof(ShipStats), typeof(XPAward));
+		ShipStats stats = (ShipStats)raider.GetComponent(typeof(ShipStats));
+		stats.enabled = false;
+		stats.ShipType = (Type)4;
+		stats.DamageByFaction = new int[12];
+		stats.DamageByFaction[0] = 300;
+		stats.TotalRecievedDamage = 400;
+		Frames(1);
+		((XPAward)raider.GetComponent(typeof(XPAward))).AwardXP();
+		Assert.Equal(0.75f, settings.KillsByShipType[4]);
+		NoErrors("XPAward", "GameSettings");
+	}
 }
