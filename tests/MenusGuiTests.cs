@@ -1,0 +1,267 @@
+// The in-game interfaces: the clock and time control, the notifiers, the message windows, the exit dialog and the game settings' rules.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class MenusGuiTests
+{
+	StringWriter log = new StringWriter();
+
+	// A fresh engine with the game's text files (and the English tooltip file the clock reads, a copy of the English labels).
+	void Begin()
+	{
+		UnityEngine.Engine.Reset();
+		string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+		foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+		{
+			string path = Path.GetRelativePath(folder, file).Replace('\\', '/');
+			UnityEngine.Engine.RegisterResource(path.Substring(0, path.Length - Path.GetExtension(path).Length), new TextAsset(File.ReadAllText(file)));
+		}
+		// The labels of the exit dialog, at the lines the top bar reads them (the file holds the start menu's).
+		string[] lines = ((TextAsset)Resources.Load("TextFiles/Buttons & Labels", typeof(TextAsset))).text.Split('\n');
+		Array.Resize(ref lines, Math.Max(lines.Length, 744));
+		lines[180] = "Exit area";
+		lines[326] = "No";
+		lines[740] = "Leave #AreaName#?";
+		lines[741] = "Hostiles are near";
+		lines[743] = "Your hired ships come along";
+		TextAsset labels = new TextAsset(string.Join("\n", lines));
+		UnityEngine.Engine.RegisterResource("TextFiles/Buttons & Labels", labels);
+		UnityEngine.Engine.RegisterResource("TextFiles/Buttons & Labels English", labels);
+		Time.timeScale = 1f;
+		PlayerPrefs.SetInt("Language", 0);
+	}
+
+	// Steps n frames; what the scripts throw goes to the test's log.
+	void Frames(int n)
+	{
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			for (int i = 0; i < n; i++)
+			{
+				UnityEngine.Engine.Step();
+			}
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+	}
+
+	void Key(KeyCode key)
+	{
+		Input.PressKey(key);
+		Frames(1);
+		Input.ReleaseKey(key);
+		Frames(1);
+	}
+
+	void Click(string text)
+	{
+		Input.PressMouseButton(0);
+		Input.ReleaseMouseButton(0);
+		GUI.Click = text;
+		Frames(1);
+	}
+
+	static GameObject Make(string name, string tag, params System.Type[] components)
+	{
+		GameObject g = new GameObject(name);
+		if (tag != "")
+		{
+			g.tag = tag;
+		}
+		foreach (System.Type t in components)
+		{
+			g.AddComponent(t);
+		}
+		return g;
+	}
+
+	// A combat scene's clock on its "Gui", with the camera's listener, the music and the unit manager it asks.
+	TimeControl Clock()
+	{
+		Begin();
+		Make("CombatCamera", "MainCamera", typeof(Camera), typeof(AudioListener));
+		GameObject music = Make("Music", "", typeof(AudioSource), typeof(MusicController));
+		music.transform.parent = Make("GameControl", "").transform;
+		((MusicController)music.GetComponent(typeof(MusicController))).enabled = false;
+		Make("UnitManager", "", typeof(UnitManager));
+		return (TimeControl)Make("Gui", "GUI", typeof(TimeControl)).GetComponent(typeof(TimeControl));
+	}
+
+	// No exception went through the named classes' code (the unit manager's own coroutines are another part's).
+	void NoErrors(params string[] classes)
+	{
+		foreach (string name in classes)
+		{
+			Assert.False(log.ToString().Contains("at " + name + "."), log.ToString());
+		}
+	}
+
+	[Fact]
+	public void TheClockStepsTimeWithTheKeysAndPausesOnSpace()
+	{
+		TimeControl clock = Clock();
+		Frames(2);
+		Key(KeyCode.KeypadPlus);
+		Assert.Equal(1f, Time.timeScale);
+		Frames(300);
+		Key(KeyCode.KeypadPlus);
+		Key(KeyCode.KeypadPlus);
+		Assert.Equal(1.4f, Time.timeScale);
+		Key(KeyCode.KeypadMinus);
+		Assert.Equal(1.2f, Time.timeScale);
+		Key(KeyCode.Space);
+		Assert.Equal(1f, Time.timeScale);
+		Key(KeyCode.Space);
+		Assert.Equal(0f, Time.timeScale);
+		Assert.True(clock.GamePause);
+		Assert.True(AudioListener.pause);
+		Frames(1);
+		Assert.Contains("Paused", GUI.LastFrameText);
+		Key(KeyCode.Space);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(clock.GamePause);
+		Frames(1);
+		Assert.False(AudioListener.pause);
+		NoErrors("TimeControl");
+	}
+
+	[Fact]
+	public void TheClockTicksAndCarriesIntoTheNextDay()
+	{
+		TimeControl clock = Clock();
+		Frames(1);
+		clock.SetTimeFromString("0001/02/03:23:59:58");
+		Frames(372);
+		Assert.True(clock.CurrentTime != null && clock.CurrentTime.StartsWith("0001/02/04:00:0"), clock.CurrentTime + log);
+		Assert.Contains(clock.CurrentTime + "[1]", GUI.LastFrameText);
+		NoErrors("TimeControl");
+	}
+
+	[Fact]
+	public void CombatHoldsTheClockAtNormalSpeed()
+	{
+		TimeControl clock = Clock();
+		Frames(301);
+		clock.DoUp = true;
+		Frames(1);
+		Assert.Equal(1.2f, Time.timeScale);
+		UnitManager.GetInstance().PlayerHostileUnitsList.Add(new GameObject("Raider"));
+		Frames(1);
+		Assert.Equal(1f, Time.timeScale);
+		Key(KeyCode.KeypadPlus);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.False(clock.TimeControlAllowed);
+		NoErrors("TimeControl");
+	}
+
+	[Fact]
+	public void TheSolarNotifierShowsItsMessagesOneAfterAnother()
+	{
+		Begin();
+		SolarNotifier notifier = (SolarNotifier)Make("Notifier", "", typeof(SolarNotifier)).GetComponent(typeof(SolarNotifier));
+		Frames(1);
+		notifier.AddMessageToQueue("Commander", "plot your next route");
+		notifier.AddMessageToQueue("Pilot", "engines ready");
+		Frames(1);
+		Assert.Contains("Commander: plot your next route", GUI.LastFrameText);
+		Frames(240);
+		Assert.Contains("Pilot: engines ready", GUI.LastFrameText);
+		Frames(240);
+		Assert.Empty(GUI.LastFrameText);
+		NoErrors("SolarNotifier");
+	}
+
+	// A combat scene's top bar on its "Gui" with the objects the exit dialog asks: the player's ship, the area's settings,
+	// the save manager and the unit manager. The camera rig's scripts stay disabled (they want the whole camera set).
+	GUITest TopBar(bool exitAllowed)
+	{
+		Begin();
+		Make("CombatCamera", "MainCamera", typeof(Camera), typeof(AudioListener), typeof(CameraClickLookAt2), typeof(ModifyCamera));
+		((Behaviour)Camera.main.GetComponent(typeof(CameraClickLookAt2))).enabled = false;
+		((Behaviour)Camera.main.GetComponent(typeof(ModifyCamera))).enabled = false;
+		Make("Manager", "");
+		Make("NormalClickSound", "", typeof(AudioSource));
+		Make("GameControl", "", typeof(GameControlSolarM), typeof(ExitScene));
+		((Behaviour)GameObject.Find("GameControl").GetComponent(typeof(GameControlSolarM))).enabled = false;
+		GameSettings area = (GameSettings)Make("Game", "GameController", typeof(GameSettings)).GetComponent(typeof(GameSettings));
+		area.AreaName = "Ceres";
+		area.ExitSceneAllowed = exitAllowed;
+		area.ExitSceneNotAllowedText = "The jump drive is offline";
+		Make("PlayerFleet", "PlayerFleet", typeof(FleetInventory));
+		((Behaviour)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).enabled = false;
+		Make("UnitManager", "", typeof(UnitManager));
+		Make("SaveGameManager", "", typeof(SaveGameManagerScript));
+		((Behaviour)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).enabled = false;
+		Make("PlayerManager", "", typeof(PlayerHandler));
+		((Behaviour)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).enabled = false;
+		((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip = new GameObject("Vanguard").transform;
+		GameObject gui = Make("Gui", "GUI", typeof(AudioSource), typeof(SwitchCamera), typeof(TimeControl));
+		SwitchCamera cameras = (SwitchCamera)gui.GetComponent(typeof(SwitchCamera));
+		cameras.enabled = false;
+		cameras.currentCam = Camera.main;
+		((Behaviour)gui.AddComponent(typeof(ShipGUI2))).enabled = false;
+		GUITest bar = (GUITest)gui.AddComponent(typeof(GUITest));
+		bar.HardP = new GameObject("HardP");
+		return bar;
+	}
+
+	[Fact]
+	public void TheExitDialogOffersToLeaveTheAreaOrSaysWhyNot()
+	{
+		GUITest bar = TopBar(false);
+		Frames(2);
+		bar.EnableGUI();
+		bar.TriggerExitGui(null);
+		Frames(1);
+		Assert.True(GUI.LastFrameText.Contains("The jump drive is offline"), log.ToString());
+		Click("Close");
+		Assert.False(bar.LeaveArea);
+		NoErrors("GUITest");
+
+		bar = TopBar(true);
+		Frames(2);
+		bar.EnableGUI();
+		bar.ExitAvailable = true;
+		bar.TriggerExitGui(null);
+		Frames(1);
+		Assert.True(GUI.LastFrameText.Contains("Leave Ceres?"), string.Join("|", GUI.LastFrameText) + log);
+		UnitManager.GetInstance().PlayerHostileUnitsList.Add(new GameObject("Raider"));
+		Frames(1);
+		Assert.Contains("Hostiles are near", GUI.LastFrameText);
+		UnitManager.GetInstance().PlayerHostileUnitsList.Clear();
+		NoErrors("GUITest");
+		// Yes hands the leaving fleet on to GameControl's ExitScene (another part's, which wants the fleet prefabs).
+		Time.timeScale = 0f;
+		Click("Yes");
+		Assert.True(bar.ExititingArea);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.True(((TimeControl)bar.GetComponent(typeof(TimeControl))).InputDisabled);
+		Frames(1);
+		Assert.DoesNotContain("Leave Ceres?", GUI.LastFrameText);
+	}
+
+	[Fact]
+	public void AKillAwardsThePlayersShareToTheKillsOfItsShipType()
+	{
+		Begin();
+		Make("UnitManager", "", typeof(UnitManager));
+		GameSettings settings = (GameSettings)Make("Game", "", typeof(GameSettings)).GetComponent(typeof(GameSettings));
+		GameObject raider = Make("Raider", "Enemy", typeof(ShipStats), typeof(XPAward));
+		ShipStats stats = (ShipStats)raider.GetComponent(typeof(ShipStats));
+		stats.enabled = false;
+		stats.ShipType = (Type)4;
+		stats.DamageByFaction = new int[12];
+		stats.DamageByFaction[0] = 300;
+		stats.TotalRecievedDamage = 400;
+		Frames(1);
+		((XPAward)raider.GetComponent(typeof(XPAward))).AwardXP();
+		Assert.Equal(0.75f, settings.KillsByShipType[4]);
+		NoErrors("XPAward", "GameSettings");
+	}
+}
