@@ -62,7 +62,7 @@ public class MaterialColorChange : UnityEngine.MonoBehaviour
 	{
 		((UnityEngine.Component)this).renderer.materials = new UnityEngine.Material[1];
 		((UnityEngine.Component)this).renderer.material = Mymaterials[0];
-		UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject.GetComponent(typeof(AndromedaModelSystem)));
+		UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject.GetComponent(typeof(AndromedaModelSystem1)));
 	}
 
 	public virtual void SetHoloGram()
@@ -73,15 +73,15 @@ public class MaterialColorChange : UnityEngine.MonoBehaviour
 			Mymaterials[2]
 		};
 		((UnityEngine.Component)this).renderer.materials[1].mainTexture = Mymaterials[0].mainTexture;
-		AndromedaModelSystem andromedaModelSystem;
+		AndromedaModelSystem1 andromedaModelSystem;
 		// The existing component is reused so repeated calls never stack duplicates.
-		if ((bool)((AndromedaModelSystem)((UnityEngine.Component)this).gameObject.GetComponent(typeof(AndromedaModelSystem))))
+		if ((bool)((AndromedaModelSystem1)((UnityEngine.Component)this).gameObject.GetComponent(typeof(AndromedaModelSystem1))))
 		{
-			andromedaModelSystem = (AndromedaModelSystem)((UnityEngine.Component)this).gameObject.GetComponent(typeof(AndromedaModelSystem));
+			andromedaModelSystem = (AndromedaModelSystem1)((UnityEngine.Component)this).gameObject.GetComponent(typeof(AndromedaModelSystem1));
 		}
 		else
 		{
-			andromedaModelSystem = (AndromedaModelSystem)((UnityEngine.Component)this).gameObject.AddComponent(typeof(AndromedaModelSystem));
+			andromedaModelSystem = (AndromedaModelSystem1)((UnityEngine.Component)this).gameObject.AddComponent(typeof(AndromedaModelSystem1));
 		}
 		andromedaModelSystem.hologramModel = ((UnityEngine.Component)this).gameObject;
 		andromedaModelSystem.shakeIntensity = 0;
