@@ -626,8 +626,8 @@ public       class DroneHandler : MonoBehaviour
             }
         var na = -1;
         if (type == 3) {
-            if (go.GetComponent ("Drone-Combat"))
-                na = System.Convert.ToInt32 (GetScriptValue (go.GetComponent ("Drone-Combat"), "CombatDroneType"));
+            if (go.GetComponent ("DroneController"))
+                na = System.Convert.ToInt32 (GetScriptValue (go.GetComponent ("DroneController"), "CombatDroneType"));
             if (go.GetComponent ("DroneBoarding"))
                 na = 7;
             if (na == 0)
@@ -764,8 +764,8 @@ public       class DroneHandler : MonoBehaviour
                         print ("Rearming drone");
                     GameObject drone = RearmDroneArray.pop () as GameObject;
                     if (drone) {
-                        var CombatDroneType = (DroneCTypes)GetScriptValue (drone.GetComponent ("Drone-Combat"), "CombatDroneType");
-                        Transform DroneTarget = GetScriptValue (drone.GetComponent ("Drone-Combat"), "EnemyTarget") as Transform;
+                        var CombatDroneType = (DroneCTypes)GetScriptValue (drone.GetComponent ("DroneController"), "CombatDroneType");
+                        Transform DroneTarget = GetScriptValue (drone.GetComponent ("DroneController"), "EnemyTarget") as Transform;
                         var Tnumb = -1;
                         switch (CombatDroneType) {
                             case DroneCTypes.Missile:
@@ -785,14 +785,14 @@ public       class DroneHandler : MonoBehaviour
                             PlayDroneLaunch ();
                             gameO.name = Drones [Tnumb].name;
                             gameO.tag = transform.tag;
-                            SetScriptValue (gameO.GetComponent ("Drone-Combat"), "MotherShip", MotherShip);
+                            SetScriptValue (gameO.GetComponent ("DroneController"), "MotherShip", MotherShip);
                             ((Drone)gameO.GetComponent (typeof(Drone))).SetLevel (DroneLevel);
                             ((Drone)gameO.GetComponent (typeof(Drone))).MotherShip = MotherShip;
                         
                             // A rearmed drone that arms successfully goes straight back at its old
                             // target; otherwise it is returned to stock through AddDrone.
-                            if (DroneTarget && IsTrue (CallScript (gameO.GetComponent ("Drone-Combat"), "ArmDrone"))) {
-                                CallScript (gameO.GetComponent ("Drone-Combat"), "DroneAttack", DroneTarget.gameObject);
+                            if (DroneTarget && IsTrue (CallScript (gameO.GetComponent ("DroneController"), "ArmDrone"))) {
+                                CallScript (gameO.GetComponent ("DroneController"), "DroneAttack", DroneTarget.gameObject);
                                 drone.rigidbody.AddForce (Vector3.up * -3000);
                             } else {
                                 AddDrone (gameO);
@@ -844,8 +844,8 @@ public       class DroneHandler : MonoBehaviour
         // unmatched drone leaves Dnumub at -1 and the stock update throws.
         if ((int)((Drone)go.GetComponent (typeof(Drone))).Dtype == 3) {
             var combatType = -1;
-            if (go.GetComponent ("Drone-Combat")) {
-                combatType = System.Convert.ToInt32 (GetScriptValue (go.GetComponent ("Drone-Combat"), "CombatDroneType"));
+            if (go.GetComponent ("DroneController")) {
+                combatType = System.Convert.ToInt32 (GetScriptValue (go.GetComponent ("DroneController"), "CombatDroneType"));
                 print ("Adding Combat drone type : " + Dnumub + " to " + transform.name);
                 if (combatType == 0)
                     Dnumub = 3;
@@ -911,7 +911,7 @@ public       class DroneHandler : MonoBehaviour
         }
         // Reuses Dnumub as the combat type, not the stock slot, to pick the deployed list.
         if ((int)((Drone)go.GetComponent (typeof(Drone))).Dtype == 3 && !go.GetComponent ("DroneBoarding")) {
-            Dnumub = System.Convert.ToInt32 (GetScriptValue (go.GetComponent ("Drone-Combat"), "CombatDroneType"));
+            Dnumub = System.Convert.ToInt32 (GetScriptValue (go.GetComponent ("DroneController"), "CombatDroneType"));
             if (Dnumub == 0) {
                 for (var i = 0; i < MissileDrones.length; i++) {
                     if (MissileDrones [i] == go)
@@ -1110,13 +1110,13 @@ public       class DroneHandler : MonoBehaviour
             gameO.rigidbody.AddForce (point.forward * 200, ForceMode.Impulse);
             gameO.name = Drones [Tnumb].name;
             gameO.tag = transform.tag;
-            SetScriptValue (gameO.GetComponent ("Drone-Combat"), "MotherShip", MotherShip);
+            SetScriptValue (gameO.GetComponent ("DroneController"), "MotherShip", MotherShip);
             ((Drone)gameO.GetComponent (typeof(Drone))).SetLevel (DroneLevel);
             var numb = ShipC.Drones [Tnumb];
             ((Drone)gameO.GetComponent (typeof(Drone))).MotherShip = MotherShip;
             numb--;
             ShipC.Drones [Tnumb] = numb;
-            if (!IsTrue (CallScript (gameO.GetComponent ("Drone-Combat"), "ArmDrone"))) {
+            if (!IsTrue (CallScript (gameO.GetComponent ("DroneController"), "ArmDrone"))) {
                 print ("No Ammo");
                 transform.Find ("AudioForOrders").SendMessage ("NegativeFunc");
                 AddDrone (gameO);
@@ -1125,17 +1125,17 @@ public       class DroneHandler : MonoBehaviour
             }
             print ("Combat Drone targ:" + Target);
             if (Target)
-                CallScript (gameO.GetComponent ("Drone-Combat"), "DroneAttack", Target);
+                CallScript (gameO.GetComponent ("DroneController"), "DroneAttack", Target);
             else {
                 Target = FindClosestEnemy ();
                 if (Target)
-                    CallScript (gameO.GetComponent ("Drone-Combat"), "DroneAttack", Target);
+                    CallScript (gameO.GetComponent ("DroneController"), "DroneAttack", Target);
                 else
                     ((SpaceShip)gameO.GetComponent (typeof(SpaceShip))).TrackAndFollowNonHostile (MotherShip);
             }
             PlayDroneLaunch ();
             OwnDrones.Add (gameO);
-			var CombatDroneType = System.Convert.ToInt32 (GetScriptValue (gameO.GetComponent ("Drone-Combat"), "CombatDroneType"));
+			var CombatDroneType = System.Convert.ToInt32 (GetScriptValue (gameO.GetComponent ("DroneController"), "CombatDroneType"));
             if (CombatDroneType == 0)
                 MissileDrones.Add (gameO);
             if (CombatDroneType == 1)
@@ -1414,11 +1414,15 @@ public       class DroneHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Throws if the method is not public on that script.
+    /// Throws if the method is not public on that script. A coroutine is started, as UnityScript's
+    /// dynamic call does.
     /// </summary>
     private static object CallScript (Component script, string method, params object[] args)
     {//calls a method of a script that is only known by name
-        return script.GetType ().GetMethod (method).Invoke (script, args);
+        var result = script.GetType ().GetMethod (method).Invoke (script, args);
+        if (result is IEnumerator)
+            return ((MonoBehaviour)script).StartCoroutine ((IEnumerator)result);
+        return result;
     }
 
     /// <summary>

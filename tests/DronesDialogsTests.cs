@@ -1,0 +1,125 @@
+// Drones, dialogs, scanning and hiring captains: their jobs played through the game's scripts.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class DronesDialogsTests
+{
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.parent = parent.transform;
+		g.transform.localPosition = Vector3.zero;
+		return g;
+	}
+
+	// A battle scene's objects that drones and ships reach: the unit manager, the game settings, the combat camera.
+	static void BattleScene()
+	{
+		UnityEngine.Engine.Reset();
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
+		((UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager))).PlayerHostileTags = new string[] { "Pirates" };
+		new GameObject("Game").AddComponent(typeof(GameSettings));
+		((CameraClickLookAt2)new GameObject("CombatCamera").AddComponent(typeof(CameraClickLookAt2))).enabled = false;
+	}
+
+	// A ship as a scene holds it: a rigidbody, a hull, its module holders and its stats, woken when the caller is done.
+	static GameObject Ship(string name, string tag, Vector3 position)
+	{
+		GameObject g = new GameObject(name);
+		g.SetActive(false);
+		g.tag = tag;
+		g.transform.position = position;
+		((Rigidbody)g.AddComponent(typeof(Rigidbody))).useGravity = false;
+		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = new Vector3(20, 20, 20);
+		Child(g, "ExteriorModules");
+		Child(g, "InteriorModules");
+		ShipStats stats = (ShipStats)g.AddComponent(typeof(ShipStats));
+		stats.HitPoints = 100;
+		stats.MaxHitpoints = 100;
+		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
+		g.AddComponent(typeof(SpaceShip));
+		return g;
+	}
+
+	// A drone prefab: a small ship with the drone script, and the combat script for an attack drone.
+	static GameObject DronePrefab(string name, DroneTypes type)
+	{
+		GameObject p = UnityEngine.Engine.CreatePrefab(name);
+		((Rigidbody)p.AddComponent(typeof(Rigidbody))).useGravity = false;
+		Child(p, "ExteriorModules");
+		Child(p, "InteriorModules");
+		p.AddComponent(typeof(ShipStats));
+		p.AddComponent(typeof(ShipCargo));
+		p.AddComponent(typeof(SpaceShip));
+		((Drone)p.AddComponent(typeof(Drone))).Dtype = type;
+		return p;
+	}
+
+	// A mothership with a drone bay: the drone handler, its cargo with drones in stock, a drone module for capacity.
+	static DroneHandler Mothership(GameObject[] prefabs)
+	{
+		GameObject ship = Ship("Mother", "Player", Vector3.zero);
+		Child(ship, "DroneSpawnPosition").transform.localPosition = new Vector3(0, -12, 0);
+		Child(ship, "DroneFollowPoints");
+		Child(ship, "AudioForOrders");
+		GameObject bay = Child(ship.transform.Find("InteriorModules").gameObject, "Drone Bay");
+		bay.tag = "Module";
+		((ModuleBase)bay.AddComponent(typeof(ModuleBase))).ModuleOn = true;
+		((DroneModule)bay.AddComponent(typeof(DroneModule))).MaxDronesNumber = 4;
+		ship.AddComponent(typeof(ShipCargo));
+		// The ship's power loop stays off: its battery is full.
+		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
+		stats.enabled = false;
+		stats.CurrentEnergy = 1000;
+		DroneHandler handler = (DroneHandler)ship.AddComponent(typeof(DroneHandler));
+		handler.Drones = prefabs;
+		ship.SetActive(true);
+		return handler;
+	}
+
+	// The attack order: queued, the bay opens and after its release time an armed cannon drone leaves stock, takes
+	// its ammunition from the mothership and goes for the target; recalled, it docks back into stock.
+	[Fact]
+	public void AMothershipLaunchesAnAttackDroneThatDocksBack()
+	{
+		BattleScene();
+		GameObject cannon = DronePrefab("Drone-Cannon", DroneTypes.Combat);
+		((DroneController)cannon.AddComponent(typeof(DroneController))).CombatDroneType = DroneCTypes.Cannon;
+		DroneHandler handler = Mothership(new GameObject[] { null, null, cannon, null, null, null, null, null });
+		ShipCargo cargo = (ShipCargo)handler.GetComponent(typeof(ShipCargo));
+		cargo.Drones[2] = 2;
+		cargo.CannonAmmo = 25;
+		GameObject pirate = Ship("Pirate", "Pirates", new Vector3(0, 0, 200));
+		pirate.SetActive(true);
+		Frames(120);
+		Assert.Equal(4, handler.MaxDronesNumber);
+		handler.LaunchAttackDrone(2, pirate);
+		Frames(60);
+		Assert.Equal(1, handler.CannonDrones.length);
+		Assert.Equal(1, cargo.Drones[2]);
+		Assert.Equal(15, cargo.CannonAmmo);
+		GameObject drone = (GameObject)handler.CannonDrones[0];
+		Assert.Equal("Player", drone.tag);
+		DroneController combat = (DroneController)drone.GetComponent(typeof(DroneController));
+		Assert.Equal(10, ((ShipCargo)drone.GetComponent(typeof(ShipCargo))).CannonAmmo);
+		Frames(5);
+		Assert.Same(pirate.transform, combat.EnemyTarget);
+		Assert.True(combat.CombatActive);
+		drone.transform.position = handler.transform.Find("DroneSpawnPosition").position;
+		combat.ReturnToMotherShip();
+		Frames(2);
+		Assert.Equal(0, handler.CannonDrones.length);
+		Assert.Equal(2, cargo.Drones[2]);
+		Assert.False(drone);
+	}
+}
