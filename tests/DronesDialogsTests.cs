@@ -122,4 +122,37 @@ public class DronesDialogsTests
 		Assert.Equal(2, cargo.Drones[2]);
 		Assert.False(drone);
 	}
+
+	// A captain for hire on an independent ship: he keeps his faction as the tag to go back to; hired through his
+	// dialog's first answer, the fleet pays his price, he is in the hire records and his ship joins the player.
+	[Fact]
+	public void ACaptainIsHiredForHisPrice()
+	{
+		BattleScene();
+		new GameObject("Gui").AddComponent(typeof(TimeControl));
+		GameObject fleet = new GameObject("PlayerFleet");
+		fleet.tag = "PlayerFleet";
+		FleetInventory money = (FleetInventory)fleet.AddComponent(typeof(FleetInventory));
+		money.Money = 1000;
+		((PlayerHandler)new GameObject("PlayerManager").AddComponent(typeof(PlayerHandler))).PlayerShip = new GameObject("Flagship").transform;
+		new GameObject("HireManager").AddComponent(typeof(CaptainHireManager));
+		GameObject ship = Ship("Trader", "Independent", new Vector3(0, 0, 100));
+		GameObject captainObject = Child(ship, "Ship Captain");
+		Captain captain = (Captain)captainObject.AddComponent(typeof(Captain));
+		captain.Faction = FactionOpt.Independent;
+		CaptainForHire hire = (CaptainForHire)captainObject.AddComponent(typeof(CaptainForHire));
+		hire.CaptainID = 42;
+		hire.StartPrice = 300;
+		Child(ship, "AudioForOrders");
+		GameObject.Find("CombatCamera").AddComponent(typeof(MouseOrbit));
+		ship.SetActive(true);
+		Frames(2);
+		Assert.Equal("Independent", hire.OriginalTag);
+		hire.StartCoroutine(hire.TriggerVal(0));
+		Frames(2);
+		Assert.True(hire.CurrentlyHired);
+		Assert.Equal(700, money.Money);
+		Assert.True(CaptainHireManager.GetInstance().CheckIfHired(42));
+		Assert.Equal("Player", ship.tag);
+	}
 }

@@ -51,9 +51,9 @@ public class CaptainForHire : MonoBehaviour
 
 	public virtual void Start()
 	{
-		// Only the exact value "Woopie" is replaced from the Captain component; any other value
+		// The unset value " Woopie" is replaced from the Captain component; any other value
 		// set here is kept as the tag to restore on dismissal.
-		if (OriginalTag == "Woopie")
+		if (OriginalTag == " Woopie")
 		{
 			OriginalTag = ((Captain)((Component)transform).GetComponent(typeof(Captain))).GetTagFromCaptain();
 		}
