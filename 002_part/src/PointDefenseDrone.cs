@@ -47,7 +47,7 @@ public class PointDefenseDrone : MonoBehaviour
     }
 
     /// <summary>
-    /// Returns true when any live drone in otherDrones has its Drone-Defense track point on obj.
+    /// Returns true when any live drone in otherDrones has its PointDefenseDrone track point on obj.
     /// </summary>
     public virtual bool HasAnotherDronePoint(Array otherDrones, GameObject obj)
     {
@@ -55,7 +55,7 @@ public class PointDefenseDrone : MonoBehaviour
         {
             if (drone)
             {
-                if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(drone.transform.GetComponent("Drone-Defense"), "MotherShipTrackPoint")) && RuntimeServices.EqualityOperator(obj, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(drone.transform.GetComponent("Drone-Defense"), "MotherShipTrackPoint"), "gameObject")))
+                if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(drone.transform.GetComponent("PointDefenseDrone"), "MotherShipTrackPoint")) && RuntimeServices.EqualityOperator(obj, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(drone.transform.GetComponent("PointDefenseDrone"), "MotherShipTrackPoint"), "gameObject")))
                 {
                     return true;
                 }
@@ -113,7 +113,7 @@ public class PointDefenseDrone : MonoBehaviour
                             // Counts how many other drones hold each follow point; transcount[i]
                             // matches transArray[i] because both follow the child order of
                             // DroneFollowPoints.
-                            if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(dr.transform.GetComponent("Drone-Defense"), "MotherShipTrackPoint")) && RuntimeServices.EqualityOperator(trans.gameObject, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(dr.transform.GetComponent("Drone-Defense"), "MotherShipTrackPoint"), "gameObject")))
+                            if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(dr.transform.GetComponent("PointDefenseDrone"), "MotherShipTrackPoint")) && RuntimeServices.EqualityOperator(trans.gameObject, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(dr.transform.GetComponent("PointDefenseDrone"), "MotherShipTrackPoint"), "gameObject")))
                                 transcount[i] = transcount[i] + 1;
                             i++;
                         }
@@ -239,9 +239,9 @@ public class PointDefenseDrone : MonoBehaviour
                             {
                                 if (OtherDr)
                                 {
-                                    if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(OtherDr.transform.GetComponent("Drone-Defense"), "MotherShipTrackPoint")))
+                                    if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(OtherDr.transform.GetComponent("PointDefenseDrone"), "MotherShipTrackPoint")))
                                     {
-                                        if (!RuntimeServices.EqualityOperator(trans.gameObject, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(OtherDr.transform.GetComponent("Drone-Defense"), "MotherShipTrackPoint"), "gameObject")))
+                                        if (!RuntimeServices.EqualityOperator(trans.gameObject, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(OtherDr.transform.GetComponent("PointDefenseDrone"), "MotherShipTrackPoint"), "gameObject")))
                                         {
                                             this.MotherShipTrackPoint = trans;
                                             break;
@@ -266,7 +266,7 @@ public class PointDefenseDrone : MonoBehaviour
                         {
                             foreach (Transform trans in transArray)
                             {
-                                if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(dr.GetComponent("Drone-Defense"), "MotherShipTrackPoint")) && RuntimeServices.EqualityOperator(trans.gameObject, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(dr.transform.GetComponent("Drone-Defense"), "MotherShipTrackPoint"), "gameObject")))
+                                if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(dr.GetComponent("PointDefenseDrone"), "MotherShipTrackPoint")) && RuntimeServices.EqualityOperator(trans.gameObject, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(dr.transform.GetComponent("PointDefenseDrone"), "MotherShipTrackPoint"), "gameObject")))
                                     transcount[i] = transcount[i] + 1;
                                 i++;
                             }

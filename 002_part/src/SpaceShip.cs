@@ -3003,9 +3003,9 @@ public class SpaceShip : MonoBehaviour
 			{
 				if ((bool) ((Drone) ((Transform) this.transform).GetComponent(typeof(Drone))))
 				{
-					if ((bool) ((Transform) this.transform).GetComponent("Drone-Combat"))
+					if ((bool) ((Transform) this.transform).GetComponent("DroneController"))
 					{
-						if (Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(((Transform) this.transform).GetComponent("Drone-Combat"), "Rearm")))
+						if (Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(((Transform) this.transform).GetComponent("DroneController"), "Rearm")))
 						{
 							//Dont break away when rearm
 							DistanceRange = MoveRange;
