@@ -146,9 +146,15 @@ public static class Scenes
 	// Inspector fields are set in WireTutorial.
 	static readonly Thing[] Tutorial =
 	{
-		new Thing("CombatCamera", "MainCamera", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2"),
+		new Thing("CombatCamera", "MainCamera", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
 		new Thing("Gui", "GUI", "GUITest", "SwitchCamera"),
+		new Thing("CameraOver", "", "Camera"),
+		new Thing("Grid", ""),
+		new Thing("Grid/GridView", ""),
 		new Thing("Cameras", ""),
+		new Thing("Cameras/CinematicCamera1", ""),
+		new Thing("Cameras/CinematicCamera2", ""),
+		new Thing("Cameras/CinematicCamera3", ""),
 		new Thing("MoveCollider", ""),
 		new Thing("PlaneSelector", ""),
 		new Thing("SceneNotifier", ""),
@@ -173,6 +179,13 @@ public static class Scenes
 		new Thing("GameStart/2Movement/LightBeacon", ""),
 		new Thing("GameStart/2Movement/LightBeacon2", ""),
 		new Thing("GameStart/2Movement/MovementTutorial", "", "AudioSource", "MovementTutorial")
+	};
+
+	// A candidate ship's children that the combat scripts find besides a new game's: the drive's direction markers
+	// (SpaceShip) and the interior modules (the ship GUIs).
+	static readonly string[] TutorialShipParts =
+	{
+		"InteriorModules", "DirectionRay", "DirectionRay2", "DirectionRay2/Direction"
 	};
 
 	// The tutorial menu's lessons other than the movement: each an object of its own under "GameStart".
@@ -298,6 +311,11 @@ public static class Scenes
 		{
 			GameObject ship = NewGameShip(setup.ShipNames[i], setup.PerkStart);
 			ship.tag = "Player";
+			foreach (string part in TutorialShipParts)
+			{
+				int cut = part.LastIndexOf('/');
+				new GameObject(part.Substring(cut + 1)).transform.parent = cut < 0 ? ship.transform : ship.transform.Find(part.Substring(0, cut));
+			}
 			Add(ship, "SpaceShip");
 			Add(ship, "CombatLayerChanger");
 			setup.CaptainsShip[i] = ship;

@@ -1,0 +1,36 @@
+// The tutorial: from the start menu into "TutorialScene", through its captain selection to the intro's question, the
+// tutorial menu and the first lesson.
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class TutorialSceneTests
+{
+	static string Play(string commands)
+	{
+		StringWriter output = new StringWriter();
+		Assert.Equal(0, Program.Run(new StringReader(commands), output));
+		return output.ToString();
+	}
+
+	[Fact]
+	public void GoesFromTheMenuThroughTheCaptainSelectionToTheFirstLesson()
+	{
+		const string ToTheTutorial = "frames 3\nclick Start\nframes 1\nclick Tutorial\nframes 120\n";
+		string captains = Play(ToTheTutorial + "screen\n");
+		Assert.Equal("TutorialScene", Application.loadedLevelName);
+		Assert.Contains("Select your Captain and Ship", captains);
+		Assert.Contains("Domitianus", captains);
+		string question = Play(ToTheTutorial + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 600\nscreen\n");
+		Assert.DoesNotContain("Select your Captain and Ship", question);
+		Assert.Contains("Commander", question);
+		Assert.Contains("Welcome aboard, captain. Do you need instructions? Pick a lesson from the tutorial list on the right, or fly on if you know the ropes.", question);
+		Assert.Contains("Movement", question);
+		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
+		Assert.Equal("Leaf on the Wind", ship.name);
+		Assert.Null(GameObject.Find("Dominator"));
+		string lesson = Play(ToTheTutorial + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 600\nclick Movement\nframes 5\nscreen\n");
+		Assert.Contains("Now give a move order: click the right mouse button on the place in space where you want to go.", lesson);
+		Assert.DoesNotContain("Welcome aboard, captain. Do you need instructions? Pick a lesson from the tutorial list on the right, or fly on if you know the ropes.", lesson);
+	}
+}
