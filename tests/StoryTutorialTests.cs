@@ -194,16 +194,6 @@ public class StoryTutorialTests
 		Assert.Equal(captain.GetComponent(typeof(Captain)), player.PlayerCapt);
 	}
 
-	// The tutorial's text file in the layout its readers cut: a section marker, then "#" and one more character
-	// before each message, which runs to the next "*"; the section ends at a run of asterisks.
-	static void TutorialText()
-	{
-		string text = "Intro.txt*****\n#Do you need instructions?*\n***********************\n"
-			+ "Movement.txt*****\n#\nSelect your ship.*\n#\nGive a move order.*\n#\nFly to the beacon.*\n"
-			+ "#\nStop at the next beacon.*\n#\nLook at something.*\n#\nMovement done.*\n***********************\n";
-		UnityEngine.Engine.RegisterResource("TextFiles/tutorial", new TextAsset(text));
-	}
-
 	// The captain who talks to the player: a ship with its "Ship Captain" child.
 	static GameObject Speaker()
 	{
@@ -218,7 +208,6 @@ public class StoryTutorialTests
 	public void TheMovementTutorialFollowsThePlayerFromSelectionToTheBeacons()
 	{
 		Scene("CombatScene");
-		TutorialText();
 		GameObject cam = GameObject.Find("CombatCamera");
 		CameraClickLookAt2 input = (CameraClickLookAt2)cam.AddComponent(typeof(CameraClickLookAt2));
 		new GameObject("Cameras");
@@ -276,7 +265,6 @@ public class StoryTutorialTests
 	public void TheTutorialIntroLocksTheCameraAsksItsQuestionThenOpensTheMenu()
 	{
 		Scene("CombatScene");
-		TutorialText();
 		GameObject cam = GameObject.Find("CombatCamera");
 		MouseOrbit orbit = (MouseOrbit)cam.AddComponent(typeof(MouseOrbit));
 		CameraNumpadMove numpad = (CameraNumpadMove)cam.AddComponent(typeof(CameraNumpadMove));
