@@ -182,7 +182,7 @@ public class AICeres : MonoBehaviour {
 	public virtual void MineResources(){	
 		
 		foreach(GameObject miner in Miners){			
-			dynamic MiningScript = miner.GetComponent("Mining Script");
+			dynamic MiningScript = miner.GetComponent("MiningScript");
 			dynamic ArmyController = miner.GetComponent("ArmyController");
 			if(MiningScript.IsMining == false && MiningScript.DroppingOffMinerals == false && ArmyController.ReceivingOrders == true){
 				MiningScript.StartMining();

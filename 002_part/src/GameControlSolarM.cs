@@ -889,9 +889,9 @@ public class GameControlSolarM : MonoBehaviour
 				((SolarSystemLayerChanger)go.GetComponent(typeof(SolarSystemLayerChanger))).enabled = false;
 				global::UnityScript.Lang.UnityRuntimeServices.Update(iterator3, go);
 			}
-			if ((bool)go.GetComponent("ShipRadar"))
+			if ((bool)go.GetComponent("ShipRadarSolarSystem"))
 			{
-				global::Boo.Lang.Runtime.RuntimeServices.SetProperty(go.GetComponent("ShipRadar"), "enabled", false);
+				global::Boo.Lang.Runtime.RuntimeServices.SetProperty(go.GetComponent("ShipRadarSolarSystem"), "enabled", false);
 				global::UnityScript.Lang.UnityRuntimeServices.Update(iterator3, go);
 			}
 			((Collider)go.GetComponent(typeof(Collider))).collider.enabled = false;
@@ -972,9 +972,9 @@ public class GameControlSolarM : MonoBehaviour
 				global::Boo.Lang.Runtime.RuntimeServices.SetProperty(go.GetComponent("SolarSystemLayerChanger"), "enabled", false);
 				global::UnityScript.Lang.UnityRuntimeServices.Update(iterator2, go);
 			}
-			if ((bool)go.GetComponent("ShipRadar"))
+			if ((bool)go.GetComponent("ShipRadarSolarSystem"))
 			{
-				global::Boo.Lang.Runtime.RuntimeServices.SetProperty(go.GetComponent("ShipRadar"), "enabled", false);
+				global::Boo.Lang.Runtime.RuntimeServices.SetProperty(go.GetComponent("ShipRadarSolarSystem"), "enabled", false);
 				global::UnityScript.Lang.UnityRuntimeServices.Update(iterator2, go);
 			}
 			((Collider)go.GetComponent(typeof(Collider))).collider.enabled = false;
