@@ -61,7 +61,7 @@ public class LineRendererLength : MonoBehaviour {
 					DBC.StartDraw = ii;
 				}
 				
-				NextPos = DBC.Positions[ii];
+				NextPos = DBC.Positions[Mathf.Min(ii, DBC.lineRes - 1)];
 			
 
 				// Determine which direction to rotate towards
