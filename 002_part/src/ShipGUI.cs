@@ -272,7 +272,8 @@ public class ShipGUI : MonoBehaviour
 					GuiScan = ScanImage1;
 				
 				// The torpedo icon follows the local TorpedoHoldBool flag, which is flipped
-				// whenever TorpedoToggle is sent. It does not read any state back from the ship.
+				// whenever the torpedo button sends TorpedoToggleT or TorpedoToggleF. It does not read
+				// any state back from the ship.
 				if(TorpedoHoldBool == true)
 					TorpedoFireTexture = TorpedoHold;
 				else
@@ -411,7 +412,7 @@ public class ShipGUI : MonoBehaviour
 		// icon stops matching the ship.
 		if(GUILayout.Button(TorpedoFireTexture, GUILayout.Width(buttonHeight),GUILayout.Height(buttonWidth)))
 		{
-			SendMessage("TorpedoToggle");
+			SendMessage(TorpedoHoldBool ? "TorpedoToggleT" : "TorpedoToggleF");
 			TorpedoHoldBool = !TorpedoHoldBool;
 		}
 		

@@ -411,14 +411,14 @@ public class SolarSystemGui : MonoBehaviour
 		GUILayout.BeginHorizontal();
 		if (GUILayout.Button("Set start Angle"))
 		{
-			GameObject.Find("1Start").SendMessage("SetAngle", Angle1);
+			GameObject.Find("1Start").SendMessage("SetAngleY", Angle1);
 		}
 		Angle1 = System.Convert.ToInt32(GUILayout.TextField(Angle1 + string.Empty, 3, GUILayout.Width(30f)));
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal();
 		if (GUILayout.Button("Set End Angle"))
 		{
-			GameObject.Find("4End").SendMessage("SetAngle", Angle2);
+			GameObject.Find("4End").SendMessage("SetAngleY", Angle2);
 		}
 		Angle2 = System.Convert.ToInt32(GUILayout.TextField(Angle2 + string.Empty, 3, GUILayout.Width(30f)));
 		GUILayout.EndHorizontal();

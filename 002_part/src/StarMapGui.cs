@@ -241,10 +241,10 @@ public class StarMapGui : MonoBehaviour{
 	}
 
 	public virtual void InputAllowed(bool stat){
-		// This needs an object named "Camera" with a ToggleInputAllowed receiver, because
+		// This needs an object named "Camera" with a ToggleInput receiver, because
 		// SendMessage logs an error when no receiver exists.
 		GameObject myCamera = GameObject.Find("Camera");
-		myCamera.SendMessage("ToggleInputAllowed", stat);
+		myCamera.SendMessage("ToggleInput", stat);
 	}
 	public virtual void StationMenu(){
 		Time.timeScale = 0;
