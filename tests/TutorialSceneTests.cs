@@ -24,13 +24,13 @@ public class TutorialSceneTests
 		string question = Play(ToTheTutorial + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 600\nscreen\n");
 		Assert.DoesNotContain("Select your Captain and Ship", question);
 		Assert.Contains("Commander", question);
-		Assert.Contains("Welcome aboard, captain. Do you need instructions? Pick a lesson from the tutorial list on the right, or fly on if you know the ropes.", question);
+		Assert.Contains("Do you need instructions?", question);
 		Assert.Contains("Movement", question);
 		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
 		Assert.Equal("Leaf on the Wind", ship.name);
 		Assert.Null(GameObject.Find("Dominator"));
 		string lesson = Play(ToTheTutorial + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 600\nclick Movement\nframes 5\nscreen\n");
-		Assert.Contains("Now give a move order: click the right mouse button on the place in space where you want to go.", lesson);
-		Assert.DoesNotContain("Welcome aboard, captain. Do you need instructions? Pick a lesson from the tutorial list on the right, or fly on if you know the ropes.", lesson);
+		Assert.Contains("Give a move order.", lesson);
+		Assert.DoesNotContain("Do you need instructions?", lesson);
 	}
 }
