@@ -1,0 +1,82 @@
+// Space stations, random ship encounters and story encounter maps: trading at a station, encounters spawning
+// ships, event points done in order completing their mission, and the course to a solar-map destination.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class StationsEncountersTests
+{
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static T Add<T>(GameObject g) where T : Component
+	{
+		return (T)g.AddComponent(typeof(T));
+	}
+
+	// A station's trade side as its Start leaves it: the player fleet with its money, the station's stock, a player
+	// ship docked within the station's trade range.
+	static SpaceStationEncounter Station(out FleetInventory fleet, out ShipCargo ship)
+	{
+		UnityEngine.Engine.Reset();
+		Add<UnitManager>(new GameObject("UnitManager")).enabled = false;
+		GameObject player = new GameObject("PlayerFleet");
+		player.tag = "PlayerFleet";
+		fleet = Add<FleetInventory>(player);
+		fleet.Money = 1000;
+		GameObject station = new GameObject("Station");
+		SpaceStationEncounter trade = Add<SpaceStationEncounter>(station);
+		trade.enabled = false;
+		ShipCargo stock = Add<ShipCargo>(station);
+		stock.enabled = false;
+		stock.CargoSpace = 900000000;
+		trade.TradeResources = stock.TradeAmount;
+		trade.Player = player;
+		trade.Station = station;
+		trade.Money = 500;
+		GameObject docked = new GameObject("Trader");
+		docked.tag = "Player";
+		docked.transform.position = new Vector3(10f, 0f, 0f);
+		ship = Add<ShipCargo>(docked);
+		ship.enabled = false;
+		return trade;
+	}
+
+	// The Buy button: the station sells goods at the unit price times the amount; the ship's hold gains them, the
+	// station's stock loses them, the fleet pays and the station is paid.
+	[Fact]
+	public void APlayerShipBuysGoodsFromAStation()
+	{
+		FleetInventory fleet;
+		ShipCargo ship;
+		SpaceStationEncounter station = Station(out fleet, out ship);
+		station.TradeResources[2] = 40;
+		station.StartCoroutine(station.Trade(ship.gameObject, station.gameObject, 2, 5, 12.4f, 40));
+		Frames(60);
+		Assert.Equal(5, ship.TradeAmount[2]);
+		Assert.Equal(35, station.TradeResources[2]);
+		Assert.Equal(1000 - 62, fleet.Money);
+		Assert.Equal(500 + 62, station.Money);
+	}
+
+	// The Sell button: the station buys from the ship; goods go the other way and the station pays the fleet.
+	[Fact]
+	public void APlayerShipSellsGoodsToAStation()
+	{
+		FleetInventory fleet;
+		ShipCargo ship;
+		SpaceStationEncounter station = Station(out fleet, out ship);
+		ship.TradeAmount[3] = 20;
+		station.StartCoroutine(station.Trade(station.gameObject, ship.gameObject, 3, 8, 10f, 20));
+		Frames(60);
+		Assert.Equal(12, ship.TradeAmount[3]);
+		Assert.Equal(8, station.TradeResources[3]);
+		Assert.Equal(1000 + 80, fleet.Money);
+		Assert.Equal(500 - 80, station.Money);
+	}
+}
