@@ -6,6 +6,23 @@ using Xunit;
 
 public class StationsEncountersTests
 {
+	// What a spawned ship does with its orders: it records the attack order and the aggressive stance.
+	public class Orders : MonoBehaviour
+	{
+		public GameObject Target;
+		public bool Aggressive;
+
+		public void SetAggressiveState()
+		{
+			Aggressive = true;
+		}
+
+		public void AttackAndTrackSelectedUnit(GameObject target)
+		{
+			Target = target;
+		}
+	}
+
 	static void Frames(int n)
 	{
 		for (int i = 0; i < n; i++)
@@ -134,5 +151,56 @@ public class StationsEncountersTests
 		Assert.Equal(EventStat.Completed, map.eventStatus);
 		Assert.True(mission.MissionCompleted);
 		Assert.Equal(300, fleet.Money);
+	}
+
+	// A random ship encounter: once a player ship is within its sphere it spawns ships of its list, tagged with its
+	// faction, and a hostile faction's ships turn to attack the nearest player ship.
+	[Fact]
+	public void ARandomEncounterSpawnsHostileShipsThatAttack()
+	{
+		UnityEngine.Engine.Reset();
+		UnitManager units = Add<UnitManager>(new GameObject("UnitManager"));
+		units.enabled = false;
+		units.PlayerHostileTags = new string[] { "Pirates" };
+		// Nothing in the game calls AllPrefabs.LoadData (its Start is empty); the module pools need it.
+		Add<AllPrefabs>(new GameObject("HeadshotList")).LoadData();
+		Add<PlayerHandler>(new GameObject("PlayerManager")).enabled = false;
+		GameObject raider = UnityEngine.Engine.CreatePrefab("Raider");
+		Add<Orders>(raider);
+		GameObject near = null;
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject ship = new GameObject("Frigate" + i);
+			ship.tag = "Player";
+			ship.transform.position = new Vector3(i * 150f, 0f, 0f);
+			ShipStats stats = Add<ShipStats>(ship);
+			stats.enabled = false;
+			stats.RadarRange = 100f;
+			stats.ShipType = Type.Frigate;
+			units.PlayerUnitsList.Add(ship);
+			near = near ? near : ship;
+		}
+		GameObject area = new GameObject("PirateNest");
+		RandomShipEncounter encounter = Add<RandomShipEncounter>(area);
+		encounter.RunSelfDetection = true;
+		encounter.TimeTocheckMinutes = 10f;
+		encounter.ShipGenerationSphere = 1000f;
+		encounter.GenerateShipBubble = 20;
+		encounter.MinNumber = 3;
+		encounter.MaxNumber = 3;
+		encounter.Ships = new GameObject[] { raider };
+		Frames(60 * 14);
+		Assert.Equal(0, encounter.GeneratedHostileShips.length);
+		Frames(60 * 2);
+		Assert.Equal(3, encounter.GeneratedHostileShips.length);
+		Assert.Equal(3, encounter.HostileShipsList.Length);
+		foreach (GameObject ship in encounter.HostileShipsList)
+		{
+			Assert.Equal("Pirates", ship.tag);
+			Assert.Equal("Raider", ship.name);
+			Orders orders = (Orders)ship.GetComponent(typeof(Orders));
+			Assert.True(orders.Aggressive);
+			Assert.NotNull(orders.Target);
+		}
 	}
 }
