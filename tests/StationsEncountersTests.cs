@@ -97,6 +97,36 @@ public class StationsEncountersTests
 		Assert.Equal(500 - 80, station.Money);
 	}
 
+	// The module window's Buy and Sell buttons: a module bought from the station's TradeModules moves to the
+	// player's spare modules and the fleet pays the station; sold back, it returns and the station pays. Nothing
+	// moves when the station has none in stock or the buyer lacks the money.
+	[Fact]
+	public void APlayerBuysAModuleFromAStationAndSellsItBack()
+	{
+		FleetInventory fleet;
+		ShipCargo ship;
+		SpaceStationEncounter station = Station(out fleet, out ship);
+		GameObject spare = new GameObject("PlayerModules");
+		spare.tag = "PlayerModules";
+		SpaceStationEncounter.PlayerModules = spare;
+		GameObject stock = new GameObject("TradeModules");
+		stock.transform.parent = station.transform;
+		GameObject module = new GameObject("Cargo Bay");
+		module.transform.parent = stock.transform;
+		station.TradeModule(fleet.gameObject, station.gameObject, module, 1, 900, 0);
+		station.TradeModule(fleet.gameObject, station.gameObject, module, 1, 1200, 1);
+		Assert.Same(stock.transform, module.transform.parent);
+		Assert.Equal(1000, fleet.Money);
+		station.TradeModule(fleet.gameObject, station.gameObject, module, 1, 900, 1);
+		Assert.Same(spare.transform, module.transform.parent);
+		Assert.Equal(100, fleet.Money);
+		Assert.Equal(1400, station.Money);
+		station.TradeModule(station.gameObject, fleet.gameObject, module, 1, 700, 1);
+		Assert.Same(stock.transform, module.transform.parent);
+		Assert.Equal(800, fleet.Money);
+		Assert.Equal(700, station.Money);
+	}
+
 	// A story encounter of points reached in order: broadcast its start, the player ship flies to the first point,
 	// then the second; the encounter completes and its mission under MissionHandler is completed and pays.
 	[Fact]
