@@ -97,6 +97,27 @@ public class StationsEncountersTests
 		Assert.Equal(500 - 80, station.Money);
 	}
 
+	// A goods trade is clamped to the seller's stock, and nothing moves when the buyer cannot pay the rounded total.
+	[Fact]
+	public void AGoodsTradeIsClampedToStockAndNeedsTheMoney()
+	{
+		FleetInventory fleet;
+		ShipCargo ship;
+		SpaceStationEncounter station = Station(out fleet, out ship);
+		station.TradeResources[1] = 7;
+		station.StartCoroutine(station.Trade(ship.gameObject, station.gameObject, 1, 50, 10f, 7));
+		Frames(60);
+		Assert.Equal(7, ship.TradeAmount[1]);
+		Assert.Equal(0, station.TradeResources[1]);
+		Assert.Equal(930, fleet.Money);
+		station.TradeResources[4] = 100;
+		station.StartCoroutine(station.Trade(ship.gameObject, station.gameObject, 4, 20, 46.6f, 100));
+		Frames(60);
+		Assert.Equal(0, ship.TradeAmount[4]);
+		Assert.Equal(100, station.TradeResources[4]);
+		Assert.Equal(930, fleet.Money);
+	}
+
 	// The module window's Buy and Sell buttons: a module bought from the station's TradeModules moves to the
 	// player's spare modules and the fleet pays the station; sold back, it returns and the station pays. Nothing
 	// moves when the station has none in stock or the buyer lacks the money.
