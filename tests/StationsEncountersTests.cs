@@ -213,8 +213,8 @@ public class StationsEncountersTests
 		UnitManager units = Add<UnitManager>(new GameObject("UnitManager"));
 		units.enabled = false;
 		units.PlayerHostileTags = new string[] { "Pirates" };
-		// Nothing in the game calls AllPrefabs.LoadData (its Start is empty); the module pools need it.
-		Add<AllPrefabs>(new GameObject("HeadshotList")).LoadData();
+		// AllPrefabs loads its prefab lists at Start; the module pools need them.
+		Add<AllPrefabs>(new GameObject("HeadshotList"));
 		Add<PlayerHandler>(new GameObject("PlayerManager")).enabled = false;
 		GameObject raider = UnityEngine.Engine.CreatePrefab("Raider");
 		Add<Orders>(raider);

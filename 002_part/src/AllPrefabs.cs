@@ -43,6 +43,7 @@ public class AllPrefabs : MonoBehaviour
 
 	public virtual void  Start ()
 	{
+		LoadData();
 	}
 	
 	/// <summary>
