@@ -1,0 +1,120 @@
+// Saving and loading beside the load itself: save ids, what a save keeps of the free-standing objects, autosave,
+// deleting a save, the save window's rules, the player's ship hand-over, the prefab lists and the small helpers.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class SaveLoadTests
+{
+	const string IntoTheSolarSystem = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\n";
+
+	static string Play(string commands)
+	{
+		StringWriter output = new StringWriter();
+		Assert.Equal(0, Program.Run(new StringReader(commands), output));
+		return output.ToString();
+	}
+
+	// A fresh engine with the game's text files.
+	static void Begin()
+	{
+		UnityEngine.Engine.Reset();
+		string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+		foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+		{
+			string path = Path.GetRelativePath(folder, file).Replace('\\', '/');
+			UnityEngine.Engine.RegisterResource(path.Substring(0, path.Length - Path.GetExtension(path).Length), new TextAsset(File.ReadAllText(file)));
+		}
+		Time.timeScale = 1f;
+		PlayerPrefs.SetInt("Language", 0);
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static void Click(string text)
+	{
+		GUI.Click = text;
+		Frames(1);
+	}
+
+	static GameObject Make(string name, string tag, params System.Type[] components)
+	{
+		GameObject g = new GameObject(name);
+		if (tag != "")
+		{
+			g.tag = tag;
+		}
+		foreach (System.Type t in components)
+		{
+			g.AddComponent(t);
+		}
+		return g;
+	}
+
+	static SaveGameManagerScript Saves()
+	{
+		return (SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript));
+	}
+
+	// A save's index file and its "-Data" folder, as NewSaveGame writes them.
+	static string WriteSave(string stamp, string name, bool auto)
+	{
+		ES2.Save("Solar System", stamp + "?tag=ScenePlayerIn");
+		ES2.Save(stamp + "-Data", stamp + "?tag=FolderPath");
+		ES2.Save(name, stamp + "?tag=FileSaveName");
+		ES2.Save(auto ? "True" : "False", stamp + "?tag=AutoSave");
+		ES2.Save("Nova", Application.persistentDataPath + "/" + stamp + "-Data/PlayerData?tag=MainPlayerName");
+		return Application.persistentDataPath + "/" + stamp;
+	}
+
+	static void ClearSaves()
+	{
+		foreach (string file in Directory.GetFiles(Application.persistentDataPath))
+		{
+			File.Delete(file);
+		}
+		foreach (string folder in Directory.GetDirectories(Application.persistentDataPath))
+		{
+			Directory.Delete(folder, true);
+		}
+	}
+
+	// Each object with a SaveGameID draws the next number from the game's counter; a number on the do-not-load
+	// list (a saved object that must not come back) is passed over for a free one in the scene's million.
+	[Fact]
+	public void EachObjectGetsItsOwnSaveIdAndTakenNumbersAreSkipped()
+	{
+		Begin();
+		GameSettings game = (GameSettings)Make("Game", "GameController", typeof(GameSettings)).GetComponent(typeof(GameSettings));
+		game.SceneNumber = 3;
+		Make("UnitManager", "", typeof(UnitManager));
+		UnitManager.GetInstance().DoNotLoadList.Add(3f);
+		SaveGameID first = (SaveGameID)Make("Beacon", "", typeof(SaveGameID)).GetComponent(typeof(SaveGameID));
+		SaveGameID second = (SaveGameID)Make("Relay", "", typeof(SaveGameID)).GetComponent(typeof(SaveGameID));
+		SaveGameID third = (SaveGameID)Make("Outpost", "", typeof(SaveGameID)).GetComponent(typeof(SaveGameID));
+		Frames(3);
+		Assert.Equal(new int[] { 1, 2, 3000000 }, new int[] { first.SaveGID, second.SaveGID, third.SaveGID });
+		Assert.Equal(first.gameObject, first.FindObjectFromSaveGID(1));
+		Assert.Null(first.FindObjectFromSaveGID(-1));
+		// The replacement id is reported to the counter, so later objects count on from above it; a loaded object
+		// keeps its own id.
+		GameObject loaded = new GameObject("Station");
+		loaded.SetActive(false);
+		SaveGameID station = (SaveGameID)loaded.AddComponent(typeof(SaveGameID));
+		station.SaveGID = 40;
+		station.Added = true;
+		loaded.SetActive(true);
+		Frames(1);
+		Assert.Equal(40, station.SaveGID);
+		SaveGameID depot = (SaveGameID)Make("Depot", "", typeof(SaveGameID)).GetComponent(typeof(SaveGameID));
+		Frames(1);
+		Assert.Equal(3000001, depot.SaveGID);
+	}
+}
