@@ -117,4 +117,57 @@ public class SaveLoadTests
 		Frames(1);
 		Assert.Equal(3000001, depot.SaveGID);
 	}
+
+	// A save keeps the free-standing objects (CheckSaveGameIDs: not ships, wrecks, loot or mission objects): each one's
+	// prefab name, transform, motion and script fields under its save id; on the next load the object with that id
+	// takes them back in its Awake. The coroutine form of the pass writes the same list.
+	[Fact]
+	public void ASaveKeepsTheFreeStandingObjectsAndEachTakesItsStateBack()
+	{
+		Begin();
+		SaveGameManagerScript saves = (SaveGameManagerScript)Make("SaveGameManager", "", typeof(SaveGameManagerScript)).GetComponent(typeof(SaveGameManagerScript));
+		saves.filename = Application.persistentDataPath + "/misc-test/Solar System";
+		GameObject relay = Make("Relay", "", typeof(Rigidbody), typeof(SimpleRotate), typeof(DataRecorder), typeof(SaveGameID));
+		relay.GetComponent<SaveGameID>().SaveGID = 5;
+		relay.transform.position = new Vector3(10, 20, 30);
+		relay.GetComponent<Rigidbody>().velocity = new Vector3(0, 0, 4);
+		relay.GetComponent<SimpleRotate>().RotateSpeed = new Vector3(0, 45, 0);
+		DataRecorder recorder = relay.GetComponent<DataRecorder>();
+		recorder.PosName = "Pirate base";
+		recorder.MissionID = 12;
+		recorder.OpenWindowOnDiscovery = false;
+		Make("Wreck", "Wreck", typeof(SaveGameID)).GetComponent<SaveGameID>().SaveGID = 6;
+		GameObject handler = Make("MissionHandler", "");
+		GameObject mission = Make("Find the carrier", "", typeof(SaveGameID));
+		mission.transform.parent = handler.transform;
+		mission.GetComponent<SaveGameID>().SaveGID = 7;
+		saves.CheckSaveGameIDs();
+		Assert.Equal(1, ES2.Load<int>(saves.filename + "?tag=MiscellaneousCount"));
+		Assert.Equal(new int[] { 5 }, ES2.LoadArray<int>(saves.filename + "?tag=MiscellaneousIds"));
+		ES2.Save(0, saves.filename + "?tag=MiscellaneousCount");
+		saves.StartCoroutine(saves.CheckSaveGameIDsAuto());
+		Frames(5);
+		Assert.Equal(1, ES2.Load<int>(saves.filename + "?tag=MiscellaneousCount"));
+		Assert.Equal(new int[] { 5 }, ES2.LoadArray<int>(saves.filename + "?tag=MiscellaneousIds"));
+
+		// The next load: the scene's copy of the object, with its id, wakes after the save manager names the file.
+		Begin();
+		saves = (SaveGameManagerScript)Make("SaveGameManager", "", typeof(SaveGameManagerScript)).GetComponent(typeof(SaveGameManagerScript));
+		saves.MiscFilename = Application.persistentDataPath + "/misc-test/Solar System";
+		relay = new GameObject("Relay");
+		relay.SetActive(false);
+		relay.AddComponent(typeof(Rigidbody));
+		relay.AddComponent(typeof(SimpleRotate));
+		relay.AddComponent(typeof(DataRecorder));
+		relay.AddComponent(typeof(SaveGameID));
+		relay.GetComponent<SaveGameID>().SaveGID = 5;
+		relay.SetActive(true);
+		recorder = relay.GetComponent<DataRecorder>();
+		Assert.Equal(new Vector3(10, 20, 30), relay.transform.position);
+		Assert.Equal(new Vector3(0, 45, 0), relay.GetComponent<SimpleRotate>().RotateSpeed);
+		Assert.Equal("Pirate base", recorder.PosName);
+		Assert.Equal(12, recorder.MissionID);
+		Assert.False(recorder.OpenWindowOnDiscovery);
+		Assert.Equal(new Vector3(0, 0, 4), relay.GetComponent<Rigidbody>().velocity);
+	}
 }

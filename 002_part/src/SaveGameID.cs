@@ -39,7 +39,7 @@ public class SaveGameID : MonoBehaviour
         
         if (transform.parent)
         {
-            if(transform.parent.name == "MissionHandler" && transform.parent.name == "Encounters")
+            if(transform.parent.name == "MissionHandler" || transform.parent.name == "Encounters")
             {
                 CanAdd = false;
             }

@@ -105,7 +105,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
                         {
                             this.isRoot = false;
                         }
-                        if (this.current.parent && this.current.parent.name == "MissionHandler" && this.current.parent.name == "Encounters")
+                        if (this.current.parent && (this.current.parent.name == "MissionHandler" || this.current.parent.name == "Encounters"))
                         {
                             this.isRoot = false;
                         }
