@@ -170,4 +170,64 @@ public class SaveLoadTests
 		Assert.False(recorder.OpenWindowOnDiscovery);
 		Assert.Equal(new Vector3(0, 0, 4), relay.GetComponent<Rigidbody>().velocity);
 	}
+
+	// Autosave (SaveSceneState): the old autosave is deleted with its folder, a new one is written, other saves stay.
+	[Fact]
+	public void AnAutosaveReplacesTheLastAutosaveOnly()
+	{
+		Play(IntoTheSolarSystem);
+		ClearSaves();
+		string oldAuto = WriteSave("2100-01-01 00-00-00", "AutoSave", true);
+		string kept = WriteSave("2100-01-02 00-00-00", "Before the jump", false);
+		SaveGameManagerScript saves = Saves();
+		saves.UpdateSaveGameList();
+		saves.SaveSceneState();
+		Assert.False(File.Exists(oldAuto));
+		Assert.False(Directory.Exists(oldAuto + "-Data"));
+		Assert.True(File.Exists(kept) && Directory.Exists(kept + "-Data"));
+		string[] autos = Array.FindAll(Directory.GetFiles(Application.persistentDataPath), f => ES2.Exists(f + "?tag=AutoSave") && ES2.Load<string>(f + "?tag=AutoSave") == "True");
+		Assert.Single(autos);
+		Assert.Equal("AutoSave", ES2.Load<string>(autos[0] + "?tag=FileSaveName"));
+		Assert.Equal("Solar System", ES2.Load<string>(autos[0] + "-Data/Solar System?tag=CurrentSceneSaved"));
+	}
+
+	// The load window's Delete asks first; Yes removes the save file and its folder and takes it off the list.
+	[Fact]
+	public void DeletingASaveRemovesItsFileAndFolder()
+	{
+		Begin();
+		ClearSaves();
+		string save = WriteSave("2100-03-04 05-06-07", "Old run", false);
+		string kept = WriteSave("2100-03-05 05-06-07", "New run", false);
+		string window = Play("frames 3\nclick Start\nclick Load Game\nframes 3\nclick Old run\nframes 1\nclick Delete\nframes 1\nscreen\nclick No\nframes 1\n");
+		Assert.Contains("Delete Save?", window);
+		Assert.True(File.Exists(save));
+		window = Play("frames 3\nclick Start\nclick Load Game\nframes 3\nclick Old run\nframes 1\nclick Delete\nframes 1\nclick Yes\nframes 3\nscreen\n");
+		Assert.False(File.Exists(save));
+		Assert.False(Directory.Exists(save + "-Data"));
+		Assert.True(File.Exists(kept));
+		Assert.DoesNotContain("Old run", window);
+		Assert.Contains("New run", window);
+	}
+
+	// The save window: New Save opens the name window with the time as the name (no ":" for a file name); Cancel
+	// closes it without saving; while hostiles are near there is no New Save and the window says why.
+	[Fact]
+	public void TheSaveWindowNamesANewSaveAndRefusesWhileHostilesAreNear()
+	{
+		string window = Play(IntoTheSolarSystem + "key Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nscreen\n");
+		SaveGameManagerScript saves = Saves();
+		Assert.Matches(@"^\d{4}-\d\d-\d\d \d\d-\d\d-\d\d$", saves.SaveGameNameStr);
+		Assert.Contains(saves.SaveGameNameStr, window);
+		Assert.True(saves.ShowSaveGameNameWindow);
+		int files = Directory.GetFiles(Application.persistentDataPath).Length;
+		Click("Cancel");
+		Frames(60);
+		Assert.False(saves.ShowSaveGameNameWindow);
+		Assert.Equal(files, Directory.GetFiles(Application.persistentDataPath).Length);
+		UnitManager.GetInstance().PlayerHostileUnitsList.Add(new GameObject("Raider"));
+		Frames(2);
+		Assert.Contains("Unable to save while hostiles are near", GUI.LastFrameText);
+		Assert.DoesNotContain("New Save", GUI.LastFrameText);
+	}
 }

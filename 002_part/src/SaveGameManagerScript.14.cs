@@ -390,7 +390,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		foreach (System.IO.FileInfo perSave_loopVariable in fileInfo)
 		{
 			perSave = perSave_loopVariable;
-			FileSaveName = perSave.ToString().Substring(perSave.ToString().LastIndexOf(("\\")) + 1);
+			FileSaveName = perSave.Name;
 			UnityEngine.MonoBehaviour.print((UnityEngine.Application.persistentDataPath) + SteamUserName + "/" + FileSaveName);
 			if (ES2.Exists((UnityEngine.Application.persistentDataPath) + SteamUserName + "/" + FileSaveName + "?tag=FileSaveName"))
 			{

@@ -390,11 +390,11 @@ public partial class SaveGameManagerScript : MonoBehaviour
                     this.SaveGameFileNameStringOverWrite = this.SaveGameFileNameString;
                     this.SelectedFileDir2 = ((FileInfo)SelectedFile).DirectoryName;					
                     this.DeleteFile = SelectedFile.ToString() + "-Data";
-                    // Outside the editor the "-Data" folder path is prefixed with the file's
-                    // directory; in the editor the file path string is used as it stands.
+                    // Outside the editor the "-Data" folder path is built from the file's directory
+                    // and name; in the editor the file path string is used as it stands.
                     if (!Application.isEditor)
 					{
-                        this.DeleteFile = ((FileInfo)SelectedFile).DirectoryName + "/" + this.DeleteFile;
+                        this.DeleteFile = ((FileInfo)SelectedFile).DirectoryName + "/" + ((FileInfo)SelectedFile).Name + "-Data";
 					}
                     this.SelectedFileDelete = SelectedFile;
                     this.ShowConfirmOverwrite = true;
@@ -419,7 +419,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 				
                 if (!Application.isEditor)
 				{
-                    this.DeleteFile = ((FileInfo)SelectedFile).DirectoryName + "/" + this.DeleteFile;
+                    this.DeleteFile = ((FileInfo)SelectedFile).DirectoryName + "/" + ((FileInfo)SelectedFile).Name + "-Data";
 				}
 
                 this.SelectedFileDelete = SelectedFile;
