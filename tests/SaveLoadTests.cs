@@ -230,4 +230,56 @@ public class SaveLoadTests
 		Assert.Contains("Unable to save while hostiles are near", GUI.LastFrameText);
 		Assert.DoesNotContain("New Save", GUI.LastFrameText);
 	}
+
+	// A ship as the player's fleet holds it: its captain and its AI slot with an AI, scripts off (no frame runs them).
+	static Transform Flagship(string name, bool ceresAI)
+	{
+		GameObject ship = new GameObject(name);
+		GameObject captain = new GameObject("Ship Captain");
+		captain.transform.parent = ship.transform;
+		((Behaviour)captain.AddComponent(typeof(Captain))).enabled = false;
+		GameObject slot = new GameObject("Ship AI");
+		slot.transform.parent = ship.transform;
+		GameObject ai = new GameObject(name + " AI");
+		ai.transform.parent = slot.transform;
+		ShipAI script = (ShipAI)ai.AddComponent(typeof(ShipAI));
+		script.enabled = false;
+		script.CeresAI = ceresAI;
+		return ship.transform;
+	}
+
+	// The player's flagship hand-over (SetPlayerShip): the new ship's captain becomes the player's; once the player
+	// has Ceres, the Ceres AI moves from the old flagship into the new one's AI slot and the new ship's own AI is
+	// parked, off, under PlayerModules; a hired captain stops being for hire. The menus drop the player.
+	[Fact]
+	public void TheFlagshipHandOverMovesTheCeresAIAndTheCaptain()
+	{
+		Begin();
+		Make("PlayerModules", "PlayerModules");
+		((CeresAIManager)Make("CeresAIManager", "", typeof(CeresAIManager)).GetComponent(typeof(CeresAIManager))).enabled = false;
+		PlayerHandler player = (PlayerHandler)Make("PlayerManager", "", typeof(PlayerHandler)).GetComponent(typeof(PlayerHandler));
+		player.enabled = false;
+		Transform vanguard = Flagship("Vanguard", true);
+		Transform falcon = Flagship("Falcon", false);
+		((Behaviour)falcon.Find("Ship Captain").gameObject.AddComponent(typeof(CaptainForHire))).enabled = false;
+		player.SetPlayerShip(vanguard);
+		Assert.Equal(vanguard, player.PlayerShip);
+		Assert.Equal(vanguard.Find("Ship Captain"), player.PlayerCharacter);
+		player.PlayerHasCeres = true;
+		player.SetPlayerShip(falcon);
+		Frames(1);
+		Assert.Equal(falcon, player.PlayerShip);
+		Assert.Equal(falcon.Find("Ship Captain").GetComponent(typeof(Captain)), player.PlayerCapt);
+		Transform ceres = falcon.Find("Ship AI/Ship AI");
+		Assert.True(ceres && ((ShipAI)ceres.GetComponent(typeof(ShipAI))).CeresAI && ceres.gameObject.activeSelf);
+		Transform parked = GameObject.Find("PlayerModules").transform.Find("Falcon AI");
+		Assert.True(parked && !parked.gameObject.activeSelf);
+		Assert.Equal(0, vanguard.Find("Ship AI").childCount);
+		Assert.Null(falcon.Find("Ship Captain").GetComponent(typeof(CaptainForHire)));
+		player.SetPlayerShip(falcon);
+		Assert.Equal(ceres, falcon.Find("Ship AI/Ship AI"));
+		player.OnLevelWasLoaded(1);
+		Assert.Null(player.PlayerShip);
+		Assert.False(player.GameStarted);
+	}
 }
