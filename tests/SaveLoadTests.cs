@@ -282,4 +282,121 @@ public class SaveLoadTests
 		Assert.Null(player.PlayerShip);
 		Assert.False(player.GameStarted);
 	}
+
+	static GameObject Prefab(string path, params System.Type[] components)
+	{
+		GameObject prefab = UnityEngine.Engine.CreatePrefab(path.Substring(path.LastIndexOf('/') + 1));
+		foreach (System.Type t in components)
+		{
+			prefab.AddComponent(t);
+		}
+		UnityEngine.Engine.RegisterResource(path, prefab);
+		return prefab;
+	}
+
+	// The prefab lists: a fitted module is saved as its list's code and position ("GTM#1") and read back to the same
+	// prefab; a code out of range, or without its '#', gives nothing; projectiles and modules are found by name.
+	[Fact]
+	public void AModuleIsSavedAsItsPrefabCodeAndFoundAgain()
+	{
+		Begin();
+		Prefab("Modules/Turrets/GunTurret/Gun Mk1", typeof(ModuleBase));
+		GameObject mk2 = Prefab("Modules/Turrets/GunTurret/Gun Mk2", typeof(ModuleBase));
+		GameObject armor = Prefab("Modules/Armor/Plate", typeof(ModuleBase));
+		armor.GetComponent<ModuleBase>().ModuleLocation = ModuleLoc.Armor;
+		AllPrefabs prefabs = (AllPrefabs)Make("HeadshotList", "", typeof(AllPrefabs)).GetComponent(typeof(AllPrefabs));
+		prefabs.LoadData();
+		GameObject fitted = (GameObject)UnityEngine.Object.Instantiate(mk2);
+		fitted.name = "Gun Mk2";
+		string code = prefabs.FindMe(fitted);
+		Assert.Equal("GTM#1", code);
+		Assert.Equal(mk2, prefabs.ReturnObj(code));
+		Assert.Equal("ArmM#0", prefabs.FindMe(armor));
+		Assert.Null(prefabs.ReturnObj("GTM#2"));
+		Assert.Null(prefabs.ReturnObj("GTM"));
+		Assert.Equal(mk2, prefabs.ReturnObjByName("Gun Mk2"));
+		prefabs.Slug = Prefab("Projectiles/Slug");
+		Assert.Equal(prefabs.Slug, prefabs.ReturnObjByName("Bullet"));
+	}
+
+	// Ship names by faction, hull and language (as the captain and the traders draw them); Hydra ships get serials.
+	[Fact]
+	public void ShipsAreNamedFromTheirFactionsList()
+	{
+		Begin();
+		RandomShipNames names = (RandomShipNames)Make("Raider", "", typeof(RandomShipNames)).GetComponent(typeof(RandomShipNames));
+		Assert.Contains(names.GetRandomName(FactionOpt.Pirates.ToString(), Type.Frigate.ToString(), 0), RandomShipNames.RandomPirateFrigateNames);
+		Assert.Contains(names.GetRandomName(FactionOpt.TerranAlliance.ToString(), Type.Destroyer.ToString(), 2), RandomShipNames.RandomTADestroyerNames3);
+		Assert.Contains(names.GetRandomName("Civilian", Type.Cruiser.ToString(), 1), RandomShipNames.RandomIndieAndCivieNames);
+		for (int i = 0; i < 20; i++)
+		{
+			Assert.Matches(@"^H\d-[A-Z]\d-[A-Z]\d-\d$", names.GetRandomName("Hydra", "Cruiser", 0));
+		}
+		Assert.Null(names.GetRandomName("Pirates", "Corvette", 0));
+		Assert.Null(names.GetRandomName("Pirates", "Frigate", 5));
+	}
+
+	// The projectile pool makes its bullets and missiles, off, under itself, and hands them out in turn by name.
+	[Fact]
+	public void ThePoolHandsOutItsProjectilesInTurn()
+	{
+		Begin();
+		GameObject pool = new GameObject("Pool");
+		pool.SetActive(false);
+		ProGoPooler pooler = (ProGoPooler)pool.AddComponent(typeof(ProGoPooler));
+		pooler.BulletPref = UnityEngine.Engine.CreatePrefab("Bullet");
+		pooler.MissileAPref = UnityEngine.Engine.CreatePrefab("Missile_A");
+		pooler.numberofBullets = 3;
+		pooler.numberofMissilesA = 2;
+		pool.SetActive(true);
+		Frames(1);
+		Assert.Equal(5, pool.transform.childCount);
+		Assert.True(Array.TrueForAll(pooler.Bullets, b => !b.activeSelf && b.transform.parent == pool.transform));
+		Assert.Equal(new GameObject[] { pooler.Bullets[1], pooler.Bullets[2], pooler.Bullets[0] },
+			new GameObject[] { pooler.GetProjectile("Bullet"), pooler.GetProjectile("Bullet"), pooler.GetProjectile("Bullet") });
+		Assert.Equal(pooler.MissilesA[1], pooler.GetProjectile("Missile_A"));
+		Assert.Null(pooler.GetProjectile("Torpedo_A"));
+	}
+
+	// MemoryManagement forces a full collection every interval frames.
+	[Fact]
+	public void MemoryIsCollectedEveryIntervalFrames()
+	{
+		Begin();
+		((MemoryManagement)Make("Memory", "", typeof(MemoryManagement)).GetComponent(typeof(MemoryManagement))).interval = 2;
+		int before = GC.CollectionCount(2);
+		Frames(4);
+		Assert.True(GC.CollectionCount(2) >= before + 2);
+	}
+
+	// A flight recorder found in loot: its position target is found again after a load by its save id; picked up,
+	// it hands a copy to the ship that opens its window, and Close starts its mission.
+	[Fact]
+	public void AFlightRecorderFindsItsTargetAndOpensOnDiscovery()
+	{
+		Begin();
+		Make("Game", "GameController", typeof(GameSettings));
+		GameObject carrier = Make("Pirate Carrier", "", typeof(SaveGameID));
+		Frames(1);
+		GameObject debris = new GameObject("Debris");
+		debris.SetActive(false);
+		DataRecorder recorder = (DataRecorder)debris.AddComponent(typeof(DataRecorder));
+		recorder.PosSaveGameID = carrier.GetComponent<SaveGameID>().SaveGID;
+		recorder.MissionID = 4;
+		debris.SetActive(true);
+		Frames(70);
+		Assert.Equal(carrier.transform, recorder.Pos);
+		Make("MissionHandler", "MissionHandler");
+		Transform ship = new GameObject("Vanguard").transform;
+		recorder.DiscoverToggle(ship);
+		Frames(1);
+		Assert.False(debris);
+		DataRecorder copy = (DataRecorder)ship.Find("Data").GetComponent(typeof(DataRecorder));
+		Assert.True(copy.ShowWindow);
+		Assert.Equal(carrier.transform, copy.Pos);
+		Assert.Contains("An item of interest was dicovered among the loot!", GUI.LastFrameText);
+		Click("Close");
+		Frames(1);
+		Assert.Null(ship.Find("Data"));
+	}
 }
