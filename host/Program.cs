@@ -32,7 +32,13 @@ public static class Program
 				case "":
 					break;
 				case "click":
-					// A left click: the button goes down and up in this frame, on the control named.
+					// A left click: the button goes down and up in this frame, on the control named; on a label,
+					// the mouse is moved onto it first (screen coordinates count from the bottom).
+					Rect place;
+					if (GUI.LastFramePlaces.TryGetValue(rest, out place))
+					{
+						Input.SetMousePosition(new Vector3(place.x + place.width / 2, Screen.height - (place.y + place.height / 2), 0f));
+					}
 					Input.PressMouseButton(0);
 					Input.ReleaseMouseButton(0);
 					GUI.Click = rest;

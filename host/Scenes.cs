@@ -133,6 +133,21 @@ public static class Scenes
 		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar")
 	};
 
+	// Travel on a new game's solar map: the course curve (drawn from "1Start" to "4End", each end following its target,
+	// flown by LineRendererLength from its start marker), the camera's input check that the body labels read, the sun's
+	// body that they measure from, and Ceres, a body to fly to: its label opens its course window and its encounter is the
+	// scene "CeresFind". Inspector fields are set in WireTravel.
+	static readonly Thing[] Travel =
+	{
+		new Thing("CombatCamera", "MainCamera", "SolarCamera"),
+		new Thing("Bezier", "Bexier", "drawBezierCurve", "LineRenderer", "LineRendererLength"),
+		new Thing("Bezier/1Start", "", "SetSameTransform"),
+		new Thing("Bezier/4End", "", "SetSameTransform"),
+		new Thing("CourseStart", ""),
+		new Thing("0_SUN/SUN", ""),
+		new Thing("Ceres", "", "SolarMissionLabel", "SolarMapTag")
+	};
+
 	// The children of each candidate ship, found by path; its components follow in NewGameShipParts.
 	static readonly string[] NewGameShipParts =
 	{
@@ -241,6 +256,7 @@ public static class Scenes
 				if (scene == "Solar System")
 				{
 					parts.Add(NewGame);
+					parts.Add(Travel);
 				}
 				break;
 			case "TutorialScene":
@@ -293,6 +309,10 @@ public static class Scenes
 		if (parts.Contains(NewGame))
 		{
 			WireNewGame();
+		}
+		if (parts.Contains(Travel))
+		{
+			WireTravel();
 		}
 		if (parts.Contains(Tutorial))
 		{
@@ -418,6 +438,19 @@ public static class Scenes
 		clock.Timelevel = 3;
 		GameObject.Find("GameControl/Music/AmbientMusic/Ambient").audio.clip = new AudioClip();
 		GameObject.Find("GameControl/Music/CombatMusic/Combat").audio.clip = new AudioClip();
+	}
+
+	// Travel's inspector fields: the flight's start marker and the sun's time, and Ceres out from the fleet's start
+	// with its label shown on the map and its encounter scene.
+	static void WireTravel()
+	{
+		LineRendererLength line = (LineRendererLength)GameObject.Find("Bezier").GetComponent(typeof(LineRendererLength));
+		line.StartObject = GameObject.Find("CourseStart");
+		line.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
+		GameObject ceres = GameObject.Find("Ceres");
+		ceres.transform.position = new Vector3(0f, 0f, 200f);
+		((SolarMissionLabel)ceres.GetComponent(typeof(SolarMissionLabel))).SceneName = "CeresFind";
+		((SolarMapTag)ceres.GetComponent(typeof(SolarMapTag))).ShowData = true;
 	}
 
 	// A candidate ship, made as a prefab with its inspector values and put in the scene: its stats, its captain with the

@@ -86,4 +86,20 @@ public class NewGameTests
 		Assert.Contains("Player: Domitianus", details);
 		Assert.Contains("Date: 2100/10/22:00", details);
 	}
+
+	// Travel: Ceres's label on the map opens its course window; on Set course the fleet flies the curve to it at map
+	// time 1, parks at it and is offered its encounter.
+	[Fact]
+	public void TheFleetFliesToABodyAndIsOfferedToEnterIt()
+	{
+		string screens = Play(IntoTheSolarSystem + "click Ceres\nframes 1\nscreen\nclick Set course\nframes 420\nscreen\n");
+		GameObject ceres = GameObject.Find("Ceres");
+		SolarFleet fleet = (SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet));
+		Assert.Contains("Set course", screens);
+		Assert.Contains("Enter", screens);
+		Assert.Equal("Ceres", fleet.Destination);
+		Assert.Equal(ceres, fleet.ObjectNextTo);
+		Assert.True(Vector3.Distance(fleet.transform.position, ceres.transform.position) < 5f);
+		Assert.True(((SolarMissionLabel)ceres.GetComponent(typeof(SolarMissionLabel))).ShowEnterEncounter);
+	}
 }

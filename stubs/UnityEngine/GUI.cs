@@ -15,7 +15,11 @@ namespace UnityEngine
 		// Host side: the text of a control to click in the next OnGUI pass; cleared at the end of the frame.
 		public static string Click;
 
+		// Host side: where each label's text was drawn in the last completed frame (GUI coordinates), for a click on it.
+		public static Dictionary<string, Rect> LastFramePlaces = new Dictionary<string, Rect>();
+
 		static List<string> drawing = new List<string>();
+		static Dictionary<string, Rect> placing = new Dictionary<string, Rect>();
 		static readonly GUISkin defaultSkin = new GUISkin();
 		static GUISkin current;
 		static string focused = "";
@@ -44,6 +48,7 @@ namespace UnityEngine
 		internal static void BeginFrame()
 		{
 			drawing = new List<string>();
+			placing = new Dictionary<string, Rect>();
 			changed = false;
 			Event.BeginFrame();
 		}
@@ -51,7 +56,9 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			LastFrameText = drawing;
+			LastFramePlaces = placing;
 			drawing = new List<string>();
+			placing = new Dictionary<string, Rect>();
 			Click = null;
 		}
 
@@ -87,6 +94,14 @@ namespace UnityEngine
 			return Pressed(content == null ? null : content.text);
 		}
 
+		static void Place(string text, Rect position)
+		{
+			if (!string.IsNullOrEmpty(text))
+			{
+				placing[text] = position;
+			}
+		}
+
 		internal static bool Toggle(bool value, string text)
 		{
 			if (Pressed(text))
@@ -113,6 +128,7 @@ namespace UnityEngine
 		public static void Label(Rect position, string text)
 		{
 			Record(text);
+			Place(text, position);
 		}
 
 		public static void Label(Rect position, Texture image)
@@ -127,6 +143,7 @@ namespace UnityEngine
 		public static void Label(Rect position, string text, GUIStyle style)
 		{
 			Record(text);
+			Place(text, position);
 		}
 
 		public static void Label(Rect position, Texture image, GUIStyle style)
