@@ -97,7 +97,7 @@ public static class Scenes
 		new Thing("Cameras", ""),
 		new Thing("Notifier", "", "SolarNotifier"),
 		new Thing("0_SUN", "SolarSystem", "SolarSystem"),
-		new Thing("Bezier", "Bexier", "HandleBezier"),
+		new Thing("Bezier", "Bexier", "HandleBezier", "LineRendererLength"),
 		new Thing("Bezier/1Start", ""),
 		new Thing("Bezier/4End", ""),
 		new Thing("Player1HideSpot", ""),
@@ -136,7 +136,7 @@ public static class Scenes
 	// The children of each candidate ship, found by path; its components follow in NewGameShipParts.
 	static readonly string[] NewGameShipParts =
 	{
-		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules"
+		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules", "BoundingBoxes"
 	};
 
 	static readonly Thing[] Tutorial =
@@ -159,9 +159,28 @@ public static class Scenes
 		new Thing("MissionHandler", "")
 	};
 
+	// The solar map's prefab lists (AllPrefabs: a saved ship is made again from the prefab of its name), the captains'
+	// head shots, the fleet prefab the load spawns the solar fleet from (PrefabHolder on "PersistantObjects"), and what
+	// a player's ship takes: the faction icons (ShipMaterials) and each voice's orders (CaptainAudioManager/<language>/<voice>).
 	static readonly Thing[] LoadIntoSolar =
 	{
-		new Thing("HeadshotList", "", "AllPrefabs")
+		new Thing("HeadshotList", "", "AllPrefabs", "CaptainGeadshotList"),
+		new Thing("PersistantObjects", "", "PrefabHolder"),
+		new Thing("ShipMaterials", "", "ShipMaterials"),
+		new Thing("CaptainAudioManager", ""),
+		new Thing("CaptainAudioManager/0", "")
+	};
+
+	// The captains' voices (Captain.VoiceChoices).
+	static readonly string[] Voices =
+	{
+		"Terran1M", "Terran1F", "Gen1F", "Gen1M", "Gen2F", "Gen2M", "Pirate1M", "Pirate2M", "Pirate1F", "Mechanical1M", "Mechanical1F"
+	};
+
+	// The faction icons Captain.SetFactionImage picks by name (blank placeholders).
+	static readonly string[] FactionIcons =
+	{
+		"Player", "civilian", "TerranAlliance", "Corsairs", "Hydra", "Rogue Hydra", "Tartarus"
 	};
 
 	static readonly HashSet<string> missing = new HashSet<string>();
@@ -243,6 +262,10 @@ public static class Scenes
 		{
 			WireNewGame();
 		}
+		if (parts.Contains(LoadIntoSolar))
+		{
+			WireLoadIntoSolar();
+		}
 	}
 
 	// A new game's inspector fields: the candidate ships and the captain window's placeholder art (a head shot named after
@@ -290,7 +313,7 @@ public static class Scenes
 	static GameObject NewGameShip(string name, string[] perks)
 	{
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
-		ship.tag = "Terran Alliance";
+		ship.tag = "Player";
 		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
 		made[""] = ship;
 		foreach (string path in NewGameShipParts)
@@ -309,14 +332,44 @@ public static class Scenes
 		}
 		Add(ship, "Rigidbody");
 		Add(ship, "ShipStats");
+		Add(ship, "SpaceShip");
 		Add(ship, "SaveGameID");
 		Add(made["Ship Captain"], "Captain");
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");
 		((ShipStats)ship.GetComponent(typeof(ShipStats))).Modules = new Component[0];
+		UnityEngine.Engine.RegisterResource("ShipsPrefabs/CharacterShips/" + name, ship);
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
 		copy.name = name;
 		return copy;
+	}
+
+	// A load into the solar map: the prefab lists as the editor fills them from the Resources folders (AllPrefabs.LoadData:
+	// the candidate ships are the character ships), and the solar fleet's prefab.
+	static void WireLoadIntoSolar()
+	{
+		Texture[] icons = new Texture[FactionIcons.Length];
+		for (int i = 0; i < icons.Length; i++)
+		{
+			Texture2D icon = new Texture2D(1, 1);
+			icon.name = FactionIcons[i];
+			UnityEngine.Engine.RegisterResource("Textures/Captains/Faction Icons/" + icon.name, icon);
+			icons[i] = icon;
+		}
+		((ShipMaterials)GameObject.Find("ShipMaterials").GetComponent(typeof(ShipMaterials))).PlayerFactionIcons = icons;
+		foreach (string voice in Voices)
+		{
+			GameObject orders = new GameObject(voice);
+			orders.transform.parent = GameObject.Find("CaptainAudioManager/0").transform;
+			Add(orders, "CaptainAudioCtrl");
+		}
+		((AllPrefabs)GameObject.Find("HeadshotList").GetComponent(typeof(AllPrefabs))).LoadData();
+		GameObject fleet = UnityEngine.Engine.CreatePrefab("SolarPlayerFleet");
+		GameObject beacon = new GameObject("LightBeacon");
+		beacon.transform.parent = fleet.transform;
+		Add(beacon, "Light");
+		Add(fleet, "SolarFleet");
+		((PrefabHolder)GameObject.Find("PersistantObjects").GetComponent(typeof(PrefabHolder))).SolarPlayerFleetPrefab = fleet.transform;
 	}
 
 	// The save manager's inspector values: a preview image a level, shown for the selected save (no art: blank).

@@ -1,5 +1,6 @@
 // Loading a saved game from the start menu: the save manager lists the saves, and a click loads one into its scene.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -60,5 +61,64 @@ public class LoadGameTests
 		string window = Play("frames 3\nclick Start\nclick Load Game\nframes 3\nscreen\n");
 		int last = window.IndexOf("Saved last");
 		Assert.True(last >= 0 && last < window.IndexOf("Later by date, saved first"), window);
+	}
+
+	// Commands for the host, with a step of the test's own run at a "do" line (the player's doings between commands).
+	class Script : TextReader
+	{
+		readonly Queue<string> lines;
+		readonly Action step;
+
+		public Script(string commands, Action step)
+		{
+			lines = new Queue<string>(commands.Split('\n'));
+			this.step = step;
+		}
+
+		public override string ReadLine()
+		{
+			if (lines.Count == 0)
+			{
+				return null;
+			}
+			string line = lines.Dequeue();
+			if (line == "do")
+			{
+				step();
+				return "";
+			}
+			return line;
+		}
+	}
+
+	const string NewGameAsDomitianus = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n"
+		+ "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\n";
+
+	// The round trip through the game's own code: a new game saved from the in-game menu (SaveAll: the solar map's file
+	// and PlayerData), then, in a new run, the start menu's load window loads it (LoadAll, LoadSolarSystem,
+	// LoadSolarSystem2): the player's ship is made again from its prefab with its name and captain, the fleet's money
+	// and the solar clock come back.
+	[Fact]
+	public void ASavedGameLoadsBackWithItsShipCaptainMoneyAndTime()
+	{
+		Action earn = () =>
+		{
+			((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = 4321;
+			((SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl))).SetTimeFromString("2101/02/03:04");
+		};
+		Assert.Equal(0, Program.Run(new Script(NewGameAsDomitianus + "do\nframes 1\nkey Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60\n", earn), new StringWriter()));
+		SaveGameManagerScript saves = (SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript));
+		string name = saves.SaveGameNameStr;
+		Play("frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 300\n");
+		Assert.Equal("Solar System", Application.loadedLevelName);
+		PlayerHandler player = (PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
+		Transform ship = player.PlayerShip;
+		Assert.Equal("Leaf on the Wind", ship.name);
+		Assert.Equal("Domitianus", ((Captain)ship.Find("Ship Captain").GetComponent(typeof(Captain))).Name);
+		Assert.Equal("SolarPlayerFleet", ship.parent.name);
+		Assert.Equal(4321, ((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money);
+		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
+		Assert.Equal("2101/02/03:04", clock.CurrentTime);
+		Assert.False(((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).LoadingData);
 	}
 }

@@ -123,17 +123,17 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		// The game is reset first, then a short wait gives the reset objects a frame or more to
 		// settle before saved state is applied over them.
 		UnitManager.GetInstance().ResetAndReLoadGame();
+		string s = filename;
 		yield return new WaitForSeconds(.125f);
-		if (!ES2.Exists(filename)) { 
+		if (!ES2.Exists(s)) { 
 			yield break;
 		}
-		string s = filename;
 		
 		// SolarCount is read back but never used; the loop below is bounded by the length of the
 		// SolarIds array instead.
-		int count = ES2.Load<int>(filename+"?tag="+"SolarCount");
+		int count = ES2.Load<int>(s+"?tag="+"SolarCount");
 		yield return new WaitForSeconds(1f);
-		SolarSaveGameIDs = ES2.LoadArray<int>(filename+"?tag="+"SolarIds");
+		SolarSaveGameIDs = ES2.LoadArray<int>(s+"?tag="+"SolarIds");
 		
 		yield return new WaitForSeconds(.3f);
 		// Objects load one per physics step, yielding after each, so the load spreads over several
@@ -145,11 +145,11 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 			}
 		}
 		Transform fleetToSpawn = (Transform)((PrefabHolder)GameObject.Find("PersistantObjects").GetComponent(typeof(PrefabHolder))).SolarPlayerFleetPrefab;
-		GameObject g = (GameObject)Instantiate(fleetToSpawn.gameObject,ES2.Load<Transform>(filename+"?tag=SolarFleetTransform").transform.position,ES2.Load<Transform>(filename+"?tag=SolarFleetTransform").transform.rotation);
-        g.transform.position = ES2.Load<Transform>(filename+"?tag=SolarFleetTransform").transform.position;
-		g.transform.rotation = ES2.Load<Transform>(filename+"?tag=SolarFleetTransform").transform.rotation;
+		GameObject g = (GameObject)Instantiate(fleetToSpawn.gameObject,ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.position,ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.rotation);
+        g.transform.position = ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.position;
+		g.transform.rotation = ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.rotation;
 		g.name="SolarPlayerFleet";
-		string toLookAt = ES2.Load<string>(filename+"?tag=ObjectNextTo").ToString();
+		string toLookAt = ES2.Load<string>(s+"?tag=ObjectNextTo").ToString();
 		// The stored value is an object name, so GameObject.Find here returns the first object
 		// with that name if several share it.
 		if (toLookAt != "None") {
