@@ -1,0 +1,297 @@
+// Space stations, random ship encounters and story encounter maps: trading at a station, encounters spawning
+// ships, event points done in order completing their mission, and the course to a solar-map destination.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class StationsEncountersTests
+{
+	// What a spawned ship does with its orders: it records the attack order and the aggressive stance.
+	public class Orders : MonoBehaviour
+	{
+		public GameObject Target;
+		public bool Aggressive;
+
+		public void SetAggressiveState()
+		{
+			Aggressive = true;
+		}
+
+		public void AttackAndTrackSelectedUnit(GameObject target)
+		{
+			Target = target;
+		}
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static T Add<T>(GameObject g) where T : Component
+	{
+		return (T)g.AddComponent(typeof(T));
+	}
+
+	// A station's trade side as its Start leaves it: the player fleet with its money, the station's stock, a player
+	// ship docked within the station's trade range.
+	static SpaceStationEncounter Station(out FleetInventory fleet, out ShipCargo ship)
+	{
+		UnityEngine.Engine.Reset();
+		Add<UnitManager>(new GameObject("UnitManager")).enabled = false;
+		GameObject player = new GameObject("PlayerFleet");
+		player.tag = "PlayerFleet";
+		fleet = Add<FleetInventory>(player);
+		fleet.Money = 1000;
+		GameObject station = new GameObject("Station");
+		SpaceStationEncounter trade = Add<SpaceStationEncounter>(station);
+		trade.enabled = false;
+		ShipCargo stock = Add<ShipCargo>(station);
+		stock.enabled = false;
+		stock.CargoSpace = 900000000;
+		trade.TradeResources = stock.TradeAmount;
+		trade.Player = player;
+		trade.Station = station;
+		trade.Money = 500;
+		GameObject docked = new GameObject("Trader");
+		docked.tag = "Player";
+		docked.transform.position = new Vector3(10f, 0f, 0f);
+		ship = Add<ShipCargo>(docked);
+		ship.enabled = false;
+		return trade;
+	}
+
+	// The Buy button: the station sells goods at the unit price times the amount; the ship's hold gains them, the
+	// station's stock loses them, the fleet pays and the station is paid.
+	[Fact]
+	public void APlayerShipBuysGoodsFromAStation()
+	{
+		FleetInventory fleet;
+		ShipCargo ship;
+		SpaceStationEncounter station = Station(out fleet, out ship);
+		station.TradeResources[2] = 40;
+		station.StartCoroutine(station.Trade(ship.gameObject, station.gameObject, 2, 5, 12.4f, 40));
+		Frames(60);
+		Assert.Equal(5, ship.TradeAmount[2]);
+		Assert.Equal(35, station.TradeResources[2]);
+		Assert.Equal(1000 - 62, fleet.Money);
+		Assert.Equal(500 + 62, station.Money);
+	}
+
+	// The Sell button: the station buys from the ship; goods go the other way and the station pays the fleet.
+	[Fact]
+	public void APlayerShipSellsGoodsToAStation()
+	{
+		FleetInventory fleet;
+		ShipCargo ship;
+		SpaceStationEncounter station = Station(out fleet, out ship);
+		ship.TradeAmount[3] = 20;
+		station.StartCoroutine(station.Trade(station.gameObject, ship.gameObject, 3, 8, 10f, 20));
+		Frames(60);
+		Assert.Equal(12, ship.TradeAmount[3]);
+		Assert.Equal(8, station.TradeResources[3]);
+		Assert.Equal(1000 + 80, fleet.Money);
+		Assert.Equal(500 - 80, station.Money);
+	}
+
+	// A goods trade is clamped to the seller's stock, and nothing moves when the buyer cannot pay the rounded total.
+	[Fact]
+	public void AGoodsTradeIsClampedToStockAndNeedsTheMoney()
+	{
+		FleetInventory fleet;
+		ShipCargo ship;
+		SpaceStationEncounter station = Station(out fleet, out ship);
+		station.TradeResources[1] = 7;
+		station.StartCoroutine(station.Trade(ship.gameObject, station.gameObject, 1, 50, 10f, 7));
+		Frames(60);
+		Assert.Equal(7, ship.TradeAmount[1]);
+		Assert.Equal(0, station.TradeResources[1]);
+		Assert.Equal(930, fleet.Money);
+		station.TradeResources[4] = 100;
+		station.StartCoroutine(station.Trade(ship.gameObject, station.gameObject, 4, 20, 46.6f, 100));
+		Frames(60);
+		Assert.Equal(0, ship.TradeAmount[4]);
+		Assert.Equal(100, station.TradeResources[4]);
+		Assert.Equal(930, fleet.Money);
+	}
+
+	// The module window's Buy and Sell buttons: a module bought from the station's TradeModules moves to the
+	// player's spare modules and the fleet pays the station; sold back, it returns and the station pays. Nothing
+	// moves when the station has none in stock or the buyer lacks the money.
+	[Fact]
+	public void APlayerBuysAModuleFromAStationAndSellsItBack()
+	{
+		FleetInventory fleet;
+		ShipCargo ship;
+		SpaceStationEncounter station = Station(out fleet, out ship);
+		GameObject spare = new GameObject("PlayerModules");
+		spare.tag = "PlayerModules";
+		SpaceStationEncounter.PlayerModules = spare;
+		GameObject stock = new GameObject("TradeModules");
+		stock.transform.parent = station.transform;
+		GameObject module = new GameObject("Cargo Bay");
+		module.transform.parent = stock.transform;
+		station.TradeModule(fleet.gameObject, station.gameObject, module, 1, 900, 0);
+		station.TradeModule(fleet.gameObject, station.gameObject, module, 1, 1200, 1);
+		Assert.Same(stock.transform, module.transform.parent);
+		Assert.Equal(1000, fleet.Money);
+		station.TradeModule(fleet.gameObject, station.gameObject, module, 1, 900, 1);
+		Assert.Same(spare.transform, module.transform.parent);
+		Assert.Equal(100, fleet.Money);
+		Assert.Equal(1400, station.Money);
+		station.TradeModule(station.gameObject, fleet.gameObject, module, 1, 700, 1);
+		Assert.Same(stock.transform, module.transform.parent);
+		Assert.Equal(800, fleet.Money);
+		Assert.Equal(700, station.Money);
+	}
+
+	// A story encounter of points reached in order: broadcast its start, the player ship flies to the first point,
+	// then the second; the encounter completes and its mission under MissionHandler is completed and pays.
+	[Fact]
+	public void ReachingAnEncountersPointsInOrderCompletesItsMission()
+	{
+		UnityEngine.Engine.Reset();
+		UnitManager units = Add<UnitManager>(new GameObject("UnitManager"));
+		units.enabled = false;
+		GameObject fleets = new GameObject("Fleets");
+		GameObject player = new GameObject("PlayerFleet");
+		player.transform.parent = fleets.transform;
+		FleetInventory fleet = Add<FleetInventory>(player);
+		fleet.Money = 0;
+		GameObject handler = new GameObject("MissionHandler");
+		Add<MissionHandler>(handler);
+		GameObject missionGo = new GameObject("Survey");
+		missionGo.transform.parent = handler.transform;
+		MissionScript mission = Add<MissionScript>(missionGo);
+		mission.MissionID = 12;
+		mission.MoneyReward = 300;
+		mission.ObjectAward = new GameObject[0];
+		GameObject encounters = new GameObject("Encounters");
+		GameObject first = new GameObject("Beacon A");
+		first.transform.position = new Vector3(1000f, 0f, 0f);
+		GameObject second = new GameObject("Beacon B");
+		second.transform.position = new Vector3(2000f, 0f, 0f);
+		GameObject mapGo = new GameObject("Survey Encounter");
+		mapGo.transform.parent = encounters.transform;
+		EncounterMap map = Add<EncounterMap>(mapGo);
+		map.MissionID = 12;
+		map.EventTrig = EventTrigger.Destination;
+		map.eventStatus = EventStat.Running;
+		map.EventGO = new GameObject[] { first, second };
+		GameObject ship = new GameObject("Scout");
+		ship.tag = "Player";
+		units.PlayerUnitsList.Add(ship);
+		Frames(2);
+		Assert.Same(missionGo.transform, map.MissionLink);
+		encounters.BroadcastMessage("StartEncounter", 12);
+		Assert.True(map.MissionStarted);
+		ship.transform.position = new Vector3(2000f, 0f, 0f);
+		Frames(130);
+		Assert.Equal(0, map.destnumb);
+		Assert.False(mission.MissionCompleted);
+		ship.transform.position = new Vector3(1000f, 0f, 50f);
+		Frames(70);
+		Assert.Equal(1, map.destnumb);
+		Assert.False(map.EventCompleted);
+		ship.transform.position = new Vector3(2000f, 0f, 50f);
+		Frames(130);
+		Assert.True(map.EventCompleted);
+		Assert.Equal(EventStat.Completed, map.eventStatus);
+		Assert.True(mission.MissionCompleted);
+		Assert.Equal(300, fleet.Money);
+	}
+
+	// A random ship encounter: once a player ship is within its sphere it spawns ships of its list, tagged with its
+	// faction, and a hostile faction's ships turn to attack the nearest player ship.
+	[Fact]
+	public void ARandomEncounterSpawnsHostileShipsThatAttack()
+	{
+		UnityEngine.Engine.Reset();
+		UnitManager units = Add<UnitManager>(new GameObject("UnitManager"));
+		units.enabled = false;
+		units.PlayerHostileTags = new string[] { "Pirates" };
+		// AllPrefabs loads its prefab lists at Start; the module pools need them.
+		Add<AllPrefabs>(new GameObject("HeadshotList"));
+		Add<PlayerHandler>(new GameObject("PlayerManager")).enabled = false;
+		GameObject raider = UnityEngine.Engine.CreatePrefab("Raider");
+		Add<Orders>(raider);
+		GameObject near = null;
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject ship = new GameObject("Frigate" + i);
+			ship.tag = "Player";
+			ship.transform.position = new Vector3(i * 150f, 0f, 0f);
+			ShipStats stats = Add<ShipStats>(ship);
+			stats.enabled = false;
+			stats.RadarRange = 100f;
+			stats.ShipType = Type.Frigate;
+			units.PlayerUnitsList.Add(ship);
+			near = near ? near : ship;
+		}
+		GameObject area = new GameObject("PirateNest");
+		RandomShipEncounter encounter = Add<RandomShipEncounter>(area);
+		encounter.RunSelfDetection = true;
+		encounter.TimeTocheckMinutes = 10f;
+		encounter.ShipGenerationSphere = 1000f;
+		encounter.GenerateShipBubble = 20;
+		encounter.MinNumber = 3;
+		encounter.MaxNumber = 3;
+		encounter.Ships = new GameObject[] { raider };
+		Frames(60 * 14);
+		Assert.Equal(0, encounter.GeneratedHostileShips.length);
+		Frames(60 * 2);
+		Assert.Equal(3, encounter.GeneratedHostileShips.length);
+		Assert.Equal(3, encounter.HostileShipsList.Length);
+		foreach (GameObject ship in encounter.HostileShipsList)
+		{
+			Assert.Equal("Pirates", ship.tag);
+			Assert.Equal("Raider", ship.name);
+			Orders orders = (Orders)ship.GetComponent(typeof(Orders));
+			Assert.True(orders.Aggressive);
+			Assert.NotNull(orders.Target);
+		}
+	}
+
+	static void Click(string text)
+	{
+		Input.PressMouseButton(0);
+		Input.ReleaseMouseButton(0);
+		GUI.Click = text;
+		Frames(1);
+	}
+
+	// A solar-map body's label: clicked while the fleet is elsewhere it offers the course; clicked while the fleet is
+	// parked at it, Enter hands its scene to the loader and remembers the body as the way back.
+	[Fact]
+	public void ABodysLabelOffersTheCourseOrEntersItsScene()
+	{
+		UnityEngine.Engine.Reset();
+		LoadScene loader = Add<LoadScene>(new GameObject("GameControl"));
+		loader.enabled = false;
+		GameObject body = new GameObject("Ceres");
+		SolarMissionLabel label = Add<SolarMissionLabel>(body);
+		label.SceneName = "Ceres";
+		Frames(1);
+		label.OpenDestinationWindow();
+		Assert.False(label.ShowDestionationWindow);
+		label.EnableInput();
+		label.OpenDestinationWindow();
+		Assert.True(label.ShowDestionationWindow);
+		Assert.False(label.ShowEnterEncounter);
+		Click("Info");
+		Assert.True(label.ShowInfoWindow);
+		Click("Close");
+		Click("Cancel");
+		Assert.False(label.ShowDestionationWindow);
+		label.FlyingHere = true;
+		label.OpenDestinationWindow();
+		Assert.True(label.ShowEnterEncounter);
+		Click("Enter");
+		Assert.False(label.ShowEnterEncounter);
+		Assert.True(label.ShowLoadingProgress);
+		Assert.Equal("Ceres", loader.SceneToLoadFromSolar);
+	}
+}
