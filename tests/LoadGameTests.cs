@@ -106,10 +106,21 @@ public class LoadGameTests
 			((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = 4321;
 			((SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl))).SetTimeFromString("2101/02/03:04");
 		};
-		Assert.Equal(0, Program.Run(new Script(NewGameAsDomitianus + "do\nframes 1\nkey Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60\n", earn), new StringWriter()));
-		SaveGameManagerScript saves = (SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript));
-		string name = saves.SaveGameNameStr;
-		Play("frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 300\n");
+		// What the scripts log, exceptions too, goes to the log: neither the save nor the load may throw.
+		StringWriter log = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			Assert.Equal(0, Program.Run(new Script(NewGameAsDomitianus + "do\nframes 1\nkey Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60\n", earn), new StringWriter()));
+			string name = ((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).SaveGameNameStr;
+			Play("frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 300\n");
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+		Assert.DoesNotContain("Exception", log.ToString());
 		Assert.Equal("Solar System", Application.loadedLevelName);
 		PlayerHandler player = (PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
 		Transform ship = player.PlayerShip;
