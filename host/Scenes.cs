@@ -430,8 +430,9 @@ public static class Scenes
 		GameObject.Find("GameControl/Music/CombatMusic/Combat").audio.clip = new AudioClip();
 	}
 
-	// A candidate ship, made as a prefab with its inspector values and put in the scene: its stats, its captain with the
-	// starting perks (each a BasePerkScript and the perk's own script, named as the perk), its voice, its save id.
+	// A candidate ship, made as a prefab with its inspector values and put in the scene: a player's ship (tag Player, its
+	// drive), its stats, its captain with the starting perks (each a BasePerkScript and the perk's own script, named as the
+	// perk), its voice, its save id. The prefab is a character ship: a save's load makes the player's ship again from it.
 	static GameObject NewGameShip(string name, string[] perks)
 	{
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
