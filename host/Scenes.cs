@@ -97,9 +97,9 @@ public static class Scenes
 		new Thing("Cameras", ""),
 		new Thing("Notifier", "", "SolarNotifier"),
 		new Thing("0_SUN", "SolarSystem", "SolarSystem"),
-		new Thing("Bezier", "Bexier", "HandleBezier"),
-		new Thing("Bezier/1Start", ""),
-		new Thing("Bezier/4End", ""),
+		new Thing("Bezier", "Bexier", "HandleBezier", "drawBezierCurve", "LineRenderer", "LineRendererLength"),
+		new Thing("Bezier/1Start", "", "SetSameTransform"),
+		new Thing("Bezier/4End", "", "SetSameTransform"),
 		new Thing("Player1HideSpot", ""),
 		new Thing("Player2HideSpot", ""),
 		new Thing("Player3HideSpot", ""),
@@ -133,16 +133,12 @@ public static class Scenes
 		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar")
 	};
 
-	// Travel on a new game's solar map: the course curve (drawn from "1Start" to "4End", each end following its target,
-	// flown by LineRendererLength from its start marker), the camera's input check that the body labels read, the sun's
-	// body that they measure from, and Ceres, a body to fly to: its label opens its course window and its encounter is the
-	// scene "CeresFind". Inspector fields are set in WireTravel.
+	// Travel on a new game's solar map: the course curve's start marker (LineRendererLength flies from it), the camera's
+	// input check that the body labels read, the sun's body that they measure from, and Ceres, a body to fly to: its
+	// label opens its course window and its encounter is the scene "CeresFind". Inspector fields are set in WireTravel.
 	static readonly Thing[] Travel =
 	{
 		new Thing("CombatCamera", "MainCamera", "SolarCamera"),
-		new Thing("Bezier", "Bexier", "drawBezierCurve", "LineRenderer", "LineRendererLength"),
-		new Thing("Bezier/1Start", "", "SetSameTransform"),
-		new Thing("Bezier/4End", "", "SetSameTransform"),
 		new Thing("CourseStart", ""),
 		new Thing("0_SUN/SUN", ""),
 		new Thing("Ceres", "", "SolarMissionLabel", "SolarMapTag")
@@ -151,7 +147,8 @@ public static class Scenes
 	// The children of each candidate ship, found by path; its components follow in NewGameShipParts.
 	static readonly string[] NewGameShipParts =
 	{
-		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules"
+		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules", "BoundingBoxes", "InteriorModules",
+		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction"
 	};
 
 	// The tutorial ("TutorialScene"): the captain selection (CharacterSetupPav) and the tutorials under "GameStart", where
@@ -196,13 +193,6 @@ public static class Scenes
 		new Thing("GameStart/2Movement/MovementTutorial", "", "AudioSource", "MovementTutorial")
 	};
 
-	// A candidate ship's children that the combat scripts find besides a new game's: the drive's direction markers
-	// (SpaceShip) and the interior modules (the ship GUIs).
-	static readonly string[] TutorialShipParts =
-	{
-		"InteriorModules", "DirectionRay", "DirectionRay2", "DirectionRay2/Direction"
-	};
-
 	// The tutorial menu's lessons other than the movement: each an object of its own under "GameStart".
 	static readonly string[] TutorialLessons =
 	{
@@ -225,9 +215,28 @@ public static class Scenes
 		new Thing("MissionHandler", "")
 	};
 
+	// The solar map's prefab lists (AllPrefabs: a saved ship is made again from the prefab of its name), the captains'
+	// head shots, the fleet prefab the load spawns the solar fleet from (PrefabHolder on "PersistantObjects"), and what
+	// a player's ship takes: the faction icons (ShipMaterials) and each voice's orders (CaptainAudioManager/<language>/<voice>).
 	static readonly Thing[] LoadIntoSolar =
 	{
-		new Thing("HeadshotList", "", "AllPrefabs")
+		new Thing("HeadshotList", "", "AllPrefabs", "CaptainGeadshotList"),
+		new Thing("PersistantObjects", "", "PrefabHolder"),
+		new Thing("ShipMaterials", "", "ShipMaterials"),
+		new Thing("CaptainAudioManager", ""),
+		new Thing("CaptainAudioManager/0", "")
+	};
+
+	// The captains' voices (Captain.VoiceChoices).
+	static readonly string[] Voices =
+	{
+		"Terran1M", "Terran1F", "Gen1F", "Gen1M", "Gen2F", "Gen2M", "Pirate1M", "Pirate2M", "Pirate1F", "Mechanical1M", "Mechanical1F"
+	};
+
+	// The faction icons Captain.SetFactionImage picks by name (blank placeholders).
+	static readonly string[] FactionIcons =
+	{
+		"Player", "civilian", "TerranAlliance", "Corsairs", "Hydra", "Rogue Hydra", "Tartarus"
 	};
 
 	static readonly HashSet<string> missing = new HashSet<string>();
@@ -314,6 +323,10 @@ public static class Scenes
 		{
 			WireTravel();
 		}
+		if (parts.Contains(LoadIntoSolar))
+		{
+			WireLoadIntoSolar();
+		}
 		if (parts.Contains(Tutorial))
 		{
 			WireTutorial();
@@ -330,13 +343,6 @@ public static class Scenes
 		for (int i = 0; i < 3; i++)
 		{
 			GameObject ship = NewGameShip(setup.ShipNames[i], setup.PerkStart);
-			ship.tag = "Player";
-			foreach (string part in TutorialShipParts)
-			{
-				int cut = part.LastIndexOf('/');
-				new GameObject(part.Substring(cut + 1)).transform.parent = cut < 0 ? ship.transform : ship.transform.Find(part.Substring(0, cut));
-			}
-			Add(ship, "SpaceShip");
 			Add(ship, "CombatLayerChanger");
 			setup.CaptainsShip[i] = ship;
 			Texture2D headShot = new Texture2D(1, 1);
@@ -453,12 +459,13 @@ public static class Scenes
 		((SolarMapTag)ceres.GetComponent(typeof(SolarMapTag))).ShowData = true;
 	}
 
-	// A candidate ship, made as a prefab with its inspector values and put in the scene: its stats, its captain with the
-	// starting perks (each a BasePerkScript and the perk's own script, named as the perk), its voice, its save id.
+	// A candidate ship, made as a prefab with its inspector values and put in the scene: a player's ship (tag Player, its
+	// drive), its stats, its captain with the starting perks (each a BasePerkScript and the perk's own script, named as the
+	// perk), its voice, its save id. The prefab is a character ship: a save's load makes the player's ship again from it.
 	static GameObject NewGameShip(string name, string[] perks)
 	{
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
-		ship.tag = "Terran Alliance";
+		ship.tag = "Player";
 		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
 		made[""] = ship;
 		foreach (string path in NewGameShipParts)
@@ -477,14 +484,43 @@ public static class Scenes
 		}
 		Add(ship, "Rigidbody");
 		Add(ship, "ShipStats");
+		Add(ship, "SpaceShip");
 		Add(ship, "SaveGameID");
 		Add(made["Ship Captain"], "Captain");
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");
 		((ShipStats)ship.GetComponent(typeof(ShipStats))).Modules = new Component[0];
+		UnityEngine.Engine.RegisterResource("ShipsPrefabs/CharacterShips/" + name, ship);
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
 		copy.name = name;
 		return copy;
+	}
+
+	// The solar map's shared objects: the faction icons (registered for Captain.SetFactionImage and listed in ShipMaterials),
+	// a voice's orders for each captain's voice, and the solar fleet's prefab.
+	static void WireLoadIntoSolar()
+	{
+		Texture[] icons = new Texture[FactionIcons.Length];
+		for (int i = 0; i < icons.Length; i++)
+		{
+			Texture2D icon = new Texture2D(1, 1);
+			icon.name = FactionIcons[i];
+			UnityEngine.Engine.RegisterResource("Textures/Captains/Faction Icons/" + icon.name, icon);
+			icons[i] = icon;
+		}
+		((ShipMaterials)GameObject.Find("ShipMaterials").GetComponent(typeof(ShipMaterials))).PlayerFactionIcons = icons;
+		foreach (string voice in Voices)
+		{
+			GameObject orders = new GameObject(voice);
+			orders.transform.parent = GameObject.Find("CaptainAudioManager/0").transform;
+			Add(orders, "CaptainAudioCtrl");
+		}
+		GameObject fleet = UnityEngine.Engine.CreatePrefab("SolarPlayerFleet");
+		GameObject beacon = new GameObject("LightBeacon");
+		beacon.transform.parent = fleet.transform;
+		Add(beacon, "Light");
+		Add(fleet, "SolarFleet");
+		((PrefabHolder)GameObject.Find("PersistantObjects").GetComponent(typeof(PrefabHolder))).SolarPlayerFleetPrefab = fleet.transform;
 	}
 
 	// The save manager's inspector values: a preview image a level, shown for the selected save (no art: blank).
