@@ -7,6 +7,15 @@ public class OverViewCam : MonoBehaviour
 {
 	public bool BoolFocus;
 
+	// SwitchCamera opens the map view: centre on the player when the GUI's Center On Player toggle is on.
+	public virtual void SetFocusOnPlayerIfSelected()
+	{
+		if (GUITest.GetInstance() && GUITest.GetInstance().CenterPlayerBtn)
+		{
+			BoolFocus = true;
+		}
+	}
+
 	public virtual void Update()
 	{
 		if (!BoolFocus)

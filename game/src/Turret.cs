@@ -121,6 +121,12 @@ public abstract class Turret : MonoBehaviour
 			TargetModule = module as GameObject;
 	}
 
+	// NeptuneMissionCode lends the modules to another ship (the Hydra cruiser escorting it): they take that ship's targets.
+	public virtual void SetBaseData(GameObject go)
+	{
+		BaseShip = go.transform;
+	}
+
 	public virtual void NoTarget()
 	{
 		Target = null;

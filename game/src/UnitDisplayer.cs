@@ -33,6 +33,15 @@ public class UnitDisplayer : MonoBehaviour
 		}
 	}
 
+	// A group's ship was deselected: the group is no longer the one selected.
+	public virtual void DeselectGroup(int n)
+	{
+		if (GroupSelected == n)
+		{
+			GroupSelected = 0;
+		}
+	}
+
 	public virtual void AddExtraHostileUnits(GameObject unit)
 	{
 		if (!ExtraHostileUnits.Contains(unit))
