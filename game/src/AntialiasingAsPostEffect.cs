@@ -5,12 +5,12 @@ using UnityEngine;
 [Serializable]
 public class AntialiasingAsPostEffect : MonoBehaviour
 {
-	public AAMode mode = AAMode.FXAA3Console;
+	public AAMode mode;
 	public bool showGeneratedNormals;
-	public float offsetScale = 0.2f;
-	public float blurRadius = 18f;
-	public float edgeThresholdMin = 0.05f;
-	public float edgeThreshold = 0.2f;
-	public float edgeSharpness = 4f;
+	public float offsetScale;
+	public float blurRadius;
+	public float edgeThresholdMin;
+	public float edgeThreshold;
+	public float edgeSharpness;
 	public bool dlaaSharp;
 }

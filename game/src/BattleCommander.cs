@@ -7,14 +7,9 @@ public class BattleCommander : MonoBehaviour
 {
 	public GameObject[] Ships = new GameObject[0];
 	public GameObject[] ProtectiveTargets = new GameObject[0];
-	public float CheckInterval = 2;
-	protected float NextCheck;
 
 	public virtual void Update()
 	{
-		if (Time.time < NextCheck)
-			return;
-		NextCheck = Time.time + CheckInterval;
 		// The first protected target under attack gets the whole fleet; ships already fighting keep their enemy.
 		foreach (GameObject p in ProtectiveTargets)
 		{

@@ -13,6 +13,7 @@ public class GunTurret : Turret
 	public float reloadTime = 2;
 	public float OrgReloadTime;
 	public int BurstNumber;
+	// Made-up defaults (no caller sets them): the pause within a burst and the shot speeds.
 	public float BurstDelay = 0.1f;
 	public int ExplosionRadius = 10;
 	public float BulletSpeed = 300;
