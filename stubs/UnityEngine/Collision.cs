@@ -20,7 +20,7 @@ namespace UnityEngine
 				{
 					normal = self.WorldCenter - other.WorldCenter;
 				}
-				m_Contacts = new ContactPoint[] { new ContactPoint(point, normal.normalized, self, other) };
+				m_Contacts = new ContactPoint[] { new ContactPoint(point, normal.normalized, other) };
 			}
 			else
 			{

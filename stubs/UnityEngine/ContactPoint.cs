@@ -5,14 +5,12 @@ namespace UnityEngine
 	{
 		private Vector3 m_Point;
 		private Vector3 m_Normal;
-		private Collider m_ThisCollider;
 		private Collider m_OtherCollider;
 
-		internal ContactPoint(Vector3 point, Vector3 normal, Collider thisCollider, Collider otherCollider)
+		internal ContactPoint(Vector3 point, Vector3 normal, Collider otherCollider)
 		{
 			m_Point = point;
 			m_Normal = normal;
-			m_ThisCollider = thisCollider;
 			m_OtherCollider = otherCollider;
 		}
 
@@ -25,11 +23,6 @@ namespace UnityEngine
 		public Vector3 normal
 		{
 			get { return m_Normal; }
-		}
-
-		public Collider thisCollider
-		{
-			get { return m_ThisCollider; }
 		}
 
 		public Collider otherCollider

@@ -9,7 +9,6 @@ namespace UnityEngine
 		private Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
 		private Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
 
-		public Shader shader;
 		public int renderQueue = 2000;
 
 		internal Material()
@@ -19,13 +18,11 @@ namespace UnityEngine
 
 		public Material(Shader shader)
 		{
-			this.shader = shader;
 			name = "";
 		}
 
 		public Material(Material source)
 		{
-			shader = source.shader;
 			renderQueue = source.renderQueue;
 			name = source.name;
 			colors = new Dictionary<string, Color>(source.colors);
