@@ -25,6 +25,11 @@ public class DronesDialogsTests
 	static void BattleScene()
 	{
 		UnityEngine.Engine.Reset();
+		BattleObjects();
+	}
+
+	static void BattleObjects()
+	{
 		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
 		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
 		((UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager))).PlayerHostileTags = new string[] { "Pirates" };
@@ -154,5 +159,114 @@ public class DronesDialogsTests
 		Assert.Equal(700, money.Money);
 		Assert.True(CaptainHireManager.GetInstance().CheckIfHired(42));
 		Assert.Equal("Player", ship.tag);
+	}
+
+	// A combat scene's dialog objects: the dialog text file, the silent voice prefab, the "Gui" with its (idle) panels
+	// and clock, the menus the dialog window hides behind, the dialog log and the player's fleet.
+	static void DialogScene()
+	{
+		UnityEngine.Engine.Reset();
+		Action<string> setup = UnityEngine.Engine.SceneSetup;
+		UnityEngine.Engine.SceneSetup = null;
+		UnityEngine.Engine.LoadLevel("CombatScene");
+		UnityEngine.Engine.SceneSetup = setup;
+		BattleObjects();
+		string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "TextFiles", "AllSceneFiles.txt");
+		UnityEngine.Engine.RegisterResource("TextFiles/AllSceneFiles", new TextAsset(System.IO.File.ReadAllText(file)));
+		GameObject voice = UnityEngine.Engine.CreatePrefab("NoDialogAudio");
+		voice.AddComponent(typeof(AudioSource));
+		UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/NoDialogAudio", voice);
+		GameObject camera = GameObject.Find("CombatCamera");
+		camera.AddComponent(typeof(Camera));
+		camera.AddComponent(typeof(AudioListener));
+		GameObject gui = new GameObject("Gui");
+		gui.tag = "GUI";
+		((Behaviour)gui.AddComponent(typeof(ShipGUI2))).enabled = false;
+		gui.AddComponent(typeof(TimeControl));
+		SwitchCamera cameras = (SwitchCamera)gui.AddComponent(typeof(SwitchCamera));
+		cameras.enabled = false;
+		cameras.MainCamera = (Camera)camera.GetComponent(typeof(Camera));
+		((Behaviour)gui.AddComponent(typeof(GUITest))).enabled = false;
+		GameObject menu = new GameObject("GUIInGameMenu");
+		menu.tag = "GUIInGameMenu";
+		((Behaviour)menu.AddComponent(typeof(InGameGUI))).enabled = false;
+		((Behaviour)new GameObject("SaveGameManager").AddComponent(typeof(SaveGameManagerScript))).enabled = false;
+		new GameObject("DialogManagerGC").AddComponent(typeof(StoredDialogs));
+		((Behaviour)new GameObject("PlayerManager").AddComponent(typeof(PlayerHandler))).enabled = false;
+		((FleetInventory)new GameObject("PlayerFleet").AddComponent(typeof(FleetInventory))).Money = 1000;
+	}
+
+	// A dialog node as the editor saves it: its lines and answers (text comes from the file), every list empty.
+	static DialogTreeScript DialogNode(GameObject parent, string name, int lines, int answers)
+	{
+		GameObject g = parent == null ? new GameObject(name) : Child(parent, name);
+		DialogTreeScript node = (DialogTreeScript)g.AddComponent(typeof(DialogTreeScript));
+		node.DialogString = new string[lines];
+		node.DialogStringAvailable = new bool[] { true };
+		node.ResponeOptions = new string[answers];
+		node.ResponeOptionsAvailable = new bool[answers];
+		for (int i = 0; i < answers; i++)
+		{
+			node.ResponeOptionsAvailable[i] = true;
+		}
+		node.responseLink = new Transform[answers];
+		node.ResponseTriggerLink = new Transform[0];
+		node.ResponseTriggerNumber = new int[0];
+		node.SkillSuccessLink = new Transform[0];
+		node.SkillFailureLink = new Transform[0];
+		node.SkillSuccessTriggerLink = new Transform[0];
+		node.SkillFailureTriggerLink = new Transform[0];
+		node.SkillTriggerNumber = new int[0];
+		node.HasMoney = new Transform[0];
+		node.HasNotMoney = new Transform[0];
+		node.index = new int[0];
+		return node;
+	}
+
+	static void Click(string text)
+	{
+		GUI.Click = text;
+		Frames(1);
+	}
+
+	// A dialog tree under the scene's dialog manager: its lines come from the scene's dialog file; a story command
+	// fires its trigger and the window opens on the first line; the first answer leads to the branch node, whose
+	// answer without a link ends the talk; the dialog log holds the conversation.
+	[Fact]
+	public void ADialogTreeOpensOnItsTriggerAndItsAnswersLeadToBranches()
+	{
+		DialogScene();
+		GameObject manager = new GameObject("DialogManager");
+		DialogTreeScript root = DialogNode(manager, "DialogTreeOreHauler", 1, 2);
+		DialogTreeScript branch = DialogNode(root.gameObject, "Cargo", 1, 1);
+		root.responseLink[0] = branch.transform;
+		branch.Root = root.transform;
+		DialogTreeTrigger trigger = (DialogTreeTrigger)root.gameObject.AddComponent(typeof(DialogTreeTrigger));
+		trigger.DialogID = 7;
+		trigger.MissionLinkedDialogBools = new bool[0];
+		trigger.MissionLinkedDialogResponsesBools = new bool[0];
+		Frames(60 * 7);
+		Assert.Equal("Greetings, captain. We carry ore to Ceres.", root.DialogString[0]);
+		Assert.Equal(new string[] { "What is your cargo worth?", "Safe travels." }, root.ResponeOptions);
+		Assert.Equal("Nine hundred credits, and not for sale.", branch.DialogString[0]);
+		Assert.Equal("Back", branch.BackToRoot);
+		Assert.False(root.ShowWindow);
+		manager.BroadcastMessage("TriggerOnCommand", 7, SendMessageOptions.DontRequireReceiver);
+		Frames(60 * 5);
+		Assert.True(root.ShowWindow);
+		Assert.Contains("Greetings, captain. We carry ore to Ceres.", GUI.LastFrameText);
+		Click("What is your cargo worth?");
+		Frames(2);
+		Assert.False(root.ShowWindow);
+		Assert.True(branch.ShowWindow);
+		Assert.Contains("Nine hundred credits, and not for sale.", GUI.LastFrameText);
+		Click("Goodbye.");
+		Frames(120);
+		Assert.False(branch.ShowWindow);
+		StoredDialogs log = (StoredDialogs)GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs));
+		Assert.Equal(1, log.StoredDialogName.length);
+		string talk = (string)log.StoredDialogString[0];
+		Assert.Contains("Player:\nWhat is your cargo worth?", talk);
+		Assert.Contains("Player:\nGoodbye.", talk);
 	}
 }
