@@ -269,4 +269,45 @@ public class DronesDialogsTests
 		Assert.Contains("Player:\nWhat is your cargo worth?", talk);
 		Assert.Contains("Player:\nGoodbye.", talk);
 	}
+
+	// A message trigger: when the player's ship comes within its distance of the sender, the message handler's window
+	// opens with the sender's captain and the text and title from the scene's dialog file; Close logs the message.
+	[Fact]
+	public void AMessageTriggerFiresWhenThePlayerComesNear()
+	{
+		DialogScene();
+		GameObject handlerObject = new GameObject("DialogTriggerHandler");
+		DialogTriggerHndlScript handler = (DialogTriggerHndlScript)handlerObject.AddComponent(typeof(DialogTriggerHndlScript));
+		GameObject sender = new GameObject("Freighter");
+		sender.transform.position = new Vector3(0, 0, 600);
+		Child(sender, "ExteriorModules");
+		Child(sender, "InteriorModules");
+		ShipStats stats = (ShipStats)sender.AddComponent(typeof(ShipStats));
+		stats.enabled = false;
+		stats.Name = "Ore Barge";
+		((Captain)Child(sender, "Ship Captain").AddComponent(typeof(Captain))).Name = "Marcus";
+		GameObject player = new GameObject("Vanguard");
+		DialogTrigger trigger = (DialogTrigger)new GameObject("Distress Call").AddComponent(typeof(DialogTrigger));
+		trigger.MessageOrigin = sender.transform;
+		trigger.TriggerObj = new GameObject[] { player };
+		trigger.MultiMessage = new Transform[0];
+		trigger.TriggerObjects = new GameObject[0];
+		Frames(60 * 6);
+		Assert.Equal("Mayday, our reactor is failing.", trigger.MessageText);
+		Assert.Equal("Distress Call", trigger.MessageTitle);
+		Assert.False(handler.ShowWindow);
+		player.transform.position = new Vector3(0, 0, 400);
+		Frames(60 * 3);
+		Assert.True(handler.ShowWindow);
+		Assert.Equal("Mayday, our reactor is failing.", handler.MessageText);
+		Assert.Equal("Marcus", handler.From);
+		Assert.Equal("Ore Barge", handler.ShipFrom);
+		Assert.Contains("Mayday, our reactor is failing.", GUI.LastFrameText);
+		Click("Close");
+		Frames(120);
+		Assert.False(handler.ShowWindow);
+		StoredDialogs log = (StoredDialogs)GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs));
+		Assert.Equal("Marcus", (string)log.StoredDialogName[0]);
+		Assert.Contains("Marcus:\nMayday, our reactor is failing.", (string)log.StoredDialogString[0]);
+	}
 }
