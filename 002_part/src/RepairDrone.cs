@@ -84,7 +84,7 @@ public class RepairDrone : MonoBehaviour
                 // nor follows that frame.
                 if (Physics.Raycast(this.RepairRay.position,
                         this.RepairRay.transform.forward, out this.hit2,
-                        this.DistanceToRepair - 60,
+                        this.DistanceToRepair,
                         ~this.CombinedMask) && (((Rigidbody)this.hit2.collider.attachedRigidbody)))
                 {
                     if (
