@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	// Answers with the keys and mouse buttons that the host feeds it; the mouse stays at the screen's corner.
+	// Answers with the keys, mouse buttons and mouse position that the host feeds it.
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> held = new HashSet<KeyCode>();
@@ -13,9 +13,11 @@ namespace UnityEngine
 		static readonly HashSet<int> mouseDown = new HashSet<int>();
 		static readonly HashSet<int> mouseUp = new HashSet<int>();
 
+		static Vector3 mouse;
+
 		public static Vector3 mousePosition
 		{
-			get { return Vector3.zero; }
+			get { return mouse; }
 		}
 
 		// Host side: the key goes down this frame and stays held until released.
@@ -33,6 +35,11 @@ namespace UnityEngine
 			{
 				up.Add(key);
 			}
+		}
+
+		public static void SetMousePosition(Vector3 p)
+		{
+			mouse = p;
 		}
 
 		public static void PressMouseButton(int b)
