@@ -35,7 +35,7 @@ public static class Scenes
 	// In every scene: nothing is kept across a load (DontDestroyMeOnLoad does nothing), so each scene holds these.
 	static readonly Thing[] Shared =
 	{
-		new Thing("GameControl", "", "GameControlSolarM", "LoadScene", "CeresAIManager", "DontDestroyMeOnLoad"),
+		new Thing("GameControl", "", "GameControlSolarM", "LoadScene", "ExitScene", "CeresAIManager", "DontDestroyMeOnLoad"),
 		new Thing("GameControl/LoadScreen", ""),
 		new Thing("GameControl/Music", "", "AudioSource", "MusicController"),
 		new Thing("GameControl/Music/AmbientMusic", ""),
@@ -78,13 +78,61 @@ public static class Scenes
 		new Thing("Notifier", "", "NotifierScript")
 	};
 
-	// A combat scene: its "Gui" is tagged GUI and carries the ship GUI and the clock (InGameGUI, LoadScene).
+	// A combat scene: its "Gui" is tagged GUI and carries the ship GUI and the clock (InGameGUI, LoadScene), the top bar
+	// with the exit dialog (GUITest); the camera rig clicks, orbits and looks at the ships; the player's fleet comes in
+	// at PlayerStartPosition, heading for PlayerEndPosition (SolarFleet.EnableFleetForEncounter). Inspector fields are
+	// set in WireArea.
 	static readonly Thing[] Combat =
+	{
+		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "AntialiasingAsPostEffect", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
+		new Thing("CameraLookAt", ""),
+		new Thing("CameraOver", "", "Camera"),
+		new Thing("Cameras", ""),
+		new Thing("Cameras/CinematicCamera1", ""),
+		new Thing("Cameras/CinematicCamera2", ""),
+		new Thing("Cameras/CinematicCamera3", ""),
+		new Thing("Grid", ""),
+		new Thing("Grid/GridView", ""),
+		new Thing("MoveCollider", ""),
+		new Thing("PlaneSelector", ""),
+		new Thing("Gui", "GUI", "AudioSource", "SwitchCamera", "ShipGUI2", "TimeControl", "GUITest"),
+		new Thing("Gui/PlayerKilled", ""),
+		new Thing("Gui/MainMissionFailure", ""),
+		new Thing("Manager", ""),
+		new Thing("PlayerFleet", "PlayerFleet", "FleetInventory", "FleetView"),
+		new Thing("PlayerFleet/FleetFormationCam", "", "Camera"),
+		new Thing("PlayerFleet/FleetBackground", "", "GUITexture"),
+		new Thing("PlayerFleet/ShipReserves", ""),
+		new Thing("PlayerFleet/Captains", ""),
+		new Thing("PlayerFleet/PlayerModules", "PlayerModules"),
+		new Thing("PlayerFleet/PlayerInventory", ""),
+		new Thing("PlayerFleet/FleetFormations", ""),
+		new Thing("PlayerFleet/FleetFormations/Formation5", "", "DragFormation"),
+		new Thing("PlayerFleet/FleetFormations/Formation6", "", "DragFormation"),
+		new Thing("PlayerFleet/FleetFormations/Formation7", "", "DragFormation"),
+		new Thing("PlayerFleet/FleetFormations/Formation8", "", "DragFormation"),
+		new Thing("NormalClickSound", "", "AudioSource"),
+		new Thing("PlayerStartPosition", ""),
+		new Thing("PlayerEndPosition", ""),
+		new Thing("EventGManager", "", "GameEventManager"),
+		new Thing("Notifier", "", "NotifierScript")
+	};
+
+	// The tutorial's scene: the combat scene's plain objects (its tests add the camera rig's scripts themselves).
+	static readonly Thing[] TutorialBase =
 	{
 		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource"),
 		new Thing("Gui", "GUI", "AudioSource", "ShipGUI2", "TimeControl"),
 		new Thing("EventGManager", "", "GameEventManager"),
 		new Thing("Notifier", "", "NotifierScript")
+	};
+
+	// The solar map's way into an area: a body whose label offers to enter its scene (SolarMissionLabel.SceneName); the
+	// labels ask the course curve whether the fleet is flying.
+	static readonly Thing[] SolarAreas =
+	{
+		new Thing("Bezier", "Bexier", "LineRendererLength"),
+		new Thing("Ceres", "", "SolarMissionLabel")
 	};
 
 	// A new game's solar map ("Solar System"): the captain selection (CharacterSetupSolar on "CharacterStartSetupSol") with
@@ -190,10 +238,11 @@ public static class Scenes
 				if (scene == "Solar System")
 				{
 					parts.Add(NewGame);
+					parts.Add(SolarAreas);
 				}
 				break;
 			case "TutorialScene":
-				parts.Add(Combat);
+				parts.Add(TutorialBase);
 				parts.Add(Tutorial);
 				break;
 			default:
@@ -242,6 +291,14 @@ public static class Scenes
 		if (parts.Contains(NewGame))
 		{
 			WireNewGame();
+		}
+		if (parts.Contains(SolarAreas))
+		{
+			WireSolarAreas();
+		}
+		if (parts.Contains(Combat))
+		{
+			WireArea(scene);
 		}
 	}
 
@@ -317,6 +374,38 @@ public static class Scenes
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
 		copy.name = name;
 		return copy;
+	}
+
+	// The solar map's area: Ceres, at the fleet's starting place, where the fleet is parked; it leads to the combat scene.
+	static void WireSolarAreas()
+	{
+		GameObject ceres = GameObject.Find("Ceres");
+		ceres.transform.position = GameObject.Find("PlayerStartPosition").transform.position;
+		((SolarMissionLabel)ceres.GetComponent(typeof(SolarMissionLabel))).SceneName = "CombatScene";
+		((SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ObjectNextTo = ceres;
+	}
+
+	// An area's inspector values: the way back to the solar map's body, the fleet's entry line, the GUI's sounds.
+	static void WireArea(string scene)
+	{
+		GameSettings area = (GameSettings)GameObject.Find("Game").GetComponent(typeof(GameSettings));
+		area.SolarMapName = "Ceres";
+		area.AreaName = scene;
+		GameObject.Find("PlayerStartPosition").transform.position = new Vector3(0f, 0f, -500f);
+		GameObject.Find("PlayerEndPosition").transform.position = new Vector3(0f, 0f, 0f);
+		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder.
+		((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).HardP = new GameObject("HardP");
+		GameObject fleet = GameObject.Find("PlayerFleet");
+		FleetView view = (FleetView)fleet.GetComponent(typeof(FleetView));
+		view.FleetFormationCam = fleet.transform.Find("FleetFormationCam");
+		view.FleetBackground = fleet.transform.Find("FleetBackground");
+		for (int i = 0; i < 4; i++)
+		{
+			view.FormationLink[i] = fleet.transform.Find("FleetFormations/Formation" + (i + 5));
+		}
+		FleetInventory inventory = (FleetInventory)fleet.GetComponent(typeof(FleetInventory));
+		inventory.FactoryObjectsAtStartOfGame = new GameObject[0];
+		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;
 	}
 
 	// The save manager's inspector values: a preview image a level, shown for the selected save (no art: blank).

@@ -220,7 +220,7 @@ public class StoryTutorialTests
 		Scene("CombatScene");
 		TutorialText();
 		GameObject cam = GameObject.Find("CombatCamera");
-		CameraClickLookAt2 input = (CameraClickLookAt2)cam.AddComponent(typeof(CameraClickLookAt2));
+		CameraClickLookAt2 input = (CameraClickLookAt2)cam.GetComponent(typeof(CameraClickLookAt2));
 		new GameObject("Cameras");
 		GameObject ship = new GameObject("Player Ship");
 		ship.tag = "Player";
@@ -278,9 +278,9 @@ public class StoryTutorialTests
 		Scene("CombatScene");
 		TutorialText();
 		GameObject cam = GameObject.Find("CombatCamera");
-		MouseOrbit orbit = (MouseOrbit)cam.AddComponent(typeof(MouseOrbit));
-		CameraNumpadMove numpad = (CameraNumpadMove)cam.AddComponent(typeof(CameraNumpadMove));
-		CameraClickLookAt2 click = (CameraClickLookAt2)cam.AddComponent(typeof(CameraClickLookAt2));
+		MouseOrbit orbit = (MouseOrbit)cam.GetComponent(typeof(MouseOrbit));
+		CameraNumpadMove numpad = (CameraNumpadMove)cam.GetComponent(typeof(CameraNumpadMove));
+		CameraClickLookAt2 click = (CameraClickLookAt2)cam.GetComponent(typeof(CameraClickLookAt2));
 		GameObject ship = new GameObject("Player Ship");
 		ship.tag = "Player";
 		GameObject menu = new GameObject("TutorialMenu");
