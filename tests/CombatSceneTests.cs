@@ -77,11 +77,15 @@ public class CombatSceneTests
 		l.OpenDestinationWindow();
 	}
 
+	static Action D = () => { GameObject spf = GameObject.Find("SolarPlayerFleet"); Console.Error.WriteLine("DBG " + Application.loadedLevelName + " " + spf + " " + (spf ? spf.GetComponent(typeof(DontDestroyMeOnLoad)) + "" + spf.transform.parent : "")); };
+
 	[Fact]
 	public void TheFleetEntersTheAreaFromTheMapAndLeavesBackToTheSolarSystem()
 	{
-		string area = Play(IntoTheSolarSystem, (Action)ClickCeres, "frames 1\nscreen\nclick Enter\nframes 600\nscreen\n");
+		string area = Play(IntoTheSolarSystem, (Action)ClickCeres, "frames 1\nscreen\nclick Enter\n", D, "frames 1\n", D, "frames 30\n", D, "frames 30\n", D, "frames 30\n", D, "frames 30\n", D, "frames 60\n", D, "frames 600\nscreen\n");
 		File.WriteAllText("/tmp/combat-screen.txt", area);
 		Assert.Equal("CombatScene", Application.loadedLevelName);
+		GameObject spf = GameObject.Find("SolarPlayerFleet");
+		File.AppendAllText("/tmp/combat-screen.txt", "DBG " + spf + " " + (spf ? ((SolarFleet)spf.GetComponent(typeof(SolarFleet))).ShipsInFleet.length + " " + ((SolarFleet)spf.GetComponent(typeof(SolarFleet))).InSolarSystem + " " + ((SolarFleet)spf.GetComponent(typeof(SolarFleet))).enabled + " " + spf.activeInHierarchy: "") + " player " + GameObject.FindGameObjectWithTag("Player") + " " + GameObject.Find("Leaf on the Wind"));
 	}
 }

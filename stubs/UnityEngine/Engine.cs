@@ -289,9 +289,11 @@ namespace UnityEngine
 			{
 				g = c.go;
 			}
+			// The object itself is marked, as the engine does: a child so marked survives a load once it is made a root
+			// (the game marks a fleet and then takes it out of its parent).
 			if (g)
 			{
-				g.Root.kept = true;
+				g.kept = true;
 			}
 		}
 
