@@ -184,7 +184,8 @@ public static class Scenes
 	// The children of each candidate ship, found by path; its components follow in NewGameShipParts.
 	static readonly string[] NewGameShipParts =
 	{
-		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules"
+		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules", "DirectionRay", "DirectionRay2",
+		"DirectionRay2/Direction"
 	};
 
 	static readonly Thing[] Tutorial =
@@ -347,7 +348,7 @@ public static class Scenes
 	static GameObject NewGameShip(string name, string[] perks)
 	{
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
-		ship.tag = "Terran Alliance";
+		ship.tag = "Player";
 		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
 		made[""] = ship;
 		foreach (string path in NewGameShipParts)
@@ -366,6 +367,7 @@ public static class Scenes
 		}
 		Add(ship, "Rigidbody");
 		Add(ship, "ShipStats");
+		Add(ship, "SpaceShip");
 		Add(ship, "SaveGameID");
 		Add(made["Ship Captain"], "Captain");
 		Add(made["AudioForOrders"], "AudioSource");
