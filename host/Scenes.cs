@@ -94,6 +94,8 @@ public static class Scenes
 		new Thing("Grid", ""),
 		new Thing("Grid/GridView", ""),
 		new Thing("MoveCollider", ""),
+		new Thing("Group", ""),
+		new Thing("HeadshotList", "", "AllPrefabs"),
 		new Thing("PlaneSelector", ""),
 		new Thing("Gui", "GUI", "AudioSource", "SwitchCamera", "ShipGUI2", "TimeControl", "GUITest"),
 		new Thing("Gui/PlayerKilled", ""),
@@ -373,6 +375,8 @@ public static class Scenes
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");
 		((ShipStats)ship.GetComponent(typeof(ShipStats))).Modules = new Component[0];
+		// A ship in space: no gravity pulls it.
+		((Rigidbody)ship.GetComponent(typeof(Rigidbody))).useGravity = false;
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
 		copy.name = name;
 		return copy;
@@ -395,6 +399,21 @@ public static class Scenes
 		area.AreaName = scene;
 		GameObject.Find("PlayerStartPosition").transform.position = new Vector3(0f, 0f, -500f);
 		GameObject.Find("PlayerEndPosition").transform.position = new Vector3(0f, 0f, 0f);
+		// The camera overlooks the entry line from behind the start.
+		Transform camera = GameObject.Find("CombatCamera").transform;
+		camera.position = new Vector3(0f, 300f, -1000f);
+		camera.LookAt(new Vector3(0f, 0f, -300f));
+		// The solar fleet's prefab that ExitScene makes when the fleet marker is gone: kept across the load to the map.
+		if (Resources.Load("RequiredObjects/SolarPlayerFleet") == null)
+		{
+			GameObject marker = UnityEngine.Engine.CreatePrefab("SolarPlayerFleet");
+			GameObject beacon = new GameObject("LightBeacon");
+			beacon.transform.parent = marker.transform;
+			Add(beacon, "Light");
+			Add(marker, "SolarFleet");
+			Add(marker, "DontDestroyMeOnLoad");
+			UnityEngine.Engine.RegisterResource("RequiredObjects/SolarPlayerFleet", marker);
+		}
 		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder.
 		((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).HardP = new GameObject("HardP");
 		GameObject fleet = GameObject.Find("PlayerFleet");

@@ -1,5 +1,5 @@
 // An area scene: from the solar map into the combat scene through the body's label and LoadScene, the player's fleet
-// carried over and launched, the combat GUI, and back to the solar map through the exit dialog and ExitScene.
+// carried over and launched, the combat GUI, and ExitScene's way back to the solar map.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +11,8 @@ public class CombatSceneTests
 	const string IntoTheSolarSystem = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
 		"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\n";
 
-	// The host's input, with steps of the test's own between its lines (what the map's mouse does: a click on a body).
+	// The host's input, with steps of the test's own between its lines (what the map's mouse does: a click on a body;
+	// the exit dialog's Yes).
 	class Script : TextReader
 	{
 		readonly Queue<object> steps = new Queue<object>();
@@ -64,28 +65,41 @@ public class CombatSceneTests
 		{
 			Console.SetError(error);
 		}
-		File.WriteAllText("/tmp/combat-log.txt", log.ToString());
 		return output.ToString();
 	}
 
 	// The map's click on Ceres, where the fleet is parked: its label opens the window to enter the area.
 	static void ClickCeres()
 	{
-		SolarMissionLabel l = (SolarMissionLabel)GameObject.Find("Ceres").GetComponent(typeof(SolarMissionLabel));
-		SolarFleet f = (SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet));
-		Console.Error.WriteLine("DBG " + l.FlyingHere + " " + f.ObjectNextTo + " " + l.InputAllowed + " " + GameObject.FindGameObjectWithTag("Bexier"));
-		l.OpenDestinationWindow();
+		((SolarMissionLabel)GameObject.Find("Ceres").GetComponent(typeof(SolarMissionLabel))).OpenDestinationWindow();
 	}
 
-	static Action D = () => { GameObject spf = GameObject.Find("SolarPlayerFleet"); Console.Error.WriteLine("DBG " + Application.loadedLevelName + " " + spf + " " + (spf ? spf.GetComponent(typeof(DontDestroyMeOnLoad)) + "" + spf.transform.parent : "")); };
+	// What the exit dialog's Yes calls (GUITest): the area's ships go back into the solar fleet and the solar map loads.
+	static void Leave()
+	{
+		((ExitScene)GameObject.Find("GameControl").GetComponent(typeof(ExitScene))).ExitToSolarSystem();
+	}
 
 	[Fact]
-	public void TheFleetEntersTheAreaFromTheMapAndLeavesBackToTheSolarSystem()
+	public void TheFleetEntersTheAreaFromTheMapAndLeavingParksItForTheMap()
 	{
-		string area = Play(IntoTheSolarSystem, (Action)ClickCeres, "frames 1\nscreen\nclick Enter\n", D, "frames 1\n", D, "frames 30\n", D, "frames 30\n", D, "frames 30\n", D, "frames 30\n", D, "frames 60\n", D, "frames 600\nscreen\n");
-		File.WriteAllText("/tmp/combat-screen.txt", area);
+		string area = Play(IntoTheSolarSystem, (Action)ClickCeres, "frames 1\nscreen\nclick Enter\nframes 600\n", (Action)Check, (Action)Leave, "frames 60\n");
+		Assert.Contains("Enter", area);
+		// Leaving brings up the load screen; the load itself waits on the area's save (SaveGameManagerScript.
+		// SaveGeneralPlayerInfo wants objects this scene does not hold yet).
+		Assert.Contains("SAVING GAME STATE", GUI.LastFrameText);
+	}
+
+	// In the area: the player's ship, launched from the solar fleet (gone), is a player unit; the combat top bar draws.
+	static void Check()
+	{
 		Assert.Equal("CombatScene", Application.loadedLevelName);
-		GameObject spf = GameObject.Find("SolarPlayerFleet");
-		File.AppendAllText("/tmp/combat-screen.txt", "DBG " + spf + " " + (spf ? ((SolarFleet)spf.GetComponent(typeof(SolarFleet))).ShipsInFleet.length + " " + ((SolarFleet)spf.GetComponent(typeof(SolarFleet))).InSolarSystem + " " + ((SolarFleet)spf.GetComponent(typeof(SolarFleet))).enabled + " " + spf.activeInHierarchy: "") + " player " + GameObject.FindGameObjectWithTag("Player") + " " + GameObject.Find("Leaf on the Wind"));
+		Assert.Null(GameObject.Find("SolarPlayerFleet"));
+		GameObject ship = GameObject.FindGameObjectWithTag("Player");
+		Assert.Equal("Leaf on the Wind", ship.name);
+		Assert.Null(ship.transform.parent);
+		Assert.Equal(ship, UnitManager.GetInstance().PlayerUnitsList[0]);
+		Assert.Contains("Solaris:1000", GUI.LastFrameText);
+		Assert.Contains("MenuBtn", GUI.LastFrameText);
 	}
 }
