@@ -399,10 +399,6 @@ public static class Scenes
 		area.AreaName = scene;
 		GameObject.Find("PlayerStartPosition").transform.position = new Vector3(0f, 0f, -500f);
 		GameObject.Find("PlayerEndPosition").transform.position = new Vector3(0f, 0f, 0f);
-		// The camera overlooks the entry line from behind the start.
-		Transform camera = GameObject.Find("CombatCamera").transform;
-		camera.position = new Vector3(0f, 300f, -1000f);
-		camera.LookAt(new Vector3(0f, 0f, -300f));
 		// The solar fleet's prefab that ExitScene makes when the fleet marker is gone: kept across the load to the map.
 		if (Resources.Load("RequiredObjects/SolarPlayerFleet") == null)
 		{
