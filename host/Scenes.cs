@@ -35,7 +35,7 @@ public static class Scenes
 	// In every scene: nothing is kept across a load (DontDestroyMeOnLoad does nothing), so each scene holds these.
 	static readonly Thing[] Shared =
 	{
-		new Thing("GameControl", "", "GameControlSolarM", "LoadScene", "CeresAIManager", "DontDestroyMeOnLoad"),
+		new Thing("GameControl", "", "GameControlSolarM", "LoadScene", "ExitScene", "CeresAIManager", "DontDestroyMeOnLoad"),
 		new Thing("GameControl/LoadScreen", ""),
 		new Thing("GameControl/Music", "", "AudioSource", "MusicController"),
 		new Thing("GameControl/Music/AmbientMusic", ""),
@@ -78,8 +78,50 @@ public static class Scenes
 		new Thing("Notifier", "", "NotifierScript")
 	};
 
-	// A combat scene: its "Gui" is tagged GUI and carries the ship GUI and the clock (InGameGUI, LoadScene).
+	// A combat scene: its "Gui" is tagged GUI and carries the ship GUI and the clock (InGameGUI, LoadScene), the top bar
+	// with the exit dialog (GUITest); the camera rig clicks, orbits and looks at the ships; the player's fleet comes in
+	// at PlayerStartPosition, heading for PlayerEndPosition (SolarFleet.EnableFleetForEncounter). Inspector fields are
+	// set in WireArea.
 	static readonly Thing[] Combat =
+	{
+		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "AntialiasingAsPostEffect", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
+		new Thing("CameraLookAt", ""),
+		new Thing("CameraOver", "", "Camera"),
+		new Thing("Cameras", ""),
+		new Thing("Cameras/CinematicCamera1", ""),
+		new Thing("Cameras/CinematicCamera2", ""),
+		new Thing("Cameras/CinematicCamera3", ""),
+		new Thing("Grid", ""),
+		new Thing("Grid/GridView", ""),
+		new Thing("MoveCollider", ""),
+		new Thing("Group", ""),
+		new Thing("HeadshotList", "", "AllPrefabs"),
+		new Thing("PlaneSelector", ""),
+		new Thing("Gui", "GUI", "AudioSource", "SwitchCamera", "ShipGUI2", "TimeControl", "GUITest"),
+		new Thing("Gui/PlayerKilled", ""),
+		new Thing("Gui/MainMissionFailure", ""),
+		new Thing("Manager", ""),
+		new Thing("PlayerFleet", "PlayerFleet", "FleetInventory", "FleetView"),
+		new Thing("PlayerFleet/FleetFormationCam", "", "Camera"),
+		new Thing("PlayerFleet/FleetBackground", "", "GUITexture"),
+		new Thing("PlayerFleet/ShipReserves", ""),
+		new Thing("PlayerFleet/Captains", ""),
+		new Thing("PlayerFleet/PlayerModules", "PlayerModules"),
+		new Thing("PlayerFleet/PlayerInventory", ""),
+		new Thing("PlayerFleet/FleetFormations", ""),
+		new Thing("PlayerFleet/FleetFormations/Formation5", "", "DragFormation"),
+		new Thing("PlayerFleet/FleetFormations/Formation6", "", "DragFormation"),
+		new Thing("PlayerFleet/FleetFormations/Formation7", "", "DragFormation"),
+		new Thing("PlayerFleet/FleetFormations/Formation8", "", "DragFormation"),
+		new Thing("NormalClickSound", "", "AudioSource"),
+		new Thing("PlayerStartPosition", ""),
+		new Thing("PlayerEndPosition", ""),
+		new Thing("EventGManager", "", "GameEventManager"),
+		new Thing("Notifier", "", "NotifierScript")
+	};
+
+	// The tutorial's scene: the combat scene's plain objects (its tests add the camera rig's scripts themselves).
+	static readonly Thing[] TutorialBase =
 	{
 		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource"),
 		new Thing("Gui", "GUI", "AudioSource", "ShipGUI2", "TimeControl"),
@@ -269,7 +311,7 @@ public static class Scenes
 				}
 				break;
 			case "TutorialScene":
-				parts.Add(Combat);
+				parts.Add(TutorialBase);
 				parts.Add(Tutorial);
 				break;
 			default:
@@ -330,6 +372,10 @@ public static class Scenes
 		if (parts.Contains(Tutorial))
 		{
 			WireTutorial();
+		}
+		if (parts.Contains(Combat))
+		{
+			WireArea(scene);
 		}
 	}
 
@@ -491,6 +537,8 @@ public static class Scenes
 		Add(made["AudioForOrders"], "ShipAudioHandler");
 		((ShipStats)ship.GetComponent(typeof(ShipStats))).Modules = new Component[0];
 		UnityEngine.Engine.RegisterResource("ShipsPrefabs/CharacterShips/" + name, ship);
+		// A ship in space: no gravity pulls it.
+		((Rigidbody)ship.GetComponent(typeof(Rigidbody))).useGravity = false;
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
 		copy.name = name;
 		return copy;
@@ -521,6 +569,40 @@ public static class Scenes
 		Add(beacon, "Light");
 		Add(fleet, "SolarFleet");
 		((PrefabHolder)GameObject.Find("PersistantObjects").GetComponent(typeof(PrefabHolder))).SolarPlayerFleetPrefab = fleet.transform;
+	}
+
+	// An area's inspector values: the way back to the solar map's body, the fleet's entry line, the GUI's sounds.
+	static void WireArea(string scene)
+	{
+		GameSettings area = (GameSettings)GameObject.Find("Game").GetComponent(typeof(GameSettings));
+		area.SolarMapName = "Ceres";
+		area.AreaName = scene;
+		GameObject.Find("PlayerStartPosition").transform.position = new Vector3(0f, 0f, -500f);
+		GameObject.Find("PlayerEndPosition").transform.position = new Vector3(0f, 0f, 0f);
+		// The solar fleet's prefab that ExitScene makes when the fleet marker is gone: kept across the load to the map.
+		if (Resources.Load("RequiredObjects/SolarPlayerFleet") == null)
+		{
+			GameObject marker = UnityEngine.Engine.CreatePrefab("SolarPlayerFleet");
+			GameObject beacon = new GameObject("LightBeacon");
+			beacon.transform.parent = marker.transform;
+			Add(beacon, "Light");
+			Add(marker, "SolarFleet");
+			Add(marker, "DontDestroyMeOnLoad");
+			UnityEngine.Engine.RegisterResource("RequiredObjects/SolarPlayerFleet", marker);
+		}
+		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder.
+		((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).HardP = new GameObject("HardP");
+		GameObject fleet = GameObject.Find("PlayerFleet");
+		FleetView view = (FleetView)fleet.GetComponent(typeof(FleetView));
+		view.FleetFormationCam = fleet.transform.Find("FleetFormationCam");
+		view.FleetBackground = fleet.transform.Find("FleetBackground");
+		for (int i = 0; i < 4; i++)
+		{
+			view.FormationLink[i] = fleet.transform.Find("FleetFormations/Formation" + (i + 5));
+		}
+		FleetInventory inventory = (FleetInventory)fleet.GetComponent(typeof(FleetInventory));
+		inventory.FactoryObjectsAtStartOfGame = new GameObject[0];
+		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;
 	}
 
 	// The save manager's inspector values: a preview image a level, shown for the selected save (no art: blank).

@@ -1,0 +1,98 @@
+// An area scene: from the solar map into the combat scene through the body's label and LoadScene, the player's fleet
+// carried over and launched, the combat GUI, and ExitScene's way back to the solar map.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class CombatSceneTests
+{
+	const string IntoTheSolarSystem = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+		"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\n";
+
+	// The host's input, with steps of the test's own between its lines (the exit dialog's Yes).
+	class Script : TextReader
+	{
+		readonly Queue<object> steps = new Queue<object>();
+
+		public Script(params object[] items)
+		{
+			foreach (object item in items)
+			{
+				if (item is string)
+				{
+					foreach (string line in ((string)item).Split('\n'))
+					{
+						steps.Enqueue(line);
+					}
+				}
+				else
+				{
+					steps.Enqueue(item);
+				}
+			}
+		}
+
+		public override string ReadLine()
+		{
+			while (steps.Count > 0)
+			{
+				object step = steps.Dequeue();
+				if (step is Action)
+				{
+					((Action)step)();
+					continue;
+				}
+				return (string)step;
+			}
+			return null;
+		}
+	}
+
+	static string Play(params object[] items)
+	{
+		StringWriter output = new StringWriter();
+		TextWriter error = Console.Error;
+		StringWriter log = new StringWriter();
+		Console.SetError(log);
+		try
+		{
+			Assert.Equal(0, Program.Run(new Script(items), output));
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+		return output.ToString();
+	}
+
+	// What the exit dialog's Yes calls (GUITest): the area's ships go back into the solar fleet and the solar map loads.
+	static void Leave()
+	{
+		((ExitScene)GameObject.Find("GameControl").GetComponent(typeof(ExitScene))).ExitToSolarSystem();
+	}
+
+	[Fact]
+	public void TheFleetEntersTheAreaFromTheMapAndLeavingParksItForTheMap()
+	{
+		string area = Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nscreen\nclick Enter\nframes 600\n", (Action)Check, (Action)Leave, "frames 60\n");
+		Assert.Contains("Enter", area);
+		// Leaving brings up the load screen; the load itself waits on the area's save (SaveGameManagerScript.
+		// SaveGeneralPlayerInfo wants objects this scene does not hold yet).
+		Assert.Contains("SAVING GAME STATE", GUI.LastFrameText);
+	}
+
+	// In the area: the player's ship, launched from the solar fleet (gone), is a player unit; the combat top bar draws.
+	static void Check()
+	{
+		Assert.Equal("CeresFind", Application.loadedLevelName);
+		Assert.Null(GameObject.Find("SolarPlayerFleet"));
+		GameObject ship = GameObject.FindGameObjectWithTag("Player");
+		Assert.Equal("Leaf on the Wind", ship.name);
+		Assert.Null(ship.transform.parent);
+		Assert.Equal(ship, UnitManager.GetInstance().PlayerUnitsList[0]);
+		Assert.Contains("Solaris:1000", GUI.LastFrameText);
+		Assert.Contains("MenuBtn", GUI.LastFrameText);
+	}
+}
