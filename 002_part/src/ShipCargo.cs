@@ -108,6 +108,7 @@ public class ShipCargo : MonoBehaviour
             }
         }
 
+        DroneHandl = (DroneHandler)transform.GetComponent(typeof(DroneHandler));
         if (transform.tag != "Player")
         {
             if (transform.tag != "Player" && SolarisLoot == 0)
@@ -116,7 +117,6 @@ public class ShipCargo : MonoBehaviour
                               (int)((ShipStats)transform.GetComponent(typeof(ShipStats))).ShipType + 1;
             }
 
-            DroneHandl = (DroneHandler)transform.GetComponent(typeof(DroneHandler));
             if ((bool)transform.GetComponent(typeof(SpaceStationEncounter)))
             {
                 TotalCargoSpace = 900000000;
@@ -249,18 +249,12 @@ public class ShipCargo : MonoBehaviour
         amount = LootScript.NukeAmmo;
         if (amount + UsedCargoSpace >= TotalCargoSpace)
         {
-            while (true)
+            overAmount = ((TotalCargoSpace - UsedCargoSpace - DroneHandl.GetTotalDronesInUse() -
+                           Mathf.Ceil(amount * 1f / 1f)) * -1);
+            if (overAmount != 0)
             {
-                overAmount = ((TotalCargoSpace - UsedCargoSpace - DroneHandl.GetTotalDronesInUse() -
-                               Mathf.Ceil(amount * 1f / 1f)) * -1);
-                if (overAmount != 0)
-                {
-                    break;
-                }
-                else
-                {
-                    yield return null;
-                }
+                (((ShipCargo)GetComponent(typeof(ShipCargo))).NukeAmmo) =
+                    (int)(((ShipCargo)GetComponent(typeof(ShipCargo))).NukeAmmo + (amount - overAmount));
             }
         }
 
