@@ -1,0 +1,93 @@
+// Stations and the refit screen: the cargo hold's rules, docking and buying ships at a station, hiring there,
+// fitting modules, and the random ships of the Neptune scene.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class StationsTradeTests
+{
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static T Add<T>(GameObject g) where T : Component
+	{
+		return (T)g.AddComponent(typeof(T));
+	}
+
+	// A crate as ShipCargo drops it when the hold is full: Objects/Loot, a collider it turns on later.
+	static void LootPrefab()
+	{
+		GameObject drop = UnityEngine.Engine.CreatePrefab("Loot");
+		Add<BoxCollider>(drop);
+		Add<Rigidbody>(drop).useGravity = false;
+		Add<Loot>(drop).DoNotStart = true;
+		UnityEngine.Engine.RegisterResource("Objects/Loot", drop);
+	}
+
+	// An ammunition crate picked up by a player ship whose hold is full: what does not fit goes back into space as a
+	// new crate, also for the ammunition kinds the crate does not hold.
+	[Fact]
+	public void AFullPlayerHoldDropsAmmunitionItCannotTake()
+	{
+		UnityEngine.Engine.Reset();
+		Add<UnitManager>(new GameObject("UnitManager")).enabled = false;
+		LootPrefab();
+		UnityEngine.Engine.RegisterResource("other/LootText", UnityEngine.Engine.CreatePrefab("LootText"));
+		GameObject ship = new GameObject("Hauler");
+		ship.tag = "Player";
+		ShipCargo hold = Add<ShipCargo>(ship);
+		Add<DroneHandler>(ship).enabled = false;
+		hold.TradeAmount[0] = 100;
+		Frames(1);
+		GameObject nukes = new GameObject("Crate");
+		Loot crate = Add<Loot>(nukes);
+		crate.DoNotStart = true;
+		crate.AmmoCrate = true;
+		crate.NukeAmmo = 3;
+		hold.StartCoroutine(hold.ChangeAmountAmmo(crate));
+		Frames(2);
+		Assert.Equal(0, hold.NukeAmmo);
+		GameObject back = GameObject.FindGameObjectWithTag("Loot");
+		Assert.NotNull(back);
+		Assert.Equal(3, ((Loot)back.GetComponent(typeof(Loot))).NukeAmmo);
+		UnityEngine.Object.Destroy(back);
+		crate.NukeAmmo = 0;
+		crate.Slugs = 300;
+		hold.StartCoroutine(hold.ChangeAmountAmmo(crate));
+		Frames(2);
+		back = GameObject.FindGameObjectWithTag("Loot");
+		Assert.NotNull(back);
+		Assert.True(((Loot)back.GetComponent(typeof(Loot))).Slugs > 0);
+	}
+
+	// The hold's space: goods take a unit each, torpedoes five to a unit, missiles fifteen, slugs a hundred, nukes and
+	// drones one each; cargo modules among the interior modules add their space.
+	[Fact]
+	public void TheHoldCountsEachKindOfCargoAndCargoModulesAddSpace()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject ship = new GameObject("Hauler");
+		ship.tag = "Player";
+		GameObject interior = new GameObject("InteriorModules");
+		interior.transform.parent = ship.transform;
+		GameObject bay = new GameObject("Cargo Bay");
+		bay.transform.parent = interior.transform;
+		Add<Cargo>(bay).CargoSpace = 50;
+		ShipCargo hold = Add<ShipCargo>(ship);
+		hold.TradeAmount[2] = 40;
+		hold.Torpedoes = 12;
+		hold.Missiles = 20;
+		hold.CannonAmmo = 150;
+		hold.NukeAmmo = 1;
+		hold.Drones[3] = 2;
+		Frames(1);
+		Assert.Equal(150, hold.TotalCargoSpace);
+		Assert.Equal(40 + 3 + 2 + 2 + 1 + 2, hold.UsedCargoSpace);
+		Assert.Equal(100, hold.CheckSpace());
+	}
+}
