@@ -19,6 +19,18 @@ public class StationsTradeTests
 		return (T)g.AddComponent(typeof(T));
 	}
 
+	static bool Has(UnityScript.Lang.Array list, object item)
+	{
+		foreach (object o in list)
+		{
+			if (o == item)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
 	// A crate as ShipCargo drops it when the hold is full: Objects/Loot, a collider it turns on later.
 	static void LootPrefab()
 	{
@@ -89,5 +101,79 @@ public class StationsTradeTests
 		Assert.Equal(150, hold.TotalCargoSpace);
 		Assert.Equal(40 + 3 + 2 + 2 + 1 + 2, hold.UsedCargoSpace);
 		Assert.Equal(100, hold.CheckSpace());
+	}
+
+	// A station as a scene holds it: its dock (spawn point inside, release point outside the doors), the ships it sells
+	// under TradeShips, and what the station's buying reaches: the units, the game settings, the save manager, the
+	// player fleet and its reserves.
+	static SpaceStationEncounter Dock()
+	{
+		UnityEngine.Engine.Reset();
+		Add<UnitManager>(new GameObject("UnitManager")).enabled = false;
+		Add<GameSettings>(new GameObject("Game"));
+		new GameObject("SaveGameManager");
+		new GameObject("ShipReserves");
+		GameObject fleet = new GameObject("PlayerFleet");
+		fleet.tag = "PlayerFleet";
+		Add<FleetInventory>(fleet).Money = 5000;
+		Add<FleetView>(fleet).enabled = false;
+		GameObject station = new GameObject("Station");
+		station.transform.position = new Vector3(0f, 0f, 500f);
+		SpaceStationEncounter dock = Add<SpaceStationEncounter>(station);
+		dock.enabled = false;
+		dock.Player = fleet;
+		GameObject spawn = new GameObject("SpawnPoint");
+		spawn.transform.parent = station.transform;
+		spawn.transform.localPosition = Vector3.zero;
+		GameObject release = new GameObject("ReleasePoint");
+		release.transform.parent = station.transform;
+		release.transform.localPosition = new Vector3(0f, 0f, 100f);
+		new GameObject("TradeShips").transform.parent = station.transform;
+		return dock;
+	}
+
+	// A ship for sale, docked: parked inactive under the station's TradeShips.
+	static GameObject ShipForSale(SpaceStationEncounter dock, string name)
+	{
+		GameObject ship = new GameObject(name);
+		ship.SetActive(false);
+		ship.transform.parent = dock.transform.Find("TradeShips");
+		Add<Rigidbody>(ship).useGravity = false;
+		ShipStats stats = Add<ShipStats>(ship);
+		stats.enabled = false;
+		stats.ShipType = Type.Frigate;
+		Add<SpaceShip>(ship).enabled = false;
+		Add<CombatLayerChanger>(ship).enabled = false;
+		Add<ShipCargo>(ship).enabled = false;
+		return ship;
+	}
+
+	// The Buy button of the ships window: a bought ship leaves the dock, active and the player's, registered as a
+	// unit, heading for the release point; there it is let go and the next one may leave. At the fleet's cap a
+	// bought ship goes to the reserves instead.
+	[Fact]
+	public void ABoughtShipLeavesTheDockOrGoesToTheReserves()
+	{
+		SpaceStationEncounter dock = Dock();
+		GameObject ship = ShipForSale(dock, "Frigate");
+		dock.BuyShipArray.Add(ship);
+		dock.StartCoroutine(dock.HandleDepart());
+		Assert.True(ship.activeSelf);
+		Assert.Null(ship.transform.parent);
+		Assert.Equal("Player", ship.tag);
+		Assert.Same(ship, dock.TheDeparted);
+		Assert.True(Has(UnitManager.GetInstance().PlayerUnitsList, ship));
+		Assert.Equal(new Vector3(0f, 0f, 500f), ship.transform.position);
+		Frames(2);
+		ship.transform.position = new Vector3(0f, 0f, 610f);
+		Frames(2);
+		Assert.Null(dock.TheDeparted);
+		Assert.False(dock.HandleDepartBool);
+		GameSettings.GetInstance().MaxPlayerShipNumber = 1;
+		GameObject second = ShipForSale(dock, "Cruiser");
+		dock.BuyShipFunc(second);
+		Assert.False(second.activeSelf);
+		Assert.Equal("ShipReserves", second.transform.parent.name);
+		Assert.True(Has(((FleetView)dock.Player.GetComponent(typeof(FleetView))).ShipsInReserve, second));
 	}
 }
