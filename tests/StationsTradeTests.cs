@@ -176,4 +176,32 @@ public class StationsTradeTests
 		Assert.Equal("ShipReserves", second.transform.parent.name);
 		Assert.True(Has(((FleetView)dock.Player.GetComponent(typeof(FleetView))).ShipsInReserve, second));
 	}
+
+	// Selling a reserve ship: the station pays the fleet, the ship leaves the player's units and docks: parked under
+	// TradeShips, untagged, and after four seconds put away at the spawn point, inactive, for sale again.
+	[Fact]
+	public void ASoldReserveShipDocksAtTheStation()
+	{
+		SpaceStationEncounter dock = Dock();
+		dock.Money = 3000;
+		GameObject ship = ShipForSale(dock, "Frigate");
+		ship.tag = "Player";
+		ship.transform.parent = GameObject.Find("ShipReserves").transform;
+		ship.transform.position = new Vector3(40f, 0f, 0f);
+		Add<SaveGameID>(ship);
+		ship.SetActive(true);
+		UnitManager.GetInstance().PlayerUnitsList.Add(ship);
+		dock.SellShipFunc(ship, 1200);
+		Assert.Equal(1800, dock.Money);
+		Assert.Equal(6200, ((FleetInventory)dock.Player.GetComponent(typeof(FleetInventory))).Money);
+		Assert.False(Has(UnitManager.GetInstance().PlayerUnitsList, ship));
+		Assert.Same(dock.transform.Find("TradeShips"), ship.transform.parent);
+		Assert.Equal("Untagged", ship.tag);
+		Frames(60 * 3);
+		Assert.True(ship.activeSelf);
+		Frames(60 * 2);
+		Assert.False(ship.activeSelf);
+		Assert.Equal(new Vector3(0f, 0f, 500f), ship.transform.position);
+		Assert.Null(ship.GetComponent(typeof(SaveGameID)));
+	}
 }
