@@ -204,4 +204,54 @@ public class StationsTradeTests
 		Assert.Equal(new Vector3(0f, 0f, 500f), ship.transform.position);
 		Assert.Null(ship.GetComponent(typeof(SaveGameID)));
 	}
+
+	// What the station window draws for its captains tab.
+	public class CaptainsTab : MonoBehaviour
+	{
+		public SpaceStationEncounter Station;
+
+		public void OnGUI()
+		{
+			Station.ShowCaptData(Station.gameObject);
+		}
+	}
+
+	// Hiring a captain: the station's list loads its captains; Hire takes the fee from the fleet, moves the captain to
+	// the fleet's captains and marks it hired in the list, so it does not load again. Without the fee nothing happens.
+	[Fact]
+	public void APlayerHiresACaptainAtTheStation()
+	{
+		SpaceStationEncounter dock = Dock();
+		dock.Hire_ = "Hire";
+		new GameObject("Captains").transform.parent = dock.Player.transform;
+		GameObject prefab = UnityEngine.Engine.CreatePrefab("Vega");
+		Captain pilot = Add<Captain>(prefab);
+		pilot.Name = "Vega";
+		pilot.HireCost = 3000;
+		pilot.enabled = false;
+		Add<CaptainForHire>(prefab).CaptainID = 7;
+		GameObject listGo = new GameObject("CaptainsForHire");
+		listGo.transform.parent = dock.transform;
+		CaptainListToLoad list = Add<CaptainListToLoad>(listGo);
+		list.CaptainsAvailable = new GameObject[] { prefab };
+		list.Hired = new bool[1];
+		Frames(60 * 5 + 10);
+		Assert.Equal(1, listGo.transform.childCount);
+		Transform captain = listGo.transform.GetChild(0);
+		Add<CaptainsTab>(new GameObject("StationWindow")).Station = dock;
+		Frames(1);
+		Assert.Contains("Vega", GUI.LastFrameText);
+		GUI.Click = "Hire";
+		Frames(1);
+		Assert.Equal(2000, ((FleetInventory)dock.Player.GetComponent(typeof(FleetInventory))).Money);
+		Assert.Same(dock.Player.transform.Find("Captains"), captain.parent);
+		Assert.True(list.Hired[0]);
+		GameObject other = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		other.transform.parent = listGo.transform;
+		Frames(1);
+		GUI.Click = "Hire";
+		Frames(1);
+		Assert.Equal(2000, ((FleetInventory)dock.Player.GetComponent(typeof(FleetInventory))).Money);
+		Assert.Same(listGo.transform, other.transform.parent);
+	}
 }
