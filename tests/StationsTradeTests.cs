@@ -254,4 +254,56 @@ public class StationsTradeTests
 		Assert.Equal(2000, ((FleetInventory)dock.Player.GetComponent(typeof(FleetInventory))).Money);
 		Assert.Same(listGo.transform, other.transform.parent);
 	}
+
+	// A module of the fleet's store as the refit screen holds it: inactive under PlayerModules.
+	static Transform StoredModule(Transform store, string name)
+	{
+		GameObject module = new GameObject(name);
+		module.transform.parent = store;
+		ModuleBase info = Add<ModuleBase>(module);
+		info.ModuleLocation = ModuleLoc.Exterior;
+		info.ModuleType = ModuleTyp.GunTurret;
+		module.SetActive(false);
+		return module.transform;
+	}
+
+	// The refit screen's Install: a module placed on a ship's hardpoint sits there, and the module that held the
+	// hardpoint goes back to the store, inactive; Remove puts a fitted module back in the store.
+	[Fact]
+	public void TheRefitScreenFitsAModuleAndStoresTheOneItReplaces()
+	{
+		UnityEngine.Engine.Reset();
+		Transform store = new GameObject("PlayerModules").transform;
+		GameObject ship = new GameObject("Frigate");
+		ship.tag = "Player";
+		GameObject exterior = new GameObject("ExteriorModules");
+		exterior.transform.parent = ship.transform;
+		new GameObject("InteriorModules").transform.parent = ship.transform;
+		GameObject hardpoint = new GameObject("HardPoint1");
+		hardpoint.transform.parent = exterior.transform;
+		hardpoint.transform.localPosition = new Vector3(0f, 2f, 5f);
+		ShipStats stats = Add<ShipStats>(ship);
+		stats.enabled = false;
+		Transform old = StoredModule(store, "Cannon");
+		old.gameObject.SetActive(true);
+		old.parent = hardpoint.transform;
+		Transform laser = StoredModule(store, "Laser");
+		InventoryAndMod2 refit = Add<InventoryAndMod2>(new GameObject("Inventory"));
+		refit.enabled = false;
+		refit.Modules = store;
+		refit.SelectedShip = ship;
+		refit.SelectedShipStats = stats;
+		laser.gameObject.SetActive(true);
+		refit.StartCoroutine(refit.PlaceModule(hardpoint.transform, laser));
+		Frames(60);
+		Assert.Same(hardpoint.transform, laser.parent);
+		Assert.Equal(new Vector3(0f, 2f, 5f), laser.position);
+		Assert.True(laser.gameObject.activeSelf);
+		Assert.Same(store, old.parent);
+		Assert.False(old.gameObject.activeSelf);
+		refit.RemoveModuleFromShip(laser);
+		Assert.Same(store, laser.parent);
+		Assert.False(laser.gameObject.activeSelf);
+		Assert.Equal(0, hardpoint.transform.childCount);
+	}
 }
