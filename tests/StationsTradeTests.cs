@@ -1,0 +1,370 @@
+// Stations and the refit screen: the cargo hold's rules, docking and buying ships at a station, hiring there,
+// fitting modules, and the random ships of the Neptune scene.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class StationsTradeTests
+{
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static T Add<T>(GameObject g) where T : Component
+	{
+		return (T)g.AddComponent(typeof(T));
+	}
+
+	static bool Has(UnityScript.Lang.Array list, object item)
+	{
+		foreach (object o in list)
+		{
+			if (o == item)
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	// A crate as ShipCargo drops it when the hold is full: Objects/Loot, a collider it turns on later.
+	static void LootPrefab()
+	{
+		GameObject drop = UnityEngine.Engine.CreatePrefab("Loot");
+		Add<BoxCollider>(drop);
+		Add<Rigidbody>(drop).useGravity = false;
+		Add<Loot>(drop).DoNotStart = true;
+		UnityEngine.Engine.RegisterResource("Objects/Loot", drop);
+	}
+
+	// An ammunition crate picked up by a player ship whose hold is full: what does not fit goes back into space as a
+	// new crate, also for the ammunition kinds the crate does not hold.
+	[Fact]
+	public void AFullPlayerHoldDropsAmmunitionItCannotTake()
+	{
+		UnityEngine.Engine.Reset();
+		Add<UnitManager>(new GameObject("UnitManager")).enabled = false;
+		LootPrefab();
+		UnityEngine.Engine.RegisterResource("other/LootText", UnityEngine.Engine.CreatePrefab("LootText"));
+		GameObject ship = new GameObject("Hauler");
+		ship.tag = "Player";
+		ShipCargo hold = Add<ShipCargo>(ship);
+		Add<DroneHandler>(ship).enabled = false;
+		hold.TradeAmount[0] = 100;
+		Frames(1);
+		GameObject nukes = new GameObject("Crate");
+		Loot crate = Add<Loot>(nukes);
+		crate.DoNotStart = true;
+		crate.AmmoCrate = true;
+		crate.NukeAmmo = 3;
+		hold.StartCoroutine(hold.ChangeAmountAmmo(crate));
+		Frames(2);
+		Assert.Equal(0, hold.NukeAmmo);
+		GameObject back = GameObject.FindGameObjectWithTag("Loot");
+		Assert.NotNull(back);
+		Assert.Equal(3, ((Loot)back.GetComponent(typeof(Loot))).NukeAmmo);
+		UnityEngine.Object.Destroy(back);
+		crate.NukeAmmo = 0;
+		crate.Slugs = 300;
+		hold.StartCoroutine(hold.ChangeAmountAmmo(crate));
+		Frames(2);
+		back = GameObject.FindGameObjectWithTag("Loot");
+		Assert.NotNull(back);
+		Assert.True(((Loot)back.GetComponent(typeof(Loot))).Slugs > 0);
+	}
+
+	// The hold's space: goods take a unit each, torpedoes five to a unit, missiles fifteen, slugs a hundred, nukes and
+	// drones one each; cargo modules among the interior modules add their space.
+	[Fact]
+	public void TheHoldCountsEachKindOfCargoAndCargoModulesAddSpace()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject ship = new GameObject("Hauler");
+		ship.tag = "Player";
+		GameObject interior = new GameObject("InteriorModules");
+		interior.transform.parent = ship.transform;
+		GameObject bay = new GameObject("Cargo Bay");
+		bay.transform.parent = interior.transform;
+		Add<Cargo>(bay).CargoSpace = 50;
+		ShipCargo hold = Add<ShipCargo>(ship);
+		hold.TradeAmount[2] = 40;
+		hold.Torpedoes = 12;
+		hold.Missiles = 20;
+		hold.CannonAmmo = 150;
+		hold.NukeAmmo = 1;
+		hold.Drones[3] = 2;
+		Frames(1);
+		Assert.Equal(150, hold.TotalCargoSpace);
+		Assert.Equal(40 + 3 + 2 + 2 + 1 + 2, hold.UsedCargoSpace);
+		Assert.Equal(100, hold.CheckSpace());
+	}
+
+	// A station as a scene holds it: its dock (spawn point inside, release point outside the doors), the ships it sells
+	// under TradeShips, and what the station's buying reaches: the units, the game settings, the save manager, the
+	// player fleet and its reserves.
+	static SpaceStationEncounter Dock()
+	{
+		UnityEngine.Engine.Reset();
+		Add<UnitManager>(new GameObject("UnitManager")).enabled = false;
+		Add<GameSettings>(new GameObject("Game"));
+		new GameObject("SaveGameManager");
+		new GameObject("ShipReserves");
+		GameObject fleet = new GameObject("PlayerFleet");
+		fleet.tag = "PlayerFleet";
+		Add<FleetInventory>(fleet).Money = 5000;
+		Add<FleetView>(fleet).enabled = false;
+		GameObject station = new GameObject("Station");
+		station.transform.position = new Vector3(0f, 0f, 500f);
+		SpaceStationEncounter dock = Add<SpaceStationEncounter>(station);
+		dock.enabled = false;
+		dock.Player = fleet;
+		GameObject spawn = new GameObject("SpawnPoint");
+		spawn.transform.parent = station.transform;
+		spawn.transform.localPosition = Vector3.zero;
+		GameObject release = new GameObject("ReleasePoint");
+		release.transform.parent = station.transform;
+		release.transform.localPosition = new Vector3(0f, 0f, 100f);
+		new GameObject("TradeShips").transform.parent = station.transform;
+		return dock;
+	}
+
+	// A ship for sale, docked: parked inactive under the station's TradeShips.
+	static GameObject ShipForSale(SpaceStationEncounter dock, string name)
+	{
+		GameObject ship = new GameObject(name);
+		ship.SetActive(false);
+		ship.transform.parent = dock.transform.Find("TradeShips");
+		Add<Rigidbody>(ship).useGravity = false;
+		ShipStats stats = Add<ShipStats>(ship);
+		stats.enabled = false;
+		stats.ShipType = Type.Frigate;
+		Add<SpaceShip>(ship).enabled = false;
+		Add<CombatLayerChanger>(ship).enabled = false;
+		Add<ShipCargo>(ship).enabled = false;
+		return ship;
+	}
+
+	// The Buy button of the ships window: a bought ship leaves the dock, active and the player's, registered as a
+	// unit, heading for the release point; there it is let go and the next one may leave. At the fleet's cap a
+	// bought ship goes to the reserves instead.
+	[Fact]
+	public void ABoughtShipLeavesTheDockOrGoesToTheReserves()
+	{
+		SpaceStationEncounter dock = Dock();
+		GameObject ship = ShipForSale(dock, "Frigate");
+		dock.BuyShipArray.Add(ship);
+		dock.StartCoroutine(dock.HandleDepart());
+		Assert.True(ship.activeSelf);
+		Assert.Null(ship.transform.parent);
+		Assert.Equal("Player", ship.tag);
+		Assert.Same(ship, dock.TheDeparted);
+		Assert.True(Has(UnitManager.GetInstance().PlayerUnitsList, ship));
+		Assert.Equal(new Vector3(0f, 0f, 500f), ship.transform.position);
+		Frames(2);
+		ship.transform.position = new Vector3(0f, 0f, 610f);
+		Frames(2);
+		Assert.Null(dock.TheDeparted);
+		Assert.False(dock.HandleDepartBool);
+		GameSettings.GetInstance().MaxPlayerShipNumber = 1;
+		GameObject second = ShipForSale(dock, "Cruiser");
+		dock.BuyShipFunc(second);
+		Assert.False(second.activeSelf);
+		Assert.Equal("ShipReserves", second.transform.parent.name);
+		Assert.True(Has(((FleetView)dock.Player.GetComponent(typeof(FleetView))).ShipsInReserve, second));
+	}
+
+	// Selling a reserve ship: the station pays the fleet, the ship leaves the player's units and docks: parked under
+	// TradeShips, untagged, and after four seconds put away at the spawn point, inactive, for sale again.
+	[Fact]
+	public void ASoldReserveShipDocksAtTheStation()
+	{
+		SpaceStationEncounter dock = Dock();
+		dock.Money = 3000;
+		GameObject ship = ShipForSale(dock, "Frigate");
+		ship.tag = "Player";
+		ship.transform.parent = GameObject.Find("ShipReserves").transform;
+		ship.transform.position = new Vector3(40f, 0f, 0f);
+		Add<SaveGameID>(ship);
+		ship.SetActive(true);
+		UnitManager.GetInstance().PlayerUnitsList.Add(ship);
+		dock.SellShipFunc(ship, 1200);
+		Assert.Equal(1800, dock.Money);
+		Assert.Equal(6200, ((FleetInventory)dock.Player.GetComponent(typeof(FleetInventory))).Money);
+		Assert.False(Has(UnitManager.GetInstance().PlayerUnitsList, ship));
+		Assert.Same(dock.transform.Find("TradeShips"), ship.transform.parent);
+		Assert.Equal("Untagged", ship.tag);
+		Frames(60 * 3);
+		Assert.True(ship.activeSelf);
+		Frames(60 * 2);
+		Assert.False(ship.activeSelf);
+		Assert.Equal(new Vector3(0f, 0f, 500f), ship.transform.position);
+		Assert.Null(ship.GetComponent(typeof(SaveGameID)));
+	}
+
+	// What the station window draws for its captains tab.
+	public class CaptainsTab : MonoBehaviour
+	{
+		public SpaceStationEncounter Station;
+
+		public void OnGUI()
+		{
+			Station.ShowCaptData(Station.gameObject);
+		}
+	}
+
+	// Hiring a captain: the station's list loads its captains; Hire takes the fee from the fleet, moves the captain to
+	// the fleet's captains and marks it hired in the list, so it does not load again. Without the fee nothing happens.
+	[Fact]
+	public void APlayerHiresACaptainAtTheStation()
+	{
+		SpaceStationEncounter dock = Dock();
+		dock.Hire_ = "Hire";
+		new GameObject("Captains").transform.parent = dock.Player.transform;
+		GameObject prefab = UnityEngine.Engine.CreatePrefab("Vega");
+		Captain pilot = Add<Captain>(prefab);
+		pilot.Name = "Vega";
+		pilot.HireCost = 3000;
+		pilot.enabled = false;
+		Add<CaptainForHire>(prefab).CaptainID = 7;
+		GameObject listGo = new GameObject("CaptainsForHire");
+		listGo.transform.parent = dock.transform;
+		CaptainListToLoad list = Add<CaptainListToLoad>(listGo);
+		list.CaptainsAvailable = new GameObject[] { prefab };
+		list.Hired = new bool[1];
+		Frames(60 * 5 + 10);
+		Assert.Equal(1, listGo.transform.childCount);
+		Transform captain = listGo.transform.GetChild(0);
+		Add<CaptainsTab>(new GameObject("StationWindow")).Station = dock;
+		Frames(1);
+		Assert.Contains("Vega", GUI.LastFrameText);
+		GUI.Click = "Hire";
+		Frames(1);
+		Assert.Equal(2000, ((FleetInventory)dock.Player.GetComponent(typeof(FleetInventory))).Money);
+		Assert.Same(dock.Player.transform.Find("Captains"), captain.parent);
+		Assert.True(list.Hired[0]);
+		GameObject other = (GameObject)UnityEngine.Object.Instantiate(prefab);
+		other.transform.parent = listGo.transform;
+		Frames(1);
+		GUI.Click = "Hire";
+		Frames(1);
+		Assert.Equal(2000, ((FleetInventory)dock.Player.GetComponent(typeof(FleetInventory))).Money);
+		Assert.Same(listGo.transform, other.transform.parent);
+	}
+
+	// A module of the fleet's store as the refit screen holds it: inactive under PlayerModules.
+	static Transform StoredModule(Transform store, string name)
+	{
+		GameObject module = new GameObject(name);
+		module.transform.parent = store;
+		ModuleBase info = Add<ModuleBase>(module);
+		info.ModuleLocation = ModuleLoc.Exterior;
+		info.ModuleType = ModuleTyp.GunTurret;
+		module.SetActive(false);
+		return module.transform;
+	}
+
+	// The refit screen's Install: a module placed on a ship's hardpoint sits there, and the module that held the
+	// hardpoint goes back to the store, inactive; Remove puts a fitted module back in the store.
+	[Fact]
+	public void TheRefitScreenFitsAModuleAndStoresTheOneItReplaces()
+	{
+		UnityEngine.Engine.Reset();
+		Transform store = new GameObject("PlayerModules").transform;
+		GameObject ship = new GameObject("Frigate");
+		ship.tag = "Player";
+		GameObject exterior = new GameObject("ExteriorModules");
+		exterior.transform.parent = ship.transform;
+		new GameObject("InteriorModules").transform.parent = ship.transform;
+		GameObject hardpoint = new GameObject("HardPoint1");
+		hardpoint.transform.parent = exterior.transform;
+		hardpoint.transform.localPosition = new Vector3(0f, 2f, 5f);
+		ShipStats stats = Add<ShipStats>(ship);
+		stats.enabled = false;
+		Transform old = StoredModule(store, "Cannon");
+		old.gameObject.SetActive(true);
+		old.parent = hardpoint.transform;
+		Transform laser = StoredModule(store, "Laser");
+		InventoryAndMod2 refit = Add<InventoryAndMod2>(new GameObject("Inventory"));
+		refit.enabled = false;
+		refit.Modules = store;
+		refit.SelectedShip = ship;
+		refit.SelectedShipStats = stats;
+		laser.gameObject.SetActive(true);
+		refit.StartCoroutine(refit.PlaceModule(hardpoint.transform, laser));
+		Frames(60);
+		Assert.Same(hardpoint.transform, laser.parent);
+		Assert.Equal(new Vector3(0f, 2f, 5f), laser.position);
+		Assert.True(laser.gameObject.activeSelf);
+		Assert.Same(store, old.parent);
+		Assert.False(old.gameObject.activeSelf);
+		refit.RemoveModuleFromShip(laser);
+		Assert.Same(store, laser.parent);
+		Assert.False(laser.gameObject.activeSelf);
+		Assert.Equal(0, hardpoint.transform.childCount);
+	}
+
+	// What a generated ship does with its orders: it records its attack target.
+	public class Orders : MonoBehaviour
+	{
+		public GameObject Target;
+
+		public void AttackAndTrackSelectedUnit(GameObject target)
+		{
+			Target = target;
+		}
+	}
+
+	// The Neptune scene's random pirates: ships of the list spawn on the sphere around the generator, tagged with its
+	// faction, named, a random small module fitted in each small slot, and sent at the nearest of the player's units
+	// and Neptune.
+	[Fact]
+	public void NeptunesGeneratorSpawnsArmedPiratesThatAttack()
+	{
+		UnityEngine.Engine.Reset();
+		Add<UnitManager>(new GameObject("UnitManager")).enabled = false;
+		Add<GameSettings>(new GameObject("Game"));
+		GameObject raider = UnityEngine.Engine.CreatePrefab("Raider");
+		ShipStats hull = Add<ShipStats>(raider);
+		hull.enabled = false;
+		hull.ShipType = Type.Frigate;
+		Add<SaveGameID>(raider).enabled = false;
+		Add<Orders>(raider);
+		GameObject exterior = new GameObject("ExteriorModules");
+		exterior.transform.parent = raider.transform;
+		new GameObject("Slot_S").transform.parent = exterior.transform;
+		GameObject gun = UnityEngine.Engine.CreatePrefab("Small Cannon");
+		Add<ModuleBase>(gun).enabled = false;
+		GameObject neptune = new GameObject("Neptune");
+		neptune.transform.position = new Vector3(0f, 0f, 5000f);
+		GameObject scout = new GameObject("Scout");
+		scout.tag = "Player";
+		scout.transform.position = new Vector3(0f, 0f, 150f);
+		UnitManager.GetInstance().PlayerUnitsList.Add(scout);
+		GameObject area = new GameObject("Spawns");
+		GameObject genGo = new GameObject("PirateGenerator");
+		genGo.transform.parent = area.transform;
+		NeptuneRandomShipGen gen = Add<NeptuneRandomShipGen>(genGo);
+		gen.Ships = new GameObject[] { raider };
+		gen.ExternalModulesSmall = new GameObject[] { gun };
+		gen.Neptune = neptune;
+		gen.NumberToGenerate = 3;
+		gen.GenerateOnStart = true;
+		Frames(2);
+		GameObject[] pirates = GameObject.FindGameObjectsWithTag("Pirates");
+		Assert.Equal(3, pirates.Length);
+		foreach (GameObject ship in pirates)
+		{
+			Assert.Equal("Raider", ship.name);
+			Assert.InRange(ship.transform.position.magnitude, 99.9f, 100.1f);
+			Assert.False(string.IsNullOrEmpty(((ShipStats)ship.GetComponent(typeof(ShipStats))).Name));
+			Transform slot = ship.transform.Find("ExteriorModules/Slot_S");
+			Assert.Equal(1, slot.childCount);
+			Assert.Equal("Small Cannon", slot.GetChild(0).name);
+			Assert.Same(scout, ((Orders)ship.GetComponent(typeof(Orders))).Target);
+		}
+	}
+}
