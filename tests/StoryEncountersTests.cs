@@ -1,0 +1,175 @@
+// The story encounters of the solar system's areas, each a script driving an EncounterMap and its mission: the
+// trigger starts the encounter, its steps happen, and completion or failure reaches the mission.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class StoryEncountersTests
+{
+	// A receiver of the messages the encounter scripts send, keeping what it got.
+	public class Listener : MonoBehaviour
+	{
+		public List<int> Got = new List<int>();
+
+		public void TriggerVal(int val)
+		{
+			Got.Add(val);
+		}
+
+		public void TriggerOnCommand(int val)
+		{
+			Got.Add(val);
+		}
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static T Add<T>(GameObject g) where T : Component
+	{
+		return (T)g.AddComponent(typeof(T));
+	}
+
+	// The unit manager, the player fleet that missions pay, and one mission under "MissionHandler".
+	static MissionScript Mission(int id, string name)
+	{
+		UnityEngine.Engine.Reset();
+		Add<UnitManager>(new GameObject("UnitManager")).enabled = false;
+		GameObject fleets = new GameObject("Fleets");
+		GameObject player = new GameObject("PlayerFleet");
+		player.transform.parent = fleets.transform;
+		Add<FleetInventory>(player).Money = 0;
+		GameObject handler = new GameObject("MissionHandler");
+		Add<MissionHandler>(handler);
+		GameObject missionGo = new GameObject(name);
+		missionGo.transform.parent = handler.transform;
+		MissionScript mission = Add<MissionScript>(missionGo);
+		mission.MissionID = id;
+		mission.ObjectAward = new GameObject[0];
+		return mission;
+	}
+
+	// The encounter of a mission, under "Encounters", as the area scene holds it.
+	static EncounterMap Encounter(string name, int id, EventTrigger trig, params GameObject[] points)
+	{
+		GameObject encounters = GameObject.Find("Encounters") ?? new GameObject("Encounters");
+		GameObject go = new GameObject(name);
+		go.transform.parent = encounters.transform;
+		EncounterMap map = Add<EncounterMap>(go);
+		map.MissionID = id;
+		map.EventTrig = trig;
+		map.eventStatus = EventStat.Running;
+		map.EventGO = points;
+		return map;
+	}
+
+	static GameObject[] Points(int n)
+	{
+		GameObject[] points = new GameObject[n];
+		for (int i = 0; i < n; i++)
+		{
+			points[i] = new GameObject("Scan " + i);
+		}
+		return points;
+	}
+
+	// Finding Juno: once enough of the encounter's scan points are done, Juno's location shows as the encounter's
+	// next point and Ceres starts her dialog about it.
+	[Fact]
+	public void EnoughScansRevealJunoAndCeresSpeaks()
+	{
+		Mission(7, "Finding Juno");
+		EncounterMap map = Encounter("Finding Juno", 7, EventTrigger.ScanArea, Points(11));
+		GameObject juno = new GameObject("Juno Location");
+		juno.SetActive(false);
+		GameObject talk = new GameObject("Dialogs");
+		GameObject dialog = new GameObject("Ceres Juno Dialog");
+		dialog.transform.parent = talk.transform;
+		DialogTreeScript tree = Add<DialogTreeScript>(dialog);
+		tree.enabled = false;
+		Listener got = Add<Listener>(dialog);
+		JunoCode code = Add<JunoCode>(map.gameObject);
+		code.Enc = map;
+		code.JunoLocation = juno.transform;
+		code.CeresJunoDialog = dialog.transform;
+		Frames(2);
+		for (int i = 0; i < 4; i++)
+		{
+			map.EventGOCompletedBool[i] = true;
+		}
+		Frames(200);
+		Assert.False(code.JunoFound);
+		Assert.False(juno.activeSelf);
+		map.EventGOCompletedBool[4] = true;
+		Frames(200);
+		Assert.True(code.JunoFound);
+		Assert.True(juno.activeSelf);
+		Assert.Same(juno, map.EventGO[10]);
+		Assert.False(map.EventGOCompletedBool[10]);
+		Assert.Equal("Ceres", tree.From);
+		Assert.Equal(new List<int> { 1010 }, got.Got);
+		Frames(400);
+		Assert.Equal(new List<int> { 1010 }, got.Got);
+	}
+
+	// The eel hives: once the player has taken the mission and every hive is destroyed, the encounter gets its trigger.
+	[Fact]
+	public void DestroyingEveryEelHiveSendsTheEncountersTrigger()
+	{
+		MissionScript mission = Mission(20, "Eel Hive");
+		EncounterMap map = Encounter("Eel Hive", 20, EventTrigger.EventHandler);
+		Listener got = Add<Listener>(map.gameObject);
+		GameObject hive1 = new GameObject("Hive1");
+		GameObject hive2 = new GameObject("Hive2");
+		EelHiveDestructionCtrl ctrl = Add<EelHiveDestructionCtrl>(map.gameObject);
+		ctrl.Enc = map;
+		ctrl.EelHives = new GameObject[] { hive1, hive2 };
+		Frames(2);
+		UnityEngine.Object.Destroy(hive1);
+		UnityEngine.Object.Destroy(hive2);
+		Frames(400);
+		Assert.Empty(got.Got);
+		mission.MissionAcceptedByPlayer = true;
+		Frames(200);
+		Assert.Equal(new List<int> { 30 }, got.Got);
+	}
+
+	// Wandering rogues: the mission is completed and paid once every rogue is destroyed. Watery grave: the mission is
+	// failed once every water works it protects is destroyed.
+	[Fact]
+	public void DestroyedRoguesCompleteTheirMissionAndDestroyedWaterWorksFailTheirs()
+	{
+		MissionScript rogues = Mission(24, "Wandering Rogues");
+		rogues.MoneyReward = 400;
+		EncounterMap map = Encounter("Wandering Rogues", 24, EventTrigger.EventHandler);
+		GameObject rogue = new GameObject("Rogue");
+		WanderingRoguesCtrl ctrl = Add<WanderingRoguesCtrl>(map.gameObject);
+		ctrl.Enc = map;
+		ctrl.Hostiles = new GameObject[] { rogue };
+		Frames(700);
+		Assert.False(rogues.MissionCompleted);
+		UnityEngine.Object.Destroy(rogue);
+		Frames(320);
+		Assert.True(rogues.MissionCompleted);
+		Assert.False(rogues.MissionFailed);
+		Assert.Equal(400, ((FleetInventory)GameObject.Find("Fleets/PlayerFleet").GetComponent(typeof(FleetInventory))).Money);
+
+		MissionScript grave = Mission(25, "Watery Grave");
+		map = Encounter("Watery Grave", 25, EventTrigger.EventHandler);
+		GameObject works = new GameObject("Water Works");
+		WateryGraveCtrl watery = Add<WateryGraveCtrl>(map.gameObject);
+		watery.Enc = map;
+		watery.WaterWorks = new GameObject[] { works };
+		Frames(700);
+		Assert.False(grave.MissionCompleted);
+		UnityEngine.Object.Destroy(works);
+		Frames(320);
+		Assert.True(grave.MissionFailed);
+	}
+}
