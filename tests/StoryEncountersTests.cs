@@ -172,4 +172,105 @@ public class StoryEncountersTests
 		Frames(320);
 		Assert.True(grave.MissionFailed);
 	}
+
+	// Hoarding data: the transport destroyed before its data is taken fails the mission; its crew killed by boarders
+	// gives the data, and the player ship brought to the station delivers it and completes the mission.
+	[Fact]
+	public void TheTransportsDataIsTakenAndDeliveredOrLostWithIt()
+	{
+		GameObject transport;
+		HoardingDataEnc hoard = Hoarding(out transport);
+		MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/Hoarding Data").GetComponent(typeof(MissionScript));
+		Frames(400);
+		UnityEngine.Object.Destroy(transport);
+		Frames(60);
+		Assert.False(mission.MissionFailed);
+		GameObject.Find("Encounters").BroadcastMessage("StartEncounter", 33);
+		Frames(20);
+		Assert.True(mission.MissionFailed);
+		Assert.Equal(HoardingDataEnc.MissionFailedText[0], mission.MissionResultText);
+
+		hoard = Hoarding(out transport);
+		mission = (MissionScript)GameObject.Find("MissionHandler/Hoarding Data").GetComponent(typeof(MissionScript));
+		Listener got = Add<Listener>(hoard.gameObject);
+		GameObject.Find("Encounters").BroadcastMessage("StartEncounter", 33);
+		Frames(200);
+		Assert.False(hoard.DataRecovered);
+		((ShipCrew)transport.GetComponent(typeof(ShipCrew))).KilledCrew = 5;
+		Frames(20);
+		Assert.True(hoard.DataRecovered);
+		Assert.Equal(1, hoard.Enc.destnumb);
+		Assert.Equal("Take the data\n\nBring it home", mission.MissionText);
+		Frames(200);
+		Assert.False(mission.MissionCompleted);
+		((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.position = new Vector3(5000, 0, 300);
+		Frames(80);
+		Assert.True(hoard.DataDelivered);
+		Assert.Equal(new List<int> { 30, 35 }, got.Got);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+	}
+
+	static HoardingDataEnc Hoarding(out GameObject transport)
+	{
+		MissionScript mission = Mission(33, "Hoarding Data");
+		mission.MissionTextOrg = "Take the data";
+		EncounterMap map = Encounter("Hoarding Data", 33, EventTrigger.EventHandler);
+		PlayerHandler player = Add<PlayerHandler>(new GameObject("PlayerManager"));
+		player.enabled = false;
+		player.PlayerShip = new GameObject("Player Ship").transform;
+		GameObject station = new GameObject("Station");
+		station.transform.position = new Vector3(5000, 0, 0);
+		transport = new GameObject("Transport");
+		Add<ShipCrew>(transport).enabled = false;
+		HoardingDataEnc hoard = Add<HoardingDataEnc>(map.gameObject);
+		hoard.Enc = map;
+		hoard.Station = station.transform;
+		hoard.TransportShip = transport.transform;
+		hoard.MissionTextExtra = new string[] { "Bring it home" };
+		return hoard;
+	}
+
+	// The faculty: its trigger 10 opens the next mission and turns the first dialog's answer; once the encounter is
+	// completed, both dialogs turn to their after-lines.
+	[Fact]
+	public void TheFacultyOpensItsMissionAndTurnsItsDialogsWhenDone()
+	{
+		MissionScript next = Mission(31, "Faculty Research");
+		EncounterMap map = Encounter("Faculty", 30, EventTrigger.EventHandler);
+		DialogTreeScript dialog1 = Dialog("Dean", 1, 3);
+		DialogTreeScript dialog2 = Dialog("Professor", 2, 2);
+		dialog1.ResponeOptionsAvailable = new bool[] { true, true, false };
+		dialog2.DialogStringAvailable = new bool[] { false, true };
+		dialog2.ResponeOptionsAvailable = new bool[] { true, false };
+		FacultyEnc faculty = Add<FacultyEnc>(map.gameObject);
+		faculty.Enc = map;
+		faculty.Dialog1 = dialog1;
+		faculty.Dialog2 = dialog2;
+		Frames(2);
+		map.gameObject.SendMessage("TriggerVal", 10);
+		Frames(2);
+		Assert.True(next.MissionActive);
+		Assert.Equal(new bool[] { true, false, true }, dialog1.ResponeOptionsAvailable);
+		Frames(300);
+		Assert.Equal(new bool[] { false, true }, dialog2.DialogStringAvailable);
+		map.TriggerEncounterCompletion();
+		Frames(5);
+		Assert.Equal(new bool[] { true, false, false }, dialog1.ResponeOptionsAvailable);
+		Assert.Equal(new bool[] { false, true }, dialog2.ResponeOptionsAvailable);
+		Assert.Equal(new bool[] { true, false }, dialog2.DialogStringAvailable);
+		Assert.Equal(1, dialog2.DialogNumbers);
+	}
+
+	static DialogTreeScript Dialog(string name, int lines, int answers)
+	{
+		GameObject holder = new GameObject(name);
+		GameObject go = new GameObject(name + " Dialog");
+		go.transform.parent = holder.transform;
+		DialogTreeScript dialog = Add<DialogTreeScript>(go);
+		dialog.enabled = false;
+		dialog.DialogString = new string[lines];
+		dialog.ResponeOptions = new string[answers];
+		return dialog;
+	}
 }
