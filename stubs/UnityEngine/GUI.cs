@@ -76,11 +76,11 @@ namespace UnityEngine
 		}
 
 		// Records the control's text and tells whether the host clicks it. A click, as in Unity, changes
-		// the GUI and uses the frame's event.
+		// the GUI and uses the frame's event, so a later control of the pass no longer gets it.
 		internal static bool Pressed(string text)
 		{
 			Record(text);
-			if (string.IsNullOrEmpty(text) || text != Click)
+			if (string.IsNullOrEmpty(text) || text != Click || Event.current.type == EventType.Used)
 			{
 				return false;
 			}
