@@ -387,6 +387,8 @@ public class SpaceShip : MonoBehaviour
 
 		StartCoroutine(SetColltoCont());
 		yield return StartCoroutine((IEnumerator)this.AddToUnitManager());
+		StartCoroutine(UpdateAllSeenTargetList());
+		StartCoroutine(otherstuff());
 	}
 
 	public virtual void SetMesh()
