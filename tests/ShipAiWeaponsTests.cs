@@ -108,4 +108,77 @@ public class ShipAiWeaponsTests
 		Assert.True(player.HitPoints < 100);
 		Assert.Equal(pirate.transform, player.UnderAttackFrom);
 	}
+
+	// A missile prefab as the launchers fire it: a rocket with its thrust sound, a body and a collider, and its blast.
+	static GameObject MissilePrefab()
+	{
+		GameObject p = UnityEngine.Engine.CreatePrefab("Missile");
+		((Rigidbody)p.AddComponent(typeof(Rigidbody))).useGravity = false;
+		p.AddComponent(typeof(SphereCollider));
+		p.AddComponent(typeof(AudioSource));
+		Rocket rocket = (Rocket)p.AddComponent(typeof(Rocket));
+		rocket.MissileType = MissType.Rocket;
+		rocket.explosion = UnityEngine.Engine.CreatePrefab("Explosion");
+		rocket.Audio = new AudioClip[0];
+		return p;
+	}
+
+	static GunTurret Launcher(ShipStats ship, int damage)
+	{
+		GunTurret launcher = Gun(ship, damage);
+		launcher.TurretType = GTType.Missile;
+		launcher.Projectile = MissilePrefab();
+		return launcher;
+	}
+
+	[Fact]
+	public void AMissileFliesToItsTargetAndItsBlastCostsHull()
+	{
+		Reset();
+		ShipStats shooter = Ship("Shooter", "Terran Alliance", Vector3.zero, 100);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
+		GunTurret launcher = Launcher(shooter, 12);
+		Wake(shooter, target, launcher);
+		Steps(2);
+		launcher.SendMessage("AttackTarget", target.gameObject);
+		Steps(5);
+		Rocket missile = (Rocket)GameObject.FindObjectOfType(typeof(Rocket));
+		Assert.Contains(missile.gameObject, (GameObject[])UnitManager.GetInstance().AllMissiles.ToBuiltin(typeof(GameObject)));
+		Assert.Equal(target.gameObject, missile.TTarget);
+		Steps(90);
+		// One missile in the first one and a half seconds (the reload is two seconds): its blast deals its 12 to the hull.
+		Assert.Equal(88, target.HitPoints);
+		Assert.False(missile);
+		Assert.Equal(shooter.transform, target.UnderAttackFrom);
+	}
+
+	[Fact]
+	public void PointDefenceShootsDownAnIncomingMissile()
+	{
+		Reset();
+		ShipStats shooter = Ship("Shooter", "Terran Alliance", Vector3.zero, 100);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 150), 100);
+		GunTurret launcher = Launcher(shooter, 12);
+		GameObject mount = new GameObject("Point defence");
+		mount.SetActive(false);
+		mount.transform.parent = target.transform.Find("ExteriorModules");
+		mount.transform.localPosition = new Vector3(0, 0, -11);
+		mount.transform.localRotation = Quaternion.LookRotation(-Vector3.forward);
+		RayTurret pd = (RayTurret)mount.AddComponent(typeof(RayTurret));
+		pd.PointDefence = true;
+		pd.AttackRange = 80;
+		pd.lowDamage = 40;
+		pd.highDamage = 40;
+		Wake(shooter, target, launcher, pd);
+		Steps(2);
+		launcher.SendMessage("AttackTarget", target.gameObject);
+		Steps(5);
+		Rocket missile = (Rocket)GameObject.FindObjectOfType(typeof(Rocket));
+		Steps(90);
+		// The laser burns the missile's 5 structure in one tick; it blows up short of the hull, which keeps all its points.
+		Assert.False(missile);
+		Assert.True(pd.FireT);
+		Assert.Equal(100, target.HitPoints);
+		Assert.Empty(UnitManager.GetInstance().AllMissiles.ToBuiltin(typeof(GameObject)));
+	}
 }
