@@ -386,7 +386,7 @@ public class MiningScript : MonoBehaviour
 	{
 		// The return order goes out every pass; unloading happens only within 17 units of the
 		// spawn point.
-		this.BroadcastMessage("SetTargetDirection", MotherShip.transform.Find("DroneSpawnPosition").position, SendMessageOptions.DontRequireReceiver);
+		UnityRuntimeServices.Invoke(ShipScript, "SetTargetDirection", new object[] { MotherShip.transform.Find("DroneSpawnPosition").position }, typeof(MonoBehaviour));
 		DroppingOffMinerals = true;
 		IsMining = false;
 		if (MotherShip)

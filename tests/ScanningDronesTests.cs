@@ -1,0 +1,145 @@
+// Scanning, mining and boarding drones, AI captains, captains' voices and skill points: their jobs played through the game's scripts.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class ScanningDronesTests
+{
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.parent = parent.transform;
+		g.transform.localPosition = Vector3.zero;
+		return g;
+	}
+
+	// A battle scene's objects: the unit manager, the game settings, the combat camera.
+	static void BattleScene()
+	{
+		UnityEngine.Engine.Reset();
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
+		((UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager))).PlayerHostileTags = new string[] { "Pirates" };
+		new GameObject("Game").AddComponent(typeof(GameSettings));
+		GameObject camera = new GameObject("CombatCamera");
+		camera.tag = "MainCamera";
+		camera.AddComponent(typeof(Camera));
+		((CameraClickLookAt2)camera.AddComponent(typeof(CameraClickLookAt2))).enabled = false;
+	}
+
+	// A ship as a scene holds it: a rigidbody, a hull, its module holders and its stats, woken when the caller is done.
+	static GameObject Ship(string name, string tag, Vector3 position)
+	{
+		GameObject g = new GameObject(name);
+		g.SetActive(false);
+		g.tag = tag;
+		g.transform.position = position;
+		((Rigidbody)g.AddComponent(typeof(Rigidbody))).useGravity = false;
+		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = new Vector3(20, 20, 20);
+		Child(g, "ExteriorModules");
+		Child(g, "InteriorModules");
+		ShipStats stats = (ShipStats)g.AddComponent(typeof(ShipStats));
+		stats.HitPoints = 100;
+		stats.MaxHitpoints = 100;
+		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
+		g.AddComponent(typeof(SpaceShip));
+		return g;
+	}
+
+	// A mothership with a drone bay: the drone handler, its cargo, a drone module for capacity, a long radar.
+	static DroneHandler Mothership(GameObject[] prefabs)
+	{
+		GameObject ship = Ship("Mother", "Player", Vector3.zero);
+		Child(ship, "DroneSpawnPosition").transform.localPosition = new Vector3(0, -12, 0);
+		Child(ship, "DroneFollowPoints");
+		Child(ship, "AudioForOrders");
+		GameObject bay = Child(ship.transform.Find("InteriorModules").gameObject, "Drone Bay");
+		bay.tag = "Module";
+		((ModuleBase)bay.AddComponent(typeof(ModuleBase))).ModuleOn = true;
+		((DroneModule)bay.AddComponent(typeof(DroneModule))).MaxDronesNumber = 4;
+		ship.AddComponent(typeof(ShipCargo));
+		// The ship's power loop stays off: its battery is full and its radar reaches far.
+		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
+		stats.enabled = false;
+		stats.CurrentEnergy = 1000;
+		stats.RadarRange = 2000;
+		GameObject captain = Child(ship, "Ship Captain");
+		Child(captain, "Perks");
+		stats.Perks = (PerkHandler)captain.AddComponent(typeof(PerkHandler));
+		DroneHandler handler = (DroneHandler)ship.AddComponent(typeof(DroneHandler));
+		handler.Drones = prefabs;
+		ship.SetActive(true);
+		return handler;
+	}
+
+	// A mining drone prefab: a small ship with the drone and mining scripts, its mining ray and its dust effect.
+	static GameObject MiningDronePrefab()
+	{
+		GameObject p = UnityEngine.Engine.CreatePrefab("Drone-Mining");
+		Rigidbody body = (Rigidbody)p.AddComponent(typeof(Rigidbody));
+		body.useGravity = false;
+		body.drag = 1;
+		Child(p, "ExteriorModules");
+		Child(p, "InteriorModules");
+		Child(p, "AudioForOrders");
+		Child(p, "DirectionRay");
+		Child(Child(p, "DirectionRay2"), "Direction");
+		GameObject ray = Child(p, "Mining Ray");
+		ray.AddComponent(typeof(LineRenderer));
+		ray.AddComponent(typeof(Light));
+		// The drone's stats loop stays off: its engine gives it the plain speed and turn rate.
+		((Behaviour)p.AddComponent(typeof(ShipStats))).enabled = false;
+		p.AddComponent(typeof(ShipCargo));
+		p.AddComponent(typeof(SpaceShip));
+		p.AddComponent(typeof(Drone));
+		MiningScript miner = (MiningScript)p.AddComponent(typeof(MiningScript));
+		miner.DirtAndDust = UnityEngine.Engine.CreatePrefab("DirtAndDust");
+		miner.MaximumMinerals = 3;
+		return p;
+	}
+
+	// A mining drone sent to a far asteroid: it leaves the bay, flies to the asteroid, mines until its hold is full,
+	// flies home and unloads the minerals into the mothership's cargo, then goes back to the asteroid.
+	[Fact]
+	public void AMiningDroneFillsItsHoldAndUnloadsAtTheMothership()
+	{
+		BattleScene();
+		GameObject prefab = MiningDronePrefab();
+		DroneHandler handler = Mothership(new GameObject[] { prefab, null, null, null, null, null, null, null });
+		ShipCargo cargo = (ShipCargo)handler.GetComponent(typeof(ShipCargo));
+		cargo.Drones[0] = 1;
+		GameObject asteroid = new GameObject("Asteroid");
+		asteroid.transform.position = new Vector3(0, -12, 300);
+		((SphereCollider)asteroid.AddComponent(typeof(SphereCollider))).radius = 10;
+		((MiningAsteroid)asteroid.AddComponent(typeof(MiningAsteroid))).AsteroidContains = AsteroidCont.Minerals;
+		Frames(120);
+		handler.MineAsteroid(asteroid);
+		Frames(60);
+		Assert.Equal(1, handler.StandardDrones.length);
+		GameObject drone = (GameObject)handler.StandardDrones[0];
+		MiningScript miner = (MiningScript)drone.GetComponent(typeof(MiningScript));
+		Assert.Same(asteroid, miner.Asteroid);
+		for (int i = 0; i < 60 * 60 && !miner.MinerFull; i++)
+		{
+			Frames(1);
+		}
+		Assert.True(miner.MinerFull);
+		Assert.Equal(3, miner.TradeAmount[1]);
+		for (int i = 0; i < 60 * 60 && cargo.TradeAmount[1] == 0; i++)
+		{
+			Frames(1);
+		}
+		Assert.Equal(3, cargo.TradeAmount[1]);
+		Assert.Equal(0, miner.OnBoardMinerals);
+		Assert.Same(asteroid, miner.Asteroid);
+		Assert.True(miner.IsMining);
+	}
+}
