@@ -142,4 +142,74 @@ public class ScanningDronesTests
 		Assert.Same(asteroid, miner.Asteroid);
 		Assert.True(miner.IsMining);
 	}
+
+	// A text file of the game's resources, registered at its path as the host does.
+	static void Text(string path)
+	{
+		string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+		UnityEngine.Engine.RegisterResource(path, new TextAsset(System.IO.File.ReadAllText(file)));
+	}
+
+	static void Click(string text)
+	{
+		GUI.Click = text;
+		Frames(1);
+	}
+
+	// A wreck to scan: the player's selected ship within its scan distance opens its window and presses Scan; a scan
+	// ray goes from the ship to the wreck and after the scan time the message shows and the wreck's trigger pays the
+	// fleet its award; Close takes the ray and the window away. A ship too far is told the distances and gets no Scan.
+	[Fact]
+	public void AScannedWreckShowsItsMessageAndFiresItsTrigger()
+	{
+		BattleScene();
+		Text("TextFiles/Buttons & Labels");
+		Text("TextFiles/Buttons & Labels1");
+		Text("TextFiles/Buttons & Labels2");
+		Text("TextFiles/AllSceneFiles");
+		GameObject ray = UnityEngine.Engine.CreatePrefab("Scanray");
+		ray.AddComponent(typeof(LineRenderer));
+		ray.AddComponent(typeof(ScannerThingy));
+		UnityEngine.Engine.RegisterResource("Effects/Scanray", ray);
+		((Behaviour)new GameObject("GUIInGameMenu").AddComponent(typeof(InGameGUI))).enabled = false;
+		FleetInventory fleet = (FleetInventory)new GameObject("PlayerFleet").AddComponent(typeof(FleetInventory));
+		fleet.Money = 1000;
+		GameObject ship = Ship("Scout", "Player", new Vector3(0, 0, 500));
+		ship.SetActive(true);
+		GameObject wreck = new GameObject("Wreck");
+		wreck.SetActive(false);
+		ScanObject scan = (ScanObject)wreck.AddComponent(typeof(ScanObject));
+		scan.ScanTime = 3;
+		scan.MessageTextArray = new string[] { "A freighter, gutted by pirates.", "", "" };
+		scan.MessageHeaderArray = new string[] { "Wreck", "", "" };
+		GameObject award = new GameObject("Award");
+		((TriggerAward)award.AddComponent(typeof(TriggerAward))).AwardAmount = 250;
+		scan.TriggerObj = award.transform;
+		wreck.SetActive(true);
+		UnitManager units = (UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
+		Frames(2);
+		units.AddSelectedPlayerUnit(ship);
+		scan.OpenMenu();
+		Frames(70);
+		Assert.False(scan.WithinDistance);
+		Assert.Contains("Minimum distance for scanning: 350", GUI.LastFrameText);
+		Assert.DoesNotContain("Scan", GUI.LastFrameText);
+		ship.transform.position = new Vector3(0, 0, 200);
+		Frames(70);
+		Assert.True(scan.WithinDistance);
+		Assert.Same(ship, scan.ClosestPl);
+		Click("Scan");
+		Frames(1);
+		Assert.True(scan.Scanning);
+		Assert.Same(ship.transform, scan.ScanEffect.parent);
+		Frames(60 * 3 + 10);
+		Assert.True(scan.ScanComplete);
+		Assert.False(scan.Scanning);
+		Assert.Equal(1250, fleet.Money);
+		Assert.Contains("A freighter, gutted by pirates.", GUI.LastFrameText);
+		Click("Close");
+		Frames(1);
+		Assert.False(scan.ShowWindow);
+		Assert.Null(ship.transform.Find("ScanEffect"));
+	}
 }
