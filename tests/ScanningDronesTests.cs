@@ -234,4 +234,55 @@ public class ScanningDronesTests
 			Assert.Equal(40, c.Trader);
 		}
 	}
+
+	// A boarding drone sent at a pirate ship: it flies into the hull, latches on and fights the crew; with the crew
+	// dead the ship is captured (it turns to the player's side, the notices tell so) and the drone lets go.
+	[Fact]
+	public void ABoardingDroneCapturesAShipWhoseCrewItKills()
+	{
+		BattleScene();
+		NotifierQueuer notices = (NotifierQueuer)new GameObject("NotifierQ").AddComponent(typeof(NotifierQueuer));
+		GameObject pirate = Ship("Raider", "Pirates", new Vector3(0, 0, 60));
+		((ShipStats)pirate.GetComponent(typeof(ShipStats))).Name = "Raider";
+		ShipCrew crew = (ShipCrew)pirate.AddComponent(typeof(ShipCrew));
+		crew.CurrentCrew = 1;
+		Child(pirate.transform.Find("InteriorModules").gameObject, "Cargo Bay");
+		pirate.AddComponent(typeof(CombatLayerChanger));
+		pirate.SetActive(true);
+		GameObject drone = new GameObject("Drone-Boarding");
+		drone.SetActive(false);
+		drone.tag = "Player";
+		Rigidbody body = (Rigidbody)drone.AddComponent(typeof(Rigidbody));
+		body.useGravity = false;
+		body.drag = 1;
+		((BoxCollider)drone.AddComponent(typeof(BoxCollider))).size = new Vector3(2, 2, 2);
+		Child(drone, "ExteriorModules");
+		Child(drone, "InteriorModules");
+		Child(drone, "AudioForOrders");
+		Child(drone, "DirectionRay");
+		Child(Child(drone, "DirectionRay2"), "Direction");
+		((Behaviour)drone.AddComponent(typeof(ShipStats))).enabled = false;
+		drone.AddComponent(typeof(SpaceShip));
+		DroneBoarding boarding = (DroneBoarding)drone.AddComponent(typeof(DroneBoarding));
+		boarding.Target = pirate.transform;
+		drone.SetActive(true);
+		for (int i = 0; i < 60 * 30 && boarding.DroneState != BoardDState.Boarding; i++)
+		{
+			Frames(1);
+		}
+		Assert.Equal(BoardDState.Boarding, boarding.DroneState);
+		Assert.Same(pirate.transform, drone.transform.parent);
+		Assert.True(body.isKinematic);
+		Assert.True(boarding.Invading);
+		for (int i = 0; i < 60 * 120 && crew.CurrentCrew > 0; i++)
+		{
+			Frames(1);
+		}
+		Assert.Equal(0, crew.CurrentCrew);
+		Frames(60 * 4);
+		Assert.False(boarding.Invading);
+		Assert.Null(drone.transform.parent);
+		Assert.Equal("Player", GameObject.Find("Raider").tag);
+		Assert.Contains("Ship captured", GUI.LastFrameText);
+	}
 }
