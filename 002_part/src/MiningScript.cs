@@ -386,7 +386,10 @@ public class MiningScript : MonoBehaviour
 	{
 		// The return order goes out every pass; unloading happens only within 17 units of the
 		// spawn point.
-		UnityRuntimeServices.Invoke(ShipScript, "SetTargetDirection", new object[] { MotherShip.transform.Find("DroneSpawnPosition").position }, typeof(MonoBehaviour));
+		// The order goes to the ship script alone (none: no receiver, as before); this script's own
+		// SetTargetDirection is a player's order that stops mining.
+		if ((Component) ShipScript)
+			UnityRuntimeServices.Invoke(ShipScript, "SetTargetDirection", new object[] { MotherShip.transform.Find("DroneSpawnPosition").position }, typeof(MonoBehaviour));
 		DroppingOffMinerals = true;
 		IsMining = false;
 		if (MotherShip)
