@@ -169,4 +169,132 @@ public class FleetViewTests
 		Assert.Equal(new bool[4], view.FormToggle);
 		Assert.False(formations[2].gameObject.activeSelf || formations[2].ShowGUI);
 	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.parent = parent.transform;
+		g.transform.localPosition = Vector3.zero;
+		return g;
+	}
+
+	[Fact]
+	public void ACarrierDocksOneShipAtATimeUpToItsRoom()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject carrier = new GameObject("Carrier");
+		carrier.tag = "Player";
+		Child(carrier, "DockedCorvette");
+		Child(carrier, "FreePoint");
+		((CreateLine)Child(carrier, "CorvetteLine").AddComponent(typeof(CreateLine))).number = 2;
+		((CreateLine)Child(carrier, "MinerLine").AddComponent(typeof(CreateLine))).number = 0;
+		Carrier bay = (Carrier)carrier.AddComponent(typeof(Carrier));
+		Steps(70);
+		GameObject a = new GameObject("Corvette");
+		GameObject b = new GameObject("Corvette");
+		GameObject c = new GameObject("Corvette");
+		DockShip cDock = (DockShip)c.AddComponent(typeof(DockShip));
+		Assert.True(bay.CanIDock(a));
+		Assert.False(bay.CanIDock(b));
+		Assert.True(bay.CanIDock(a));
+		bay.Docked(a);
+		Assert.True(bay.CanIDock(b));
+		bay.Docked(b);
+		// The bay holds as many corvettes as its line's number: a third is refused and gives up docking.
+		Assert.False(bay.CanIDock(c));
+		Assert.True(cDock.DestroyMe);
+		Steps(1);
+		Assert.Null(c.GetComponent(typeof(DockShip)));
+		// Launched ships form up on the free places of their line, one place each.
+		Assert.Equal("Pos0", bay.JoinCruiser(a).name);
+		Assert.Equal("Pos1", bay.JoinCruiser(b).name);
+	}
+
+	[Fact]
+	public void TheFleetKeepsItsMoneyGoodsAndFactories()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject fleet = new GameObject("PlayerFleet");
+		FleetInventory inventory = (FleetInventory)fleet.AddComponent(typeof(FleetInventory));
+		// A trade pays in money or in goods: [amount, "Money"] or [amount, good].
+		inventory.ChangeAmount(new Array(new object[] { -250, "Money" }));
+		inventory.ChangeAmount(new Array(new object[] { 5, 3 }));
+		inventory.UpdateFleetMoney(100);
+		Assert.Equal(850, inventory.Money);
+		Assert.Equal(5, inventory.TradeAmount[3]);
+		// The fleet's cargo totals are counted again from its ships' holds.
+		ShipCargo hold1 = (ShipCargo)Child(fleet, "Hauler").AddComponent(typeof(ShipCargo));
+		ShipCargo hold2 = (ShipCargo)Child(fleet, "Miner").AddComponent(typeof(ShipCargo));
+		hold1.enabled = false;
+		hold2.enabled = false;
+		hold1.TradeAmount[3] = 4;
+		hold2.TradeAmount[3] = 6;
+		hold2.TradeAmount[7] = 1;
+		inventory.UpdateSpace();
+		Assert.Equal(10, inventory.TradeAmount[3]);
+		Assert.Equal(1, inventory.TradeAmount[7]);
+		// Factories found or earned join the ones the fleet started with.
+		GameObject yard = new GameObject("Shipyard");
+		GameObject mine = new GameObject("Mine");
+		inventory.AddToFactoryObjects(yard);
+		inventory.AddToFactoryObjects(new GameObject[] { mine });
+		Assert.Equal(new GameObject[] { yard, mine }, inventory.FactoryObject);
+		// A picked-up item goes into the fleet's inventory.
+		GameObject inv = Child(fleet, "PlayerInventory");
+		GameObject crate = new GameObject("Crate");
+		crate.AddComponent(typeof(MoveToInventory));
+		inventory.AddModule(crate);
+		Assert.Equal(inv.transform, crate.transform.parent);
+	}
+
+	[Fact]
+	public void TheCameraSwitchesBetweenCombatAndMapViewAndShowsNewViews()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject combat = new GameObject("CombatCamera");
+		Camera main = (Camera)combat.AddComponent(typeof(Camera));
+		GameObject over = new GameObject("CameraOver");
+		Camera map = (Camera)over.AddComponent(typeof(Camera));
+		map.enabled = false;
+		GameObject grid = Child(new GameObject("Grid"), "GridView");
+		GameObject gui = new GameObject("Gui");
+		SwitchCamera cameras = (SwitchCamera)gui.AddComponent(typeof(SwitchCamera));
+		cameras.enabled = false;
+		cameras.GridView = grid;
+		GameObject rig = new GameObject("Cameras");
+		cameras.CinematicC1 = Child(rig, "CinematicCamera1").transform;
+		cameras.CinematicC2 = Child(rig, "CinematicCamera2").transform;
+		cameras.CinematicC3 = Child(rig, "CinematicCamera3").transform;
+		cameras.ChangeCam();
+		Assert.False(main.enabled);
+		Assert.True(map.enabled && cameras.OverCam && grid.activeSelf);
+		Assert.Same(map, cameras.currentCam);
+		cameras.ChangeCam();
+		Assert.True(main.enabled);
+		Assert.False(map.enabled || cameras.OverCam || grid.activeSelf);
+		// A new view (a ship hit, a ship arriving) takes a free slot and shows for a while, watching its target.
+		Transform ship = new GameObject("Ship").transform;
+		ship.position = new Vector3(100, 0, 0);
+		cameras.AddNewView(ship, 30, new Vector3(0, 90, 0));
+		Assert.Same(ship, cameras.CinematicTrans1);
+		Assert.True(cameras.CameraToggle[0] && cameras.ShowRenderTexture && cameras.ShowingTemp);
+		Assert.True(Vector3.Distance(new Vector3(70, 0, 0), cameras.CinematicC1.position) < 0.01f);
+		ship.position = new Vector3(100, 0, 50);
+		Steps(1);
+		Assert.True(Vector3.Distance(new Vector3(70, 0, 50), cameras.CinematicC1.position) < 0.01f);
+		Steps(610);
+		Assert.False(cameras.ShowingTemp);
+		// With every slot taken, the oldest view gives way.
+		Transform second = new GameObject("Second").transform;
+		Transform third = new GameObject("Third").transform;
+		Transform fourth = new GameObject("Fourth").transform;
+		cameras.AddNewView(second, 30, Vector3.zero);
+		Steps(1);
+		cameras.AddNewView(third, 30, Vector3.zero);
+		Steps(1);
+		cameras.AddNewView(fourth, 30, Vector3.zero);
+		Assert.Same(fourth, cameras.CinematicTrans1);
+		Assert.Same(second, cameras.CinematicTrans2);
+		Assert.Same(third, cameras.CinematicTrans3);
+	}
 }
