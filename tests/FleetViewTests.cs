@@ -297,4 +297,45 @@ public class FleetViewTests
 		Assert.Same(second, cameras.CinematicTrans2);
 		Assert.Same(third, cameras.CinematicTrans3);
 	}
+
+	[Fact]
+	public void TheCombatCameraFollowsItsTargetAndTheArrowKeysTakeItOff()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject look = new GameObject("CameraLookAt");
+		GameObject cam = new GameObject("CombatCamera");
+		cam.AddComponent(typeof(Camera));
+		MouseOrbit orbit = (MouseOrbit)cam.AddComponent(typeof(MouseOrbit));
+		CameraNumpadMove move = (CameraNumpadMove)cam.AddComponent(typeof(CameraNumpadMove));
+		Steps(1);
+		GameObject ship = new GameObject("Ship");
+		ship.transform.position = new Vector3(0, 0, 100);
+		move.SetCameraLookatPosition(ship);
+		ship.transform.position = new Vector3(0, 0, 120);
+		Steps(2);
+		Assert.Equal(new Vector3(0, 0, 120), look.transform.position);
+		// An arrow key lets the ship go and slides the look-at point away over the plane.
+		Input.PressKey(KeyCode.RightArrow);
+		Steps(30);
+		Input.ReleaseKey(KeyCode.RightArrow);
+		Steps(30);
+		Assert.Null(move.GetTarget());
+		Assert.True(look.transform.position.x > 1f, look.transform.position.ToString());
+		ship.transform.position = new Vector3(0, 0, 200);
+		Steps(5);
+		Assert.True(look.transform.position.z < 130f);
+		// A smooth move glides there, then follows the ship again.
+		move.SmoothMoveToo(ship.transform);
+		Steps(120);
+		Assert.Same(ship, move.GetTarget());
+		Assert.False(move.SmoothMoves);
+		ship.transform.position = new Vector3(0, 0, 300);
+		Steps(2);
+		Assert.Equal(new Vector3(0, 0, 300), look.transform.position);
+		// Input can be taken away for a while.
+		move.StartCoroutine(move.DisableInputTemp(0.5f));
+		Assert.False(move.inputEnabled);
+		Steps(40);
+		Assert.True(move.inputEnabled);
+	}
 }
