@@ -1,0 +1,341 @@
+// The fleet view and the combat camera rig: formation editing, the fleet view's formation toggles, carrier docking
+// and launching, the combat/map camera switch, the fleet's money and factories, played through the game's own scripts.
+using System;
+using Array = UnityScript.Lang.Array;
+using System.Collections;
+using UnityEngine;
+using Xunit;
+
+public class FleetViewTests
+{
+	static void Steps(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static UnitManager Manager()
+	{
+		return (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
+	}
+
+	// A player ship as the formation editor copies it: its model ("Mesh") and fitted modules ("ExteriorModules").
+	static GameObject Ship(string name, Type type, Vector3 position)
+	{
+		GameObject ship = new GameObject(name);
+		ship.tag = "Player";
+		ship.transform.position = position;
+		GameObject mesh = new GameObject("Mesh");
+		mesh.AddComponent(typeof(MeshRenderer));
+		mesh.transform.parent = ship.transform;
+		new GameObject("ExteriorModules").transform.parent = ship.transform;
+		((ShipStats)ship.AddComponent(typeof(ShipStats))).ShipType = type;
+		return ship;
+	}
+
+	// A formation as the fleet view holds it: a DragFormation under "FleetFormations", with its plane set in the inspector.
+	static DragFormation Formation(string name)
+	{
+		GameObject plane = GameObject.Find("PlaneSelector");
+		if (!plane)
+		{
+			plane = new GameObject("PlaneSelector");
+		}
+		GameObject formations = GameObject.Find("FleetFormations");
+		if (!formations)
+		{
+			formations = new GameObject("FleetFormations");
+		}
+		GameObject f = new GameObject(name);
+		f.transform.parent = formations.transform;
+		new GameObject("FormationPlane").transform.parent = f.transform;
+		DragFormation drag = (DragFormation)f.AddComponent(typeof(DragFormation));
+		drag.PlaneMoveSelector = plane.transform;
+		return drag;
+	}
+
+	// A ship's order handler as the ship scripts answer a formation move.
+	public class FormationMover : MonoBehaviour
+	{
+		public GameObject point;
+
+		public void SetNewFormationMove(GameObject p)
+		{
+			point = p;
+		}
+	}
+
+	[Fact]
+	public void TheFormationEditorGivesEachShipAMarkerAndKeepsItsPlace()
+	{
+		UnityEngine.Engine.Reset();
+		UnitManager units = Manager();
+		DragFormation formation = Formation("Formation5");
+		formation.FormationShip = new Transform[1];
+		formation.FormationPoints = new Transform[1];
+		GameObject a = Ship("Frigate A", Type.Frigate, new Vector3(0, 0, 0));
+		GameObject b = Ship("Cruiser B", Type.Cruiser, new Vector3(50, 0, 0));
+		GameObject fighter = Ship("Fighter", Type.Fighter, Vector3.zero);
+		units.AddShipUnit(a);
+		units.AddShipUnit(b);
+		units.AddShipUnit(fighter);
+		Steps(1);
+		// Each ship registered with the fleet takes a slot in the formations: fighters none; a second ship adds a slot.
+		Assert.Equal(new Transform[] { a.transform, b.transform }, formation.FormationShip);
+		Transform marker = formation.FormationPoints[1];
+		Assert.Equal("Cruiser B Mesh", marker.name);
+		Assert.Equal(formation.transform, marker.parent);
+		Assert.Equal(23, marker.Find("Mesh").gameObject.layer);
+		Assert.NotNull(((DrawLineToPlane)marker.GetComponent(typeof(DrawLineToPlane))).plane);
+		Assert.NotNull(marker.GetComponent(typeof(BoxCollider)));
+		// A marker moved in the editor is the ship's destination, and the order sends it there.
+		marker.position = new Vector3(30, 0, 40);
+		Assert.Equal(new Vector3(30, 0, 40), formation.GetDestination(b.transform));
+		FormationMover mover = (FormationMover)b.AddComponent(typeof(FormationMover));
+		formation.ActivateFormation(new Transform[] { b.transform });
+		Assert.Same(marker.gameObject, mover.point);
+		// A ship taken out leaves its spot to the next ship.
+		formation.RemoveShip(b.transform);
+		Steps(1);
+		Assert.Null(formation.FormationShip[1]);
+		Assert.Equal(new Vector3(30, 0, 40), formation.FormationPoints[1].position);
+		GameObject c = Ship("Destroyer C", Type.Destroyer, Vector3.zero);
+		formation.ResizeFormationPoints(c.transform);
+		Assert.Equal(2, formation.FormationShip.Length);
+		Assert.Equal(new Vector3(30, 0, 40), formation.FormationPoints[1].position);
+		Assert.Equal("Destroyer C Mesh", formation.FormationPoints[1].name);
+	}
+
+	[Fact]
+	public void AFormationIsSavedAndRestoredByShipIds()
+	{
+		UnityEngine.Engine.Reset();
+		Manager();
+		DragFormation formation = Formation("Formation5");
+		formation.FormationShip = new Transform[2];
+		formation.FormationPoints = new Transform[2];
+		GameObject a = Ship("A", Type.Frigate, Vector3.zero);
+		GameObject b = Ship("B", Type.Frigate, Vector3.zero);
+		((SaveGameID)a.AddComponent(typeof(SaveGameID))).SaveGID = 7;
+		((SaveGameID)b.AddComponent(typeof(SaveGameID))).SaveGID = 9;
+		formation.ResizeFormationPoints(a.transform);
+		formation.ResizeFormationPoints(b.transform);
+		formation.FormationPoints[0].localPosition = new Vector3(1, 2, 3);
+		formation.FormationPoints[1].localPosition = new Vector3(-4, 0, 6);
+		int[] ships = formation.GatherFormationShips();
+		Vector3[] points = formation.GatherFormationPoints();
+		Assert.Equal(new int[] { 7, 9 }, ships);
+
+		DragFormation loaded = Formation("Formation6");
+		loaded.FormationShip = new Transform[2];
+		loaded.FormationPoints = new Transform[2];
+		loaded.SetFormationShips(new int[] { ships[1], ships[0] });
+		Assert.Equal(new Transform[] { b.transform, a.transform }, loaded.FormationShip);
+		loaded.ShowAll();
+		Assert.Null(loaded.FormationPoints[0]);
+		loaded.FormationPoints[0] = new GameObject("P0").transform;
+		loaded.FormationPoints[0].parent = loaded.transform;
+		loaded.SetFormationPoints(new Vector3[] { points[1] });
+		Assert.Equal(new Vector3(-4, 0, 6), loaded.FormationPoints[0].localPosition);
+	}
+
+	[Fact]
+	public void TheFleetViewShowsOneFormationAtATime()
+	{
+		UnityEngine.Engine.Reset();
+		UnitManager units = Manager();
+		GameObject fleet = new GameObject("PlayerFleet");
+		FleetView view = (FleetView)fleet.AddComponent(typeof(FleetView));
+		view.enabled = false;
+		DragFormation[] formations = new DragFormation[4];
+		for (int i = 0; i < 4; i++)
+		{
+			formations[i] = Formation("Formation" + (i + 5));
+			view.FormationLink[i] = formations[i].transform;
+		}
+		GameObject a = Ship("A", Type.Frigate, Vector3.zero);
+		units.AddShipUnit(a);
+		view.ToggleFormations(2);
+		Steps(3);
+		Assert.Equal(new bool[] { false, false, true, false }, view.FormToggle);
+		Assert.Same(formations[2].transform, view.SelectedFormation);
+		Assert.True(formations[2].gameObject.activeSelf && formations[2].ShowGUI);
+		Assert.False(formations[0].gameObject.activeSelf || formations[1].gameObject.activeSelf || formations[3].gameObject.activeSelf);
+		// Opening it fills the formation with the fleet's ships.
+		Assert.Equal(a.transform, formations[2].FormationShip[0]);
+		view.ToggleFormations(-1);
+		Assert.Equal(new bool[4], view.FormToggle);
+		Assert.False(formations[2].gameObject.activeSelf || formations[2].ShowGUI);
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.parent = parent.transform;
+		g.transform.localPosition = Vector3.zero;
+		return g;
+	}
+
+	[Fact]
+	public void ACarrierDocksOneShipAtATimeUpToItsRoom()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject carrier = new GameObject("Carrier");
+		carrier.tag = "Player";
+		Child(carrier, "DockedCorvette");
+		Child(carrier, "FreePoint");
+		((CreateLine)Child(carrier, "CorvetteLine").AddComponent(typeof(CreateLine))).number = 2;
+		((CreateLine)Child(carrier, "MinerLine").AddComponent(typeof(CreateLine))).number = 0;
+		Carrier bay = (Carrier)carrier.AddComponent(typeof(Carrier));
+		Steps(70);
+		GameObject a = new GameObject("Corvette");
+		GameObject b = new GameObject("Corvette");
+		GameObject c = new GameObject("Corvette");
+		DockShip cDock = (DockShip)c.AddComponent(typeof(DockShip));
+		Assert.True(bay.CanIDock(a));
+		Assert.False(bay.CanIDock(b));
+		Assert.True(bay.CanIDock(a));
+		bay.Docked(a);
+		Assert.True(bay.CanIDock(b));
+		bay.Docked(b);
+		// The bay holds as many corvettes as its line's number: a third is refused and gives up docking.
+		Assert.False(bay.CanIDock(c));
+		Assert.True(cDock.DestroyMe);
+		Steps(1);
+		Assert.Null(c.GetComponent(typeof(DockShip)));
+		// Launched ships form up on the free places of their line, one place each.
+		Assert.Equal("Pos0", bay.JoinCruiser(a).name);
+		Assert.Equal("Pos1", bay.JoinCruiser(b).name);
+	}
+
+	[Fact]
+	public void TheFleetKeepsItsMoneyGoodsAndFactories()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject fleet = new GameObject("PlayerFleet");
+		FleetInventory inventory = (FleetInventory)fleet.AddComponent(typeof(FleetInventory));
+		// A trade pays in money or in goods: [amount, "Money"] or [amount, good].
+		inventory.ChangeAmount(new Array(new object[] { -250, "Money" }));
+		inventory.ChangeAmount(new Array(new object[] { 5, 3 }));
+		inventory.UpdateFleetMoney(100);
+		Assert.Equal(850, inventory.Money);
+		Assert.Equal(5, inventory.TradeAmount[3]);
+		// The fleet's cargo totals are counted again from its ships' holds.
+		ShipCargo hold1 = (ShipCargo)Child(fleet, "Hauler").AddComponent(typeof(ShipCargo));
+		ShipCargo hold2 = (ShipCargo)Child(fleet, "Miner").AddComponent(typeof(ShipCargo));
+		hold1.enabled = false;
+		hold2.enabled = false;
+		hold1.TradeAmount[3] = 4;
+		hold2.TradeAmount[3] = 6;
+		hold2.TradeAmount[7] = 1;
+		inventory.UpdateSpace();
+		Assert.Equal(10, inventory.TradeAmount[3]);
+		Assert.Equal(1, inventory.TradeAmount[7]);
+		// Factories found or earned join the ones the fleet started with.
+		GameObject yard = new GameObject("Shipyard");
+		GameObject mine = new GameObject("Mine");
+		inventory.AddToFactoryObjects(yard);
+		inventory.AddToFactoryObjects(new GameObject[] { mine });
+		Assert.Equal(new GameObject[] { yard, mine }, inventory.FactoryObject);
+		// A picked-up item goes into the fleet's inventory.
+		GameObject inv = Child(fleet, "PlayerInventory");
+		GameObject crate = new GameObject("Crate");
+		crate.AddComponent(typeof(MoveToInventory));
+		inventory.AddModule(crate);
+		Assert.Equal(inv.transform, crate.transform.parent);
+	}
+
+	[Fact]
+	public void TheCameraSwitchesBetweenCombatAndMapViewAndShowsNewViews()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject combat = new GameObject("CombatCamera");
+		Camera main = (Camera)combat.AddComponent(typeof(Camera));
+		GameObject over = new GameObject("CameraOver");
+		Camera map = (Camera)over.AddComponent(typeof(Camera));
+		map.enabled = false;
+		GameObject grid = Child(new GameObject("Grid"), "GridView");
+		GameObject gui = new GameObject("Gui");
+		SwitchCamera cameras = (SwitchCamera)gui.AddComponent(typeof(SwitchCamera));
+		cameras.enabled = false;
+		cameras.GridView = grid;
+		GameObject rig = new GameObject("Cameras");
+		cameras.CinematicC1 = Child(rig, "CinematicCamera1").transform;
+		cameras.CinematicC2 = Child(rig, "CinematicCamera2").transform;
+		cameras.CinematicC3 = Child(rig, "CinematicCamera3").transform;
+		cameras.ChangeCam();
+		Assert.False(main.enabled);
+		Assert.True(map.enabled && cameras.OverCam && grid.activeSelf);
+		Assert.Same(map, cameras.currentCam);
+		cameras.ChangeCam();
+		Assert.True(main.enabled);
+		Assert.False(map.enabled || cameras.OverCam || grid.activeSelf);
+		// A new view (a ship hit, a ship arriving) takes a free slot and shows for a while, watching its target.
+		Transform ship = new GameObject("Ship").transform;
+		ship.position = new Vector3(100, 0, 0);
+		cameras.AddNewView(ship, 30, new Vector3(0, 90, 0));
+		Assert.Same(ship, cameras.CinematicTrans1);
+		Assert.True(cameras.CameraToggle[0] && cameras.ShowRenderTexture && cameras.ShowingTemp);
+		Assert.True(Vector3.Distance(new Vector3(70, 0, 0), cameras.CinematicC1.position) < 0.01f);
+		ship.position = new Vector3(100, 0, 50);
+		Steps(1);
+		Assert.True(Vector3.Distance(new Vector3(70, 0, 50), cameras.CinematicC1.position) < 0.01f);
+		Steps(610);
+		Assert.False(cameras.ShowingTemp);
+		// With every slot taken, the oldest view gives way.
+		Transform second = new GameObject("Second").transform;
+		Transform third = new GameObject("Third").transform;
+		Transform fourth = new GameObject("Fourth").transform;
+		cameras.AddNewView(second, 30, Vector3.zero);
+		Steps(1);
+		cameras.AddNewView(third, 30, Vector3.zero);
+		Steps(1);
+		cameras.AddNewView(fourth, 30, Vector3.zero);
+		Assert.Same(fourth, cameras.CinematicTrans1);
+		Assert.Same(second, cameras.CinematicTrans2);
+		Assert.Same(third, cameras.CinematicTrans3);
+	}
+
+	[Fact]
+	public void TheCombatCameraFollowsItsTargetAndTheArrowKeysTakeItOff()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject look = new GameObject("CameraLookAt");
+		GameObject cam = new GameObject("CombatCamera");
+		cam.AddComponent(typeof(Camera));
+		MouseOrbit orbit = (MouseOrbit)cam.AddComponent(typeof(MouseOrbit));
+		CameraNumpadMove move = (CameraNumpadMove)cam.AddComponent(typeof(CameraNumpadMove));
+		Steps(1);
+		GameObject ship = new GameObject("Ship");
+		ship.transform.position = new Vector3(0, 0, 100);
+		move.SetCameraLookatPosition(ship);
+		ship.transform.position = new Vector3(0, 0, 120);
+		Steps(2);
+		Assert.Equal(new Vector3(0, 0, 120), look.transform.position);
+		// An arrow key lets the ship go and slides the look-at point away over the plane.
+		Input.PressKey(KeyCode.RightArrow);
+		Steps(30);
+		Input.ReleaseKey(KeyCode.RightArrow);
+		Steps(30);
+		Assert.Null(move.GetTarget());
+		Assert.True(look.transform.position.x > 1f, look.transform.position.ToString());
+		ship.transform.position = new Vector3(0, 0, 200);
+		Steps(5);
+		Assert.True(look.transform.position.z < 130f);
+		// A smooth move glides there, then follows the ship again.
+		move.SmoothMoveToo(ship.transform);
+		Steps(120);
+		Assert.Same(ship, move.GetTarget());
+		Assert.False(move.SmoothMoves);
+		ship.transform.position = new Vector3(0, 0, 300);
+		Steps(2);
+		Assert.Equal(new Vector3(0, 0, 300), look.transform.position);
+		// Input can be taken away for a while.
+		move.StartCoroutine(move.DisableInputTemp(0.5f));
+		Assert.False(move.inputEnabled);
+		Steps(40);
+		Assert.True(move.inputEnabled);
+	}
+}
