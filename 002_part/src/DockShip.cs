@@ -90,7 +90,7 @@ public class DockShip : MonoBehaviour
 				}
 				else
 				{
-					UnityRuntimeServices.Invoke(ShipScript, "SetTargetDirection", new object[] { WaitingPoint }, typeof(MonoBehaviour));
+					UnityRuntimeServices.Invoke(ShipScript, "SetTargetDirectionObj", new object[] { WaitingPoint }, typeof(MonoBehaviour));
 				}
 			}
 			else if (RuntimeServices.EqualityOperator(UnityRuntimeServices.Invoke(this.Carrier.GetComponent("Carrier"), "CanIDock", new object[] { this.gameObject }, typeof(MonoBehaviour)), true))
@@ -99,7 +99,7 @@ public class DockShip : MonoBehaviour
 				// last target set stays in effect.
 				if (Vector3.Distance(transform.position, FreePoint.transform.position) < 70)
 				{
-					UnityRuntimeServices.Invoke(ShipScript, "SetTargetDirection", new object[] { FreePoint }, typeof(MonoBehaviour));
+					UnityRuntimeServices.Invoke(ShipScript, "SetTargetDirectionObj", new object[] { FreePoint }, typeof(MonoBehaviour));
 					StartCoroutine("WithinRangeOfFreePoint");
 					StopCoroutine("CheckIfICanDock");
 					break;
@@ -114,7 +114,7 @@ public class DockShip : MonoBehaviour
 		UnityRuntimeServices.Invoke(ShipScript, "SetMoveState", new object[0], typeof(MonoBehaviour));
 		Vector3 direction = transform.Find("DirectionRay2/Direction").forward;
 		WaitingPoint = FindClosest(new UnityScript.Lang.Array(GameObject.FindGameObjectsWithTag("WaitingPoint")));
-		UnityRuntimeServices.Invoke(ShipScript, "SetTargetDirection", new object[] { WaitingPoint }, typeof(MonoBehaviour));
+		UnityRuntimeServices.Invoke(ShipScript, "SetTargetDirectionObj", new object[] { WaitingPoint }, typeof(MonoBehaviour));
 	}
 
 	public virtual IEnumerator WithinRangeOfFreePoint()

@@ -42,7 +42,7 @@ public class LaunchingShip : UnityEngine.MonoBehaviour
 		RuntimeServices.SetProperty(ShipScript, "enabled", true);
 		RuntimeServices.SetProperty(ShipScript, "RotateShip", true);
 		object[] args2 = { ((Component)Carrier.transform.Find("FreePoint")).gameObject };
-		UnityRuntimeServices.Invoke(ShipScript, "SetTargetDirection", args2, typeof(MonoBehaviour));
+		UnityRuntimeServices.Invoke(ShipScript, "SetTargetDirectionObj", args2, typeof(MonoBehaviour));
 		// Layer 10 is kept for the whole launch and reset to 0 only when the ship reaches its
 		// formation spot.
 		gameObject.layer = 10;
@@ -83,7 +83,7 @@ public class LaunchingShip : UnityEngine.MonoBehaviour
 			destVector = ((Transform)UnityRuntimeServices.GetProperty(dest, "transform")).position + ((Transform)UnityRuntimeServices.GetProperty(dest, "transform")).forward * 10;
 			if (!(Vector3.Distance(transform.position, destVector) >= 5)) {
 				object[] args4 = { dest };
-				UnityRuntimeServices.Invoke(ShipScript, "SetTargetDirection", args4, typeof(MonoBehaviour));
+				UnityRuntimeServices.Invoke(ShipScript, "SetTargetDirectionObj", args4, typeof(MonoBehaviour));
 				RuntimeServices.SetProperty(ShipScript, "CheckForProximity", true);
 				// Destroy takes effect at the end of the frame, so the layer reset on the next
 				// line still runs.
