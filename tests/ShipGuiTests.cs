@@ -1,5 +1,4 @@
-// The ship GUI of an area scene (the selected ship's panel: its weapons, power, repairs and stance), the database, the
-// in-game windows, the end of the game and the captain set-up's rules.
+// The ship GUI of an area scene: the selected ship's panel, its weapons' hold-fire buttons, its stance and its power shares.
 using System;
 using System.IO;
 using UnityEngine;
