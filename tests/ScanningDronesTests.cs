@@ -1,0 +1,288 @@
+// Scanning, mining and boarding drones, AI captains, captains' voices and skill points: their jobs played through the game's scripts.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class ScanningDronesTests
+{
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static GameObject Child(GameObject parent, string name)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.parent = parent.transform;
+		g.transform.localPosition = Vector3.zero;
+		return g;
+	}
+
+	// A battle scene's objects: the unit manager, the game settings, the combat camera.
+	static void BattleScene()
+	{
+		UnityEngine.Engine.Reset();
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
+		((UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager))).PlayerHostileTags = new string[] { "Pirates" };
+		new GameObject("Game").AddComponent(typeof(GameSettings));
+		GameObject camera = new GameObject("CombatCamera");
+		camera.tag = "MainCamera";
+		camera.AddComponent(typeof(Camera));
+		((CameraClickLookAt2)camera.AddComponent(typeof(CameraClickLookAt2))).enabled = false;
+	}
+
+	// A ship as a scene holds it: a rigidbody, a hull, its module holders and its stats, woken when the caller is done.
+	static GameObject Ship(string name, string tag, Vector3 position)
+	{
+		GameObject g = new GameObject(name);
+		g.SetActive(false);
+		g.tag = tag;
+		g.transform.position = position;
+		((Rigidbody)g.AddComponent(typeof(Rigidbody))).useGravity = false;
+		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = new Vector3(20, 20, 20);
+		Child(g, "ExteriorModules");
+		Child(g, "InteriorModules");
+		ShipStats stats = (ShipStats)g.AddComponent(typeof(ShipStats));
+		stats.HitPoints = 100;
+		stats.MaxHitpoints = 100;
+		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
+		g.AddComponent(typeof(SpaceShip));
+		return g;
+	}
+
+	// A mothership with a drone bay: the drone handler, its cargo, a drone module for capacity, a long radar.
+	static DroneHandler Mothership(GameObject[] prefabs)
+	{
+		GameObject ship = Ship("Mother", "Player", Vector3.zero);
+		Child(ship, "DroneSpawnPosition").transform.localPosition = new Vector3(0, -12, 0);
+		Child(ship, "DroneFollowPoints");
+		Child(ship, "AudioForOrders");
+		GameObject bay = Child(ship.transform.Find("InteriorModules").gameObject, "Drone Bay");
+		bay.tag = "Module";
+		((ModuleBase)bay.AddComponent(typeof(ModuleBase))).ModuleOn = true;
+		((DroneModule)bay.AddComponent(typeof(DroneModule))).MaxDronesNumber = 4;
+		ship.AddComponent(typeof(ShipCargo));
+		// The ship's power loop stays off: its battery is full and its radar reaches far.
+		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
+		stats.enabled = false;
+		stats.CurrentEnergy = 1000;
+		stats.RadarRange = 2000;
+		GameObject captain = Child(ship, "Ship Captain");
+		Child(captain, "Perks");
+		stats.Perks = (PerkHandler)captain.AddComponent(typeof(PerkHandler));
+		DroneHandler handler = (DroneHandler)ship.AddComponent(typeof(DroneHandler));
+		handler.Drones = prefabs;
+		ship.SetActive(true);
+		return handler;
+	}
+
+	// A mining drone prefab: a small ship with the drone and mining scripts, its mining ray and its dust effect.
+	static GameObject MiningDronePrefab()
+	{
+		GameObject p = UnityEngine.Engine.CreatePrefab("Drone-Mining");
+		Rigidbody body = (Rigidbody)p.AddComponent(typeof(Rigidbody));
+		body.useGravity = false;
+		body.drag = 1;
+		Child(p, "ExteriorModules");
+		Child(p, "InteriorModules");
+		Child(p, "AudioForOrders");
+		Child(p, "DirectionRay");
+		Child(Child(p, "DirectionRay2"), "Direction");
+		GameObject ray = Child(p, "Mining Ray");
+		ray.AddComponent(typeof(LineRenderer));
+		ray.AddComponent(typeof(Light));
+		// The drone's stats loop stays off: its engine gives it the plain speed and turn rate.
+		((Behaviour)p.AddComponent(typeof(ShipStats))).enabled = false;
+		p.AddComponent(typeof(ShipCargo));
+		p.AddComponent(typeof(SpaceShip));
+		p.AddComponent(typeof(Drone));
+		MiningScript miner = (MiningScript)p.AddComponent(typeof(MiningScript));
+		miner.DirtAndDust = UnityEngine.Engine.CreatePrefab("DirtAndDust");
+		miner.MaximumMinerals = 3;
+		return p;
+	}
+
+	// A mining drone sent to a far asteroid: it leaves the bay, flies to the asteroid, mines until its hold is full,
+	// flies home and unloads the minerals into the mothership's cargo, then goes back to the asteroid.
+	[Fact]
+	public void AMiningDroneFillsItsHoldAndUnloadsAtTheMothership()
+	{
+		BattleScene();
+		GameObject prefab = MiningDronePrefab();
+		DroneHandler handler = Mothership(new GameObject[] { prefab, null, null, null, null, null, null, null });
+		ShipCargo cargo = (ShipCargo)handler.GetComponent(typeof(ShipCargo));
+		cargo.Drones[0] = 1;
+		GameObject asteroid = new GameObject("Asteroid");
+		asteroid.transform.position = new Vector3(0, -12, 300);
+		((SphereCollider)asteroid.AddComponent(typeof(SphereCollider))).radius = 10;
+		((MiningAsteroid)asteroid.AddComponent(typeof(MiningAsteroid))).AsteroidContains = AsteroidCont.Minerals;
+		Frames(120);
+		handler.MineAsteroid(asteroid);
+		Frames(60);
+		Assert.Equal(1, handler.StandardDrones.length);
+		GameObject drone = (GameObject)handler.StandardDrones[0];
+		MiningScript miner = (MiningScript)drone.GetComponent(typeof(MiningScript));
+		Assert.Same(asteroid, miner.Asteroid);
+		for (int i = 0; i < 60 * 60 && !miner.MinerFull; i++)
+		{
+			Frames(1);
+		}
+		Assert.True(miner.MinerFull);
+		Assert.Equal(3, miner.TradeAmount[1]);
+		for (int i = 0; i < 60 * 60 && cargo.TradeAmount[1] == 0; i++)
+		{
+			Frames(1);
+		}
+		Assert.Equal(3, cargo.TradeAmount[1]);
+		Assert.Equal(0, miner.OnBoardMinerals);
+		Assert.Same(asteroid, miner.Asteroid);
+		Assert.True(miner.IsMining);
+	}
+
+	// A text file of the game's resources, registered at its path as the host does.
+	static void Text(string path)
+	{
+		string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
+		UnityEngine.Engine.RegisterResource(path, new TextAsset(System.IO.File.ReadAllText(file)));
+	}
+
+	static void Click(string text)
+	{
+		GUI.Click = text;
+		Frames(1);
+	}
+
+	// A wreck to scan: the player's selected ship within its scan distance opens its window and presses Scan; a scan
+	// ray goes from the ship to the wreck and after the scan time the message shows and the wreck's trigger pays the
+	// fleet its award; Close takes the ray and the window away. A ship too far is told the distances and gets no Scan.
+	[Fact]
+	public void AScannedWreckShowsItsMessageAndFiresItsTrigger()
+	{
+		BattleScene();
+		Text("TextFiles/Buttons & Labels");
+		Text("TextFiles/Buttons & Labels1");
+		Text("TextFiles/Buttons & Labels2");
+		Text("TextFiles/AllSceneFiles");
+		GameObject ray = UnityEngine.Engine.CreatePrefab("Scanray");
+		ray.AddComponent(typeof(LineRenderer));
+		ray.AddComponent(typeof(ScannerThingy));
+		UnityEngine.Engine.RegisterResource("Effects/Scanray", ray);
+		((Behaviour)new GameObject("GUIInGameMenu").AddComponent(typeof(InGameGUI))).enabled = false;
+		FleetInventory fleet = (FleetInventory)new GameObject("PlayerFleet").AddComponent(typeof(FleetInventory));
+		fleet.Money = 1000;
+		GameObject ship = Ship("Scout", "Player", new Vector3(0, 0, 500));
+		ship.SetActive(true);
+		GameObject wreck = new GameObject("Wreck");
+		wreck.SetActive(false);
+		ScanObject scan = (ScanObject)wreck.AddComponent(typeof(ScanObject));
+		scan.ScanTime = 3;
+		scan.MessageTextArray = new string[] { "A freighter, gutted by pirates.", "", "" };
+		scan.MessageHeaderArray = new string[] { "Wreck", "", "" };
+		GameObject award = new GameObject("Award");
+		((TriggerAward)award.AddComponent(typeof(TriggerAward))).AwardAmount = 250;
+		scan.TriggerObj = award.transform;
+		wreck.SetActive(true);
+		UnitManager units = (UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
+		Frames(2);
+		units.AddSelectedPlayerUnit(ship);
+		scan.OpenMenu();
+		Frames(70);
+		Assert.False(scan.WithinDistance);
+		Assert.Contains("Minimum distance for scanning: 350", GUI.LastFrameText);
+		Assert.DoesNotContain("Scan", GUI.LastFrameText);
+		ship.transform.position = new Vector3(0, 0, 200);
+		Frames(70);
+		Assert.True(scan.WithinDistance);
+		Assert.Same(ship, scan.ClosestPl);
+		Click("Scan");
+		Frames(1);
+		Assert.True(scan.Scanning);
+		Assert.Same(ship.transform, scan.ScanEffect.parent);
+		Frames(60 * 3 + 10);
+		Assert.True(scan.ScanComplete);
+		Assert.False(scan.Scanning);
+		Assert.Equal(1250, fleet.Money);
+		Assert.Contains("A freighter, gutted by pirates.", GUI.LastFrameText);
+		Click("Close");
+		Frames(1);
+		Assert.False(scan.ShowWindow);
+		Assert.Null(ship.transform.Find("ScanEffect"));
+	}
+
+	// A fleet object with ChangeCaptainskills: as it wakes, every captain of its ships gets each of his eleven skills
+	// set to its value; a ship without a captain is passed over.
+	[Fact]
+	public void ChangeCaptainskillsSetsEveryCaptainsSkills()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject fleet = new GameObject("Fleet");
+		fleet.SetActive(false);
+		Captain first = (Captain)Child(Child(fleet, "Cruiser"), "Ship Captain").AddComponent(typeof(Captain));
+		Child(fleet, "Freighter");
+		Captain second = (Captain)Child(Child(fleet, "Frigate"), "Ship Captain").AddComponent(typeof(Captain));
+		((ChangeCaptainskills)fleet.AddComponent(typeof(ChangeCaptainskills))).SetAllSkillsToValue = 40;
+		fleet.SetActive(true);
+		foreach (Captain c in new Captain[] { first, second })
+		{
+			Assert.Equal(40, c.Leadership);
+			Assert.Equal(40, c.Sensors);
+			Assert.Equal(40, c.Hacking);
+			Assert.Equal(40, c.Trader);
+		}
+	}
+
+	// A boarding drone sent at a pirate ship: it flies into the hull, latches on and fights the crew; with the crew
+	// dead the ship is captured (it turns to the player's side, the notices tell so) and the drone lets go.
+	[Fact]
+	public void ABoardingDroneCapturesAShipWhoseCrewItKills()
+	{
+		BattleScene();
+		NotifierQueuer notices = (NotifierQueuer)new GameObject("NotifierQ").AddComponent(typeof(NotifierQueuer));
+		GameObject pirate = Ship("Raider", "Pirates", new Vector3(0, 0, 60));
+		((ShipStats)pirate.GetComponent(typeof(ShipStats))).Name = "Raider";
+		ShipCrew crew = (ShipCrew)pirate.AddComponent(typeof(ShipCrew));
+		crew.CurrentCrew = 1;
+		Child(pirate.transform.Find("InteriorModules").gameObject, "Cargo Bay");
+		pirate.AddComponent(typeof(CombatLayerChanger));
+		pirate.SetActive(true);
+		GameObject drone = new GameObject("Drone-Boarding");
+		drone.SetActive(false);
+		drone.tag = "Player";
+		Rigidbody body = (Rigidbody)drone.AddComponent(typeof(Rigidbody));
+		body.useGravity = false;
+		body.drag = 1;
+		((BoxCollider)drone.AddComponent(typeof(BoxCollider))).size = new Vector3(2, 2, 2);
+		Child(drone, "ExteriorModules");
+		Child(drone, "InteriorModules");
+		Child(drone, "AudioForOrders");
+		Child(drone, "DirectionRay");
+		Child(Child(drone, "DirectionRay2"), "Direction");
+		((Behaviour)drone.AddComponent(typeof(ShipStats))).enabled = false;
+		drone.AddComponent(typeof(SpaceShip));
+		DroneBoarding boarding = (DroneBoarding)drone.AddComponent(typeof(DroneBoarding));
+		boarding.Target = pirate.transform;
+		drone.SetActive(true);
+		for (int i = 0; i < 60 * 30 && boarding.DroneState != BoardDState.Boarding; i++)
+		{
+			Frames(1);
+		}
+		Assert.Equal(BoardDState.Boarding, boarding.DroneState);
+		Assert.Same(pirate.transform, drone.transform.parent);
+		Assert.True(body.isKinematic);
+		Assert.True(boarding.Invading);
+		for (int i = 0; i < 60 * 120 && crew.CurrentCrew > 0; i++)
+		{
+			Frames(1);
+		}
+		Assert.Equal(0, crew.CurrentCrew);
+		Frames(60 * 4);
+		Assert.False(boarding.Invading);
+		Assert.Null(drone.transform.parent);
+		Assert.Equal("Player", GameObject.Find("Raider").tag);
+		Assert.Contains("Ship captured", GUI.LastFrameText);
+	}
+}
