@@ -302,8 +302,10 @@ public class StoryEncountersTests
 	{
 		GameObject ship = new GameObject("Player Ship");
 		ship.tag = "Player";
-		Add<SpaceShip>(ship).enabled = false;
 		Add<ShipStats>(ship).enabled = false;
+		SpaceShip drive = Add<SpaceShip>(ship);
+		drive.enabled = false;
+		drive.Boxes = new Transform[0];
 		UnitManager.GetInstance().PlayerUnitsList.Add(ship);
 		return ship;
 	}
@@ -425,5 +427,64 @@ public class StoryEncountersTests
 		Assert.Equal(TutorialE.third, tutorial.TutorialStep);
 		Assert.Contains("Armaments, step 3.", GUI.LastFrameText);
 		Assert.Contains("Structure and armor", GUI.LastFrameText);
+	}
+
+	// The end of the tutorial: once the fight with the Terran Alliance is over the captain's closing dialog opens; its
+	// last answer completes the tutorial's mission, sends the extra ship back to its side and starts the first mission
+	// and its encounter.
+	[Fact]
+	public void TheEndTutorialWaitsForPeaceThenHandsOverToTheFirstMission()
+	{
+		Scene("CombatScene");
+		GameObject ship = PlayerShip();
+		Add<tacticalMapScript>(ship).enabled = false;
+		Add<CombatLayerChanger>(ship).enabled = false;
+		GameObject notices = new GameObject("NotifierQ2");
+		notices.transform.parent = GameObject.Find("Gui").transform;
+		Add<NotifierQueuer>(notices);
+		new GameObject("SaveGameManager");
+		GameObject fleets = new GameObject("Fleets");
+		new GameObject("PlayerFleet").transform.parent = fleets.transform;
+		GameObject handler = new GameObject("MissionHandler");
+		Add<MissionHandler>(handler);
+		MissionScript lost = Add<MissionScript>(new GameObject("Lost souls"));
+		lost.transform.parent = handler.transform;
+		lost.MissionID = 37;
+		lost.ObjectAward = new GameObject[0];
+		MissionScript first = Add<MissionScript>(new GameObject("First Steps"));
+		first.transform.parent = handler.transform;
+		first.MissionID = 3;
+		EncounterMap map = Encounter("First Steps", 3, EventTrigger.EventHandler);
+		GameObject extra = new GameObject("Ching Yuan");
+		extra.tag = "Player";
+		Add<SpaceShip>(extra).enabled = false;
+		new GameObject("ExtraShipStartPos").transform.position = new Vector3(0, 0, 900);
+		GameObject dialog = new GameObject("Dialog System");
+		UnitManager.GetInstance().CheckForHostility("Terran Alliance", "Player");
+		Assert.True(UnitManager.GetInstance().IsTagHostile("Terran Alliance", "Player"));
+		GameObject holder = new GameObject("EndTutorial");
+		EndTutorial end = Add<EndTutorial>(holder);
+		end.MessageFrom = Speaker();
+		Add<SpaceShip>(end.MessageFrom).enabled = false;
+		end.ExtraShip = extra;
+		end.newDialogSystem = dialog.transform;
+		end.Position = new GameObject("Station Position").transform;
+		end.StartEndBool = true;
+		Frames(400);
+		Assert.Null(end.LostSouls);
+		UnitManager.GetInstance().TerranAllianceHostileTags = new string[0];
+		Frames(130);
+		Assert.Same(lost, end.LostSouls);
+		Assert.True(end.MessageSent);
+		Assert.Equal(900f, extra.transform.position.z);
+		Assert.Same(ship.transform, end.PlayerShip);
+
+		holder.SendMessage("TriggerVal", 2);
+		Frames(200);
+		Assert.True(lost.MissionCompleted);
+		Assert.Equal("Terran Alliance", extra.tag);
+		Assert.True(first.MissionActive);
+		Assert.True(map.MissionStarted);
+		Assert.True(end.AllDone);
 	}
 }
