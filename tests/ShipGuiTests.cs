@@ -98,12 +98,14 @@ public class ShipGuiTests
 		drive.transform.parent = slot;
 		engine = (ModuleBase)drive.AddComponent(typeof(ModuleBase));
 		engine.ModuleType = ModuleTyp.Engine;
+		drive.AddComponent(typeof(global::Engine));
 		slot = new GameObject("Slot2").transform;
 		slot.parent = inside;
 		GameObject power = new GameObject("Reactor");
 		power.transform.parent = slot;
 		ModuleBase plant = (ModuleBase)power.AddComponent(typeof(ModuleBase));
 		plant.ModuleType = ModuleTyp.EnergyPlant;
+		((EnergyPlant)power.AddComponent(typeof(EnergyPlant))).Capacator = 1000;
 		plant.ModuleDataArray[(int)ModuleBase.ModuleInfo.PowerCapacity] = 1000;
 		plant.EnergyPerInterval = 50;
 		ShipStats stats = (ShipStats)ship.AddComponent(typeof(ShipStats));
