@@ -47,7 +47,9 @@ public static class Scenes
 		// Kept across loads: a save's load runs as its coroutine through "LoadLevelScreen" into the saved scene.
 		new Thing("SaveGameManager", "", "SaveGameManagerScript", "DontDestroyMeOnLoad"),
 		new Thing("UnitManager", "", "UnitManager"),
-		new Thing("PlayerManager", "", "PlayerHandler"),
+		// The player's captain and ship, kept with GameControl across loads; an area's entry restarts its Start
+		// (SolarFleet.EnableFleetForEncounter broadcasts "Start" in GameControl).
+		new Thing("GameControl/PlayerManager", "", "PlayerHandler"),
 		new Thing("Game", "GameController", "GameSettings")
 	};
 
@@ -98,6 +100,10 @@ public static class Scenes
 		new Thing("HeadshotList", "", "AllPrefabs"),
 		new Thing("PlaneSelector", ""),
 		new Thing("Gui", "GUI", "AudioSource", "SwitchCamera", "ShipGUI2", "TimeControl", "GUITest"),
+		new Thing("Gui/Group1", "", "Group"),
+		new Thing("Gui/Group2", "", "Group"),
+		new Thing("Gui/Group3", "", "Group"),
+		new Thing("Gui/Group4", "", "Group"),
 		new Thing("Gui/PlayerKilled", ""),
 		new Thing("Gui/MainMissionFailure", ""),
 		new Thing("Manager", ""),
@@ -165,11 +171,12 @@ public static class Scenes
 		new Thing("PlayerFleet/FleetFormations/Formation8", "", "DragFormation"),
 		new Thing("PlaneSelector", ""),
 		new Thing("TradeStuff", "", "TradeStuff"),
-		new Thing("DialogManagerGC", "", "StoredDialogs"),
+		// The dialog log and the database travel with the game into the areas, whose saves write them.
+		new Thing("GameControl/DialogManagerGC", "", "StoredDialogs"),
 		new Thing("CeresAIManager", "", "CeresAIManager"),
 		new Thing("MissionHandler", "MissionHandler", "MissionHandler"),
 		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
-		new Thing("DataBaseManager", "", "DataBaseScript"),
+		new Thing("DataBaseManager", "", "DataBaseScript", "DontDestroyMeOnLoad"),
 		new Thing("PointsOfInterest", ""),
 		new Thing("LevelNotifier", ""),
 		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar")
@@ -185,6 +192,9 @@ public static class Scenes
 		new Thing("0_SUN/SUN", ""),
 		new Thing("Ceres", "", "SolarMissionLabel", "SolarMapTag")
 	};
+
+	// The candidate ships' classes, as their descriptions tell: aggressive, fast, a carrier of goods.
+	static readonly global::Type[] NewGameShipTypes = { global::Type.Frigate, global::Type.Corvette, global::Type.Freighter };
 
 	// The children of each candidate ship, found by path; its components follow in NewGameShipParts.
 	static readonly string[] NewGameShipParts =
@@ -388,7 +398,7 @@ public static class Scenes
 		setup.CaptainsShip = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject ship = NewGameShip(setup.ShipNames[i], setup.PerkStart);
+			GameObject ship = NewGameShip(setup.ShipNames[i], setup.PerkStart, NewGameShipTypes[i]);
 			Add(ship, "CombatLayerChanger");
 			setup.CaptainsShip[i] = ship;
 			Texture2D headShot = new Texture2D(1, 1);
@@ -459,7 +469,7 @@ public static class Scenes
 		CharacterSetupSolar setup = (CharacterSetupSolar)GameObject.Find("CharacterStartSetupSol").GetComponent(typeof(CharacterSetupSolar));
 		for (int i = 0; i < 3; i++)
 		{
-			setup.CaptainsShip[i] = NewGameShip(setup.ShipNames[i], setup.PerkStart);
+			setup.CaptainsShip[i] = NewGameShip(setup.ShipNames[i], setup.PerkStart, NewGameShipTypes[i]);
 			Texture2D headShot = new Texture2D(1, 1);
 			headShot.name = setup.CaptainName[i];
 			setup.HeadShots[i] = headShot;
@@ -508,7 +518,7 @@ public static class Scenes
 	// A candidate ship, made as a prefab with its inspector values and put in the scene: a player's ship (tag Player, its
 	// drive), its stats, its captain with the starting perks (each a BasePerkScript and the perk's own script, named as the
 	// perk), its voice, its save id. The prefab is a character ship: a save's load makes the player's ship again from it.
-	static GameObject NewGameShip(string name, string[] perks)
+	static GameObject NewGameShip(string name, string[] perks, global::Type type)
 	{
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
 		ship.tag = "Player";
@@ -536,7 +546,15 @@ public static class Scenes
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");
 		((ShipStats)ship.GetComponent(typeof(ShipStats))).Modules = new Component[0];
+		((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType = type;
 		UnityEngine.Engine.RegisterResource("ShipsPrefabs/CharacterShips/" + name, ship);
+		// The ship's AI (a novice: no skill points), a prefab that ShipStats.SetAI puts under the ship's "Ship AI".
+		if (Resources.Load("Modules/Ship AI/Ship AI") == null)
+		{
+			GameObject ai = UnityEngine.Engine.CreatePrefab("Ship AI");
+			((ShipAI)Add(ai, "ShipAI")).SkillValues = new int[ShipAI.SkillArray.Length];
+			UnityEngine.Engine.RegisterResource("Modules/Ship AI/Ship AI", ai);
+		}
 		// A ship in space: no gravity pulls it.
 		((Rigidbody)ship.GetComponent(typeof(Rigidbody))).useGravity = false;
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
@@ -589,6 +607,11 @@ public static class Scenes
 			Add(marker, "SolarFleet");
 			Add(marker, "DontDestroyMeOnLoad");
 			UnityEngine.Engine.RegisterResource("RequiredObjects/SolarPlayerFleet", marker);
+		}
+		// The four ship groups of the number keys, empty.
+		for (int i = 1; i <= 4; i++)
+		{
+			((Group)GameObject.Find("Gui/Group" + i).GetComponent(typeof(Group))).ShipsInGroup = new Transform[0];
 		}
 		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder.
 		((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).HardP = new GameObject("HardP");

@@ -76,11 +76,18 @@ public class CombatSceneTests
 	[Fact]
 	public void TheFleetEntersTheAreaFromTheMapAndLeavingParksItForTheMap()
 	{
-		string area = Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nscreen\nclick Enter\nframes 600\n", (Action)Check, (Action)Leave, "frames 60\n");
+		string area = Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nscreen\nclick Enter\nframes 600\n", (Action)Check, (Action)Leave, "frames 600\n", (Action)Back);
 		Assert.Contains("Enter", area);
-		// Leaving brings up the load screen; the load itself waits on the area's save (SaveGameManagerScript.
-		// SaveGeneralPlayerInfo wants objects this scene does not hold yet).
-		Assert.Contains("SAVING GAME STATE", GUI.LastFrameText);
+	}
+
+	// Back on the solar map (the area saved, the map loaded): the player's ship is parked in the solar fleet, and the
+	// player is still its captain.
+	static void Back()
+	{
+		Assert.Equal("Solar System", Application.loadedLevelName);
+		Transform ship = GameObject.Find("SolarPlayerFleet").transform.Find("Leaf on the Wind");
+		Assert.NotNull(ship);
+		Assert.Equal(ship, ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip);
 	}
 
 	// In the area: the player's ship, launched from the solar fleet (gone), is a player unit; the combat top bar draws.

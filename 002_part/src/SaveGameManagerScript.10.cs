@@ -309,7 +309,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				if (RuntimeServices.ToBool(array[i]))
 				{
 					UnityEngine.Debug.Log(RuntimeServices.InvokeBinaryOperator("op_Addition", "Saving ", UnityRuntimeServices.GetProperty(array[i], "name")));
-					if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(array[i], "parent")))
+					if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(array[i], "transform"), "parent")))
 					{
 						SaveGameManagerScript manager = this;
 						object shipObject = UnityRuntimeServices.GetProperty(array[i], "transform");
@@ -318,7 +318,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 							shipObject = RuntimeServices.Coerce(shipObject, typeof(UnityEngine.Transform));
 						}
 						UnityEngine.Transform shipTransform = (UnityEngine.Transform)shipObject;
-						object parentName = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(array[i], "parent"), "name");
+						object parentName = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(array[i], "transform"), "parent"), "name");
 						if (!(parentName is string))
 						{
 							parentName = RuntimeServices.Coerce(parentName, typeof(string));

@@ -9,16 +9,9 @@ public partial class SaveGameManagerScript : MonoBehaviour
 	{
 		Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Starting to load ", SceneToLoad), "  LoadAllSceneLoaded"), " Last Level "), LastLevel));
 		Scenesave = SceneToLoad;
-		// With no Steam user name, filename is not rebuilt here, so it must already hold the scene
-		// save path, for example one set by ExtractSaveGameDetails.
-		if (SteamUserName.Length > 0)
-		{
-			filename = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath, SteamUserName), "/"), "CurrentGameSession"), "/"), Scenesave);
-		}
-		else
-		{
-			print(filename);
-		}
+		// The current session's save of the scene (with no Steam user name: persistentDataPath +
+		// "/CurrentGameSession/" + scene, as GetMiscCurrentFileName builds it).
+		filename = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath, SteamUserName), "/"), "CurrentGameSession"), "/"), Scenesave);
 		// Polls once per frame until the active scene is the one named in Scenesave. If that scene
 		// never becomes active, this coroutine keeps waiting and nothing below runs.
 		while (true)

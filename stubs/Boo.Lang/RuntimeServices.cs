@@ -231,7 +231,8 @@ namespace Boo.Lang.Runtime
 			{
 				return !EqualityOperator(lhs, rhs);
 			}
-			if (lhs != null && rhs != null && IsNumeric(lhs.GetType()) && IsNumeric(rhs.GetType()))
+			// An enum counts by its number, as Boo reads its type code (ShipType > 2).
+			if (lhs != null && rhs != null && (IsNumeric(lhs.GetType()) || lhs is Enum) && (IsNumeric(rhs.GetType()) || rhs is Enum))
 			{
 				return NumericOperator(operatorName, lhs, rhs);
 			}
