@@ -199,7 +199,9 @@ public static class Scenes
 	// The children of each candidate ship, found by path; its components follow in NewGameShipParts.
 	static readonly string[] NewGameShipParts =
 	{
-		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules", "BoundingBoxes", "InteriorModules",
+		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules", "BoundingBoxes", "BoundingBoxes/BoundingBox1",
+		"BoundingBoxes/BoundingBox2", "BoundingBoxes/BoundingBox3", "BoundingBoxes/BoundingBox4", "BoundingBoxes/BoundingBox5",
+		"BoundingBoxes/BoundingBox6", "BoundingBoxes/BoundingBox7", "BoundingBoxes/BoundingBox8", "InteriorModules",
 		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction"
 	};
 
@@ -389,9 +391,9 @@ public static class Scenes
 		}
 	}
 
-	// The tutorial's inspector fields: the candidate ships (as a new game's, tagged Player, each with its drive and
-	// combat layer), the captain window showing from the start with the tutorial next, the intro's speaker, question and
-	// menu, the menu's lessons, the movement lesson's speaker and beacon.
+	// The tutorial's inspector fields: the candidate ships (as a new game's), the captain window showing from the start
+	// with the tutorial next, the intro's speaker, question and menu, the menu's lessons, the movement lesson's speaker
+	// and beacon.
 	static void WireTutorial()
 	{
 		CharacterSetupPav setup = (CharacterSetupPav)GameObject.Find("CharacterStartSetup").GetComponent(typeof(CharacterSetupPav));
@@ -399,7 +401,6 @@ public static class Scenes
 		for (int i = 0; i < 3; i++)
 		{
 			GameObject ship = NewGameShip(setup.ShipNames[i], setup.PerkStart, NewGameShipTypes[i]);
-			Add(ship, "CombatLayerChanger");
 			setup.CaptainsShip[i] = ship;
 			Texture2D headShot = new Texture2D(1, 1);
 			headShot.name = setup.CaptainName[i];
@@ -516,7 +517,7 @@ public static class Scenes
 	}
 
 	// A candidate ship, made as a prefab with its inspector values and put in the scene: a player's ship (tag Player, its
-	// drive), its stats, its captain with the starting perks (each a BasePerkScript and the perk's own script, named as the
+	// drive, its class), its stats, its tactical map line and combat layer, its selection corners, its captain with the starting perks (each a BasePerkScript and the perk's own script, named as the
 	// perk), its voice, its save id. The prefab is a character ship: a save's load makes the player's ship again from it.
 	static GameObject NewGameShip(string name, string[] perks, global::Type type)
 	{
@@ -542,11 +543,20 @@ public static class Scenes
 		Add(ship, "ShipStats");
 		Add(ship, "SpaceShip");
 		Add(ship, "SaveGameID");
+		Add(ship, "tacticalMapScript");
+		Add(ship, "CombatLayerChanger");
 		Add(made["Ship Captain"], "Captain");
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");
 		((ShipStats)ship.GetComponent(typeof(ShipStats))).Modules = new Component[0];
 		((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType = type;
+		// The selection's corner markers (shown while the ship is selected).
+		Transform[] boxes = new Transform[8];
+		for (int i = 0; i < boxes.Length; i++)
+		{
+			boxes[i] = made["BoundingBoxes/BoundingBox" + (i + 1)].transform;
+		}
+		((SpaceShip)ship.GetComponent(typeof(SpaceShip))).Boxes = boxes;
 		UnityEngine.Engine.RegisterResource("ShipsPrefabs/CharacterShips/" + name, ship);
 		// The ship's AI (a novice: no skill points), a prefab that ShipStats.SetAI puts under the ship's "Ship AI".
 		if (Resources.Load("Modules/Ship AI/Ship AI") == null)
@@ -554,6 +564,15 @@ public static class Scenes
 			GameObject ai = UnityEngine.Engine.CreatePrefab("Ship AI");
 			((ShipAI)Add(ai, "ShipAI")).SkillValues = new int[ShipAI.SkillArray.Length];
 			UnityEngine.Engine.RegisterResource("Modules/Ship AI/Ship AI", ai);
+			// The destination marker that tacticalMapScript gives a player's ship: a plane and its ring.
+			GameObject plane = UnityEngine.Engine.CreatePrefab("MovePlane");
+			foreach (string part in new string[] { "Plane", "Ring" })
+			{
+				GameObject g = new GameObject(part);
+				g.transform.parent = plane.transform;
+				Add(g, "MeshRenderer");
+			}
+			UnityEngine.Engine.RegisterResource("Other/MovePlane", plane);
 		}
 		// A ship in space: no gravity pulls it.
 		((Rigidbody)ship.GetComponent(typeof(Rigidbody))).useGravity = false;
@@ -608,6 +627,8 @@ public static class Scenes
 			Add(marker, "DontDestroyMeOnLoad");
 			UnityEngine.Engine.RegisterResource("RequiredObjects/SolarPlayerFleet", marker);
 		}
+		// The camera starts on the player's ship, which it follows into the area.
+		((CameraNumpadMove)GameObject.Find("CombatCamera").GetComponent(typeof(CameraNumpadMove))).FocusOnPlayerOnStart = true;
 		// The four ship groups of the number keys, empty.
 		for (int i = 1; i <= 4; i++)
 		{

@@ -80,6 +80,20 @@ public class CombatSceneTests
 		Assert.Contains("Enter", area);
 	}
 
+	[Fact]
+	public void InTheAreaSelectAllPicksThePlayersShipAndAMoveOrderSendsIt()
+	{
+		Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 600\nkey LeftAlt\nframes 2\n", (Action)Selected);
+	}
+
+	static void Selected()
+	{
+		GameObject ship = GameObject.FindGameObjectWithTag("Player");
+		Assert.Equal(1, UnitManager.GetInstance().GetSelectedPlayerUnitsCount());
+		Assert.Equal(ship.transform, ((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ShipSelected);
+		Assert.Contains("MoveBtn", GUI.LastFrameText);
+	}
+
 	// Back on the solar map (the area saved, the map loaded): the player's ship is parked in the solar fleet, and the
 	// player is still its captain.
 	static void Back()

@@ -48,10 +48,18 @@ namespace UnityScript.Lang
 		{
 		}
 
+		// Setting past the end grows the array (padded with null), as in JavaScript.
 		public object this[int index]
 		{
 			get { return InnerList[index]; }
-			set { InnerList[index] = value; }
+			set
+			{
+				while (InnerList.Count <= index)
+				{
+					InnerList.Add(null);
+				}
+				InnerList[index] = value;
+			}
 		}
 
 		// Setting a larger length pads with null; a smaller one cuts the tail off.
