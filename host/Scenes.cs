@@ -96,6 +96,7 @@ public static class Scenes
 		new Thing("Grid", ""),
 		new Thing("Grid/GridView", ""),
 		new Thing("MoveCollider", ""),
+		new Thing("FreeMovement", "", "BoxCollider"),
 		new Thing("Group", ""),
 		new Thing("HeadshotList", "", "AllPrefabs"),
 		new Thing("PlaneSelector", ""),
@@ -222,6 +223,7 @@ public static class Scenes
 		new Thing("Cameras/CinematicCamera2", ""),
 		new Thing("Cameras/CinematicCamera3", ""),
 		new Thing("MoveCollider", ""),
+		new Thing("FreeMovement", "", "BoxCollider"),
 		new Thing("PlaneSelector", ""),
 		new Thing("SceneNotifier", ""),
 		new Thing("Player1HideSpot", ""),
@@ -627,8 +629,12 @@ public static class Scenes
 			Add(marker, "DontDestroyMeOnLoad");
 			UnityEngine.Engine.RegisterResource("RequiredObjects/SolarPlayerFleet", marker);
 		}
-		// The camera starts on the player's ship, which it follows into the area.
-		((CameraNumpadMove)GameObject.Find("CombatCamera").GetComponent(typeof(CameraNumpadMove))).FocusOnPlayerOnStart = true;
+		// The camera starts on the player's ship, which it follows into the area, looking down on it.
+		GameObject camera = GameObject.Find("CombatCamera");
+		((CameraNumpadMove)camera.GetComponent(typeof(CameraNumpadMove))).FocusOnPlayerOnStart = true;
+		camera.transform.rotation = Quaternion.Euler(30f, 0f, 0f);
+		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2).
+		((BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider))).size = new Vector3(100000f, 0f, 100000f);
 		// The four ship groups of the number keys, empty.
 		for (int i = 1; i <= 4; i++)
 		{

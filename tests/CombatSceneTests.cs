@@ -80,10 +80,14 @@ public class CombatSceneTests
 		Assert.Contains("Enter", area);
 	}
 
+	// In the area: select-all (left Alt) picks the player's ship and the ship GUI shows its panel; its Move button and
+	// a click ahead of the ship on the move plane send the ship there.
 	[Fact]
 	public void InTheAreaSelectAllPicksThePlayersShipAndAMoveOrderSendsIt()
 	{
-		Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 600\nkey LeftAlt\nframes 2\n", (Action)Selected);
+		Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 600\nkey LeftAlt\nframes 2\n",
+			(Action)Selected, "click MoveBtn\nframes 2\n", (Action)(() => Input.SetMousePosition(new Vector3(Screen.width / 2, Screen.height * 3 / 4, 0f))),
+			"frames 2\nclick space\n", (Action)Moved);
 	}
 
 	static void Selected()
@@ -92,6 +96,20 @@ public class CombatSceneTests
 		Assert.Equal(1, UnitManager.GetInstance().GetSelectedPlayerUnitsCount());
 		Assert.Equal(ship.transform, ((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ShipSelected);
 		Assert.Contains("MoveBtn", GUI.LastFrameText);
+		Assert.Contains("Cpt.: Domitianus", GUI.LastFrameText);
+	}
+
+	// The point lies ahead of the ship at the move plane's height (set to the ship's by the order), and the ship heads
+	// for it.
+	static void Moved()
+	{
+		Vector3 point = GameObject.Find("MoveCollider").transform.position;
+		GameObject ship = GameObject.FindGameObjectWithTag("Player");
+		SpaceShip drive = (SpaceShip)ship.GetComponent(typeof(SpaceShip));
+		Assert.Equal(GameObject.Find("PlaneSelector").transform.position.y, point.y, 3);
+		Assert.True(point.z > ship.transform.position.z + 10f);
+		Assert.Equal(point, drive.MovePosition);
+		Assert.Equal(MovementState.MoveToDestination, drive.CurrentMovementState);
 	}
 
 	// Back on the solar map (the area saved, the map loaded): the player's ship is parked in the solar fleet, and the
