@@ -1,0 +1,207 @@
+// Ships' AI and weapons: the AI picks and chases its targets and flees, missiles fly and are shot down, explosions,
+// energy and damage control, and the battle commander.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class ShipAiWeaponsTests
+{
+	// A ship as a scene holds it: a rigidbody, a box hull, its stats, its drive, its radar signature, with the inspector values set before it wakes.
+	static ShipStats Ship(string name, string tag, Vector3 position, int hitPoints)
+	{
+		GameObject g = new GameObject(name);
+		g.SetActive(false);
+		g.tag = tag;
+		g.AddComponent(typeof(Rigidbody));
+		((Rigidbody)g.GetComponent(typeof(Rigidbody))).useGravity = false;
+		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = new Vector3(20, 20, 20);
+		new GameObject("ExteriorModules").transform.parent = g.transform;
+		new GameObject("InteriorModules").transform.parent = g.transform;
+		g.transform.position = position;
+		ShipStats stats = (ShipStats)g.AddComponent(typeof(ShipStats));
+		g.AddComponent(typeof(SpaceShip));
+		g.AddComponent(typeof(CombatLayerChanger));
+		stats.HitPoints = hitPoints;
+		stats.MaxHitpoints = hitPoints;
+		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
+		return stats;
+	}
+
+	// A bullet prefab as the gun turrets fire it: its collider starts off and the bullet turns it on.
+	static GameObject BulletPrefab()
+	{
+		GameObject p = UnityEngine.Engine.CreatePrefab("Bullet");
+		Rigidbody body = (Rigidbody)p.AddComponent(typeof(Rigidbody));
+		body.useGravity = false;
+		((SphereCollider)p.AddComponent(typeof(SphereCollider))).enabled = false;
+		((Bullet)p.AddComponent(typeof(Bullet))).Explosion = UnityEngine.Engine.CreatePrefab("Explosion");
+		return p;
+	}
+
+	// The engine starts afresh with what a battle scene holds: the unit manager (pirates and the Terran Alliance at war), the game settings, the damage popup and
+	// the ship name lists that ShipStats translates names by.
+	static void Reset()
+	{
+		UnityEngine.Engine.Reset();
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
+		UnityEngine.Engine.RegisterResource("Other/DamagePopup", UnityEngine.Engine.CreatePrefab("DamagePopup"));
+		UnitManager units = (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
+		units.TerranAllianceHostileTags = new string[] { "Pirates" };
+		units.PirateHostileTags = new string[] { "Terran Alliance" };
+		new GameObject("Game").AddComponent(typeof(GameSettings));
+	}
+
+	static void Steps(int n)
+	{
+		for (int i = 0; i < n; i++)
+			UnityEngine.Engine.Step();
+	}
+
+	// A gun turret on the ship's bow, as a fitted module: a cannon firing bullets of a fixed damage, ammunition not counted.
+	static GunTurret Gun(ShipStats ship, int damage)
+	{
+		GameObject gun = new GameObject("Cannon");
+		gun.SetActive(false);
+		gun.transform.parent = ship.transform.Find("ExteriorModules");
+		gun.transform.localPosition = new Vector3(0, 0, 11);
+		GunTurret turret = (GunTurret)gun.AddComponent(typeof(GunTurret));
+		turret.Projectile = BulletPrefab();
+		turret.lowDamage = damage;
+		turret.highDamage = damage;
+		turret.UsesAmmo = false;
+		return turret;
+	}
+
+	// The ship's armour: one plate in the first armour slot, with points on each of the six faces.
+	static Armor Plate(ShipStats ship, int points)
+	{
+		Transform slots = new GameObject("ArmorSlots").transform;
+		slots.parent = ship.transform;
+		Transform slot = new GameObject("Slot").transform;
+		slot.parent = slots;
+		GameObject plate = new GameObject("Plate");
+		plate.transform.parent = slot;
+		Armor armor = (Armor)plate.AddComponent(typeof(Armor));
+		for (int i = 0; i < 6; i++)
+			armor.cen[i] = armor.MaxArmor[i] = armor.OrgMaxArmor[i] = points;
+		return armor;
+	}
+
+	static void Wake(params Component[] parts)
+	{
+		foreach (Component c in parts)
+			c.gameObject.SetActive(true);
+	}
+
+	[Fact]
+	public void AShipFindsAHostileShipOnItsRadarAndItsGunsOpenFire()
+	{
+		Reset();
+		ShipStats player = Ship("Patrol", "Terran Alliance", Vector3.zero, 100);
+		ShipStats pirate = Ship("Raider", "Pirates", new Vector3(0, 0, -100), 100);
+		GunTurret gun = Gun(pirate, 5);
+		Wake(player, pirate, gun);
+		Steps(300);
+		SpaceShip ai = (SpaceShip)pirate.GetComponent(typeof(SpaceShip));
+		Assert.Contains(player.gameObject, (GameObject[])ai.Target.ToBuiltin(typeof(GameObject)));
+		Assert.True(player.HitPoints < 100);
+		Assert.Equal(pirate.transform, player.UnderAttackFrom);
+	}
+
+	// A missile prefab as the launchers fire it: a rocket with its thrust sound, a body and a collider, and its blast.
+	static GameObject MissilePrefab()
+	{
+		GameObject p = UnityEngine.Engine.CreatePrefab("Missile");
+		((Rigidbody)p.AddComponent(typeof(Rigidbody))).useGravity = false;
+		p.AddComponent(typeof(SphereCollider));
+		p.AddComponent(typeof(AudioSource));
+		Rocket rocket = (Rocket)p.AddComponent(typeof(Rocket));
+		rocket.MissileType = MissType.Rocket;
+		rocket.explosion = UnityEngine.Engine.CreatePrefab("Explosion");
+		rocket.Audio = new AudioClip[0];
+		return p;
+	}
+
+	static GunTurret Launcher(ShipStats ship, int damage)
+	{
+		GunTurret launcher = Gun(ship, damage);
+		launcher.TurretType = GTType.Missile;
+		launcher.Projectile = MissilePrefab();
+		return launcher;
+	}
+
+	[Fact]
+	public void AMissileFliesToItsTargetAndItsBlastCostsHull()
+	{
+		Reset();
+		ShipStats shooter = Ship("Shooter", "Terran Alliance", Vector3.zero, 100);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
+		GunTurret launcher = Launcher(shooter, 12);
+		Wake(shooter, target, launcher);
+		Steps(2);
+		launcher.SendMessage("AttackTarget", target.gameObject);
+		Steps(5);
+		Rocket missile = (Rocket)GameObject.FindObjectOfType(typeof(Rocket));
+		Assert.Contains(missile.gameObject, (GameObject[])UnitManager.GetInstance().AllMissiles.ToBuiltin(typeof(GameObject)));
+		Assert.Equal(target.gameObject, missile.TTarget);
+		Steps(90);
+		// One missile in the first one and a half seconds (the reload is two seconds): its blast deals its 12 to the hull.
+		Assert.Equal(88, target.HitPoints);
+		Assert.False(missile);
+		Assert.Equal(shooter.transform, target.UnderAttackFrom);
+	}
+
+	[Fact]
+	public void PointDefenceShootsDownAnIncomingMissile()
+	{
+		Reset();
+		ShipStats shooter = Ship("Shooter", "Terran Alliance", Vector3.zero, 100);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 150), 100);
+		GunTurret launcher = Launcher(shooter, 12);
+		GameObject mount = new GameObject("Point defence");
+		mount.SetActive(false);
+		mount.transform.parent = target.transform.Find("ExteriorModules");
+		mount.transform.localPosition = new Vector3(0, 0, -11);
+		mount.transform.localRotation = Quaternion.LookRotation(-Vector3.forward);
+		RayTurret pd = (RayTurret)mount.AddComponent(typeof(RayTurret));
+		pd.PointDefence = true;
+		pd.AttackRange = 80;
+		pd.lowDamage = 40;
+		pd.highDamage = 40;
+		Wake(shooter, target, launcher, pd);
+		Steps(2);
+		launcher.SendMessage("AttackTarget", target.gameObject);
+		Steps(5);
+		Rocket missile = (Rocket)GameObject.FindObjectOfType(typeof(Rocket));
+		Steps(90);
+		// The laser burns the missile's 5 structure in one tick; it blows up short of the hull, which keeps all its points.
+		Assert.False(missile);
+		Assert.True(pd.FireT);
+		Assert.Equal(100, target.HitPoints);
+		Assert.Empty(UnitManager.GetInstance().AllMissiles.ToBuiltin(typeof(GameObject)));
+	}
+
+	[Fact]
+	public void TheBattleCommanderSendsItsIdleShipsAgainstWhoeverAttacksTheShipItProtects()
+	{
+		Reset();
+		ShipStats freighter = Ship("Freighter", "Terran Alliance", Vector3.zero, 100);
+		ShipStats escort = Ship("Escort", "Terran Alliance", new Vector3(-500, 0, 0), 100);
+		ShipStats raider = Ship("Raider", "Pirates", new Vector3(0, 0, 300), 100);
+		GunTurret gun = Gun(escort, 5);
+		BattleCommander commander = (BattleCommander)new GameObject("Commander").AddComponent(typeof(BattleCommander));
+		commander.Ships = new GameObject[] { escort.gameObject };
+		commander.ProtectiveTargets = new GameObject[] { freighter.gameObject };
+		Wake(freighter, escort, raider, gun);
+		Steps(10);
+		SpaceShip escortShip = (SpaceShip)escort.GetComponent(typeof(SpaceShip));
+		Assert.Null(escortShip.Enemy);
+		// The raider's shot, as a bullet delivers it: damage, shooter, normal, module, module damage, kind, target, point, direction, source.
+		freighter.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 4, raider.transform, Vector3.forward, null, null, 0, freighter.gameObject, new Vector3(0, 0, 10), -Vector3.forward, "Bullet" }));
+		Steps(1);
+		Assert.Equal(raider.gameObject, escortShip.Enemy);
+		Assert.True(escortShip.Attacking);
+		Assert.Equal(raider.gameObject, gun.Target);
+	}
+}
