@@ -47,7 +47,9 @@ public static class Scenes
 		// Kept across loads: a save's load runs as its coroutine through "LoadLevelScreen" into the saved scene.
 		new Thing("SaveGameManager", "", "SaveGameManagerScript", "DontDestroyMeOnLoad"),
 		new Thing("UnitManager", "", "UnitManager"),
-		new Thing("PlayerManager", "", "PlayerHandler"),
+		// The player's captain and ship, kept with GameControl across loads; an area's entry restarts its Start
+		// (SolarFleet.EnableFleetForEncounter broadcasts "Start" in GameControl).
+		new Thing("GameControl/PlayerManager", "", "PlayerHandler"),
 		new Thing("Game", "GameController", "GameSettings")
 	};
 
@@ -94,10 +96,15 @@ public static class Scenes
 		new Thing("Grid", ""),
 		new Thing("Grid/GridView", ""),
 		new Thing("MoveCollider", ""),
+		new Thing("FreeMovement", "", "BoxCollider"),
 		new Thing("Group", ""),
 		new Thing("HeadshotList", "", "AllPrefabs"),
 		new Thing("PlaneSelector", ""),
 		new Thing("Gui", "GUI", "AudioSource", "SwitchCamera", "ShipGUI2", "TimeControl", "GUITest"),
+		new Thing("Gui/Group1", "", "Group"),
+		new Thing("Gui/Group2", "", "Group"),
+		new Thing("Gui/Group3", "", "Group"),
+		new Thing("Gui/Group4", "", "Group"),
 		new Thing("Gui/PlayerKilled", ""),
 		new Thing("Gui/MainMissionFailure", ""),
 		new Thing("Manager", ""),
@@ -165,11 +172,12 @@ public static class Scenes
 		new Thing("PlayerFleet/FleetFormations/Formation8", "", "DragFormation"),
 		new Thing("PlaneSelector", ""),
 		new Thing("TradeStuff", "", "TradeStuff"),
-		new Thing("DialogManagerGC", "", "StoredDialogs"),
+		// The dialog log and the database travel with the game into the areas, whose saves write them.
+		new Thing("GameControl/DialogManagerGC", "", "StoredDialogs"),
 		new Thing("CeresAIManager", "", "CeresAIManager"),
 		new Thing("MissionHandler", "MissionHandler", "MissionHandler"),
 		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
-		new Thing("DataBaseManager", "", "DataBaseScript"),
+		new Thing("DataBaseManager", "", "DataBaseScript", "DontDestroyMeOnLoad"),
 		new Thing("PointsOfInterest", ""),
 		new Thing("LevelNotifier", ""),
 		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar")
@@ -186,10 +194,15 @@ public static class Scenes
 		new Thing("Ceres", "", "SolarMissionLabel", "SolarMapTag")
 	};
 
+	// The candidate ships' classes, as their descriptions tell: aggressive, fast, a carrier of goods.
+	static readonly global::Type[] NewGameShipTypes = { global::Type.Frigate, global::Type.Corvette, global::Type.Freighter };
+
 	// The children of each candidate ship, found by path; its components follow in NewGameShipParts.
 	static readonly string[] NewGameShipParts =
 	{
-		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules", "BoundingBoxes", "InteriorModules",
+		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules", "BoundingBoxes", "BoundingBoxes/BoundingBox1",
+		"BoundingBoxes/BoundingBox2", "BoundingBoxes/BoundingBox3", "BoundingBoxes/BoundingBox4", "BoundingBoxes/BoundingBox5",
+		"BoundingBoxes/BoundingBox6", "BoundingBoxes/BoundingBox7", "BoundingBoxes/BoundingBox8", "InteriorModules",
 		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction"
 	};
 
@@ -210,6 +223,7 @@ public static class Scenes
 		new Thing("Cameras/CinematicCamera2", ""),
 		new Thing("Cameras/CinematicCamera3", ""),
 		new Thing("MoveCollider", ""),
+		new Thing("FreeMovement", "", "BoxCollider"),
 		new Thing("PlaneSelector", ""),
 		new Thing("SceneNotifier", ""),
 		new Thing("Player1HideSpot", ""),
@@ -379,17 +393,16 @@ public static class Scenes
 		}
 	}
 
-	// The tutorial's inspector fields: the candidate ships (as a new game's, tagged Player, each with its drive and
-	// combat layer), the captain window showing from the start with the tutorial next, the intro's speaker, question and
-	// menu, the menu's lessons, the movement lesson's speaker and beacon.
+	// The tutorial's inspector fields: the candidate ships (as a new game's), the captain window showing from the start
+	// with the tutorial next, the intro's speaker, question and menu, the menu's lessons, the movement lesson's speaker
+	// and beacon.
 	static void WireTutorial()
 	{
 		CharacterSetupPav setup = (CharacterSetupPav)GameObject.Find("CharacterStartSetup").GetComponent(typeof(CharacterSetupPav));
 		setup.CaptainsShip = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject ship = NewGameShip(setup.ShipNames[i], setup.PerkStart);
-			Add(ship, "CombatLayerChanger");
+			GameObject ship = NewGameShip(setup.ShipNames[i], setup.PerkStart, NewGameShipTypes[i]);
 			setup.CaptainsShip[i] = ship;
 			Texture2D headShot = new Texture2D(1, 1);
 			headShot.name = setup.CaptainName[i];
@@ -459,7 +472,7 @@ public static class Scenes
 		CharacterSetupSolar setup = (CharacterSetupSolar)GameObject.Find("CharacterStartSetupSol").GetComponent(typeof(CharacterSetupSolar));
 		for (int i = 0; i < 3; i++)
 		{
-			setup.CaptainsShip[i] = NewGameShip(setup.ShipNames[i], setup.PerkStart);
+			setup.CaptainsShip[i] = NewGameShip(setup.ShipNames[i], setup.PerkStart, NewGameShipTypes[i]);
 			Texture2D headShot = new Texture2D(1, 1);
 			headShot.name = setup.CaptainName[i];
 			setup.HeadShots[i] = headShot;
@@ -506,9 +519,9 @@ public static class Scenes
 	}
 
 	// A candidate ship, made as a prefab with its inspector values and put in the scene: a player's ship (tag Player, its
-	// drive), its stats, its captain with the starting perks (each a BasePerkScript and the perk's own script, named as the
+	// drive, its class), its stats, its tactical map line and combat layer, its selection corners, its captain with the starting perks (each a BasePerkScript and the perk's own script, named as the
 	// perk), its voice, its save id. The prefab is a character ship: a save's load makes the player's ship again from it.
-	static GameObject NewGameShip(string name, string[] perks)
+	static GameObject NewGameShip(string name, string[] perks, global::Type type)
 	{
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
 		ship.tag = "Player";
@@ -532,11 +545,37 @@ public static class Scenes
 		Add(ship, "ShipStats");
 		Add(ship, "SpaceShip");
 		Add(ship, "SaveGameID");
+		Add(ship, "tacticalMapScript");
+		Add(ship, "CombatLayerChanger");
 		Add(made["Ship Captain"], "Captain");
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");
 		((ShipStats)ship.GetComponent(typeof(ShipStats))).Modules = new Component[0];
+		((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType = type;
+		// The selection's corner markers (shown while the ship is selected).
+		Transform[] boxes = new Transform[8];
+		for (int i = 0; i < boxes.Length; i++)
+		{
+			boxes[i] = made["BoundingBoxes/BoundingBox" + (i + 1)].transform;
+		}
+		((SpaceShip)ship.GetComponent(typeof(SpaceShip))).Boxes = boxes;
 		UnityEngine.Engine.RegisterResource("ShipsPrefabs/CharacterShips/" + name, ship);
+		// The ship's AI (a novice: no skill points), a prefab that ShipStats.SetAI puts under the ship's "Ship AI".
+		if (Resources.Load("Modules/Ship AI/Ship AI") == null)
+		{
+			GameObject ai = UnityEngine.Engine.CreatePrefab("Ship AI");
+			((ShipAI)Add(ai, "ShipAI")).SkillValues = new int[ShipAI.SkillArray.Length];
+			UnityEngine.Engine.RegisterResource("Modules/Ship AI/Ship AI", ai);
+			// The destination marker that tacticalMapScript gives a player's ship: a plane and its ring.
+			GameObject plane = UnityEngine.Engine.CreatePrefab("MovePlane");
+			foreach (string part in new string[] { "Plane", "Ring" })
+			{
+				GameObject g = new GameObject(part);
+				g.transform.parent = plane.transform;
+				Add(g, "MeshRenderer");
+			}
+			UnityEngine.Engine.RegisterResource("Other/MovePlane", plane);
+		}
 		// A ship in space: no gravity pulls it.
 		((Rigidbody)ship.GetComponent(typeof(Rigidbody))).useGravity = false;
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
@@ -589,6 +628,17 @@ public static class Scenes
 			Add(marker, "SolarFleet");
 			Add(marker, "DontDestroyMeOnLoad");
 			UnityEngine.Engine.RegisterResource("RequiredObjects/SolarPlayerFleet", marker);
+		}
+		// The camera starts on the player's ship, which it follows into the area, looking down on it.
+		GameObject camera = GameObject.Find("CombatCamera");
+		((CameraNumpadMove)camera.GetComponent(typeof(CameraNumpadMove))).FocusOnPlayerOnStart = true;
+		camera.transform.rotation = Quaternion.Euler(30f, 0f, 0f);
+		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2).
+		((BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider))).size = new Vector3(100000f, 0f, 100000f);
+		// The four ship groups of the number keys, empty.
+		for (int i = 1; i <= 4; i++)
+		{
+			((Group)GameObject.Find("Gui/Group" + i).GetComponent(typeof(Group))).ShipsInGroup = new Transform[0];
 		}
 		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder.
 		((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).HardP = new GameObject("HardP");
