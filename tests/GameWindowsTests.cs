@@ -171,4 +171,108 @@ public class GameWindowsTests
 		Assert.Equal(before + 37, captains[1].Experience);
 		NoErrors("XPAward");
 	}
+
+	// A repair module draws a mineral from its ship's cargo for each hull or armor point it mends, takes energy while it
+	// works, and stops its hull repair when the minerals run out.
+	[Fact]
+	public void ARepairModuleMendsHullAndArmorForMinerals()
+	{
+		Begin();
+		GameObject ship = Make("Frigate", "Player", typeof(ShipStats), typeof(ShipCargo));
+		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
+		ShipCargo cargo = (ShipCargo)ship.GetComponent(typeof(ShipCargo));
+		stats.enabled = false;
+		cargo.enabled = false;
+		stats.HitPoints = 90;
+		stats.MaxHitpoints = 100;
+		stats.CurrentEnergy = 100;
+		cargo.TradeAmount = new int[4];
+		cargo.TradeAmount[1] = 5;
+		GameObject interior = Make("InteriorModules", "");
+		interior.transform.parent = ship.transform;
+		GameObject slot = Make("Slot1", "");
+		slot.transform.parent = interior.transform;
+		Make("RepairModule", "", typeof(AudioSource), typeof(Repair)).transform.parent = slot.transform;
+		GameObject armorSlots = Make("ArmorSlots", "");
+		armorSlots.transform.parent = ship.transform;
+		GameObject armorSlot = Make("Slot0", "");
+		armorSlot.transform.parent = armorSlots.transform;
+		GameObject plate = Make("Plate", "", typeof(Armor));
+		plate.transform.parent = armorSlot.transform;
+		Armor armor = (Armor)plate.GetComponent(typeof(Armor));
+		armor.cen = new int[] { 40, 50, 50, 50, 50, 50 };
+		armor.MaxArmor = new int[] { 50, 50, 50, 50, 50, 50 };
+		Frames(120);
+		Assert.Equal(90, stats.HitPoints);
+		Assert.Equal(40, armor.cen[0]);
+		// The armor loop draws its first mineral before it looks at its toggles: one is held, paid for, while it idles.
+		Assert.Equal(4, cargo.TradeAmount[1]);
+		interior.BroadcastMessage("ToggleRepairOn", 0);
+		interior.BroadcastMessage("ToggleRepairStructure", true);
+		Frames(900);
+		Assert.Equal(0, cargo.TradeAmount[1]);
+		Assert.True(stats.HitPoints > 90 && armor.cen[0] > 40);
+		Assert.Equal(5, stats.HitPoints - 90 + armor.cen[0] - 40);
+		Assert.True(stats.CurrentEnergy < 100);
+		Assert.False(((Repair)slot.GetComponentInChildren(typeof(Repair))).Regen);
+		NoErrors("Repair");
+	}
+
+	// Once the Dii Consentes mission is done and its last words are spoken, the game pauses on the closing window, whose
+	// button goes back to the start menu.
+	[Fact]
+	public void TheEndOfTheGameGoesBackToTheStartMenu()
+	{
+		Begin();
+		Action<string> setup = UnityEngine.Engine.SceneSetup;
+		UnityEngine.Engine.SceneSetup = null;
+		try
+		{
+			Make("GameControl", "", typeof(GameControlSolarM));
+			Make("GUIInGameMenu", "GUIInGameMenu");
+			Make("Gui", "");
+			GameObject manager = Make("Manager", "", typeof(GUITest));
+			((GUITest)manager.GetComponent(typeof(GUITest))).enabled = false;
+			Make("CombatCamera", "MainCamera", typeof(Camera), typeof(MouseOrbit));
+			GameObject dii = Make("Dii Consentes", "", typeof(MissionScript));
+			dii.transform.parent = Make("MissionHandler", "").transform;
+			MissionScript mission = (MissionScript)dii.GetComponent(typeof(MissionScript));
+			mission.enabled = false;
+			GameEnd end = (GameEnd)Make("GameEnd", "", typeof(AudioSource), typeof(GameEnd)).GetComponent(typeof(GameEnd));
+			end.EndDialogAudio = (AudioSource)end.GetComponent(typeof(AudioSource));
+			Frames(60);
+			Assert.False(end.ShowGui);
+			mission.MissionCompleted = true;
+			Frames(200);
+			Assert.True(end.ShowGui);
+			Assert.Contains("Congratulations", GUI.LastFrameText);
+			Assert.Contains("The Dii Consentes are beaten and the solar system is safe again.", Screen());
+			Click("Quit to Menu");
+			Frames(1);
+			Assert.Equal("StartMenu", Application.loadedLevelName);
+			Assert.Equal(1f, Time.timeScale);
+			NoErrors("GameEnd");
+		}
+		finally
+		{
+			UnityEngine.Engine.SceneSetup = setup;
+		}
+	}
+
+	// The voice picked in the new game's name and voice window becomes the captain's and his ship's orders' voice.
+	[Fact]
+	public void TheVoicePickedForTheCaptainIsHis()
+	{
+		string commands = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n"
+			+ "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Pirate male 2\nframes 1\nscreen\nclick Start\nframes 300\n";
+		StringWriter output = new StringWriter();
+		Assert.Equal(0, Program.Run(new StringReader(commands), output));
+		Assert.Contains("Selected :Pirate male 2", output.ToString());
+		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
+		Captain captain = (Captain)ship.Find("Ship Captain").GetComponent(typeof(Captain));
+		Assert.Equal("Pirate2M", captain.Voice);
+		Assert.Equal(7, captain.ChosenVoiceNmb);
+		Assert.Equal("Pirate2M", ((ShipAudioHandler)ship.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).Character);
+		Assert.Equal("Pirate2M", ((CharacterSelectedFromSolar)GameObject.Find("UndestructableData").GetComponent(typeof(CharacterSelectedFromSolar))).CaptainVoiceName);
+	}
 }

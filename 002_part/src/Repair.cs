@@ -184,11 +184,11 @@ public class Repair : MonoBehaviour
                         {
                             // Each armor object is read by location index i, so armor slot i of
                             // every installed armor piece gets repaired in the same pass.
-                            int armorAtLoc = RuntimeServices.UnboxInt32(RuntimeServices.GetSlice(module.GetChild(0).GetComponent("Armor"), "Armor", new object[] { i }));
+                            int armorAtLoc = RuntimeServices.UnboxInt32(RuntimeServices.GetSlice(module.GetChild(0).GetComponent("Armor"), "cen", new object[] { i }));
                             int maxArmorAtLoc = RuntimeServices.UnboxInt32(RuntimeServices.GetSlice(module.GetChild(0).GetComponent("Armor"), "MaxArmor", new object[] { i }));
                             if (armorAtLoc < maxArmorAtLoc)
                             {
-                                RuntimeServices.SetSlice(module.GetChild(0).GetComponent("Armor"), "Armor", new object[] { i, armorAtLoc + ArmorRepairPerTick });
+                                RuntimeServices.SetSlice(module.GetChild(0).GetComponent("Armor"), "cen", new object[] { i, armorAtLoc + ArmorRepairPerTick });
                                 RepairArmorAmountAllowed--;
                                 DoAudioBoolArm = true;
                             }
