@@ -90,6 +90,7 @@ public class GameWindowsTests
 	public void TheDatabaseShowsTheArticlesFoundAndTheirText()
 	{
 		Begin();
+		Make("CombatCamera", "MainCamera", typeof(Camera));
 		Make("UnitManager", "", typeof(UnitManager));
 		DataBaseScript data = (DataBaseScript)Make("DataBaseManager", "", typeof(DataBaseScript)).GetComponent(typeof(DataBaseScript));
 		Frames(3);
