@@ -1,0 +1,279 @@
+// The game's windows and awards: the database, an event message window, a kill's XP, a ship's repair module, the end of
+// the game back to the start menu, and the captain's voice chosen in a new game.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class GameWindowsTests
+{
+	StringWriter log = new StringWriter();
+
+	// A fresh engine with the game's text files.
+	static void Begin()
+	{
+		UnityEngine.Engine.Reset();
+		string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+		foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+		{
+			string path = Path.GetRelativePath(folder, file).Replace('\\', '/');
+			UnityEngine.Engine.RegisterResource(path.Substring(0, path.Length - Path.GetExtension(path).Length), new TextAsset(File.ReadAllText(file)));
+		}
+		Time.timeScale = 1f;
+		PlayerPrefs.SetInt("Language", 0);
+	}
+
+	// Steps n frames; what the scripts throw goes to the test's log.
+	void Frames(int n)
+	{
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			for (int i = 0; i < n; i++)
+			{
+				UnityEngine.Engine.Step();
+			}
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+	}
+
+	void Click(string text)
+	{
+		Input.PressMouseButton(0);
+		Input.ReleaseMouseButton(0);
+		GUI.Click = text;
+		Frames(1);
+	}
+
+	static GameObject Make(string name, string tag, params System.Type[] components)
+	{
+		GameObject g = new GameObject(name);
+		if (tag != "")
+		{
+			g.tag = tag;
+		}
+		foreach (System.Type t in components)
+		{
+			g.AddComponent(t);
+		}
+		return g;
+	}
+
+	static void Load(string level)
+	{
+		Action<string> setup = UnityEngine.Engine.SceneSetup;
+		UnityEngine.Engine.SceneSetup = null;
+		UnityEngine.Engine.LoadLevel(level);
+		UnityEngine.Engine.SceneSetup = setup;
+	}
+
+	// No exception went through the named classes' code.
+	void NoErrors(params string[] classes)
+	{
+		foreach (string name in classes)
+		{
+			Assert.False(log.ToString().Contains("at " + name + "."), log.ToString());
+		}
+	}
+
+	static string Screen()
+	{
+		return string.Join("\n", GUI.LastFrameText);
+	}
+
+	// The database window lists only the articles the player has come upon; an article's button shows its text.
+	[Fact]
+	public void TheDatabaseShowsTheArticlesFoundAndTheirText()
+	{
+		Begin();
+		Make("CombatCamera", "MainCamera", typeof(Camera));
+		Make("UnitManager", "", typeof(UnitManager));
+		DataBaseScript data = (DataBaseScript)Make("DataBaseManager", "", typeof(DataBaseScript)).GetComponent(typeof(DataBaseScript));
+		Frames(3);
+		data.ToggleView();
+		Frames(1);
+		Click("Database");
+		Frames(1);
+		Assert.True(data.ShowDataBaseData);
+		Assert.DoesNotContain("Sol", GUI.LastFrameText);
+		data.ToggleCeres();
+		Frames(1);
+		Assert.Contains("Sol", GUI.LastFrameText);
+		Click("Sol");
+		Frames(1);
+		Assert.Contains("The star of the solar system.", Screen());
+		Click("Close");
+		Assert.False(data.ShowInfo);
+		NoErrors("DataBaseScript");
+	}
+
+	// An event message window opens on its number with its scene's text, hides under the in-game menu and closes.
+	[Fact]
+	public void AnEventMessageWindowOpensOnItsNumberAndCloses()
+	{
+		Begin();
+		Load("Level1");
+		InGameGUI menu = (InGameGUI)Make("GUIInGameMenu", "GUIInGameMenu", typeof(AudioSource), typeof(InGameGUI)).GetComponent(typeof(InGameGUI));
+		messageWindow window = (messageWindow)Make("Wreck", "", typeof(messageWindow)).GetComponent(typeof(messageWindow));
+		Frames(2);
+		window.ShowWindow(29);
+		Frames(1);
+		Assert.False(window.ShowMessage);
+		window.ShowWindow(30);
+		Frames(1);
+		Assert.Contains("Wreck.", Screen());
+		menu.showGUI = true;
+		Frames(2);
+		Assert.DoesNotContain("Wreck.", Screen());
+		menu.showGUI = false;
+		Frames(2);
+		Click("Close");
+		Assert.False(window.ShowMessage);
+		NoErrors("messageWindow");
+	}
+
+	// A kill shares its XP, cut to the player's share of the damage, among the player's ships above type 3.
+	[Fact]
+	public void AKillSharesItsXPAmongThePlayersShips()
+	{
+		Begin();
+		UnitManager units = (UnitManager)Make("UnitManager", "", typeof(UnitManager)).GetComponent(typeof(UnitManager));
+		Make("Game", "GameController", typeof(GameSettings));
+		Make("GameControl", "", typeof(GameControlSolarM));
+		GameObject raider = Make("Raider", "Enemy", typeof(ShipStats), typeof(XPAward));
+		ShipStats stats = (ShipStats)raider.GetComponent(typeof(ShipStats));
+		stats.enabled = false;
+		stats.TotalThreatScore = 100;
+		stats.DamageByFaction = new int[12];
+		stats.DamageByFaction[0] = 300;
+		stats.TotalRecievedDamage = 400;
+		Captain[] captains = new Captain[2];
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject ship = Make("Frigate" + i, "Player", typeof(ShipStats), typeof(SpaceShip));
+			((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType = (Type)4;
+			((ShipStats)ship.GetComponent(typeof(ShipStats))).enabled = false;
+			((SpaceShip)ship.GetComponent(typeof(SpaceShip))).enabled = false;
+			GameObject captain = Make("Ship Captain", "", typeof(Captain));
+			captain.transform.parent = ship.transform;
+			captains[i] = (Captain)captain.GetComponent(typeof(Captain));
+			captains[i].enabled = false;
+			units.PlayerUnitsList.Add(ship);
+		}
+		Frames(360);
+		int before = captains[0].Experience;
+		((XPAward)raider.GetComponent(typeof(XPAward))).AwardXP();
+		((XPAward)raider.GetComponent(typeof(XPAward))).AwardXP();
+		Assert.Equal(before + 37, captains[0].Experience);
+		Assert.Equal(before + 37, captains[1].Experience);
+		NoErrors("XPAward");
+	}
+
+	// A repair module draws a mineral from its ship's cargo for each hull or armor point it mends, takes energy while it
+	// works, and stops its hull repair when the minerals run out.
+	[Fact]
+	public void ARepairModuleMendsHullAndArmorForMinerals()
+	{
+		Begin();
+		GameObject ship = Make("Frigate", "Player", typeof(ShipStats), typeof(ShipCargo));
+		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
+		ShipCargo cargo = (ShipCargo)ship.GetComponent(typeof(ShipCargo));
+		stats.enabled = false;
+		cargo.enabled = false;
+		stats.HitPoints = 90;
+		stats.MaxHitpoints = 100;
+		stats.CurrentEnergy = 100;
+		cargo.TradeAmount = new int[4];
+		cargo.TradeAmount[1] = 5;
+		GameObject interior = Make("InteriorModules", "");
+		interior.transform.parent = ship.transform;
+		GameObject slot = Make("Slot1", "");
+		slot.transform.parent = interior.transform;
+		Make("RepairModule", "", typeof(AudioSource), typeof(Repair)).transform.parent = slot.transform;
+		GameObject armorSlots = Make("ArmorSlots", "");
+		armorSlots.transform.parent = ship.transform;
+		GameObject armorSlot = Make("Slot0", "");
+		armorSlot.transform.parent = armorSlots.transform;
+		GameObject plate = Make("Plate", "", typeof(Armor));
+		plate.transform.parent = armorSlot.transform;
+		Armor armor = (Armor)plate.GetComponent(typeof(Armor));
+		armor.cen = new int[] { 40, 50, 50, 50, 50, 50 };
+		armor.MaxArmor = new int[] { 50, 50, 50, 50, 50, 50 };
+		Frames(120);
+		Assert.Equal(90, stats.HitPoints);
+		Assert.Equal(40, armor.cen[0]);
+		// The armor loop draws its first mineral before it looks at its toggles: one is held, paid for, while it idles.
+		Assert.Equal(4, cargo.TradeAmount[1]);
+		interior.BroadcastMessage("ToggleRepairOn", 0);
+		interior.BroadcastMessage("ToggleRepairStructure", true);
+		Frames(900);
+		Assert.Equal(0, cargo.TradeAmount[1]);
+		Assert.True(stats.HitPoints > 90 && armor.cen[0] > 40);
+		Assert.Equal(5, stats.HitPoints - 90 + armor.cen[0] - 40);
+		Assert.True(stats.CurrentEnergy < 100);
+		Assert.False(((Repair)slot.GetComponentInChildren(typeof(Repair))).Regen);
+		NoErrors("Repair");
+	}
+
+	// Once the Dii Consentes mission is done and its last words are spoken, the game pauses on the closing window, whose
+	// button goes back to the start menu.
+	[Fact]
+	public void TheEndOfTheGameGoesBackToTheStartMenu()
+	{
+		Begin();
+		Action<string> setup = UnityEngine.Engine.SceneSetup;
+		UnityEngine.Engine.SceneSetup = null;
+		try
+		{
+			Make("GameControl", "", typeof(GameControlSolarM));
+			Make("GUIInGameMenu", "GUIInGameMenu");
+			Make("Gui", "");
+			GameObject manager = Make("Manager", "", typeof(GUITest));
+			((GUITest)manager.GetComponent(typeof(GUITest))).enabled = false;
+			Make("CombatCamera", "MainCamera", typeof(Camera), typeof(MouseOrbit));
+			GameObject dii = Make("Dii Consentes", "", typeof(MissionScript));
+			dii.transform.parent = Make("MissionHandler", "").transform;
+			MissionScript mission = (MissionScript)dii.GetComponent(typeof(MissionScript));
+			mission.enabled = false;
+			GameEnd end = (GameEnd)Make("GameEnd", "", typeof(AudioSource), typeof(GameEnd)).GetComponent(typeof(GameEnd));
+			end.EndDialogAudio = (AudioSource)end.GetComponent(typeof(AudioSource));
+			Frames(60);
+			Assert.False(end.ShowGui);
+			mission.MissionCompleted = true;
+			Frames(200);
+			Assert.True(end.ShowGui);
+			Assert.Contains("Congratulations", GUI.LastFrameText);
+			Assert.Contains("The Dii Consentes are beaten and the solar system is safe again.", Screen());
+			Click("Quit to Menu");
+			Frames(1);
+			Assert.Equal("StartMenu", Application.loadedLevelName);
+			Assert.Equal(1f, Time.timeScale);
+			NoErrors("GameEnd");
+		}
+		finally
+		{
+			UnityEngine.Engine.SceneSetup = setup;
+		}
+	}
+
+	// The voice picked in the new game's name and voice window becomes the captain's and his ship's orders' voice.
+	[Fact]
+	public void TheVoicePickedForTheCaptainIsHis()
+	{
+		string commands = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n"
+			+ "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Pirate male 2\nframes 1\nscreen\nclick Start\nframes 300\n";
+		StringWriter output = new StringWriter();
+		Assert.Equal(0, Program.Run(new StringReader(commands), output));
+		Assert.Contains("Selected :Pirate male 2", output.ToString());
+		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
+		Captain captain = (Captain)ship.Find("Ship Captain").GetComponent(typeof(Captain));
+		Assert.Equal("Pirate2M", captain.Voice);
+		Assert.Equal(7, captain.ChosenVoiceNmb);
+		Assert.Equal("Pirate2M", ((ShipAudioHandler)ship.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).Character);
+		Assert.Equal("Pirate2M", ((CharacterSelectedFromSolar)GameObject.Find("UndestructableData").GetComponent(typeof(CharacterSelectedFromSolar))).CaptainVoiceName);
+	}
+}
