@@ -32,7 +32,7 @@ public static class Scenes
 		"FleetControl", "CombatScene", "ReconArea", "CeresFind", "StationTrade"
 	};
 
-	// In every scene: nothing is kept across a load (DontDestroyMeOnLoad does nothing), so each scene holds these.
+	// In every scene. GameControl and SaveGameManager are kept across loads (DontDestroyMeOnLoad): a kept one stands in for its copy.
 	static readonly Thing[] Shared =
 	{
 		new Thing("GameControl", "", "GameControlSolarM", "LoadScene", "ExitScene", "CeresAIManager", "DontDestroyMeOnLoad"),
