@@ -217,4 +217,77 @@ public class SelectionOrdersTests
 		Assert.Equal(11, hull.layer);
 		Assert.False(hullRenderer.enabled);
 	}
+
+	// The fleet tutorial (14FleetManageMent): its extra fleet ships go to the reserves with their captains kept
+	// apart, and its message follows the fleet view's open tab; closing the fleet view goes back to the first step.
+	[Fact]
+	public void TheFleetTutorialFollowsTheFleetViewTabs()
+	{
+		UnityEngine.Engine.Reset();
+		foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "TextFiles")))
+		{
+			UnityEngine.Engine.RegisterResource("TextFiles/" + System.IO.Path.GetFileNameWithoutExtension(file), new TextAsset(System.IO.File.ReadAllText(file)));
+		}
+		new GameObject("UnitManager").AddComponent(typeof(UnitManager));
+		GameObject camera = new GameObject("CombatCamera");
+		camera.tag = "MainCamera";
+		camera.AddComponent(typeof(Camera));
+		new GameObject("Player").tag = "Player";
+		GameObject fleet = new GameObject("PlayerFleet");
+		FleetView view = (FleetView)fleet.AddComponent(typeof(FleetView));
+		view.enabled = false;
+		new GameObject("ShipReserves");
+		GameObject captains = new GameObject("Captains");
+		GameObject sender = new GameObject("Flagship");
+		GameObject captainObj = new GameObject("Ship Captain");
+		captainObj.transform.parent = sender.transform;
+		Captain captain = (Captain)captainObj.AddComponent(typeof(Captain));
+		captain.enabled = false;
+		captain.Name = "Admiral";
+		GameObject extra = new GameObject("Extra");
+		GameObject extraCaptain = new GameObject("Ship Captain");
+		extraCaptain.transform.parent = extra.transform;
+		GameObject holder = new GameObject("14FleetManageMent");
+		FleetTutorial tutorial = (FleetTutorial)holder.AddComponent(typeof(FleetTutorial));
+		tutorial.MessageFrom = sender;
+		tutorial.Ships = new GameObject[] { extra };
+		Steps(70);
+		Assert.Equal("Admiral", tutorial.From);
+		Assert.Same(GameObject.Find("ShipReserves").transform, extra.transform.parent);
+		Assert.False(extra.activeSelf);
+		Assert.Same(captains.transform, extraCaptain.transform.parent);
+		holder.SendMessage("StartDialog");
+		Steps(2);
+		Assert.True(tutorial.ShowWindow);
+		Assert.Equal("Fleet.", tutorial.MessageText);
+		Assert.Equal(1, tutorial.CurrentTutorialNumber);
+		view.ShowFleet = true;
+		view.ShowShips = true;
+		Steps(1);
+		Assert.Equal("Show a ship.", tutorial.MessageText);
+		Assert.Equal(2, tutorial.CurrentTutorialNumber);
+		Assert.Equal("Ships", tutorial.TutorialTitle.Trim());
+		view.SelectedShip = extra;
+		Steps(1);
+		Assert.Equal("Ship selected.", tutorial.MessageText);
+		Assert.Equal(3, tutorial.CurrentTutorialNumber);
+		view.ShowShips = false;
+		view.ShowCaptains = true;
+		Steps(1);
+		Assert.Equal("Captain.", tutorial.MessageText);
+		Assert.Equal(4, tutorial.CurrentTutorialNumber);
+		// Several tabs flagged: the formations text wins.
+		view.ShowFormations = true;
+		Steps(1);
+		Assert.Equal("Formations.", tutorial.MessageText);
+		Assert.Equal(7, tutorial.CurrentTutorialNumber);
+		view.ShowFleet = false;
+		view.ShowCaptains = false;
+		view.ShowFormations = false;
+		Steps(1);
+		Assert.Equal("Fleet.", tutorial.MessageText);
+		Assert.Equal(1, tutorial.CurrentTutorialNumber);
+		tutorial.StopDialog();
+		Assert.False(tutorial.ShowWindow);
+	}
 }
