@@ -66,4 +66,92 @@ public class ConstructionInventoryTests
 		Assert.Equal(1, factory.BuildQueue.length);
 		Assert.Equal(1, store.transform.childCount);
 	}
+
+	// A mining drone salvages a wreck a unit a tick until it is empty; the emptied wreck stops being a wreck.
+	[Fact]
+	public void AMiningDroneSalvagesAWreckIntoTheMothership()
+	{
+		FleetInventory fleet;
+		GameObject mother = FleetShip(out fleet);
+		GameObject gui = new GameObject("GUI");
+		gui.tag = "GUI";
+		Add<SwitchCamera>(gui).enabled = false;
+		ShipStats stats = Add<ShipStats>(mother);
+		stats.enabled = false;
+		stats.Perks = Add<PerkHandler>(mother);
+		stats.Perks.enabled = false;
+		ShipCargo hold = Add<ShipCargo>(mother);
+		new GameObject("DroneSpawnPosition").transform.parent = mother.transform;
+		GameObject hulk = new GameObject("Wreck");
+		hulk.transform.position = new Vector3(0f, 0f, 20f);
+		Add<SphereCollider>(hulk).radius = 5f;
+		WreckMineable wreck = Add<WreckMineable>(hulk);
+		wreck.RandomMineralAmount = Vector2.zero;
+		wreck.MiningMaterial = 3;
+		wreck.AsteroidContains = AsteroidCont.Rareminerals;
+		GameObject drone = new GameObject("Drone");
+		GameObject ray = new GameObject("Mining Ray");
+		ray.transform.parent = drone.transform;
+		Add<LineRenderer>(ray);
+		Add<Light>(ray);
+		MiningScript miner = Add<MiningScript>(drone);
+		miner.DirtAndDust = new GameObject("Dust");
+		miner.MotherShip = mother;
+		miner.MaximumMinerals = 3;
+		Frames(1);
+		Assert.Equal("Wreck", hulk.tag);
+		miner.BecomeMiner();
+		miner.SetTargetAsteroid(hulk);
+		Frames(150);
+		Assert.Equal("Untagged", hulk.tag);
+		Assert.Null(hulk.GetComponent(typeof(WreckMineable)));
+		Assert.True(hulk);
+		Assert.Equal(3, hold.TradeAmount[2]);
+		Assert.Equal(0, miner.OnBoardMinerals);
+	}
+
+	static CargoContainerHuge Container(string name, Vector3 at)
+	{
+		GameObject box = new GameObject(name);
+		box.transform.position = at;
+		Add<BoxCollider>(box).size = new Vector3(4f, 4f, 4f);
+		Add<Rigidbody>(box).useGravity = false;
+		return Add<CargoContainerHuge>(box);
+	}
+
+	// A dropped container eases into line behind the towed one and links to it; a container shot apart leaves the chain.
+	[Fact]
+	public void AContainerDocksIntoTheTowLineAndLeavesItWhenDestroyed()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject mother = new GameObject("Hauler");
+		mother.transform.position = new Vector3(0f, 0f, 10f);
+		Add<Rigidbody>(mother).useGravity = false;
+		Add<DroneHandler>(mother).enabled = false;
+		CargoHauler hauler = Add<CargoHauler>(mother);
+		CargoContainerHuge first = Container("First", Vector3.zero);
+		Add<FixedJoint>(first.gameObject).connectedBody = mother.rigidbody;
+		CargoContainerHuge second = Container("Second", new Vector3(5f, 0f, -10f));
+		Frames(1);
+		Assert.Equal(first.gameObject, hauler.ObjectInTow);
+		Assert.Empty(second.GetComponents(typeof(FixedJoint)));
+		DroneHandler dock = (DroneHandler)mother.GetComponent(typeof(DroneHandler));
+		dock.CargoHugeDockingNow(second.gameObject);
+		second.StartCoroutine(second.maneuverCargoIntoLine(new Vector3(0f, 0f, -10f), first.gameObject, mother));
+		Frames(150);
+		Assert.Equal(new Vector3(0f, 0f, -10f), second.transform.position);
+		Assert.Null(dock.CargoHugeDocking);
+		Assert.Equal(mother, second.ShipDraging);
+		Assert.Equal(2, first.GetComponents(typeof(FixedJoint)).Length);
+		Assert.Equal(first.rigidbody, ((FixedJoint)second.GetComponent(typeof(FixedJoint))).connectedBody);
+		Assert.Equal(2, hauler.CountCargosInTow());
+		second.gameObject.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 6 }));
+		Frames(1);
+		Assert.True(second);
+		second.gameObject.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 6 }));
+		Frames(2);
+		Assert.False(second);
+		Assert.Single(first.GetComponents(typeof(FixedJoint)));
+		Assert.Equal(1, hauler.CountCargosInTow());
+	}
 }
