@@ -154,4 +154,26 @@ public class ConstructionInventoryTests
 		Assert.Single(first.GetComponents(typeof(FixedJoint)));
 		Assert.Equal(1, hauler.CountCargosInTow());
 	}
+
+	// A hauler takes its asteroid in tow: the asteroid rides as its child and its mass adds to the ship's.
+	[Fact]
+	public void AnAsteroidHaulerTakesItsAsteroidInTow()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject ship = new GameObject("Hauler");
+		ShipStats stats = Add<ShipStats>(ship);
+		stats.enabled = false;
+		stats.ShipMass = 120.7f;
+		Add<Rigidbody>(ship).useGravity = false;
+		GameObject rock = new GameObject("Asteroid");
+		rock.transform.position = new Vector3(0f, 0f, 25f);
+		Add<Rigidbody>(rock).mass = 500f;
+		AsteroidHauler hauler = Add<AsteroidHauler>(ship);
+		hauler.Asteroid = rock;
+		Frames(1);
+		Assert.Equal(620f, ship.rigidbody.mass);
+		Assert.Equal(120, hauler.OrgMass);
+		Assert.Equal(25f, hauler.pickupDist, 3);
+		Assert.Equal(ship.transform, rock.transform.parent);
+	}
 }
