@@ -174,6 +174,81 @@ public class ConstructionInventoryTests
 		Assert.Equal(620f, ship.rigidbody.mass);
 		Assert.Equal(120, hauler.OrgMass);
 		Assert.Equal(25f, hauler.pickupDist, 3);
-		Assert.Equal(ship.transform, rock.transform.parent);
+		Assert.Same(ship.transform, rock.transform.parent);
+	}
+
+	static ModuleBase PoolModule(Transform pool, string name, ModuleSize size)
+	{
+		GameObject m = new GameObject(name);
+		m.tag = "Module";
+		ModuleBase b = Add<ModuleBase>(m);
+		b.ModuleLocation = ModuleLoc.Exterior;
+		b.ModuleType = ModuleTyp.GunTurret;
+		b.Size = size;
+		m.transform.parent = pool;
+		m.SetActive(false);
+		return b;
+	}
+
+	static void Click(string text)
+	{
+		Input.PressMouseButton(0);
+		Input.ReleaseMouseButton(0);
+		GUI.Click = text;
+		Frames(1);
+	}
+
+	// In modify mode a stored turret goes onto the picked medium turret hardpoint; the turret there goes back to the store.
+	// A large turret is shown as not fitting the medium hardpoint.
+	[Fact]
+	public void TheInventoryFitsAStoredModuleOnAHardpointAndStoresTheOldOne()
+	{
+		FleetInventory fleet;
+		GameObject ship = FleetShip(out fleet);
+		GameObject camera = new GameObject("Camera");
+		camera.tag = "MainCamera";
+		Add<Camera>(camera);
+		Add<CameraClickLookAt2>(camera).enabled = false;
+		ShipStats stats = Add<ShipStats>(ship);
+		stats.enabled = false;
+		stats.MyTransform = ship.transform;
+		GameObject ext = new GameObject("ExteriorModules");
+		ext.transform.parent = ship.transform;
+		new GameObject("InteriorModules").transform.parent = ship.transform;
+		GameObject slot = new GameObject("ExtModPlace_MT");
+		slot.transform.parent = ext.transform;
+		slot.transform.localPosition = new Vector3(0f, 2f, 0f);
+		Transform pool = GameObject.Find("PlayerModules").transform;
+		ModuleBase old = PoolModule(pool, "OldGun", ModuleSize.Small);
+		old.transform.parent = slot.transform;
+		old.gameObject.SetActive(true);
+		ModuleBase big = PoolModule(pool, "BigGun", ModuleSize.Large);
+		ModuleBase gun = PoolModule(pool, "NewGun", ModuleSize.Medium);
+		InventoryAndMod inv = Add<InventoryAndMod>(new GameObject("Inventory"));
+		inv.FindFleet();
+		inv.SelectedShip = ship;
+		inv.SelectedShipStats = stats;
+		inv.ModifyShip = true;
+		inv.ShowModules = true;
+		Frames(1);
+		Click("ExtModPlace_MT");
+		Frames(1);
+		Assert.Same(slot.transform, inv.HPSelected);
+		Assert.Same(old.transform, inv.SelectedHPModule);
+		Click("BigGun");
+		Frames(1);
+		Assert.Contains("Incompatable", GUI.LastFrameText);
+		Assert.DoesNotContain("Install", GUI.LastFrameText);
+		Click("NewGun");
+		Frames(1);
+		Click("Install");
+		Frames(60);
+		Assert.Same(slot.transform, gun.transform.parent);
+		Assert.Equal(slot.transform.position, gun.transform.position);
+		Assert.True(gun.gameObject.activeSelf);
+		Assert.Same(pool, old.transform.parent);
+		Assert.False(old.gameObject.activeSelf);
+		Assert.Same(gun.transform, inv.SelectedHPModule);
+		Assert.Equal(1, stats.ModulesList.length);
 	}
 }
