@@ -1,0 +1,275 @@
+// Construction, the inventory window's rules, wreck salvage, cargo containers and asteroid haulers.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class ConstructionInventoryTests
+{
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static T Add<T>(GameObject g) where T : Component
+	{
+		return (T)g.AddComponent(typeof(T));
+	}
+
+	// The player fleet with its module store, and a player ship in it.
+	static GameObject FleetShip(out FleetInventory fleet)
+	{
+		UnityEngine.Engine.Reset();
+		Add<UnitManager>(new GameObject("UnitManager")).enabled = false;
+		GameObject f = new GameObject("PlayerFleet");
+		f.tag = "PlayerFleet";
+		fleet = Add<FleetInventory>(f);
+		new GameObject("PlayerModules");
+		GameObject ship = new GameObject("Ship");
+		ship.tag = "Player";
+		ship.transform.parent = f.transform;
+		new GameObject("Cargo").transform.parent = ship.transform;
+		return ship;
+	}
+
+	// A queued module waits its build time, takes its minerals from the hold and lands in the fleet's module store.
+	[Fact]
+	public void AFactoryBuildsAQueuedModuleFromTheHoldsMinerals()
+	{
+		FleetInventory fleet;
+		GameObject ship = FleetShip(out fleet);
+		ShipCargo cargo = Add<ShipCargo>(ship);
+		Construction factory = Add<Construction>(ship);
+		GameObject shield = UnityEngine.Engine.CreatePrefab("Shield");
+		Add<ModuleBase>(shield);
+		FactoryInfo info = Add<FactoryInfo>(shield);
+		info.TimeToCreate = 0.5f;
+		info.AmountToCreate[1] = 20;
+		Frames(1);
+		cargo.TradeAmount[1] = 30;
+		factory.AddToBuildQueue(shield);
+		Frames(20);
+		Assert.Equal(30, cargo.TradeAmount[1]);
+		Frames(30);
+		Assert.Equal(10, cargo.TradeAmount[1]);
+		GameObject store = GameObject.Find("PlayerModules");
+		Assert.Equal(1, store.transform.childCount);
+		Assert.Equal("Shield", store.transform.GetChild(0).name);
+		Assert.Equal(0, factory.BuildQueue.length);
+		// Too few minerals: the next order stalls at the head of the queue and takes nothing.
+		factory.AddToBuildQueue(shield);
+		Frames(60);
+		Assert.True(factory.NotEnoughMaterialForQueueObject);
+		Assert.Equal(10, cargo.TradeAmount[1]);
+		Assert.Equal(1, factory.BuildQueue.length);
+		Assert.Equal(1, store.transform.childCount);
+	}
+
+	// A mining drone salvages a wreck a unit a tick until it is empty; the emptied wreck stops being a wreck.
+	[Fact]
+	public void AMiningDroneSalvagesAWreckIntoTheMothership()
+	{
+		FleetInventory fleet;
+		GameObject mother = FleetShip(out fleet);
+		GameObject gui = new GameObject("GUI");
+		gui.tag = "GUI";
+		Add<SwitchCamera>(gui).enabled = false;
+		ShipStats stats = Add<ShipStats>(mother);
+		stats.enabled = false;
+		stats.Perks = Add<PerkHandler>(mother);
+		stats.Perks.enabled = false;
+		ShipCargo hold = Add<ShipCargo>(mother);
+		new GameObject("DroneSpawnPosition").transform.parent = mother.transform;
+		GameObject hulk = new GameObject("Wreck");
+		hulk.transform.position = new Vector3(0f, 0f, 20f);
+		Add<SphereCollider>(hulk).radius = 5f;
+		WreckMineable wreck = Add<WreckMineable>(hulk);
+		wreck.RandomMineralAmount = Vector2.zero;
+		wreck.MiningMaterial = 3;
+		wreck.AsteroidContains = AsteroidCont.Rareminerals;
+		GameObject drone = new GameObject("Drone");
+		GameObject ray = new GameObject("Mining Ray");
+		ray.transform.parent = drone.transform;
+		Add<LineRenderer>(ray);
+		Add<Light>(ray);
+		MiningScript miner = Add<MiningScript>(drone);
+		miner.DirtAndDust = new GameObject("Dust");
+		miner.MotherShip = mother;
+		miner.MaximumMinerals = 3;
+		Frames(1);
+		Assert.Equal("Wreck", hulk.tag);
+		miner.BecomeMiner();
+		miner.SetTargetAsteroid(hulk);
+		Frames(150);
+		Assert.Equal("Untagged", hulk.tag);
+		Assert.Null(hulk.GetComponent(typeof(WreckMineable)));
+		Assert.True(hulk);
+		Assert.Equal(3, hold.TradeAmount[2]);
+		Assert.Equal(0, miner.OnBoardMinerals);
+	}
+
+	static CargoContainerHuge Container(string name, Vector3 at)
+	{
+		GameObject box = new GameObject(name);
+		box.transform.position = at;
+		Add<BoxCollider>(box).size = new Vector3(4f, 4f, 4f);
+		Add<Rigidbody>(box).useGravity = false;
+		return Add<CargoContainerHuge>(box);
+	}
+
+	// A dropped container eases into line behind the towed one and links to it; a container shot apart leaves the chain.
+	[Fact]
+	public void AContainerDocksIntoTheTowLineAndLeavesItWhenDestroyed()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject mother = new GameObject("Hauler");
+		mother.transform.position = new Vector3(0f, 0f, 10f);
+		Add<Rigidbody>(mother).useGravity = false;
+		Add<DroneHandler>(mother).enabled = false;
+		CargoHauler hauler = Add<CargoHauler>(mother);
+		CargoContainerHuge first = Container("First", Vector3.zero);
+		Add<FixedJoint>(first.gameObject).connectedBody = mother.rigidbody;
+		CargoContainerHuge second = Container("Second", new Vector3(5f, 0f, -10f));
+		Frames(1);
+		Assert.Equal(first.gameObject, hauler.ObjectInTow);
+		Assert.Empty(second.GetComponents(typeof(FixedJoint)));
+		DroneHandler dock = (DroneHandler)mother.GetComponent(typeof(DroneHandler));
+		dock.CargoHugeDockingNow(second.gameObject);
+		second.StartCoroutine(second.maneuverCargoIntoLine(new Vector3(0f, 0f, -10f), first.gameObject, mother));
+		Frames(150);
+		Assert.Equal(new Vector3(0f, 0f, -10f), second.transform.position);
+		Assert.Null(dock.CargoHugeDocking);
+		Assert.Equal(mother, second.ShipDraging);
+		Assert.Equal(2, first.GetComponents(typeof(FixedJoint)).Length);
+		Assert.Equal(first.rigidbody, ((FixedJoint)second.GetComponent(typeof(FixedJoint))).connectedBody);
+		Assert.Equal(2, hauler.CountCargosInTow());
+		second.gameObject.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 6 }));
+		Frames(1);
+		Assert.True(second);
+		second.gameObject.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 6 }));
+		Frames(2);
+		Assert.False(second);
+		Assert.Single(first.GetComponents(typeof(FixedJoint)));
+		Assert.Equal(1, hauler.CountCargosInTow());
+	}
+
+	// A hauler takes its asteroid in tow: the asteroid rides as its child and its mass adds to the ship's.
+	[Fact]
+	public void AnAsteroidHaulerTakesItsAsteroidInTow()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject ship = new GameObject("Hauler");
+		ShipStats stats = Add<ShipStats>(ship);
+		stats.enabled = false;
+		stats.ShipMass = 120.7f;
+		Add<Rigidbody>(ship).useGravity = false;
+		GameObject rock = new GameObject("Asteroid");
+		rock.transform.position = new Vector3(0f, 0f, 25f);
+		Add<Rigidbody>(rock).mass = 500f;
+		AsteroidHauler hauler = Add<AsteroidHauler>(ship);
+		hauler.Asteroid = rock;
+		Frames(1);
+		Assert.Equal(620f, ship.rigidbody.mass);
+		Assert.Equal(120, hauler.OrgMass);
+		Assert.Equal(25f, hauler.pickupDist, 3);
+		Assert.Same(ship.transform, rock.transform.parent);
+	}
+
+	static ModuleBase PoolModule(Transform pool, string name, ModuleSize size)
+	{
+		GameObject m = new GameObject(name);
+		m.tag = "Module";
+		ModuleBase b = Add<ModuleBase>(m);
+		b.ModuleLocation = ModuleLoc.Exterior;
+		b.ModuleType = ModuleTyp.GunTurret;
+		b.Size = size;
+		m.transform.parent = pool;
+		m.SetActive(false);
+		return b;
+	}
+
+	static void Click(string text)
+	{
+		Input.PressMouseButton(0);
+		Input.ReleaseMouseButton(0);
+		GUI.Click = text;
+		Frames(1);
+	}
+
+	// In modify mode a stored turret goes onto the picked medium turret hardpoint; the turret there goes back to the store.
+	// A large turret is shown as not fitting the medium hardpoint.
+	[Fact]
+	public void TheInventoryFitsAStoredModuleOnAHardpointAndStoresTheOldOne()
+	{
+		FleetInventory fleet;
+		GameObject ship = FleetShip(out fleet);
+		GameObject camera = new GameObject("Camera");
+		camera.tag = "MainCamera";
+		Add<Camera>(camera);
+		Add<CameraClickLookAt2>(camera).enabled = false;
+		ShipStats stats = Add<ShipStats>(ship);
+		stats.enabled = false;
+		stats.MyTransform = ship.transform;
+		GameObject ext = new GameObject("ExteriorModules");
+		ext.transform.parent = ship.transform;
+		new GameObject("InteriorModules").transform.parent = ship.transform;
+		GameObject slot = new GameObject("ExtModPlace_MT");
+		slot.transform.parent = ext.transform;
+		slot.transform.localPosition = new Vector3(0f, 2f, 0f);
+		Transform pool = GameObject.Find("PlayerModules").transform;
+		ModuleBase old = PoolModule(pool, "OldGun", ModuleSize.Small);
+		old.transform.parent = slot.transform;
+		old.gameObject.SetActive(true);
+		ModuleBase big = PoolModule(pool, "BigGun", ModuleSize.Large);
+		ModuleBase gun = PoolModule(pool, "NewGun", ModuleSize.Medium);
+		InventoryAndMod inv = Add<InventoryAndMod>(new GameObject("Inventory"));
+		inv.FindFleet();
+		inv.SelectedShip = ship;
+		inv.SelectedShipStats = stats;
+		inv.ModifyShip = true;
+		inv.ShowModules = true;
+		Frames(1);
+		Click("ExtModPlace_MT");
+		Frames(1);
+		Assert.Same(slot.transform, inv.HPSelected);
+		Assert.Same(old.transform, inv.SelectedHPModule);
+		Click("BigGun");
+		Frames(1);
+		Assert.Contains("Incompatable", GUI.LastFrameText);
+		Assert.DoesNotContain("Install", GUI.LastFrameText);
+		Click("NewGun");
+		Frames(1);
+		Click("Install");
+		Frames(60);
+		Assert.Same(slot.transform, gun.transform.parent);
+		Assert.Equal(slot.transform.position, gun.transform.position);
+		Assert.True(gun.gameObject.activeSelf);
+		Assert.Same(pool, old.transform.parent);
+		Assert.False(old.gameObject.activeSelf);
+		Assert.Same(gun.transform, inv.SelectedHPModule);
+		Assert.Equal(1, stats.ModulesList.length);
+	}
+
+	// A cargo module fitted inside a ship adds its space to the hold; taken out, the hold shrinks at the next check.
+	[Fact]
+	public void ACargoModuleAddsItsSpaceToTheHold()
+	{
+		FleetInventory fleet;
+		GameObject ship = FleetShip(out fleet);
+		GameObject inside = new GameObject("InteriorModules");
+		inside.transform.parent = ship.transform;
+		GameObject slot = new GameObject("IntModPlace_S");
+		slot.transform.parent = inside.transform;
+		GameObject bay = new GameObject("CargoBay");
+		bay.transform.parent = slot.transform;
+		Add<Cargo>(bay).CargoSpace = 250;
+		ShipCargo hold = Add<ShipCargo>(ship);
+		Frames(1);
+		Assert.Equal(350, hold.TotalCargoSpace);
+		bay.transform.parent = GameObject.Find("PlayerModules").transform;
+		Frames(70);
+		Assert.Equal(100, hold.TotalCargoSpace);
+	}
+}
