@@ -1,0 +1,117 @@
+// Ships' systems: energy from the reactor and the modules' demand, damage control, wrecks and salvage, torpedoes.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class ShipSystemsTests
+{
+	// A ship as a scene holds it: a rigidbody, a box hull, its stats, its drive, with the inspector values set before it wakes.
+	static ShipStats Ship(string name, string tag, Vector3 position, int hitPoints)
+	{
+		GameObject g = new GameObject(name);
+		g.SetActive(false);
+		g.tag = tag;
+		g.AddComponent(typeof(Rigidbody));
+		((Rigidbody)g.GetComponent(typeof(Rigidbody))).useGravity = false;
+		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = new Vector3(20, 20, 20);
+		new GameObject("ExteriorModules").transform.parent = g.transform;
+		new GameObject("InteriorModules").transform.parent = g.transform;
+		g.transform.position = position;
+		ShipStats stats = (ShipStats)g.AddComponent(typeof(ShipStats));
+		g.AddComponent(typeof(SpaceShip));
+		g.AddComponent(typeof(CombatLayerChanger));
+		stats.HitPoints = hitPoints;
+		stats.MaxHitpoints = hitPoints;
+		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
+		return stats;
+	}
+
+	// A fitted module: a slot under the ship's exterior modules holding the module, tagged "Module".
+	static ModuleBase Module(ShipStats ship, string name, ModuleTyp type, int energyPerInterval)
+	{
+		Transform slot = new GameObject(name + " slot").transform;
+		slot.parent = ship.transform.Find("ExteriorModules");
+		GameObject m = new GameObject(name);
+		m.SetActive(false);
+		m.tag = "Module";
+		m.transform.parent = slot;
+		m.transform.localPosition = Vector3.zero;
+		ModuleBase module = (ModuleBase)m.AddComponent(typeof(ModuleBase));
+		module.ModuleType = type;
+		module.EnergyPerInterval = energyPerInterval;
+		module.AddSwitchMaterToModule = false;
+		return module;
+	}
+
+	// The engine starts afresh with what a battle scene holds: the unit manager (pirates and the Terran Alliance at war), the game settings,
+	// the event manager, the damage popup and the text files the ships and modules read.
+	static void Reset()
+	{
+		UnityEngine.Engine.Reset();
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
+		UnityEngine.Engine.RegisterResource("Other/DamagePopup", UnityEngine.Engine.CreatePrefab("DamagePopup"));
+		UnitManager units = (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
+		units.TerranAllianceHostileTags = new string[] { "Pirates" };
+		units.PirateHostileTags = new string[] { "Terran Alliance" };
+		new GameObject("Game").AddComponent(typeof(GameSettings));
+		new GameObject("EventGManager");
+		// The labels the modules read their names by (blank lines will do).
+		UnityEngine.Engine.RegisterResource("TextFiles/Buttons & Labels", new TextAsset(new string('\n', 800)));
+		UnityEngine.Engine.RegisterResource("TextFiles/Modules and ships", new TextAsset("\n"));
+	}
+
+	static void Seconds(float s)
+	{
+		for (int i = 0; i < s * 60; i++)
+			UnityEngine.Engine.Step();
+	}
+
+	// Steps until the condition holds, for at most the given seconds.
+	static bool Until(Func<bool> condition, float s)
+	{
+		for (int i = 0; i < s * 60; i++)
+		{
+			if (condition())
+				return true;
+			UnityEngine.Engine.Step();
+		}
+		return condition();
+	}
+
+	static void Wake(params Component[] parts)
+	{
+		foreach (Component c in parts)
+			c.gameObject.SetActive(true);
+	}
+
+	[Fact]
+	public void ModulesThatDrawMoreThanTheReactorGivesDrainTheStoreAndArePoweredDownUntilItRecharges()
+	{
+		Reset();
+		ShipStats ship = Ship("Cruiser", "Terran Alliance", Vector3.zero, 100);
+		ship.ShipType = Type.Corvette;
+		new GameObject("Ship AI").transform.parent = ship.transform;
+		ModuleBase reactor = Module(ship, "Reactor", ModuleTyp.EnergyPlant, 50);
+		((EnergyPlant)reactor.gameObject.AddComponent(typeof(EnergyPlant))).Capacator = 100;
+		ModuleBase factory = Module(ship, "Factory", ModuleTyp.Factory, -40);
+		Wake(ship, reactor, factory);
+		// The first pass (within 3.5 s) fills the store to the reactor's capacity: 40 out, and 10 in (a corvette with no captain keeps a fifth of its 50).
+		Assert.True(Until(() => ship.CurrentEnergy > 0, 4));
+		Assert.Equal(100, ship.CurrentEnergy);
+		Assert.Equal(10, ship.TotalEnergyProvidedPerInterval);
+		Assert.Equal(-40, ship.TotalEnergyDemand);
+		// Passes every 2 s take 60 each (100, 40, -20): run dry, everything but the reactor goes off, and the store starts from -100.
+		Assert.True(Until(() => ship.PowerAllDown, 4.5f));
+		Assert.Equal(-100, ship.CurrentEnergy);
+		Assert.False(factory.ModuleOn);
+		Assert.True(reactor.ModuleOn);
+		// Powered down, the ship regains 10 a second; above 50 (in 16 s) the modules are powered up again.
+		Assert.False(Until(() => !ship.PowerAllDown, 13));
+		Assert.True(Until(() => !ship.PowerAllDown, 4));
+		Assert.Equal(60, ship.CurrentEnergy);
+		Seconds(2.5f);
+		Assert.True(factory.ModuleOn);
+		Assert.Equal(PowerSt.ON, factory.PowerState);
+	}
+}
