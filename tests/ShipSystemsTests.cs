@@ -114,4 +114,61 @@ public class ShipSystemsTests
 		Assert.True(factory.ModuleOn);
 		Assert.Equal(PowerSt.ON, factory.PowerState);
 	}
+
+	// A corvette (its AI holder in place) with a reactor that covers what its modules draw.
+	static ShipStats Corvette(string name, string tag, Vector3 position)
+	{
+		ShipStats ship = Ship(name, tag, position, 100);
+		ship.ShipType = Type.Corvette;
+		new GameObject("Ship AI").transform.parent = ship.transform;
+		ModuleBase reactor = Module(ship, "Reactor", ModuleTyp.EnergyPlant, 50);
+		((EnergyPlant)reactor.gameObject.AddComponent(typeof(EnergyPlant))).Capacator = 100;
+		reactor.gameObject.SetActive(true);
+		return ship;
+	}
+
+	// A bullet prefab as the gun turrets fire it: its collider starts off and the bullet turns it on.
+	static GameObject BulletPrefab()
+	{
+		GameObject p = UnityEngine.Engine.CreatePrefab("Bullet");
+		Rigidbody body = (Rigidbody)p.AddComponent(typeof(Rigidbody));
+		body.useGravity = false;
+		((SphereCollider)p.AddComponent(typeof(SphereCollider))).enabled = false;
+		((Bullet)p.AddComponent(typeof(Bullet))).Explosion = UnityEngine.Engine.CreatePrefab("Explosion");
+		return p;
+	}
+
+	// A gun turret fitted on the bow: a cannon firing bullets of a fixed damage, ammunition not counted.
+	static GunTurret Gun(ShipStats ship, int damage)
+	{
+		ModuleBase module = Module(ship, "Cannon", ModuleTyp.GunTurret, 0);
+		module.transform.parent.localPosition = new Vector3(0, 0, 11);
+		GunTurret turret = (GunTurret)module.gameObject.AddComponent(typeof(GunTurret));
+		turret.Projectile = BulletPrefab();
+		turret.lowDamage = damage;
+		turret.highDamage = damage;
+		turret.UsesAmmo = false;
+		return turret;
+	}
+
+	[Fact]
+	public void ADamagedAmmoFeedKeepsTheShipsGunsFromFiringUntilDamageControlRepairsIt()
+	{
+		Reset();
+		ShipStats ship = Corvette("Cruiser", "Terran Alliance", Vector3.zero);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
+		GunTurret gun = Gun(ship, 5);
+		Wake(ship, target, gun);
+		Assert.True(Until(() => ship.DamageC, 4));
+		// A critical hit on the ammo feed (fire-control): the next pass of the ship's systems jams its guns.
+		ship.DamageC.DamageSystem((int)ShipDamageControl.ShipDamageSystems.AmmoFeedSystem);
+		Seconds(2.5f);
+		gun.SendMessage("AttackTarget", target.gameObject);
+		Seconds(5);
+		Assert.Equal(100, target.HitPoints);
+		// Damage control mends it within a minute; once the jam wears off the gun opens fire.
+		Assert.True(Until(() => !ship.DamageC.SystemDamaged[(int)ShipDamageControl.ShipDamageSystems.AmmoFeedSystem], 55));
+		Seconds(gun.DamageEffectTime + 3);
+		Assert.True(target.HitPoints < 100);
+	}
 }
