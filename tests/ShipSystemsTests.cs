@@ -171,4 +171,35 @@ public class ShipSystemsTests
 		Seconds(gun.DamageEffectTime + 3);
 		Assert.True(target.HitPoints < 100);
 	}
+
+	[Fact]
+	public void ADestroyedShipLeavesADriftingWreckWhereItWas()
+	{
+		Reset();
+		ShipStats ship = Ship("Raider", "Pirates", new Vector3(30, 0, 0), 5);
+		GameObject wreckPrefab = UnityEngine.Engine.CreatePrefab("Raider wreck");
+		wreckPrefab.AddComponent(typeof(Rigidbody));
+		wreckPrefab.AddComponent(typeof(ObjectStructure));
+		SpaceShipDestroyed destroyed = (SpaceShipDestroyed)ship.gameObject.AddComponent(typeof(SpaceShipDestroyed));
+		destroyed.Wreck = new Transform[] { wreckPrefab.transform };
+		destroyed.Bigexplosion = new GameObject[0];
+		destroyed.totalDestructchance = -1;
+		destroyed.DoDropModules = false;
+		Wake(ship);
+		Seconds(1);
+		ship.rigidbody.mass = 40;
+		ship.rigidbody.velocity = new Vector3(0, 0, 7);
+		// A hit for more than the hull has left.
+		ship.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 9, null, Vector3.forward, null, null, 0, ship.gameObject, new Vector3(30, 0, 10), -Vector3.forward, "Bullet" }));
+		Seconds(1);
+		Assert.True(destroyed.DestroyStart);
+		Assert.False(ship.gameObject);
+		ObjectStructure wreck = (ObjectStructure)GameObject.Find("Raider wreck").GetComponent(typeof(ObjectStructure));
+		Assert.NotEqual(wreckPrefab, wreck.gameObject);
+		Assert.Equal(30, wreck.transform.position.x, 1);
+		Assert.Equal(40, wreck.rigidbody.mass);
+		Assert.Equal(7, wreck.rigidbody.velocity.z, 1);
+		Assert.True(wreck.TimerDestruct);
+		Assert.Equal((int)Type.Drone, wreck.debrisMult);
+	}
 }
