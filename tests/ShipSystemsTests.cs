@@ -202,4 +202,39 @@ public class ShipSystemsTests
 		Assert.True(wreck.TimerDestruct);
 		Assert.Equal((int)Type.Drone, wreck.debrisMult);
 	}
+
+	[Fact]
+	public void ATorpedoLauncherSpendsTheTorpedoesInTheCargoHoldAndStopsWhenTheyRunOut()
+	{
+		Reset();
+		ShipStats shooter = Ship("Shooter", "Terran Alliance", Vector3.zero, 100);
+		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
+		ShipCargo cargo = (ShipCargo)shooter.gameObject.AddComponent(typeof(ShipCargo));
+		GameObject mount = new GameObject("Torpedo launcher");
+		mount.SetActive(false);
+		mount.transform.parent = shooter.transform.Find("ExteriorModules");
+		mount.transform.localPosition = new Vector3(0, 0, 11);
+		GunTurret launcher = (GunTurret)mount.AddComponent(typeof(GunTurret));
+		launcher.TurretType = GTType.Torpedo;
+		GameObject torpedo = UnityEngine.Engine.CreatePrefab("Torpedo");
+		((Rigidbody)torpedo.AddComponent(typeof(Rigidbody))).useGravity = false;
+		torpedo.AddComponent(typeof(SphereCollider));
+		torpedo.AddComponent(typeof(AudioSource));
+		Rocket rocket = (Rocket)torpedo.AddComponent(typeof(Rocket));
+		rocket.MissileType = MissType.Torpedo;
+		rocket.explosion = UnityEngine.Engine.CreatePrefab("Explosion");
+		rocket.Audio = new AudioClip[0];
+		launcher.Projectile = torpedo;
+		launcher.lowDamage = 30;
+		launcher.highDamage = 30;
+		Wake(shooter, target, launcher);
+		Seconds(0.1f);
+		cargo.Torpedoes = 1;
+		launcher.SendMessage("AttackTarget", target.gameObject);
+		// One torpedo in the hold: it is loaded and fired, strikes for its 30, and the launcher stays silent after.
+		Seconds(6);
+		Assert.Equal(0, cargo.Torpedoes);
+		Assert.Equal(70, target.HitPoints);
+		Assert.Null(GameObject.FindObjectOfType(typeof(Rocket)));
+	}
 }
