@@ -80,4 +80,56 @@ public class CaptainsAiReconTests
 		Assert.Equal("Ship", ((GameObject)control.Attacker[0]).name);
 		Assert.Equal("ReconArea", Application.loadedLevelName);
 	}
+
+	static void Click(string text)
+	{
+		GUI.Click = text;
+		Frames(1);
+	}
+
+	// Ceres' derelict: the event window offers the scan only to a player ship within the minimum distance; the
+	// scan counts down, then the window moves to the scan's result and its text.
+	[Fact]
+	public void TheDerelictIsScannedFromCloseRangeAndShowsItsResult()
+	{
+		UnityEngine.Engine.Reset();
+		foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "TextFiles")))
+		{
+			UnityEngine.Engine.RegisterResource("TextFiles/" + System.IO.Path.GetFileNameWithoutExtension(file), new TextAsset(System.IO.File.ReadAllText(file) + new string('\n', 10)));
+		}
+		UnityEngine.Engine.RegisterResource("TextFiles/CeresIntro", new TextAsset("6# Scanning the derelict.*7# Scan complete.*8# It will blow!*9# Incoming.*10# Hacking.*11# Info.*1# a*2# b*3# c*4# d*5# e*"));
+		GameObject cam = Make("MainCamera", "MainCamera", typeof(Camera));
+		((MonoBehaviour)cam.AddComponent(typeof(CameraClickLookAt2))).enabled = false;
+		PlayerHandler player = (PlayerHandler)Make("PlayerManager", "", typeof(PlayerHandler)).GetComponent(typeof(PlayerHandler));
+		player.enabled = false;
+		player.PlayerShip = Make("PlayerShip", "Player").transform;
+		player.PlayerShip.position = new Vector3(400, 0, 0);
+		Make("Derelict", "");
+		Make("Derelict/0", "");
+		for (int i = 1; i <= 5; i++)
+		{
+			Make("Derelict/0/Dialog" + i, "", typeof(AudioSource));
+		}
+		ScanCeres ceres = (ScanCeres)GameObject.Find("Derelict").AddComponent(typeof(ScanCeres));
+		ceres.ScanTime = 1f;
+		Frames(200);
+		ceres.OpenMenu();
+		Frames(1);
+		Assert.Equal("Scanning the derelict.", ceres.MessageText);
+		Assert.DoesNotContain(ceres.Scan_, GUI.LastFrameText);
+		Assert.Contains(ceres.YourDistance_ + "400", GUI.LastFrameText);
+		player.PlayerShip.position = new Vector3(100, 0, 0);
+		Frames(61);
+		Assert.Contains(ceres.Scan_, GUI.LastFrameText);
+		Click(ceres.Scan_);
+		Assert.True(ceres.Scanning);
+		Frames(30);
+		Assert.Equal(TutorialE.first, ceres.CeresStep);
+		Frames(40);
+		Assert.True(ceres.ScanComplete);
+		Assert.False(ceres.Scanning);
+		Assert.Equal(TutorialE.second, ceres.CeresStep);
+		Assert.Equal("Scan complete.", ceres.MessageText);
+		Assert.Contains(ceres.Proceed_, GUI.LastFrameText);
+	}
 }
