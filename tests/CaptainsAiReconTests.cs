@@ -132,4 +132,66 @@ public class CaptainsAiReconTests
 		Assert.Equal("Scan complete.", ceres.MessageText);
 		Assert.Contains(ceres.Proceed_, GUI.LastFrameText);
 	}
+
+	// A ship as a battle scene holds it (its stats, drive and hull), woken after its inspector values are set.
+	static ShipStats Ship(string name, string tag, Vector3 position, int threat)
+	{
+		GameObject g = new GameObject(name);
+		g.SetActive(false);
+		g.tag = tag;
+		((Rigidbody)g.AddComponent(typeof(Rigidbody))).useGravity = false;
+		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = new Vector3(20, 20, 20);
+		new GameObject("ExteriorModules").transform.parent = g.transform;
+		new GameObject("InteriorModules").transform.parent = g.transform;
+		g.transform.position = position;
+		ShipStats stats = (ShipStats)g.AddComponent(typeof(ShipStats));
+		g.AddComponent(typeof(SpaceShip));
+		stats.HitPoints = 100;
+		stats.MaxHitpoints = 100;
+		stats.TotalThreatScore = threat;
+		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
+		return stats;
+	}
+
+	// An AI captain's pass: of the enemies in reach it attacks the centre of the strongest group, and a hull
+	// fallen below its retreat mark sends the ship evading.
+	[Fact]
+	public void AnAiCaptainAttacksTheStrongestGroupAndRetreatsWhenHurt()
+	{
+		UnityEngine.Engine.Reset();
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
+		UnitManager units = (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
+		units.TerranAllianceHostileTags = new string[] { "Pirates" };
+		units.PirateHostileTags = new string[] { "Terran Alliance" };
+		new GameObject("Game").AddComponent(typeof(GameSettings));
+		ShipStats pirate = Ship("Pirate", "Pirates", Vector3.zero, 100);
+		ShipStats lone = Ship("Lone", "Terran Alliance", new Vector3(150, 0, 0), 100);
+		ShipStats lead = Ship("Lead", "Terran Alliance", new Vector3(0, 0, 600), 80);
+		ShipStats wing = Ship("Wing", "Terran Alliance", new Vector3(50, 0, 600), 60);
+		GameObject captain = new GameObject("Captain");
+		captain.transform.parent = pirate.transform;
+		CaptainAI ai = (CaptainAI)captain.AddComponent(typeof(CaptainAI));
+		ai.WillRetreat = true;
+		ai.UsesDrones = false;
+		SpaceShip ship = (SpaceShip)pirate.GetComponent(typeof(SpaceShip));
+		ship.SeekTargetDistance = 1000;
+		ship.IgnoreTargets = new GameObject[0];
+		ship.AddToTargets = new GameObject[] { lone.gameObject, lead.gameObject, wing.gameObject };
+		foreach (ShipStats s in new ShipStats[] { pirate, lone, lead, wing })
+		{
+			s.gameObject.SetActive(true);
+		}
+		Frames(150);
+		Assert.Equal(3, ai.PrimaryTargets.Length);
+		Assert.Equal(2, ai.AttackTargets.Length);
+		Assert.Same(lead.gameObject, ai.AttackTargets[0]);
+		Assert.Same(wing.gameObject, ai.AttackTargets[1]);
+		Assert.Same(lead.gameObject, ship.TargetGameObject);
+		Assert.False(ai.Retreating);
+		pirate.HitPoints = 20;
+		Frames(300);
+		Assert.True(ai.Retreating);
+		Assert.Equal(State.Evasive, ship.BehavioralState);
+	}
 }

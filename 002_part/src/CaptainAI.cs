@@ -354,7 +354,7 @@ public class CaptainAI : MonoBehaviour
 			{
 				if(gameObject)
 				{
-					j = 0;
+					j = 1;
 					// The group score is this ship's TotalThreatScore plus that of every other
 					// primary target within RangeThreatbubble. For example, a 100-threat ship with
 					// neighbours of 50 and 30 inside 300 units scores 180. A ship without
@@ -370,9 +370,7 @@ public class CaptainAI : MonoBehaviour
 							{
 								if((ShipStats) gameObject2.GetComponent(typeof(ShipStats))) i = i + ((ShipStats) gameObject2.GetComponent(typeof(ShipStats))).TotalThreatScore;
 								else i = 5;
-								// j counts neighbours only and does not include the ship itself,
-								// so a lone ship leaves the group size at 0. The size is then
-								// raised to 1 below.
+								// j counts the ship itself and its neighbours.
 								j++;
 							}
 						}
@@ -399,10 +397,8 @@ public class CaptainAI : MonoBehaviour
 				try
 				{
 					AttackTargets = new GameObject[TotalNumberOfShipsInGroup];
-					j = 0;
-					// Slot 0 holds the centre ship, but j starts at 0, so the first neighbour
-					// found overwrites it. The null check at the end falls back to the first
-					// primary target.
+					j = 1;
+					// Slot 0 holds the centre ship; its neighbours follow it.
 					AttackTargets[0] = CenterShip;
 					foreach(GameObject gameObject3 in PrimaryTargets)
 					{
