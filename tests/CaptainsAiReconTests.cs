@@ -194,4 +194,33 @@ public class CaptainsAiReconTests
 		Assert.True(ai.Retreating);
 		Assert.Equal(State.Evasive, ship.BehavioralState);
 	}
+
+	// A captain's voice: the voice pack named by its index loads that voice's clips for each kind of line, and the
+	// player's ship takes its lines from the pack named by its captain's voice.
+	[Fact]
+	public void AVoicePackLoadsItsVoiceAndThePlayerShipSpeaksWithIt()
+	{
+		UnityEngine.Engine.Reset();
+		AudioClip go = new AudioClip();
+		AudioClip hull = new AudioClip();
+		UnityEngine.Engine.RegisterResource("Sounds/VoiceRecordings/Captains/Terran1F/MoveOrders/Go", go);
+		UnityEngine.Engine.RegisterResource("Sounds/VoiceRecordings/Captains/Terran1F/Damage/Structure/Hull", hull);
+		UnityEngine.Engine.RegisterResource("Sounds/VoiceRecordings/Captains/Terran1M/MoveOrders/Move", new AudioClip());
+		Make("CaptainAudioManager", "");
+		Make("CaptainAudioManager/0", "");
+		CaptainAudioCtrl pack = (CaptainAudioCtrl)Make("CaptainAudioManager/0/Terran1F", "", typeof(CaptainAudioCtrl)).GetComponent(typeof(CaptainAudioCtrl));
+		pack.VoiceIndex = 1;
+		pack.SetVoice();
+		Assert.Equal(new AudioClip[] { go }, pack.MoveOrders);
+		Assert.Equal(new AudioClip[] { hull }, pack.StructureDamage);
+		Assert.Empty(pack.StructureDamage50);
+		Make("Ship", "Player");
+		Captain captain = (Captain)Make("Ship/Ship Captain", "", typeof(Captain)).GetComponent(typeof(Captain));
+		captain.enabled = false;
+		captain.Voice = "Terran1F";
+		ShipAudioHandler handler = (ShipAudioHandler)Make("Ship/Audio", "", typeof(AudioSource), typeof(ShipAudioHandler)).GetComponent(typeof(ShipAudioHandler));
+		Frames(90);
+		Assert.Equal(new AudioClip[] { go }, handler.MoveOrders);
+		Assert.Equal(new AudioClip[] { hull }, handler.StructureDamage);
+	}
 }
