@@ -223,4 +223,55 @@ public class CaptainsAiReconTests
 		Assert.Equal(new AudioClip[] { go }, handler.MoveOrders);
 		Assert.Equal(new AudioClip[] { hull }, handler.StructureDamage);
 	}
+
+	// The perk window's list: opened, it lists the taken perks, then the others by their required level; a perk
+	// clicked in the list shows its details, and one the captain's level reaches can be taken for a point.
+	[Fact]
+	public void ThePerkWindowListsTakenPerksThenTheOthersByLevelAndTakesOne()
+	{
+		UnityEngine.Engine.Reset();
+		foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "TextFiles")))
+		{
+			UnityEngine.Engine.RegisterResource("TextFiles/" + System.IO.Path.GetFileNameWithoutExtension(file), new TextAsset(System.IO.File.ReadAllText(file) + new string('\n', 10)));
+		}
+		((MonoBehaviour)Make("CombatCamera", "", typeof(Camera)).AddComponent(typeof(CameraClickLookAt2))).enabled = false;
+		Make("Ship", "Player");
+		Captain captain = (Captain)Make("Ship/Ship Captain", "", typeof(Captain)).GetComponent(typeof(Captain));
+		captain.enabled = false;
+		captain.level = 3;
+		captain.Perkpoints = 1;
+		Make("Ship/Ship Captain/Perks", "");
+		string[] names = { "Late", "Taken", "Early", "Middle" };
+		int[] levels = { 5, 1, 2, 3 };
+		BasePerkScript[] perks = new BasePerkScript[4];
+		for (int i = 0; i < 4; i++)
+		{
+			perks[i] = (BasePerkScript)Make("Ship/Ship Captain/Perks/" + names[i], "", typeof(BasePerkScript)).GetComponent(typeof(BasePerkScript));
+			perks[i].PerkLevelAvailability = levels[i];
+			perks[i].MaxPerkLevel = 3;
+		}
+		perks[1].PerkActive = true;
+		CaptainPerkList window = (CaptainPerkList)captain.gameObject.AddComponent(typeof(CaptainPerkList));
+		Frames(90);
+		for (int i = 0; i < 4; i++)
+		{
+			perks[i].PerkName = names[i];
+		}
+		window.ToggleShowPerks();
+		Frames(10);
+		Assert.Equal(new object[] { perks[1].transform }, window.arrActive.ToBuiltin(typeof(object)));
+		Assert.Equal(new object[] { perks[2].transform, perks[3].transform, perks[0].transform }, window.arrNotActive.ToBuiltin(typeof(object)));
+		Assert.DoesNotContain(window.TakePerk_, GUI.LastFrameText);
+		Click(perks[0].PerkName);
+		Assert.Same(perks[0].transform, window.PerkSelected);
+		Assert.DoesNotContain(window.TakePerk_, GUI.LastFrameText);
+		Click(perks[3].PerkName);
+		Assert.Same(perks[3].transform, window.PerkSelected);
+		Assert.Contains(window.TakePerk_, GUI.LastFrameText);
+		Click(window.TakePerk_);
+		Frames(30);
+		Assert.True(perks[3].PerkActive);
+		Assert.Equal(0, captain.Perkpoints);
+		Assert.Equal(new object[] { perks[1].transform, perks[3].transform }, window.arrActive.ToBuiltin(typeof(object)));
+	}
 }
