@@ -1,0 +1,277 @@
+// Recon scouting, Ceres' scan, an AI captain's choices, captain voices and the perk window's list: played through the game's scripts.
+using System;
+using UnityEngine;
+using Xunit;
+
+public class CaptainsAiReconTests
+{
+	static GameObject Make(string path, string tag, params System.Type[] components)
+	{
+		int slash = path.LastIndexOf('/');
+		GameObject g = new GameObject(path.Substring(slash + 1));
+		if (slash >= 0)
+		{
+			g.transform.parent = GameObject.Find(path.Substring(0, slash)).transform;
+		}
+		if (tag != "")
+		{
+			g.tag = tag;
+		}
+		foreach (System.Type t in components)
+		{
+			g.AddComponent(t);
+		}
+		return g;
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	// The solar map's recon: the scan's countdown fills the star map's bar, then asks to enter; "Yes" sends the
+	// fleet in: the fields in radar range are counted, and the fleet's ships become the attackers of the recon area
+	// (the area's scene itself is left out: no scene builder here).
+	[Fact]
+	public void AReconScanCountsDownThenLoadsTheReconAreaWithTheFleet()
+	{
+		UnityEngine.Engine.Reset();
+		GameControlSolarM control = (GameControlSolarM)Make("GameControl", "GameController", typeof(GameControlSolarM)).GetComponent(typeof(GameControlSolarM));
+		StarMapGui map = (StarMapGui)Make("StarMapGui", "", typeof(StarMapGui)).GetComponent(typeof(StarMapGui));
+		map.enabled = false;
+		Make("Fleets", "Fleets");
+		Make("Fleets/Enemy", "");
+		Make("PlayerFleet", "PlayerFleet", typeof(Recon), typeof(ShipRadarSolarSystem), typeof(BoxCollider));
+		Make("PlayerFleet/Ship", "");
+		Make("SolarSystem", "SolarSystem");
+		Make("SolarSystem/Field", "AsteroidEarth").transform.position = new Vector3(30, 0, 0);
+		Make("SolarSystem/FarField", "DebrisField").transform.position = new Vector3(300, 0, 0);
+		GameObject fleet = GameObject.Find("PlayerFleet");
+		((ShipRadarSolarSystem)fleet.GetComponent(typeof(ShipRadarSolarSystem))).RadarEnabled = false;
+		((MonoBehaviour)fleet.AddComponent(typeof(StarShipSolarSystem))).enabled = false;
+		((MonoBehaviour)fleet.AddComponent(typeof(FleetScript))).enabled = false;
+		Recon recon = (Recon)fleet.GetComponent(typeof(Recon));
+		recon.ScanTime = 1f;
+		Frames(1);
+		recon.StartCoroutine(recon.StartRecon());
+		Frames(2);
+		Assert.True(map.ShowReconStatus);
+		Assert.False(map.EnterReconArea);
+		Assert.InRange(map.progress, 0.01f, 0.99f);
+		Frames(80);
+		Assert.True(map.progress >= 1f);
+		Assert.True(map.EnterReconArea);
+		Action<string> setup = UnityEngine.Engine.SceneSetup;
+		UnityEngine.Engine.SceneSetup = null;
+		try
+		{
+			fleet.SendMessage("EnterReconArea");
+			Frames(2);
+		}
+		finally
+		{
+			UnityEngine.Engine.SceneSetup = setup;
+		}
+		Assert.Same(fleet, control.CombatAttackFleet);
+		Assert.Equal(1, control.Attacker.length);
+		Assert.Equal("Ship", ((GameObject)control.Attacker[0]).name);
+		Assert.Equal("ReconArea", Application.loadedLevelName);
+	}
+
+	static void Click(string text)
+	{
+		GUI.Click = text;
+		Frames(1);
+	}
+
+	// Ceres' derelict: the event window offers the scan only to a player ship within the minimum distance; the
+	// scan counts down, then the window moves to the scan's result and its text.
+	[Fact]
+	public void TheDerelictIsScannedFromCloseRangeAndShowsItsResult()
+	{
+		UnityEngine.Engine.Reset();
+		foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "TextFiles")))
+		{
+			UnityEngine.Engine.RegisterResource("TextFiles/" + System.IO.Path.GetFileNameWithoutExtension(file), new TextAsset(System.IO.File.ReadAllText(file) + new string('\n', 10)));
+		}
+		UnityEngine.Engine.RegisterResource("TextFiles/CeresIntro", new TextAsset("6# Scanning the derelict.*7# Scan complete.*8# It will blow!*9# Incoming.*10# Hacking.*11# Info.*1# a*2# b*3# c*4# d*5# e*"));
+		GameObject cam = Make("MainCamera", "MainCamera", typeof(Camera));
+		((MonoBehaviour)cam.AddComponent(typeof(CameraClickLookAt2))).enabled = false;
+		PlayerHandler player = (PlayerHandler)Make("PlayerManager", "", typeof(PlayerHandler)).GetComponent(typeof(PlayerHandler));
+		player.enabled = false;
+		player.PlayerShip = Make("PlayerShip", "Player").transform;
+		player.PlayerShip.position = new Vector3(400, 0, 0);
+		Make("Derelict", "");
+		Make("Derelict/0", "");
+		for (int i = 1; i <= 5; i++)
+		{
+			Make("Derelict/0/Dialog" + i, "", typeof(AudioSource));
+		}
+		ScanCeres ceres = (ScanCeres)GameObject.Find("Derelict").AddComponent(typeof(ScanCeres));
+		ceres.ScanTime = 1f;
+		Frames(200);
+		ceres.OpenMenu();
+		Frames(1);
+		Assert.Equal("Scanning the derelict.", ceres.MessageText);
+		Assert.DoesNotContain(ceres.Scan_, GUI.LastFrameText);
+		Assert.Contains(ceres.YourDistance_ + "400", GUI.LastFrameText);
+		player.PlayerShip.position = new Vector3(100, 0, 0);
+		Frames(61);
+		Assert.Contains(ceres.Scan_, GUI.LastFrameText);
+		Click(ceres.Scan_);
+		Assert.True(ceres.Scanning);
+		Frames(30);
+		Assert.Equal(TutorialE.first, ceres.CeresStep);
+		Frames(40);
+		Assert.True(ceres.ScanComplete);
+		Assert.False(ceres.Scanning);
+		Assert.Equal(TutorialE.second, ceres.CeresStep);
+		Assert.Equal("Scan complete.", ceres.MessageText);
+		Assert.Contains(ceres.Proceed_, GUI.LastFrameText);
+	}
+
+	// A ship as a battle scene holds it (its stats, drive and hull), woken after its inspector values are set.
+	static ShipStats Ship(string name, string tag, Vector3 position, int threat)
+	{
+		GameObject g = new GameObject(name);
+		g.SetActive(false);
+		g.tag = tag;
+		((Rigidbody)g.AddComponent(typeof(Rigidbody))).useGravity = false;
+		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = new Vector3(20, 20, 20);
+		new GameObject("ExteriorModules").transform.parent = g.transform;
+		new GameObject("InteriorModules").transform.parent = g.transform;
+		g.transform.position = position;
+		ShipStats stats = (ShipStats)g.AddComponent(typeof(ShipStats));
+		g.AddComponent(typeof(SpaceShip));
+		stats.HitPoints = 100;
+		stats.MaxHitpoints = 100;
+		stats.TotalThreatScore = threat;
+		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
+		return stats;
+	}
+
+	// An AI captain's pass: of the enemies in reach it attacks the centre of the strongest group, and a hull
+	// fallen below its retreat mark sends the ship evading.
+	[Fact]
+	public void AnAiCaptainAttacksTheStrongestGroupAndRetreatsWhenHurt()
+	{
+		UnityEngine.Engine.Reset();
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
+		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
+		UnitManager units = (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
+		units.TerranAllianceHostileTags = new string[] { "Pirates" };
+		units.PirateHostileTags = new string[] { "Terran Alliance" };
+		new GameObject("Game").AddComponent(typeof(GameSettings));
+		ShipStats pirate = Ship("Pirate", "Pirates", Vector3.zero, 100);
+		ShipStats lone = Ship("Lone", "Terran Alliance", new Vector3(150, 0, 0), 100);
+		ShipStats lead = Ship("Lead", "Terran Alliance", new Vector3(0, 0, 600), 80);
+		ShipStats wing = Ship("Wing", "Terran Alliance", new Vector3(50, 0, 600), 60);
+		GameObject captain = new GameObject("Captain");
+		captain.transform.parent = pirate.transform;
+		CaptainAI ai = (CaptainAI)captain.AddComponent(typeof(CaptainAI));
+		ai.WillRetreat = true;
+		ai.UsesDrones = false;
+		SpaceShip ship = (SpaceShip)pirate.GetComponent(typeof(SpaceShip));
+		ship.SeekTargetDistance = 1000;
+		ship.IgnoreTargets = new GameObject[0];
+		ship.AddToTargets = new GameObject[] { lone.gameObject, lead.gameObject, wing.gameObject };
+		foreach (ShipStats s in new ShipStats[] { pirate, lone, lead, wing })
+		{
+			s.gameObject.SetActive(true);
+		}
+		Frames(150);
+		Assert.Equal(3, ai.PrimaryTargets.Length);
+		Assert.Equal(2, ai.AttackTargets.Length);
+		Assert.Same(lead.gameObject, ai.AttackTargets[0]);
+		Assert.Same(wing.gameObject, ai.AttackTargets[1]);
+		Assert.Same(lead.gameObject, ship.TargetGameObject);
+		Assert.False(ai.Retreating);
+		pirate.HitPoints = 20;
+		Frames(300);
+		Assert.True(ai.Retreating);
+		Assert.Equal(State.Evasive, ship.BehavioralState);
+	}
+
+	// A captain's voice: the voice pack named by its index loads that voice's clips for each kind of line, and the
+	// player's ship takes its lines from the pack named by its captain's voice.
+	[Fact]
+	public void AVoicePackLoadsItsVoiceAndThePlayerShipSpeaksWithIt()
+	{
+		UnityEngine.Engine.Reset();
+		AudioClip go = new AudioClip();
+		AudioClip hull = new AudioClip();
+		UnityEngine.Engine.RegisterResource("Sounds/VoiceRecordings/Captains/Terran1F/MoveOrders/Go", go);
+		UnityEngine.Engine.RegisterResource("Sounds/VoiceRecordings/Captains/Terran1F/Damage/Structure/Hull", hull);
+		UnityEngine.Engine.RegisterResource("Sounds/VoiceRecordings/Captains/Terran1M/MoveOrders/Move", new AudioClip());
+		Make("CaptainAudioManager", "");
+		Make("CaptainAudioManager/0", "");
+		CaptainAudioCtrl pack = (CaptainAudioCtrl)Make("CaptainAudioManager/0/Terran1F", "", typeof(CaptainAudioCtrl)).GetComponent(typeof(CaptainAudioCtrl));
+		pack.VoiceIndex = 1;
+		pack.SetVoice();
+		Assert.Equal(new AudioClip[] { go }, pack.MoveOrders);
+		Assert.Equal(new AudioClip[] { hull }, pack.StructureDamage);
+		Assert.Empty(pack.StructureDamage50);
+		Make("Ship", "Player");
+		Captain captain = (Captain)Make("Ship/Ship Captain", "", typeof(Captain)).GetComponent(typeof(Captain));
+		captain.enabled = false;
+		captain.Voice = "Terran1F";
+		ShipAudioHandler handler = (ShipAudioHandler)Make("Ship/Audio", "", typeof(AudioSource), typeof(ShipAudioHandler)).GetComponent(typeof(ShipAudioHandler));
+		Frames(90);
+		Assert.Equal(new AudioClip[] { go }, handler.MoveOrders);
+		Assert.Equal(new AudioClip[] { hull }, handler.StructureDamage);
+	}
+
+	// The perk window's list: opened, it lists the taken perks, then the others by their required level; a perk
+	// clicked in the list shows its details, and one the captain's level reaches can be taken for a point.
+	[Fact]
+	public void ThePerkWindowListsTakenPerksThenTheOthersByLevelAndTakesOne()
+	{
+		UnityEngine.Engine.Reset();
+		foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "TextFiles")))
+		{
+			UnityEngine.Engine.RegisterResource("TextFiles/" + System.IO.Path.GetFileNameWithoutExtension(file), new TextAsset(System.IO.File.ReadAllText(file) + new string('\n', 10)));
+		}
+		((MonoBehaviour)Make("CombatCamera", "", typeof(Camera)).AddComponent(typeof(CameraClickLookAt2))).enabled = false;
+		Make("Ship", "Player");
+		Captain captain = (Captain)Make("Ship/Ship Captain", "", typeof(Captain)).GetComponent(typeof(Captain));
+		captain.enabled = false;
+		captain.level = 3;
+		captain.Perkpoints = 1;
+		Make("Ship/Ship Captain/Perks", "");
+		string[] names = { "Late", "Taken", "Early", "Middle" };
+		int[] levels = { 5, 1, 2, 3 };
+		BasePerkScript[] perks = new BasePerkScript[4];
+		for (int i = 0; i < 4; i++)
+		{
+			perks[i] = (BasePerkScript)Make("Ship/Ship Captain/Perks/" + names[i], "", typeof(BasePerkScript)).GetComponent(typeof(BasePerkScript));
+			perks[i].PerkLevelAvailability = levels[i];
+			perks[i].MaxPerkLevel = 3;
+		}
+		perks[1].PerkActive = true;
+		CaptainPerkList window = (CaptainPerkList)captain.gameObject.AddComponent(typeof(CaptainPerkList));
+		Frames(90);
+		for (int i = 0; i < 4; i++)
+		{
+			perks[i].PerkName = names[i];
+		}
+		window.ToggleShowPerks();
+		Frames(10);
+		Assert.Equal(new object[] { perks[1].transform }, window.arrActive.ToBuiltin(typeof(object)));
+		Assert.Equal(new object[] { perks[2].transform, perks[3].transform, perks[0].transform }, window.arrNotActive.ToBuiltin(typeof(object)));
+		Assert.DoesNotContain(window.TakePerk_, GUI.LastFrameText);
+		Click(perks[0].PerkName);
+		Assert.Same(perks[0].transform, window.PerkSelected);
+		Assert.DoesNotContain(window.TakePerk_, GUI.LastFrameText);
+		Click(perks[3].PerkName);
+		Assert.Same(perks[3].transform, window.PerkSelected);
+		Assert.Contains(window.TakePerk_, GUI.LastFrameText);
+		Click(window.TakePerk_);
+		Frames(30);
+		Assert.True(perks[3].PerkActive);
+		Assert.Equal(0, captain.Perkpoints);
+		Assert.Equal(new object[] { perks[1].transform, perks[3].transform }, window.arrActive.ToBuiltin(typeof(object)));
+	}
+}
