@@ -1,0 +1,143 @@
+// More story encounters of the solar system's areas: the trigger starts the encounter, its steps happen, and
+// completion or failure reaches the mission.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class StoryEncounters2Tests
+{
+	// A receiver of the messages the encounter scripts send, keeping what it got.
+	public class Listener : MonoBehaviour
+	{
+		public List<int> Got = new List<int>();
+
+		public void ShowWindow(int val)
+		{
+			Got.Add(val);
+		}
+
+		public void TriggerVal(int val)
+		{
+			Got.Add(val);
+		}
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static T Add<T>(GameObject g) where T : Component
+	{
+		return (T)g.AddComponent(typeof(T));
+	}
+
+	// The unit manager, the player fleet that missions pay, the GUI's camera switcher and one mission under
+	// "MissionHandler".
+	static MissionScript Mission(int id, string name)
+	{
+		UnityEngine.Engine.Reset();
+		Add<UnitManager>(new GameObject("UnitManager")).enabled = false;
+		GameObject fleets = new GameObject("Fleets");
+		GameObject player = new GameObject("PlayerFleet");
+		player.transform.parent = fleets.transform;
+		Add<FleetInventory>(player).Money = 0;
+		GameObject gui = new GameObject("Gui");
+		Add<SwitchCamera>(gui).enabled = false;
+		GameObject notices = new GameObject("NotifierQ2");
+		notices.transform.parent = gui.transform;
+		Add<NotifierQueuer>(notices);
+		GameObject handler = new GameObject("MissionHandler");
+		Add<MissionHandler>(handler);
+		GameObject missionGo = new GameObject(name);
+		missionGo.transform.parent = handler.transform;
+		MissionScript mission = Add<MissionScript>(missionGo);
+		mission.MissionID = id;
+		mission.ObjectAward = new GameObject[0];
+		return mission;
+	}
+
+	// The encounter of a mission, under "Encounters", as the area scene holds it.
+	static EncounterMap Encounter(string name, int id)
+	{
+		GameObject encounters = GameObject.Find("Encounters") ?? new GameObject("Encounters");
+		GameObject go = new GameObject(name);
+		go.transform.parent = encounters.transform;
+		EncounterMap map = Add<EncounterMap>(go);
+		map.MissionID = id;
+		map.EventTrig = EventTrigger.EventHandler;
+		map.eventStatus = EventStat.Running;
+		map.EventGO = new GameObject[0];
+		return map;
+	}
+
+	// Sleeping beauty: a player ship near the wreck's beacon shows the message and opens the mission; a boarding drone
+	// on the cruiser has a cryotube launched, and the tube taken into the player's inventory completes the mission.
+	// The cruiser destroyed before any tube is launched fails it.
+	[Fact]
+	public void TheCryotubeTakenFromTheCruiserCompletesSleepingBeauty()
+	{
+		GameObject cruiser;
+		SleepingBeautyCtrl ctrl = SleepingBeauty(out cruiser);
+		MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/Sleeping Beauty").GetComponent(typeof(MissionScript));
+		Listener got = (Listener)ctrl.MessageTrans.GetComponent(typeof(Listener));
+		GameObject ship = new GameObject("Player Ship");
+		ship.transform.position = new Vector3(0, 0, 3000);
+		UnitManager.GetInstance().PlayerUnitsList.Add(ship);
+		Frames(200);
+		Assert.False(mission.MissionActive);
+		ship.transform.position = new Vector3(0, 0, 500);
+		Frames(70);
+		Assert.Equal(new List<int> { 30 }, got.Got);
+		Assert.True(mission.MissionActive);
+
+		Assert.False(cruiser.activeSelf);
+		ctrl.gameObject.SendMessage("TriggerVal", 87);
+		Assert.True(cruiser.activeSelf);
+		Assert.Equal(1, ((EncounterMap)ctrl.GetComponent(typeof(EncounterMap))).destnumb);
+		GameObject drone = new GameObject("Boarding Drone");
+		drone.transform.parent = cruiser.transform;
+		Add<DroneBoarding>(drone).enabled = false;
+		Frames(400);
+		Assert.True(ctrl.CryoTubeLanched);
+		Assert.NotSame(ctrl.Cryotube, GameObject.Find("Cryotube"));
+		Assert.False(mission.MissionCompleted);
+		ctrl.Cryotube.transform.parent = new GameObject("PlayerInventory").transform;
+		Frames(70);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+
+		ctrl = SleepingBeauty(out cruiser);
+		mission = (MissionScript)GameObject.Find("MissionHandler/Sleeping Beauty").GetComponent(typeof(MissionScript));
+		Frames(200);
+		ctrl.gameObject.SendMessage("TriggerVal", 87);
+		Frames(70);
+		Assert.False(mission.MissionFailed);
+		UnityEngine.Object.Destroy(cruiser);
+		Frames(70);
+		Assert.True(mission.MissionFailed);
+	}
+
+	static SleepingBeautyCtrl SleepingBeauty(out GameObject cruiser)
+	{
+		Mission(20, "Sleeping Beauty");
+		EncounterMap map = Encounter("Sleeping Beauty", 20);
+		cruiser = new GameObject("Wrecked Cruiser");
+		GameObject tube = new GameObject("Cryotube");
+		tube.SetActive(false);
+		Add<LandMarks>(new GameObject("PointsOfInterest")).enabled = false;
+		GameObject message = new GameObject("Message");
+		Add<Listener>(message);
+		SleepingBeautyCtrl ctrl = Add<SleepingBeautyCtrl>(map.gameObject);
+		ctrl.MessageOrigin = new GameObject("Beacon").transform;
+		ctrl.MessageTrans = message.transform;
+		ctrl.WreckedCruiser = cruiser.transform;
+		ctrl.CruiserTrans = cruiser.transform;
+		ctrl.Cryotube = tube;
+		return ctrl;
+	}
+}
