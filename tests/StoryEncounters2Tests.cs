@@ -21,6 +21,23 @@ public class StoryEncounters2Tests
 		{
 			Got.Add(val);
 		}
+
+		public void TriggerOnCommand(int val)
+		{
+			Got.Add(val);
+		}
+
+		public List<string> Names = new List<string>();
+
+		public void AddToCeres(string name)
+		{
+			Names.Add(name);
+		}
+
+		public void ActivateMerchantEncounter()
+		{
+			Names.Add("merchant");
+		}
 	}
 
 	static void Frames(int n)
@@ -139,5 +156,75 @@ public class StoryEncounters2Tests
 		ctrl.CruiserTrans = cruiser.transform;
 		ctrl.Cryotube = tube;
 		return ctrl;
+	}
+
+	// Minerva: Ceres speaks first and the mission opens once Glaucus is there; Minerva's part on board and Glaucus
+	// scanned each reach Ceres's dialogs and the encounter's steps; Glaucus turned into the player's ship completes the
+	// mission. Glaucus lost before that fails it.
+	[Fact]
+	public void GlaucusTurnedIntoThePlayersShipCompletesMinerva()
+	{
+		MinervaEncounterScript minerva = Minerva();
+		MissionScript mission = minerva.MinervaMissionS;
+		Listener ceres = (Listener)minerva.CeresFirstDialog.GetComponent(typeof(Listener));
+		Listener control = (Listener)GameObject.Find("GameControl").GetComponent(typeof(Listener));
+		Frames(200);
+		Assert.Equal("Ceres", ((DialogTreeScript)minerva.CeresFirstDialog.GetComponent(typeof(DialogTreeScript))).From);
+		Assert.True(mission.MissionActive);
+		Assert.Equal(new List<string> { "merchant" }, ((Listener)GameObject.Find("Trader (1)").GetComponent(typeof(Listener))).Names);
+
+		minerva.gameObject.SendMessage("TriggerVal", 1568);
+		minerva.gameObject.SendMessage("TriggerVal", 12320);
+		Frames(2);
+		Assert.Equal(new List<int> { 1212, 12315, 12320 }, ceres.Got);
+		Assert.Equal(new bool[] { true, true, false }, minerva.EncounterScript.EventBool);
+		Assert.Equal("Find Minerva\n\nBring her aboard\n\nScan Glaucus", mission.MissionText);
+		minerva.gameObject.SendMessage("TriggerVal", 1500);
+		Frames(100);
+		Assert.False(mission.MissionCompleted);
+		Frames(100);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		Assert.Equal(new List<string> { "Minerva" }, control.Names);
+		Assert.Same(GameObject.Find("Player Ship").transform, ((CeresObjectScript)minerva.CeresObj.GetComponent(typeof(CeresObjectScript))).target);
+
+		minerva = Minerva();
+		mission = minerva.MinervaMissionS;
+		Frames(200);
+		UnityEngine.Object.Destroy(minerva.Glaucus.gameObject);
+		Frames(70);
+		Assert.True(mission.MissionFailed);
+	}
+
+	static MinervaEncounterScript Minerva()
+	{
+		MissionScript mission = Mission(14, "Minerva");
+		mission.MissionText = "Find Minerva";
+		mission.MissionText2 = "Bring her aboard";
+		mission.MissionText3 = "Scan Glaucus";
+		EncounterMap map = Encounter("Minerva", 14);
+		map.EventBool = new bool[3];
+		Add<Listener>(new GameObject("Trader (1)"));
+		Add<Listener>(new GameObject("GameControl"));
+		PlayerHandler player = Add<PlayerHandler>(new GameObject("PlayerManager"));
+		player.enabled = false;
+		player.PlayerShip = new GameObject("Player Ship").transform;
+		GameObject ceres = new GameObject("Ceres Dialog");
+		ceres.transform.parent = new GameObject("Dialogs").transform;
+		Add<DialogTreeScript>(ceres).enabled = false;
+		Add<Listener>(ceres);
+		GameObject ceresObj = new GameObject("Ceres Object");
+		Add<CeresObjectScript>(ceresObj).enabled = false;
+		ceresObj.SetActive(false);
+		MinervaEncounterScript minerva = Add<MinervaEncounterScript>(map.gameObject);
+		minerva.EncounterScript = map;
+		minerva.MinervaMissionS = mission;
+		minerva.Glaucus = new GameObject("Glaucus").transform;
+		minerva.CeresFirstDialog = ceres.transform;
+		minerva.CeresMinervalOnBoardDialog = ceres.transform;
+		minerva.CeresAfterScanningGlaucusDialog = ceres.transform;
+		minerva.CeresObj = ceresObj;
+		minerva.CeresInstPos = new GameObject("Ceres Start").transform;
+		return minerva;
 	}
 }
