@@ -34,6 +34,11 @@ public class StoryEncounters2Tests
 			Names.Add(name);
 		}
 
+		public void FirstDialogCompletedTrue()
+		{
+			Names.Add("first dialog");
+		}
+
 		public void ActivateMerchantEncounter()
 		{
 			Names.Add("merchant");
@@ -323,5 +328,57 @@ public class StoryEncounters2Tests
 		needy.Waypointhandler2 = back.transform;
 		needy.gameObject.SetActive(true);
 		return needy;
+	}
+
+	// Charon: trigger 10 tells the Dii Consentes the first dialog is done and sends Charon along his route; 2 and 3
+	// halt and resume him; at the route's end he stops, and once the player is near his closing dialog gets its
+	// trigger and he turns back to the gate.
+	[Fact]
+	public void CharonFollowsHisRouteAndSpeaksWhenThePlayerJoinsHimAtItsEnd()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject dii = new GameObject("Dii Consentes");
+		dii.transform.parent = new GameObject("Encounters").transform;
+		Listener consentes = Add<Listener>(dii);
+		PlayerHandler player = Add<PlayerHandler>(new GameObject("PlayerManager"));
+		player.enabled = false;
+		player.PlayerShip = new GameObject("Player Ship").transform;
+		GameObject charon = new GameObject("Charon");
+		SpaceShip drive = Add<SpaceShip>(charon);
+		drive.enabled = false;
+		charon.rigidbody.useGravity = false;
+		GameObject captain = new GameObject("Ship Captain");
+		captain.transform.parent = charon.transform;
+		CaptainAI ai = Add<CaptainAI>(captain);
+		ai.enabled = false;
+		Listener end = Add<Listener>(new GameObject("Charon End Dialog"));
+		CharonController ctrl = Add<CharonController>(new GameObject("Charon Controller"));
+		ctrl.Charon = charon.transform;
+		ctrl.Waypointscript = Route("Charon Route", new Vector3(6000, 0, 0));
+		ctrl.LastWayPoint = ctrl.Waypointscript.transform.Find("Wp6");
+		ctrl.CharonEndDialog = end.transform;
+		Frames(200);
+		ctrl.gameObject.SendMessage("TriggerVal", 10);
+		Assert.Equal(new List<string> { "first dialog" }, consentes.Names);
+		Assert.True(ctrl.followingWayPoints);
+		Assert.Equal(MovementState.FollowingWaypoints, drive.CurrentMovementState);
+		ctrl.gameObject.SendMessage("TriggerVal", 2);
+		Assert.Equal(MovementState.Stop, drive.CurrentMovementState);
+		ctrl.gameObject.SendMessage("TriggerVal", 3);
+		Assert.Equal(MovementState.FollowingWaypoints, drive.CurrentMovementState);
+
+		ai.FollowingWaypoints = true;
+		charon.transform.position = new Vector3(5900, 0, 0);
+		player.PlayerShip.position = new Vector3(0, 0, 0);
+		Frames(200);
+		Assert.False(ai.FollowingWaypoints);
+		Assert.Empty(end.Got);
+		player.PlayerShip.position = new Vector3(5500, 0, 0);
+		Frames(200);
+		Assert.Equal(new List<int> { 66 }, end.Got);
+		Assert.False(ctrl.followingWayPoints);
+		Assert.True(ctrl.ReturningToGate);
+		Frames(200);
+		Assert.Equal(new List<int> { 66 }, end.Got);
 	}
 }
