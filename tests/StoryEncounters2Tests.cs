@@ -1,0 +1,459 @@
+// More story encounters of the solar system's areas: the trigger starts the encounter, its steps happen, and
+// completion or failure reaches the mission.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class StoryEncounters2Tests
+{
+	// A receiver of the messages the encounter scripts send, keeping what it got.
+	public class Listener : MonoBehaviour
+	{
+		public List<int> Got = new List<int>();
+
+		public void ShowWindow(int val)
+		{
+			Got.Add(val);
+		}
+
+		public void TriggerVal(int val)
+		{
+			Got.Add(val);
+		}
+
+		public void TriggerOnCommand(int val)
+		{
+			Got.Add(val);
+		}
+
+		public List<string> Names = new List<string>();
+
+		public void AddToCeres(string name)
+		{
+			Names.Add(name);
+		}
+
+		public void FirstDialogCompletedTrue()
+		{
+			Names.Add("first dialog");
+		}
+
+		public Vector3 Direction;
+
+		public void SetTargetDirection(Vector3 dir)
+		{
+			Direction = dir;
+		}
+
+		public void SetAllShipsToAttack()
+		{
+			Names.Add("attack");
+		}
+
+		public void SetAllAttackToFalse()
+		{
+			Names.Add("stop");
+		}
+
+		public void ActivateMerchantEncounter()
+		{
+			Names.Add("merchant");
+		}
+	}
+
+	static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	static T Add<T>(GameObject g) where T : Component
+	{
+		return (T)g.AddComponent(typeof(T));
+	}
+
+	// The unit manager, the player fleet that missions pay, the GUI's camera switcher and one mission under
+	// "MissionHandler".
+	static MissionScript Mission(int id, string name)
+	{
+		UnityEngine.Engine.Reset();
+		Add<UnitManager>(new GameObject("UnitManager")).enabled = false;
+		GameObject fleets = new GameObject("Fleets");
+		GameObject player = new GameObject("PlayerFleet");
+		player.transform.parent = fleets.transform;
+		Add<FleetInventory>(player).Money = 0;
+		GameObject gui = new GameObject("Gui");
+		SwitchCamera cameras = Add<SwitchCamera>(gui);
+		cameras.enabled = false;
+		cameras.CinematicC1 = Add<Camera>(new GameObject("CinematicCamera1")).transform;
+		cameras.CinematicC2 = Add<Camera>(new GameObject("CinematicCamera2")).transform;
+		cameras.CinematicC3 = Add<Camera>(new GameObject("CinematicCamera3")).transform;
+		GameObject notices = new GameObject("NotifierQ2");
+		notices.transform.parent = gui.transform;
+		Add<NotifierQueuer>(notices);
+		GameObject handler = new GameObject("MissionHandler");
+		Add<MissionHandler>(handler);
+		GameObject missionGo = new GameObject(name);
+		missionGo.transform.parent = handler.transform;
+		MissionScript mission = Add<MissionScript>(missionGo);
+		mission.MissionID = id;
+		mission.ObjectAward = new GameObject[0];
+		return mission;
+	}
+
+	// The encounter of a mission, under "Encounters", as the area scene holds it.
+	static EncounterMap Encounter(string name, int id)
+	{
+		GameObject encounters = GameObject.Find("Encounters") ?? new GameObject("Encounters");
+		GameObject go = new GameObject(name);
+		go.transform.parent = encounters.transform;
+		EncounterMap map = Add<EncounterMap>(go);
+		map.MissionID = id;
+		map.EventTrig = EventTrigger.EventHandler;
+		map.eventStatus = EventStat.Running;
+		map.EventGO = new GameObject[0];
+		return map;
+	}
+
+	// Sleeping beauty: a player ship near the wreck's beacon shows the message and opens the mission; a boarding drone
+	// on the cruiser has a cryotube launched, and the tube taken into the player's inventory completes the mission.
+	// The cruiser destroyed before any tube is launched fails it.
+	[Fact]
+	public void TheCryotubeTakenFromTheCruiserCompletesSleepingBeauty()
+	{
+		GameObject cruiser;
+		SleepingBeautyCtrl ctrl = SleepingBeauty(out cruiser);
+		MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/Sleeping Beauty").GetComponent(typeof(MissionScript));
+		Listener got = (Listener)ctrl.MessageTrans.GetComponent(typeof(Listener));
+		GameObject ship = new GameObject("Player Ship");
+		ship.transform.position = new Vector3(0, 0, 3000);
+		UnitManager.GetInstance().PlayerUnitsList.Add(ship);
+		Frames(200);
+		Assert.False(mission.MissionActive);
+		ship.transform.position = new Vector3(0, 0, 500);
+		Frames(70);
+		Assert.Equal(new List<int> { 30 }, got.Got);
+		Assert.True(mission.MissionActive);
+
+		Assert.False(cruiser.activeSelf);
+		ctrl.gameObject.SendMessage("TriggerVal", 87);
+		Assert.True(cruiser.activeSelf);
+		Assert.Equal(1, ((EncounterMap)ctrl.GetComponent(typeof(EncounterMap))).destnumb);
+		GameObject drone = new GameObject("Boarding Drone");
+		drone.transform.parent = cruiser.transform;
+		Add<DroneBoarding>(drone).enabled = false;
+		Frames(400);
+		Assert.True(ctrl.CryoTubeLanched);
+		Assert.NotSame(ctrl.Cryotube, GameObject.Find("Cryotube"));
+		Assert.False(mission.MissionCompleted);
+		ctrl.Cryotube.transform.parent = new GameObject("PlayerInventory").transform;
+		Frames(70);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+
+		ctrl = SleepingBeauty(out cruiser);
+		mission = (MissionScript)GameObject.Find("MissionHandler/Sleeping Beauty").GetComponent(typeof(MissionScript));
+		Frames(200);
+		ctrl.gameObject.SendMessage("TriggerVal", 87);
+		Frames(70);
+		Assert.False(mission.MissionFailed);
+		UnityEngine.Object.Destroy(cruiser);
+		Frames(70);
+		Assert.True(mission.MissionFailed);
+	}
+
+	static SleepingBeautyCtrl SleepingBeauty(out GameObject cruiser)
+	{
+		Mission(20, "Sleeping Beauty");
+		EncounterMap map = Encounter("Sleeping Beauty", 20);
+		cruiser = new GameObject("Wrecked Cruiser");
+		GameObject tube = new GameObject("Cryotube");
+		tube.SetActive(false);
+		Add<LandMarks>(new GameObject("PointsOfInterest")).enabled = false;
+		GameObject message = new GameObject("Message");
+		Add<Listener>(message);
+		SleepingBeautyCtrl ctrl = Add<SleepingBeautyCtrl>(map.gameObject);
+		ctrl.MessageOrigin = new GameObject("Beacon").transform;
+		ctrl.MessageTrans = message.transform;
+		ctrl.WreckedCruiser = cruiser.transform;
+		ctrl.CruiserTrans = cruiser.transform;
+		ctrl.Cryotube = tube;
+		return ctrl;
+	}
+
+	// Minerva: Ceres speaks first and the mission opens once Glaucus is there; Minerva's part on board and Glaucus
+	// scanned each reach Ceres's dialogs and the encounter's steps; Glaucus turned into the player's ship completes the
+	// mission. Glaucus lost before that fails it.
+	[Fact]
+	public void GlaucusTurnedIntoThePlayersShipCompletesMinerva()
+	{
+		MinervaEncounterScript minerva = Minerva();
+		MissionScript mission = minerva.MinervaMissionS;
+		Listener ceres = (Listener)minerva.CeresFirstDialog.GetComponent(typeof(Listener));
+		Listener control = (Listener)GameObject.Find("GameControl").GetComponent(typeof(Listener));
+		Frames(200);
+		Assert.Equal("Ceres", ((DialogTreeScript)minerva.CeresFirstDialog.GetComponent(typeof(DialogTreeScript))).From);
+		Assert.True(mission.MissionActive);
+		Assert.Equal(new List<string> { "merchant" }, ((Listener)GameObject.Find("Trader (1)").GetComponent(typeof(Listener))).Names);
+
+		minerva.gameObject.SendMessage("TriggerVal", 1568);
+		minerva.gameObject.SendMessage("TriggerVal", 12320);
+		Frames(2);
+		Assert.Equal(new List<int> { 1212, 12315, 12320 }, ceres.Got);
+		Assert.Equal(new bool[] { true, true, false }, minerva.EncounterScript.EventBool);
+		Assert.Equal("Find Minerva\n\nBring her aboard\n\nScan Glaucus", mission.MissionText);
+		minerva.gameObject.SendMessage("TriggerVal", 1500);
+		Frames(100);
+		Assert.False(mission.MissionCompleted);
+		Frames(100);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		Assert.Equal(new List<string> { "Minerva" }, control.Names);
+		Assert.Same(GameObject.Find("Player Ship").transform, ((CeresObjectScript)minerva.CeresObj.GetComponent(typeof(CeresObjectScript))).target);
+
+		minerva = Minerva();
+		mission = minerva.MinervaMissionS;
+		Frames(200);
+		UnityEngine.Object.Destroy(minerva.Glaucus.gameObject);
+		Frames(70);
+		Assert.True(mission.MissionFailed);
+	}
+
+	static MinervaEncounterScript Minerva()
+	{
+		MissionScript mission = Mission(14, "Minerva");
+		mission.MissionText = "Find Minerva";
+		mission.MissionText2 = "Bring her aboard";
+		mission.MissionText3 = "Scan Glaucus";
+		EncounterMap map = Encounter("Minerva", 14);
+		map.EventBool = new bool[3];
+		Add<Listener>(new GameObject("Trader (1)"));
+		Add<Listener>(new GameObject("GameControl"));
+		PlayerHandler player = Add<PlayerHandler>(new GameObject("PlayerManager"));
+		player.enabled = false;
+		player.PlayerShip = new GameObject("Player Ship").transform;
+		GameObject ceres = new GameObject("Ceres Dialog");
+		ceres.transform.parent = new GameObject("Dialogs").transform;
+		Add<DialogTreeScript>(ceres).enabled = false;
+		Add<Listener>(ceres);
+		GameObject ceresObj = new GameObject("Ceres Object");
+		Add<CeresObjectScript>(ceresObj).enabled = false;
+		ceresObj.SetActive(false);
+		MinervaEncounterScript minerva = Add<MinervaEncounterScript>(map.gameObject);
+		minerva.EncounterScript = map;
+		minerva.MinervaMissionS = mission;
+		minerva.Glaucus = new GameObject("Glaucus").transform;
+		minerva.CeresFirstDialog = ceres.transform;
+		minerva.CeresMinervalOnBoardDialog = ceres.transform;
+		minerva.CeresAfterScanningGlaucusDialog = ceres.transform;
+		minerva.CeresObj = ceresObj;
+		minerva.CeresInstPos = new GameObject("Ceres Start").transform;
+		return minerva;
+	}
+
+	// For the needy: trigger 10 opens the mission and sends the escort along its route; at the station the cargo is
+	// unloaded, the escort heads back along the second route, and its arrival completes the mission. Zotiko destroyed
+	// fails it and sends the escort home.
+	[Fact]
+	public void TheEscortBackFromZotikoCompletesForTheNeedy()
+	{
+		FortheNeedyCtrl needy = Needy();
+		MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/For the Needy").GetComponent(typeof(MissionScript));
+		Listener capt = (Listener)needy.Capt.GetComponent(typeof(Listener));
+		Frames(200);
+		needy.gameObject.SendMessage("TriggerVal", 10);
+		Frames(2);
+		Assert.True(mission.MissionActive);
+		Assert.True(needy.TowardsGroup.activeSelf);
+		Assert.Same(needy.Dialog, ((Captain)needy.Capt.GetComponent(typeof(Captain))).DialogOptions);
+		Assert.False(((DialogTreeScript)needy.AtlasDialog.GetComponent(typeof(DialogTreeScript))).ResponeOptionsAvailable[1]);
+		Frames(330);
+		Assert.Equal(new List<int> { 65 }, capt.Got);
+		Assert.True(needy.EscortShipFollowingWaypoints);
+		needy.EscortShip.transform.position = needy.FirstWaypointScript.transform.Find("Wp6").position;
+		Frames(200);
+		Assert.True(needy.UnloadingCargo);
+		Assert.False(needy.GoingBack);
+		Frames(1800);
+		Assert.True(needy.GoingBack);
+		Assert.True(needy.AwayGroup.activeSelf);
+		Assert.Same(needy.Waypointhandler2.GetChild(1).gameObject, needy.Enc.EventGO[1]);
+		Assert.False(mission.MissionCompleted);
+		needy.EscortShip.transform.position = needy.SecondWaypointScript.transform.Find("Wp6").position;
+		Frames(200);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+
+		needy = Needy();
+		mission = (MissionScript)GameObject.Find("MissionHandler/For the Needy").GetComponent(typeof(MissionScript));
+		Frames(200);
+		needy.gameObject.SendMessage("TriggerVal", 10);
+		Frames(400);
+		UnityEngine.Object.Destroy(needy.Zotiko);
+		Frames(100);
+		Assert.True(mission.MissionFailed);
+		Assert.Same(needy.SecondWaypointScript, needy.CurrentWaypointScript);
+	}
+
+	static NPCWaypointHandler Route(string name, Vector3 end)
+	{
+		GameObject route = new GameObject(name);
+		NPCWaypointHandler handler = Add<NPCWaypointHandler>(route);
+		handler.enabled = false;
+		handler.ShipList = new GameObject[0];
+		GameObject last = new GameObject("Wp6");
+		last.transform.parent = route.transform;
+		last.transform.position = end;
+		return handler;
+	}
+
+	static FortheNeedyCtrl Needy()
+	{
+		Mission(26, "For the Needy");
+		EncounterMap map = Encounter("For the Needy", 26);
+		map.EventGO = new GameObject[] { new GameObject("Wp A"), new GameObject("Wp B") };
+		DialogTreeScript atlas = Add<DialogTreeScript>(new GameObject("Atlas Dialog"));
+		atlas.enabled = false;
+		atlas.ResponeOptionsAvailable = new bool[] { true, true };
+		GameObject escort = new GameObject("Escort");
+		Add<SpaceShip>(escort).enabled = false;
+		escort.rigidbody.useGravity = false;
+		Add<WaypointScript>(escort).enabled = false;
+		GameObject escortCapt = new GameObject("Ship Captain");
+		escortCapt.transform.parent = escort.transform;
+		Add<CaptainAI>(escortCapt).enabled = false;
+		Add<Captain>(escortCapt).enabled = false;
+		Add<Listener>(escortCapt);
+		GameObject back = new GameObject("Waypoints Back");
+		new GameObject("Wp C").transform.parent = back.transform;
+		new GameObject("Wp D").transform.parent = back.transform;
+		map.gameObject.SetActive(false);
+		FortheNeedyCtrl needy = Add<FortheNeedyCtrl>(map.gameObject);
+		needy.Enc = map;
+		needy.Capt = escortCapt;
+		needy.EscortShip = escort;
+		needy.Dialog = new GameObject("Escort Dialog").transform;
+		needy.AtlasDialog = atlas.transform;
+		needy.FirstWaypointScript = Route("Route Out", new Vector3(8000, 0, 0));
+		needy.SecondWaypointScript = Route("Route Back", new Vector3(0, 0, 8000));
+		needy.TowardsGroup = new GameObject("Towards");
+		needy.AwayGroup = new GameObject("Away");
+		needy.Zotiko = new GameObject("Zotiko");
+		needy.Waypointhandler2 = back.transform;
+		needy.gameObject.SetActive(true);
+		return needy;
+	}
+
+	// Charon: trigger 10 tells the Dii Consentes the first dialog is done and sends Charon along his route; 2 and 3
+	// halt and resume him; at the route's end he stops, and once the player is near his closing dialog gets its
+	// trigger and he turns back to the gate.
+	[Fact]
+	public void CharonFollowsHisRouteAndSpeaksWhenThePlayerJoinsHimAtItsEnd()
+	{
+		UnityEngine.Engine.Reset();
+		GameObject dii = new GameObject("Dii Consentes");
+		dii.transform.parent = new GameObject("Encounters").transform;
+		Listener consentes = Add<Listener>(dii);
+		PlayerHandler player = Add<PlayerHandler>(new GameObject("PlayerManager"));
+		player.enabled = false;
+		player.PlayerShip = new GameObject("Player Ship").transform;
+		GameObject charon = new GameObject("Charon");
+		SpaceShip drive = Add<SpaceShip>(charon);
+		drive.enabled = false;
+		charon.rigidbody.useGravity = false;
+		GameObject captain = new GameObject("Ship Captain");
+		captain.transform.parent = charon.transform;
+		CaptainAI ai = Add<CaptainAI>(captain);
+		ai.enabled = false;
+		Listener end = Add<Listener>(new GameObject("Charon End Dialog"));
+		CharonController ctrl = Add<CharonController>(new GameObject("Charon Controller"));
+		ctrl.Charon = charon.transform;
+		ctrl.Waypointscript = Route("Charon Route", new Vector3(6000, 0, 0));
+		ctrl.LastWayPoint = ctrl.Waypointscript.transform.Find("Wp6");
+		ctrl.CharonEndDialog = end.transform;
+		Frames(200);
+		ctrl.gameObject.SendMessage("TriggerVal", 10);
+		Assert.Equal(new List<string> { "first dialog" }, consentes.Names);
+		Assert.True(ctrl.followingWayPoints);
+		Assert.Equal(MovementState.FollowingWaypoints, drive.CurrentMovementState);
+		ctrl.gameObject.SendMessage("TriggerVal", 2);
+		Assert.Equal(MovementState.Stop, drive.CurrentMovementState);
+		ctrl.gameObject.SendMessage("TriggerVal", 3);
+		Assert.Equal(MovementState.FollowingWaypoints, drive.CurrentMovementState);
+
+		ai.FollowingWaypoints = true;
+		charon.transform.position = new Vector3(5900, 0, 0);
+		player.PlayerShip.position = new Vector3(0, 0, 0);
+		Frames(200);
+		Assert.False(ai.FollowingWaypoints);
+		Assert.Empty(end.Got);
+		player.PlayerShip.position = new Vector3(5500, 0, 0);
+		Frames(200);
+		Assert.Equal(new List<int> { 66 }, end.Got);
+		Assert.False(ctrl.followingWayPoints);
+		Assert.True(ctrl.ReturningToGate);
+		Frames(200);
+		Assert.Equal(new List<int> { 66 }, end.Got);
+	}
+
+	// The slumbering beast: the Carthago heads for its destination and its protectors attack; once every torpedo is
+	// gone they stop, and the Carthago seen by the player gets a camera view.
+	[Fact]
+	public void TheCarthagoSetsOutAndItsProtectorsStandDownWhenTheTorpedoesAreGone()
+	{
+		Mission(40, "The Slumbering Beast");
+		EncounterMap map = Encounter("The Slumbering Beast", 40);
+		GameObject carthago = new GameObject("Carthago");
+		Listener ship = Add<Listener>(carthago);
+		CombatLayerChanger layer = Add<CombatLayerChanger>(carthago);
+		layer.enabled = false;
+		Listener protect = Add<Listener>(new GameObject("Area Protect"));
+		GameObject torpedoes = new GameObject("Torpedoes");
+		GameObject torpedo = new GameObject("Torpedo");
+		torpedo.transform.parent = torpedoes.transform;
+		SlumberingBeast beast = Add<SlumberingBeast>(map.gameObject);
+		beast.Enc = map;
+		beast.CarthagoShip = carthago;
+		beast.DestPos = new GameObject("Destination").transform;
+		beast.DestPos.position = new Vector3(0, 0, 4000);
+		beast.Torpedoes = torpedoes.transform;
+		beast.AreaProtect = protect.transform;
+		Frames(200);
+		Assert.Equal(new Vector3(0, 0, 4000), ship.Direction);
+		Assert.Equal(new List<string> { "attack" }, protect.Names);
+		UnityEngine.Object.Destroy(torpedo);
+		Frames(70);
+		Assert.Contains("stop", protect.Names);
+		SwitchCamera cameras = (SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera));
+		Assert.Null(cameras.CinematicTrans1);
+		layer.Seen = true;
+		Frames(70);
+		Assert.Same(carthago.transform, cameras.CinematicTrans1);
+	}
+
+	// Cetus: the whalers are watched from the start; the lead whaler lost fails the mission.
+	[Fact]
+	public void LosingTheLeadWhalerFailsCetus()
+	{
+		MissionScript mission = Mission(4, "Cetus");
+		EncounterMap map = Encounter("Cetus", 4);
+		GameObject lead = new GameObject("Whaler 1");
+		GameObject[] waves = new GameObject[0];
+		map.gameObject.SetActive(false);
+		CetusforaChangewaves cetus = Add<CetusforaChangewaves>(map.gameObject);
+		cetus.Wave1Ships = waves;
+		cetus.Wave2Ships = waves;
+		cetus.Wave3Ships = waves;
+		cetus.WhalerShips = new GameObject[] { lead, new GameObject("Whaler 2") };
+		cetus.MissionTrans = map.transform;
+		map.gameObject.SetActive(true);
+		Frames(300);
+		Assert.False(mission.MissionFailed);
+		UnityEngine.Object.Destroy(lead);
+		Frames(150);
+		Assert.True(mission.MissionFailed);
+	}
+}
