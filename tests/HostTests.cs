@@ -14,6 +14,8 @@ public class HostTests
 	internal static void UseTempDataFolder()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "host-tests-" + Guid.NewGuid().ToString("N")));
+		// One random sequence for every run of the suite, so that a run repeats the one before.
+		UnityEngine.Random.seed = 1;
 	}
 
 	static string Play(string commands)
