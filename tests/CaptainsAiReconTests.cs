@@ -2,6 +2,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class CaptainsAiReconTests
 {
@@ -22,14 +23,6 @@ public class CaptainsAiReconTests
 			g.AddComponent(t);
 		}
 		return g;
-	}
-
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
-		}
 	}
 
 	// The solar map's recon: the scan's countdown fills the star map's bar, then asks to enter; "Yes" sends the

@@ -2,6 +2,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class CaptainsMissionsTests
 {
@@ -22,14 +23,6 @@ public class CaptainsMissionsTests
 			g.AddComponent(t);
 		}
 		return g;
-	}
-
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
-		}
 	}
 
 	// The label files that the host registers from game/Resources (the hacking labels read up to line 736, past

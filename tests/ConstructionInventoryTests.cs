@@ -2,22 +2,10 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class ConstructionInventoryTests
 {
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
-		}
-	}
-
-	static T Add<T>(GameObject g) where T : Component
-	{
-		return (T)g.AddComponent(typeof(T));
-	}
-
 	// The player fleet with its module store, and a player ship in it.
 	static GameObject FleetShip(out FleetInventory fleet)
 	{

@@ -2,17 +2,10 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class DronesDialogsTests
 {
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
-		}
-	}
-
 	static GameObject Child(GameObject parent, string name)
 	{
 		GameObject g = new GameObject(name);

@@ -5,17 +5,10 @@ using Array = UnityScript.Lang.Array;
 using System.Collections;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class FleetUnitsTests
 {
-	static void Steps(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
-		}
-	}
-
 	static GameObject Ship(string name, string tag, Vector3 position)
 	{
 		GameObject ship = new GameObject(name);
@@ -53,19 +46,19 @@ public class FleetUnitsTests
 		MoveObject mover = (MoveObject)new GameObject("MoveObject").AddComponent(typeof(MoveObject));
 		Transform ship = new GameObject("Ship").transform;
 		mover.StartCoroutine(mover.Translation(ship, Vector3.zero, new Vector3(100, 0, 0), 1f, MoveType.Time));
-		Steps(30);
+		Frames(30);
 		Assert.InRange(ship.position.x, 30f, 70f);
-		Steps(40);
+		Frames(40);
 		Assert.Equal(new Vector3(100, 0, 0), ship.position);
 		// As a speed: 100 units at 50 a second take 2 s.
 		mover.StartCoroutine(mover.Translation(ship, new Vector3(100, 0, 0), new Vector3(200, 0, 0), 50f, MoveType.Speed));
-		Steps(60);
+		Frames(60);
 		Assert.InRange(ship.position.x, 140f, 160f);
-		Steps(70);
+		Frames(70);
 		Assert.Equal(new Vector3(200, 0, 0), ship.position);
 		Quaternion turned = Quaternion.Euler(0, 90, 0);
 		mover.StartCoroutine(mover.Rotation(ship, Quaternion.identity, turned, 0.5f));
-		Steps(40);
+		Frames(40);
 		Assert.True(Quaternion.Angle(turned, ship.rotation) < 0.01f);
 	}
 
@@ -87,7 +80,7 @@ public class FleetUnitsTests
 		CreateLine create = (CreateLine)start.AddComponent(typeof(CreateLine));
 		create.number = 3;
 		create.intveral = 5f;
-		Steps(1);
+		Frames(1);
 		Assert.Equal(4, start.transform.childCount);
 		Assert.Equal(new Vector3(5, 0, 10), start.transform.Find("Pos0").position);
 		Assert.Equal(new Vector3(20, 0, 10), start.transform.Find("Pos3").position);
@@ -133,7 +126,7 @@ public class FleetUnitsTests
 		((SaveGameID)wreck.AddComponent(typeof(SaveGameID))).SaveGID = 42;
 		units.DoNotLoadList.Add(42);
 		units.AddShipUnit(wreck);
-		Steps(1);
+		Frames(1);
 		Assert.True(wreck == null);
 		Assert.Equal(1, units.PirateUnitsList.length);
 		units.ClearUnitFromList(pirate);
@@ -224,18 +217,18 @@ public class FleetUnitsTests
 		GameObject cam = new GameObject("CombatCamera");
 		MouseOrbit orbit = (MouseOrbit)cam.AddComponent(typeof(MouseOrbit));
 		orbit.SetDistance(20);
-		Steps(1);
+		Frames(1);
 		Assert.Equal(look.transform, orbit.target);
 		Assert.True(Vector3.Distance(new Vector3(0, 0, 30), cam.transform.position) < 0.01f);
 		orbit.SetSelfXY(0, 90, false);
-		Steps(1);
+		Frames(1);
 		Assert.True(Vector3.Distance(new Vector3(-20, 0, 50), cam.transform.position) < 0.01f);
 		// A smooth turn gets there over some frames; 350 from 90 goes the short way, through 0.
 		orbit.SetSelfXY(0, 350, true);
-		Steps(120);
+		Frames(120);
 		Assert.True(Vector3.Distance(new Vector3(3.47f, 0, 30.3f), cam.transform.position) < 0.1f, cam.transform.position.ToString());
 		orbit.SetDistance(1);
-		Steps(1);
+		Frames(1);
 		Assert.Equal(orbit.distanceMin, orbit.distance);
 	}
 
@@ -301,7 +294,7 @@ public class FleetUnitsTests
 		units.AddSelectedPlayerUnit(b);
 		UnityEngine.Object.Destroy(lost1);
 		UnityEngine.Object.Destroy(lost2);
-		Steps(1);
+		Frames(1);
 		units.SetMoveDirection(new Vector3(0, 0, 100), false);
 		Assert.Equal(2, units.GetSelectedPlayerUnitsCount());
 		Assert.Equal(new Vector3(-10, 0, 100), ma.destination);
@@ -328,7 +321,7 @@ public class FleetUnitsTests
 			units.AddSelectedPlayerUnit(ships[i]);
 		}
 		units.CreateSavedGroup(1);
-		Steps(10);
+		Frames(10);
 		Group group = (Group)GameObject.Find("Group1").GetComponent(typeof(Group));
 		Assert.Equal(4, group.GroupList.length);
 		Assert.Equal(new Vector3(15, 0, 0), group.transform.position);
@@ -337,7 +330,7 @@ public class FleetUnitsTests
 		ships[1].tag = "Civilian";
 		ships[2].tag = "Civilian";
 		units.StartCoroutine(units.SelectGroup(1));
-		Steps(5);
+		Frames(5);
 		Assert.Equal(2, units.GetSelectedPlayerUnitsCount());
 		Assert.True(units.IsSelecteded(ships[3]));
 		Assert.Equal(new object[] { ships[0], ships[3] }, group.GroupList.ToBuiltin(typeof(object)));
@@ -354,7 +347,7 @@ public class FleetUnitsTests
 		units.AddShipUnit(pirate);
 		GameObject debris = Ship("Debris", "Debris", Vector3.zero);
 		GameObject loot = Ship("Crate", "Loot", Vector3.zero);
-		Steps(10);
+		Frames(10);
 		Assert.Equal(new object[] { pirate, debris, loot }, units.LightningTargets.ToBuiltin(typeof(object)));
 	}
 
@@ -374,10 +367,10 @@ public class FleetUnitsTests
 		Assert.Equal("Player", ship.tag);
 		Assert.Equal(0, units.PirateUnitsList.length);
 		Assert.Equal(1, units.PlayerUnitsList.length);
-		Steps(30);
+		Frames(30);
 		Assert.Equal("Player", ship.tag);
 		Assert.InRange(hack.TimeLeft, 0.4f, 0.6f);
-		Steps(40);
+		Frames(40);
 		Assert.Equal("Pirates", ship.tag);
 		Assert.Equal(0, units.PlayerUnitsList.length);
 		Assert.Null(ship.GetComponent(typeof(TemporaryTagChanger)));

@@ -5,17 +5,10 @@ using Array = UnityScript.Lang.Array;
 using System.Collections;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class FleetViewTests
 {
-	static void Steps(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
-		}
-	}
-
 	static UnitManager Manager()
 	{
 		return (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
@@ -81,7 +74,7 @@ public class FleetViewTests
 		units.AddShipUnit(a);
 		units.AddShipUnit(b);
 		units.AddShipUnit(fighter);
-		Steps(1);
+		Frames(1);
 		// Each ship registered with the fleet takes a slot in the formations: fighters none; a second ship adds a slot.
 		Assert.Equal(new Transform[] { a.transform, b.transform }, formation.FormationShip);
 		Transform marker = formation.FormationPoints[1];
@@ -98,7 +91,7 @@ public class FleetViewTests
 		Assert.Same(marker.gameObject, mover.point);
 		// A ship taken out leaves its spot to the next ship.
 		formation.RemoveShip(b.transform);
-		Steps(1);
+		Frames(1);
 		Assert.Null(formation.FormationShip[1]);
 		Assert.Equal(new Vector3(30, 0, 40), formation.FormationPoints[1].position);
 		GameObject c = Ship("Destroyer C", Type.Destroyer, Vector3.zero);
@@ -158,7 +151,7 @@ public class FleetViewTests
 		GameObject a = Ship("A", Type.Frigate, Vector3.zero);
 		units.AddShipUnit(a);
 		view.ToggleFormations(2);
-		Steps(3);
+		Frames(3);
 		Assert.Equal(new bool[] { false, false, true, false }, view.FormToggle);
 		Assert.Same(formations[2].transform, view.SelectedFormation);
 		Assert.True(formations[2].gameObject.activeSelf && formations[2].ShowGUI);
@@ -189,7 +182,7 @@ public class FleetViewTests
 		((CreateLine)Child(carrier, "CorvetteLine").AddComponent(typeof(CreateLine))).number = 2;
 		((CreateLine)Child(carrier, "MinerLine").AddComponent(typeof(CreateLine))).number = 0;
 		Carrier bay = (Carrier)carrier.AddComponent(typeof(Carrier));
-		Steps(70);
+		Frames(70);
 		GameObject a = new GameObject("Corvette");
 		GameObject b = new GameObject("Corvette");
 		GameObject c = new GameObject("Corvette");
@@ -203,7 +196,7 @@ public class FleetViewTests
 		// The bay holds as many corvettes as its line's number: a third is refused and gives up docking.
 		Assert.False(bay.CanIDock(c));
 		Assert.True(cDock.DestroyMe);
-		Steps(1);
+		Frames(1);
 		Assert.Null(c.GetComponent(typeof(DockShip)));
 		// Launched ships form up on the free places of their line, one place each.
 		Assert.Equal("Pos0", bay.JoinCruiser(a).name);
@@ -280,18 +273,18 @@ public class FleetViewTests
 		Assert.True(cameras.CameraToggle[0] && cameras.ShowRenderTexture && cameras.ShowingTemp);
 		Assert.True(Vector3.Distance(new Vector3(70, 0, 0), cameras.CinematicC1.position) < 0.01f);
 		ship.position = new Vector3(100, 0, 50);
-		Steps(1);
+		Frames(1);
 		Assert.True(Vector3.Distance(new Vector3(70, 0, 50), cameras.CinematicC1.position) < 0.01f);
-		Steps(610);
+		Frames(610);
 		Assert.False(cameras.ShowingTemp);
 		// With every slot taken, the oldest view gives way.
 		Transform second = new GameObject("Second").transform;
 		Transform third = new GameObject("Third").transform;
 		Transform fourth = new GameObject("Fourth").transform;
 		cameras.AddNewView(second, 30, Vector3.zero);
-		Steps(1);
+		Frames(1);
 		cameras.AddNewView(third, 30, Vector3.zero);
-		Steps(1);
+		Frames(1);
 		cameras.AddNewView(fourth, 30, Vector3.zero);
 		Assert.Same(fourth, cameras.CinematicTrans1);
 		Assert.Same(second, cameras.CinematicTrans2);
@@ -307,35 +300,35 @@ public class FleetViewTests
 		cam.AddComponent(typeof(Camera));
 		MouseOrbit orbit = (MouseOrbit)cam.AddComponent(typeof(MouseOrbit));
 		CameraNumpadMove move = (CameraNumpadMove)cam.AddComponent(typeof(CameraNumpadMove));
-		Steps(1);
+		Frames(1);
 		GameObject ship = new GameObject("Ship");
 		ship.transform.position = new Vector3(0, 0, 100);
 		move.SetCameraLookatPosition(ship);
 		ship.transform.position = new Vector3(0, 0, 120);
-		Steps(2);
+		Frames(2);
 		Assert.Equal(new Vector3(0, 0, 120), look.transform.position);
 		// An arrow key lets the ship go and slides the look-at point away over the plane.
 		Input.PressKey(KeyCode.RightArrow);
-		Steps(30);
+		Frames(30);
 		Input.ReleaseKey(KeyCode.RightArrow);
-		Steps(30);
+		Frames(30);
 		Assert.Null(move.GetTarget());
 		Assert.True(look.transform.position.x > 1f, look.transform.position.ToString());
 		ship.transform.position = new Vector3(0, 0, 200);
-		Steps(5);
+		Frames(5);
 		Assert.True(look.transform.position.z < 130f);
 		// A smooth move glides there, then follows the ship again.
 		move.SmoothMoveToo(ship.transform);
-		Steps(120);
+		Frames(120);
 		Assert.Same(ship, move.GetTarget());
 		Assert.False(move.SmoothMoves);
 		ship.transform.position = new Vector3(0, 0, 300);
-		Steps(2);
+		Frames(2);
 		Assert.Equal(new Vector3(0, 0, 300), look.transform.position);
 		// Input can be taken away for a while.
 		move.StartCoroutine(move.DisableInputTemp(0.5f));
 		Assert.False(move.inputEnabled);
-		Steps(40);
+		Frames(40);
 		Assert.True(move.inputEnabled);
 	}
 }

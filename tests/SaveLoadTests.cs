@@ -4,6 +4,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class SaveLoadTests
 {
@@ -28,14 +29,6 @@ public class SaveLoadTests
 		}
 		Time.timeScale = 1f;
 		PlayerPrefs.SetInt("Language", 0);
-	}
-
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
-		}
 	}
 
 	static void Click(string text)

@@ -5,17 +5,10 @@ using Array = UnityScript.Lang.Array;
 using System.Collections;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class SelectionOrdersTests
 {
-	static void Steps(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
-		}
-	}
-
 	// A ship's order handlers as the ship scripts answer the UnitManager's orders.
 	public class Orders : MonoBehaviour
 	{
@@ -92,7 +85,7 @@ public class SelectionOrdersTests
 		click.Ignore = -1;
 		click.IgnoreMove = -1;
 		// The double-click timer starts at 1 s of real time: a first click comes later in a real scene.
-		Steps(90);
+		Frames(90);
 		return click;
 	}
 
@@ -108,7 +101,7 @@ public class SelectionOrdersTests
 		GameObject b = PlayerShip("B", new Vector3(20, 0, 100));
 		GameObject c = PlayerShip("C", new Vector3(200, 0, 100));
 		// The ships register with the UnitManager a moment after they start; their flight is not under test.
-		Steps(10);
+		Frames(10);
 		foreach (GameObject s in new GameObject[] { a, b, c })
 		{
 			((Behaviour)s.GetComponent(typeof(SpaceShip))).enabled = false;
@@ -118,11 +111,11 @@ public class SelectionOrdersTests
 		// Drag a box from above left of A to below right of B.
 		Input.SetMousePosition(new Vector3(sa.x - 30, sa.y + 30, 0));
 		Input.PressMouseButton(0);
-		Steps(1);
+		Frames(1);
 		Input.SetMousePosition(new Vector3(sb.x + 30, sb.y - 30, 0));
-		Steps(1);
+		Frames(1);
 		Input.ReleaseMouseButton(0);
-		Steps(1);
+		Frames(1);
 		Assert.True(units.IsSelecteded(a));
 		Assert.True(units.IsSelecteded(b));
 		Assert.False(units.IsSelecteded(c));
@@ -134,12 +127,12 @@ public class SelectionOrdersTests
 		enemy.transform.position = new Vector3(0, 40, 300);
 		((Rigidbody)enemy.AddComponent(typeof(Rigidbody))).useGravity = false;
 		((SphereCollider)enemy.AddComponent(typeof(SphereCollider))).radius = 10f;
-		Steps(1);
+		Frames(1);
 		Input.SetMousePosition(cam.WorldToScreenPoint(enemy.transform.position));
 		Input.PressMouseButton(1);
-		Steps(1);
+		Frames(1);
 		Input.ReleaseMouseButton(1);
-		Steps(1);
+		Frames(1);
 		Assert.Same(enemy, ((Orders)a.GetComponent(typeof(Orders))).target);
 		Assert.Same(enemy, ((Orders)b.GetComponent(typeof(Orders))).target);
 		Assert.Null(((Orders)c.GetComponent(typeof(Orders))).target);
@@ -147,14 +140,14 @@ public class SelectionOrdersTests
 		GameObject plane = new GameObject("FreeMovement");
 		plane.transform.position = new Vector3(0, 0, 500);
 		((BoxCollider)plane.AddComponent(typeof(BoxCollider))).size = new Vector3(5000, 5000, 1);
-		Steps(30);
+		Frames(30);
 		click.SetMoveOrder(true);
 		Assert.True(click.GetMoveOrder());
 		Input.SetMousePosition(cam.WorldToScreenPoint(new Vector3(0, 0, 500)));
 		Input.PressMouseButton(0);
-		Steps(1);
+		Frames(1);
 		Input.ReleaseMouseButton(0);
-		Steps(1);
+		Frames(1);
 		Assert.False(click.GetMoveOrder());
 		Vector3 da = ((Orders)a.GetComponent(typeof(Orders))).destination;
 		Vector3 db = ((Orders)b.GetComponent(typeof(Orders))).destination;
@@ -195,13 +188,13 @@ public class SelectionOrdersTests
 		interior.transform.parent = raider.transform;
 		interior.layer = 5;
 		CombatLayerChanger layer = (CombatLayerChanger)raider.AddComponent(typeof(CombatLayerChanger));
-		Steps(60 * 3);
+		Frames(60 * 3);
 		Assert.False(layer.Seen);
 		Assert.Equal(11, hull.layer);
 		Assert.False(hullRenderer.enabled);
 		Assert.Equal(DetectLevel.UnDetected, layer.DetectLvl);
 		raider.transform.position = new Vector3(0, 0, 300);
-		Steps(30);
+		Frames(30);
 		Assert.True(layer.Seen);
 		Assert.Equal(0, raider.layer);
 		Assert.Equal(0, hull.layer);
@@ -209,10 +202,10 @@ public class SelectionOrdersTests
 		Assert.Equal(5, interior.layer);
 		Assert.Equal(DetectLevel.Damage, layer.DetectLvl);
 		raider.transform.position = new Vector3(0, 0, 900);
-		Steps(30);
+		Frames(30);
 		Assert.Equal(DetectLevel.Detected, layer.DetectLvl);
 		raider.transform.position = new Vector3(0, 0, 1500);
-		Steps(30);
+		Frames(30);
 		Assert.False(layer.Seen);
 		Assert.Equal(11, hull.layer);
 		Assert.False(hullRenderer.enabled);
@@ -251,40 +244,40 @@ public class SelectionOrdersTests
 		FleetTutorial tutorial = (FleetTutorial)holder.AddComponent(typeof(FleetTutorial));
 		tutorial.MessageFrom = sender;
 		tutorial.Ships = new GameObject[] { extra };
-		Steps(70);
+		Frames(70);
 		Assert.Equal("Admiral", tutorial.From);
 		Assert.Same(GameObject.Find("ShipReserves").transform, extra.transform.parent);
 		Assert.False(extra.activeSelf);
 		Assert.Same(captains.transform, extraCaptain.transform.parent);
 		holder.SendMessage("StartDialog");
-		Steps(2);
+		Frames(2);
 		Assert.True(tutorial.ShowWindow);
 		Assert.Equal("Fleet.", tutorial.MessageText);
 		Assert.Equal(1, tutorial.CurrentTutorialNumber);
 		view.ShowFleet = true;
 		view.ShowShips = true;
-		Steps(1);
+		Frames(1);
 		Assert.Equal("Show a ship.", tutorial.MessageText);
 		Assert.Equal(2, tutorial.CurrentTutorialNumber);
 		Assert.Equal("Ships", tutorial.TutorialTitle.Trim());
 		view.SelectedShip = extra;
-		Steps(1);
+		Frames(1);
 		Assert.Equal("Ship selected.", tutorial.MessageText);
 		Assert.Equal(3, tutorial.CurrentTutorialNumber);
 		view.ShowShips = false;
 		view.ShowCaptains = true;
-		Steps(1);
+		Frames(1);
 		Assert.Equal("Captain.", tutorial.MessageText);
 		Assert.Equal(4, tutorial.CurrentTutorialNumber);
 		// Several tabs flagged: the formations text wins.
 		view.ShowFormations = true;
-		Steps(1);
+		Frames(1);
 		Assert.Equal("Formations.", tutorial.MessageText);
 		Assert.Equal(7, tutorial.CurrentTutorialNumber);
 		view.ShowFleet = false;
 		view.ShowCaptains = false;
 		view.ShowFormations = false;
-		Steps(1);
+		Frames(1);
 		Assert.Equal("Fleet.", tutorial.MessageText);
 		Assert.Equal(1, tutorial.CurrentTutorialNumber);
 		tutorial.StopDialog();

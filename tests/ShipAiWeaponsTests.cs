@@ -3,6 +3,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class ShipAiWeaponsTests
 {
@@ -52,12 +53,6 @@ public class ShipAiWeaponsTests
 		new GameObject("Game").AddComponent(typeof(GameSettings));
 	}
 
-	static void Steps(int n)
-	{
-		for (int i = 0; i < n; i++)
-			UnityEngine.Engine.Step();
-	}
-
 	// A gun turret on the ship's bow, as a fitted module: a cannon firing bullets of a fixed damage, ammunition not counted.
 	static GunTurret Gun(ShipStats ship, int damage)
 	{
@@ -102,7 +97,7 @@ public class ShipAiWeaponsTests
 		ShipStats pirate = Ship("Raider", "Pirates", new Vector3(0, 0, -100), 100);
 		GunTurret gun = Gun(pirate, 5);
 		Wake(player, pirate, gun);
-		Steps(300);
+		Frames(300);
 		SpaceShip ai = (SpaceShip)pirate.GetComponent(typeof(SpaceShip));
 		Assert.Contains(player.gameObject, (GameObject[])ai.Target.ToBuiltin(typeof(GameObject)));
 		Assert.True(player.HitPoints < 100);
@@ -139,13 +134,13 @@ public class ShipAiWeaponsTests
 		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
 		GunTurret launcher = Launcher(shooter, 12);
 		Wake(shooter, target, launcher);
-		Steps(2);
+		Frames(2);
 		launcher.SendMessage("AttackTarget", target.gameObject);
-		Steps(5);
+		Frames(5);
 		Rocket missile = (Rocket)GameObject.FindObjectOfType(typeof(Rocket));
 		Assert.Contains(missile.gameObject, (GameObject[])UnitManager.GetInstance().AllMissiles.ToBuiltin(typeof(GameObject)));
 		Assert.Equal(target.gameObject, missile.TTarget);
-		Steps(90);
+		Frames(90);
 		// One missile in the first one and a half seconds (the reload is two seconds): its blast deals its 12 to the hull.
 		Assert.Equal(88, target.HitPoints);
 		Assert.False(missile);
@@ -170,11 +165,11 @@ public class ShipAiWeaponsTests
 		pd.lowDamage = 40;
 		pd.highDamage = 40;
 		Wake(shooter, target, launcher, pd);
-		Steps(2);
+		Frames(2);
 		launcher.SendMessage("AttackTarget", target.gameObject);
-		Steps(5);
+		Frames(5);
 		Rocket missile = (Rocket)GameObject.FindObjectOfType(typeof(Rocket));
-		Steps(90);
+		Frames(90);
 		// The laser burns the missile's 5 structure in one tick; it blows up short of the hull, which keeps all its points.
 		Assert.False(missile);
 		Assert.True(pd.FireT);
@@ -194,12 +189,12 @@ public class ShipAiWeaponsTests
 		commander.Ships = new GameObject[] { escort.gameObject };
 		commander.ProtectiveTargets = new GameObject[] { freighter.gameObject };
 		Wake(freighter, escort, raider, gun);
-		Steps(10);
+		Frames(10);
 		SpaceShip escortShip = (SpaceShip)escort.GetComponent(typeof(SpaceShip));
 		Assert.Null(escortShip.Enemy);
 		// The raider's shot, as a bullet delivers it: damage, shooter, normal, module, module damage, kind, target, point, direction, source.
 		freighter.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 4, raider.transform, Vector3.forward, null, null, 0, freighter.gameObject, new Vector3(0, 0, 10), -Vector3.forward, "Bullet" }));
-		Steps(1);
+		Frames(1);
 		Assert.Equal(raider.gameObject, escortShip.Enemy);
 		Assert.True(escortShip.Attacking);
 		Assert.Equal(raider.gameObject, gun.Target);

@@ -2,6 +2,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class ShipsCombatTests
 {
@@ -48,12 +49,6 @@ public class ShipsCombatTests
 		new GameObject("Game").AddComponent(typeof(GameSettings));
 	}
 
-	static void Steps(int n)
-	{
-		for (int i = 0; i < n; i++)
-			UnityEngine.Engine.Step();
-	}
-
 	// A gun turret on the ship's bow, as a fitted module: a cannon firing bullets of a fixed damage, ammunition not counted.
 	static GunTurret Gun(ShipStats ship, int damage)
 	{
@@ -98,9 +93,9 @@ public class ShipsCombatTests
 		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
 		GunTurret gun = Gun(shooter, 7);
 		Wake(shooter, target, gun);
-		Steps(2);
+		Frames(2);
 		gun.SendMessage("AttackTarget", target.gameObject);
-		Steps(60);
+		Frames(60);
 		// One shot in the first second (the reload is two seconds); no armour, so the hull takes all of it.
 		Assert.Equal(93, target.HitPoints);
 		Assert.Equal(shooter.transform, target.UnderAttackFrom);
@@ -116,9 +111,9 @@ public class ShipsCombatTests
 		Armor plate = Plate(target, 5);
 		GunTurret gun = Gun(shooter, 7);
 		Wake(shooter, target, gun);
-		Steps(2);
+		Frames(2);
 		gun.SendMessage("AttackTarget", target.gameObject);
-		Steps(60);
+		Frames(60);
 		// The bullet flies along +z and meets the raider's rear face (1): its 5 points go first, 2 reach the hull.
 		Assert.Equal(new int[] { 5, 0, 5, 5, 5, 5 }, plate.cen);
 		Assert.Equal(98, target.HitPoints);
@@ -135,11 +130,11 @@ public class ShipsCombatTests
 		wreck.Bigexplosion = new GameObject[0];
 		GunTurret gun = Gun(shooter, 7);
 		Wake(shooter, target, gun);
-		Steps(10);
+		Frames(10);
 		GameObject raider = target.gameObject;
 		Assert.Contains(raider, (GameObject[])UnitManager.GetInstance().allUnitsList.ToBuiltin(typeof(GameObject)));
 		gun.SendMessage("AttackTarget", raider);
-		Steps(90);
+		Frames(90);
 		Assert.True(wreck.DestroyStart);
 		Assert.False(raider);
 		Assert.DoesNotContain(raider, (GameObject[])UnitManager.GetInstance().allUnitsList.ToBuiltin(typeof(GameObject)));
@@ -160,18 +155,18 @@ public class ShipsCombatTests
 		laser.lowDamage = 8;
 		laser.highDamage = 8;
 		Wake(shooter, target, laser);
-		Steps(2);
+		Frames(2);
 		mount.SendMessage("AttackTarget", target.gameObject);
 		int[] hull = new int[6];
 		for (int s = 0; s < 6; s++)
 		{
-			Steps(30);
+			Frames(30);
 			hull[s] = target.HitPoints;
 		}
 		// 8 a second in quarter-second ticks for the two seconds of FireTime, then the three seconds of CoolDown.
 		Assert.Equal(new int[] { 96, 92, 88, 84, 84, 84 }, hull);
 		Assert.False(laser.FireT);
-		Steps(150);
+		Frames(150);
 		Assert.True(laser.FireT);
 		Assert.True(target.HitPoints < 84);
 	}
@@ -193,7 +188,7 @@ public class ShipsCombatTests
 		first.gameObject.AddComponent(typeof(SaveGameID));
 		second.gameObject.AddComponent(typeof(SaveGameID));
 		Wake(first, second, target);
-		Steps(10);
+		Frames(10);
 		Hit(target, first, 3);
 		Hit(target, second, 10);
 		Hit(target, second, 10);

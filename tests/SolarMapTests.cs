@@ -2,6 +2,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class SolarMapTests
 {
@@ -13,14 +14,6 @@ public class SolarMapTests
 		StarShipSolarSystem ship = (StarShipSolarSystem)fleet.AddComponent(typeof(StarShipSolarSystem));
 		ship.moveSpeed = 20;
 		return fleet;
-	}
-
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
-		}
 	}
 
 	// MoveDestination: the fleet turns to face the point, flies to it and stops within a unit of it.

@@ -3,6 +3,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class StationsEncountersTests
 {
@@ -21,19 +22,6 @@ public class StationsEncountersTests
 		{
 			Target = target;
 		}
-	}
-
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
-		}
-	}
-
-	static T Add<T>(GameObject g) where T : Component
-	{
-		return (T)g.AddComponent(typeof(T));
 	}
 
 	// A station's trade side as its Start leaves it: the player fleet with its money, the station's stock, a player

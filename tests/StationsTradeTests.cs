@@ -3,22 +3,10 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class StationsTradeTests
 {
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
-		}
-	}
-
-	static T Add<T>(GameObject g) where T : Component
-	{
-		return (T)g.AddComponent(typeof(T));
-	}
-
 	static bool Has(UnityScript.Lang.Array list, object item)
 	{
 		foreach (object o in list)

@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class StoryEncounters2Tests
 {
@@ -60,19 +61,6 @@ public class StoryEncounters2Tests
 		{
 			Names.Add("merchant");
 		}
-	}
-
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
-		}
-	}
-
-	static T Add<T>(GameObject g) where T : Component
-	{
-		return (T)g.AddComponent(typeof(T));
 	}
 
 	// The unit manager, the player fleet that missions pay, the GUI's camera switcher and one mission under

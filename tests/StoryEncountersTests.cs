@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class StoryEncountersTests
 {
@@ -28,19 +29,6 @@ public class StoryEncountersTests
 		{
 			Target = target;
 		}
-	}
-
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
-		}
-	}
-
-	static T Add<T>(GameObject g) where T : Component
-	{
-		return (T)g.AddComponent(typeof(T));
 	}
 
 	// The unit manager, the player fleet that missions pay, and one mission under "MissionHandler".

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class StoryTutorialTests
 {
@@ -20,14 +21,6 @@ public class StoryTutorialTests
 		public void ApplyPressureDamage(int val)
 		{
 			Damage.Add(val);
-		}
-	}
-
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
 		}
 	}
 

@@ -2,22 +2,10 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class TradeInventoryTests
 {
-	static void Frames(int n)
-	{
-		for (int i = 0; i < n; i++)
-		{
-			UnityEngine.Engine.Step();
-		}
-	}
-
-	static T Add<T>(GameObject g) where T : Component
-	{
-		return (T)g.AddComponent(typeof(T));
-	}
-
 	// What the battle scene holds for loot: the unit manager (idle), the player fleet, the camera, the loot text prefab.
 	static FleetInventory Scene()
 	{

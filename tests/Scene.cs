@@ -1,0 +1,121 @@
+// The helpers that many test files share: building scene objects, stepping frames, registering resources and
+// playing host commands.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+static class Scene
+{
+	public static void Frames(int n)
+	{
+		for (int i = 0; i < n; i++)
+		{
+			UnityEngine.Engine.Step();
+		}
+	}
+
+	public static T Add<T>(GameObject g) where T : Component
+	{
+		return (T)g.AddComponent(typeof(T));
+	}
+
+	public static GameObject Make(string path, string tag, params System.Type[] components)
+	{
+		int slash = path.LastIndexOf('/');
+		GameObject g = new GameObject(path.Substring(slash + 1));
+		if (slash >= 0)
+		{
+			g.transform.parent = GameObject.Find(path.Substring(0, slash)).transform;
+		}
+		if (tag != "")
+		{
+			g.tag = tag;
+		}
+		foreach (System.Type t in components)
+		{
+			g.AddComponent(t);
+		}
+		return g;
+	}
+
+	public static GameObject Child(GameObject parent, string name)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.parent = parent.transform;
+		g.transform.localPosition = Vector3.zero;
+		return g;
+	}
+
+	public static void Wake(params Component[] parts)
+	{
+		foreach (Component c in parts)
+			c.gameObject.SetActive(true);
+	}
+
+	public static void Click(string text)
+	{
+		GUI.Click = text;
+		Frames(1);
+	}
+
+	// A fresh engine with every file under Resources registered as a text asset.
+	public static void Begin()
+	{
+		UnityEngine.Engine.Reset();
+		string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
+		foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
+		{
+			string path = Path.GetRelativePath(folder, file).Replace('\\', '/');
+			UnityEngine.Engine.RegisterResource(path.Substring(0, path.Length - Path.GetExtension(path).Length), new TextAsset(File.ReadAllText(file)));
+		}
+		Time.timeScale = 1f;
+		PlayerPrefs.SetInt("Language", 0);
+	}
+
+	public static string Play(string commands)
+	{
+		StringWriter output = new StringWriter();
+		Assert.Equal(0, Program.Run(new StringReader(commands), output));
+		return output.ToString();
+	}
+
+	public static GameObject BulletPrefab()
+	{
+		GameObject p = UnityEngine.Engine.CreatePrefab("Bullet");
+		Rigidbody body = (Rigidbody)p.AddComponent(typeof(Rigidbody));
+		body.useGravity = false;
+		((SphereCollider)p.AddComponent(typeof(SphereCollider))).enabled = false;
+		((Bullet)p.AddComponent(typeof(Bullet))).Explosion = UnityEngine.Engine.CreatePrefab("Explosion");
+		return p;
+	}
+
+	public static Armor Plate(ShipStats ship, int points)
+	{
+		Transform slots = new GameObject("ArmorSlots").transform;
+		slots.parent = ship.transform;
+		Transform slot = new GameObject("Slot").transform;
+		slot.parent = slots;
+		GameObject plate = new GameObject("Plate");
+		plate.transform.parent = slot;
+		Armor armor = (Armor)plate.AddComponent(typeof(Armor));
+		for (int i = 0; i < 6; i++)
+			armor.cen[i] = armor.MaxArmor[i] = armor.OrgMaxArmor[i] = points;
+		return armor;
+	}
+
+	public static UnitManager Manager()
+	{
+		return (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
+	}
+
+	// A ship with a captain under it, to speak a dialog's lines.
+	public static GameObject Speaker()
+	{
+		GameObject ship = new GameObject("Lieutenant");
+		GameObject captain = new GameObject("Ship Captain");
+		captain.transform.parent = ship.transform;
+		captain.AddComponent(typeof(Captain));
+		return ship;
+	}
+}
