@@ -6,25 +6,6 @@ using static Scene;
 
 public class CaptainsAiReconTests
 {
-	static GameObject Make(string path, string tag, params System.Type[] components)
-	{
-		int slash = path.LastIndexOf('/');
-		GameObject g = new GameObject(path.Substring(slash + 1));
-		if (slash >= 0)
-		{
-			g.transform.parent = GameObject.Find(path.Substring(0, slash)).transform;
-		}
-		if (tag != "")
-		{
-			g.tag = tag;
-		}
-		foreach (System.Type t in components)
-		{
-			g.AddComponent(t);
-		}
-		return g;
-	}
-
 	// The solar map's recon: the scan's countdown fills the star map's bar, then asks to enter; "Yes" sends the
 	// fleet in: the fields in radar range are counted, and the fleet's ships become the attackers of the recon area
 	// (the area's scene itself is left out: no scene builder here).
@@ -72,12 +53,6 @@ public class CaptainsAiReconTests
 		Assert.Equal(1, control.Attacker.length);
 		Assert.Equal("Ship", ((GameObject)control.Attacker[0]).name);
 		Assert.Equal("ReconArea", Application.loadedLevelName);
-	}
-
-	static void Click(string text)
-	{
-		GUI.Click = text;
-		Frames(1);
 	}
 
 	// Ceres' derelict: the event window offers the scan only to a player ship within the minimum distance; the

@@ -6,25 +6,6 @@ using static Scene;
 
 public class CaptainsMissionsTests
 {
-	static GameObject Make(string path, string tag, params System.Type[] components)
-	{
-		int slash = path.LastIndexOf('/');
-		GameObject g = new GameObject(path.Substring(slash + 1));
-		if (slash >= 0)
-		{
-			g.transform.parent = GameObject.Find(path.Substring(0, slash)).transform;
-		}
-		if (tag != "")
-		{
-			g.tag = tag;
-		}
-		foreach (System.Type t in components)
-		{
-			g.AddComponent(t);
-		}
-		return g;
-	}
-
 	// The label files that the host registers from game/Resources (the hacking labels read up to line 736, past
 	// their end: empty lines stand for the missing ones), and a text asset at a resource path.
 	static void TextFiles()

@@ -6,14 +6,6 @@ using static Scene;
 
 public class DronesDialogsTests
 {
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject g = new GameObject(name);
-		g.transform.parent = parent.transform;
-		g.transform.localPosition = Vector3.zero;
-		return g;
-	}
-
 	// A battle scene's objects that drones and ships reach: the unit manager, the game settings, the combat camera.
 	static void BattleScene()
 	{
@@ -214,12 +206,6 @@ public class DronesDialogsTests
 		node.HasNotMoney = new Transform[0];
 		node.index = new int[0];
 		return node;
-	}
-
-	static void Click(string text)
-	{
-		GUI.Click = text;
-		Frames(1);
 	}
 
 	// A dialog tree under the scene's dialog manager: its lines come from the scene's dialog file; a story command

@@ -17,12 +17,6 @@ public class FleetUnitsTests
 		return ship;
 	}
 
-	// The scene's UnitManager, found by name as the game's scripts find it.
-	static UnitManager Manager()
-	{
-		return (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
-	}
-
 	// A unit that records the selection messages it gets.
 	public class Selectable : MonoBehaviour
 	{

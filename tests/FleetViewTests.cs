@@ -9,11 +9,6 @@ using static Scene;
 
 public class FleetViewTests
 {
-	static UnitManager Manager()
-	{
-		return (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
-	}
-
 	// A player ship as the formation editor copies it: its model ("Mesh") and fitted modules ("ExteriorModules").
 	static GameObject Ship(string name, Type type, Vector3 position)
 	{
@@ -161,14 +156,6 @@ public class FleetViewTests
 		view.ToggleFormations(-1);
 		Assert.Equal(new bool[4], view.FormToggle);
 		Assert.False(formations[2].gameObject.activeSelf || formations[2].ShowGUI);
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject g = new GameObject(name);
-		g.transform.parent = parent.transform;
-		g.transform.localPosition = Vector3.zero;
-		return g;
 	}
 
 	[Fact]

@@ -4,24 +4,11 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class GameWindowsTests
 {
 	StringWriter log = new StringWriter();
-
-	// A fresh engine with the game's text files.
-	static void Begin()
-	{
-		UnityEngine.Engine.Reset();
-		string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
-		foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
-		{
-			string path = Path.GetRelativePath(folder, file).Replace('\\', '/');
-			UnityEngine.Engine.RegisterResource(path.Substring(0, path.Length - Path.GetExtension(path).Length), new TextAsset(File.ReadAllText(file)));
-		}
-		Time.timeScale = 1f;
-		PlayerPrefs.SetInt("Language", 0);
-	}
 
 	// Steps n frames; what the scripts throw goes to the test's log.
 	void Frames(int n)
@@ -47,20 +34,6 @@ public class GameWindowsTests
 		Input.ReleaseMouseButton(0);
 		GUI.Click = text;
 		Frames(1);
-	}
-
-	static GameObject Make(string name, string tag, params System.Type[] components)
-	{
-		GameObject g = new GameObject(name);
-		if (tag != "")
-		{
-			g.tag = tag;
-		}
-		foreach (System.Type t in components)
-		{
-			g.AddComponent(t);
-		}
-		return g;
 	}
 
 	static void Load(string level)

@@ -4,6 +4,7 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -16,13 +17,6 @@ public class HostTests
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "host-tests-" + Guid.NewGuid().ToString("N")));
 		// One random sequence for every run of the suite, so that a run repeats the one before.
 		UnityEngine.Random.seed = 1;
-	}
-
-	static string Play(string commands)
-	{
-		StringWriter output = new StringWriter();
-		Assert.Equal(0, Program.Run(new StringReader(commands), output));
-		return output.ToString();
 	}
 
 	[Fact]

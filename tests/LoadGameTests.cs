@@ -4,16 +4,10 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class LoadGameTests
 {
-	static string Play(string commands)
-	{
-		StringWriter output = new StringWriter();
-		Assert.Equal(0, Program.Run(new StringReader(commands), output));
-		return output.ToString();
-	}
-
 	// A save of the solar map as NewSaveGame and SaveAll write it: the index file in the save folder, the scene
 	// file and PlayerData in its "-Data" folder (only the tags a load from the menu reads).
 	static void WriteSolarSave(string stamp, string name, string time)

@@ -3,6 +3,7 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class MenusGuiTests
 {
@@ -65,20 +66,6 @@ public class MenusGuiTests
 		Input.ReleaseMouseButton(0);
 		GUI.Click = text;
 		Frames(1);
-	}
-
-	static GameObject Make(string name, string tag, params System.Type[] components)
-	{
-		GameObject g = new GameObject(name);
-		if (tag != "")
-		{
-			g.tag = tag;
-		}
-		foreach (System.Type t in components)
-		{
-			g.AddComponent(t);
-		}
-		return g;
 	}
 
 	// A combat scene's clock on its "Gui", with the camera's listener, the music and the unit manager it asks.

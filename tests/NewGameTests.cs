@@ -2,17 +2,11 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class NewGameTests
 {
 	const string ToCaptainWindow = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n";
-
-	static string Play(string commands)
-	{
-		StringWriter output = new StringWriter();
-		Assert.Equal(0, Program.Run(new StringReader(commands), output));
-		return output.ToString();
-	}
 
 	static PlayerHandler Player()
 	{

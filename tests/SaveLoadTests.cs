@@ -10,47 +10,6 @@ public class SaveLoadTests
 {
 	const string IntoTheSolarSystem = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\n";
 
-	static string Play(string commands)
-	{
-		StringWriter output = new StringWriter();
-		Assert.Equal(0, Program.Run(new StringReader(commands), output));
-		return output.ToString();
-	}
-
-	// A fresh engine with the game's text files.
-	static void Begin()
-	{
-		UnityEngine.Engine.Reset();
-		string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
-		foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
-		{
-			string path = Path.GetRelativePath(folder, file).Replace('\\', '/');
-			UnityEngine.Engine.RegisterResource(path.Substring(0, path.Length - Path.GetExtension(path).Length), new TextAsset(File.ReadAllText(file)));
-		}
-		Time.timeScale = 1f;
-		PlayerPrefs.SetInt("Language", 0);
-	}
-
-	static void Click(string text)
-	{
-		GUI.Click = text;
-		Frames(1);
-	}
-
-	static GameObject Make(string name, string tag, params System.Type[] components)
-	{
-		GameObject g = new GameObject(name);
-		if (tag != "")
-		{
-			g.tag = tag;
-		}
-		foreach (System.Type t in components)
-		{
-			g.AddComponent(t);
-		}
-		return g;
-	}
-
 	static SaveGameManagerScript Saves()
 	{
 		return (SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript));

@@ -6,14 +6,6 @@ using static Scene;
 
 public class ScanningDronesTests
 {
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject g = new GameObject(name);
-		g.transform.parent = parent.transform;
-		g.transform.localPosition = Vector3.zero;
-		return g;
-	}
-
 	// A battle scene's objects: the unit manager, the game settings, the combat camera.
 	static void BattleScene()
 	{
@@ -141,12 +133,6 @@ public class ScanningDronesTests
 	{
 		string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
 		UnityEngine.Engine.RegisterResource(path, new TextAsset(System.IO.File.ReadAllText(file)));
-	}
-
-	static void Click(string text)
-	{
-		GUI.Click = text;
-		Frames(1);
 	}
 
 	// A wreck to scan: the player's selected ship within its scan distance opens its window and presses Scan; a scan

@@ -59,7 +59,7 @@ static class Scene
 		Frames(1);
 	}
 
-	// A fresh engine with every file under Resources registered as a text asset.
+	// A fresh engine with the game's text files.
 	public static void Begin()
 	{
 		UnityEngine.Engine.Reset();
@@ -80,6 +80,7 @@ static class Scene
 		return output.ToString();
 	}
 
+	// A bullet prefab as the gun turrets fire it: its collider starts off and the bullet turns it on.
 	public static GameObject BulletPrefab()
 	{
 		GameObject p = UnityEngine.Engine.CreatePrefab("Bullet");
@@ -90,6 +91,7 @@ static class Scene
 		return p;
 	}
 
+	// The ship's armour: one plate in the first armour slot, with points on each of the six faces.
 	public static Armor Plate(ShipStats ship, int points)
 	{
 		Transform slots = new GameObject("ArmorSlots").transform;
@@ -104,12 +106,13 @@ static class Scene
 		return armor;
 	}
 
+	// The scene's UnitManager, found by name as the game's scripts find it.
 	public static UnitManager Manager()
 	{
 		return (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
 	}
 
-	// A ship with a captain under it, to speak a dialog's lines.
+	// The captain who talks to the player: a ship with its "Ship Captain" child.
 	public static GameObject Speaker()
 	{
 		GameObject ship = new GameObject("Lieutenant");

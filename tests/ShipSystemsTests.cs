@@ -2,6 +2,7 @@
 using System;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class ShipSystemsTests
 {
@@ -79,12 +80,6 @@ public class ShipSystemsTests
 		return condition();
 	}
 
-	static void Wake(params Component[] parts)
-	{
-		foreach (Component c in parts)
-			c.gameObject.SetActive(true);
-	}
-
 	[Fact]
 	public void ModulesThatDrawMoreThanTheReactorGivesDrainTheStoreAndArePoweredDownUntilItRecharges()
 	{
@@ -125,17 +120,6 @@ public class ShipSystemsTests
 		((EnergyPlant)reactor.gameObject.AddComponent(typeof(EnergyPlant))).Capacator = 100;
 		reactor.gameObject.SetActive(true);
 		return ship;
-	}
-
-	// A bullet prefab as the gun turrets fire it: its collider starts off and the bullet turns it on.
-	static GameObject BulletPrefab()
-	{
-		GameObject p = UnityEngine.Engine.CreatePrefab("Bullet");
-		Rigidbody body = (Rigidbody)p.AddComponent(typeof(Rigidbody));
-		body.useGravity = false;
-		((SphereCollider)p.AddComponent(typeof(SphereCollider))).enabled = false;
-		((Bullet)p.AddComponent(typeof(Bullet))).Explosion = UnityEngine.Engine.CreatePrefab("Explosion");
-		return p;
 	}
 
 	// A gun turret fitted on the bow: a cannon firing bullets of a fixed damage, ammunition not counted.

@@ -26,17 +26,6 @@ public class ShipsCombatTests
 		return stats;
 	}
 
-	// A bullet prefab as the gun turrets fire it: its collider starts off and the bullet turns it on.
-	static GameObject BulletPrefab()
-	{
-		GameObject p = UnityEngine.Engine.CreatePrefab("Bullet");
-		Rigidbody body = (Rigidbody)p.AddComponent(typeof(Rigidbody));
-		body.useGravity = false;
-		((SphereCollider)p.AddComponent(typeof(SphereCollider))).enabled = false;
-		((Bullet)p.AddComponent(typeof(Bullet))).Explosion = UnityEngine.Engine.CreatePrefab("Explosion");
-		return p;
-	}
-
 	// The engine starts afresh with what a battle scene holds: the unit manager, the game settings, the damage popup and
 	// the ship name lists that ShipStats translates names by.
 	static void Reset()
@@ -62,27 +51,6 @@ public class ShipsCombatTests
 		turret.highDamage = damage;
 		turret.UsesAmmo = false;
 		return turret;
-	}
-
-	// The ship's armour: one plate in the first armour slot, with points on each of the six faces.
-	static Armor Plate(ShipStats ship, int points)
-	{
-		Transform slots = new GameObject("ArmorSlots").transform;
-		slots.parent = ship.transform;
-		Transform slot = new GameObject("Slot").transform;
-		slot.parent = slots;
-		GameObject plate = new GameObject("Plate");
-		plate.transform.parent = slot;
-		Armor armor = (Armor)plate.AddComponent(typeof(Armor));
-		for (int i = 0; i < 6; i++)
-			armor.cen[i] = armor.MaxArmor[i] = armor.OrgMaxArmor[i] = points;
-		return armor;
-	}
-
-	static void Wake(params Component[] parts)
-	{
-		foreach (Component c in parts)
-			c.gameObject.SetActive(true);
 	}
 
 	[Fact]

@@ -275,16 +275,6 @@ public class StoryEncountersTests
 		Assert.Equal(0, Program.Run(new System.IO.StringReader("load " + name + "\n"), new System.IO.StringWriter()));
 	}
 
-	// The captain who talks to the player: a ship with its "Ship Captain" child.
-	static GameObject Speaker()
-	{
-		GameObject ship = new GameObject("Lieutenant");
-		GameObject captain = new GameObject("Ship Captain");
-		captain.transform.parent = ship.transform;
-		captain.AddComponent(typeof(Captain));
-		return ship;
-	}
-
 	// The player's ship in a battle: tagged Player, listed with the unit manager, its drive and stats still.
 	static GameObject PlayerShip()
 	{

@@ -187,16 +187,6 @@ public class StoryTutorialTests
 		Assert.Equal(captain.GetComponent(typeof(Captain)), player.PlayerCapt);
 	}
 
-	// The captain who talks to the player: a ship with its "Ship Captain" child.
-	static GameObject Speaker()
-	{
-		GameObject ship = new GameObject("Lieutenant");
-		GameObject captain = new GameObject("Ship Captain");
-		captain.transform.parent = ship.transform;
-		captain.AddComponent(typeof(Captain));
-		return ship;
-	}
-
 	[Fact]
 	public void TheMovementTutorialFollowsThePlayerFromSelectionToTheBeacons()
 	{

@@ -3,16 +3,10 @@
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static Scene;
 
 public class TutorialSceneTests
 {
-	static string Play(string commands)
-	{
-		StringWriter output = new StringWriter();
-		Assert.Equal(0, Program.Run(new StringReader(commands), output));
-		return output.ToString();
-	}
-
 	[Fact]
 	public void GoesFromTheMenuThroughTheCaptainSelectionToTheFirstLesson()
 	{
