@@ -61,10 +61,7 @@ public class CaptainsAiReconTests
 	public void TheDerelictIsScannedFromCloseRangeAndShowsItsResult()
 	{
 		UnityEngine.Engine.Reset();
-		foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "TextFiles")))
-		{
-			UnityEngine.Engine.RegisterResource("TextFiles/" + System.IO.Path.GetFileNameWithoutExtension(file), new TextAsset(System.IO.File.ReadAllText(file) + new string('\n', 10)));
-		}
+		TextFiles(10);
 		UnityEngine.Engine.RegisterResource("TextFiles/CeresIntro", new TextAsset("6# Scanning the derelict.*7# Scan complete.*8# It will blow!*9# Incoming.*10# Hacking.*11# Info.*1# a*2# b*3# c*4# d*5# e*"));
 		GameObject cam = Make("MainCamera", "MainCamera", typeof(Camera));
 		((MonoBehaviour)cam.AddComponent(typeof(CameraClickLookAt2))).enabled = false;
@@ -198,10 +195,7 @@ public class CaptainsAiReconTests
 	public void ThePerkWindowListsTakenPerksThenTheOthersByLevelAndTakesOne()
 	{
 		UnityEngine.Engine.Reset();
-		foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "TextFiles")))
-		{
-			UnityEngine.Engine.RegisterResource("TextFiles/" + System.IO.Path.GetFileNameWithoutExtension(file), new TextAsset(System.IO.File.ReadAllText(file) + new string('\n', 10)));
-		}
+		TextFiles(10);
 		((MonoBehaviour)Make("CombatCamera", "", typeof(Camera)).AddComponent(typeof(CameraClickLookAt2))).enabled = false;
 		Make("Ship", "Player");
 		Captain captain = (Captain)Make("Ship/Ship Captain", "", typeof(Captain)).GetComponent(typeof(Captain));

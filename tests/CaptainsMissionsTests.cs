@@ -6,16 +6,7 @@ using static Scene;
 
 public class CaptainsMissionsTests
 {
-	// The label files that the host registers from game/Resources (the hacking labels read up to line 736, past
-	// their end: empty lines stand for the missing ones), and a text asset at a resource path.
-	static void TextFiles()
-	{
-		foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "TextFiles")))
-		{
-			Text("TextFiles/" + System.IO.Path.GetFileNameWithoutExtension(file), System.IO.File.ReadAllText(file) + new string('\n', 10));
-		}
-	}
-
+	// A text asset at a resource path.
 	static void Text(string path, string text)
 	{
 		UnityEngine.Engine.RegisterResource(path, new TextAsset(text));
@@ -131,7 +122,7 @@ public class CaptainsMissionsTests
 	public void AMissionIsReceivedAndCompletedForItsRewards()
 	{
 		CombatScene();
-		TextFiles();
+		TextFiles(10);
 		Text("TextFiles/MissionList", "#Escort-Mission#\nName :Escort the freighter*Place:Ceres*\nText : Keep it whole*Completed :Well done*Failed :It was lost*#ENDOFFILE#");
 		Make("Gui/NotifierQ2", "", typeof(NotifierQueuer));
 		Make("Fleets", "");
@@ -209,7 +200,7 @@ public class CaptainsMissionsTests
 	public void AShipHacksAnotherAndDisablesIt()
 	{
 		CombatScene();
-		TextFiles();
+		TextFiles(10);
 		UnityEngine.Engine.RegisterResource("Other/HackEffect", UnityEngine.Engine.CreatePrefab("HackEffect"));
 		GameObject hacker = CrewedShip("Hacker", "Player");
 		GameObject target = CrewedShip("Target", "Enemy");

@@ -217,10 +217,7 @@ public class SelectionOrdersTests
 	public void TheFleetTutorialFollowsTheFleetViewTabs()
 	{
 		UnityEngine.Engine.Reset();
-		foreach (string file in System.IO.Directory.GetFiles(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "TextFiles")))
-		{
-			UnityEngine.Engine.RegisterResource("TextFiles/" + System.IO.Path.GetFileNameWithoutExtension(file), new TextAsset(System.IO.File.ReadAllText(file)));
-		}
+		TextFiles(0);
 		new GameObject("UnitManager").AddComponent(typeof(UnitManager));
 		GameObject camera = new GameObject("CombatCamera");
 		camera.tag = "MainCamera";
