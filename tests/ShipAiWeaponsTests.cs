@@ -7,27 +7,6 @@ using static Scene;
 
 public class ShipAiWeaponsTests
 {
-	// A ship as a scene holds it: a rigidbody, a box hull, its stats, its drive, its radar signature, with the inspector values set before it wakes.
-	static ShipStats Ship(string name, string tag, Vector3 position, int hitPoints)
-	{
-		GameObject g = new GameObject(name);
-		g.SetActive(false);
-		g.tag = tag;
-		g.AddComponent(typeof(Rigidbody));
-		((Rigidbody)g.GetComponent(typeof(Rigidbody))).useGravity = false;
-		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = new Vector3(20, 20, 20);
-		new GameObject("ExteriorModules").transform.parent = g.transform;
-		new GameObject("InteriorModules").transform.parent = g.transform;
-		g.transform.position = position;
-		ShipStats stats = (ShipStats)g.AddComponent(typeof(ShipStats));
-		g.AddComponent(typeof(SpaceShip));
-		g.AddComponent(typeof(CombatLayerChanger));
-		stats.HitPoints = hitPoints;
-		stats.MaxHitpoints = hitPoints;
-		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
-		return stats;
-	}
-
 	// The engine starts afresh with what a battle scene holds: the unit manager (pirates and the Terran Alliance at war), the game settings, the damage popup and
 	// the ship name lists that ShipStats translates names by.
 	static void Reset()
@@ -40,21 +19,6 @@ public class ShipAiWeaponsTests
 		units.TerranAllianceHostileTags = new string[] { "Pirates" };
 		units.PirateHostileTags = new string[] { "Terran Alliance" };
 		new GameObject("Game").AddComponent(typeof(GameSettings));
-	}
-
-	// A gun turret on the ship's bow, as a fitted module: a cannon firing bullets of a fixed damage, ammunition not counted.
-	static GunTurret Gun(ShipStats ship, int damage)
-	{
-		GameObject gun = new GameObject("Cannon");
-		gun.SetActive(false);
-		gun.transform.parent = ship.transform.Find("ExteriorModules");
-		gun.transform.localPosition = new Vector3(0, 0, 11);
-		GunTurret turret = (GunTurret)gun.AddComponent(typeof(GunTurret));
-		turret.Projectile = BulletPrefab();
-		turret.lowDamage = damage;
-		turret.highDamage = damage;
-		turret.UsesAmmo = false;
-		return turret;
 	}
 
 	[Fact]

@@ -6,27 +6,6 @@ using static Scene;
 
 public class ShipSystemsTests
 {
-	// A ship as a scene holds it: a rigidbody, a box hull, its stats, its drive, with the inspector values set before it wakes.
-	static ShipStats Ship(string name, string tag, Vector3 position, int hitPoints)
-	{
-		GameObject g = new GameObject(name);
-		g.SetActive(false);
-		g.tag = tag;
-		g.AddComponent(typeof(Rigidbody));
-		((Rigidbody)g.GetComponent(typeof(Rigidbody))).useGravity = false;
-		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = new Vector3(20, 20, 20);
-		new GameObject("ExteriorModules").transform.parent = g.transform;
-		new GameObject("InteriorModules").transform.parent = g.transform;
-		g.transform.position = position;
-		ShipStats stats = (ShipStats)g.AddComponent(typeof(ShipStats));
-		g.AddComponent(typeof(SpaceShip));
-		g.AddComponent(typeof(CombatLayerChanger));
-		stats.HitPoints = hitPoints;
-		stats.MaxHitpoints = hitPoints;
-		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
-		return stats;
-	}
-
 	// A fitted module: a slot under the ship's exterior modules holding the module, tagged "Module".
 	static ModuleBase Module(ShipStats ship, string name, ModuleTyp type, int energyPerInterval)
 	{

@@ -38,21 +38,6 @@ public class ShipsCombatTests
 		new GameObject("Game").AddComponent(typeof(GameSettings));
 	}
 
-	// A gun turret on the ship's bow, as a fitted module: a cannon firing bullets of a fixed damage, ammunition not counted.
-	static GunTurret Gun(ShipStats ship, int damage)
-	{
-		GameObject gun = new GameObject("Cannon");
-		gun.SetActive(false);
-		gun.transform.parent = ship.transform.Find("ExteriorModules");
-		gun.transform.localPosition = new Vector3(0, 0, 11);
-		GunTurret turret = (GunTurret)gun.AddComponent(typeof(GunTurret));
-		turret.Projectile = BulletPrefab();
-		turret.lowDamage = damage;
-		turret.highDamage = damage;
-		turret.UsesAmmo = false;
-		return turret;
-	}
-
 	[Fact]
 	public void AGunTurretShootsItsTargetAndTheHitCostsHull()
 	{
