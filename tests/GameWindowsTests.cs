@@ -6,51 +6,14 @@ using UnityEngine;
 using Xunit;
 using static Scene;
 
-public class GameWindowsTests
+public class GameWindowsTests : LoggedScene
 {
-	StringWriter log = new StringWriter();
-
-	// Steps n frames; what the scripts throw goes to the test's log.
-	void Frames(int n)
-	{
-		TextWriter error = Console.Error;
-		Console.SetError(log);
-		try
-		{
-			for (int i = 0; i < n; i++)
-			{
-				UnityEngine.Engine.Step();
-			}
-		}
-		finally
-		{
-			Console.SetError(error);
-		}
-	}
-
-	void Click(string text)
-	{
-		Input.PressMouseButton(0);
-		Input.ReleaseMouseButton(0);
-		GUI.Click = text;
-		Frames(1);
-	}
-
 	static void Load(string level)
 	{
 		Action<string> setup = UnityEngine.Engine.SceneSetup;
 		UnityEngine.Engine.SceneSetup = null;
 		UnityEngine.Engine.LoadLevel(level);
 		UnityEngine.Engine.SceneSetup = setup;
-	}
-
-	// No exception went through the named classes' code.
-	void NoErrors(params string[] classes)
-	{
-		foreach (string name in classes)
-		{
-			Assert.False(log.ToString().Contains("at " + name + "."), log.ToString());
-		}
 	}
 
 	static string Screen()

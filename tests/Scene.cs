@@ -168,3 +168,44 @@ static class Scene
 		return ship;
 	}
 }
+
+// Tests whose frames send what the scripts throw to their own log, which they then check.
+public abstract class LoggedScene
+{
+	protected StringWriter log = new StringWriter();
+
+	// Steps n frames; what the scripts throw goes to the test's log.
+	protected void Frames(int n)
+	{
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			for (int i = 0; i < n; i++)
+			{
+				UnityEngine.Engine.Step();
+			}
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+	}
+
+	protected void Click(string text)
+	{
+		Input.PressMouseButton(0);
+		Input.ReleaseMouseButton(0);
+		GUI.Click = text;
+		Frames(1);
+	}
+
+	// No exception went through the named classes' code.
+	protected void NoErrors(params string[] classes)
+	{
+		foreach (string name in classes)
+		{
+			Assert.False(log.ToString().Contains("at " + name + "."), log.ToString());
+		}
+	}
+}

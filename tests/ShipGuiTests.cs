@@ -5,36 +5,8 @@ using UnityEngine;
 using Xunit;
 using static Scene;
 
-public class ShipGuiTests
+public class ShipGuiTests : LoggedScene
 {
-	StringWriter log = new StringWriter();
-
-	// Steps n frames; what the scripts throw goes to the test's log.
-	void Frames(int n)
-	{
-		TextWriter error = Console.Error;
-		Console.SetError(log);
-		try
-		{
-			for (int i = 0; i < n; i++)
-			{
-				UnityEngine.Engine.Step();
-			}
-		}
-		finally
-		{
-			Console.SetError(error);
-		}
-	}
-
-	void Click(string text)
-	{
-		Input.PressMouseButton(0);
-		Input.ReleaseMouseButton(0);
-		GUI.Click = text;
-		Frames(1);
-	}
-
 	// A combat scene's ship GUI on its "Gui" (the camera rig's click script off), with the player's ship: its stats,
 	// drive and cargo, a laser turret in its first exterior slot and an engine inside. The ship is the selected unit.
 	RayTurret laser;
@@ -94,15 +66,6 @@ public class ShipGuiTests
 		UnitManager.GetInstance().AddSelectedPlayerUnit(ship);
 		Frames(2);
 		return gui;
-	}
-
-	// No exception went through the named classes' code.
-	void NoErrors(params string[] classes)
-	{
-		foreach (string name in classes)
-		{
-			Assert.False(log.ToString().Contains("at " + name + "."), log.ToString());
-		}
 	}
 
 	[Fact]
