@@ -1,0 +1,65 @@
+// An area: the combat scene that the fleet enters from the map.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// A combat scene: its "Gui" is tagged GUI and carries the ship GUI and the clock (InGameGUI, LoadScene), the top bar
+	// with the exit dialog (GUITest); the camera rig clicks, orbits and looks at the ships; the player's fleet comes in
+	// at PlayerStartPosition, heading for PlayerEndPosition (SolarFleet.EnableFleetForEncounter). Inspector fields are
+	// set in WireArea.
+	static readonly Thing[] Combat =
+	{
+		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "AntialiasingAsPostEffect", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
+		new Thing("CameraLookAt", ""),
+		new Thing("Group", ""),
+		new Thing("HeadshotList", "", "AllPrefabs"),
+		new Thing("PlaneSelector", ""),
+		new Thing("Gui", "GUI", "AudioSource", "SwitchCamera", "ShipGUI2", "TimeControl", "GUITest"),
+		new Thing("Gui/Group1", "", "Group"),
+		new Thing("Gui/Group2", "", "Group"),
+		new Thing("Gui/Group3", "", "Group"),
+		new Thing("Gui/Group4", "", "Group"),
+		new Thing("Gui/PlayerKilled", ""),
+		new Thing("Gui/MainMissionFailure", ""),
+		new Thing("Manager", ""),
+		new Thing("NormalClickSound", "", "AudioSource"),
+		new Thing("PlayerStartPosition", ""),
+		new Thing("PlayerEndPosition", ""),
+		new Thing("EventGManager", "", "GameEventManager"),
+		new Thing("Notifier", "", "NotifierScript")
+	};
+
+	// An area's inspector values: the way back to the solar map's body, the fleet's entry line, the GUI's sounds.
+	static void WireArea(string scene)
+	{
+		GameSettings area = (GameSettings)GameObject.Find("Game").GetComponent(typeof(GameSettings));
+		area.SolarMapName = "Ceres";
+		area.AreaName = scene;
+		GameObject.Find("PlayerStartPosition").transform.position = new Vector3(0f, 0f, -500f);
+		GameObject.Find("PlayerEndPosition").transform.position = new Vector3(0f, 0f, 0f);
+		// The solar fleet's prefab that ExitScene makes when the fleet marker is gone: kept across the load to the map.
+		if (Resources.Load("RequiredObjects/SolarPlayerFleet") == null)
+		{
+			GameObject marker = UnityEngine.Engine.CreatePrefab("SolarPlayerFleet");
+			GameObject beacon = new GameObject("LightBeacon");
+			beacon.transform.parent = marker.transform;
+			Add(beacon, "Light");
+			Add(marker, "SolarFleet");
+			Add(marker, "DontDestroyMeOnLoad");
+			UnityEngine.Engine.RegisterResource("RequiredObjects/SolarPlayerFleet", marker);
+		}
+		// The camera starts on the player's ship, which it follows into the area, looking down on it.
+		GameObject camera = GameObject.Find("CombatCamera");
+		((CameraNumpadMove)camera.GetComponent(typeof(CameraNumpadMove))).FocusOnPlayerOnStart = true;
+		camera.transform.rotation = Quaternion.Euler(30f, 0f, 0f);
+		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2).
+		((BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider))).size = new Vector3(100000f, 0f, 100000f);
+		// The four ship groups of the number keys, empty.
+		for (int i = 1; i <= 4; i++)
+		{
+			((Group)GameObject.Find("Gui/Group" + i).GetComponent(typeof(Group))).ShipsInGroup = new Transform[0];
+		}
+		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder.
+		((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).HardP = new GameObject("HardP");
+	}
+}

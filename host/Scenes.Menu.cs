@@ -1,0 +1,31 @@
+// The menus' scenes and a save's load from them: the start menu, the loading screen.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static readonly Thing[] Menu =
+	{
+		new Thing("Camera", "MainCamera", "Camera", "AudioListener", "AudioSource"),
+		new Thing("GUI", "", "AudioSource", "StartMenuDemo")
+	};
+
+	static readonly Thing[] Loading =
+	{
+		new Thing("Camera", "MainCamera", "Camera", "AudioListener")
+	};
+
+	// ---- Loading a save (SaveGameManagerScript.LoadAll) ----
+	// In the menu the load empties the ship reserves and the player's modules and pauses the events; in
+	// "LoadLevelScreen" it reads the mission handlers; in the saved scene it takes the head shots list.
+	static readonly Thing[] LoadFromMenu =
+	{
+		new Thing("ShipReserves", ""),
+		new Thing("PlayerModules", "PlayerModules"),
+		new Thing("EventGManager", "", "GameEventManager")
+	};
+
+	static readonly Thing[] LoadLoading =
+	{
+		new Thing("MissionHandler", "")
+	};
+}
