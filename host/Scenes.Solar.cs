@@ -23,7 +23,6 @@ public static partial class Scenes
 		new Thing("CameraLookAt", ""),
 		new Thing("Cameras", ""),
 		new Thing("Notifier", "", "SolarNotifier"),
-		new Thing("0_SUN", "SolarSystem", "SolarSystem"),
 		new Thing("Bezier", "Bexier", "HandleBezier", "drawBezierCurve", "LineRenderer", "LineRendererLength"),
 		new Thing("Bezier/1Start", "", "SetSameTransform"),
 		new Thing("Bezier/4End", "", "SetSameTransform"),
@@ -47,16 +46,67 @@ public static partial class Scenes
 		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar")
 	};
 
-	// Travel on a new game's solar map: the course curve's start marker (LineRendererLength flies from it), the camera's
-	// input check that the body labels read, the sun's body that they measure from, and Ceres, a body to fly to: its
-	// label opens its course window and its encounter is the scene "CeresFind". Inspector fields are set in WireTravel.
+	// Travel on a new game's solar map: the course curve's start marker (LineRendererLength flies from it).
+	// Inspector fields are set in WireTravel.
 	static readonly Thing[] Travel =
 	{
-		new Thing("CombatCamera", "MainCamera", "SolarCamera"),
-		new Thing("CourseStart", ""),
-		new Thing("0_SUN/SUN", ""),
-		new Thing("Ceres", "", "SolarMissionLabel", "SolarMapTag")
+		new Thing("CourseStart", "")
 	};
+
+	// A body of the map that the fleet flies to: its place (out from the fleet's start at the origin) and the scene of
+	// its encounter (SolarMissionLabel.SceneName), entered from its label's window.
+	public class Body
+	{
+		public string name;
+		public Vector3 position;
+		public string scene;
+
+		public Body(string name, float x, float y, float z, string scene)
+		{
+			this.name = name;
+			this.position = new Vector3(x, y, z);
+			this.scene = scene;
+		}
+	}
+
+	// The map's bodies, on both maps (a new game's "Solar System" and "SolarSystem"): each one a label (SolarMapTag)
+	// that opens its course window (SolarMissionLabel). Add a body here, one line.
+	static readonly Body[] MapBodies =
+	{
+		new Body("Ceres", 0f, 0f, 200f, "CeresFind")
+	};
+
+	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time
+	// speed; "SUN", which the labels measure their distance from), and the camera's input check that the labels read.
+	static readonly Thing[] Sun =
+	{
+		new Thing("CombatCamera", "MainCamera", "SolarCamera"),
+		new Thing("0_SUN", "SolarSystem", "SolarSystem"),
+		new Thing("0_SUN/SUN", "")
+	};
+
+	// The bodies' objects, made from MapBodies.
+	static Thing[] Bodies()
+	{
+		List<Thing> things = new List<Thing>(Sun);
+		foreach (Body body in MapBodies)
+		{
+			things.Add(new Thing(body.name, "", "SolarMissionLabel", "SolarMapTag"));
+		}
+		return things.ToArray();
+	}
+
+	// The bodies' inspector values: each one's place, its encounter scene, its label shown on the map.
+	static void WireBodies()
+	{
+		foreach (Body body in MapBodies)
+		{
+			GameObject g = GameObject.Find(body.name);
+			g.transform.position = body.position;
+			((SolarMissionLabel)g.GetComponent(typeof(SolarMissionLabel))).SceneName = body.scene;
+			((SolarMapTag)g.GetComponent(typeof(SolarMapTag))).ShowData = true;
+		}
+	}
 
 	// The solar map's prefab lists (AllPrefabs: a saved ship is made again from the prefab of its name), the captains'
 	// head shots, the fleet prefab the load spawns the solar fleet from (PrefabHolder on "PersistantObjects"), and what
@@ -111,17 +161,12 @@ public static partial class Scenes
 		GameObject.Find("GameControl/Music/CombatMusic/Combat").audio.clip = new AudioClip();
 	}
 
-	// Travel's inspector fields: the flight's start marker and the sun's time, and Ceres out from the fleet's start
-	// with its label shown on the map and its encounter scene.
+	// Travel's inspector fields: the flight's start marker and the sun's time.
 	static void WireTravel()
 	{
 		LineRendererLength line = (LineRendererLength)GameObject.Find("Bezier").GetComponent(typeof(LineRendererLength));
 		line.StartObject = GameObject.Find("CourseStart");
 		line.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
-		GameObject ceres = GameObject.Find("Ceres");
-		ceres.transform.position = new Vector3(0f, 0f, 200f);
-		((SolarMissionLabel)ceres.GetComponent(typeof(SolarMissionLabel))).SceneName = "CeresFind";
-		((SolarMapTag)ceres.GetComponent(typeof(SolarMapTag))).ShowData = true;
 	}
 
 	// The solar map's shared objects: the faction icons (registered for Captain.SetFactionImage and listed in ShipMaterials),

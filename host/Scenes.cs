@@ -102,6 +102,7 @@ public static partial class Scenes
 	public static void Setup(string scene)
 	{
 		List<Thing[]> parts = new List<Thing[]>();
+		Thing[] bodies = Bodies();
 		parts.Add(Shared);
 		parts.Add(SharedLast);
 		switch (scene)
@@ -125,6 +126,7 @@ public static partial class Scenes
 					parts.Add(Fleet);
 					parts.Add(Travel);
 				}
+				parts.Add(bodies);
 				break;
 			case "TutorialScene":
 				parts.Add(TutorialBase);
@@ -191,6 +193,7 @@ public static partial class Scenes
 		if (parts.Contains(LoadIntoSolar))
 		{
 			WireLoadIntoSolar();
+			WireBodies();
 		}
 		if (parts.Contains(Tutorial))
 		{
