@@ -39,7 +39,6 @@ public static partial class Scenes
 		// The dialog log and the database travel with the game into the areas, whose saves write them.
 		new Thing("GameControl/DialogManagerGC", "", "StoredDialogs"),
 		new Thing("CeresAIManager", "", "CeresAIManager"),
-		new Thing("MissionHandler", "MissionHandler", "MissionHandler"),
 		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
 		new Thing("DataBaseManager", "", "DataBaseScript", "DontDestroyMeOnLoad"),
 		new Thing("PointsOfInterest", ""),

@@ -137,6 +137,12 @@ public static partial class Scenes
 				parts.Add(CameraRig);
 				break;
 		}
+		// The missions and encounters, made on the map (or a save's loading screen) and kept into the areas.
+		if (scene != "FirstStartMenu" && scene != "StartMenu" && scene != "TutorialScene")
+		{
+			parts.Insert(2, Missions);
+			parts.Add(parts.Contains(Solar) ? SolarNotices : parts.Contains(Combat) ? AreaNotices : new Thing[0]);
+		}
 		// All objects first, so that each Awake finds the scene's objects; then the components in order.
 		// An object kept from the scene before (DontDestroyOnLoad) stands in for its copy, with its own components.
 		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
@@ -199,6 +205,10 @@ public static partial class Scenes
 		if (parts.Contains(Combat))
 		{
 			WireArea(scene);
+		}
+		if (parts.Contains(Missions) && !kept.Contains("MissionHandler"))
+		{
+			WireMissions();
 		}
 	}
 
