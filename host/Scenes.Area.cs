@@ -14,7 +14,7 @@ public static partial class Scenes
 		new Thing("Group", ""),
 		new Thing("HeadshotList", "", "AllPrefabs"),
 		new Thing("PlaneSelector", ""),
-		new Thing("Gui", "GUI", "AudioSource", "SwitchCamera", "ShipGUI2", "TimeControl", "GUITest"),
+		new Thing("Gui", "GUI", "AudioSource", "SwitchCamera", "ShipGUI2", "TimeControl", "GUITest", "UnitDisplayer"),
 		new Thing("Gui/Group1", "", "Group"),
 		new Thing("Gui/Group2", "", "Group"),
 		new Thing("Gui/Group3", "", "Group"),
@@ -26,7 +26,17 @@ public static partial class Scenes
 		new Thing("PlayerStartPosition", ""),
 		new Thing("PlayerEndPosition", ""),
 		new Thing("EventGManager", "", "GameEventManager"),
-		new Thing("Notifier", "", "NotifierScript")
+		new Thing("Notifier", "", "NotifierScript"),
+		// The top bar's navigation computer (LandMarks) and the places of interest the area's scripts list.
+		new Thing("PointsOfInterest", "", "LandMarks"),
+		new Thing("PlacesOfInterest", "", "PlaceOfInterestHandler")
+	};
+
+	// CeresFind's end of the tutorial: LoadScene restarts its ReEnteringScene on each entry into the area. Its story
+	// (the dialog after the fight) starts off: WireArea turns it off before its Start.
+	static readonly Thing[] CeresFind =
+	{
+		new Thing("10TutorialEndM2", "", "EndTutorial")
 	};
 
 	// An area's inspector values: the way back to the solar map's body, the fleet's entry line, the GUI's sounds.
@@ -59,7 +69,22 @@ public static partial class Scenes
 		{
 			((Group)GameObject.Find("Gui/Group" + i).GetComponent(typeof(Group))).ShipsInGroup = new Transform[0];
 		}
-		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder.
-		((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).HardP = new GameObject("HardP");
+		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder. The area may be
+		// left for the map (the exit dialog's Yes).
+		GUITest bar = (GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest));
+		bar.HardP = new GameObject("HardP");
+		bar.ExitAvailable = true;
+		if (scene == "CeresFind")
+		{
+			((MonoBehaviour)GameObject.Find("10TutorialEndM2").GetComponent(typeof(EndTutorial))).enabled = false;
+		}
+		// The navigation computer starts with no preset places.
+		LandMarks places = (LandMarks)GameObject.Find("PointsOfInterest").GetComponent(typeof(LandMarks));
+		places.PrePlace = new Transform[0];
+		places.PrePlaceName = new string[0];
+		// A right click's ray hits every layer but "Ignore Raycast", for an order on a ship or a place.
+		CameraClickLookAt2 clicks = (CameraClickLookAt2)camera.GetComponent(typeof(CameraClickLookAt2));
+		clicks.Ignore = ~(1 << 2);
+		clicks.IgnoreMove = ~(1 << 2);
 	}
 }

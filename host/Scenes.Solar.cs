@@ -5,11 +5,14 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// The solar map: its "GUI" carries the solar clock (LoadScene) and the solar GUI (InGameGUI).
+	// The solar map: its "GUI" (tagged GUI: the captain window finds the ship GUI by the tag) carries the solar clock
+	// (LoadScene) and the solar GUI (InGameGUI); the windows' click sound is "NormalClickSound" (Captain).
+	// Inspector fields are set in WireMap.
 	static readonly Thing[] Solar =
 	{
 		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource"),
-		new Thing("GUI", "", "AudioSource", "SolarSystemGui", "SolarTimeControl"),
+		new Thing("GUI", "GUI", "AudioSource", "SolarSystemGui", "SolarTimeControl", "ShipGUI2"),
+		new Thing("NormalClickSound", "", "AudioSource"),
 		new Thing("EventGManager", "", "GameEventManager"),
 		new Thing("Notifier", "", "NotifierScript")
 	};
@@ -34,14 +37,11 @@ public static partial class Scenes
 		new Thing("SolarPlayerFleet", "", "SolarFleet"),
 		new Thing("SolarPlayerFleet/LightBeacon", "", "Light"),
 		new Thing("PlaneSelector", ""),
-		new Thing("TradeStuff", "", "TradeStuff"),
 		// The dialog log and the database travel with the game into the areas, whose saves write them.
 		new Thing("GameControl/DialogManagerGC", "", "StoredDialogs"),
 		new Thing("CeresAIManager", "", "CeresAIManager"),
 		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
 		new Thing("DataBaseManager", "", "DataBaseScript", "DontDestroyMeOnLoad"),
-		new Thing("PointsOfInterest", ""),
-		new Thing("LevelNotifier", ""),
 		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar")
 	};
 
@@ -95,6 +95,17 @@ public static partial class Scenes
 		return things.ToArray();
 	}
 
+	// The map's clock: it runs on the sun's time speed, from the time level that gives the sun's starting speed of 1
+	// (0.001 × 10^3), an hour of map time a second at that speed (SolarTimeControl adds factor × speed / 10 seconds).
+	static void WireMap()
+	{
+		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
+		clock.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
+		clock.SolarS = clock.SolarScript;
+		clock.Timelevel = 3;
+		clock.TimeDilationFactor = 36000f;
+	}
+
 	// The bodies' inspector values: each one's place, its encounter scene, its label shown on the map.
 	static void WireBodies()
 	{
@@ -108,15 +119,32 @@ public static partial class Scenes
 	}
 
 	// The solar map's prefab lists (AllPrefabs: a saved ship is made again from the prefab of its name), the captains'
-	// head shots, the fleet prefab the load spawns the solar fleet from (PrefabHolder on "PersistantObjects"), and what
-	// a player's ship takes: the faction icons (ShipMaterials) and each voice's orders (CaptainAudioManager/<language>/<voice>).
+	// head shots, the fleet prefab the load spawns the solar fleet from (PrefabHolder on "PersistantObjects").
 	static readonly Thing[] LoadIntoSolar =
 	{
 		new Thing("HeadshotList", "", "AllPrefabs", "CaptainGeadshotList"),
-		new Thing("PersistantObjects", "", "PrefabHolder"),
+		new Thing("PersistantObjects", "", "PrefabHolder")
+	};
+
+	// On the map and in an area: what a player's ship takes (the faction icons on ShipMaterials, each voice's orders
+	// under CaptainAudioManager/<language>/<voice>), the trade names (TradeStuff), and the panels that both top bars
+	// open: the captains' level-ups (LevelNotifierScript). Inspector fields are set in WireShipParts.
+	static readonly Thing[] ShipParts =
+	{
 		new Thing("ShipMaterials", "", "ShipMaterials"),
 		new Thing("CaptainAudioManager", ""),
-		new Thing("CaptainAudioManager/0", "")
+		new Thing("CaptainAudioManager/0", ""),
+		new Thing("TradeStuff", "", "TradeStuff"),
+		new Thing("LevelNotifier", "", "LevelNotifierScript")
+	};
+
+	// The voice lines' folders that CaptainAudioCtrl.SetVoice loads a voice's clips from.
+	static readonly string[] VoiceLines =
+	{
+		"MoveOrders", "Negative", "GatherLootOrders", "AttackOrders", "StopOrders", "LookOrders", "MineOrders", "EnemySpotted",
+		"EnemyDestroyed", "Damage/Armor", "Damage/Structure", "Damage/Structure50", "Damage/Structure25", "Damage/General",
+		"RepairOrders/Structure", "Armor", "RepairOrders/General/Starting", "RepairOrders/General/Stopping", "OutOfRange",
+		"OutOfPower", "Damage/Destruction", "Radar/Scanning", "Cargo/Full"
 	};
 
 	// The captains' voices (Captain.VoiceChoices).
@@ -151,11 +179,6 @@ public static partial class Scenes
 		gui.HBezier = (HandleBezier)GameObject.Find("Bezier").GetComponent(typeof(HandleBezier));
 		gui.ToolTipTextResult = "";
 		((SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ObjectNextTo = GameObject.Find("PlayerStartPosition");
-		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
-		clock.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
-		clock.SolarS = clock.SolarScript;
-		// The time level that gives the sun's starting speed of 1 (0.001 × 10^3).
-		clock.Timelevel = 3;
 		GameObject.Find("GameControl/Music/AmbientMusic/Ambient").audio.clip = new AudioClip();
 		GameObject.Find("GameControl/Music/CombatMusic/Combat").audio.clip = new AudioClip();
 	}
@@ -168,9 +191,10 @@ public static partial class Scenes
 		line.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
 	}
 
-	// The solar map's shared objects: the faction icons (registered for Captain.SetFactionImage and listed in ShipMaterials),
-	// a voice's orders for each captain's voice, and the solar fleet's prefab.
-	static void WireLoadIntoSolar()
+	// The ship parts' inspector values: the faction icons (registered for Captain.SetFactionImage and listed in
+	// ShipMaterials); a voice pack for each captain's voice, filled by SetVoice from the voice's folders as the editor
+	// would have (a blank clip a line).
+	static void WireShipParts()
 	{
 		Texture[] icons = new Texture[FactionIcons.Length];
 		for (int i = 0; i < icons.Length; i++)
@@ -181,12 +205,23 @@ public static partial class Scenes
 			icons[i] = icon;
 		}
 		((ShipMaterials)GameObject.Find("ShipMaterials").GetComponent(typeof(ShipMaterials))).PlayerFactionIcons = icons;
-		foreach (string voice in Voices)
+		for (int i = 0; i < Voices.Length; i++)
 		{
-			GameObject orders = new GameObject(voice);
+			foreach (string line in VoiceLines)
+			{
+				UnityEngine.Engine.RegisterResource("Sounds/VoiceRecordings/Captains/" + Voices[i] + "/" + line + "/1", new AudioClip());
+			}
+			GameObject orders = new GameObject(Voices[i]);
 			orders.transform.parent = GameObject.Find("CaptainAudioManager/0").transform;
-			Add(orders, "CaptainAudioCtrl");
+			CaptainAudioCtrl pack = (CaptainAudioCtrl)Add(orders, "CaptainAudioCtrl");
+			pack.VoiceIndex = i;
+			pack.SetVoice();
 		}
+	}
+
+	// The solar fleet's prefab, which a save's load spawns on the map.
+	static void WireLoadIntoSolar()
+	{
 		GameObject fleet = UnityEngine.Engine.CreatePrefab("SolarPlayerFleet");
 		GameObject beacon = new GameObject("LightBeacon");
 		beacon.transform.parent = fleet.transform;

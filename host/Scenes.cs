@@ -120,6 +120,7 @@ public static partial class Scenes
 			case "SolarSystem":
 				parts.Add(Solar);
 				parts.Add(LoadIntoSolar);
+				parts.Add(ShipParts);
 				if (scene == "Solar System")
 				{
 					parts.Add(NewGame);
@@ -137,6 +138,11 @@ public static partial class Scenes
 				parts.Add(Combat);
 				parts.Add(Fleet);
 				parts.Add(CameraRig);
+				parts.Add(ShipParts);
+				if (scene == "CeresFind")
+				{
+					parts.Add(CeresFind);
+				}
 				break;
 		}
 		// The missions and encounters, made on the map (or a save's loading screen) and kept into the areas.
@@ -196,10 +202,15 @@ public static partial class Scenes
 		{
 			WireTravel();
 		}
+		if (parts.Contains(ShipParts))
+		{
+			WireShipParts();
+		}
 		if (parts.Contains(LoadIntoSolar))
 		{
 			WireLoadIntoSolar();
 			WireBodies();
+			WireMap();
 		}
 		if (parts.Contains(Tutorial))
 		{

@@ -50,20 +50,33 @@ public class NewGameTests
 
 	const string IntoTheSolarSystem = ToCaptainWindow + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\n";
 
-	// The solar clock: two clicks on Plus raise the time level from 3 to its top, 5, where the sun's speed is 100 and
-	// the clock gains ten seconds a second; Minus takes it down to 10; the hour glass pauses the game.
+	// Hours of map time since the new game's start, 2100/10/22:00.
+	static int Hours(SolarTimeControl clock)
+	{
+		return (((clock.YearPassed - 2100) * 12 + clock.MonthsPassed - 10) * 31 + clock.DaysPassed - 22) * 24 + clock.HoursPassed;
+	}
+
+	// The solar clock: at the start's time level (3, the sun's speed 1) it gains an hour a second; two clicks on Plus
+	// raise the level to its top, 5, where the sun's speed is 100 and the clock gains a hundred hours a second; Minus
+	// takes it down to 10; the hour glass pauses the game.
 	[Fact]
 	public void TheTimeButtonsSetTheSolarSpeedAndTheClockRuns()
 	{
-		Play(IntoTheSolarSystem + "click Plus\nframes 1\nclick Plus\nframes 600\n");
+		Play(IntoTheSolarSystem);
 		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
-		SolarSystem sun = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
-		Assert.Equal(100f, sun.TimeSpeed, 3);
-		Assert.InRange(clock.MinutesPassed * 60 + clock.SecondsPassed, 90, 110);
+		int start = Hours(clock);
+		Frames(600);
+		Assert.InRange(Hours(clock) - start, 9, 11);
+		Play(IntoTheSolarSystem + "click Plus\nframes 1\nclick Plus\nframes 1\n");
+		clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
+		start = Hours(clock);
+		Frames(600);
+		Assert.Equal(100f, ((SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem))).TimeSpeed, 3);
+		Assert.InRange(Hours(clock) - start, 900, 1100);
 		string paused = Play(IntoTheSolarSystem + "click Plus\nframes 1\nclick Plus\nframes 1\nclick Minus\nframes 1\nclick HourGlass\nframes 2\nscreen\n");
 		Assert.Equal(10f, ((SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem))).TimeSpeed, 3);
 		Assert.Equal(0f, Time.timeScale);
-		Assert.Contains("2100/10/22:00[0]", paused);
+		Assert.Contains(((SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl))).CurrentTime + "[0]", paused);
 	}
 
 	// The in-game menu's Save Game: a new save of the solar map through the save manager, then listed in the start
@@ -78,7 +91,7 @@ public class NewGameTests
 		Assert.Equal("Solar System", ES2.Load<string>(Application.persistentDataPath + "/" + name + "-Data/Solar System?tag=CurrentSceneSaved"));
 		string details = Play("frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nscreen\n");
 		Assert.Contains("Player: Domitianus", details);
-		Assert.Contains("Date: 2100/10/22:00", details);
+		Assert.Contains("Date: 2100/10/22:", details);
 	}
 
 	// Travel: Ceres's label on the map opens its course window; on Set course the fleet flies the curve to it at map

@@ -312,8 +312,8 @@ public class InGameGUI : MonoBehaviour
 		if(GameObject.FindGameObjectWithTag("GUI"))
 		{
 			if(((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips)
-			{((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips = true;GameObject.Find("Gui").BroadcastMessage("ShowtoopTipsBool",true);}
-			else{((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips = false;GameObject.Find("Gui").BroadcastMessage("ShowtoopTipsBool",false);}
+			{((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips = true;GameObject.FindGameObjectWithTag("GUI").BroadcastMessage("ShowtoopTipsBool",true);}
+			else{((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips = false;GameObject.FindGameObjectWithTag("GUI").BroadcastMessage("ShowtoopTipsBool",false);}
 		}
 	}
 	
@@ -1033,11 +1033,11 @@ public class InGameGUI : MonoBehaviour
 					if(GUILayout.Button(Tooltipsareon_,"CenterMenuBtn"))
 					{
 						((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips = false;
-						GameObject.Find("Gui").BroadcastMessage("ShowtoopTipsBool",false);
+						GameObject.FindGameObjectWithTag("GUI").BroadcastMessage("ShowtoopTipsBool",false);
 						PlayerPrefs.SetInt("ShowToolTips",0);
 					}
 				}
-				else{if(GUILayout.Button(Tooltipsareoff_,"CenterMenuBtn")){((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips = true;GameObject.Find("Gui").BroadcastMessage("ShowtoopTipsBool",true);PlayerPrefs.SetInt("ShowToolTips",1);}}
+				else{if(GUILayout.Button(Tooltipsareoff_,"CenterMenuBtn")){((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips = true;GameObject.FindGameObjectWithTag("GUI").BroadcastMessage("ShowtoopTipsBool",true);PlayerPrefs.SetInt("ShowToolTips",1);}}
 			}
 			// This second tooltip toggle covers scenes whose Gui object carries SolarSystemGui,
 			// but the click writes to the ShipGUI2 on the object tagged GUI.
@@ -2203,8 +2203,8 @@ public class InGameGUI : MonoBehaviour
 		if(GameObject.FindGameObjectWithTag("GUI"))
 		{
 			if(((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips)
-			{((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips = true;GameObject.Find("Gui").BroadcastMessage("ShowtoopTipsBool",true);}
-			else{((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips = false;GameObject.Find("Gui").BroadcastMessage("ShowtoopTipsBool",false);}
+			{((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips = true;GameObject.FindGameObjectWithTag("GUI").BroadcastMessage("ShowtoopTipsBool",true);}
+			else{((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips = false;GameObject.FindGameObjectWithTag("GUI").BroadcastMessage("ShowtoopTipsBool",false);}
 		}
 		
 		

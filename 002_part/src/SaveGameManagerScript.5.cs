@@ -107,8 +107,8 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		}
 		
 		ES2.Save(SolarSaveGameIDs,filename+"?tag="+"SolarIds");
-		// The fleet transform is stored under its own tag so LoadSolarSystem can spawn a fresh
-		// fleet prefab at that pose rather than match it by SaveGID.
+		// The fleet transform is stored under its own tag so LoadSolarSystem can put the scene's
+		// fleet (or a fresh fleet prefab) at that pose rather than match it by SaveGID.
 		ES2.Save(GameObject.Find("SolarPlayerFleet").transform,filename+"?tag=SolarFleetTransform");
 		if (((SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ObjectNextTo!=null) {
 			ES2.Save(((SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ObjectNextTo.transform.name,filename+"?tag=ObjectNextTo");
@@ -134,7 +134,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		int count = ES2.Load<int>(s+"?tag="+"SolarCount");
 		yield return new WaitForSeconds(1f);
 		SolarSaveGameIDs = ES2.LoadArray<int>(s+"?tag="+"SolarIds");
-		
+		SaveGameIDsMisc = (SaveGameID[])FindObjectsOfType(typeof(SaveGameID));
 		yield return new WaitForSeconds(.3f);
 		// Objects load one per physics step, yielding after each, so the load spreads over several
 		// frames.
@@ -145,7 +145,8 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 			}
 		}
 		Transform fleetToSpawn = (Transform)((PrefabHolder)GameObject.Find("PersistantObjects").GetComponent(typeof(PrefabHolder))).SolarPlayerFleetPrefab;
-		GameObject g = (GameObject)Instantiate(fleetToSpawn.gameObject,ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.position,ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.rotation);
+		GameObject g = GameObject.Find("SolarPlayerFleet");
+		if (!g) g = (GameObject)Instantiate(fleetToSpawn.gameObject,ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.position,ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.rotation);
         g.transform.position = ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.position;
 		g.transform.rotation = ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.rotation;
 		g.name="SolarPlayerFleet";
