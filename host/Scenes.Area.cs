@@ -59,7 +59,10 @@ public static partial class Scenes
 		{
 			((Group)GameObject.Find("Gui/Group" + i).GetComponent(typeof(Group))).ShipsInGroup = new Transform[0];
 		}
-		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder.
-		((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).HardP = new GameObject("HardP");
+		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder; its tooltip
+		// text starts empty, as the editor saves a string.
+		GUITest bar = (GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest));
+		bar.HardP = new GameObject("HardP");
+		bar.ToolTipTextResult = "";
 	}
 }

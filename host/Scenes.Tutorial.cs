@@ -74,6 +74,7 @@ public static partial class Scenes
 		setup.ClickSound2 = setup.audio;
 		setup.ShowCaptain = true;
 		setup.StartTutorialNext = true;
+		((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).ToolTipTextResult = "";
 		GameObject speaker = GameObject.Find("TA BattleCruiserR");
 		((Captain)speaker.transform.Find("Ship Captain").GetComponent(typeof(Captain))).Name = "Commander";
 		// The intro's Awake hides its blinkers: its fields are set while its object is still inactive.

@@ -61,8 +61,7 @@ public class CaptainsAiReconTests
 	public void TheDerelictIsScannedFromCloseRangeAndShowsItsResult()
 	{
 		UnityEngine.Engine.Reset();
-		TextFiles(10);
-		UnityEngine.Engine.RegisterResource("TextFiles/CeresIntro", new TextAsset("6# Scanning the derelict.*7# Scan complete.*8# It will blow!*9# Incoming.*10# Hacking.*11# Info.*1# a*2# b*3# c*4# d*5# e*"));
+		TextFiles();
 		GameObject cam = Make("MainCamera", "MainCamera", typeof(Camera));
 		((MonoBehaviour)cam.AddComponent(typeof(CameraClickLookAt2))).enabled = false;
 		PlayerHandler player = (PlayerHandler)Make("PlayerManager", "", typeof(PlayerHandler)).GetComponent(typeof(PlayerHandler));
@@ -195,7 +194,7 @@ public class CaptainsAiReconTests
 	public void ThePerkWindowListsTakenPerksThenTheOthersByLevelAndTakesOne()
 	{
 		UnityEngine.Engine.Reset();
-		TextFiles(10);
+		TextFiles();
 		((MonoBehaviour)Make("CombatCamera", "", typeof(Camera)).AddComponent(typeof(CameraClickLookAt2))).enabled = false;
 		Make("Ship", "Player");
 		Captain captain = (Captain)Make("Ship/Ship Captain", "", typeof(Captain)).GetComponent(typeof(Captain));

@@ -122,7 +122,7 @@ public class CaptainsMissionsTests
 	public void AMissionIsReceivedAndCompletedForItsRewards()
 	{
 		CombatScene();
-		TextFiles(10);
+		TextFiles();
 		Text("TextFiles/MissionList", "#Escort-Mission#\nName :Escort the freighter*Place:Ceres*\nText : Keep it whole*Completed :Well done*Failed :It was lost*#ENDOFFILE#");
 		Make("Gui/NotifierQ2", "", typeof(NotifierQueuer));
 		Make("Fleets", "");
@@ -200,7 +200,7 @@ public class CaptainsMissionsTests
 	public void AShipHacksAnotherAndDisablesIt()
 	{
 		CombatScene();
-		TextFiles(10);
+		TextFiles();
 		UnityEngine.Engine.RegisterResource("Other/HackEffect", UnityEngine.Engine.CreatePrefab("HackEffect"));
 		GameObject hacker = CrewedShip("Hacker", "Player");
 		GameObject target = CrewedShip("Target", "Enemy");

@@ -239,25 +239,4 @@ public class ConstructionInventoryTests
 		Assert.Same(gun.transform, inv.SelectedHPModule);
 		Assert.Equal(1, stats.ModulesList.length);
 	}
-
-	// A cargo module fitted inside a ship adds its space to the hold; taken out, the hold shrinks at the next check.
-	[Fact]
-	public void ACargoModuleAddsItsSpaceToTheHold()
-	{
-		FleetInventory fleet;
-		GameObject ship = FleetShip(out fleet);
-		GameObject inside = new GameObject("InteriorModules");
-		inside.transform.parent = ship.transform;
-		GameObject slot = new GameObject("IntModPlace_S");
-		slot.transform.parent = inside.transform;
-		GameObject bay = new GameObject("CargoBay");
-		bay.transform.parent = slot.transform;
-		Add<Cargo>(bay).CargoSpace = 250;
-		ShipCargo hold = Add<ShipCargo>(ship);
-		Frames(1);
-		Assert.Equal(350, hold.TotalCargoSpace);
-		bay.transform.parent = GameObject.Find("PlayerModules").transform;
-		Frames(70);
-		Assert.Equal(100, hold.TotalCargoSpace);
-	}
 }

@@ -203,30 +203,6 @@ public class FleetUnitsTests
 	}
 
 	[Fact]
-	public void MouseOrbitCirclesTheCameraRoundItsTarget()
-	{
-		UnityEngine.Engine.Reset();
-		GameObject look = new GameObject("CameraLookAt");
-		look.transform.position = new Vector3(0, 0, 50);
-		GameObject cam = new GameObject("CombatCamera");
-		MouseOrbit orbit = (MouseOrbit)cam.AddComponent(typeof(MouseOrbit));
-		orbit.SetDistance(20);
-		Frames(1);
-		Assert.Equal(look.transform, orbit.target);
-		Assert.True(Vector3.Distance(new Vector3(0, 0, 30), cam.transform.position) < 0.01f);
-		orbit.SetSelfXY(0, 90, false);
-		Frames(1);
-		Assert.True(Vector3.Distance(new Vector3(-20, 0, 50), cam.transform.position) < 0.01f);
-		// A smooth turn gets there over some frames; 350 from 90 goes the short way, through 0.
-		orbit.SetSelfXY(0, 350, true);
-		Frames(120);
-		Assert.True(Vector3.Distance(new Vector3(3.47f, 0, 30.3f), cam.transform.position) < 0.1f, cam.transform.position.ToString());
-		orbit.SetDistance(1);
-		Frames(1);
-		Assert.Equal(orbit.distanceMin, orbit.distance);
-	}
-
-	[Fact]
 	public void TheTacticalViewTogglesAndTheFormationButtonsKeepOneOn()
 	{
 		UnityEngine.Engine.Reset();

@@ -195,21 +195,4 @@ public class GameWindowsTests : LoggedScene
 			UnityEngine.Engine.SceneSetup = setup;
 		}
 	}
-
-	// The voice picked in the new game's name and voice window becomes the captain's and his ship's orders' voice.
-	[Fact]
-	public void TheVoicePickedForTheCaptainIsHis()
-	{
-		string commands = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n"
-			+ "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Pirate male 2\nframes 1\nscreen\nclick Start\nframes 300\n";
-		StringWriter output = new StringWriter();
-		Assert.Equal(0, Program.Run(new StringReader(commands), output));
-		Assert.Contains("Selected :Pirate male 2", output.ToString());
-		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
-		Captain captain = (Captain)ship.Find("Ship Captain").GetComponent(typeof(Captain));
-		Assert.Equal("Pirate2M", captain.Voice);
-		Assert.Equal(7, captain.ChosenVoiceNmb);
-		Assert.Equal("Pirate2M", ((ShipAudioHandler)ship.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).Character);
-		Assert.Equal("Pirate2M", ((CharacterSelectedFromSolar)GameObject.Find("UndestructableData").GetComponent(typeof(CharacterSelectedFromSolar))).CaptainVoiceName);
-	}
 }

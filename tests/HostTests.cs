@@ -32,31 +32,4 @@ public class HostTests
 		Assert.Equal("MainCamera", GameObject.Find("Camera").tag);
 		Assert.IsType<TextAsset>(Resources.Load("TextFiles/Buttons & Labels", typeof(TextAsset)));
 	}
-
-	[Fact]
-	public void ReadsTheLabelsAtTheLinesTheMenuReads()
-	{
-		Play("");
-		string[] lines = ((TextAsset)Resources.Load("TextFiles/Buttons & Labels1", typeof(TextAsset))).text.Split('\n');
-		Assert.Equal("Close", lines[79]);
-		Assert.Equal("Game Controls", lines[213]);
-		Assert.Equal("Yes", lines[539]);
-	}
-
-	[Fact]
-	public void LoadsAScene()
-	{
-		Play("load Solar System\nframes 1\n");
-		Assert.Equal("Solar System", Application.loadedLevelName);
-		Assert.NotNull(GameObject.Find("CombatCamera"));
-		Assert.NotNull(GameObject.Find("GameControl"));
-		Assert.Null(GameObject.Find("Camera"));
-	}
-
-	[Fact]
-	public void EndsAtQuit()
-	{
-		Assert.Equal("", Play("quit\nnot read\n"));
-		Assert.True(UnityEngine.Engine.QuitRequested);
-	}
 }

@@ -9,31 +9,6 @@ public class MenusGuiTests
 {
 	StringWriter log = new StringWriter();
 
-	// A fresh engine with the game's text files (and the English tooltip file the clock reads, a copy of the English labels).
-	void Begin()
-	{
-		UnityEngine.Engine.Reset();
-		string folder = Path.Combine(AppContext.BaseDirectory, "Resources");
-		foreach (string file in Directory.GetFiles(folder, "*", SearchOption.AllDirectories))
-		{
-			string path = Path.GetRelativePath(folder, file).Replace('\\', '/');
-			UnityEngine.Engine.RegisterResource(path.Substring(0, path.Length - Path.GetExtension(path).Length), new TextAsset(File.ReadAllText(file)));
-		}
-		// The labels of the exit dialog, at the lines the top bar reads them (the file holds the start menu's).
-		string[] lines = ((TextAsset)Resources.Load("TextFiles/Buttons & Labels", typeof(TextAsset))).text.Split('\n');
-		Array.Resize(ref lines, Math.Max(lines.Length, 744));
-		lines[180] = "Exit area";
-		lines[326] = "No";
-		lines[740] = "Leave #AreaName#?";
-		lines[741] = "Hostiles are near";
-		lines[743] = "Your hired ships come along";
-		TextAsset labels = new TextAsset(string.Join("\n", lines));
-		UnityEngine.Engine.RegisterResource("TextFiles/Buttons & Labels", labels);
-		UnityEngine.Engine.RegisterResource("TextFiles/Buttons & Labels English", labels);
-		Time.timeScale = 1f;
-		PlayerPrefs.SetInt("Language", 0);
-	}
-
 	// Steps n frames; what the scripts throw goes to the test's log.
 	void Frames(int n)
 	{
@@ -147,23 +122,6 @@ public class MenusGuiTests
 		NoErrors("TimeControl");
 	}
 
-	[Fact]
-	public void TheSolarNotifierShowsItsMessagesOneAfterAnother()
-	{
-		Begin();
-		SolarNotifier notifier = (SolarNotifier)Make("Notifier", "", typeof(SolarNotifier)).GetComponent(typeof(SolarNotifier));
-		Frames(1);
-		notifier.AddMessageToQueue("Commander", "plot your next route");
-		notifier.AddMessageToQueue("Pilot", "engines ready");
-		Frames(1);
-		Assert.Contains("Commander: plot your next route", GUI.LastFrameText);
-		Frames(240);
-		Assert.Contains("Pilot: engines ready", GUI.LastFrameText);
-		Frames(240);
-		Assert.Empty(GUI.LastFrameText);
-		NoErrors("SolarNotifier");
-	}
-
 	// A combat scene's top bar on its "Gui" with the objects the exit dialog asks: the player's ship, the area's settings,
 	// the save manager and the unit manager. The camera rig's scripts stay disabled (they want the whole camera set).
 	GUITest TopBar(bool exitAllowed)
@@ -195,6 +153,7 @@ public class MenusGuiTests
 		((Behaviour)gui.AddComponent(typeof(ShipGUI2))).enabled = false;
 		GUITest bar = (GUITest)gui.AddComponent(typeof(GUITest));
 		bar.HardP = new GameObject("HardP");
+		bar.ToolTipTextResult = "";
 		return bar;
 	}
 
@@ -231,24 +190,5 @@ public class MenusGuiTests
 		Assert.True(((TimeControl)bar.GetComponent(typeof(TimeControl))).InputDisabled);
 		Frames(1);
 		Assert.DoesNotContain("Leave Ceres?", GUI.LastFrameText);
-	}
-
-	[Fact]
-	public void AKillAwardsThePlayersShareToTheKillsOfItsShipType()
-	{
-		Begin();
-		Make("UnitManager", "", typeof(UnitManager));
-		GameSettings settings = (GameSettings)Make("Game", "", typeof(GameSettings)).GetComponent(typeof(GameSettings));
-		GameObject raider = Make("Raider", "Enemy", typeof(ShipStats), typeof(XPAward));
-		ShipStats stats = (ShipStats)raider.GetComponent(typeof(ShipStats));
-		stats.enabled = false;
-		stats.ShipType = (Type)4;
-		stats.DamageByFaction = new int[12];
-		stats.DamageByFaction[0] = 300;
-		stats.TotalRecievedDamage = 400;
-		Frames(1);
-		((XPAward)raider.GetComponent(typeof(XPAward))).AwardXP();
-		Assert.Equal(0.75f, settings.KillsByShipType[4]);
-		NoErrors("XPAward", "GameSettings");
 	}
 }

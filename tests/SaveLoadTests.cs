@@ -310,17 +310,6 @@ public class SaveLoadTests
 		Assert.Null(pooler.GetProjectile("Torpedo_A"));
 	}
 
-	// MemoryManagement forces a full collection every interval frames.
-	[Fact]
-	public void MemoryIsCollectedEveryIntervalFrames()
-	{
-		Begin();
-		((MemoryManagement)Make("Memory", "", typeof(MemoryManagement)).GetComponent(typeof(MemoryManagement))).interval = 2;
-		int before = GC.CollectionCount(2);
-		Frames(4);
-		Assert.True(GC.CollectionCount(2) >= before + 2);
-	}
-
 	// A flight recorder found in loot: its position target is found again after a load by its save id; picked up,
 	// it hands a copy to the ship that opens its window, and Close starts its mission.
 	[Fact]

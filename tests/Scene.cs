@@ -73,13 +73,12 @@ static class Scene
 		PlayerPrefs.SetInt("Language", 0);
 	}
 
-	// The label files that the host registers from game/Resources, each with `padding` empty lines after its end
-	// (some scripts read past the end of a file: empty lines stand for the missing ones).
-	public static void TextFiles(int padding)
+	// The label files that the host registers from game/Resources.
+	public static void TextFiles()
 	{
 		foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "Resources", "TextFiles")))
 		{
-			UnityEngine.Engine.RegisterResource("TextFiles/" + Path.GetFileNameWithoutExtension(file), new TextAsset(File.ReadAllText(file) + new string('\n', padding)));
+			UnityEngine.Engine.RegisterResource("TextFiles/" + Path.GetFileNameWithoutExtension(file), new TextAsset(File.ReadAllText(file)));
 		}
 	}
 

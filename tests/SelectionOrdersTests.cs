@@ -217,7 +217,7 @@ public class SelectionOrdersTests
 	public void TheFleetTutorialFollowsTheFleetViewTabs()
 	{
 		UnityEngine.Engine.Reset();
-		TextFiles(0);
+		TextFiles();
 		new GameObject("UnitManager").AddComponent(typeof(UnitManager));
 		GameObject camera = new GameObject("CombatCamera");
 		camera.tag = "MainCamera";

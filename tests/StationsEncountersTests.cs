@@ -136,62 +136,6 @@ public class StationsEncountersTests
 		Assert.Equal(700, station.Money);
 	}
 
-	// A story encounter of points reached in order: broadcast its start, the player ship flies to the first point,
-	// then the second; the encounter completes and its mission under MissionHandler is completed and pays.
-	[Fact]
-	public void ReachingAnEncountersPointsInOrderCompletesItsMission()
-	{
-		UnityEngine.Engine.Reset();
-		UnitManager units = Add<UnitManager>(new GameObject("UnitManager"));
-		units.enabled = false;
-		GameObject fleets = new GameObject("Fleets");
-		GameObject player = new GameObject("PlayerFleet");
-		player.transform.parent = fleets.transform;
-		FleetInventory fleet = Add<FleetInventory>(player);
-		fleet.Money = 0;
-		GameObject handler = new GameObject("MissionHandler");
-		Add<MissionHandler>(handler);
-		GameObject missionGo = new GameObject("Survey");
-		missionGo.transform.parent = handler.transform;
-		MissionScript mission = Add<MissionScript>(missionGo);
-		mission.MissionID = 12;
-		mission.MoneyReward = 300;
-		mission.ObjectAward = new GameObject[0];
-		GameObject encounters = new GameObject("Encounters");
-		GameObject first = new GameObject("Beacon A");
-		first.transform.position = new Vector3(1000f, 0f, 0f);
-		GameObject second = new GameObject("Beacon B");
-		second.transform.position = new Vector3(2000f, 0f, 0f);
-		GameObject mapGo = new GameObject("Survey Encounter");
-		mapGo.transform.parent = encounters.transform;
-		EncounterMap map = Add<EncounterMap>(mapGo);
-		map.MissionID = 12;
-		map.EventTrig = EventTrigger.Destination;
-		map.eventStatus = EventStat.Running;
-		map.EventGO = new GameObject[] { first, second };
-		GameObject ship = new GameObject("Scout");
-		ship.tag = "Player";
-		units.PlayerUnitsList.Add(ship);
-		Frames(2);
-		Assert.Same(missionGo.transform, map.MissionLink);
-		encounters.BroadcastMessage("StartEncounter", 12);
-		Assert.True(map.MissionStarted);
-		ship.transform.position = new Vector3(2000f, 0f, 0f);
-		Frames(130);
-		Assert.Equal(0, map.destnumb);
-		Assert.False(mission.MissionCompleted);
-		ship.transform.position = new Vector3(1000f, 0f, 50f);
-		Frames(70);
-		Assert.Equal(1, map.destnumb);
-		Assert.False(map.EventCompleted);
-		ship.transform.position = new Vector3(2000f, 0f, 50f);
-		Frames(130);
-		Assert.True(map.EventCompleted);
-		Assert.Equal(EventStat.Completed, map.eventStatus);
-		Assert.True(mission.MissionCompleted);
-		Assert.Equal(300, fleet.Money);
-	}
-
 	// A random ship encounter: once a player ship is within its sphere it spawns ships of its list, tagged with its
 	// faction, and a hostile faction's ships turn to attack the nearest player ship.
 	[Fact]

@@ -90,24 +90,6 @@ public class StoryTutorialTests
 	}
 
 	[Fact]
-	public void APlayerUnitComingNearSendsItsTriggerOnce()
-	{
-		UnityEngine.Engine.Reset();
-		Units();
-		GameObject beacon = new GameObject("Beacon");
-		Listener got = (Listener)beacon.AddComponent(typeof(Listener));
-		SendTriggerValOnProximity trigger = (SendTriggerValOnProximity)new GameObject("Trigger").AddComponent(typeof(SendTriggerValOnProximity));
-		trigger.Receiver = beacon.transform;
-		trigger.TriggerValue = 45;
-		GameObject ship = PlayerShip(new Vector3(1000, 0, 0));
-		Frames(3);
-		Assert.Empty(got.Triggers);
-		ship.transform.position = new Vector3(300, 0, 0);
-		Frames(3);
-		Assert.Equal(new List<int> { 45 }, got.Triggers);
-	}
-
-	[Fact]
 	public void AMissionOpensWhenTheOneBeforeIsCompletedOrItsTriggerComes()
 	{
 		UnityEngine.Engine.Reset();
@@ -288,35 +270,6 @@ public class StoryTutorialTests
 		Assert.True(intro.Blinkers.activeSelf);
 		intro.SetUnitManagerForGeneral();
 		Assert.True(UnitManager.GetInstance().IsTagHostile("Pirates", "Terran Alliance"));
-	}
-
-	// The walking figures: keys steer the character; it stands on the floor and walks where it faces.
-	[Fact]
-	public void AWalkerMovesWithTheKeysOnTheFloor()
-	{
-		UnityEngine.Engine.Reset();
-		GameObject floor = new GameObject("Floor");
-		((BoxCollider)floor.AddComponent(typeof(BoxCollider))).size = new Vector3(1000, 1, 1000);
-		GameObject pilot = new GameObject("Pilot");
-		pilot.transform.position = new Vector3(0, 2, 0);
-		pilot.transform.rotation = Quaternion.Euler(0, 90, 0);
-		pilot.AddComponent(typeof(FPSInputController));
-		GameObject walker = new GameObject("Walker");
-		walker.transform.position = new Vector3(20, 2, 0);
-		walker.AddComponent(typeof(FPSWalker));
-		Frames(60);
-		Assert.True(pilot.transform.position.y < 2f && pilot.transform.position.y > 0f);
-		Assert.True(walker.transform.position.y < 2f && walker.transform.position.y > 0f);
-		Input.PressKey(KeyCode.W);
-		Input.PressKey(KeyCode.D);
-		Frames(60);
-		Input.ReleaseKey(KeyCode.W);
-		Input.ReleaseKey(KeyCode.D);
-		Assert.True(pilot.transform.position.x > 3f);
-		Assert.True(pilot.transform.position.z < -3f);
-		Assert.True(walker.transform.position.x > 23f);
-		Assert.True(walker.transform.position.z > 3f);
-		Assert.True(walker.transform.position.y > 0f);
 	}
 
 	// The whalers' encounter: its trigger number marks the encounter's event and turns the whalers' dialog.

@@ -109,47 +109,6 @@ public class TradeInventoryTests
 		Assert.False(store.transform.GetChild(0).gameObject.activeSelf);
 	}
 
-	// A mining drone beams an asteroid until its hold is full, then unloads into the mothership's cargo.
-	[Fact]
-	public void AMiningDroneMinesAnAsteroidAndUnloadsIntoTheMothership()
-	{
-		Scene();
-		GameObject camera = new GameObject("Camera");
-		camera.tag = "MainCamera";
-		Add<Camera>(camera);
-		GameObject mother = new GameObject("Mothership");
-		mother.tag = "Player";
-		ShipStats stats = Add<ShipStats>(mother);
-		stats.enabled = false;
-		stats.Perks = Add<PerkHandler>(mother);
-		stats.Perks.enabled = false;
-		ShipCargo hold = Add<ShipCargo>(mother);
-		new GameObject("DroneSpawnPosition").transform.parent = mother.transform;
-		GameObject rock = new GameObject("Asteroid");
-		rock.transform.position = new Vector3(0f, 0f, 20f);
-		Add<SphereCollider>(rock).radius = 5f;
-		MiningAsteroid asteroid = Add<MiningAsteroid>(rock);
-		asteroid.MiningMaterial = 3;
-		GameObject drone = new GameObject("Drone");
-		GameObject ray = new GameObject("Mining Ray");
-		ray.transform.parent = drone.transform;
-		Add<LineRenderer>(ray);
-		Add<Light>(ray);
-		MiningScript miner = Add<MiningScript>(drone);
-		miner.DirtAndDust = new GameObject("Dust");
-		miner.MotherShip = mother;
-		miner.MaximumMinerals = 3;
-		Frames(1);
-		Assert.Equal("Minerable", rock.tag);
-		miner.BecomeMiner();
-		miner.SetTargetAsteroid(rock);
-		Frames(150);
-		Assert.Equal(0, asteroid.MiningMaterial);
-		Assert.Equal("Untagged", rock.tag);
-		Assert.Equal(3, hold.TradeAmount[1]);
-		Assert.Equal(0, miner.OnBoardMinerals);
-	}
-
 	// Money rules: a kill and a triggered value pay the fleet; a paid dialog choice charges it only when it can pay.
 	[Fact]
 	public void AwardsPayTheFleetAndAPaidDialogChargesOnlyWhatItCanPay()

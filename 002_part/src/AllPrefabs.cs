@@ -43,6 +43,7 @@ public class AllPrefabs : MonoBehaviour
 
 	public virtual void  Start ()
 	{
+		// Nothing else calls LoadData, and every lookup reads the lists it fills.
 		LoadData();
 	}
 	

@@ -61,7 +61,7 @@ public class GUITest : MonoBehaviour
 	public bool ShowStationWithinRange;
 	public Transform StationWithinRange;
 	public int Language;
-	public string ToolTipTextResult = string.Empty;
+	public string ToolTipTextResult;
 	public TextAsset[] TooltipsFiles;
 	public string[] ToolTipFile;
 	public string[] ToolTipFileEnglish;
@@ -1715,8 +1715,6 @@ public class GUITest : MonoBehaviour
 		// chosen in the menu. TargetModules then draws that module with the TargetingModule style.
 		if (Selectedunits.length == 1 && RuntimeServices.ToBool(Selectedunits[0]) && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(Selectedunits[0], "GetComponent", new object[]{typeof(SpaceShip)}, typeof(MonoBehaviour))) && RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(Selectedunits[0], "GetComponent", new object[]{typeof(SpaceShip)}, typeof(MonoBehaviour)), "ModuleTarget"), (object)ModuleTarget)) TargetingModule = true;
 		int index = 0;
-		modules.length = Selectedunits.length;
-		ShipStatsA.length = Selectedunits.length;
 		IEnumerator unitEnumerator = UnityRuntimeServices.GetEnumerator(Selectedunits);
 		while (unitEnumerator.MoveNext())
 		{

@@ -141,7 +141,7 @@ public class PickupLoot : MonoBehaviour
                     if (!object.Equals(TradeName[((int)lootType)], "Money"))
                     {
                         UnityEngine.MonoBehaviour.Destroy(go);
-                        // Untagged, the crate (destroyed only at the frame's end) takes no overflow.
+                        // The crate stays until the frame's end: untagged, it takes none of the overflow poured back as loot.
                         go.tag = "Untagged";
                         this.StartCoroutine_Auto(((ShipCargo)base.GetComponent(typeof(ShipCargo)))
                             .ChangeAmount(((int)LootAmount), ((int)lootType)));

@@ -387,6 +387,7 @@ public class SpaceShip : MonoBehaviour
 
 		StartCoroutine(SetColltoCont());
 		yield return StartCoroutine((IEnumerator)this.AddToUnitManager());
+		// The radar's target list and the drive's loop: nothing else starts them.
 		StartCoroutine(UpdateAllSeenTargetList());
 		StartCoroutine(otherstuff());
 	}

@@ -4,10 +4,8 @@ using UnityEngine;
 [System.Serializable]
 public class DesignMenu : MonoBehaviour
 {
-	public bool SaveGameIdMakerEnabled = true;
-
+	// Called before saved scripts are loaded; no script reads a save-id maker's state, so none is kept.
 	public virtual void DisableSaveGameIdMaker()
 	{
-		SaveGameIdMakerEnabled = false;
 	}
 }

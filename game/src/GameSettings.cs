@@ -18,8 +18,6 @@ public class GameSettings : MonoBehaviour
 	public float GlobalShipSpeedMod = 1f;
 	public float GlobalRadarRangeMod = 1f;
 	public float GlobalRepairMod = 1f;
-	// The player's share of the kills of each ship type, indexed by Type.
-	public float[] KillsByShipType = new float[(int)Type.None + 1];
 
 	public static GameSettings GetInstance()
 	{
@@ -57,14 +55,9 @@ public class GameSettings : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Adds the player's share of a destroyed enemy ship to the kills of its type.
+	/// Told of the player's share of a destroyed ship (XPAward); no script reads a tally of it, so none is kept.
 	/// </summary>
 	public virtual void CheckIfAward(int shipType, string tag, float share)
 	{
-		if (tag == "Player" || shipType < 0 || shipType >= KillsByShipType.Length)
-		{
-			return;
-		}
-		KillsByShipType[shipType] += share;
 	}
 }
