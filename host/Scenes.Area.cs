@@ -69,10 +69,11 @@ public static partial class Scenes
 		{
 			((Group)GameObject.Find("Gui/Group" + i).GetComponent(typeof(Group))).ShipsInGroup = new Transform[0];
 		}
-		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder. The area may be
-		// left for the map (the exit dialog's Yes).
+		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder; its tooltip
+		// text starts empty, as the editor saves a string. The area may be left for the map (the exit dialog's Yes).
 		GUITest bar = (GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest));
 		bar.HardP = new GameObject("HardP");
+		bar.ToolTipTextResult = "";
 		bar.ExitAvailable = true;
 		if (scene == "CeresFind")
 		{
