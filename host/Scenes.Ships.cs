@@ -1,4 +1,5 @@
-// The player's ships, made as their prefabs would be.
+// The ships, made as their prefabs would be: the player's candidate ships, and any other ship (hostile, story) that a
+// scene builds with BuildShip.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -8,31 +9,104 @@ public static partial class Scenes
 	// The candidate ships' classes, as their descriptions tell: aggressive, fast, a carrier of goods.
 	static readonly global::Type[] NewGameShipTypes = { global::Type.Frigate, global::Type.Corvette, global::Type.Freighter };
 
-	// The children of each candidate ship, found by path; its components follow in NewGameShipParts.
-	static readonly string[] NewGameShipParts =
+	// The children of each ship, found by path; its components follow in BuildShip.
+	static readonly string[] ShipParts =
 	{
 		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules", "BoundingBoxes", "BoundingBoxes/BoundingBox1",
 		"BoundingBoxes/BoundingBox2", "BoundingBoxes/BoundingBox3", "BoundingBoxes/BoundingBox4", "BoundingBoxes/BoundingBox5",
 		"BoundingBoxes/BoundingBox6", "BoundingBoxes/BoundingBox7", "BoundingBoxes/BoundingBox8", "InteriorModules",
-		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction"
+		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction", "DroneSpawnPosition", "DroneFollowPoints"
 	};
 
-	// A candidate ship, made as a prefab with its inspector values and put in the scene: a player's ship (tag Player, its
-	// drive, its class), its stats, its tactical map line and combat layer, its selection corners, its captain with the starting perks (each a BasePerkScript and the perk's own script, named as the
-	// perk), its voice, its save id. The prefab is a character ship: a save's load makes the player's ship again from it.
+	// A module prefab: its name (its line in "Modules and ships"), the folder AllPrefabs loads it from, its type, where
+	// it fits, its size, its energy per interval (a reactor's output, a draw below zero) and the script of its kind.
+	class ModuleKind
+	{
+		public string name, folder, script;
+		public ModuleTyp type;
+		public ModuleLoc location;
+		public ModuleSize size;
+		public int energy, price;
+
+		public ModuleKind(string name, string folder, ModuleTyp type, ModuleLoc location, ModuleSize size, int energy, int price, string script)
+		{
+			this.name = name;
+			this.folder = folder;
+			this.type = type;
+			this.location = location;
+			this.size = size;
+			this.energy = energy;
+			this.price = price;
+			this.script = script;
+		}
+	}
+
+	// The modules the ships carry; the engine and the reactor at the paths TradeModules.PrepShip loads them from.
+	static readonly ModuleKind[] ModuleKinds =
+	{
+		new ModuleKind("Engine mk1", "Modules/Internal/Engine", ModuleTyp.Engine, ModuleLoc.Interior, ModuleSize.Medium, -5, 500, "Engine"),
+		new ModuleKind("Energy Plant mk1", "Modules/Internal/Energy", ModuleTyp.EnergyPlant, ModuleLoc.Interior, ModuleSize.Medium, 40, 500, "EnergyPlant"),
+		new ModuleKind("Radar mk1", "Modules/Internal/radar", ModuleTyp.Radar, ModuleLoc.Interior, ModuleSize.Small, -3, 300, "ModuleRadar"),
+		new ModuleKind("Cargo Hold mk1", "Modules/Internal/Cargo", ModuleTyp.Cargo, ModuleLoc.Interior, ModuleSize.Medium, 0, 200, "Cargo"),
+		new ModuleKind("Repair mk1", "Modules/Internal/Repair", ModuleTyp.Repair, ModuleLoc.Interior, ModuleSize.Small, -3, 400, "Repair"),
+		new ModuleKind("Drone Bay mk1", "Modules/Internal/drone modules", ModuleTyp.Drone, ModuleLoc.Interior, ModuleSize.Medium, -2, 400, "DroneModule"),
+		new ModuleKind("Gun Turret mk1", "Modules/Turrets/GunTurret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 300, "GunTurret"),
+		new ModuleKind("Laser Turret mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -4, 500, "RayTurret")
+	};
+
+	// What each class of ship carries: its hull and its modules, exterior hardpoints first, then interior ones.
+	static string[] ShipModulesOf(global::Type type, out int hull)
+	{
+		string[] interior = { "Engine mk1", "Energy Plant mk1", "Radar mk1", "Cargo Hold mk1", "Repair mk1", "Drone Bay mk1" };
+		switch (type)
+		{
+			case global::Type.Frigate:
+				hull = 300;
+				return Join(new[] { "Gun Turret mk1", "Gun Turret mk1", "Laser Turret mk1" }, interior);
+			case global::Type.Freighter:
+				hull = 250;
+				return Join(new[] { "Gun Turret mk1" }, interior);
+			default:
+				hull = 200;
+				return Join(new[] { "Gun Turret mk1", "Laser Turret mk1" }, interior);
+		}
+	}
+
+	static string[] Join(string[] exterior, string[] interior)
+	{
+		string[] all = new string[exterior.Length + interior.Length];
+		exterior.CopyTo(all, 0);
+		interior.CopyTo(all, exterior.Length);
+		return all;
+	}
+
+	// A candidate ship of a new game: the player's, its captain with the starting perks; a save's load makes the
+	// player's ship again from its prefab ("ShipsPrefabs/CharacterShips/<name>").
 	static GameObject NewGameShip(string name, string[] perks, global::Type type)
 	{
+		return BuildShip(name, type, "Player", perks);
+	}
+
+	// A ship, made as a prefab with its inspector values and put in the scene: tagged with its faction (Player for the
+	// player's), its drive, its class, its stats, its tactical map line and combat layer, its selection corners, its
+	// hull collider on "Mesh", its captain with his perks (each a BasePerkScript and the perk's own script, named as
+	// the perk), its voice, its save id, the modules of its class in its hardpoints (ExtModPlaceN_M, IntModPlaceN_M),
+	// its hold (minerals for repairs), damage control, repair systems, its drone bay, and for the player's, hacking.
+	public static GameObject BuildShip(string name, global::Type type, string tag, string[] perks)
+	{
+		RegisterShipResources();
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
-		ship.tag = "Player";
+		ship.tag = tag;
 		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
 		made[""] = ship;
-		foreach (string path in NewGameShipParts)
+		foreach (string path in ShipParts)
 		{
 			int cut = path.LastIndexOf('/');
 			GameObject g = new GameObject(path.Substring(cut + 1));
 			g.transform.parent = made[cut < 0 ? "" : path.Substring(0, cut)].transform;
 			made[path] = g;
 		}
+		made["DroneSpawnPosition"].transform.localPosition = new Vector3(0f, -12f, 0f);
 		foreach (string perk in perks)
 		{
 			GameObject perkObject = new GameObject(perk);
@@ -40,17 +114,50 @@ public static partial class Scenes
 			Add(perkObject, "BasePerkScript");
 			Add(perkObject, perk.Replace(" ", ""));
 		}
+		int hull;
+		int[] count = { 0, 0 };
+		foreach (string module in ShipModulesOf(type, out hull))
+		{
+			ModuleKind kind = Array.Find(ModuleKinds, k => k.name == module);
+			bool exterior = kind.location == ModuleLoc.Exterior;
+			GameObject slot = new GameObject((exterior ? "ExtModPlace" : "IntModPlace") + (++count[exterior ? 0 : 1]) + "_M");
+			slot.transform.parent = made[exterior ? "ExteriorModules" : "InteriorModules"].transform;
+			slot.transform.localPosition = exterior ? new Vector3(0f, 5f, 10f - 5f * count[0]) : Vector3.zero;
+			GameObject fitted = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(kind.folder + "/" + kind.name));
+			fitted.name = kind.name;
+			fitted.transform.parent = slot.transform;
+			fitted.transform.localPosition = Vector3.zero;
+		}
+		((BoxCollider)Add(made["Mesh"], "BoxCollider")).size = new Vector3(20f, 10f, 40f);
 		Add(ship, "Rigidbody");
+		Add(ship, "ShipCargo");
+		Add(ship, "ShipDamageControl");
 		Add(ship, "ShipStats");
 		Add(ship, "SpaceShip");
 		Add(ship, "SaveGameID");
 		Add(ship, "tacticalMapScript");
 		Add(ship, "CombatLayerChanger");
+		Add(ship, "RepairSystems");
+		Add(ship, "DroneHandler");
+		if (tag == "Player")
+		{
+			Add(ship, "HackingScript");
+		}
+		FactoryInfo info = (FactoryInfo)Add(ship, "FactoryInfo");
+		// Its class's line in "Ships" (by the class's number) names it.
+		info.LocalizationID = (int)type;
+		info.BaseBuyCost = hull * 20;
 		Add(made["Ship Captain"], "Captain");
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");
-		((ShipStats)ship.GetComponent(typeof(ShipStats))).Modules = new Component[0];
-		((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType = type;
+		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
+		stats.ShipType = type;
+		stats.Name = name;
+		stats.HitPoints = stats.MaxHitpoints = hull;
+		stats.ArmorModLoc = new float[] { 1f, 1f, 1f, 1f, 1f, 1f };
+		// The hold: minerals that the repair module and the repair drones spend.
+		((ShipCargo)ship.GetComponent(typeof(ShipCargo))).TradeAmount[1] = 50;
+		((DroneHandler)ship.GetComponent(typeof(DroneHandler))).Drones = new GameObject[0];
 		// The selection's corner markers (shown while the ship is selected).
 		Transform[] boxes = new Transform[8];
 		for (int i = 0; i < boxes.Length; i++)
@@ -58,27 +165,77 @@ public static partial class Scenes
 			boxes[i] = made["BoundingBoxes/BoundingBox" + (i + 1)].transform;
 		}
 		((SpaceShip)ship.GetComponent(typeof(SpaceShip))).Boxes = boxes;
-		UnityEngine.Engine.RegisterResource("ShipsPrefabs/CharacterShips/" + name, ship);
-		// The ship's AI (a novice: no skill points), a prefab that ShipStats.SetAI puts under the ship's "Ship AI".
-		if (Resources.Load("Modules/Ship AI/Ship AI") == null)
+		if (tag == "Player")
 		{
-			GameObject ai = UnityEngine.Engine.CreatePrefab("Ship AI");
-			((ShipAI)Add(ai, "ShipAI")).SkillValues = new int[ShipAI.SkillArray.Length];
-			UnityEngine.Engine.RegisterResource("Modules/Ship AI/Ship AI", ai);
-			// The destination marker that tacticalMapScript gives a player's ship: a plane and its ring.
-			GameObject plane = UnityEngine.Engine.CreatePrefab("MovePlane");
-			foreach (string part in new string[] { "Plane", "Ring" })
-			{
-				GameObject g = new GameObject(part);
-				g.transform.parent = plane.transform;
-				Add(g, "MeshRenderer");
-			}
-			UnityEngine.Engine.RegisterResource("Other/MovePlane", plane);
+			UnityEngine.Engine.RegisterResource("ShipsPrefabs/CharacterShips/" + name, ship);
 		}
-		// A ship in space: no gravity pulls it.
-		((Rigidbody)ship.GetComponent(typeof(Rigidbody))).useGravity = false;
+		// A ship in space: no gravity pulls it; its drag (ShipStats.RigidbodyDrag) stops it where it is sent.
+		Rigidbody body = (Rigidbody)ship.GetComponent(typeof(Rigidbody));
+		body.useGravity = false;
+		body.drag = stats.RigidbodyDrag;
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
 		copy.name = name;
 		return copy;
+	}
+
+	// The prefabs that ships load, registered once: the ship AI, the move marker, the damage popup, the hacking effect,
+	// the bullet, the modules (each tagged Module, with its FactoryInfo) and the drones.
+	static void RegisterShipResources()
+	{
+		if (Resources.Load("Modules/Ship AI/Ship AI") != null)
+		{
+			return;
+		}
+		// The ship's AI (a novice: no skill points), a prefab that ShipStats.SetAI puts under the ship's "Ship AI".
+		GameObject ai = UnityEngine.Engine.CreatePrefab("Ship AI");
+		((ShipAI)Add(ai, "ShipAI")).SkillValues = new int[ShipAI.SkillArray.Length];
+		UnityEngine.Engine.RegisterResource("Modules/Ship AI/Ship AI", ai);
+		// The destination marker that tacticalMapScript gives a player's ship: a plane and its ring.
+		GameObject plane = UnityEngine.Engine.CreatePrefab("MovePlane");
+		foreach (string part in new string[] { "Plane", "Ring" })
+		{
+			GameObject g = new GameObject(part);
+			g.transform.parent = plane.transform;
+			Add(g, "MeshRenderer");
+		}
+		UnityEngine.Engine.RegisterResource("Other/MovePlane", plane);
+		// The damage figure a hit shows (ShipStats sends it "Display"), and the hacking effect HackingScript parents to its ship.
+		GameObject popup = UnityEngine.Engine.CreatePrefab("DamagePopup");
+		Add(popup, "GUIText");
+		Add(popup, "GuiDamage");
+		UnityEngine.Engine.RegisterResource("Other/DamagePopup", popup);
+		UnityEngine.Engine.RegisterResource("Other/HackEffect", UnityEngine.Engine.CreatePrefab("HackEffect"));
+		// The gun turrets' bullet: its collider starts off and the bullet turns it on.
+		GameObject bullet = UnityEngine.Engine.CreatePrefab("Bullet");
+		((Rigidbody)Add(bullet, "Rigidbody")).useGravity = false;
+		((SphereCollider)Add(bullet, "SphereCollider")).enabled = false;
+		((Bullet)Add(bullet, "Bullet")).Explosion = UnityEngine.Engine.CreatePrefab("Explosion");
+		foreach (ModuleKind kind in ModuleKinds)
+		{
+			GameObject m = UnityEngine.Engine.CreatePrefab(kind.name);
+			m.tag = "Module";
+			ModuleBase module = (ModuleBase)Add(m, "ModuleBase");
+			module.ModuleType = kind.type;
+			module.ModuleLocation = kind.location;
+			module.Size = kind.size;
+			module.EnergyPerInterval = kind.energy;
+			module.Structure = module.MaxStructure = 50;
+			Add(m, "AudioSource");
+			FactoryInfo info = (FactoryInfo)Add(m, "FactoryInfo");
+			info.BaseBuyCost = kind.price;
+			info.MineralCost = kind.price / 10;
+			Component script = Add(m, kind.script);
+			if (script is GunTurret)
+			{
+				((GunTurret)script).Projectile = bullet;
+				((GunTurret)script).lowDamage = 5;
+				((GunTurret)script).highDamage = 10;
+			}
+			if (script is DroneModule)
+			{
+				((DroneModule)script).MaxDronesNumber = 4;
+			}
+			UnityEngine.Engine.RegisterResource(kind.folder + "/" + kind.name, m);
+		}
 	}
 }
