@@ -51,7 +51,8 @@ public static partial class Scenes
 		new ModuleKind("Repair mk1", "Modules/Internal/Repair", ModuleTyp.Repair, ModuleLoc.Interior, ModuleSize.Small, -3, 400, "Repair"),
 		new ModuleKind("Drone Bay mk1", "Modules/Internal/drone modules", ModuleTyp.Drone, ModuleLoc.Interior, ModuleSize.Medium, -2, 400, "DroneModule"),
 		new ModuleKind("Gun Turret mk1", "Modules/Turrets/GunTurret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 300, "GunTurret"),
-		new ModuleKind("Laser Turret mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -4, 500, "RayTurret")
+		new ModuleKind("Laser Turret mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -4, 500, "RayTurret"),
+		new ModuleKind("Heavy Laser mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Large, -12, 1200, "RayTurret")
 	};
 
 	// What each class of ship carries: its hull and its modules, exterior hardpoints first, then interior ones.
@@ -147,6 +148,9 @@ public static partial class Scenes
 		// Its class's line in "Ships" (by the class's number) names it.
 		info.LocalizationID = (int)type;
 		info.BaseBuyCost = hull * 20;
+		// Its picture in the fleet view, a button that selects it (blank: no art), named as the ship.
+		info.image = new Texture2D(1, 1);
+		info.image.name = name;
 		Add(made["Ship Captain"], "Captain");
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");
@@ -236,6 +240,42 @@ public static partial class Scenes
 				((DroneModule)script).MaxDronesNumber = 4;
 			}
 			UnityEngine.Engine.RegisterResource(kind.folder + "/" + kind.name, m);
+		}
+	}
+
+	// In an area, the fleet view's module and drone names and pictures come from TradeStuff (TradeStuff.GetInstance).
+	static readonly Thing[] FleetArea =
+	{
+		new Thing("TradeStuff", "", "TradeStuff")
+	};
+
+	// On the map, the click the fleet view plays (FleetView.PlayClickSound finds it by name); an area has its own.
+	static readonly Thing[] FleetMap =
+	{
+		new Thing("NormalClickSound", "", "AudioSource")
+	};
+
+	// The fleet's stores: a count for each of the drones that TradeStuff names, and the spare modules in the
+	// PlayerModules pool (kept inactive, as InventoryAndMod stores them) that the refit fits; a save's load replaces them.
+	static void WireFleetStores(FleetInventory inventory)
+	{
+		inventory.DronesNumber = new int[TradeStuff.droneTextList.Length];
+		// The trade goods' pictures (blank), large and small, one for each good TradeStuff names.
+		TradeStuff trade = TradeStuff.GetInstance();
+		if (trade != null && trade.TradeImageSmall == null)
+		{
+			trade.TradeImage = new Texture2D[TradeStuff.TradeName.length];
+			trade.TradeImageSmall = new Texture2D[TradeStuff.TradeName.length];
+		}
+		RegisterShipResources();
+		Transform pool = GameObject.Find("PlayerFleet/PlayerModules").transform;
+		foreach (string spare in new string[] { "Gun Turret mk1", "Heavy Laser mk1", "Radar mk1" })
+		{
+			ModuleKind kind = Array.Find(ModuleKinds, k => k.name == spare);
+			GameObject m = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(kind.folder + "/" + kind.name));
+			m.name = kind.name;
+			m.transform.parent = pool;
+			m.SetActive(false);
 		}
 	}
 }

@@ -72,6 +72,8 @@ public static partial class Scenes
 		new Thing("PlayerFleet/ShipReserves", ""),
 		new Thing("PlayerFleet/Captains", ""),
 		new Thing("PlayerFleet/PlayerModules", "PlayerModules"),
+		// The fleet's inventory and refit windows, found by this name ("Refit ship", GameControlSolarM.StartFleetControl).
+		new Thing("FleetInventoryAndMod", "", "InventoryAndMod"),
 		new Thing("PlayerFleet/PlayerInventory", ""),
 		new Thing("PlayerFleet/FleetFormations", ""),
 		new Thing("PlayerFleet/FleetFormations/Formation5", "", "DragFormation"),
@@ -123,6 +125,7 @@ public static partial class Scenes
 				{
 					parts.Add(NewGame);
 					parts.Add(Fleet);
+					parts.Add(FleetMap);
 					parts.Add(Travel);
 				}
 				break;
@@ -134,6 +137,7 @@ public static partial class Scenes
 			default:
 				parts.Add(Combat);
 				parts.Add(Fleet);
+				parts.Add(FleetArea);
 				parts.Add(CameraRig);
 				break;
 		}
@@ -217,6 +221,7 @@ public static partial class Scenes
 		FleetInventory inventory = (FleetInventory)fleet.GetComponent(typeof(FleetInventory));
 		inventory.FactoryObjectsAtStartOfGame = new GameObject[0];
 		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;
+		WireFleetStores(inventory);
 	}
 
 	// The save manager's inspector values: a preview image a level, shown for the selected save (no art: blank).

@@ -20,7 +20,7 @@ public partial class FleetView : MonoBehaviour
     public Transform FleetBackground;
     public bool UseToolTips;
     public AudioSource AudioClick;
-    public Array PlayerShips;
+    public Array PlayerShips = new Array();
     /// <summary>
     /// These static rects are shared by every FleetView. SetWindows replaces FleetReserveBox for
     /// all of them.
