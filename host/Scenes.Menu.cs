@@ -1,4 +1,5 @@
 // The menus' scenes and a save's load from them: the start menu, the loading screen.
+using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes
@@ -23,6 +24,18 @@ public static partial class Scenes
 		new Thing("PlayerModules", "PlayerModules"),
 		new Thing("EventGManager", "", "GameEventManager")
 	};
+
+	// The loading window's editor values, on GameControl (kept across loads: set once): LoadScene's text, typed out while
+	// a level loads, and the hints screen's background (a blank placeholder) under the hints of "Various files".
+	static void WireLoadScreen(Dictionary<string, GameObject> made, HashSet<string> kept)
+	{
+		if (kept.Contains("GameControl"))
+		{
+			return;
+		}
+		((LoadScene)made["GameControl"].GetComponent(typeof(LoadScene))).LoadingText = "Loading";
+		((LoadScreen)made["GameControl/LoadScreen"].GetComponent(typeof(LoadScreen))).BackgroundTexture = new Texture[] { new Texture2D(1, 1) };
+	}
 
 	static readonly Thing[] LoadLoading =
 	{

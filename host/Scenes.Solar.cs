@@ -128,8 +128,8 @@ public static partial class Scenes
 
 	// On the map and in an area: what a player's ship takes (the faction icons on ShipMaterials, each voice's orders
 	// under CaptainAudioManager/<language>/<voice>), the trade names (TradeStuff), and the panels that both top bars
-	// open: the captains' level-ups (LevelNotifierScript). Inspector fields are set in WireShipParts.
-	static readonly Thing[] ShipParts =
+	// open: the captains' level-ups (LevelNotifierScript). Inspector fields are set in WireShipTakes.
+	static readonly Thing[] ShipTakes =
 	{
 		new Thing("ShipMaterials", "", "ShipMaterials"),
 		new Thing("CaptainAudioManager", ""),
@@ -194,7 +194,7 @@ public static partial class Scenes
 	// The ship parts' inspector values: the faction icons (registered for Captain.SetFactionImage and listed in
 	// ShipMaterials); a voice pack for each captain's voice, filled by SetVoice from the voice's folders as the editor
 	// would have (a blank clip a line).
-	static void WireShipParts()
+	static void WireShipTakes()
 	{
 		Texture[] icons = new Texture[FactionIcons.Length];
 		for (int i = 0; i < icons.Length; i++)

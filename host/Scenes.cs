@@ -37,7 +37,9 @@ public static partial class Scenes
 	static readonly Thing[] Shared =
 	{
 		new Thing("GameControl", "", "GameControlSolarM", "LoadScene", "ExitScene", "CeresAIManager", "DontDestroyMeOnLoad"),
-		new Thing("GameControl/LoadScreen", ""),
+		new Thing("GameControl/LoadScreen", "", "LoadScreen"),
+		// The achievements' counts (kills, minerals mined), which the saves hold; the Steam service itself goes unanswered.
+		new Thing("GameControl/SteamStuff", "", "Achievements"),
 		new Thing("GameControl/Music", "", "AudioSource", "MusicController"),
 		new Thing("GameControl/Music/AmbientMusic", ""),
 		new Thing("GameControl/Music/AmbientMusic/Ambient", "", "AudioSource"),
@@ -122,7 +124,7 @@ public static partial class Scenes
 			case "SolarSystem":
 				parts.Add(Solar);
 				parts.Add(LoadIntoSolar);
-				parts.Add(ShipParts);
+				parts.Add(ShipTakes);
 				if (scene == "Solar System")
 				{
 					parts.Add(NewGame);
@@ -142,7 +144,7 @@ public static partial class Scenes
 				parts.Add(Fleet);
 				parts.Add(FleetArea);
 				parts.Add(CameraRig);
-				parts.Add(ShipParts);
+				parts.Add(ShipTakes);
 				if (scene == "CeresFind")
 				{
 					parts.Add(CeresFind);
@@ -193,6 +195,7 @@ public static partial class Scenes
 			}
 		}
 		WireMenu(made, kept);
+		WireLoadScreen(made, kept);
 		WireSaves(made["SaveGameManager"]);
 		if (parts.Contains(Fleet))
 		{
@@ -206,9 +209,9 @@ public static partial class Scenes
 		{
 			WireTravel();
 		}
-		if (parts.Contains(ShipParts))
+		if (parts.Contains(ShipTakes))
 		{
-			WireShipParts();
+			WireShipTakes();
 		}
 		if (parts.Contains(LoadIntoSolar))
 		{
@@ -269,6 +272,11 @@ public static partial class Scenes
 			InGameGUI gui = (InGameGUI)menu.GetComponent(typeof(InGameGUI));
 			gui.ClickSound = (AudioSource)menu.GetComponent(typeof(AudioSource));
 			gui.ShowLanguageOptions = true;
+			// The camera's turning and edge speeds that a first start stores (ResetACameraAndMouseToDefaults' values).
+			gui.xSpeed = 250;
+			gui.ySpeed = 120;
+			gui.EdgeMouseSpeedX = 12;
+			gui.EdgeMouseSpeedY = 15;
 		}
 	}
 

@@ -72,8 +72,8 @@ public class LineRendererLength : MonoBehaviour {
 				Quaternion rotation1 = Quaternion.LookRotation(targetDir);
 				Obj.transform.rotation = Quaternion.Slerp(Obj.transform.rotation, rotation1, Time.deltaTime * RotationSpeed);
 				// Movement is in world space so the rotation being slerped above does not bend the
-				// path.
-				Obj.transform.Translate(targetDir * Time.deltaTime * Speed * SolarScript.TimeSpeed, Space.World);
+				// path; a step ends at the point, so sped-up time cannot overshoot it.
+				Obj.transform.Translate(targetDir * Mathf.Min(Time.deltaTime * Speed * SolarScript.TimeSpeed, Vector3.Distance(Obj.transform.position, NextPos)), Space.World);
 			}
 		}
 	}

@@ -273,8 +273,8 @@ public class PerkHandler : MonoBehaviour {
 	}
 	 
 	/// <summary>
-	/// Copies the handler's flags into each perk's PerkActive, then recomputes the flags and
-	/// bonuses from those perks.
+	/// Copies the handler's flags into each perk's PerkActive (a special perk's own script and its
+	/// BasePerkScript, which the perk list reads), then recomputes the flags and bonuses.
 	/// </summary>
 	public void  SetPerksFromPerkHandler (){
         print("Setting Perks for " + transform.parent.name);
@@ -308,39 +308,51 @@ public class PerkHandler : MonoBehaviour {
 			
 			if(perk.GetComponent(typeof(NuclearCodes))) {
 				((NuclearCodes)perk.GetComponent(typeof(NuclearCodes))).PerkActive = NuclearCodesBool;
+				((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkActive = NuclearCodesBool;
 			}
 			if(perk.GetComponent(typeof(SpeedDemon))) {
 				((SpeedDemon)perk.GetComponent(typeof(SpeedDemon))).PerkActive = SpeedDemonBool;
+				((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkActive = SpeedDemonBool;
 			}
 			if(perk.GetComponent(typeof(PlasmaBurner))) {
 				((PlasmaBurner)perk.GetComponent(typeof(PlasmaBurner))).PerkActive = PlasmaBurnerBool;
+				((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkActive = PlasmaBurnerBool;
 			}
 			if(perk.GetComponent(typeof(LaserOverload))) {
 				((LaserOverload)perk.GetComponent(typeof(LaserOverload))).PerkActive = LaserOverloadBool;
+				((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkActive = LaserOverloadBool;
 			}
 			if(perk.GetComponent(typeof(DataAnalyst))) {
 				((DataAnalyst)perk.GetComponent(typeof(DataAnalyst))).PerkActive = DataAnalystBool;
+				((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkActive = DataAnalystBool;
 			}
 			if(perk.GetComponent(typeof(Looter))) {
 				((Looter)perk.GetComponent(typeof(Looter))).PerkActive = LooterBool;
+				((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkActive = LooterBool;
 			}
 			if(perk.GetComponent(typeof(BountyHunter))) {
 				((BountyHunter)perk.GetComponent(typeof(BountyHunter))).PerkActive = BountyHunterBool;
+				((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkActive = BountyHunterBool;
 			}
 			if(perk.GetComponent(typeof(AIExpert))) {
 				((AIExpert)perk.GetComponent(typeof(AIExpert))).PerkActive = AIExpertBool;
+				((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkActive = AIExpertBool;
 			}
 			if(perk.GetComponent(typeof(Raider))) {
 				((Raider)perk.GetComponent(typeof(Raider))).PerkActive = RaiderBool;
+				((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkActive = RaiderBool;
 			}
 			if(perk.GetComponent(typeof(Trader))) {
 				((Trader)perk.GetComponent(typeof(Trader))).PerkActive = TraderBool;
+				((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkActive = TraderBool;
 			}
 			if(perk.GetComponent(typeof(Explorer))) {
 				((Explorer)perk.GetComponent(typeof(Explorer))).PerkActive = ExplorerBool;
+				((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkActive = ExplorerBool;
 			}
 			if(perk.GetComponent(typeof(MaterialExpert))) {
 				((MaterialExpert)perk.GetComponent(typeof(MaterialExpert))).PerkActive = MaterialExpertBool;
+				((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkActive = MaterialExpertBool;
 			}
 		}
 		if(!perklist)
