@@ -5,7 +5,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// The solar map: its "GUI" (tagged GUI: the captain window finds the ship GUI by the tag) carries the solar clock
+	// The solar map: its "GUI" (tagged GUI: the captain window finds the ship GUI, off, by the tag) carries the solar clock
 	// (LoadScene) and the solar GUI (InGameGUI); the windows' click sound is "NormalClickSound" (Captain).
 	// Inspector fields are set in WireMap.
 	static readonly Thing[] Solar =
@@ -104,6 +104,8 @@ public static partial class Scenes
 		clock.SolarS = clock.SolarScript;
 		clock.Timelevel = 3;
 		clock.TimeDilationFactor = 36000f;
+		// The map's ship GUI is off: the captain window reads its tooltip flag.
+		((MonoBehaviour)GameObject.Find("GUI").GetComponent(typeof(ShipGUI2))).enabled = false;
 	}
 
 	// The bodies' inspector values: each one's place, its encounter scene, its label shown on the map.

@@ -67,17 +67,22 @@ public class CombatSceneTests
 		return output.ToString();
 	}
 
-	// What the exit dialog's Yes calls (GUITest): the area's ships go back into the solar fleet and the solar map loads.
-	static void Leave()
-	{
-		((ExitScene)GameObject.Find("GameControl").GetComponent(typeof(ExitScene))).ExitToSolarSystem();
-	}
+	// The map's clock when the fleet enters the area.
+	static string entered;
 
+	// Into Ceres's area and back through the top bar's exit dialog (StarSystemBtn, Yes): the map's clock carried through.
 	[Fact]
 	public void TheFleetEntersTheAreaFromTheMapAndLeavingParksItForTheMap()
 	{
-		string area = Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nscreen\nclick Enter\nframes 600\n", (Action)Check, (Action)Leave, "frames 600\n", (Action)Back);
+		string area = Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nscreen\n", (Action)(() => entered = Clock()), "click Enter\nframes 600\n",
+			(Action)Check, "click StarSystemBtn\nframes 2\nscreen\nclick Yes\nframes 600\n", (Action)Back);
 		Assert.Contains("Enter", area);
+		Assert.Contains("Leave CeresFind?", area);
+	}
+
+	static string Clock()
+	{
+		return ((SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl))).CurrentTime;
 	}
 
 	// In the area: select-all (left Alt) picks the player's ship and the ship GUI shows its panel; its Move button and
@@ -112,11 +117,14 @@ public class CombatSceneTests
 		Assert.Equal(MovementState.MoveToDestination, drive.CurrentMovementState);
 	}
 
-	// Back on the solar map (the area saved, the map loaded): the player's ship is parked in the solar fleet, and the
-	// player is still its captain.
+	// Back on the solar map (the area saved, the map loaded): the player's ship is parked in the solar fleet at Ceres,
+	// the player is still its captain, and the clock goes on from the area's time.
 	static void Back()
 	{
 		Assert.Equal("Solar System", Application.loadedLevelName);
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(SolarFleet)));
+		Assert.True(Vector3.Distance(GameObject.Find("SolarPlayerFleet").transform.position, GameObject.Find("Ceres").transform.position) < 5f);
+		Assert.True(string.CompareOrdinal(Clock(), entered) >= 0, Clock() + " before " + entered);
 		Transform ship = GameObject.Find("SolarPlayerFleet").transform.Find("Leaf on the Wind");
 		Assert.NotNull(ship);
 		Assert.Equal(ship, ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip);

@@ -91,7 +91,7 @@ public class LoadGameTests
 	// The round trip through the game's own code: a new game saved from the in-game menu (SaveAll: the solar map's file
 	// and PlayerData), then, in a new run, the start menu's load window loads it (LoadAll, LoadSolarSystem,
 	// LoadSolarSystem2): the player's ship is made again from its prefab with its name and captain, the fleet's money
-	// and the solar clock come back.
+	// and the solar clock come back; a course set after the load arrives.
 	[Fact]
 	public void ASavedGameLoadsBackWithItsShipCaptainMoneyAndTime()
 	{
@@ -100,6 +100,7 @@ public class LoadGameTests
 			((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = 4321;
 			((SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl))).SetTimeFromString("2101/02/03:04");
 		};
+		string loadedTime = null;
 		// What the scripts log, exceptions too, goes to the log: neither the save nor the load may throw.
 		StringWriter log = new StringWriter();
 		TextWriter error = Console.Error;
@@ -108,7 +109,9 @@ public class LoadGameTests
 		{
 			Assert.Equal(0, Program.Run(new Script(NewGameAsDomitianus + "do\nframes 1\nkey Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60\n", earn), new StringWriter()));
 			string name = ((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).SaveGameNameStr;
-			Play("frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 300\n");
+			// Once loaded, the clock as the load left it; then, with the clock started (Plus), a course to Ceres.
+			Assert.Equal(0, Program.Run(new Script("frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 300\ndo\n"
+				+ "click Plus\nframes 1\nclick Ceres\nframes 1\nclick Set course\nframes 300\n", () => loadedTime = ((SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl))).CurrentTime), new StringWriter()));
 		}
 		finally
 		{
@@ -122,8 +125,8 @@ public class LoadGameTests
 		Assert.Equal("Domitianus", ((Captain)ship.Find("Ship Captain").GetComponent(typeof(Captain))).Name);
 		Assert.Equal("SolarPlayerFleet", ship.parent.name);
 		Assert.Equal(4321, ((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money);
-		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
-		Assert.Equal("2101/02/03:04", clock.CurrentTime);
+		Assert.Equal("2101/02/03:04", loadedTime);
 		Assert.False(((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).LoadingData);
+		Assert.True(((SolarMissionLabel)GameObject.Find("Ceres").GetComponent(typeof(SolarMissionLabel))).ShowEnterEncounter);
 	}
 }

@@ -95,7 +95,7 @@ public class NewGameTests
 	}
 
 	// Travel: Ceres's label on the map opens its course window; on Set course the fleet flies the curve to it at map
-	// time 1, parks at it and is offered its encounter.
+	// time 1, parks at it and is offered its encounter; with time sped up to its top it arrives too.
 	[Fact]
 	public void TheFleetFliesToABodyAndIsOfferedToEnterIt()
 	{
@@ -108,5 +108,6 @@ public class NewGameTests
 		Assert.Equal(ceres, fleet.ObjectNextTo);
 		Assert.True(Vector3.Distance(fleet.transform.position, ceres.transform.position) < 5f);
 		Assert.True(((SolarMissionLabel)ceres.GetComponent(typeof(SolarMissionLabel))).ShowEnterEncounter);
+		Assert.Contains("Enter", Play(IntoTheSolarSystem + "click Plus\nframes 1\nclick Plus\nframes 1\nclick Ceres\nframes 1\nclick Set course\nframes 420\nscreen\n"));
 	}
 }

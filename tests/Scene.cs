@@ -89,6 +89,21 @@ static class Scene
 		return output.ToString();
 	}
 
+	// Runs the host on the commands; what the scripts log (exceptions too) goes to the log.
+	public static string Play(string commands, TextWriter log)
+	{
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			return Play(commands);
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+	}
+
 	// A ship as a scene holds it: a rigidbody, a box hull, its stats, its drive, its radar signature, with the inspector values set before it wakes.
 	public static ShipStats Ship(string name, string tag, Vector3 position, int hitPoints)
 	{

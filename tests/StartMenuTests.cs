@@ -6,27 +6,10 @@ using Xunit;
 
 public class StartMenuTests
 {
-	// Runs the host on the commands; what the scripts log (exceptions too) goes to the log.
-	static string Play(string commands, StringWriter log)
-	{
-		StringWriter output = new StringWriter();
-		TextWriter error = Console.Error;
-		Console.SetError(log);
-		try
-		{
-			Assert.Equal(0, Program.Run(new StringReader(commands), output));
-		}
-		finally
-		{
-			Console.SetError(error);
-		}
-		return output.ToString();
-	}
-
 	static string Play(string commands)
 	{
 		StringWriter log = new StringWriter();
-		string shown = Play(commands, log);
+		string shown = Scene.Play(commands, log);
 		Assert.DoesNotContain("Exception", log.ToString());
 		return shown;
 	}

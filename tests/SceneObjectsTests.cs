@@ -1,0 +1,117 @@
+// The scenes' own objects, played from the start through the host: the area's top bar panels, the captain window
+// on the map, the loading window, a save at Ceres loaded back, and the achievements' counts in a save.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class SceneObjectsTests : LoggedScene
+{
+	const string IntoTheSolarSystem = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+		"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\n";
+
+	const string ToCeres = IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\n";
+
+	const string IntoCeresArea = ToCeres + "click Enter\nframes 600\n";
+
+	const string Save = "key Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60\n";
+
+	// Plays the host's input lines; what the scripts log goes to the test's log. The screen's lines are returned.
+	string Play(string commands)
+	{
+		return Scene.Play(commands, log);
+	}
+
+	// No exception went through the game's code on the way.
+	void NoExceptions()
+	{
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
+	// In Ceres's area the top bar's WaypointBtn opens the navigation computer; with the player's ship selected, New and
+	// Create set a waypoint at it.
+	[Fact]
+	public void TheNavigationComputerOpensAndSetsAWaypointInAnArea()
+	{
+		string screen = Play(IntoCeresArea + "key LeftAlt\nframes 2\nclick WaypointBtn\nframes 2\nscreen\nclick New\nframes 2\nclick Create\nframes 2\n");
+		Assert.Contains("Navigation computer", screen);
+		LandMarks places = (LandMarks)GameObject.Find("PointsOfInterest").GetComponent(typeof(LandMarks));
+		Assert.True(places.ShowGui);
+		Assert.Equal(1, places.Place.length);
+		Assert.True(Vector3.Distance(GameObject.FindGameObjectWithTag("Player").transform.position, (Vector3)places.Place[0]) < 5f);
+		NoErrors("LandMarks", "GUITest");
+	}
+
+	// In an area the top bar's Mission button opens the mission log, its Fleet button the fleet view.
+	[Fact]
+	public void TheMissionAndFleetButtonsOpenInAnArea()
+	{
+		Play(IntoCeresArea + "click MissionBtn\nframes 2\n");
+		Assert.True(((MissionHandler)GameObject.FindGameObjectWithTag("MissionHandler").GetComponent(typeof(MissionHandler))).ShowMissions);
+		Play(IntoCeresArea + "click FleetBtn\nframes 2\n");
+		Assert.True(((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ShowFleet);
+		NoErrors("GUITest", "FleetView", "MissionHandler");
+	}
+
+	// On the map the fleet view's captain opens the captain window, with the start perk taken; a click in it sounds.
+	[Fact]
+	public void TheCaptainWindowOpensOnTheMap()
+	{
+		string screen = Play(IntoTheSolarSystem + "click Fleet\nframes 2\nclick Captains\nframes 2\nclick Details\nframes 30\nscreen\nclick Perks: 1 of 1\nframes 2\n");
+		Assert.Contains("Cpt.: ", screen);
+		Assert.Contains("Perks: 1 of 1", screen);
+		Assert.True(((Captain)GameObject.Find("PlayerManager").GetComponent<PlayerHandler>().PlayerShip.Find("Ship Captain").GetComponent(typeof(Captain))).ShowCaptain);
+		NoExceptions();
+	}
+
+	// Entering an area: the loading window types out its text, under one of the hints of "Various files".
+	[Fact]
+	public void TheLoadingWindowShowsItsTextAndAHint()
+	{
+		string screen = Play(ToCeres + "click Enter\nframes 40\nscreen\n");
+		Assert.Contains("Loading", screen);
+		LoadScreen hints = (LoadScreen)GameObject.Find("GameControl/LoadScreen").GetComponent(typeof(LoadScreen));
+		Assert.Equal(3, hints.Hints.Length);
+		Assert.Contains(hints.Hints[hints.hintNumb], screen);
+	}
+
+	// A save at Ceres, loaded from the start menu: one solar fleet, parked at Ceres, and the captain's start perk
+	// (Domitianus's Speed Demon) taken.
+	[Fact]
+	public void ASaveAtCeresLoadsWithTheFleetThereAndTheStartPerkTaken()
+	{
+		Play(ToCeres + Save);
+		string name = ((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).SaveGameNameStr;
+		Play("frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 300\n");
+		Assert.Single(UnityEngine.Object.FindObjectsOfType(typeof(SolarFleet)));
+		GameObject fleet = GameObject.Find("SolarPlayerFleet");
+		Assert.True(Vector3.Distance(fleet.transform.position, GameObject.Find("Ceres").transform.position) < 5f);
+		Assert.Equal(GameObject.Find("Ceres"), ((SolarFleet)fleet.GetComponent(typeof(SolarFleet))).ObjectNextTo);
+		Transform ship = GameObject.Find("PlayerManager").GetComponent<PlayerHandler>().PlayerShip;
+		Assert.Equal(fleet.transform, ship.parent);
+		Assert.True(((BasePerkScript)ship.Find("Ship Captain/Perks/Speed Demon").GetComponent(typeof(BasePerkScript))).PerkActive);
+		NoExceptions();
+	}
+
+	// A kill by the player's captain counts for the achievements (GameControl/SteamStuff), and the save holds the count.
+	[Fact]
+	public void AKillCountsForAnAchievementAndTheSaveHoldsIt()
+	{
+		Play(IntoTheSolarSystem);
+		GameObject.Find("PlayerManager").GetComponent<PlayerHandler>().PlayerShip.Find("Ship Captain").SendMessage("AwardKill");
+		Assert.Equal(1, ((Achievements)GameObject.Find("GameControl/SteamStuff").GetComponent(typeof(Achievements))).PlayerTotalKills);
+		Input.PressKey(KeyCode.Escape);
+		Frames(1);
+		Input.ReleaseKey(KeyCode.Escape);
+		Frames(30);
+		Click("Save Game");
+		Frames(5);
+		Click("New Save");
+		Frames(2);
+		Click("Save game");
+		Frames(60);
+		string name = ((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).SaveGameNameStr;
+		Assert.Equal(1, ES2.LoadArray<int>(Application.persistentDataPath + "/" + name + "-Data/PlayerData?tag=AchievementsData")[0]);
+		NoExceptions();
+	}
+}
