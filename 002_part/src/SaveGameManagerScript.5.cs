@@ -134,6 +134,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		int count = ES2.Load<int>(s+"?tag="+"SolarCount");
 		yield return new WaitForSeconds(1f);
 		SolarSaveGameIDs = ES2.LoadArray<int>(s+"?tag="+"SolarIds");
+		SaveGameIDsMisc = (SaveGameID[])FindObjectsOfType(typeof(SaveGameID));
 		
 		yield return new WaitForSeconds(.3f);
 		// Objects load one per physics step, yielding after each, so the load spreads over several
