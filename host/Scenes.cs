@@ -30,7 +30,9 @@ public static partial class Scenes
 	public static readonly string[] Levels =
 	{
 		"FirstStartMenu", "StartMenu", "LoadLevelScreen", "Solar System", "TutorialScene", "SolarSystem",
-		"FleetControl", "CombatScene", "ReconArea", "CeresFind", "StationTrade"
+		"FleetControl", "CombatScene", "ReconArea", "CeresFind", "StationTrade",
+		// The story areas (Scenes.Story.cs).
+		"SleepingBeautyArea"
 	};
 
 	// In every scene. GameControl and SaveGameManager are kept across loads (DontDestroyMeOnLoad): a kept one stands in for its copy.
@@ -63,21 +65,22 @@ public static partial class Scenes
 
 	// The fleet view's object is the one tagged PlayerFleet (SolarSystemGui toggles it by the tag); it holds the
 	// fleet's inventory, reserves and formations (four, each a DragFormation on the plane selector). On the map and in an
-	// area; its inspector values are set in WireFleet.
+	// area, under "Fleets" (where MissionScript.AwardPlayer pays it); its inspector values are set in WireFleet.
 	static readonly Thing[] Fleet =
 	{
-		new Thing("PlayerFleet", "PlayerFleet", "FleetInventory", "FleetView"),
-		new Thing("PlayerFleet/FleetFormationCam", "", "Camera"),
-		new Thing("PlayerFleet/FleetBackground", "", "GUITexture"),
-		new Thing("PlayerFleet/ShipReserves", ""),
-		new Thing("PlayerFleet/Captains", ""),
-		new Thing("PlayerFleet/PlayerModules", "PlayerModules"),
-		new Thing("PlayerFleet/PlayerInventory", ""),
-		new Thing("PlayerFleet/FleetFormations", ""),
-		new Thing("PlayerFleet/FleetFormations/Formation5", "", "DragFormation"),
-		new Thing("PlayerFleet/FleetFormations/Formation6", "", "DragFormation"),
-		new Thing("PlayerFleet/FleetFormations/Formation7", "", "DragFormation"),
-		new Thing("PlayerFleet/FleetFormations/Formation8", "", "DragFormation")
+		new Thing("Fleets", "Fleets"),
+		new Thing("Fleets/PlayerFleet", "PlayerFleet", "FleetInventory", "FleetView"),
+		new Thing("Fleets/PlayerFleet/FleetFormationCam", "", "Camera"),
+		new Thing("Fleets/PlayerFleet/FleetBackground", "", "GUITexture"),
+		new Thing("Fleets/PlayerFleet/ShipReserves", ""),
+		new Thing("Fleets/PlayerFleet/Captains", ""),
+		new Thing("Fleets/PlayerFleet/PlayerModules", "PlayerModules"),
+		new Thing("Fleets/PlayerFleet/PlayerInventory", ""),
+		new Thing("Fleets/PlayerFleet/FleetFormations", ""),
+		new Thing("Fleets/PlayerFleet/FleetFormations/Formation5", "", "DragFormation"),
+		new Thing("Fleets/PlayerFleet/FleetFormations/Formation6", "", "DragFormation"),
+		new Thing("Fleets/PlayerFleet/FleetFormations/Formation7", "", "DragFormation"),
+		new Thing("Fleets/PlayerFleet/FleetFormations/Formation8", "", "DragFormation")
 	};
 
 	// The tactical camera rig's plain objects, in an area and in the tutorial: the overview camera, the cinematic
@@ -137,6 +140,11 @@ public static partial class Scenes
 				parts.Add(Combat);
 				parts.Add(Fleet);
 				parts.Add(CameraRig);
+				if (StoryArea(scene) != null)
+				{
+					parts.Add(StoryShared);
+					parts.Add(StoryArea(scene));
+				}
 				break;
 		}
 		// The missions and encounters, made on the map (or a save's loading screen) and kept into the areas.
@@ -182,6 +190,7 @@ public static partial class Scenes
 				}
 			}
 		}
+		WireStoryScripts(scene);
 		WireMenu(made, kept);
 		WireSaves(made["SaveGameManager"]);
 		if (parts.Contains(Fleet))
@@ -208,6 +217,7 @@ public static partial class Scenes
 		if (parts.Contains(Combat))
 		{
 			WireArea(scene);
+			WireStory(scene);
 		}
 		if (parts.Contains(Missions) && !kept.Contains("MissionHandler"))
 		{

@@ -1,0 +1,38 @@
+// Sleeping Beauty: a wreck's beacon near the fleet's entry, the wrecked cruiser with its cryotube, mission 20.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// The beacon whose message ("Wreck", a message window read from AllSceneFiles as "<scene>/Wreck-MessageWindow-30")
+	// opens the mission, the cruiser hidden until its trigger, and the gravity hole the launched tube drifts to. The
+	// encounter's scripts (StoryScripts: SleepingBeautyCtrl, sleepingBSalvage that pays for the cruiser's salvage) are
+	// wired in WireSleepingBeauty.
+	static readonly Thing[] SleepingBeauty =
+	{
+		new Thing("Wreck Beacon", ""),
+		new Thing("Wreck", "", "messageWindow"),
+		new Thing("Wrecked Cruiser", "", "Rigidbody", "BoxCollider"),
+		new Thing("Gravity Hole", "")
+	};
+
+	static void WireSleepingBeauty()
+	{
+		StoryMission("Sleeping Beauty", "SleepingBeautyArea");
+		GameObject encounter = GameObject.Find("Encounters/Sleeping Beauty");
+		SleepingBeautyCtrl ctrl = (SleepingBeautyCtrl)encounter.GetComponent(typeof(SleepingBeautyCtrl));
+		ctrl.MessageOrigin = GameObject.Find("Wreck Beacon").transform;
+		ctrl.MessageOrigin.position = new Vector3(0f, 0f, 300f);
+		ctrl.MessageTrans = GameObject.Find("Wreck").transform;
+		GameObject cruiser = GameObject.Find("Wrecked Cruiser");
+		cruiser.transform.position = new Vector3(0f, 0f, 900f);
+		cruiser.rigidbody.useGravity = false;
+		ctrl.WreckedCruiser = cruiser.transform;
+		ctrl.CruiserTrans = cruiser.transform;
+		ctrl.GravityHole = GameObject.Find("Gravity Hole").transform;
+		ctrl.GravityHole.position = new Vector3(2000f, 0f, 900f);
+		// The cryotube the cruiser launches: a body that drifts, found again by its save id.
+		ctrl.Cryotube = StoryPrefab("Cryotube", "Rigidbody", "SaveGameID");
+		ctrl.Cryotube.rigidbody.useGravity = false;
+		((sleepingBSalvage)encounter.GetComponent(typeof(sleepingBSalvage))).MissionTrans = encounter.transform;
+	}
+}

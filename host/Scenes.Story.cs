@@ -1,0 +1,97 @@
+// The story areas of 001_part's encounters: each a combat area, named as its mission's area object in MissionList and
+// reached from the map by the body of that name (MapBodies). The missions and their encounters are kept from the map
+// (Scenes.Missions.cs); an area puts its encounter's scripts on the kept encounter while it is loaded, so that they
+// find the area's objects and stop with it. One Scenes.<encounter>.cs a story area.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// Every story area: the navigation points the encounters add to (LandMarks on "PointsOfInterest").
+	static readonly Thing[] StoryShared =
+	{
+		new Thing("PointsOfInterest", "", "LandMarks")
+	};
+
+	// The story areas by scene name: their own objects.
+	static Thing[] StoryArea(string scene)
+	{
+		switch (scene)
+		{
+			case "SleepingBeautyArea":
+				return SleepingBeauty;
+		}
+		return null;
+	}
+
+	// The story areas' scripts on the kept encounters, each area's in the order its encounters' Things hold them.
+	static readonly Thing[] StoryScripts =
+	{
+		new Thing("Encounters/Sleeping Beauty", "SleepingBeautyArea", "SleepingBeautyCtrl", "sleepingBSalvage")
+	};
+
+	// In every scene: the kept encounters get their area's scripts in that area and lose them elsewhere (the tag of
+	// a StoryScripts row names its area).
+	static void WireStoryScripts(string scene)
+	{
+		foreach (Thing t in StoryScripts)
+		{
+			GameObject g = GameObject.Find(t.path);
+			if (g == null)
+			{
+				continue;
+			}
+			foreach (string name in t.components)
+			{
+				Component script = g.GetComponent(TypeNamed(name));
+				if (t.tag == scene && script == null)
+				{
+					Add(g, name);
+				}
+				else if (t.tag != scene && script != null)
+				{
+					UnityEngine.Object.DestroyImmediate(script);
+				}
+			}
+		}
+	}
+
+	// A story area's inspector values, set after its objects are made and before their Start.
+	static void WireStory(string scene)
+	{
+		if (StoryArea(scene) == null)
+		{
+			return;
+		}
+		// The way back leads to the area's own body on the map.
+		((GameSettings)GameObject.Find("Game").GetComponent(typeof(GameSettings))).SolarMapName = scene;
+		// No points of interest set in the editor: the encounters add their own.
+		LandMarks points = (LandMarks)GameObject.Find("PointsOfInterest").GetComponent(typeof(LandMarks));
+		points.PrePlace = new Transform[0];
+		points.PrePlaceName = new string[0];
+		switch (scene)
+		{
+			case "SleepingBeautyArea":
+				WireSleepingBeauty();
+				break;
+		}
+	}
+
+	// A mission's scene is its area: MissionScript starts the encounter when that scene is loaded with the mission active.
+	static MissionScript StoryMission(string name, string scene)
+	{
+		MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
+		mission.MissionSceneName = scene;
+		return mission;
+	}
+
+	// A prefab that a story script copies into the area: a blank object of that name with the components named.
+	static GameObject StoryPrefab(string name, params string[] components)
+	{
+		GameObject g = UnityEngine.Engine.CreatePrefab(name);
+		foreach (string c in components)
+		{
+			Add(g, c);
+		}
+		return g;
+	}
+}

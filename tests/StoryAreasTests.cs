@@ -1,0 +1,58 @@
+// The story encounters of 001_part in their areas, as the host builds them: from the start onto the map, a course to
+// the area's body and in; the encounter opens on arrival and ends on what the player does.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class StoryAreasTests : LoggedScene
+{
+	const string IntoTheSolarSystem = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+		"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\n";
+
+	// From the start onto the map, a course to the body with that label, and into its area; what the scripts throw on
+	// the way goes to the test's log.
+	void Enter(string body)
+	{
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			Scene.Play(IntoTheSolarSystem + "click " + body + "\nframes 1\nclick Set course\nframes 600\nclick Enter\nframes 400\n");
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+	}
+
+	static MissionScript Mission(string name)
+	{
+		return (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
+	}
+
+	// Sleeping beauty: the wreck's beacon greets the fleet and opens mission 20; once the cruiser shows (its trigger 87)
+	// a boarding drone on it has a cryotube launched, and the tube in the player's inventory completes the mission.
+	[Fact]
+	public void SleepingBeautysCryotubeTakenCompletesItsMission()
+	{
+		Enter("Sleeping Beauty");
+		Assert.Equal("SleepingBeautyArea", Application.loadedLevelName);
+		MissionScript mission = Mission("Sleeping Beauty");
+		Assert.True(mission.MissionActive);
+		Assert.Contains("A wrecked cruiser sends a beacon.", GUI.LastFrameText);
+		GameObject encounter = GameObject.Find("Encounters/Sleeping Beauty");
+		encounter.SendMessage("TriggerVal", 87);
+		GameObject cruiser = GameObject.Find("Wrecked Cruiser");
+		Assert.True(cruiser.activeSelf);
+		((Behaviour)Scene.Child(cruiser, "Boarding Drone").AddComponent(typeof(DroneBoarding))).enabled = false;
+		Frames(400);
+		SleepingBeautyCtrl ctrl = (SleepingBeautyCtrl)encounter.GetComponent(typeof(SleepingBeautyCtrl));
+		Assert.True(ctrl.CryoTubeLanched);
+		ctrl.Cryotube.transform.parent = GameObject.Find("PlayerFleet/PlayerInventory").transform;
+		Frames(70);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("SleepingBeautyCtrl", "sleepingBSalvage", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "messageWindow");
+	}
+}
