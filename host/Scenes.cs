@@ -153,6 +153,10 @@ public static partial class Scenes
 			parts.Insert(2, Missions);
 			parts.Add(parts.Contains(Solar) ? SolarNotices : parts.Contains(Combat) ? AreaNotices : new Thing[0]);
 		}
+		if (scene == "CeresFind")
+		{
+			parts.Add(CeresFind);
+		}
 		// All objects first, so that each Awake finds the scene's objects; then the components in order.
 		// An object kept from the scene before (DontDestroyOnLoad) stands in for its copy, with its own components.
 		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
@@ -222,6 +226,10 @@ public static partial class Scenes
 		if (parts.Contains(Missions) && !kept.Contains("MissionHandler"))
 		{
 			WireMissions();
+		}
+		if (parts.Contains(CeresFind))
+		{
+			WireCeresFind();
 		}
 	}
 

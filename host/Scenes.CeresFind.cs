@@ -1,0 +1,66 @@
+// Ceres's area "CeresFind": its own story. CeresFindStart sets up the player's ship as the area opens and then hands
+// the closing talk to the tutorial's end (EndTutorial on "10TutorialEndM2"), whose answer completes the new game's
+// first mission and opens "Lost souls"; the trade station Khaos holds the fire of every ship in its sphere.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	static readonly Thing[] CeresFind =
+	{
+		new Thing("CeresFindStart", "", "AudioSource", "CeresFindStart"),
+		// The station's protective sphere (CeresFindStationProtection), around the player's entry.
+		new Thing("Trade Station Khaos", "", "CeresFindStationProtection"),
+		// The tutorial's end: CeresFindStart and LoadScene find it by this name. Its captain's ship and the extra ship
+		// are made in WireCeresFind; the markers are where the extra ship comes in, goes to, and where both leave for.
+		new Thing("10TutorialEndM2", "", "AudioSource", "EndTutorial"),
+		new Thing("ExtraShipStartPos", ""),
+		new Thing("ExtraShipPos", ""),
+		new Thing("Station Position", ""),
+		new Thing("DestinationPosForOct", ""),
+		// The captain's closing dialog (its lines in AllSceneFiles under "CeresFind/NOCAPT-DialogTreeTutorialEnd."): its
+		// answer sends the tutorial's end its trigger 2.
+		new Thing("DialogManager", ""),
+		new Thing("DialogManager/DialogTreeTutorialEnd", "", "DialogTreeScript")
+	};
+
+	// CeresFind's inspector values: the station at the entry, the captain who speaks and the extra ship (Terran
+	// Alliance ships), the markers, and the closing dialog's one answer.
+	static void WireCeresFind()
+	{
+		GameObject.Find("Trade Station Khaos").transform.position = new Vector3(0f, 0f, -200f);
+		EndTutorial end = (EndTutorial)GameObject.Find("10TutorialEndM2").GetComponent(typeof(EndTutorial));
+		end.MessageFrom = BuildShip("Romulus", global::Type.Cruiser, "Terran Alliance", new string[0]);
+		end.MessageFrom.transform.position = new Vector3(100f, 0f, -300f);
+		end.ExtraShip = BuildShip("Ching Yuan", global::Type.Frigate, "Terran Alliance", new string[0]);
+		GameObject.Find("ExtraShipStartPos").transform.position = new Vector3(-100f, 0f, -300f);
+		end.ExtraShipPos = GameObject.Find("ExtraShipPos").transform;
+		end.ExtraShipPos.position = new Vector3(-50f, 0f, -400f);
+		end.Position = GameObject.Find("Station Position").transform;
+		end.Position.position = new Vector3(0f, 0f, -200f);
+		GameObject.Find("DestinationPosForOct").transform.position = new Vector3(0f, 0f, -200f);
+		// The silent voice a dialog without its own clips plays (DialogTreeScript.SetLanguage copies it): a blank placeholder.
+		if (Resources.Load("Sounds/AudioPrefabs/NoDialogAudio") == null)
+		{
+			GameObject silent = UnityEngine.Engine.CreatePrefab("NoDialogAudio");
+			Add(silent, "AudioSource");
+			UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/NoDialogAudio", silent);
+		}
+		DialogTreeScript dialog = (DialogTreeScript)GameObject.Find("DialogManager/DialogTreeTutorialEnd").GetComponent(typeof(DialogTreeScript));
+		end.newDialogSystem = dialog.transform;
+		dialog.DialogString = new string[1];
+		dialog.DialogStringAvailable = new bool[] { true };
+		dialog.ResponeOptions = new string[1];
+		dialog.ResponeOptionsAvailable = new bool[] { true };
+		dialog.responseLink = new Transform[1];
+		dialog.ResponseTriggerLink = new Transform[] { end.transform };
+		dialog.ResponseTriggerNumber = new int[] { 2 };
+		dialog.SkillSuccessLink = new Transform[0];
+		dialog.SkillFailureLink = new Transform[0];
+		dialog.SkillSuccessTriggerLink = new Transform[0];
+		dialog.SkillFailureTriggerLink = new Transform[0];
+		dialog.SkillTriggerNumber = new int[0];
+		dialog.HasMoney = new Transform[0];
+		dialog.HasNotMoney = new Transform[0];
+		dialog.index = new int[0];
+	}
+}
