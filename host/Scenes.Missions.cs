@@ -54,7 +54,20 @@ public static partial class Scenes
 	// The mission log's notices (a mission received, completed, failed: MissionHandler.MissionRecieved finds the
 	// "NotifierQ2" of the map's "GUI" or of the area's "Gui").
 	static readonly Thing[] SolarNotices = { new Thing("GUI/NotifierQ2", "", "NotifierQueuer") };
-	static readonly Thing[] AreaNotices = { new Thing("Gui/NotifierQ2", "", "NotifierQueuer") };
+	// In an area, also the game's end: GameEnd's closing window once Dii Consentes is completed, DemoEnd's once Lost
+	// souls is (in the demo only: it removes itself otherwise).
+	static readonly Thing[] AreaNotices =
+	{
+		new Thing("Gui/NotifierQ2", "", "NotifierQueuer"),
+		new Thing("GameEnd", "", "AudioSource", "GameEnd", "DemoEnd")
+	};
+
+	// The end window waits for its closing words (a blank clip, not playing).
+	static void WireGameEnd()
+	{
+		GameObject end = GameObject.Find("GameEnd");
+		((GameEnd)end.GetComponent(typeof(GameEnd))).EndDialogAudio = end.audio;
+	}
 
 	// The missions' and encounters' inspector values, set before their Start.
 	static void WireMissions()

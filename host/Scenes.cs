@@ -231,6 +231,10 @@ public static partial class Scenes
 		{
 			WireCeresFind();
 		}
+		if (parts.Contains(AreaNotices))
+		{
+			WireGameEnd();
+		}
 	}
 
 

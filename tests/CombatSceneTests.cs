@@ -73,10 +73,13 @@ public class CombatSceneTests
 		((ExitScene)GameObject.Find("GameControl").GetComponent(typeof(ExitScene))).ExitToSolarSystem();
 	}
 
+	// Ceres's story first: the tutorial's captain speaks once the area is set up, and holds the GUI until answered.
+	const string CeresTalk = "click Thank you. I am ready.\nframes 300\n";
+
 	[Fact]
 	public void TheFleetEntersTheAreaFromTheMapAndLeavingParksItForTheMap()
 	{
-		string area = Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nscreen\nclick Enter\nframes 600\n", (Action)Check, (Action)Leave, "frames 600\n", (Action)Back);
+		string area = Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nscreen\nclick Enter\nframes 900\n" + CeresTalk, (Action)Check, (Action)Leave, "frames 600\n", (Action)Back);
 		Assert.Contains("Enter", area);
 	}
 
@@ -85,7 +88,7 @@ public class CombatSceneTests
 	[Fact]
 	public void InTheAreaSelectAllPicksThePlayersShipAndAMoveOrderSendsIt()
 	{
-		Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 600\nkey LeftAlt\nframes 2\n",
+		Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\n" + CeresTalk + "key LeftAlt\nframes 2\n",
 			(Action)Selected, "click MoveBtn\nframes 2\n", (Action)(() => Input.SetMousePosition(new Vector3(Screen.width / 2, Screen.height * 3 / 4, 0f))),
 			"frames 2\nclick space\n", (Action)Moved);
 	}

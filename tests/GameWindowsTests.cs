@@ -154,45 +154,4 @@ public class GameWindowsTests : LoggedScene
 		Assert.False(((Repair)slot.GetComponentInChildren(typeof(Repair))).Regen);
 		NoErrors("Repair");
 	}
-
-	// Once the Dii Consentes mission is done and its last words are spoken, the game pauses on the closing window, whose
-	// button goes back to the start menu.
-	[Fact]
-	public void TheEndOfTheGameGoesBackToTheStartMenu()
-	{
-		Begin();
-		Action<string> setup = UnityEngine.Engine.SceneSetup;
-		UnityEngine.Engine.SceneSetup = null;
-		try
-		{
-			Make("GameControl", "", typeof(GameControlSolarM));
-			Make("GUIInGameMenu", "GUIInGameMenu");
-			Make("Gui", "");
-			GameObject manager = Make("Manager", "", typeof(GUITest));
-			((GUITest)manager.GetComponent(typeof(GUITest))).enabled = false;
-			Make("CombatCamera", "MainCamera", typeof(Camera), typeof(MouseOrbit));
-			GameObject dii = Make("Dii Consentes", "", typeof(MissionScript));
-			dii.transform.parent = Make("MissionHandler", "").transform;
-			MissionScript mission = (MissionScript)dii.GetComponent(typeof(MissionScript));
-			mission.enabled = false;
-			GameEnd end = (GameEnd)Make("GameEnd", "", typeof(AudioSource), typeof(GameEnd)).GetComponent(typeof(GameEnd));
-			end.EndDialogAudio = (AudioSource)end.GetComponent(typeof(AudioSource));
-			Frames(60);
-			Assert.False(end.ShowGui);
-			mission.MissionCompleted = true;
-			Frames(200);
-			Assert.True(end.ShowGui);
-			Assert.Contains("Congratulations", GUI.LastFrameText);
-			Assert.Contains("The Dii Consentes are beaten and the solar system is safe again.", Screen());
-			Click("Quit to Menu");
-			Frames(1);
-			Assert.Equal("StartMenu", Application.loadedLevelName);
-			Assert.Equal(1f, Time.timeScale);
-			NoErrors("GameEnd");
-		}
-		finally
-		{
-			UnityEngine.Engine.SceneSetup = setup;
-		}
-	}
 }

@@ -416,7 +416,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 			{
 				continue;
 			}
-			if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(SpaceShips[i], "parent")))
+			if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(SpaceShips[i], "transform"), "parent")))
 			{
 				SaveGameManagerScript manager = this;
 				object shipObject = UnityRuntimeServices.GetProperty(SpaceShips[i], "transform");
@@ -425,7 +425,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 					shipObject = RuntimeServices.Coerce(shipObject, typeof(UnityEngine.Transform));
 				}
 				UnityEngine.Transform transform = (UnityEngine.Transform)shipObject;
-				object parentName = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(SpaceShips[i], "parent"), "name");
+				object parentName = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(SpaceShips[i], "transform"), "parent"), "name");
 				if (!(parentName is string))
 				{
 					parentName = RuntimeServices.Coerce(parentName, typeof(string));

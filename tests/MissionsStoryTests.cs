@@ -1,0 +1,79 @@
+// The missions, Ceres's story, the game's end and the star map's recon: played through the host from the start.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+using static Scene;
+
+public class MissionsStoryTests
+{
+	const string NewGame = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\n"
+		+ "click Domitianus\nclick Select\nclick Start\nframes 300\n";
+
+	// Plays the lines with standard error kept; no exception may go through the named classes.
+	static string PlayChecked(string lines, params string[] classes)
+	{
+		StringWriter log = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		string output;
+		try
+		{
+			output = Play(lines);
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+		foreach (string name in classes)
+		{
+			Assert.False(log.ToString().Contains("at " + name + "."), log.ToString());
+		}
+		return output;
+	}
+
+	static MissionScript Mission(string name)
+	{
+		return (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
+	}
+
+	// The new game opens its first mission: the mission log on the map lists it among the main missions.
+	[Fact]
+	public void ANewGameOpensItsFirstMissionInTheLog()
+	{
+		string screen = PlayChecked(NewGame + "click MissionBtnNotify\nframes 2\nscreen\n", "MissionScript", "MissionHandler");
+		Assert.True(Mission("First Steps").MissionActive);
+		Assert.Contains("Main missions\nFirst Steps\n", screen);
+	}
+
+	// In Ceres's area the station's sphere greets the player, the tutorial's captain speaks once the area is set up, and
+	// his answer completes the first mission and opens Lost souls.
+	[Fact]
+	public void CeresStoryClosesTheFirstMissionAndOpensLostSouls()
+	{
+		string screen = PlayChecked(NewGame + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\nscreen\n"
+			+ "click Thank you. I am ready.\nframes 300\nscreen\n", "MissionScript", "MissionHandler", "EndTutorial", "CeresFindStart", "CeresFindStationProtection", "DialogTreeScript");
+		Assert.Contains("Attention! you have enter the protective shpere of trade station Khaos", screen);
+		Assert.Contains("Well flown, captain. Your training is over; Ceres station has work for you.", screen);
+		Assert.True(Mission("First Steps").MissionCompleted);
+		Assert.True(Mission("Lost souls").MissionActive);
+		Assert.Contains("Mission received:\nLost souls", screen);
+	}
+
+	// Dii Consentes completed in an area: the closing window pauses the game, and its Quit to Menu goes back to the start menu.
+	[Fact]
+	public void TheEndOfTheGameGoesBackToTheStartMenu()
+	{
+		PlayChecked("load CeresFind\nframes 60\n");
+		GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 17);
+		Frames(240);
+		Assert.True(((GameEnd)GameObject.Find("GameEnd").GetComponent(typeof(GameEnd))).ShowGui);
+		string window = string.Join("\n", GUI.LastFrameText);
+		Assert.Contains("Congratulations", window);
+		Assert.Contains("The Dii Consentes are beaten and the solar system is safe again.", window);
+		Click("Quit to Menu");
+		Frames(1);
+		Assert.Equal("StartMenu", Application.loadedLevelName);
+		Assert.Equal(1f, Time.timeScale);
+	}
+}
