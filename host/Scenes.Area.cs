@@ -27,16 +27,10 @@ public static partial class Scenes
 		new Thing("PlayerEndPosition", ""),
 		new Thing("EventGManager", "", "GameEventManager"),
 		new Thing("Notifier", "", "NotifierScript"),
-		// The top bar's navigation computer (LandMarks) and the places of interest the area's scripts list.
+		// The top bar's navigation computer (LandMarks: the story encounters add their points to it) and the places of
+		// interest the area's scripts list.
 		new Thing("PointsOfInterest", "", "LandMarks"),
 		new Thing("PlacesOfInterest", "", "PlaceOfInterestHandler")
-	};
-
-	// CeresFind's end of the tutorial: LoadScene restarts its ReEnteringScene on each entry into the area. Its story
-	// (the dialog after the fight) starts off: WireArea turns it off before its Start.
-	static readonly Thing[] CeresFind =
-	{
-		new Thing("10TutorialEndM2", "", "EndTutorial")
 	};
 
 	// An area's inspector values: the way back to the solar map's body, the fleet's entry line, the GUI's sounds.
@@ -75,10 +69,6 @@ public static partial class Scenes
 		bar.HardP = new GameObject("HardP");
 		bar.ToolTipTextResult = "";
 		bar.ExitAvailable = true;
-		if (scene == "CeresFind")
-		{
-			((MonoBehaviour)GameObject.Find("10TutorialEndM2").GetComponent(typeof(EndTutorial))).enabled = false;
-		}
 		// The navigation computer starts with no preset places.
 		LandMarks places = (LandMarks)GameObject.Find("PointsOfInterest").GetComponent(typeof(LandMarks));
 		places.PrePlace = new Transform[0];

@@ -70,11 +70,14 @@ public class CombatSceneTests
 	// The map's clock when the fleet enters the area.
 	static string entered;
 
+	// Ceres's story first: the tutorial's captain speaks once the area is set up, and holds the GUI until answered.
+	const string CeresTalk = "click Thank you. I am ready.\nframes 300\n";
+
 	// Into Ceres's area and back through the top bar's exit dialog (StarSystemBtn, Yes): the map's clock carried through.
 	[Fact]
 	public void TheFleetEntersTheAreaFromTheMapAndLeavingParksItForTheMap()
 	{
-		string area = Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nscreen\n", (Action)(() => entered = Clock()), "click Enter\nframes 600\n",
+		string area = Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nscreen\n", (Action)(() => entered = Clock()), "click Enter\nframes 900\n" + CeresTalk,
 			(Action)Check, "click StarSystemBtn\nframes 2\nscreen\nclick Yes\nframes 600\n", (Action)Back);
 		Assert.Contains("Enter", area);
 		Assert.Contains("Leave CeresFind?", area);
@@ -90,7 +93,7 @@ public class CombatSceneTests
 	[Fact]
 	public void InTheAreaSelectAllPicksThePlayersShipAndAMoveOrderSendsIt()
 	{
-		Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 600\nkey LeftAlt\nframes 2\n",
+		Play(IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\n" + CeresTalk + "key LeftAlt\nframes 2\n",
 			(Action)Selected, "click MoveBtn\nframes 2\n", (Action)(() => Input.SetMousePosition(new Vector3(Screen.width / 2, Screen.height * 3 / 4, 0f))),
 			"frames 2\nclick space\n", (Action)Moved);
 	}

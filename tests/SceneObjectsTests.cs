@@ -12,7 +12,8 @@ public class SceneObjectsTests : LoggedScene
 
 	const string ToCeres = IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\n";
 
-	const string IntoCeresArea = ToCeres + "click Enter\nframes 600\n";
+	// Into the area, answering Ceres's talk (the tutorial's captain holds the GUI until then).
+	const string IntoCeresArea = ToCeres + "click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\n";
 
 	const string Save = "key Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60\n";
 
@@ -42,11 +43,12 @@ public class SceneObjectsTests : LoggedScene
 		NoErrors("LandMarks", "GUITest");
 	}
 
-	// In an area the top bar's Mission button opens the mission log, its Fleet button the fleet view.
+	// In an area the top bar's Mission button (telling of Ceres's new mission) opens the mission log, its Fleet button
+	// the fleet view.
 	[Fact]
 	public void TheMissionAndFleetButtonsOpenInAnArea()
 	{
-		Play(IntoCeresArea + "click MissionBtn\nframes 2\n");
+		Play(IntoCeresArea + "click MissionBtnNotify\nframes 2\n");
 		Assert.True(((MissionHandler)GameObject.FindGameObjectWithTag("MissionHandler").GetComponent(typeof(MissionHandler))).ShowMissions);
 		Play(IntoCeresArea + "click FleetBtn\nframes 2\n");
 		Assert.True(((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ShowFleet);
