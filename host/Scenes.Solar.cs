@@ -22,7 +22,6 @@ public static partial class Scenes
 	// the solar scripts find. Inspector fields are set in WireNewGame.
 	static readonly Thing[] NewGame =
 	{
-		new Thing("CombatCamera", "MainCamera", "MouseOrbit", "CameraNumpadMove", "AntialiasingAsPostEffect"),
 		new Thing("CameraLookAt", ""),
 		new Thing("Cameras", ""),
 		new Thing("Notifier", "", "SolarNotifier"),
@@ -78,10 +77,11 @@ public static partial class Scenes
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time
-	// speed; "SUN", which the labels measure their distance from), and the camera's input check that the labels read.
+	// speed; "SUN", which the labels measure their distance from), and the camera: its orbit and keys, and the input
+	// check that the labels read.
 	static readonly Thing[] Sun =
 	{
-		new Thing("CombatCamera", "MainCamera", "SolarCamera"),
+		new Thing("CombatCamera", "MainCamera", "MouseOrbit", "CameraNumpadMove", "AntialiasingAsPostEffect", "SolarCamera"),
 		new Thing("0_SUN", "SolarSystem", "SolarSystem"),
 		new Thing("0_SUN/SUN", "")
 	};
