@@ -95,6 +95,18 @@ public class SceneObjectsTests : LoggedScene
 		NoExceptions();
 	}
 
+	// The camera's speeds that the start stores (the in-game menu's defaults) turn the map's camera.
+	[Fact]
+	public void TheMapCameraTurnsAtTheStoredSpeeds()
+	{
+		Play(IntoTheSolarSystem);
+		Assert.Equal(250, PlayerPrefs.GetInt("xSpeed"));
+		Assert.Equal(15, PlayerPrefs.GetInt("EdgeMouseSpeedY"));
+		MouseOrbit orbit = (MouseOrbit)Camera.main.GetComponent(typeof(MouseOrbit));
+		Assert.Equal(250f, orbit.xSpeed);
+		Assert.Equal(120f, orbit.ySpeed);
+	}
+
 	// A kill by the player's captain counts for the achievements (GameControl/SteamStuff), and the save holds the count.
 	[Fact]
 	public void AKillCountsForAnAchievementAndTheSaveHoldsIt()
