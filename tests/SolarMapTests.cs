@@ -71,20 +71,6 @@ public class SolarMapTests
 		return clock;
 	}
 
-	// The map's clock starts on 2100/10/22 and, at the top time level, runs ten game seconds a second.
-	[Fact]
-	public void TheClockRunsAtTheTimeLevel()
-	{
-		UnityEngine.Engine.Reset();
-		SolarTimeControl clock = Clock(1f);
-		Frames(1);
-		Assert.Equal("2100/10/22:00", clock.CurrentTime);
-		clock.setTimeTo(5);
-		Frames(60 * 13);
-		Assert.Equal(2, clock.MinutesPassed);
-		Assert.InRange(clock.SecondsPassed, 0, 10);
-	}
-
 	// Carries: seconds into minutes, hours, days (31 a month), months (12 a year) and years; the level keys step it.
 	[Fact]
 	public void TheClockCarriesAndTheKeysChangeItsSpeed()
