@@ -1,6 +1,7 @@
 // The start: the host that plays the engine's part. It registers the resources, loads the first scene and steps
 // the frame loop as the lines on standard input say.
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 
@@ -11,7 +12,8 @@ public static class Program
 		return Run(Console.In, Console.Out);
 	}
 
-	// Commands, one a line: click <control text>, key <KeyCode>, frames <n>, screen, load <scene>, quit.
+	// Commands, one a line: click <control text>, key <KeyCode>[+<KeyCode>], type [<text>], slide <value> <label>,
+	// clickat left|right <object name>|<x> <y> <z>, frames <n>, screen, load <scene>, quit (README.md says what each does).
 	public static int Run(TextReader input, TextWriter output)
 	{
 		UnityEngine.Engine.Reset();
@@ -23,65 +25,145 @@ public static class Program
 		string line;
 		while (!UnityEngine.Engine.QuitRequested && (line = input.ReadLine()) != null)
 		{
-			line = line.Trim();
-			int cut = line.IndexOf(' ');
-			string command = cut < 0 ? line : line.Substring(0, cut);
-			string rest = cut < 0 ? "" : line.Substring(cut + 1).Trim();
-			switch (command)
-			{
-				case "":
-					break;
-				case "click":
-					// A left click: the button goes down and up in this frame, on the control named; on a label,
-					// the mouse is moved onto it first (screen coordinates count from the bottom).
-					Rect place;
-					if (GUI.LastFramePlaces.TryGetValue(rest, out place))
-					{
-						Input.SetMousePosition(new Vector3(place.x + place.width / 2, Screen.height - (place.y + place.height / 2), 0f));
-					}
-					Input.PressMouseButton(0);
-					Input.ReleaseMouseButton(0);
-					GUI.Click = rest;
-					UnityEngine.Engine.Step();
-					break;
-				case "key":
-					KeyCode key;
-					if (!Enum.TryParse(rest, true, out key))
-					{
-						output.WriteLine("no such key: " + rest);
-						break;
-					}
-					Input.PressKey(key);
-					UnityEngine.Engine.Step();
-					Input.ReleaseKey(key);
-					break;
-				case "frames":
-					int n;
-					int.TryParse(rest, out n);
-					for (int i = 0; i < n && !UnityEngine.Engine.QuitRequested; i++)
-					{
-						UnityEngine.Engine.Step();
-					}
-					break;
-				case "screen":
-					foreach (string text in GUI.LastFrameText)
-					{
-						output.WriteLine(text);
-					}
-					break;
-				case "load":
-					Application.LoadLevel(rest);
-					UnityEngine.Engine.Step();
-					break;
-				case "quit":
-					Application.Quit();
-					break;
-				default:
-					output.WriteLine("unknown command: " + line);
-					break;
-			}
+			Command(line, output);
 		}
 		return 0;
+	}
+
+	// Plays one input line.
+	public static void Command(string line, TextWriter output)
+	{
+		line = line.Trim();
+		int cut = line.IndexOf(' ');
+		string command = cut < 0 ? line : line.Substring(0, cut);
+		string rest = cut < 0 ? "" : line.Substring(cut + 1).Trim();
+		switch (command)
+		{
+			case "":
+				break;
+			case "click":
+				// A left click: the button goes down and up in this frame, on the control named; on a label,
+				// the mouse is moved onto it first (screen coordinates count from the bottom).
+				Rect place;
+				if (GUI.LastFramePlaces.TryGetValue(rest, out place))
+				{
+					Input.SetMousePosition(new Vector3(place.x + place.width / 2, Screen.height - (place.y + place.height / 2), 0f));
+				}
+				Input.PressMouseButton(0);
+				Input.ReleaseMouseButton(0);
+				GUI.Click = rest;
+				UnityEngine.Engine.Step();
+				break;
+			case "key":
+				// The keys before the last are held (modifiers) while the last goes down for a frame and comes up
+				// in the next; then they are released.
+				string[] names = rest.Split('+');
+				KeyCode[] keys = new KeyCode[names.Length];
+				for (int i = 0; i < names.Length; i++)
+				{
+					if (!Enum.TryParse(names[i].Trim(), true, out keys[i]))
+					{
+						output.WriteLine("no such key: " + names[i]);
+						return;
+					}
+				}
+				foreach (KeyCode key in keys)
+				{
+					Input.PressKey(key);
+				}
+				UnityEngine.Engine.Step();
+				Input.ReleaseKey(keys[keys.Length - 1]);
+				if (keys.Length > 1)
+				{
+					UnityEngine.Engine.Step();
+					foreach (KeyCode key in keys)
+					{
+						Input.ReleaseKey(key);
+					}
+				}
+				break;
+			case "type":
+				GUI.Typed = rest;
+				UnityEngine.Engine.Step();
+				break;
+			case "slide":
+				float value;
+				cut = rest.IndexOf(' ');
+				if (cut < 0 || !float.TryParse(rest.Substring(0, cut), NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+				{
+					output.WriteLine("slide <value> <label>: " + rest);
+					return;
+				}
+				GUI.SlideValue = value;
+				GUI.SlideAfter = rest.Substring(cut + 1).Trim();
+				UnityEngine.Engine.Step();
+				break;
+			case "clickat":
+				ClickAt(rest, output);
+				break;
+			case "frames":
+				int n;
+				int.TryParse(rest, out n);
+				for (int i = 0; i < n && !UnityEngine.Engine.QuitRequested; i++)
+				{
+					UnityEngine.Engine.Step();
+				}
+				break;
+			case "screen":
+				foreach (string text in GUI.LastFrameText)
+				{
+					output.WriteLine(text);
+				}
+				break;
+			case "load":
+				Application.LoadLevel(rest);
+				UnityEngine.Engine.Step();
+				break;
+			case "quit":
+				Application.Quit();
+				break;
+			default:
+				output.WriteLine("unknown command: " + line);
+				break;
+		}
+	}
+
+	// A click in the 3D view: the mouse moves to where the main camera sees the named object (or the point), a frame
+	// passes, then the left or right button goes down and up in the next frame.
+	static void ClickAt(string rest, TextWriter output)
+	{
+		int cut = rest.IndexOf(' ');
+		int button = cut < 0 ? -1 : Array.IndexOf(new[] { "left", "right" }, rest.Substring(0, cut));
+		string target = cut < 0 ? "" : rest.Substring(cut + 1).Trim();
+		string[] xyz = target.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		float x = 0f, y = 0f, z = 0f;
+		Vector3 point;
+		if (xyz.Length == 3 && float.TryParse(xyz[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+			&& float.TryParse(xyz[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y)
+			&& float.TryParse(xyz[2], NumberStyles.Float, CultureInfo.InvariantCulture, out z))
+		{
+			point = new Vector3(x, y, z);
+		}
+		else if (GameObject.Find(target) != null)
+		{
+			point = GameObject.Find(target).transform.position;
+		}
+		else
+		{
+			output.WriteLine("clickat left|right <object name>|<x> <y> <z>: " + rest);
+			return;
+		}
+		if (button < 0 || Camera.main == null)
+		{
+			output.WriteLine("clickat left|right <object name>|<x> <y> <z>, with a main camera: " + rest);
+			return;
+		}
+		Vector3 screen = Camera.main.WorldToScreenPoint(point);
+		Input.SetMousePosition(new Vector3(screen.x, screen.y, 0f));
+		UnityEngine.Engine.Step();
+		Input.PressMouseButton(button);
+		Input.ReleaseMouseButton(button);
+		UnityEngine.Engine.Step();
 	}
 
 	// Every file under the folder becomes a TextAsset at its path without extension: "TextFiles/Buttons & Labels".

@@ -14,11 +14,15 @@ public static partial class Scenes
 		new Thing("Group", ""),
 		new Thing("HeadshotList", "", "AllPrefabs"),
 		new Thing("PlaneSelector", ""),
-		new Thing("Gui", "GUI", "AudioSource", "SwitchCamera", "ShipGUI2", "TimeControl", "GUITest"),
+		new Thing("Gui", "GUI", "AudioSource", "SwitchCamera", "ShipGUI2", "TimeControl", "GUITest", "UnitDisplayer"),
 		new Thing("Gui/Group1", "", "Group"),
 		new Thing("Gui/Group2", "", "Group"),
 		new Thing("Gui/Group3", "", "Group"),
 		new Thing("Gui/Group4", "", "Group"),
+		new Thing("Gui/Group1/Formation", "", "DragFormation"),
+		new Thing("Gui/Group2/Formation", "", "DragFormation"),
+		new Thing("Gui/Group3/Formation", "", "DragFormation"),
+		new Thing("Gui/Group4/Formation", "", "DragFormation"),
 		new Thing("Gui/PlayerKilled", ""),
 		new Thing("Gui/MainMissionFailure", ""),
 		new Thing("Manager", ""),
@@ -52,12 +56,18 @@ public static partial class Scenes
 		GameObject camera = GameObject.Find("CombatCamera");
 		((CameraNumpadMove)camera.GetComponent(typeof(CameraNumpadMove))).FocusOnPlayerOnStart = true;
 		camera.transform.rotation = Quaternion.Euler(30f, 0f, 0f);
+		// The layers its clicks' rays hit (orders on ships, moves on the plane): all but "Ignore Raycast".
+		CameraClickLookAt2 clicks = (CameraClickLookAt2)camera.GetComponent(typeof(CameraClickLookAt2));
+		clicks.Ignore = ~(1 << 2);
+		clicks.IgnoreMove = ~(1 << 2);
 		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2).
 		((BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider))).size = new Vector3(100000f, 0f, 100000f);
-		// The four ship groups of the number keys, empty.
+		// The four ship groups of the number keys, empty, each with its formation (Group.IsSelected lays it out).
 		for (int i = 1; i <= 4; i++)
 		{
-			((Group)GameObject.Find("Gui/Group" + i).GetComponent(typeof(Group))).ShipsInGroup = new Transform[0];
+			Group group = (Group)GameObject.Find("Gui/Group" + i).GetComponent(typeof(Group));
+			group.ShipsInGroup = new Transform[0];
+			group.FormationTrans = GameObject.Find("Gui/Group" + i + "/Formation").transform;
 		}
 		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder.
 		((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).HardP = new GameObject("HardP");

@@ -33,6 +33,22 @@ namespace UnityEngine
 			}
 		}
 
+		// The playback position in seconds since Play (or since the position it was set to), wrapping at the
+		// clip's end when it loops; 0 when not playing.
+		public float time
+		{
+			get
+			{
+				if (!isPlaying)
+				{
+					return 0f;
+				}
+				float t = Time.time - startTime;
+				return loop && clip != null && clip.length > 0f ? t % clip.length : t;
+			}
+			set { startTime = Time.time - value; }
+		}
+
 		public void Play()
 		{
 			playing = clip != null;

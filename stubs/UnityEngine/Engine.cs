@@ -47,6 +47,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, List<MethodInfo>> receivers = new Dictionary<string, List<MethodInfo>>();
 		static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
 		static float fixedTime;
+		static bool focused;
 
 		// ---- The host's side ----
 
@@ -68,6 +69,18 @@ namespace UnityEngine
 				{
 					mb.started = true;
 					CallMessage(mb, "Start");
+				}
+			}
+			// As the engine does when the game's window opens: the first frame's behaviours are told it has focus.
+			if (!focused)
+			{
+				focused = true;
+				foreach (MonoBehaviour mb in behaviours.ToArray())
+				{
+					if (mb.live && !mb.destroyed)
+					{
+						Send(mb, "OnApplicationFocus", true, true);
+					}
 				}
 			}
 			while (Time.fixedDeltaTime > 0f && fixedTime + Time.fixedDeltaTime <= Time.gameTime)
@@ -141,6 +154,7 @@ namespace UnityEngine
 			Resources.assets.Clear();
 			Time.Reset();
 			fixedTime = 0f;
+			focused = false;
 			Application.levelName = "";
 			Application.pendingLevel = null;
 			Application.quitRequested = false;

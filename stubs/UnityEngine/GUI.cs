@@ -18,6 +18,13 @@ namespace UnityEngine
 		// Host side: where each label's text was drawn in the last completed frame (GUI coordinates), for a click on it.
 		public static Dictionary<string, Rect> LastFramePlaces = new Dictionary<string, Rect>();
 
+		// Host side: the text typed into the text field being edited (the first drawn in the next OnGUI pass), and the
+		// value given to the first slider drawn after a control with the text SlideAfter; both cleared at the frame's end.
+		public static string Typed;
+		public static string SlideAfter;
+		public static float SlideValue;
+
+		static bool slideNext;
 		static List<string> drawing = new List<string>();
 		static Dictionary<string, Rect> placing = new Dictionary<string, Rect>();
 		static readonly GUISkin defaultSkin = new GUISkin();
@@ -50,6 +57,7 @@ namespace UnityEngine
 			drawing = new List<string>();
 			placing = new Dictionary<string, Rect>();
 			changed = false;
+			slideNext = false;
 			Event.BeginFrame();
 		}
 
@@ -60,6 +68,8 @@ namespace UnityEngine
 			drawing = new List<string>();
 			placing = new Dictionary<string, Rect>();
 			Click = null;
+			Typed = null;
+			SlideAfter = null;
 		}
 
 		internal static void Record(string text)
@@ -67,6 +77,7 @@ namespace UnityEngine
 			if (!string.IsNullOrEmpty(text))
 			{
 				drawing.Add(text);
+				slideNext = slideNext || text == SlideAfter;
 			}
 		}
 
@@ -91,7 +102,52 @@ namespace UnityEngine
 
 		internal static bool Pressed(GUIContent content)
 		{
-			return Pressed(content == null ? null : content.text);
+			return Pressed(Name(content));
+		}
+
+		// A control's content is named by its text, or when it has none by its picture.
+		internal static string Name(GUIContent content)
+		{
+			if (content == null)
+			{
+				return null;
+			}
+			return string.IsNullOrEmpty(content.text) && content.image != null ? content.image.name : content.text;
+		}
+
+		// A picture button is named by its picture.
+		internal static bool Pressed(Texture image)
+		{
+			return image != null && Pressed(image.name);
+		}
+
+		// A text field: the one being edited takes the typed text, cut to its length limit (a negative limit: none); as in
+		// Unity, the change uses the frame's event.
+		internal static string TextField(string text, int maxLength)
+		{
+			if (Typed != null)
+			{
+				text = maxLength >= 0 && Typed.Length > maxLength ? Typed.Substring(0, maxLength) : Typed;
+				Typed = null;
+				changed = true;
+				Event.current.type = EventType.Used;
+			}
+			Record(text);
+			return text;
+		}
+
+		// A slider holds its value, kept within its range as Unity's does, unless it is the one the host slides: that one
+		// takes the value and, like a drag, uses the frame's event.
+		internal static float Slider(float value, float start, float end)
+		{
+			if (slideNext && SlideAfter != null)
+			{
+				value = SlideValue;
+				SlideAfter = null;
+				changed = true;
+				Event.current.type = EventType.Used;
+			}
+			return start < end ? Mathf.Clamp(value, start, end) : Mathf.Clamp(value, end, start);
 		}
 
 		static void Place(string text, Rect position)
@@ -190,7 +246,7 @@ namespace UnityEngine
 
 		public static bool Button(Rect position, Texture image)
 		{
-			return false;
+			return Pressed(image);
 		}
 
 		public static bool Button(Rect position, GUIContent content)
@@ -203,10 +259,9 @@ namespace UnityEngine
 			return Pressed(text);
 		}
 
-		// A picture button is named by its picture.
 		public static bool Button(Rect position, Texture image, GUIStyle style)
 		{
-			return image != null && Pressed(image.name);
+			return Pressed(image);
 		}
 
 		public static bool Button(Rect position, GUIContent content, GUIStyle style)

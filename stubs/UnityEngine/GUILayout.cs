@@ -73,12 +73,12 @@ namespace UnityEngine
 
 		public static bool Button(Texture image, params GUILayoutOption[] options)
 		{
-			return false;
+			return GUI.Pressed(image);
 		}
 
 		public static bool Button(Texture image, GUIStyle style, params GUILayoutOption[] options)
 		{
-			return false;
+			return GUI.Pressed(image);
 		}
 
 		public static bool Button(GUIContent content, params GUILayoutOption[] options)
@@ -88,7 +88,7 @@ namespace UnityEngine
 
 		public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
 		{
-			return Button(content == null ? null : content.text, style);
+			return Button(GUI.Name(content), style);
 		}
 
 		public static bool RepeatButton(string text, GUIStyle style, params GUILayoutOption[] options)
@@ -118,26 +118,22 @@ namespace UnityEngine
 
 		public static string TextField(string text, params GUILayoutOption[] options)
 		{
-			GUI.Record(text);
-			return text;
+			return GUI.TextField(text, -1);
 		}
 
 		public static string TextField(string text, int maxLength, params GUILayoutOption[] options)
 		{
-			GUI.Record(text);
-			return text;
+			return GUI.TextField(text, maxLength);
 		}
 
 		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
-			GUI.Record(text);
-			return text;
+			return GUI.TextField(text, -1);
 		}
 
 		public static string TextField(string text, int maxLength, GUIStyle style, params GUILayoutOption[] options)
 		{
-			GUI.Record(text);
-			return text;
+			return GUI.TextField(text, maxLength);
 		}
 
 		public static string TextArea(string text, params GUILayoutOption[] options)
@@ -152,15 +148,14 @@ namespace UnityEngine
 			return text;
 		}
 
-		// The host drags no slider: it holds its value, kept within its range as Unity's does.
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
 		{
-			return leftValue < rightValue ? Mathf.Clamp(value, leftValue, rightValue) : Mathf.Clamp(value, rightValue, leftValue);
+			return GUI.Slider(value, leftValue, rightValue);
 		}
 
 		public static float VerticalSlider(float value, float topValue, float bottomValue, GUIStyle slider, GUIStyle thumb, params GUILayoutOption[] options)
 		{
-			return value;
+			return GUI.Slider(value, topValue, bottomValue);
 		}
 
 		public static int Toolbar(int selected, string[] texts, params GUILayoutOption[] options)

@@ -104,8 +104,8 @@ namespace UnityEngine
 			return mouseUp.Contains(button);
 		}
 
-		// Unity's default buttons: Fire1 = left ctrl or mouse 0, Fire2 = left alt or mouse 1, Jump = space.
-		// The game's own buttons are not set up here and never answer.
+		// Unity's default buttons: Fire1 = left ctrl or mouse 0, Fire2 = left alt or mouse 1, Jump = space; and the
+		// game's own "Ctrl" = either control key. The game's other own buttons are not set up here and never answer.
 		public static bool GetButton(string name)
 		{
 			return Button(name, held, mouseHeld);
@@ -193,6 +193,8 @@ namespace UnityEngine
 					return keys.Contains(KeyCode.LeftAlt) || mouse.Contains(1);
 				case "Jump":
 					return keys.Contains(KeyCode.Space);
+				case "Ctrl":
+					return keys.Contains(KeyCode.LeftControl) || keys.Contains(KeyCode.RightControl);
 				default:
 					return false;
 			}
