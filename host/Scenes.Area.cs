@@ -9,7 +9,7 @@ public static partial class Scenes
 	// set in WireArea.
 	static readonly Thing[] Combat =
 	{
-		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "AntialiasingAsPostEffect", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
+		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "AntialiasingAsPostEffect", "Blur", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
 		new Thing("CameraLookAt", ""),
 		new Thing("Group", ""),
 		new Thing("HeadshotList", "", "AllPrefabs"),

@@ -53,14 +53,18 @@ public class HostInputTests : LoggedScene
 	}
 
 	[Fact]
-	public void EscapeInAnAreaPausesAndShowsTheInGameMenu()
+	public void EscapeInAnAreaShowsTheInGameMenuAndCloseLeavesIt()
 	{
 		string screen = Host(string.Format(NewGame, "") + ToCeres + "key Escape\nframes 30\nscreen\n");
 		Assert.Contains("Save Game", screen);
 		Assert.Contains("Quit Game", screen);
+		// ShowInGameGui ran to its end: the view behind is blurred and the camera's keys are locked; Close gives them back.
+		GameObject camera = GameObject.Find("CombatCamera");
+		Assert.True(((Behaviour)camera.GetComponent("Blur")).enabled);
+		Assert.False(((CameraNumpadMove)camera.GetComponent(typeof(CameraNumpadMove))).inputEnabled);
+		Line("click Close\nframes 30");
+		Assert.True(((CameraNumpadMove)camera.GetComponent(typeof(CameraNumpadMove))).inputEnabled);
 		NoErrors("TimeControl", "InGameGUI");
-		// ShowInGameGui ran to its end: the camera's keys are locked.
-		Assert.False(((CameraNumpadMove)GameObject.Find("CombatCamera").GetComponent(typeof(CameraNumpadMove))).inputEnabled);
 	}
 
 	[Fact]

@@ -503,13 +503,24 @@ namespace UnityEngine
 			return (Component[])result;
 		}
 
-		// A component class by its name, from any loaded assembly.
+		// A component class by its name, from any loaded assembly or one that these reference (the standard assets are
+		// loaded only once a script uses them by type, not by name).
 		internal static Type TypeByName(string name)
 		{
 			Type found;
 			if (typesByName.TryGetValue(name, out found))
 			{
 				return found;
+			}
+			if (typesByName.Count == 0)
+			{
+				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				{
+					foreach (AssemblyName reference in a.GetReferencedAssemblies())
+					{
+						Assembly.Load(reference);
+					}
+				}
 			}
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
