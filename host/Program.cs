@@ -137,28 +137,16 @@ public static class Program
 		string target = cut < 0 ? "" : rest.Substring(cut + 1).Trim();
 		string[] xyz = target.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		float x = 0f, y = 0f, z = 0f;
-		Vector3 point;
-		if (xyz.Length == 3 && float.TryParse(xyz[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+		GameObject named = GameObject.Find(target);
+		bool atPoint = xyz.Length == 3 && float.TryParse(xyz[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
 			&& float.TryParse(xyz[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y)
-			&& float.TryParse(xyz[2], NumberStyles.Float, CultureInfo.InvariantCulture, out z))
+			&& float.TryParse(xyz[2], NumberStyles.Float, CultureInfo.InvariantCulture, out z);
+		if (button < 0 || !atPoint && named == null || Camera.main == null)
 		{
-			point = new Vector3(x, y, z);
-		}
-		else if (GameObject.Find(target) != null)
-		{
-			point = GameObject.Find(target).transform.position;
-		}
-		else
-		{
-			output.WriteLine("clickat left|right <object name>|<x> <y> <z>: " + rest);
+			output.WriteLine("clickat left|right <object name>|<x> <y> <z> (with a main camera): " + rest);
 			return;
 		}
-		if (button < 0 || Camera.main == null)
-		{
-			output.WriteLine("clickat left|right <object name>|<x> <y> <z>, with a main camera: " + rest);
-			return;
-		}
-		Vector3 screen = Camera.main.WorldToScreenPoint(point);
+		Vector3 screen = Camera.main.WorldToScreenPoint(atPoint ? new Vector3(x, y, z) : named.transform.position);
 		Input.SetMousePosition(new Vector3(screen.x, screen.y, 0f));
 		UnityEngine.Engine.Step();
 		Input.PressMouseButton(button);

@@ -107,8 +107,9 @@ public class HostInputTests : LoggedScene
 		const string save = "key Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\n{0}\nclick Save game\nframes 60";
 		Regex time = new Regex(@"^\d{4}-\d\d-\d\d \d\d-\d\d-\d\d$", RegexOptions.Multiline);
 		int timed = time.Matches(Host(list).Replace("\r", "")).Count;
+		// A save's file is named by the second it is made in: each save here has a second of its own.
+		System.Threading.Thread.Sleep(1000);
 		Host(string.Format(NewGame, "") + string.Format(save, "type Before the storm"));
-		// A save's file is named by the second it is made in.
 		System.Threading.Thread.Sleep(1000);
 		Line(string.Format(save, "type"));
 		string saves = Host(list).Replace("\r", "");
