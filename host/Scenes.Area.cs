@@ -56,10 +56,6 @@ public static partial class Scenes
 		GameObject camera = GameObject.Find("CombatCamera");
 		((CameraNumpadMove)camera.GetComponent(typeof(CameraNumpadMove))).FocusOnPlayerOnStart = true;
 		camera.transform.rotation = Quaternion.Euler(30f, 0f, 0f);
-		// The layers its clicks' rays hit (orders on ships, moves on the plane): all but "Ignore Raycast".
-		CameraClickLookAt2 clicks = (CameraClickLookAt2)camera.GetComponent(typeof(CameraClickLookAt2));
-		clicks.Ignore = ~(1 << 2);
-		clicks.IgnoreMove = ~(1 << 2);
 		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2).
 		((BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider))).size = new Vector3(100000f, 0f, 100000f);
 		// The four ship groups of the number keys, empty, each with its formation (Group.IsSelected lays it out).
@@ -74,5 +70,9 @@ public static partial class Scenes
 		GUITest bar = (GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest));
 		bar.HardP = new GameObject("HardP");
 		bar.ToolTipTextResult = "";
+		// A right click's ray hits every layer but "Ignore Raycast", for an order on a ship or a place.
+		CameraClickLookAt2 clicks = (CameraClickLookAt2)camera.GetComponent(typeof(CameraClickLookAt2));
+		clicks.Ignore = ~(1 << 2);
+		clicks.IgnoreMove = ~(1 << 2);
 	}
 }
