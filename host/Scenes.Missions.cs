@@ -6,32 +6,35 @@ using UnityEngine;
 public static partial class Scenes
 {
 	// A mission of TextFiles/MissionList: the object's name is its block's (MissionScript.SetLanguage finds the block
-	// by it), with the MissionID that the story's scripts broadcast, main or secondary.
+	// by it), with the MissionID that the story's scripts broadcast, main or secondary, and its area as the inspector
+	// holds it (the block's "Area", the map object that MissionScript finds before it reads the block).
 	class Mission
 	{
 		public string name;
 		public int id;
 		public bool main;
+		public string area;
 
-		public Mission(string name, int id, bool main)
+		public Mission(string name, int id, bool main, string area)
 		{
 			this.name = name;
 			this.id = id;
 			this.main = main;
+			this.area = area;
 		}
 	}
 
 	static readonly Mission[] MissionRows =
 	{
 		// Opened by the new game (CharacterSetupSolar.cs:1482), completed at the end of CeresFind's tutorial (EndTutorial.cs:743).
-		new Mission("First Steps", 37, true),
+		new Mission("First Steps", 37, true, "Ceres"),
 		// The first mission after the tutorial (EndTutorial.FirstMissionID), accepted in CeresFind.
-		new Mission("Lost souls", 3, true),
+		new Mission("Lost souls", 3, true, "Ceres"),
 		// DiiConsentesScript and CeresAIManager: mission 17.
-		new Mission("Dii Consentes", 17, true),
+		new Mission("Dii Consentes", 17, true, "DiiConsentesArea"),
 		// SleepingBeautyCtrl: mission 20.
-		new Mission("Sleeping Beauty", 20, false),
-		new Mission("The Slumbering Beast", 40, false)
+		new Mission("Sleeping Beauty", 20, false, "SleepingBeautyArea"),
+		new Mission("The Slumbering Beast", 40, false, "TheSlumberingBeastArea")
 	};
 
 	// The mission log (tagged MissionHandler: the GUIs find it by the tag) and the encounters, each child with a
@@ -77,6 +80,7 @@ public static partial class Scenes
 			MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/" + m.name).GetComponent(typeof(MissionScript));
 			mission.MissionID = m.id;
 			mission.MainMission = m.main;
+			mission.MissionLocationName = m.area;
 			mission.ObjectAward = new GameObject[0];
 			((EncounterMap)GameObject.Find("Encounters/" + m.name).GetComponent(typeof(EncounterMap))).MissionID = m.id;
 		}

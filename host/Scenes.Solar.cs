@@ -92,12 +92,13 @@ public static partial class Scenes
 		List<Thing> things = new List<Thing>(Sun);
 		foreach (Body body in MapBodies)
 		{
-			things.Add(new Thing(body.name, "", "SolarMissionLabel", "SolarMapTag"));
+			things.Add(new Thing(body.name, "", "SolarMissionLabel", "SolarMapTag", "EncounterArea"));
 		}
 		return things.ToArray();
 	}
 
-	// The bodies' inspector values: each one's place, its encounter scene, its label shown on the map.
+	// The bodies' inspector values: each one's place, its encounter scene (for its label, and for the missions whose
+	// area it is: EncounterArea), its label shown on the map.
 	static void WireBodies()
 	{
 		foreach (Body body in MapBodies)
@@ -105,6 +106,7 @@ public static partial class Scenes
 			GameObject g = GameObject.Find(body.name);
 			g.transform.position = body.position;
 			((SolarMissionLabel)g.GetComponent(typeof(SolarMissionLabel))).SceneName = body.scene;
+			((EncounterArea)g.GetComponent(typeof(EncounterArea))).Scene = body.scene;
 			((SolarMapTag)g.GetComponent(typeof(SolarMapTag))).ShowData = true;
 		}
 	}

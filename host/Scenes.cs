@@ -157,6 +157,19 @@ public static partial class Scenes
 		{
 			parts.Add(CeresFind);
 		}
+		if (scene == "SolarSystem")
+		{
+			parts.Add(Fleet);
+			parts.Add(StarMap);
+		}
+		else if (scene == "ReconArea")
+		{
+			parts.Add(ReconArea);
+			if (GameObject.Find("/PlayerFleet") != null)
+			{
+				parts.Remove(Fleet);
+			}
+		}
 		// All objects first, so that each Awake finds the scene's objects; then the components in order.
 		// An object kept from the scene before (DontDestroyOnLoad) stands in for its copy, with its own components.
 		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
@@ -235,13 +248,17 @@ public static partial class Scenes
 		{
 			WireGameEnd();
 		}
+		if (parts.Contains(StarMap))
+		{
+			WireStarMap();
+		}
 	}
 
 
 	// The fleet view's inspector values: its camera, background and formations; no factory objects at the start.
 	static void WireFleet()
 	{
-		GameObject fleet = GameObject.Find("PlayerFleet");
+		GameObject fleet = GameObject.Find("Fleets/PlayerFleet");
 		FleetView view = (FleetView)fleet.GetComponent(typeof(FleetView));
 		view.FleetFormationCam = fleet.transform.Find("FleetFormationCam");
 		view.FleetBackground = fleet.transform.Find("FleetBackground");

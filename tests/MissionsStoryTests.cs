@@ -76,4 +76,29 @@ public class MissionsStoryTests
 		Assert.Equal("StartMenu", Application.loadedLevelName);
 		Assert.Equal(1f, Time.timeScale);
 	}
+
+	// The star map's Recon order: the scan counts down in its bar, then asks to enter; Yes takes the fleet into
+	// ReconArea, which AreaRecon fills with what the scan found (the asteroid field in the fleet's radar range).
+	[Fact]
+	public void ReconFromTheStarMapCountsDownAndEntersTheAreaItFound()
+	{
+		string screen = PlayChecked("frames 3\nload SolarSystem\nframes 60\nclick Recon\nframes 60\nscreen\nframes 300\nscreen\nclick Yes\nframes 30\n",
+			"Recon", "StarMapGui", "GameControlSolarM", "AreaRecon");
+		int counting = screen.IndexOf("Scaning Area");
+		Assert.True(counting >= 0 && counting < screen.IndexOf("Enter Scanned Area?"), screen);
+		Assert.Equal("ReconArea", Application.loadedLevelName);
+		GameControlSolarM control = GameControlSolarM.GetInstance();
+		Assert.Equal("PlayerFleet", control.CombatAttackFleet.name);
+		Assert.Equal(control.CombatAttackFleet.transform.position, ((AreaRecon)GameObject.Find("Game").GetComponent(typeof(AreaRecon))).GetPlayerPos());
+		int found = 0;
+		foreach (GameObject g in (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+		{
+			if (g.name.StartsWith("Asteroid1") || g.name.StartsWith("LongAsteroid"))
+			{
+				found++;
+			}
+		}
+		// One field: between 0.7 and 1.3 floating objects, rounded.
+		Assert.Equal(1, found);
+	}
 }

@@ -117,16 +117,14 @@ public class MissionScript : MonoBehaviour
 	
 	public virtual System.Collections.IEnumerator Start()
 	{
-		// MissionLocation still holds the previous value here, because it is looked up again only
-		// on the next lines.
+		Language = PlayerPrefs.GetInt("Language", Language);
+		SetLanguage(Language);
+		MissionOrigin = GameObject.Find(MissionOriginName);
+		MissionLocation = GameObject.Find(MissionLocationName);
 		if (Application.loadedLevelName == "SolarSystem")
 		{
 			MissionSceneName = ((EncounterArea)MissionLocation.GetComponent(typeof(EncounterArea))).Scene;
 		}
-		MissionOrigin = GameObject.Find(MissionOriginName);
-		MissionLocation = GameObject.Find(MissionLocationName);
-		Language = PlayerPrefs.GetInt("Language", Language);
-		SetLanguage(Language);
 		// A mission saved as active or started counts as already accepted, so ActivateMission does
 		// not send MissionRecieved again.
 		if (MissionActive || MStarted)
@@ -155,12 +153,12 @@ public class MissionScript : MonoBehaviour
 	
 	public virtual void OnLevelWasLoaded(int level)
 	{
+		MissionOrigin = GameObject.Find(MissionOriginName);
+		MissionLocation = GameObject.Find(MissionLocationName);
 		if (Application.loadedLevelName == "SolarSystem")
 		{
 			MissionSceneName = ((EncounterArea)MissionLocation.GetComponent(typeof(EncounterArea))).Scene;
 		}
-		MissionOrigin = GameObject.Find(MissionOriginName);
-		MissionLocation = GameObject.Find(MissionLocationName);
 	}
 
 	public virtual string GetRating()

@@ -135,6 +135,8 @@ public class StarMapGui : MonoBehaviour{
 			if (GUILayout.Button ("Focus on player")) {
 					GameObject.FindWithTag ("MainCamera").SendMessage ("SetTarget", GameObject.FindGameObjectWithTag ("PlayerFleet"));
 			}
+			if (GUILayout.Button ("Recon"))
+				GameObject.FindGameObjectWithTag ("PlayerFleet").SendMessage ("StartRecon");
 
 			GUILayout.EndVertical ();
 			GUILayout.EndArea ();
