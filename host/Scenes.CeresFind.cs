@@ -20,7 +20,9 @@ public static partial class Scenes
 		// The captain's closing dialog (its lines in AllSceneFiles under "CeresFind/NOCAPT-DialogTreeTutorialEnd."): its
 		// answer sends the tutorial's end its trigger 2.
 		new Thing("DialogManager", ""),
-		new Thing("DialogManager/DialogTreeTutorialEnd", "", "DialogTreeScript")
+		new Thing("DialogManager/DialogTreeTutorialEnd", "", "DialogTreeScript"),
+		// Where the lost souls' ship Situla drifts: Lost souls' destination, which its encounter points the player to.
+		new Thing("Situla", "")
 	};
 
 	// CeresFind's inspector values: the station at the entry, the captain who speaks and the extra ship (Terran
@@ -45,6 +47,17 @@ public static partial class Scenes
 			Add(silent, "AudioSource");
 			UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/NoDialogAudio", silent);
 		}
+		// Lost souls plays here: its encounter's destination is the Situla (the kept encounter takes this area's point
+		// while it is loaded), and the mission starts its encounter in this scene.
+		GameObject situla = GameObject.Find("Situla");
+		situla.transform.position = new Vector3(500f, 0f, 0f);
+		StoryMission("Lost souls", "CeresFind");
+		EncounterMap lost = (EncounterMap)GameObject.Find("Encounters/Lost souls").GetComponent(typeof(EncounterMap));
+		lost.EventTrig = EventTrigger.Destination;
+		lost.EventGO = new GameObject[] { situla };
+		lost.EventNames = new string[] { situla.name };
+		lost.EventGOCompletedBool = new bool[1];
+		lost.EventBool = new bool[1];
 		DialogTreeScript dialog = (DialogTreeScript)GameObject.Find("DialogManager/DialogTreeTutorialEnd").GetComponent(typeof(DialogTreeScript));
 		end.newDialogSystem = dialog.transform;
 		dialog.DialogString = new string[1];

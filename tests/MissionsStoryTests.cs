@@ -58,6 +58,17 @@ public class MissionsStoryTests
 		Assert.True(Mission("First Steps").MissionCompleted);
 		Assert.True(Mission("Lost souls").MissionActive);
 		Assert.Contains("Mission received:\nLost souls", screen);
+		// The player's ship sent to the Situla (a move order's message): there Lost souls is completed.
+		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
+		ship.SendMessage("SetTargetDirection", GameObject.Find("Situla").transform.position);
+		for (int i = 0; i < 60 && !Mission("Lost souls").MissionCompleted; i++)
+		{
+			Frames(60);
+		}
+		Assert.True(Mission("Lost souls").MissionCompleted);
+		Assert.False(Mission("Lost souls").MissionFailed);
+		Frames(2);
+		Assert.Contains("Lost souls", GUI.LastFrameText);
 	}
 
 	// Dii Consentes completed in an area: the closing window pauses the game, and its Quit to Menu goes back to the start menu.
