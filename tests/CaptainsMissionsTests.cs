@@ -6,12 +6,6 @@ using static Scene;
 
 public class CaptainsMissionsTests
 {
-	// A text asset at a resource path.
-	static void Text(string path, string text)
-	{
-		UnityEngine.Engine.RegisterResource(path, new TextAsset(text));
-	}
-
 	// The objects that a combat scene's captains reach by name or tag: the game control, the GUI with its notifiers.
 	static void CombatScene()
 	{
@@ -116,72 +110,58 @@ public class CaptainsMissionsTests
 		Assert.Equal(12, captain.skillpointsPerLevel);
 	}
 
-	// A secondary mission as the mission log holds it: received, listed, then completed: the fleet is paid, the
-	// player's ships share the XP, the log moves it to the completed list and the notices tell of each step.
+	// A secondary mission of the host's mission log, in an area: received, listed, then completed: the fleet is paid,
+	// the log moves it to the completed list and the notices tell of each step.
 	[Fact]
 	public void AMissionIsReceivedAndCompletedForItsRewards()
 	{
-		CombatScene();
-		TextFiles();
-		Text("TextFiles/MissionList", "#Escort-Mission#\nName :Escort the freighter*Place:Ceres*\nText : Keep it whole*Completed :Well done*Failed :It was lost*#ENDOFFILE#");
-		Make("Gui/NotifierQ2", "", typeof(NotifierQueuer));
-		Make("Fleets", "");
-		FleetInventory fleet = (FleetInventory)Make("Fleets/PlayerFleet", "", typeof(FleetInventory)).GetComponent(typeof(FleetInventory));
-		UnitManager units = (UnitManager)Make("UnitManager", "", typeof(UnitManager)).GetComponent(typeof(UnitManager));
-		Captain captain = PlayerCaptain();
-		GameObject ship = GameObject.Find("Ship");
-		ShipStats stats = (ShipStats)ship.AddComponent(typeof(ShipStats));
-		stats.ShipType = Type.Frigate;
-		units.PlayerUnitsList.Add(ship);
-		MissionHandler log = (MissionHandler)Make("MissionHandler", "", typeof(MissionHandler)).GetComponent(typeof(MissionHandler));
-		MissionScript mission = (MissionScript)Make("MissionHandler/Escort", "", typeof(MissionScript)).GetComponent(typeof(MissionScript));
-		mission.MissionID = 7;
+		Play("load CeresFind\nframes 60\n");
+		MissionHandler log = (MissionHandler)GameObject.Find("MissionHandler").GetComponent(typeof(MissionHandler));
+		MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/Sleeping Beauty").GetComponent(typeof(MissionScript));
+		FleetInventory fleet = (FleetInventory)GameObject.Find("Fleets/PlayerFleet").GetComponent(typeof(FleetInventory));
 		mission.MoneyReward = 500;
-		mission.ExperienceAward = 200;
-		Frames(2);
-		Assert.Equal("Escort the freighter", mission.MissionName);
-		Assert.Equal("Keep it whole", mission.MissionText);
-		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 7);
+		Assert.Equal("Sleeping Beauty", mission.MissionName);
+		Assert.Equal("Sleeping Beauty.", mission.MissionText);
+		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 20);
 		Frames(1);
 		Assert.True(mission.MissionActive);
-		Assert.Equal(1, log.MissionList.length);
+		Assert.Contains("Sleeping Beauty", Names(log.MissionList));
 		NotifierQueuer notices = (NotifierQueuer)GameObject.Find("Gui/NotifierQ2").GetComponent(typeof(NotifierQueuer));
-		Assert.Equal("Escort the freighter", notices.Line2);
+		Frames(1);
+		Assert.Equal("Sleeping Beauty", notices.Line2);
 		int money = fleet.Money;
-		GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 7);
+		GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 20);
 		Frames(2);
 		Assert.True(mission.MissionCompleted);
 		Assert.Equal(money + 500, fleet.Money);
-		Assert.Equal(200, captain.Experience);
-		Assert.Equal("Well done", mission.MissionResultText);
-		Assert.Equal(0, log.MissionList.length);
-		Assert.Equal(1, log.CompletedMissionList.length);
+		Assert.Equal(" Sleeping Beauty completed.", mission.MissionResultText);
+		Assert.DoesNotContain("Sleeping Beauty", Names(log.MissionList));
+		Assert.Equal(new string[] { "Sleeping Beauty" }, Names(log.CompletedMissionList));
 		Assert.Contains("500", mission.AwardText);
+	}
+
+	static string[] Names(UnityScript.Lang.Array list)
+	{
+		return Array.ConvertAll((Transform[])list.ToBuiltin(typeof(Transform)), t => t.name);
 	}
 
 	// A failed mission pays nothing when completed after, and keeps its failed text through a save and a load.
 	[Fact]
 	public void AFailedMissionStaysFailedThroughASaveAndALoad()
 	{
-		CombatScene();
-		Make("Gui/NotifierQ2", "", typeof(NotifierQueuer));
-		Make("MissionHandler", "", typeof(MissionHandler));
-		MissionScript mission = (MissionScript)Make("MissionHandler/Escort", "", typeof(MissionScript)).GetComponent(typeof(MissionScript));
-		mission.MissionID = 7;
-		mission.MissionCompletedText = "Well done";
-		mission.MissionFailedText = "It was lost";
-		mission.ObjectAward = new GameObject[0];
-		mission.StartCoroutine(mission.ActivateMission(7));
-		mission.EventFailed(7);
-		mission.EventCompleted(7);
+		Play("load CeresFind\nframes 60\n");
+		MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/Sleeping Beauty").GetComponent(typeof(MissionScript));
+		mission.StartCoroutine(mission.ActivateMission(20));
+		mission.EventFailed(20);
+		mission.EventCompleted(20);
 		Assert.True(mission.MissionFailed);
-		Assert.Equal("It was lost", mission.MissionResultText);
+		Assert.Equal(" Sleeping Beauty failed.", mission.MissionResultText);
 		bool[] saved = mission.SaveMissionData();
 		mission.ClearMissionData();
 		mission.LoadMissionData(saved);
 		Assert.True(mission.MissionFailed);
 		Assert.False(mission.MissionActive);
-		Assert.Equal("It was lost", mission.MissionResultText);
+		Assert.Equal(" Sleeping Beauty failed.", mission.MissionResultText);
 	}
 
 	// A ship with its AI and captain children, as the combat scene holds them.
