@@ -8,7 +8,7 @@ public static partial class Scenes
 	static readonly Thing[] CeresFind =
 	{
 		new Thing("CeresFindStart", "", "AudioSource", "CeresFindStart"),
-		// The station's protective sphere (CeresFindStationProtection), around the player's entry.
+		// The station's protective sphere (CeresFindStationProtection), ahead beyond the player's entry.
 		new Thing("Trade Station Khaos", "", "CeresFindStationProtection"),
 		// The tutorial's end: CeresFindStart and LoadScene find it by this name. Its captain's ship and the extra ship
 		// are made in WireCeresFind; the markers are where the extra ship comes in, goes to, and where both leave for.
@@ -25,11 +25,11 @@ public static partial class Scenes
 		new Thing("Situla", "")
 	};
 
-	// CeresFind's inspector values: the station at the entry, the captain who speaks and the extra ship (Terran
+	// CeresFind's inspector values: the station ahead, the captain who speaks and the extra ship (Terran
 	// Alliance ships), the markers, and the closing dialog's one answer.
 	static void WireCeresFind()
 	{
-		GameObject.Find("Trade Station Khaos").transform.position = new Vector3(0f, 0f, -200f);
+		GameObject.Find("Trade Station Khaos").transform.position = new Vector3(0f, 0f, 2500f);
 		EndTutorial end = (EndTutorial)GameObject.Find("10TutorialEndM2").GetComponent(typeof(EndTutorial));
 		end.MessageFrom = BuildShip("Romulus", global::Type.Cruiser, "Terran Alliance", new string[0]);
 		end.MessageFrom.transform.position = new Vector3(100f, 0f, -300f);
@@ -50,7 +50,7 @@ public static partial class Scenes
 		// Lost souls plays here: its encounter's destination is the Situla (the kept encounter takes this area's point
 		// while it is loaded), and the mission starts its encounter in this scene.
 		GameObject situla = GameObject.Find("Situla");
-		situla.transform.position = new Vector3(500f, 0f, 0f);
+		situla.transform.position = new Vector3(150f, 0f, -100f);
 		StoryMission("Lost souls", "CeresFind");
 		EncounterMap lost = (EncounterMap)GameObject.Find("Encounters/Lost souls").GetComponent(typeof(EncounterMap));
 		lost.EventTrig = EventTrigger.Destination;

@@ -44,6 +44,13 @@ public static partial class Scenes
 		ship.transform.localPosition = Vector3.zero;
 		fleet.transform.position = new Vector3(0f, 0f, 300f);
 		GameObject.Find("0_SUN/Asteroid Field").transform.position = fleet.transform.position;
+		// The arrow an active mission points from the fleet to its area with (MissionScript on this map).
+		if (Resources.Load("Other/Arrow Pointer") == null)
+		{
+			GameObject pointer = UnityEngine.Engine.CreatePrefab("Arrow Pointer");
+			Add(pointer, "PointerScript");
+			UnityEngine.Engine.RegisterResource("Other/Arrow Pointer", pointer);
+		}
 		foreach (string path in ReconPrefabs)
 		{
 			if (Resources.Load(path) == null)

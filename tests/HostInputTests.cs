@@ -10,7 +10,7 @@ public class HostInputTests : LoggedScene
 {
 	// README's new game, then a course to Ceres and into its area, "CeresFind"; {0} is typed into the captain's name.
 	const string NewGame = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\nclick Select\n{0}click Start\nframes 300\n";
-	const string ToCeres = "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 300\n";
+	const string ToCeres = "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\n";
 
 	// Plays the lines from the host's start; what the scripts throw goes to the test's log.
 	string Host(string lines)
@@ -141,9 +141,10 @@ public class HostInputTests : LoggedScene
 		Assert.Same(raider.gameObject, ship.TargetGameObject);
 		Assert.True(ship.Attacking);
 		Line("key M");
-		Line("clickat left 300 0 -200");
-		Assert.Equal(300f, ship.MovePosition.x, 0);
-		Assert.Equal(-200f, ship.MovePosition.z, 0);
+		// A point in the camera's view (CeresFindStart brings the camera close to the player's ship).
+		Line("clickat left 40 0 -40");
+		Assert.Equal(40f, ship.MovePosition.x, 0);
+		Assert.Equal(-40f, ship.MovePosition.z, 0);
 		NoErrors("CameraClickLookAt2", "UnitManager");
 	}
 }

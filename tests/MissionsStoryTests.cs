@@ -46,17 +46,16 @@ public class MissionsStoryTests
 		Assert.Contains("Main missions\nFirst Steps\n", screen);
 	}
 
-	// In Ceres's area the station's sphere greets the player, the tutorial's captain speaks once the area is set up, and
-	// his answer completes the first mission and opens Lost souls.
+	// In Ceres's area the tutorial's captain speaks once the area is set up, and his answer completes the first mission
+	// and opens Lost souls; the player's ship sent to the Situla completes it.
 	[Fact]
 	public void CeresStoryClosesTheFirstMissionAndOpensLostSouls()
 	{
 		string screen = PlayChecked(NewGame + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\nscreen\n"
-			+ "click Thank you. I am ready.\nframes 300\nscreen\n", "MissionScript", "MissionHandler", "EndTutorial", "CeresFindStart", "CeresFindStationProtection", "DialogTreeScript");
-		Assert.Contains("Attention! you have enter the protective shpere of trade station Khaos", screen);
+			+ "click Thank you. I am ready.\nframes 300\nscreen\n",
+			"MissionScript", "MissionHandler", "EndTutorial", "CeresFindStart", "CeresFindStationProtection", "DialogTreeScript", "EncounterMap");
 		Assert.Contains("Well flown, captain. Your training is over; Ceres station has work for you.", screen);
 		Assert.True(Mission("First Steps").MissionCompleted);
-		Assert.True(Mission("Lost souls").MissionActive);
 		Assert.Contains("Mission received:\nLost souls", screen);
 		// The player's ship sent to the Situla (a move order's message): there Lost souls is completed.
 		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
