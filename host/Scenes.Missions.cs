@@ -6,35 +6,32 @@ using UnityEngine;
 public static partial class Scenes
 {
 	// A mission of TextFiles/MissionList: the object's name is its block's (MissionScript.SetLanguage finds the block
-	// by it), with the MissionID that the story's scripts broadcast, main or secondary, and its area as the inspector
-	// holds it (the block's "Area", the map object that MissionScript finds before it reads the block).
+	// by it), with the MissionID that the story's scripts broadcast, main or secondary.
 	class Mission
 	{
 		public string name;
 		public int id;
 		public bool main;
-		public string area;
 
-		public Mission(string name, int id, bool main, string area)
+		public Mission(string name, int id, bool main)
 		{
 			this.name = name;
 			this.id = id;
 			this.main = main;
-			this.area = area;
 		}
 	}
 
 	static readonly Mission[] MissionRows =
 	{
 		// Opened by the new game (CharacterSetupSolar.cs:1482), completed at the end of CeresFind's tutorial (EndTutorial.cs:743).
-		new Mission("First Steps", 37, true, "Ceres"),
+		new Mission("First Steps", 37, true),
 		// The first mission after the tutorial (EndTutorial.FirstMissionID), accepted in CeresFind.
-		new Mission("Lost souls", 3, true, "Ceres"),
+		new Mission("Lost souls", 3, true),
 		// DiiConsentesScript and CeresAIManager: mission 17.
-		new Mission("Dii Consentes", 17, true, "DiiConsentesArea"),
+		new Mission("Dii Consentes", 17, true),
 		// SleepingBeautyCtrl: mission 20.
-		new Mission("Sleeping Beauty", 20, false, "SleepingBeautyArea"),
-		new Mission("The Slumbering Beast", 40, false, "TheSlumberingBeastArea")
+		new Mission("Sleeping Beauty", 20, false),
+		new Mission("The Slumbering Beast", 40, false)
 	};
 
 	// The mission log (tagged MissionHandler: the GUIs find it by the tag) and the encounters, each child with a
@@ -75,12 +72,17 @@ public static partial class Scenes
 	// The missions' and encounters' inspector values, set before their Start.
 	static void WireMissions()
 	{
+		string list = ((TextAsset)Resources.Load("TextFiles/MissionList", typeof(TextAsset))).text;
 		foreach (Mission m in MissionRows)
 		{
 			MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/" + m.name).GetComponent(typeof(MissionScript));
 			mission.MissionID = m.id;
 			mission.MainMission = m.main;
-			mission.MissionLocationName = m.area;
+			// Its area as the inspector holds it: its block's "Area", the map object that MissionScript finds before it
+			// reads the block.
+			string area = list.Substring(list.IndexOf("#" + m.name + "-Mission#"));
+			area = area.Substring(area.IndexOf("Area :") + 6);
+			mission.MissionLocationName = area.Substring(0, area.IndexOf('*'));
 			mission.ObjectAward = new GameObject[0];
 			((EncounterMap)GameObject.Find("Encounters/" + m.name).GetComponent(typeof(EncounterMap))).MissionID = m.id;
 		}
