@@ -142,9 +142,10 @@ public class HostInputTests : LoggedScene
 		Assert.Same(raider.gameObject, ship.TargetGameObject);
 		Assert.True(ship.Attacking);
 		Line("key M");
-		Line("clickat left 300 0 -200");
-		Assert.Equal(300f, ship.MovePosition.x, 0);
-		Assert.Equal(-200f, ship.MovePosition.z, 0);
+		// A point in the camera's view (CeresFindStart brings the camera close to the player's ship).
+		Line("clickat left 40 0 -40");
+		Assert.Equal(40f, ship.MovePosition.x, 0);
+		Assert.Equal(-40f, ship.MovePosition.z, 0);
 		NoErrors("CameraClickLookAt2", "UnitManager");
 	}
 }
