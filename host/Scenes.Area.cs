@@ -26,7 +26,9 @@ public static partial class Scenes
 		new Thing("PlayerStartPosition", ""),
 		new Thing("PlayerEndPosition", ""),
 		new Thing("EventGManager", "", "GameEventManager"),
-		new Thing("Notifier", "", "NotifierScript")
+		new Thing("Notifier", "", "NotifierScript"),
+		// The notices' queue that the top bar (GUITest) and the area's scripts add to by this name.
+		new Thing("NotifierQ", "", "NotifierQueuer")
 	};
 
 	// An area's inspector values: the way back to the solar map's body, the fleet's entry line, the GUI's sounds.

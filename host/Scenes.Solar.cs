@@ -73,7 +73,9 @@ public static partial class Scenes
 	// that opens its course window (SolarMissionLabel). Add a body here, one line.
 	static readonly Body[] MapBodies =
 	{
-		new Body("Ceres", 0f, 0f, 200f, "CeresFind")
+		new Body("Ceres", 0f, 0f, 200f, "CeresFind"),
+		new Body("StationTrade", 150f, 0f, 100f, "StationTrade"),
+		new Body("CombatScene", -150f, 0f, 100f, "CombatScene")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time

@@ -137,6 +137,10 @@ public static partial class Scenes
 				parts.Add(Combat);
 				parts.Add(Fleet);
 				parts.Add(CameraRig);
+				if (scene == "StationTrade")
+				{
+					parts.Add(Station);
+				}
 				break;
 		}
 		// All objects first, so that each Awake finds the scene's objects; then the components in order.
@@ -202,6 +206,10 @@ public static partial class Scenes
 		if (parts.Contains(Combat))
 		{
 			WireArea(scene);
+		}
+		if (parts.Contains(Station))
+		{
+			WireStation();
 		}
 	}
 
