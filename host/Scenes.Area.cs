@@ -27,8 +27,8 @@ public static partial class Scenes
 		new Thing("PlayerEndPosition", ""),
 		new Thing("EventGManager", "", "GameEventManager"),
 		new Thing("Notifier", "", "NotifierScript"),
-		// The notices' queue that the top bar (GUITest) and the area's scripts add to by this name.
-		new Thing("NotifierQ", "", "NotifierQueuer")
+		// The notices' queue under the Gui, that the top bar (GUITest) and a lost ship's notice (SpaceShipDestroyed) add to.
+		new Thing("Gui/NotifierQ", "", "NotifierQueuer")
 	};
 
 	// An area's inspector values: the way back to the solar map's body, the fleet's entry line, the GUI's sounds.

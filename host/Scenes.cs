@@ -141,6 +141,10 @@ public static partial class Scenes
 				{
 					parts.Add(Station);
 				}
+				if (scene == "CombatScene")
+				{
+					parts.Add(PirateSpace);
+				}
 				break;
 		}
 		// All objects first, so that each Awake finds the scene's objects; then the components in order.
@@ -181,6 +185,7 @@ public static partial class Scenes
 			}
 		}
 		WireMenu(made, kept);
+		WireHostility(made["UnitManager"]);
 		WireSaves(made["SaveGameManager"]);
 		if (parts.Contains(Fleet))
 		{
@@ -210,6 +215,10 @@ public static partial class Scenes
 		if (parts.Contains(Station))
 		{
 			WireStation();
+		}
+		if (scene == "CombatScene")
+		{
+			WirePirates();
 		}
 	}
 
