@@ -15,7 +15,8 @@ public static partial class Scenes
 		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules", "BoundingBoxes", "BoundingBoxes/BoundingBox1",
 		"BoundingBoxes/BoundingBox2", "BoundingBoxes/BoundingBox3", "BoundingBoxes/BoundingBox4", "BoundingBoxes/BoundingBox5",
 		"BoundingBoxes/BoundingBox6", "BoundingBoxes/BoundingBox7", "BoundingBoxes/BoundingBox8", "InteriorModules",
-		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction", "DroneSpawnPosition", "DroneFollowPoints"
+		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction", "DroneSpawnPosition", "DroneFollowPoints", "ArmorSlots",
+		"ArmorSlots/Armor1_S", "ArmorSlots/Armor2_S"
 	};
 
 	// A module prefab: its name (its line in "Modules and ships"), the folder AllPrefabs loads it from, its type, where
@@ -52,6 +53,7 @@ public static partial class Scenes
 		new ModuleKind("Drone Bay mk1", "Modules/Internal/drone modules", ModuleTyp.Drone, ModuleLoc.Interior, ModuleSize.Medium, -2, 400, "DroneModule"),
 		new ModuleKind("Gun Turret mk1", "Modules/Turrets/GunTurret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 300, "GunTurret"),
 		new ModuleKind("Laser Turret mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -4, 500, "RayTurret"),
+		new ModuleKind("Armor Plate mk1", "Modules/Armor", ModuleTyp.Armor, ModuleLoc.Armor, ModuleSize.Small, 0, 200, "Armor"),
 		new ModuleKind("Heavy Laser mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Large, -12, 1200, "RayTurret")
 	};
 
@@ -128,6 +130,13 @@ public static partial class Scenes
 			fitted.name = kind.name;
 			fitted.transform.parent = slot.transform;
 			fitted.transform.localPosition = Vector3.zero;
+		}
+		// Its armour: a plate in each armour slot.
+		foreach (string slot in new string[] { "ArmorSlots/Armor1_S", "ArmorSlots/Armor2_S" })
+		{
+			GameObject plate = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Modules/Armor/Armor Plate mk1"));
+			plate.name = "Armor Plate mk1";
+			plate.transform.parent = made[slot].transform;
 		}
 		((BoxCollider)Add(made["Mesh"], "BoxCollider")).size = new Vector3(20f, 10f, 40f);
 		Add(ship, "Rigidbody");
@@ -209,6 +218,10 @@ public static partial class Scenes
 		Add(popup, "GuiDamage");
 		UnityEngine.Engine.RegisterResource("Other/DamagePopup", popup);
 		UnityEngine.Engine.RegisterResource("Other/HackEffect", UnityEngine.Engine.CreatePrefab("HackEffect"));
+		// The sound of ships colliding (ShipStats.OnCollisionEnter), a blank audio prefab.
+		GameObject crash = UnityEngine.Engine.CreatePrefab("ShipCollision");
+		Add(crash, "AudioSource");
+		UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/ShipCollision", crash);
 		// The gun turrets' bullet: its collider starts off and the bullet turns it on.
 		GameObject bullet = UnityEngine.Engine.CreatePrefab("Bullet");
 		((Rigidbody)Add(bullet, "Rigidbody")).useGravity = false;
@@ -234,6 +247,14 @@ public static partial class Scenes
 				((GunTurret)script).Projectile = bullet;
 				((GunTurret)script).lowDamage = 5;
 				((GunTurret)script).highDamage = 10;
+			}
+			if (script is Armor)
+			{
+				Armor plate = (Armor)script;
+				for (int i = 0; i < 6; i++)
+				{
+					plate.cen[i] = plate.MaxArmor[i] = plate.OrgMaxArmor[i] = 20;
+				}
 			}
 			if (script is DroneModule)
 			{

@@ -11,45 +11,6 @@ public class CombatSceneTests
 	const string IntoTheSolarSystem = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
 		"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\n";
 
-	// The host's input, with steps of the test's own between its lines (the exit dialog's Yes).
-	class Script : TextReader
-	{
-		readonly Queue<object> steps = new Queue<object>();
-
-		public Script(params object[] items)
-		{
-			foreach (object item in items)
-			{
-				if (item is string)
-				{
-					foreach (string line in ((string)item).Split('\n'))
-					{
-						steps.Enqueue(line);
-					}
-				}
-				else
-				{
-					steps.Enqueue(item);
-				}
-			}
-		}
-
-		public override string ReadLine()
-		{
-			while (steps.Count > 0)
-			{
-				object step = steps.Dequeue();
-				if (step is Action)
-				{
-					((Action)step)();
-					continue;
-				}
-				return (string)step;
-			}
-			return null;
-		}
-	}
-
 	static string Play(params object[] items)
 	{
 		StringWriter output = new StringWriter();

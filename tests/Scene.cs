@@ -1,6 +1,7 @@
 // The helpers that many test files share: building scene objects, stepping frames, registering resources and
 // playing host commands.
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -207,5 +208,44 @@ public abstract class LoggedScene
 		{
 			Assert.False(log.ToString().Contains("at " + name + "."), log.ToString());
 		}
+	}
+}
+
+// The host's input, with steps of the test's own (Actions) between its lines.
+public class Script : TextReader
+{
+	readonly Queue<object> steps = new Queue<object>();
+
+	public Script(params object[] items)
+	{
+		foreach (object item in items)
+		{
+			if (item is string)
+			{
+				foreach (string line in ((string)item).Split('\n'))
+				{
+					steps.Enqueue(line);
+				}
+			}
+			else
+			{
+				steps.Enqueue(item);
+			}
+		}
+	}
+
+	public override string ReadLine()
+	{
+		while (steps.Count > 0)
+		{
+			object step = steps.Dequeue();
+			if (step is Action)
+			{
+				((Action)step)();
+				continue;
+			}
+			return (string)step;
+		}
+		return null;
 	}
 }
