@@ -15,7 +15,8 @@ public static partial class Scenes
 		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules", "BoundingBoxes", "BoundingBoxes/BoundingBox1",
 		"BoundingBoxes/BoundingBox2", "BoundingBoxes/BoundingBox3", "BoundingBoxes/BoundingBox4", "BoundingBoxes/BoundingBox5",
 		"BoundingBoxes/BoundingBox6", "BoundingBoxes/BoundingBox7", "BoundingBoxes/BoundingBox8", "InteriorModules",
-		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction", "DroneSpawnPosition", "DroneFollowPoints"
+		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction", "DroneSpawnPosition", "DroneFollowPoints", "ArmorSlots",
+		"ArmorSlots/Armor1_S", "ArmorSlots/Armor2_S"
 	};
 
 	// A module prefab: its name (its line in "Modules and ships"), the folder AllPrefabs loads it from, its type, where
@@ -51,7 +52,9 @@ public static partial class Scenes
 		new ModuleKind("Repair mk1", "Modules/Internal/Repair", ModuleTyp.Repair, ModuleLoc.Interior, ModuleSize.Small, -3, 400, "Repair"),
 		new ModuleKind("Drone Bay mk1", "Modules/Internal/drone modules", ModuleTyp.Drone, ModuleLoc.Interior, ModuleSize.Medium, -2, 400, "DroneModule"),
 		new ModuleKind("Gun Turret mk1", "Modules/Turrets/GunTurret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 300, "GunTurret"),
-		new ModuleKind("Laser Turret mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -4, 500, "RayTurret")
+		new ModuleKind("Laser Turret mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -4, 500, "RayTurret"),
+		new ModuleKind("Armor Plate mk1", "Modules/Armor", ModuleTyp.Armor, ModuleLoc.Armor, ModuleSize.Small, 0, 200, "Armor"),
+		new ModuleKind("Heavy Laser mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Large, -12, 1200, "RayTurret")
 	};
 
 	// What each class of ship carries: its hull and its modules, exterior hardpoints first, then interior ones.
@@ -128,6 +131,13 @@ public static partial class Scenes
 			fitted.transform.parent = slot.transform;
 			fitted.transform.localPosition = Vector3.zero;
 		}
+		// Its armour: a plate in each armour slot.
+		foreach (string slot in new string[] { "ArmorSlots/Armor1_S", "ArmorSlots/Armor2_S" })
+		{
+			GameObject plate = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Modules/Armor/Armor Plate mk1"));
+			plate.name = "Armor Plate mk1";
+			plate.transform.parent = made[slot].transform;
+		}
 		((BoxCollider)Add(made["Mesh"], "BoxCollider")).size = new Vector3(20f, 10f, 40f);
 		Add(ship, "Rigidbody");
 		Add(ship, "ShipCargo");
@@ -147,6 +157,9 @@ public static partial class Scenes
 		// Its class's line in "Ships" (by the class's number) names it.
 		info.LocalizationID = (int)type;
 		info.BaseBuyCost = hull * 20;
+		// Its picture in the fleet view, a button that selects it (blank: no art), named as the ship.
+		info.image = new Texture2D(1, 1);
+		info.image.name = name;
 		Add(made["Ship Captain"], "Captain");
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");
@@ -205,6 +218,10 @@ public static partial class Scenes
 		Add(popup, "GuiDamage");
 		UnityEngine.Engine.RegisterResource("Other/DamagePopup", popup);
 		UnityEngine.Engine.RegisterResource("Other/HackEffect", UnityEngine.Engine.CreatePrefab("HackEffect"));
+		// The sound of ships colliding (ShipStats.OnCollisionEnter), a blank audio prefab.
+		GameObject crash = UnityEngine.Engine.CreatePrefab("ShipCollision");
+		Add(crash, "AudioSource");
+		UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/ShipCollision", crash);
 		// The gun turrets' bullet: its collider starts off and the bullet turns it on.
 		GameObject bullet = UnityEngine.Engine.CreatePrefab("Bullet");
 		((Rigidbody)Add(bullet, "Rigidbody")).useGravity = false;
@@ -231,11 +248,55 @@ public static partial class Scenes
 				((GunTurret)script).lowDamage = 5;
 				((GunTurret)script).highDamage = 10;
 			}
+			if (script is Armor)
+			{
+				Armor plate = (Armor)script;
+				for (int i = 0; i < 6; i++)
+				{
+					plate.cen[i] = plate.MaxArmor[i] = plate.OrgMaxArmor[i] = 20;
+				}
+			}
 			if (script is DroneModule)
 			{
 				((DroneModule)script).MaxDronesNumber = 4;
 			}
 			UnityEngine.Engine.RegisterResource(kind.folder + "/" + kind.name, m);
+		}
+	}
+
+	// In an area, the fleet view's module and drone names and pictures come from TradeStuff (TradeStuff.GetInstance).
+	static readonly Thing[] FleetArea =
+	{
+		new Thing("TradeStuff", "", "TradeStuff")
+	};
+
+	// On the map, the click the fleet view plays (FleetView.PlayClickSound finds it by name); an area has its own.
+	static readonly Thing[] FleetMap =
+	{
+		new Thing("NormalClickSound", "", "AudioSource")
+	};
+
+	// The fleet's stores: a count for each of the drones that TradeStuff names, and the spare modules in the
+	// PlayerModules pool (kept inactive, as InventoryAndMod stores them) that the refit fits; a save's load replaces them.
+	static void WireFleetStores(FleetInventory inventory)
+	{
+		inventory.DronesNumber = new int[TradeStuff.droneTextList.Length];
+		// The trade goods' pictures (blank), large and small, one for each good TradeStuff names.
+		TradeStuff trade = TradeStuff.GetInstance();
+		if (trade != null && trade.TradeImageSmall == null)
+		{
+			trade.TradeImage = new Texture2D[TradeStuff.TradeName.length];
+			trade.TradeImageSmall = new Texture2D[TradeStuff.TradeName.length];
+		}
+		RegisterShipResources();
+		Transform pool = GameObject.Find("PlayerFleet/PlayerModules").transform;
+		foreach (string spare in new string[] { "Gun Turret mk1", "Heavy Laser mk1", "Radar mk1" })
+		{
+			ModuleKind kind = Array.Find(ModuleKinds, k => k.name == spare);
+			GameObject m = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(kind.folder + "/" + kind.name));
+			m.name = kind.name;
+			m.transform.parent = pool;
+			m.SetActive(false);
 		}
 	}
 }
