@@ -21,13 +21,6 @@ public static partial class Scenes
 		((Rigidbody)Add(wreck, "Rigidbody")).useGravity = false;
 		((BoxCollider)Add(wreck, "BoxCollider")).size = new Vector3(20f, 10f, 40f);
 		Add(wreck, "WreckMineable");
-		// The sound a collision between ships plays (ShipStats.OnCollisionEnter): a blank placeholder.
-		if (Resources.Load("Sounds/AudioPrefabs/ShipCollision") == null)
-		{
-			GameObject bump = UnityEngine.Engine.CreatePrefab("ShipCollision");
-			Add(bump, "AudioSource");
-			UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/ShipCollision", bump);
-		}
 		for (int i = 0; i < Pirates.Length; i++)
 		{
 			GameObject ship = BuildShip(Pirates[i], global::Type.Frigate, "Pirates", new string[0]);

@@ -10,7 +10,7 @@ public static partial class Scenes
 	static readonly global::Type[] NewGameShipTypes = { global::Type.Frigate, global::Type.Corvette, global::Type.Freighter };
 
 	// The children of each ship, found by path; its components follow in BuildShip.
-	static readonly string[] ShipParts =
+	static readonly string[] ShipChildren =
 	{
 		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules", "BoundingBoxes", "BoundingBoxes/BoundingBox1",
 		"BoundingBoxes/BoundingBox2", "BoundingBoxes/BoundingBox3", "BoundingBoxes/BoundingBox4", "BoundingBoxes/BoundingBox5",
@@ -102,7 +102,7 @@ public static partial class Scenes
 		ship.tag = tag;
 		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
 		made[""] = ship;
-		foreach (string path in ShipParts)
+		foreach (string path in ShipChildren)
 		{
 			int cut = path.LastIndexOf('/');
 			GameObject g = new GameObject(path.Substring(cut + 1));

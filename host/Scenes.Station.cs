@@ -5,12 +5,11 @@ using UnityEngine;
 public static partial class Scenes
 {
 	// What the station's window and trade find in the area: the window's background ("StationBackground",
-	// SpaceStationEncounter.Start), the goods' names and prices (TradeStuff), the hired captains' record (CaptainHireManager).
+	// SpaceStationEncounter.Start), the hired captains' record (CaptainHireManager).
 	// The station itself is made as its prefab would be, in WireStation.
 	static readonly Thing[] Station =
 	{
 		new Thing("StationBackground", "", "GUITexture"),
-		new Thing("TradeStuff", "", "TradeStuff"),
 		new Thing("CaptainHireManager", "", "CaptainHireManager")
 	};
 
@@ -72,10 +71,6 @@ public static partial class Scenes
 		CaptainListToLoad hire = (CaptainListToLoad)Add(made["CaptainsForHire"], "CaptainListToLoad");
 		hire.CaptainsAvailable = new GameObject[] { gaius };
 		hire.Hired = new bool[1];
-		// The goods' pictures in the trade window (blank placeholders).
-		TradeStuff goods = (TradeStuff)GameObject.Find("TradeStuff").GetComponent(typeof(TradeStuff));
-		goods.TradeImage = new Texture2D[TradeStuff.TradeName.length];
-		goods.TradeImageSmall = goods.TradeImage;
 		GameObject copy = (GameObject)Object.Instantiate(station, Vector3.zero, Quaternion.identity);
 		copy.name = "Station";
 	}
