@@ -16,6 +16,7 @@ public static partial class Scenes
 
 	static void WirePirates()
 	{
+		RegisterLoot();
 		GameObject wreck = UnityEngine.Engine.CreatePrefab("Wreck");
 		wreck.tag = "Wreck";
 		((Rigidbody)Add(wreck, "Rigidbody")).useGravity = false;
@@ -47,5 +48,26 @@ public static partial class Scenes
 		units.PirateNeutralTags[0] = "Independent";
 		units.IndependentNeutralTags[0] = "Player";
 		units.IndependentNeutralTags[1] = "Pirates";
+	}
+
+	// A loot crate as the code makes it (Objects/Loot: a ship's dropped module, the hold's overflow): tagged Loot, its
+	// collider and body, its Loot; and a piece of a destroyed ship's debris (under Debris: SpaceShipDestroyed.CreateDebris
+	// gives it its Loot).
+	static void RegisterLoot()
+	{
+		if (Resources.Load("Objects/Loot") != null)
+		{
+			return;
+		}
+		GameObject crate = UnityEngine.Engine.CreatePrefab("Loot");
+		crate.tag = "Loot";
+		Add(crate, "BoxCollider");
+		((Rigidbody)Add(crate, "Rigidbody")).useGravity = false;
+		Add(crate, "Loot");
+		UnityEngine.Engine.RegisterResource("Objects/Loot", crate);
+		GameObject debris = UnityEngine.Engine.CreatePrefab("Debris");
+		Add(debris, "BoxCollider");
+		((Rigidbody)Add(debris, "Rigidbody")).useGravity = false;
+		UnityEngine.Engine.RegisterResource("Debris/Debris", debris);
 	}
 }

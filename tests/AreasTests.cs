@@ -54,4 +54,42 @@ public class AreasTests : LoggedScene
 		Assert.True(Money() < 1000 - 427);
 		NoErrors("SpaceStationEncounter", "TradeModules", "CaptainListToLoad", "CaptainForHire", "GUITest", "TradeStuff");
 	}
+
+	static ShipStats Stats(string name)
+	{
+		return (ShipStats)GameObject.Find(name).GetComponent(typeof(ShipStats));
+	}
+
+	// The player's ship's hits on a pirate, as its beams deal them (ShipStats.ApplyDamage: the damage, the shooter).
+	static void Hit(string pirate, int damage)
+	{
+		GameObject ship = (GameObject)UnitManager.GetInstance().PlayerUnitsList[0];
+		GameObject target = GameObject.Find(pirate);
+		target.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { damage, ship.transform, Vector3.up, null, null, 2, target, target.transform.position, Vector3.forward, "Laser" }));
+	}
+
+	// The pirates: they find the player's ship and attack it; hit to a fifth of its hull, a pirate retreats (evades);
+	// destroyed, it leaves a wreck and its XP goes to the player's captain.
+	[Fact]
+	public void PiratesAttackAHurtOneRetreatsADestroyedOneLeavesAWreckAndXp()
+	{
+		Captain captain = null;
+		Play("Gaius", "Pirate Space", "frames 600", (Action)(() =>
+		{
+			GameObject ship = (GameObject)UnitManager.GetInstance().PlayerUnitsList[0];
+			captain = (Captain)ship.transform.Find("Ship Captain").GetComponent(typeof(Captain));
+			Assert.Same(ship, ((SpaceShip)GameObject.Find("Raider").GetComponent(typeof(SpaceShip))).Enemy);
+			Assert.True(Stats("Dominator").HitPoints < Stats("Dominator").MaxHitpoints);
+			Hit("Raider", Stats("Raider").HitPoints - Stats("Raider").MaxHitpoints / 5);
+		}), "frames 400", (Action)(() =>
+		{
+			Assert.True(((CaptainAI)GameObject.Find("Raider/Ship Captain").GetComponent(typeof(CaptainAI))).Retreating);
+			Assert.Equal(State.Evasive, ((SpaceShip)GameObject.Find("Raider").GetComponent(typeof(SpaceShip))).CurrentState);
+			Hit("Raider", 500);
+		}), "frames 300");
+		Assert.Null(GameObject.Find("Raider"));
+		Assert.NotNull(GameObject.FindGameObjectWithTag("Wreck"));
+		Assert.True(captain.Experience > 0);
+		NoErrors("CaptainAI", "HostileAIMovement", "XPAward", "SpaceShipDestroyed", "Captain");
+	}
 }
