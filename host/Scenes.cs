@@ -244,6 +244,7 @@ public static partial class Scenes
 		if (scene == "CombatScene")
 		{
 			WirePirates();
+			WireOreHauler();
 		}
 	}
 

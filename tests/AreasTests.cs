@@ -92,4 +92,19 @@ public class AreasTests : LoggedScene
 		Assert.True(captain.Experience > 0);
 		NoErrors("CaptainAI", "HostileAIMovement", "XPAward", "SpaceShipDestroyed", "Captain");
 	}
+
+	// The ore hauler's dialog: it opens as the player's ship comes near; the first answer leads to the cargo page, whose
+	// Back returns to the first; the dialog log keeps the lines and the answer.
+	[Fact]
+	public void TheOreHaulersDialogOpensBranchesAndIsLogged()
+	{
+		string screen = Play("Gaius", "Pirate Space", "frames 1000\nscreen\nclick What is your cargo worth?\nframes 60\nscreen\nclick Back\nframes 60\nscreen");
+		int cargo = screen.IndexOf("Nine hundred credits, and not for sale.");
+		Assert.True(screen.IndexOf("Greetings, captain. We carry ore to Ceres.") < cargo);
+		Assert.True(screen.LastIndexOf("Greetings, captain. We carry ore to Ceres.") > cargo);
+		string logged = (string)((StoredDialogs)GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs))).StoredDialogString[0];
+		Assert.Contains("We carry ore to Ceres.", logged);
+		Assert.Contains("Player:\nWhat is your cargo worth?", logged);
+		NoErrors("DialogTreeScript", "DialogTreeTrigger", "DialogGui", "StoredDialogs");
+	}
 }
