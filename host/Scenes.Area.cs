@@ -9,7 +9,7 @@ public static partial class Scenes
 	// set in WireArea.
 	static readonly Thing[] Combat =
 	{
-		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "AntialiasingAsPostEffect", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
+		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "AntialiasingAsPostEffect", "Blur", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
 		new Thing("CameraLookAt", ""),
 		new Thing("Group", ""),
 		new Thing("HeadshotList", "", "AllPrefabs"),
@@ -19,6 +19,10 @@ public static partial class Scenes
 		new Thing("Gui/Group2", "", "Group"),
 		new Thing("Gui/Group3", "", "Group"),
 		new Thing("Gui/Group4", "", "Group"),
+		new Thing("Gui/Group1/Formation", "", "DragFormation"),
+		new Thing("Gui/Group2/Formation", "", "DragFormation"),
+		new Thing("Gui/Group3/Formation", "", "DragFormation"),
+		new Thing("Gui/Group4/Formation", "", "DragFormation"),
 		new Thing("Gui/PlayerKilled", ""),
 		new Thing("Gui/MainMissionFailure", ""),
 		new Thing("Manager", ""),
@@ -66,10 +70,12 @@ public static partial class Scenes
 		camera.transform.rotation = Quaternion.Euler(30f, 0f, 0f);
 		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2).
 		((BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider))).size = new Vector3(100000f, 0f, 100000f);
-		// The four ship groups of the number keys, empty.
+		// The four ship groups of the number keys, empty, each with its formation (Group.IsSelected lays it out).
 		for (int i = 1; i <= 4; i++)
 		{
-			((Group)GameObject.Find("Gui/Group" + i).GetComponent(typeof(Group))).ShipsInGroup = new Transform[0];
+			Group group = (Group)GameObject.Find("Gui/Group" + i).GetComponent(typeof(Group));
+			group.ShipsInGroup = new Transform[0];
+			group.FormationTrans = GameObject.Find("Gui/Group" + i + "/Formation").transform;
 		}
 		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder; its tooltip
 		// text starts empty, as the editor saves a string. The area may be left for the map (the exit dialog's Yes).

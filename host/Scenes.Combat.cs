@@ -34,6 +34,8 @@ public static partial class Scenes
 			SpaceShipDestroyed destroyed = (SpaceShipDestroyed)Add(ship, "SpaceShipDestroyed");
 			destroyed.Wreck = new Transform[] { wreck.transform };
 			destroyed.Bigexplosion = new GameObject[0];
+			// Its wreck always stays (a roll of 0 to 99 above this).
+			destroyed.totalDestructchance = -1;
 		}
 	}
 
