@@ -47,7 +47,7 @@ public static partial class Scenes
 		stats.Modules = new Component[0];
 		Add(station, "CombatLayerChanger");
 		Add(station, "SaveGameID");
-		Add(station, "ShipCargo");
+		((ShipCargo)Add(station, "ShipCargo")).CargoSpace = 100000;
 		SpaceStationEncounter dock = (SpaceStationEncounter)Add(station, "SpaceStationEncounter");
 		dock.WillTrade = true;
 		dock.canTrade = true;

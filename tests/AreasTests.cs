@@ -39,20 +39,34 @@ public class AreasTests : LoggedScene
 		return GameObject.FindGameObjectWithTag("PlayerModules").transform.childCount;
 	}
 
-	// The station: the fleet comes to a stop in its range and docks; the module market sells a module into the fleet's
-	// store; a captain is hired into the fleet's captains; the prices come off the fleet's money.
+	static int Water()
+	{
+		return ((ShipCargo)((GameObject)UnitManager.GetInstance().PlayerUnitsList[0]).GetComponent(typeof(ShipCargo))).TradeAmount[0];
+	}
+
+	// The station: the fleet comes to a stop in its range and docks. Goods: 999 water is more than the fleet's money
+	// pays and is refused; one is bought into the selected ship's hold and sold back. The module market sells a module
+	// into the fleet's store; a captain is hired into the fleet's captains; the prices come off the fleet's money.
 	[Fact]
-	public void TheFleetDocksAtTheStationBuysAModuleAndHiresACaptain()
+	public void TheFleetDocksAtTheStationTradesGoodsBuysAModuleAndHiresACaptain()
 	{
 		int spare = 0;
-		string screen = Play("Domitianus", "Trade Station", "click OpenStation\nframes 70\nclick Goods market\nframes 2\nclick Module market\nframes 2",
-			(Action)(() => spare = SpareModules()), "click Buy\nframes 2\nclick Crew captains\nframes 2\nscreen\nclick Hire\nframes 2");
+		string screen = Play("Domitianus", "Trade Station", "click OpenStation\nframes 70\nclick Goods market\nframes 2\ntype 999\nclick Buy\nframes 30",
+			(Action)(() => Assert.Equal(1000, Money())), "type 1\nclick Leaf on the Wind\nframes 2\nclick Buy\nframes 30", (Action)(() =>
+			{
+				Assert.Equal(992, Money());
+				Assert.Equal(1, Water());
+			}), "click Sell\nframes 30", (Action)(() =>
+			{
+				Assert.Equal(1000, Money());
+				Assert.Equal(0, Water());
+			}), "click Module market\nframes 2", (Action)(() => spare = SpareModules()), "click Buy\nframes 2\nclick Crew captains\nframes 2\nscreen\nclick Hire\nframes 2");
 		Assert.Contains("Gaius", screen);
 		Assert.Equal(spare + 1, SpareModules());
 		Transform captains = GameObject.Find("PlayerFleet/Captains").transform;
 		Assert.Equal("Gaius", ((Captain)captains.GetChild(captains.childCount - 1).GetComponent(typeof(Captain))).Name);
 		Assert.True(Money() < 1000 - 427);
-		NoErrors("SpaceStationEncounter", "TradeModules", "CaptainListToLoad", "CaptainForHire", "GUITest", "TradeStuff");
+		NoErrors("SpaceStationEncounter", "TradeModules", "CaptainListToLoad", "CaptainForHire", "GUITest", "TradeStuff", "ShipCargo");
 	}
 
 	static ShipStats Stats(string name)
