@@ -73,7 +73,9 @@ public static partial class Scenes
 	{
 		new Body("Ceres", 0f, 0f, 200f, "CeresFind"),
 		// The story areas (Scenes.Story.cs), each named as its mission's area.
-		new Body("SleepingBeautyArea", 130f, 0f, 150f, "SleepingBeautyArea")
+		new Body("SleepingBeautyArea", 130f, 0f, 150f, "SleepingBeautyArea"),
+		new Body("StationTrade", 150f, 0f, 100f, "StationTrade"),
+		new Body("CombatScene", -150f, 0f, 100f, "CombatScene")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time

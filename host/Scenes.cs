@@ -152,6 +152,14 @@ public static partial class Scenes
 				{
 					parts.Add(StoryArea(scene));
 				}
+				if (scene == "StationTrade")
+				{
+					parts.Add(Station);
+				}
+				if (scene == "CombatScene")
+				{
+					parts.Add(PirateSpace);
+				}
 				break;
 		}
 		// The missions and encounters, made on the map (or a save's loading screen) and kept into the areas.
@@ -217,6 +225,7 @@ public static partial class Scenes
 		WireStoryScripts(scene);
 		WireMenu(made, kept);
 		WireLoadScreen(made, kept);
+		WireHostility(made["UnitManager"]);
 		WireSaves(made["SaveGameManager"]);
 		if (parts.Contains(Fleet))
 		{
@@ -264,6 +273,15 @@ public static partial class Scenes
 		if (parts.Contains(StarMap))
 		{
 			WireStarMap();
+		}
+		if (parts.Contains(Station))
+		{
+			WireStation();
+		}
+		if (scene == "CombatScene")
+		{
+			WirePirates();
+			WireOreHauler();
 		}
 	}
 

@@ -1,0 +1,124 @@
+// The areas' encounters, played from the start through the host: the station, the hostiles, mining and loot, dialogs,
+// the carrier, random encounters.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class AreasTests : LoggedScene
+{
+	// From the start, with the captain named, into the area of the map's body with that label, then the items given
+	// (host lines, and the test's own steps between them); what the scripts throw goes to the log.
+	string Play(string captain, string label, params object[] items)
+	{
+		object[] all = new object[items.Length + 1];
+		all[0] = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick " + captain +
+			"\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick " + label + "\nframes 1\nclick Set course\nframes 500\nclick Enter\nframes 900";
+		items.CopyTo(all, 1);
+		StringWriter output = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			Assert.Equal(0, Program.Run(new Script(all), output));
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+		return output.ToString();
+	}
+
+	static int Money()
+	{
+		return ((FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money;
+	}
+
+	static int SpareModules()
+	{
+		return GameObject.FindGameObjectWithTag("PlayerModules").transform.childCount;
+	}
+
+	static int Water()
+	{
+		return ((ShipCargo)((GameObject)UnitManager.GetInstance().PlayerUnitsList[0]).GetComponent(typeof(ShipCargo))).TradeAmount[0];
+	}
+
+	// The station: the fleet comes to a stop in its range and docks. Goods: 999 water is more than the fleet's money
+	// pays and is refused; one is bought into the selected ship's hold and sold back. The module market sells a module
+	// into the fleet's store; a captain is hired into the fleet's captains; the prices come off the fleet's money.
+	[Fact]
+	public void TheFleetDocksAtTheStationTradesGoodsBuysAModuleAndHiresACaptain()
+	{
+		int spare = 0;
+		string screen = Play("Domitianus", "Trade Station", "click OpenStation\nframes 70\nclick Goods market\nframes 2\ntype 999\nclick Buy\nframes 30",
+			(Action)(() => Assert.Equal(1000, Money())), "type 1\nclick Leaf on the Wind\nframes 2\nclick Buy\nframes 30", (Action)(() =>
+			{
+				Assert.Equal(992, Money());
+				Assert.Equal(1, Water());
+			}), "click Sell\nframes 30", (Action)(() =>
+			{
+				Assert.Equal(1000, Money());
+				Assert.Equal(0, Water());
+			}), "click Module market\nframes 2", (Action)(() => spare = SpareModules()), "click Buy\nframes 2\nclick Crew captains\nframes 2\nscreen\nclick Hire\nframes 2");
+		Assert.Contains("Gaius", screen);
+		Assert.Equal(spare + 1, SpareModules());
+		Transform captains = GameObject.Find("PlayerFleet/Captains").transform;
+		Assert.Equal("Gaius", ((Captain)captains.GetChild(captains.childCount - 1).GetComponent(typeof(Captain))).Name);
+		Assert.True(Money() < 1000 - 427);
+		NoErrors("SpaceStationEncounter", "TradeModules", "CaptainListToLoad", "CaptainForHire", "GUITest", "TradeStuff", "ShipCargo");
+	}
+
+	static ShipStats Stats(string name)
+	{
+		return (ShipStats)GameObject.Find(name).GetComponent(typeof(ShipStats));
+	}
+
+	// The player's ship's hits on a pirate, as its beams deal them (ShipStats.ApplyDamage: the damage, the shooter).
+	static void Hit(string pirate, int damage)
+	{
+		GameObject ship = (GameObject)UnitManager.GetInstance().PlayerUnitsList[0];
+		GameObject target = GameObject.Find(pirate);
+		target.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { damage, ship.transform, Vector3.up, null, null, 2, target, target.transform.position, Vector3.forward, "Laser" }));
+	}
+
+	// The pirates: they find the player's ship and attack it; hit to a fifth of its hull, a pirate retreats (evades);
+	// destroyed, it leaves a wreck and its XP goes to the player's captain.
+	[Fact]
+	public void PiratesAttackAHurtOneRetreatsADestroyedOneLeavesAWreckAndXp()
+	{
+		Captain captain = null;
+		Play("Gaius", "Pirate Space", "frames 600", (Action)(() =>
+		{
+			GameObject ship = (GameObject)UnitManager.GetInstance().PlayerUnitsList[0];
+			captain = (Captain)ship.transform.Find("Ship Captain").GetComponent(typeof(Captain));
+			Assert.Same(ship, ((SpaceShip)GameObject.Find("Raider").GetComponent(typeof(SpaceShip))).Enemy);
+			Assert.True(Stats("Dominator").HitPoints < Stats("Dominator").MaxHitpoints);
+			Hit("Raider", Stats("Raider").HitPoints - Stats("Raider").MaxHitpoints / 5);
+		}), "frames 400", (Action)(() =>
+		{
+			Assert.True(((CaptainAI)GameObject.Find("Raider/Ship Captain").GetComponent(typeof(CaptainAI))).Retreating);
+			Assert.Equal(State.Evasive, ((SpaceShip)GameObject.Find("Raider").GetComponent(typeof(SpaceShip))).CurrentState);
+			Hit("Raider", 500);
+		}), "frames 300");
+		Assert.Null(GameObject.Find("Raider"));
+		Assert.NotNull(GameObject.FindGameObjectWithTag("Wreck"));
+		Assert.True(captain.Experience > 0);
+		NoErrors("CaptainAI", "HostileAIMovement", "XPAward", "SpaceShipDestroyed", "Captain");
+	}
+
+	// The ore hauler's dialog: it opens as the player's ship comes near; the first answer leads to the cargo page, whose
+	// Back returns to the first; the dialog log keeps the lines and the answer.
+	[Fact]
+	public void TheOreHaulersDialogOpensBranchesAndIsLogged()
+	{
+		string screen = Play("Gaius", "Pirate Space", "frames 1000\nscreen\nclick What is your cargo worth?\nframes 60\nscreen\nclick Back\nframes 60\nscreen");
+		int cargo = screen.IndexOf("Nine hundred credits, and not for sale.");
+		Assert.True(screen.IndexOf("Greetings, captain. We carry ore to Ceres.") < cargo);
+		Assert.True(screen.LastIndexOf("Greetings, captain. We carry ore to Ceres.") > cargo);
+		string logged = (string)((StoredDialogs)GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs))).StoredDialogString[0];
+		Assert.Contains("We carry ore to Ceres.", logged);
+		Assert.Contains("Player:\nWhat is your cargo worth?", logged);
+		NoErrors("DialogTreeScript", "DialogTreeTrigger", "DialogGui", "StoredDialogs");
+	}
+}
