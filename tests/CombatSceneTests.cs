@@ -13,19 +13,7 @@ public class CombatSceneTests
 
 	static string Play(params object[] items)
 	{
-		StringWriter output = new StringWriter();
-		TextWriter error = Console.Error;
-		StringWriter log = new StringWriter();
-		Console.SetError(log);
-		try
-		{
-			Assert.Equal(0, Program.Run(new Script(items), output));
-		}
-		finally
-		{
-			Console.SetError(error);
-		}
-		return output.ToString();
+		return Scene.Play(new StringWriter(), items);
 	}
 
 	// What the exit dialog's Yes calls (GUITest): the area's ships go back into the solar fleet and the solar map loads.

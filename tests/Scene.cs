@@ -91,6 +91,23 @@ static class Scene
 		return output.ToString();
 	}
 
+	// The host's lines with the test's steps (Actions) between them; what the scripts throw goes to the log.
+	public static string Play(TextWriter log, params object[] items)
+	{
+		StringWriter output = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			Assert.Equal(0, Program.Run(new Script(items), output));
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+		return output.ToString();
+	}
+
 	// A ship as a scene holds it: a rigidbody, a box hull, its stats, its drive, its radar signature, with the inspector values set before it wakes.
 	public static ShipStats Ship(string name, string tag, Vector3 position, int hitPoints)
 	{

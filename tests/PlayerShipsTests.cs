@@ -1,0 +1,99 @@
+// The player's ships and fleet as their prefabs carry them, played from the start through the host: the fleet view's
+// tabs, hits on armour and hull, damage control and the repair module, a move order that stops at its point.
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Scene;
+
+public class PlayerShipsTests : LoggedScene
+{
+	const string IntoTheSolarSystem = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+		"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\n";
+
+	// Into Ceres' area, the player's ship selected (select-all).
+	const string IntoCeres = IntoTheSolarSystem + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 600\nkey LeftAlt\nframes 2\n";
+
+	static ShipStats Player()
+	{
+		return (ShipStats)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.GetComponent(typeof(ShipStats));
+	}
+
+	string Run(params object[] items)
+	{
+		return Play(log, items);
+	}
+
+	// On the map, the fleet view: the Ships tab lists the ship with its captain, the captains' "Assign ship" lists the
+	// ships to assign him to; the Inventory tab lists the eight drones and the spare modules, and its Close closes.
+	[Fact]
+	public void TheFleetViewListsTheShipItsCaptainAndTheDronesAndCloses()
+	{
+		string screen = Run(IntoTheSolarSystem + "click Fleet\nframes 2\nscreen\nclick Captains\nframes 2\nclick Assign ship\nframes 2\nscreen\n" +
+			"click Inventory\nframes 2\nscreen\nclick Close\nframes 2\n");
+		Assert.Contains("Leaf on the Wind\nCpt.:Domitianus", screen);
+		Assert.Contains("Leaf on the Wind\nCorvette\nCorvette\nCpt. : Domitianus", screen);
+		Assert.Contains("Laser Drone: 0\nPlasma Drone: 0\nRecon Drone: 0\nBoarding Drone: 0", screen);
+		Assert.False(((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).ShowFleet);
+		NoErrors("FleetView", "Achievements");
+	}
+
+	// A raider (made with the ship builder) attacks the player's ship: its shots wear the armour down, then the hull.
+	[Fact]
+	public void HitsOnThePlayersShipLowerItsArmourThenItsHull()
+	{
+		int hull = 0;
+		int[] armour = null;
+		Run(IntoCeres, (Action)(() =>
+		{
+			hull = Player().HitPoints;
+			armour = (int[])Player().TotalArmor.Clone();
+			GameObject raider = Scenes.BuildShip("Raider", global::Type.Frigate, "Pirates", new string[0]);
+			raider.transform.position = Player().transform.position + new Vector3(0f, 0f, 150f);
+			raider.SendMessage("Attack", Player().gameObject);
+		}), "frames 900\n", (Action)(() =>
+		{
+			Assert.True(Player().TotalArmor.Sum() < armour.Sum());
+			Assert.Equal(hull, Player().HitPoints);
+			// A heavy shell on the worn face: what the armour has left takes part of it, the hull the rest.
+			GameObject raider = GameObject.Find("Raider");
+			Vector3 at = Player().transform.position;
+			Player().SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 80, null, Vector3.back, null, null, 0, raider, at + Vector3.back * 20f, Vector3.forward, "Bullet" }));
+		}), "frames 60\n");
+		Assert.True(Player().HitPoints < hull);
+		NoErrors("ShipStats", "GunTurret", "Bullet", "Armor");
+	}
+
+	// A critical hit takes out a system and a hit wrecks the engine: damage control brings the system back within a
+	// minute, and the repair module, set on the engine from the ship's repair panel, mends it with the hold's minerals.
+	[Fact]
+	public void DamageControlAndTheRepairModuleMendTheDamagedSystemAndModule()
+	{
+		ModuleBase engine = null;
+		int minerals = 0;
+		Run(IntoCeres, (Action)(() =>
+		{
+			Player().DamageC.DamageSystem(0);
+			engine = (ModuleBase)Player().transform.Find("InteriorModules/IntModPlace1_M").GetComponentInChildren(typeof(ModuleBase));
+			engine.Structure = 10;
+			minerals = ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1];
+		}), "click RepairBtn\nframes 2\nclick RepairModules\nframes 3600\n");
+		Assert.False(Player().DamageC.SystemDamaged[0]);
+		Assert.Equal(engine.MaxStructure, engine.Structure);
+		Assert.Equal(minerals - 40, ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1]);
+		NoErrors("Repair", "ShipDamageControl", "ShipGUI2", "ModuleBase");
+	}
+
+	// Sent ahead with the Move button and a click on the move plane, the ship comes to a stop at its point (its drag).
+	[Fact]
+	public void AMovedShipStopsAtItsPoint()
+	{
+		Run(IntoCeres + "click MoveBtn\nframes 2\n", (Action)(() => Input.SetMousePosition(new Vector3(Screen.width / 2, Screen.height * 3 / 4, 0f))),
+			"frames 2\nclick space\nframes 1800\n");
+		SpaceShip drive = (SpaceShip)Player().GetComponent(typeof(SpaceShip));
+		Assert.True(Vector3.Distance(drive.MovePosition, Player().transform.position) < 30f);
+		Assert.True(Player().rigidbody.velocity.magnitude < 1f);
+		NoErrors("SpaceShip", "ShipStats");
+	}
+}
