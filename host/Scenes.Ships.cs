@@ -170,6 +170,8 @@ public static partial class Scenes
 		stats.ArmorModLoc = new float[] { 1f, 1f, 1f, 1f, 1f, 1f };
 		// The hold: minerals that the repair module and the repair drones spend.
 		((ShipCargo)ship.GetComponent(typeof(ShipCargo))).TradeAmount[1] = 50;
+		// Its drone bay's stock: two utility drones.
+		((ShipCargo)ship.GetComponent(typeof(ShipCargo))).Drones[0] = 2;
 		((DroneHandler)ship.GetComponent(typeof(DroneHandler))).Drones = new GameObject[0];
 		// The selection's corner markers (shown while the ship is selected).
 		Transform[] boxes = new Transform[8];
@@ -227,6 +229,38 @@ public static partial class Scenes
 		((Rigidbody)Add(bullet, "Rigidbody")).useGravity = false;
 		((SphereCollider)Add(bullet, "SphereCollider")).enabled = false;
 		((Bullet)Add(bullet, "Bullet")).Explosion = UnityEngine.Engine.CreatePrefab("Explosion");
+		// The drones DroneHandler.SetupDrones loads ("drones/<name>"): small ships with the drone script; the utility drone
+		// carries the repair ray (its "Mining Ray" and sparks) that mends a ship with its mothership's minerals.
+		foreach (string drone in new string[] { "Drone-Utility", "Drone-Defense", "Drone-Cannon", "Drone-Missile", "Drone-Laser", "Drone-Recon", "Drone-Plasma", "Drone-Boarding" })
+		{
+			GameObject d = UnityEngine.Engine.CreatePrefab(drone);
+			foreach (string part in new string[] { "ExteriorModules", "InteriorModules", "DirectionRay", "DirectionRay2", "AudioForOrders" })
+			{
+				new GameObject(part).transform.parent = d.transform;
+			}
+			new GameObject("Direction").transform.parent = d.transform.Find("DirectionRay2");
+			Rigidbody droneBody = (Rigidbody)Add(d, "Rigidbody");
+			droneBody.useGravity = false;
+			ShipStats droneStats = (ShipStats)Add(d, "ShipStats");
+			droneStats.ShipType = global::Type.Drone;
+			droneStats.ShipMass = 20f;
+			droneBody.mass = droneStats.ShipMass;
+			droneBody.drag = droneStats.RigidbodyDrag;
+			Add(d, "ShipCargo");
+			Add(d, "SpaceShip");
+			Add(d, "Drone");
+			if (drone == "Drone-Utility")
+			{
+				GameObject ray = new GameObject("Mining Ray");
+				ray.transform.parent = d.transform;
+				Add(ray, "LineRenderer");
+				Add(ray, "Light");
+				GameObject sparks = new GameObject("Sparks");
+				sparks.transform.parent = d.transform;
+				((RepairDrone)Add(d, "RepairDrone")).Sparks = sparks;
+			}
+			UnityEngine.Engine.RegisterResource("drones/" + drone, d);
+		}
 		foreach (ModuleKind kind in ModuleKinds)
 		{
 			GameObject m = UnityEngine.Engine.CreatePrefab(kind.name);

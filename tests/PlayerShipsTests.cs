@@ -96,4 +96,27 @@ public class PlayerShipsTests : LoggedScene
 		Assert.True(Player().rigidbody.velocity.magnitude < 1f);
 		NoErrors("SpaceShip", "ShipStats");
 	}
+
+	// The Drones panel launches a utility drone from the bay; the ship's "Repair target" order (its menu opened on the
+	// ship, as a right-click on it in the 3D view opens it) makes it a repair drone that mends the hull with the hold's
+	// minerals.
+	[Fact]
+	public void TheDronesPanelLaunchesARepairDroneThatMendsTheHull()
+	{
+		int hull = 0;
+		int minerals = 0;
+		Run(IntoCeres + "click DronesBtn\nframes 2\nclick UtilityDroneLaunch\nframes 120\n", (Action)(() =>
+		{
+			DroneHandler bay = (DroneHandler)Player().GetComponent(typeof(DroneHandler));
+			Assert.Equal(1, bay.StandardDrones.length);
+			Assert.Equal(1, ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).Drones[0]);
+			Player().HitPoints -= 30;
+			hull = Player().HitPoints;
+			minerals = ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1];
+			((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).OpenFriendlyOptions(Player().gameObject);
+		}), "frames 2\nclick RepairTargetTexture\nframes 1800\n");
+		Assert.True(Player().HitPoints > hull);
+		Assert.True(((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1] < minerals);
+		NoErrors("DroneHandler", "Drone", "RepairDrone", "ShipGUI2", "GUITest");
+	}
 }
