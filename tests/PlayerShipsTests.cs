@@ -119,4 +119,23 @@ public class PlayerShipsTests : LoggedScene
 		Assert.True(((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1] < minerals);
 		NoErrors("DroneHandler", "Drone", "RepairDrone", "ShipGUI2", "GUITest");
 	}
+
+	// A raider (made with the ship builder, no hacking resistance) near the player's ship: its menu (as a right-click on
+	// it opens it), "Hack Target", then "Disable ship" at its chance: the hack runs on the ship's energy and ends
+	// "Target disabled".
+	[Fact]
+	public void AHackOnAHostileShipEndsTargetDisabled()
+	{
+		GameObject raider = null;
+		Run(IntoCeres, (Action)(() =>
+		{
+			raider = Scenes.BuildShip("Raider", global::Type.Frigate, "Pirates", new string[0]);
+			raider.transform.position = Player().transform.position + new Vector3(0f, 0f, 150f);
+			((ShipStats)raider.GetComponent(typeof(ShipStats))).HackingResistance = 0;
+		}), "frames 300\n", (Action)(() => ((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).OpenAttackOptions(raider)),
+			"frames 2\nclick HackTarget\nframes 2\n", (Action)(() => Click(GUI.LastFrameText.First(t => t.StartsWith("Disable ship ")))), "frames 1500\nscreen\n");
+		HackingScript hack = (HackingScript)Player().GetComponent(typeof(HackingScript));
+		Assert.Equal("Target disabled", hack.HackingResultString);
+		NoErrors("HackingScript", "GUITest", "UnitManager");
+	}
 }
