@@ -104,6 +104,7 @@ public static partial class Scenes
 	public static void Setup(string scene)
 	{
 		List<Thing[]> parts = new List<Thing[]>();
+		Thing[] bodies = Bodies();
 		parts.Add(Shared);
 		parts.Add(SharedLast);
 		switch (scene)
@@ -121,6 +122,7 @@ public static partial class Scenes
 			case "SolarSystem":
 				parts.Add(Solar);
 				parts.Add(LoadIntoSolar);
+				parts.Add(ShipParts);
 				if (scene == "Solar System")
 				{
 					parts.Add(NewGame);
@@ -128,6 +130,7 @@ public static partial class Scenes
 					parts.Add(FleetMap);
 					parts.Add(Travel);
 				}
+				parts.Add(bodies);
 				break;
 			case "TutorialScene":
 				parts.Add(TutorialBase);
@@ -139,7 +142,26 @@ public static partial class Scenes
 				parts.Add(Fleet);
 				parts.Add(FleetArea);
 				parts.Add(CameraRig);
+				parts.Add(ShipParts);
+				if (scene == "CeresFind")
+				{
+					parts.Add(CeresFind);
+				}
+				if (scene == "StationTrade")
+				{
+					parts.Add(Station);
+				}
+				if (scene == "CombatScene")
+				{
+					parts.Add(PirateSpace);
+				}
 				break;
+		}
+		// The missions and encounters, made on the map (or a save's loading screen) and kept into the areas.
+		if (scene != "FirstStartMenu" && scene != "StartMenu" && scene != "TutorialScene")
+		{
+			parts.Insert(2, Missions);
+			parts.Add(parts.Contains(Solar) ? SolarNotices : parts.Contains(Combat) ? AreaNotices : new Thing[0]);
 		}
 		// All objects first, so that each Awake finds the scene's objects; then the components in order.
 		// An object kept from the scene before (DontDestroyOnLoad) stands in for its copy, with its own components.
@@ -179,6 +201,7 @@ public static partial class Scenes
 			}
 		}
 		WireMenu(made, kept);
+		WireHostility(made["UnitManager"]);
 		WireSaves(made["SaveGameManager"]);
 		if (parts.Contains(Fleet))
 		{
@@ -192,9 +215,15 @@ public static partial class Scenes
 		{
 			WireTravel();
 		}
+		if (parts.Contains(ShipParts))
+		{
+			WireShipParts();
+		}
 		if (parts.Contains(LoadIntoSolar))
 		{
 			WireLoadIntoSolar();
+			WireBodies();
+			WireMap();
 		}
 		if (parts.Contains(Tutorial))
 		{
@@ -203,6 +232,18 @@ public static partial class Scenes
 		if (parts.Contains(Combat))
 		{
 			WireArea(scene);
+		}
+		if (parts.Contains(Missions) && !kept.Contains("MissionHandler"))
+		{
+			WireMissions();
+		}
+		if (parts.Contains(Station))
+		{
+			WireStation();
+		}
+		if (scene == "CombatScene")
+		{
+			WirePirates();
 		}
 	}
 
