@@ -298,18 +298,6 @@ public static partial class Scenes
 		}
 	}
 
-	// In an area, the fleet view's module and drone names and pictures come from TradeStuff (TradeStuff.GetInstance).
-	static readonly Thing[] FleetArea =
-	{
-		new Thing("TradeStuff", "", "TradeStuff")
-	};
-
-	// On the map, the click the fleet view plays (FleetView.PlayClickSound finds it by name); an area has its own.
-	static readonly Thing[] FleetMap =
-	{
-		new Thing("NormalClickSound", "", "AudioSource")
-	};
-
 	// The fleet's stores: a count for each of the drones that TradeStuff names, and the spare modules in the
 	// PlayerModules pool (kept inactive, as InventoryAndMod stores them) that the refit fits; a save's load replaces them.
 	static void WireFleetStores(FleetInventory inventory)

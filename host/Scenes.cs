@@ -127,7 +127,6 @@ public static partial class Scenes
 				{
 					parts.Add(NewGame);
 					parts.Add(Fleet);
-					parts.Add(FleetMap);
 					parts.Add(Travel);
 				}
 				parts.Add(bodies);
@@ -140,7 +139,6 @@ public static partial class Scenes
 			default:
 				parts.Add(Combat);
 				parts.Add(Fleet);
-				parts.Add(FleetArea);
 				parts.Add(CameraRig);
 				parts.Add(ShipParts);
 				if (scene == "CeresFind")

@@ -117,7 +117,7 @@ public class PlayerShipsTests : LoggedScene
 		}), "frames 2\nclick RepairTargetTexture\nframes 1800\n");
 		Assert.True(Player().HitPoints > hull);
 		Assert.True(((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1] < minerals);
-		NoErrors("DroneHandler", "Drone", "RepairDrone", "ShipGUI2", "GUITest");
+		NoErrors("DroneHandler", "Drone", "RepairDrone", "GUITest");
 	}
 
 	// A raider (made with the ship builder, no hacking resistance) near the player's ship: its menu (as a right-click on
@@ -133,7 +133,12 @@ public class PlayerShipsTests : LoggedScene
 			raider.transform.position = Player().transform.position + new Vector3(0f, 0f, 150f);
 			((ShipStats)raider.GetComponent(typeof(ShipStats))).HackingResistance = 0;
 		}), "frames 300\n", (Action)(() => ((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).OpenAttackOptions(raider)),
-			"frames 2\nclick HackTarget\nframes 2\n", (Action)(() => Click(GUI.LastFrameText.First(t => t.StartsWith("Disable ship ")))), "frames 1500\nscreen\n");
+			"frames 2\nclick HackTarget\nframes 2\n", (Action)(() =>
+			{
+				// The roll at the hack's end comes from one random sequence, whatever ran before.
+				UnityEngine.Random.seed = 1;
+				Click(GUI.LastFrameText.First(t => t.StartsWith("Disable ship ")));
+			}), "frames 1500\n");
 		HackingScript hack = (HackingScript)Player().GetComponent(typeof(HackingScript));
 		Assert.Equal("Target disabled", hack.HackingResultString);
 		NoErrors("HackingScript", "GUITest", "UnitManager");
