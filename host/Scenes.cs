@@ -132,7 +132,6 @@ public static partial class Scenes
 				{
 					parts.Add(NewGame);
 					parts.Add(Fleet);
-					parts.Add(FleetMap);
 					parts.Add(Travel);
 				}
 				parts.Add(bodies);
@@ -145,7 +144,6 @@ public static partial class Scenes
 			default:
 				parts.Add(Combat);
 				parts.Add(Fleet);
-				parts.Add(FleetArea);
 				parts.Add(CameraRig);
 				parts.Add(ShipTakes);
 				if (StoryArea(scene) != null)
