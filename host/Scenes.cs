@@ -135,6 +135,12 @@ public static partial class Scenes
 				parts.Add(Combat);
 				parts.Add(Fleet);
 				parts.Add(CameraRig);
+				// A story area: its encounter, missions, dialogs and ships (Scenes.Story.cs).
+				if (StoryAreas.ContainsKey(scene))
+				{
+					parts.Add(StoryShared);
+					parts.Add(StoryAreas[scene]);
+				}
 				break;
 		}
 		// All objects first, so that each Awake finds the scene's objects; then the components in order.
@@ -199,6 +205,10 @@ public static partial class Scenes
 		if (parts.Contains(Combat))
 		{
 			WireArea(scene);
+		}
+		if (StoryWires.ContainsKey(scene))
+		{
+			StoryWires[scene]();
 		}
 	}
 
