@@ -7,14 +7,11 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// What every story area adds to an area: the missions' list, the encounters, the dialog manager that Ceres's
-	// closing lines are sent to, the GUI's mission notices (MissionHandler), and the fleets' parent (MissionScript.AwardPlayer).
+	// What every story area adds to an area: the dialog manager that Ceres's closing lines are sent to, and the fleets'
+	// parent (MissionScript.AwardPlayer). Its missions and their encounters are rows of MissionRows (Scenes.Missions.cs).
 	static readonly Thing[] StoryShared =
 	{
-		new Thing("MissionHandler", "MissionHandler", "MissionHandler"),
-		new Thing("Encounters", ""),
 		new Thing("DialogManager", ""),
-		new Thing("Gui/NotifierQ2", "", "NotifierQueuer"),
 		new Thing("Fleets", "Fleets")
 	};
 
@@ -30,26 +27,17 @@ public static partial class Scenes
 		{ "Venus", WireVenus }
 	};
 
-	// A mission under "MissionHandler", played in this scene; an opened one starts its encounter on arrival.
-	static MissionScript StoryMission(string name, int id, bool opened)
+	// The area's mission, played in this scene: opened on arrival as the player took it on the map (an open mission
+	// starts its encounter when its scene is loaded, MissionScript.LateUpdate); its encounter on the map.
+	static EncounterMap StoryMission(string name)
 	{
-		GameObject g = Make(new Thing("MissionHandler/" + name, ""), new Dictionary<string, GameObject> { { "MissionHandler", GameObject.Find("MissionHandler") } });
-		MissionScript mission = (MissionScript)Add(g, "MissionScript");
-		mission.MissionID = id;
-		mission.MissionName = name;
+		MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
 		mission.MissionSceneName = Application.loadedLevelName;
-		mission.ObjectAward = new GameObject[0];
-		mission.MissionActive = opened;
-		return mission;
-	}
-
-	// The encounter of a mission: its EncounterMap's values (its event points are set by its block).
-	static EncounterMap StoryEncounter(string path, int id, EventTrigger trigger)
-	{
-		EncounterMap map = (EncounterMap)GameObject.Find(path).GetComponent(typeof(EncounterMap));
-		map.MissionID = id;
-		map.EventTrig = trigger;
-		return map;
+		if (!mission.MissionCompleted)
+		{
+			mission.MissionActive = true;
+		}
+		return (EncounterMap)GameObject.Find("Encounters/" + name).GetComponent(typeof(EncounterMap));
 	}
 
 	// A story ship as its prefab is: a rigidbody without gravity, a hull, its stats, drive and radar signature, its
@@ -123,27 +111,26 @@ public static partial class Scenes
 		return g.transform;
 	}
 
-	// Venus (VenusEncounterScript on "Encounters/Venus", mission 13 "Indentured Servant"): Pyskhai and her pirates are
-	// the encounter's children, hidden until the mission starts; Pyskhai is shown then, the pirates come once she is
+	// Venus (VenusEncounterScript on "Venus", mission 13 "Indentured Servant"): Pyskhai and her pirates are the
+	// script's children, hidden until the mission starts; Pyskhai is shown then, the pirates come once she is
 	// near her destination or her trigger says. Pyskhai boarded and taken by a player's drone brings Venus to Ceres and
 	// completes the mission; Pyskhai lost fails it.
 	static readonly Thing[] Venus =
 	{
-		new Thing("Encounters/Venus", "", "EncounterMap"),
+		new Thing("Venus", ""),
 		new Thing("PyskhaiDestination", "")
 	};
 
 	static void WireVenus()
 	{
-		StoryMission("Indentured Servant", 13, true);
-		EncounterMap map = StoryEncounter("Encounters/Venus", 13, EventTrigger.EventHandler);
-		GameObject pyskhai = StoryShip("Encounters/Venus/Pyskhai", "Enemy", new Vector3(0f, 0f, 1500f), 400, true);
+		EncounterMap map = StoryMission("Indentured Servant");
+		GameObject pyskhai = StoryShip("Venus/Pyskhai", "Enemy", new Vector3(0f, 0f, 1500f), 400, true);
 		for (int i = 1; i <= 3; i++)
 		{
-			StoryShip("Encounters/Venus/Pirate" + i, "Enemy", new Vector3(300f * i, 0f, 1800f), 200, true);
+			StoryShip("Venus/Pirate" + i, "Enemy", new Vector3(300f * i, 0f, 1800f), 200, true);
 		}
 		GameObject.Find("PyskhaiDestination").transform.position = new Vector3(0f, 0f, 3000f);
-		VenusEncounterScript venus = (VenusEncounterScript)Add(map.gameObject, "VenusEncounterScript");
+		VenusEncounterScript venus = (VenusEncounterScript)Add(GameObject.Find("Venus"), "VenusEncounterScript");
 		venus.Pyskhai = pyskhai.transform;
 		venus.PyskhaiDestination = GameObject.Find("PyskhaiDestination").transform;
 		venus.MissionScript = map;

@@ -32,7 +32,7 @@ public class StoryAreasTests : LoggedScene
 	public void PyskhaiShowsOnArrivalAndHerLossFailsVenus()
 	{
 		Load("Venus");
-		GameObject pyskhai = GameObject.Find("Encounters/Venus/Pyskhai");
+		GameObject pyskhai = GameObject.Find("Venus/Pyskhai");
 		Frames(200);
 		Assert.False(pyskhai.activeSelf);
 		Frames(400);
