@@ -102,6 +102,7 @@ public static partial class Scenes
 	public static void Setup(string scene)
 	{
 		List<Thing[]> parts = new List<Thing[]>();
+		Thing[] bodies = Bodies();
 		parts.Add(Shared);
 		parts.Add(SharedLast);
 		switch (scene)
@@ -125,6 +126,7 @@ public static partial class Scenes
 					parts.Add(Fleet);
 					parts.Add(Travel);
 				}
+				parts.Add(bodies);
 				break;
 			case "TutorialScene":
 				parts.Add(TutorialBase);
@@ -136,6 +138,12 @@ public static partial class Scenes
 				parts.Add(Fleet);
 				parts.Add(CameraRig);
 				break;
+		}
+		// The missions and encounters, made on the map (or a save's loading screen) and kept into the areas.
+		if (scene != "FirstStartMenu" && scene != "StartMenu" && scene != "TutorialScene")
+		{
+			parts.Insert(2, Missions);
+			parts.Add(parts.Contains(Solar) ? SolarNotices : parts.Contains(Combat) ? AreaNotices : new Thing[0]);
 		}
 		// All objects first, so that each Awake finds the scene's objects; then the components in order.
 		// An object kept from the scene before (DontDestroyOnLoad) stands in for its copy, with its own components.
@@ -191,6 +199,7 @@ public static partial class Scenes
 		if (parts.Contains(LoadIntoSolar))
 		{
 			WireLoadIntoSolar();
+			WireBodies();
 		}
 		if (parts.Contains(Tutorial))
 		{
@@ -199,6 +208,10 @@ public static partial class Scenes
 		if (parts.Contains(Combat))
 		{
 			WireArea(scene);
+		}
+		if (parts.Contains(Missions) && !kept.Contains("MissionHandler"))
+		{
+			WireMissions();
 		}
 	}
 
