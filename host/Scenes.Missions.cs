@@ -34,7 +34,9 @@ public static partial class Scenes
 		new Mission("The Slumbering Beast", 40, false),
 		// The story areas' missions (Scenes.Story.cs), by the ids their scripts broadcast: VenusEncounterScript 13
 		// (JunoDestruction opens 13 as "Indentured Servant").
-		new Mission("Indentured Servant", 13, false)
+		new Mission("Indentured Servant", 13, false),
+		// EelAttackCtrl 23 (its name the host's).
+		new Mission("Eels at Zotiak", 23, false)
 	};
 
 	// The mission log (tagged MissionHandler: the GUIs find it by the tag) and the encounters, each child with a

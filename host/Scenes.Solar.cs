@@ -72,7 +72,10 @@ public static partial class Scenes
 	// that opens its course window (SolarMissionLabel). Add a body here, one line.
 	static readonly Body[] MapBodies =
 	{
-		new Body("Ceres", 0f, 0f, 200f, "CeresFind")
+		new Body("Ceres", 0f, 0f, 200f, "CeresFind"),
+		// The story areas (Scenes.Story.cs), named after their encounters.
+		new Body("Venus", -200f, 0f, 100f, "Venus"),
+		new Body("Zotiak", 200f, 0f, 100f, "Zotiak")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time

@@ -19,56 +19,43 @@ public static partial class Scenes
 	// areas' own lists).
 	static Dictionary<string, Thing[]> StoryAreas => new Dictionary<string, Thing[]>
 	{
-		{ "Venus", Venus }
+		{ "Venus", Venus },
+		{ "Zotiak", Zotiak }
 	};
 
 	static Dictionary<string, Action> StoryWires => new Dictionary<string, Action>
 	{
-		{ "Venus", WireVenus }
+		{ "Venus", WireVenus },
+		{ "Zotiak", WireZotiak }
 	};
 
-	// The area's mission, played in this scene: opened on arrival as the player took it on the map (an open mission
-	// starts its encounter when its scene is loaded, MissionScript.LateUpdate); its encounter on the map.
-	static EncounterMap StoryMission(string name)
+	// The area's mission, played in this scene; where no script of the area opens it, opened on arrival as the player
+	// took it on the map (an open mission starts its encounter when its scene is loaded, MissionScript.LateUpdate).
+	// Its encounter on the map.
+	static EncounterMap StoryMission(string name, bool open)
 	{
 		MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
 		mission.MissionSceneName = Application.loadedLevelName;
-		if (!mission.MissionCompleted)
+		if (open && !mission.MissionCompleted)
 		{
 			mission.MissionActive = true;
 		}
 		return (EncounterMap)GameObject.Find("Encounters/" + name).GetComponent(typeof(EncounterMap));
 	}
 
-	// A story ship as its prefab is: a rigidbody without gravity, a hull, its stats, drive and radar signature, its
-	// modules' and mesh's places, and its captain with the captain's AI; under the given parent, built inactive when asked.
-	static GameObject StoryShip(string path, string tag, Vector3 position, int hitPoints, bool active)
+	// A story ship, made as its prefab is (BuildShip: a frigate of its side, no perks) with its captain's AI, put at its
+	// place under the given parent; built inactive when asked (its encounter shows it).
+	static GameObject StoryShip(string path, string tag, Vector3 position, bool active)
 	{
 		int cut = path.LastIndexOf('/');
-		GameObject ship = new GameObject(path.Substring(cut + 1));
-		ship.SetActive(false);
+		GameObject ship = BuildShip(path.Substring(cut + 1), global::Type.Frigate, tag, new string[0]);
+		ship.SetActive(active);
 		if (cut >= 0)
 		{
 			ship.transform.parent = GameObject.Find(path.Substring(0, cut)).transform;
 		}
-		ship.tag = tag;
 		ship.transform.position = position;
-		foreach (string part in new string[] { "ExteriorModules", "InteriorModules", "Mesh", "Ship Captain" })
-		{
-			new GameObject(part).transform.parent = ship.transform;
-		}
-		((Rigidbody)Add(ship, "Rigidbody")).useGravity = false;
-		((BoxCollider)Add(ship, "BoxCollider")).size = new Vector3(20f, 20f, 20f);
-		ShipStats stats = (ShipStats)Add(ship, "ShipStats");
-		stats.HitPoints = hitPoints;
-		stats.MaxHitpoints = hitPoints;
-		stats.ArmorModLoc = new float[] { 1f, 1f, 1f, 1f, 1f, 1f };
-		stats.Modules = new Component[0];
-		Add(ship, "SpaceShip");
-		Add(ship, "CombatLayerChanger");
-		Add(ship.transform.Find("Ship Captain").gameObject, "Captain");
 		Add(ship.transform.Find("Ship Captain").gameObject, "CaptainAI");
-		ship.SetActive(active);
 		return ship;
 	}
 
@@ -123,11 +110,11 @@ public static partial class Scenes
 
 	static void WireVenus()
 	{
-		EncounterMap map = StoryMission("Indentured Servant");
-		GameObject pyskhai = StoryShip("Venus/Pyskhai", "Enemy", new Vector3(0f, 0f, 1500f), 400, true);
+		EncounterMap map = StoryMission("Indentured Servant", true);
+		GameObject pyskhai = StoryShip("Venus/Pyskhai", "Enemy", new Vector3(0f, 0f, 1500f), true);
 		for (int i = 1; i <= 3; i++)
 		{
-			StoryShip("Venus/Pirate" + i, "Enemy", new Vector3(300f * i, 0f, 1800f), 200, true);
+			StoryShip("Venus/Pirate" + i, "Enemy", new Vector3(300f * i, 0f, 1800f), true);
 		}
 		GameObject.Find("PyskhaiDestination").transform.position = new Vector3(0f, 0f, 3000f);
 		VenusEncounterScript venus = (VenusEncounterScript)Add(GameObject.Find("Venus"), "VenusEncounterScript");
@@ -138,5 +125,39 @@ public static partial class Scenes
 		venus.CeresCompletionDialog = StoryDialog("CeresVenusCompletion", 696969);
 		venus.CeresPyskhaiSeenDialog = StoryDialog("CeresPyskhaiSeen", 9865);
 		venus.CeresPyskhaiDisabledDialog = StoryDialog("CeresPyskhaiDisabled", 9867);
+	}
+
+	// The eels at Zotiak (EelAttackCtrl on "Eel Attack", mission 23): a player's ship near the station Zotiak opens Ceres's
+	// warning (5597) and the mission, and brings the first eels, the second 45 s later; every eel destroyed completes
+	// the mission (Ceres's 6666), Zotiak destroyed fails it. Trigger 999 opens mission 24.
+	static readonly Thing[] Zotiak =
+	{
+		new Thing("Eel Attack", ""),
+		new Thing("Eel Attack/Eels1", ""),
+		new Thing("Eel Attack/Eels2", "")
+	};
+
+	static void WireZotiak()
+	{
+		StoryMission("Eels at Zotiak", false);
+		GameObject attack = GameObject.Find("Eel Attack");
+		for (int i = 1; i <= 2; i++)
+		{
+			StoryShip("Eel Attack/Eels1/Eel" + i, "Enemy", new Vector3(400f * i, 0f, 600f), true);
+			StoryShip("Eel Attack/Eels2/Eel" + (i + 2), "Enemy", new Vector3(-400f * i, 0f, 600f), true);
+		}
+		Transform zotiak = StoryShip("Zotiak", "Civilian", Vector3.zero, true).transform;
+		Transform warning = StoryDialog("CeresEelsWarning", 5597);
+		Transform destroyed = StoryDialog("CeresEelsDestroyed", 6666);
+		// The script's inspector values are set before its Awake, which lists the eels.
+		attack.SetActive(false);
+		EelAttackCtrl eels = (EelAttackCtrl)Add(attack, "EelAttackCtrl");
+		eels.MissionID = 23;
+		eels.Zotiak = zotiak;
+		eels.Eels1 = attack.transform.Find("Eels1").gameObject;
+		eels.Eels2 = attack.transform.Find("Eels2").gameObject;
+		eels.DialogTrigger = warning;
+		eels.DialogTriggerEelsdestroyed = destroyed;
+		attack.SetActive(true);
 	}
 }

@@ -10,11 +10,22 @@ public class StoryAreasTests : LoggedScene
 	// Starts the host and loads the area by its `load` line; what the scripts throw goes to the test's log.
 	void Load(string scene)
 	{
+		Host("frames 3\nload " + scene + "\nframes 1\n");
+	}
+
+	// From the start: a new game, a course to the area's body on the map, and its Enter.
+	void Reach(string body)
+	{
+		Host("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\nclick Select\nclick Start\nframes 300\nclick " + body + "\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 60\n");
+	}
+
+	void Host(string lines)
+	{
 		TextWriter error = Console.Error;
 		Console.SetError(log);
 		try
 		{
-			Scene.Play("frames 3\nload " + scene + "\nframes 1\n");
+			Scene.Play(lines);
 		}
 		finally
 		{
@@ -44,5 +55,26 @@ public class StoryAreasTests : LoggedScene
 		Frames(200);
 		Assert.True(Mission("Indentured Servant").MissionFailed);
 		NoErrors("MissionScript", "MissionHandler", "EncounterMap");
+	}
+
+	// The eels at Zotiak, reached from the map: the player's ship near Zotiak opens Ceres's warning and the mission and
+	// brings the first eels; every eel destroyed completes it.
+	[Fact]
+	public void TheEelsAtZotiakComeOnArrivalAndTheirEndCompletesTheMission()
+	{
+		Reach("Zotiak");
+		Assert.Equal("Zotiak", Application.loadedLevelName);
+		Frames(600);
+		MissionScript mission = Mission("Eels at Zotiak");
+		Assert.True(mission.MissionActive);
+		Assert.True(GameObject.Find("Eel Attack/Eels1").activeSelf);
+		foreach (string eel in new string[] { "Eels1/Eel1", "Eels1/Eel2", "Eels2/Eel3", "Eels2/Eel4" })
+		{
+			UnityEngine.Object.Destroy(GameObject.Find("Eel Attack").transform.Find(eel).gameObject);
+		}
+		Frames(600);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("EelAttackCtrl", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 }

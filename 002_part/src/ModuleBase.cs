@@ -159,7 +159,7 @@ public class ModuleBase : MonoBehaviour
           yield break;
        if( ShipStatsScript.transform.tag == "Player" )
           yield break;
-       if( !RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(ShipStatsScript,"capt")) )
+       if( !RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(ShipStatsScript,"Capt")) )
           yield break;
        SpaceShip SpaceS = (SpaceShip)(ShipStatsScript.gameObject.transform.GetComponent(typeof(SpaceShip)));
        while( true )
