@@ -59,6 +59,11 @@ public static partial class Scenes
 		{
 			((Group)GameObject.Find("Gui/Group" + i).GetComponent(typeof(Group))).ShipsInGroup = new Transform[0];
 		}
+		// The active scan's effect, that a ship puts under itself while it scans (ShipStats.RadarEffect): a blank placeholder.
+		if (Resources.Load("Effects/RadarEffect") == null)
+		{
+			UnityEngine.Engine.RegisterResource("Effects/RadarEffect", UnityEngine.Engine.CreatePrefab("RadarEffect"));
+		}
 		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder; its tooltip
 		// text starts empty, as the editor saves a string.
 		GUITest bar = (GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest));

@@ -36,7 +36,10 @@ public static partial class Scenes
 		// (JunoDestruction opens 13 as "Indentured Servant").
 		new Mission("Indentured Servant", 13, false),
 		// EelAttackCtrl 23 (its name the host's).
-		new Mission("Eels at Zotiak", 23, false)
+		new Mission("Eels at Zotiak", 23, false),
+		// JunoCode and JunoDestruction: "Finding Juno" 7, then "The Sacret Fire" 16 (CaptureVestaScript completes 16).
+		new Mission("Finding Juno", 7, false),
+		new Mission("The Sacret Fire", 16, false)
 	};
 
 	// The mission log (tagged MissionHandler: the GUIs find it by the tag) and the encounters, each child with a

@@ -75,7 +75,8 @@ public static partial class Scenes
 		new Body("Ceres", 0f, 0f, 200f, "CeresFind"),
 		// The story areas (Scenes.Story.cs), named after their encounters.
 		new Body("Venus", -200f, 0f, 100f, "Venus"),
-		new Body("Zotiak", 200f, 0f, 100f, "Zotiak")
+		new Body("Zotiak", 200f, 0f, 100f, "Zotiak"),
+		new Body("Juno", -150f, 0f, 300f, "Juno")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time

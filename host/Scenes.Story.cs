@@ -20,13 +20,15 @@ public static partial class Scenes
 	static Dictionary<string, Thing[]> StoryAreas => new Dictionary<string, Thing[]>
 	{
 		{ "Venus", Venus },
-		{ "Zotiak", Zotiak }
+		{ "Zotiak", Zotiak },
+		{ "Juno", Juno }
 	};
 
 	static Dictionary<string, Action> StoryWires => new Dictionary<string, Action>
 	{
 		{ "Venus", WireVenus },
-		{ "Zotiak", WireZotiak }
+		{ "Zotiak", WireZotiak },
+		{ "Juno", WireJuno }
 	};
 
 	// The area's mission, played in this scene; where no script of the area opens it, opened on arrival as the player
@@ -159,5 +161,49 @@ public static partial class Scenes
 		eels.DialogTrigger = warning;
 		eels.DialogTriggerEelsdestroyed = destroyed;
 		attack.SetActive(true);
+	}
+
+	// Finding Juno (JunoCode and JunoDestruction on "Juno Search", mission 7): ten places to scan; five scanned show
+	// Juno's place as the encounter's eleventh point and Ceres tells of it (1010). Juno destroyed sends her Dii to the
+	// player's ship; its arrival plays Ceres's after-contact dialog (1214), completes the mission and opens missions 16
+	// and 14.
+	static readonly Thing[] Juno =
+	{
+		new Thing("Juno Search", ""),
+		new Thing("Juno Search/Juno Location", "")
+	};
+
+	static void WireJuno()
+	{
+		EncounterMap map = StoryMission("Finding Juno", true);
+		GameObject code = GameObject.Find("Juno Search");
+		// The encounter's scan points, each a place in the area (the eleventh is Juno's, once found).
+		map.EventTrig = EventTrigger.ScanArea;
+		map.EventGO = new GameObject[11];
+		map.EventNames = new string[11];
+		map.EventGOCompletedBool = new bool[11];
+		map.EventBool = new bool[11];
+		for (int i = 0; i < 10; i++)
+		{
+			GameObject point = new GameObject("Scan " + (i + 1));
+			point.transform.parent = code.transform;
+			point.transform.position = new Vector3(500f * (i - 5), 0f, 800f);
+			map.EventGO[i] = point;
+			map.EventNames[i] = point.name;
+			((ScanAreaCode)Add(point, "ScanAreaCode")).Setup(map, i, point.name);
+		}
+		Transform location = code.transform.Find("Juno Location");
+		location.position = new Vector3(0f, 0f, 2000f);
+		location.gameObject.SetActive(false);
+		map.EventGO[10] = location.gameObject;
+		GameObject juno = StoryShip("Juno", "Enemy", location.position, true);
+		JunoCode finding = (JunoCode)Add(code, "JunoCode");
+		finding.Enc = map;
+		finding.JunoLocation = location;
+		finding.CeresJunoDialog = StoryDialog("CeresJunoFound", 1010);
+		JunoDestruction destruction = (JunoDestruction)Add(code, "JunoDestruction");
+		destruction.Juno = juno.transform;
+		destruction.JunoAIObj = DiiPrefab("Juno");
+		destruction.DialogAfterContact = StoryDialog("CeresJunoContact", 1214);
 	}
 }

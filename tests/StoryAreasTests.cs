@@ -77,4 +77,35 @@ public class StoryAreasTests : LoggedScene
 		Assert.False(mission.MissionFailed);
 		NoErrors("EelAttackCtrl", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
+
+	// Finding Juno, reached from the map: the mission is open on arrival; the player's ship scanning five of the places
+	// shows Juno's place and opens Ceres's dialog; Juno destroyed sends her Dii to the player's ship, whose arrival
+	// completes the mission and opens The Sacret Fire.
+	[Fact]
+	public void FiveScansShowJunoAndHerDestructionCompletesFindingJuno()
+	{
+		Reach("Juno");
+		MissionScript mission = Mission("Finding Juno");
+		Assert.True(mission.MissionActive);
+		ShipStats player = (ShipStats)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.GetComponent(typeof(ShipStats));
+		// The ship's active scan (ShipGUI2's scan button), once it has come to its place in the area.
+		Frames(600);
+		player.ScanAreaOn();
+		for (int i = 1; i <= 5; i++)
+		{
+			player.transform.position = GameObject.Find("Juno Search/Scan " + i).transform.position;
+			// Each scan takes ten seconds (ScanAreaCode.ScanTime).
+			Frames(660);
+		}
+		Frames(240);
+		Assert.True(GameObject.Find("Juno Search").transform.Find("Juno Location").gameObject.activeSelf);
+		Assert.Equal(TriggerOn.EventTrigged, ((DialogTreeTrigger)GameObject.Find("DialogManager/CeresJunoFound").GetComponent(typeof(DialogTreeTrigger))).@event);
+		// Her Dii comes out where the search is; the player's ship meets it there.
+		UnityEngine.Object.Destroy(GameObject.Find("Juno"));
+		player.transform.position = new Vector3(0f, 0f, 30f);
+		Frames(900);
+		Assert.True(mission.MissionCompleted);
+		Assert.True(Mission("The Sacret Fire").MissionActive);
+		NoErrors("JunoCode", "JunoDestruction", "ScanAreaCode", "CeresObjectScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
+	}
 }
