@@ -73,7 +73,8 @@ public static partial class Scenes
 	static readonly Body[] MapBodies =
 	{
 		new Body("Ceres", 0f, 0f, 200f, "CeresFind"),
-		// The story areas (Scenes.Story.cs), named after their encounters.
+		// The story areas (Scenes.Story.cs), each named as its mission's area.
+		new Body("SleepingBeautyArea", 130f, 0f, 150f, "SleepingBeautyArea"),
 		new Body("Venus", -200f, 0f, 100f, "Venus"),
 		new Body("Zotiak", 200f, 0f, 100f, "Zotiak"),
 		new Body("Juno", -150f, 0f, 300f, "Juno")

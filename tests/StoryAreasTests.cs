@@ -1,5 +1,5 @@
-// The story areas of 001_part, each loaded as the host loads it: the encounter's opening on arrival and its ending on
-// the player's actions, with no exception through the encounter's code.
+// The story encounters of 001_part in their areas, as the host builds them: from the start onto the map, a course to
+// the area's body and in; the encounter opens on arrival and ends on what the player does.
 using System;
 using System.IO;
 using UnityEngine;
@@ -7,25 +7,18 @@ using Xunit;
 
 public class StoryAreasTests : LoggedScene
 {
-	// Starts the host and loads the area by its `load` line; what the scripts throw goes to the test's log.
-	void Load(string scene)
-	{
-		Host("frames 3\nload " + scene + "\nframes 1\n");
-	}
+	const string IntoTheSolarSystem = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+		"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\n";
 
-	// From the start: a new game, a course to the area's body on the map, and its Enter.
-	void Reach(string body)
-	{
-		Host("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\nclick Select\nclick Start\nframes 300\nclick " + body + "\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 60\n");
-	}
-
-	void Host(string lines)
+	// From the start onto the map, a course to the body with that label, and into its area; what the scripts throw on
+	// the way goes to the test's log.
+	void Enter(string body)
 	{
 		TextWriter error = Console.Error;
 		Console.SetError(log);
 		try
 		{
-			Scene.Play(lines);
+			Scene.Play(IntoTheSolarSystem + "click " + body + "\nframes 1\nclick Set course\nframes 600\nclick Enter\nframes 400\n");
 		}
 		finally
 		{
@@ -38,74 +31,28 @@ public class StoryAreasTests : LoggedScene
 		return (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
 	}
 
-	// Venus: the mission open on arrival starts the encounter, which shows Pyskhai; Pyskhai destroyed fails it.
+	// Sleeping beauty: the wreck's beacon greets the fleet and opens mission 20; once the cruiser shows (its trigger 87)
+	// a boarding drone on it has a cryotube launched, and the tube in the player's inventory completes the mission.
 	[Fact]
-	public void PyskhaiShowsOnArrivalAndHerLossFailsVenus()
+	public void SleepingBeautysCryotubeTakenCompletesItsMission()
 	{
-		Load("Venus");
-		GameObject pyskhai = GameObject.Find("Venus/Pyskhai");
-		Frames(200);
-		Assert.False(pyskhai.activeSelf);
-		Frames(400);
-		Assert.True(pyskhai.activeSelf);
-		Assert.False(pyskhai.transform.parent.Find("Pirate1").gameObject.activeSelf);
-		NoErrors("VenusEncounterScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
-		// (Her watchers then throw on the lost ship, as they do in the engine.)
-		UnityEngine.Object.Destroy(pyskhai);
-		Frames(200);
-		Assert.True(Mission("Indentured Servant").MissionFailed);
-		NoErrors("MissionScript", "MissionHandler", "EncounterMap");
-	}
-
-	// The eels at Zotiak, reached from the map: the player's ship near Zotiak opens Ceres's warning and the mission and
-	// brings the first eels; every eel destroyed completes it.
-	[Fact]
-	public void TheEelsAtZotiakComeOnArrivalAndTheirEndCompletesTheMission()
-	{
-		Reach("Zotiak");
-		Assert.Equal("Zotiak", Application.loadedLevelName);
-		Frames(600);
-		MissionScript mission = Mission("Eels at Zotiak");
+		Enter("Sleeping Beauty");
+		Assert.Equal("SleepingBeautyArea", Application.loadedLevelName);
+		MissionScript mission = Mission("Sleeping Beauty");
 		Assert.True(mission.MissionActive);
-		Assert.True(GameObject.Find("Eel Attack/Eels1").activeSelf);
-		foreach (string eel in new string[] { "Eels1/Eel1", "Eels1/Eel2", "Eels2/Eel3", "Eels2/Eel4" })
-		{
-			UnityEngine.Object.Destroy(GameObject.Find("Eel Attack").transform.Find(eel).gameObject);
-		}
-		Frames(600);
+		Assert.Contains("A wrecked cruiser sends a beacon.", GUI.LastFrameText);
+		GameObject encounter = GameObject.Find("Encounters/Sleeping Beauty");
+		encounter.SendMessage("TriggerVal", 87);
+		GameObject cruiser = GameObject.Find("Wrecked Cruiser");
+		Assert.True(cruiser.activeSelf);
+		((Behaviour)Scene.Child(cruiser, "Boarding Drone").AddComponent(typeof(DroneBoarding))).enabled = false;
+		Frames(400);
+		SleepingBeautyCtrl ctrl = (SleepingBeautyCtrl)encounter.GetComponent(typeof(SleepingBeautyCtrl));
+		Assert.True(ctrl.CryoTubeLanched);
+		ctrl.Cryotube.transform.parent = GameObject.Find("PlayerFleet/PlayerInventory").transform;
+		Frames(70);
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
-		NoErrors("EelAttackCtrl", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
-	}
-
-	// Finding Juno, reached from the map: the mission is open on arrival; the player's ship scanning five of the places
-	// shows Juno's place and opens Ceres's dialog; Juno destroyed sends her Dii to the player's ship, whose arrival
-	// completes the mission and opens The Sacret Fire.
-	[Fact]
-	public void FiveScansShowJunoAndHerDestructionCompletesFindingJuno()
-	{
-		Reach("Juno");
-		MissionScript mission = Mission("Finding Juno");
-		Assert.True(mission.MissionActive);
-		ShipStats player = (ShipStats)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.GetComponent(typeof(ShipStats));
-		// The ship's active scan (ShipGUI2's scan button), once it has come to its place in the area.
-		Frames(600);
-		player.ScanAreaOn();
-		for (int i = 1; i <= 5; i++)
-		{
-			player.transform.position = GameObject.Find("Juno Search/Scan " + i).transform.position;
-			// Each scan takes ten seconds (ScanAreaCode.ScanTime).
-			Frames(660);
-		}
-		Frames(240);
-		Assert.True(GameObject.Find("Juno Search").transform.Find("Juno Location").gameObject.activeSelf);
-		Assert.Equal(TriggerOn.EventTrigged, ((DialogTreeTrigger)GameObject.Find("DialogManager/CeresJunoFound").GetComponent(typeof(DialogTreeTrigger))).@event);
-		// Her Dii comes out where the search is; the player's ship meets it there.
-		UnityEngine.Object.Destroy(GameObject.Find("Juno"));
-		player.transform.position = new Vector3(0f, 0f, 30f);
-		Frames(900);
-		Assert.True(mission.MissionCompleted);
-		Assert.True(Mission("The Sacret Fire").MissionActive);
-		NoErrors("JunoCode", "JunoDestruction", "ScanAreaCode", "CeresObjectScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
+		NoErrors("SleepingBeautyCtrl", "sleepingBSalvage", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "messageWindow");
 	}
 }

@@ -1,0 +1,73 @@
+// What the story areas of Venus, Zotiak and Juno share: their ships, Ceres's dialogs, the Dii she takes in, the
+// mission opened on arrival.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// The area's mission: opened on arrival, as the player took it on the map (an open mission starts its encounter
+	// when its scene is loaded, MissionScript.LateUpdate), where no script of the area opens it. Its encounter on the map.
+	static EncounterMap OpenStoryMission(string name, string scene)
+	{
+		MissionScript mission = StoryMission(name, scene);
+		if (!mission.MissionCompleted)
+		{
+			mission.MissionActive = true;
+		}
+		return (EncounterMap)GameObject.Find("Encounters/" + name).GetComponent(typeof(EncounterMap));
+	}
+
+	// A story ship, made as its prefab is (BuildShip: a frigate of its side, no perks) with its captain's AI, put at its
+	// place under the given parent; built inactive when asked (its encounter shows it).
+	static GameObject StoryShip(string path, string tag, Vector3 position, bool active)
+	{
+		int cut = path.LastIndexOf('/');
+		GameObject ship = BuildShip(path.Substring(cut + 1), global::Type.Frigate, tag, new string[0]);
+		ship.SetActive(active);
+		if (cut >= 0)
+		{
+			ship.transform.parent = GameObject.Find(path.Substring(0, cut)).transform;
+		}
+		ship.transform.position = position;
+		Add(ship.transform.Find("Ship Captain").gameObject, "CaptainAI");
+		return ship;
+	}
+
+	// A Dii that Ceres takes in (CeresObjectScript): a prefab flying to the player's ship, named after the Dii it adds.
+	static GameObject DiiPrefab(string dii)
+	{
+		GameObject g = UnityEngine.Engine.CreatePrefab("Ceres " + dii);
+		Add(g, "SphereCollider");
+		CeresObjectScript script = (CeresObjectScript)Add(g, "CeresObjectScript");
+		script.DiiToAdd = dii;
+		script.CeresImpacteffect = UnityEngine.Engine.CreatePrefab("CeresImpactEffect");
+		return g;
+	}
+
+	// A Ceres dialog under "DialogManager", opened by its number (TriggerVal or TriggerOnCommand to its DialogTreeTrigger);
+	// its lines are under "Ceres/NOCAPT-<name>." in AllSceneFiles.
+	static Transform StoryDialog(string name, int number)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.parent = GameObject.Find("DialogManager").transform;
+		DialogTreeTrigger trigger = (DialogTreeTrigger)Add(g, "DialogTreeTrigger");
+		DialogTreeScript dialog = (DialogTreeScript)Add(g, "DialogTreeScript");
+		trigger.DialogToTrigger = dialog;
+		// One line and one answer, that closes it.
+		dialog.DialogString = new string[1];
+		dialog.DialogStringAvailable = new bool[] { true };
+		dialog.ResponeOptions = new string[1];
+		dialog.ResponeOptionsAvailable = new bool[] { true };
+		dialog.responseLink = new Transform[1];
+		dialog.ResponseTriggerLink = new Transform[1];
+		dialog.ResponseTriggerNumber = new int[1];
+		trigger.@event = TriggerOn.TriggerOnCommand;
+		trigger.DialogID = number;
+		trigger.MissionLinkedDialogBools = new bool[0];
+		trigger.MissionLinkedDialogResponsesBools = new bool[0];
+		// The dialog's voice (no sound here).
+		GameObject voice = new GameObject("Audio0");
+		voice.transform.parent = g.transform;
+		Add(voice, "AudioSource");
+		return g.transform;
+	}
+}
