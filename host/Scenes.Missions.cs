@@ -39,7 +39,9 @@ public static partial class Scenes
 		new Mission("Eels at Zotiak", 23, false),
 		// JunoCode and JunoDestruction: "Finding Juno" 7, then "The Sacret Fire" 16 (CaptureVestaScript completes 16).
 		new Mission("Finding Juno", 7, false),
-		new Mission("The Sacret Fire", 16, false)
+		new Mission("The Sacret Fire", 16, false),
+		// CetusforaChangewaves: 4.
+		new Mission("Hunting Cetus", 4, false)
 	};
 
 	// The mission log (tagged MissionHandler: the GUIs find it by the tag) and the encounters, each child with a

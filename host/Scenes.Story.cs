@@ -25,6 +25,8 @@ public static partial class Scenes
 				return Zotiak;
 			case "Juno":
 				return Juno;
+			case "Cetus":
+				return Cetus;
 		}
 		return null;
 	}
@@ -87,6 +89,9 @@ public static partial class Scenes
 				break;
 			case "Juno":
 				WireJuno();
+				break;
+			case "Cetus":
+				WireCetus();
 				break;
 		}
 	}

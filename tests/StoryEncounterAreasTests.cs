@@ -108,4 +108,22 @@ public class StoryEncounterAreasTests : LoggedScene
 		Assert.True(Mission("The Sacret Fire").MissionActive);
 		NoErrors("JunoCode", "JunoDestruction", "ScanAreaCode", "CeresObjectScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
+
+	// Cetus, reached from the map: the player's ship near the lead whaler opens Ceres's dialog and the hunt, whose first
+	// wave comes some thirty seconds later; the lead whaler lost fails the mission.
+	[Fact]
+	public void TheHuntAtCetusOpensByTheWhalersAndLosingTheLeadWhalerFailsIt()
+	{
+		Reach("Cetus");
+		MissionScript mission = Mission("Hunting Cetus");
+		Assert.True(mission.MissionActive);
+		Frames(600);
+		Assert.Equal(TriggerOn.EventTrigged, ((DialogTreeTrigger)GameObject.Find("DialogManager/CeresAtCetus").GetComponent(typeof(DialogTreeTrigger))).@event);
+		Frames(2400);
+		Assert.True(GameObject.Find("Cetus Hunt/Wave1/Raider1").activeSelf);
+		UnityEngine.Object.Destroy(GameObject.Find("Whaler 1"));
+		Frames(300);
+		Assert.True(mission.MissionFailed);
+		NoErrors("CetusforaChangewaves", "CetusRandomCloudScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
+	}
 }

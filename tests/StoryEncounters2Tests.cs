@@ -355,27 +355,4 @@ public class StoryEncounters2Tests
 		Frames(70);
 		Assert.Same(carthago.transform, cameras.CinematicTrans1);
 	}
-
-	// Cetus: the whalers are watched from the start; the lead whaler lost fails the mission.
-	[Fact]
-	public void LosingTheLeadWhalerFailsCetus()
-	{
-		MissionScript mission = Mission(4, "Cetus");
-		EncounterMap map = Encounter("Cetus", 4);
-		GameObject lead = new GameObject("Whaler 1");
-		GameObject[] waves = new GameObject[0];
-		map.gameObject.SetActive(false);
-		CetusforaChangewaves cetus = Add<CetusforaChangewaves>(map.gameObject);
-		cetus.Wave1Ships = waves;
-		cetus.Wave2Ships = waves;
-		cetus.Wave3Ships = waves;
-		cetus.WhalerShips = new GameObject[] { lead, new GameObject("Whaler 2") };
-		cetus.MissionTrans = map.transform;
-		map.gameObject.SetActive(true);
-		Frames(300);
-		Assert.False(mission.MissionFailed);
-		UnityEngine.Object.Destroy(lead);
-		Frames(150);
-		Assert.True(mission.MissionFailed);
-	}
 }

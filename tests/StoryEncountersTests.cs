@@ -64,55 +64,6 @@ public class StoryEncountersTests
 		return map;
 	}
 
-	static GameObject[] Points(int n)
-	{
-		GameObject[] points = new GameObject[n];
-		for (int i = 0; i < n; i++)
-		{
-			points[i] = new GameObject("Scan " + i);
-		}
-		return points;
-	}
-
-	// Finding Juno: once enough of the encounter's scan points are done, Juno's location shows as the encounter's
-	// next point and Ceres starts her dialog about it.
-	[Fact]
-	public void EnoughScansRevealJunoAndCeresSpeaks()
-	{
-		Mission(7, "Finding Juno");
-		EncounterMap map = Encounter("Finding Juno", 7, EventTrigger.ScanArea, Points(11));
-		GameObject juno = new GameObject("Juno Location");
-		juno.SetActive(false);
-		GameObject talk = new GameObject("Dialogs");
-		GameObject dialog = new GameObject("Ceres Juno Dialog");
-		dialog.transform.parent = talk.transform;
-		DialogTreeScript tree = Add<DialogTreeScript>(dialog);
-		tree.enabled = false;
-		Listener got = Add<Listener>(dialog);
-		JunoCode code = Add<JunoCode>(map.gameObject);
-		code.Enc = map;
-		code.JunoLocation = juno.transform;
-		code.CeresJunoDialog = dialog.transform;
-		Frames(2);
-		for (int i = 0; i < 4; i++)
-		{
-			map.EventGOCompletedBool[i] = true;
-		}
-		Frames(200);
-		Assert.False(code.JunoFound);
-		Assert.False(juno.activeSelf);
-		map.EventGOCompletedBool[4] = true;
-		Frames(200);
-		Assert.True(code.JunoFound);
-		Assert.True(juno.activeSelf);
-		Assert.Same(juno, map.EventGO[10]);
-		Assert.False(map.EventGOCompletedBool[10]);
-		Assert.Equal("Ceres", tree.From);
-		Assert.Equal(new List<int> { 1010 }, got.Got);
-		Frames(400);
-		Assert.Equal(new List<int> { 1010 }, got.Got);
-	}
-
 	// The eel hives: once the player has taken the mission and every hive is destroyed, the encounter gets its trigger.
 	[Fact]
 	public void DestroyingEveryEelHiveSendsTheEncountersTrigger()
