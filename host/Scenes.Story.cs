@@ -27,6 +27,8 @@ public static partial class Scenes
 				return Juno;
 			case "Cetus":
 				return Cetus;
+			case "Vesta":
+				return Vesta;
 		}
 		return null;
 	}
@@ -92,6 +94,9 @@ public static partial class Scenes
 				break;
 			case "Cetus":
 				WireCetus();
+				break;
+			case "Vesta":
+				WireVesta();
 				break;
 		}
 	}

@@ -126,4 +126,23 @@ public class StoryEncounterAreasTests : LoggedScene
 		Assert.True(mission.MissionFailed);
 		NoErrors("CetusforaChangewaves", "CetusRandomCloudScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
+
+	// Vesta, reached from the map: the mission is open on arrival; both lightning rods destroyed explode her sphere;
+	// Ceres's trigger 777 asks the player's ship for a drone to take her core (the new game's ship carries none yet).
+	[Fact]
+	public void TheRodsDestroyedExplodeVestasSphere()
+	{
+		Reach("Vesta");
+		MissionScript mission = Mission("The Sacret Fire");
+		Assert.True(mission.MissionActive);
+		Frames(120);
+		UnityEngine.Object.Destroy(GameObject.Find("Lightning Rod 1"));
+		UnityEngine.Object.Destroy(GameObject.Find("Lightning Rod 2"));
+		Frames(120);
+		Assert.Null(GameObject.Find("Vesta/Mesh/vESTA/Shell1"));
+		Assert.NotNull(GameObject.Find("Shell1"));
+		GameObject.Find("Vesta Capture").SendMessage("TriggerVal", 777);
+		Frames(600);
+		NoErrors("CaptureVestaScript", "LightningTargeter", "RandomExplodeTimer", "DroneHandler", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
+	}
 }
