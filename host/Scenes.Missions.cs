@@ -41,7 +41,9 @@ public static partial class Scenes
 		new Mission("Finding Juno", 7, false),
 		new Mission("The Sacret Fire", 16, false),
 		// CetusforaChangewaves: 4.
-		new Mission("Hunting Cetus", 4, false)
+		new Mission("Hunting Cetus", 4, false),
+		// HorizonCtrl: 34 (its name the host's).
+		new Mission("The Horizon", 34, false)
 	};
 
 	// The mission log (tagged MissionHandler: the GUIs find it by the tag) and the encounters, each child with a

@@ -29,6 +29,8 @@ public static partial class Scenes
 				return Cetus;
 			case "Vesta":
 				return Vesta;
+			case "Horizon":
+				return Horizon;
 		}
 		return null;
 	}
@@ -97,6 +99,9 @@ public static partial class Scenes
 				break;
 			case "Vesta":
 				WireVesta();
+				break;
+			case "Horizon":
+				WireHorizon();
 				break;
 		}
 	}

@@ -145,4 +145,22 @@ public class StoryEncounterAreasTests : LoggedScene
 		Frames(600);
 		NoErrors("CaptureVestaScript", "LightningTargeter", "RandomExplodeTimer", "DroneHandler", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
+
+	// Horizon, reached from the map: her distress call opens the mission and its message; set on her journey (trigger
+	// 666) and lost with nobody rescued, she fails it.
+	[Fact]
+	public void TheHorizonsDistressCallOpensTheMissionAndHerLossFailsIt()
+	{
+		Reach("Horizon");
+		MissionScript mission = Mission("The Horizon");
+		Frames(2700);
+		Assert.True(mission.MissionActive);
+		Assert.True(((messageWindow)GameObject.Find("Horizon Distress").GetComponent(typeof(messageWindow))).ShowMessage);
+		GameObject.Find("Horizon Distress").SendMessage("TriggerVal", 666);
+		Frames(120);
+		UnityEngine.Object.Destroy(GameObject.Find("Horizon Liner"));
+		Frames(180);
+		Assert.True(mission.MissionFailed);
+		NoErrors("HorizonCtrl", "messageWindow", "NeededsacrificeRewardText", "MissionScript", "MissionHandler", "EncounterMap");
+	}
 }
