@@ -47,8 +47,8 @@ public static partial class Scenes
 		clouds.ParSystem1 = (ParticleSystem)cetus.Find("Cloud1").GetComponent(typeof(ParticleSystem));
 		clouds.ParSystem2 = (ParticleSystem)cetus.Find("Cloud2").GetComponent(typeof(ParticleSystem));
 		clouds.ParSystem3 = (ParticleSystem)cetus.Find("Cloud3").GetComponent(typeof(ParticleSystem));
-		Transform atCetus = StoryDialog("CeresAtCetus", 10);
-		Transform atEnd = StoryDialog("CeresCetusEnd", 10);
+		Transform atCetus = StoryDialog("CeresAtCetus", 10, 1);
+		Transform atEnd = StoryDialog("CeresCetusEnd", 10, 1);
 		// The script's inspector values are set before its Awake, which hides the waves.
 		hunt.SetActive(false);
 		CetusforaChangewaves script = (CetusforaChangewaves)Add(hunt, "CetusforaChangewaves");

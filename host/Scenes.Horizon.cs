@@ -41,7 +41,7 @@ public static partial class Scenes
 		{
 			StoryShip("Zealots/Zealot" + i, "Enemy", new Vector3(300f * i, 0f, 1200f), true);
 		}
-		Transform completion = StoryDialog("CeresHorizonCompletion", 333);
+		Transform completion = StoryDialog("CeresHorizonCompletion", 333, 1);
 		// The script's inspector values are set before its Awake, which hides the zealots.
 		distress.SetActive(false);
 		HorizonCtrl ctrl = (HorizonCtrl)Add(distress, "HorizonCtrl");

@@ -43,10 +43,10 @@ public static partial class Scenes
 		JunoCode finding = (JunoCode)Add(code, "JunoCode");
 		finding.Enc = map;
 		finding.JunoLocation = location;
-		finding.CeresJunoDialog = StoryDialog("CeresJunoFound", 1010);
+		finding.CeresJunoDialog = StoryDialog("CeresJunoFound", 1010, 1);
 		JunoDestruction destruction = (JunoDestruction)Add(code, "JunoDestruction");
 		destruction.Juno = juno.transform;
 		destruction.JunoAIObj = DiiPrefab("Juno");
-		destruction.DialogAfterContact = StoryDialog("CeresJunoContact", 1214);
+		destruction.DialogAfterContact = StoryDialog("CeresJunoContact", 1214, 1);
 	}
 }

@@ -43,7 +43,12 @@ public static partial class Scenes
 		// CetusforaChangewaves: 4.
 		new Mission("Hunting Cetus", 4, false),
 		// HorizonCtrl: 34 (its name the host's).
-		new Mission("The Horizon", 34, false)
+		new Mission("The Horizon", 34, false),
+		// StartLetoMissions: Apollo's 9 and Leto's 10 to 12 (their names the host's).
+		new Mission("Freeing Apollo", 9, false),
+		new Mission("Leto's Ore", 10, false),
+		new Mission("Leto's Pirates", 11, false),
+		new Mission("Leto's Survey", 12, false)
 	};
 
 	// The mission log (tagged MissionHandler: the GUIs find it by the tag) and the encounters, each child with a

@@ -80,7 +80,8 @@ public static partial class Scenes
 		new Body("Juno", -150f, 0f, 300f, "Juno"),
 		new Body("Cetus", 150f, 0f, 300f, "Cetus"),
 		new Body("Vesta", 250f, 0f, 250f, "Vesta"),
-		new Body("Horizon", -250f, 0f, 250f, "Horizon")
+		new Body("Horizon", -250f, 0f, 250f, "Horizon"),
+		new Body("Leto", 300f, 0f, 50f, "Leto")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time

@@ -31,6 +31,8 @@ public static partial class Scenes
 				return Vesta;
 			case "Horizon":
 				return Horizon;
+			case "Leto":
+				return Leto;
 		}
 		return null;
 	}
@@ -102,6 +104,9 @@ public static partial class Scenes
 				break;
 			case "Horizon":
 				WireHorizon();
+				break;
+			case "Leto":
+				WireLeto();
 				break;
 		}
 	}

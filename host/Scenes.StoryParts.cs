@@ -43,23 +43,32 @@ public static partial class Scenes
 		return g;
 	}
 
-	// A Ceres dialog under "DialogManager", opened by its number (TriggerVal or TriggerOnCommand to its DialogTreeTrigger);
+	// A dialog under "DialogManager" with its number of lines and answers, opened by its number (TriggerVal or TriggerOnCommand to its DialogTreeTrigger);
 	// its lines are under "Ceres/NOCAPT-<name>." in AllSceneFiles.
-	static Transform StoryDialog(string name, int number)
+	static Transform StoryDialog(string name, int number, int lines)
 	{
 		GameObject g = new GameObject(name);
 		g.transform.parent = GameObject.Find("DialogManager").transform;
 		DialogTreeTrigger trigger = (DialogTreeTrigger)Add(g, "DialogTreeTrigger");
 		DialogTreeScript dialog = (DialogTreeScript)Add(g, "DialogTreeScript");
 		trigger.DialogToTrigger = dialog;
-		// One line and one answer, that closes it.
-		dialog.DialogString = new string[1];
-		dialog.DialogStringAvailable = new bool[] { true };
-		dialog.ResponeOptions = new string[1];
-		dialog.ResponeOptionsAvailable = new bool[] { true };
-		dialog.responseLink = new Transform[1];
-		dialog.ResponseTriggerLink = new Transform[1];
-		dialog.ResponseTriggerNumber = new int[1];
+		// Its lines and as many answers, all open.
+		dialog.DialogString = new string[lines];
+		dialog.DialogStringAvailable = new bool[lines];
+		dialog.ResponeOptions = new string[lines];
+		dialog.ResponeOptionsAvailable = new bool[lines];
+		for (int i = 0; i < lines; i++)
+		{
+			dialog.DialogStringAvailable[i] = dialog.ResponeOptionsAvailable[i] = true;
+		}
+		dialog.responseLink = new Transform[lines];
+		dialog.ResponseTriggerLink = new Transform[lines];
+		dialog.ResponseTriggerNumber = new int[lines];
+		dialog.SkillSuccessLink = new Transform[lines];
+		dialog.SkillFailureLink = new Transform[lines];
+		dialog.SkillSuccessTriggerLink = new Transform[lines];
+		dialog.SkillFailureTriggerLink = new Transform[lines];
+		dialog.SkillTriggerNumber = new int[lines];
 		trigger.@event = TriggerOn.TriggerOnCommand;
 		trigger.DialogID = number;
 		trigger.MissionLinkedDialogBools = new bool[0];

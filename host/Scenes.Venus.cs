@@ -29,8 +29,8 @@ public static partial class Scenes
 		venus.PyskhaiDestination = GameObject.Find("PyskhaiDestination").transform;
 		venus.MissionScript = map;
 		venus.CeresObj = DiiPrefab("Venus");
-		venus.CeresCompletionDialog = StoryDialog("CeresVenusCompletion", 696969);
-		venus.CeresPyskhaiSeenDialog = StoryDialog("CeresPyskhaiSeen", 9865);
-		venus.CeresPyskhaiDisabledDialog = StoryDialog("CeresPyskhaiDisabled", 9867);
+		venus.CeresCompletionDialog = StoryDialog("CeresVenusCompletion", 696969, 1);
+		venus.CeresPyskhaiSeenDialog = StoryDialog("CeresPyskhaiSeen", 9865, 1);
+		venus.CeresPyskhaiDisabledDialog = StoryDialog("CeresPyskhaiDisabled", 9867, 1);
 	}
 }

@@ -63,6 +63,6 @@ public static partial class Scenes
 		capture.Core2 = (ParticleSystem)vesta.transform.Find("Core2").GetComponent(typeof(ParticleSystem));
 		capture.CeresObj = DiiPrefab("Vesta");
 		capture.CeresInstPos = vesta.transform;
-		capture.CeresCompletionDialog = StoryDialog("CeresVestaCompletion", 30);
+		capture.CeresCompletionDialog = StoryDialog("CeresVestaCompletion", 30, 1);
 	}
 }

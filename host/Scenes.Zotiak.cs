@@ -25,8 +25,8 @@ public static partial class Scenes
 			StoryShip("Eel Attack/Eels2/Eel" + (i + 2), "Enemy", new Vector3(-400f * i, 0f, 600f), true);
 		}
 		Transform zotiak = StoryShip("Zotiak", "Civilian", Vector3.zero, true).transform;
-		Transform warning = StoryDialog("CeresEelsWarning", 5597);
-		Transform destroyed = StoryDialog("CeresEelsDestroyed", 6666);
+		Transform warning = StoryDialog("CeresEelsWarning", 5597, 1);
+		Transform destroyed = StoryDialog("CeresEelsDestroyed", 6666, 1);
 		// The script's inspector values are set before its Awake, which lists the eels.
 		attack.SetActive(false);
 		EelAttackCtrl eels = (EelAttackCtrl)Add(attack, "EelAttackCtrl");
