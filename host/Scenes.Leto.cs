@@ -1,4 +1,4 @@
-// Leto: her three missions for Apollo's release (mining, pirates, a scan) and Apollo's way to Ceres, missions 9 to 12.
+// Leto, where Apollo is kept: her three missions for Apollo's release (mining, pirates, a scan) and Apollo's way to Ceres, missions 9 to 12.
 using UnityEngine;
 
 public static partial class Scenes
@@ -74,6 +74,11 @@ public static partial class Scenes
 		root.ResponseTriggerLink[0] = missions.transform;
 		root.ResponseTriggerNumber[0] = missions.ToTriggerMissionsStart;
 		missions.CeresObj = DiiPrefab("Apollo");
+		// Apollo's area's first entry (EnterAreaApolloForFirstTime): Ceres speaks (1212) once Apollo's mission is open,
+		// and Leto's answer about Apollo opens.
+		EnterAreaApolloForFirstTime entry = (EnterAreaApolloForFirstTime)Add(GameObject.Find("Leto Missions"), "EnterAreaApolloForFirstTime");
+		entry.LetoDialog = missions.LetoDialogRoot;
+		entry.CeresFirstDialog = StoryDialog("CeresApolloFirst", entry.TriggerNumber, 1);
 		missions.CeresCompletionDialog = StoryDialog("CeresApolloCompletion", 6969, 1);
 	}
 }

@@ -12,6 +12,7 @@ public static partial class Scenes
 		if (!mission.MissionCompleted)
 		{
 			mission.MissionActive = true;
+			mission.MissionAcceptedByPlayer = true;
 		}
 		return (EncounterMap)GameObject.Find("Encounters/" + name).GetComponent(typeof(EncounterMap));
 	}

@@ -164,19 +164,21 @@ public class StoryEncounterAreasTests : LoggedScene
 		NoErrors("HorizonCtrl", "messageWindow", "NeededsacrificeRewardText", "MissionScript", "MissionHandler", "EncounterMap");
 	}
 
-	// Leto, reached from the map: she speaks when the player's ship comes near; her first answer opens her three missions
+	// Leto, reached from the map: Ceres speaks of Apollo on arrival (EnterAreaApolloForFirstTime); Leto speaks when the
+	// player's ship comes near; her first answer opens her three missions
 	// and, as Apollo is bought with the same trigger (22), sends Apollo's Dii to the player's ship, whose arrival
 	// completes Freeing Apollo.
 	[Fact]
 	public void LetosFirstAnswerOpensHerMissionsAndApollosArrivalCompletesHisRelease()
 	{
 		Host("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\nclick Select\nclick Start\nframes 300\nclick Leto\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 900\nclick Answer 1.\nframes 60\n");
+		Assert.Equal(TriggerOn.EventTrigged, ((DialogTreeTrigger)GameObject.Find("DialogManager/CeresApolloFirst").GetComponent(typeof(DialogTreeTrigger))).@event);
 		Assert.True(Mission("Leto's Ore").MissionActive);
 		Assert.True(Mission("Leto's Pirates").MissionActive);
 		Assert.True(Mission("Leto's Survey").MissionActive);
 		// The Dii flies at ten a second.
 		Frames(1800);
 		Assert.True(Mission("Freeing Apollo").MissionCompleted);
-		NoErrors("StartLetoMissions", "DialogTree", "DialogGui", "CeresObjectScript", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks");
+		NoErrors("StartLetoMissions", "EnterAreaApolloForFirstTime", "DialogTree", "DialogGui", "CeresObjectScript", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks");
 	}
 }
