@@ -6,10 +6,14 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// Every story area: the navigation points the encounters add to (LandMarks on "PointsOfInterest").
+	// Every story area: the navigation points the encounters add to (LandMarks on "PointsOfInterest"), the area's
+	// dialogs under "DialogManager" (with the log that the message window writes), and the message window that the
+	// area's message triggers fill (DialogTrigger finds "DialogTriggerHandler").
 	static readonly Thing[] StoryShared =
 	{
-		new Thing("PointsOfInterest", "", "LandMarks")
+		new Thing("PointsOfInterest", "", "LandMarks"),
+		new Thing("DialogManager", "", "StoredDialogs"),
+		new Thing("DialogTriggerHandler", "", "DialogTriggerHndlScript")
 	};
 
 	// The story areas by scene name: their own objects.
@@ -19,6 +23,8 @@ public static partial class Scenes
 		{
 			case "SleepingBeautyArea":
 				return SleepingBeauty;
+			case "TheSlumberingBeastArea":
+				return Slumbering;
 		}
 		return null;
 	}
@@ -26,7 +32,8 @@ public static partial class Scenes
 	// The story areas' scripts on the kept encounters, each area's in the order its encounters' Things hold them.
 	static readonly Thing[] StoryScripts =
 	{
-		new Thing("Encounters/Sleeping Beauty", "SleepingBeautyArea", "SleepingBeautyCtrl", "sleepingBSalvage")
+		new Thing("Encounters/Sleeping Beauty", "SleepingBeautyArea", "SleepingBeautyCtrl", "sleepingBSalvage"),
+		new Thing("Encounters/The Slumbering Beast", "TheSlumberingBeastArea", "SlumberingManager", "SlumberingBeast")
 	};
 
 	// In every scene: the kept encounters get their area's scripts in that area and lose them elsewhere (the tag of
@@ -68,10 +75,18 @@ public static partial class Scenes
 		LandMarks points = (LandMarks)GameObject.Find("PointsOfInterest").GetComponent(typeof(LandMarks));
 		points.PrePlace = new Transform[0];
 		points.PrePlaceName = new string[0];
+		// The voice a dialog plays when it has no clip of its own (DialogTrigger and DialogTreeScript load it).
+		if (Resources.Load("Sounds/AudioPrefabs/NoDialogAudio") == null)
+		{
+			UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/NoDialogAudio", StoryPrefab("NoDialogAudio", "AudioSource"));
+		}
 		switch (scene)
 		{
 			case "SleepingBeautyArea":
 				WireSleepingBeauty();
+				break;
+			case "TheSlumberingBeastArea":
+				WireSlumbering();
 				break;
 		}
 	}
@@ -82,6 +97,20 @@ public static partial class Scenes
 		MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
 		mission.MissionSceneName = scene;
 		return mission;
+	}
+
+	// A message trigger of a story area, sent from its origin: its text is read by the object's name; what fires it
+	// (TriggerOnCommand, its DialogID) is not told by the encounter's code.
+	static DialogTrigger StoryMessage(string path, Transform origin, int id)
+	{
+		DialogTrigger trigger = (DialogTrigger)GameObject.Find(path).GetComponent(typeof(DialogTrigger));
+		trigger.MessageOrigin = origin;
+		trigger.DialogID = id;
+		trigger.@event = TriggerOn.TriggerOnCommand;
+		trigger.TriggerObj = new GameObject[0];
+		trigger.MultiMessage = new Transform[0];
+		trigger.TriggerObjects = new GameObject[0];
+		return trigger;
 	}
 
 	// A prefab that a story script copies into the area: a blank object of that name with the components named.

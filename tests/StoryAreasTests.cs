@@ -55,4 +55,32 @@ public class StoryAreasTests : LoggedScene
 		Assert.False(mission.MissionFailed);
 		NoErrors("SleepingBeautyCtrl", "sleepingBSalvage", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "messageWindow");
 	}
+
+	// The slumbering beast: on arrival the Carthago sets out for its destination and the protected area's ships are set
+	// to attack; once every torpedo is gone they stand down, and the Carthago seen by the player gets a camera view.
+	[Fact]
+	public void TheCarthagoSetsOutAndItsProtectorsStandDownWhenTheTorpedoesAreGone()
+	{
+		Enter("The Slumbering Beast");
+		Assert.Equal("TheSlumberingBeastArea", Application.loadedLevelName);
+		SafeAreaCode protect = (SafeAreaCode)GameObject.Find("Area Protect").GetComponent(typeof(SafeAreaCode));
+		GameObject carthago = GameObject.Find("Carthago");
+		Assert.True(protect.AllShipsToAttack);
+		float z = carthago.transform.position.z;
+		Frames(300);
+		Assert.True(carthago.transform.position.z > z);
+		foreach (Transform torpedo in GameObject.Find("Torpedoes").transform)
+		{
+			UnityEngine.Object.Destroy(torpedo.gameObject);
+		}
+		Frames(70);
+		Assert.False(protect.AllShipsToAttack);
+		SwitchCamera cameras = (SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera));
+		Assert.Null(cameras.CinematicTrans1);
+		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
+		ship.position = carthago.transform.position - new Vector3(0f, 0f, 200f);
+		Frames(70);
+		Assert.Same(carthago.transform, cameras.CinematicTrans1);
+		NoErrors("SlumberingBeast", "SlumberingManager", "SafeAreaCode", "DialogTrigger", "LandMarks");
+	}
 }

@@ -321,41 +321,6 @@ public class StoryEncounters2Tests
 		Assert.Equal(new List<int> { 66 }, end.Got);
 	}
 
-	// The slumbering beast: the Carthago heads for its destination and its protectors attack; once every torpedo is
-	// gone they stop, and the Carthago seen by the player gets a camera view.
-	[Fact]
-	public void TheCarthagoSetsOutAndItsProtectorsStandDownWhenTheTorpedoesAreGone()
-	{
-		Mission(40, "The Slumbering Beast");
-		EncounterMap map = Encounter("The Slumbering Beast", 40);
-		GameObject carthago = new GameObject("Carthago");
-		Listener ship = Add<Listener>(carthago);
-		CombatLayerChanger layer = Add<CombatLayerChanger>(carthago);
-		layer.enabled = false;
-		Listener protect = Add<Listener>(new GameObject("Area Protect"));
-		GameObject torpedoes = new GameObject("Torpedoes");
-		GameObject torpedo = new GameObject("Torpedo");
-		torpedo.transform.parent = torpedoes.transform;
-		SlumberingBeast beast = Add<SlumberingBeast>(map.gameObject);
-		beast.Enc = map;
-		beast.CarthagoShip = carthago;
-		beast.DestPos = new GameObject("Destination").transform;
-		beast.DestPos.position = new Vector3(0, 0, 4000);
-		beast.Torpedoes = torpedoes.transform;
-		beast.AreaProtect = protect.transform;
-		Frames(200);
-		Assert.Equal(new Vector3(0, 0, 4000), ship.Direction);
-		Assert.Equal(new List<string> { "attack" }, protect.Names);
-		UnityEngine.Object.Destroy(torpedo);
-		Frames(70);
-		Assert.Contains("stop", protect.Names);
-		SwitchCamera cameras = (SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera));
-		Assert.Null(cameras.CinematicTrans1);
-		layer.Seen = true;
-		Frames(70);
-		Assert.Same(carthago.transform, cameras.CinematicTrans1);
-	}
-
 	// Cetus: the whalers are watched from the start; the lead whaler lost fails the mission.
 	[Fact]
 	public void LosingTheLeadWhalerFailsCetus()
