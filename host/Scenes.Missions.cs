@@ -31,7 +31,9 @@ public static partial class Scenes
 		new Mission("Dii Consentes", 17, true),
 		// SleepingBeautyCtrl: mission 20.
 		new Mission("Sleeping Beauty", 20, false),
-		new Mission("The Slumbering Beast", 40, false)
+		new Mission("The Slumbering Beast", 40, false),
+		// MinervaEncounterScript: mission 14.
+		new Mission("Minerva", 14, false)
 	};
 
 	// The mission log (tagged MissionHandler: the GUIs find it by the tag) and the encounters, each child with a

@@ -25,6 +25,8 @@ public static partial class Scenes
 				return SleepingBeauty;
 			case "TheSlumberingBeastArea":
 				return Slumbering;
+			case "MinervaArea":
+				return Minerva;
 		}
 		return null;
 	}
@@ -33,7 +35,8 @@ public static partial class Scenes
 	static readonly Thing[] StoryScripts =
 	{
 		new Thing("Encounters/Sleeping Beauty", "SleepingBeautyArea", "SleepingBeautyCtrl", "sleepingBSalvage"),
-		new Thing("Encounters/The Slumbering Beast", "TheSlumberingBeastArea", "SlumberingManager", "SlumberingBeast")
+		new Thing("Encounters/The Slumbering Beast", "TheSlumberingBeastArea", "SlumberingManager", "SlumberingBeast"),
+		new Thing("Encounters/Minerva", "MinervaArea", "SendTriggerValOnProximity", "MinervaEncounterScript")
 	};
 
 	// In every scene: the kept encounters get their area's scripts in that area and lose them elsewhere (the tag of
@@ -88,6 +91,9 @@ public static partial class Scenes
 			case "TheSlumberingBeastArea":
 				WireSlumbering();
 				break;
+			case "MinervaArea":
+				WireMinerva();
+				break;
 		}
 	}
 
@@ -111,6 +117,35 @@ public static partial class Scenes
 		trigger.MultiMessage = new Transform[0];
 		trigger.TriggerObjects = new GameObject[0];
 		return trigger;
+	}
+
+	// A dialog of a story area: one line and one answer, read from AllSceneFiles by the object's name ("Ceres/NOCAPT-<name>."
+	// for Ceres's), opened by the story's TriggerOnCommand with its DialogID.
+	static DialogTreeScript StoryDialog(string path, int id)
+	{
+		GameObject g = GameObject.Find(path);
+		DialogTreeScript node = (DialogTreeScript)g.GetComponent(typeof(DialogTreeScript));
+		node.DialogString = new string[1];
+		node.DialogStringAvailable = new bool[] { true };
+		node.ResponeOptions = new string[1];
+		node.ResponeOptionsAvailable = new bool[] { true };
+		node.responseLink = new Transform[1];
+		node.ResponseTriggerLink = new Transform[0];
+		node.ResponseTriggerNumber = new int[0];
+		node.SkillSuccessLink = new Transform[0];
+		node.SkillFailureLink = new Transform[0];
+		node.SkillSuccessTriggerLink = new Transform[0];
+		node.SkillFailureTriggerLink = new Transform[0];
+		node.SkillTriggerNumber = new int[0];
+		node.HasMoney = new Transform[0];
+		node.HasNotMoney = new Transform[0];
+		node.index = new int[0];
+		DialogTreeTrigger trigger = (DialogTreeTrigger)g.GetComponent(typeof(DialogTreeTrigger));
+		trigger.DialogID = id;
+		trigger.@event = TriggerOn.TriggerOnCommand;
+		trigger.MissionLinkedDialogBools = new bool[0];
+		trigger.MissionLinkedDialogResponsesBools = new bool[0];
+		return node;
 	}
 
 	// A prefab that a story script copies into the area: a blank object of that name with the components named.

@@ -83,4 +83,28 @@ public class StoryAreasTests : LoggedScene
 		Assert.Same(carthago.transform, cameras.CinematicTrans1);
 		NoErrors("SlumberingBeast", "SlumberingManager", "SafeAreaCode", "DialogTrigger", "LandMarks");
 	}
+
+	// Minerva: Ceres speaks first and mission 14 opens once Glaucus is there; Minerva's part on board and Glaucus
+	// scanned reach the encounter's steps and the mission's texts; Glaucus turned into the player's ship completes it.
+	[Fact]
+	public void GlaucusTurnedIntoThePlayersShipCompletesMinerva()
+	{
+		Enter("Minerva");
+		Assert.Equal("MinervaArea", Application.loadedLevelName);
+		MissionScript mission = Mission("Minerva");
+		Frames(300);
+		Assert.True(mission.MissionActive);
+		Assert.Contains("Minerva was aboard that wreck, captain.", GUI.LastFrameText);
+		GameObject encounter = GameObject.Find("Encounters/Minerva");
+		encounter.SendMessage("TriggerVal", 1568);
+		encounter.SendMessage("TriggerVal", 12320);
+		Frames(2);
+		Assert.Equal(new bool[] { true, true, false }, ((EncounterMap)encounter.GetComponent(typeof(EncounterMap))).EventBool);
+		Assert.Equal("Find Minerva.\n\nBring her aboard.\n\nScan Glaucus.", mission.MissionText);
+		encounter.SendMessage("TriggerVal", 1500);
+		Frames(200);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("MinervaEncounterScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTreeScript", "DialogTreeTrigger", "CeresObjectScript", "CeresAIManager");
+	}
 }

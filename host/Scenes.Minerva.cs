@@ -1,0 +1,59 @@
+// Minerva: Ceres's dialogs, Minerva's part in the wreck, Glaucus, and mission 14 that opens once Glaucus is there.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// The wreck and Minerva's part in it (loot, hidden until ejected), the area whose base the codes destroy, the
+	// merchant told of the encounter, the boarding advice (a message window, "<scene>/Minerva Advice-MessageWindow-1510"),
+	// Ceres's dialogs (Ceres's lines read as "Ceres/NOCAPT-<name>.") and where Ceres sets out for the player's ship.
+	// Glaucus and the encounter's scripts (StoryScripts) are wired in WireMinerva.
+	static readonly Thing[] Minerva =
+	{
+		new Thing("Wrecked Ship", ""),
+		new Thing("Wrecked Ship/Minerva Part", "", "Rigidbody", "BoxCollider", "Loot"),
+		new Thing("Area 3", ""),
+		new Thing("Trader (1)", ""),
+		new Thing("Minerva Advice", "", "messageWindow"),
+		new Thing("Ceres Start", ""),
+		new Thing("DialogManager/Ceres Minerva First", "", "DialogTreeScript", "DialogTreeTrigger"),
+		new Thing("DialogManager/Ceres Minerva On Board", "", "DialogTreeScript", "DialogTreeTrigger"),
+		new Thing("DialogManager/Ceres Glaucus Scanned", "", "DialogTreeScript", "DialogTreeTrigger"),
+		new Thing("DialogManager/Ceres Glaucus Codes", "", "DialogTreeScript", "DialogTreeTrigger")
+	};
+
+	static void WireMinerva()
+	{
+		GameObject encounter = GameObject.Find("Encounters/Minerva");
+		MinervaEncounterScript minerva = (MinervaEncounterScript)encounter.GetComponent(typeof(MinervaEncounterScript));
+		minerva.MinervaMissionS = StoryMission("Minerva", "MinervaArea");
+		// The encounter's three steps: the part on board, Glaucus scanned, the codes.
+		minerva.EncounterScript = (EncounterMap)encounter.GetComponent(typeof(EncounterMap));
+		if (minerva.EncounterScript.EventBool.Length < 3)
+		{
+			minerva.EncounterScript.EventBool = new bool[3];
+		}
+		((Behaviour)encounter.GetComponent(typeof(SendTriggerValOnProximity))).enabled = false;
+		GameObject wreck = GameObject.Find("Wrecked Ship");
+		wreck.transform.position = new Vector3(0f, 0f, 600f);
+		minerva.WreckedShip = wreck.transform;
+		minerva.minervaPart1 = GameObject.Find("Wrecked Ship/Minerva Part");
+		minerva.minervaPart1.rigidbody.useGravity = false;
+		minerva.minervaPart1.SetActive(false);
+		GameObject glaucus = BuildShip("Glaucus", global::Type.Frigate, "Independent", new string[0]);
+		glaucus.transform.position = new Vector3(100f, 0f, 600f);
+		minerva.Glaucus = glaucus.transform;
+		minerva.Area3 = GameObject.Find("Area 3").transform;
+		minerva.BoardingAdvice = GameObject.Find("Minerva Advice").transform;
+		((messageWindow)minerva.BoardingAdvice.GetComponent(typeof(messageWindow))).MessageNumber = minerva.TriggerEncounterAdvice;
+		minerva.CeresFirstDialog = StoryDialog("DialogManager/Ceres Minerva First", minerva.DialogFirstTriggerNumber).transform;
+		minerva.CeresMinervalOnBoardDialog = StoryDialog("DialogManager/Ceres Minerva On Board", minerva.MinervaOnBoardTrigger).transform;
+		minerva.CeresAfterScanningGlaucusDialog = StoryDialog("DialogManager/Ceres Glaucus Scanned", minerva.AfterScanningGlaucusTrigger).transform;
+		minerva.CeresHasCodesDialog = StoryDialog("DialogManager/Ceres Glaucus Codes", 9966).transform;
+		// Ceres flying from her start to the player's ship: a body that hits its target.
+		minerva.CeresInstPos = GameObject.Find("Ceres Start").transform;
+		GameObject ceres = StoryPrefab("Ceres Object", "SphereCollider", "Rigidbody", "CeresObjectScript");
+		ceres.rigidbody.useGravity = false;
+		((CeresObjectScript)ceres.GetComponent(typeof(CeresObjectScript))).CeresImpacteffect = StoryPrefab("Ceres Impact");
+		minerva.CeresObj = ceres;
+	}
+}
