@@ -23,7 +23,7 @@ public static partial class Scenes
 
 	static void WireMinerva()
 	{
-		GameObject encounter = GameObject.Find("Encounters/Minerva");
+		GameObject encounter = StoryEncounter("Minerva");
 		MinervaEncounterScript minerva = (MinervaEncounterScript)encounter.GetComponent(typeof(MinervaEncounterScript));
 		minerva.MinervaMissionS = StoryMission("Minerva", "MinervaArea");
 		// The encounter's three steps: the part on board, Glaucus scanned, the codes.

@@ -33,7 +33,9 @@ public static partial class Scenes
 		new Mission("Sleeping Beauty", 20, false),
 		new Mission("The Slumbering Beast", 40, false),
 		// MinervaEncounterScript: mission 14.
-		new Mission("Minerva", 14, false)
+		new Mission("Minerva", 14, false),
+		// FortheNeedyCtrl: mission 26.
+		new Mission("For the Needy", 26, false)
 	};
 
 	// The mission log (tagged MissionHandler: the GUIs find it by the tag) and the encounters, each child with a

@@ -18,7 +18,7 @@ public static partial class Scenes
 	static void WireSleepingBeauty()
 	{
 		StoryMission("Sleeping Beauty", "SleepingBeautyArea");
-		GameObject encounter = GameObject.Find("Encounters/Sleeping Beauty");
+		GameObject encounter = StoryEncounter("Sleeping Beauty");
 		SleepingBeautyCtrl ctrl = (SleepingBeautyCtrl)encounter.GetComponent(typeof(SleepingBeautyCtrl));
 		ctrl.MessageOrigin = GameObject.Find("Wreck Beacon").transform;
 		ctrl.MessageOrigin.position = new Vector3(0f, 0f, 300f);

@@ -28,7 +28,7 @@ public static partial class Scenes
 		GameObject carthago = BuildShip("Carthago", global::Type.Cruiser, "Pirates", new string[0]);
 		carthago.transform.position = new Vector3(0f, 0f, 1500f);
 		GameObject.Find("Carthago Destination").transform.position = new Vector3(0f, 0f, 5000f);
-		GameObject encounter = GameObject.Find("Encounters/The Slumbering Beast");
+		GameObject encounter = StoryEncounter("The Slumbering Beast");
 		SlumberingBeast beast = (SlumberingBeast)encounter.GetComponent(typeof(SlumberingBeast));
 		beast.Enc = (EncounterMap)encounter.GetComponent(typeof(EncounterMap));
 		beast.CarthagoShip = carthago;

@@ -76,7 +76,8 @@ public static partial class Scenes
 		// The story areas (Scenes.Story.cs), each named as its mission's area.
 		new Body("SleepingBeautyArea", 130f, 0f, 150f, "SleepingBeautyArea"),
 		new Body("TheSlumberingBeastArea", 200f, 0f, 0f, "TheSlumberingBeastArea"),
-		new Body("MinervaArea", -130f, 0f, 150f, "MinervaArea")
+		new Body("MinervaArea", -130f, 0f, 150f, "MinervaArea"),
+		new Body("ForTheNeedyArea", -200f, 0f, 50f, "ForTheNeedyArea")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time

@@ -2,6 +2,7 @@
 // reached from the map by the body of that name (MapBodies). The missions and their encounters are kept from the map
 // (Scenes.Missions.cs); an area puts its encounter's scripts on the kept encounter while it is loaded, so that they
 // find the area's objects and stop with it. One Scenes.<encounter>.cs a story area.
+using System.Collections.Generic;
 using UnityEngine;
 
 public static partial class Scenes
@@ -27,6 +28,8 @@ public static partial class Scenes
 				return Slumbering;
 			case "MinervaArea":
 				return Minerva;
+			case "ForTheNeedyArea":
+				return Needy;
 		}
 		return null;
 	}
@@ -36,8 +39,13 @@ public static partial class Scenes
 	{
 		new Thing("Encounters/Sleeping Beauty", "SleepingBeautyArea", "SleepingBeautyCtrl", "sleepingBSalvage"),
 		new Thing("Encounters/The Slumbering Beast", "TheSlumberingBeastArea", "SlumberingManager", "SlumberingBeast"),
-		new Thing("Encounters/Minerva", "MinervaArea", "SendTriggerValOnProximity", "MinervaEncounterScript")
+		new Thing("Encounters/Minerva", "MinervaArea", "SendTriggerValOnProximity", "MinervaEncounterScript"),
+		new Thing("Encounters/For the Needy", "ForTheNeedyArea", "FortheNeedyCtrl")
 	};
+
+	// The kept encounters that get their area's scripts: inactive until the area's inspector values are set, so that the
+	// scripts wake (Awake) on a wired area as in a loaded scene.
+	static readonly List<GameObject> storyWaking = new List<GameObject>();
 
 	// In every scene: the kept encounters get their area's scripts in that area and lose them elsewhere (the tag of
 	// a StoryScripts row names its area).
@@ -55,6 +63,8 @@ public static partial class Scenes
 				Component script = g.GetComponent(TypeNamed(name));
 				if (t.tag == scene && script == null)
 				{
+					g.SetActive(false);
+					storyWaking.Add(g);
 					Add(g, name);
 				}
 				else if (t.tag != scene && script != null)
@@ -94,7 +104,21 @@ public static partial class Scenes
 			case "MinervaArea":
 				WireMinerva();
 				break;
+			case "ForTheNeedyArea":
+				WireNeedy();
+				break;
 		}
+		foreach (GameObject g in storyWaking)
+		{
+			g.SetActive(true);
+		}
+		storyWaking.Clear();
+	}
+
+	// A kept encounter, found also while it waits inactive for its area's scripts.
+	static GameObject StoryEncounter(string name)
+	{
+		return GameObject.Find("Encounters").transform.Find(name).gameObject;
 	}
 
 	// A mission's scene is its area: MissionScript starts the encounter when that scene is loaded with the mission active.

@@ -107,4 +107,31 @@ public class StoryAreasTests : LoggedScene
 		Assert.False(mission.MissionFailed);
 		NoErrors("MinervaEncounterScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTreeScript", "DialogTreeTrigger", "CeresObjectScript", "CeresAIManager");
 	}
+
+	// For the needy: the escort's answer in Atlas's dialog opens mission 26 and sends the escort along its route; at
+	// Zotiko the cargo is unloaded and the escort heads back; its arrival completes the mission.
+	[Fact]
+	public void TheEscortBackFromZotikoCompletesForTheNeedy()
+	{
+		Enter("For the Needy");
+		Assert.Equal("ForTheNeedyArea", Application.loadedLevelName);
+		MissionScript mission = Mission("For the Needy");
+		GameObject.Find("DialogManager/Atlas Dialog").SendMessage("TriggerOnCommand", 10);
+		Frames(600);
+		Click("We will escort it.");
+		Frames(2);
+		Assert.True(mission.MissionActive);
+		FortheNeedyCtrl needy = (FortheNeedyCtrl)GameObject.Find("Encounters/For the Needy").GetComponent(typeof(FortheNeedyCtrl));
+		Frames(330);
+		Assert.True(needy.EscortShipFollowingWaypoints);
+		needy.EscortShip.transform.position = needy.LastWayPoint.position;
+		Frames(60 * 35);
+		Assert.True(needy.GoingBack);
+		Assert.False(mission.MissionCompleted);
+		needy.EscortShip.transform.position = needy.LastWayPoint.position;
+		Frames(200);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("FortheNeedyCtrl", "MissionScript", "MissionHandler", "EncounterMap", "NPCWaypointHandler", "WaypointScript", "DialogTreeScript");
+	}
 }

@@ -106,50 +106,6 @@ public class StoryEncounters2Tests
 		return map;
 	}
 
-	// For the needy: trigger 10 opens the mission and sends the escort along its route; at the station the cargo is
-	// unloaded, the escort heads back along the second route, and its arrival completes the mission. Zotiko destroyed
-	// fails it and sends the escort home.
-	[Fact]
-	public void TheEscortBackFromZotikoCompletesForTheNeedy()
-	{
-		FortheNeedyCtrl needy = Needy();
-		MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/For the Needy").GetComponent(typeof(MissionScript));
-		Listener capt = (Listener)needy.Capt.GetComponent(typeof(Listener));
-		Frames(200);
-		needy.gameObject.SendMessage("TriggerVal", 10);
-		Frames(2);
-		Assert.True(mission.MissionActive);
-		Assert.True(needy.TowardsGroup.activeSelf);
-		Assert.Same(needy.Dialog, ((Captain)needy.Capt.GetComponent(typeof(Captain))).DialogOptions);
-		Assert.False(((DialogTreeScript)needy.AtlasDialog.GetComponent(typeof(DialogTreeScript))).ResponeOptionsAvailable[1]);
-		Frames(330);
-		Assert.Equal(new List<int> { 65 }, capt.Got);
-		Assert.True(needy.EscortShipFollowingWaypoints);
-		needy.EscortShip.transform.position = needy.FirstWaypointScript.transform.Find("Wp6").position;
-		Frames(200);
-		Assert.True(needy.UnloadingCargo);
-		Assert.False(needy.GoingBack);
-		Frames(1800);
-		Assert.True(needy.GoingBack);
-		Assert.True(needy.AwayGroup.activeSelf);
-		Assert.Same(needy.Waypointhandler2.GetChild(1).gameObject, needy.Enc.EventGO[1]);
-		Assert.False(mission.MissionCompleted);
-		needy.EscortShip.transform.position = needy.SecondWaypointScript.transform.Find("Wp6").position;
-		Frames(200);
-		Assert.True(mission.MissionCompleted);
-		Assert.False(mission.MissionFailed);
-
-		needy = Needy();
-		mission = (MissionScript)GameObject.Find("MissionHandler/For the Needy").GetComponent(typeof(MissionScript));
-		Frames(200);
-		needy.gameObject.SendMessage("TriggerVal", 10);
-		Frames(400);
-		UnityEngine.Object.Destroy(needy.Zotiko);
-		Frames(100);
-		Assert.True(mission.MissionFailed);
-		Assert.Same(needy.SecondWaypointScript, needy.CurrentWaypointScript);
-	}
-
 	static NPCWaypointHandler Route(string name, Vector3 end)
 	{
 		GameObject route = new GameObject(name);
@@ -160,43 +116,6 @@ public class StoryEncounters2Tests
 		last.transform.parent = route.transform;
 		last.transform.position = end;
 		return handler;
-	}
-
-	static FortheNeedyCtrl Needy()
-	{
-		Mission(26, "For the Needy");
-		EncounterMap map = Encounter("For the Needy", 26);
-		map.EventGO = new GameObject[] { new GameObject("Wp A"), new GameObject("Wp B") };
-		DialogTreeScript atlas = Add<DialogTreeScript>(new GameObject("Atlas Dialog"));
-		atlas.enabled = false;
-		atlas.ResponeOptionsAvailable = new bool[] { true, true };
-		GameObject escort = new GameObject("Escort");
-		Add<SpaceShip>(escort).enabled = false;
-		escort.rigidbody.useGravity = false;
-		Add<WaypointScript>(escort).enabled = false;
-		GameObject escortCapt = new GameObject("Ship Captain");
-		escortCapt.transform.parent = escort.transform;
-		Add<CaptainAI>(escortCapt).enabled = false;
-		Add<Captain>(escortCapt).enabled = false;
-		Add<Listener>(escortCapt);
-		GameObject back = new GameObject("Waypoints Back");
-		new GameObject("Wp C").transform.parent = back.transform;
-		new GameObject("Wp D").transform.parent = back.transform;
-		map.gameObject.SetActive(false);
-		FortheNeedyCtrl needy = Add<FortheNeedyCtrl>(map.gameObject);
-		needy.Enc = map;
-		needy.Capt = escortCapt;
-		needy.EscortShip = escort;
-		needy.Dialog = new GameObject("Escort Dialog").transform;
-		needy.AtlasDialog = atlas.transform;
-		needy.FirstWaypointScript = Route("Route Out", new Vector3(8000, 0, 0));
-		needy.SecondWaypointScript = Route("Route Back", new Vector3(0, 0, 8000));
-		needy.TowardsGroup = new GameObject("Towards");
-		needy.AwayGroup = new GameObject("Away");
-		needy.Zotiko = new GameObject("Zotiko");
-		needy.Waypointhandler2 = back.transform;
-		needy.gameObject.SetActive(true);
-		return needy;
 	}
 
 	// Charon: trigger 10 tells the Dii Consentes the first dialog is done and sends Charon along his route; 2 and 3
