@@ -51,9 +51,6 @@ public static partial class Scenes
 		minerva.CeresHasCodesDialog = StoryDialog("DialogManager/Ceres Glaucus Codes", 9966).transform;
 		// Ceres flying from her start to the player's ship: a body that hits its target.
 		minerva.CeresInstPos = GameObject.Find("Ceres Start").transform;
-		GameObject ceres = StoryPrefab("Ceres Object", "SphereCollider", "Rigidbody", "CeresObjectScript");
-		ceres.rigidbody.useGravity = false;
-		((CeresObjectScript)ceres.GetComponent(typeof(CeresObjectScript))).CeresImpacteffect = StoryPrefab("Ceres Impact");
-		minerva.CeresObj = ceres;
+		minerva.CeresObj = StoryFlyer("Ceres Object");
 	}
 }

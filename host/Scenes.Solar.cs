@@ -77,7 +77,8 @@ public static partial class Scenes
 		new Body("SleepingBeautyArea", 130f, 0f, 150f, "SleepingBeautyArea"),
 		new Body("TheSlumberingBeastArea", 200f, 0f, 0f, "TheSlumberingBeastArea"),
 		new Body("MinervaArea", -130f, 0f, 150f, "MinervaArea"),
-		new Body("ForTheNeedyArea", -200f, 0f, 50f, "ForTheNeedyArea")
+		new Body("ForTheNeedyArea", -200f, 0f, 50f, "ForTheNeedyArea"),
+		new Body("DiiConsentesArea", 60f, 0f, 250f, "DiiConsentesArea")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time

@@ -30,6 +30,8 @@ public static partial class Scenes
 				return Minerva;
 			case "ForTheNeedyArea":
 				return Needy;
+			case "DiiConsentesArea":
+				return DiiConsentes;
 		}
 		return null;
 	}
@@ -40,7 +42,8 @@ public static partial class Scenes
 		new Thing("Encounters/Sleeping Beauty", "SleepingBeautyArea", "SleepingBeautyCtrl", "sleepingBSalvage"),
 		new Thing("Encounters/The Slumbering Beast", "TheSlumberingBeastArea", "SlumberingManager", "SlumberingBeast"),
 		new Thing("Encounters/Minerva", "MinervaArea", "SendTriggerValOnProximity", "MinervaEncounterScript"),
-		new Thing("Encounters/For the Needy", "ForTheNeedyArea", "FortheNeedyCtrl")
+		new Thing("Encounters/For the Needy", "ForTheNeedyArea", "FortheNeedyCtrl"),
+		new Thing("Encounters/Dii Consentes", "DiiConsentesArea", "DiiConsentesScript")
 	};
 
 	// The kept encounters that get their area's scripts: inactive until the area's inspector values are set, so that the
@@ -106,6 +109,9 @@ public static partial class Scenes
 				break;
 			case "ForTheNeedyArea":
 				WireNeedy();
+				break;
+			case "DiiConsentesArea":
+				WireDiiConsentes();
 				break;
 		}
 		foreach (GameObject g in storyWaking)

@@ -32,7 +32,7 @@ public static partial class Scenes
 		"FirstStartMenu", "StartMenu", "LoadLevelScreen", "Solar System", "TutorialScene", "SolarSystem",
 		"FleetControl", "CombatScene", "ReconArea", "CeresFind", "StationTrade",
 		// The story areas (Scenes.Story.cs).
-		"SleepingBeautyArea", "TheSlumberingBeastArea", "MinervaArea", "ForTheNeedyArea"
+		"SleepingBeautyArea", "TheSlumberingBeastArea", "MinervaArea", "ForTheNeedyArea", "DiiConsentesArea"
 	};
 
 	// In every scene. GameControl and SaveGameManager are kept across loads (DontDestroyMeOnLoad): a kept one stands in for its copy.

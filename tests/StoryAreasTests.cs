@@ -26,6 +26,11 @@ public class StoryAreasTests : LoggedScene
 		}
 	}
 
+	static Transform PlayerShip()
+	{
+		return ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
+	}
+
 	static MissionScript Mission(string name)
 	{
 		return (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
@@ -77,8 +82,7 @@ public class StoryAreasTests : LoggedScene
 		Assert.False(protect.AllShipsToAttack);
 		SwitchCamera cameras = (SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera));
 		Assert.Null(cameras.CinematicTrans1);
-		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
-		ship.position = carthago.transform.position - new Vector3(0f, 0f, 200f);
+		PlayerShip().position = carthago.transform.position - new Vector3(0f, 0f, 200f);
 		Frames(70);
 		Assert.Same(carthago.transform, cameras.CinematicTrans1);
 		NoErrors("SlumberingBeast", "SlumberingManager", "SafeAreaCode", "DialogTrigger", "LandMarks");
@@ -133,5 +137,41 @@ public class StoryAreasTests : LoggedScene
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
 		NoErrors("FortheNeedyCtrl", "MissionScript", "MissionHandler", "EncounterMap", "NPCWaypointHandler", "WaypointScript", "DialogTreeScript");
+	}
+
+	// Dii Consentes: before mission 17 Charon's dialog for no mission stands; his trigger 10 tells the Dii the first
+	// dialog is done and sends him along his route, and at its end the player's arrival sends his closing dialog and
+	// turns him back. With the mission on, the Hydra's nodes destroyed and Jupiter at its end position, the Dii fly to
+	// the gate and its recovery completes the mission.
+	[Fact]
+	public void CharonLeadsToJupiterAndTheDiiRecoverTheGate()
+	{
+		Enter("Dii Consentes");
+		Assert.Equal("DiiConsentesArea", Application.loadedLevelName);
+		Assert.True(GameObject.Find("DialogManager/Charon No Mission"));
+		Assert.Null(GameObject.Find("DialogManager/Charon Mission"));
+		GameObject encounter = GameObject.Find("Encounters/Dii Consentes");
+		DiiConsentesScript dii = (DiiConsentesScript)encounter.GetComponent(typeof(DiiConsentesScript));
+		CharonController charon = (CharonController)GameObject.Find("Charon Controller").GetComponent(typeof(CharonController));
+		charon.gameObject.SendMessage("TriggerVal", 10);
+		Assert.True(dii.FirstDialogCompleted);
+		Assert.True(charon.followingWayPoints);
+		charon.Charon.position = charon.LastWayPoint.position;
+		PlayerShip().position = charon.LastWayPoint.position - new Vector3(0f, 0f, 300f);
+		Frames(200);
+		Assert.True(charon.ReturningToGate);
+
+		MissionScript mission = Mission("Dii Consentes");
+		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 17);
+		foreach (GameObject node in dii.HydraNodes)
+		{
+			UnityEngine.Object.Destroy(node);
+		}
+		dii.Jupiter.transform.position = dii.JupiterEndPosition.position;
+		Frames(60 * 40);
+		Assert.True(dii.GateRecovered);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("DiiConsentesScript", "CharonController", "CharonTriggerAttack", "MissionScript", "MissionHandler", "EncounterMap", "CeresObjectScript", "GateRotateTo", "DialogTreeScript");
 	}
 }

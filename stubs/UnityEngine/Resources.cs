@@ -6,7 +6,8 @@ namespace UnityEngine
 {
 	public static class Resources
 	{
-		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>();
+		// As in the engine, a resource's path is found whatever its letters' case.
+		internal static readonly Dictionary<string, Object> assets = new Dictionary<string, Object>(StringComparer.OrdinalIgnoreCase);
 
 		public static Object Load(string path)
 		{

@@ -1,0 +1,167 @@
+// Dii Consentes: the warp gate held by the Hydra's nodes, Charon the ferryman, Jupiter, and mission 17.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// The clouds the encounter shows, the warp gate (its two tubes turn back when it is recovered) and its Hydra nodes,
+	// the twelve places the Dii fly to from Jupiter, Jupiter's end position, Charon's controller with his route (its
+	// last waypoint "Wp6") and his attack trigger (CharonTriggerAttack), the gate's effects, the random encounters the
+	// recovery ends, the notices (DiiConsentesScript finds "NotifierQ") and the encounter's dialogs (Ceres's read as
+	// "Ceres/NOCAPT-<name>.", the others as "<scene>/NOCAPT-<name>."). Charon and Jupiter are built in WireDiiConsentes.
+	static readonly Thing[] DiiConsentes =
+	{
+		new Thing("Clouds", ""),
+		new Thing("Clouds/Hydra Cloud", ""),
+		new Thing("Warp Gate", ""),
+		new Thing("Warp Gate/Tube 1", "", "SimpleRotate", "GateRotateTo"),
+		new Thing("Warp Gate/Tube 2", "", "SimpleRotate", "GateRotateTo"),
+		new Thing("Warp Gate/Gate Axis", ""),
+		new Thing("Warp Gate Nodes", ""),
+		new Thing("Warp Gate Nodes/Hydra Node 1", ""),
+		new Thing("Warp Gate Nodes/Hydra Node 2", ""),
+		new Thing("Dii Nodes", ""),
+		new Thing("Jupiter End Position", ""),
+		new Thing("Charon Controller", "", "CharonController"),
+		new Thing("Charon Route", "", "NPCWaypointHandler"),
+		new Thing("Charon Attack Trigger", "", "BoxCollider", "CharonTriggerAttack"),
+		new Thing("Glare", ""),
+		new Thing("Gate Particles 1", "", "ParticleSystem"),
+		new Thing("Gate Particles 2", "", "ParticleSystem"),
+		new Thing("Lightning", ""),
+		new Thing("Wormhole Effect", ""),
+		new Thing("Cloud Root", ""),
+		new Thing("Entry Cloud", ""),
+		new Thing("Faraway Sphere", ""),
+		new Thing("RandomEncounters", ""),
+		new Thing("Gui/NotifierQ", "", "NotifierQueuer"),
+		new Thing("DialogManager/Ceres Dii Entry", "", "DialogTreeScript", "DialogTreeTrigger"),
+		new Thing("DialogManager/Ceres Dii Entry Again", "", "DialogTreeScript", "DialogTreeTrigger"),
+		new Thing("DialogManager/Ceres Meets Jupiter", "", "DialogTreeScript", "DialogTreeTrigger"),
+		new Thing("DialogManager/Charon No Mission", "", "DialogTreeScript", "DialogTreeTrigger"),
+		new Thing("DialogManager/Charon Mission", "", "DialogTreeScript", "DialogTreeTrigger"),
+		new Thing("DialogManager/Charon End", "", "DialogTreeScript", "DialogTreeTrigger"),
+		new Thing("DialogManager/Jupiter Control", "", "DialogTreeScript", "DialogTreeTrigger"),
+		new Thing("DialogManager/Dii In Jupiter", "", "DialogTreeScript", "DialogTreeTrigger"),
+		new Thing("DialogManager/Dii To The Gate", "", "DialogTreeScript", "DialogTreeTrigger"),
+		new Thing("DialogManager/Dii Arrival", "", "DialogTreeScript", "DialogTreeTrigger"),
+		new Thing("DialogManager/Dii Gate Recovered", "", "DialogTreeScript", "DialogTreeTrigger")
+	};
+
+	// A blank object under a parent, placed.
+	static Transform StoryPoint(Transform parent, string name, Vector3 position)
+	{
+		GameObject g = new GameObject(name);
+		g.transform.parent = parent;
+		g.transform.position = position;
+		return g.transform;
+	}
+
+	static void WireDiiConsentes()
+	{
+		StoryMission("Dii Consentes", "DiiConsentesArea");
+		GameObject encounter = StoryEncounter("Dii Consentes");
+		DiiConsentesScript dii = (DiiConsentesScript)encounter.GetComponent(typeof(DiiConsentesScript));
+		dii.Enc = (EncounterMap)encounter.GetComponent(typeof(EncounterMap));
+		dii.Clouds = new GameObject[] { GameObject.Find("Clouds/Hydra Cloud") };
+		dii.WarpGate = GameObject.Find("Warp Gate").transform;
+		dii.WarpGate.position = new Vector3(0f, 0f, 4000f);
+		dii.tube1 = GameObject.Find("Warp Gate/Tube 1").transform;
+		dii.tube2 = GameObject.Find("Warp Gate/Tube 2").transform;
+		// The tubes spin until the gate is recovered, then turn back to face the gate's axis.
+		GameObject.Find("Warp Gate/Gate Axis").transform.localPosition = new Vector3(0f, 0f, -100f);
+		foreach (Transform tube in new Transform[] { dii.tube1, dii.tube2 })
+		{
+			GateRotateTo turn = (GateRotateTo)tube.GetComponent(typeof(GateRotateTo));
+			turn.RotateTo = GameObject.Find("Warp Gate/Gate Axis").transform;
+			turn.enabled = false;
+		}
+		dii.WarpGateNodeParent = GameObject.Find("Warp Gate Nodes").transform;
+		// Jupiter, the Dii's ship, near the fleet's entry; the Dii fly from it to their twelve places.
+		dii.Jupiter = BuildShip("Jupiter", global::Type.BattleShip, "Independent", new string[0]);
+		dii.Jupiter.transform.position = new Vector3(0f, 0f, 1000f);
+		dii.JupiterEndPosition = GameObject.Find("Jupiter End Position").transform;
+		dii.JupiterEndPosition.position = new Vector3(0f, 0f, 3000f);
+		dii.DiiNodeParent = GameObject.Find("Dii Nodes").transform;
+		for (int i = 0; i < 12; i++)
+		{
+			StoryPoint(dii.DiiNodeParent, "Dii Node " + (i + 1), dii.JupiterEndPosition.position + Quaternion.Euler(0f, 30f * i, 0f) * new Vector3(0f, 0f, 20f));
+		}
+		// The encounter's first point is Jupiter (NoCharon names it once Charon is gone).
+		dii.Enc.EventGO = new GameObject[] { dii.Jupiter };
+		dii.Enc.EventNames = new string[] { "Jupiter" };
+		dii.Enc.EventGOCompletedBool = new bool[1];
+		dii.Enc.EventBool = new bool[1];
+		WireCharon(dii);
+		dii.GlareObj = GameObject.Find("Glare");
+		dii.Particle1 = (ParticleSystem)GameObject.Find("Gate Particles 1").GetComponent(typeof(ParticleSystem));
+		dii.Particle2 = (ParticleSystem)GameObject.Find("Gate Particles 2").GetComponent(typeof(ParticleSystem));
+		dii.LightningC = new Transform[] { GameObject.Find("Lightning").transform };
+		dii.WormholeEffect = GameObject.Find("Wormhole Effect").transform;
+		dii.CloudRoot = GameObject.Find("Cloud Root").transform;
+		dii.EntryCloud = GameObject.Find("Entry Cloud").transform;
+		dii.FarawaySphere = GameObject.Find("Faraway Sphere").transform;
+		dii.CeresEntryDialog = StoryDialog("DialogManager/Ceres Dii Entry", 25).transform;
+		dii.CeresEntryDialog2 = StoryDialog("DialogManager/Ceres Dii Entry Again", 26).transform;
+		dii.CeresMeetJupiterDialog = StoryDialog("DialogManager/Ceres Meets Jupiter", 78).transform;
+		dii.CharonNoMissionStartedDialog = StoryDialog("DialogManager/Charon No Mission", 1).transform;
+		dii.CharonMissionStartedDialog = StoryDialog("DialogManager/Charon Mission", 2).transform;
+		dii.JupiterControlDialog = StoryDialog("DialogManager/Jupiter Control", 3).transform;
+		dii.DiiConsentiisDialog = StoryDialog("DialogManager/Dii In Jupiter", 30).transform;
+		dii.DiiConsentiisFinalDialog = StoryDialog("DialogManager/Dii To The Gate", 3131474).transform;
+		dii.DiiArrivalDialog = StoryDialog("DialogManager/Dii Arrival", 301111).transform;
+		dii.DiiFinalDialog = StoryDialog("DialogManager/Dii Gate Recovered", 303030).transform;
+		dii.HostilesAtGate = new GameObject[0];
+		// What the Dii's story sends out: the player's new AI, Ceres flying to Jupiter, the Dii flying to the gate.
+		GameObject ai = StoryPrefab("Ship AI", "ShipAI");
+		((ShipAI)ai.GetComponent(typeof(ShipAI))).SkillValues = new int[ShipAI.SkillArray.Length];
+		dii.NewPlayerAI = ai;
+		dii.CeresObj = StoryFlyer("Ceres Object");
+		dii.DiiConsentiisObject = StoryFlyer("Dii Consentiis");
+	}
+
+	// Charon: his ship, following his route from the gate with his captain's AI, stopped at its end; his closing
+	// dialog; the trigger that turns him on the player.
+	static void WireCharon(DiiConsentesScript dii)
+	{
+		GameObject charon = BuildShip("Charon", global::Type.Cruiser, "Independent", new string[0]);
+		charon.transform.position = dii.WarpGate.position - new Vector3(0f, 0f, 300f);
+		Add(charon.transform.Find("Ship Captain").gameObject, "CaptainAI");
+		GameObject line = new GameObject("WaypointLine");
+		line.transform.parent = charon.transform;
+		Add(line, "LineRenderer");
+		Add(charon, "WaypointScript");
+		dii.Charon = charon;
+		CharonController ctrl = (CharonController)GameObject.Find("Charon Controller").GetComponent(typeof(CharonController));
+		ctrl.Charon = charon.transform;
+		NPCWaypointHandler route = (NPCWaypointHandler)GameObject.Find("Charon Route").GetComponent(typeof(NPCWaypointHandler));
+		for (int i = 1; i <= 6; i++)
+		{
+			StoryPoint(route.transform, "Wp" + i, Vector3.Lerp(charon.transform.position, dii.Jupiter.transform.position, i / 6f));
+		}
+		route.ShipList = new GameObject[] { charon };
+		route.StartWaypointOnStart = false;
+		ctrl.Waypointscript = route;
+		ctrl.FirstWayPoint = route.transform.Find("Wp1");
+		ctrl.LastWayPoint = route.transform.Find("Wp6");
+		ctrl.ReturnWayPoint = route.transform.Find("Wp1");
+		ctrl.CharonEndDialog = StoryDialog("DialogManager/Charon End", 66).transform;
+		dii.ReturnCharonWaypointSystem = ctrl.transform;
+		dii.WayPointSystem = route.transform;
+		GameObject attack = GameObject.Find("Charon Attack Trigger");
+		attack.transform.position = charon.transform.position;
+		BoxCollider box = (BoxCollider)attack.GetComponent(typeof(BoxCollider));
+		box.isTrigger = true;
+		box.size = new Vector3(600f, 600f, 600f);
+		((CharonTriggerAttack)attack.GetComponent(typeof(CharonTriggerAttack))).Charon = charon.transform;
+		dii.AttackTriggerBox = attack;
+	}
+
+	// A flyer of the story (Ceres, a Dii): a body that flies to its target and is gone there (CeresObjectScript).
+	static GameObject StoryFlyer(string name)
+	{
+		GameObject flyer = StoryPrefab(name, "SphereCollider", "Rigidbody", "CeresObjectScript");
+		flyer.rigidbody.useGravity = false;
+		((CeresObjectScript)flyer.GetComponent(typeof(CeresObjectScript))).CeresImpacteffect = StoryPrefab(name + " Impact");
+		return flyer;
+	}
+}
