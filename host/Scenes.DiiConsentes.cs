@@ -33,18 +33,7 @@ public static partial class Scenes
 		new Thing("Entry Cloud", ""),
 		new Thing("Faraway Sphere", ""),
 		new Thing("RandomEncounters", ""),
-		new Thing("Gui/NotifierQ", "", "NotifierQueuer"),
-		new Thing("DialogManager/Ceres Dii Entry", "", "DialogTreeScript", "DialogTreeTrigger"),
-		new Thing("DialogManager/Ceres Dii Entry Again", "", "DialogTreeScript", "DialogTreeTrigger"),
-		new Thing("DialogManager/Ceres Meets Jupiter", "", "DialogTreeScript", "DialogTreeTrigger"),
-		new Thing("DialogManager/Charon No Mission", "", "DialogTreeScript", "DialogTreeTrigger"),
-		new Thing("DialogManager/Charon Mission", "", "DialogTreeScript", "DialogTreeTrigger"),
-		new Thing("DialogManager/Charon End", "", "DialogTreeScript", "DialogTreeTrigger"),
-		new Thing("DialogManager/Jupiter Control", "", "DialogTreeScript", "DialogTreeTrigger"),
-		new Thing("DialogManager/Dii In Jupiter", "", "DialogTreeScript", "DialogTreeTrigger"),
-		new Thing("DialogManager/Dii To The Gate", "", "DialogTreeScript", "DialogTreeTrigger"),
-		new Thing("DialogManager/Dii Arrival", "", "DialogTreeScript", "DialogTreeTrigger"),
-		new Thing("DialogManager/Dii Gate Recovered", "", "DialogTreeScript", "DialogTreeTrigger")
+		new Thing("Gui/NotifierQ", "", "NotifierQueuer")
 	};
 
 	// A blank object under a parent, placed.
@@ -100,16 +89,16 @@ public static partial class Scenes
 		dii.CloudRoot = GameObject.Find("Cloud Root").transform;
 		dii.EntryCloud = GameObject.Find("Entry Cloud").transform;
 		dii.FarawaySphere = GameObject.Find("Faraway Sphere").transform;
-		dii.CeresEntryDialog = StoryDialog("DialogManager/Ceres Dii Entry", 25).transform;
-		dii.CeresEntryDialog2 = StoryDialog("DialogManager/Ceres Dii Entry Again", 26).transform;
-		dii.CeresMeetJupiterDialog = StoryDialog("DialogManager/Ceres Meets Jupiter", 78).transform;
-		dii.CharonNoMissionStartedDialog = StoryDialog("DialogManager/Charon No Mission", 1).transform;
-		dii.CharonMissionStartedDialog = StoryDialog("DialogManager/Charon Mission", 2).transform;
-		dii.JupiterControlDialog = StoryDialog("DialogManager/Jupiter Control", 3).transform;
-		dii.DiiConsentiisDialog = StoryDialog("DialogManager/Dii In Jupiter", 30).transform;
-		dii.DiiConsentiisFinalDialog = StoryDialog("DialogManager/Dii To The Gate", 3131474).transform;
-		dii.DiiArrivalDialog = StoryDialog("DialogManager/Dii Arrival", 301111).transform;
-		dii.DiiFinalDialog = StoryDialog("DialogManager/Dii Gate Recovered", 303030).transform;
+		dii.CeresEntryDialog = StoryDialog("Ceres Dii Entry", 25);
+		dii.CeresEntryDialog2 = StoryDialog("Ceres Dii Entry Again", 26);
+		dii.CeresMeetJupiterDialog = StoryDialog("Ceres Meets Jupiter", 78);
+		dii.CharonNoMissionStartedDialog = StoryDialog("Charon No Mission", 1);
+		dii.CharonMissionStartedDialog = StoryDialog("Charon Mission", 2);
+		dii.JupiterControlDialog = StoryDialog("Jupiter Control", 3);
+		dii.DiiConsentiisDialog = StoryDialog("Dii In Jupiter", 30);
+		dii.DiiConsentiisFinalDialog = StoryDialog("Dii To The Gate", 3131474);
+		dii.DiiArrivalDialog = StoryDialog("Dii Arrival", 301111);
+		dii.DiiFinalDialog = StoryDialog("Dii Gate Recovered", 303030);
 		dii.HostilesAtGate = new GameObject[0];
 		// What the Dii's story sends out: the player's new AI, Ceres flying to Jupiter, the Dii flying to the gate.
 		GameObject ai = StoryPrefab("Ship AI", "ShipAI");
@@ -144,7 +133,7 @@ public static partial class Scenes
 		ctrl.FirstWayPoint = route.transform.Find("Wp1");
 		ctrl.LastWayPoint = route.transform.Find("Wp6");
 		ctrl.ReturnWayPoint = route.transform.Find("Wp1");
-		ctrl.CharonEndDialog = StoryDialog("DialogManager/Charon End", 66).transform;
+		ctrl.CharonEndDialog = StoryDialog("Charon End", 66);
 		dii.ReturnCharonWaypointSystem = ctrl.transform;
 		dii.WayPointSystem = route.transform;
 		GameObject attack = GameObject.Find("Charon Attack Trigger");

@@ -14,11 +14,7 @@ public static partial class Scenes
 		new Thing("Area 3", ""),
 		new Thing("Trader (1)", ""),
 		new Thing("Minerva Advice", "", "messageWindow"),
-		new Thing("Ceres Start", ""),
-		new Thing("DialogManager/Ceres Minerva First", "", "DialogTreeScript", "DialogTreeTrigger"),
-		new Thing("DialogManager/Ceres Minerva On Board", "", "DialogTreeScript", "DialogTreeTrigger"),
-		new Thing("DialogManager/Ceres Glaucus Scanned", "", "DialogTreeScript", "DialogTreeTrigger"),
-		new Thing("DialogManager/Ceres Glaucus Codes", "", "DialogTreeScript", "DialogTreeTrigger")
+		new Thing("Ceres Start", "")
 	};
 
 	static void WireMinerva()
@@ -45,10 +41,10 @@ public static partial class Scenes
 		minerva.Area3 = GameObject.Find("Area 3").transform;
 		minerva.BoardingAdvice = GameObject.Find("Minerva Advice").transform;
 		((messageWindow)minerva.BoardingAdvice.GetComponent(typeof(messageWindow))).MessageNumber = minerva.TriggerEncounterAdvice;
-		minerva.CeresFirstDialog = StoryDialog("DialogManager/Ceres Minerva First", minerva.DialogFirstTriggerNumber).transform;
-		minerva.CeresMinervalOnBoardDialog = StoryDialog("DialogManager/Ceres Minerva On Board", minerva.MinervaOnBoardTrigger).transform;
-		minerva.CeresAfterScanningGlaucusDialog = StoryDialog("DialogManager/Ceres Glaucus Scanned", minerva.AfterScanningGlaucusTrigger).transform;
-		minerva.CeresHasCodesDialog = StoryDialog("DialogManager/Ceres Glaucus Codes", 9966).transform;
+		minerva.CeresFirstDialog = StoryDialog("Ceres Minerva First", minerva.DialogFirstTriggerNumber);
+		minerva.CeresMinervalOnBoardDialog = StoryDialog("Ceres Minerva On Board", minerva.MinervaOnBoardTrigger);
+		minerva.CeresAfterScanningGlaucusDialog = StoryDialog("Ceres Glaucus Scanned", minerva.AfterScanningGlaucusTrigger);
+		minerva.CeresHasCodesDialog = StoryDialog("Ceres Glaucus Codes", 9966);
 		// Ceres flying from her start to the player's ship: a body that hits its target.
 		minerva.CeresInstPos = GameObject.Find("Ceres Start").transform;
 		minerva.CeresObj = StoryFlyer("Ceres Object");

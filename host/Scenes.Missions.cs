@@ -35,7 +35,15 @@ public static partial class Scenes
 		// MinervaEncounterScript: mission 14.
 		new Mission("Minerva", 14, false),
 		// FortheNeedyCtrl: mission 26.
-		new Mission("For the Needy", 26, false)
+		new Mission("For the Needy", 26, false),
+		// The story areas' missions (Scenes.Story.cs), by the ids their scripts broadcast: VenusEncounterScript 13
+		// (JunoDestruction opens 13 as "Indentured Servant").
+		new Mission("Indentured Servant", 13, false),
+		// EelAttackCtrl 23 (its name the host's).
+		new Mission("Eels at Zotiak", 23, false),
+		// JunoCode and JunoDestruction: "Finding Juno" 7, then "The Sacret Fire" 16 (CaptureVestaScript completes 16).
+		new Mission("Finding Juno", 7, false),
+		new Mission("The Sacret Fire", 16, false)
 	};
 
 	// The mission log (tagged MissionHandler: the GUIs find it by the tag) and the encounters, each child with a

@@ -18,8 +18,7 @@ public static partial class Scenes
 		new Thing("Waypoints Back/Atlas Approach", ""),
 		new Thing("Waypoints Back/Atlas Dock", ""),
 		new Thing("Towards Group", ""),
-		new Thing("Away Group", ""),
-		new Thing("DialogManager/Atlas Dialog", "", "DialogTreeScript", "DialogTreeTrigger")
+		new Thing("Away Group", "")
 	};
 
 	// The routes' waypoints, Wp1 to Wp6 on a line to the route's end.
@@ -55,13 +54,10 @@ public static partial class Scenes
 		Add(needy.EscortShip, "WaypointScript");
 		needy.Capt = needy.EscortShip.transform.Find("Ship Captain").gameObject;
 		Add(needy.Capt, "CaptainAI");
-		GameObject dialog = new GameObject("Escort Dialog");
-		dialog.transform.parent = needy.Capt.transform;
-		Add(dialog, "DialogTreeScript");
-		Add(dialog, "DialogTreeTrigger");
-		needy.Dialog = StoryDialog("Escort Dialog", 65).transform;
+		needy.Dialog = StoryDialog("Escort Dialog", 65);
+		needy.Dialog.parent = needy.Capt.transform;
 		// Atlas's dialog: its second answer, which the mission takes away once it is on, starts it (the encounter's trigger 10).
-		DialogTreeScript atlasDialog = StoryDialog("DialogManager/Atlas Dialog", 10);
+		DialogTreeScript atlasDialog = (DialogTreeScript)StoryDialog("Atlas Dialog", 10).GetComponent(typeof(DialogTreeScript));
 		atlasDialog.ResponeOptions = new string[2];
 		atlasDialog.ResponeOptionsAvailable = new bool[] { true, true };
 		atlasDialog.responseLink = new Transform[2];

@@ -78,7 +78,10 @@ public static partial class Scenes
 		new Body("TheSlumberingBeastArea", 200f, 0f, 0f, "TheSlumberingBeastArea"),
 		new Body("MinervaArea", -130f, 0f, 150f, "MinervaArea"),
 		new Body("ForTheNeedyArea", -200f, 0f, 50f, "ForTheNeedyArea"),
-		new Body("DiiConsentesArea", 60f, 0f, 250f, "DiiConsentesArea")
+		new Body("DiiConsentesArea", 60f, 0f, 250f, "DiiConsentesArea"),
+		new Body("Venus", -200f, 0f, 100f, "Venus"),
+		new Body("Zotiak", 200f, 0f, 100f, "Zotiak"),
+		new Body("Juno", -150f, 0f, 300f, "Juno")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time

@@ -32,6 +32,12 @@ public static partial class Scenes
 				return Needy;
 			case "DiiConsentesArea":
 				return DiiConsentes;
+			case "Venus":
+				return Venus;
+			case "Zotiak":
+				return Zotiak;
+			case "Juno":
+				return Juno;
 		}
 		return null;
 	}
@@ -113,6 +119,15 @@ public static partial class Scenes
 			case "DiiConsentesArea":
 				WireDiiConsentes();
 				break;
+			case "Venus":
+				WireVenus();
+				break;
+			case "Zotiak":
+				WireZotiak();
+				break;
+			case "Juno":
+				WireJuno();
+				break;
 		}
 		foreach (GameObject g in storyWaking)
 		{
@@ -147,35 +162,6 @@ public static partial class Scenes
 		trigger.MultiMessage = new Transform[0];
 		trigger.TriggerObjects = new GameObject[0];
 		return trigger;
-	}
-
-	// A dialog of a story area: one line and one answer, read from AllSceneFiles by the object's name ("Ceres/NOCAPT-<name>."
-	// for Ceres's), opened by the story's TriggerOnCommand with its DialogID.
-	static DialogTreeScript StoryDialog(string path, int id)
-	{
-		GameObject g = GameObject.Find(path);
-		DialogTreeScript node = (DialogTreeScript)g.GetComponent(typeof(DialogTreeScript));
-		node.DialogString = new string[1];
-		node.DialogStringAvailable = new bool[] { true };
-		node.ResponeOptions = new string[1];
-		node.ResponeOptionsAvailable = new bool[] { true };
-		node.responseLink = new Transform[1];
-		node.ResponseTriggerLink = new Transform[0];
-		node.ResponseTriggerNumber = new int[0];
-		node.SkillSuccessLink = new Transform[0];
-		node.SkillFailureLink = new Transform[0];
-		node.SkillSuccessTriggerLink = new Transform[0];
-		node.SkillFailureTriggerLink = new Transform[0];
-		node.SkillTriggerNumber = new int[0];
-		node.HasMoney = new Transform[0];
-		node.HasNotMoney = new Transform[0];
-		node.index = new int[0];
-		DialogTreeTrigger trigger = (DialogTreeTrigger)g.GetComponent(typeof(DialogTreeTrigger));
-		trigger.DialogID = id;
-		trigger.@event = TriggerOn.TriggerOnCommand;
-		trigger.MissionLinkedDialogBools = new bool[0];
-		trigger.MissionLinkedDialogResponsesBools = new bool[0];
-		return node;
 	}
 
 	// A prefab that a story script copies into the area: a blank object of that name with the components named.

@@ -1,0 +1,51 @@
+// Juno: finding her by scans and her destruction, mission 7.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// Finding Juno (JunoCode and JunoDestruction on "Juno Search", mission 7): ten places to scan; five scanned show
+	// Juno's place as the encounter's eleventh point and Ceres tells of it (1010). Juno destroyed sends her Dii to the
+	// player's ship; its arrival plays Ceres's after-contact dialog (1214), completes the mission and opens missions 16
+	// and 14.
+	static readonly Thing[] Juno =
+	{
+		// Ceres's dialogs (StoryDialog).
+		new Thing("Juno Search", ""),
+		new Thing("Juno Search/Juno Location", "")
+	};
+
+	static void WireJuno()
+	{
+		EncounterMap map = OpenStoryMission("Finding Juno", "Juno");
+		GameObject code = GameObject.Find("Juno Search");
+		// The encounter's scan points, each a place in the area (the eleventh is Juno's, once found).
+		map.EventTrig = EventTrigger.ScanArea;
+		map.EventGO = new GameObject[11];
+		map.EventNames = new string[11];
+		map.EventGOCompletedBool = new bool[11];
+		map.EventBool = new bool[11];
+		for (int i = 0; i < 10; i++)
+		{
+			GameObject point = new GameObject("Scan " + (i + 1));
+			point.transform.parent = code.transform;
+			point.transform.position = new Vector3(500f * (i - 5), 0f, 800f);
+			map.EventGO[i] = point;
+			map.EventNames[i] = point.name;
+			((ScanAreaCode)Add(point, "ScanAreaCode")).Setup(map, i, point.name);
+		}
+		Transform location = code.transform.Find("Juno Location");
+		location.position = new Vector3(0f, 0f, 2000f);
+		location.gameObject.SetActive(false);
+		map.EventGO[10] = location.gameObject;
+		map.EventNames[10] = location.name;
+		GameObject juno = StoryShip("Juno", "Enemy", location.position, true);
+		JunoCode finding = (JunoCode)Add(code, "JunoCode");
+		finding.Enc = map;
+		finding.JunoLocation = location;
+		finding.CeresJunoDialog = StoryDialog("CeresJunoFound", 1010);
+		JunoDestruction destruction = (JunoDestruction)Add(code, "JunoDestruction");
+		destruction.Juno = juno.transform;
+		destruction.JunoAIObj = DiiPrefab("Juno");
+		destruction.DialogAfterContact = StoryDialog("CeresJunoContact", 1214);
+	}
+}
