@@ -36,6 +36,8 @@ public static partial class Scenes
 		new Mission("Minerva", 14, false),
 		// FortheNeedyCtrl: mission 26.
 		new Mission("For the Needy", 26, false),
+		// NeptuneMissionCode: mission 15, its encounter "The Fleeing god".
+		new Mission("The Fleeing god", 15, false),
 		// The story areas' missions (Scenes.Story.cs), by the ids their scripts broadcast: VenusEncounterScript 13
 		// (JunoDestruction opens 13 as "Indentured Servant").
 		new Mission("Indentured Servant", 13, false),

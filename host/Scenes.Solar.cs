@@ -79,6 +79,7 @@ public static partial class Scenes
 		new Body("MinervaArea", -130f, 0f, 150f, "MinervaArea"),
 		new Body("ForTheNeedyArea", -200f, 0f, 50f, "ForTheNeedyArea"),
 		new Body("DiiConsentesArea", 60f, 0f, 250f, "DiiConsentesArea"),
+		new Body("Mercury", -60f, 0f, 250f, "Mercury"),
 		new Body("Venus", -200f, 0f, 100f, "Venus"),
 		new Body("Zotiak", 200f, 0f, 100f, "Zotiak"),
 		new Body("Juno", -150f, 0f, 300f, "Juno")

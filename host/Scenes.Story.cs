@@ -32,6 +32,8 @@ public static partial class Scenes
 				return Needy;
 			case "DiiConsentesArea":
 				return DiiConsentes;
+			case "Mercury":
+				return Neptune;
 			case "Venus":
 				return Venus;
 			case "Zotiak":
@@ -49,7 +51,8 @@ public static partial class Scenes
 		new Thing("Encounters/The Slumbering Beast", "TheSlumberingBeastArea", "SlumberingManager", "SlumberingBeast"),
 		new Thing("Encounters/Minerva", "MinervaArea", "SendTriggerValOnProximity", "MinervaEncounterScript"),
 		new Thing("Encounters/For the Needy", "ForTheNeedyArea", "FortheNeedyCtrl"),
-		new Thing("Encounters/Dii Consentes", "DiiConsentesArea", "DiiConsentesScript")
+		new Thing("Encounters/Dii Consentes", "DiiConsentesArea", "DiiConsentesScript"),
+		new Thing("Neptune Mission", "Mercury", "NeptuneMissionCode")
 	};
 
 	// The kept encounters that get their area's scripts: inactive until the area's inspector values are set, so that the
@@ -118,6 +121,9 @@ public static partial class Scenes
 				break;
 			case "DiiConsentesArea":
 				WireDiiConsentes();
+				break;
+			case "Mercury":
+				WireNeptune();
 				break;
 			case "Venus":
 				WireVenus();

@@ -174,4 +174,45 @@ public class StoryAreasTests : LoggedScene
 		Assert.False(mission.MissionFailed);
 		NoErrors("DiiConsentesScript", "CharonController", "CharonTriggerAttack", "MissionScript", "MissionHandler", "EncounterMap", "CeresObjectScript", "GateRotateTo", "DialogTreeScript");
 	}
+
+	// The fleeing god, in Mercury's area: with mission 15 opened and its start sent (as Mercury's first entry does), the
+	// Hydra's escorts hack and lead Neptune; once they are destroyed Neptune flees along its flee points and powers down
+	// at the last, where the Hydra's end fleet wakes; the Hydra all gone, the mission is completed.
+	[Fact]
+	public void NeptuneFreedFromTheHydraCompletesTheFleeingGod()
+	{
+		Enter("Mercury");
+		Assert.Equal("Mercury", Application.loadedLevelName);
+		MissionScript mission = Mission("The Fleeing god");
+		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 15);
+		NeptuneMissionCode code = (NeptuneMissionCode)GameObject.Find("Neptune Mission").GetComponent(typeof(NeptuneMissionCode));
+		code.gameObject.SendMessage("StartMission");
+		Frames(300);
+		Assert.True(mission.MissionActive);
+		Assert.True(code.EscortHydra[0].transform.Find("HackEffect"));
+		foreach (GameObject escort in code.EscortHydra)
+		{
+			UnityEngine.Object.Destroy(escort);
+		}
+		UnityEngine.Object.Destroy(code.HydraCruiser.gameObject);
+		Frames(60 * 10);
+		Assert.True(code.NeptuneIsFleeing);
+		foreach (Transform point in new Transform[] { code.NeptuneDestination1, code.NeptuneDestination2, code.NeptuneDestination3 })
+		{
+			code.Neptune.position = point.position;
+			Frames(90);
+		}
+		Assert.Equal(4, code.NeptuneNextDest);
+		PlayerShip().position = code.Neptune.position + new Vector3(0f, 0f, -50f);
+		Frames(60 * 62);
+		foreach (Transform ship in code.HydraEndFleet)
+		{
+			UnityEngine.Object.Destroy(ship.gameObject);
+		}
+		Frames(60 * 10);
+		Assert.True(code.MissionEnded);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("NeptuneMissionCode", "NeptuneRandomShipGen", "MissionScript", "MissionHandler", "EncounterMap", "CeresObjectScript", "CeresAIManager");
+	}
 }

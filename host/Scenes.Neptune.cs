@@ -1,0 +1,61 @@
+// The fleeing god: Neptune held by the Hydra's hacking escorts, its flight along its three flee points, mission 15, in
+// Mercury's area (MercuryEnterAreaForFirstTime sends its mission object "StartMission").
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// The mission's object (NeptuneMissionCode, in StoryScripts, with its two spawners of Hydra reinforcements found by
+	// name), where the Hydra lead Neptune, Neptune's flee points (the last one found by its name, "NeptuneFleePoint 3"),
+	// the Hydra's end fleet and Ceres's dialogs. The ships are built in WireNeptune.
+	static readonly Thing[] Neptune =
+	{
+		new Thing("Neptune Mission", ""),
+		new Thing("Neptune Mission/SpawnRandomPosition", "", "NeptuneRandomShipGen"),
+		new Thing("Neptune Mission/SpawnRandomPosition2", "", "NeptuneRandomShipGen"),
+		new Thing("Hydra Destination", ""),
+		new Thing("NeptuneFleePoint 1", ""),
+		new Thing("NeptuneFleePoint 2", ""),
+		new Thing("NeptuneFleePoint 3", ""),
+		new Thing("Hydra End Fleet", "")
+	};
+
+	static void WireNeptune()
+	{
+		StoryMission("The Fleeing god", "Mercury");
+		NeptuneMissionCode code = (NeptuneMissionCode)storyWaking.Find(g => g.name == "Neptune Mission").GetComponent(typeof(NeptuneMissionCode));
+		code.Neptune = BuildShip("Neptune", global::Type.BattleShip, "Independent", new string[0]).transform;
+		code.Neptune.position = new Vector3(0f, 0f, 1500f);
+		code.HydraCruiser = StoryShip("Hydra Cruiser", "Hydra", new Vector3(100f, 0f, 1500f), true).transform;
+		code.EscortHydra = new GameObject[] { StoryShip("Hydra Escort 1", "Hydra", new Vector3(-100f, 0f, 1500f), true), StoryShip("Hydra Escort 2", "Hydra", new Vector3(0f, 100f, 1500f), true) };
+		code.FreeEscortHydra = new GameObject[0];
+		for (int i = 1; i <= 4; i++)
+		{
+			StoryShip("Hydra End Fleet/Hydra " + i, "Hydra", new Vector3(6000f + 100f * i, 0f, 6000f), true);
+		}
+		code.HydraEndFleet = GameObject.Find("Hydra End Fleet").transform;
+		code.HydraDestination = GameObject.Find("Hydra Destination").transform;
+		code.HydraDestination.position = new Vector3(0f, 0f, 4000f);
+		code.NeptuneDestination1 = GameObject.Find("NeptuneFleePoint 1").transform;
+		code.NeptuneDestination2 = GameObject.Find("NeptuneFleePoint 2").transform;
+		code.NeptuneDestination3 = GameObject.Find("NeptuneFleePoint 3").transform;
+		code.NeptuneDestination1.position = new Vector3(3000f, 0f, 3000f);
+		code.NeptuneDestination2.position = new Vector3(5000f, 0f, 5000f);
+		code.NeptuneDestination3.position = new Vector3(6000f, 0f, 6000f);
+		code.CeresEscortDestroyedDialog = StoryDialog("Ceres Neptune Free", code.CeresEscortTriggerNumber);
+		code.CeresNeptuneHasStoppedDialog = StoryDialog("Ceres Neptune Stopped", code.CeresNeptuneHasStoppedTriggerNumber);
+		code.CeresNeptuneSelfDestructDialog = StoryDialog("Ceres Neptune Self Destruct", code.CeresNeptuneSelfDestructNumber);
+		code.CeresAllHydraDestroyedDialog = StoryDialog("Ceres Hydra Destroyed", code.CeresAllHydraDestroyedNumber);
+		code.HackingEffect = StoryPrefab("HackEffect");
+		code.CeresObj = StoryFlyer("Ceres Neptune");
+		((CeresObjectScript)code.CeresObj.GetComponent(typeof(CeresObjectScript))).DiiToAdd = "Neptune";
+		// The reinforcements: Hydra frigates made near Neptune.
+		foreach (Transform spawner in code.transform)
+		{
+			NeptuneRandomShipGen gen = (NeptuneRandomShipGen)spawner.GetComponent(typeof(NeptuneRandomShipGen));
+			gen.Ships = new GameObject[] { StoryShip("Hydra Raider", "Hydra", Vector3.zero, false) };
+			gen.Neptune = code.Neptune.gameObject;
+			gen.TagToShip = "Hydra";
+			gen.RandomExternals = false;
+		}
+	}
+}
