@@ -8,61 +8,6 @@ using static Scene;
 
 public class StoryEncounters2Tests
 {
-	// A receiver of the messages the encounter scripts send, keeping what it got.
-	public class Listener : MonoBehaviour
-	{
-		public List<int> Got = new List<int>();
-
-		public void ShowWindow(int val)
-		{
-			Got.Add(val);
-		}
-
-		public void TriggerVal(int val)
-		{
-			Got.Add(val);
-		}
-
-		public void TriggerOnCommand(int val)
-		{
-			Got.Add(val);
-		}
-
-		public List<string> Names = new List<string>();
-
-		public void AddToCeres(string name)
-		{
-			Names.Add(name);
-		}
-
-		public void FirstDialogCompletedTrue()
-		{
-			Names.Add("first dialog");
-		}
-
-		public Vector3 Direction;
-
-		public void SetTargetDirection(Vector3 dir)
-		{
-			Direction = dir;
-		}
-
-		public void SetAllShipsToAttack()
-		{
-			Names.Add("attack");
-		}
-
-		public void SetAllAttackToFalse()
-		{
-			Names.Add("stop");
-		}
-
-		public void ActivateMerchantEncounter()
-		{
-			Names.Add("merchant");
-		}
-	}
-
 	// The unit manager, the player fleet that missions pay, the GUI's camera switcher and one mission under
 	// "MissionHandler".
 	static MissionScript Mission(int id, string name)
