@@ -9,16 +9,20 @@ public static partial class Scenes
 	// set in WireArea.
 	static readonly Thing[] Combat =
 	{
-		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "AntialiasingAsPostEffect", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
+		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "AntialiasingAsPostEffect", "Blur", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
 		new Thing("CameraLookAt", ""),
 		new Thing("Group", ""),
 		new Thing("HeadshotList", "", "AllPrefabs"),
 		new Thing("PlaneSelector", ""),
-		new Thing("Gui", "GUI", "AudioSource", "SwitchCamera", "ShipGUI2", "TimeControl", "GUITest"),
+		new Thing("Gui", "GUI", "AudioSource", "SwitchCamera", "ShipGUI2", "TimeControl", "GUITest", "UnitDisplayer"),
 		new Thing("Gui/Group1", "", "Group"),
 		new Thing("Gui/Group2", "", "Group"),
 		new Thing("Gui/Group3", "", "Group"),
 		new Thing("Gui/Group4", "", "Group"),
+		new Thing("Gui/Group1/Formation", "", "DragFormation"),
+		new Thing("Gui/Group2/Formation", "", "DragFormation"),
+		new Thing("Gui/Group3/Formation", "", "DragFormation"),
+		new Thing("Gui/Group4/Formation", "", "DragFormation"),
 		new Thing("Gui/PlayerKilled", ""),
 		new Thing("Gui/MainMissionFailure", ""),
 		new Thing("Manager", ""),
@@ -54,10 +58,12 @@ public static partial class Scenes
 		camera.transform.rotation = Quaternion.Euler(30f, 0f, 0f);
 		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2).
 		((BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider))).size = new Vector3(100000f, 0f, 100000f);
-		// The four ship groups of the number keys, empty.
+		// The four ship groups of the number keys, empty, each with its formation (Group.IsSelected lays it out).
 		for (int i = 1; i <= 4; i++)
 		{
-			((Group)GameObject.Find("Gui/Group" + i).GetComponent(typeof(Group))).ShipsInGroup = new Transform[0];
+			Group group = (Group)GameObject.Find("Gui/Group" + i).GetComponent(typeof(Group));
+			group.ShipsInGroup = new Transform[0];
+			group.FormationTrans = GameObject.Find("Gui/Group" + i + "/Formation").transform;
 		}
 		// The active scan's effect, that a ship puts under itself while it scans (ShipStats.RadarEffect): a blank placeholder.
 		if (Resources.Load("Effects/RadarEffect") == null)
@@ -69,5 +75,9 @@ public static partial class Scenes
 		GUITest bar = (GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest));
 		bar.HardP = new GameObject("HardP");
 		bar.ToolTipTextResult = "";
+		// A right click's ray hits every layer but "Ignore Raycast", for an order on a ship or a place.
+		CameraClickLookAt2 clicks = (CameraClickLookAt2)camera.GetComponent(typeof(CameraClickLookAt2));
+		clicks.Ignore = ~(1 << 2);
+		clicks.IgnoreMove = ~(1 << 2);
 	}
 }
