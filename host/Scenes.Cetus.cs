@@ -9,8 +9,6 @@ public static partial class Scenes
 	// and completes the encounter; the lead whaler lost fails the mission.
 	static readonly Thing[] Cetus =
 	{
-		// Ceres's dialogs (StoryDialog).
-		new Thing("DialogManager", ""),
 		new Thing("Cetus Hunt", ""),
 		new Thing("Cetus Hunt/Wave1", ""),
 		new Thing("Cetus Hunt/Wave2", ""),
@@ -47,8 +45,8 @@ public static partial class Scenes
 		clouds.ParSystem1 = (ParticleSystem)cetus.Find("Cloud1").GetComponent(typeof(ParticleSystem));
 		clouds.ParSystem2 = (ParticleSystem)cetus.Find("Cloud2").GetComponent(typeof(ParticleSystem));
 		clouds.ParSystem3 = (ParticleSystem)cetus.Find("Cloud3").GetComponent(typeof(ParticleSystem));
-		Transform atCetus = StoryDialog("CeresAtCetus", 10, 1);
-		Transform atEnd = StoryDialog("CeresCetusEnd", 10, 1);
+		Transform atCetus = StoryDialog("CeresAtCetus", 10);
+		Transform atEnd = StoryDialog("CeresCetusEnd", 10);
 		// The script's inspector values are set before its Awake, which hides the waves.
 		hunt.SetActive(false);
 		CetusforaChangewaves script = (CetusforaChangewaves)Add(hunt, "CetusforaChangewaves");

@@ -10,8 +10,6 @@ public static partial class Scenes
 	// "Sleepy Rabbit" complete it (Ceres's 333). The mission's object shows the rescue's count (NeededsacrificeRewardText).
 	static readonly Thing[] Horizon =
 	{
-		// Ceres's dialogs (StoryDialog).
-		new Thing("DialogManager", ""),
 		new Thing("Horizon Distress", "", "messageWindow", "messageWindow", "messageWindow", "messageWindow"),
 		new Thing("Horizon Destination", ""),
 		new Thing("Zealots", "")
@@ -41,7 +39,7 @@ public static partial class Scenes
 		{
 			StoryShip("Zealots/Zealot" + i, "Enemy", new Vector3(300f * i, 0f, 1200f), true);
 		}
-		Transform completion = StoryDialog("CeresHorizonCompletion", 333, 1);
+		Transform completion = StoryDialog("CeresHorizonCompletion", 333);
 		// The script's inspector values are set before its Awake, which hides the zealots.
 		distress.SetActive(false);
 		HorizonCtrl ctrl = (HorizonCtrl)Add(distress, "HorizonCtrl");

@@ -10,7 +10,6 @@ public static partial class Scenes
 	static readonly Thing[] Juno =
 	{
 		// Ceres's dialogs (StoryDialog).
-		new Thing("DialogManager", ""),
 		new Thing("Juno Search", ""),
 		new Thing("Juno Search/Juno Location", "")
 	};
@@ -43,10 +42,10 @@ public static partial class Scenes
 		JunoCode finding = (JunoCode)Add(code, "JunoCode");
 		finding.Enc = map;
 		finding.JunoLocation = location;
-		finding.CeresJunoDialog = StoryDialog("CeresJunoFound", 1010, 1);
+		finding.CeresJunoDialog = StoryDialog("CeresJunoFound", 1010);
 		JunoDestruction destruction = (JunoDestruction)Add(code, "JunoDestruction");
 		destruction.Juno = juno.transform;
 		destruction.JunoAIObj = DiiPrefab("Juno");
-		destruction.DialogAfterContact = StoryDialog("CeresJunoContact", 1214, 1);
+		destruction.DialogAfterContact = StoryDialog("CeresJunoContact", 1214);
 	}
 }

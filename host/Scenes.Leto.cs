@@ -9,8 +9,6 @@ public static partial class Scenes
 	// the player's ship and completes mission 9 (Ceres's 6969), then opens missions 15 and 14.
 	static readonly Thing[] Leto =
 	{
-		// Ceres's dialogs (StoryDialog).
-		new Thing("DialogManager", ""),
 		new Thing("Leto Missions", ""),
 		new Thing("Mining Point 1", ""),
 		new Thing("Mining Point 2", ""),
@@ -78,7 +76,7 @@ public static partial class Scenes
 		// and Leto's answer about Apollo opens.
 		EnterAreaApolloForFirstTime entry = (EnterAreaApolloForFirstTime)Add(GameObject.Find("Leto Missions"), "EnterAreaApolloForFirstTime");
 		entry.LetoDialog = missions.LetoDialogRoot;
-		entry.CeresFirstDialog = StoryDialog("CeresApolloFirst", entry.TriggerNumber, 1);
-		missions.CeresCompletionDialog = StoryDialog("CeresApolloCompletion", 6969, 1);
+		entry.CeresFirstDialog = StoryDialog("CeresApolloFirst", entry.TriggerNumber);
+		missions.CeresCompletionDialog = StoryDialog("CeresApolloCompletion", 6969);
 	}
 }

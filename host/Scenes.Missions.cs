@@ -32,6 +32,12 @@ public static partial class Scenes
 		// SleepingBeautyCtrl: mission 20.
 		new Mission("Sleeping Beauty", 20, false),
 		new Mission("The Slumbering Beast", 40, false),
+		// MinervaEncounterScript: mission 14.
+		new Mission("Minerva", 14, false),
+		// FortheNeedyCtrl: mission 26.
+		new Mission("For the Needy", 26, false),
+		// NeptuneMissionCode: mission 15, its encounter "The Fleeing god".
+		new Mission("The Fleeing god", 15, false),
 		// The story areas' missions (Scenes.Story.cs), by the ids their scripts broadcast: VenusEncounterScript 13
 		// (JunoDestruction opens 13 as "Indentured Servant").
 		new Mission("Indentured Servant", 13, false),
@@ -71,7 +77,20 @@ public static partial class Scenes
 	// The mission log's notices (a mission received, completed, failed: MissionHandler.MissionRecieved finds the
 	// "NotifierQ2" of the map's "GUI" or of the area's "Gui").
 	static readonly Thing[] SolarNotices = { new Thing("GUI/NotifierQ2", "", "NotifierQueuer") };
-	static readonly Thing[] AreaNotices = { new Thing("Gui/NotifierQ2", "", "NotifierQueuer") };
+	// In an area, also the game's end: GameEnd's closing window once Dii Consentes is completed, DemoEnd's once Lost
+	// souls is (in the demo only: it removes itself otherwise).
+	static readonly Thing[] AreaNotices =
+	{
+		new Thing("Gui/NotifierQ2", "", "NotifierQueuer"),
+		new Thing("GameEnd", "", "AudioSource", "GameEnd", "DemoEnd")
+	};
+
+	// The end window waits for its closing words (a blank clip, not playing).
+	static void WireGameEnd()
+	{
+		GameObject end = GameObject.Find("GameEnd");
+		((GameEnd)end.GetComponent(typeof(GameEnd))).EndDialogAudio = end.audio;
+	}
 
 	// The missions' and encounters' inspector values, set before their Start.
 	static void WireMissions()

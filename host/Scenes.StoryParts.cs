@@ -46,7 +46,7 @@ public static partial class Scenes
 
 	// A dialog under "DialogManager" with its number of lines and answers, opened by its number (TriggerVal or TriggerOnCommand to its DialogTreeTrigger);
 	// its lines are under "Ceres/NOCAPT-<name>." in AllSceneFiles.
-	static Transform StoryDialog(string name, int number, int lines)
+	static Transform StoryDialog(string name, int number, int lines = 1)
 	{
 		GameObject g = new GameObject(name);
 		g.transform.parent = GameObject.Find("DialogManager").transform;
@@ -65,11 +65,14 @@ public static partial class Scenes
 		dialog.responseLink = new Transform[lines];
 		dialog.ResponseTriggerLink = new Transform[lines];
 		dialog.ResponseTriggerNumber = new int[lines];
-		dialog.SkillSuccessLink = new Transform[lines];
-		dialog.SkillFailureLink = new Transform[lines];
-		dialog.SkillSuccessTriggerLink = new Transform[lines];
-		dialog.SkillFailureTriggerLink = new Transform[lines];
-		dialog.SkillTriggerNumber = new int[lines];
+		dialog.SkillSuccessLink = new Transform[0];
+		dialog.SkillFailureLink = new Transform[0];
+		dialog.SkillSuccessTriggerLink = new Transform[0];
+		dialog.SkillFailureTriggerLink = new Transform[0];
+		dialog.SkillTriggerNumber = new int[0];
+		dialog.HasMoney = new Transform[0];
+		dialog.HasNotMoney = new Transform[0];
+		dialog.index = new int[0];
 		trigger.@event = TriggerOn.TriggerOnCommand;
 		trigger.DialogID = number;
 		trigger.MissionLinkedDialogBools = new bool[0];

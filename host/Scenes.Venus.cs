@@ -10,7 +10,6 @@ public static partial class Scenes
 	static readonly Thing[] Venus =
 	{
 		// Ceres's dialogs (StoryDialog).
-		new Thing("DialogManager", ""),
 		new Thing("Venus", ""),
 		new Thing("PyskhaiDestination", "")
 	};
@@ -29,8 +28,8 @@ public static partial class Scenes
 		venus.PyskhaiDestination = GameObject.Find("PyskhaiDestination").transform;
 		venus.MissionScript = map;
 		venus.CeresObj = DiiPrefab("Venus");
-		venus.CeresCompletionDialog = StoryDialog("CeresVenusCompletion", 696969, 1);
-		venus.CeresPyskhaiSeenDialog = StoryDialog("CeresPyskhaiSeen", 9865, 1);
-		venus.CeresPyskhaiDisabledDialog = StoryDialog("CeresPyskhaiDisabled", 9867, 1);
+		venus.CeresCompletionDialog = StoryDialog("CeresVenusCompletion", 696969);
+		venus.CeresPyskhaiSeenDialog = StoryDialog("CeresPyskhaiSeen", 9865);
+		venus.CeresPyskhaiDisabledDialog = StoryDialog("CeresPyskhaiDisabled", 9867);
 	}
 }

@@ -9,8 +9,6 @@ public static partial class Scenes
 	// core, whose taking brings Vesta to Ceres (her closing dialog, 30) and completes the mission.
 	static readonly Thing[] Vesta =
 	{
-		// Ceres's dialogs (StoryDialog).
-		new Thing("DialogManager", ""),
 		new Thing("Vesta Capture", ""),
 		new Thing("Vesta", ""),
 		new Thing("Vesta/Mesh", ""),
@@ -63,6 +61,6 @@ public static partial class Scenes
 		capture.Core2 = (ParticleSystem)vesta.transform.Find("Core2").GetComponent(typeof(ParticleSystem));
 		capture.CeresObj = DiiPrefab("Vesta");
 		capture.CeresInstPos = vesta.transform;
-		capture.CeresCompletionDialog = StoryDialog("CeresVestaCompletion", 30, 1);
+		capture.CeresCompletionDialog = StoryDialog("CeresVestaCompletion", 30);
 	}
 }

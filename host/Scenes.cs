@@ -32,7 +32,7 @@ public static partial class Scenes
 		"FirstStartMenu", "StartMenu", "LoadLevelScreen", "Solar System", "TutorialScene", "SolarSystem",
 		"FleetControl", "CombatScene", "ReconArea", "CeresFind", "StationTrade",
 		// The story areas (Scenes.Story.cs).
-		"SleepingBeautyArea"
+		"SleepingBeautyArea", "TheSlumberingBeastArea", "MinervaArea", "ForTheNeedyArea", "DiiConsentesArea"
 	};
 
 	// In every scene. GameControl and SaveGameManager are kept across loads (DontDestroyMeOnLoad): a kept one stands in for its copy.
@@ -230,6 +230,10 @@ public static partial class Scenes
 		if (parts.Contains(CeresFind))
 		{
 			WireCeresFind();
+		}
+		if (parts.Contains(AreaNotices))
+		{
+			WireGameEnd();
 		}
 	}
 
