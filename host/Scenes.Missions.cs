@@ -31,7 +31,30 @@ public static partial class Scenes
 		new Mission("Dii Consentes", 17, true),
 		// SleepingBeautyCtrl: mission 20.
 		new Mission("Sleeping Beauty", 20, false),
-		new Mission("The Slumbering Beast", 40, false)
+		new Mission("The Slumbering Beast", 40, false),
+		// MinervaEncounterScript: mission 14.
+		new Mission("Minerva", 14, false),
+		// FortheNeedyCtrl: mission 26.
+		new Mission("For the Needy", 26, false),
+		// NeptuneMissionCode: mission 15, its encounter "The Fleeing god".
+		new Mission("The Fleeing god", 15, false),
+		// The story areas' missions (Scenes.Story.cs), by the ids their scripts broadcast: VenusEncounterScript 13
+		// (JunoDestruction opens 13 as "Indentured Servant").
+		new Mission("Indentured Servant", 13, false),
+		// EelAttackCtrl 23 (its name the host's).
+		new Mission("Eels at Zotiak", 23, false),
+		// JunoCode and JunoDestruction: "Finding Juno" 7, then "The Sacret Fire" 16 (CaptureVestaScript completes 16).
+		new Mission("Finding Juno", 7, false),
+		new Mission("The Sacret Fire", 16, false),
+		// CetusforaChangewaves: 4.
+		new Mission("Hunting Cetus", 4, false),
+		// HorizonCtrl: 34 (its name the host's).
+		new Mission("The Horizon", 34, false),
+		// StartLetoMissions: Apollo's 9 and Leto's 10 to 12 (their names the host's).
+		new Mission("Freeing Apollo", 9, false),
+		new Mission("Leto's Ore", 10, false),
+		new Mission("Leto's Pirates", 11, false),
+		new Mission("Leto's Survey", 12, false)
 	};
 
 	// The mission log (tagged MissionHandler: the GUIs find it by the tag) and the encounters, each child with a

@@ -75,7 +75,19 @@ public static partial class Scenes
 		// The story areas (Scenes.Story.cs), each named as its mission's area.
 		new Body("SleepingBeautyArea", 130f, 0f, 150f, "SleepingBeautyArea"),
 		new Body("StationTrade", 150f, 0f, 100f, "StationTrade"),
-		new Body("CombatScene", -150f, 0f, 100f, "CombatScene")
+		new Body("CombatScene", -150f, 0f, 100f, "CombatScene"),
+		new Body("TheSlumberingBeastArea", 200f, 0f, 0f, "TheSlumberingBeastArea"),
+		new Body("MinervaArea", -130f, 0f, 150f, "MinervaArea"),
+		new Body("ForTheNeedyArea", -200f, 0f, 50f, "ForTheNeedyArea"),
+		new Body("DiiConsentesArea", 60f, 0f, 250f, "DiiConsentesArea"),
+		new Body("Mercury", -60f, 0f, 250f, "Mercury"),
+		new Body("Venus", -200f, 0f, 100f, "Venus"),
+		new Body("Zotiak", 200f, 0f, 100f, "Zotiak"),
+		new Body("Juno", -150f, 0f, 300f, "Juno"),
+		new Body("Cetus", 150f, 0f, 300f, "Cetus"),
+		new Body("Vesta", 250f, 0f, 250f, "Vesta"),
+		new Body("Horizon", -250f, 0f, 250f, "Horizon"),
+		new Body("Leto", -300f, 0f, -50f, "Leto")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time

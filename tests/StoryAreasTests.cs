@@ -26,6 +26,11 @@ public class StoryAreasTests : LoggedScene
 		}
 	}
 
+	static Transform PlayerShip()
+	{
+		return ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
+	}
+
 	static MissionScript Mission(string name)
 	{
 		return (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
@@ -54,5 +59,160 @@ public class StoryAreasTests : LoggedScene
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
 		NoErrors("SleepingBeautyCtrl", "sleepingBSalvage", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "messageWindow");
+	}
+
+	// The slumbering beast: on arrival the Carthago sets out for its destination and the protected area's ships are set
+	// to attack; once every torpedo is gone they stand down, and the Carthago seen by the player gets a camera view.
+	[Fact]
+	public void TheCarthagoSetsOutAndItsProtectorsStandDownWhenTheTorpedoesAreGone()
+	{
+		Enter("The Slumbering Beast");
+		Assert.Equal("TheSlumberingBeastArea", Application.loadedLevelName);
+		SafeAreaCode protect = (SafeAreaCode)GameObject.Find("Area Protect").GetComponent(typeof(SafeAreaCode));
+		GameObject carthago = GameObject.Find("Carthago");
+		Assert.True(protect.AllShipsToAttack);
+		float z = carthago.transform.position.z;
+		Frames(300);
+		Assert.True(carthago.transform.position.z > z);
+		foreach (Transform torpedo in GameObject.Find("Torpedoes").transform)
+		{
+			UnityEngine.Object.Destroy(torpedo.gameObject);
+		}
+		Frames(70);
+		Assert.False(protect.AllShipsToAttack);
+		SwitchCamera cameras = (SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera));
+		Assert.Null(cameras.CinematicTrans1);
+		PlayerShip().position = carthago.transform.position - new Vector3(0f, 0f, 200f);
+		Frames(70);
+		Assert.Same(carthago.transform, cameras.CinematicTrans1);
+		NoErrors("SlumberingBeast", "SlumberingManager", "SafeAreaCode", "DialogTrigger", "LandMarks");
+	}
+
+	// Minerva: Ceres speaks first and mission 14 opens once Glaucus is there; Minerva's part on board and Glaucus
+	// scanned reach the encounter's steps and the mission's texts; Glaucus turned into the player's ship completes it.
+	[Fact]
+	public void GlaucusTurnedIntoThePlayersShipCompletesMinerva()
+	{
+		Enter("Minerva");
+		Assert.Equal("MinervaArea", Application.loadedLevelName);
+		MissionScript mission = Mission("Minerva");
+		Frames(300);
+		Assert.True(mission.MissionActive);
+		Assert.Contains("Minerva was aboard that wreck, captain.", GUI.LastFrameText);
+		GameObject encounter = GameObject.Find("Encounters/Minerva");
+		encounter.SendMessage("TriggerVal", 1568);
+		encounter.SendMessage("TriggerVal", 12320);
+		Frames(2);
+		Assert.Equal(new bool[] { true, true, false }, ((EncounterMap)encounter.GetComponent(typeof(EncounterMap))).EventBool);
+		Assert.Equal("Find Minerva.\n\nBring her aboard.\n\nScan Glaucus.", mission.MissionText);
+		encounter.SendMessage("TriggerVal", 1500);
+		Frames(200);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("MinervaEncounterScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTreeScript", "DialogTreeTrigger", "CeresObjectScript", "CeresAIManager");
+	}
+
+	// For the needy: the escort's answer in Atlas's dialog opens mission 26 and sends the escort along its route; at
+	// Zotiko the cargo is unloaded and the escort heads back; its arrival completes the mission.
+	[Fact]
+	public void TheEscortBackFromZotikoCompletesForTheNeedy()
+	{
+		Enter("For the Needy");
+		Assert.Equal("ForTheNeedyArea", Application.loadedLevelName);
+		MissionScript mission = Mission("For the Needy");
+		GameObject.Find("DialogManager/Atlas Dialog").SendMessage("TriggerOnCommand", 10);
+		Frames(600);
+		Click("We will escort it.");
+		Frames(2);
+		Assert.True(mission.MissionActive);
+		FortheNeedyCtrl needy = (FortheNeedyCtrl)GameObject.Find("Encounters/For the Needy").GetComponent(typeof(FortheNeedyCtrl));
+		Frames(330);
+		Assert.True(needy.EscortShipFollowingWaypoints);
+		needy.EscortShip.transform.position = needy.LastWayPoint.position;
+		Frames(60 * 35);
+		Assert.True(needy.GoingBack);
+		Assert.False(mission.MissionCompleted);
+		needy.EscortShip.transform.position = needy.LastWayPoint.position;
+		Frames(200);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("FortheNeedyCtrl", "MissionScript", "MissionHandler", "EncounterMap", "NPCWaypointHandler", "WaypointScript", "DialogTreeScript");
+	}
+
+	// Dii Consentes: before mission 17 Charon's dialog for no mission stands; his trigger 10 tells the Dii the first
+	// dialog is done and sends him along his route, and at its end the player's arrival sends his closing dialog and
+	// turns him back. With the mission on, the Hydra's nodes destroyed and Jupiter at its end position, the Dii fly to
+	// the gate and its recovery completes the mission.
+	[Fact]
+	public void CharonLeadsToJupiterAndTheDiiRecoverTheGate()
+	{
+		Enter("Dii Consentes");
+		Assert.Equal("DiiConsentesArea", Application.loadedLevelName);
+		Assert.True(GameObject.Find("DialogManager/Charon No Mission"));
+		Assert.Null(GameObject.Find("DialogManager/Charon Mission"));
+		GameObject encounter = GameObject.Find("Encounters/Dii Consentes");
+		DiiConsentesScript dii = (DiiConsentesScript)encounter.GetComponent(typeof(DiiConsentesScript));
+		CharonController charon = (CharonController)GameObject.Find("Charon Controller").GetComponent(typeof(CharonController));
+		charon.gameObject.SendMessage("TriggerVal", 10);
+		Assert.True(dii.FirstDialogCompleted);
+		Assert.True(charon.followingWayPoints);
+		charon.Charon.position = charon.LastWayPoint.position;
+		PlayerShip().position = charon.LastWayPoint.position - new Vector3(0f, 0f, 300f);
+		Frames(200);
+		Assert.True(charon.ReturningToGate);
+
+		MissionScript mission = Mission("Dii Consentes");
+		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 17);
+		foreach (GameObject node in dii.HydraNodes)
+		{
+			UnityEngine.Object.Destroy(node);
+		}
+		dii.Jupiter.transform.position = dii.JupiterEndPosition.position;
+		Frames(60 * 40);
+		Assert.True(dii.GateRecovered);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("DiiConsentesScript", "CharonController", "CharonTriggerAttack", "MissionScript", "MissionHandler", "EncounterMap", "CeresObjectScript", "GateRotateTo", "DialogTreeScript");
+	}
+
+	// The fleeing god, in Mercury's area: with mission 15 opened and its start sent (as Mercury's first entry does), the
+	// Hydra's escorts hack and lead Neptune; once they are destroyed Neptune flees along its flee points and powers down
+	// at the last, where the Hydra's end fleet wakes; the Hydra all gone, the mission is completed.
+	[Fact]
+	public void NeptuneFreedFromTheHydraCompletesTheFleeingGod()
+	{
+		Enter("Mercury");
+		Assert.Equal("Mercury", Application.loadedLevelName);
+		MissionScript mission = Mission("The Fleeing god");
+		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 15);
+		NeptuneMissionCode code = (NeptuneMissionCode)GameObject.Find("Neptune Mission").GetComponent(typeof(NeptuneMissionCode));
+		code.gameObject.SendMessage("StartMission");
+		Frames(300);
+		Assert.True(mission.MissionActive);
+		Assert.True(code.EscortHydra[0].transform.Find("HackEffect"));
+		foreach (GameObject escort in code.EscortHydra)
+		{
+			UnityEngine.Object.Destroy(escort);
+		}
+		UnityEngine.Object.Destroy(code.HydraCruiser.gameObject);
+		Frames(60 * 10);
+		Assert.True(code.NeptuneIsFleeing);
+		foreach (Transform point in new Transform[] { code.NeptuneDestination1, code.NeptuneDestination2, code.NeptuneDestination3 })
+		{
+			code.Neptune.position = point.position;
+			Frames(90);
+		}
+		Assert.Equal(4, code.NeptuneNextDest);
+		PlayerShip().position = code.Neptune.position + new Vector3(0f, 0f, -50f);
+		Frames(60 * 62);
+		foreach (Transform ship in code.HydraEndFleet)
+		{
+			UnityEngine.Object.Destroy(ship.gameObject);
+		}
+		Frames(60 * 10);
+		Assert.True(code.MissionEnded);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("NeptuneMissionCode", "NeptuneRandomShipGen", "MissionScript", "MissionHandler", "EncounterMap", "CeresObjectScript", "CeresAIManager");
 	}
 }
