@@ -89,16 +89,16 @@ public static partial class Scenes
 		dii.CloudRoot = GameObject.Find("Cloud Root").transform;
 		dii.EntryCloud = GameObject.Find("Entry Cloud").transform;
 		dii.FarawaySphere = GameObject.Find("Faraway Sphere").transform;
-		dii.CeresEntryDialog = StoryDialog("Ceres Dii Entry", 25);
-		dii.CeresEntryDialog2 = StoryDialog("Ceres Dii Entry Again", 26);
-		dii.CeresMeetJupiterDialog = StoryDialog("Ceres Meets Jupiter", 78);
-		dii.CharonNoMissionStartedDialog = StoryDialog("Charon No Mission", 1);
-		dii.CharonMissionStartedDialog = StoryDialog("Charon Mission", 2);
-		dii.JupiterControlDialog = StoryDialog("Jupiter Control", 3);
-		dii.DiiConsentiisDialog = StoryDialog("Dii In Jupiter", 30);
-		dii.DiiConsentiisFinalDialog = StoryDialog("Dii To The Gate", 3131474);
-		dii.DiiArrivalDialog = StoryDialog("Dii Arrival", 301111);
-		dii.DiiFinalDialog = StoryDialog("Dii Gate Recovered", 303030);
+		dii.CeresEntryDialog = StoryDialog("Ceres Dii Entry", 25, 1);
+		dii.CeresEntryDialog2 = StoryDialog("Ceres Dii Entry Again", 26, 1);
+		dii.CeresMeetJupiterDialog = StoryDialog("Ceres Meets Jupiter", 78, 1);
+		dii.CharonNoMissionStartedDialog = StoryDialog("Charon No Mission", 1, 1);
+		dii.CharonMissionStartedDialog = StoryDialog("Charon Mission", 2, 1);
+		dii.JupiterControlDialog = StoryDialog("Jupiter Control", 3, 1);
+		dii.DiiConsentiisDialog = StoryDialog("Dii In Jupiter", 30, 1);
+		dii.DiiConsentiisFinalDialog = StoryDialog("Dii To The Gate", 3131474, 1);
+		dii.DiiArrivalDialog = StoryDialog("Dii Arrival", 301111, 1);
+		dii.DiiFinalDialog = StoryDialog("Dii Gate Recovered", 303030, 1);
 		dii.HostilesAtGate = new GameObject[0];
 		// What the Dii's story sends out: the player's new AI, Ceres flying to Jupiter, the Dii flying to the gate.
 		GameObject ai = StoryPrefab("Ship AI", "ShipAI");
@@ -133,7 +133,7 @@ public static partial class Scenes
 		ctrl.FirstWayPoint = route.transform.Find("Wp1");
 		ctrl.LastWayPoint = route.transform.Find("Wp6");
 		ctrl.ReturnWayPoint = route.transform.Find("Wp1");
-		ctrl.CharonEndDialog = StoryDialog("Charon End", 66);
+		ctrl.CharonEndDialog = StoryDialog("Charon End", 66, 1);
 		dii.ReturnCharonWaypointSystem = ctrl.transform;
 		dii.WayPointSystem = route.transform;
 		GameObject attack = GameObject.Find("Charon Attack Trigger");

@@ -41,10 +41,10 @@ public static partial class Scenes
 		minerva.Area3 = GameObject.Find("Area 3").transform;
 		minerva.BoardingAdvice = GameObject.Find("Minerva Advice").transform;
 		((messageWindow)minerva.BoardingAdvice.GetComponent(typeof(messageWindow))).MessageNumber = minerva.TriggerEncounterAdvice;
-		minerva.CeresFirstDialog = StoryDialog("Ceres Minerva First", minerva.DialogFirstTriggerNumber);
-		minerva.CeresMinervalOnBoardDialog = StoryDialog("Ceres Minerva On Board", minerva.MinervaOnBoardTrigger);
-		minerva.CeresAfterScanningGlaucusDialog = StoryDialog("Ceres Glaucus Scanned", minerva.AfterScanningGlaucusTrigger);
-		minerva.CeresHasCodesDialog = StoryDialog("Ceres Glaucus Codes", 9966);
+		minerva.CeresFirstDialog = StoryDialog("Ceres Minerva First", minerva.DialogFirstTriggerNumber, 1);
+		minerva.CeresMinervalOnBoardDialog = StoryDialog("Ceres Minerva On Board", minerva.MinervaOnBoardTrigger, 1);
+		minerva.CeresAfterScanningGlaucusDialog = StoryDialog("Ceres Glaucus Scanned", minerva.AfterScanningGlaucusTrigger, 1);
+		minerva.CeresHasCodesDialog = StoryDialog("Ceres Glaucus Codes", 9966, 1);
 		// Ceres flying from her start to the player's ship: a body that hits its target.
 		minerva.CeresInstPos = GameObject.Find("Ceres Start").transform;
 		minerva.CeresObj = StoryFlyer("Ceres Object");

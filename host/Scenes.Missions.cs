@@ -45,7 +45,16 @@ public static partial class Scenes
 		new Mission("Eels at Zotiak", 23, false),
 		// JunoCode and JunoDestruction: "Finding Juno" 7, then "The Sacret Fire" 16 (CaptureVestaScript completes 16).
 		new Mission("Finding Juno", 7, false),
-		new Mission("The Sacret Fire", 16, false)
+		new Mission("The Sacret Fire", 16, false),
+		// CetusforaChangewaves: 4.
+		new Mission("Hunting Cetus", 4, false),
+		// HorizonCtrl: 34 (its name the host's).
+		new Mission("The Horizon", 34, false),
+		// StartLetoMissions: Apollo's 9 and Leto's 10 to 12 (their names the host's).
+		new Mission("Freeing Apollo", 9, false),
+		new Mission("Leto's Ore", 10, false),
+		new Mission("Leto's Pirates", 11, false),
+		new Mission("Leto's Survey", 12, false)
 	};
 
 	// The mission log (tagged MissionHandler: the GUIs find it by the tag) and the encounters, each child with a

@@ -41,10 +41,10 @@ public static partial class Scenes
 		code.NeptuneDestination1.position = new Vector3(3000f, 0f, 3000f);
 		code.NeptuneDestination2.position = new Vector3(5000f, 0f, 5000f);
 		code.NeptuneDestination3.position = new Vector3(6000f, 0f, 6000f);
-		code.CeresEscortDestroyedDialog = StoryDialog("Ceres Neptune Free", code.CeresEscortTriggerNumber);
-		code.CeresNeptuneHasStoppedDialog = StoryDialog("Ceres Neptune Stopped", code.CeresNeptuneHasStoppedTriggerNumber);
-		code.CeresNeptuneSelfDestructDialog = StoryDialog("Ceres Neptune Self Destruct", code.CeresNeptuneSelfDestructNumber);
-		code.CeresAllHydraDestroyedDialog = StoryDialog("Ceres Hydra Destroyed", code.CeresAllHydraDestroyedNumber);
+		code.CeresEscortDestroyedDialog = StoryDialog("Ceres Neptune Free", code.CeresEscortTriggerNumber, 1);
+		code.CeresNeptuneHasStoppedDialog = StoryDialog("Ceres Neptune Stopped", code.CeresNeptuneHasStoppedTriggerNumber, 1);
+		code.CeresNeptuneSelfDestructDialog = StoryDialog("Ceres Neptune Self Destruct", code.CeresNeptuneSelfDestructNumber, 1);
+		code.CeresAllHydraDestroyedDialog = StoryDialog("Ceres Hydra Destroyed", code.CeresAllHydraDestroyedNumber, 1);
 		code.HackingEffect = StoryPrefab("HackEffect");
 		code.CeresObj = StoryFlyer("Ceres Neptune");
 		((CeresObjectScript)code.CeresObj.GetComponent(typeof(CeresObjectScript))).DiiToAdd = "Neptune";

@@ -82,7 +82,11 @@ public static partial class Scenes
 		new Body("Mercury", -60f, 0f, 250f, "Mercury"),
 		new Body("Venus", -200f, 0f, 100f, "Venus"),
 		new Body("Zotiak", 200f, 0f, 100f, "Zotiak"),
-		new Body("Juno", -150f, 0f, 300f, "Juno")
+		new Body("Juno", -150f, 0f, 300f, "Juno"),
+		new Body("Cetus", 150f, 0f, 300f, "Cetus"),
+		new Body("Vesta", 250f, 0f, 250f, "Vesta"),
+		new Body("Horizon", -250f, 0f, 250f, "Horizon"),
+		new Body("Leto", 300f, 0f, 50f, "Leto")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time

@@ -40,6 +40,14 @@ public static partial class Scenes
 				return Zotiak;
 			case "Juno":
 				return Juno;
+			case "Cetus":
+				return Cetus;
+			case "Vesta":
+				return Vesta;
+			case "Horizon":
+				return Horizon;
+			case "Leto":
+				return Leto;
 		}
 		return null;
 	}
@@ -133,6 +141,18 @@ public static partial class Scenes
 				break;
 			case "Juno":
 				WireJuno();
+				break;
+			case "Cetus":
+				WireCetus();
+				break;
+			case "Vesta":
+				WireVesta();
+				break;
+			case "Horizon":
+				WireHorizon();
+				break;
+			case "Leto":
+				WireLeto();
 				break;
 		}
 		foreach (GameObject g in storyWaking)

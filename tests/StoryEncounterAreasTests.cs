@@ -108,4 +108,75 @@ public class StoryEncounterAreasTests : LoggedScene
 		Assert.True(Mission("The Sacret Fire").MissionActive);
 		NoErrors("JunoCode", "JunoDestruction", "ScanAreaCode", "CeresObjectScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
+
+	// Cetus, reached from the map: the player's ship near the lead whaler opens Ceres's dialog and the hunt, whose first
+	// wave comes some thirty seconds later; the lead whaler lost fails the mission.
+	[Fact]
+	public void TheHuntAtCetusOpensByTheWhalersAndLosingTheLeadWhalerFailsIt()
+	{
+		Reach("Cetus");
+		MissionScript mission = Mission("Hunting Cetus");
+		Assert.True(mission.MissionActive);
+		Frames(600);
+		Assert.Equal(TriggerOn.EventTrigged, ((DialogTreeTrigger)GameObject.Find("DialogManager/CeresAtCetus").GetComponent(typeof(DialogTreeTrigger))).@event);
+		Frames(2400);
+		Assert.True(GameObject.Find("Cetus Hunt/Wave1/Raider1").activeSelf);
+		UnityEngine.Object.Destroy(GameObject.Find("Whaler 1"));
+		Frames(300);
+		Assert.True(mission.MissionFailed);
+		NoErrors("CetusforaChangewaves", "CetusRandomCloudScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
+	}
+
+	// Vesta, reached from the map: the mission is open on arrival; both lightning rods destroyed explode her sphere;
+	// Ceres's trigger 777 asks the player's ship for a drone to take her core (the new game's ship carries none yet).
+	[Fact]
+	public void TheRodsDestroyedExplodeVestasSphere()
+	{
+		Reach("Vesta");
+		MissionScript mission = Mission("The Sacret Fire");
+		Assert.True(mission.MissionActive);
+		Frames(120);
+		UnityEngine.Object.Destroy(GameObject.Find("Lightning Rod 1"));
+		UnityEngine.Object.Destroy(GameObject.Find("Lightning Rod 2"));
+		Frames(120);
+		Assert.Null(GameObject.Find("Vesta/Mesh/vESTA/Shell1"));
+		Assert.NotNull(GameObject.Find("Shell1"));
+		GameObject.Find("Vesta Capture").SendMessage("TriggerVal", 777);
+		Frames(600);
+		NoErrors("CaptureVestaScript", "LightningTargeter", "RandomExplodeTimer", "DroneHandler", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
+	}
+
+	// Horizon, reached from the map: her distress call opens the mission and its message; set on her journey (trigger
+	// 666) and lost with nobody rescued, she fails it.
+	[Fact]
+	public void TheHorizonsDistressCallOpensTheMissionAndHerLossFailsIt()
+	{
+		Reach("Horizon");
+		MissionScript mission = Mission("The Horizon");
+		Frames(2700);
+		Assert.True(mission.MissionActive);
+		Assert.True(((messageWindow)GameObject.Find("Horizon Distress").GetComponent(typeof(messageWindow))).ShowMessage);
+		GameObject.Find("Horizon Distress").SendMessage("TriggerVal", 666);
+		Frames(120);
+		UnityEngine.Object.Destroy(GameObject.Find("Horizon Liner"));
+		Frames(180);
+		Assert.True(mission.MissionFailed);
+		NoErrors("HorizonCtrl", "messageWindow", "NeededsacrificeRewardText", "MissionScript", "MissionHandler", "EncounterMap");
+	}
+
+	// Leto, reached from the map: she speaks when the player's ship comes near; her first answer opens her three missions
+	// and, as Apollo is bought with the same trigger (22), sends Apollo's Dii to the player's ship, whose arrival
+	// completes Freeing Apollo.
+	[Fact]
+	public void LetosFirstAnswerOpensHerMissionsAndApollosArrivalCompletesHisRelease()
+	{
+		Host("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\nclick Select\nclick Start\nframes 300\nclick Leto\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 900\nclick Answer 1.\nframes 60\n");
+		Assert.True(Mission("Leto's Ore").MissionActive);
+		Assert.True(Mission("Leto's Pirates").MissionActive);
+		Assert.True(Mission("Leto's Survey").MissionActive);
+		// The Dii flies at ten a second.
+		Frames(1800);
+		Assert.True(Mission("Freeing Apollo").MissionCompleted);
+		NoErrors("StartLetoMissions", "DialogTree", "DialogGui", "CeresObjectScript", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks");
+	}
 }
