@@ -75,7 +75,7 @@ public static partial class Scenes
 		new Body("Ceres", 0f, 0f, 200f, "CeresFind"),
 		// The story areas (Scenes.Story.cs), each named as its mission's area.
 		new Body("SleepingBeautyArea", 130f, 0f, 150f, "SleepingBeautyArea"),
-		new Body("TheSlumberingBeastArea", 200f, 0f, 0f, "TheSlumberingBeastArea"),
+		new Body("TheSlumberingBeastArea", 0f, 0f, 350f, "TheSlumberingBeastArea"),
 		new Body("MinervaArea", -130f, 0f, 150f, "MinervaArea"),
 		new Body("ForTheNeedyArea", -200f, 0f, 50f, "ForTheNeedyArea"),
 		new Body("DiiConsentesArea", 60f, 0f, 250f, "DiiConsentesArea"),

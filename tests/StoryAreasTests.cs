@@ -18,7 +18,7 @@ public class StoryAreasTests : LoggedScene
 		Console.SetError(log);
 		try
 		{
-			Scene.Play(IntoTheSolarSystem + "click " + body + "\nframes 1\nclick Set course\nframes 600\nclick Enter\nframes 400\n");
+			Scene.Play(IntoTheSolarSystem + "click " + body + "\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 400\n");
 		}
 		finally
 		{
