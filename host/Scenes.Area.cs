@@ -30,7 +30,11 @@ public static partial class Scenes
 		new Thing("PlayerStartPosition", ""),
 		new Thing("PlayerEndPosition", ""),
 		new Thing("EventGManager", "", "GameEventManager"),
-		new Thing("Notifier", "", "NotifierScript")
+		new Thing("Notifier", "", "NotifierScript"),
+		// The top bar's navigation computer (LandMarks: the story encounters add their points to it) and the places of
+		// interest the area's scripts list.
+		new Thing("PointsOfInterest", "", "LandMarks"),
+		new Thing("PlacesOfInterest", "", "PlaceOfInterestHandler")
 	};
 
 	// An area's inspector values: the way back to the solar map's body, the fleet's entry line, the GUI's sounds.
@@ -71,10 +75,15 @@ public static partial class Scenes
 			UnityEngine.Engine.RegisterResource("Effects/RadarEffect", UnityEngine.Engine.CreatePrefab("RadarEffect"));
 		}
 		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder; its tooltip
-		// text starts empty, as the editor saves a string.
+		// text starts empty, as the editor saves a string. The area may be left for the map (the exit dialog's Yes).
 		GUITest bar = (GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest));
 		bar.HardP = new GameObject("HardP");
 		bar.ToolTipTextResult = "";
+		bar.ExitAvailable = true;
+		// The navigation computer starts with no preset places.
+		LandMarks places = (LandMarks)GameObject.Find("PointsOfInterest").GetComponent(typeof(LandMarks));
+		places.PrePlace = new Transform[0];
+		places.PrePlaceName = new string[0];
 		// A right click's ray hits every layer but "Ignore Raycast", for an order on a ship or a place.
 		CameraClickLookAt2 clicks = (CameraClickLookAt2)camera.GetComponent(typeof(CameraClickLookAt2));
 		clicks.Ignore = ~(1 << 2);

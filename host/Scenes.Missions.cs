@@ -95,11 +95,17 @@ public static partial class Scenes
 	// The missions' and encounters' inspector values, set before their Start.
 	static void WireMissions()
 	{
+		string list = ((TextAsset)Resources.Load("TextFiles/MissionList", typeof(TextAsset))).text;
 		foreach (Mission m in MissionRows)
 		{
 			MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/" + m.name).GetComponent(typeof(MissionScript));
 			mission.MissionID = m.id;
 			mission.MainMission = m.main;
+			// Its area as the inspector holds it: its block's "Area", the map object that MissionScript finds before it
+			// reads the block.
+			string area = list.Substring(list.IndexOf("#" + m.name + "-Mission#"));
+			area = area.Substring(area.IndexOf("Area :") + 6);
+			mission.MissionLocationName = area.Substring(0, area.IndexOf('*'));
 			mission.ObjectAward = new GameObject[0];
 			((EncounterMap)GameObject.Find("Encounters/" + m.name).GetComponent(typeof(EncounterMap))).MissionID = m.id;
 		}

@@ -7,12 +7,10 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// Every story area: the navigation points the encounters add to (LandMarks on "PointsOfInterest"), the area's
-	// dialogs under "DialogManager" (with the log that the message window writes), and the message window that the
-	// area's message triggers fill (DialogTrigger finds "DialogTriggerHandler").
+	// Every story area: the area's dialogs under "DialogManager" (with the log that the message window writes), and the
+	// message window that the area's message triggers fill (DialogTrigger finds "DialogTriggerHandler").
 	static readonly Thing[] StoryShared =
 	{
-		new Thing("PointsOfInterest", "", "LandMarks"),
 		new Thing("DialogManager", "", "StoredDialogs"),
 		new Thing("DialogTriggerHandler", "", "DialogTriggerHndlScript")
 	};
@@ -104,10 +102,6 @@ public static partial class Scenes
 		}
 		// The way back leads to the area's own body on the map.
 		((GameSettings)GameObject.Find("Game").GetComponent(typeof(GameSettings))).SolarMapName = scene;
-		// No points of interest set in the editor: the encounters add their own.
-		LandMarks points = (LandMarks)GameObject.Find("PointsOfInterest").GetComponent(typeof(LandMarks));
-		points.PrePlace = new Transform[0];
-		points.PrePlaceName = new string[0];
 		// The voice a dialog plays when it has no clip of its own (DialogTrigger and DialogTreeScript load it).
 		if (Resources.Load("Sounds/AudioPrefabs/NoDialogAudio") == null)
 		{

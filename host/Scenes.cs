@@ -39,7 +39,9 @@ public static partial class Scenes
 	static readonly Thing[] Shared =
 	{
 		new Thing("GameControl", "", "GameControlSolarM", "LoadScene", "ExitScene", "CeresAIManager", "DontDestroyMeOnLoad"),
-		new Thing("GameControl/LoadScreen", ""),
+		new Thing("GameControl/LoadScreen", "", "LoadScreen"),
+		// The achievements' counts (kills, minerals mined), which the saves hold; the Steam service itself goes unanswered.
+		new Thing("GameControl/SteamStuff", "", "Achievements"),
 		new Thing("GameControl/Music", "", "AudioSource", "MusicController"),
 		new Thing("GameControl/Music/AmbientMusic", ""),
 		new Thing("GameControl/Music/AmbientMusic/Ambient", "", "AudioSource"),
@@ -75,6 +77,8 @@ public static partial class Scenes
 		new Thing("Fleets/PlayerFleet/ShipReserves", ""),
 		new Thing("Fleets/PlayerFleet/Captains", ""),
 		new Thing("Fleets/PlayerFleet/PlayerModules", "PlayerModules"),
+		// The fleet's inventory and refit windows, found by this name ("Refit ship", GameControlSolarM.StartFleetControl).
+		new Thing("FleetInventoryAndMod", "", "InventoryAndMod"),
 		new Thing("Fleets/PlayerFleet/PlayerInventory", ""),
 		new Thing("Fleets/PlayerFleet/FleetFormations", ""),
 		new Thing("Fleets/PlayerFleet/FleetFormations/Formation5", "", "DragFormation"),
@@ -123,10 +127,12 @@ public static partial class Scenes
 			case "SolarSystem":
 				parts.Add(Solar);
 				parts.Add(LoadIntoSolar);
+				parts.Add(ShipTakes);
 				if (scene == "Solar System")
 				{
 					parts.Add(NewGame);
 					parts.Add(Fleet);
+					parts.Add(FleetMap);
 					parts.Add(Travel);
 				}
 				parts.Add(bodies);
@@ -139,7 +145,9 @@ public static partial class Scenes
 			default:
 				parts.Add(Combat);
 				parts.Add(Fleet);
+				parts.Add(FleetArea);
 				parts.Add(CameraRig);
+				parts.Add(ShipTakes);
 				if (StoryArea(scene) != null)
 				{
 					parts.Add(StoryShared);
@@ -156,6 +164,19 @@ public static partial class Scenes
 		if (scene == "CeresFind")
 		{
 			parts.Add(CeresFind);
+		}
+		if (scene == "SolarSystem")
+		{
+			parts.Add(Fleet);
+			parts.Add(StarMap);
+		}
+		else if (scene == "ReconArea")
+		{
+			parts.Add(ReconArea);
+			if (GameObject.Find("/PlayerFleet") != null)
+			{
+				parts.Remove(Fleet);
+			}
 		}
 		// All objects first, so that each Awake finds the scene's objects; then the components in order.
 		// An object kept from the scene before (DontDestroyOnLoad) stands in for its copy, with its own components.
@@ -196,6 +217,7 @@ public static partial class Scenes
 		}
 		WireStoryScripts(scene);
 		WireMenu(made, kept);
+		WireLoadScreen(made, kept);
 		WireSaves(made["SaveGameManager"]);
 		if (parts.Contains(Fleet))
 		{
@@ -209,10 +231,15 @@ public static partial class Scenes
 		{
 			WireTravel();
 		}
+		if (parts.Contains(ShipTakes))
+		{
+			WireShipTakes();
+		}
 		if (parts.Contains(LoadIntoSolar))
 		{
 			WireLoadIntoSolar();
 			WireBodies();
+			WireMap();
 		}
 		if (parts.Contains(Tutorial))
 		{
@@ -235,13 +262,17 @@ public static partial class Scenes
 		{
 			WireGameEnd();
 		}
+		if (parts.Contains(StarMap))
+		{
+			WireStarMap();
+		}
 	}
 
 
 	// The fleet view's inspector values: its camera, background and formations; no factory objects at the start.
 	static void WireFleet()
 	{
-		GameObject fleet = GameObject.Find("PlayerFleet");
+		GameObject fleet = GameObject.Find("Fleets/PlayerFleet");
 		FleetView view = (FleetView)fleet.GetComponent(typeof(FleetView));
 		view.FleetFormationCam = fleet.transform.Find("FleetFormationCam");
 		view.FleetBackground = fleet.transform.Find("FleetBackground");
@@ -252,6 +283,7 @@ public static partial class Scenes
 		FleetInventory inventory = (FleetInventory)fleet.GetComponent(typeof(FleetInventory));
 		inventory.FactoryObjectsAtStartOfGame = new GameObject[0];
 		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;
+		WireFleetStores(inventory);
 	}
 
 	// The save manager's inspector values: a preview image a level, shown for the selected save (no art: blank).
@@ -275,6 +307,11 @@ public static partial class Scenes
 			InGameGUI gui = (InGameGUI)menu.GetComponent(typeof(InGameGUI));
 			gui.ClickSound = (AudioSource)menu.GetComponent(typeof(AudioSource));
 			gui.ShowLanguageOptions = true;
+			// The camera's turning and edge speeds that a first start stores (ResetACameraAndMouseToDefaults' values).
+			gui.xSpeed = 250;
+			gui.ySpeed = 120;
+			gui.EdgeMouseSpeedX = 12;
+			gui.EdgeMouseSpeedY = 15;
 		}
 	}
 

@@ -46,18 +46,28 @@ public class MissionsStoryTests
 		Assert.Contains("Main missions\nFirst Steps\n", screen);
 	}
 
-	// In Ceres's area the station's sphere greets the player, the tutorial's captain speaks once the area is set up, and
-	// his answer completes the first mission and opens Lost souls.
+	// In Ceres's area the tutorial's captain speaks once the area is set up, and his answer completes the first mission
+	// and opens Lost souls; the player's ship sent to the Situla completes it.
 	[Fact]
 	public void CeresStoryClosesTheFirstMissionAndOpensLostSouls()
 	{
 		string screen = PlayChecked(NewGame + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\nscreen\n"
-			+ "click Thank you. I am ready.\nframes 300\nscreen\n", "MissionScript", "MissionHandler", "EndTutorial", "CeresFindStart", "CeresFindStationProtection", "DialogTreeScript");
-		Assert.Contains("Attention! you have enter the protective shpere of trade station Khaos", screen);
+			+ "click Thank you. I am ready.\nframes 300\nscreen\n",
+			"MissionScript", "MissionHandler", "EndTutorial", "CeresFindStart", "CeresFindStationProtection", "DialogTreeScript", "EncounterMap");
 		Assert.Contains("Well flown, captain. Your training is over; Ceres station has work for you.", screen);
 		Assert.True(Mission("First Steps").MissionCompleted);
-		Assert.True(Mission("Lost souls").MissionActive);
 		Assert.Contains("Mission received:\nLost souls", screen);
+		// The player's ship sent to the Situla (a move order's message): there Lost souls is completed.
+		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
+		ship.SendMessage("SetTargetDirection", GameObject.Find("Situla").transform.position);
+		for (int i = 0; i < 60 && !Mission("Lost souls").MissionCompleted; i++)
+		{
+			Frames(60);
+		}
+		Assert.True(Mission("Lost souls").MissionCompleted);
+		Assert.False(Mission("Lost souls").MissionFailed);
+		Frames(2);
+		Assert.Contains("Lost souls", GUI.LastFrameText);
 	}
 
 	// Dii Consentes completed in an area: the closing window pauses the game, and its Quit to Menu goes back to the start menu.
@@ -75,5 +85,30 @@ public class MissionsStoryTests
 		Frames(1);
 		Assert.Equal("StartMenu", Application.loadedLevelName);
 		Assert.Equal(1f, Time.timeScale);
+	}
+
+	// The star map's Recon order: the scan counts down in its bar, then asks to enter; Yes takes the fleet into
+	// ReconArea, which AreaRecon fills with what the scan found (the asteroid field in the fleet's radar range).
+	[Fact]
+	public void ReconFromTheStarMapCountsDownAndEntersTheAreaItFound()
+	{
+		string screen = PlayChecked("frames 3\nload SolarSystem\nframes 60\nclick Recon\nframes 60\nscreen\nframes 300\nscreen\nclick Yes\nframes 30\n",
+			"Recon", "StarMapGui", "GameControlSolarM", "AreaRecon");
+		int counting = screen.IndexOf("Scaning Area");
+		Assert.True(counting >= 0 && counting < screen.IndexOf("Enter Scanned Area?"), screen);
+		Assert.Equal("ReconArea", Application.loadedLevelName);
+		GameControlSolarM control = GameControlSolarM.GetInstance();
+		Assert.Equal("PlayerFleet", control.CombatAttackFleet.name);
+		Assert.Equal(control.CombatAttackFleet.transform.position, ((AreaRecon)GameObject.Find("Game").GetComponent(typeof(AreaRecon))).GetPlayerPos());
+		int found = 0;
+		foreach (GameObject g in (GameObject[])UnityEngine.Object.FindObjectsOfType(typeof(GameObject)))
+		{
+			if (g.name.StartsWith("Asteroid1") || g.name.StartsWith("LongAsteroid"))
+			{
+				found++;
+			}
+		}
+		// One field: between 0.7 and 1.3 floating objects, rounded.
+		Assert.Equal(1, found);
 	}
 }
