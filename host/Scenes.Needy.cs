@@ -54,10 +54,10 @@ public static partial class Scenes
 		Add(needy.EscortShip, "WaypointScript");
 		needy.Capt = needy.EscortShip.transform.Find("Ship Captain").gameObject;
 		Add(needy.Capt, "CaptainAI");
-		needy.Dialog = StoryDialog("Escort Dialog", 65);
+		needy.Dialog = StoryDialog("Escort Dialog", 65, 1);
 		needy.Dialog.parent = needy.Capt.transform;
 		// Atlas's dialog: its second answer, which the mission takes away once it is on, starts it (the encounter's trigger 10).
-		DialogTreeScript atlasDialog = (DialogTreeScript)StoryDialog("Atlas Dialog", 10).GetComponent(typeof(DialogTreeScript));
+		DialogTreeScript atlasDialog = (DialogTreeScript)StoryDialog("Atlas Dialog", 10, 1).GetComponent(typeof(DialogTreeScript));
 		atlasDialog.ResponeOptions = new string[2];
 		atlasDialog.ResponeOptionsAvailable = new bool[] { true, true };
 		atlasDialog.responseLink = new Transform[2];

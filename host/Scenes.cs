@@ -148,6 +148,7 @@ public static partial class Scenes
 				parts.Add(ShipTakes);
 				if (StoryArea(scene) != null)
 				{
+					parts.Add(StoryShared);
 					parts.Add(StoryArea(scene));
 				}
 				if (scene == "StationTrade")
