@@ -22,8 +22,26 @@ public static partial class Scenes
 	// perk), its voice, its save id. The prefab is a character ship: a save's load makes the player's ship again from it.
 	static GameObject NewGameShip(string name, string[] perks, global::Type type)
 	{
+		GameObject ship = ShipPrefab(name, "Player", type);
+		foreach (string perk in perks)
+		{
+			GameObject perkObject = new GameObject(perk);
+			perkObject.transform.parent = ship.transform.Find("Ship Captain/Perks");
+			Add(perkObject, "BasePerkScript");
+			Add(perkObject, perk.Replace(" ", ""));
+		}
+		UnityEngine.Engine.RegisterResource("ShipsPrefabs/CharacterShips/" + name, ship);
+		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
+		copy.name = name;
+		return copy;
+	}
+
+	// A ship's prefab, as its prefab holds it: its parts (NewGameShipParts), rigidbody, stats (no modules), drive, save
+	// id, tactical map line, combat layer, selection corners, captain and voice; the ship AI and move marker prefabs.
+	static GameObject ShipPrefab(string name, string tag, global::Type type)
+	{
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
-		ship.tag = "Player";
+		ship.tag = tag;
 		Dictionary<string, GameObject> made = new Dictionary<string, GameObject>();
 		made[""] = ship;
 		foreach (string path in NewGameShipParts)
@@ -32,13 +50,6 @@ public static partial class Scenes
 			GameObject g = new GameObject(path.Substring(cut + 1));
 			g.transform.parent = made[cut < 0 ? "" : path.Substring(0, cut)].transform;
 			made[path] = g;
-		}
-		foreach (string perk in perks)
-		{
-			GameObject perkObject = new GameObject(perk);
-			perkObject.transform.parent = made["Ship Captain/Perks"].transform;
-			Add(perkObject, "BasePerkScript");
-			Add(perkObject, perk.Replace(" ", ""));
 		}
 		Add(ship, "Rigidbody");
 		Add(ship, "ShipStats");
@@ -58,7 +69,6 @@ public static partial class Scenes
 			boxes[i] = made["BoundingBoxes/BoundingBox" + (i + 1)].transform;
 		}
 		((SpaceShip)ship.GetComponent(typeof(SpaceShip))).Boxes = boxes;
-		UnityEngine.Engine.RegisterResource("ShipsPrefabs/CharacterShips/" + name, ship);
 		// The ship's AI (a novice: no skill points), a prefab that ShipStats.SetAI puts under the ship's "Ship AI".
 		if (Resources.Load("Modules/Ship AI/Ship AI") == null)
 		{
@@ -77,8 +87,6 @@ public static partial class Scenes
 		}
 		// A ship in space: no gravity pulls it.
 		((Rigidbody)ship.GetComponent(typeof(Rigidbody))).useGravity = false;
-		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
-		copy.name = name;
-		return copy;
+		return ship;
 	}
 }

@@ -59,12 +59,17 @@ public static partial class Scenes
 	};
 
 	// The solar map's prefab lists (AllPrefabs: a saved ship is made again from the prefab of its name), the captains'
-	// head shots, the fleet prefab the load spawns the solar fleet from (PrefabHolder on "PersistantObjects"), and what
-	// a player's ship takes: the faction icons (ShipMaterials) and each voice's orders (CaptainAudioManager/<language>/<voice>).
+	// head shots, the fleet prefab the load spawns the solar fleet from (PrefabHolder on "PersistantObjects").
 	static readonly Thing[] LoadIntoSolar =
 	{
 		new Thing("HeadshotList", "", "AllPrefabs", "CaptainGeadshotList"),
-		new Thing("PersistantObjects", "", "PrefabHolder"),
+		new Thing("PersistantObjects", "", "PrefabHolder")
+	};
+
+	// What a player's ship takes, on the loaded map and in the tutorial: the faction icons (ShipMaterials) and each
+	// voice's orders (CaptainAudioManager/<language>/<voice>). Inspector values in WireShipLooks.
+	static readonly Thing[] ShipLooks =
+	{
 		new Thing("ShipMaterials", "", "ShipMaterials"),
 		new Thing("CaptainAudioManager", ""),
 		new Thing("CaptainAudioManager/0", "")
@@ -124,9 +129,9 @@ public static partial class Scenes
 		((SolarMapTag)ceres.GetComponent(typeof(SolarMapTag))).ShowData = true;
 	}
 
-	// The solar map's shared objects: the faction icons (registered for Captain.SetFactionImage and listed in ShipMaterials),
-	// a voice's orders for each captain's voice, and the solar fleet's prefab.
-	static void WireLoadIntoSolar()
+	// The faction icons (registered for Captain.SetFactionImage and listed in ShipMaterials), a voice's orders for each
+	// captain's voice.
+	static void WireShipLooks()
 	{
 		Texture[] icons = new Texture[FactionIcons.Length];
 		for (int i = 0; i < icons.Length; i++)
@@ -143,6 +148,11 @@ public static partial class Scenes
 			orders.transform.parent = GameObject.Find("CaptainAudioManager/0").transform;
 			Add(orders, "CaptainAudioCtrl");
 		}
+	}
+
+	// The solar map's shared objects: the solar fleet's prefab.
+	static void WireLoadIntoSolar()
+	{
 		GameObject fleet = UnityEngine.Engine.CreatePrefab("SolarPlayerFleet");
 		GameObject beacon = new GameObject("LightBeacon");
 		beacon.transform.parent = fleet.transform;

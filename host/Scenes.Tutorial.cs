@@ -3,36 +3,20 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// The tutorial's scene: the combat scene's plain objects (its tests add the camera rig's scripts themselves).
-	static readonly Thing[] TutorialBase =
-	{
-		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource"),
-		new Thing("Gui", "GUI", "AudioSource", "ShipGUI2", "TimeControl"),
-		new Thing("EventGManager", "", "GameEventManager"),
-		new Thing("Notifier", "", "NotifierScript")
-	};
-
-	// The tutorial ("TutorialScene"): the captain selection (CharacterSetupPav) and the tutorials under "GameStart", where
-	// the selection moves when its game starts and broadcasts "StartTutotorial"; the intro asks its question and opens the
-	// tutorial menu, whose buttons start the lessons. The three candidate ships are tagged Player (the tutorial's scripts
-	// take the ship tagged Player); "TA BattleCruiserR" is the ship whose captain talks, and the menu's trade ship.
-	// Inspector fields are set in WireTutorial.
+	// The tutorial ("TutorialScene"), an area's scene (Combat, Fleet, CameraRig) with the ship's looks and voices, and: the
+	// captain selection (CharacterSetupPav) and the tutorials under "GameStart", where the selection moves when its game
+	// starts and broadcasts "StartTutotorial"; the intro asks its question and opens the tutorial menu, whose buttons
+	// start the lessons. The three candidate ships are tagged Player (the tutorial's scripts take the ship tagged Player);
+	// "TA BattleCruiserR" is the ship whose captain talks (it turns to face the player: its drive), and the menu's trade
+	// ship, a station with its background (SpaceStationEncounter). Inspector fields are set in WireTutorial.
 	static readonly Thing[] Tutorial =
 	{
-		new Thing("CombatCamera", "MainCamera", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
-		new Thing("Gui", "GUI", "GUITest", "SwitchCamera"),
-		new Thing("PlaneSelector", ""),
 		new Thing("SceneNotifier", ""),
 		new Thing("Player1HideSpot", ""),
 		new Thing("Player2HideSpot", ""),
 		new Thing("Player3HideSpot", ""),
-		new Thing("PlayerStartPosition", ""),
-		new Thing("PlayerEndPosition", ""),
-		new Thing("PlayerFleet", "PlayerFleet", "FleetView"),
-		new Thing("PlayerModules", "PlayerModules"),
 		new Thing("TradeStuff", "", "TradeStuff"),
-		new Thing("TA BattleCruiserR", "Terran Alliance", "ShipCargo", "SpaceStationEncounter"),
-		new Thing("TA BattleCruiserR/Ship Captain", "", "Captain"),
+		new Thing("StationBackground", ""),
 		new Thing("GameStart", ""),
 		new Thing("GameStart/CharacterStartSetup", "", "AudioSource", "CharacterSetupPav"),
 		new Thing("GameStart/1Introduction", "", "AudioSource"),
@@ -74,8 +58,12 @@ public static partial class Scenes
 		setup.ClickSound2 = setup.audio;
 		setup.ShowCaptain = true;
 		setup.StartTutorialNext = true;
-		GameObject speaker = GameObject.Find("TA BattleCruiserR");
-		((Captain)speaker.transform.Find("Ship Captain").GetComponent(typeof(Captain))).Name = "Commander";
+		GameObject station = ShipPrefab("TA BattleCruiserR", "Terran Alliance", global::Type.BattleCruiser);
+		Add(station, "ShipCargo");
+		Add(station, "SpaceStationEncounter");
+		((Captain)station.transform.Find("Ship Captain").GetComponent(typeof(Captain))).Name = "Commander";
+		GameObject speaker = (GameObject)UnityEngine.Object.Instantiate(station);
+		speaker.name = station.name;
 		// The intro's Awake hides its blinkers: its fields are set while its object is still inactive.
 		GameObject intro = GameObject.Find("GameStart/1Introduction");
 		intro.SetActive(false);
@@ -86,7 +74,6 @@ public static partial class Scenes
 		question.Blinkers = intro.transform.Find("Blinkers").gameObject;
 		question.Blinker1 = intro.transform.Find("Blinkers/Blinker1").gameObject;
 		question.Blinker2 = intro.transform.Find("Blinkers/Blinker2").gameObject;
-		question.StartTutorialOnStart = true;
 		GameObject menuObject = GameObject.Find("GameStart/TutorialMenu");
 		question.TutorialMenu = menuObject;
 		intro.SetActive(true);

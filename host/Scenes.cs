@@ -119,6 +119,7 @@ public static partial class Scenes
 			case "SolarSystem":
 				parts.Add(Solar);
 				parts.Add(LoadIntoSolar);
+				parts.Add(ShipLooks);
 				if (scene == "Solar System")
 				{
 					parts.Add(NewGame);
@@ -127,9 +128,11 @@ public static partial class Scenes
 				}
 				break;
 			case "TutorialScene":
-				parts.Add(TutorialBase);
-				parts.Add(Tutorial);
+				parts.Add(Combat);
+				parts.Add(Fleet);
 				parts.Add(CameraRig);
+				parts.Add(ShipLooks);
+				parts.Add(Tutorial);
 				break;
 			default:
 				parts.Add(Combat);
@@ -188,17 +191,21 @@ public static partial class Scenes
 		{
 			WireTravel();
 		}
+		if (parts.Contains(ShipLooks))
+		{
+			WireShipLooks();
+		}
 		if (parts.Contains(LoadIntoSolar))
 		{
 			WireLoadIntoSolar();
 		}
-		if (parts.Contains(Tutorial))
-		{
-			WireTutorial();
-		}
 		if (parts.Contains(Combat))
 		{
 			WireArea(scene);
+		}
+		if (parts.Contains(Tutorial))
+		{
+			WireTutorial();
 		}
 	}
 

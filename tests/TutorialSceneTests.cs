@@ -15,7 +15,7 @@ public class TutorialSceneTests
 		Assert.Equal("TutorialScene", Application.loadedLevelName);
 		Assert.Contains("Select your Captain and Ship", captains);
 		Assert.Contains("Domitianus", captains);
-		string question = Play(ToTheTutorial + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 600\nscreen\n");
+		string question = Play(ToTheTutorial + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 800\nscreen\n");
 		Assert.DoesNotContain("Select your Captain and Ship", question);
 		Assert.Contains("Commander", question);
 		Assert.Contains("Do you need instructions?", question);
@@ -23,7 +23,7 @@ public class TutorialSceneTests
 		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
 		Assert.Equal("Leaf on the Wind", ship.name);
 		Assert.Null(GameObject.Find("Dominator"));
-		string lesson = Play(ToTheTutorial + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 600\nclick Movement\nframes 5\nscreen\n");
+		string lesson = Play(ToTheTutorial + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 800\nclick Movement\nframes 5\nscreen\n");
 		Assert.Contains("Give a move order.", lesson);
 		Assert.DoesNotContain("Do you need instructions?", lesson);
 	}

@@ -180,8 +180,6 @@ public class DoYouNeedInstructions1 : MonoBehaviour {
 		//Starts the popup tutorial
 		if(StartTutorialOnStart){
 			StartCoroutine(StartTutotorial());
-			// The camera lock runs in parallel with the captain's turn and wait, not after it.
-			StartCoroutine(ToggleControlOnandOff());
 		}
 		
 		//Sets the windows and registers the position to the ship gui window 
@@ -228,6 +226,9 @@ public class DoYouNeedInstructions1 : MonoBehaviour {
 	public virtual IEnumerator StartTutotorial (){
 		//Hides our Message while it rotates to face the Rect of our popupwindow
 		ShowFirstMessage = false;	
+		// The camera lock (and then the menu) runs in parallel with the captain's turn and wait, not after it, also when
+		// the start is CharacterSetupPav's "StartTutotorial" broadcast.
+		StartCoroutine(ToggleControlOnandOff());
 		
 		//Goes to our direction, found in the CameraLookDirection Script
 		MessageFrom.SendMessage("SetTargetDirection", StartDest.position);	
