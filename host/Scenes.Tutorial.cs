@@ -1,4 +1,5 @@
 // The tutorial's scene.
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
@@ -30,11 +31,17 @@ public static partial class Scenes
 		new Thing("GameStart/2Movement/MovementTutorial", "", "AudioSource", "MovementTutorial")
 	};
 
-	// The tutorial menu's lessons other than the movement: each an object of its own under "GameStart".
-	static readonly string[] TutorialLessons =
+	// The tutorial menu's lessons other than the movement: each an object of its own under "GameStart" with its voice and
+	// its lesson's script (the menu's field, the object's name, the script).
+	static readonly string[,] TutorialLessons =
 	{
-		"Mouse", "Armaments", "Combat", "Repairs", "Power", "Radar", "TradeAndMod", "MiningandLoot", "Stances", "Drones",
-		"UnitDisplay", "FleetDisplay", "FleetControl", "CaptainControl", "Hacking"
+		{ "MouseC", "Mouse", "ViewControl" }, { "ArmamentsC", "Armaments", "ArmamentTutorial" },
+		{ "CombatC", "Combat", "CombatTutorial" }, { "RepairsC", "Repairs", "RepairTutorial" }, { "PowerC", "Power", "PowerTutorial" },
+		{ "RadarC", "Radar", "RadarTutorial" }, { "TradeAndModC", "TradeAndMod", "TradeAndModTutorial" },
+		{ "MiningandLoot", "MiningandLoot", "MiningLootCargo" }, { "StancesC", "Stances", "StancesTutorial" },
+		{ "DronesC", "Drones", "DroneTutorial" }, { "UnitDisplay", "UnitDisplay", "UnitDisplayTutorial" },
+		{ "FleetDisplay", "FleetDisplay", "FleetTutorial" }, { "FleetControl", "FleetControl", "FleetControl" },
+		{ "CaptainControl", "CaptainControl", "CaptainTutorial" }, { "Hacking", "Hacking", "HackingTutorial" }
 	};
 
 	// The tutorial's inspector fields: the candidate ships (as a new game's), the captain window showing from the start
@@ -61,6 +68,7 @@ public static partial class Scenes
 		GameObject station = ShipPrefab("TA BattleCruiserR", "Terran Alliance", global::Type.BattleCruiser);
 		Add(station, "ShipCargo");
 		Add(station, "SpaceStationEncounter");
+		Add(station, "InventoryAndMod2");
 		((Captain)station.transform.Find("Ship Captain").GetComponent(typeof(Captain))).Name = "Commander";
 		GameObject speaker = (GameObject)UnityEngine.Object.Instantiate(station);
 		speaker.name = station.name;
@@ -81,27 +89,34 @@ public static partial class Scenes
 		menu.TradeShip = speaker.transform;
 		menu.Intro = intro;
 		menu.MovementC = GameObject.Find("GameStart/2Movement/MovementTutorial");
-		GameObject[] lessons = new GameObject[TutorialLessons.Length];
-		for (int i = 0; i < lessons.Length; i++)
+		// Each lesson's speaker, its voices (every AudioSource field: the lesson's own source) and the trade ship where it
+		// points at it, as each lesson's inspector holds them.
+		for (int i = 0; i < TutorialLessons.GetLength(0); i++)
 		{
-			lessons[i] = new GameObject(TutorialLessons[i]);
-			lessons[i].transform.parent = GameObject.Find("GameStart").transform;
+			GameObject lesson = new GameObject(TutorialLessons[i, 1]);
+			lesson.transform.parent = GameObject.Find("GameStart").transform;
+			Add(lesson, "AudioSource");
+			Component script = Add(lesson, TutorialLessons[i, 2]);
+			typeof(TutorialMenu).GetField(TutorialLessons[i, 0]).SetValue(menu, lesson);
+			foreach (FieldInfo field in script.GetType().GetFields())
+			{
+				if (field.FieldType == typeof(AudioSource))
+				{
+					field.SetValue(script, lesson.audio);
+				}
+				else if (field.Name == "MessageFrom")
+				{
+					field.SetValue(script, speaker);
+				}
+				else if (field.Name == "TradeShip")
+				{
+					field.SetValue(script, speaker.transform);
+				}
+			}
 		}
-		menu.MouseC = lessons[0];
-		menu.ArmamentsC = lessons[1];
-		menu.CombatC = lessons[2];
-		menu.RepairsC = lessons[3];
-		menu.PowerC = lessons[4];
-		menu.RadarC = lessons[5];
-		menu.TradeAndModC = lessons[6];
-		menu.MiningandLoot = lessons[7];
-		menu.StancesC = lessons[8];
-		menu.DronesC = lessons[9];
-		menu.UnitDisplay = lessons[10];
-		menu.FleetDisplay = lessons[11];
-		menu.FleetControl = lessons[12];
-		menu.CaptainControl = lessons[13];
-		menu.Hacking = lessons[14];
+		// The trade lesson's modules for the fleet and the fleet lesson's ships for the reserves: none yet.
+		((TradeAndModTutorial)menu.TradeAndModC.GetComponent(typeof(TradeAndModTutorial))).ModulesToFleet = new GameObject[0];
+		((FleetTutorial)menu.FleetDisplay.GetComponent(typeof(FleetTutorial))).Ships = new GameObject[0];
 		menuObject.SetActive(false);
 		MovementTutorial movement = (MovementTutorial)menu.MovementC.GetComponent(typeof(MovementTutorial));
 		movement.MessageFrom = speaker;
