@@ -65,13 +65,10 @@ public static partial class Scenes
 		setup.ClickSound2 = setup.audio;
 		setup.ShowCaptain = true;
 		setup.StartTutorialNext = true;
-		GameObject station = ShipPrefab("TA BattleCruiserR", "Terran Alliance", global::Type.BattleCruiser);
-		Add(station, "ShipCargo");
-		Add(station, "SpaceStationEncounter");
-		Add(station, "InventoryAndMod2");
-		((Captain)station.transform.Find("Ship Captain").GetComponent(typeof(Captain))).Name = "Commander";
-		GameObject speaker = (GameObject)UnityEngine.Object.Instantiate(station);
-		speaker.name = station.name;
+		GameObject speaker = BuildShip("TA BattleCruiserR", global::Type.BattleCruiser, "Terran Alliance", new string[0]);
+		Add(speaker, "SpaceStationEncounter");
+		Add(speaker, "InventoryAndMod2");
+		((Captain)speaker.transform.Find("Ship Captain").GetComponent(typeof(Captain))).Name = "Commander";
 		// The intro's Awake hides its blinkers: its fields are set while its object is still inactive.
 		GameObject intro = GameObject.Find("GameStart/1Introduction");
 		intro.SetActive(false);
