@@ -111,6 +111,8 @@ public static partial class Scenes
 				}
 			}
 		}
+		// The armaments lesson's marker on a hard point with nothing fitted (a prefab: a blank placeholder).
+		((ArmamentTutorial)menu.ArmamentsC.GetComponent(typeof(ArmamentTutorial))).HardP = UnityEngine.Engine.CreatePrefab("HardP");
 		// The trade lesson's modules for the fleet and the fleet lesson's ships for the reserves: none yet.
 		((TradeAndModTutorial)menu.TradeAndModC.GetComponent(typeof(TradeAndModTutorial))).ModulesToFleet = new GameObject[0];
 		((FleetTutorial)menu.FleetDisplay.GetComponent(typeof(FleetTutorial))).Ships = new GameObject[0];

@@ -15,6 +15,8 @@ public class TutorialSceneTests
 		Assert.Equal("TutorialScene", Application.loadedLevelName);
 		Assert.Contains("Select your Captain and Ship", captains);
 		Assert.Contains("Domitianus", captains);
+		Assert.DoesNotContain("Do you need instructions?", captains);
+		Assert.DoesNotContain("Mouse control", captains);
 		string question = Play(ToTheTutorial + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 800\nscreen\n");
 		Assert.DoesNotContain("Select your Captain and Ship", question);
 		Assert.Contains("Commander", question);

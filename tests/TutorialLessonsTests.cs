@@ -1,0 +1,56 @@
+// The tutorial's lessons: from the start menu into the tutorial, a captain chosen, each lesson started from the tutorial
+// menu and played to its end on the player's actions, with no exception on the way.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class TutorialLessonsTests : LoggedScene
+{
+	const string ToTheMenu = "frames 3\nclick Start\nframes 1\nclick Tutorial\nframes 120\nclick Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 800\n";
+
+	// Plays the host from the start to the tutorial menu, then clicks the lesson's button; what the scripts throw goes
+	// to the test's log.
+	void Lesson(string button)
+	{
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			Assert.Equal(0, Program.Run(new StringReader(ToTheMenu + "click " + button + "\nframes 120\n"), new StringWriter()));
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+	}
+
+	void Shows(string text)
+	{
+		Assert.Contains(text, GUI.LastFrameText);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
+	[Fact]
+	public void TheRadarLessonEndsOnTheTacticalView()
+	{
+		Lesson("Radar");
+		Shows("Radar.");
+		Click("TacticalViewBtn");
+		Frames(60);
+		Shows("Tactical view.");
+	}
+
+	[Fact]
+	public void TheArmamentsLessonGoesOnByItsProceedButton()
+	{
+		Lesson("Armaments");
+		Shows("Armaments.");
+		Click("Proceed");
+		Frames(5);
+		Shows("Armaments, step 2.");
+		Click("Proceed");
+		Frames(5);
+		Shows("Armaments, step 3.");
+	}
+}
