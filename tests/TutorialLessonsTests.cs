@@ -53,4 +53,42 @@ public class TutorialLessonsTests : LoggedScene
 		Frames(5);
 		Shows("Armaments, step 3.");
 	}
+
+	[Fact]
+	public void TheStancesLessonShowsItsPages()
+	{
+		Lesson("Stances");
+		Shows("Stances.");
+		Shows("Stances, step 5.");
+	}
+
+	[Fact]
+	public void ThePowerLessonFollowsTheEnergyMenu()
+	{
+		Lesson("Power");
+		Shows("Power.");
+		Click("EnergyBtn");
+		Frames(5);
+		Shows("Power, step 2.");
+	}
+
+	[Fact]
+	public void TheMiningLessonGoesOnByItsCargoButton()
+	{
+		Lesson("Mining");
+		Shows("Mining.");
+		Click("Cargo");
+		Frames(5);
+		Shows("Mining, step 2.");
+	}
+
+	[Fact]
+	public void TheUnitDisplayLessonTurnsToTheTacticalDisplay()
+	{
+		Lesson("Unit display");
+		Shows("Unit display.");
+		Click("Tactical display");
+		Frames(5);
+		Shows("Unit display, step 2.");
+	}
 }

@@ -129,12 +129,12 @@ public class UnitDisplayTutorial : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Start reads the saved language but never calls SetLanguage, so Text1 and Text2 stay as set
-	/// in the inspector until something else calls it.
+	/// Start reads the saved language and sets Text1, Text2 and the title from its files.
 	/// </summary>
 	public virtual void Start()
 	{
 		Language = PlayerPrefs.GetInt("Language");
+		SetLanguage(Language);
 		InputC = (CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2));
 		// MessageFrom must have a child named "Ship Captain" with a Captain component, or this
 		// line throws.
