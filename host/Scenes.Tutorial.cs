@@ -24,7 +24,7 @@ public static partial class Scenes
 		new Thing("GameStart/1Introduction/Blinkers", ""),
 		new Thing("GameStart/1Introduction/Blinkers/Blinker1", ""),
 		new Thing("GameStart/1Introduction/Blinkers/Blinker2", ""),
-		new Thing("GameStart/TutorialMenu", "", "TutorialMenu"),
+		new Thing("GameStart/TutorialMenuGO", "", "TutorialMenu"),
 		new Thing("GameStart/2Movement", ""),
 		new Thing("GameStart/2Movement/LightBeacon", ""),
 		new Thing("GameStart/2Movement/LightBeacon2", ""),
@@ -32,11 +32,12 @@ public static partial class Scenes
 	};
 
 	// The tutorial menu's lessons other than the movement: each an object of its own under "GameStart" with its voice and
-	// its lesson's script (the menu's field, the object's name, the script).
+	// its lesson's script (the menu's field, the object's name, the script). The combat lesson's object is "5Combat", as
+	// the drones lesson finds it; the menu's is "TutorialMenuGO", as the combat lesson finds it.
 	static readonly string[,] TutorialLessons =
 	{
 		{ "MouseC", "Mouse", "ViewControl" }, { "ArmamentsC", "Armaments", "ArmamentTutorial" },
-		{ "CombatC", "Combat", "CombatTutorial" }, { "RepairsC", "Repairs", "RepairTutorial" }, { "PowerC", "Power", "PowerTutorial" },
+		{ "CombatC", "5Combat", "CombatTutorial" }, { "RepairsC", "Repairs", "RepairTutorial" }, { "PowerC", "Power", "PowerTutorial" },
 		{ "RadarC", "Radar", "RadarTutorial" }, { "TradeAndModC", "TradeAndMod", "TradeAndModTutorial" },
 		{ "MiningandLoot", "MiningandLoot", "MiningLootCargo" }, { "StancesC", "Stances", "StancesTutorial" },
 		{ "DronesC", "Drones", "DroneTutorial" }, { "UnitDisplay", "UnitDisplay", "UnitDisplayTutorial" },
@@ -68,6 +69,12 @@ public static partial class Scenes
 		GameObject speaker = BuildShip("TA BattleCruiserR", global::Type.BattleCruiser, "Terran Alliance", new string[0]);
 		Add(speaker, "SpaceStationEncounter");
 		Add(speaker, "InventoryAndMod2");
+		// The station trades and refits (its goods, and its ships for sale under TradeShips: none).
+		SpaceStationEncounter trade = (SpaceStationEncounter)speaker.GetComponent(typeof(SpaceStationEncounter));
+		trade.WillTrade = true;
+		trade.canTrade = true;
+		trade.CanModShips = true;
+		new GameObject("TradeShips").transform.parent = speaker.transform;
 		((Captain)speaker.transform.Find("Ship Captain").GetComponent(typeof(Captain))).Name = "Commander";
 		// The intro's Awake hides its blinkers: its fields are set while its object is still inactive.
 		GameObject intro = GameObject.Find("GameStart/1Introduction");
@@ -79,7 +86,7 @@ public static partial class Scenes
 		question.Blinkers = intro.transform.Find("Blinkers").gameObject;
 		question.Blinker1 = intro.transform.Find("Blinkers/Blinker1").gameObject;
 		question.Blinker2 = intro.transform.Find("Blinkers/Blinker2").gameObject;
-		GameObject menuObject = GameObject.Find("GameStart/TutorialMenu");
+		GameObject menuObject = GameObject.Find("GameStart/TutorialMenuGO");
 		question.TutorialMenu = menuObject;
 		intro.SetActive(true);
 		TutorialMenu menu = (TutorialMenu)menuObject.GetComponent(typeof(TutorialMenu));
