@@ -5,11 +5,14 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// The solar map: its "GUI" carries the solar clock (LoadScene) and the solar GUI (InGameGUI).
+	// The solar map: its "GUI" (tagged GUI: the captain window finds the ship GUI by the tag) carries the solar clock
+	// (LoadScene) and the solar GUI (InGameGUI); the windows' click sound is "NormalClickSound" (Captain).
+	// Inspector fields are set in WireMap.
 	static readonly Thing[] Solar =
 	{
 		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource"),
-		new Thing("GUI", "", "AudioSource", "SolarSystemGui", "SolarTimeControl"),
+		new Thing("GUI", "GUI", "AudioSource", "SolarSystemGui", "SolarTimeControl", "ShipGUI2"),
+		new Thing("NormalClickSound", "", "AudioSource"),
 		new Thing("EventGManager", "", "GameEventManager"),
 		new Thing("Notifier", "", "NotifierScript")
 	};
@@ -23,7 +26,6 @@ public static partial class Scenes
 		new Thing("CameraLookAt", ""),
 		new Thing("Cameras", ""),
 		new Thing("Notifier", "", "SolarNotifier"),
-		new Thing("0_SUN", "SolarSystem", "SolarSystem"),
 		new Thing("Bezier", "Bexier", "HandleBezier", "drawBezierCurve", "LineRenderer", "LineRendererLength"),
 		new Thing("Bezier/1Start", "", "SetSameTransform"),
 		new Thing("Bezier/4End", "", "SetSameTransform"),
@@ -35,28 +37,86 @@ public static partial class Scenes
 		new Thing("SolarPlayerFleet", "", "SolarFleet"),
 		new Thing("SolarPlayerFleet/LightBeacon", "", "Light"),
 		new Thing("PlaneSelector", ""),
-		new Thing("TradeStuff", "", "TradeStuff"),
 		// The dialog log and the database travel with the game into the areas, whose saves write them.
 		new Thing("GameControl/DialogManagerGC", "", "StoredDialogs"),
 		new Thing("CeresAIManager", "", "CeresAIManager"),
-		new Thing("MissionHandler", "MissionHandler", "MissionHandler"),
 		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
 		new Thing("DataBaseManager", "", "DataBaseScript", "DontDestroyMeOnLoad"),
-		new Thing("PointsOfInterest", ""),
-		new Thing("LevelNotifier", ""),
 		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar")
 	};
 
-	// Travel on a new game's solar map: the course curve's start marker (LineRendererLength flies from it), the camera's
-	// input check that the body labels read, the sun's body that they measure from, and Ceres, a body to fly to: its
-	// label opens its course window and its encounter is the scene "CeresFind". Inspector fields are set in WireTravel.
+	// Travel on a new game's solar map: the course curve's start marker (LineRendererLength flies from it).
+	// Inspector fields are set in WireTravel.
 	static readonly Thing[] Travel =
 	{
-		new Thing("CombatCamera", "MainCamera", "SolarCamera"),
-		new Thing("CourseStart", ""),
-		new Thing("0_SUN/SUN", ""),
-		new Thing("Ceres", "", "SolarMissionLabel", "SolarMapTag")
+		new Thing("CourseStart", "")
 	};
+
+	// A body of the map that the fleet flies to: its place (out from the fleet's start at the origin) and the scene of
+	// its encounter (SolarMissionLabel.SceneName), entered from its label's window.
+	public class Body
+	{
+		public string name;
+		public Vector3 position;
+		public string scene;
+
+		public Body(string name, float x, float y, float z, string scene)
+		{
+			this.name = name;
+			this.position = new Vector3(x, y, z);
+			this.scene = scene;
+		}
+	}
+
+	// The map's bodies, on both maps (a new game's "Solar System" and "SolarSystem"): each one a label (SolarMapTag)
+	// that opens its course window (SolarMissionLabel). Add a body here, one line.
+	static readonly Body[] MapBodies =
+	{
+		new Body("Ceres", 0f, 0f, 200f, "CeresFind")
+	};
+
+	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time
+	// speed; "SUN", which the labels measure their distance from), and the camera's input check that the labels read.
+	static readonly Thing[] Sun =
+	{
+		new Thing("CombatCamera", "MainCamera", "SolarCamera"),
+		new Thing("0_SUN", "SolarSystem", "SolarSystem"),
+		new Thing("0_SUN/SUN", "")
+	};
+
+	// The bodies' objects, made from MapBodies.
+	static Thing[] Bodies()
+	{
+		List<Thing> things = new List<Thing>(Sun);
+		foreach (Body body in MapBodies)
+		{
+			things.Add(new Thing(body.name, "", "SolarMissionLabel", "SolarMapTag"));
+		}
+		return things.ToArray();
+	}
+
+	// The map's clock: it runs on the sun's time speed, from the time level that gives the sun's starting speed of 1
+	// (0.001 × 10^3), an hour of map time a second at that speed (SolarTimeControl adds factor × speed / 10 seconds).
+	static void WireMap()
+	{
+		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
+		clock.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
+		clock.SolarS = clock.SolarScript;
+		clock.Timelevel = 3;
+		clock.TimeDilationFactor = 36000f;
+	}
+
+	// The bodies' inspector values: each one's place, its encounter scene, its label shown on the map.
+	static void WireBodies()
+	{
+		foreach (Body body in MapBodies)
+		{
+			GameObject g = GameObject.Find(body.name);
+			g.transform.position = body.position;
+			((SolarMissionLabel)g.GetComponent(typeof(SolarMissionLabel))).SceneName = body.scene;
+			((SolarMapTag)g.GetComponent(typeof(SolarMapTag))).ShowData = true;
+		}
+	}
 
 	// The solar map's prefab lists (AllPrefabs: a saved ship is made again from the prefab of its name), the captains'
 	// head shots, the fleet prefab the load spawns the solar fleet from (PrefabHolder on "PersistantObjects").
@@ -66,13 +126,25 @@ public static partial class Scenes
 		new Thing("PersistantObjects", "", "PrefabHolder")
 	};
 
-	// What a player's ship takes, on the loaded map and in the tutorial: the faction icons (ShipMaterials) and each
-	// voice's orders (CaptainAudioManager/<language>/<voice>). Inspector values in WireShipLooks.
-	static readonly Thing[] ShipLooks =
+	// On the map and in an area: what a player's ship takes (the faction icons on ShipMaterials, each voice's orders
+	// under CaptainAudioManager/<language>/<voice>), the trade names (TradeStuff), and the panels that both top bars
+	// open: the captains' level-ups (LevelNotifierScript). Inspector fields are set in WireShipParts.
+	static readonly Thing[] ShipParts =
 	{
 		new Thing("ShipMaterials", "", "ShipMaterials"),
 		new Thing("CaptainAudioManager", ""),
-		new Thing("CaptainAudioManager/0", "")
+		new Thing("CaptainAudioManager/0", ""),
+		new Thing("TradeStuff", "", "TradeStuff"),
+		new Thing("LevelNotifier", "", "LevelNotifierScript")
+	};
+
+	// The voice lines' folders that CaptainAudioCtrl.SetVoice loads a voice's clips from.
+	static readonly string[] VoiceLines =
+	{
+		"MoveOrders", "Negative", "GatherLootOrders", "AttackOrders", "StopOrders", "LookOrders", "MineOrders", "EnemySpotted",
+		"EnemyDestroyed", "Damage/Armor", "Damage/Structure", "Damage/Structure50", "Damage/Structure25", "Damage/General",
+		"RepairOrders/Structure", "Armor", "RepairOrders/General/Starting", "RepairOrders/General/Stopping", "OutOfRange",
+		"OutOfPower", "Damage/Destruction", "Radar/Scanning", "Cargo/Full"
 	};
 
 	// The captains' voices (Captain.VoiceChoices).
@@ -107,31 +179,22 @@ public static partial class Scenes
 		gui.HBezier = (HandleBezier)GameObject.Find("Bezier").GetComponent(typeof(HandleBezier));
 		gui.ToolTipTextResult = "";
 		((SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ObjectNextTo = GameObject.Find("PlayerStartPosition");
-		SolarTimeControl clock = (SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl));
-		clock.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
-		clock.SolarS = clock.SolarScript;
-		// The time level that gives the sun's starting speed of 1 (0.001 × 10^3).
-		clock.Timelevel = 3;
 		GameObject.Find("GameControl/Music/AmbientMusic/Ambient").audio.clip = new AudioClip();
 		GameObject.Find("GameControl/Music/CombatMusic/Combat").audio.clip = new AudioClip();
 	}
 
-	// Travel's inspector fields: the flight's start marker and the sun's time, and Ceres out from the fleet's start
-	// with its label shown on the map and its encounter scene.
+	// Travel's inspector fields: the flight's start marker and the sun's time.
 	static void WireTravel()
 	{
 		LineRendererLength line = (LineRendererLength)GameObject.Find("Bezier").GetComponent(typeof(LineRendererLength));
 		line.StartObject = GameObject.Find("CourseStart");
 		line.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));
-		GameObject ceres = GameObject.Find("Ceres");
-		ceres.transform.position = new Vector3(0f, 0f, 200f);
-		((SolarMissionLabel)ceres.GetComponent(typeof(SolarMissionLabel))).SceneName = "CeresFind";
-		((SolarMapTag)ceres.GetComponent(typeof(SolarMapTag))).ShowData = true;
 	}
 
-	// The faction icons (registered for Captain.SetFactionImage and listed in ShipMaterials), a voice's orders for each
-	// captain's voice.
-	static void WireShipLooks()
+	// The ship parts' inspector values: the faction icons (registered for Captain.SetFactionImage and listed in
+	// ShipMaterials); a voice pack for each captain's voice, filled by SetVoice from the voice's folders as the editor
+	// would have (a blank clip a line).
+	static void WireShipParts()
 	{
 		Texture[] icons = new Texture[FactionIcons.Length];
 		for (int i = 0; i < icons.Length; i++)
@@ -142,15 +205,21 @@ public static partial class Scenes
 			icons[i] = icon;
 		}
 		((ShipMaterials)GameObject.Find("ShipMaterials").GetComponent(typeof(ShipMaterials))).PlayerFactionIcons = icons;
-		foreach (string voice in Voices)
+		for (int i = 0; i < Voices.Length; i++)
 		{
-			GameObject orders = new GameObject(voice);
+			foreach (string line in VoiceLines)
+			{
+				UnityEngine.Engine.RegisterResource("Sounds/VoiceRecordings/Captains/" + Voices[i] + "/" + line + "/1", new AudioClip());
+			}
+			GameObject orders = new GameObject(Voices[i]);
 			orders.transform.parent = GameObject.Find("CaptainAudioManager/0").transform;
-			Add(orders, "CaptainAudioCtrl");
+			CaptainAudioCtrl pack = (CaptainAudioCtrl)Add(orders, "CaptainAudioCtrl");
+			pack.VoiceIndex = i;
+			pack.SetVoice();
 		}
 	}
 
-	// The solar map's shared objects: the solar fleet's prefab.
+	// The solar fleet's prefab, which a save's load spawns on the map.
 	static void WireLoadIntoSolar()
 	{
 		GameObject fleet = UnityEngine.Engine.CreatePrefab("SolarPlayerFleet");

@@ -4,7 +4,7 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// The tutorial ("TutorialScene"), an area's scene (Combat, Fleet, CameraRig) with the ship's looks and voices, and: the
+	// The tutorial ("TutorialScene"), an area's scene (Combat, Fleet, CameraRig, ShipParts), and: the
 	// captain selection (CharacterSetupPav) and the tutorials under "GameStart", where the selection moves when its game
 	// starts and broadcasts "StartTutotorial"; the intro asks its question and opens the tutorial menu, whose buttons
 	// start the lessons. The three candidate ships are tagged Player (the tutorial's scripts take the ship tagged Player);
@@ -16,8 +16,9 @@ public static partial class Scenes
 		new Thing("Player1HideSpot", ""),
 		new Thing("Player2HideSpot", ""),
 		new Thing("Player3HideSpot", ""),
-		new Thing("TradeStuff", "", "TradeStuff"),
 		new Thing("StationBackground", ""),
+		// The database that the top bar's panels close (GUITest), as the map makes it for the areas.
+		new Thing("DataBaseManager", "", "DataBaseScript", "DontDestroyMeOnLoad"),
 		new Thing("GameStart", ""),
 		new Thing("GameStart/CharacterStartSetup", "", "AudioSource", "CharacterSetupPav"),
 		new Thing("GameStart/1Introduction", "", "AudioSource"),

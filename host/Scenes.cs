@@ -72,6 +72,8 @@ public static partial class Scenes
 		new Thing("PlayerFleet/ShipReserves", ""),
 		new Thing("PlayerFleet/Captains", ""),
 		new Thing("PlayerFleet/PlayerModules", "PlayerModules"),
+		// The fleet's inventory and refit windows, found by this name ("Refit ship", GameControlSolarM.StartFleetControl).
+		new Thing("FleetInventoryAndMod", "", "InventoryAndMod"),
 		new Thing("PlayerFleet/PlayerInventory", ""),
 		new Thing("PlayerFleet/FleetFormations", ""),
 		new Thing("PlayerFleet/FleetFormations/Formation5", "", "DragFormation"),
@@ -102,6 +104,7 @@ public static partial class Scenes
 	public static void Setup(string scene)
 	{
 		List<Thing[]> parts = new List<Thing[]>();
+		Thing[] bodies = Bodies();
 		parts.Add(Shared);
 		parts.Add(SharedLast);
 		switch (scene)
@@ -119,26 +122,40 @@ public static partial class Scenes
 			case "SolarSystem":
 				parts.Add(Solar);
 				parts.Add(LoadIntoSolar);
-				parts.Add(ShipLooks);
+				parts.Add(ShipParts);
 				if (scene == "Solar System")
 				{
 					parts.Add(NewGame);
 					parts.Add(Fleet);
+					parts.Add(FleetMap);
 					parts.Add(Travel);
 				}
+				parts.Add(bodies);
 				break;
 			case "TutorialScene":
 				parts.Add(Combat);
 				parts.Add(Fleet);
 				parts.Add(CameraRig);
-				parts.Add(ShipLooks);
+				parts.Add(ShipParts);
 				parts.Add(Tutorial);
 				break;
 			default:
 				parts.Add(Combat);
 				parts.Add(Fleet);
+				parts.Add(FleetArea);
 				parts.Add(CameraRig);
+				parts.Add(ShipParts);
+				if (scene == "CeresFind")
+				{
+					parts.Add(CeresFind);
+				}
 				break;
+		}
+		// The missions and encounters, made on the map (or a save's loading screen) and kept into the areas.
+		if (scene != "FirstStartMenu" && scene != "StartMenu" && scene != "TutorialScene")
+		{
+			parts.Insert(2, Missions);
+			parts.Add(parts.Contains(Solar) ? SolarNotices : parts.Contains(Combat) ? AreaNotices : new Thing[0]);
 		}
 		// All objects first, so that each Awake finds the scene's objects; then the components in order.
 		// An object kept from the scene before (DontDestroyOnLoad) stands in for its copy, with its own components.
@@ -191,17 +208,23 @@ public static partial class Scenes
 		{
 			WireTravel();
 		}
-		if (parts.Contains(ShipLooks))
+		if (parts.Contains(ShipParts))
 		{
-			WireShipLooks();
+			WireShipParts();
 		}
 		if (parts.Contains(LoadIntoSolar))
 		{
 			WireLoadIntoSolar();
+			WireBodies();
+			WireMap();
 		}
 		if (parts.Contains(Combat))
 		{
 			WireArea(scene);
+		}
+		if (parts.Contains(Missions) && !kept.Contains("MissionHandler"))
+		{
+			WireMissions();
 		}
 		if (parts.Contains(Tutorial))
 		{
@@ -224,6 +247,7 @@ public static partial class Scenes
 		FleetInventory inventory = (FleetInventory)fleet.GetComponent(typeof(FleetInventory));
 		inventory.FactoryObjectsAtStartOfGame = new GameObject[0];
 		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;
+		WireFleetStores(inventory);
 	}
 
 	// The save manager's inspector values: a preview image a level, shown for the selected save (no art: blank).
