@@ -243,6 +243,8 @@ public static partial class Scenes
 		for (int i = 0; i < 4; i++)
 		{
 			view.FormationLink[i] = fleet.transform.Find("FleetFormations/Formation" + (i + 5));
+			// Each formation labels its ships where the formation camera sees them.
+			((DragFormation)view.FormationLink[i].GetComponent(typeof(DragFormation))).Cam = view.FleetFormationCam.camera;
 		}
 		FleetInventory inventory = (FleetInventory)fleet.GetComponent(typeof(FleetInventory));
 		inventory.FactoryObjectsAtStartOfGame = new GameObject[0];

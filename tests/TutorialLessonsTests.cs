@@ -91,4 +91,33 @@ public class TutorialLessonsTests : LoggedScene
 		Frames(5);
 		Shows("Unit display, step 2.");
 	}
+
+	[Fact]
+	public void TheDronesLessonTellsOfEachDrone()
+	{
+		Lesson("Drones");
+		Shows("Drones.");
+		Click("UtilityDroneLaunch");
+		Frames(5);
+		Shows("Drones, step 2.");
+		Click("DroneBoardAttack");
+		Frames(5);
+		Shows("Drones, step 9.");
+	}
+
+	[Fact]
+	public void TheFleetDisplayLessonFollowsTheFleetViewsTabs()
+	{
+		Lesson("Fleet display");
+		Shows("Fleet.");
+		Click("FleetBtn");
+		Frames(5);
+		Shows("Show a ship.");
+		Click("Captains");
+		Frames(5);
+		Shows("Captain.");
+		Click("Formations");
+		Frames(5);
+		Shows("Formations.");
+	}
 }
