@@ -141,6 +141,7 @@ public class CaptainTutorial : MonoBehaviour
 	public virtual void  Start ()
 	{
         Language = PlayerPrefs.GetInt("Language");
+        SetLanguage(Language);
 		
 		InputC = (CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2));
 		

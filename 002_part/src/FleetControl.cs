@@ -128,6 +128,7 @@ public class FleetControl : MonoBehaviour
 }
 	public virtual void  Start (){
         Language = PlayerPrefs.GetInt("Language");
+        SetLanguage(Language);
 		InputC = (CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2));
 			
 		//Let player know who they are recieving a message from

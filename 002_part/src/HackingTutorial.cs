@@ -111,6 +111,7 @@ public class HackingTutorial : UnityEngine.MonoBehaviour
 	public virtual void  Start()
 	{
 		Language = UnityEngine.PlayerPrefs.GetInt("Language");
+		SetLanguage(Language);
 		InputC = ((CameraClickLookAt2) UnityEngine.Camera.main.GetComponent(typeof(CameraClickLookAt2)));
 		From = ((Captain) MessageFrom.transform.Find("Ship Captain").GetComponent(typeof(Captain))).Name;
 		Notifier(MessageFrom.transform);
