@@ -27,6 +27,8 @@ public static partial class Scenes
 		new Thing("PlayerEndPosition", ""),
 		new Thing("EventGManager", "", "GameEventManager"),
 		new Thing("Notifier", "", "NotifierScript"),
+		// The notices' queue under the Gui, that the top bar (GUITest) and a lost ship's notice (SpaceShipDestroyed) add to.
+		new Thing("Gui/NotifierQ", "", "NotifierQueuer"),
 		// The top bar's navigation computer (LandMarks) and the places of interest the area's scripts list.
 		new Thing("PointsOfInterest", "", "LandMarks"),
 		new Thing("PlacesOfInterest", "", "PlaceOfInterestHandler")

@@ -149,6 +149,14 @@ public static partial class Scenes
 				{
 					parts.Add(CeresFind);
 				}
+				if (scene == "StationTrade")
+				{
+					parts.Add(Station);
+				}
+				if (scene == "CombatScene")
+				{
+					parts.Add(PirateSpace);
+				}
 				break;
 		}
 		// The missions and encounters, made on the map (or a save's loading screen) and kept into the areas.
@@ -195,6 +203,7 @@ public static partial class Scenes
 			}
 		}
 		WireMenu(made, kept);
+		WireHostility(made["UnitManager"]);
 		WireSaves(made["SaveGameManager"]);
 		if (parts.Contains(Fleet))
 		{
@@ -225,6 +234,14 @@ public static partial class Scenes
 		if (parts.Contains(Missions) && !kept.Contains("MissionHandler"))
 		{
 			WireMissions();
+		}
+		if (parts.Contains(Station))
+		{
+			WireStation();
+		}
+		if (scene == "CombatScene")
+		{
+			WirePirates();
 		}
 		if (parts.Contains(Tutorial))
 		{
