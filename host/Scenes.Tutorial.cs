@@ -121,6 +121,11 @@ public static partial class Scenes
 		}
 		// The armaments lesson's marker on a hard point with nothing fitted (a prefab: a blank placeholder).
 		((ArmamentTutorial)menu.ArmamentsC.GetComponent(typeof(ArmamentTutorial))).HardP = UnityEngine.Engine.CreatePrefab("HardP");
+		// The hacking lesson's target, a pirate ship it copies where the template stands (kept inactive).
+		GameObject target = BuildShip("Pirate Frigate", global::Type.Frigate, "Pirates", new string[0]);
+		target.transform.position = new Vector3(0f, 0f, 300f);
+		target.SetActive(false);
+		((HackingTutorial)menu.Hacking.GetComponent(typeof(HackingTutorial))).ShipPrefab = target;
 		// The trade lesson's modules for the fleet and the fleet lesson's ships for the reserves: none yet.
 		((TradeAndModTutorial)menu.TradeAndModC.GetComponent(typeof(TradeAndModTutorial))).ModulesToFleet = new GameObject[0];
 		((FleetTutorial)menu.FleetDisplay.GetComponent(typeof(FleetTutorial))).Ships = new GameObject[0];

@@ -120,4 +120,31 @@ public class TutorialLessonsTests : LoggedScene
 		Frames(5);
 		Shows("Formations.");
 	}
+
+	[Fact]
+	public void TheFleetControlLessonGoesOnAsTheFleetViewOpensAndCloses()
+	{
+		Lesson("Fleet control");
+		Shows("Fleet control.");
+		Click("FleetBtn");
+		Frames(5);
+		Shows("A ship was added to the fleet.");
+		Click("Close");
+		Frames(5);
+		Shows("Multiple ships.");
+	}
+
+	[Fact]
+	public void TheHackingLessonBringsItsTargetAndTellsTheMethods()
+	{
+		Lesson("Hacking");
+		Shows("Hacking.");
+		Click("Hacking target");
+		Frames(60);
+		Shows("Try to hack the target.");
+		Assert.True(GameObject.Find("Pirate Frigate").activeSelf);
+		Click("Hacking methods");
+		Frames(5);
+		Shows("Hacking methods.");
+	}
 }

@@ -438,9 +438,9 @@ public class SaveGameID : MonoBehaviour
         bool FreeSpot = false;
         if (GameObject.Find("UnitManager"))
         {
-            foreach (float f in UnitManager.GetInstance().DoNotLoadList)
+            foreach (int f in UnitManager.GetInstance().DoNotLoadList)
             {
-                // The list holds floats, so the int id is compared as a float.
+                // The list holds the ids as ints (MarkAsNotToLoad, a save's LoadArray<int>).
                 if (f == SaveGID)
                 {
                     FreeSpot = true;
@@ -491,7 +491,7 @@ public class SaveGameID : MonoBehaviour
             }
             if (GameObject.Find("UnitManager"))
             {
-                foreach (float Mnumb  in UnitManager.GetInstance().DoNotLoadList)
+                foreach (int Mnumb  in UnitManager.GetInstance().DoNotLoadList)
                 {
                     if (Mnumb == numb)
                     {
