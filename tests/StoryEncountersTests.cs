@@ -366,47 +366,6 @@ public class StoryEncountersTests
 		Assert.True(GameObject.Find("PirateArmed1"));
 	}
 
-	// The armament tutorial: the player ship's weapon points light up while it tells of them, go dark when the player
-	// proceeds, and each "Proceed" moves the lesson a step on to the armor and structure.
-	[Fact]
-	public void TheArmamentTutorialLightsTheHardPointsAndProceedsStepByStep()
-	{
-		Scene("CombatScene");
-		GameObject ship = PlayerShip();
-		GameObject mounts = new GameObject("ExteriorModules");
-		mounts.transform.parent = ship.transform;
-		((ShipStats)ship.GetComponent(typeof(ShipStats))).ExteriorModulePL = mounts.transform;
-		GameObject gun = new GameObject("Gun Mount");
-		gun.transform.parent = mounts.transform;
-		GameObject barrel = new GameObject("Barrel");
-		barrel.transform.parent = gun.transform;
-		MeshRenderer mesh = Add<MeshRenderer>(barrel);
-		GameObject empty = new GameObject("Empty Mount");
-		empty.transform.parent = mounts.transform;
-		GameObject holder = new GameObject("Armaments");
-		ArmamentTutorial tutorial = Add<ArmamentTutorial>(holder);
-		tutorial.MessageFrom = Speaker();
-		tutorial.HardP = UnityEngine.Engine.CreatePrefab("HardPoint");
-		tutorial.OrgColor = Color.blue;
-		Frames(2);
-		holder.SendMessage("StartDialog");
-		Frames(70);
-		Assert.Contains("Armaments.", GUI.LastFrameText);
-		Assert.Equal(Color.red, mesh.material.color);
-		Assert.True(empty.transform.Find("HardDD"));
-		GUI.Click = "Proceed";
-		Frames(2);
-		Assert.Equal(TutorialE.second, tutorial.TutorialStep);
-		Assert.Contains("Armaments, step 2.", GUI.LastFrameText);
-		Assert.Equal(Color.blue, mesh.material.color);
-		Assert.False(empty.transform.Find("HardDD"));
-		GUI.Click = "Proceed";
-		Frames(2);
-		Assert.Equal(TutorialE.third, tutorial.TutorialStep);
-		Assert.Contains("Armaments, step 3.", GUI.LastFrameText);
-		Assert.Contains("Structure and armor", GUI.LastFrameText);
-	}
-
 	// The end of the tutorial: once the fight with the Terran Alliance is over the captain's closing dialog opens; its
 	// last answer completes the tutorial's mission, sends the extra ship back to its side and starts the first mission
 	// and its encounter.

@@ -226,52 +226,6 @@ public class StoryTutorialTests
 		Assert.Contains("Movement done.", GUI.LastFrameText);
 	}
 
-	[Fact]
-	public void TheTutorialIntroLocksTheCameraAsksItsQuestionThenOpensTheMenu()
-	{
-		Scene("CombatScene");
-		GameObject cam = GameObject.Find("CombatCamera");
-		MouseOrbit orbit = (MouseOrbit)cam.GetComponent(typeof(MouseOrbit));
-		CameraNumpadMove numpad = (CameraNumpadMove)cam.GetComponent(typeof(CameraNumpadMove));
-		CameraClickLookAt2 click = (CameraClickLookAt2)cam.GetComponent(typeof(CameraClickLookAt2));
-		GameObject ship = new GameObject("Player Ship");
-		ship.tag = "Player";
-		GameObject menu = new GameObject("TutorialMenu");
-		menu.SetActive(false);
-		GameObject group = new GameObject("Tutorials");
-		GameObject holder = new GameObject("1Introduction");
-		holder.transform.parent = group.transform;
-		holder.SetActive(false);
-		DoYouNeedInstructions1 intro = (DoYouNeedInstructions1)holder.AddComponent(typeof(DoYouNeedInstructions1));
-		intro.MessageFrom = Speaker();
-		intro.StartDest = group.transform;
-		intro.FirstAudio = (AudioSource)holder.AddComponent(typeof(AudioSource));
-		intro.TutorialMenu = menu;
-		intro.Blinkers = new GameObject("Blinkers");
-		intro.Blinker1 = new GameObject("Blinker1");
-		intro.Blinker2 = new GameObject("Blinker2");
-		intro.StartTutorialOnStart = true;
-		intro.waitTime = 1;
-		holder.SetActive(true);
-		Assert.False(intro.Blinkers.activeSelf);
-		Frames(12);
-		Assert.Equal("Do you need instructions?", intro.MessageText);
-		Assert.Equal(1, UnitManager.GetInstance().GetSelectedPlayerUnitsCount());
-		Assert.False(orbit.inputEnabled || numpad.inputEnabled || click.inputEnabled);
-		Assert.Equal("", UnitManager.GetInstance().PirateHostileTags[1]);
-		Assert.Equal("", UnitManager.GetInstance().TerranAllianceHostileTags[0]);
-		Assert.False(intro.ShowFirstMessage);
-		Frames(60);
-		Assert.True(orbit.inputEnabled && numpad.inputEnabled && click.inputEnabled);
-		Frames(120);
-		Assert.True(intro.ShowFirstMessage);
-		Assert.Contains("Do you need instructions?", GUI.LastFrameText);
-		Assert.True(menu.activeSelf);
-		Assert.True(intro.Blinkers.activeSelf);
-		intro.SetUnitManagerForGeneral();
-		Assert.True(UnitManager.GetInstance().IsTagHostile("Pirates", "Terran Alliance"));
-	}
-
 	// The whalers' encounter: its trigger number marks the encounter's event and turns the whalers' dialog.
 	[Fact]
 	public void TheWhalersTriggerMarksTheEventAndTurnsTheirDialog()

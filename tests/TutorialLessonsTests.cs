@@ -41,14 +41,18 @@ public class TutorialLessonsTests : LoggedScene
 		Shows("Tactical view.");
 	}
 
+	// The player ship's weapon points are marked while the lesson tells of them, and no longer once the player proceeds.
 	[Fact]
 	public void TheArmamentsLessonGoesOnByItsProceedButton()
 	{
 		Lesson("Armaments");
 		Shows("Armaments.");
+		Transform mount = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.Find("ExteriorModules/ExtModPlace1_M");
+		Assert.True(mount.Find("HardDD"));
 		Click("Proceed");
 		Frames(5);
 		Shows("Armaments, step 2.");
+		Assert.False(mount.Find("HardDD"));
 		Click("Proceed");
 		Frames(5);
 		Shows("Armaments, step 3.");

@@ -1,5 +1,6 @@
-// The tutorial: from the start menu into "TutorialScene", through its captain selection to the intro's question, the
-// tutorial menu and the first lesson.
+// The tutorial: from the start menu into "TutorialScene", through its captain selection to the intro's question (the
+// camera locked while the commander turns, the Pirates and the Terran Alliance at peace), the tutorial menu and the
+// first lesson.
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -17,11 +18,21 @@ public class TutorialSceneTests
 		Assert.Contains("Domitianus", captains);
 		Assert.DoesNotContain("Do you need instructions?", captains);
 		Assert.DoesNotContain("Mouse control", captains);
+		// The intro starts on the selection's broadcast: the camera stays locked while the commander turns to the player.
+		string locked = Play(ToTheTutorial + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 500\nscreen\n");
+		Assert.DoesNotContain("Do you need instructions?", locked);
+		MouseOrbit orbit = (MouseOrbit)GameObject.Find("CombatCamera").GetComponent(typeof(MouseOrbit));
+		Assert.False(orbit.inputEnabled);
 		string question = Play(ToTheTutorial + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 800\nscreen\n");
 		Assert.DoesNotContain("Select your Captain and Ship", question);
 		Assert.Contains("Commander", question);
 		Assert.Contains("Do you need instructions?", question);
 		Assert.Contains("Movement", question);
+		orbit = (MouseOrbit)GameObject.Find("CombatCamera").GetComponent(typeof(MouseOrbit));
+		Assert.True(orbit.inputEnabled);
+		Assert.True(GameObject.Find("GameStart/1Introduction/Blinkers").activeSelf);
+		Assert.Equal("", UnitManager.GetInstance().PirateHostileTags[1]);
+		Assert.Equal("", UnitManager.GetInstance().TerranAllianceHostileTags[0]);
 		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
 		Assert.Equal("Leaf on the Wind", ship.name);
 		Assert.Null(GameObject.Find("Dominator"));
