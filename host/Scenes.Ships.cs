@@ -9,14 +9,14 @@ public static partial class Scenes
 	// The candidate ships' classes, as their descriptions tell: aggressive, fast, a carrier of goods.
 	static readonly global::Type[] NewGameShipTypes = { global::Type.Frigate, global::Type.Corvette, global::Type.Freighter };
 
-	// The children of each ship, found by path; its components follow in BuildShip.
+	// The children of each ship, found by path (the bridge, where a click in the refit view takes a ship); its components follow in BuildShip.
 	static readonly string[] ShipChildren =
 	{
 		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules", "BoundingBoxes", "BoundingBoxes/BoundingBox1",
 		"BoundingBoxes/BoundingBox2", "BoundingBoxes/BoundingBox3", "BoundingBoxes/BoundingBox4", "BoundingBoxes/BoundingBox5",
 		"BoundingBoxes/BoundingBox6", "BoundingBoxes/BoundingBox7", "BoundingBoxes/BoundingBox8", "InteriorModules",
 		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction", "DroneSpawnPosition", "DroneFollowPoints", "ArmorSlots",
-		"ArmorSlots/Armor1_S", "ArmorSlots/Armor2_S"
+		"ArmorSlots/Armor1_S", "ArmorSlots/Armor2_S", "Bridge"
 	};
 
 	// A module prefab: its name (its line in "Modules and ships"), the folder AllPrefabs loads it from, its type, where

@@ -47,7 +47,7 @@ public class SaveLoadTests
 		GameSettings game = (GameSettings)Make("Game", "GameController", typeof(GameSettings)).GetComponent(typeof(GameSettings));
 		game.SceneNumber = 3;
 		Make("UnitManager", "", typeof(UnitManager));
-		UnitManager.GetInstance().DoNotLoadList.Add(3f);
+		UnitManager.GetInstance().DoNotLoadList.Add(3);
 		SaveGameID first = (SaveGameID)Make("Beacon", "", typeof(SaveGameID)).GetComponent(typeof(SaveGameID));
 		SaveGameID second = (SaveGameID)Make("Relay", "", typeof(SaveGameID)).GetComponent(typeof(SaveGameID));
 		SaveGameID third = (SaveGameID)Make("Outpost", "", typeof(SaveGameID)).GetComponent(typeof(SaveGameID));

@@ -28,7 +28,7 @@ public class TutorialLessonsTests : LoggedScene
 	void Shows(string text)
 	{
 		Assert.Contains(text, GUI.LastFrameText);
-		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.False(log.ToString().Contains("Exception"), log.ToString());
 	}
 
 	[Fact]

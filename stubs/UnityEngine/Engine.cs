@@ -144,6 +144,7 @@ namespace UnityEngine
 			Application.levelName = "";
 			Application.pendingLevel = null;
 			Application.quitRequested = false;
+			Input.SetMousePosition(Vector3.zero);
 		}
 
 		// Makes an asset answer Resources.Load(path). A GameObject given here leaves the scene and becomes a prefab.
