@@ -151,4 +151,17 @@ public class TutorialLessonsTests : LoggedScene
 		Frames(5);
 		Shows("Hacking methods.");
 	}
+
+	// The lesson damages the chosen ship and waits for the repair menu.
+	[Fact]
+	public void TheRepairLessonDamagesTheShipAndOpensTheRepairMenu()
+	{
+		Lesson("Repair");
+		Shows("Repair your ship.");
+		ShipStats ship = (ShipStats)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.GetComponent(typeof(ShipStats));
+		Assert.True(ship.HitPoints < ship.MaxHitpoints);
+		Click("RepairBtn");
+		Frames(5);
+		Shows("Repair menu.");
+	}
 }

@@ -167,6 +167,8 @@ public class RepairTutorial : MonoBehaviour
 	public virtual IEnumerator StartDialog()
 	{
 		ShowWindow = true;
+		// The ship tagged Player at the lesson's start, as the combat lesson takes it: the one the player chose.
+		PlayerShip = GameObject.FindGameObjectWithTag("Player");
 
 		// Damage is applied before the one-second wait, so the window opens on an already damaged
 		// ship.
