@@ -47,8 +47,9 @@ public static partial class Scenes
 	};
 
 	// The tutorial's inspector fields: the candidate ships (as a new game's), the captain window showing from the start
-	// with the tutorial next, the intro's speaker, question and menu, the menu's lessons, the movement lesson's speaker
-	// and beacon.
+	// with the tutorial next, the trading station, the intro's speaker, question and menu (the intro waits for the
+	// selection's "StartTutotorial": StartTutorialOnStart stays off), the menu's lessons and what each reads, the movement
+	// lesson's speaker and beacon.
 	static void WireTutorial()
 	{
 		CharacterSetupPav setup = (CharacterSetupPav)GameObject.Find("CharacterStartSetup").GetComponent(typeof(CharacterSetupPav));
