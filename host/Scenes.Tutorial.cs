@@ -1,61 +1,55 @@
 // The tutorial's scene.
+using System.Reflection;
 using UnityEngine;
 
 public static partial class Scenes
 {
-	// The tutorial's scene: the combat scene's plain objects (its tests add the camera rig's scripts themselves).
-	static readonly Thing[] TutorialBase =
-	{
-		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource"),
-		new Thing("Gui", "GUI", "AudioSource", "ShipGUI2", "TimeControl"),
-		new Thing("EventGManager", "", "GameEventManager"),
-		new Thing("Notifier", "", "NotifierScript")
-	};
-
-	// The tutorial ("TutorialScene"): the captain selection (CharacterSetupPav) and the tutorials under "GameStart", where
-	// the selection moves when its game starts and broadcasts "StartTutotorial"; the intro asks its question and opens the
-	// tutorial menu, whose buttons start the lessons. The three candidate ships are tagged Player (the tutorial's scripts
-	// take the ship tagged Player); "TA BattleCruiserR" is the ship whose captain talks, and the menu's trade ship.
-	// Inspector fields are set in WireTutorial.
+	// The tutorial ("TutorialScene"), an area's scene (Combat, Fleet, CameraRig, ShipTakes), and: the
+	// captain selection (CharacterSetupPav) and the tutorials under "GameStart", where the selection moves when its game
+	// starts and broadcasts "StartTutotorial"; the intro asks its question and opens the tutorial menu, whose buttons
+	// start the lessons. The three candidate ships are tagged Player (the tutorial's scripts take the ship tagged Player);
+	// "TA BattleCruiserR" is the ship whose captain talks (it turns to face the player: its drive), and the menu's trade
+	// ship, a station with its background (SpaceStationEncounter). Inspector fields are set in WireTutorial.
 	static readonly Thing[] Tutorial =
 	{
-		new Thing("CombatCamera", "MainCamera", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
-		new Thing("Gui", "GUI", "GUITest", "SwitchCamera"),
-		new Thing("PlaneSelector", ""),
 		new Thing("SceneNotifier", ""),
 		new Thing("Player1HideSpot", ""),
 		new Thing("Player2HideSpot", ""),
 		new Thing("Player3HideSpot", ""),
-		new Thing("PlayerStartPosition", ""),
-		new Thing("PlayerEndPosition", ""),
-		new Thing("PlayerFleet", "PlayerFleet", "FleetView"),
-		new Thing("PlayerModules", "PlayerModules"),
-		new Thing("TradeStuff", "", "TradeStuff"),
-		new Thing("TA BattleCruiserR", "Terran Alliance", "ShipCargo", "SpaceStationEncounter"),
-		new Thing("TA BattleCruiserR/Ship Captain", "", "Captain"),
+		new Thing("StationBackground", ""),
+		// The database that the top bar's panels close (GUITest), as the map makes it for the areas.
+		new Thing("DataBaseManager", "", "DataBaseScript", "DontDestroyMeOnLoad"),
 		new Thing("GameStart", ""),
 		new Thing("GameStart/CharacterStartSetup", "", "AudioSource", "CharacterSetupPav"),
 		new Thing("GameStart/1Introduction", "", "AudioSource"),
 		new Thing("GameStart/1Introduction/Blinkers", ""),
 		new Thing("GameStart/1Introduction/Blinkers/Blinker1", ""),
 		new Thing("GameStart/1Introduction/Blinkers/Blinker2", ""),
-		new Thing("GameStart/TutorialMenu", "", "TutorialMenu"),
+		new Thing("GameStart/TutorialMenuGO", "", "TutorialMenu"),
 		new Thing("GameStart/2Movement", ""),
 		new Thing("GameStart/2Movement/LightBeacon", ""),
 		new Thing("GameStart/2Movement/LightBeacon2", ""),
 		new Thing("GameStart/2Movement/MovementTutorial", "", "AudioSource", "MovementTutorial")
 	};
 
-	// The tutorial menu's lessons other than the movement: each an object of its own under "GameStart".
-	static readonly string[] TutorialLessons =
+	// The tutorial menu's lessons other than the movement: each an object of its own under "GameStart" with its voice and
+	// its lesson's script (the menu's field, the object's name, the script). The combat lesson's object is "5Combat", as
+	// the drones lesson finds it; the menu's is "TutorialMenuGO", as the combat lesson finds it.
+	static readonly string[,] TutorialLessons =
 	{
-		"Mouse", "Armaments", "Combat", "Repairs", "Power", "Radar", "TradeAndMod", "MiningandLoot", "Stances", "Drones",
-		"UnitDisplay", "FleetDisplay", "FleetControl", "CaptainControl", "Hacking"
+		{ "MouseC", "Mouse", "ViewControl" }, { "ArmamentsC", "Armaments", "ArmamentTutorial" },
+		{ "CombatC", "5Combat", "CombatTutorial" }, { "RepairsC", "Repairs", "RepairTutorial" }, { "PowerC", "Power", "PowerTutorial" },
+		{ "RadarC", "Radar", "RadarTutorial" }, { "TradeAndModC", "TradeAndMod", "TradeAndModTutorial" },
+		{ "MiningandLoot", "MiningandLoot", "MiningLootCargo" }, { "StancesC", "Stances", "StancesTutorial" },
+		{ "DronesC", "Drones", "DroneTutorial" }, { "UnitDisplay", "UnitDisplay", "UnitDisplayTutorial" },
+		{ "FleetDisplay", "FleetDisplay", "FleetTutorial" }, { "FleetControl", "FleetControl", "FleetControl" },
+		{ "CaptainControl", "CaptainControl", "CaptainTutorial" }, { "Hacking", "Hacking", "HackingTutorial" }
 	};
 
 	// The tutorial's inspector fields: the candidate ships (as a new game's), the captain window showing from the start
-	// with the tutorial next, the intro's speaker, question and menu, the menu's lessons, the movement lesson's speaker
-	// and beacon.
+	// with the tutorial next, the trading station, the intro's speaker, question and menu (the intro waits for the
+	// selection's "StartTutotorial": StartTutorialOnStart stays off), the menu's lessons and what each reads, the movement
+	// lesson's speaker and beacon.
 	static void WireTutorial()
 	{
 		CharacterSetupPav setup = (CharacterSetupPav)GameObject.Find("CharacterStartSetup").GetComponent(typeof(CharacterSetupPav));
@@ -74,8 +68,15 @@ public static partial class Scenes
 		setup.ClickSound2 = setup.audio;
 		setup.ShowCaptain = true;
 		setup.StartTutorialNext = true;
-		((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).ToolTipTextResult = "";
-		GameObject speaker = GameObject.Find("TA BattleCruiserR");
+		GameObject speaker = BuildShip("TA BattleCruiserR", global::Type.BattleCruiser, "Terran Alliance", new string[0]);
+		Add(speaker, "SpaceStationEncounter");
+		Add(speaker, "InventoryAndMod2");
+		// The station trades and refits (its goods, and its ships for sale under TradeShips: none).
+		SpaceStationEncounter trade = (SpaceStationEncounter)speaker.GetComponent(typeof(SpaceStationEncounter));
+		trade.WillTrade = true;
+		trade.canTrade = true;
+		trade.CanModShips = true;
+		new GameObject("TradeShips").transform.parent = speaker.transform;
 		((Captain)speaker.transform.Find("Ship Captain").GetComponent(typeof(Captain))).Name = "Commander";
 		// The intro's Awake hides its blinkers: its fields are set while its object is still inactive.
 		GameObject intro = GameObject.Find("GameStart/1Introduction");
@@ -87,35 +88,48 @@ public static partial class Scenes
 		question.Blinkers = intro.transform.Find("Blinkers").gameObject;
 		question.Blinker1 = intro.transform.Find("Blinkers/Blinker1").gameObject;
 		question.Blinker2 = intro.transform.Find("Blinkers/Blinker2").gameObject;
-		question.StartTutorialOnStart = true;
-		GameObject menuObject = GameObject.Find("GameStart/TutorialMenu");
+		GameObject menuObject = GameObject.Find("GameStart/TutorialMenuGO");
 		question.TutorialMenu = menuObject;
 		intro.SetActive(true);
 		TutorialMenu menu = (TutorialMenu)menuObject.GetComponent(typeof(TutorialMenu));
 		menu.TradeShip = speaker.transform;
 		menu.Intro = intro;
 		menu.MovementC = GameObject.Find("GameStart/2Movement/MovementTutorial");
-		GameObject[] lessons = new GameObject[TutorialLessons.Length];
-		for (int i = 0; i < lessons.Length; i++)
+		// Each lesson's speaker, its voices (every AudioSource field: the lesson's own source) and the trade ship where it
+		// points at it, as each lesson's inspector holds them.
+		for (int i = 0; i < TutorialLessons.GetLength(0); i++)
 		{
-			lessons[i] = new GameObject(TutorialLessons[i]);
-			lessons[i].transform.parent = GameObject.Find("GameStart").transform;
+			GameObject lesson = new GameObject(TutorialLessons[i, 1]);
+			lesson.transform.parent = GameObject.Find("GameStart").transform;
+			Add(lesson, "AudioSource");
+			Component script = Add(lesson, TutorialLessons[i, 2]);
+			typeof(TutorialMenu).GetField(TutorialLessons[i, 0]).SetValue(menu, lesson);
+			foreach (FieldInfo field in script.GetType().GetFields())
+			{
+				if (field.FieldType == typeof(AudioSource))
+				{
+					field.SetValue(script, lesson.audio);
+				}
+				else if (field.Name == "MessageFrom")
+				{
+					field.SetValue(script, speaker);
+				}
+				else if (field.Name == "TradeShip")
+				{
+					field.SetValue(script, speaker.transform);
+				}
+			}
 		}
-		menu.MouseC = lessons[0];
-		menu.ArmamentsC = lessons[1];
-		menu.CombatC = lessons[2];
-		menu.RepairsC = lessons[3];
-		menu.PowerC = lessons[4];
-		menu.RadarC = lessons[5];
-		menu.TradeAndModC = lessons[6];
-		menu.MiningandLoot = lessons[7];
-		menu.StancesC = lessons[8];
-		menu.DronesC = lessons[9];
-		menu.UnitDisplay = lessons[10];
-		menu.FleetDisplay = lessons[11];
-		menu.FleetControl = lessons[12];
-		menu.CaptainControl = lessons[13];
-		menu.Hacking = lessons[14];
+		// The armaments lesson's marker on a hard point with nothing fitted (a prefab: a blank placeholder).
+		((ArmamentTutorial)menu.ArmamentsC.GetComponent(typeof(ArmamentTutorial))).HardP = UnityEngine.Engine.CreatePrefab("HardP");
+		// The hacking lesson's target, a pirate ship it copies where the template stands (kept inactive).
+		GameObject target = BuildShip("Pirate Frigate", global::Type.Frigate, "Pirates", new string[0]);
+		target.transform.position = new Vector3(0f, 0f, 300f);
+		target.SetActive(false);
+		((HackingTutorial)menu.Hacking.GetComponent(typeof(HackingTutorial))).ShipPrefab = target;
+		// The trade lesson's modules for the fleet and the fleet lesson's ships for the reserves: none yet.
+		((TradeAndModTutorial)menu.TradeAndModC.GetComponent(typeof(TradeAndModTutorial))).ModulesToFleet = new GameObject[0];
+		((FleetTutorial)menu.FleetDisplay.GetComponent(typeof(FleetTutorial))).Ships = new GameObject[0];
 		menuObject.SetActive(false);
 		MovementTutorial movement = (MovementTutorial)menu.MovementC.GetComponent(typeof(MovementTutorial));
 		movement.MessageFrom = speaker;

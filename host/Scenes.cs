@@ -137,9 +137,11 @@ public static partial class Scenes
 				parts.Add(bodies);
 				break;
 			case "TutorialScene":
-				parts.Add(TutorialBase);
-				parts.Add(Tutorial);
+				parts.Add(Combat);
+				parts.Add(Fleet);
 				parts.Add(CameraRig);
+				parts.Add(ShipTakes);
+				parts.Add(Tutorial);
 				break;
 			default:
 				parts.Add(Combat);
@@ -248,10 +250,6 @@ public static partial class Scenes
 			WireBodies();
 			WireMap();
 		}
-		if (parts.Contains(Tutorial))
-		{
-			WireTutorial();
-		}
 		if (parts.Contains(Combat))
 		{
 			WireArea(scene);
@@ -282,6 +280,10 @@ public static partial class Scenes
 			WirePirates();
 			WireOreHauler();
 		}
+		if (parts.Contains(Tutorial))
+		{
+			WireTutorial();
+		}
 	}
 
 
@@ -295,6 +297,8 @@ public static partial class Scenes
 		for (int i = 0; i < 4; i++)
 		{
 			view.FormationLink[i] = fleet.transform.Find("FleetFormations/Formation" + (i + 5));
+			// Each formation labels its ships where the formation camera sees them.
+			((DragFormation)view.FormationLink[i].GetComponent(typeof(DragFormation))).Cam = view.FleetFormationCam.camera;
 		}
 		FleetInventory inventory = (FleetInventory)fleet.GetComponent(typeof(FleetInventory));
 		inventory.FactoryObjectsAtStartOfGame = new GameObject[0];

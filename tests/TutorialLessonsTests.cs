@@ -1,0 +1,167 @@
+// The tutorial's lessons: from the start menu into the tutorial, a captain chosen, each lesson started from the tutorial
+// menu and played to its end on the player's actions, with no exception on the way.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class TutorialLessonsTests : LoggedScene
+{
+	const string ToTheMenu = "frames 3\nclick Start\nframes 1\nclick Tutorial\nframes 120\nclick Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 800\n";
+
+	// Plays the host from the start to the tutorial menu, then clicks the lesson's button; what the scripts throw goes
+	// to the test's log.
+	void Lesson(string button)
+	{
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			Assert.Equal(0, Program.Run(new StringReader(ToTheMenu + "click " + button + "\nframes 120\n"), new StringWriter()));
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+	}
+
+	void Shows(string text)
+	{
+		Assert.Contains(text, GUI.LastFrameText);
+		Assert.False(log.ToString().Contains("Exception"), log.ToString());
+	}
+
+	[Fact]
+	public void TheRadarLessonEndsOnTheTacticalView()
+	{
+		Lesson("Radar");
+		Shows("Radar.");
+		Click("TacticalViewBtn");
+		Frames(60);
+		Shows("Tactical view.");
+	}
+
+	// The player ship's weapon points are marked while the lesson tells of them, and no longer once the player proceeds.
+	[Fact]
+	public void TheArmamentsLessonGoesOnByItsProceedButton()
+	{
+		Lesson("Armaments");
+		Shows("Armaments.");
+		Transform mount = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.Find("ExteriorModules/ExtModPlace1_M");
+		Assert.True(mount.Find("HardDD"));
+		Click("Proceed");
+		Frames(5);
+		Shows("Armaments, step 2.");
+		Assert.False(mount.Find("HardDD"));
+		Click("Proceed");
+		Frames(5);
+		Shows("Armaments, step 3.");
+	}
+
+	[Fact]
+	public void TheStancesLessonShowsItsPages()
+	{
+		Lesson("Stances");
+		Shows("Stances.");
+		Shows("Stances, step 5.");
+	}
+
+	[Fact]
+	public void ThePowerLessonFollowsTheEnergyMenu()
+	{
+		Lesson("Power");
+		Shows("Power.");
+		Click("EnergyBtn");
+		Frames(5);
+		Shows("Power, step 2.");
+	}
+
+	[Fact]
+	public void TheMiningLessonGoesOnByItsCargoButton()
+	{
+		Lesson("Mining");
+		Shows("Mining.");
+		Click("Cargo");
+		Frames(5);
+		Shows("Mining, step 2.");
+	}
+
+	[Fact]
+	public void TheUnitDisplayLessonTurnsToTheTacticalDisplay()
+	{
+		Lesson("Unit display");
+		Shows("Unit display.");
+		Click("Tactical display");
+		Frames(5);
+		Shows("Unit display, step 2.");
+	}
+
+	[Fact]
+	public void TheDronesLessonTellsOfEachDrone()
+	{
+		Lesson("Drones");
+		Shows("Drones.");
+		Click("UtilityDroneLaunch");
+		Frames(5);
+		Shows("Drones, step 2.");
+		Click("DroneBoardAttack");
+		Frames(5);
+		Shows("Drones, step 9.");
+	}
+
+	[Fact]
+	public void TheFleetDisplayLessonFollowsTheFleetViewsTabs()
+	{
+		Lesson("Fleet display");
+		Shows("Fleet.");
+		Click("FleetBtn");
+		Frames(5);
+		Shows("Show a ship.");
+		Click("Captains");
+		Frames(5);
+		Shows("Captain.");
+		Click("Formations");
+		Frames(5);
+		Shows("Formations.");
+	}
+
+	[Fact]
+	public void TheFleetControlLessonGoesOnAsTheFleetViewOpensAndCloses()
+	{
+		Lesson("Fleet control");
+		Shows("Fleet control.");
+		Click("FleetBtn");
+		Frames(5);
+		Shows("A ship was added to the fleet.");
+		Click("Close");
+		Frames(5);
+		Shows("Multiple ships.");
+	}
+
+	[Fact]
+	public void TheHackingLessonBringsItsTargetAndTellsTheMethods()
+	{
+		Lesson("Hacking");
+		Shows("Hacking.");
+		Click("Hacking target");
+		Frames(60);
+		Shows("Try to hack the target.");
+		Assert.True(GameObject.Find("Pirate Frigate").activeSelf);
+		Click("Hacking methods");
+		Frames(5);
+		Shows("Hacking methods.");
+	}
+
+	// The lesson damages the chosen ship and waits for the repair menu.
+	[Fact]
+	public void TheRepairLessonDamagesTheShipAndOpensTheRepairMenu()
+	{
+		Lesson("Repair");
+		Shows("Repair your ship.");
+		ShipStats ship = (ShipStats)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.GetComponent(typeof(ShipStats));
+		Assert.True(ship.HitPoints < ship.MaxHitpoints);
+		Click("RepairBtn");
+		Frames(5);
+		Shows("Repair menu.");
+	}
+}
