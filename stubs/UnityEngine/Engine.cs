@@ -47,6 +47,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, List<MethodInfo>> receivers = new Dictionary<string, List<MethodInfo>>();
 		static readonly Dictionary<string, Type> typesByName = new Dictionary<string, Type>();
 		static float fixedTime;
+		static bool focused;
 
 		// ---- The host's side ----
 
@@ -68,6 +69,18 @@ namespace UnityEngine
 				{
 					mb.started = true;
 					CallMessage(mb, "Start");
+				}
+			}
+			// As the engine does when the game's window opens: the first frame's behaviours are told it has focus.
+			if (!focused)
+			{
+				focused = true;
+				foreach (MonoBehaviour mb in behaviours.ToArray())
+				{
+					if (mb.live && !mb.destroyed)
+					{
+						Send(mb, "OnApplicationFocus", true, true);
+					}
 				}
 			}
 			while (Time.fixedDeltaTime > 0f && fixedTime + Time.fixedDeltaTime <= Time.gameTime)
@@ -141,6 +154,7 @@ namespace UnityEngine
 			Resources.assets.Clear();
 			Time.Reset();
 			fixedTime = 0f;
+			focused = false;
 			Application.levelName = "";
 			Application.pendingLevel = null;
 			Application.quitRequested = false;
@@ -489,13 +503,24 @@ namespace UnityEngine
 			return (Component[])result;
 		}
 
-		// A component class by its name, from any loaded assembly.
+		// A component class by its name, from any loaded assembly or one that these reference (the standard assets are
+		// loaded only once a script uses them by type, not by name).
 		internal static Type TypeByName(string name)
 		{
 			Type found;
 			if (typesByName.TryGetValue(name, out found))
 			{
 				return found;
+			}
+			if (typesByName.Count == 0)
+			{
+				foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
+				{
+					foreach (AssemblyName reference in a.GetReferencedAssemblies())
+					{
+						Assembly.Load(reference);
+					}
+				}
 			}
 			foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 			{
