@@ -74,7 +74,8 @@ public static partial class Scenes
 	{
 		new Body("Ceres", 0f, 0f, 200f, "CeresFind"),
 		new Body("StationTrade", 150f, 0f, 100f, "StationTrade"),
-		new Body("CombatScene", -150f, 0f, 100f, "CombatScene")
+		new Body("CombatScene", -150f, 0f, 100f, "CombatScene"),
+		new Body("CarrierArea", 150f, 0f, 250f, "CarrierArea")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time

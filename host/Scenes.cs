@@ -30,7 +30,9 @@ public static partial class Scenes
 	public static readonly string[] Levels =
 	{
 		"FirstStartMenu", "StartMenu", "LoadLevelScreen", "Solar System", "TutorialScene", "SolarSystem",
-		"FleetControl", "CombatScene", "ReconArea", "CeresFind", "StationTrade"
+		"FleetControl", "CombatScene", "ReconArea", "CeresFind", "StationTrade",
+		// The carrier's area (Scenes.Carrier.cs).
+		"CarrierArea"
 	};
 
 	// In every scene. GameControl and SaveGameManager are kept across loads (DontDestroyMeOnLoad): a kept one stands in for its copy.
@@ -155,6 +157,10 @@ public static partial class Scenes
 				{
 					parts.Add(PirateSpace);
 				}
+				if (scene == "CarrierArea")
+				{
+					parts.Add(CarrierSpace);
+				}
 				break;
 		}
 		// The missions and encounters, made on the map (or a save's loading screen) and kept into the areas.
@@ -244,6 +250,10 @@ public static partial class Scenes
 		if (scene == "CombatScene")
 		{
 			WirePirates();
+		}
+		if (parts.Contains(CarrierSpace))
+		{
+			WireCarrier();
 		}
 	}
 

@@ -2038,6 +2038,10 @@ public class GUITest : MonoBehaviour
 
 	public virtual void CargoHaulerSelected(bool SS) => CargoHauler = SS;
 
+	public virtual void CarrierSelected(bool SS, bool Cruiser, bool Miner, bool Corvette) => CarrierSelectedB = SS;
+
+	public virtual void SetBuildTime(float Time) => BuildTime = Time;
+
 	public virtual void PlayClickSound()
 	{
 		// PlayerPrefs.GetFloat returns 0 when EffectVolume was never saved, so clicks are silent

@@ -1,0 +1,47 @@
+// The carrier's area ("CarrierArea"): the player's carrier (a Player ship of the Carrier class: CameraClickLookAt2 docks the
+// selected ships only into one) with its bay, lines and waiting point, and its corvette that docks into it and launches.
+using UnityEngine;
+
+public static partial class Scenes
+{
+	// The skirmish's bank (GameControl on the object tagged GameController) that the carrier's building draws on.
+	static readonly Thing[] CarrierSpace =
+	{
+		new Thing("Game", "GameController", "GameControl")
+	};
+
+	// The carrier's children, found by name (Carrier, DockShip, LaunchingShip): the point a docking ship waits at
+	// (tagged WaitingPoint), the door it flies through (FreePoint), where a built ship comes out (ExitPoint), the lines
+	// the launched ships form up on (CreateLine makes their Pos markers) and the bays ("Docked" + the ship's class).
+	static readonly string[] CarrierParts =
+	{
+		"WaitingPoint", "FreePoint", "ExitPoint", "CorvetteLine", "MinerLine", "CruiserLine", "DockedCorvette", "DockedMiner", "DockedCruiser"
+	};
+
+	// The carrier and its corvette (named by its class, as the carrier names the ships it builds and launches), beside
+	// the fleet's entry line; the carrier builds corvettes from the corvette's prefab. The corvette is a carrier's small
+	// craft: its drive is a Fighter (the carrier holds its orders while it docks and launches), in place of SpaceShip.
+	static void WireCarrier()
+	{
+		GameObject carrier = BuildShip("Carrier", global::Type.Carrier, "Player", new string[0]);
+		carrier.transform.position = new Vector3(100f, 0f, 0f);
+		Vector3[] places = { new Vector3(0f, 0f, -100f), new Vector3(0f, 0f, -40f), Vector3.zero, new Vector3(40f, 0f, 0f), new Vector3(-40f, 0f, 0f), new Vector3(0f, 0f, 60f) };
+		for (int i = 0; i < CarrierParts.Length; i++)
+		{
+			GameObject part = new GameObject(CarrierParts[i]);
+			part.transform.parent = carrier.transform;
+			part.transform.localPosition = i < places.Length ? places[i] : Vector3.zero;
+		}
+		GameObject.Find("Carrier/WaitingPoint").tag = "WaitingPoint";
+		Add(GameObject.Find("Carrier/CorvetteLine"), "CreateLine");
+		Add(GameObject.Find("Carrier/MinerLine"), "CreateLine");
+		Object.DestroyImmediate(BuildShip("Corvette", global::Type.Corvette, "Player", new string[0]));
+		GameObject corvette = (GameObject)Resources.Load("ShipsPrefabs/CharacterShips/Corvette");
+		SpaceShip drive = (SpaceShip)corvette.GetComponent(typeof(SpaceShip));
+		Transform[] boxes = drive.Boxes;
+		Object.DestroyImmediate(drive);
+		((Fighter)Add(corvette, "Fighter")).Boxes = boxes;
+		((Carrier)Add(carrier, "Carrier")).Corvette = corvette;
+		((GameObject)Object.Instantiate(corvette, new Vector3(40f, 0f, -60f), Quaternion.identity)).name = "Corvette";
+	}
+}

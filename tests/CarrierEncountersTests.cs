@@ -1,0 +1,40 @@
+// The carrier and the random encounters, played from the start through the host.
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+public class CarrierEncountersTests : LoggedScene
+{
+	const string ToArea = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Gaius\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick {0}\nframes 1\nclick Set course\nframes 700\nclick Enter\nframes 900";
+
+	// The host's lines and the test's steps between them; what the scripts throw goes to the log.
+	void Play(params object[] items)
+	{
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			Assert.Equal(0, Program.Run(new Script(items), new StringWriter()));
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+	}
+
+	// The corvette, selected, is ordered to dock (D, a click on the carrier): it flies in by the waiting point and the
+	// door into the carrier's corvette bay, where it is carried (inactive); the carrier, then selected as a group (the
+	// selection tells it: Carrier.IsSelected), tells the GUI.
+	[Fact]
+	public void ACorvetteDocksIntoTheCarrier()
+	{
+		Play(string.Format(ToArea, "Carrier Fleet"), "clickat left Corvette\nframes 2\nkey D\nclickat left Carrier\nframes 1500", (Action)(() =>
+		{
+			Transform docked = GameObject.Find("Carrier").transform.Find("DockedCorvette/Corvette");
+			Assert.False(docked.gameObject.activeSelf);
+			Assert.True(Vector3.Distance(docked.position, docked.parent.position) < 5f);
+		}), "clickat left Carrier\nframes 2\nkey LeftControl+F1\nframes 2\nkey F1\nframes 10");
+		NoErrors("Carrier", "DockShip", "CameraClickLookAt2", "UnitManager", "GUITest");
+	}
+}
