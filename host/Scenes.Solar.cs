@@ -87,7 +87,8 @@ public static partial class Scenes
 		new Body("Cetus", 150f, 0f, 300f, "Cetus"),
 		new Body("Vesta", 250f, 0f, 250f, "Vesta"),
 		new Body("Horizon", -250f, 0f, 250f, "Horizon"),
-		new Body("Leto", -300f, 0f, -50f, "Leto")
+		new Body("Leto", -300f, 0f, -50f, "Leto"),
+		new Body("CarrierArea", 300f, 0f, -50f, "CarrierArea")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time

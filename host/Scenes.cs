@@ -32,7 +32,9 @@ public static partial class Scenes
 		"FirstStartMenu", "StartMenu", "LoadLevelScreen", "Solar System", "TutorialScene", "SolarSystem",
 		"FleetControl", "CombatScene", "ReconArea", "CeresFind", "StationTrade",
 		// The story areas (Scenes.Story.cs).
-		"SleepingBeautyArea", "TheSlumberingBeastArea", "MinervaArea", "ForTheNeedyArea", "DiiConsentesArea"
+		"SleepingBeautyArea", "TheSlumberingBeastArea", "MinervaArea", "ForTheNeedyArea", "DiiConsentesArea",
+		// The carrier's area (Scenes.Carrier.cs).
+		"CarrierArea"
 	};
 
 	// In every scene. GameControl and SaveGameManager are kept across loads (DontDestroyMeOnLoad): a kept one stands in for its copy.
@@ -161,6 +163,10 @@ public static partial class Scenes
 				{
 					parts.Add(PirateSpace);
 				}
+				if (scene == "CarrierArea")
+				{
+					parts.Add(CarrierSpace);
+				}
 				break;
 		}
 		// The missions and encounters, made on the map (or a save's loading screen) and kept into the areas.
@@ -283,6 +289,10 @@ public static partial class Scenes
 		if (parts.Contains(Tutorial))
 		{
 			WireTutorial();
+		}
+		if (parts.Contains(CarrierSpace))
+		{
+			WireCarrier();
 		}
 	}
 
