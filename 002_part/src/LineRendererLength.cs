@@ -61,6 +61,7 @@ public class LineRendererLength : MonoBehaviour {
 					DBC.StartDraw = ii;
 				}
 				
+				// On the frame the last point is reached ii is lineRes, past the array's end: the last point stands.
 				NextPos = DBC.Positions[Mathf.Min(ii, DBC.lineRes - 1)];
 			
 
