@@ -40,13 +40,7 @@ public static partial class Scenes
 		end.Position = GameObject.Find("Station Position").transform;
 		end.Position.position = new Vector3(0f, 0f, -200f);
 		GameObject.Find("DestinationPosForOct").transform.position = new Vector3(0f, 0f, -200f);
-		// The silent voice a dialog without its own clips plays (DialogTreeScript.SetLanguage copies it): a blank placeholder.
-		if (Resources.Load("Sounds/AudioPrefabs/NoDialogAudio") == null)
-		{
-			GameObject silent = UnityEngine.Engine.CreatePrefab("NoDialogAudio");
-			Add(silent, "AudioSource");
-			UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/NoDialogAudio", silent);
-		}
+		NoDialogAudio();
 		// Lost souls plays here: its encounter's destination is the Situla (the kept encounter takes this area's point
 		// while it is loaded), and the mission starts its encounter in this scene.
 		GameObject situla = GameObject.Find("Situla");
@@ -67,13 +61,6 @@ public static partial class Scenes
 		dialog.responseLink = new Transform[1];
 		dialog.ResponseTriggerLink = new Transform[] { end.transform };
 		dialog.ResponseTriggerNumber = new int[] { 2 };
-		dialog.SkillSuccessLink = new Transform[0];
-		dialog.SkillFailureLink = new Transform[0];
-		dialog.SkillSuccessTriggerLink = new Transform[0];
-		dialog.SkillFailureTriggerLink = new Transform[0];
-		dialog.SkillTriggerNumber = new int[0];
-		dialog.HasMoney = new Transform[0];
-		dialog.HasNotMoney = new Transform[0];
-		dialog.index = new int[0];
+		Serialized(dialog);
 	}
 }

@@ -10,13 +10,7 @@ public static partial class Scenes
 	// first line into the dialog log.
 	static void WireOreHauler()
 	{
-		// The silent voice a dialog without its own takes (DialogTreeScript, DialogTrigger): a blank placeholder.
-		if (Resources.Load("Sounds/AudioPrefabs/NoDialogAudio") == null)
-		{
-			GameObject silent = UnityEngine.Engine.CreatePrefab("NoDialogAudio");
-			Add(silent, "AudioSource");
-			UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/NoDialogAudio", silent);
-		}
+		NoDialogAudio();
 		GameObject hauler = BuildShip("Ore Hauler", global::Type.Freighter, "Civilian", new string[0]);
 		hauler.transform.position = new Vector3(-80f, 5f, -60f);
 		GameObject root = new GameObject("DialogTreeOreHauler");
@@ -41,6 +35,17 @@ public static partial class Scenes
 		near.TargetTriggerIsPlayer = true;
 		near.MessageOrigin = hauler.transform;
 		near.DialogToTrigger = rootPage;
+	}
+
+	// The silent voice a dialog without its own takes (DialogTreeScript, DialogTrigger): a blank placeholder.
+	static void NoDialogAudio()
+	{
+		if (Resources.Load("Sounds/AudioPrefabs/NoDialogAudio") == null)
+		{
+			GameObject silent = UnityEngine.Engine.CreatePrefab("NoDialogAudio");
+			Add(silent, "AudioSource");
+			UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/NoDialogAudio", silent);
+		}
 	}
 
 	// An array field that the inspector shows and nothing fills is an empty array in the engine's editor, not null.

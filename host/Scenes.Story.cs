@@ -102,11 +102,7 @@ public static partial class Scenes
 		}
 		// The way back leads to the area's own body on the map.
 		((GameSettings)GameObject.Find("Game").GetComponent(typeof(GameSettings))).SolarMapName = scene;
-		// The voice a dialog plays when it has no clip of its own (DialogTrigger and DialogTreeScript load it).
-		if (Resources.Load("Sounds/AudioPrefabs/NoDialogAudio") == null)
-		{
-			UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/NoDialogAudio", StoryPrefab("NoDialogAudio", "AudioSource"));
-		}
+		NoDialogAudio();
 		switch (scene)
 		{
 			case "SleepingBeautyArea":

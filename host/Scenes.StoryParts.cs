@@ -65,14 +65,7 @@ public static partial class Scenes
 		dialog.responseLink = new Transform[lines];
 		dialog.ResponseTriggerLink = new Transform[lines];
 		dialog.ResponseTriggerNumber = new int[lines];
-		dialog.SkillSuccessLink = new Transform[0];
-		dialog.SkillFailureLink = new Transform[0];
-		dialog.SkillSuccessTriggerLink = new Transform[0];
-		dialog.SkillFailureTriggerLink = new Transform[0];
-		dialog.SkillTriggerNumber = new int[0];
-		dialog.HasMoney = new Transform[0];
-		dialog.HasNotMoney = new Transform[0];
-		dialog.index = new int[0];
+		Serialized(dialog);
 		trigger.@event = TriggerOn.TriggerOnCommand;
 		trigger.DialogID = number;
 		trigger.MissionLinkedDialogBools = new bool[0];
