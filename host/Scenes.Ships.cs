@@ -83,6 +83,19 @@ public static partial class Scenes
 		return all;
 	}
 
+	// The three candidate ships of a captain selection (a new game's or the tutorial's) and the captains' placeholder
+	// head shots, each named after its captain, so that `click <captain>` picks it.
+	static void Candidates(GameObject[] ships, Texture[] headShots, string[] names, string[] perks, string[] captains)
+	{
+		for (int i = 0; i < 3; i++)
+		{
+			ships[i] = NewGameShip(names[i], perks, NewGameShipTypes[i]);
+			Texture2D headShot = new Texture2D(1, 1);
+			headShot.name = captains[i];
+			headShots[i] = headShot;
+		}
+	}
+
 	// A candidate ship of a new game: the player's, its captain with the starting perks; a save's load makes the
 	// player's ship again from its prefab ("ShipsPrefabs/CharacterShips/<name>").
 	static GameObject NewGameShip(string name, string[] perks, global::Type type)

@@ -185,13 +185,7 @@ public static partial class Scenes
 	static void WireNewGame()
 	{
 		CharacterSetupSolar setup = (CharacterSetupSolar)GameObject.Find("CharacterStartSetupSol").GetComponent(typeof(CharacterSetupSolar));
-		for (int i = 0; i < 3; i++)
-		{
-			setup.CaptainsShip[i] = NewGameShip(setup.ShipNames[i], setup.PerkStart, NewGameShipTypes[i]);
-			Texture2D headShot = new Texture2D(1, 1);
-			headShot.name = setup.CaptainName[i];
-			setup.HeadShots[i] = headShot;
-		}
+		Candidates(setup.CaptainsShip, setup.HeadShots, setup.ShipNames, setup.PerkStart, setup.CaptainName);
 		setup.ShipImages = new Texture[3];
 		setup.ShipDescText = setup.ShipDescryption;
 		setup.ClickSound = setup.audio;

@@ -54,14 +54,7 @@ public static partial class Scenes
 	{
 		CharacterSetupPav setup = (CharacterSetupPav)GameObject.Find("CharacterStartSetup").GetComponent(typeof(CharacterSetupPav));
 		setup.CaptainsShip = new GameObject[3];
-		for (int i = 0; i < 3; i++)
-		{
-			GameObject ship = NewGameShip(setup.ShipNames[i], setup.PerkStart, NewGameShipTypes[i]);
-			setup.CaptainsShip[i] = ship;
-			Texture2D headShot = new Texture2D(1, 1);
-			headShot.name = setup.CaptainName[i];
-			setup.HeadShots[i] = headShot;
-		}
+		Candidates(setup.CaptainsShip, setup.HeadShots, setup.ShipNames, setup.PerkStart, setup.CaptainName);
 		setup.ShipImages = new Texture[3];
 		setup.ShipDescText = setup.ShipDescryption;
 		setup.ClickSound = setup.audio;
