@@ -48,23 +48,11 @@ public class CaptainsAiReconTests
 		Assert.Contains(ceres.Proceed_, GUI.LastFrameText);
 	}
 
-	// A ship as a battle scene holds it (its stats, drive and hull), woken after its inspector values are set.
+	// A ship as a battle scene holds it, of the given threat.
 	static ShipStats Ship(string name, string tag, Vector3 position, int threat)
 	{
-		GameObject g = new GameObject(name);
-		g.SetActive(false);
-		g.tag = tag;
-		((Rigidbody)g.AddComponent(typeof(Rigidbody))).useGravity = false;
-		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = new Vector3(20, 20, 20);
-		new GameObject("ExteriorModules").transform.parent = g.transform;
-		new GameObject("InteriorModules").transform.parent = g.transform;
-		g.transform.position = position;
-		ShipStats stats = (ShipStats)g.AddComponent(typeof(ShipStats));
-		g.AddComponent(typeof(SpaceShip));
-		stats.HitPoints = 100;
-		stats.MaxHitpoints = 100;
+		ShipStats stats = Scene.Ship(name, tag, position, 100);
 		stats.TotalThreatScore = threat;
-		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
 		return stats;
 	}
 
@@ -73,13 +61,7 @@ public class CaptainsAiReconTests
 	[Fact]
 	public void AnAiCaptainAttacksTheStrongestGroupAndRetreatsWhenHurt()
 	{
-		UnityEngine.Engine.Reset();
-		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
-		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
-		UnitManager units = (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
-		units.TerranAllianceHostileTags = new string[] { "Pirates" };
-		units.PirateHostileTags = new string[] { "Terran Alliance" };
-		new GameObject("Game").AddComponent(typeof(GameSettings));
+		Battle();
 		ShipStats pirate = Ship("Pirate", "Pirates", Vector3.zero, 100);
 		ShipStats lone = Ship("Lone", "Terran Alliance", new Vector3(150, 0, 0), 100);
 		ShipStats lead = Ship("Lead", "Terran Alliance", new Vector3(0, 0, 600), 80);

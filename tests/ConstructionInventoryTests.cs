@@ -178,14 +178,6 @@ public class ConstructionInventoryTests
 		return b;
 	}
 
-	static void Click(string text)
-	{
-		Input.PressMouseButton(0);
-		Input.ReleaseMouseButton(0);
-		GUI.Click = text;
-		Frames(1);
-	}
-
 	// In modify mode a stored turret goes onto the picked medium turret hardpoint; the turret there goes back to the store.
 	// A large turret is shown as not fitting the medium hardpoint.
 	[Fact]

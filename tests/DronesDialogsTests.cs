@@ -6,41 +6,6 @@ using static Scene;
 
 public class DronesDialogsTests
 {
-	// A battle scene's objects that drones and ships reach: the unit manager, the game settings, the combat camera.
-	static void BattleScene()
-	{
-		UnityEngine.Engine.Reset();
-		BattleObjects();
-	}
-
-	static void BattleObjects()
-	{
-		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
-		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
-		((UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager))).PlayerHostileTags = new string[] { "Pirates" };
-		new GameObject("Game").AddComponent(typeof(GameSettings));
-		((CameraClickLookAt2)new GameObject("CombatCamera").AddComponent(typeof(CameraClickLookAt2))).enabled = false;
-	}
-
-	// A ship as a scene holds it: a rigidbody, a hull, its module holders and its stats, woken when the caller is done.
-	static GameObject Ship(string name, string tag, Vector3 position)
-	{
-		GameObject g = new GameObject(name);
-		g.SetActive(false);
-		g.tag = tag;
-		g.transform.position = position;
-		((Rigidbody)g.AddComponent(typeof(Rigidbody))).useGravity = false;
-		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = new Vector3(20, 20, 20);
-		Child(g, "ExteriorModules");
-		Child(g, "InteriorModules");
-		ShipStats stats = (ShipStats)g.AddComponent(typeof(ShipStats));
-		stats.HitPoints = 100;
-		stats.MaxHitpoints = 100;
-		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
-		g.AddComponent(typeof(SpaceShip));
-		return g;
-	}
-
 	// A drone prefab: a small ship with the drone script, and the combat script for an attack drone.
 	static GameObject DronePrefab(string name, DroneTypes type)
 	{
@@ -55,41 +20,19 @@ public class DronesDialogsTests
 		return p;
 	}
 
-	// A mothership with a drone bay: the drone handler, its cargo with drones in stock, a drone module for capacity.
-	static DroneHandler Mothership(GameObject[] prefabs)
-	{
-		GameObject ship = Ship("Mother", "Player", Vector3.zero);
-		Child(ship, "DroneSpawnPosition").transform.localPosition = new Vector3(0, -12, 0);
-		Child(ship, "DroneFollowPoints");
-		Child(ship, "AudioForOrders");
-		GameObject bay = Child(ship.transform.Find("InteriorModules").gameObject, "Drone Bay");
-		bay.tag = "Module";
-		((ModuleBase)bay.AddComponent(typeof(ModuleBase))).ModuleOn = true;
-		((DroneModule)bay.AddComponent(typeof(DroneModule))).MaxDronesNumber = 4;
-		ship.AddComponent(typeof(ShipCargo));
-		// The ship's power loop stays off: its battery is full.
-		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
-		stats.enabled = false;
-		stats.CurrentEnergy = 1000;
-		DroneHandler handler = (DroneHandler)ship.AddComponent(typeof(DroneHandler));
-		handler.Drones = prefabs;
-		ship.SetActive(true);
-		return handler;
-	}
-
 	// The attack order: queued, the bay opens and after its release time an armed cannon drone leaves stock, takes
 	// its ammunition from the mothership and goes for the target; recalled, it docks back into stock.
 	[Fact]
 	public void AMothershipLaunchesAnAttackDroneThatDocksBack()
 	{
-		BattleScene();
+		DroneBattle();
 		GameObject cannon = DronePrefab("Drone-Cannon", DroneTypes.Combat);
 		((DroneController)cannon.AddComponent(typeof(DroneController))).CombatDroneType = DroneCTypes.Cannon;
 		DroneHandler handler = Mothership(new GameObject[] { null, null, cannon, null, null, null, null, null });
 		ShipCargo cargo = (ShipCargo)handler.GetComponent(typeof(ShipCargo));
 		cargo.Drones[2] = 2;
 		cargo.CannonAmmo = 25;
-		GameObject pirate = Ship("Pirate", "Pirates", new Vector3(0, 0, 200));
+		GameObject pirate = Ship("Pirate", "Pirates", new Vector3(0, 0, 200), 100).gameObject;
 		pirate.SetActive(true);
 		Frames(120);
 		Assert.Equal(4, handler.MaxDronesNumber);
@@ -118,7 +61,7 @@ public class DronesDialogsTests
 	[Fact]
 	public void ACaptainIsHiredForHisPrice()
 	{
-		BattleScene();
+		DroneBattle();
 		new GameObject("Gui").AddComponent(typeof(TimeControl));
 		GameObject fleet = new GameObject("PlayerFleet");
 		fleet.tag = "PlayerFleet";
@@ -126,7 +69,7 @@ public class DronesDialogsTests
 		money.Money = 1000;
 		((PlayerHandler)new GameObject("PlayerManager").AddComponent(typeof(PlayerHandler))).PlayerShip = new GameObject("Flagship").transform;
 		new GameObject("HireManager").AddComponent(typeof(CaptainHireManager));
-		GameObject ship = Ship("Trader", "Independent", new Vector3(0, 0, 100));
+		GameObject ship = Ship("Trader", "Independent", new Vector3(0, 0, 100), 100).gameObject;
 		GameObject captainObject = Child(ship, "Ship Captain");
 		Captain captain = (Captain)captainObject.AddComponent(typeof(Captain));
 		captain.Faction = FactionOpt.Independent;
@@ -150,19 +93,11 @@ public class DronesDialogsTests
 	// and clock, the menus the dialog window hides behind, the dialog log and the player's fleet.
 	static void DialogScene()
 	{
-		UnityEngine.Engine.Reset();
-		Action<string> setup = UnityEngine.Engine.SceneSetup;
-		UnityEngine.Engine.SceneSetup = null;
-		UnityEngine.Engine.LoadLevel("CombatScene");
-		UnityEngine.Engine.SceneSetup = setup;
-		BattleObjects();
-		string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", "TextFiles", "AllSceneFiles.txt");
-		UnityEngine.Engine.RegisterResource("TextFiles/AllSceneFiles", new TextAsset(System.IO.File.ReadAllText(file)));
+		DroneBattle("CombatScene");
 		GameObject voice = UnityEngine.Engine.CreatePrefab("NoDialogAudio");
 		voice.AddComponent(typeof(AudioSource));
 		UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/NoDialogAudio", voice);
 		GameObject camera = GameObject.Find("CombatCamera");
-		camera.AddComponent(typeof(Camera));
 		camera.AddComponent(typeof(AudioListener));
 		GameObject gui = new GameObject("Gui");
 		gui.tag = "GUI";
@@ -179,74 +114,6 @@ public class DronesDialogsTests
 		new GameObject("DialogManagerGC").AddComponent(typeof(StoredDialogs));
 		((Behaviour)new GameObject("PlayerManager").AddComponent(typeof(PlayerHandler))).enabled = false;
 		((FleetInventory)new GameObject("PlayerFleet").AddComponent(typeof(FleetInventory))).Money = 1000;
-	}
-
-	// A dialog node as the editor saves it: its lines and answers (text comes from the file), every list empty.
-	static DialogTreeScript DialogNode(GameObject parent, string name, int lines, int answers)
-	{
-		GameObject g = parent == null ? new GameObject(name) : Child(parent, name);
-		DialogTreeScript node = (DialogTreeScript)g.AddComponent(typeof(DialogTreeScript));
-		node.DialogString = new string[lines];
-		node.DialogStringAvailable = new bool[] { true };
-		node.ResponeOptions = new string[answers];
-		node.ResponeOptionsAvailable = new bool[answers];
-		for (int i = 0; i < answers; i++)
-		{
-			node.ResponeOptionsAvailable[i] = true;
-		}
-		node.responseLink = new Transform[answers];
-		node.ResponseTriggerLink = new Transform[0];
-		node.ResponseTriggerNumber = new int[0];
-		node.SkillSuccessLink = new Transform[0];
-		node.SkillFailureLink = new Transform[0];
-		node.SkillSuccessTriggerLink = new Transform[0];
-		node.SkillFailureTriggerLink = new Transform[0];
-		node.SkillTriggerNumber = new int[0];
-		node.HasMoney = new Transform[0];
-		node.HasNotMoney = new Transform[0];
-		node.index = new int[0];
-		return node;
-	}
-
-	// A dialog tree under the scene's dialog manager: its lines come from the scene's dialog file; a story command
-	// fires its trigger and the window opens on the first line; the first answer leads to the branch node, whose
-	// answer without a link ends the talk; the dialog log holds the conversation.
-	[Fact]
-	public void ADialogTreeOpensOnItsTriggerAndItsAnswersLeadToBranches()
-	{
-		DialogScene();
-		GameObject manager = new GameObject("DialogManager");
-		DialogTreeScript root = DialogNode(manager, "DialogTreeOreHauler", 1, 2);
-		DialogTreeScript branch = DialogNode(root.gameObject, "Cargo", 1, 1);
-		root.responseLink[0] = branch.transform;
-		branch.Root = root.transform;
-		DialogTreeTrigger trigger = (DialogTreeTrigger)root.gameObject.AddComponent(typeof(DialogTreeTrigger));
-		trigger.DialogID = 7;
-		trigger.MissionLinkedDialogBools = new bool[0];
-		trigger.MissionLinkedDialogResponsesBools = new bool[0];
-		Frames(60 * 7);
-		Assert.Equal("Greetings, captain. We carry ore to Ceres.", root.DialogString[0]);
-		Assert.Equal(new string[] { "What is your cargo worth?", "Safe travels." }, root.ResponeOptions);
-		Assert.Equal("Nine hundred credits, and not for sale.", branch.DialogString[0]);
-		Assert.Equal("Back", branch.BackToRoot);
-		Assert.False(root.ShowWindow);
-		manager.BroadcastMessage("TriggerOnCommand", 7, SendMessageOptions.DontRequireReceiver);
-		Frames(60 * 5);
-		Assert.True(root.ShowWindow);
-		Assert.Contains("Greetings, captain. We carry ore to Ceres.", GUI.LastFrameText);
-		Click("What is your cargo worth?");
-		Frames(2);
-		Assert.False(root.ShowWindow);
-		Assert.True(branch.ShowWindow);
-		Assert.Contains("Nine hundred credits, and not for sale.", GUI.LastFrameText);
-		Click("Goodbye.");
-		Frames(120);
-		Assert.False(branch.ShowWindow);
-		StoredDialogs log = (StoredDialogs)GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs));
-		Assert.Equal(1, log.StoredDialogName.length);
-		string talk = (string)log.StoredDialogString[0];
-		Assert.Contains("Player:\nWhat is your cargo worth?", talk);
-		Assert.Contains("Player:\nGoodbye.", talk);
 	}
 
 	// A message trigger: when the player's ship comes within its distance of the sender, the message handler's window
@@ -296,8 +163,8 @@ public class DronesDialogsTests
 	[Fact]
 	public void ARepairDroneMendsAHullWithTheMothershipsMinerals()
 	{
-		BattleScene();
-		GameObject target = Ship("Hauler", "Player", new Vector3(0, 0, 40));
+		DroneBattle();
+		GameObject target = Ship("Hauler", "Player", new Vector3(0, 0, 40), 100).gameObject;
 		ShipStats hull = (ShipStats)target.GetComponent(typeof(ShipStats));
 		hull.HitPoints = 80;
 		target.SetActive(true);

@@ -8,14 +8,6 @@ using static Scene;
 
 public class GameWindowsTests : LoggedScene
 {
-	static void Load(string level)
-	{
-		Action<string> setup = UnityEngine.Engine.SceneSetup;
-		UnityEngine.Engine.SceneSetup = null;
-		UnityEngine.Engine.LoadLevel(level);
-		UnityEngine.Engine.SceneSetup = setup;
-	}
-
 	static string Screen()
 	{
 		return string.Join("\n", GUI.LastFrameText);
@@ -52,7 +44,7 @@ public class GameWindowsTests : LoggedScene
 	public void AnEventMessageWindowOpensOnItsNumberAndCloses()
 	{
 		Begin();
-		Load("Level1");
+		LoadEmpty("Level1");
 		InGameGUI menu = (InGameGUI)Make("GUIInGameMenu", "GUIInGameMenu", typeof(AudioSource), typeof(InGameGUI)).GetComponent(typeof(InGameGUI));
 		messageWindow window = (messageWindow)Make("Wreck", "", typeof(messageWindow)).GetComponent(typeof(messageWindow));
 		Frames(2);

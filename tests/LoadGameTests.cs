@@ -1,6 +1,5 @@
 // Loading a saved game from the start menu: the save manager lists the saves, and a click loads one into its scene.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -57,34 +56,6 @@ public class LoadGameTests
 		Assert.True(last >= 0 && last < window.IndexOf("Later by date, saved first"), window);
 	}
 
-	// Commands for the host, with a step of the test's own run at a "do" line (the player's doings between commands).
-	class Script : TextReader
-	{
-		readonly Queue<string> lines;
-		readonly Action step;
-
-		public Script(string commands, Action step)
-		{
-			lines = new Queue<string>(commands.Split('\n'));
-			this.step = step;
-		}
-
-		public override string ReadLine()
-		{
-			if (lines.Count == 0)
-			{
-				return null;
-			}
-			string line = lines.Dequeue();
-			if (line == "do")
-			{
-				step();
-				return "";
-			}
-			return line;
-		}
-	}
-
 	const string NewGameAsDomitianus = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n"
 		+ "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\n";
 
@@ -103,20 +74,12 @@ public class LoadGameTests
 		string loadedTime = null;
 		// What the scripts log, exceptions too, goes to the log: neither the save nor the load may throw.
 		StringWriter log = new StringWriter();
-		TextWriter error = Console.Error;
-		Console.SetError(log);
-		try
-		{
-			Assert.Equal(0, Program.Run(new Script(NewGameAsDomitianus + "do\nframes 1\nkey Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60\n", earn), new StringWriter()));
-			string name = ((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).SaveGameNameStr;
-			// Once loaded, the clock as the load left it; then, with the clock started (Plus), a course to Ceres.
-			Assert.Equal(0, Program.Run(new Script("frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 300\ndo\n"
-				+ "click Plus\nframes 1\nclick Ceres\nframes 1\nclick Set course\nframes 300\n", () => loadedTime = ((SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl))).CurrentTime), new StringWriter()));
-		}
-		finally
-		{
-			Console.SetError(error);
-		}
+		Play(log, NewGameAsDomitianus, earn, "frames 1\nkey Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60\n");
+		string name = ((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).SaveGameNameStr;
+		// Once loaded, the clock as the load left it; then, with the clock started (Plus), a course to Ceres.
+		Play(log, "frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 300\n",
+			(Action)(() => loadedTime = ((SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl))).CurrentTime),
+			"click Plus\nframes 1\nclick Ceres\nframes 1\nclick Set course\nframes 300\n");
 		Assert.DoesNotContain("Exception", log.ToString());
 		Assert.Equal("Solar System", Application.loadedLevelName);
 		PlayerHandler player = (PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));

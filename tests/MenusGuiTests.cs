@@ -5,41 +5,13 @@ using UnityEngine;
 using Xunit;
 using static Scene;
 
-public class MenusGuiTests
+public class MenusGuiTests : LoggedScene
 {
-	StringWriter log = new StringWriter();
-
-	// Steps n frames; what the scripts throw goes to the test's log.
-	void Frames(int n)
-	{
-		TextWriter error = Console.Error;
-		Console.SetError(log);
-		try
-		{
-			for (int i = 0; i < n; i++)
-			{
-				UnityEngine.Engine.Step();
-			}
-		}
-		finally
-		{
-			Console.SetError(error);
-		}
-	}
-
 	void Key(KeyCode key)
 	{
 		Input.PressKey(key);
 		Frames(1);
 		Input.ReleaseKey(key);
-		Frames(1);
-	}
-
-	void Click(string text)
-	{
-		Input.PressMouseButton(0);
-		Input.ReleaseMouseButton(0);
-		GUI.Click = text;
 		Frames(1);
 	}
 
@@ -53,15 +25,6 @@ public class MenusGuiTests
 		((MusicController)music.GetComponent(typeof(MusicController))).enabled = false;
 		Make("UnitManager", "", typeof(UnitManager));
 		return (TimeControl)Make("Gui", "GUI", typeof(TimeControl)).GetComponent(typeof(TimeControl));
-	}
-
-	// No exception went through the named classes' code (the unit manager's own coroutines are another part's).
-	void NoErrors(params string[] classes)
-	{
-		foreach (string name in classes)
-		{
-			Assert.False(log.ToString().Contains("at " + name + "."), log.ToString());
-		}
 	}
 
 	[Fact]

@@ -6,65 +6,6 @@ using static Scene;
 
 public class ScanningDronesTests
 {
-	// A battle scene's objects: the unit manager, the game settings, the combat camera.
-	static void BattleScene()
-	{
-		UnityEngine.Engine.Reset();
-		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
-		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
-		((UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager))).PlayerHostileTags = new string[] { "Pirates" };
-		new GameObject("Game").AddComponent(typeof(GameSettings));
-		GameObject camera = new GameObject("CombatCamera");
-		camera.tag = "MainCamera";
-		camera.AddComponent(typeof(Camera));
-		((CameraClickLookAt2)camera.AddComponent(typeof(CameraClickLookAt2))).enabled = false;
-	}
-
-	// A ship as a scene holds it: a rigidbody, a hull, its module holders and its stats, woken when the caller is done.
-	static GameObject Ship(string name, string tag, Vector3 position)
-	{
-		GameObject g = new GameObject(name);
-		g.SetActive(false);
-		g.tag = tag;
-		g.transform.position = position;
-		((Rigidbody)g.AddComponent(typeof(Rigidbody))).useGravity = false;
-		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = new Vector3(20, 20, 20);
-		Child(g, "ExteriorModules");
-		Child(g, "InteriorModules");
-		ShipStats stats = (ShipStats)g.AddComponent(typeof(ShipStats));
-		stats.HitPoints = 100;
-		stats.MaxHitpoints = 100;
-		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
-		g.AddComponent(typeof(SpaceShip));
-		return g;
-	}
-
-	// A mothership with a drone bay: the drone handler, its cargo, a drone module for capacity, a long radar.
-	static DroneHandler Mothership(GameObject[] prefabs)
-	{
-		GameObject ship = Ship("Mother", "Player", Vector3.zero);
-		Child(ship, "DroneSpawnPosition").transform.localPosition = new Vector3(0, -12, 0);
-		Child(ship, "DroneFollowPoints");
-		Child(ship, "AudioForOrders");
-		GameObject bay = Child(ship.transform.Find("InteriorModules").gameObject, "Drone Bay");
-		bay.tag = "Module";
-		((ModuleBase)bay.AddComponent(typeof(ModuleBase))).ModuleOn = true;
-		((DroneModule)bay.AddComponent(typeof(DroneModule))).MaxDronesNumber = 4;
-		ship.AddComponent(typeof(ShipCargo));
-		// The ship's power loop stays off: its battery is full and its radar reaches far.
-		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
-		stats.enabled = false;
-		stats.CurrentEnergy = 1000;
-		stats.RadarRange = 2000;
-		GameObject captain = Child(ship, "Ship Captain");
-		Child(captain, "Perks");
-		stats.Perks = (PerkHandler)captain.AddComponent(typeof(PerkHandler));
-		DroneHandler handler = (DroneHandler)ship.AddComponent(typeof(DroneHandler));
-		handler.Drones = prefabs;
-		ship.SetActive(true);
-		return handler;
-	}
-
 	// A mining drone prefab: a small ship with the drone and mining scripts, its mining ray and its dust effect.
 	static GameObject MiningDronePrefab()
 	{
@@ -96,7 +37,7 @@ public class ScanningDronesTests
 	[Fact]
 	public void AMiningDroneFillsItsHoldAndUnloadsAtTheMothership()
 	{
-		BattleScene();
+		DroneBattle();
 		GameObject prefab = MiningDronePrefab();
 		DroneHandler handler = Mothership(new GameObject[] { prefab, null, null, null, null, null, null, null });
 		ShipCargo cargo = (ShipCargo)handler.GetComponent(typeof(ShipCargo));
@@ -128,24 +69,13 @@ public class ScanningDronesTests
 		Assert.True(miner.IsMining);
 	}
 
-	// A text file of the game's resources, registered at its path as the host does.
-	static void Text(string path)
-	{
-		string file = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ".txt");
-		UnityEngine.Engine.RegisterResource(path, new TextAsset(System.IO.File.ReadAllText(file)));
-	}
-
 	// A wreck to scan: the player's selected ship within its scan distance opens its window and presses Scan; a scan
 	// ray goes from the ship to the wreck and after the scan time the message shows and the wreck's trigger pays the
 	// fleet its award; Close takes the ray and the window away. A ship too far is told the distances and gets no Scan.
 	[Fact]
 	public void AScannedWreckShowsItsMessageAndFiresItsTrigger()
 	{
-		BattleScene();
-		Text("TextFiles/Buttons & Labels");
-		Text("TextFiles/Buttons & Labels1");
-		Text("TextFiles/Buttons & Labels2");
-		Text("TextFiles/AllSceneFiles");
+		DroneBattle();
 		GameObject ray = UnityEngine.Engine.CreatePrefab("Scanray");
 		ray.AddComponent(typeof(LineRenderer));
 		ray.AddComponent(typeof(ScannerThingy));
@@ -153,7 +83,7 @@ public class ScanningDronesTests
 		((Behaviour)new GameObject("GUIInGameMenu").AddComponent(typeof(InGameGUI))).enabled = false;
 		FleetInventory fleet = (FleetInventory)new GameObject("PlayerFleet").AddComponent(typeof(FleetInventory));
 		fleet.Money = 1000;
-		GameObject ship = Ship("Scout", "Player", new Vector3(0, 0, 500));
+		GameObject ship = Ship("Scout", "Player", new Vector3(0, 0, 500), 100).gameObject;
 		ship.SetActive(true);
 		GameObject wreck = new GameObject("Wreck");
 		wreck.SetActive(false);
@@ -219,9 +149,9 @@ public class ScanningDronesTests
 	[Fact]
 	public void ABoardingDroneCapturesAShipWhoseCrewItKills()
 	{
-		BattleScene();
+		DroneBattle();
 		NotifierQueuer notices = (NotifierQueuer)new GameObject("NotifierQ").AddComponent(typeof(NotifierQueuer));
-		GameObject pirate = Ship("Raider", "Pirates", new Vector3(0, 0, 60));
+		GameObject pirate = Ship("Raider", "Pirates", new Vector3(0, 0, 60), 100).gameObject;
 		((ShipStats)pirate.GetComponent(typeof(ShipStats))).Name = "Raider";
 		ShipCrew crew = (ShipCrew)pirate.AddComponent(typeof(ShipCrew));
 		crew.CurrentCrew = 1;

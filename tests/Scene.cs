@@ -54,8 +54,11 @@ static class Scene
 			c.gameObject.SetActive(true);
 	}
 
+	// A click of the mouse's left button on the control with the text.
 	public static void Click(string text)
 	{
+		Input.PressMouseButton(0);
+		Input.ReleaseMouseButton(0);
 		GUI.Click = text;
 		Frames(1);
 	}
@@ -111,6 +114,72 @@ static class Scene
 			Console.SetError(error);
 		}
 		return output.ToString();
+	}
+
+	// The engine starts afresh with what a battle scene holds: the game's text files, the damage popup, the unit
+	// manager (pirates and the Terran Alliance at war), the game settings and the event manager.
+	public static UnitManager Battle()
+	{
+		UnityEngine.Engine.Reset();
+		TextFiles();
+		UnityEngine.Engine.RegisterResource("Other/DamagePopup", UnityEngine.Engine.CreatePrefab("DamagePopup"));
+		UnitManager units = Manager();
+		units.TerranAllianceHostileTags = new string[] { "Pirates" };
+		units.PirateHostileTags = new string[] { "Terran Alliance" };
+		new GameObject("Game").AddComponent(typeof(GameSettings));
+		new GameObject("EventGManager");
+		return units;
+	}
+
+	// The named level, loaded with none of the host's objects.
+	public static void LoadEmpty(string level)
+	{
+		Action<string> setup = UnityEngine.Engine.SceneSetup;
+		UnityEngine.Engine.SceneSetup = null;
+		UnityEngine.Engine.LoadLevel(level);
+		UnityEngine.Engine.SceneSetup = setup;
+	}
+
+	// A battle scene's objects that drones and ships reach (in the named level, loaded empty, where one is given): the
+	// game's text files, the unit manager (pirates hostile to the player), the game settings, the combat camera.
+	public static void DroneBattle(string level = null)
+	{
+		UnityEngine.Engine.Reset();
+		if (level != null)
+		{
+			LoadEmpty(level);
+		}
+		TextFiles();
+		Manager().PlayerHostileTags = new string[] { "Pirates" };
+		new GameObject("Game").AddComponent(typeof(GameSettings));
+		((CameraClickLookAt2)Make("CombatCamera", "MainCamera", typeof(Camera)).AddComponent(typeof(CameraClickLookAt2))).enabled = false;
+	}
+
+	// A mothership with a drone bay: the drone handler, its cargo, a drone module for capacity, a long radar and its
+	// captain with his perks.
+	public static DroneHandler Mothership(GameObject[] prefabs)
+	{
+		GameObject ship = Ship("Mother", "Player", Vector3.zero, 100).gameObject;
+		Child(ship, "DroneSpawnPosition").transform.localPosition = new Vector3(0, -12, 0);
+		Child(ship, "DroneFollowPoints");
+		Child(ship, "AudioForOrders");
+		GameObject bay = Child(ship.transform.Find("InteriorModules").gameObject, "Drone Bay");
+		bay.tag = "Module";
+		((ModuleBase)bay.AddComponent(typeof(ModuleBase))).ModuleOn = true;
+		((DroneModule)bay.AddComponent(typeof(DroneModule))).MaxDronesNumber = 4;
+		ship.AddComponent(typeof(ShipCargo));
+		// The ship's power loop stays off: its battery is full and its radar reaches far.
+		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
+		stats.enabled = false;
+		stats.CurrentEnergy = 1000;
+		stats.RadarRange = 2000;
+		GameObject captain = Child(ship, "Ship Captain");
+		Child(captain, "Perks");
+		stats.Perks = (PerkHandler)captain.AddComponent(typeof(PerkHandler));
+		DroneHandler handler = (DroneHandler)ship.AddComponent(typeof(DroneHandler));
+		handler.Drones = prefabs;
+		ship.SetActive(true);
+		return handler;
 	}
 
 	// A ship as a scene holds it: a rigidbody, a box hull, its stats, its drive, its radar signature, with the inspector values set before it wakes.

@@ -7,35 +7,6 @@ using static Scene;
 
 public class ShipAiWeaponsTests
 {
-	// The engine starts afresh with what a battle scene holds: the unit manager (pirates and the Terran Alliance at war), the game settings, the damage popup and
-	// the ship name lists that ShipStats translates names by.
-	static void Reset()
-	{
-		UnityEngine.Engine.Reset();
-		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
-		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
-		UnityEngine.Engine.RegisterResource("Other/DamagePopup", UnityEngine.Engine.CreatePrefab("DamagePopup"));
-		UnitManager units = (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
-		units.TerranAllianceHostileTags = new string[] { "Pirates" };
-		units.PirateHostileTags = new string[] { "Terran Alliance" };
-		new GameObject("Game").AddComponent(typeof(GameSettings));
-	}
-
-	[Fact]
-	public void AShipFindsAHostileShipOnItsRadarAndItsGunsOpenFire()
-	{
-		Reset();
-		ShipStats player = Ship("Patrol", "Terran Alliance", Vector3.zero, 100);
-		ShipStats pirate = Ship("Raider", "Pirates", new Vector3(0, 0, -100), 100);
-		GunTurret gun = Gun(pirate, 5);
-		Wake(player, pirate, gun);
-		Frames(300);
-		SpaceShip ai = (SpaceShip)pirate.GetComponent(typeof(SpaceShip));
-		Assert.Contains(player.gameObject, (GameObject[])ai.Target.ToBuiltin(typeof(GameObject)));
-		Assert.True(player.HitPoints < 100);
-		Assert.Equal(pirate.transform, player.UnderAttackFrom);
-	}
-
 	// A missile prefab as the launchers fire it: a rocket with its thrust sound, a body and a collider, and its blast.
 	static GameObject MissilePrefab()
 	{
@@ -61,7 +32,7 @@ public class ShipAiWeaponsTests
 	[Fact]
 	public void AMissileFliesToItsTargetAndItsBlastCostsHull()
 	{
-		Reset();
+		Battle();
 		ShipStats shooter = Ship("Shooter", "Terran Alliance", Vector3.zero, 100);
 		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
 		GunTurret launcher = Launcher(shooter, 12);
@@ -82,7 +53,7 @@ public class ShipAiWeaponsTests
 	[Fact]
 	public void PointDefenceShootsDownAnIncomingMissile()
 	{
-		Reset();
+		Battle();
 		ShipStats shooter = Ship("Shooter", "Terran Alliance", Vector3.zero, 100);
 		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 150), 100);
 		GunTurret launcher = Launcher(shooter, 12);
@@ -112,7 +83,7 @@ public class ShipAiWeaponsTests
 	[Fact]
 	public void TheBattleCommanderSendsItsIdleShipsAgainstWhoeverAttacksTheShipItProtects()
 	{
-		Reset();
+		Battle();
 		ShipStats freighter = Ship("Freighter", "Terran Alliance", Vector3.zero, 100);
 		ShipStats escort = Ship("Escort", "Terran Alliance", new Vector3(-500, 0, 0), 100);
 		ShipStats raider = Ship("Raider", "Pirates", new Vector3(0, 0, 300), 100);

@@ -23,24 +23,6 @@ public class ShipSystemsTests
 		return module;
 	}
 
-	// The engine starts afresh with what a battle scene holds: the unit manager (pirates and the Terran Alliance at war), the game settings,
-	// the event manager, the damage popup and the text files the ships and modules read.
-	static void Reset()
-	{
-		UnityEngine.Engine.Reset();
-		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
-		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
-		UnityEngine.Engine.RegisterResource("Other/DamagePopup", UnityEngine.Engine.CreatePrefab("DamagePopup"));
-		UnitManager units = (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
-		units.TerranAllianceHostileTags = new string[] { "Pirates" };
-		units.PirateHostileTags = new string[] { "Terran Alliance" };
-		new GameObject("Game").AddComponent(typeof(GameSettings));
-		new GameObject("EventGManager");
-		// The labels the modules read their names by (blank lines will do).
-		UnityEngine.Engine.RegisterResource("TextFiles/Buttons & Labels", new TextAsset(new string('\n', 800)));
-		UnityEngine.Engine.RegisterResource("TextFiles/Modules and ships", new TextAsset("\n"));
-	}
-
 	static void Seconds(float s)
 	{
 		for (int i = 0; i < s * 60; i++)
@@ -62,7 +44,7 @@ public class ShipSystemsTests
 	[Fact]
 	public void ModulesThatDrawMoreThanTheReactorGivesDrainTheStoreAndArePoweredDownUntilItRecharges()
 	{
-		Reset();
+		Battle();
 		ShipStats ship = Ship("Cruiser", "Terran Alliance", Vector3.zero, 100);
 		ship.ShipType = Type.Corvette;
 		new GameObject("Ship AI").transform.parent = ship.transform;
@@ -117,7 +99,7 @@ public class ShipSystemsTests
 	[Fact]
 	public void ADamagedAmmoFeedKeepsTheShipsGunsFromFiringUntilDamageControlRepairsIt()
 	{
-		Reset();
+		Battle();
 		ShipStats ship = Corvette("Cruiser", "Terran Alliance", Vector3.zero);
 		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
 		GunTurret gun = Gun(ship, 5);
@@ -138,7 +120,7 @@ public class ShipSystemsTests
 	[Fact]
 	public void ADestroyedShipLeavesADriftingWreckWhereItWas()
 	{
-		Reset();
+		Battle();
 		ShipStats ship = Ship("Raider", "Pirates", new Vector3(30, 0, 0), 5);
 		GameObject wreckPrefab = UnityEngine.Engine.CreatePrefab("Raider wreck");
 		wreckPrefab.AddComponent(typeof(Rigidbody));
@@ -169,7 +151,7 @@ public class ShipSystemsTests
 	[Fact]
 	public void ATorpedoLauncherSpendsTheTorpedoesInTheCargoHoldAndStopsWhenTheyRunOut()
 	{
-		Reset();
+		Battle();
 		ShipStats shooter = Ship("Shooter", "Terran Alliance", Vector3.zero, 100);
 		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
 		ShipCargo cargo = (ShipCargo)shooter.gameObject.AddComponent(typeof(ShipCargo));

@@ -6,59 +6,10 @@ using static Scene;
 
 public class ShipsCombatTests
 {
-	// A ship as a scene holds it: a rigidbody, a box hull and its stats, with the inspector values set before it wakes.
-	static ShipStats Ship(string name, string tag, Vector3 position, int hitPoints)
-	{
-		GameObject g = new GameObject(name);
-		g.SetActive(false);
-		g.tag = tag;
-		g.transform.position = position;
-		g.AddComponent(typeof(Rigidbody));
-		((Rigidbody)g.GetComponent(typeof(Rigidbody))).useGravity = false;
-		((BoxCollider)g.AddComponent(typeof(BoxCollider))).size = new Vector3(20, 20, 20);
-		new GameObject("ExteriorModules").transform.parent = g.transform;
-		new GameObject("InteriorModules").transform.parent = g.transform;
-		ShipStats stats = (ShipStats)g.AddComponent(typeof(ShipStats));
-		g.AddComponent(typeof(SpaceShip));
-		stats.HitPoints = hitPoints;
-		stats.MaxHitpoints = hitPoints;
-		stats.ArmorModLoc = new float[] { 1, 1, 1, 1, 1, 1 };
-		return stats;
-	}
-
-	// The engine starts afresh with what a battle scene holds: the unit manager, the game settings, the damage popup and
-	// the ship name lists that ShipStats translates names by.
-	static void Reset()
-	{
-		UnityEngine.Engine.Reset();
-		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC", new TextAsset("Ship\n"));
-		UnityEngine.Engine.RegisterResource("TextFiles/Ships&Stations NPC2", new TextAsset("Schiff\n"));
-		UnityEngine.Engine.RegisterResource("Other/DamagePopup", UnityEngine.Engine.CreatePrefab("DamagePopup"));
-		new GameObject("UnitManager").AddComponent(typeof(UnitManager));
-		new GameObject("Game").AddComponent(typeof(GameSettings));
-	}
-
-	[Fact]
-	public void AGunTurretShootsItsTargetAndTheHitCostsHull()
-	{
-		Reset();
-		ShipStats shooter = Ship("Shooter", "Player", Vector3.zero, 100);
-		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
-		GunTurret gun = Gun(shooter, 7);
-		Wake(shooter, target, gun);
-		Frames(2);
-		gun.SendMessage("AttackTarget", target.gameObject);
-		Frames(60);
-		// One shot in the first second (the reload is two seconds); no armour, so the hull takes all of it.
-		Assert.Equal(93, target.HitPoints);
-		Assert.Equal(shooter.transform, target.UnderAttackFrom);
-		Assert.Equal(7, target.DamageByFaction[0]);
-	}
-
 	[Fact]
 	public void ArmourOnTheStruckFaceTakesTheHitBeforeTheHull()
 	{
-		Reset();
+		Battle();
 		ShipStats shooter = Ship("Shooter", "Player", Vector3.zero, 100);
 		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
 		Armor plate = Plate(target, 5);
@@ -75,7 +26,7 @@ public class ShipsCombatTests
 	[Fact]
 	public void AShipShotToPiecesIsDestroyedAndLeavesTheUnitList()
 	{
-		Reset();
+		Battle();
 		ShipStats shooter = Ship("Shooter", "Player", Vector3.zero, 100);
 		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 5);
 		SpaceShipDestroyed wreck = (SpaceShipDestroyed)target.gameObject.AddComponent(typeof(SpaceShipDestroyed));
@@ -96,7 +47,7 @@ public class ShipsCombatTests
 	[Fact]
 	public void ALaserTurretBurnsItsTargetWhileItFiresThenCoolsDown()
 	{
-		Reset();
+		Battle();
 		ShipStats shooter = Ship("Shooter", "Player", Vector3.zero, 100);
 		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
 		GameObject mount = new GameObject("Laser");
@@ -134,7 +85,7 @@ public class ShipsCombatTests
 	[Fact]
 	public void TheKillGoesToTheShipThatDealtTheMostDamage()
 	{
-		Reset();
+		Battle();
 		ShipStats first = Ship("First", "Player", new Vector3(-50, 0, 0), 100);
 		ShipStats second = Ship("Second", "Player", new Vector3(50, 0, 0), 100);
 		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);

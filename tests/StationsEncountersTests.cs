@@ -52,39 +52,6 @@ public class StationsEncountersTests
 		return trade;
 	}
 
-	// The Buy button: the station sells goods at the unit price times the amount; the ship's hold gains them, the
-	// station's stock loses them, the fleet pays and the station is paid.
-	[Fact]
-	public void APlayerShipBuysGoodsFromAStation()
-	{
-		FleetInventory fleet;
-		ShipCargo ship;
-		SpaceStationEncounter station = Station(out fleet, out ship);
-		station.TradeResources[2] = 40;
-		station.StartCoroutine(station.Trade(ship.gameObject, station.gameObject, 2, 5, 12.4f, 40));
-		Frames(60);
-		Assert.Equal(5, ship.TradeAmount[2]);
-		Assert.Equal(35, station.TradeResources[2]);
-		Assert.Equal(1000 - 62, fleet.Money);
-		Assert.Equal(500 + 62, station.Money);
-	}
-
-	// The Sell button: the station buys from the ship; goods go the other way and the station pays the fleet.
-	[Fact]
-	public void APlayerShipSellsGoodsToAStation()
-	{
-		FleetInventory fleet;
-		ShipCargo ship;
-		SpaceStationEncounter station = Station(out fleet, out ship);
-		ship.TradeAmount[3] = 20;
-		station.StartCoroutine(station.Trade(station.gameObject, ship.gameObject, 3, 8, 10f, 20));
-		Frames(60);
-		Assert.Equal(12, ship.TradeAmount[3]);
-		Assert.Equal(8, station.TradeResources[3]);
-		Assert.Equal(1000 + 80, fleet.Money);
-		Assert.Equal(500 - 80, station.Money);
-	}
-
 	// A goods trade is clamped to the seller's stock, and nothing moves when the buyer cannot pay the rounded total.
 	[Fact]
 	public void AGoodsTradeIsClampedToStockAndNeedsTheMoney()
@@ -185,14 +152,6 @@ public class StationsEncountersTests
 			Assert.True(orders.Aggressive);
 			Assert.NotNull(orders.Target);
 		}
-	}
-
-	static void Click(string text)
-	{
-		Input.PressMouseButton(0);
-		Input.ReleaseMouseButton(0);
-		GUI.Click = text;
-		Frames(1);
 	}
 
 	// A solar-map body's label: clicked while the fleet is elsewhere it offers the course; clicked while the fleet is

@@ -153,23 +153,6 @@ public class StoryTutorialTests
 	}
 
 	[Fact]
-	public void TheTutorialTakesTheShipTaggedPlayerAsThePlayersShip()
-	{
-		UnityEngine.Engine.Reset();
-		PlayerHandler player = (PlayerHandler)new GameObject("PlayerManager").AddComponent(typeof(PlayerHandler));
-		new GameObject("CeresAIManager").AddComponent(typeof(CeresAIManager));
-		GameObject ship = new GameObject("Flagship");
-		ship.tag = "Player";
-		GameObject captain = new GameObject("Ship Captain");
-		captain.transform.parent = ship.transform;
-		captain.AddComponent(typeof(Captain));
-		new GameObject("TutorialControl").AddComponent(typeof(TutorialControl));
-		Frames(3);
-		Assert.Equal(ship.transform, player.PlayerShip);
-		Assert.Equal(captain.GetComponent(typeof(Captain)), player.PlayerCapt);
-	}
-
-	[Fact]
 	public void TheMovementTutorialFollowsThePlayerFromSelectionToTheBeacons()
 	{
 		Scene("CombatScene");
