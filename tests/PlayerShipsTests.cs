@@ -51,15 +51,16 @@ public class PlayerShipsTests : LoggedScene
 			armour = (int[])Player().TotalArmor.Clone();
 			GameObject raider = Scenes.BuildShip("Raider", global::Type.Frigate, "Pirates", new string[0]);
 			raider.transform.position = Player().transform.position + new Vector3(0f, 0f, 150f);
-			raider.SendMessage("Attack", Player().gameObject);
-		}), "frames 900\n", (Action)(() =>
+			// Its order waits for its first stats pass (ShipStats waits up to 3 s): before it, its radar reaches 1 unit.
+		}), "frames 200\n", (Action)(() => GameObject.Find("Raider").SendMessage("Attack", Player().gameObject)), "frames 900\n", (Action)(() =>
 		{
 			Assert.True(Player().TotalArmor.Sum() < armour.Sum());
 			Assert.Equal(hull, Player().HitPoints);
-			// A heavy shell on the worn face: what the armour has left takes part of it, the hull the rest.
+			// A heavy shell on the worn face (the one towards the raider, however the area turned the ship): what the armour has left takes part of it, the hull the rest.
 			GameObject raider = GameObject.Find("Raider");
 			Vector3 at = Player().transform.position;
-			Player().SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 80, null, Vector3.back, null, null, 0, raider, at + Vector3.back * 20f, Vector3.forward, "Bullet" }));
+			Vector3 side = (raider.transform.position - at).normalized;
+			Player().SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 80, null, -side, null, null, 0, raider, at + side * 20f, -side, "Bullet" }));
 		}), "frames 60\n");
 		Assert.True(Player().HitPoints < hull);
 		NoErrors("ShipStats", "GunTurret", "Bullet", "Armor");
