@@ -86,7 +86,7 @@ public static partial class Scenes
 		new Body("Juno", -150f, 0f, 300f, "Juno"),
 		new Body("Cetus", 150f, 0f, 300f, "Cetus"),
 		new Body("Vesta", 250f, 0f, 250f, "Vesta"),
-		new Body("Horizon", -250f, 0f, 250f, "Horizon"),
+		new Body("Horizon", -250f, 0f, 300f, "Horizon"),
 		new Body("Leto", -300f, 0f, -50f, "Leto"),
 		new Body("CarrierArea", 300f, 0f, -50f, "CarrierArea")
 	};
