@@ -5,7 +5,7 @@ public static partial class Scenes
 {
 	// The pirates: each built as its prefab (BuildShip), with its captain's behaviour (CaptainAI: it retreats when hurt),
 	// its movement around the enemy (HostileAIMovement), the XP it awards to the player's ships that destroy it (XPAward)
-	// and the wreck it leaves (SpaceShipDestroyed). They wait where the fleet's entry line ends, within their reach.
+	// and the wreck it leaves (BuildShip's). They wait where the fleet's entry line ends, within their reach.
 	static readonly string[] Pirates = { "Raider", "Marauder" };
 
 	// The area's exits, that a hostile's random moves keep out of (HostileAIMovement finds them by this path).
@@ -16,12 +16,6 @@ public static partial class Scenes
 
 	static void WirePirates()
 	{
-		RegisterLoot();
-		GameObject wreck = UnityEngine.Engine.CreatePrefab("Wreck");
-		wreck.tag = "Wreck";
-		((Rigidbody)Add(wreck, "Rigidbody")).useGravity = false;
-		((BoxCollider)Add(wreck, "BoxCollider")).size = new Vector3(20f, 10f, 40f);
-		Add(wreck, "WreckMineable");
 		for (int i = 0; i < Pirates.Length; i++)
 		{
 			GameObject ship = BuildShip(Pirates[i], global::Type.Frigate, "Pirates", new string[0]);
@@ -31,11 +25,6 @@ public static partial class Scenes
 			((SpaceShip)ship.GetComponent(typeof(SpaceShip))).IgnoreTargets = new GameObject[0];
 			Add(ship, "HostileAIMovement");
 			Add(ship, "XPAward");
-			SpaceShipDestroyed destroyed = (SpaceShipDestroyed)Add(ship, "SpaceShipDestroyed");
-			destroyed.Wreck = new Transform[] { wreck.transform };
-			destroyed.Bigexplosion = new GameObject[0];
-			// Its wreck always stays (a roll of 0 to 99 above this).
-			destroyed.totalDestructchance = -1;
 		}
 	}
 

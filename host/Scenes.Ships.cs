@@ -16,8 +16,11 @@ public static partial class Scenes
 		"BoundingBoxes/BoundingBox2", "BoundingBoxes/BoundingBox3", "BoundingBoxes/BoundingBox4", "BoundingBoxes/BoundingBox5",
 		"BoundingBoxes/BoundingBox6", "BoundingBoxes/BoundingBox7", "BoundingBoxes/BoundingBox8", "InteriorModules",
 		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction", "DroneSpawnPosition", "DroneFollowPoints", "ArmorSlots",
-		"ArmorSlots/Armor1_S", "ArmorSlots/Armor2_S", "Bridge"
+		"ArmorSlots/Armor1_S", "ArmorSlots/Armor2_S", "Bridge", "Colliders"
 	};
+
+	// The wreck a destroyed ship leaves (SpaceShipDestroyed.Wreck), a prefab made with the ships' resources.
+	static GameObject ShipWreck;
 
 	// A module prefab: its name (its line in "Modules and ships"), the folder AllPrefabs loads it from, its type, where
 	// it fits, its size, its energy per interval (a reactor's output, a draw below zero) and the script of its kind.
@@ -83,19 +86,21 @@ public static partial class Scenes
 		return all;
 	}
 
-	// A candidate ship of a new game: the player's, its captain with the starting perks; a save's load makes the
-	// player's ship again from its prefab ("ShipsPrefabs/CharacterShips/<name>").
-	static GameObject NewGameShip(string name, string[] perks, global::Type type)
+	// A candidate ship of a new game: the player's, its captain with the starting perks and his character's structural
+	// skill (the character setup's: the hull is scaled by it as the ship wakes, before the selection copies the rest);
+	// a save's load makes the player's ship again from its prefab ("ShipsPrefabs/CharacterShips/<name>").
+	static GameObject NewGameShip(string name, string[] perks, global::Type type, int structuralEngineer)
 	{
-		return BuildShip(name, type, "Player", perks);
+		return BuildShip(name, type, "Player", perks, structuralEngineer);
 	}
 
 	// A ship, made as a prefab with its inspector values and put in the scene: tagged with its faction (Player for the
 	// player's), its drive, its class, its stats, its tactical map line and combat layer, its selection corners, its
 	// hull collider on "Mesh", its captain with his perks (each a BasePerkScript and the perk's own script, named as
 	// the perk), its voice, its save id, the modules of its class in its hardpoints (ExtModPlaceN_M, IntModPlaceN_M),
-	// its hold (minerals for repairs), damage control, repair systems, its drone bay, and for the player's, hacking.
-	public static GameObject BuildShip(string name, global::Type type, string tag, string[] perks)
+	// its hold (minerals for repairs), damage control, repair systems, its drone bay, and for the player's, hacking; its
+	// destruction (SpaceShipDestroyed: its wreck) and its "Colliders" (that ShipStats turns off as the ship powers down).
+	public static GameObject BuildShip(string name, global::Type type, string tag, string[] perks, int structuralEngineer = 25)
 	{
 		RegisterShipResources();
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
@@ -139,6 +144,12 @@ public static partial class Scenes
 			plate.transform.parent = made[slot].transform;
 		}
 		((BoxCollider)Add(made["Mesh"], "BoxCollider")).size = new Vector3(20f, 10f, 40f);
+		// Its destruction (its wreck, no great blast) when its hull is gone.
+		SpaceShipDestroyed destroyed = (SpaceShipDestroyed)Add(ship, "SpaceShipDestroyed");
+		destroyed.Wreck = new Transform[] { ShipWreck.transform };
+		destroyed.Bigexplosion = new GameObject[0];
+		// Its wreck always stays (a roll of 0 to 99 above this).
+		destroyed.totalDestructchance = -1;
 		Add(ship, "Rigidbody");
 		Add(ship, "ShipCargo");
 		Add(ship, "ShipDamageControl");
@@ -160,7 +171,8 @@ public static partial class Scenes
 		// Its picture in the fleet view, a button that selects it (blank: no art), named as the ship.
 		info.image = new Texture2D(1, 1);
 		info.image.name = name;
-		Add(made["Ship Captain"], "Captain");
+		// Its captain's structural skill (his own default, 25, unless given), that the ship's hull is scaled by as it wakes.
+		((Captain)Add(made["Ship Captain"], "Captain")).StructuralEngineer = structuralEngineer;
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");
 		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
@@ -205,6 +217,13 @@ public static partial class Scenes
 		GameObject ai = UnityEngine.Engine.CreatePrefab("Ship AI");
 		((ShipAI)Add(ai, "ShipAI")).SkillValues = new int[ShipAI.SkillArray.Length];
 		UnityEngine.Engine.RegisterResource("Modules/Ship AI/Ship AI", ai);
+		// A destroyed ship's wreck (tagged Wreck, a body and collider, mineable), its loot and its debris.
+		ShipWreck = UnityEngine.Engine.CreatePrefab("Wreck");
+		ShipWreck.tag = "Wreck";
+		((Rigidbody)Add(ShipWreck, "Rigidbody")).useGravity = false;
+		((BoxCollider)Add(ShipWreck, "BoxCollider")).size = new Vector3(20f, 10f, 40f);
+		Add(ShipWreck, "WreckMineable");
+		RegisterLoot();
 		// The destination marker that tacticalMapScript gives a player's ship: a plane and its ring.
 		GameObject plane = UnityEngine.Engine.CreatePrefab("MovePlane");
 		foreach (string part in new string[] { "Plane", "Ring" })

@@ -187,7 +187,7 @@ public static partial class Scenes
 		CharacterSetupSolar setup = (CharacterSetupSolar)GameObject.Find("CharacterStartSetupSol").GetComponent(typeof(CharacterSetupSolar));
 		for (int i = 0; i < 3; i++)
 		{
-			setup.CaptainsShip[i] = NewGameShip(setup.ShipNames[i], setup.PerkStart, NewGameShipTypes[i]);
+			setup.CaptainsShip[i] = NewGameShip(setup.ShipNames[i], setup.PerkStart, NewGameShipTypes[i], setup.StructuralEngineer[i]);
 			Texture2D headShot = new Texture2D(1, 1);
 			headShot.name = setup.CaptainName[i];
 			setup.HeadShots[i] = headShot;

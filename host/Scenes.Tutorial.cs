@@ -56,7 +56,7 @@ public static partial class Scenes
 		setup.CaptainsShip = new GameObject[3];
 		for (int i = 0; i < 3; i++)
 		{
-			GameObject ship = NewGameShip(setup.ShipNames[i], setup.PerkStart, NewGameShipTypes[i]);
+			GameObject ship = NewGameShip(setup.ShipNames[i], setup.PerkStart, NewGameShipTypes[i], setup.StructuralEngineer[i]);
 			setup.CaptainsShip[i] = ship;
 			Texture2D headShot = new Texture2D(1, 1);
 			headShot.name = setup.CaptainName[i];
