@@ -185,7 +185,7 @@ public static partial class Scenes
 	static void WireNewGame()
 	{
 		CharacterSetupSolar setup = (CharacterSetupSolar)GameObject.Find("CharacterStartSetupSol").GetComponent(typeof(CharacterSetupSolar));
-		Candidates(setup.CaptainsShip, setup.HeadShots, setup.ShipNames, setup.PerkStart, setup.CaptainName);
+		Candidates(setup.CaptainsShip, setup.HeadShots, setup.ShipNames, setup.PerkStart, setup.CaptainName, setup.StructuralEngineer);
 		setup.ShipImages = new Texture[3];
 		setup.ShipDescText = setup.ShipDescryption;
 		setup.ClickSound = setup.audio;

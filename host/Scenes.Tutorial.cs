@@ -54,7 +54,7 @@ public static partial class Scenes
 	{
 		CharacterSetupPav setup = (CharacterSetupPav)GameObject.Find("CharacterStartSetup").GetComponent(typeof(CharacterSetupPav));
 		setup.CaptainsShip = new GameObject[3];
-		Candidates(setup.CaptainsShip, setup.HeadShots, setup.ShipNames, setup.PerkStart, setup.CaptainName);
+		Candidates(setup.CaptainsShip, setup.HeadShots, setup.ShipNames, setup.PerkStart, setup.CaptainName, setup.StructuralEngineer);
 		setup.ShipImages = new Texture[3];
 		setup.ShipDescText = setup.ShipDescryption;
 		setup.ClickSound = setup.audio;
