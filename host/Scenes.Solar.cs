@@ -18,16 +18,12 @@ public static partial class Scenes
 	};
 
 	// A new game's solar map ("Solar System"): the captain selection (CharacterSetupSolar on "CharacterStartSetupSol") with
-	// its three candidate ships parked at hide spots, the player's solar fleet, the sun, the course curve and the objects
+	// its three candidate ships parked at hide spots, the player's solar fleet, the sun and the objects
 	// the solar scripts find. Inspector fields are set in WireNewGame.
 	static readonly Thing[] NewGame =
 	{
-		new Thing("CameraLookAt", ""),
 		new Thing("Cameras", ""),
 		new Thing("Notifier", "", "SolarNotifier"),
-		new Thing("Bezier", "Bexier", "HandleBezier", "drawBezierCurve", "LineRenderer", "LineRendererLength"),
-		new Thing("Bezier/1Start", "", "SetSameTransform"),
-		new Thing("Bezier/4End", "", "SetSameTransform"),
 		new Thing("Player1HideSpot", ""),
 		new Thing("Player2HideSpot", ""),
 		new Thing("Player3HideSpot", ""),
@@ -36,15 +32,26 @@ public static partial class Scenes
 		new Thing("SolarPlayerFleet", "", "SolarFleet"),
 		new Thing("SolarPlayerFleet/LightBeacon", "", "Light"),
 		new Thing("PlaneSelector", ""),
-		// The dialog log and the database travel with the game into the areas, whose saves write them.
+		// The dialog log travels with the game into the areas, whose saves write them.
 		new Thing("GameControl/DialogManagerGC", "", "StoredDialogs"),
 		new Thing("CeresAIManager", "", "CeresAIManager"),
-		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
+		new Thing("UndestructableData", "", "CharacterSelectedFromSolar")
+	};
+
+	// On both maps (a new game's and the one loaded back): the camera's look-at point (CameraNumpadMove), the course
+	// curve (SolarSystemGui.HBezier), the database (SolarCamera, kept from the map where it was made).
+	static readonly Thing[] MapCourse =
+	{
+		new Thing("CameraLookAt", ""),
+		new Thing("Bezier", "Bexier", "HandleBezier", "drawBezierCurve", "LineRenderer", "LineRendererLength"),
+		new Thing("Bezier/1Start", "", "SetSameTransform"),
+		new Thing("Bezier/4End", "", "SetSameTransform"),
 		new Thing("DataBaseManager", "", "DataBaseScript", "DontDestroyMeOnLoad"),
+		// The captain selection, whose GameStarted the solar GUI's hotkeys wait for.
 		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar")
 	};
 
-	// Travel on a new game's solar map: the course curve's start marker (LineRendererLength flies from it).
+	// Travel on the solar map: the course curve's start marker (LineRendererLength flies from it).
 	// Inspector fields are set in WireTravel.
 	static readonly Thing[] Travel =
 	{
@@ -181,7 +188,7 @@ public static partial class Scenes
 	};
 
 	// A new game's inspector fields: the candidate ships and the captain window's placeholder art (a head shot named after
-	// its captain, so that `click <captain>` picks it), the click sounds, the solar GUI's course curve.
+	// its captain, so that `click <captain>` picks it), the click sounds.
 	static void WireNewGame()
 	{
 		CharacterSetupSolar setup = (CharacterSetupSolar)GameObject.Find("CharacterStartSetupSol").GetComponent(typeof(CharacterSetupSolar));
@@ -196,17 +203,14 @@ public static partial class Scenes
 		setup.ShipDescText = setup.ShipDescryption;
 		setup.ClickSound = setup.audio;
 		setup.ClickSound2 = setup.audio;
-		SolarSystemGui gui = (SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui));
-		gui.HBezier = (HandleBezier)GameObject.Find("Bezier").GetComponent(typeof(HandleBezier));
-		gui.ToolTipTextResult = "";
+		((SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui))).ToolTipTextResult = "";
 		((SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ObjectNextTo = GameObject.Find("PlayerStartPosition");
-		GameObject.Find("GameControl/Music/AmbientMusic/Ambient").audio.clip = new AudioClip();
-		GameObject.Find("GameControl/Music/CombatMusic/Combat").audio.clip = new AudioClip();
 	}
 
-	// Travel's inspector fields: the flight's start marker and the sun's time.
+	// Travel's inspector fields: the flight's start marker, the sun's time, the solar GUI's course curve.
 	static void WireTravel()
 	{
+		((SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui))).HBezier = (HandleBezier)GameObject.Find("Bezier").GetComponent(typeof(HandleBezier));
 		LineRendererLength line = (LineRendererLength)GameObject.Find("Bezier").GetComponent(typeof(LineRendererLength));
 		line.StartObject = GameObject.Find("CourseStart");
 		line.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));

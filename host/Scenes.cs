@@ -130,11 +130,12 @@ public static partial class Scenes
 				parts.Add(Solar);
 				parts.Add(LoadIntoSolar);
 				parts.Add(ShipTakes);
+				parts.Add(MapCourse);
+				parts.Add(Travel);
 				if (scene == "Solar System")
 				{
 					parts.Add(NewGame);
 					parts.Add(Fleet);
-					parts.Add(Travel);
 				}
 				parts.Add(bodies);
 				break;
@@ -231,6 +232,15 @@ public static partial class Scenes
 		}
 		WireStoryScripts(scene);
 		WireMenu(made, kept);
+		// The music's tracks (blank placeholders), on the kept GameControl or this scene's.
+		foreach (string track in new string[] { "AmbientMusic/Ambient", "CombatMusic/Combat" })
+		{
+			AudioSource source = made["GameControl/Music/" + track].audio;
+			if (source.clip == null)
+			{
+				source.clip = new AudioClip();
+			}
+		}
 		WireLoadScreen(made, kept);
 		WireHostility(made["UnitManager"]);
 		WireSaves(made["SaveGameManager"]);
