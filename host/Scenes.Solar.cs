@@ -128,6 +128,8 @@ public static partial class Scenes
 		clock.SolarS = clock.SolarScript;
 		clock.Timelevel = 3;
 		clock.TimeDilationFactor = 36000f;
+		// The solar GUI's tooltip, empty as the editor serializes a string.
+		((SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui))).ToolTipTextResult = "";
 		// The map's ship GUI is off: the captain window reads its tooltip flag.
 		((MonoBehaviour)GameObject.Find("GUI").GetComponent(typeof(ShipGUI2))).enabled = false;
 	}
@@ -203,7 +205,6 @@ public static partial class Scenes
 		setup.ShipDescText = setup.ShipDescryption;
 		setup.ClickSound = setup.audio;
 		setup.ClickSound2 = setup.audio;
-		((SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui))).ToolTipTextResult = "";
 		((SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ObjectNextTo = GameObject.Find("PlayerStartPosition");
 	}
 

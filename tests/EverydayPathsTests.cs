@@ -19,10 +19,10 @@ public class EverydayPathsTests
 			"click Select\nclick Start\nframes 300\nclick Trade Station\nframes 1\nclick Set course\nframes 500\nclick Enter\nframes 900\n");
 	}
 
-	// The star map that an area's exit and a save's load bring back ("SolarSystem").
+	// The star map that an area's exit and a save's load bring back ("SolarSystem"), past its top menu's 3 seconds.
 	[Fact]
 	public void TheLoadedStarMapThrowsNothing()
 	{
-		NoException("frames 3\nload SolarSystem\nframes 60\n");
+		NoException("frames 3\nload SolarSystem\nframes 300\n");
 	}
 }
