@@ -93,7 +93,7 @@ public static partial class Scenes
 		new Body("Juno", -150f, 0f, 300f, "Juno"),
 		new Body("Cetus", 150f, 0f, 300f, "Cetus"),
 		new Body("Vesta", 250f, 0f, 250f, "Vesta"),
-		new Body("Horizon", -250f, 0f, 250f, "Horizon"),
+		new Body("Horizon", -250f, 0f, 300f, "Horizon"),
 		new Body("Leto", -300f, 0f, -50f, "Leto"),
 		new Body("CarrierArea", 300f, 0f, -50f, "CarrierArea")
 	};
@@ -194,13 +194,7 @@ public static partial class Scenes
 	static void WireNewGame()
 	{
 		CharacterSetupSolar setup = (CharacterSetupSolar)GameObject.Find("CharacterStartSetupSol").GetComponent(typeof(CharacterSetupSolar));
-		for (int i = 0; i < 3; i++)
-		{
-			setup.CaptainsShip[i] = NewGameShip(setup.ShipNames[i], setup.PerkStart, NewGameShipTypes[i]);
-			Texture2D headShot = new Texture2D(1, 1);
-			headShot.name = setup.CaptainName[i];
-			setup.HeadShots[i] = headShot;
-		}
+		Candidates(setup.CaptainsShip, setup.HeadShots, setup.ShipNames, setup.PerkStart, setup.CaptainName);
 		setup.ShipImages = new Texture[3];
 		setup.ShipDescText = setup.ShipDescryption;
 		setup.ClickSound = setup.audio;
