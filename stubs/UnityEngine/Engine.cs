@@ -16,6 +16,9 @@ namespace UnityEngine
 		// The levels in build order; Application.loadedLevel is an index in it.
 		public static string[] Levels;
 
+		// Called by Reset: the runtime libraries that stand beside the engine (cInput) forget their state too.
+		public static event Action Resetting;
+
 		// True once the game called Application.Quit.
 		public static bool QuitRequested
 		{
@@ -159,6 +162,52 @@ namespace UnityEngine
 			Application.pendingLevel = null;
 			Application.quitRequested = false;
 			Input.SetMousePosition(Vector3.zero);
+			Input.ResetInputAxes();
+			GUI.Reset();
+			Screen.SetResolution(1280, 720, false);
+			AudioListener.pause = false;
+			ForgetStaticObjects();
+			if (Resetting != null)
+			{
+				Resetting();
+			}
+		}
+
+		// A new start has fresh statics: the components' static fields that hold objects (the singletons' instance) are
+		// emptied, as the objects they held are gone.
+		static void ForgetStaticObjects()
+		{
+			string engine = typeof(Object).Assembly.GetName().Name;
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				if (assembly.IsDynamic || !Array.Exists(assembly.GetReferencedAssemblies(), a => a.Name == engine))
+				{
+					continue;
+				}
+				Type[] types;
+				try
+				{
+					types = assembly.GetTypes();
+				}
+				catch (ReflectionTypeLoadException e)
+				{
+					types = Array.FindAll(e.Types, t => t != null);
+				}
+				foreach (Type type in types)
+				{
+					if (!typeof(Object).IsAssignableFrom(type) || type.ContainsGenericParameters)
+					{
+						continue;
+					}
+					foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (!field.IsInitOnly && !field.IsLiteral && typeof(Object).IsAssignableFrom(field.FieldType))
+						{
+							field.SetValue(null, null);
+						}
+					}
+				}
+			}
 		}
 
 		// Makes an asset answer Resources.Load(path). A GameObject given here leaves the scene and becomes a prefab.

@@ -51,6 +51,25 @@ namespace UnityEngine
 			set { current = value; }
 		}
 
+		// A new start: no pending click, typing or slide, no focus, the default skin and colours.
+		internal static void Reset()
+		{
+			LastFrameText = new List<string>();
+			LastFramePlaces = new Dictionary<string, Rect>();
+			EndFrame();
+			SlideValue = 0f;
+			slideNext = false;
+			current = null;
+			focused = "";
+			color = Color.white;
+			contentColor = Color.white;
+			enabled = true;
+			depth = 0;
+			tooltip = "";
+			changed = false;
+			matrix = Matrix4x4.identity;
+		}
+
 		// Called by the frame loop around the OnGUI pass of a frame.
 		internal static void BeginFrame()
 		{

@@ -14,6 +14,19 @@ public static class cInput
 	static int waitingColumn;
 	static int waitingSince;
 
+	// A new start of the engine defines the actions again, from nothing.
+	static cInput()
+	{
+		UnityEngine.Engine.Resetting += () =>
+		{
+			names.Clear();
+			defaults.Clear();
+			keys.Clear();
+			forbidden.Clear();
+			waitingAction = -1;
+		};
+	}
+
 	// How many actions are defined.
 	public static int length
 	{
