@@ -104,16 +104,17 @@ public class HostInputTests : LoggedScene
 	[Fact]
 	public void ASaveIsListedUnderItsTypedNameAndAnEmptyNameUnderItsTime()
 	{
-		const string list = "frames 3\nclick Start\nframes 1\nclick Load Game\nframes 3\nscreen\n";
+		// The load window takes a frame a file to list the saves: it is read once every save in the folder is listed.
+		Func<string> list = () => "frames 3\nclick Start\nframes 1\nclick Load Game\nframes " + (Directory.GetFiles(Application.persistentDataPath).Length + 3) + "\nscreen\n";
 		const string save = "key Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\n{0}\nclick Save game\nframes 60";
 		Regex time = new Regex(@"^\d{4}-\d\d-\d\d \d\d-\d\d-\d\d$", RegexOptions.Multiline);
-		int timed = time.Matches(Host(list).Replace("\r", "")).Count;
+		int timed = time.Matches(Host(list()).Replace("\r", "")).Count;
 		// A save's file is named by the second it is made in: each save here has a second of its own.
 		System.Threading.Thread.Sleep(1000);
 		Host(string.Format(NewGame, "") + string.Format(save, "type Before the storm"));
 		System.Threading.Thread.Sleep(1000);
 		Line(string.Format(save, "type"));
-		string saves = Host(list).Replace("\r", "");
+		string saves = Host(list()).Replace("\r", "");
 		Assert.Contains("\nBefore the storm\n", saves);
 		Assert.Equal(timed + 1, time.Matches(saves).Count);
 		NoErrors("SaveGameManagerScript");

@@ -166,16 +166,16 @@ namespace UnityEngine
 			GUI.Reset();
 			Screen.SetResolution(1280, 720, false);
 			AudioListener.pause = false;
-			ForgetStaticObjects();
+			FreshStatics();
 			if (Resetting != null)
 			{
 				Resetting();
 			}
 		}
 
-		// A new start has fresh statics: the components' static fields that hold objects (the singletons' instance) are
-		// emptied, as the objects they held are gone.
-		static void ForgetStaticObjects()
+		// A new start has fresh statics: the components' static fields go back to the values they held when first seen
+		// (a singleton's instance to nothing, shared rects and bonus tables to their first values).
+		static void FreshStatics()
 		{
 			string engine = typeof(Object).Assembly.GetName().Name;
 			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
@@ -201,13 +201,28 @@ namespace UnityEngine
 					}
 					foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 					{
-						if (!field.IsInitOnly && !field.IsLiteral && typeof(Object).IsAssignableFrom(field.FieldType))
+						if (field.IsInitOnly || field.IsLiteral)
 						{
-							field.SetValue(null, null);
+							continue;
 						}
+						object first;
+						if (!firstStatics.TryGetValue(field, out first))
+						{
+							first = typeof(Object).IsAssignableFrom(field.FieldType) ? null : Copy(field.GetValue(null));
+							firstStatics[field] = first;
+						}
+						field.SetValue(null, Copy(first));
 					}
 				}
 			}
+		}
+
+		static readonly Dictionary<FieldInfo, object> firstStatics = new Dictionary<FieldInfo, object>();
+
+		static object Copy(object value)
+		{
+			System.Array array = value as System.Array;
+			return array == null ? value : array.Clone();
 		}
 
 		// Makes an asset answer Resources.Load(path). A GameObject given here leaves the scene and becomes a prefab.
