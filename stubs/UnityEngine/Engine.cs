@@ -16,6 +16,9 @@ namespace UnityEngine
 		// The levels in build order; Application.loadedLevel is an index in it.
 		public static string[] Levels;
 
+		// Called by Reset: the runtime libraries that stand beside the engine (cInput) forget their state too.
+		public static event Action Resetting;
+
 		// True once the game called Application.Quit.
 		public static bool QuitRequested
 		{
@@ -159,6 +162,67 @@ namespace UnityEngine
 			Application.pendingLevel = null;
 			Application.quitRequested = false;
 			Input.SetMousePosition(Vector3.zero);
+			Input.ResetInputAxes();
+			GUI.Reset();
+			Screen.SetResolution(1280, 720, false);
+			AudioListener.pause = false;
+			FreshStatics();
+			if (Resetting != null)
+			{
+				Resetting();
+			}
+		}
+
+		// A new start has fresh statics: the components' static fields go back to the values they held when first seen
+		// (a singleton's instance to nothing, shared rects and bonus tables to their first values).
+		static void FreshStatics()
+		{
+			string engine = typeof(Object).Assembly.GetName().Name;
+			foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+			{
+				if (assembly.IsDynamic || !Array.Exists(assembly.GetReferencedAssemblies(), a => a.Name == engine))
+				{
+					continue;
+				}
+				Type[] types;
+				try
+				{
+					types = assembly.GetTypes();
+				}
+				catch (ReflectionTypeLoadException e)
+				{
+					types = Array.FindAll(e.Types, t => t != null);
+				}
+				foreach (Type type in types)
+				{
+					if (!typeof(Object).IsAssignableFrom(type) || type.ContainsGenericParameters)
+					{
+						continue;
+					}
+					foreach (FieldInfo field in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+					{
+						if (field.IsInitOnly || field.IsLiteral)
+						{
+							continue;
+						}
+						object first;
+						if (!firstStatics.TryGetValue(field, out first))
+						{
+							first = typeof(Object).IsAssignableFrom(field.FieldType) ? null : Copy(field.GetValue(null));
+							firstStatics[field] = first;
+						}
+						field.SetValue(null, Copy(first));
+					}
+				}
+			}
+		}
+
+		static readonly Dictionary<FieldInfo, object> firstStatics = new Dictionary<FieldInfo, object>();
+
+		static object Copy(object value)
+		{
+			System.Array array = value as System.Array;
+			return array == null ? value : array.Clone();
 		}
 
 		// Makes an asset answer Resources.Load(path). A GameObject given here leaves the scene and becomes a prefab.
