@@ -112,7 +112,7 @@ public class AreasTests : LoggedScene
 	[Fact]
 	public void TheOreHaulersDialogOpensBranchesAndIsLogged()
 	{
-		string screen = Play("Gaius", "Pirate Space", "frames 1000\nscreen\nclick What is your cargo worth?\nframes 60\nscreen\nclick Back\nframes 60\nscreen");
+		string screen = Play("Gaius", "Pirate Space", "frames 1\nscreen\nclick What is your cargo worth?\nframes 60\nscreen\nclick Back\nframes 60\nscreen");
 		int cargo = screen.IndexOf("Nine hundred credits, and not for sale.");
 		Assert.True(screen.IndexOf("Greetings, captain. We carry ore to Ceres.") < cargo);
 		Assert.True(screen.LastIndexOf("Greetings, captain. We carry ore to Ceres.") > cargo);
