@@ -127,7 +127,9 @@ public static partial class Scenes
 			g.transform.parent = made[cut < 0 ? "" : path.Substring(0, cut)].transform;
 			made[path] = g;
 		}
-		made["DroneSpawnPosition"].transform.localPosition = new Vector3(0f, -12f, 0f);
+		// The drone bay's mouth lies beyond SpaceShip.MoveRange (30) of the hull's centre: a drone sent to its mothership
+		// from nearer stops at once without turning to it (MoveToDestinationGO), so a repair drone's ray never meets the hull.
+		made["DroneSpawnPosition"].transform.localPosition = new Vector3(0f, -40f, 0f);
 		foreach (string perk in perks)
 		{
 			GameObject perkObject = new GameObject(perk);
