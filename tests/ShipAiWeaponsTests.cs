@@ -10,15 +10,7 @@ public class ShipAiWeaponsTests
 	// A missile prefab as the launchers fire it: a rocket with its thrust sound, a body and a collider, and its blast.
 	static GameObject MissilePrefab()
 	{
-		GameObject p = UnityEngine.Engine.CreatePrefab("Missile");
-		((Rigidbody)p.AddComponent(typeof(Rigidbody))).useGravity = false;
-		p.AddComponent(typeof(SphereCollider));
-		p.AddComponent(typeof(AudioSource));
-		Rocket rocket = (Rocket)p.AddComponent(typeof(Rocket));
-		rocket.MissileType = MissType.Rocket;
-		rocket.explosion = UnityEngine.Engine.CreatePrefab("Explosion");
-		rocket.Audio = new AudioClip[0];
-		return p;
+		return RocketPrefab("Missile", MissType.Rocket);
 	}
 
 	static GunTurret Launcher(ShipStats ship, int damage)

@@ -161,15 +161,7 @@ public class ShipSystemsTests
 		mount.transform.localPosition = new Vector3(0, 0, 11);
 		GunTurret launcher = (GunTurret)mount.AddComponent(typeof(GunTurret));
 		launcher.TurretType = GTType.Torpedo;
-		GameObject torpedo = UnityEngine.Engine.CreatePrefab("Torpedo");
-		((Rigidbody)torpedo.AddComponent(typeof(Rigidbody))).useGravity = false;
-		torpedo.AddComponent(typeof(SphereCollider));
-		torpedo.AddComponent(typeof(AudioSource));
-		Rocket rocket = (Rocket)torpedo.AddComponent(typeof(Rocket));
-		rocket.MissileType = MissType.Torpedo;
-		rocket.explosion = UnityEngine.Engine.CreatePrefab("Explosion");
-		rocket.Audio = new AudioClip[0];
-		launcher.Projectile = torpedo;
+		launcher.Projectile = RocketPrefab("Torpedo", MissType.Torpedo);
 		launcher.lowDamage = 30;
 		launcher.highDamage = 30;
 		Wake(shooter, target, launcher);
