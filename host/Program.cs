@@ -13,7 +13,7 @@ public static class Program
 	}
 
 	// Commands, one a line: click <control text>, key <KeyCode>[+<KeyCode>], type [<text>], slide <value> <label>,
-	// clickat left|right <object name>|<x> <y> <z>, frames <n>, screen, load <scene>, quit (README.md says what each does).
+	// clickat left|right <object name>|<x> <y> <z>, drag <picture> > <picture>, frames <n>, screen, load <scene>, quit (README.md says what each does).
 	public static int Run(TextReader input, TextWriter output)
 	{
 		UnityEngine.Engine.Reset();
@@ -47,7 +47,7 @@ public static class Program
 				Rect place;
 				if (GUI.LastFramePlaces.TryGetValue(rest, out place))
 				{
-					Input.SetMousePosition(new Vector3(place.x + place.width / 2, Screen.height - (place.y + place.height / 2), 0f));
+					MouseOnto(place);
 				}
 				Input.PressMouseButton(0);
 				Input.ReleaseMouseButton(0);
@@ -101,6 +101,9 @@ public static class Program
 			case "clickat":
 				ClickAt(rest, output);
 				break;
+			case "drag":
+				Drag(rest, output);
+				break;
 			case "frames":
 				int n;
 				int.TryParse(rest, out n);
@@ -126,6 +129,38 @@ public static class Program
 				output.WriteLine("unknown command: " + line);
 				break;
 		}
+	}
+
+	// A drag with the left button from one picture drawn in the GUI to another (their names, " > " between): the mouse
+	// moves onto the first, a frame passes; the button goes down, a frame; the mouse moves onto the second, a frame; the
+	// button comes up, a frame.
+	static void Drag(string rest, TextWriter output)
+	{
+		int cut = rest.IndexOf(" > ");
+		Rect from, to;
+		if (cut < 0 || !GUILayout.LastFramePictures.TryGetValue(rest.Substring(0, cut).Trim(), out from))
+		{
+			output.WriteLine("drag <picture> > <picture> (drawn in the last frame): " + rest);
+			return;
+		}
+		string target = rest.Substring(cut + 3).Trim();
+		MouseOnto(from);
+		UnityEngine.Engine.Step();
+		Input.PressMouseButton(0);
+		UnityEngine.Engine.Step();
+		if (GUILayout.LastFramePictures.TryGetValue(target, out to))
+		{
+			MouseOnto(to);
+		}
+		UnityEngine.Engine.Step();
+		Input.ReleaseMouseButton(0);
+		UnityEngine.Engine.Step();
+	}
+
+	// The mouse onto the middle of a control's place (screen coordinates count from the bottom).
+	static void MouseOnto(Rect place)
+	{
+		Input.SetMousePosition(new Vector3(place.x + place.width / 2, Screen.height - (place.y + place.height / 2), 0f));
 	}
 
 	// A click in the 3D view: the mouse moves to where the main camera sees the named object (or the point), a frame

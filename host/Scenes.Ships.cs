@@ -207,6 +207,8 @@ public static partial class Scenes
 			boxes[i] = made["BoundingBoxes/BoundingBox" + (i + 1)].transform;
 		}
 		((SpaceShip)ship.GetComponent(typeof(SpaceShip))).Boxes = boxes;
+		// The hull's renderers that its selection box and the refit view's camera frame (none: no art).
+		((SpaceShip)ship.GetComponent(typeof(SpaceShip))).renderers = new Renderer[0];
 		if (tag == "Player")
 		{
 			UnityEngine.Engine.RegisterResource("ShipsPrefabs/CharacterShips/" + name, ship);
@@ -254,6 +256,11 @@ public static partial class Scenes
 		Add(popup, "GuiDamage");
 		UnityEngine.Engine.RegisterResource("Other/DamagePopup", popup);
 		UnityEngine.Engine.RegisterResource("Other/HackEffect", UnityEngine.Engine.CreatePrefab("HackEffect"));
+		// The refit screen's sounds as a module is installed, taken off or refused (InventoryAndMod2 loads each folder): blank.
+		foreach (string sound in new string[] { "Install", "UnInstall", "Error" })
+		{
+			UnityEngine.Engine.RegisterResource("Sounds/ModuleInstallation/" + sound + "/1", new AudioClip());
+		}
 		// The sound of ships colliding (ShipStats.OnCollisionEnter), a blank audio prefab.
 		GameObject crash = UnityEngine.Engine.CreatePrefab("ShipCollision");
 		Add(crash, "AudioSource");
@@ -309,6 +316,9 @@ public static partial class Scenes
 			FactoryInfo info = (FactoryInfo)Add(m, "FactoryInfo");
 			info.BaseBuyCost = kind.price;
 			info.MineralCost = kind.price / 10;
+			// Its picture in the refit screen (blank: no art), named as the module, that a drag picks it by.
+			info.image = new Texture2D(1, 1);
+			info.image.name = kind.name;
 			Component script = Add(m, kind.script);
 			if (script is GunTurret)
 			{

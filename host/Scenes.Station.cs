@@ -10,7 +10,10 @@ public static partial class Scenes
 	static readonly Thing[] Station =
 	{
 		new Thing("StationBackground", "", "GUITexture"),
-		new Thing("CaptainHireManager", "", "CaptainHireManager")
+		new Thing("CaptainHireManager", "", "CaptainHireManager"),
+		// The refit screen's ship view (InventoryAndMod2.Start finds it by name): its orbit and the camera of its second layer.
+		new Thing("RenderCamera", "", "Camera", "MouseOrbitInv", "RenderCameraInv"),
+		new Thing("RenderCamera/RenderCamera2", "", "Camera")
 	};
 
 	// The station's children: its dock (SpawnPoint inside, ReleasePoint outside the doors), what it sells (TradeModules for
@@ -55,6 +58,11 @@ public static partial class Scenes
 		dock.CanBuyModules = true;
 		dock.CanBuyShips = true;
 		dock.HasCaptainsForHire = true;
+		// It refits the fleet's ships ("Refit ship": its own InventoryAndMod2, with the ship view's cameras).
+		dock.CanModShips = true;
+		InventoryAndMod2 refit = (InventoryAndMod2)Add(station, "InventoryAndMod2");
+		refit.RenderCam = GameObject.Find("RenderCamera").transform;
+		refit.RenderCam2 = GameObject.Find("RenderCamera/RenderCamera2").transform;
 		dock.Money = 20000;
 		dock.StartMoney = 20000;
 		dock.ModRange = 120f;

@@ -8,6 +8,11 @@ using Xunit;
 
 static class Scene
 {
+	// From the start as Domitianus (his corvette "Leaf on the Wind") into the trade station's area, docked at the station.
+	public const string DockedAtTheStation = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+		"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Trade Station\nframes 1\nclick Set course\nframes 500\n" +
+		"click Enter\nframes 900\nclick OpenStation\nframes 70\n";
+
 	public static void Frames(int n)
 	{
 		for (int i = 0; i < n; i++)

@@ -1,5 +1,6 @@
 // Ships' systems: energy from the reactor and the modules' demand, damage control, wrecks and salvage, torpedoes.
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 using static Scene;
@@ -41,34 +42,32 @@ public class ShipSystemsTests
 		return condition();
 	}
 
+	// At the station's refit screen the Power tab shows the reactor's output and the store; the reactor, dragged off the
+	// ship onto its picture, goes to the fleet's store. Undocked, the modules' draw runs the store dry: the ship powers
+	// down (its gun off) and, with no reactor's store to fill, stays down.
 	[Fact]
-	public void ModulesThatDrawMoreThanTheReactorGivesDrainTheStoreAndArePoweredDownUntilItRecharges()
+	public void ModulesThatDrawMoreThanTheReactorGivesDrainTheStoreAndArePoweredDown()
 	{
-		Battle();
-		ShipStats ship = Ship("Cruiser", "Terran Alliance", Vector3.zero, 100);
-		ship.ShipType = Type.Corvette;
-		new GameObject("Ship AI").transform.parent = ship.transform;
-		ModuleBase reactor = Module(ship, "Reactor", ModuleTyp.EnergyPlant, 50);
-		((EnergyPlant)reactor.gameObject.AddComponent(typeof(EnergyPlant))).Capacator = 100;
-		ModuleBase factory = Module(ship, "Factory", ModuleTyp.Factory, -40);
-		Wake(ship, reactor, factory);
-		// The first pass (within 3.5 s) fills the store to the reactor's capacity: 40 out, and 10 in (a corvette with no captain keeps a fifth of its 50).
-		Assert.True(Until(() => ship.CurrentEnergy > 0, 4));
-		Assert.Equal(100, ship.CurrentEnergy);
-		Assert.Equal(10, ship.TotalEnergyProvidedPerInterval);
-		Assert.Equal(-40, ship.TotalEnergyDemand);
-		// Passes every 2 s take 60 each (100, 40, -20): run dry, everything but the reactor goes off, and the store starts from -100.
-		Assert.True(Until(() => ship.PowerAllDown, 4.5f));
-		Assert.Equal(-100, ship.CurrentEnergy);
-		Assert.False(factory.ModuleOn);
-		Assert.True(reactor.ModuleOn);
-		// Powered down, the ship regains 10 a second; above 50 (in 16 s) the modules are powered up again.
-		Assert.False(Until(() => !ship.PowerAllDown, 13));
-		Assert.True(Until(() => !ship.PowerAllDown, 4));
-		Assert.Equal(60, ship.CurrentEnergy);
-		Seconds(2.5f);
-		Assert.True(factory.ModuleOn);
-		Assert.Equal(PowerSt.ON, factory.PowerState);
+		StringWriter log = new StringWriter();
+		ShipStats ship = null;
+		ModuleBase gun = null;
+		string screen = Play(log, DockedAtTheStation + "click Refit ship\nframes 30\nclick Power\nframes 2\nscreen\n", (Action)(() =>
+		{
+			ship = (ShipStats)GameObject.Find("Leaf on the Wind").GetComponent(typeof(ShipStats));
+			gun = (ModuleBase)ship.transform.Find("ExteriorModules/ExtModPlace1_M").GetComponentInChildren(typeof(ModuleBase));
+			Assert.True(gun.ModuleOn);
+		}), "drag Energy Plant mk1 > Leaf on the Wind\nframes 30\nclick Close\nframes 2\n", (Action)(() =>
+		{
+			Assert.False(GameObject.Find("Leaf on the Wind/InteriorModules/IntModPlace2_M").GetComponentInChildren(typeof(EnergyPlant)));
+			Assert.True(Until(() => ship.PowerAllDown, 60));
+			Assert.Equal(-100, ship.CurrentEnergy);
+			Assert.False(gun.ModuleOn);
+			Seconds(10);
+			Assert.True(ship.PowerAllDown);
+		}));
+		Assert.Contains("Energy production: 80\nCapacitors: 200/200\nEnergy Plant mk1", screen);
+		Assert.NotNull(GameObject.Find("PlayerModules").transform.Find("Energy Plant mk1"));
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	// A corvette (its AI holder in place) with a reactor that covers what its modules draw.

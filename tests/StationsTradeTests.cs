@@ -1,6 +1,7 @@
 // Stations and the refit screen: the cargo hold's rules, docking and buying ships at a station, hiring there,
 // fitting modules, and the random ships of the Neptune scene.
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 using static Scene;
@@ -243,56 +244,25 @@ public class StationsTradeTests
 		Assert.Same(listGo.transform, other.transform.parent);
 	}
 
-	// A module of the fleet's store as the refit screen holds it: inactive under PlayerModules.
-	static Transform StoredModule(Transform store, string name)
-	{
-		GameObject module = new GameObject(name);
-		module.transform.parent = store;
-		ModuleBase info = Add<ModuleBase>(module);
-		info.ModuleLocation = ModuleLoc.Exterior;
-		info.ModuleType = ModuleTyp.GunTurret;
-		module.SetActive(false);
-		return module.transform;
-	}
-
-	// The refit screen's Install: a module placed on a ship's hardpoint sits there, and the module that held the
-	// hardpoint goes back to the store, inactive; Remove puts a fitted module back in the store.
+	// The station's "Refit ship": the corvette's hardpoints and the fleet's stored modules show; the stored gun turret,
+	// dragged onto the laser turret's hardpoint, is fitted there and the laser goes to the store, inactive; the heavy
+	// laser (a large module) dragged onto a medium hardpoint is refused and stays in the store.
 	[Fact]
-	public void TheRefitScreenFitsAModuleAndStoresTheOneItReplaces()
+	public void TheRefitScreenFitsAModuleStoresTheOneItReplacesAndRefusesAnIncompatibleOne()
 	{
-		UnityEngine.Engine.Reset();
-		Transform store = new GameObject("PlayerModules").transform;
-		GameObject ship = new GameObject("Frigate");
-		ship.tag = "Player";
-		GameObject exterior = new GameObject("ExteriorModules");
-		exterior.transform.parent = ship.transform;
-		new GameObject("InteriorModules").transform.parent = ship.transform;
-		GameObject hardpoint = new GameObject("HardPoint1");
-		hardpoint.transform.parent = exterior.transform;
-		hardpoint.transform.localPosition = new Vector3(0f, 2f, 5f);
-		ShipStats stats = Add<ShipStats>(ship);
-		stats.enabled = false;
-		Transform old = StoredModule(store, "Cannon");
-		old.gameObject.SetActive(true);
-		old.parent = hardpoint.transform;
-		Transform laser = StoredModule(store, "Laser");
-		InventoryAndMod2 refit = Add<InventoryAndMod2>(new GameObject("Inventory"));
-		refit.enabled = false;
-		refit.Modules = store;
-		refit.SelectedShip = ship;
-		refit.SelectedShipStats = stats;
-		laser.gameObject.SetActive(true);
-		refit.StartCoroutine(refit.PlaceModule(hardpoint.transform, laser));
-		Frames(60);
-		Assert.Same(hardpoint.transform, laser.parent);
-		Assert.Equal(new Vector3(0f, 2f, 5f), laser.position);
-		Assert.True(laser.gameObject.activeSelf);
-		Assert.Same(store, old.parent);
-		Assert.False(old.gameObject.activeSelf);
-		refit.RemoveModuleFromShip(laser);
-		Assert.Same(store, laser.parent);
-		Assert.False(laser.gameObject.activeSelf);
-		Assert.Equal(0, hardpoint.transform.childCount);
+		StringWriter log = new StringWriter();
+		string screen = Play(log, DockedAtTheStation + "click Refit ship\nframes 30\nscreen\ndrag Gun Turret mk1 > Laser Turret mk1\nframes 30\n" +
+			"drag Heavy Laser mk1 > Gun Turret mk1\nframes 30\n");
+		Assert.Contains("(M)Gun Turret\nLaser Turret mk1\n(M)Laser Turret", screen);
+		Transform hardpoints = GameObject.Find("Leaf on the Wind/ExteriorModules").transform;
+		Transform store = GameObject.Find("PlayerModules").transform;
+		Assert.Equal("Gun Turret mk1", hardpoints.Find("ExtModPlace2_M").GetChild(0).name);
+		Assert.Equal("Gun Turret mk1", hardpoints.Find("ExtModPlace1_M").GetChild(0).name);
+		Assert.Equal(1, hardpoints.Find("ExtModPlace1_M").childCount);
+		Assert.False(store.Find("Laser Turret mk1").gameObject.activeSelf);
+		Assert.NotNull(store.Find("Heavy Laser mk1"));
+		Assert.Null(store.Find("Gun Turret mk1"));
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	// What a generated ship does with its orders: it records its attack target.

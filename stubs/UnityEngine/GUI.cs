@@ -77,6 +77,7 @@ namespace UnityEngine
 			placing = new Dictionary<string, Rect>();
 			changed = false;
 			slideNext = false;
+			GUILayout.BeginFrame();
 			Event.BeginFrame();
 		}
 
@@ -84,6 +85,7 @@ namespace UnityEngine
 		{
 			LastFrameText = drawing;
 			LastFramePlaces = placing;
+			GUILayout.EndFrame();
 			drawing = new List<string>();
 			placing = new Dictionary<string, Rect>();
 			Click = null;

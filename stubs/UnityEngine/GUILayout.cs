@@ -1,88 +1,152 @@
 // A stand-in for the Unity engine: GUILayout.
+using System.Collections.Generic;
+
 namespace UnityEngine
 {
-	// Lays out nothing: records the text of each control like GUI and answers the host's click.
+	// Records the text of each control like GUI and answers the host's click. Lays the controls out plainly: in an
+	// area, one under the other from its top-left corner, each 100 wide and 20 high (GetLastRect answers the last one's
+	// rect within its area); where a picture is drawn on the screen is kept for the host (a drag from one to another).
 	public static class GUILayout
 	{
+		// Host side: where each picture (by its name) was drawn in the last completed frame, in GUI coordinates.
+		public static Dictionary<string, Rect> LastFramePictures = new Dictionary<string, Rect>();
+
+		internal static Rect Last = new Rect(0f, 0f, 100f, 20f);
+		static Dictionary<string, Rect> pictures = new Dictionary<string, Rect>();
+		static readonly Stack<Rect> areas = new Stack<Rect>();
+		static Rect area;
+
+		internal static void BeginFrame()
+		{
+			pictures = new Dictionary<string, Rect>();
+			areas.Clear();
+			area = new Rect(0f, 0f, 0f, 0f);
+		}
+
+		internal static void EndFrame()
+		{
+			LastFramePictures = pictures;
+			pictures = new Dictionary<string, Rect>();
+		}
+
+		// The next control's place in its area (area.height counts the controls' height so far).
+		static void Next()
+		{
+			Last = new Rect(0f, area.height, 100f, 20f);
+			area.height += 20f;
+		}
+
+		static void Picture(Texture image)
+		{
+			Next();
+			if (image != null && !string.IsNullOrEmpty(image.name))
+			{
+				pictures[image.name] = new Rect(area.x + Last.x, area.y + Last.y, Last.width, Last.height);
+			}
+		}
+
+		static void Enter(Rect screenRect)
+		{
+			areas.Push(area);
+			area = new Rect(screenRect.x, screenRect.y, screenRect.width, 0f);
+		}
+
 		public static void Label(string text, params GUILayoutOption[] options)
 		{
+			Next();
 			GUI.Record(text);
 		}
 
 		public static void Label(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Next();
 			GUI.Record(text);
 		}
 
 		public static void Label(Texture image, params GUILayoutOption[] options)
 		{
+			Picture(image);
 		}
 
 		public static void Label(Texture image, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Picture(image);
 		}
 
 		public static void Label(GUIContent content, params GUILayoutOption[] options)
 		{
+			Next();
 			GUI.Record(content);
 		}
 
 		public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Next();
 			GUI.Record(content);
 		}
 
 		public static void Box(string text, params GUILayoutOption[] options)
 		{
+			Next();
 			GUI.Record(text);
 		}
 
 		public static void Box(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Next();
 			GUI.Record(text);
 		}
 
 		public static void Box(Texture image, params GUILayoutOption[] options)
 		{
+			Picture(image);
 		}
 
 		public static void Box(Texture image, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Picture(image);
 		}
 
 		public static void Box(GUIContent content, params GUILayoutOption[] options)
 		{
+			Next();
 			GUI.Record(content);
 		}
 
 		public static void Box(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Next();
 			GUI.Record(content);
 		}
 
 		public static bool Button(string text, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.Pressed(text);
 		}
 
 		// A button without text (a picture in its style) is named by its style.
 		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.Pressed(string.IsNullOrEmpty(text) && style != null ? style.name : text);
 		}
 
 		public static bool Button(Texture image, params GUILayoutOption[] options)
 		{
+			Picture(image);
 			return GUI.Pressed(image);
 		}
 
 		public static bool Button(Texture image, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Picture(image);
 			return GUI.Pressed(image);
 		}
 
 		public static bool Button(GUIContent content, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.Pressed(content);
 		}
 
@@ -93,83 +157,99 @@ namespace UnityEngine
 
 		public static bool RepeatButton(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.Pressed(text);
 		}
 
 		public static bool RepeatButton(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.Pressed(content);
 		}
 
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.Toggle(value, text);
 		}
 
 		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.Toggle(value, text);
 		}
 
 		public static bool Toggle(bool value, GUIContent content, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.Toggle(value, content.text);
 		}
 
 		public static string TextField(string text, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.TextField(text, -1);
 		}
 
 		public static string TextField(string text, int maxLength, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.TextField(text, maxLength);
 		}
 
 		public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.TextField(text, -1);
 		}
 
 		public static string TextField(string text, int maxLength, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.TextField(text, maxLength);
 		}
 
 		public static string TextArea(string text, params GUILayoutOption[] options)
 		{
+			Next();
 			GUI.Record(text);
 			return text;
 		}
 
 		public static string TextArea(string text, int maxLength, params GUILayoutOption[] options)
 		{
+			Next();
 			GUI.Record(text);
 			return text;
 		}
 
 		public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.Slider(value, leftValue, rightValue);
 		}
 
 		public static float VerticalSlider(float value, float topValue, float bottomValue, GUIStyle slider, GUIStyle thumb, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.Slider(value, topValue, bottomValue);
 		}
 
 		public static int Toolbar(int selected, string[] texts, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.Choose(selected, texts);
 		}
 
 		public static int Toolbar(int selected, string[] texts, GUIStyle style, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.Choose(selected, texts);
 		}
 
 		public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options)
 		{
+			Next();
 			return GUI.Choose(selected, texts);
 		}
 
@@ -184,24 +264,29 @@ namespace UnityEngine
 
 		public static void BeginArea(Rect screenRect)
 		{
+			Enter(screenRect);
 		}
 
 		public static void BeginArea(Rect screenRect, string text)
 		{
+			Enter(screenRect);
 			GUI.Record(text);
 		}
 
 		public static void BeginArea(Rect screenRect, string text, GUIStyle style)
 		{
+			Enter(screenRect);
 			GUI.Record(text);
 		}
 
 		public static void BeginArea(Rect screenRect, Texture image)
 		{
+			Enter(screenRect);
 		}
 
 		public static void EndArea()
 		{
+			area = areas.Count > 0 ? areas.Pop() : new Rect(0f, 0f, 0f, 0f);
 		}
 
 		public static void BeginHorizontal(params GUILayoutOption[] options)

@@ -3,10 +3,10 @@ namespace UnityEngine
 {
 	public static class GUILayoutUtility
 	{
-		// Nothing is laid out: every control gets the same plain rect.
+		// The last control's rect within its area (GUILayout lays them out).
 		public static Rect GetLastRect()
 		{
-			return new Rect(0f, 0f, 100f, 20f);
+			return GUILayout.Last;
 		}
 	}
 }
