@@ -42,12 +42,19 @@ public static class Program
 			case "":
 				break;
 			case "click":
-				// A left click: the button goes down and up in this frame, on the control named; on a label,
-				// the mouse is moved onto it first (screen coordinates count from the bottom).
+				// A left click: the button goes down and up in this frame, on the control named. On a label the mouse is
+				// moved onto it in the same frame (a map body's label moves with the body); on a button laid out with
+				// GUILayout, where the mouse is not already, it moves onto it and a frame passes first, as a hand rests
+				// on a button before pressing it (screen coordinates count from the bottom).
 				Rect place;
 				if (GUI.LastFramePlaces.TryGetValue(rest, out place))
 				{
 					MouseOnto(place);
+				}
+				else if (GUILayout.LastFramePlaces.TryGetValue(rest, out place) && !place.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
+				{
+					MouseOnto(place);
+					UnityEngine.Engine.Step();
 				}
 				Input.PressMouseButton(0);
 				Input.ReleaseMouseButton(0);

@@ -98,9 +98,9 @@ public class PlayerShipsTests : LoggedScene
 		NoErrors("SpaceShip", "ShipStats");
 	}
 
-	// The Drones panel launches a utility drone from the bay; the ship's "Repair target" order (its menu opened on the
-	// ship, as a right-click on it in the 3D view opens it) makes it a repair drone that mends the hull with the hold's
-	// minerals.
+	// The Drones panel launches a utility drone from the bay; the ship's "Repair target" order (its menu opened by a
+	// right-click on the ship in the 3D view, on its top by its first gun, above the ship panel at the screen's foot)
+	// makes it a repair drone that mends the hull with the hold's minerals.
 	[Fact]
 	public void TheDronesPanelLaunchesARepairDroneThatMendsTheHull()
 	{
@@ -114,8 +114,7 @@ public class PlayerShipsTests : LoggedScene
 			Player().HitPoints -= 30;
 			hull = Player().HitPoints;
 			minerals = ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1];
-			((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).OpenFriendlyOptions(Player().gameObject);
-		}), "frames 2\nclick RepairTargetTexture\nframes 1800\n");
+		}), "clickat right Leaf on the Wind/ExteriorModules/ExtModPlace1_M\nframes 2\nclick RepairTargetTexture\nframes 1800\n");
 		Assert.True(Player().HitPoints > hull);
 		Assert.True(((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1] < minerals);
 		NoErrors("DroneHandler", "Drone", "RepairDrone", "GUITest");

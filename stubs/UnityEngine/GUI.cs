@@ -311,19 +311,26 @@ namespace UnityEngine
 		{
 		}
 
-		// The window function runs at once; the window is never dragged, so its rect comes back as it was.
+		// The window function runs at once, its controls laid out in it; the window is never dragged, so its rect comes
+		// back as it was.
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
 		{
 			Record(text);
-			func(id);
+			GUILayout.Enter(clientRect);
+			try
+			{
+				func(id);
+			}
+			finally
+			{
+				GUILayout.Leave();
+			}
 			return clientRect;
 		}
 
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
 		{
-			Record(text);
-			func(id);
-			return clientRect;
+			return Window(id, clientRect, func, text);
 		}
 
 		public static void DragWindow()

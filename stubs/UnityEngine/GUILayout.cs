@@ -8,17 +8,21 @@ namespace UnityEngine
 	// rect within its area); where a picture is drawn on the screen is kept for the host (a drag from one to another).
 	public static class GUILayout
 	{
-		// Host side: where each picture (by its name) was drawn in the last completed frame, in GUI coordinates.
+		// Host side: where each picture (by its name) and each button or toggle (by its text, or its style's name) was
+		// drawn in the last completed frame, in GUI coordinates.
 		public static Dictionary<string, Rect> LastFramePictures = new Dictionary<string, Rect>();
+		public static Dictionary<string, Rect> LastFramePlaces = new Dictionary<string, Rect>();
 
 		internal static Rect Last = new Rect(0f, 0f, 100f, 20f);
 		static Dictionary<string, Rect> pictures = new Dictionary<string, Rect>();
+		static Dictionary<string, Rect> places = new Dictionary<string, Rect>();
 		static readonly Stack<Rect> areas = new Stack<Rect>();
 		static Rect area;
 
 		internal static void BeginFrame()
 		{
 			pictures = new Dictionary<string, Rect>();
+			places = new Dictionary<string, Rect>();
 			areas.Clear();
 			area = new Rect(0f, 0f, 0f, 0f);
 		}
@@ -26,29 +30,49 @@ namespace UnityEngine
 		internal static void EndFrame()
 		{
 			LastFramePictures = pictures;
+			LastFramePlaces = places;
 			pictures = new Dictionary<string, Rect>();
+			places = new Dictionary<string, Rect>();
 		}
 
-		// The next control's place in its area (area.height counts the controls' height so far).
-		static void Next()
+		// The next control's place in its area (area.height counts the controls' height so far), on the screen.
+		static Rect Next()
 		{
 			Last = new Rect(0f, area.height, 100f, 20f);
 			area.height += 20f;
+			return new Rect(area.x + Last.x, area.y + Last.y, Last.width, Last.height);
 		}
 
 		static void Picture(Texture image)
 		{
-			Next();
+			Rect place = Next();
 			if (image != null && !string.IsNullOrEmpty(image.name))
 			{
-				pictures[image.name] = new Rect(area.x + Last.x, area.y + Last.y, Last.width, Last.height);
+				pictures[image.name] = place;
 			}
 		}
 
-		static void Enter(Rect screenRect)
+		// A control the host clicks by its name: where it is drawn, for the mouse to go there.
+		static string Clickable(string name)
+		{
+			Rect place = Next();
+			if (!string.IsNullOrEmpty(name))
+			{
+				places[name] = place;
+			}
+			return name;
+		}
+
+		// An area, or a window's client area (GUI.Window): the controls in it are laid out from its corner.
+		internal static void Enter(Rect screenRect)
 		{
 			areas.Push(area);
 			area = new Rect(screenRect.x, screenRect.y, screenRect.width, 0f);
+		}
+
+		internal static void Leave()
+		{
+			area = areas.Count > 0 ? areas.Pop() : new Rect(0f, 0f, 0f, 0f);
 		}
 
 		public static void Label(string text, params GUILayoutOption[] options)
@@ -121,15 +145,13 @@ namespace UnityEngine
 
 		public static bool Button(string text, params GUILayoutOption[] options)
 		{
-			Next();
-			return GUI.Pressed(text);
+			return GUI.Pressed(Clickable(text));
 		}
 
 		// A button without text (a picture in its style) is named by its style.
 		public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
-			Next();
-			return GUI.Pressed(string.IsNullOrEmpty(text) && style != null ? style.name : text);
+			return GUI.Pressed(Clickable(string.IsNullOrEmpty(text) && style != null ? style.name : text));
 		}
 
 		public static bool Button(Texture image, params GUILayoutOption[] options)
@@ -146,8 +168,7 @@ namespace UnityEngine
 
 		public static bool Button(GUIContent content, params GUILayoutOption[] options)
 		{
-			Next();
-			return GUI.Pressed(content);
+			return GUI.Pressed(Clickable(GUI.Name(content)));
 		}
 
 		public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
@@ -157,32 +178,27 @@ namespace UnityEngine
 
 		public static bool RepeatButton(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
-			Next();
-			return GUI.Pressed(text);
+			return GUI.Pressed(Clickable(text));
 		}
 
 		public static bool RepeatButton(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
 		{
-			Next();
-			return GUI.Pressed(content);
+			return GUI.Pressed(Clickable(GUI.Name(content)));
 		}
 
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
 		{
-			Next();
-			return GUI.Toggle(value, text);
+			return GUI.Toggle(value, Clickable(text));
 		}
 
 		public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options)
 		{
-			Next();
-			return GUI.Toggle(value, text);
+			return GUI.Toggle(value, Clickable(text));
 		}
 
 		public static bool Toggle(bool value, GUIContent content, GUIStyle style, params GUILayoutOption[] options)
 		{
-			Next();
-			return GUI.Toggle(value, content.text);
+			return GUI.Toggle(value, Clickable(content.text));
 		}
 
 		public static string TextField(string text, params GUILayoutOption[] options)
@@ -286,7 +302,7 @@ namespace UnityEngine
 
 		public static void EndArea()
 		{
-			area = areas.Count > 0 ? areas.Pop() : new Rect(0f, 0f, 0f, 0f);
+			Leave();
 		}
 
 		public static void BeginHorizontal(params GUILayoutOption[] options)
