@@ -24,17 +24,25 @@ public class CarrierEncountersTests : LoggedScene
 	}
 
 	// The corvette, selected, is ordered to dock (D, a click on the carrier): it flies in by the waiting point and the
-	// door into the carrier's corvette bay, where it is carried (inactive); the carrier, then selected as a group (the
-	// selection tells it: Carrier.IsSelected), tells the GUI.
+	// door into the carrier's corvette bay, where it is carried (inactive). The carrier, then selected as a group (the
+	// selection tells it: Carrier.IsSelected), shows its orders in the top bar; with the mouse off the ships (a click
+	// there would select the ship under it), Launch Corvette sends the corvette out by the door to its place on the
+	// carrier's corvette line.
 	[Fact]
-	public void ACorvetteDocksIntoTheCarrier()
+	public void ACorvetteDocksIntoTheCarrierAndLaunchesAgain()
 	{
 		Play(string.Format(ToArea, "Carrier Fleet"), "clickat left Corvette\nframes 2\nkey D\nclickat left Carrier\nframes 1500", (Action)(() =>
 		{
 			Transform docked = GameObject.Find("Carrier").transform.Find("DockedCorvette/Corvette");
 			Assert.False(docked.gameObject.activeSelf);
 			Assert.True(Vector3.Distance(docked.position, docked.parent.position) < 5f);
-		}), "clickat left Carrier\nframes 2\nkey LeftControl+F1\nframes 2\nkey F1\nframes 10");
-		NoErrors("Carrier", "DockShip", "CameraClickLookAt2", "UnitManager", "GUITest");
+		}), "clickat left Carrier\nframes 2\nkey LeftControl+F1\nframes 2\nkey F1\nframes 10\nclickat left 100 0 200\nframes 2\nclick Launch Corvette\nframes 1500", (Action)(() =>
+		{
+			GameObject corvette = GameObject.Find("Corvette");
+			Assert.Null(corvette.transform.parent);
+			Assert.Null(corvette.GetComponent(typeof(LaunchingShip)));
+			Assert.True(Vector3.Distance(corvette.transform.position, GameObject.Find("Carrier/CorvetteLine/Pos0").transform.position) < 5f);
+		}));
+		NoErrors("Carrier", "DockShip", "LaunchingShip", "CameraClickLookAt2", "UnitManager", "GUITest");
 	}
 }

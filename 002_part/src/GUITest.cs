@@ -683,6 +683,13 @@ public class GUITest : MonoBehaviour
 				if (GUILayout.Button(new GUIContent(string.Empty, "Dock with station"), (GUIStyle)"OpenStation")) ((Component)StationWithinRange).SendMessage("StationTradeToggle");
 			}
 			else StationWithinRange = null;
+			// A selected carrier's orders (CarrierSelected): build a ship of each class it has a prefab for
+			// (UnitManager.Build), launch its docked ships of that class (UnitManager.LaunchDockedUnits).
+			if (CarrierSelectedB) foreach (string type in new string[] { "Corvette", "Miner", "Cruiser" }) if (type == "Corvette" ? CanBuildCorvette : type == "Miner" ? CanBuildMiner : CanBuildCruiser)
+			{
+				if (GUILayout.Button("Build " + type)) UnitManager.GetInstance().Build(type);
+				if (GUILayout.Button("Launch " + type)) UnitManager.GetInstance().LaunchDockedUnits(type);
+			}
 		}
 		GUILayout.EndHorizontal();
 		GUILayout.EndArea();
@@ -2038,7 +2045,13 @@ public class GUITest : MonoBehaviour
 
 	public virtual void CargoHaulerSelected(bool SS) => CargoHauler = SS;
 
-	public virtual void CarrierSelected(bool SS, bool Cruiser, bool Miner, bool Corvette) => CarrierSelectedB = SS;
+	public virtual void CarrierSelected(bool SS, bool Cruiser, bool Miner, bool Corvette)
+	{
+		CarrierSelectedB = SS;
+		CanBuildCruiser = Cruiser;
+		CanBuildMiner = Miner;
+		CanBuildCorvette = Corvette;
+	}
 
 	public virtual void SetBuildTime(float Time) => BuildTime = Time;
 

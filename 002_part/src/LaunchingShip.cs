@@ -67,7 +67,8 @@ public class LaunchingShip : UnityEngine.MonoBehaviour
 	{
 		print("GoToPos");
 		GetComponent<Rigidbody>().detectCollisions = true;
-		object[] args0 = { transform.rotation };
+		// Its heading kept at the destination: a point ahead of it, the form SpaceShip.SetRotationAtDestination takes (as Group gives it).
+		object[] args0 = { transform.position + transform.forward * 15 };
 		UnityRuntimeServices.Invoke(ShipScript, "SetRotationAtDestination", args0, typeof(MonoBehaviour));
 		RuntimeServices.SetProperty(ShipScript, "ReceivingOrders", true);
 		RuntimeServices.SetProperty(ShipScript, "CheckForProximity", true);
