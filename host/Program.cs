@@ -147,6 +147,13 @@ public static class Program
 			return;
 		}
 		Vector3 screen = Camera.main.WorldToScreenPoint(atPoint ? new Vector3(x, y, z) : named.transform.position);
+		// A point behind the camera is not in its view: no click there (its projection, mirrored, would put the mouse
+		// where no ray meets what the line names).
+		if (screen.z <= 0f)
+		{
+			output.WriteLine("clickat: behind the camera: " + rest);
+			return;
+		}
 		Input.SetMousePosition(new Vector3(screen.x, screen.y, 0f));
 		UnityEngine.Engine.Step();
 		Input.PressMouseButton(button);

@@ -42,9 +42,10 @@ public static partial class Scenes
 		GameObject.Find("DestinationPosForOct").transform.position = new Vector3(0f, 0f, -200f);
 		NoDialogAudio();
 		// Lost souls plays here: its encounter's destination is the Situla (the kept encounter takes this area's point
-		// while it is loaded), and the mission starts its encounter in this scene.
+		// while it is loaded), and the mission starts its encounter in this scene. It drifts ahead of the player's ship
+		// in the view that the closing talk leaves (the camera looks north-west down on the ship), beyond the encounter's reach.
 		GameObject situla = GameObject.Find("Situla");
-		situla.transform.position = new Vector3(150f, 0f, -100f);
+		situla.transform.position = new Vector3(-87f, 0f, -87f);
 		StoryMission("Lost souls", "CeresFind");
 		EncounterMap lost = (EncounterMap)GameObject.Find("Encounters/Lost souls").GetComponent(typeof(EncounterMap));
 		lost.EventTrig = EventTrigger.Destination;

@@ -47,27 +47,19 @@ public class MissionsStoryTests
 	}
 
 	// In Ceres's area the tutorial's captain speaks once the area is set up, and his answer completes the first mission
-	// and opens Lost souls; the player's ship sent to the Situla completes it.
+	// and opens Lost souls; the player's ship ordered to the Situla (M, then a click on the plane there) completes it.
 	[Fact]
 	public void CeresStoryClosesTheFirstMissionAndOpensLostSouls()
 	{
 		string screen = PlayChecked(NewGame + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\nscreen\n"
-			+ "click Thank you. I am ready.\nframes 300\nscreen\n",
-			"MissionScript", "MissionHandler", "EndTutorial", "CeresFindStart", "CeresFindStationProtection", "DialogTreeScript", "EncounterMap");
+			+ "click Thank you. I am ready.\nframes 300\nscreen\nkey M\nclickat left -87 0 -87\nframes 600\nkey K\nframes 2\nscreen\n",
+			"MissionScript", "MissionHandler", "EndTutorial", "CeresFindStart", "CeresFindStationProtection", "DialogTreeScript", "EncounterMap", "CameraClickLookAt2", "UnitManager");
 		Assert.Contains("Well flown, captain. Your training is over; Ceres station has work for you.", screen);
 		Assert.True(Mission("First Steps").MissionCompleted);
 		Assert.Contains("Mission received:\nLost souls", screen);
-		// The player's ship sent to the Situla (a move order's message): there Lost souls is completed.
-		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
-		ship.SendMessage("SetTargetDirection", GameObject.Find("Situla").transform.position);
-		for (int i = 0; i < 60 && !Mission("Lost souls").MissionCompleted; i++)
-		{
-			Frames(60);
-		}
 		Assert.True(Mission("Lost souls").MissionCompleted);
 		Assert.False(Mission("Lost souls").MissionFailed);
-		Frames(2);
-		Assert.Contains("Lost souls", GUI.LastFrameText);
+		Assert.Contains("Completed missions\nFirst Steps\nLost souls\n", screen);
 	}
 
 	// Dii Consentes completed in an area: the closing window pauses the game, and its Quit to Menu goes back to the start menu.
