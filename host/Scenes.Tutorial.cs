@@ -19,6 +19,10 @@ public static partial class Scenes
 		new Thing("StationBackground", ""),
 		// The database that the top bar's panels close (GUITest), as the map makes it for the areas.
 		new Thing("DataBaseManager", "", "DataBaseScript", "DontDestroyMeOnLoad"),
+		// The refit window's cameras, that the station's InventoryAndMod2 finds by name: the ship's view (it orbits the
+		// shown ship) and the one its clicks on the hardpoints go through.
+		new Thing("RenderCamera", "", "Camera", "RenderCameraInv", "MouseOrbitInv"),
+		new Thing("RenderCamera/RenderCamera2", "", "Camera"),
 		new Thing("GameStart", ""),
 		new Thing("GameStart/CharacterStartSetup", "", "AudioSource", "CharacterSetupPav"),
 		new Thing("GameStart/1Introduction", "", "AudioSource"),
@@ -63,7 +67,10 @@ public static partial class Scenes
 		setup.StartTutorialNext = true;
 		GameObject speaker = BuildShip("TA BattleCruiserR", global::Type.BattleCruiser, "Terran Alliance", new string[0]);
 		Add(speaker, "SpaceStationEncounter");
-		Add(speaker, "InventoryAndMod2");
+		// Its refit window's fleet and hardpoint camera (a click on a ship in the view reads them from the start).
+		InventoryAndMod2 refit = (InventoryAndMod2)Add(speaker, "InventoryAndMod2");
+		refit.PlayerFleet = GameObject.FindWithTag("PlayerFleet");
+		refit.RenderCam2 = GameObject.Find("RenderCamera/RenderCamera2").transform;
 		// The station trades and refits (its goods, and its ships for sale under TradeShips: none).
 		SpaceStationEncounter trade = (SpaceStationEncounter)speaker.GetComponent(typeof(SpaceStationEncounter));
 		trade.WillTrade = true;
@@ -127,6 +134,9 @@ public static partial class Scenes
 		MovementTutorial movement = (MovementTutorial)menu.MovementC.GetComponent(typeof(MovementTutorial));
 		movement.MessageFrom = speaker;
 		movement.MoveToObj = GameObject.Find("GameStart/2Movement/LightBeacon");
+		// The beacons, between the chosen ship's place and the commander's (at the centre).
+		movement.MoveToObj.transform.position = new Vector3(150f, 0f, -200f);
+		GameObject.Find("GameStart/2Movement/LightBeacon2").transform.position = new Vector3(-100f, 0f, -250f);
 		movement.MoveToObj.SetActive(false);
 		movement.FirstAudio = menu.MovementC.audio;
 		GameObject.Find("GameControl/Music/AmbientMusic/Ambient").audio.clip = new AudioClip();

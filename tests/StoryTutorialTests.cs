@@ -152,61 +152,24 @@ public class StoryTutorialTests
 		Assert.False(popup);
 	}
 
+	// The movement lesson from the tutorial menu: the ship selected by a click, a move order (M) and a click on the beacon,
+	// a stop at the next beacon, a double right click and a look order; each step's text shows in turn.
 	[Fact]
 	public void TheMovementTutorialFollowsThePlayerFromSelectionToTheBeacons()
 	{
-		Scene("CombatScene");
-		GameObject cam = GameObject.Find("CombatCamera");
-		CameraClickLookAt2 input = (CameraClickLookAt2)cam.GetComponent(typeof(CameraClickLookAt2));
-		new GameObject("Cameras");
-		GameObject ship = new GameObject("Player Ship");
-		ship.tag = "Player";
-		SpaceShip drive = (SpaceShip)ship.AddComponent(typeof(SpaceShip));
-		drive.enabled = false;
-		GameObject group = new GameObject("Movement");
-		GameObject beacon1 = new GameObject("LightBeacon");
-		beacon1.transform.parent = group.transform;
-		beacon1.transform.position = new Vector3(200, 0, 0);
-		beacon1.SetActive(false);
-		GameObject beacon2 = new GameObject("LightBeacon2");
-		beacon2.transform.parent = group.transform;
-		beacon2.transform.position = new Vector3(600, 0, 0);
-		GameObject holder = new GameObject("MovementTutorial");
-		holder.transform.parent = group.transform;
-		MovementTutorial tutorial = (MovementTutorial)holder.AddComponent(typeof(MovementTutorial));
-		tutorial.MessageFrom = Speaker();
-		tutorial.MoveToObj = beacon1;
-		Frames(2);
-		Assert.Equal("Select your ship.", tutorial.FirstText);
-		Assert.Equal("Movement done.", tutorial.EndMovementTutorial);
-		holder.SendMessage("StartDialog");
-		Frames(2);
-		Assert.Contains("Select your ship.", GUI.LastFrameText);
-
-		UnitManager.GetInstance().AddSelectedPlayerUnit(ship);
-		Frames(1);
-		Assert.Equal(TutorialE.second, tutorial.TutorialStep);
-		input.MoveOrder = true;
-		Frames(1);
-		Assert.Equal(TutorialE.third, tutorial.TutorialStep);
-		Assert.True(beacon1.activeSelf);
-		Assert.Contains("Fly to the beacon.", GUI.LastFrameText);
-		ship.transform.position = new Vector3(190, 0, 0);
-		Frames(1);
-		Assert.Equal(TutorialE.fourth, tutorial.TutorialStep);
-		Assert.Equal(new Vector3(600, 0, 0), beacon1.transform.position);
-		ship.transform.position = new Vector3(590, 0, 0);
-		drive.CurrentMovementState = MovementState.Stop;
-		tutorial.Mouse2Up();
-		Frames(1);
-		tutorial.Mouse2Up();
-		Frames(1);
-		Assert.Equal(TutorialE.fifth, tutorial.TutorialStep);
-		Assert.False(beacon1.activeSelf);
-		drive.CurrentMovementState = MovementState.LookAt;
-		Frames(1);
-		Assert.Equal(TutorialE.sixth, tutorial.TutorialStep);
-		Assert.Contains("Movement done.", GUI.LastFrameText);
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		string screen = Play(TutorialLessonsTests.ToTheMenu + "click Movement\nframes 60\nclickat left Leaf on the Wind\nframes 5\n"
+			+ "screen\nkey M\nframes 5\nscreen\nclickat left LightBeacon\nframes 600\nscreen\nkey M\nframes 2\n"
+			+ "clickat left -100 0 -250\nframes 600\nclick StopBtn\nframes 120\nclickat right -50 0 -250\nclickat right -50 0 -250\n"
+			+ "frames 60\nscreen\nclick LookBtn\nframes 2\nclickat left 200 0 100\nframes 60\nscreen\n", log);
+		int at = 0;
+		foreach (string text in new[] { "Give a move order.", "Fly to the beacon.", "Stop at the next beacon.", "Look at something.", "Movement done." })
+		{
+			at = screen.IndexOf(text, at);
+			Assert.True(at >= 0, text);
+		}
+		Assert.False(GameObject.Find("LightBeacon"));
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	// The whalers' encounter: its trigger number marks the encounter's event and turns the whalers' dialog.

@@ -7,7 +7,7 @@ using Xunit;
 
 public class TutorialLessonsTests : LoggedScene
 {
-	const string ToTheMenu = "frames 3\nclick Start\nframes 1\nclick Tutorial\nframes 120\nclick Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 800\n";
+	public const string ToTheMenu = "frames 3\nclick Start\nframes 1\nclick Tutorial\nframes 120\nclick Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 800\n";
 
 	// Plays the host from the start to the tutorial menu, then clicks the lesson's button; what the scripts throw goes
 	// to the test's log.
@@ -18,6 +18,24 @@ public class TutorialLessonsTests : LoggedScene
 		try
 		{
 			Assert.Equal(0, Program.Run(new StringReader(ToTheMenu + "click " + button + "\nframes 120\n"), new StringWriter()));
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+	}
+
+	// Plays more input lines on the running host.
+	void Lines(string lines)
+	{
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			foreach (string line in lines.Split('\n'))
+			{
+				Program.Command(line, new StringWriter());
+			}
 		}
 		finally
 		{
@@ -163,5 +181,15 @@ public class TutorialLessonsTests : LoggedScene
 		Click("RepairBtn");
 		Frames(5);
 		Shows("Repair menu.");
+	}
+
+	// The camera lesson ends when the camera looks at the commander's ship (his options' "Look at Target").
+	[Fact]
+	public void TheMouseLessonEndsWithTheCameraOnTheCommander()
+	{
+		Lesson("Mouse control");
+		Shows("Move the camera with the mouse.");
+		Lines("clickat right TA BattleCruiserR\nframes 5\nclick LookAtTargetText\nframes 30");
+		Shows("Camera controls done.");
 	}
 }
