@@ -207,6 +207,8 @@ public static partial class Scenes
 			boxes[i] = made["BoundingBoxes/BoundingBox" + (i + 1)].transform;
 		}
 		((SpaceShip)ship.GetComponent(typeof(SpaceShip))).Boxes = boxes;
+		// Its renderers, that the refit view frames (none: no art).
+		((SpaceShip)ship.GetComponent(typeof(SpaceShip))).renderers = new Renderer[0];
 		if (tag == "Player")
 		{
 			UnityEngine.Engine.RegisterResource("ShipsPrefabs/CharacterShips/" + name, ship);

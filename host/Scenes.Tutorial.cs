@@ -16,7 +16,7 @@ public static partial class Scenes
 		new Thing("Player1HideSpot", ""),
 		new Thing("Player2HideSpot", ""),
 		new Thing("Player3HideSpot", ""),
-		new Thing("StationBackground", ""),
+		new Thing("StationBackground", "", "GUITexture"),
 		// The database that the top bar's panels close (GUITest), as the map makes it for the areas.
 		new Thing("DataBaseManager", "", "DataBaseScript", "DontDestroyMeOnLoad"),
 		// The refit window's cameras, that the station's InventoryAndMod2 finds by name: the ship's view (it orbits the

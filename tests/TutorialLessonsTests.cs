@@ -192,4 +192,39 @@ public class TutorialLessonsTests : LoggedScene
 		Lines("clickat right TA BattleCruiserR\nframes 5\nclick LookAtTargetText\nframes 30");
 		Shows("Camera controls done.");
 	}
+
+	// The captain lesson goes on as the chosen ship's captain window opens by his picture, then tells of skills and perks.
+	[Fact]
+	public void TheCaptainLessonFollowsTheCaptainWindow()
+	{
+		Lesson("Captain");
+		Shows("Captain.");
+		Lines("clickat left Leaf on the Wind\nframes 5\nclick Domitianus\nframes 10");
+		Shows("Captain window.");
+		Click("Skills");
+		Frames(5);
+		Shows("Skills.");
+		Click("Perks");
+		Frames(5);
+		Shows("Perks.");
+	}
+
+	// The ship flown within the station's reach docks; the station sells it water, and its refit opens the refit lesson.
+	[Fact]
+	public void TheTradeLessonDocksTradesAndRefits()
+	{
+		Lesson("Trade and refit");
+		Shows("Trade and refit.");
+		Lines("clickat left Leaf on the Wind\nframes 5\nkey M\nframes 2\nclickat left 0 0 -120\nframes 900\n"
+			+ "clickat right TA BattleCruiserR\nframes 5\nclick OpenStation\nframes 300\nclick Goods market\nframes 10\n"
+			+ "click Leaf on the Wind\nframes 5\nclick Buy\nframes 10");
+		Shows("Trade and refit, step 3.");
+		// The fleet paid for it.
+		Assert.DoesNotContain("Solaris 1000", GUI.LastFrameText);
+		Lines("click Refit ship\nframes 60");
+		Shows("External modules.");
+		Click("Refit tutorial");
+		Frames(5);
+		Shows("Refit tutorial.");
+	}
 }

@@ -195,7 +195,7 @@ namespace Boo.Lang.Runtime
 			{
 				return Convert.ChangeType(value, toType);
 			}
-			MethodInfo conversion = FindConversion(fromType, toType, toType) ?? FindConversion(fromType, fromType, toType);
+			MethodInfo conversion = FindConversion(toType, fromType, toType) ?? FindConversion(fromType, fromType, toType);
 			if (conversion != null)
 			{
 				return Call(conversion, null, new object[] { value });
