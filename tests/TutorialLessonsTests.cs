@@ -7,7 +7,7 @@ using Xunit;
 
 public class TutorialLessonsTests : LoggedScene
 {
-	const string ToTheMenu = "frames 3\nclick Start\nframes 1\nclick Tutorial\nframes 120\nclick Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 800\n";
+	public const string ToTheMenu = "frames 3\nclick Start\nframes 1\nclick Tutorial\nframes 120\nclick Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 800\n";
 
 	// Plays the host from the start to the tutorial menu, then clicks the lesson's button; what the scripts throw goes
 	// to the test's log.
@@ -18,6 +18,24 @@ public class TutorialLessonsTests : LoggedScene
 		try
 		{
 			Assert.Equal(0, Program.Run(new StringReader(ToTheMenu + "click " + button + "\nframes 120\n"), new StringWriter()));
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+	}
+
+	// Plays more input lines on the running host.
+	void Lines(string lines)
+	{
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			foreach (string line in lines.Split('\n'))
+			{
+				Program.Command(line, new StringWriter());
+			}
 		}
 		finally
 		{
@@ -163,5 +181,50 @@ public class TutorialLessonsTests : LoggedScene
 		Click("RepairBtn");
 		Frames(5);
 		Shows("Repair menu.");
+	}
+
+	// The camera lesson ends when the camera looks at the commander's ship (his options' "Look at Target").
+	[Fact]
+	public void TheMouseLessonEndsWithTheCameraOnTheCommander()
+	{
+		Lesson("Mouse control");
+		Shows("Move the camera with the mouse.");
+		Lines("clickat right TA BattleCruiserR\nframes 5\nclick LookAtTargetText\nframes 30");
+		Shows("Camera controls done.");
+	}
+
+	// The captain lesson goes on as the chosen ship's captain window opens by his picture, then tells of skills and perks.
+	[Fact]
+	public void TheCaptainLessonFollowsTheCaptainWindow()
+	{
+		Lesson("Captain");
+		Shows("Captain.");
+		Lines("clickat left Leaf on the Wind\nframes 5\nclick Domitianus\nframes 10");
+		Shows("Captain window.");
+		Click("Skills");
+		Frames(5);
+		Shows("Skills.");
+		Click("Perks");
+		Frames(5);
+		Shows("Perks.");
+	}
+
+	// The ship flown within the station's reach docks; the station sells it water, and its refit opens the refit lesson.
+	[Fact]
+	public void TheTradeLessonDocksTradesAndRefits()
+	{
+		Lesson("Trade and refit");
+		Shows("Trade and refit.");
+		Lines("clickat left Leaf on the Wind\nframes 5\nkey M\nframes 2\nclickat left 0 0 -120\nframes 900\n"
+			+ "clickat right TA BattleCruiserR\nframes 5\nclick OpenStation\nframes 300\nclick Goods market\nframes 10\n"
+			+ "click Leaf on the Wind\nframes 5\nclick Buy\nframes 10");
+		Shows("Trade and refit, step 3.");
+		// The fleet paid for it.
+		Assert.DoesNotContain("Solaris 1000", GUI.LastFrameText);
+		Lines("click Refit ship\nframes 60");
+		Shows("External modules.");
+		Click("Refit tutorial");
+		Frames(5);
+		Shows("Refit tutorial.");
 	}
 }
