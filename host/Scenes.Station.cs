@@ -58,9 +58,11 @@ public static partial class Scenes
 		dock.CanBuyModules = true;
 		dock.CanBuyShips = true;
 		dock.HasCaptainsForHire = true;
-		// It refits the fleet's ships ("Refit ship": its own InventoryAndMod2, with the ship view's cameras).
+		// It refits the fleet's ships ("Refit ship": its own InventoryAndMod2, with the fleet and the ship view's cameras, which
+		// a click on a ship reads from the start).
 		dock.CanModShips = true;
 		InventoryAndMod2 refit = (InventoryAndMod2)Add(station, "InventoryAndMod2");
+		refit.PlayerFleet = GameObject.FindWithTag("PlayerFleet");
 		refit.RenderCam = GameObject.Find("RenderCamera").transform;
 		refit.RenderCam2 = GameObject.Find("RenderCamera/RenderCamera2").transform;
 		dock.Money = 20000;

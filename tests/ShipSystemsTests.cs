@@ -42,9 +42,9 @@ public class ShipSystemsTests
 		return condition();
 	}
 
-	// At the station's refit screen the Power tab shows the reactor's output and the store; the reactor, dragged off the
-	// ship onto its picture, goes to the fleet's store. Undocked, the modules' draw runs the store dry: the ship powers
-	// down (its gun off) and, with no reactor's store to fill, stays down.
+	// At the station's refit screen the ship's power balance shows, and the Power tab the reactor's output and store;
+	// the reactor, dragged off the ship onto its picture, goes to the fleet's store. Undocked, the modules' draw runs
+	// the store dry: the ship powers down (its gun off) and, with no reactor's store to fill, stays down.
 	[Fact]
 	public void ModulesThatDrawMoreThanTheReactorGivesDrainTheStoreAndArePoweredDown()
 	{
@@ -65,6 +65,8 @@ public class ShipSystemsTests
 			Seconds(10);
 			Assert.True(ship.PowerAllDown);
 		}));
+		// The ship's balance (the reactor's 80 less the modules' 19) and, on the Power tab, the reactor's output and store.
+		Assert.Contains("Energy production: 61", screen);
 		Assert.Contains("Energy production: 80\nCapacitors: 200/200\nEnergy Plant mk1", screen);
 		Assert.NotNull(GameObject.Find("PlayerModules").transform.Find("Energy Plant mk1"));
 		Assert.DoesNotContain("Exception", log.ToString());
