@@ -120,9 +120,9 @@ public class PlayerShipsTests : LoggedScene
 		NoErrors("DroneHandler", "Drone", "RepairDrone", "GUITest");
 	}
 
-	// A raider (made with the ship builder, no hacking resistance) near the player's ship: its menu (as a right-click on
-	// it opens it), "Hack Target", then "Disable ship" at its chance: the hack runs on the ship's energy and ends
-	// "Target disabled".
+	// A raider (made with the ship builder, no hacking resistance) near the player's ship: its menu (a left click on it
+	// in the 3D view opens it), "Hack Target", then "Disable ship" at its chance: the hack runs on the ship's energy and
+	// ends "Target disabled".
 	[Fact]
 	public void AHackOnAHostileShipEndsTargetDisabled()
 	{
@@ -132,8 +132,7 @@ public class PlayerShipsTests : LoggedScene
 			raider = Scenes.BuildShip("Raider", global::Type.Frigate, "Pirates", new string[0]);
 			raider.transform.position = Player().transform.position + new Vector3(0f, 0f, 150f);
 			((ShipStats)raider.GetComponent(typeof(ShipStats))).HackingResistance = 0;
-		}), "frames 300\n", (Action)(() => ((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).OpenAttackOptions(raider)),
-			"frames 2\nclick HackTarget\nframes 2\n", (Action)(() =>
+		}), "frames 300\nclickat left Raider\nframes 2\nclick HackTarget\nframes 2\n", (Action)(() =>
 			{
 				// The roll at the hack's end comes from one random sequence, whatever ran before.
 				UnityEngine.Random.seed = 1;
