@@ -20,9 +20,7 @@ public static partial class Scenes
 		// The captain's closing dialog (its lines in AllSceneFiles under "CeresFind/NOCAPT-DialogTreeTutorialEnd."): its
 		// answer sends the tutorial's end its trigger 2.
 		new Thing("DialogManager", ""),
-		new Thing("DialogManager/DialogTreeTutorialEnd", "", "DialogTreeScript"),
-		// Where the lost souls' ship Situla drifts: Lost souls' destination, which its encounter points the player to.
-		new Thing("Situla", "")
+		new Thing("DialogManager/DialogTreeTutorialEnd", "", "DialogTreeScript")
 	};
 
 	// CeresFind's inspector values: the station ahead, the captain who speaks and the extra ship (Terran
@@ -44,8 +42,7 @@ public static partial class Scenes
 		// Lost souls plays here: its encounter's destination is the Situla (the kept encounter takes this area's point
 		// while it is loaded), and the mission starts its encounter in this scene. It drifts ahead of the player's ship
 		// in the view that the closing talk leaves (the camera looks north-west down on the ship), beyond the encounter's reach.
-		GameObject situla = GameObject.Find("Situla");
-		situla.transform.position = new Vector3(-87f, 0f, -87f);
+		GameObject situla = LostSoulsShip("Situla", "Tacita Vita", new Vector3(-87f, 0f, -87f));
 		StoryMission("Lost souls", "CeresFind");
 		EncounterMap lost = (EncounterMap)GameObject.Find("Encounters/Lost souls").GetComponent(typeof(EncounterMap));
 		lost.EventTrig = EventTrigger.Destination;
@@ -63,5 +60,27 @@ public static partial class Scenes
 		dialog.ResponseTriggerLink = new Transform[] { end.transform };
 		dialog.ResponseTriggerNumber = new int[] { 2 };
 		Serialized(dialog);
+		// The Situla's captain speaks as the player's ship reaches her (DialogTreeScript reads her tree's lines under
+		// "CeresFind/Tacita Vita-"); her second answer calls the Satyr, whose captain Cato then speaks (his tree's
+		// trigger, number 1, under "CeresFind/Cato-"). What opens the two trees the code does not tell: the host's choice.
+		DialogTreeTrigger satyr = (DialogTreeTrigger)LostSoulsShip("Satyr", "Cato", new Vector3(-250f, 0f, 50f)).GetComponentInChildren(typeof(DialogTreeTrigger));
+		satyr.@event = TriggerOn.TriggerOnCommand;
+		satyr.DialogID = 1;
+		DialogTreeScript situlaTree = (DialogTreeScript)situla.GetComponentInChildren(typeof(DialogTreeScript));
+		situlaTree.ResponseTriggerLink = new Transform[] { null, satyr.transform };
+		situlaTree.ResponseTriggerNumber = new int[] { 0, 1 };
+	}
+
+	// A civilian freighter of Lost souls with its captain, who speaks by her dialog tree ("DialogTree<ship>", whose
+	// first answer leads to its second page) as the player's ship comes within 80 (nearer than Lost souls' reach).
+	static GameObject LostSoulsShip(string name, string captain, Vector3 position)
+	{
+		GameObject ship = BuildShip(name, global::Type.Freighter, "Civilian", new string[0]);
+		ship.transform.position = position;
+		Captain capt = (Captain)ship.transform.Find("Ship Captain").GetComponent(typeof(Captain));
+		capt.Name = capt.EnglishName = captain;
+		DialogTreeTrigger tree = DialogTree(ship, "DialogTree" + name, "Page", 80f);
+		tree.DialogToTrigger.Capt = capt;
+		return ship;
 	}
 }

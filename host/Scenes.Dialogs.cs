@@ -4,37 +4,45 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// The ore hauler, a civilian freighter with its dialog tree (DialogTreeScript, its text under
-	// "CombatScene/NOCAPT-DialogTreeOreHauler."): the root page, whose first answer leads to the cargo page, which has
-	// its way back to the root. The root opens when the player's ship comes near (DialogTreeTrigger, by proximity), its
-	// first line into the dialog log.
+	// The ore hauler, a civilian freighter with its dialog tree (its text under "CombatScene/NOCAPT-DialogTreeOreHauler.").
 	static void WireOreHauler()
 	{
 		NoDialogAudio();
 		GameObject hauler = BuildShip("Ore Hauler", global::Type.Freighter, "Civilian", new string[0]);
 		hauler.transform.position = new Vector3(-80f, 5f, -60f);
-		GameObject root = new GameObject("DialogTreeOreHauler");
-		root.transform.parent = hauler.transform;
-		GameObject cargo = new GameObject("Cargo");
-		cargo.transform.parent = root.transform;
-		DialogTreeScript cargoPage = (DialogTreeScript)Add(cargo, "DialogTreeScript");
+		DialogTree(hauler, "DialogTreeOreHauler", "Cargo", 300f);
+	}
+
+	// A ship's dialog tree (DialogTreeScript; the root fills every page from its text): the root page, one line and two
+	// answers, whose first leads to the second page (one line, one answer that ends the talk), which has its way back
+	// to the root. The root opens when the player's ship comes within the distance (DialogTreeTrigger, by proximity),
+	// its first line into the dialog log.
+	static DialogTreeTrigger DialogTree(GameObject ship, string name, string page, float distance)
+	{
+		GameObject root = new GameObject(name);
+		root.transform.parent = ship.transform;
+		GameObject second = new GameObject(page);
+		second.transform.parent = root.transform;
+		DialogTreeScript secondPage = (DialogTreeScript)Add(second, "DialogTreeScript");
 		DialogTreeScript rootPage = (DialogTreeScript)Add(root, "DialogTreeScript");
-		Serialized(cargoPage);
+		Serialized(secondPage);
 		Serialized(rootPage);
 		// Each page's lines and answers, as many as its text holds (filled from the text by the root).
 		rootPage.DialogString = new string[1];
 		rootPage.ResponeOptions = new string[2];
-		cargoPage.DialogString = new string[1];
-		cargoPage.ResponeOptions = new string[1];
-		cargoPage.Root = root.transform;
-		rootPage.responseLink = new Transform[] { cargo.transform, null };
+		secondPage.DialogString = new string[1];
+		secondPage.ResponeOptions = new string[1];
+		secondPage.responseLink = new Transform[1];
+		secondPage.Root = root.transform;
+		rootPage.responseLink = new Transform[] { second.transform, null };
 		DialogTreeTrigger near = (DialogTreeTrigger)Add(root, "DialogTreeTrigger");
 		Serialized(near);
 		near.@event = TriggerOn.Proximity;
-		near.DistanceTrigger = 300f;
+		near.DistanceTrigger = distance;
 		near.TargetTriggerIsPlayer = true;
-		near.MessageOrigin = hauler.transform;
+		near.MessageOrigin = ship.transform;
 		near.DialogToTrigger = rootPage;
+		return near;
 	}
 
 	// The silent voice a dialog without its own takes (DialogTreeScript, DialogTrigger): a blank placeholder.

@@ -46,13 +46,16 @@ public class MissionsStoryTests
 		Assert.Contains("Main missions\nFirst Steps\n", screen);
 	}
 
+	// Into Ceres's area, its first talk answered, and the player's ship ordered to the Situla (M, then a click on the plane there).
+	const string ToSitula = NewGame + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\nscreen\n"
+		+ "click Thank you. I am ready.\nframes 300\nscreen\nkey M\nclickat left -87 0 -87\nframes 600\n";
+
 	// In Ceres's area the tutorial's captain speaks once the area is set up, and his answer completes the first mission
 	// and opens Lost souls; the player's ship ordered to the Situla (M, then a click on the plane there) completes it.
 	[Fact]
 	public void CeresStoryClosesTheFirstMissionAndOpensLostSouls()
 	{
-		string screen = PlayChecked(NewGame + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\nscreen\n"
-			+ "click Thank you. I am ready.\nframes 300\nscreen\nkey M\nclickat left -87 0 -87\nframes 600\nkey K\nframes 2\nscreen\n",
+		string screen = PlayChecked(ToSitula + "key K\nframes 2\nscreen\n",
 			"MissionScript", "MissionHandler", "EndTutorial", "CeresFindStart", "CeresFindStationProtection", "DialogTreeScript", "EncounterMap", "CameraClickLookAt2", "UnitManager");
 		Assert.Contains("Well flown, captain. Your training is over; Ceres station has work for you.", screen);
 		Assert.True(Mission("First Steps").MissionCompleted);
@@ -60,6 +63,24 @@ public class MissionsStoryTests
 		Assert.True(Mission("Lost souls").MissionCompleted);
 		Assert.False(Mission("Lost souls").MissionFailed);
 		Assert.Contains("Completed missions\nFirst Steps\nLost souls\n", screen);
+	}
+
+	// At the Situla her captain speaks: her first answer leads to her second page and back, her second calls the Satyr,
+	// whose captain answers in turn with his own second page.
+	[Fact]
+	public void TheSitulaAndTheSatyrSpeakAndBranchOnTheAnswers()
+	{
+		string screen = PlayChecked(ToSitula + "frames 300\nscreen\nclick What happened to you?\nframes 2\nscreen\nclick Back\nframes 2\n"
+			+ "click Hold on: I will call the Satyr to tow you.\nframes 400\nscreen\nclick Can you tow her to Ceres?\nframes 2\nscreen\n",
+			"DialogTreeScript", "DialogTreeTrigger");
+		string[] steps = { "Tacita Vita\nThis is the Situla. Our drive is dead and we drift with all souls aboard.\nWhat happened to you?\nHold on: I will call the Satyr to tow you.\n",
+			"Cpt Tacita Vita\nSitula\nRaiders took our fuel and left us to drift.\nI see.\nBack\n", "Cato\nSatyr here. You found the Situla?\nCan you tow her to Ceres?\nNot now.\n", "Cpt Cato\nSatyr\nWe set out at once.\nThank you.\n" };
+		int at = 0;
+		foreach (string step in steps)
+		{
+			at = screen.IndexOf(step, at);
+			Assert.True(at >= 0, step + " in\n" + screen);
+		}
 	}
 
 	// Dii Consentes completed in an area: the closing window pauses the game, and its Quit to Menu goes back to the start menu.
