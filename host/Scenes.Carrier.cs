@@ -1,5 +1,6 @@
 // The carrier's area ("CarrierArea"): the player's carrier (a Player ship of the Carrier class: CameraClickLookAt2 docks the
-// selected ships only into one) with its bay, lines and waiting point, and its corvette that docks into it and launches.
+// selected ships only into one) with its bay, lines and waiting point, and its corvette that docks into it and launches;
+// an asteroid field that the ships' drones mine and a crate that they pick up.
 using UnityEngine;
 
 public static partial class Scenes
@@ -43,5 +44,28 @@ public static partial class Scenes
 		((Fighter)Add(corvette, "Fighter")).Boxes = boxes;
 		((Carrier)Add(carrier, "Carrier")).Corvette = corvette;
 		((GameObject)Object.Instantiate(corvette, new Vector3(40f, 0f, -60f), Quaternion.identity)).name = "Corvette";
+		WireAsteroids();
+	}
+
+	// The asteroid field (ManageAsteroids: its asteroids' colliders on while a player's ship has them in radar range) and
+	// its asteroid of minerals (MiningAsteroid: a right click on it sends the selected ships' mining drones), of the
+	// field's size; and a crate of 30 rare metals (Objects/Loot: a right click on it sends a drone to fetch it).
+	static void WireAsteroids()
+	{
+		GameObject field = new GameObject("Asteroid Field");
+		field.transform.position = new Vector3(-80f, 0f, -120f);
+		GameObject asteroid = new GameObject("Asteroid");
+		asteroid.transform.parent = field.transform;
+		asteroid.transform.localPosition = Vector3.zero;
+		asteroid.transform.localScale = new Vector3(50f, 50f, 50f);
+		((SphereCollider)Add(asteroid, "SphereCollider")).radius = 0.4f;
+		Add(asteroid, "MeshRenderer");
+		Add(asteroid, "MiningAsteroid");
+		Add(field, "ManageAsteroids");
+		GameObject crate = (GameObject)Object.Instantiate(Resources.Load("Objects/Loot"), new Vector3(-60f, 0f, -40f), Quaternion.identity);
+		crate.name = "Crate";
+		Loot goods = (Loot)crate.GetComponent(typeof(Loot));
+		goods.TradeTypeNumber = 2;
+		goods.Amount = 30;
 	}
 }

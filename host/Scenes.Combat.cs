@@ -42,8 +42,8 @@ public static partial class Scenes
 	}
 
 	// A loot crate as the code makes it (Objects/Loot: a ship's dropped module, the hold's overflow): tagged Loot, its
-	// collider and body, its Loot; and a piece of a destroyed ship's debris (under Debris: SpaceShipDestroyed.CreateDebris
-	// gives it its Loot).
+	// collider and body, its Loot; a piece of a destroyed ship's debris (under Debris: SpaceShipDestroyed.CreateDebris
+	// gives it its Loot); and the text a pickup shows (other/LootText).
 	static void RegisterLoot()
 	{
 		if (Resources.Load("Objects/Loot") != null)
@@ -60,5 +60,10 @@ public static partial class Scenes
 		Add(debris, "BoxCollider");
 		((Rigidbody)Add(debris, "Rigidbody")).useGravity = false;
 		UnityEngine.Engine.RegisterResource("Debris/Debris", debris);
+		// What a ship that takes in loot shows rising over it for a while (PickupLoot.CreatLootMessage): its text.
+		GameObject text = UnityEngine.Engine.CreatePrefab("LootText");
+		Add(text, "TextMesh");
+		((LootTextScript)Add(text, "LootTextScript")).time_to_fade = 2f;
+		UnityEngine.Engine.RegisterResource("other/LootText", text);
 	}
 }

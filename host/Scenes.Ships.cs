@@ -175,9 +175,13 @@ public static partial class Scenes
 		Add(ship, "CombatLayerChanger");
 		Add(ship, "RepairSystems");
 		Add(ship, "DroneHandler");
+		// Its loot pickup: what its drones bring aboard (Drone hands it a crate: PickUpLoot), and for the player's, a
+		// crate it comes within 10 units of, goes into its hold.
+		PickupLoot pickup = (PickupLoot)Add(ship, "PickupLoot");
 		if (tag == "Player")
 		{
 			Add(ship, "HackingScript");
+			pickup.CanPickupWithinDistance = true;
 		}
 		FactoryInfo info = (FactoryInfo)Add(ship, "FactoryInfo");
 		// Its class's line in "Ships" (by the class's number) names it.
@@ -292,6 +296,11 @@ public static partial class Scenes
 				GameObject sparks = new GameObject("Sparks");
 				sparks.transform.parent = d.transform;
 				((RepairDrone)Add(d, "RepairDrone")).Sparks = sparks;
+				// It mines too (DroneHandler.MineAsteroidRelease makes a utility drone with MiningScript a miner): its
+				// ray's dust, and a hold of 20 it brings home when full.
+				MiningScript miner = (MiningScript)Add(d, "MiningScript");
+				miner.DirtAndDust = UnityEngine.Engine.CreatePrefab("DirtAndDust");
+				miner.MaximumMinerals = 20;
 			}
 			UnityEngine.Engine.RegisterResource("drones/" + drone, d);
 		}

@@ -1,4 +1,4 @@
-// The carrier and the random encounters, played from the start through the host.
+// The carrier, mining and loot, and the random encounters, played from the start through the host.
 using System;
 using System.IO;
 using UnityEngine;
@@ -44,5 +44,28 @@ public class CarrierEncountersTests : LoggedScene
 			Assert.True(Vector3.Distance(corvette.transform.position, GameObject.Find("Carrier/CorvetteLine/Pos0").transform.position) < 5f);
 		}));
 		NoErrors("Carrier", "DockShip", "LaunchingShip", "CameraClickLookAt2", "UnitManager", "GUITest");
+	}
+
+	// Mining and loot in the carrier's area: the player's ship, moved onto the crate, takes it into its hold (PickupLoot);
+	// then a right click on the asteroid sends its utility drone, a miner, which mines and brings the minerals home.
+	[Fact]
+	public void AShipPicksUpACrateAndItsDroneMinesAnAsteroidIntoTheHold()
+	{
+		Play(string.Format(ToArea, "Carrier Fleet"), "clickat left Dominator\nframes 2\nkey M\nclickat left -60 0 -40\nframes 600", (Action)(() =>
+		{
+			Assert.Null(GameObject.Find("Crate"));
+			Assert.Equal(30, Hold().TradeAmount[2]);
+			Assert.Equal(48, Hold().TradeAmount[1]);
+		}), "clickat right Asteroid Field/Asteroid\nframes 900", (Action)(() =>
+		{
+			Assert.Equal(68, Hold().TradeAmount[1]);
+			Assert.True(((MiningAsteroid)GameObject.Find("Asteroid Field/Asteroid").GetComponent(typeof(MiningAsteroid))).MiningMaterial <= 80);
+		}));
+		NoErrors("PickupLoot", "Loot", "DroneHandler", "MiningScript", "MiningAsteroid", "ManageAsteroids", "Drone.");
+	}
+
+	static ShipCargo Hold()
+	{
+		return (ShipCargo)GameObject.Find("Dominator").GetComponent(typeof(ShipCargo));
 	}
 }
