@@ -49,7 +49,8 @@ public static partial class Scenes
 
 	// The asteroid field (ManageAsteroids: its asteroids' colliders on while a player's ship has them in radar range) and
 	// its asteroid of minerals (MiningAsteroid: a right click on it sends the selected ships' mining drones), of the
-	// field's size; and a crate of 30 rare metals (Objects/Loot: a right click on it sends a drone to fetch it).
+	// field's size (ManageAsteroids logs a smaller one); and a crate of 30 rare metals (Objects/Loot) that a player's
+	// ship takes in when it comes within reach (PickupLoot).
 	static void WireAsteroids()
 	{
 		GameObject field = new GameObject("Asteroid Field");

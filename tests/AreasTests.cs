@@ -69,6 +69,20 @@ public class AreasTests : LoggedScene
 		NoErrors("SpaceStationEncounter", "TradeModules", "CaptainListToLoad", "CaptainForHire", "GUITest", "TradeStuff", "ShipCargo");
 	}
 
+	// Too little money: with 100 solaris left, a buy of 999 water (cut to the station's stock, 50 at the least, at 7.5
+	// each for the captain's trade skill) is refused; the money and the hold stay as they were.
+	[Fact]
+	public void TooLittleMoneyIsRefusedAtTheStation()
+	{
+		Play("Domitianus", "Trade Station", "click OpenStation\nframes 70\nclick Goods market\nframes 2", (Action)(() =>
+			((FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = 100),
+			"type 999\nclick Leaf on the Wind\nframes 2\nclick Buy\nframes 30");
+		Assert.Equal(100, Money());
+		Assert.Equal(0, Water());
+		Assert.Contains("Not enough Money", log.ToString());
+		NoErrors("SpaceStationEncounter", "ShipCargo");
+	}
+
 	static ShipStats Stats(string name)
 	{
 		return (ShipStats)GameObject.Find(name).GetComponent(typeof(ShipStats));
