@@ -90,5 +90,8 @@ public static partial class Scenes
 		CameraClickLookAt2 clicks = (CameraClickLookAt2)camera.GetComponent(typeof(CameraClickLookAt2));
 		clicks.Ignore = ~(1 << 2);
 		clicks.IgnoreMove = ~(1 << 2);
+		// The captains' level-ups (LevelNotifierScript) under the Gui: Captain.LevelUpNotification broadcasts GainedLevel
+		// to the GUI-tagged object and its children.
+		GameObject.Find("LevelNotifier").transform.parent = GameObject.Find("Gui").transform;
 	}
 }

@@ -19,7 +19,7 @@ public static partial class Scenes
 		for (int i = 0; i < Pirates.Length; i++)
 		{
 			GameObject ship = BuildShip(Pirates[i], global::Type.Frigate, "Pirates", new string[0]);
-			ship.transform.position = new Vector3(60f * i, 5f, 0f);
+			ship.transform.position = new Vector3(60f * i, 0f, 0f);
 			ship.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 			((CaptainAI)Add(ship.transform.Find("Ship Captain").gameObject, "CaptainAI")).WillRetreat = true;
 			((SpaceShip)ship.GetComponent(typeof(SpaceShip))).IgnoreTargets = new GameObject[0];

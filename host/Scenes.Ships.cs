@@ -195,8 +195,10 @@ public static partial class Scenes
 		stats.Name = name;
 		stats.HitPoints = stats.MaxHitpoints = hull;
 		stats.ArmorModLoc = new float[] { 1f, 1f, 1f, 1f, 1f, 1f };
-		// The hold: minerals that the repair module and the repair drones spend.
+		// The hold: minerals that the repair module and the repair drones spend, and the shells (slugs) that a player's
+		// gun turrets spend (ShipStats switches the ammunition off for the other ships' modules).
 		((ShipCargo)ship.GetComponent(typeof(ShipCargo))).TradeAmount[1] = 50;
+		((ShipCargo)ship.GetComponent(typeof(ShipCargo))).CannonAmmo = 100;
 		// Its drone bay's stock: two utility drones.
 		((ShipCargo)ship.GetComponent(typeof(ShipCargo))).Drones[0] = 2;
 		((DroneHandler)ship.GetComponent(typeof(DroneHandler))).Drones = new GameObject[0];
@@ -258,8 +260,10 @@ public static partial class Scenes
 		GameObject crash = UnityEngine.Engine.CreatePrefab("ShipCollision");
 		Add(crash, "AudioSource");
 		UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/ShipCollision", crash);
-		// The gun turrets' bullet: its collider starts off and the bullet turns it on.
+		// The gun turrets' bullet: its collider starts off and the bullet turns it on. It flies on layer 9, whose bodies
+		// a ship's collision damage passes over (ShipStats.OnCollisionEnter): the bullet's own hit does its damage.
 		GameObject bullet = UnityEngine.Engine.CreatePrefab("Bullet");
+		bullet.layer = 9;
 		((Rigidbody)Add(bullet, "Rigidbody")).useGravity = false;
 		((SphereCollider)Add(bullet, "SphereCollider")).enabled = false;
 		((Bullet)Add(bullet, "Bullet")).Explosion = UnityEngine.Engine.CreatePrefab("Explosion");
@@ -310,6 +314,16 @@ public static partial class Scenes
 			info.BaseBuyCost = kind.price;
 			info.MineralCost = kind.price / 10;
 			Component script = Add(m, kind.script);
+			// A turret's barrel (Turret.Cannon), that pitches toward the target, fires from its mouth (FirePoint), above the
+			// hull that the mount stands on (a beam that meets its own ship first does nothing: RayTurret.Shoot).
+			if (script is Turret)
+			{
+				GameObject barrel = new GameObject("Cannon");
+				barrel.transform.parent = m.transform;
+				barrel.transform.localPosition = new Vector3(0f, 2f, 0f);
+				((Turret)script).Cannon = barrel.transform;
+				((Turret)script).FirePoint = barrel;
+			}
 			if (script is GunTurret)
 			{
 				((GunTurret)script).Projectile = bullet;

@@ -5,7 +5,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class AreasTests : LoggedScene
+public partial class AreasTests : LoggedScene
 {
 	// From the start, with the captain named, into the area of the map's body with that label, then the items given
 	// (host lines, and the test's own steps between them); what the scripts throw goes to the log.
@@ -83,8 +83,6 @@ public class AreasTests : LoggedScene
 	}
 
 	// The pirates: they find the player's ship and attack it; hit to a fifth of its hull, a pirate retreats (evades).
-	// (By then the two pirates have destroyed the player's ship: a destroyed ship's wreck has its test in
-	// ShipDestructionTests, the XP award in CaptainsMissionsTests.)
 	[Fact]
 	public void PiratesAttackAndAHurtOneRetreats()
 	{
@@ -92,7 +90,7 @@ public class AreasTests : LoggedScene
 		{
 			GameObject ship = (GameObject)UnitManager.GetInstance().PlayerUnitsList[0];
 			Assert.Same(ship, ((SpaceShip)GameObject.Find("Raider").GetComponent(typeof(SpaceShip))).Enemy);
-			Assert.True(Stats("Dominator").HitPoints < Stats("Dominator").MaxHitpoints);
+			Assert.True(Stats("Dominator").TotalRecievedDamage > 0);
 			Hit("Raider", Stats("Raider").HitPoints - Stats("Raider").MaxHitpoints / 5);
 		}), "frames 400", (Action)(() =>
 		{

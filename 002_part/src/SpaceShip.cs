@@ -2564,8 +2564,8 @@ public class SpaceShip : MonoBehaviour
 		int z = 0;
 		RSeen = false;
 
-		// CleanList
-		foreach (GameObject ss in SeenTargets)
+		// CleanList: a copy is walked, as entries leave the list; z stays on the list's entry (it moves on only past a kept one)
+		foreach (GameObject ss in new Array(SeenTargets))
 		{
 			if (ss == null) SeenTargets.RemoveAt(z);
 
@@ -2617,7 +2617,7 @@ public class SpaceShip : MonoBehaviour
 				}
 			}
 
-			z++;
+			if (z < SeenTargets.length && SeenTargets[z] == (object)ss) z++;
 		}//End Remove Stealth Tagets   
 
 		return SeenTargets;
