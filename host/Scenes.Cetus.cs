@@ -60,6 +60,7 @@ public static partial class Scenes
 		script.DialogAtEndOfMission = atEnd;
 		// The hunt is under way on arrival: the whalers wait for the player's ship (EventStarted, set in the scene).
 		script.EventStarted = true;
+		WireWhalers(map, whalers, cetus);
 		hunt.SetActive(true);
 	}
 }

@@ -47,6 +47,7 @@ public static partial class Scenes
 		}
 		// Behind the fleet's entry line, which passes her: her Dii flies straight on to the fleet.
 		GameObject leto = StoryShip("Leto", "Civilian", new Vector3(0f, 0f, -300f), true);
+		WireSilverbow(leto);
 		StartLetoMissions missions = (StartLetoMissions)Add(GameObject.Find("Leto Missions"), "StartLetoMissions");
 		missions.LetoShip = leto.transform;
 		missions.LetoDialogRoot = StoryDialog("LetoDialogRoot", -1, 4);

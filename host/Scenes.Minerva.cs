@@ -39,6 +39,7 @@ public static partial class Scenes
 		glaucus.transform.position = new Vector3(100f, 0f, 600f);
 		minerva.Glaucus = glaucus.transform;
 		minerva.Area3 = GameObject.Find("Area 3").transform;
+		WireCannibalStation();
 		minerva.BoardingAdvice = GameObject.Find("Minerva Advice").transform;
 		((messageWindow)minerva.BoardingAdvice.GetComponent(typeof(messageWindow))).MessageNumber = minerva.TriggerEncounterAdvice;
 		minerva.CeresFirstDialog = StoryDialog("Ceres Minerva First", minerva.DialogFirstTriggerNumber, 1);

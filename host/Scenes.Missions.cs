@@ -54,7 +54,15 @@ public static partial class Scenes
 		new Mission("Freeing Apollo", 9, false),
 		new Mission("Leto's Ore", 10, false),
 		new Mission("Leto's Pirates", 11, false),
-		new Mission("Leto's Survey", 12, false)
+		new Mission("Leto's Survey", 12, false),
+		// The smaller encounters (Scenes.SmallEncounters.cs): TheLostViking 27, HoardingDataEnc 33 and the mission that
+		// FacultyEnc opens, 31 (their names the host's); the host's ids and names for those whose code names none.
+		new Mission("The Lost Viking", 27, false),
+		new Mission("Hoarding Data", 33, false),
+		new Mission("The Faculty", 31, false),
+		new Mission("Wandering Rogues", 28, false),
+		new Mission("Watery Grave", 29, false),
+		new Mission("Unwanted Presence", 30, false)
 	};
 
 	// The mission log (tagged MissionHandler: the GUIs find it by the tag) and the encounters, each child with a

@@ -47,11 +47,7 @@ public static partial class Scenes
 		needy.Zotiko.transform.position = zotiko;
 		needy.EscortShip = BuildShip("Hermes", global::Type.Freighter, "Independent", new string[0]);
 		needy.EscortShip.transform.position = atlas;
-		// The escort follows waypoints: its route's line (WaypointScript finds "WaypointLine") and its follower.
-		GameObject line = new GameObject("WaypointLine");
-		line.transform.parent = needy.EscortShip.transform;
-		Add(line, "LineRenderer");
-		Add(needy.EscortShip, "WaypointScript");
+		WaypointFollower(needy.EscortShip);
 		needy.Capt = needy.EscortShip.transform.Find("Ship Captain").gameObject;
 		Add(needy.Capt, "CaptainAI");
 		needy.Dialog = StoryDialog("Escort Dialog", 65, 1);

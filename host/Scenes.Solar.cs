@@ -95,7 +95,13 @@ public static partial class Scenes
 		new Body("Vesta", 250f, 0f, 250f, "Vesta"),
 		new Body("Horizon", -250f, 0f, 300f, "Horizon"),
 		new Body("Leto", -300f, 0f, -50f, "Leto"),
-		new Body("CarrierArea", 300f, 0f, -50f, "CarrierArea")
+		new Body("CarrierArea", 300f, 0f, -50f, "CarrierArea"),
+		// The smaller encounters' areas (Scenes.SmallEncounters.cs).
+		new Body("TheLostVikingArea", 300f, 0f, 150f, "TheLostVikingArea"),
+		new Body("HoardingDataArea", -300f, 0f, 150f, "HoardingDataArea"),
+		new Body("FacultyArea", 200f, 0f, -50f, "FacultyArea"),
+		new Body("WanderingRoguesArea", 100f, 0f, -50f, "WanderingRoguesArea"),
+		new Body("WateryGraveArea", -100f, 0f, -50f, "WateryGraveArea")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time

@@ -47,7 +47,7 @@ public static partial class Scenes
 			case "Leto":
 				return Leto;
 		}
-		return null;
+		return SmallEncounterArea(scene);
 	}
 
 	// The story areas' scripts on the kept encounters, each area's in the order its encounters' Things hold them.
@@ -58,7 +58,10 @@ public static partial class Scenes
 		new Thing("Encounters/Minerva", "MinervaArea", "SendTriggerValOnProximity", "MinervaEncounterScript"),
 		new Thing("Encounters/For the Needy", "ForTheNeedyArea", "FortheNeedyCtrl"),
 		new Thing("Encounters/Dii Consentes", "DiiConsentesArea", "DiiConsentesScript"),
-		new Thing("Neptune Mission", "Mercury", "NeptuneMissionCode")
+		new Thing("Neptune Mission", "Mercury", "NeptuneMissionCode"),
+		// The smaller encounters (Scenes.SmallEncounters.cs) whose scripts message their own encounter.
+		new Thing("Encounters/The Lost Viking", "TheLostVikingArea", "TheLostViking"),
+		new Thing("Encounters/Hoarding Data", "HoardingDataArea", "HoardingDataEnc")
 	};
 
 	// The kept encounters that get their area's scripts: inactive until the area's inspector values are set, so that the
@@ -143,6 +146,9 @@ public static partial class Scenes
 				break;
 			case "Leto":
 				WireLeto();
+				break;
+			default:
+				WireSmallEncounter(scene);
 				break;
 		}
 		foreach (GameObject g in storyWaking)

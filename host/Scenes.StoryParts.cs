@@ -14,7 +14,7 @@ public static partial class Scenes
 			mission.MissionActive = true;
 			mission.MissionAcceptedByPlayer = true;
 		}
-		return (EncounterMap)GameObject.Find("Encounters/" + name).GetComponent(typeof(EncounterMap));
+		return (EncounterMap)StoryEncounter(name).GetComponent(typeof(EncounterMap));
 	}
 
 	// A story ship, made as its prefab is (BuildShip: a frigate of its side, no perks) with its captain's AI, put at its

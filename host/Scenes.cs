@@ -179,6 +179,7 @@ public static partial class Scenes
 		if (scene == "CeresFind")
 		{
 			parts.Add(CeresFind);
+			parts.Add(Germana);
 		}
 		if (scene == "SolarSystem")
 		{
@@ -278,6 +279,7 @@ public static partial class Scenes
 		if (parts.Contains(CeresFind))
 		{
 			WireCeresFind();
+			WireGermana();
 		}
 		if (parts.Contains(AreaNotices))
 		{

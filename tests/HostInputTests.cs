@@ -28,26 +28,6 @@ public class HostInputTests : LoggedScene
 		}
 	}
 
-	// Plays more lines where the host stands.
-	string Line(string lines)
-	{
-		StringWriter output = new StringWriter();
-		TextWriter error = Console.Error;
-		Console.SetError(log);
-		try
-		{
-			foreach (string line in lines.Split('\n'))
-			{
-				Program.Command(line, output);
-			}
-		}
-		finally
-		{
-			Console.SetError(error);
-		}
-		return output.ToString();
-	}
-
 	static GameObject PlayerShip()
 	{
 		return GameObject.FindWithTag("Player");

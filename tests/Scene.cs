@@ -306,6 +306,48 @@ public abstract class LoggedScene
 		Frames(1);
 	}
 
+	// Plays more lines where the host stands.
+	protected string Line(string lines)
+	{
+		StringWriter output = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		try
+		{
+			foreach (string line in lines.Split('\n'))
+			{
+				Program.Command(line, output);
+			}
+		}
+		finally
+		{
+			Console.SetError(error);
+		}
+		return output.ToString();
+	}
+
+	// Starts the host and loads the area by its `load` line; what the scripts throw goes to the test's log.
+	protected void Load(string scene)
+	{
+		Scene.Play("frames 3\nload " + scene + "\nframes 1\n", log);
+	}
+
+	// From the start: a new game, a course to the area's body on the map, and its Enter.
+	protected void Reach(string body)
+	{
+		Scene.Play("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\nclick Select\nclick Start\nframes 300\nclick " + body + "\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 60\n", log);
+	}
+
+	protected static Transform PlayerShip()
+	{
+		return ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
+	}
+
+	protected static MissionScript Mission(string name)
+	{
+		return (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
+	}
+
 	// No exception went through the named classes' code.
 	protected void NoErrors(params string[] classes)
 	{

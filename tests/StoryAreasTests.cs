@@ -26,16 +26,6 @@ public class StoryAreasTests : LoggedScene
 		}
 	}
 
-	static Transform PlayerShip()
-	{
-		return ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
-	}
-
-	static MissionScript Mission(string name)
-	{
-		return (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
-	}
-
 	// Sleeping beauty: the wreck's beacon greets the fleet and opens mission 20; once the cruiser shows (its trigger 87)
 	// a boarding drone on it has a cryotube launched, and the tube in the player's inventory completes the mission.
 	[Fact]

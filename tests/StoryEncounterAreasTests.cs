@@ -7,37 +7,6 @@ using Xunit;
 
 public class StoryEncounterAreasTests : LoggedScene
 {
-	// Starts the host and loads the area by its `load` line; what the scripts throw goes to the test's log.
-	void Load(string scene)
-	{
-		Host("frames 3\nload " + scene + "\nframes 1\n");
-	}
-
-	// From the start: a new game, a course to the area's body on the map, and its Enter.
-	void Reach(string body)
-	{
-		Host("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\nclick Select\nclick Start\nframes 300\nclick " + body + "\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 60\n");
-	}
-
-	void Host(string lines)
-	{
-		TextWriter error = Console.Error;
-		Console.SetError(log);
-		try
-		{
-			Scene.Play(lines);
-		}
-		finally
-		{
-			Console.SetError(error);
-		}
-	}
-
-	static MissionScript Mission(string name)
-	{
-		return (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
-	}
-
 	// Venus: the mission open on arrival starts the encounter, which shows Pyskhai; Pyskhai destroyed fails it.
 	[Fact]
 	public void PyskhaiShowsOnArrivalAndHerLossFailsVenus()
@@ -171,7 +140,7 @@ public class StoryEncounterAreasTests : LoggedScene
 	[Fact]
 	public void LetosFirstAnswerOpensHerMissionsAndApollosArrivalCompletesHisRelease()
 	{
-		Host("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\nclick Select\nclick Start\nframes 300\nclick Leto\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 900\nclick Answer 1.\nframes 60\n");
+		Scene.Play("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\nclick Select\nclick Start\nframes 300\nclick Leto\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 900\nclick Answer 1.\nframes 60\n", log);
 		Assert.Equal(TriggerOn.EventTrigged, ((DialogTreeTrigger)GameObject.Find("DialogManager/CeresApolloFirst").GetComponent(typeof(DialogTreeTrigger))).@event);
 		Assert.True(Mission("Leto's Ore").MissionActive);
 		Assert.True(Mission("Leto's Pirates").MissionActive);

@@ -114,30 +114,6 @@ public class StoryTutorialTests
 	}
 
 	[Fact]
-	public void TheCannibalStationFallsOnceItsShipsAreGone()
-	{
-		UnityEngine.Engine.Reset();
-		GameObject station = new GameObject("Station");
-		station.tag = "Pirates";
-		ShipStats stats = (ShipStats)station.AddComponent(typeof(ShipStats));
-		GameObject guard = new GameObject("Guard");
-		GameObject window = new GameObject("Message");
-		CannibalStationCapture capture = (CannibalStationCapture)new GameObject("Capture").AddComponent(typeof(CannibalStationCapture));
-		capture.Station = station;
-		capture.StationShips = new GameObject[] { guard };
-		capture.MessageWindow1 = window.transform;
-		capture.DestructionTimer = 2;
-		Frames(180);
-		Assert.False(capture.DestroyBaseTriggered);
-		UnityEngine.Object.Destroy(guard);
-		Frames(120);
-		Assert.True(capture.DestroyBaseTriggered);
-		Frames(450);
-		Assert.Equal("Untagged", station.tag);
-		Assert.Equal(-100, stats.HitPoints);
-	}
-
-	[Fact]
 	public void ATutorialMessageShowsUntilClosed()
 	{
 		UnityEngine.Engine.Reset();
@@ -207,45 +183,5 @@ public class StoryTutorialTests
 		Frames(1);
 		Assert.Equal(TutorialE.sixth, tutorial.TutorialStep);
 		Assert.Contains("Movement done.", GUI.LastFrameText);
-	}
-
-	// The whalers' encounter: its trigger number marks the encounter's event and turns the whalers' dialog.
-	[Fact]
-	public void TheWhalersTriggerMarksTheEventAndTurnsTheirDialog()
-	{
-		UnityEngine.Engine.Reset();
-		EncounterMap map = (EncounterMap)new GameObject("Whalers Encounter").AddComponent(typeof(EncounterMap));
-		map.EventBool = new bool[2];
-		map.eventStatus = EventStat.Running;
-		GameObject waypoint = new GameObject("Waypoint");
-		Listener got = (Listener)waypoint.AddComponent(typeof(Listener));
-		DialogTreeScript dialog = (DialogTreeScript)new GameObject("Whaler").AddComponent(typeof(DialogTreeScript));
-		dialog.DialogString = new string[2];
-		dialog.DialogStringAvailable = new bool[] { true, false };
-		dialog.ResponeOptions = new string[5];
-		dialog.ResponeOptionsAvailable = new bool[] { true, true, true, false, false };
-		GameObject holder = new GameObject("WhalersTrigger");
-		holder.SetActive(false);
-		WhalersTriggerScript whalers = (WhalersTriggerScript)holder.AddComponent(typeof(WhalersTriggerScript));
-		whalers.EncounterScript = map;
-		whalers.Target = map.transform;
-		whalers.EventBoolNumber = 1;
-		whalers.WaypointTrans = waypoint.transform;
-		whalers.WhalerDialog = dialog;
-		holder.SetActive(true);
-		Frames(200);
-		Assert.Equal(new List<int> { 2 }, got.Triggers);
-		holder.SendMessage("TriggerVal", 44);
-		Assert.False(map.EventBool[1]);
-		holder.SendMessage("TriggerVal", 45);
-		Assert.True(map.EventBool[1]);
-		Assert.True(whalers.dialogChanged);
-		Assert.Equal(new bool[] { false, true }, dialog.DialogStringAvailable);
-		Assert.Equal(new bool[] { true, false, false, true, true }, dialog.ResponeOptionsAvailable);
-
-		map.EventBool[1] = false;
-		map.eventStatus = EventStat.Completed;
-		holder.SendMessage("TriggerVal", 45);
-		Assert.False(map.EventBool[1]);
 	}
 }

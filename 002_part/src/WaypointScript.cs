@@ -125,7 +125,7 @@ public class WaypointScript : MonoBehaviour
                 // The end is reached at the list length or at the number of waypoints added,
                 // whichever matches first.
                 if (
-                    RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(WaypointPositionList, "Length"), WaypointNumber) ||
+                    RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(WaypointPositionList, "length"), WaypointNumber) ||
                     AddWaypointsNumber == WaypointNumber)
                 {
                     if (LoopWaypoints)
