@@ -33,7 +33,12 @@ public static partial class Scenes
 		new Thing("Entry Cloud", ""),
 		new Thing("Faraway Sphere", ""),
 		new Thing("RandomEncounters", ""),
-		new Thing("Gui/NotifierQ", "", "NotifierQueuer")
+		new Thing("Gui/NotifierQ", "", "NotifierQueuer"),
+		// Jupiter's route to its end position (JupiterWaypointControl; its last waypoint "Wp4"), and the background of
+		// Jupiter's trade window (SpaceStationEncounter.Start finds "StationBackground").
+		new Thing("Jupiter Waypoints", "", "JupiterWaypointControl"),
+		new Thing("Jupiter Route", "", "NPCWaypointHandler"),
+		new Thing("StationBackground", "", "GUITexture")
 	};
 
 	// A blank object under a parent, placed.
@@ -68,6 +73,10 @@ public static partial class Scenes
 		// Jupiter, the Dii's ship, near the fleet's entry; the Dii fly from it to their twelve places.
 		dii.Jupiter = BuildShip("Jupiter", global::Type.BattleShip, "Independent", new string[0]);
 		dii.Jupiter.transform.position = new Vector3(0f, 0f, 1000f);
+		// Jupiter trades and refits once the Dii are aboard (DiiConsentesScript, JupiterWaypointControl: WillTrade).
+		SpaceStationEncounter trade = (SpaceStationEncounter)Add(dii.Jupiter, "SpaceStationEncounter");
+		trade.canTrade = true;
+		RouteShip(dii.Jupiter);
 		dii.JupiterEndPosition = GameObject.Find("Jupiter End Position").transform;
 		dii.JupiterEndPosition.position = new Vector3(0f, 0f, 3000f);
 		dii.DiiNodeParent = GameObject.Find("Dii Nodes").transform;
@@ -81,6 +90,7 @@ public static partial class Scenes
 		dii.Enc.EventGOCompletedBool = new bool[1];
 		dii.Enc.EventBool = new bool[1];
 		WireCharon(dii);
+		WireJupiterRoute(dii);
 		dii.GlareObj = GameObject.Find("Glare");
 		dii.Particle1 = (ParticleSystem)GameObject.Find("Gate Particles 1").GetComponent(typeof(ParticleSystem));
 		dii.Particle2 = (ParticleSystem)GameObject.Find("Gate Particles 2").GetComponent(typeof(ParticleSystem));
@@ -114,11 +124,7 @@ public static partial class Scenes
 	{
 		GameObject charon = BuildShip("Charon", global::Type.Cruiser, "Independent", new string[0]);
 		charon.transform.position = dii.WarpGate.position - new Vector3(0f, 0f, 300f);
-		Add(charon.transform.Find("Ship Captain").gameObject, "CaptainAI");
-		GameObject line = new GameObject("WaypointLine");
-		line.transform.parent = charon.transform;
-		Add(line, "LineRenderer");
-		Add(charon, "WaypointScript");
+		RouteShip(charon);
 		dii.Charon = charon;
 		CharonController ctrl = (CharonController)GameObject.Find("Charon Controller").GetComponent(typeof(CharonController));
 		ctrl.Charon = charon.transform;
@@ -143,6 +149,34 @@ public static partial class Scenes
 		box.size = new Vector3(600f, 600f, 600f);
 		((CharonTriggerAttack)attack.GetComponent(typeof(CharonTriggerAttack))).Charon = charon.transform;
 		dii.AttackTriggerBox = attack;
+	}
+
+	// A ship that follows a route (NPCWaypointHandler): its captain's AI, its waypoints (WaypointScript) and their line.
+	static void RouteShip(GameObject ship)
+	{
+		Add(ship.transform.Find("Ship Captain").gameObject, "CaptainAI");
+		GameObject line = new GameObject("WaypointLine");
+		line.transform.parent = ship.transform;
+		Add(line, "LineRenderer");
+		Add(ship, "WaypointScript");
+	}
+
+	// Jupiter's route from its place to its end position; JupiterWaypointControl starts (10: after turning to its first
+	// waypoint; 1), stops (2) and continues (3) it, and ends it within 200 of the last waypoint.
+	static void WireJupiterRoute(DiiConsentesScript dii)
+	{
+		NPCWaypointHandler route = (NPCWaypointHandler)GameObject.Find("Jupiter Route").GetComponent(typeof(NPCWaypointHandler));
+		for (int i = 1; i <= 4; i++)
+		{
+			StoryPoint(route.transform, "Wp" + i, Vector3.Lerp(dii.Jupiter.transform.position, dii.JupiterEndPosition.position, i / 4f));
+		}
+		route.ShipList = new GameObject[] { dii.Jupiter };
+		route.StartWaypointOnStart = false;
+		JupiterWaypointControl control = (JupiterWaypointControl)GameObject.Find("Jupiter Waypoints").GetComponent(typeof(JupiterWaypointControl));
+		control.DiiConsentiis = dii.Jupiter.transform;
+		control.Waypointscript = route;
+		control.FirstWayPoint = route.transform.Find("Wp1");
+		control.LastWayPoint = route.transform.Find("Wp4");
 	}
 
 	// A flyer of the story (Ceres, a Dii): a body that flies to its target and is gone there (CeresObjectScript).

@@ -6,12 +6,15 @@ public static partial class Scenes
 	// Finding Juno (JunoCode and JunoDestruction on "Juno Search", mission 7): ten places to scan; five scanned show
 	// Juno's place as the encounter's eleventh point and Ceres tells of it (1010). Juno destroyed sends her Dii to the
 	// player's ship; its arrival plays Ceres's after-contact dialog (1214), completes the mission and opens missions 16
-	// and 14.
+	// and 14. The area's first entry (NeferisEnterAreaForFirstTime on "Juno Entry", mission 7): Ceres speaks (1212) once
+	// the mission is open; its trigger 2 opens her third answer and the mission's second text, 3 completes the mission
+	// and opens 14.
 	static readonly Thing[] Juno =
 	{
 		// Ceres's dialogs (StoryDialog).
 		new Thing("Juno Search", ""),
-		new Thing("Juno Search/Juno Location", "")
+		new Thing("Juno Search/Juno Location", ""),
+		new Thing("Juno Entry", "")
 	};
 
 	static void WireJuno()
@@ -47,5 +50,7 @@ public static partial class Scenes
 		destruction.Juno = juno.transform;
 		destruction.JunoAIObj = DiiPrefab("Juno");
 		destruction.DialogAfterContact = StoryDialog("CeresJunoContact", 1214);
+		NeferisEnterAreaForFirstTime entry = (NeferisEnterAreaForFirstTime)Add(GameObject.Find("Juno Entry"), "NeferisEnterAreaForFirstTime");
+		entry.CeresFirstDialog = StoryDialog("CeresJunoFirst", entry.TriggerNumber, 3);
 	}
 }

@@ -43,6 +43,8 @@ public static partial class Scenes
 		new Mission("Indentured Servant", 13, false),
 		// EelAttackCtrl 23 (its name the host's).
 		new Mission("Eels at Zotiak", 23, false),
+		// EelAttackCtrl's 999 opens 24, the eel hives' mission (EelHiveDestructionCtrl; its name the host's).
+		new Mission("The Eel Hive", 24, false),
 		// JunoCode and JunoDestruction: "Finding Juno" 7, then "The Sacret Fire" 16 (CaptureVestaScript completes 16).
 		new Mission("Finding Juno", 7, false),
 		new Mission("The Sacret Fire", 16, false),

@@ -6,7 +6,9 @@ public static partial class Scenes
 {
 	// The mission's object (NeptuneMissionCode, in StoryScripts, with its two spawners of Hydra reinforcements found by
 	// name), where the Hydra lead Neptune, Neptune's flee points (the last one found by its name, "NeptuneFleePoint 3"),
-	// the Hydra's end fleet and Ceres's dialogs. The ships are built in WireNeptune.
+	// the Hydra's end fleet and Ceres's dialogs. The ships are built in WireNeptune. Mercury's first entry
+	// (MercuryEnterAreaForFirstTime on "Mercury Entry"): once mission 15 is taken, Ceres speaks (1212) and the mission's
+	// object gets "StartMission"; its trigger 2 opens mission 7, 3 completes it.
 	static readonly Thing[] Neptune =
 	{
 		new Thing("Neptune Mission", ""),
@@ -16,7 +18,8 @@ public static partial class Scenes
 		new Thing("NeptuneFleePoint 1", ""),
 		new Thing("NeptuneFleePoint 2", ""),
 		new Thing("NeptuneFleePoint 3", ""),
-		new Thing("Hydra End Fleet", "")
+		new Thing("Hydra End Fleet", ""),
+		new Thing("Mercury Entry", "")
 	};
 
 	static void WireNeptune()
@@ -48,6 +51,9 @@ public static partial class Scenes
 		code.HackingEffect = StoryPrefab("HackEffect");
 		code.CeresObj = StoryFlyer("Ceres Neptune");
 		((CeresObjectScript)code.CeresObj.GetComponent(typeof(CeresObjectScript))).DiiToAdd = "Neptune";
+		MercuryEnterAreaForFirstTime entry = (MercuryEnterAreaForFirstTime)Add(GameObject.Find("Mercury Entry"), "MercuryEnterAreaForFirstTime");
+		entry.MissionStart = code.transform;
+		entry.CeresFirstDialog = StoryDialog("CeresMercuryFirst", entry.TriggerNumber, 3);
 		// The reinforcements: Hydra frigates made near Neptune.
 		foreach (Transform spawner in code.transform)
 		{

@@ -178,6 +178,8 @@ public static partial class Scenes
 		if (tag == "Player")
 		{
 			Add(ship, "HackingScript");
+			// What its drones bring aboard (PickupLoot.PickUpLoot, sent by a drone docking with its load).
+			Add(ship, "PickupLoot");
 		}
 		FactoryInfo info = (FactoryInfo)Add(ship, "FactoryInfo");
 		// Its class's line in "Ships" (by the class's number) names it.
@@ -265,7 +267,7 @@ public static partial class Scenes
 		((Bullet)Add(bullet, "Bullet")).Explosion = UnityEngine.Engine.CreatePrefab("Explosion");
 		// The drones DroneHandler.SetupDrones loads ("drones/<name>"): small ships with the drone script; the utility drone
 		// carries the repair ray (its "Mining Ray" and sparks) that mends a ship with its mothership's minerals.
-		foreach (string drone in new string[] { "Drone-Utility", "Drone-Defense", "Drone-Cannon", "Drone-Missile", "Drone-Laser", "Drone-Recon", "Drone-Plasma", "Drone-Boarding" })
+		foreach (string drone in DroneNames)
 		{
 			GameObject d = UnityEngine.Engine.CreatePrefab(drone);
 			foreach (string part in new string[] { "ExteriorModules", "InteriorModules", "DirectionRay", "DirectionRay2", "AudioForOrders" })
@@ -283,6 +285,9 @@ public static partial class Scenes
 			Add(d, "ShipCargo");
 			Add(d, "SpaceShip");
 			Add(d, "Drone");
+			// Its hull, that the radars see (CombatLayerChanger) and that meets a ship it boards (DroneBoarding).
+			Add(d, "CombatLayerChanger");
+			((SphereCollider)Add(d, "SphereCollider")).radius = 3f;
 			if (drone == "Drone-Utility")
 			{
 				GameObject ray = new GameObject("Mining Ray");
@@ -330,7 +335,23 @@ public static partial class Scenes
 			}
 			UnityEngine.Engine.RegisterResource(kind.folder + "/" + kind.name, m);
 		}
+		// The drones' drive, as a ship's: an engine and the energy plant that powers it, each in a hardpoint of their interior.
+		foreach (string drone in DroneNames)
+		{
+			Transform interior = ((GameObject)Resources.Load("drones/" + drone)).transform.Find("InteriorModules");
+			string[] modules = { "Modules/Internal/Engine/Engine mk1", "Modules/Internal/Energy/Energy Plant mk1" };
+			for (int i = 0; i < modules.Length; i++)
+			{
+				GameObject slot = new GameObject("IntModPlace" + (i + 1) + "_M");
+				slot.transform.parent = interior;
+				GameObject fitted = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(modules[i]));
+				fitted.transform.parent = slot.transform;
+				fitted.transform.localPosition = Vector3.zero;
+			}
+		}
 	}
+
+	static readonly string[] DroneNames = { "Drone-Utility", "Drone-Defense", "Drone-Cannon", "Drone-Missile", "Drone-Laser", "Drone-Recon", "Drone-Plasma", "Drone-Boarding" };
 
 	// The fleet's stores: a count for each of the drones that TradeStuff names, and the spare modules in the
 	// PlayerModules pool (kept inactive, as InventoryAndMod stores them) that the refit fits; a save's load replaces them.

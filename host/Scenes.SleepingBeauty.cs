@@ -4,7 +4,8 @@ using UnityEngine;
 public static partial class Scenes
 {
 	// The beacon whose message ("Wreck", a message window read from AllSceneFiles as "<scene>/Wreck-MessageWindow-30")
-	// opens the mission, the cruiser hidden until its trigger, and the gravity hole the launched tube drifts to. The
+	// opens the mission, the cruiser hidden until its trigger, and the gravity hole the launched tube drifts to (GravityHole:
+	// it pulls the bodies within its range, crushes what enters its core, a trigger sphere). The
 	// encounter's scripts (StoryScripts: SleepingBeautyCtrl, sleepingBSalvage that pays for the cruiser's salvage) are
 	// wired in WireSleepingBeauty.
 	static readonly Thing[] SleepingBeauty =
@@ -12,7 +13,7 @@ public static partial class Scenes
 		new Thing("Wreck Beacon", ""),
 		new Thing("Wreck", "", "messageWindow"),
 		new Thing("Wrecked Cruiser", "", "Rigidbody", "BoxCollider"),
-		new Thing("Gravity Hole", "")
+		new Thing("Gravity Hole", "", "SphereCollider", "GravityHole")
 	};
 
 	static void WireSleepingBeauty()
@@ -30,6 +31,9 @@ public static partial class Scenes
 		ctrl.CruiserTrans = cruiser.transform;
 		ctrl.GravityHole = GameObject.Find("Gravity Hole").transform;
 		ctrl.GravityHole.position = new Vector3(2000f, 0f, 900f);
+		SphereCollider core = (SphereCollider)ctrl.GravityHole.GetComponent(typeof(SphereCollider));
+		core.isTrigger = true;
+		core.radius = 50f;
 		// The cryotube the cruiser launches: a body that drifts, found again by its save id.
 		ctrl.Cryotube = StoryPrefab("Cryotube", "Rigidbody", "SaveGameID");
 		ctrl.Cryotube.rigidbody.useGravity = false;

@@ -95,7 +95,10 @@ public static partial class Scenes
 		new Body("Vesta", 250f, 0f, 250f, "Vesta"),
 		new Body("Horizon", -250f, 0f, 300f, "Horizon"),
 		new Body("Leto", -300f, 0f, -50f, "Leto"),
-		new Body("CarrierArea", 300f, 0f, -50f, "CarrierArea")
+		new Body("CarrierArea", 300f, 0f, -50f, "CarrierArea"),
+		// The areas named only by their entry scripts (Scenes.EntryAreas.cs).
+		new Body("Caesar", 300f, 0f, 150f, "Caesar"),
+		new Body("AcheronCloud", -300f, 0f, 150f, "AcheronCloud")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time

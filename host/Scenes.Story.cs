@@ -46,6 +46,10 @@ public static partial class Scenes
 				return Horizon;
 			case "Leto":
 				return Leto;
+			case "Caesar":
+				return Caesar;
+			case "AcheronCloud":
+				return Acheron;
 		}
 		return null;
 	}
@@ -143,6 +147,10 @@ public static partial class Scenes
 				break;
 			case "Leto":
 				WireLeto();
+				break;
+			case "Caesar":
+			case "AcheronCloud":
+				WireEntryArea(scene);
 				break;
 		}
 		foreach (GameObject g in storyWaking)

@@ -11,6 +11,7 @@ public static partial class Scenes
 		MissionScript mission = StoryMission(name, scene);
 		if (!mission.MissionCompleted)
 		{
+			mission.MissionAvailable = true;
 			mission.MissionActive = true;
 			mission.MissionAcceptedByPlayer = true;
 		}

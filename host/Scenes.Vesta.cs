@@ -5,8 +5,9 @@ public static partial class Scenes
 {
 	// Vesta (CaptureVestaScript on "Vesta Capture", mission 16 "The Sacret Fire"): Vesta's sphere, its parts under
 	// "Mesh/vESTA" (each a RandomExplodeTimer), held by two lightning rods (each a LightningTargeter striking from its
-	// start to its end). Both rods destroyed explode the sphere; Ceres's trigger 777 sends a player's drone for Vesta's
-	// core, whose taking brings Vesta to Ceres (her closing dialog, 30) and completes the mission.
+	// start to its end). Both rods destroyed explode the sphere; the trigger 777 sends a player's drone for Vesta's
+	// core (a Dii: the drone brings it aboard, PickupLoot), whose taking brings Vesta to Ceres (her closing dialog, 30) and
+	// completes the mission.
 	static readonly Thing[] Vesta =
 	{
 		new Thing("Vesta Capture", ""),
@@ -18,7 +19,8 @@ public static partial class Scenes
 		new Thing("Vesta/Core1", "", "ParticleSystem"),
 		new Thing("Vesta/Core2", "", "ParticleSystem", "Light"),
 		new Thing("Vesta/Orbs", ""),
-		new Thing("Vesta Core", "", "SphereCollider"),
+		// Vesta's core, the Dii that a player's drone brings aboard (PickupLoot hands a CeresObjectScript to Ceres).
+		new Thing("Vesta Core", "", "SphereCollider", "CeresObjectScript"),
 		new Thing("Lightning Rod 1", "", "Rigidbody", "BoxCollider"),
 		new Thing("Lightning Rod 1/StartLightning", "", "ParticleSystem"),
 		new Thing("Lightning Rod 1/EndLightning", "", "ParticleSystem"),
@@ -38,6 +40,9 @@ public static partial class Scenes
 		}
 		GameObject core = GameObject.Find("Vesta Core");
 		core.transform.position = vesta.transform.position;
+		CeresObjectScript dii = (CeresObjectScript)core.GetComponent(typeof(CeresObjectScript));
+		dii.DiiToAdd = "Vesta";
+		dii.CeresImpacteffect = UnityEngine.Engine.CreatePrefab("CeresImpactEffect");
 		Transform[] rods = new Transform[2];
 		for (int i = 0; i < 2; i++)
 		{

@@ -5,13 +5,16 @@ public static partial class Scenes
 {
 	// The eels at Zotiak (EelAttackCtrl on "Eel Attack", mission 23): a player's ship near the station Zotiak opens Ceres's
 	// warning (5597) and the mission, and brings the first eels, the second 45 s later; every eel destroyed completes
-	// the mission (Ceres's 6666), Zotiak destroyed fails it. Trigger 999 opens mission 24.
+	// the mission (Ceres's 6666), Zotiak destroyed fails it. Trigger 999 opens mission 24, the eel hives: its encounter
+	// completes it once both hives are destroyed, and EelHiveDestructionCtrl on Ceres's dialog of their end sends it its
+	// number (30).
 	static readonly Thing[] Zotiak =
 	{
 		// Ceres's dialogs (StoryDialog).
 		new Thing("Eel Attack", ""),
 		new Thing("Eel Attack/Eels1", ""),
-		new Thing("Eel Attack/Eels2", "")
+		new Thing("Eel Attack/Eels2", ""),
+		new Thing("Eel Hives", "")
 	};
 
 	static void WireZotiak()
@@ -36,5 +39,26 @@ public static partial class Scenes
 		eels.DialogTrigger = warning;
 		eels.DialogTriggerEelsdestroyed = destroyed;
 		attack.SetActive(true);
+		WireEelHives();
+	}
+
+	// The eel hives, far beyond Zotiak: the encounter of mission 24 has them destroyed.
+	static void WireEelHives()
+	{
+		StoryMission("The Eel Hive", "Zotiak");
+		EncounterMap hive = (EncounterMap)GameObject.Find("Encounters/The Eel Hive").GetComponent(typeof(EncounterMap));
+		hive.EventTrig = EventTrigger.Destroy;
+		hive.EventGO = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			hive.EventGO[i] = StoryShip("Eel Hives/Eel Hive " + (i + 1), "Enemy", new Vector3(3000f + 600f * i, 0f, 3000f), true);
+		}
+		hive.EventNames = new string[] { "Eel Hive 1", "Eel Hive 2" };
+		hive.EventGOCompletedBool = new bool[2];
+		hive.EventBool = new bool[2];
+		Transform end = StoryDialog("CeresEelHivesDestroyed", 30);
+		EelHiveDestructionCtrl destruction = (EelHiveDestructionCtrl)Add(end.gameObject, "EelHiveDestructionCtrl");
+		destruction.Enc = hive;
+		destruction.EelHives = hive.EventGO;
 	}
 }

@@ -175,7 +175,7 @@ public class StoryAreasTests : LoggedScene
 		NoErrors("DiiConsentesScript", "CharonController", "CharonTriggerAttack", "MissionScript", "MissionHandler", "EncounterMap", "CeresObjectScript", "GateRotateTo", "DialogTreeScript");
 	}
 
-	// The fleeing god, in Mercury's area: with mission 15 opened and its start sent (as Mercury's first entry does), the
+	// The fleeing god, in Mercury's area: with mission 15 opened, Mercury's first entry sends its start; the
 	// Hydra's escorts hack and lead Neptune; once they are destroyed Neptune flees along its flee points and powers down
 	// at the last, where the Hydra's end fleet wakes; the Hydra all gone, the mission is completed.
 	[Fact]
@@ -186,8 +186,7 @@ public class StoryAreasTests : LoggedScene
 		MissionScript mission = Mission("The Fleeing god");
 		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 15);
 		NeptuneMissionCode code = (NeptuneMissionCode)GameObject.Find("Neptune Mission").GetComponent(typeof(NeptuneMissionCode));
-		code.gameObject.SendMessage("StartMission");
-		Frames(300);
+		Frames(600);
 		Assert.True(mission.MissionActive);
 		Assert.True(code.EscortHydra[0].transform.Find("HackEffect"));
 		foreach (GameObject escort in code.EscortHydra)

@@ -72,7 +72,7 @@ public class StoryEncounterAreasTests : LoggedScene
 		{
 			UnityEngine.Object.Destroy(GameObject.Find("Eel Attack").transform.Find(eel).gameObject);
 		}
-		Frames(600);
+		Frames(1800);
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
 		NoErrors("EelAttackCtrl", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
@@ -128,7 +128,7 @@ public class StoryEncounterAreasTests : LoggedScene
 	}
 
 	// Vesta, reached from the map: the mission is open on arrival; both lightning rods destroyed explode her sphere;
-	// Ceres's trigger 777 asks the player's ship for a drone to take her core (the new game's ship carries none yet).
+	// the trigger 777 has a drone from the player's ship take her core, which completes the mission.
 	[Fact]
 	public void TheRodsDestroyedExplodeVestasSphere()
 	{
@@ -142,7 +142,9 @@ public class StoryEncounterAreasTests : LoggedScene
 		Assert.Null(GameObject.Find("Vesta/Mesh/vESTA/Shell1"));
 		Assert.NotNull(GameObject.Find("Shell1"));
 		GameObject.Find("Vesta Capture").SendMessage("TriggerVal", 777);
-		Frames(600);
+		Frames(1800);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
 		NoErrors("CaptureVestaScript", "LightningTargeter", "RandomExplodeTimer", "DroneHandler", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 

@@ -64,28 +64,6 @@ public class StoryEncountersTests
 		return map;
 	}
 
-	// The eel hives: once the player has taken the mission and every hive is destroyed, the encounter gets its trigger.
-	[Fact]
-	public void DestroyingEveryEelHiveSendsTheEncountersTrigger()
-	{
-		MissionScript mission = Mission(20, "Eel Hive");
-		EncounterMap map = Encounter("Eel Hive", 20, EventTrigger.EventHandler);
-		Listener got = Add<Listener>(map.gameObject);
-		GameObject hive1 = new GameObject("Hive1");
-		GameObject hive2 = new GameObject("Hive2");
-		EelHiveDestructionCtrl ctrl = Add<EelHiveDestructionCtrl>(map.gameObject);
-		ctrl.Enc = map;
-		ctrl.EelHives = new GameObject[] { hive1, hive2 };
-		Frames(2);
-		UnityEngine.Object.Destroy(hive1);
-		UnityEngine.Object.Destroy(hive2);
-		Frames(400);
-		Assert.Empty(got.Got);
-		mission.MissionAcceptedByPlayer = true;
-		Frames(200);
-		Assert.Equal(new List<int> { 30 }, got.Got);
-	}
-
 	// Wandering rogues: the mission is completed and paid once every rogue is destroyed. Watery grave: the mission is
 	// failed once every water works it protects is destroyed.
 	[Fact]

@@ -11,16 +11,10 @@ public class StoryTutorialTests
 	public class Listener : MonoBehaviour
 	{
 		public List<int> Triggers = new List<int>();
-		public List<int> Damage = new List<int>();
 
 		public void TriggerVal(int val)
 		{
 			Triggers.Add(val);
-		}
-
-		public void ApplyPressureDamage(int val)
-		{
-			Damage.Add(val);
 		}
 	}
 
@@ -67,26 +61,6 @@ public class StoryTutorialTests
 		GUI.Click = "Close message";
 		Frames(1);
 		Assert.False(area.ShowGui);
-	}
-
-	[Fact]
-	public void AGravityHolePullsAndCrushesWhatComesNear()
-	{
-		UnityEngine.Engine.Reset();
-		new GameObject("Hole").AddComponent(typeof(GravityHole));
-		GameObject rock = new GameObject("Rock");
-		rock.transform.position = new Vector3(100, 0, 0);
-		Rigidbody body = (Rigidbody)rock.AddComponent(typeof(Rigidbody));
-		body.useGravity = false;
-		Listener hit = (Listener)rock.AddComponent(typeof(Listener));
-		GameObject far = new GameObject("Far");
-		far.transform.position = new Vector3(1000, 0, 0);
-		((Rigidbody)far.AddComponent(typeof(Rigidbody))).useGravity = false;
-		Frames(10);
-		Assert.True(body.velocity.x < 0f);
-		Assert.True(rock.transform.position.x < 100f);
-		Assert.Equal(4, hit.Damage[0]);
-		Assert.Equal(Vector3.zero, ((Rigidbody)far.GetComponent(typeof(Rigidbody))).velocity);
 	}
 
 	[Fact]

@@ -238,9 +238,9 @@ public class VenusEncounterScript : MonoBehaviour
     
     public virtual IEnumerator PyshkaiGotToDest()
     {
-    	// Stops steering within 400 units of the destination; it then ceases sending directions
-    	// rather than holding position.
-    	while(Vector3.Distance(Pyskhai.transform.position,PyskhaiDestination.position) > 400){
+    	// Stops steering within 400 units of the destination, or once Pyskhai is gone (boarded and
+    	// taken by MoveVenusToPlayer); it then ceases sending directions rather than holding position.
+    	while(Pyskhai && Vector3.Distance(Pyskhai.transform.position,PyskhaiDestination.position) > 400){
     		if(NumberShipsActive >= NumberToStopPyskaiGoingToDest)
     			yield break;
     		Pyskhai.SendMessage("SetTargetDirection",PyskhaiDestination.position);
