@@ -46,6 +46,10 @@ public static partial class Scenes
 				return Horizon;
 			case "Leto":
 				return Leto;
+			case "Caesar":
+				return Caesar;
+			case "AcheronCloud":
+				return Acheron;
 		}
 		return SmallEncounterArea(scene);
 	}
@@ -146,6 +150,10 @@ public static partial class Scenes
 				break;
 			case "Leto":
 				WireLeto();
+				break;
+			case "Caesar":
+			case "AcheronCloud":
+				WireEntryArea(scene);
 				break;
 			default:
 				WireSmallEncounter(scene);
