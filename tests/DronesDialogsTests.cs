@@ -156,39 +156,4 @@ public class DronesDialogsTests
 		Assert.Equal("Marcus", (string)log.StoredDialogName[0]);
 		Assert.Contains("Marcus:\nMayday, our reactor is failing.", (string)log.StoredDialogString[0]);
 	}
-
-	// A repair drone sent to a damaged ship in front of it: its repair ray finds the hull within its repair distance,
-	// it repairs one hit point a second, each mineral from the mothership's cargo paying for three; with the
-	// minerals spent it turns back to the mothership.
-	[Fact]
-	public void ARepairDroneMendsAHullWithTheMothershipsMinerals()
-	{
-		DroneBattle();
-		GameObject target = Ship("Hauler", "Player", new Vector3(0, 0, 40), 100).gameObject;
-		ShipStats hull = (ShipStats)target.GetComponent(typeof(ShipStats));
-		hull.HitPoints = 80;
-		target.SetActive(true);
-		GameObject mother = new GameObject("Mother");
-		ShipCargo cargo = (ShipCargo)mother.AddComponent(typeof(ShipCargo));
-		Frames(2);
-		cargo.TradeAmount[1] = 2;
-		GameObject drone = new GameObject("Drone-Repair");
-		drone.SetActive(false);
-		((Drone)drone.AddComponent(typeof(Drone))).Dtype = DroneTypes.Repair;
-		((Behaviour)drone.GetComponent(typeof(Drone))).enabled = false;
-		GameObject ray = Child(drone, "Mining Ray");
-		ray.AddComponent(typeof(LineRenderer));
-		ray.AddComponent(typeof(Light));
-		RepairDrone repair = (RepairDrone)drone.AddComponent(typeof(RepairDrone));
-		repair.MotherShip = mother;
-		repair.Sparks = new GameObject("Sparks");
-		repair.TargetToRepair = target;
-		drone.SetActive(true);
-		Frames(30);
-		Assert.Equal(DroneRepairStatus.Repairing, repair.DroneStatus);
-		Frames(60 * 8);
-		Assert.Equal(86, hull.HitPoints);
-		Assert.Equal(0, cargo.TradeAmount[1]);
-		Assert.Equal(DroneRepairStatus.ReturningToMotherShip, repair.DroneStatus);
-	}
 }

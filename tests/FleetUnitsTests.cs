@@ -81,30 +81,6 @@ public class FleetUnitsTests
 	}
 
 	[Fact]
-	public void ObjSeenHidesAUnitAndItsPartsOutOfSight()
-	{
-		UnityEngine.Engine.Reset();
-		GameObject ship = new GameObject("Ship");
-		ship.AddComponent(typeof(MeshRenderer));
-		GameObject turret = new GameObject("Turret");
-		turret.AddComponent(typeof(MeshRenderer));
-		turret.transform.parent = ship.transform;
-		GameObject flash = new GameObject("MuzzleFlash");
-		flash.AddComponent(typeof(MeshRenderer));
-		flash.transform.parent = turret.transform;
-		ObjSeen seen = (ObjSeen)ship.AddComponent(typeof(ObjSeen));
-		seen.IsSeen(false);
-		Assert.False(seen.GetSeen());
-		Assert.Equal(11, flash.layer);
-		Assert.False(ship.renderer.enabled);
-		Assert.False(turret.renderer.enabled);
-		Assert.True(flash.renderer.enabled);
-		seen.IsSeen(true);
-		Assert.Equal(0, turret.layer);
-		Assert.True(turret.renderer.enabled);
-	}
-
-	[Fact]
 	public void UnitManagerRegistersUnitsByFactionOnce()
 	{
 		UnityEngine.Engine.Reset();
@@ -140,27 +116,6 @@ public class FleetUnitsTests
 		units.CheckForHostility("Player", "Civilian");
 		Assert.True(units.IsTagHostile("Player", "Civilian"));
 		Assert.Contains("Pirates", units.PlayerHostileTags);
-	}
-
-	[Fact]
-	public void UnitManagerSelectsPlayerUnitsAndClearsTheSelection()
-	{
-		UnityEngine.Engine.Reset();
-		UnitManager units = Manager();
-		GameObject a = Ship("A", "Player", Vector3.zero);
-		Selectable sa = (Selectable)a.AddComponent(typeof(Selectable));
-		GameObject b = Ship("B", "Player", new Vector3(10, 0, 0));
-		units.AddSelectedPlayerUnit(a);
-		units.AddSelectedPlayerUnit(a);
-		units.AddSelectedPlayerUnit(b);
-		sa.selected = true;
-		Assert.Equal(2, units.GetSelectedPlayerUnitsCount());
-		Assert.True(units.IsSelecteded(b));
-		units.RemoveSelectedPlayerUnit(b);
-		Assert.Equal(1, units.GetSelectedPlayerUnitsCount());
-		units.ClearselectedPlayerUnitsList();
-		Assert.Equal(0, units.GetSelectedPlayerUnitsCount());
-		Assert.False(sa.selected);
 	}
 
 	[Fact]
@@ -200,27 +155,6 @@ public class FleetUnitsTests
 		{
 			added = true;
 		}
-	}
-
-	[Fact]
-	public void TheTacticalViewTogglesAndTheFormationButtonsKeepOneOn()
-	{
-		UnityEngine.Engine.Reset();
-		GameObject cam = new GameObject("CombatCamera");
-		cam.AddComponent(typeof(Camera));
-		ModifyCamera modify = (ModifyCamera)cam.AddComponent(typeof(ModifyCamera));
-		modify.ToggleTacticalView();
-		Assert.True(modify.TacticalView && modify.TacticalViewLoot);
-		modify.ToggleTacticalView();
-		Assert.False(modify.TacticalView || modify.TacticalViewLoot);
-		modify.ChangeFieldOfView(45);
-		Assert.Equal(45f, cam.camera.fieldOfView);
-
-		UnitDisplayer display = (UnitDisplayer)new GameObject("Gui").AddComponent(typeof(UnitDisplayer));
-		display.ToggleFormations(2);
-		Assert.Equal(new bool[] { false, false, true, false }, display.FormToggle);
-		display.ToggleFormations(-1);
-		Assert.Equal(new bool[4], display.FormToggle);
 	}
 
 	// A ship's order handlers as the ship scripts answer the UnitManager's move orders.

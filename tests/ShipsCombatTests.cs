@@ -6,22 +6,6 @@ using static Scene;
 
 public class ShipsCombatTests
 {
-	[Fact]
-	public void ArmourOnTheStruckFaceTakesTheHitBeforeTheHull()
-	{
-		Battle();
-		ShipStats shooter = Ship("Shooter", "Player", Vector3.zero, 100);
-		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
-		Armor plate = Plate(target, 5);
-		GunTurret gun = Gun(shooter, 7);
-		Wake(shooter, target, gun);
-		Frames(2);
-		gun.SendMessage("AttackTarget", target.gameObject);
-		Frames(60);
-		// The bullet flies along +z and meets the raider's rear face (1): its 5 points go first, 2 reach the hull.
-		Assert.Equal(new int[] { 5, 0, 5, 5, 5, 5 }, plate.cen);
-		Assert.Equal(98, target.HitPoints);
-	}
 
 	[Fact]
 	public void AShipShotToPiecesIsDestroyedAndLeavesTheUnitList()

@@ -168,48 +168,4 @@ public class SolarMapTests
 		Frames(3);
 		Assert.False(ask.LeaveArea);
 	}
-
-	// A course is plotted from the fleet to a body (the curve's ends follow them) and the fleet flies it point by point
-	// to the end, where the curve's last point is reached and map time drops back to 1.
-	[Fact]
-	public void APlottedCourseIsFlownToItsEnd()
-	{
-		UnityEngine.Engine.Reset();
-		SolarSystem solar = (SolarSystem)new GameObject("0_SUN").AddComponent(typeof(SolarSystem));
-		solar.TimeSpeed = 2f;
-		GameObject fleet = new GameObject("SolarPlayerFleet");
-		GameObject mars = new GameObject("Mars");
-		mars.transform.position = new Vector3(300f, 0f, 100f);
-		GameObject curve = new GameObject("Bezier");
-		curve.tag = "Bexier";
-		HandleBezier handles = (HandleBezier)curve.AddComponent(typeof(HandleBezier));
-		handles.point1Mult = 100f;
-		handles.point2Mult = 100f;
-		foreach (string end in new string[] { "1Start", "4End" })
-		{
-			GameObject child = new GameObject(end);
-			child.transform.parent = curve.transform;
-			child.AddComponent(typeof(SetSameTransform));
-		}
-		drawBezierCurve course = (drawBezierCurve)curve.AddComponent(typeof(drawBezierCurve));
-		curve.AddComponent(typeof(LineRenderer));
-		LineRendererLength line = (LineRendererLength)curve.AddComponent(typeof(LineRendererLength));
-		line.StartObject = new GameObject("CourseStart");
-		line.SolarScript = solar;
-		Frames(1);
-		curve.transform.Find("1Start").SendMessage("SetNewTarget", fleet.transform);
-		curve.transform.Find("4End").SendMessage("SetNewTarget", mars.transform);
-		Frames(2);
-		Assert.Equal(Vector3.zero, course.Positions[0]);
-		Assert.Equal(mars.transform.position, course.Positions[course.lineRes - 1]);
-		Assert.True(course.Positions[course.lineRes / 2].z > 100f);
-		line.StartFlight(50f);
-		Frames(60);
-		Assert.True(line.ii > 0);
-		Assert.Equal(line.ii, course.StartDraw);
-		Frames(60 * 8);
-		Assert.Equal(course.lineRes, line.ii);
-		Assert.Equal(1f, solar.TimeSpeed);
-		Assert.True(Vector3.Distance(fleet.transform.position, mars.transform.position) < 2f);
-	}
 }

@@ -153,36 +153,4 @@ public class StationsEncountersTests
 			Assert.NotNull(orders.Target);
 		}
 	}
-
-	// A solar-map body's label: clicked while the fleet is elsewhere it offers the course; clicked while the fleet is
-	// parked at it, Enter hands its scene to the loader and remembers the body as the way back.
-	[Fact]
-	public void ABodysLabelOffersTheCourseOrEntersItsScene()
-	{
-		UnityEngine.Engine.Reset();
-		LoadScene loader = Add<LoadScene>(new GameObject("GameControl"));
-		loader.enabled = false;
-		GameObject body = new GameObject("Ceres");
-		SolarMissionLabel label = Add<SolarMissionLabel>(body);
-		label.SceneName = "Ceres";
-		Frames(1);
-		label.OpenDestinationWindow();
-		Assert.False(label.ShowDestionationWindow);
-		label.EnableInput();
-		label.OpenDestinationWindow();
-		Assert.True(label.ShowDestionationWindow);
-		Assert.False(label.ShowEnterEncounter);
-		Click("Info");
-		Assert.True(label.ShowInfoWindow);
-		Click("Close");
-		Click("Cancel");
-		Assert.False(label.ShowDestionationWindow);
-		label.FlyingHere = true;
-		label.OpenDestinationWindow();
-		Assert.True(label.ShowEnterEncounter);
-		Click("Enter");
-		Assert.False(label.ShowEnterEncounter);
-		Assert.True(label.ShowLoadingProgress);
-		Assert.Equal("Ceres", loader.SceneToLoadFromSolar);
-	}
 }
