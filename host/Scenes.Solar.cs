@@ -103,8 +103,8 @@ public static partial class Scenes
 		new Body("WanderingRoguesArea", 100f, 0f, -50f, "WanderingRoguesArea"),
 		new Body("WateryGraveArea", -100f, 0f, -50f, "WateryGraveArea"),
 		// The areas named only by their entry scripts (Scenes.EntryAreas.cs).
-		new Body("Caesar", 150f, 0f, -300f, "Caesar"),
-		new Body("AcheronCloud", -150f, 0f, -300f, "AcheronCloud")
+		new Body("Caesar", 250f, 0f, 50f, "Caesar"),
+		new Body("AcheronCloud", -250f, 0f, 0f, "AcheronCloud")
 	};
 
 	// What the bodies stand with, on both maps: the sun (0_SUN, tagged SolarSystem: its SolarSystem holds the map's time
