@@ -161,6 +161,12 @@ public static partial class Scenes
 		route.MultipleDestination = new Transform[0];
 		hoard.WaypointObj = route.gameObject;
 		hoard.MissionTextExtra = new string[] { "The data is taken: bring it to the station.", "", "" };
+		// The encounter's points in order: the transport, then the station once the data is taken (destnumb 1).
+		map.EventTrig = EventTrigger.EventHandler;
+		map.EventGO = new GameObject[] { transport, station };
+		map.EventNames = new string[] { transport.name, station.name };
+		map.EventGOCompletedBool = new bool[2];
+		map.EventBool = new bool[2];
 	}
 
 	static void WireFaculty()
