@@ -8,24 +8,40 @@ public static partial class Scenes
 	// and the wreck it leaves (BuildShip's). They wait where the fleet's entry line ends, within their reach.
 	static readonly string[] Pirates = { "Raider", "Marauder" };
 
-	// The area's exits, that a hostile's random moves keep out of (HostileAIMovement finds them by this path).
 	static readonly Thing[] PirateSpace =
 	{
-		new Thing("Grid/ExitAreas", "")
+		// The area's exits, that a hostile's random moves keep out of (HostileAIMovement finds them by this path).
+		new Thing("Grid/ExitAreas", ""),
+		// Where a battle from the star map (GameControlSolarM.StartCombat) sets its fleets: the attacker back from
+		// PlayerStartPos, looking at the defender at EnemyStartPos; on the fleet's entry line, short of the pirates.
+		new Thing("PlayerStartPos", ""),
+		new Thing("EnemyStartPos", ""),
+		// The encounter's settings on the area's game object (tagged GameController), that a ship's and a place's
+		// mouse-over data asks (CombatLayerChanger, PlaceOfInterest: displayMouseOverShipsData).
+		new Thing("Game", "GameController", "EncounterScript")
 	};
 
 	static void WirePirates()
 	{
+		GameObject.Find("PlayerStartPos").transform.position = new Vector3(0f, 0f, -500f);
+		GameObject.Find("EnemyStartPos").transform.position = new Vector3(0f, 0f, -300f);
 		for (int i = 0; i < Pirates.Length; i++)
 		{
-			GameObject ship = BuildShip(Pirates[i], global::Type.Frigate, "Pirates", new string[0]);
+			GameObject ship = Pirate(Pirates[i], false);
 			ship.transform.position = new Vector3(60f * i, 0f, 0f);
 			ship.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
-			((CaptainAI)Add(ship.transform.Find("Ship Captain").gameObject, "CaptainAI")).WillRetreat = true;
-			((SpaceShip)ship.GetComponent(typeof(SpaceShip))).IgnoreTargets = new GameObject[0];
-			Add(ship, "HostileAIMovement");
-			Add(ship, "XPAward");
 		}
+	}
+
+	// A pirate ship, in the scene or as a prefab (the random encounters' ship).
+	static GameObject Pirate(string name, bool prefab)
+	{
+		GameObject ship = BuildShip(name, global::Type.Frigate, "Pirates", new string[0], prefab: prefab);
+		((CaptainAI)Add(ship.transform.Find("Ship Captain").gameObject, "CaptainAI")).WillRetreat = true;
+		((SpaceShip)ship.GetComponent(typeof(SpaceShip))).IgnoreTargets = new GameObject[0];
+		Add(ship, "HostileAIMovement");
+		Add(ship, "XPAward");
+		return ship;
 	}
 
 	// The factions' standing at a new game, the UnitManager's inspector tables: the pirates and the player are each

@@ -17,7 +17,13 @@ public static partial class Scenes
 		// WireStarMap. The recon keeps it into its area, where it stands in for the area's own.
 		new Thing("Fleets/PlayerFleet", "PlayerFleet", "Rigidbody", "BoxCollider", "StarShipSolarSystem", "FleetScript", "ShipRadarSolarSystem", "Recon"),
 		// An asteroid field where the fleet is parked, within its radar (Recon counts the fields by their tags).
-		new Thing("0_SUN/Asteroid Field", "AsteroidEarth")
+		new Thing("0_SUN/Asteroid Field", "AsteroidEarth"),
+		// The random encounters: every 20 s a roll may send a pirate fleet at the player's fleet (RandomEncounterGenerator;
+		// its pirate prefab is set in WireStarMap), whose meeting opens the star map's attack menu.
+		new Thing("RandomEncounters", "", "RandomEncounterGenerator"),
+		// The camera that the star map's menus stop and free (StarMapGui.InputAllowed sends ToggleInput to "Camera"): an
+		// orbit of the map's look-at point (the main camera is "CombatCamera", as the bodies' labels find it).
+		new Thing("Camera", "", "MouseOrbit")
 	};
 
 	// The recon area: its "Game" (tagged GameController) builds the scouted area (GameControlSolarM.StartRecon).
@@ -44,6 +50,7 @@ public static partial class Scenes
 		ship.transform.localPosition = Vector3.zero;
 		fleet.transform.position = new Vector3(0f, 0f, 300f);
 		GameObject.Find("0_SUN/Asteroid Field").transform.position = fleet.transform.position;
+		((RandomEncounterGenerator)GameObject.Find("RandomEncounters").GetComponent(typeof(RandomEncounterGenerator))).AvailablePirateShips = new GameObject[] { Pirate("Corsair", true) };
 		// The arrow an active mission points from the fleet to its area with (MissionScript on this map).
 		if (Resources.Load("Other/Arrow Pointer") == null)
 		{

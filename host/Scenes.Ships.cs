@@ -112,8 +112,9 @@ public static partial class Scenes
 	// hull collider on "Mesh", its captain with his perks (each a BasePerkScript and the perk's own script, named as
 	// the perk), its voice, its save id, the modules of its class in its hardpoints (ExtModPlaceN_M, IntModPlaceN_M),
 	// its hold (minerals for repairs), damage control, repair systems, its drone bay, and for the player's, hacking; its
-	// destruction (SpaceShipDestroyed: its wreck) and its "Colliders" (that ShipStats turns off as the ship powers down).
-	public static GameObject BuildShip(string name, global::Type type, string tag, string[] perks, int structuralEngineer = 25)
+	// destruction (SpaceShipDestroyed: its wreck) and its "Colliders" (that ShipStats turns off as the ship powers down);
+	// the prefab itself when asked (a script's to copy), else its copy in the scene.
+	public static GameObject BuildShip(string name, global::Type type, string tag, string[] perks, int structuralEngineer = 25, bool prefab = false)
 	{
 		RegisterShipResources();
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
@@ -217,6 +218,10 @@ public static partial class Scenes
 		Rigidbody body = (Rigidbody)ship.GetComponent(typeof(Rigidbody));
 		body.useGravity = false;
 		body.drag = stats.RigidbodyDrag;
+		if (prefab)
+		{
+			return ship;
+		}
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
 		copy.name = name;
 		return copy;

@@ -36,4 +36,26 @@ public partial class AreasTests
 		NoErrors("SpaceShip", "ShipStats", "GunTurret", "RayTurret", "Bullet", "SpaceShipDestroyed", "XPAward", "Captain", "LevelNotifierScript",
 			"CaptainPerkList", "GUITest");
 	}
+
+	// The star map's random encounter: at a check that its roll passes (the dice set so that the first one does), a
+	// pirate fleet appears 150 units from the player's fleet and flies at it; their meeting opens the attack menu, whose
+	// "Attack?" takes both fleets into the combat area, set at its start points.
+	[Fact]
+	public void ARandomEncounterAppearsOnTheStarMapAndLeadsIntoItsArea()
+	{
+		string screen = Scene.Play(log, "frames 3\nload SolarSystem\nframes 60", (Action)(() => UnityEngine.Random.seed = 3), "frames 1300",
+			(Action)(() =>
+			{
+				GameObject pirates = GameObject.Find("Fleets/CorsairFleet");
+				Assert.Equal("Pirates", pirates.transform.Find("Corsair").tag);
+				Assert.InRange(Vector3.Distance(pirates.transform.position, GameObject.Find("Fleets/PlayerFleet").transform.position), 100f, 151f);
+			}), "frames 900\nscreen\nclick Attack?\nframes 5", (Action)(() =>
+			{
+				Assert.Equal("CombatScene", Application.loadedLevelName);
+				Assert.True(Vector3.Distance(GameObject.Find("Corsair").transform.position, GameObject.Find("PlayerStartPos").transform.position) < 5f);
+				Assert.True(Vector3.Distance(GameObject.Find("Scout").transform.position, GameObject.Find("EnemyStartPos").transform.position) < 50f);
+			}));
+		Assert.Contains("Enemy fleet encountered\nAttack?\nEvade?", screen);
+		NoErrors("RandomEncounterGenerator", "StarShipSolarSystem", "StarMapGui", "GameControlSolarM", "ShipRadarSolarSystem");
+	}
 }

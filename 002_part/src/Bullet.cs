@@ -136,7 +136,8 @@ public class Bullet : MonoBehaviour {
         Vector3 norm = contact.normal;
 
 
-        if (ShipSt.Perks)
+        // A shot still flying when its ship is destroyed has no shooter's perks (ShipSt is read from Origin in Start).
+        if (ShipSt && ShipSt.Perks)
         {
             if (ShipSt.Perks.BountyHunterBool)
                 if (collision.collider && collision.collider.tag == "Pirates") damage = Mathf.CeilToInt(damage * (1 + PerkHandler.PerkBonusString[1]));

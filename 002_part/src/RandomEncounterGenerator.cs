@@ -53,6 +53,8 @@ public class RandomEncounterGenerator : MonoBehaviour
 				coll.size = new Vector3(15, 15, 15);
 				coll.isTrigger = true;
 				var StarShipSS = (StarShipSolarSystem)Fleet.AddComponent("StarShipSolarSystem");
+				// Its radar, whose range places an attacking fleet in the combat (GameControlSolarM.StartCombat).
+				Fleet.AddComponent("ShipRadarSolarSystem");
 				StarShipSS.SetSpeed(12f);
 				// The ship's own scripts and colliders are disabled so only the fleet's trigger
 				// and movement act.
@@ -64,6 +66,8 @@ public class RandomEncounterGenerator : MonoBehaviour
 				{
 					(col as Collider).enabled = false;
 				}
+				// The orders wait a frame for the fleet's mover to start: its Start clears the destination and target.
+				yield return null;
 				Fleet.SendMessage("MoveDestination", GameObject.FindGameObjectWithTag("PlayerFleet"));				
 				Fleet.SendMessage("Target", GameObject.FindGameObjectWithTag("PlayerFleet"));
 				Fleet.transform.localScale = new Vector3(0.2f, 0.2f, 0.2f);

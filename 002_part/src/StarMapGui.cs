@@ -151,7 +151,8 @@ public class StarMapGui : MonoBehaviour{
 			GUI.Box (new Rect (0, 0, SizeX, SizeY), "Enemy fleet encountered");
 			if (GUI.Button (new Rect (SizeX / 4, 40, SizeX / 2, 30), "Attack?")) {
 				ShowAttackMenu = false;
-				StartCoroutine(GameControlSolarM.GetInstance().LoadCombat(Attacker,Defender));
+				// On the game control, kept across the load: this GUI's coroutines end with the star map.
+				GameControlSolarM.GetInstance().StartCoroutine(GameControlSolarM.GetInstance().LoadCombat(Attacker,Defender));
 			}
 			if (GUI.Button (new Rect (SizeX / 4, 70, SizeX / 2, 30), "Evade?")) {
 				ShowAttackMenu = false;
