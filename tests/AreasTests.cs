@@ -51,6 +51,8 @@ public partial class AreasTests : LoggedScene
 	public void TheFleetDocksAtTheStationTradesGoodsBuysAModuleAndHiresACaptain()
 	{
 		int spare = 0;
+		// The station's stock is rolled (TradeModules.ReSpawnStuff): a seed under which it stocks modules.
+		UnityEngine.Random.seed = 1;
 		string screen = Play("Domitianus", "Trade Station", "click OpenStation\nframes 70\nclick Goods market\nframes 2",
 			(Action)(() => Assert.Equal(1000, Money())), "type 1\nclick Leaf on the Wind\nframes 2\nclick Buy\nframes 30", (Action)(() =>
 			{
@@ -67,6 +69,20 @@ public partial class AreasTests : LoggedScene
 		Assert.Equal("Gaius", ((Captain)captains.GetChild(captains.childCount - 1).GetComponent(typeof(Captain))).Name);
 		Assert.True(Money() < 1000 - 427);
 		NoErrors("SpaceStationEncounter", "TradeModules", "CaptainListToLoad", "CaptainForHire", "GUITest", "TradeStuff", "ShipCargo");
+	}
+
+	// Too little money: with 100 solaris left, a buy of 999 water (cut to the station's stock, 50 at the least, at 7.5
+	// each for the captain's trade skill) is refused; the money and the hold stay as they were.
+	[Fact]
+	public void TooLittleMoneyIsRefusedAtTheStation()
+	{
+		Play("Domitianus", "Trade Station", "click OpenStation\nframes 70\nclick Goods market\nframes 2", (Action)(() =>
+			((FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = 100),
+			"type 999\nclick Leaf on the Wind\nframes 2\nclick Buy\nframes 30");
+		Assert.Equal(100, Money());
+		Assert.Equal(0, Water());
+		Assert.Contains("Not enough Money", log.ToString());
+		NoErrors("SpaceStationEncounter", "ShipCargo");
 	}
 
 	static ShipStats Stats(string name)

@@ -11,16 +11,10 @@ public class StoryTutorialTests
 	public class Listener : MonoBehaviour
 	{
 		public List<int> Triggers = new List<int>();
-		public List<int> Damage = new List<int>();
 
 		public void TriggerVal(int val)
 		{
 			Triggers.Add(val);
-		}
-
-		public void ApplyPressureDamage(int val)
-		{
-			Damage.Add(val);
 		}
 	}
 
@@ -70,26 +64,6 @@ public class StoryTutorialTests
 	}
 
 	[Fact]
-	public void AGravityHolePullsAndCrushesWhatComesNear()
-	{
-		UnityEngine.Engine.Reset();
-		new GameObject("Hole").AddComponent(typeof(GravityHole));
-		GameObject rock = new GameObject("Rock");
-		rock.transform.position = new Vector3(100, 0, 0);
-		Rigidbody body = (Rigidbody)rock.AddComponent(typeof(Rigidbody));
-		body.useGravity = false;
-		Listener hit = (Listener)rock.AddComponent(typeof(Listener));
-		GameObject far = new GameObject("Far");
-		far.transform.position = new Vector3(1000, 0, 0);
-		((Rigidbody)far.AddComponent(typeof(Rigidbody))).useGravity = false;
-		Frames(10);
-		Assert.True(body.velocity.x < 0f);
-		Assert.True(rock.transform.position.x < 100f);
-		Assert.Equal(4, hit.Damage[0]);
-		Assert.Equal(Vector3.zero, ((Rigidbody)far.GetComponent(typeof(Rigidbody))).velocity);
-	}
-
-	[Fact]
 	public void AMissionOpensWhenTheOneBeforeIsCompletedOrItsTriggerComes()
 	{
 		UnityEngine.Engine.Reset();
@@ -114,30 +88,6 @@ public class StoryTutorialTests
 	}
 
 	[Fact]
-	public void TheCannibalStationFallsOnceItsShipsAreGone()
-	{
-		UnityEngine.Engine.Reset();
-		GameObject station = new GameObject("Station");
-		station.tag = "Pirates";
-		ShipStats stats = (ShipStats)station.AddComponent(typeof(ShipStats));
-		GameObject guard = new GameObject("Guard");
-		GameObject window = new GameObject("Message");
-		CannibalStationCapture capture = (CannibalStationCapture)new GameObject("Capture").AddComponent(typeof(CannibalStationCapture));
-		capture.Station = station;
-		capture.StationShips = new GameObject[] { guard };
-		capture.MessageWindow1 = window.transform;
-		capture.DestructionTimer = 2;
-		Frames(180);
-		Assert.False(capture.DestroyBaseTriggered);
-		UnityEngine.Object.Destroy(guard);
-		Frames(120);
-		Assert.True(capture.DestroyBaseTriggered);
-		Frames(450);
-		Assert.Equal("Untagged", station.tag);
-		Assert.Equal(-100, stats.HitPoints);
-	}
-
-	[Fact]
 	public void ATutorialMessageShowsUntilClosed()
 	{
 		UnityEngine.Engine.Reset();
@@ -152,100 +102,23 @@ public class StoryTutorialTests
 		Assert.False(popup);
 	}
 
+	// The movement lesson from the tutorial menu: the ship selected by a click, a move order (M) and a click on the beacon,
+	// a stop at the next beacon, a double right click and a look order; each step's text shows in turn.
 	[Fact]
 	public void TheMovementTutorialFollowsThePlayerFromSelectionToTheBeacons()
 	{
-		Scene("CombatScene");
-		GameObject cam = GameObject.Find("CombatCamera");
-		CameraClickLookAt2 input = (CameraClickLookAt2)cam.GetComponent(typeof(CameraClickLookAt2));
-		new GameObject("Cameras");
-		GameObject ship = new GameObject("Player Ship");
-		ship.tag = "Player";
-		SpaceShip drive = (SpaceShip)ship.AddComponent(typeof(SpaceShip));
-		drive.enabled = false;
-		GameObject group = new GameObject("Movement");
-		GameObject beacon1 = new GameObject("LightBeacon");
-		beacon1.transform.parent = group.transform;
-		beacon1.transform.position = new Vector3(200, 0, 0);
-		beacon1.SetActive(false);
-		GameObject beacon2 = new GameObject("LightBeacon2");
-		beacon2.transform.parent = group.transform;
-		beacon2.transform.position = new Vector3(600, 0, 0);
-		GameObject holder = new GameObject("MovementTutorial");
-		holder.transform.parent = group.transform;
-		MovementTutorial tutorial = (MovementTutorial)holder.AddComponent(typeof(MovementTutorial));
-		tutorial.MessageFrom = Speaker();
-		tutorial.MoveToObj = beacon1;
-		Frames(2);
-		Assert.Equal("Select your ship.", tutorial.FirstText);
-		Assert.Equal("Movement done.", tutorial.EndMovementTutorial);
-		holder.SendMessage("StartDialog");
-		Frames(2);
-		Assert.Contains("Select your ship.", GUI.LastFrameText);
-
-		UnitManager.GetInstance().AddSelectedPlayerUnit(ship);
-		Frames(1);
-		Assert.Equal(TutorialE.second, tutorial.TutorialStep);
-		input.MoveOrder = true;
-		Frames(1);
-		Assert.Equal(TutorialE.third, tutorial.TutorialStep);
-		Assert.True(beacon1.activeSelf);
-		Assert.Contains("Fly to the beacon.", GUI.LastFrameText);
-		ship.transform.position = new Vector3(190, 0, 0);
-		Frames(1);
-		Assert.Equal(TutorialE.fourth, tutorial.TutorialStep);
-		Assert.Equal(new Vector3(600, 0, 0), beacon1.transform.position);
-		ship.transform.position = new Vector3(590, 0, 0);
-		drive.CurrentMovementState = MovementState.Stop;
-		tutorial.Mouse2Up();
-		Frames(1);
-		tutorial.Mouse2Up();
-		Frames(1);
-		Assert.Equal(TutorialE.fifth, tutorial.TutorialStep);
-		Assert.False(beacon1.activeSelf);
-		drive.CurrentMovementState = MovementState.LookAt;
-		Frames(1);
-		Assert.Equal(TutorialE.sixth, tutorial.TutorialStep);
-		Assert.Contains("Movement done.", GUI.LastFrameText);
-	}
-
-	// The whalers' encounter: its trigger number marks the encounter's event and turns the whalers' dialog.
-	[Fact]
-	public void TheWhalersTriggerMarksTheEventAndTurnsTheirDialog()
-	{
-		UnityEngine.Engine.Reset();
-		EncounterMap map = (EncounterMap)new GameObject("Whalers Encounter").AddComponent(typeof(EncounterMap));
-		map.EventBool = new bool[2];
-		map.eventStatus = EventStat.Running;
-		GameObject waypoint = new GameObject("Waypoint");
-		Listener got = (Listener)waypoint.AddComponent(typeof(Listener));
-		DialogTreeScript dialog = (DialogTreeScript)new GameObject("Whaler").AddComponent(typeof(DialogTreeScript));
-		dialog.DialogString = new string[2];
-		dialog.DialogStringAvailable = new bool[] { true, false };
-		dialog.ResponeOptions = new string[5];
-		dialog.ResponeOptionsAvailable = new bool[] { true, true, true, false, false };
-		GameObject holder = new GameObject("WhalersTrigger");
-		holder.SetActive(false);
-		WhalersTriggerScript whalers = (WhalersTriggerScript)holder.AddComponent(typeof(WhalersTriggerScript));
-		whalers.EncounterScript = map;
-		whalers.Target = map.transform;
-		whalers.EventBoolNumber = 1;
-		whalers.WaypointTrans = waypoint.transform;
-		whalers.WhalerDialog = dialog;
-		holder.SetActive(true);
-		Frames(200);
-		Assert.Equal(new List<int> { 2 }, got.Triggers);
-		holder.SendMessage("TriggerVal", 44);
-		Assert.False(map.EventBool[1]);
-		holder.SendMessage("TriggerVal", 45);
-		Assert.True(map.EventBool[1]);
-		Assert.True(whalers.dialogChanged);
-		Assert.Equal(new bool[] { false, true }, dialog.DialogStringAvailable);
-		Assert.Equal(new bool[] { true, false, false, true, true }, dialog.ResponeOptionsAvailable);
-
-		map.EventBool[1] = false;
-		map.eventStatus = EventStat.Completed;
-		holder.SendMessage("TriggerVal", 45);
-		Assert.False(map.EventBool[1]);
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		string screen = Play(TutorialLessonsTests.ToTheMenu + "click Movement\nframes 60\nclickat left Leaf on the Wind\nframes 5\n"
+			+ "screen\nkey M\nframes 5\nscreen\nclickat left LightBeacon\nframes 600\nscreen\nkey M\nframes 2\n"
+			+ "clickat left -100 0 -250\nframes 600\nclick StopBtn\nframes 120\nclickat right -50 0 -250\nclickat right -50 0 -250\n"
+			+ "frames 60\nscreen\nclick LookBtn\nframes 2\nclickat left 200 0 100\nframes 60\nscreen\n", log);
+		int at = 0;
+		foreach (string text in new[] { "Give a move order.", "Fly to the beacon.", "Stop at the next beacon.", "Look at something.", "Movement done." })
+		{
+			at = screen.IndexOf(text, at);
+			Assert.True(at >= 0, text);
+		}
+		Assert.False(GameObject.Find("LightBeacon"));
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 }

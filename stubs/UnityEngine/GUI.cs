@@ -77,6 +77,7 @@ namespace UnityEngine
 			placing = new Dictionary<string, Rect>();
 			changed = false;
 			slideNext = false;
+			GUILayout.BeginFrame();
 			Event.BeginFrame();
 		}
 
@@ -84,6 +85,7 @@ namespace UnityEngine
 		{
 			LastFrameText = drawing;
 			LastFramePlaces = placing;
+			GUILayout.EndFrame();
 			drawing = new List<string>();
 			placing = new Dictionary<string, Rect>();
 			Click = null;
@@ -309,19 +311,26 @@ namespace UnityEngine
 		{
 		}
 
-		// The window function runs at once; the window is never dragged, so its rect comes back as it was.
+		// The window function runs at once, its controls laid out in it; the window is never dragged, so its rect comes
+		// back as it was.
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text)
 		{
 			Record(text);
-			func(id);
+			GUILayout.Enter(clientRect);
+			try
+			{
+				func(id);
+			}
+			finally
+			{
+				GUILayout.Leave();
+			}
 			return clientRect;
 		}
 
 		public static Rect Window(int id, Rect clientRect, WindowFunction func, string text, GUIStyle style)
 		{
-			Record(text);
-			func(id);
-			return clientRect;
+			return Window(id, clientRect, func, text);
 		}
 
 		public static void DragWindow()
