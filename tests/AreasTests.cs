@@ -51,8 +51,6 @@ public partial class AreasTests : LoggedScene
 	public void TheFleetDocksAtTheStationTradesGoodsBuysAModuleAndHiresACaptain()
 	{
 		int spare = 0;
-		// The station's stock is rolled (TradeModules.ReSpawnStuff): a seed under which it stocks modules.
-		UnityEngine.Random.seed = 1;
 		string screen = Play("Domitianus", "Trade Station", "click OpenStation\nframes 70\nclick Goods market\nframes 2",
 			(Action)(() => Assert.Equal(1000, Money())), "type 1\nclick Leaf on the Wind\nframes 2\nclick Buy\nframes 30", (Action)(() =>
 			{

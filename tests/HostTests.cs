@@ -15,8 +15,8 @@ public class HostTests
 	internal static void UseTempDataFolder()
 	{
 		Environment.SetEnvironmentVariable("GAME_DATA_PATH", Path.Combine(Path.GetTempPath(), "host-tests-" + Guid.NewGuid().ToString("N")));
-		// One random sequence for every run of the suite, so that a run repeats the one before.
-		UnityEngine.Random.seed = 1;
+		// One random sequence for every test from its fresh engine on, whatever ran before it.
+		UnityEngine.Engine.Resetting += () => UnityEngine.Random.seed = 1;
 	}
 
 	[Fact]
