@@ -66,8 +66,10 @@ public static partial class Scenes
 		needy.AwayGroup = GameObject.Find("Away Group");
 		needy.TowardsGroup.SetActive(false);
 		needy.AwayGroup.SetActive(false);
-		// The encounter's points: the way out, turned to the way back's when the escort heads home.
+		// The encounter's points: the way out, turned to the way back's when the escort heads home. An escort (Protect):
+		// its points are shown, and only the escort's return ends the mission (FortheNeedyCtrl), not a ship at the points.
 		needy.Enc = (EncounterMap)encounter.GetComponent(typeof(EncounterMap));
+		needy.Enc.EventTrig = EventTrigger.Protect;
 		needy.Enc.EventGO = new GameObject[] { GameObject.Find("Waypoints Out/Zotiko Approach"), GameObject.Find("Waypoints Out/Zotiko Dock") };
 		needy.Enc.EventNames = new string[] { "Zotiko Approach", "Zotiko Dock" };
 		needy.Enc.EventGOCompletedBool = new bool[2];

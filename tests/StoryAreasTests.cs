@@ -126,6 +126,8 @@ public class StoryAreasTests : LoggedScene
 		Frames(200);
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
+		// The encounter, woken again once its area was wired, still follows its mission.
+		Assert.True(needy.Enc.EventCompleted);
 		NoErrors("FortheNeedyCtrl", "MissionScript", "MissionHandler", "EncounterMap", "NPCWaypointHandler", "WaypointScript", "DialogTreeScript");
 	}
 

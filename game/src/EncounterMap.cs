@@ -59,6 +59,11 @@ public class EncounterMap : MonoBehaviour
 				scan.Setup(this, i, EventNames[i]);
 			}
 		}
+	}
+
+	// The watch runs while the encounter is active: deactivating it stops its coroutines, enabling it starts it again.
+	public virtual void OnEnable()
+	{
 		StartCoroutine(Looper());
 	}
 
