@@ -69,6 +69,10 @@ public static partial class Scenes
 			case global::Type.Frigate:
 				hull = 300;
 				return Join(new[] { "Gun Turret mk1", "Gun Turret mk1", "Laser Turret mk1" }, interior);
+			case global::Type.Drone:
+				// A target drone (the tutorial's): unarmed, a drive and its power.
+				hull = 50;
+				return new[] { "Engine mk1", "Energy Plant mk1" };
 			case global::Type.Freighter:
 				hull = 250;
 				return Join(new[] { "Gun Turret mk1" }, interior);
@@ -113,7 +117,8 @@ public static partial class Scenes
 	// the perk), its voice, its save id, the modules of its class in its hardpoints (ExtModPlaceN_M, IntModPlaceN_M),
 	// its hold (minerals for repairs), damage control, repair systems, its drone bay, and for the player's, hacking; its
 	// destruction (SpaceShipDestroyed: its wreck) and its "Colliders" (that ShipStats turns off as the ship powers down).
-	public static GameObject BuildShip(string name, global::Type type, string tag, string[] perks, int structuralEngineer = 25)
+	// asPrefab: the prefab itself (outside the scene) in place of its copy in the scene.
+	public static GameObject BuildShip(string name, global::Type type, string tag, string[] perks, int structuralEngineer = 25, bool asPrefab = false)
 	{
 		RegisterShipResources();
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
@@ -217,6 +222,10 @@ public static partial class Scenes
 		Rigidbody body = (Rigidbody)ship.GetComponent(typeof(Rigidbody));
 		body.useGravity = false;
 		body.drag = stats.RigidbodyDrag;
+		if (asPrefab)
+		{
+			return ship;
+		}
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
 		copy.name = name;
 		return copy;

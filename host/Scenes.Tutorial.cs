@@ -127,6 +127,28 @@ public static partial class Scenes
 		target.transform.position = new Vector3(0f, 0f, 300f);
 		target.SetActive(false);
 		((HackingTutorial)menu.Hacking.GetComponent(typeof(HackingTutorial))).ShipPrefab = target;
+		// The combat lesson, among the target drones that it lines up from "DroneSpawn" (small pirate ships), with its
+		// spawn points ("Spawnpoints": the armed pirate comes at the farthest from the player's ship); the armed pirate
+		// that fires back and the frigate whose modules are targeted (prefabs).
+		CombatTutorial combat = (CombatTutorial)menu.CombatC.GetComponent(typeof(CombatTutorial));
+		combat.transform.position = new Vector3(0f, 0f, -600f);
+		GameObject points = new GameObject("Spawnpoints");
+		points.transform.parent = combat.transform;
+		foreach (float x in new float[] { -400f, 400f })
+		{
+			GameObject point = new GameObject("Spawnpoint");
+			point.transform.parent = points.transform;
+			point.transform.position = new Vector3(x, 0f, -700f);
+		}
+		combat.DroneSpawnPos = new GameObject("DroneSpawn").transform;
+		combat.DroneSpawnPos.parent = combat.transform;
+		combat.DroneSpawnPos.position = new Vector3(-90f, 0f, -600f);
+		combat.TargetDrone = BuildShip("TargetDrone", global::Type.Drone, "Pirates", new string[0], 25, true);
+		// A target holds its place while the others are shot at, and leaves no wreck.
+		((SpaceShip)combat.TargetDrone.GetComponent(typeof(SpaceShip))).WillSeekUnknownTargetIfNoEnemy = false;
+		((SpaceShipDestroyed)combat.TargetDrone.GetComponent(typeof(SpaceShipDestroyed))).Wreck = new Transform[0];
+		combat.DummyReturnFire = BuildShip("PirateArmed", global::Type.Corvette, "Pirates", new string[0], 25, true);
+		combat.Dummy1 = BuildShip("PirateDummy1", global::Type.Frigate, "Pirates", new string[0], 25, true);
 		// The trade lesson's modules for the fleet and the fleet lesson's ships for the reserves: none yet.
 		((TradeAndModTutorial)menu.TradeAndModC.GetComponent(typeof(TradeAndModTutorial))).ModulesToFleet = new GameObject[0];
 		((FleetTutorial)menu.FleetDisplay.GetComponent(typeof(FleetTutorial))).Ships = new GameObject[0];

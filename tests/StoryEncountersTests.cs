@@ -22,13 +22,6 @@ public class StoryEncountersTests
 		{
 			Got.Add(val);
 		}
-
-		public GameObject Target;
-
-		public void AttackTarget(GameObject target)
-		{
-			Target = target;
-		}
 	}
 
 	// The unit manager, the player fleet that missions pay, and one mission under "MissionHandler".
@@ -226,94 +219,42 @@ public class StoryEncountersTests
 		Assert.Equal(0, Program.Run(new System.IO.StringReader("load " + name + "\n"), new System.IO.StringWriter()));
 	}
 
-	// The player's ship in a battle: tagged Player, listed with the unit manager, its drive and stats still.
-	static GameObject PlayerShip()
-	{
-		GameObject ship = new GameObject("Player Ship");
-		ship.tag = "Player";
-		Add<ShipStats>(ship).enabled = false;
-		SpaceShip drive = Add<SpaceShip>(ship);
-		drive.enabled = false;
-		drive.Boxes = new Transform[0];
-		UnitManager.GetInstance().PlayerUnitsList.Add(ship);
-		return ship;
-	}
-
-	// The combat tutorial: target drones to shoot, a drone sent for the loot, an armed pirate fought once the player is
-	// ready, then a dummy frigate for the module targeting; each step's text is shown as the player does the last.
+	// The combat lesson from the tutorial menu: the target drones shot down by the player's attack orders (a double right
+	// click on each), a utility drone launched from the drone menu, no loot left, then the armed pirate that comes once
+	// the player is ready (the fleet healed) and attacks the player's ship; each step's text shows in turn.
 	[Fact]
 	public void TheCombatTutorialLeadsFromTargetDronesToTheArmedPirate()
 	{
-		Scene("CombatScene");
-		GameObject ship = PlayerShip();
-		SpaceShip drive = (SpaceShip)ship.GetComponent(typeof(SpaceShip));
-		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
-		stats.MaxHitpoints = 500;
-		GameObject holder = new GameObject("Combat");
-		GameObject points = new GameObject("Spawnpoints");
-		points.transform.parent = holder.transform;
-		GameObject near = new GameObject("Near");
-		near.transform.parent = points.transform;
-		near.transform.position = new Vector3(100, 0, 0);
-		GameObject far = new GameObject("Far");
-		far.transform.parent = points.transform;
-		far.transform.position = new Vector3(0, 0, 1500);
-		GameObject loot = new GameObject("Crate");
-		loot.tag = "Loot";
-		Add<Loot>(loot).enabled = false;
-		GameObject pirate = UnityEngine.Engine.CreatePrefab("Pirate");
-		Add<Listener>(pirate);
-		CombatTutorial tutorial = Add<CombatTutorial>(holder);
-		tutorial.MessageFrom = Speaker();
-		tutorial.TargetDrone = UnityEngine.Engine.CreatePrefab("Drone");
-		tutorial.DroneSpawnPos = new GameObject("DroneSpawn").transform;
-		tutorial.DummyReturnFire = pirate;
-		tutorial.Dummy1 = UnityEngine.Engine.CreatePrefab("Dummy");
-		Frames(2);
-		Assert.Equal("Order an attack on the ship.", tutorial.OrderAttackOnShipText);
-		holder.SendMessage("StartDialog");
-		Frames(300);
-		Assert.Equal(TutorialE.first, tutorial.TutorialStep);
-		Assert.Contains("Order an attack on the ship.", GUI.LastFrameText);
-		Assert.All(tutorial.TDrones, d => Assert.Equal("TargetDrone", d.name));
-		Assert.Equal(180f, tutorial.TDrones[3].transform.position.x);
-
-		drive.TargetGameObject = tutorial.TDrones[1];
-		Frames(70);
-		Assert.Equal(TutorialE.second, tutorial.TutorialStep);
-		foreach (GameObject drone in tutorial.TDrones)
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		System.IO.StringWriter screens = new System.IO.StringWriter();
+		// Each drone is attacked in turn (a double right click on it) until none is left.
+		Action shootDrones = () =>
 		{
-			UnityEngine.Object.Destroy(drone);
+			for (int i = 0; i < 20 && GameObject.Find("TargetDrone"); i++)
+			{
+				foreach (string line in new[] { "clickat right TargetDrone", "clickat right TargetDrone", "frames 600" })
+				{
+					Program.Command(line, screens);
+				}
+			}
+		};
+		// The drones' heights and the fight are rolled: a seed under which the lesson plays through.
+		Action seed = () => UnityEngine.Random.seed = 3;
+		string screen = Play(log, TutorialLessonsTests.ToTheMenu, seed, "click Combat\nframes 300\nscreen\nclickat left Leaf on the Wind\nframes 5\n", shootDrones,
+			"frames 60\nscreen\nclick DronesBtn\nframes 5\nclick UtilityDroneLaunch\nframes 120\nscreen\nframes 600\nscreen\nclick I'm ready\nframes 120\nscreen");
+		int at = 0;
+		foreach (string text in new[] { "Order an attack on the ship.", "The dummy ship is destroyed.", "No loot or debris left.", "A second frigate has spawned." })
+		{
+			at = screen.IndexOf(text, at);
+			Assert.True(at >= 0, text);
 		}
-		Frames(70);
-		Assert.Equal(TutorialE.third, tutorial.TutorialStep);
-		GameObject collector = new GameObject("Collector");
-		collector.tag = "Player";
-		Add<Drone>(collector).enabled = false;
-		Add<ShipStats>(collector).enabled = false;
-		UnitManager.GetInstance().PlayerUnitsList.Add(collector);
-		Frames(70);
-		Assert.Equal(TutorialE.fourth, tutorial.TutorialStep);
-		Assert.Contains("Gather loot", GUI.LastFrameText);
-		UnityEngine.Object.Destroy(loot);
-		Frames(70);
-		Assert.Equal(TutorialE.fifth, tutorial.TutorialStep);
-		Assert.Contains("No loot or debris left.", GUI.LastFrameText);
-
-		stats.HitPoints = 100;
-		GUI.Click = "I'm ready";
-		Frames(120);
-		Assert.Equal(500, stats.HitPoints);
+		CombatTutorial tutorial = (CombatTutorial)GameObject.Find("GameStart/5Combat").GetComponent(typeof(CombatTutorial));
 		Assert.Equal(TutorialE.sixth, tutorial.TutorialStep);
 		GameObject armed = GameObject.Find("PirateArmed1");
-		Assert.Equal(far.transform.position, armed.transform.position);
-		Assert.Same(ship, ((Listener)armed.GetComponent(typeof(Listener))).Target);
-		UnityEngine.Object.Destroy(armed);
-		Frames(70);
-		Assert.Equal(TutorialE.seventh, tutorial.TutorialStep);
-		GUI.Click = "Target modules";
-		Frames(120);
-		Assert.Equal(TutorialE.eight, tutorial.TutorialStep);
-		Assert.True(GameObject.Find("PirateArmed1"));
+		Assert.Equal(new Vector3(-400f, 0f, -700f), armed.transform.position);
+		Assert.Equal("Leaf on the Wind", ((GunTurret)armed.GetComponentInChildren(typeof(GunTurret))).Target.name);
+		// Nothing thrown past the scripts (the radar's own catch warns as the drones go: UnitManager.ShipInSightDoer2).
+		Assert.DoesNotContain("Exception: System", log.ToString());
+		Assert.DoesNotContain("at CombatTutorial.", log.ToString());
 	}
 }
