@@ -13,7 +13,7 @@ public static class Program
 	}
 
 	// Commands, one a line: click <control text>, key <KeyCode>[+<KeyCode>], type [<text>], slide <value> <label>,
-	// clickat left|right <object name>|<x> <y> <z>, frames <n>, screen, load <scene>, quit (README.md says what each does).
+	// clickat left|right <object name>|<x> <y> <z>, drag <picture> > <picture>, frames <n>, screen, load <scene>, quit (README.md says what each does).
 	public static int Run(TextReader input, TextWriter output)
 	{
 		UnityEngine.Engine.Reset();
@@ -42,12 +42,19 @@ public static class Program
 			case "":
 				break;
 			case "click":
-				// A left click: the button goes down and up in this frame, on the control named; on a label,
-				// the mouse is moved onto it first (screen coordinates count from the bottom).
+				// A left click: the button goes down and up in this frame, on the control named. On a label the mouse is
+				// moved onto it in the same frame (a map body's label moves with the body); on a button laid out with
+				// GUILayout, where the mouse is not already, it moves onto it and a frame passes first, as a hand rests
+				// on a button before pressing it (screen coordinates count from the bottom).
 				Rect place;
 				if (GUI.LastFramePlaces.TryGetValue(rest, out place))
 				{
-					Input.SetMousePosition(new Vector3(place.x + place.width / 2, Screen.height - (place.y + place.height / 2), 0f));
+					MouseOnto(place);
+				}
+				else if (GUILayout.LastFramePlaces.TryGetValue(rest, out place) && !place.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
+				{
+					MouseOnto(place);
+					UnityEngine.Engine.Step();
 				}
 				Input.PressMouseButton(0);
 				Input.ReleaseMouseButton(0);
@@ -101,6 +108,9 @@ public static class Program
 			case "clickat":
 				ClickAt(rest, output);
 				break;
+			case "drag":
+				Drag(rest, output);
+				break;
 			case "frames":
 				int n;
 				int.TryParse(rest, out n);
@@ -128,6 +138,38 @@ public static class Program
 		}
 	}
 
+	// A drag with the left button from one picture drawn in the GUI to another (their names, " > " between): the mouse
+	// moves onto the first, a frame passes; the button goes down, a frame; the mouse moves onto the second, a frame; the
+	// button comes up, a frame.
+	static void Drag(string rest, TextWriter output)
+	{
+		int cut = rest.IndexOf(" > ");
+		Rect from, to;
+		if (cut < 0 || !GUILayout.LastFramePictures.TryGetValue(rest.Substring(0, cut).Trim(), out from))
+		{
+			output.WriteLine("drag <picture> > <picture> (drawn in the last frame): " + rest);
+			return;
+		}
+		string target = rest.Substring(cut + 3).Trim();
+		MouseOnto(from);
+		UnityEngine.Engine.Step();
+		Input.PressMouseButton(0);
+		UnityEngine.Engine.Step();
+		if (GUILayout.LastFramePictures.TryGetValue(target, out to))
+		{
+			MouseOnto(to);
+		}
+		UnityEngine.Engine.Step();
+		Input.ReleaseMouseButton(0);
+		UnityEngine.Engine.Step();
+	}
+
+	// The mouse onto the middle of a control's place (screen coordinates count from the bottom).
+	static void MouseOnto(Rect place)
+	{
+		Input.SetMousePosition(new Vector3(place.x + place.width / 2, Screen.height - (place.y + place.height / 2), 0f));
+	}
+
 	// A click in the 3D view: the mouse moves to where the main camera sees the named object (or the point), a frame
 	// passes, then the left or right button goes down and up in the next frame.
 	static void ClickAt(string rest, TextWriter output)
@@ -147,6 +189,13 @@ public static class Program
 			return;
 		}
 		Vector3 screen = Camera.main.WorldToScreenPoint(atPoint ? new Vector3(x, y, z) : named.transform.position);
+		// A point behind the camera is not in its view: no click there (its projection, mirrored, would put the mouse
+		// where no ray meets what the line names).
+		if (screen.z <= 0f)
+		{
+			output.WriteLine("clickat: behind the camera: " + rest);
+			return;
+		}
 		Input.SetMousePosition(new Vector3(screen.x, screen.y, 0f));
 		UnityEngine.Engine.Step();
 		Input.PressMouseButton(button);

@@ -19,7 +19,7 @@ public static partial class Scenes
 		for (int i = 0; i < Pirates.Length; i++)
 		{
 			GameObject ship = BuildShip(Pirates[i], global::Type.Frigate, "Pirates", new string[0]);
-			ship.transform.position = new Vector3(60f * i, 5f, 0f);
+			ship.transform.position = new Vector3(60f * i, 0f, 0f);
 			ship.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 			((CaptainAI)Add(ship.transform.Find("Ship Captain").gameObject, "CaptainAI")).WillRetreat = true;
 			((SpaceShip)ship.GetComponent(typeof(SpaceShip))).IgnoreTargets = new GameObject[0];
@@ -42,8 +42,8 @@ public static partial class Scenes
 	}
 
 	// A loot crate as the code makes it (Objects/Loot: a ship's dropped module, the hold's overflow): tagged Loot, its
-	// collider and body, its Loot; and a piece of a destroyed ship's debris (under Debris: SpaceShipDestroyed.CreateDebris
-	// gives it its Loot).
+	// collider and body, its Loot; a piece of a destroyed ship's debris (under Debris: SpaceShipDestroyed.CreateDebris
+	// gives it its Loot); and the text a pickup shows (other/LootText).
 	static void RegisterLoot()
 	{
 		if (Resources.Load("Objects/Loot") != null)
@@ -60,5 +60,10 @@ public static partial class Scenes
 		Add(debris, "BoxCollider");
 		((Rigidbody)Add(debris, "Rigidbody")).useGravity = false;
 		UnityEngine.Engine.RegisterResource("Debris/Debris", debris);
+		// What a ship that takes in loot shows rising over it for a while (PickupLoot.CreatLootMessage): its text.
+		GameObject text = UnityEngine.Engine.CreatePrefab("LootText");
+		Add(text, "TextMesh");
+		((LootTextScript)Add(text, "LootTextScript")).time_to_fade = 2f;
+		UnityEngine.Engine.RegisterResource("other/LootText", text);
 	}
 }
