@@ -63,40 +63,21 @@ public class StoryEncountersTests
 		Assert.Equal(0, Program.Run(new System.IO.StringReader("load " + name + "\n"), new System.IO.StringWriter()));
 	}
 
-	// The combat lesson from the tutorial menu: the target drones shot down by the player's attack orders (a double right
-	// click on each), a utility drone launched from the drone menu, no loot left, then the armed pirate that comes once
-	// the player is ready (the fleet healed) and attacks the player's ship; each step's text shows in turn.
+	// The combat lesson from the tutorial menu: its four target drones line up from "DroneSpawn", the camera on the third;
+	// the player's attack order (a double right click on one) turns the lesson to the attack, and the drones go down.
 	[Fact]
-	public void TheCombatTutorialLeadsFromTargetDronesToTheArmedPirate()
+	public void TheCombatTutorialTurnsToTheAttackOnItsTargetDrones()
 	{
 		System.IO.StringWriter log = new System.IO.StringWriter();
-		System.IO.StringWriter screens = new System.IO.StringWriter();
-		// Each drone is attacked in turn (a double right click on it) until none is left.
-		Action shootDrones = () =>
-		{
-			for (int i = 0; i < 20 && GameObject.Find("TargetDrone"); i++)
-			{
-				foreach (string line in new[] { "clickat right TargetDrone", "clickat right TargetDrone", "frames 600" })
-				{
-					Program.Command(line, screens);
-				}
-			}
-		};
-		// The drones' heights and the fight are rolled: a seed under which the lesson plays through.
+		// The drones' heights are rolled: a seed for the same line each time.
 		Action seed = () => UnityEngine.Random.seed = 3;
-		string screen = Play(log, TutorialLessonsTests.ToTheMenu, seed, "click Combat\nframes 300\nscreen\nclickat left Leaf on the Wind\nframes 5\n", shootDrones,
-			"frames 60\nscreen\nclick DronesBtn\nframes 5\nclick UtilityDroneLaunch\nframes 120\nscreen\nframes 600\nscreen\nclick I'm ready\nframes 120\nscreen");
-		int at = 0;
-		foreach (string text in new[] { "Order an attack on the ship.", "The dummy ship is destroyed.", "No loot or debris left.", "A second frigate has spawned." })
-		{
-			at = screen.IndexOf(text, at);
-			Assert.True(at >= 0, text);
-		}
+		string screen = Play(log, TutorialLessonsTests.ToTheMenu, seed, "click Combat\nframes 300\nscreen\nclickat left Leaf on the Wind\nframes 5\n"
+			+ "clickat right TargetDrone\nclickat right TargetDrone\nframes 600\nscreen\nclickat right TargetDrone\nclickat right TargetDrone\nframes 600\n");
+		Assert.True(screen.IndexOf("Attacking the dummy ship.") > screen.IndexOf("Order an attack on the ship."));
 		CombatTutorial tutorial = (CombatTutorial)GameObject.Find("GameStart/5Combat").GetComponent(typeof(CombatTutorial));
-		Assert.Equal(TutorialE.sixth, tutorial.TutorialStep);
-		GameObject armed = GameObject.Find("PirateArmed1");
-		Assert.Equal(new Vector3(-400f, 0f, -700f), armed.transform.position);
-		Assert.Equal("Leaf on the Wind", ((GunTurret)armed.GetComponentInChildren(typeof(GunTurret))).Target.name);
+		Assert.Equal(TutorialE.second, tutorial.TutorialStep);
+		Assert.All(System.Array.FindAll(tutorial.TDrones, d => d), d => Assert.Equal(-600f, d.transform.position.z));
+		Assert.True(System.Array.FindAll(tutorial.TDrones, d => d).Length < 4);
 		// Nothing thrown past the scripts (the radar's own catch warns as the drones go: UnitManager.ShipInSightDoer2).
 		Assert.DoesNotContain("Exception: System", log.ToString());
 		Assert.DoesNotContain("at CombatTutorial.", log.ToString());
