@@ -69,6 +69,10 @@ public static partial class Scenes
 			case global::Type.Frigate:
 				hull = 300;
 				return Join(new[] { "Gun Turret mk1", "Gun Turret mk1", "Laser Turret mk1" }, interior);
+			case global::Type.Drone:
+				// A target drone (the tutorial's): unarmed, a drive and its power.
+				hull = 50;
+				return new[] { "Engine mk1", "Energy Plant mk1" };
 			case global::Type.Freighter:
 				hull = 250;
 				return Join(new[] { "Gun Turret mk1" }, interior);
