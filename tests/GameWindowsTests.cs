@@ -13,28 +13,23 @@ public class GameWindowsTests : LoggedScene
 		return string.Join("\n", GUI.LastFrameText);
 	}
 
-	// The database window lists only the articles the player has come upon; an article's button shows its text.
+	// In Ceres' area (its talk answered) the top bar's DatabaseBtn opens the database window, which lists only the
+	// articles the player has come upon: a new game's none; once Ceres' articles are found (ToggleCeres: no script
+	// sends it) Sol is listed, its button shows its text, and Close closes it.
 	[Fact]
 	public void TheDatabaseShowsTheArticlesFoundAndTheirText()
 	{
-		Begin();
-		Make("CombatCamera", "MainCamera", typeof(Camera));
-		Make("UnitManager", "", typeof(UnitManager));
-		DataBaseScript data = (DataBaseScript)Make("DataBaseManager", "", typeof(DataBaseScript)).GetComponent(typeof(DataBaseScript));
-		Frames(3);
-		data.ToggleView();
-		Frames(1);
-		Click("Database");
-		Frames(1);
-		Assert.True(data.ShowDataBaseData);
-		Assert.DoesNotContain("Sol", GUI.LastFrameText);
-		data.ToggleCeres();
-		Frames(1);
-		Assert.Contains("Sol", GUI.LastFrameText);
-		Click("Sol");
-		Frames(1);
-		Assert.Contains("The star of the solar system.", Screen());
-		Click("Close");
+		DataBaseScript data = null;
+		string screen = Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Domitianus\n" +
+			"frames 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\n" +
+			"click Thank you. I am ready.\nframes 300\nclick DatabaseBtn\nframes 2\nclick Database\nframes 2", (Action)(() =>
+			{
+				data = (DataBaseScript)UnityEngine.Object.FindObjectOfType(typeof(DataBaseScript));
+				Assert.True(data.ShowDataBaseData);
+				Assert.DoesNotContain("Sol", GUI.LastFrameText);
+				data.ToggleCeres();
+			}), "frames 1\nclick Sol\nframes 1\nscreen\nclick Close\nframes 1");
+		Assert.Contains("The star of the solar system.", screen);
 		Assert.False(data.ShowInfo);
 		NoErrors("DataBaseScript");
 	}

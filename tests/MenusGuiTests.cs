@@ -27,31 +27,28 @@ public class MenusGuiTests : LoggedScene
 		return (TimeControl)Make("Gui", "GUI", typeof(TimeControl)).GetComponent(typeof(TimeControl));
 	}
 
+	// In Ceres' area (its talk answered) the area's clock: the keypad's plus and minus step the time scale by 0.2, Space
+	// brings it back to 1, a second Space pauses the game and its sound ("Paused"), a third goes on.
 	[Fact]
 	public void TheClockStepsTimeWithTheKeysAndPausesOnSpace()
 	{
-		TimeControl clock = Clock();
-		Frames(2);
-		Key(KeyCode.KeypadPlus);
-		Assert.Equal(1f, Time.timeScale);
-		Frames(300);
-		Key(KeyCode.KeypadPlus);
-		Key(KeyCode.KeypadPlus);
-		Assert.Equal(1.4f, Time.timeScale);
-		Key(KeyCode.KeypadMinus);
-		Assert.Equal(1.2f, Time.timeScale);
-		Key(KeyCode.Space);
-		Assert.Equal(1f, Time.timeScale);
-		Key(KeyCode.Space);
-		Assert.Equal(0f, Time.timeScale);
-		Assert.True(clock.GamePause);
-		Assert.True(AudioListener.pause);
-		Frames(1);
-		Assert.Contains("Paused", GUI.LastFrameText);
-		Key(KeyCode.Space);
+		TimeControl clock = null;
+		Scene.Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Domitianus\n" +
+			"frames 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\n" +
+			"click Thank you. I am ready.\nframes 300\nkey KeypadPlus\nkey KeypadPlus\nframes 1", (Action)(() =>
+			{
+				clock = (TimeControl)GameObject.Find("Gui").GetComponent(typeof(TimeControl));
+				Assert.Equal(1.4f, Time.timeScale);
+			}), "key KeypadMinus\nframes 1", (Action)(() => Assert.Equal(1.2f, Time.timeScale)),
+			"key Space\nframes 1", (Action)(() => Assert.Equal(1f, Time.timeScale)), "key Space\nframes 1", (Action)(() =>
+			{
+				Assert.Equal(0f, Time.timeScale);
+				Assert.True(clock.GamePause);
+				Assert.True(AudioListener.pause);
+				Assert.Contains("Paused", GUI.LastFrameText);
+			}), "key Space\nframes 1");
 		Assert.Equal(1f, Time.timeScale);
 		Assert.False(clock.GamePause);
-		Frames(1);
 		Assert.False(AudioListener.pause);
 		NoErrors("TimeControl");
 	}
