@@ -48,11 +48,12 @@ public static partial class Scenes
 		code.HackingEffect = StoryPrefab("HackEffect");
 		code.CeresObj = StoryFlyer("Ceres Neptune");
 		((CeresObjectScript)code.CeresObj.GetComponent(typeof(CeresObjectScript))).DiiToAdd = "Neptune";
-		// The reinforcements: Hydra frigates made near Neptune.
+		// The reinforcements: Hydra frigates made near Neptune, from a prefab as active as the engine's prefabs are (an inactive
+		// one made inactive copies, whose ShipStats NeptuneRandomShipGen did not find).
 		foreach (Transform spawner in code.transform)
 		{
 			NeptuneRandomShipGen gen = (NeptuneRandomShipGen)spawner.GetComponent(typeof(NeptuneRandomShipGen));
-			gen.Ships = new GameObject[] { StoryShip("Hydra Raider", "Hydra", Vector3.zero, false) };
+			gen.Ships = new GameObject[] { StoryShip("Hydra Raider", "Hydra", Vector3.zero, true) };
 			gen.Neptune = code.Neptune.gameObject;
 			gen.TagToShip = "Hydra";
 			gen.RandomExternals = false;

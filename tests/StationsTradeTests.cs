@@ -265,64 +265,34 @@ public class StationsTradeTests
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
-	// What a generated ship does with its orders: it records its attack target.
-	public class Orders : MonoBehaviour
-	{
-		public GameObject Target;
-
-		public void AttackAndTrackSelectedUnit(GameObject target)
-		{
-			Target = target;
-		}
-	}
-
-	// The Neptune scene's random pirates: ships of the list spawn on the sphere around the generator, tagged with its
-	// faction, named, a random small module fitted in each small slot, and sent at the nearest of the player's units
-	// and Neptune.
+	// Mercury's area, entered from the map: the Neptune mission's spawner, told to Generate (as NeptuneMissionCode
+	// tells it), makes its ships on the sphere around it, tagged with its faction, named, and sent at whichever of the
+	// player's ship and Neptune is nearer.
 	[Fact]
 	public void NeptunesGeneratorSpawnsArmedPiratesThatAttack()
 	{
-		UnityEngine.Engine.Reset();
-		Add<UnitManager>(new GameObject("UnitManager")).enabled = false;
-		Add<GameSettings>(new GameObject("Game"));
-		GameObject raider = UnityEngine.Engine.CreatePrefab("Raider");
-		ShipStats hull = Add<ShipStats>(raider);
-		hull.enabled = false;
-		hull.ShipType = Type.Frigate;
-		Add<SaveGameID>(raider).enabled = false;
-		Add<Orders>(raider);
-		GameObject exterior = new GameObject("ExteriorModules");
-		exterior.transform.parent = raider.transform;
-		new GameObject("Slot_S").transform.parent = exterior.transform;
-		GameObject gun = UnityEngine.Engine.CreatePrefab("Small Cannon");
-		Add<ModuleBase>(gun).enabled = false;
-		GameObject neptune = new GameObject("Neptune");
-		neptune.transform.position = new Vector3(0f, 0f, 5000f);
-		GameObject scout = new GameObject("Scout");
-		scout.tag = "Player";
-		scout.transform.position = new Vector3(0f, 0f, 150f);
-		UnitManager.GetInstance().PlayerUnitsList.Add(scout);
-		GameObject area = new GameObject("Spawns");
-		GameObject genGo = new GameObject("PirateGenerator");
-		genGo.transform.parent = area.transform;
-		NeptuneRandomShipGen gen = Add<NeptuneRandomShipGen>(genGo);
-		gen.Ships = new GameObject[] { raider };
-		gen.ExternalModulesSmall = new GameObject[] { gun };
-		gen.Neptune = neptune;
-		gen.NumberToGenerate = 3;
-		gen.GenerateOnStart = true;
-		Frames(2);
-		GameObject[] pirates = GameObject.FindGameObjectsWithTag("Pirates");
-		Assert.Equal(3, pirates.Length);
-		foreach (GameObject ship in pirates)
+		StringWriter log = new StringWriter();
+		NeptuneRandomShipGen gen = null;
+		Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Domitianus\n" +
+			"frames 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Mercury\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 400",
+			(Action)(() =>
+			{
+				gen = (NeptuneRandomShipGen)GameObject.Find("Neptune Mission/SpawnRandomPosition").GetComponent(typeof(NeptuneRandomShipGen));
+				gen.NumberToGenerate = 3;
+				gen.SendMessage("Generate");
+			}), "frames 2");
+		GameObject player = (GameObject)UnitManager.GetInstance().PlayerUnitsList[0];
+		// (The spawner's prefab, "Hydra Raider" too, stands at the spawner.)
+		GameObject[] raiders = Array.FindAll(GameObject.FindGameObjectsWithTag("Hydra"), g => g.name == "Hydra Raider" && Vector3.Distance(g.transform.position, gen.transform.position) > 1f);
+		Assert.Equal(3, raiders.Length);
+		foreach (GameObject ship in raiders)
 		{
-			Assert.Equal("Raider", ship.name);
-			Assert.InRange(ship.transform.position.magnitude, 99.9f, 100.1f);
-			Assert.False(string.IsNullOrEmpty(((ShipStats)ship.GetComponent(typeof(ShipStats))).Name));
-			Transform slot = ship.transform.Find("ExteriorModules/Slot_S");
-			Assert.Equal(1, slot.childCount);
-			Assert.Equal("Small Cannon", slot.GetChild(0).name);
-			Assert.Same(scout, ((Orders)ship.GetComponent(typeof(Orders))).Target);
+			Assert.InRange(Vector3.Distance(ship.transform.position, gen.transform.position), 99.9f, 100.1f);
+			Assert.True(ship.activeSelf);
+			Assert.Matches(@"^H\d-", ((ShipStats)ship.GetComponent(typeof(ShipStats))).Name);
+			bool playerNearer = Vector3.Distance(ship.transform.position, player.transform.position) < Vector3.Distance(ship.transform.position, gen.Neptune.transform.position);
+			Assert.Same(playerNearer ? player : gen.Neptune, ((SpaceShip)ship.GetComponent(typeof(SpaceShip))).Enemy);
 		}
+		Assert.DoesNotContain("at NeptuneRandomShipGen.", log.ToString());
 	}
 }
