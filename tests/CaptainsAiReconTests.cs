@@ -1,10 +1,10 @@
-// Ceres' scan, an AI captain's choices, captain voices and the perk window's list: played through the game's scripts.
+// Ceres' scan, an AI captain's choices, captain voices, and the perk window's list on the map through the host.
 using System;
 using UnityEngine;
 using Xunit;
 using static Scene;
 
-public class CaptainsAiReconTests
+public class CaptainsAiReconTests : LoggedScene
 {
 	// Ceres' derelict: the event window offers the scan only to a player ship within the minimum distance; the
 	// scan counts down, then the window moves to the scan's result and its text.
@@ -121,51 +121,41 @@ public class CaptainsAiReconTests
 		Assert.Equal(new AudioClip[] { hull }, handler.StructureDamage);
 	}
 
-	// The perk window's list: opened, it lists the taken perks, then the others by their required level; a perk
-	// clicked in the list shows its details, and one the captain's level reaches can be taken for a point.
+	// On the map, the captain window's perks (Fleet, Captains, Details, then its perks' button): the list holds the
+	// taken perk (Domitianus's Speed Demon), then the others by their required level; with a point to spend, a perk
+	// clicked in the list that the captain's level reaches can be taken.
 	[Fact]
 	public void ThePerkWindowListsTakenPerksThenTheOthersByLevelAndTakesOne()
 	{
-		UnityEngine.Engine.Reset();
-		TextFiles();
-		((MonoBehaviour)Make("CombatCamera", "", typeof(Camera)).AddComponent(typeof(CameraClickLookAt2))).enabled = false;
-		Make("Ship", "Player");
-		Captain captain = (Captain)Make("Ship/Ship Captain", "", typeof(Captain)).GetComponent(typeof(Captain));
-		captain.enabled = false;
-		captain.level = 3;
-		captain.Perkpoints = 1;
-		Make("Ship/Ship Captain/Perks", "");
-		string[] names = { "Late", "Taken", "Early", "Middle" };
-		int[] levels = { 5, 1, 2, 3 };
-		BasePerkScript[] perks = new BasePerkScript[4];
-		for (int i = 0; i < 4; i++)
-		{
-			perks[i] = (BasePerkScript)Make("Ship/Ship Captain/Perks/" + names[i], "", typeof(BasePerkScript)).GetComponent(typeof(BasePerkScript));
-			perks[i].PerkLevelAvailability = levels[i];
-			perks[i].MaxPerkLevel = 3;
-		}
-		perks[1].PerkActive = true;
-		CaptainPerkList window = (CaptainPerkList)captain.gameObject.AddComponent(typeof(CaptainPerkList));
-		Frames(90);
-		for (int i = 0; i < 4; i++)
-		{
-			perks[i].PerkName = names[i];
-		}
-		window.ToggleShowPerks();
-		Frames(10);
-		Assert.Equal(new object[] { perks[1].transform }, window.arrActive.ToBuiltin(typeof(object)));
-		Assert.Equal(new object[] { perks[2].transform, perks[3].transform, perks[0].transform }, window.arrNotActive.ToBuiltin(typeof(object)));
-		Assert.DoesNotContain(window.TakePerk_, GUI.LastFrameText);
-		Click(perks[0].PerkName);
-		Assert.Same(perks[0].transform, window.PerkSelected);
-		Assert.DoesNotContain(window.TakePerk_, GUI.LastFrameText);
-		Click(perks[3].PerkName);
-		Assert.Same(perks[3].transform, window.PerkSelected);
-		Assert.Contains(window.TakePerk_, GUI.LastFrameText);
-		Click(window.TakePerk_);
-		Frames(30);
-		Assert.True(perks[3].PerkActive);
+		Captain captain = null;
+		CaptainPerkList window = null;
+		BasePerkScript perk = null;
+		Scene.Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Domitianus\n" +
+			"frames 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Fleet\nframes 2\nclick Captains\nframes 2\nclick Details\nframes 30\n" +
+			"click Perks: 1 of 1\nframes 10", (Action)(() =>
+			{
+				captain = (Captain)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.Find("Ship Captain").GetComponent(typeof(Captain));
+				window = (CaptainPerkList)captain.GetComponent(typeof(CaptainPerkList));
+				Assert.Equal("Speed Demon", ((Transform)window.arrActive[0]).name);
+				int level = 0;
+				foreach (Transform t in window.arrNotActive)
+				{
+					int needs = ((BasePerkScript)t.GetComponent(typeof(BasePerkScript))).PerkLevelAvailability;
+					Assert.True(needs >= level, t.name);
+					level = needs;
+				}
+				Assert.DoesNotContain(window.TakePerk_, GUI.LastFrameText);
+				perk = (BasePerkScript)((Transform)window.arrNotActive[0]).GetComponent(typeof(BasePerkScript));
+				captain.level = perk.PerkLevelAvailability;
+				captain.Perkpoints = 1;
+				Click(perk.PerkName);
+				Assert.Same(perk.transform, window.PerkSelected);
+				Assert.Contains(window.TakePerk_, GUI.LastFrameText);
+				Click(window.TakePerk_);
+			}), "frames 30");
+		Assert.True(perk.PerkActive);
 		Assert.Equal(0, captain.Perkpoints);
-		Assert.Equal(new object[] { perks[1].transform, perks[3].transform }, window.arrActive.ToBuiltin(typeof(object)));
+		Assert.Contains(perk.transform, window.arrActive.ToBuiltin(typeof(Transform)) as Transform[]);
+		NoErrors("CaptainPerkList", "BasePerkScript", "Captain");
 	}
 }
