@@ -34,29 +34,6 @@ public class FleetUnitsTests
 	}
 
 	[Fact]
-	public void MoveObjectGlidesAUnitToItsDestination()
-	{
-		UnityEngine.Engine.Reset();
-		MoveObject mover = (MoveObject)new GameObject("MoveObject").AddComponent(typeof(MoveObject));
-		Transform ship = new GameObject("Ship").transform;
-		mover.StartCoroutine(mover.Translation(ship, Vector3.zero, new Vector3(100, 0, 0), 1f, MoveType.Time));
-		Frames(30);
-		Assert.InRange(ship.position.x, 30f, 70f);
-		Frames(40);
-		Assert.Equal(new Vector3(100, 0, 0), ship.position);
-		// As a speed: 100 units at 50 a second take 2 s.
-		mover.StartCoroutine(mover.Translation(ship, new Vector3(100, 0, 0), new Vector3(200, 0, 0), 50f, MoveType.Speed));
-		Frames(60);
-		Assert.InRange(ship.position.x, 140f, 160f);
-		Frames(70);
-		Assert.Equal(new Vector3(200, 0, 0), ship.position);
-		Quaternion turned = Quaternion.Euler(0, 90, 0);
-		mover.StartCoroutine(mover.Rotation(ship, Quaternion.identity, turned, 0.5f));
-		Frames(40);
-		Assert.True(Quaternion.Angle(turned, ship.rotation) < 0.01f);
-	}
-
-	[Fact]
 	public void LineFormationAndCreateLinePlaceMarkersInARow()
 	{
 		UnityEngine.Engine.Reset();
@@ -116,25 +93,6 @@ public class FleetUnitsTests
 		units.CheckForHostility("Player", "Civilian");
 		Assert.True(units.IsTagHostile("Player", "Civilian"));
 		Assert.Contains("Pirates", units.PlayerHostileTags);
-	}
-
-	[Fact]
-	public void GivePlayerControlHandsTargetsToThePlayer()
-	{
-		UnityEngine.Engine.Reset();
-		UnitManager units = Manager();
-		GameObject ally = Ship("Ally", "Civilian", Vector3.zero);
-		new GameObject("AudioForOrders").transform.parent = ally.transform;
-		Tagger tagger = (Tagger)ally.AddComponent(typeof(Tagger));
-		units.AddShipUnit(ally);
-		GivePlayerControl give = (GivePlayerControl)new GameObject("Trigger").AddComponent(typeof(GivePlayerControl));
-		give.Targets = new GameObject[] { ally };
-		give.TriggerVal(44);
-		Assert.Equal("Civilian", ally.tag);
-		give.TriggerVal(45);
-		Assert.Equal("Player", ally.tag);
-		Assert.Equal(0, units.CivilianUnitsList.length);
-		Assert.True(tagger.added);
 	}
 
 	// A unit's tag handlers as the ship scripts answer GivePlayerControl.

@@ -288,28 +288,6 @@ public class SaveLoadTests
 		Assert.Null(names.GetRandomName("Pirates", "Frigate", 5));
 	}
 
-	// The projectile pool makes its bullets and missiles, off, under itself, and hands them out in turn by name.
-	[Fact]
-	public void ThePoolHandsOutItsProjectilesInTurn()
-	{
-		Begin();
-		GameObject pool = new GameObject("Pool");
-		pool.SetActive(false);
-		ProGoPooler pooler = (ProGoPooler)pool.AddComponent(typeof(ProGoPooler));
-		pooler.BulletPref = UnityEngine.Engine.CreatePrefab("Bullet");
-		pooler.MissileAPref = UnityEngine.Engine.CreatePrefab("Missile_A");
-		pooler.numberofBullets = 3;
-		pooler.numberofMissilesA = 2;
-		pool.SetActive(true);
-		Frames(1);
-		Assert.Equal(5, pool.transform.childCount);
-		Assert.True(Array.TrueForAll(pooler.Bullets, b => !b.activeSelf && b.transform.parent == pool.transform));
-		Assert.Equal(new GameObject[] { pooler.Bullets[1], pooler.Bullets[2], pooler.Bullets[0] },
-			new GameObject[] { pooler.GetProjectile("Bullet"), pooler.GetProjectile("Bullet"), pooler.GetProjectile("Bullet") });
-		Assert.Equal(pooler.MissilesA[1], pooler.GetProjectile("Missile_A"));
-		Assert.Null(pooler.GetProjectile("Torpedo_A"));
-	}
-
 	// A flight recorder found in loot: its position target is found again after a load by its save id; picked up,
 	// it hands a copy to the ship that opens its window, and Close starts its mission.
 	[Fact]

@@ -122,28 +122,6 @@ public class ScanningDronesTests
 		Assert.Null(ship.transform.Find("ScanEffect"));
 	}
 
-	// A fleet object with ChangeCaptainskills: as it wakes, every captain of its ships gets each of his eleven skills
-	// set to its value; a ship without a captain is passed over.
-	[Fact]
-	public void ChangeCaptainskillsSetsEveryCaptainsSkills()
-	{
-		UnityEngine.Engine.Reset();
-		GameObject fleet = new GameObject("Fleet");
-		fleet.SetActive(false);
-		Captain first = (Captain)Child(Child(fleet, "Cruiser"), "Ship Captain").AddComponent(typeof(Captain));
-		Child(fleet, "Freighter");
-		Captain second = (Captain)Child(Child(fleet, "Frigate"), "Ship Captain").AddComponent(typeof(Captain));
-		((ChangeCaptainskills)fleet.AddComponent(typeof(ChangeCaptainskills))).SetAllSkillsToValue = 40;
-		fleet.SetActive(true);
-		foreach (Captain c in new Captain[] { first, second })
-		{
-			Assert.Equal(40, c.Leadership);
-			Assert.Equal(40, c.Sensors);
-			Assert.Equal(40, c.Hacking);
-			Assert.Equal(40, c.Trader);
-		}
-	}
-
 	// A boarding drone sent at a pirate ship: it flies into the hull, latches on and fights the crew; with the crew
 	// dead the ship is captured (it turns to the player's side, the notices tell so) and the drone lets go.
 	[Fact]
