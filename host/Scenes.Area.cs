@@ -62,6 +62,8 @@ public static partial class Scenes
 		GameObject camera = GameObject.Find("CombatCamera");
 		((CameraNumpadMove)camera.GetComponent(typeof(CameraNumpadMove))).FocusOnPlayerOnStart = true;
 		camera.transform.rotation = Quaternion.Euler(30f, 0f, 0f);
+		// The overview (map) camera starts off: SwitchCamera.ChangeCam turns the combat and map cameras each the other way.
+		GameObject.Find("CameraOver").camera.enabled = false;
 		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2).
 		((BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider))).size = new Vector3(100000f, 0f, 100000f);
 		// The four ship groups of the number keys, empty, each with its formation (Group.IsSelected lays it out).

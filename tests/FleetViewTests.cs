@@ -1,6 +1,7 @@
 // The fleet view and the combat camera rig: formation editing, the fleet view's formation toggles, carrier docking
 // and launching, the combat/map camera switch, the fleet's money and factories, played through the game's own scripts.
 using System;
+using System.IO;
 using Array = UnityScript.Lang.Array;
 using System.Collections;
 using UnityEngine;
@@ -227,44 +228,36 @@ public class FleetViewTests
 		Assert.Equal(inv.transform, crate.transform.parent);
 	}
 
+	// In Ceres' area (its talk answered) the top bar's WorldBtn turns the combat camera off and the map camera and its
+	// grid on; WorldBtnOn turns them back. A new view (a ship hit, a ship arriving) takes a free slot and shows for a
+	// while, watching its target; with every slot taken, the oldest view gives way.
 	[Fact]
 	public void TheCameraSwitchesBetweenCombatAndMapViewAndShowsNewViews()
 	{
-		UnityEngine.Engine.Reset();
-		GameObject combat = new GameObject("CombatCamera");
-		Camera main = (Camera)combat.AddComponent(typeof(Camera));
-		GameObject over = new GameObject("CameraOver");
-		Camera map = (Camera)over.AddComponent(typeof(Camera));
-		map.enabled = false;
-		GameObject grid = Child(new GameObject("Grid"), "GridView");
-		GameObject gui = new GameObject("Gui");
-		SwitchCamera cameras = (SwitchCamera)gui.AddComponent(typeof(SwitchCamera));
-		cameras.enabled = false;
-		cameras.GridView = grid;
-		GameObject rig = new GameObject("Cameras");
-		cameras.CinematicC1 = Child(rig, "CinematicCamera1").transform;
-		cameras.CinematicC2 = Child(rig, "CinematicCamera2").transform;
-		cameras.CinematicC3 = Child(rig, "CinematicCamera3").transform;
-		cameras.ChangeCam();
-		Assert.False(main.enabled);
-		Assert.True(map.enabled && cameras.OverCam && grid.activeSelf);
-		Assert.Same(map, cameras.currentCam);
-		cameras.ChangeCam();
-		Assert.True(main.enabled);
-		Assert.False(map.enabled || cameras.OverCam || grid.activeSelf);
-		// A new view (a ship hit, a ship arriving) takes a free slot and shows for a while, watching its target.
-		Transform ship = new GameObject("Ship").transform;
-		ship.position = new Vector3(100, 0, 0);
-		cameras.AddNewView(ship, 30, new Vector3(0, 90, 0));
-		Assert.Same(ship, cameras.CinematicTrans1);
-		Assert.True(cameras.CameraToggle[0] && cameras.ShowRenderTexture && cameras.ShowingTemp);
-		Assert.True(Vector3.Distance(new Vector3(70, 0, 0), cameras.CinematicC1.position) < 0.01f);
-		ship.position = new Vector3(100, 0, 50);
-		Frames(1);
-		Assert.True(Vector3.Distance(new Vector3(70, 0, 50), cameras.CinematicC1.position) < 0.01f);
-		Frames(610);
+		SwitchCamera cameras = null;
+		Transform ship = null;
+		Scene.Play(new StringWriter(), "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
+			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\nclick WorldBtn\nframes 1", (Action)(() =>
+			{
+				cameras = (SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera));
+				Assert.False(cameras.MainCamera.enabled);
+				Assert.True(cameras.MapCamera.enabled && cameras.OverCam && cameras.GridView.activeSelf);
+				Assert.Same(cameras.MapCamera, cameras.currentCam);
+			}), "click WorldBtnOn\nframes 1", (Action)(() =>
+			{
+				Assert.True(cameras.MainCamera.enabled);
+				Assert.False(cameras.MapCamera.enabled || cameras.OverCam || cameras.GridView.activeSelf);
+				ship = new GameObject("Ship").transform;
+				ship.position = new Vector3(100, 0, 0);
+				cameras.AddNewView(ship, 30, new Vector3(0, 90, 0));
+				Assert.Same(ship, cameras.CinematicTrans1);
+				Assert.True(cameras.CameraToggle[0] && cameras.ShowRenderTexture && cameras.ShowingTemp);
+				Assert.True(Vector3.Distance(new Vector3(70, 0, 0), cameras.CinematicC1.position) < 0.01f);
+				ship.position = new Vector3(100, 0, 50);
+			}), "frames 1", (Action)(() => Assert.True(Vector3.Distance(new Vector3(70, 0, 50), cameras.CinematicC1.position) < 0.01f)),
+			"frames 610");
 		Assert.False(cameras.ShowingTemp);
-		// With every slot taken, the oldest view gives way.
 		Transform second = new GameObject("Second").transform;
 		Transform third = new GameObject("Third").transform;
 		Transform fourth = new GameObject("Fourth").transform;
