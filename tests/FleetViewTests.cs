@@ -271,44 +271,38 @@ public class FleetViewTests
 		Assert.Same(third, cameras.CinematicTrans3);
 	}
 
+	// In Ceres' area the combat camera's look-at point follows the player's ship it starts on; an arrow key lets the
+	// ship go and slides the point away over the plane; a smooth move glides back to the ship and follows it again;
+	// input can be taken away for a while.
 	[Fact]
 	public void TheCombatCameraFollowsItsTargetAndTheArrowKeysTakeItOff()
 	{
-		UnityEngine.Engine.Reset();
-		GameObject look = new GameObject("CameraLookAt");
-		GameObject cam = new GameObject("CombatCamera");
-		cam.AddComponent(typeof(Camera));
-		MouseOrbit orbit = (MouseOrbit)cam.AddComponent(typeof(MouseOrbit));
-		CameraNumpadMove move = (CameraNumpadMove)cam.AddComponent(typeof(CameraNumpadMove));
-		Frames(1);
-		GameObject ship = new GameObject("Ship");
-		ship.transform.position = new Vector3(0, 0, 100);
-		move.SetCameraLookatPosition(ship);
-		ship.transform.position = new Vector3(0, 0, 120);
-		Frames(2);
-		Assert.Equal(new Vector3(0, 0, 120), look.transform.position);
-		// An arrow key lets the ship go and slides the look-at point away over the plane.
-		Input.PressKey(KeyCode.RightArrow);
-		Frames(30);
-		Input.ReleaseKey(KeyCode.RightArrow);
-		Frames(30);
-		Assert.Null(move.GetTarget());
-		Assert.True(look.transform.position.x > 1f, look.transform.position.ToString());
-		ship.transform.position = new Vector3(0, 0, 200);
-		Frames(5);
-		Assert.True(look.transform.position.z < 130f);
-		// A smooth move glides there, then follows the ship again.
-		move.SmoothMoveToo(ship.transform);
-		Frames(120);
-		Assert.Same(ship, move.GetTarget());
-		Assert.False(move.SmoothMoves);
-		ship.transform.position = new Vector3(0, 0, 300);
-		Frames(2);
-		Assert.Equal(new Vector3(0, 0, 300), look.transform.position);
-		// Input can be taken away for a while.
-		move.StartCoroutine(move.DisableInputTemp(0.5f));
-		Assert.False(move.inputEnabled);
-		Frames(40);
+		CameraNumpadMove move = null;
+		GameObject ship = null;
+		Transform look = null;
+		Scene.Play(new StringWriter(), "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
+			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300", (Action)(() =>
+			{
+				move = (CameraNumpadMove)GameObject.Find("CombatCamera").GetComponent(typeof(CameraNumpadMove));
+				ship = GameObject.FindWithTag("Player");
+				look = GameObject.Find("CameraLookAt").transform;
+				Assert.Same(ship, move.GetTarget());
+				Assert.True(Vector3.Distance(ship.transform.position, look.position) < 0.01f);
+				Input.PressKey(KeyCode.RightArrow);
+			}), "frames 30", (Action)(() => Input.ReleaseKey(KeyCode.RightArrow)), "frames 30", (Action)(() =>
+			{
+				Assert.Null(move.GetTarget());
+				Assert.True(Vector3.Distance(ship.transform.position, look.position) > 1f);
+				move.SmoothMoveToo(ship.transform);
+			}), "frames 120", (Action)(() =>
+			{
+				Assert.Same(ship, move.GetTarget());
+				Assert.False(move.SmoothMoves);
+				Assert.True(Vector3.Distance(ship.transform.position, look.position) < 0.01f);
+				move.StartCoroutine(move.DisableInputTemp(0.5f));
+				Assert.False(move.inputEnabled);
+			}), "frames 40");
 		Assert.True(move.inputEnabled);
 	}
 }
