@@ -130,33 +130,29 @@ public class FleetViewTests
 		Assert.Equal(new Vector3(-4, 0, 6), loaded.FormationPoints[0].localPosition);
 	}
 
+	// In Ceres' area (its talk answered), the top bar's fleet view: its Formations page opens on its first formation;
+	// F7 shows the third alone, filled with the fleet's ship; Close hides them all.
 	[Fact]
 	public void TheFleetViewShowsOneFormationAtATime()
 	{
-		UnityEngine.Engine.Reset();
-		UnitManager units = Manager();
-		GameObject fleet = new GameObject("PlayerFleet");
-		FleetView view = (FleetView)fleet.AddComponent(typeof(FleetView));
-		view.enabled = false;
-		DragFormation[] formations = new DragFormation[4];
-		for (int i = 0; i < 4; i++)
-		{
-			formations[i] = Formation("Formation" + (i + 5));
-			view.FormationLink[i] = formations[i].transform;
-		}
-		GameObject a = Ship("A", Type.Frigate, Vector3.zero);
-		units.AddShipUnit(a);
-		view.ToggleFormations(2);
-		Frames(3);
-		Assert.Equal(new bool[] { false, false, true, false }, view.FormToggle);
-		Assert.Same(formations[2].transform, view.SelectedFormation);
-		Assert.True(formations[2].gameObject.activeSelf && formations[2].ShowGUI);
-		Assert.False(formations[0].gameObject.activeSelf || formations[1].gameObject.activeSelf || formations[3].gameObject.activeSelf);
-		// Opening it fills the formation with the fleet's ships.
-		Assert.Equal(a.transform, formations[2].FormationShip[0]);
-		view.ToggleFormations(-1);
+		FleetView view = null;
+		Scene.Play(new StringWriter(), "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
+			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\nclick FleetBtn\nframes 2\nclick Formations\nframes 2", (Action)(() =>
+			{
+				view = (FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView));
+				Assert.Equal(new bool[] { true, false, false, false }, view.FormToggle);
+			}), "click F7\nframes 3", (Action)(() =>
+			{
+				Assert.Equal(new bool[] { false, false, true, false }, view.FormToggle);
+				Assert.Same(view.FormationLink[2], view.SelectedFormation);
+				DragFormation third = (DragFormation)view.FormationLink[2].GetComponent(typeof(DragFormation));
+				Assert.True(third.gameObject.activeSelf && third.ShowGUI);
+				Assert.False(view.FormationLink[0].gameObject.activeSelf || view.FormationLink[1].gameObject.activeSelf || view.FormationLink[3].gameObject.activeSelf);
+				Assert.Equal(GameObject.FindWithTag("Player").transform, third.FormationShip[0]);
+			}), "click Close\nframes 2");
 		Assert.Equal(new bool[4], view.FormToggle);
-		Assert.False(formations[2].gameObject.activeSelf || formations[2].ShowGUI);
+		Assert.False(view.FormationLink[2].gameObject.activeSelf);
 	}
 
 	[Fact]
