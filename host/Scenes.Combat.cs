@@ -8,24 +8,40 @@ public static partial class Scenes
 	// and the wreck it leaves (BuildShip's). They wait where the fleet's entry line ends, within their reach.
 	static readonly string[] Pirates = { "Raider", "Marauder" };
 
-	// The area's exits, that a hostile's random moves keep out of (HostileAIMovement finds them by this path).
 	static readonly Thing[] PirateSpace =
 	{
-		new Thing("Grid/ExitAreas", "")
+		// The area's exits, that a hostile's random moves keep out of (HostileAIMovement finds them by this path).
+		new Thing("Grid/ExitAreas", ""),
+		// Where a battle from the star map (GameControlSolarM.StartCombat) sets its fleets: the attacker back from
+		// PlayerStartPos, looking at the defender at EnemyStartPos; on the fleet's entry line, short of the pirates.
+		new Thing("PlayerStartPos", ""),
+		new Thing("EnemyStartPos", ""),
+		// The encounter's settings on the area's game object (tagged GameController), that a ship's and a place's
+		// mouse-over data asks (CombatLayerChanger, PlaceOfInterest: displayMouseOverShipsData).
+		new Thing("Game", "GameController", "EncounterScript")
 	};
 
 	static void WirePirates()
 	{
+		GameObject.Find("PlayerStartPos").transform.position = new Vector3(0f, 0f, -500f);
+		GameObject.Find("EnemyStartPos").transform.position = new Vector3(0f, 0f, -300f);
 		for (int i = 0; i < Pirates.Length; i++)
 		{
-			GameObject ship = BuildShip(Pirates[i], global::Type.Frigate, "Pirates", new string[0]);
-			ship.transform.position = new Vector3(60f * i, 5f, 0f);
+			GameObject ship = Pirate(Pirates[i], false);
+			ship.transform.position = new Vector3(60f * i, 0f, 0f);
 			ship.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
-			((CaptainAI)Add(ship.transform.Find("Ship Captain").gameObject, "CaptainAI")).WillRetreat = true;
-			((SpaceShip)ship.GetComponent(typeof(SpaceShip))).IgnoreTargets = new GameObject[0];
-			Add(ship, "HostileAIMovement");
-			Add(ship, "XPAward");
 		}
+	}
+
+	// A pirate ship, in the scene or as a prefab (the random encounters' ship).
+	static GameObject Pirate(string name, bool prefab)
+	{
+		GameObject ship = BuildShip(name, global::Type.Frigate, "Pirates", new string[0], prefab: prefab);
+		((CaptainAI)Add(ship.transform.Find("Ship Captain").gameObject, "CaptainAI")).WillRetreat = true;
+		((SpaceShip)ship.GetComponent(typeof(SpaceShip))).IgnoreTargets = new GameObject[0];
+		Add(ship, "HostileAIMovement");
+		Add(ship, "XPAward");
+		return ship;
 	}
 
 	// The factions' standing at a new game, the UnitManager's inspector tables: the pirates and the player are each
@@ -42,8 +58,8 @@ public static partial class Scenes
 	}
 
 	// A loot crate as the code makes it (Objects/Loot: a ship's dropped module, the hold's overflow): tagged Loot, its
-	// collider and body, its Loot; and a piece of a destroyed ship's debris (under Debris: SpaceShipDestroyed.CreateDebris
-	// gives it its Loot).
+	// collider and body, its Loot; a piece of a destroyed ship's debris (under Debris: SpaceShipDestroyed.CreateDebris
+	// gives it its Loot); and the text a pickup shows (other/LootText).
 	static void RegisterLoot()
 	{
 		if (Resources.Load("Objects/Loot") != null)
@@ -60,5 +76,10 @@ public static partial class Scenes
 		Add(debris, "BoxCollider");
 		((Rigidbody)Add(debris, "Rigidbody")).useGravity = false;
 		UnityEngine.Engine.RegisterResource("Debris/Debris", debris);
+		// What a ship that takes in loot shows rising over it for a while (PickupLoot.CreatLootMessage): its text.
+		GameObject text = UnityEngine.Engine.CreatePrefab("LootText");
+		Add(text, "TextMesh");
+		((LootTextScript)Add(text, "LootTextScript")).time_to_fade = 2f;
+		UnityEngine.Engine.RegisterResource("other/LootText", text);
 	}
 }

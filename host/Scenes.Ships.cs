@@ -112,8 +112,9 @@ public static partial class Scenes
 	// hull collider on "Mesh", its captain with his perks (each a BasePerkScript and the perk's own script, named as
 	// the perk), its voice, its save id, the modules of its class in its hardpoints (ExtModPlaceN_M, IntModPlaceN_M),
 	// its hold (minerals for repairs), damage control, repair systems, its drone bay, and for the player's, hacking; its
-	// destruction (SpaceShipDestroyed: its wreck) and its "Colliders" (that ShipStats turns off as the ship powers down).
-	public static GameObject BuildShip(string name, global::Type type, string tag, string[] perks, int structuralEngineer = 25)
+	// destruction (SpaceShipDestroyed: its wreck) and its "Colliders" (that ShipStats turns off as the ship powers down);
+	// the prefab itself when asked (a script's to copy), else its copy in the scene.
+	public static GameObject BuildShip(string name, global::Type type, string tag, string[] perks, int structuralEngineer = 25, bool prefab = false)
 	{
 		RegisterShipResources();
 		GameObject ship = UnityEngine.Engine.CreatePrefab(name);
@@ -175,9 +176,13 @@ public static partial class Scenes
 		Add(ship, "CombatLayerChanger");
 		Add(ship, "RepairSystems");
 		Add(ship, "DroneHandler");
+		// Its loot pickup: what its drones bring aboard (Drone hands it a crate: PickUpLoot), and for the player's, a
+		// crate it comes within 10 units of, goes into its hold.
+		PickupLoot pickup = (PickupLoot)Add(ship, "PickupLoot");
 		if (tag == "Player")
 		{
 			Add(ship, "HackingScript");
+			pickup.CanPickupWithinDistance = true;
 		}
 		FactoryInfo info = (FactoryInfo)Add(ship, "FactoryInfo");
 		// Its class's line in "Ships" (by the class's number) names it.
@@ -195,8 +200,10 @@ public static partial class Scenes
 		stats.Name = name;
 		stats.HitPoints = stats.MaxHitpoints = hull;
 		stats.ArmorModLoc = new float[] { 1f, 1f, 1f, 1f, 1f, 1f };
-		// The hold: minerals that the repair module and the repair drones spend.
+		// The hold: minerals that the repair module and the repair drones spend, and the shells (slugs) that a player's
+		// gun turrets spend (ShipStats switches the ammunition off for the other ships' modules).
 		((ShipCargo)ship.GetComponent(typeof(ShipCargo))).TradeAmount[1] = 50;
+		((ShipCargo)ship.GetComponent(typeof(ShipCargo))).CannonAmmo = 100;
 		// Its drone bay's stock: two utility drones.
 		((ShipCargo)ship.GetComponent(typeof(ShipCargo))).Drones[0] = 2;
 		((DroneHandler)ship.GetComponent(typeof(DroneHandler))).Drones = new GameObject[0];
@@ -217,6 +224,10 @@ public static partial class Scenes
 		Rigidbody body = (Rigidbody)ship.GetComponent(typeof(Rigidbody));
 		body.useGravity = false;
 		body.drag = stats.RigidbodyDrag;
+		if (prefab)
+		{
+			return ship;
+		}
 		GameObject copy = (GameObject)UnityEngine.Object.Instantiate(ship);
 		copy.name = name;
 		return copy;
@@ -265,14 +276,16 @@ public static partial class Scenes
 		GameObject crash = UnityEngine.Engine.CreatePrefab("ShipCollision");
 		Add(crash, "AudioSource");
 		UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/ShipCollision", crash);
-		// The gun turrets' bullet: its collider starts off and the bullet turns it on.
+		// The gun turrets' bullet: its collider starts off and the bullet turns it on. It flies on layer 9, whose bodies
+		// a ship's collision damage passes over (ShipStats.OnCollisionEnter): the bullet's own hit does its damage.
 		GameObject bullet = UnityEngine.Engine.CreatePrefab("Bullet");
+		bullet.layer = 9;
 		((Rigidbody)Add(bullet, "Rigidbody")).useGravity = false;
 		((SphereCollider)Add(bullet, "SphereCollider")).enabled = false;
 		((Bullet)Add(bullet, "Bullet")).Explosion = UnityEngine.Engine.CreatePrefab("Explosion");
 		// The drones DroneHandler.SetupDrones loads ("drones/<name>"): small ships with the drone script; the utility drone
 		// carries the repair ray (its "Mining Ray" and sparks) that mends a ship with its mothership's minerals.
-		foreach (string drone in new string[] { "Drone-Utility", "Drone-Defense", "Drone-Cannon", "Drone-Missile", "Drone-Laser", "Drone-Recon", "Drone-Plasma", "Drone-Boarding" })
+		foreach (string drone in DroneNames)
 		{
 			GameObject d = UnityEngine.Engine.CreatePrefab(drone);
 			foreach (string part in new string[] { "ExteriorModules", "InteriorModules", "DirectionRay", "DirectionRay2", "AudioForOrders" })
@@ -290,6 +303,9 @@ public static partial class Scenes
 			Add(d, "ShipCargo");
 			Add(d, "SpaceShip");
 			Add(d, "Drone");
+			// Its hull, that the radars see (CombatLayerChanger) and that meets a ship it boards (DroneBoarding).
+			Add(d, "CombatLayerChanger");
+			((SphereCollider)Add(d, "SphereCollider")).radius = 3f;
 			if (drone == "Drone-Utility")
 			{
 				GameObject ray = new GameObject("Mining Ray");
@@ -299,6 +315,11 @@ public static partial class Scenes
 				GameObject sparks = new GameObject("Sparks");
 				sparks.transform.parent = d.transform;
 				((RepairDrone)Add(d, "RepairDrone")).Sparks = sparks;
+				// It mines too (DroneHandler.MineAsteroidRelease makes a utility drone with MiningScript a miner): its
+				// ray's dust, and a hold of 20 it brings home when full.
+				MiningScript miner = (MiningScript)Add(d, "MiningScript");
+				miner.DirtAndDust = UnityEngine.Engine.CreatePrefab("DirtAndDust");
+				miner.MaximumMinerals = 20;
 			}
 			UnityEngine.Engine.RegisterResource("drones/" + drone, d);
 		}
@@ -320,6 +341,16 @@ public static partial class Scenes
 			info.image = new Texture2D(1, 1);
 			info.image.name = kind.name;
 			Component script = Add(m, kind.script);
+			// A turret's barrel (Turret.Cannon), that pitches toward the target, fires from its mouth (FirePoint), above the
+			// hull that the mount stands on (a beam that meets its own ship first does nothing: RayTurret.Shoot).
+			if (script is Turret)
+			{
+				GameObject barrel = new GameObject("Cannon");
+				barrel.transform.parent = m.transform;
+				barrel.transform.localPosition = new Vector3(0f, 2f, 0f);
+				((Turret)script).Cannon = barrel.transform;
+				((Turret)script).FirePoint = barrel;
+			}
 			if (script is GunTurret)
 			{
 				((GunTurret)script).Projectile = bullet;
@@ -340,7 +371,23 @@ public static partial class Scenes
 			}
 			UnityEngine.Engine.RegisterResource(kind.folder + "/" + kind.name, m);
 		}
+		// The drones' drive, as a ship's: an engine and the energy plant that powers it, each in a hardpoint of their interior.
+		foreach (string drone in DroneNames)
+		{
+			Transform interior = ((GameObject)Resources.Load("drones/" + drone)).transform.Find("InteriorModules");
+			string[] modules = { "Modules/Internal/Engine/Engine mk1", "Modules/Internal/Energy/Energy Plant mk1" };
+			for (int i = 0; i < modules.Length; i++)
+			{
+				GameObject slot = new GameObject("IntModPlace" + (i + 1) + "_M");
+				slot.transform.parent = interior;
+				GameObject fitted = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(modules[i]));
+				fitted.transform.parent = slot.transform;
+				fitted.transform.localPosition = Vector3.zero;
+			}
+		}
 	}
+
+	static readonly string[] DroneNames = { "Drone-Utility", "Drone-Defense", "Drone-Cannon", "Drone-Missile", "Drone-Laser", "Drone-Recon", "Drone-Plasma", "Drone-Boarding" };
 
 	// The fleet's stores: a count for each of the drones that TradeStuff names, and the spare modules in the
 	// PlayerModules pool (kept inactive, as InventoryAndMod stores them) that the refit fits; a save's load replaces them.

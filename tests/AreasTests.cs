@@ -5,7 +5,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-public class AreasTests : LoggedScene
+public partial class AreasTests : LoggedScene
 {
 	// From the start, with the captain named, into the area of the map's body with that label, then the items given
 	// (host lines, and the test's own steps between them); what the scripts throw goes to the log.
@@ -71,6 +71,20 @@ public class AreasTests : LoggedScene
 		NoErrors("SpaceStationEncounter", "TradeModules", "CaptainListToLoad", "CaptainForHire", "GUITest", "TradeStuff", "ShipCargo");
 	}
 
+	// Too little money: with 100 solaris left, a buy of 999 water (cut to the station's stock, 50 at the least, at 7.5
+	// each for the captain's trade skill) is refused; the money and the hold stay as they were.
+	[Fact]
+	public void TooLittleMoneyIsRefusedAtTheStation()
+	{
+		Play("Domitianus", "Trade Station", "click OpenStation\nframes 70\nclick Goods market\nframes 2", (Action)(() =>
+			((FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = 100),
+			"type 999\nclick Leaf on the Wind\nframes 2\nclick Buy\nframes 30");
+		Assert.Equal(100, Money());
+		Assert.Equal(0, Water());
+		Assert.Contains("Not enough Money", log.ToString());
+		NoErrors("SpaceStationEncounter", "ShipCargo");
+	}
+
 	static ShipStats Stats(string name)
 	{
 		return (ShipStats)GameObject.Find(name).GetComponent(typeof(ShipStats));
@@ -85,8 +99,6 @@ public class AreasTests : LoggedScene
 	}
 
 	// The pirates: they find the player's ship and attack it; hit to a fifth of its hull, a pirate retreats (evades).
-	// (By then the two pirates have destroyed the player's ship: a destroyed ship's wreck has its test in
-	// ShipDestructionTests, the XP award in CaptainsMissionsTests.)
 	[Fact]
 	public void PiratesAttackAndAHurtOneRetreats()
 	{
@@ -94,7 +106,7 @@ public class AreasTests : LoggedScene
 		{
 			GameObject ship = (GameObject)UnitManager.GetInstance().PlayerUnitsList[0];
 			Assert.Same(ship, ((SpaceShip)GameObject.Find("Raider").GetComponent(typeof(SpaceShip))).Enemy);
-			Assert.True(Stats("Dominator").HitPoints < Stats("Dominator").MaxHitpoints);
+			Assert.True(Stats("Dominator").TotalRecievedDamage > 0);
 			Hit("Raider", Stats("Raider").HitPoints - Stats("Raider").MaxHitpoints / 5);
 		}), "frames 400", (Action)(() =>
 		{

@@ -1,0 +1,61 @@
+// The combat area's fight to its end and the star map's random encounter, played from the start through the host.
+using System;
+using UnityEngine;
+using Xunit;
+
+public partial class AreasTests
+{
+	// The fight: both sides take hits; the player's ship, ordered to attack the raider, destroys it, which leaves its wreck
+	// where it stood, and its captain gains the raider's XP. Given the rest of a perk level's XP (as a mission's award adds
+	// it), the top bar offers the level-up: its button lists the captain, his window's perk list, a perk taken with the
+	// new point.
+	[Fact]
+	public void ThePlayerDestroysAPirateThatLeavesAWreckAndTheCaptainLevelsUpAndTakesAPerk()
+	{
+		Captain captain = null;
+		string screen = Play("Gaius", "Pirate Space", "key LeftAlt\nframes 2\nclickat right Raider\nframes 600", (Action)(() =>
+		{
+			// The fight's length follows the shots' rolls: a minute at most.
+			for (int i = 0; i < 40 && GameObject.Find("Raider"); i++)
+			{
+				Frames(60);
+			}
+			Assert.Null(GameObject.Find("Raider"));
+			Assert.True(Vector3.Distance(Vector3.zero, GameObject.FindGameObjectWithTag("Wreck").transform.position) < 10f);
+			Assert.True(Stats("Dominator").TotalRecievedDamage > 0);
+			captain = (Captain)GameObject.Find("Dominator/Ship Captain").GetComponent(typeof(Captain));
+			Assert.True(captain.Experience > 0);
+			GameObject.Find("Dominator").BroadcastMessage("AddXP", captain.xpsForEachLevel[3] - captain.Experience);
+		}), "frames 60\nscreen\nclick LevelUpBtn\nframes 2\nclick Gaius\nframes 2\nclick Perks: 1 of 2\nframes 2\nclick Speed Demon\nframes 2\n" +
+			"click Take perk\nframes 30\nscreen");
+		Assert.Contains("A Captain has gained a level!", screen);
+		Assert.Contains("Kills: 1", screen);
+		Assert.Equal(3, captain.level);
+		Assert.True(((BasePerkScript)captain.transform.Find("Perks/Speed Demon").GetComponent(typeof(BasePerkScript))).PerkActive);
+		Assert.Equal(0, captain.Perkpoints);
+		NoErrors("SpaceShip", "ShipStats", "GunTurret", "RayTurret", "Bullet", "SpaceShipDestroyed", "XPAward", "Captain", "LevelNotifierScript",
+			"CaptainPerkList", "GUITest");
+	}
+
+	// The star map's random encounter: at a check that its roll passes (the dice set so that the first one does), a
+	// pirate fleet appears 150 units from the player's fleet and flies at it; their meeting opens the attack menu, whose
+	// "Attack?" takes both fleets into the combat area, set at its start points.
+	[Fact]
+	public void ARandomEncounterAppearsOnTheStarMapAndLeadsIntoItsArea()
+	{
+		string screen = Scene.Play(log, "frames 3\nload SolarSystem\nframes 60", (Action)(() => UnityEngine.Random.seed = 3), "frames 1300",
+			(Action)(() =>
+			{
+				GameObject pirates = GameObject.Find("Fleets/CorsairFleet");
+				Assert.Equal("Pirates", pirates.transform.Find("Corsair").tag);
+				Assert.InRange(Vector3.Distance(pirates.transform.position, GameObject.Find("Fleets/PlayerFleet").transform.position), 100f, 151f);
+			}), "frames 900\nscreen\nclick Attack?\nframes 5", (Action)(() =>
+			{
+				Assert.Equal("CombatScene", Application.loadedLevelName);
+				Assert.True(Vector3.Distance(GameObject.Find("Corsair").transform.position, GameObject.Find("PlayerStartPos").transform.position) < 5f);
+				Assert.True(Vector3.Distance(GameObject.Find("Scout").transform.position, GameObject.Find("EnemyStartPos").transform.position) < 50f);
+			}));
+		Assert.Contains("Enemy fleet encountered\nAttack?\nEvade?", screen);
+		NoErrors("RandomEncounterGenerator", "StarShipSolarSystem", "StarMapGui", "GameControlSolarM", "ShipRadarSolarSystem");
+	}
+}
