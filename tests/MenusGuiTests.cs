@@ -73,8 +73,8 @@ public class MenusGuiTests : LoggedScene
 	}
 
 	// In Ceres' area the top bar's StarSystemBtn opens the exit dialog: where the area forbids leaving it tells why and
-	// Close closes it; where it allows it, it asks, and with a hostile near it says so (its Yes has its test in
-	// CombatSceneTests).
+	// Close closes it; where it allows it but a hostile is near, it says so (the question and its Yes have their test
+	// in CombatSceneTests).
 	[Fact]
 	public void TheExitDialogOffersToLeaveTheAreaOrSaysWhyNot()
 	{
@@ -88,10 +88,9 @@ public class MenusGuiTests : LoggedScene
 			bar = (GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest));
 			Assert.False(bar.LeaveArea);
 			GameSettings.GetInstance().ExitSceneAllowed = true;
-		}), "click StarSystemBtn\nframes 1\nscreen", (Action)(() => UnitManager.GetInstance().PlayerHostileUnitsList.Add(new GameObject("Raider"))),
-			"frames 1\nscreen");
+			UnitManager.GetInstance().PlayerHostileUnitsList.Add(new GameObject("Raider"));
+		}), "click StarSystemBtn\nframes 1\nscreen");
 		Assert.Contains("The jump drive is offline", screen);
-		Assert.Contains("Leave CeresFind?", screen);
 		Assert.Contains("Hostiles are near", screen);
 		NoErrors("GUITest");
 	}
