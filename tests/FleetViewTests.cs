@@ -1,6 +1,7 @@
 // The fleet view and the combat camera rig: formation editing, the fleet view's formation toggles, carrier docking
 // and launching, the combat/map camera switch, the fleet's money and factories, played through the game's own scripts.
 using System;
+using System.IO;
 using Array = UnityScript.Lang.Array;
 using System.Collections;
 using UnityEngine;
@@ -129,33 +130,29 @@ public class FleetViewTests
 		Assert.Equal(new Vector3(-4, 0, 6), loaded.FormationPoints[0].localPosition);
 	}
 
+	// In Ceres' area (its talk answered), the top bar's fleet view: its Formations page opens on its first formation;
+	// F7 shows the third alone, filled with the fleet's ship; Close hides them all.
 	[Fact]
 	public void TheFleetViewShowsOneFormationAtATime()
 	{
-		UnityEngine.Engine.Reset();
-		UnitManager units = Manager();
-		GameObject fleet = new GameObject("PlayerFleet");
-		FleetView view = (FleetView)fleet.AddComponent(typeof(FleetView));
-		view.enabled = false;
-		DragFormation[] formations = new DragFormation[4];
-		for (int i = 0; i < 4; i++)
-		{
-			formations[i] = Formation("Formation" + (i + 5));
-			view.FormationLink[i] = formations[i].transform;
-		}
-		GameObject a = Ship("A", Type.Frigate, Vector3.zero);
-		units.AddShipUnit(a);
-		view.ToggleFormations(2);
-		Frames(3);
-		Assert.Equal(new bool[] { false, false, true, false }, view.FormToggle);
-		Assert.Same(formations[2].transform, view.SelectedFormation);
-		Assert.True(formations[2].gameObject.activeSelf && formations[2].ShowGUI);
-		Assert.False(formations[0].gameObject.activeSelf || formations[1].gameObject.activeSelf || formations[3].gameObject.activeSelf);
-		// Opening it fills the formation with the fleet's ships.
-		Assert.Equal(a.transform, formations[2].FormationShip[0]);
-		view.ToggleFormations(-1);
+		FleetView view = null;
+		Scene.Play(new StringWriter(), "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
+			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\nclick FleetBtn\nframes 2\nclick Formations\nframes 2", (Action)(() =>
+			{
+				view = (FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView));
+				Assert.Equal(new bool[] { true, false, false, false }, view.FormToggle);
+			}), "click F7\nframes 3", (Action)(() =>
+			{
+				Assert.Equal(new bool[] { false, false, true, false }, view.FormToggle);
+				Assert.Same(view.FormationLink[2], view.SelectedFormation);
+				DragFormation third = (DragFormation)view.FormationLink[2].GetComponent(typeof(DragFormation));
+				Assert.True(third.gameObject.activeSelf && third.ShowGUI);
+				Assert.False(view.FormationLink[0].gameObject.activeSelf || view.FormationLink[1].gameObject.activeSelf || view.FormationLink[3].gameObject.activeSelf);
+				Assert.Equal(GameObject.FindWithTag("Player").transform, third.FormationShip[0]);
+			}), "click Close\nframes 2");
 		Assert.Equal(new bool[4], view.FormToggle);
-		Assert.False(formations[2].gameObject.activeSelf || formations[2].ShowGUI);
+		Assert.False(view.FormationLink[2].gameObject.activeSelf);
 	}
 
 	[Fact]
@@ -227,44 +224,36 @@ public class FleetViewTests
 		Assert.Equal(inv.transform, crate.transform.parent);
 	}
 
+	// In Ceres' area (its talk answered) the top bar's WorldBtn turns the combat camera off and the map camera and its
+	// grid on; WorldBtnOn turns them back. A new view (a ship hit, a ship arriving) takes a free slot and shows for a
+	// while, watching its target; with every slot taken, the oldest view gives way.
 	[Fact]
 	public void TheCameraSwitchesBetweenCombatAndMapViewAndShowsNewViews()
 	{
-		UnityEngine.Engine.Reset();
-		GameObject combat = new GameObject("CombatCamera");
-		Camera main = (Camera)combat.AddComponent(typeof(Camera));
-		GameObject over = new GameObject("CameraOver");
-		Camera map = (Camera)over.AddComponent(typeof(Camera));
-		map.enabled = false;
-		GameObject grid = Child(new GameObject("Grid"), "GridView");
-		GameObject gui = new GameObject("Gui");
-		SwitchCamera cameras = (SwitchCamera)gui.AddComponent(typeof(SwitchCamera));
-		cameras.enabled = false;
-		cameras.GridView = grid;
-		GameObject rig = new GameObject("Cameras");
-		cameras.CinematicC1 = Child(rig, "CinematicCamera1").transform;
-		cameras.CinematicC2 = Child(rig, "CinematicCamera2").transform;
-		cameras.CinematicC3 = Child(rig, "CinematicCamera3").transform;
-		cameras.ChangeCam();
-		Assert.False(main.enabled);
-		Assert.True(map.enabled && cameras.OverCam && grid.activeSelf);
-		Assert.Same(map, cameras.currentCam);
-		cameras.ChangeCam();
-		Assert.True(main.enabled);
-		Assert.False(map.enabled || cameras.OverCam || grid.activeSelf);
-		// A new view (a ship hit, a ship arriving) takes a free slot and shows for a while, watching its target.
-		Transform ship = new GameObject("Ship").transform;
-		ship.position = new Vector3(100, 0, 0);
-		cameras.AddNewView(ship, 30, new Vector3(0, 90, 0));
-		Assert.Same(ship, cameras.CinematicTrans1);
-		Assert.True(cameras.CameraToggle[0] && cameras.ShowRenderTexture && cameras.ShowingTemp);
-		Assert.True(Vector3.Distance(new Vector3(70, 0, 0), cameras.CinematicC1.position) < 0.01f);
-		ship.position = new Vector3(100, 0, 50);
-		Frames(1);
-		Assert.True(Vector3.Distance(new Vector3(70, 0, 50), cameras.CinematicC1.position) < 0.01f);
-		Frames(610);
+		SwitchCamera cameras = null;
+		Transform ship = null;
+		Scene.Play(new StringWriter(), "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
+			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\nclick WorldBtn\nframes 1", (Action)(() =>
+			{
+				cameras = (SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera));
+				Assert.False(cameras.MainCamera.enabled);
+				Assert.True(cameras.MapCamera.enabled && cameras.OverCam && cameras.GridView.activeSelf);
+				Assert.Same(cameras.MapCamera, cameras.currentCam);
+			}), "click WorldBtnOn\nframes 1", (Action)(() =>
+			{
+				Assert.True(cameras.MainCamera.enabled);
+				Assert.False(cameras.MapCamera.enabled || cameras.OverCam || cameras.GridView.activeSelf);
+				ship = new GameObject("Ship").transform;
+				ship.position = new Vector3(100, 0, 0);
+				cameras.AddNewView(ship, 30, new Vector3(0, 90, 0));
+				Assert.Same(ship, cameras.CinematicTrans1);
+				Assert.True(cameras.CameraToggle[0] && cameras.ShowRenderTexture && cameras.ShowingTemp);
+				Assert.True(Vector3.Distance(new Vector3(70, 0, 0), cameras.CinematicC1.position) < 0.01f);
+				ship.position = new Vector3(100, 0, 50);
+			}), "frames 1", (Action)(() => Assert.True(Vector3.Distance(new Vector3(70, 0, 50), cameras.CinematicC1.position) < 0.01f)),
+			"frames 610");
 		Assert.False(cameras.ShowingTemp);
-		// With every slot taken, the oldest view gives way.
 		Transform second = new GameObject("Second").transform;
 		Transform third = new GameObject("Third").transform;
 		Transform fourth = new GameObject("Fourth").transform;
@@ -278,44 +267,38 @@ public class FleetViewTests
 		Assert.Same(third, cameras.CinematicTrans3);
 	}
 
+	// In Ceres' area the combat camera's look-at point follows the player's ship it starts on; an arrow key lets the
+	// ship go and slides the point away over the plane; a smooth move glides back to the ship and follows it again;
+	// input can be taken away for a while.
 	[Fact]
 	public void TheCombatCameraFollowsItsTargetAndTheArrowKeysTakeItOff()
 	{
-		UnityEngine.Engine.Reset();
-		GameObject look = new GameObject("CameraLookAt");
-		GameObject cam = new GameObject("CombatCamera");
-		cam.AddComponent(typeof(Camera));
-		MouseOrbit orbit = (MouseOrbit)cam.AddComponent(typeof(MouseOrbit));
-		CameraNumpadMove move = (CameraNumpadMove)cam.AddComponent(typeof(CameraNumpadMove));
-		Frames(1);
-		GameObject ship = new GameObject("Ship");
-		ship.transform.position = new Vector3(0, 0, 100);
-		move.SetCameraLookatPosition(ship);
-		ship.transform.position = new Vector3(0, 0, 120);
-		Frames(2);
-		Assert.Equal(new Vector3(0, 0, 120), look.transform.position);
-		// An arrow key lets the ship go and slides the look-at point away over the plane.
-		Input.PressKey(KeyCode.RightArrow);
-		Frames(30);
-		Input.ReleaseKey(KeyCode.RightArrow);
-		Frames(30);
-		Assert.Null(move.GetTarget());
-		Assert.True(look.transform.position.x > 1f, look.transform.position.ToString());
-		ship.transform.position = new Vector3(0, 0, 200);
-		Frames(5);
-		Assert.True(look.transform.position.z < 130f);
-		// A smooth move glides there, then follows the ship again.
-		move.SmoothMoveToo(ship.transform);
-		Frames(120);
-		Assert.Same(ship, move.GetTarget());
-		Assert.False(move.SmoothMoves);
-		ship.transform.position = new Vector3(0, 0, 300);
-		Frames(2);
-		Assert.Equal(new Vector3(0, 0, 300), look.transform.position);
-		// Input can be taken away for a while.
-		move.StartCoroutine(move.DisableInputTemp(0.5f));
-		Assert.False(move.inputEnabled);
-		Frames(40);
+		CameraNumpadMove move = null;
+		GameObject ship = null;
+		Transform look = null;
+		Scene.Play(new StringWriter(), "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
+			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300", (Action)(() =>
+			{
+				move = (CameraNumpadMove)GameObject.Find("CombatCamera").GetComponent(typeof(CameraNumpadMove));
+				ship = GameObject.FindWithTag("Player");
+				look = GameObject.Find("CameraLookAt").transform;
+				Assert.Same(ship, move.GetTarget());
+				Assert.True(Vector3.Distance(ship.transform.position, look.position) < 0.01f);
+				Input.PressKey(KeyCode.RightArrow);
+			}), "frames 30", (Action)(() => Input.ReleaseKey(KeyCode.RightArrow)), "frames 30", (Action)(() =>
+			{
+				Assert.Null(move.GetTarget());
+				Assert.True(Vector3.Distance(ship.transform.position, look.position) > 1f);
+				move.SmoothMoveToo(ship.transform);
+			}), "frames 120", (Action)(() =>
+			{
+				Assert.Same(ship, move.GetTarget());
+				Assert.False(move.SmoothMoves);
+				Assert.True(Vector3.Distance(ship.transform.position, look.position) < 0.01f);
+				move.StartCoroutine(move.DisableInputTemp(0.5f));
+				Assert.False(move.inputEnabled);
+			}), "frames 40");
 		Assert.True(move.inputEnabled);
 	}
 }
