@@ -13,7 +13,8 @@ public static partial class Scenes
 		// The area's exits, that a hostile's random moves keep out of (HostileAIMovement finds them by this path).
 		new Thing("Grid/ExitAreas", ""),
 		// Where a battle from the star map (GameControlSolarM.StartCombat) sets its fleets: the attacker back from
-		// PlayerStartPos, looking at the defender at EnemyStartPos; on the fleet's entry line, short of the pirates.
+		// PlayerStartPos, looking at the defender at EnemyStartPos, within their guns' reach (150); on the fleet's entry
+		// line, short of the pirates.
 		new Thing("PlayerStartPos", ""),
 		new Thing("EnemyStartPos", ""),
 		// The encounter's settings on the area's game object (tagged GameController), that a ship's and a place's
@@ -24,7 +25,7 @@ public static partial class Scenes
 	static void WirePirates()
 	{
 		GameObject.Find("PlayerStartPos").transform.position = new Vector3(0f, 0f, -500f);
-		GameObject.Find("EnemyStartPos").transform.position = new Vector3(0f, 0f, -300f);
+		GameObject.Find("EnemyStartPos").transform.position = new Vector3(0f, 0f, -420f);
 		for (int i = 0; i < Pirates.Length; i++)
 		{
 			GameObject ship = Pirate(Pirates[i], false);

@@ -39,7 +39,7 @@ public partial class AreasTests
 
 	// The star map's random encounter: at a check that its roll passes (the dice set so that the first one does), a
 	// pirate fleet appears 150 units from the player's fleet and flies at it; their meeting opens the attack menu, whose
-	// "Attack?" takes both fleets into the combat area, set at its start points.
+	// "Attack?" takes both fleets into the combat area, set at its start points, where time runs and they fight.
 	[Fact]
 	public void ARandomEncounterAppearsOnTheStarMapAndLeadsIntoItsArea()
 	{
@@ -54,8 +54,16 @@ public partial class AreasTests
 				Assert.Equal("CombatScene", Application.loadedLevelName);
 				Assert.True(Vector3.Distance(GameObject.Find("Corsair").transform.position, GameObject.Find("PlayerStartPos").transform.position) < 5f);
 				Assert.True(Vector3.Distance(GameObject.Find("Scout").transform.position, GameObject.Find("EnemyStartPos").transform.position) < 50f);
+			}), "frames 600", (Action)(() =>
+			{
+				// The fight plays: time runs, the area's GUI is on, the pirate hits the player's ship, which fires back.
+				Assert.Equal(1f, Time.timeScale);
+				Assert.False(GUITest.GetInstance().GuiDisabled);
+				Assert.True(((ShipStats)GameObject.Find("Scout").GetComponent(typeof(ShipStats))).TotalRecievedDamage > 0);
+				Assert.True(((ShipCargo)GameObject.Find("Scout").GetComponent(typeof(ShipCargo))).CannonAmmo < 100);
 			}));
 		Assert.Contains("Enemy fleet encountered\nAttack?\nEvade?", screen);
-		NoErrors("RandomEncounterGenerator", "StarShipSolarSystem", "StarMapGui", "GameControlSolarM", "ShipRadarSolarSystem");
+		NoErrors("RandomEncounterGenerator", "StarShipSolarSystem", "StarMapGui", "GameControlSolarM", "ShipRadarSolarSystem", "FleetScript", "SpaceShip",
+			"GunTurret", "RayTurret", "Bullet");
 	}
 }

@@ -231,10 +231,10 @@ public class FleetScript : MonoBehaviour
 
 	public virtual void ToggleShip(Transform SelShip, bool boo)
 	{
-		// The enabled property is set by name only on children that lack a SpaceShip component.
-		if (!SelShip.GetComponent("SpaceShip"))
+		// The ship's SpaceShip script is switched with its renderers.
+		if ((bool)SelShip.GetComponent("SpaceShip"))
 		{
-			RuntimeServices.SetProperty(SelShip, "enabled", boo);
+			RuntimeServices.SetProperty(SelShip.GetComponent("SpaceShip"), "enabled", boo);
 		}
 		IEnumerator enumerator = SelShip.GetEnumerator();
 		while (enumerator.MoveNext())

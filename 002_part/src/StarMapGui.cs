@@ -142,8 +142,8 @@ public class StarMapGui : MonoBehaviour{
 			GUILayout.EndArea ();
 		}
 		if (ShowAttackMenu) {
-			// Only Evade restores time and input here; Attack hands the pending pair to the combat
-			// loader and leaves the game paused.
+			// Evade restores time and input here; Attack restores time and hands the pending pair to
+			// the combat loader.
 			Time.timeScale = 0;
 			InputAllowed(false);
 
@@ -151,6 +151,7 @@ public class StarMapGui : MonoBehaviour{
 			GUI.Box (new Rect (0, 0, SizeX, SizeY), "Enemy fleet encountered");
 			if (GUI.Button (new Rect (SizeX / 4, 40, SizeX / 2, 30), "Attack?")) {
 				ShowAttackMenu = false;
+				Time.timeScale=1;
 				// On the game control, kept across the load: this GUI's coroutines end with the star map.
 				GameControlSolarM.GetInstance().StartCoroutine(GameControlSolarM.GetInstance().LoadCombat(Attacker,Defender));
 			}
