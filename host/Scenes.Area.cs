@@ -36,7 +36,10 @@ public static partial class Scenes
 		// The top bar's navigation computer (LandMarks: the story encounters add their points to it) and the places of
 		// interest the area's scripts list.
 		new Thing("PointsOfInterest", "", "LandMarks"),
-		new Thing("PlacesOfInterest", "", "PlaceOfInterestHandler")
+		new Thing("PlacesOfInterest", "", "PlaceOfInterestHandler"),
+		// The area's encounter on its GameController: the ships' and places' mouse-over read its displayMouseOverShipsData
+		// (CombatLayerChanger, PlaceOfInterest), the fleet's entry restarts its Start (SolarFleet.EnableFleetForEncounter).
+		new Thing("Game", "GameController", "EncounterScript")
 	};
 
 	// An area's inspector values: the way back to the solar map's body, the fleet's entry line, the GUI's sounds.

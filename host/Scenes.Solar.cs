@@ -6,11 +6,12 @@ using UnityEngine;
 public static partial class Scenes
 {
 	// The solar map: its "GUI" (tagged GUI: the captain window finds the ship GUI, off, by the tag) carries the solar clock
-	// (LoadScene) and the solar GUI (InGameGUI); the windows' click sound is "NormalClickSound" (Captain).
+	// (LoadScene) and the solar GUI (InGameGUI); the windows' click sound is "NormalClickSound" (Captain); the camera's
+	// Blur is what the in-game menu turns on and off (InGameGUI.CloseInGameGui).
 	// Inspector fields are set in WireMap.
 	static readonly Thing[] Solar =
 	{
-		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource"),
+		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "Blur"),
 		new Thing("GUI", "GUI", "AudioSource", "SolarSystemGui", "SolarTimeControl", "ShipGUI2"),
 		new Thing("NormalClickSound", "", "AudioSource"),
 		new Thing("EventGManager", "", "GameEventManager"),

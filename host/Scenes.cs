@@ -395,12 +395,16 @@ public static partial class Scenes
 
 	static System.Type TypeNamed(string name)
 	{
-		try
+		// The game's scripts and the engine's optional scripts (Blur...), which load only when first used.
+		foreach (string assembly in new[] { "Assembly-UnityScript", "StandardAssets" })
 		{
-			Assembly.Load("Assembly-UnityScript");
-		}
-		catch (Exception)
-		{
+			try
+			{
+				Assembly.Load(assembly);
+			}
+			catch (Exception)
+			{
+			}
 		}
 		foreach (Assembly a in AppDomain.CurrentDomain.GetAssemblies())
 		{

@@ -56,7 +56,7 @@ public class MissionsStoryTests
 	public void CeresStoryClosesTheFirstMissionAndOpensLostSouls()
 	{
 		string screen = PlayChecked(ToSitula + "key K\nframes 2\nscreen\n",
-			"MissionScript", "MissionHandler", "EndTutorial", "CeresFindStart", "CeresFindStationProtection", "DialogTreeScript", "EncounterMap", "CameraClickLookAt2", "UnitManager");
+			"MissionScript", "MissionHandler", "EndTutorial", "CeresFindStart", "CeresFindStationProtection", "DialogTreeScript", "EncounterMap", "CameraClickLookAt2", "UnitManager", "DragFormation");
 		Assert.Contains("Well flown, captain. Your training is over; Ceres station has work for you.", screen);
 		Assert.True(Mission("First Steps").MissionCompleted);
 		Assert.Contains("Mission received:\nLost souls", screen);

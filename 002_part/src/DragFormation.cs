@@ -382,8 +382,9 @@ public class DragFormation : MonoBehaviour
         }
         
         // Only units whose ShipType is above 2 get a slot. The coroutine waits one frame per unit.
-        foreach(GameObject go in UnitManager.GetInstance().PlayerUnitsList)
+        for(var n = 0; n<UnitManager.GetInstance().PlayerUnitsList.length; n++)
         {
+            var go = UnitManager.GetInstance().PlayerUnitsList[n] as GameObject;
             if(go && ((int)go.GetComponent<ShipStats>().ShipType>2))
             {
                 ResizeFormationPoints(go.transform);
