@@ -366,7 +366,8 @@ public static partial class Scenes
 			}
 			UnityEngine.Engine.RegisterResource(kind.folder + "/" + kind.name, m);
 		}
-		// The drones' drive, as a ship's: an engine and the energy plant that powers it, each in a hardpoint of their interior.
+		// The drones' drive, as a ship's: an engine and the energy plant that powers it, each in a hardpoint of their interior
+		// and named as its prefab (ModuleBase finds its text by the name).
 		foreach (string drone in DroneNames)
 		{
 			Transform interior = ((GameObject)Resources.Load("drones/" + drone)).transform.Find("InteriorModules");
@@ -376,6 +377,7 @@ public static partial class Scenes
 				GameObject slot = new GameObject("IntModPlace" + (i + 1) + "_M");
 				slot.transform.parent = interior;
 				GameObject fitted = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(modules[i]));
+				fitted.name = modules[i].Substring(modules[i].LastIndexOf('/') + 1);
 				fitted.transform.parent = slot.transform;
 				fitted.transform.localPosition = Vector3.zero;
 			}

@@ -62,6 +62,7 @@ public class CarrierEncountersTests : LoggedScene
 			Assert.True(((MiningAsteroid)GameObject.Find("Asteroid Field/Asteroid").GetComponent(typeof(MiningAsteroid))).MiningMaterial <= 80);
 		}));
 		NoErrors("PickupLoot", "Loot", "DroneHandler", "MiningScript", "MiningAsteroid", "ManageAsteroids", "Drone.");
+		Assert.DoesNotContain("Localiz. error", log.ToString());
 	}
 
 	static ShipCargo Hold()
