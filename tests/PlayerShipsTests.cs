@@ -98,9 +98,9 @@ public class PlayerShipsTests : LoggedScene
 		NoErrors("SpaceShip", "ShipStats");
 	}
 
-	// The Drones panel launches a utility drone from the bay; the ship's "Repair target" order (its menu opened on the
-	// ship, as a right-click on it in the 3D view opens it) makes it a repair drone that mends the hull with the hold's
-	// minerals.
+	// The Drones panel launches a utility drone from the bay; the ship's "Repair target" order (its menu opened by a
+	// right-click on the ship in the 3D view, on its top by its first gun, above the ship panel at the screen's foot)
+	// makes it a repair drone that mends the hull with the hold's minerals.
 	[Fact]
 	public void TheDronesPanelLaunchesARepairDroneThatMendsTheHull()
 	{
@@ -114,16 +114,15 @@ public class PlayerShipsTests : LoggedScene
 			Player().HitPoints -= 30;
 			hull = Player().HitPoints;
 			minerals = ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1];
-			((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).OpenFriendlyOptions(Player().gameObject);
-		}), "frames 2\nclick RepairTargetTexture\nframes 1800\n");
+		}), "clickat right Leaf on the Wind/ExteriorModules/ExtModPlace1_M\nframes 2\nclick RepairTargetTexture\nframes 1800\n");
 		Assert.True(Player().HitPoints > hull);
 		Assert.True(((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1] < minerals);
 		NoErrors("DroneHandler", "Drone", "RepairDrone", "GUITest");
 	}
 
-	// A raider (made with the ship builder, no hacking resistance) near the player's ship: its menu (as a right-click on
-	// it opens it), "Hack Target", then "Disable ship" at its chance: the hack runs on the ship's energy and ends
-	// "Target disabled".
+	// A raider (made with the ship builder, no hacking resistance) near the player's ship: its menu (a left click on it
+	// in the 3D view opens it), "Hack Target", then "Disable ship" at its chance: the hack runs on the ship's energy and
+	// ends "Target disabled".
 	[Fact]
 	public void AHackOnAHostileShipEndsTargetDisabled()
 	{
@@ -133,8 +132,7 @@ public class PlayerShipsTests : LoggedScene
 			raider = Scenes.BuildShip("Raider", global::Type.Frigate, "Pirates", new string[0]);
 			raider.transform.position = Player().transform.position + new Vector3(0f, 0f, 150f);
 			((ShipStats)raider.GetComponent(typeof(ShipStats))).HackingResistance = 0;
-		}), "frames 300\n", (Action)(() => ((GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest))).OpenAttackOptions(raider)),
-			"frames 2\nclick HackTarget\nframes 2\n", (Action)(() =>
+		}), "frames 300\nclickat left Raider\nframes 2\nclick HackTarget\nframes 2\n", (Action)(() =>
 			{
 				// The roll at the hack's end comes from one random sequence, whatever ran before.
 				UnityEngine.Random.seed = 1;
