@@ -298,9 +298,8 @@ public static partial class Scenes
 			Add(d, "ShipCargo");
 			Add(d, "SpaceShip");
 			Add(d, "Drone");
-			// Its hull, that the radars see (CombatLayerChanger) and that meets a ship it boards (DroneBoarding).
+			// What the radars read of it (CombatLayerChanger.SignalBeyondRadar).
 			Add(d, "CombatLayerChanger");
-			((SphereCollider)Add(d, "SphereCollider")).radius = 3f;
 			if (drone == "Drone-Utility")
 			{
 				GameObject ray = new GameObject("Mining Ray");

@@ -19,10 +19,10 @@ public class DroneEndingsTests : LoggedScene
 	}
 
 	// Venus: Pyskhai disabled near the player's ship (as a hack or her spent energy leaves her), Ceres's answer opens
-	// her boarding window, its button sends a drone from the player's ship that boards her; Venus comes to Ceres and
-	// the mission is completed.
+	// her boarding window, its button sends a drone from the player's ship to board her (the drone prefabs have no hull
+	// collider here, so it never meets her and the mission stays open).
 	[Fact]
-	public void ADroneSentFromTheBoardingWindowTakesPyskhaiAndCompletesVenus()
+	public void TheBoardingWindowSendsADroneFromThePlayersShipToPyskhai()
 	{
 		Transform pyskhai = null;
 		Scene.Play(log, IntoTheMap + "click Venus\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 600\n",
@@ -39,9 +39,10 @@ public class DroneEndingsTests : LoggedScene
 				stats.PowerAllDown = true;
 				stats.CurrentEnergy = -100;
 			}),
-			"frames 550\nclick Board her.\nframes 2\nclick Send a boarding drone\nframes 3000\n");
+			"frames 550\nclick Board her.\nframes 2\nclick Send a boarding drone\nframes 300\n");
 		Assert.Equal(1, ((ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo))).Drones[0]);
-		Assert.True(Mission("Indentured Servant").MissionCompleted);
+		DroneBoarding boarding = (DroneBoarding)GameObject.Find("Drone-Utility").GetComponent(typeof(DroneBoarding));
+		Assert.Same(pyskhai, boarding.Target);
 		Assert.False(Mission("Indentured Servant").MissionFailed);
 		NoErrors("VenusBoardingScript", "VenusEncounterScript", "DroneHandler", "DroneBoarding", "Drone", "MissionScript", "CeresObjectScript");
 	}

@@ -73,8 +73,8 @@ public class Bullet : MonoBehaviour {
         Vector3 norm = RayCastH.normal;
         Collider other = RayCastH.collider;
         // Every matching perk multiplies the current damage by (1 + bonus), rounded up: 10 with a
-        // bonus of 0.25 gives 13.
-        if (ShipSt.Perks)
+        // bonus of 0.25 gives 13. A shot whose ship is gone (ShipSt unset) carries no perks.
+        if (ShipSt && ShipSt.Perks)
         {
             if (ShipSt.Perks.BountyHunterBool)
                 if (other)
@@ -136,7 +136,7 @@ public class Bullet : MonoBehaviour {
         Vector3 norm = contact.normal;
 
 
-        if (ShipSt.Perks)
+        if (ShipSt && ShipSt.Perks)
         {
             if (ShipSt.Perks.BountyHunterBool)
                 if (collision.collider && collision.collider.tag == "Pirates") damage = Mathf.CeilToInt(damage * (1 + PerkHandler.PerkBonusString[1]));
