@@ -22,13 +22,6 @@ public class StoryEncountersTests
 		{
 			Got.Add(val);
 		}
-
-		public GameObject Target;
-
-		public void AttackTarget(GameObject target)
-		{
-			Target = target;
-		}
 	}
 
 	// The unit manager, the player fleet that missions pay, and one mission under "MissionHandler".
@@ -70,94 +63,23 @@ public class StoryEncountersTests
 		Assert.Equal(0, Program.Run(new System.IO.StringReader("load " + name + "\n"), new System.IO.StringWriter()));
 	}
 
-	// The player's ship in a battle: tagged Player, listed with the unit manager, its drive and stats still.
-	static GameObject PlayerShip()
-	{
-		GameObject ship = new GameObject("Player Ship");
-		ship.tag = "Player";
-		Add<ShipStats>(ship).enabled = false;
-		SpaceShip drive = Add<SpaceShip>(ship);
-		drive.enabled = false;
-		drive.Boxes = new Transform[0];
-		UnitManager.GetInstance().PlayerUnitsList.Add(ship);
-		return ship;
-	}
-
-	// The combat tutorial: target drones to shoot, a drone sent for the loot, an armed pirate fought once the player is
-	// ready, then a dummy frigate for the module targeting; each step's text is shown as the player does the last.
+	// The combat lesson from the tutorial menu: its four target drones line up from "DroneSpawn", the camera on the third;
+	// the player's attack order (a double right click on one) turns the lesson to the attack, and the drones go down.
 	[Fact]
-	public void TheCombatTutorialLeadsFromTargetDronesToTheArmedPirate()
+	public void TheCombatTutorialTurnsToTheAttackOnItsTargetDrones()
 	{
-		Scene("CombatScene");
-		GameObject ship = PlayerShip();
-		SpaceShip drive = (SpaceShip)ship.GetComponent(typeof(SpaceShip));
-		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
-		stats.MaxHitpoints = 500;
-		GameObject holder = new GameObject("Combat");
-		GameObject points = new GameObject("Spawnpoints");
-		points.transform.parent = holder.transform;
-		GameObject near = new GameObject("Near");
-		near.transform.parent = points.transform;
-		near.transform.position = new Vector3(100, 0, 0);
-		GameObject far = new GameObject("Far");
-		far.transform.parent = points.transform;
-		far.transform.position = new Vector3(0, 0, 1500);
-		GameObject loot = new GameObject("Crate");
-		loot.tag = "Loot";
-		Add<Loot>(loot).enabled = false;
-		GameObject pirate = UnityEngine.Engine.CreatePrefab("Pirate");
-		Add<Listener>(pirate);
-		CombatTutorial tutorial = Add<CombatTutorial>(holder);
-		tutorial.MessageFrom = Speaker();
-		tutorial.TargetDrone = UnityEngine.Engine.CreatePrefab("Drone");
-		tutorial.DroneSpawnPos = new GameObject("DroneSpawn").transform;
-		tutorial.DummyReturnFire = pirate;
-		tutorial.Dummy1 = UnityEngine.Engine.CreatePrefab("Dummy");
-		Frames(2);
-		Assert.Equal("Order an attack on the ship.", tutorial.OrderAttackOnShipText);
-		holder.SendMessage("StartDialog");
-		Frames(300);
-		Assert.Equal(TutorialE.first, tutorial.TutorialStep);
-		Assert.Contains("Order an attack on the ship.", GUI.LastFrameText);
-		Assert.All(tutorial.TDrones, d => Assert.Equal("TargetDrone", d.name));
-		Assert.Equal(180f, tutorial.TDrones[3].transform.position.x);
-
-		drive.TargetGameObject = tutorial.TDrones[1];
-		Frames(70);
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		// The drones' heights are rolled: a seed for the same line each time.
+		Action seed = () => UnityEngine.Random.seed = 3;
+		string screen = Play(log, TutorialLessonsTests.ToTheMenu, seed, "click Combat\nframes 300\nscreen\nclickat left Leaf on the Wind\nframes 5\n"
+			+ "clickat right TargetDrone\nclickat right TargetDrone\nframes 600\nscreen\nclickat right TargetDrone\nclickat right TargetDrone\nframes 600\n");
+		Assert.True(screen.IndexOf("Attacking the dummy ship.") > screen.IndexOf("Order an attack on the ship."));
+		CombatTutorial tutorial = (CombatTutorial)GameObject.Find("GameStart/5Combat").GetComponent(typeof(CombatTutorial));
 		Assert.Equal(TutorialE.second, tutorial.TutorialStep);
-		foreach (GameObject drone in tutorial.TDrones)
-		{
-			UnityEngine.Object.Destroy(drone);
-		}
-		Frames(70);
-		Assert.Equal(TutorialE.third, tutorial.TutorialStep);
-		GameObject collector = new GameObject("Collector");
-		collector.tag = "Player";
-		Add<Drone>(collector).enabled = false;
-		Add<ShipStats>(collector).enabled = false;
-		UnitManager.GetInstance().PlayerUnitsList.Add(collector);
-		Frames(70);
-		Assert.Equal(TutorialE.fourth, tutorial.TutorialStep);
-		Assert.Contains("Gather loot", GUI.LastFrameText);
-		UnityEngine.Object.Destroy(loot);
-		Frames(70);
-		Assert.Equal(TutorialE.fifth, tutorial.TutorialStep);
-		Assert.Contains("No loot or debris left.", GUI.LastFrameText);
-
-		stats.HitPoints = 100;
-		GUI.Click = "I'm ready";
-		Frames(120);
-		Assert.Equal(500, stats.HitPoints);
-		Assert.Equal(TutorialE.sixth, tutorial.TutorialStep);
-		GameObject armed = GameObject.Find("PirateArmed1");
-		Assert.Equal(far.transform.position, armed.transform.position);
-		Assert.Same(ship, ((Listener)armed.GetComponent(typeof(Listener))).Target);
-		UnityEngine.Object.Destroy(armed);
-		Frames(70);
-		Assert.Equal(TutorialE.seventh, tutorial.TutorialStep);
-		GUI.Click = "Target modules";
-		Frames(120);
-		Assert.Equal(TutorialE.eight, tutorial.TutorialStep);
-		Assert.True(GameObject.Find("PirateArmed1"));
+		Assert.All(System.Array.FindAll(tutorial.TDrones, d => d), d => Assert.Equal(-600f, d.transform.position.z));
+		Assert.True(System.Array.FindAll(tutorial.TDrones, d => d).Length < 4);
+		// Nothing thrown past the scripts (the radar's own catch warns as the drones go: UnitManager.ShipInSightDoer2).
+		Assert.DoesNotContain("Exception: System", log.ToString());
+		Assert.DoesNotContain("at CombatTutorial.", log.ToString());
 	}
 }

@@ -73,8 +73,8 @@ public class Bullet : MonoBehaviour {
         Vector3 norm = RayCastH.normal;
         Collider other = RayCastH.collider;
         // Every matching perk multiplies the current damage by (1 + bonus), rounded up: 10 with a
-        // bonus of 0.25 gives 13. A shot whose ship is gone (ShipSt unset) carries no perks.
-        if (ShipSt && ShipSt.Perks)
+        // bonus of 0.25 gives 13.
+        if (ShipSt.Perks)
         {
             if (ShipSt.Perks.BountyHunterBool)
                 if (other)
@@ -136,6 +136,7 @@ public class Bullet : MonoBehaviour {
         Vector3 norm = contact.normal;
 
 
+        // A shot still flying when its ship is destroyed has no shooter's perks (ShipSt is read from Origin in Start).
         if (ShipSt && ShipSt.Perks)
         {
             if (ShipSt.Perks.BountyHunterBool)
