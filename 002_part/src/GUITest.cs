@@ -29,6 +29,8 @@ public class GUITest : MonoBehaviour
 	private bool CanBuildCruiser;
 	private bool CanBuildMiner;
 	public bool LeaveArea;
+	// Set by GameControlSolarM.Anybodyleft once a random encounter's combat has a side left empty.
+	public bool CombatOver;
 	public float SizeX = 200f;
 	public float SizeY = 200f;
 	public Texture Image;
