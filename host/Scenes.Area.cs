@@ -36,7 +36,10 @@ public static partial class Scenes
 		// The top bar's navigation computer (LandMarks: the story encounters add their points to it) and the places of
 		// interest the area's scripts list.
 		new Thing("PointsOfInterest", "", "LandMarks"),
-		new Thing("PlacesOfInterest", "", "PlaceOfInterestHandler")
+		new Thing("PlacesOfInterest", "", "PlaceOfInterestHandler"),
+		// The area's encounter on its GameController: the ships' and places' mouse-over read its displayMouseOverShipsData
+		// (CombatLayerChanger, PlaceOfInterest), the fleet's entry restarts its Start (SolarFleet.EnableFleetForEncounter).
+		new Thing("Game", "GameController", "EncounterScript")
 	};
 
 	// An area's inspector values: the way back to the solar map's body, the fleet's entry line, the GUI's sounds.
@@ -62,6 +65,8 @@ public static partial class Scenes
 		GameObject camera = GameObject.Find("CombatCamera");
 		((CameraNumpadMove)camera.GetComponent(typeof(CameraNumpadMove))).FocusOnPlayerOnStart = true;
 		camera.transform.rotation = Quaternion.Euler(30f, 0f, 0f);
+		// The overview (map) camera starts off: SwitchCamera.ChangeCam turns the combat and map cameras each the other way.
+		GameObject.Find("CameraOver").camera.enabled = false;
 		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2).
 		((BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider))).size = new Vector3(100000f, 0f, 100000f);
 		// The four ship groups of the number keys, empty, each with its formation (Group.IsSelected lays it out).

@@ -307,9 +307,8 @@ public static partial class Scenes
 			Add(d, "ShipCargo");
 			Add(d, "SpaceShip");
 			Add(d, "Drone");
-			// Its hull, that the radars see (CombatLayerChanger) and that meets a ship it boards (DroneBoarding).
+			// What the radars read of it (CombatLayerChanger.SignalBeyondRadar).
 			Add(d, "CombatLayerChanger");
-			((SphereCollider)Add(d, "SphereCollider")).radius = 3f;
 			if (drone == "Drone-Utility")
 			{
 				GameObject ray = new GameObject("Mining Ray");
@@ -375,7 +374,8 @@ public static partial class Scenes
 			}
 			UnityEngine.Engine.RegisterResource(kind.folder + "/" + kind.name, m);
 		}
-		// The drones' drive, as a ship's: an engine and the energy plant that powers it, each in a hardpoint of their interior.
+		// The drones' drive, as a ship's: an engine and the energy plant that powers it, each in a hardpoint of their interior
+		// and named as its prefab (ModuleBase finds its text by the name).
 		foreach (string drone in DroneNames)
 		{
 			Transform interior = ((GameObject)Resources.Load("drones/" + drone)).transform.Find("InteriorModules");
@@ -385,6 +385,7 @@ public static partial class Scenes
 				GameObject slot = new GameObject("IntModPlace" + (i + 1) + "_M");
 				slot.transform.parent = interior;
 				GameObject fitted = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(modules[i]));
+				fitted.name = modules[i].Substring(modules[i].LastIndexOf('/') + 1);
 				fitted.transform.parent = slot.transform;
 				fitted.transform.localPosition = Vector3.zero;
 			}
