@@ -60,7 +60,7 @@ public partial class AreasTests : LoggedScene
 			{
 				Assert.Equal(1000, Money());
 				Assert.Equal(0, Water());
-			}), "click Module market\nframes 2", (Action)(() => spare = SpareModules()), "click Buy\nframes 2\nclick Crew captains\nframes 2\nscreen\nclick Hire\nframes 2");
+			}), "click Module market\nframes 2", (Action)(() => spare = SpareModules()), "click Buy\nframes 10\nclick Crew captains\nframes 2\nscreen\nclick Hire\nframes 2");
 		Assert.Contains("Gaius", screen);
 		Assert.Equal(spare + 1, SpareModules());
 		Transform captains = GameObject.Find("PlayerFleet/Captains").transform;
