@@ -140,9 +140,11 @@ public static partial class Scenes
 			point.transform.parent = points.transform;
 			point.transform.position = new Vector3(x, 0f, -700f);
 		}
+		// "DroneSpawn" stands 30 over the move plane ("FreeMovement", at 0): the drones, rolled from 30 below it to 20 above,
+		// stay over the plane, where a click in the view finds them and not the plane.
 		combat.DroneSpawnPos = new GameObject("DroneSpawn").transform;
 		combat.DroneSpawnPos.parent = combat.transform;
-		combat.DroneSpawnPos.position = new Vector3(-90f, 0f, -600f);
+		combat.DroneSpawnPos.position = new Vector3(-90f, 30f, -600f);
 		combat.TargetDrone = BuildShip("TargetDrone", global::Type.Drone, "Pirates", new string[0], 25, true);
 		// A target holds its place while the others are shot at, and leaves no wreck.
 		((SpaceShip)combat.TargetDrone.GetComponent(typeof(SpaceShip))).WillSeekUnknownTargetIfNoEnemy = false;

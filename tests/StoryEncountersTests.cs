@@ -63,21 +63,25 @@ public class StoryEncountersTests
 		Assert.Equal(0, Program.Run(new System.IO.StringReader("load " + name + "\n"), new System.IO.StringWriter()));
 	}
 
-	// The combat lesson from the tutorial menu: its four target drones line up from "DroneSpawn", the camera on the third;
-	// the player's attack order (a double right click on one) turns the lesson to the attack, and the drones go down.
+	// The combat lesson from the tutorial menu to its end: its four target drones line up from "DroneSpawn", the camera on
+	// the third; the player's attack orders (a double right click on each) turn the lesson to the attack and take the drones
+	// down, the last once the arrow keys have panned the camera onto it; a utility drone launched and no loot left, "I'm
+	// ready" sends the armed pirate, which the player's ship, moved near it, destroys; "Target modules" sends the frigate.
 	[Fact]
 	public void TheCombatTutorialTurnsToTheAttackOnItsTargetDrones()
 	{
 		System.IO.StringWriter log = new System.IO.StringWriter();
 		// The drones' heights are rolled: a seed for the same line each time.
 		Action seed = () => UnityEngine.Random.seed = 3;
+		string attack = "clickat right TargetDrone\nclickat right TargetDrone\nframes 600\n";
 		string screen = Play(log, TutorialLessonsTests.ToTheMenu, seed, "click Combat\nframes 300\nscreen\nclickat left Leaf on the Wind\nframes 5\n"
-			+ "clickat right TargetDrone\nclickat right TargetDrone\nframes 600\nscreen\nclickat right TargetDrone\nclickat right TargetDrone\nframes 600\n");
+			+ attack + "screen\n" + attack + attack + string.Concat(System.Linq.Enumerable.Repeat("key DownArrow\n", 160)) + attack
+			+ "click DronesBtn\nclick UtilityDroneLaunch\nframes 600\nclick I'm ready\nframes 180\nkey M\nclickat left -300 0 -680\nframes 1200\n"
+			+ "clickat right PirateArmed1\nclickat right PirateArmed1\nframes 1800\nscreen\nclick Target modules\nframes 180\nscreen\n");
 		Assert.True(screen.IndexOf("Attacking the dummy ship.") > screen.IndexOf("Order an attack on the ship."));
+		Assert.True(screen.IndexOf("Target the enemy's modules.") > screen.IndexOf("The second frigate is destroyed."));
 		CombatTutorial tutorial = (CombatTutorial)GameObject.Find("GameStart/5Combat").GetComponent(typeof(CombatTutorial));
-		Assert.Equal(TutorialE.second, tutorial.TutorialStep);
-		Assert.All(System.Array.FindAll(tutorial.TDrones, d => d), d => Assert.Equal(-600f, d.transform.position.z));
-		Assert.True(System.Array.FindAll(tutorial.TDrones, d => d).Length < 4);
+		Assert.Equal(TutorialE.eight, tutorial.TutorialStep);
 		// Nothing thrown past the scripts (the radar's own catch warns as the drones go: UnitManager.ShipInSightDoer2).
 		Assert.DoesNotContain("Exception: System", log.ToString());
 		Assert.DoesNotContain("at CombatTutorial.", log.ToString());
