@@ -140,8 +140,8 @@ public static partial class Scenes
 			point.transform.parent = points.transform;
 			point.transform.position = new Vector3(x, 0f, -700f);
 		}
-		// "DroneSpawn" stands 30 over the move plane ("FreeMovement", at 0): the drones, rolled from 30 below it to 20 above,
-		// stay over the plane, where a click in the view finds them and not the plane.
+		// "DroneSpawn" stands 30 over the move plane ("FreeMovement", at 0): none of the drones, rolled from 30 below it to
+		// 20 above, sinks under the plane, where a click in the view would find the plane and not the drone.
 		combat.DroneSpawnPos = new GameObject("DroneSpawn").transform;
 		combat.DroneSpawnPos.parent = combat.transform;
 		combat.DroneSpawnPos.position = new Vector3(-90f, 30f, -600f);

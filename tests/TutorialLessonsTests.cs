@@ -1,6 +1,7 @@
 // The tutorial's lessons: from the start menu into the tutorial, a captain chosen, each lesson started from the tutorial
 // menu and played to its end on the player's actions, with no exception on the way.
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -226,5 +227,79 @@ public class TutorialLessonsTests : LoggedScene
 		Click("Refit tutorial");
 		Frames(5);
 		Shows("Refit tutorial.");
+	}
+
+	// The combat lesson to its end: the player's attack orders take its four target drones down; a utility drone launched
+	// and no loot left, "I'm ready" sends the armed pirate, which the player's ship destroys; "Target modules" sends the
+	// frigate whose modules are its last lesson. The drones' heights are rolled and the lesson looks each second: the test
+	// waits on what its window shows.
+	[Fact]
+	public void TheCombatLessonEndsOnTheEnemysModules()
+	{
+		Lesson("Combat");
+		CombatTutorial lesson = (CombatTutorial)GameObject.Find("GameStart/5Combat").GetComponent(typeof(CombatTutorial));
+		Until("Order an attack on the ship.", () => lesson.TDrones[3]);
+		Lines("clickat left Leaf on the Wind\nframes 5");
+		Attack(lesson.TDrones[0]);
+		Until("Attacking the dummy ship.");
+		while (!lesson.AllDronesDestroyed())
+		{
+			// A drone shot down lingers a while without its colliders: the next one is attacked once it is gone.
+			GameObject drone = Array.Find(lesson.TDrones, d => d);
+			if (((ShipStats)drone.GetComponent(typeof(ShipStats))).HitPoints > 0)
+			{
+				Attack(drone);
+			}
+			Until(null, () => !drone);
+		}
+		Until("The dummy ship is destroyed.");
+		Lines("click DronesBtn\nclick UtilityDroneLaunch");
+		Until("No loot or debris left.");
+		Lines("click I'm ready");
+		Until("A second frigate has spawned.");
+		GameObject pirate = GameObject.Find("PirateArmed1");
+		Attack(pirate);
+		Until("The second frigate is destroyed.", () => !pirate);
+		Lines("click Target modules");
+		Until("Target the enemy's modules.", () => GameObject.Find("PirateArmed1"));
+	}
+
+	// The ship brought by the arrow keys into the view's upper part, clear of the panels, and a double right click on it;
+	// again, half a second on, while the player's ship has not taken it as its enemy (the first click is lost where the
+	// mouse comes off a tutorial window: DoYouNeedInstructions1 tells of the mouse over it a frame late).
+	void Attack(GameObject ship)
+	{
+		SpaceShip player = (SpaceShip)PlayerShip().GetComponent(typeof(SpaceShip));
+		for (int n = 0; n < 3 && ship && player.Enemy != ship; n++)
+		{
+			for (int i = 0; i < 1000; i++)
+			{
+				Vector3 seen = Camera.main.WorldToScreenPoint(ship.transform.position);
+				string key = seen.y < 500f ? "DownArrow" : seen.y > 640f ? "UpArrow" : seen.x < 300f ? "LeftArrow" : seen.x > 1000f ? "RightArrow" : null;
+				if (key == null)
+				{
+					break;
+				}
+				Lines("key " + key);
+			}
+			Vector3 at = ship.transform.position;
+			string click = string.Format(CultureInfo.InvariantCulture, "clickat right {0} {1} {2}", at.x, at.y, at.z);
+			Lines(click + "\n" + click + "\nframes 30");
+		}
+	}
+
+	// Steps frames, a minute's worth at most, until the lesson's window shows the text (if any) and the condition holds.
+	void Until(string text, Func<bool> done = null)
+	{
+		Func<bool> reached = () => (text == null || GUI.LastFrameText.Contains(text)) && (done == null || done());
+		for (int i = 0; i < 3600 && !reached(); i++)
+		{
+			Frames(1);
+		}
+		if (text != null)
+		{
+			Shows(text);
+		}
+		Assert.True(done == null || done());
 	}
 }

@@ -426,7 +426,7 @@ public class CombatTutorial : MonoBehaviour
 		  if(PReturnFire) 
 		  {
 		    TutorialStep = TutorialE.sixth;
-		    Camera.main.SendMessage("SmoothMoveToo", DummyReturnFire, SendMessageOptions.DontRequireReceiver);
+		    Camera.main.SendMessage("SmoothMoveToo", PReturnFire, SendMessageOptions.DontRequireReceiver);
 		    scrollViewVectorSM.y = 0;
 		    if(SixthAudio) PlayAudio(SixthAudio.clip);
 		  } else StartCoroutine(EnablePirateReturnFire(DummyReturnFire,0));
