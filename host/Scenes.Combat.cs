@@ -73,14 +73,20 @@ public static partial class Scenes
 		((Rigidbody)Add(crate, "Rigidbody")).useGravity = false;
 		Add(crate, "Loot");
 		UnityEngine.Engine.RegisterResource("Objects/Loot", crate);
-		GameObject debris = UnityEngine.Engine.CreatePrefab("Debris");
-		Add(debris, "BoxCollider");
-		((Rigidbody)Add(debris, "Rigidbody")).useGravity = false;
-		UnityEngine.Engine.RegisterResource("Debris/Debris", debris);
+		UnityEngine.Engine.RegisterResource("Debris/Debris", DebrisPiece("Debris"));
 		// What a ship that takes in loot shows rising over it for a while (PickupLoot.CreatLootMessage): its text.
 		GameObject text = UnityEngine.Engine.CreatePrefab("LootText");
 		Add(text, "TextMesh");
 		((LootTextScript)Add(text, "LootTextScript")).time_to_fade = 2f;
 		UnityEngine.Engine.RegisterResource("other/LootText", text);
+	}
+
+	// A debris prefab (each one under Debris, the recon's too, is a piece that CreateDebris may throw out): its collider and body.
+	static GameObject DebrisPiece(string name)
+	{
+		GameObject debris = UnityEngine.Engine.CreatePrefab(name);
+		Add(debris, "BoxCollider");
+		((Rigidbody)Add(debris, "Rigidbody")).useGravity = false;
+		return debris;
 	}
 }

@@ -62,7 +62,8 @@ public static partial class Scenes
 		{
 			if (Resources.Load(path) == null)
 			{
-				UnityEngine.Engine.RegisterResource(path, UnityEngine.Engine.CreatePrefab(path.Substring(path.IndexOf('/') + 1)));
+				string name = path.Substring(path.IndexOf('/') + 1);
+				UnityEngine.Engine.RegisterResource(path, path.StartsWith("Debris/") ? DebrisPiece(name) : UnityEngine.Engine.CreatePrefab(name));
 			}
 		}
 	}

@@ -39,7 +39,7 @@ public partial class AreasTests
 
 	// The star map's random encounter: at a check that its roll passes (the dice set so that the first one does), a
 	// pirate fleet appears 150 units from the player's fleet and flies at it; their meeting opens the attack menu, whose
-	// "Attack?" takes both fleets into the combat area, set at its start points, where time runs and they fight.
+	// "Attack?" takes both fleets into the combat area, set at its start points, where time runs and they fight to a ship's end.
 	[Fact]
 	public void ARandomEncounterAppearsOnTheStarMapAndLeadsIntoItsArea()
 	{
@@ -61,9 +61,17 @@ public partial class AreasTests
 				Assert.False(GUITest.GetInstance().GuiDisabled);
 				Assert.True(((ShipStats)GameObject.Find("Scout").GetComponent(typeof(ShipStats))).TotalRecievedDamage > 0);
 				Assert.True(((ShipCargo)GameObject.Find("Scout").GetComponent(typeof(ShipCargo))).CannonAmmo < 100);
+				// The Corsair fights at its own size (its fleet is 0.2 on the map), where the Scout's shots hit it; one is destroyed.
+				Assert.Equal(Vector3.one, GameObject.Find("Corsair").transform.localScale);
+				for (int i = 0; i < 40 && GameObject.Find("Scout") && GameObject.Find("Corsair"); i++)
+				{
+					Frames(60);
+				}
+				Assert.True(Stats("Corsair").TotalRecievedDamage > 0);
+				Assert.False(GameObject.Find("Scout") && GameObject.Find("Corsair"));
 			}));
 		Assert.Contains("Enemy fleet encountered\nAttack?\nEvade?", screen);
 		NoErrors("RandomEncounterGenerator", "StarShipSolarSystem", "StarMapGui", "GameControlSolarM", "ShipRadarSolarSystem", "FleetScript", "SpaceShip",
-			"GunTurret", "RayTurret", "Bullet");
+			"GunTurret", "RayTurret", "Bullet", "SpaceShipDestroyed");
 	}
 }

@@ -884,6 +884,8 @@ public class GameControlSolarM : MonoBehaviour
 			global::UnityScript.Lang.UnityRuntimeServices.Update(iterator3, go);
 			((FleetScript)go.GetComponent(typeof(FleetScript))).enabled = false;
 			global::UnityScript.Lang.UnityRuntimeServices.Update(iterator3, go);
+			// Back to full size: StartCombat takes the ships out of it at the size they show (a random encounter's is 0.2 on the map).
+			go.SendMessage("BlowUpFleet");
 			if ((bool)(SolarSystemLayerChanger)go.GetComponent(typeof(SolarSystemLayerChanger)))
 			{
 				((SolarSystemLayerChanger)go.GetComponent(typeof(SolarSystemLayerChanger))).enabled = false;
