@@ -87,6 +87,8 @@ public class LoadGameTests
 		Assert.Equal("Leaf on the Wind", ship.name);
 		Assert.Equal("Domitianus", ((Captain)ship.Find("Ship Captain").GetComponent(typeof(Captain))).Name);
 		Assert.Equal("SolarPlayerFleet", ship.parent.name);
+		// The new game's candidate ships, destroyed once the loaded player's ship is known, are no player's units.
+		Assert.Equal(new object[] { ship.gameObject }, UnitManager.GetInstance().PlayerUnitsList.ToBuiltin(typeof(object)));
 		Assert.Equal(4321, ((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money);
 		Assert.Equal("2101/02/03:04", loadedTime);
 		Assert.False(((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).LoadingData);

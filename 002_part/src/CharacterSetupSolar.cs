@@ -208,7 +208,7 @@ public class CharacterSetupSolar : MonoBehaviour
 			for (int i = 0; i < CaptainsShip.Length; i++)
 			{ 	if (CaptainsShip[i])
 				{	if (CaptainsShip[i].GetComponent<SaveGameID>().SaveGID != GameObject.Find("PlayerManager").GetComponent<PlayerHandler>().PlayerShip.GetComponent<SaveGameID>().SaveGID)
-					 Destroy(CaptainsShip[i]); 
+					{ UnitManager.GetInstance().ClearUnitFromList(CaptainsShip[i]); Destroy(CaptainsShip[i]); }
 					CaptainsShip[i].GetComponent<ShipStats>().CheckLanguageOnce(); 
 				}
 			}		
