@@ -27,7 +27,7 @@ public class CarrierEncountersTests : LoggedScene
 	// door into the carrier's corvette bay, where it is carried (inactive). The carrier, then selected as a group (the
 	// selection tells it: Carrier.IsSelected), shows its orders in the top bar; with the mouse off the ships (a click
 	// there would select the ship under it), Launch Corvette sends the corvette out by the door to its place on the
-	// carrier's corvette line.
+	// carrier's corvette line, one of the player's units again.
 	[Fact]
 	public void ACorvetteDocksIntoTheCarrierAndLaunchesAgain()
 	{
@@ -42,6 +42,7 @@ public class CarrierEncountersTests : LoggedScene
 			Assert.Null(corvette.transform.parent);
 			Assert.Null(corvette.GetComponent(typeof(LaunchingShip)));
 			Assert.True(Vector3.Distance(corvette.transform.position, GameObject.Find("Carrier/CorvetteLine/Pos0").transform.position) < 5f);
+			Assert.Contains(corvette, (object[])UnitManager.GetInstance().PlayerUnitsList.ToBuiltin(typeof(object)));
 		}));
 		NoErrors("Carrier", "DockShip", "LaunchingShip", "CameraClickLookAt2", "UnitManager", "GUITest");
 	}

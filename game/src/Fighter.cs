@@ -18,4 +18,11 @@ public class Fighter : SpaceShip
 	{
 		SetTargetDirection(TargetPosition);
 	}
+
+	// Out of the carrier's door on its way to its place in the line (Carrier.JoinCruiser): it is one of its side's units
+	// again, as docking took it off them (DockShip); a ship built there was listed as it woke.
+	public virtual void MoveMent2()
+	{
+		StartCoroutine(AddToUnitManager());
+	}
 }
