@@ -248,35 +248,10 @@ static class Scene
 		return p;
 	}
 
-	// The ship's armour: one plate in the first armour slot, with points on each of the six faces.
-	public static Armor Plate(ShipStats ship, int points)
-	{
-		Transform slots = new GameObject("ArmorSlots").transform;
-		slots.parent = ship.transform;
-		Transform slot = new GameObject("Slot").transform;
-		slot.parent = slots;
-		GameObject plate = new GameObject("Plate");
-		plate.transform.parent = slot;
-		Armor armor = (Armor)plate.AddComponent(typeof(Armor));
-		for (int i = 0; i < 6; i++)
-			armor.cen[i] = armor.MaxArmor[i] = armor.OrgMaxArmor[i] = points;
-		return armor;
-	}
-
 	// The scene's UnitManager, found by name as the game's scripts find it.
 	public static UnitManager Manager()
 	{
 		return (UnitManager)new GameObject("UnitManager").AddComponent(typeof(UnitManager));
-	}
-
-	// The captain who talks to the player: a ship with its "Ship Captain" child.
-	public static GameObject Speaker()
-	{
-		GameObject ship = new GameObject("Lieutenant");
-		GameObject captain = new GameObject("Ship Captain");
-		captain.transform.parent = ship.transform;
-		captain.AddComponent(typeof(Captain));
-		return ship;
 	}
 }
 
