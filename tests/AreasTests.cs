@@ -60,10 +60,9 @@ public partial class AreasTests : LoggedScene
 			{
 				Assert.Equal(1000, Money());
 				Assert.Equal(0, Water());
-			}), "click Module market\nframes 2", (Action)(() => spare = SpareModules()), "click Buy\nframes 10\nclick Buy\nframes 10\nclick Crew captains\nframes 2\nscreen\nclick Hire\nframes 2");
+			}), "click Module market\nframes 2", (Action)(() => spare = SpareModules()), "click Buy\nframes 2\nclick Crew captains\nframes 2\nscreen\nclick Hire\nframes 2");
 		Assert.Contains("Gaius", screen);
-		// A click on the market's laid-out Buy is now and then lost in a full run (not tracked down): a second one.
-		Assert.True(SpareModules() > spare);
+		Assert.Equal(spare + 1, SpareModules());
 		Transform captains = GameObject.Find("PlayerFleet/Captains").transform;
 		Assert.Equal("Gaius", ((Captain)captains.GetChild(captains.childCount - 1).GetComponent(typeof(Captain))).Name);
 		Assert.True(Money() < 1000 - 427);

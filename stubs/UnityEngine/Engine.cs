@@ -171,6 +171,10 @@ namespace UnityEngine
 			{
 				Resetting();
 			}
+			// Instance ids count from the start again, whatever ran before (the game seeds Random with them: ShipStats,
+			// HostileAIMovement, ShipOrbit), and shaders are found afresh (a first Find takes an id).
+			Shader.found.Clear();
+			Object.lastId = 0;
 		}
 
 		// A new start has fresh statics: the components' static fields go back to the values they held when first seen

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int lastId;
+		internal static int lastId;
 
 		internal int id = ++lastId;
 		internal bool destroyed;

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
 	public class Shader : Object
 	{
-		private static Dictionary<string, Shader> found = new Dictionary<string, Shader>();
+		internal static Dictionary<string, Shader> found = new Dictionary<string, Shader>();
 		internal static HashSet<string> keywords = new HashSet<string>();
 
 		// Every name gives a shader of that name, the same one each time.
