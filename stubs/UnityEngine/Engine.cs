@@ -171,6 +171,8 @@ namespace UnityEngine
 			{
 				Resetting();
 			}
+			// A new start reads the player prefs from their file.
+			PlayerPrefs.values = null;
 			// Instance ids count from the start again, whatever ran before (the game seeds Random with them: ShipStats,
 			// HostileAIMovement, ShipOrbit), and shaders are found afresh (a first Find takes an id).
 			Shader.found.Clear();

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, object> values;
+		internal static Dictionary<string, object> values;
 
 		static string FilePath
 		{
