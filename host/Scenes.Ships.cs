@@ -309,6 +309,12 @@ public static partial class Scenes
 			Add(d, "Drone");
 			// What the radars read of it (CombatLayerChanger.SignalBeyondRadar).
 			Add(d, "CombatLayerChanger");
+			// Its hull: the collider that Drone turns on 2 s after launch (ToggleColliders), that meets the ship a boarding
+			// drone latches on (DroneBoarding.OnCollisionEnter) and that ShipStats's collision damage passes over; on the
+			// ships' layer (0, where CombatLayerChanger puts a seen drone), that the ships' rays see (their masks leave out 2,
+			// 8, 9, 10; SpaceShip's proximity check passes over drones by their script). A bullet's collider wakes 0.2 s after
+			// its shot (Bullet.StartCollider), 60 units out, past the drones about its ship.
+			((SphereCollider)Add(d, "SphereCollider")).radius = 3f;
 			if (drone == "Drone-Utility")
 			{
 				GameObject ray = new GameObject("Mining Ray");

@@ -18,32 +18,30 @@ public class DroneEndingsTests : LoggedScene
 		return (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
 	}
 
-	// Venus: Pyskhai disabled near the player's ship (as a hack or her spent energy leaves her), Ceres's answer opens
-	// her boarding window, its button sends a drone from the player's ship to board her (the drone prefabs have no hull
-	// collider here, so it never meets her and the mission stays open).
+	// Venus: the player's ship moved near Pyskhai, who sees it; the hack "Disable ship" brings her power down, Ceres's
+	// answer opens her boarding window, its button sends a drone from the player's ship that latches on her hull and
+	// boards her; Venus comes to Ceres (from Pyskhai's far side), who tells so, and the mission is completed.
 	[Fact]
-	public void TheBoardingWindowSendsADroneFromThePlayersShipToPyskhai()
+	public void ADroneSentFromTheBoardingWindowTakesPyskhaiAndCompletesVenus()
 	{
-		Transform pyskhai = null;
-		Scene.Play(log, IntoTheMap + "click Venus\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 600\n",
-			(Action)(() =>
+		string lines = IntoTheMap + "click Venus\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 600\nclickat left Leaf on the Wind\nframes 5\n";
+		foreach (int z in new int[] { 400, 800, 1150 })
+		{
+			lines += "key M\nframes 2\nclickat left 0 0 " + z + "\nframes 600\n";
+		}
+		string screen = Scene.Play(log, lines + "click Understood.\nkey M\nframes 2\nclickat left 0 0 1330\nframes 300\nclickat left Venus/Pyskhai\nframes 2\n" +
+			"click HackTarget\nframes 2\n", (Action)(() =>
 			{
-				pyskhai = GameObject.Find("Venus/Pyskhai").transform;
-				PlayerShip().position = pyskhai.position + new Vector3(0f, 0f, 150f);
-			}),
-			"frames 300\nclick Understood.\nframes 2\n",
-			(Action)(() =>
-			{
-				ShipStats stats = (ShipStats)pyskhai.GetComponent(typeof(ShipStats));
-				stats.PowerDownAllModules();
-				stats.PowerAllDown = true;
-				stats.CurrentEnergy = -100;
-			}),
-			"frames 550\nclick Board her.\nframes 2\nclick Send a boarding drone\nframes 300\n");
+				// Its chance ("Disable ship 90%") is the captains' skills'; its roll comes from one random sequence, whatever ran before.
+				UnityEngine.Random.seed = 1;
+				Click(System.Linq.Enumerable.First(GUI.LastFrameText, t => t.StartsWith("Disable ship ")));
+			}), "frames 780\nclick Board her.\nframes 2\nclick Send a boarding drone\nframes 2400\nscreen\n");
 		Assert.Equal(1, ((ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo))).Drones[0]);
-		DroneBoarding boarding = (DroneBoarding)GameObject.Find("Drone-Utility").GetComponent(typeof(DroneBoarding));
-		Assert.Same(pyskhai, boarding.Target);
-		Assert.False(Mission("Indentured Servant").MissionFailed);
-		NoErrors("VenusBoardingScript", "VenusEncounterScript", "DroneHandler", "DroneBoarding", "Drone", "MissionScript", "CeresObjectScript");
+		Assert.Contains("BOARDING", log.ToString());
+		Assert.Null(GameObject.Find("Venus/Pyskhai"));
+		Assert.True(Mission("Indentured Servant").MissionCompleted);
+		Assert.True(((CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).VenusFound);
+		Assert.Contains("Venus is with us now.", screen);
+		NoErrors("VenusBoardingScript", "VenusEncounterScript", "HackingScript", "DroneHandler", "DroneBoarding", "Drone", "MissionScript", "CeresObjectScript", "CaptainAI");
 	}
 }

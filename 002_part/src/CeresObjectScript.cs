@@ -32,7 +32,7 @@ public class CeresObjectScript : MonoBehaviour {
 		dir = target.position - transform.position;
 		dir.Normalize();
 		transform.LookAt(target);
-		transform.Translate(transform.forward * Time.deltaTime * speed);
+		transform.Translate(Vector3.forward * Time.deltaTime * speed);
 		// Within 2 units of the target counts as arrival, the same as a collision.
 		if(Vector3.Distance(target.transform.position , transform.position) < 2){
 

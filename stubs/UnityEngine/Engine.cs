@@ -1065,6 +1065,11 @@ namespace UnityEngine
 				object value;
 				if (CopyValue(f.GetValue(from), map, depth, out value))
 				{
+					// A game script's array that the prefab left unset is serialized as an empty one.
+					if (value == null && !engine && f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1 && !f.FieldType.GetElementType().IsArray)
+					{
+						value = Array.CreateInstance(f.FieldType.GetElementType(), 0);
+					}
 					f.SetValue(to, value);
 				}
 			}
