@@ -1065,10 +1065,11 @@ namespace UnityEngine
 				object value;
 				if (CopyValue(f.GetValue(from), map, depth, out value))
 				{
-					// A game script's array that the prefab left unset is serialized as an empty one.
-					if (value == null && !engine && f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1 && !f.FieldType.GetElementType().IsArray)
+					// A game script's array that the prefab left unset is serialized as an empty one (of what Unity serializes).
+					Type e = f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1 ? f.FieldType.GetElementType() : null;
+					if (value == null && !engine && e != null && !e.IsArray && (e.IsValueType || e == typeof(string) || typeof(Object).IsAssignableFrom(e) || e.IsSerializable && IsGameType(e)))
 					{
-						value = Array.CreateInstance(f.FieldType.GetElementType(), 0);
+						value = Array.CreateInstance(e, 0);
 					}
 					f.SetValue(to, value);
 				}
