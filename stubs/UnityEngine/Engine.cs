@@ -171,6 +171,12 @@ namespace UnityEngine
 			{
 				Resetting();
 			}
+			// A new start reads the player prefs from their file.
+			PlayerPrefs.values = null;
+			// Instance ids count from the start again, whatever ran before (the game seeds Random with them: ShipStats,
+			// HostileAIMovement, ShipOrbit), and shaders are found afresh (a first Find takes an id).
+			Shader.found.Clear();
+			Object.lastId = 0;
 		}
 
 		// A new start has fresh statics: the components' static fields go back to the values they held when first seen
@@ -1065,6 +1071,12 @@ namespace UnityEngine
 				object value;
 				if (CopyValue(f.GetValue(from), map, depth, out value))
 				{
+					// A game script's array that the prefab left unset is serialized as an empty one (of what Unity serializes).
+					Type e = f.FieldType.IsArray && f.FieldType.GetArrayRank() == 1 ? f.FieldType.GetElementType() : null;
+					if (value == null && !engine && e != null && !e.IsArray && (e.IsValueType || e == typeof(string) || typeof(Object).IsAssignableFrom(e) || e.IsSerializable && IsGameType(e)))
+					{
+						value = Array.CreateInstance(e, 0);
+					}
 					f.SetValue(to, value);
 				}
 			}
