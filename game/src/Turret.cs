@@ -87,7 +87,8 @@ public abstract class Turret : MonoBehaviour
 			TurretBase.localRotation = Quaternion.RotateTowards(TurretBase.localRotation, Quaternion.LookRotation(d), BaseRotateSpeed * Time.deltaTime);
 		if (!Cannon)
 			return;
-		Vector3 c = TurretBase.InverseTransformPoint(aimPos);
+		// Pitched from the cannon's own pivot (above the base): from the base's, a close target is missed by the fire angle.
+		Vector3 c = TurretBase.InverseTransformPoint(aimPos) - TurretBase.InverseTransformPoint(Cannon.position);
 		Vector3 pitch = new Vector3(0, c.y, new Vector2(c.x, c.z).magnitude);
 		if (pitch != Vector3.zero)
 			Cannon.localRotation = Quaternion.RotateTowards(Cannon.localRotation, Quaternion.LookRotation(pitch), CannonRotateSpeed * Time.deltaTime);
