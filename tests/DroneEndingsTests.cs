@@ -8,16 +8,6 @@ public class DroneEndingsTests : LoggedScene
 	const string IntoTheMap = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\n" +
 		"click Select\nclick Start\nframes 300\n";
 
-	static Transform PlayerShip()
-	{
-		return ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
-	}
-
-	static MissionScript Mission(string name)
-	{
-		return (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
-	}
-
 	// Venus: the player's ship moved near Pyskhai, who sees it; the hack "Disable ship" brings her power down, Ceres's
 	// answer opens her boarding window, its button sends a drone from the player's ship that latches on her hull and
 	// boards her; Venus comes to Ceres (from Pyskhai's far side), who tells so, and the mission is completed.

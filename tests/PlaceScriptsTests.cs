@@ -6,18 +6,6 @@ using Xunit;
 
 public class PlaceScriptsTests : LoggedScene
 {
-	// From the start onto the map, a course to the body with that label, into its area and the given frames there.
-	void Enter(string body, int frames)
-	{
-		Scene.Play("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\n" +
-			"click Select\nclick Start\nframes 300\nclick " + body + "\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes " + frames + "\n", log);
-	}
-
-	static MissionScript Mission(string name)
-	{
-		return (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
-	}
-
 	static DialogTreeTrigger Dialog(string name)
 	{
 		return (DialogTreeTrigger)GameObject.Find("DialogManager/" + name).GetComponent(typeof(DialogTreeTrigger));
@@ -28,7 +16,7 @@ public class PlaceScriptsTests : LoggedScene
 	[Fact]
 	public void CeresSpeaksOnEnteringJunosAreaAndHerTriggersEndFindingJuno()
 	{
-		Enter("Juno", 700);
+		Reach("Juno", 700);
 		Assert.Equal(TriggerOn.EventTrigged, Dialog("CeresJunoFirst").@event);
 		Assert.Contains("Juno hides in this area, captain.", GUI.LastFrameText);
 		DialogTreeScript dialog = (DialogTreeScript)GameObject.Find("DialogManager/CeresJunoFirst").GetComponent(typeof(DialogTreeScript));
@@ -48,7 +36,7 @@ public class PlaceScriptsTests : LoggedScene
 	[Fact]
 	public void TakingTheFleeingGodAtMercuryStartsItAndCeresOpensFindingJuno()
 	{
-		Enter("Mercury", 300);
+		Reach("Mercury", 300);
 		NeptuneMissionCode code = (NeptuneMissionCode)GameObject.Find("Neptune Mission").GetComponent(typeof(NeptuneMissionCode));
 		Assert.False(code.EscortHydra[0].activeSelf);
 		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 15);
@@ -66,7 +54,7 @@ public class PlaceScriptsTests : LoggedScene
 	[Fact]
 	public void TheGravityHolePullsThePlayersShipAndCrushesIt()
 	{
-		Enter("Sleeping Beauty", 300);
+		Reach("Sleeping Beauty", 300);
 		Transform hole = GameObject.Find("Gravity Hole").transform;
 		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
 		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
@@ -86,7 +74,7 @@ public class PlaceScriptsTests : LoggedScene
 	[Fact]
 	public void TheEelHivesDestroyedCompleteTheirMission()
 	{
-		Enter("Zotiak", 300);
+		Reach("Zotiak", 300);
 		GameObject.Find("Eel Attack").SendMessage("TriggerVal", 999);
 		Frames(200);
 		MissionScript mission = Mission("The Eel Hive");
@@ -105,7 +93,7 @@ public class PlaceScriptsTests : LoggedScene
 	[Fact]
 	public void JupiterFollowsItsRouteOnItsTriggerAndStopsAtItsEnd()
 	{
-		Enter("Dii Consentes", 300);
+		Reach("Dii Consentes", 300);
 		JupiterWaypointControl control = (JupiterWaypointControl)GameObject.Find("Jupiter Waypoints").GetComponent(typeof(JupiterWaypointControl));
 		SpaceStationEncounter trade = (SpaceStationEncounter)control.DiiConsentiis.GetComponent(typeof(SpaceStationEncounter));
 		Assert.True(trade.WillTrade);
@@ -125,7 +113,7 @@ public class PlaceScriptsTests : LoggedScene
 	[Fact]
 	public void CaesarsAreaShowsItsNameOnEntry()
 	{
-		Enter("Caesar", 60);
+		Reach("Caesar", 60);
 		Assert.Equal("Caesar", Application.loadedLevelName);
 		Assert.Equal("Caesar", ((NotifierQueuer)GameObject.Find("Gui/NotifierQ").GetComponent(typeof(NotifierQueuer))).Line1);
 		NoErrors("CaesarEnterArea", "NotifierQueuer");

@@ -312,10 +312,10 @@ public abstract class LoggedScene
 		Scene.Play("frames 3\nload " + scene + "\nframes 1\n", log);
 	}
 
-	// From the start: a new game, a course to the area's body on the map, and its Enter.
-	protected void Reach(string body)
+	// From the start: a new game, a course to the area's body on the map, its Enter and the frames after it.
+	protected void Reach(string body, int frames = 60)
 	{
-		Scene.Play("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\nclick Select\nclick Start\nframes 300\nclick " + body + "\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 60\n", log);
+		Scene.Play("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\nclick Select\nclick Start\nframes 300\nclick " + body + "\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes " + frames + "\n", log);
 	}
 
 	protected static Transform PlayerShip()

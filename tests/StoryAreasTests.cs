@@ -1,37 +1,17 @@
 // The story encounters of 001_part in their areas, as the host builds them: from the start onto the map, a course to
 // the area's body and in; the encounter opens on arrival and ends on what the player does.
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
 public class StoryAreasTests : LoggedScene
 {
-	const string IntoTheSolarSystem = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
-		"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\n";
-
-	// From the start onto the map, a course to the body with that label, and into its area; what the scripts throw on
-	// the way goes to the test's log.
-	void Enter(string body)
-	{
-		TextWriter error = Console.Error;
-		Console.SetError(log);
-		try
-		{
-			Scene.Play(IntoTheSolarSystem + "click " + body + "\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 400\n");
-		}
-		finally
-		{
-			Console.SetError(error);
-		}
-	}
-
 	// Sleeping beauty: the wreck's beacon greets the fleet and opens mission 20; once the cruiser shows (its trigger 87)
 	// a boarding drone on it has a cryotube launched, and the tube in the player's inventory completes the mission.
 	[Fact]
 	public void SleepingBeautysCryotubeTakenCompletesItsMission()
 	{
-		Enter("Sleeping Beauty");
+		Reach("Sleeping Beauty", 400);
 		Assert.Equal("SleepingBeautyArea", Application.loadedLevelName);
 		MissionScript mission = Mission("Sleeping Beauty");
 		Assert.True(mission.MissionActive);
@@ -56,7 +36,7 @@ public class StoryAreasTests : LoggedScene
 	[Fact]
 	public void TheCarthagoSetsOutAndItsProtectorsStandDownWhenTheTorpedoesAreGone()
 	{
-		Enter("The Slumbering Beast");
+		Reach("The Slumbering Beast", 400);
 		Assert.Equal("TheSlumberingBeastArea", Application.loadedLevelName);
 		SafeAreaCode protect = (SafeAreaCode)GameObject.Find("Area Protect").GetComponent(typeof(SafeAreaCode));
 		GameObject carthago = GameObject.Find("Carthago");
@@ -83,7 +63,7 @@ public class StoryAreasTests : LoggedScene
 	[Fact]
 	public void GlaucusTurnedIntoThePlayersShipCompletesMinerva()
 	{
-		Enter("Minerva");
+		Reach("Minerva", 400);
 		Assert.Equal("MinervaArea", Application.loadedLevelName);
 		MissionScript mission = Mission("Minerva");
 		Frames(300);
@@ -107,7 +87,7 @@ public class StoryAreasTests : LoggedScene
 	[Fact]
 	public void TheEscortBackFromZotikoCompletesForTheNeedy()
 	{
-		Enter("For the Needy");
+		Reach("For the Needy", 400);
 		Assert.Equal("ForTheNeedyArea", Application.loadedLevelName);
 		MissionScript mission = Mission("For the Needy");
 		GameObject.Find("DialogManager/Atlas Dialog").SendMessage("TriggerOnCommand", 10);
@@ -138,7 +118,7 @@ public class StoryAreasTests : LoggedScene
 	[Fact]
 	public void CharonLeadsToJupiterAndTheDiiRecoverTheGate()
 	{
-		Enter("Dii Consentes");
+		Reach("Dii Consentes", 400);
 		Assert.Equal("DiiConsentesArea", Application.loadedLevelName);
 		Assert.True(GameObject.Find("DialogManager/Charon No Mission"));
 		Assert.Null(GameObject.Find("DialogManager/Charon Mission"));
@@ -173,7 +153,7 @@ public class StoryAreasTests : LoggedScene
 	[Fact]
 	public void NeptuneFreedFromTheHydraCompletesTheFleeingGod()
 	{
-		Enter("Mercury");
+		Reach("Mercury", 400);
 		Assert.Equal("Mercury", Application.loadedLevelName);
 		MissionScript mission = Mission("The Fleeing god");
 		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 15);
