@@ -81,6 +81,14 @@ public static partial class Scenes
 		{
 			UnityEngine.Engine.RegisterResource("Effects/RadarEffect", UnityEngine.Engine.CreatePrefab("RadarEffect"));
 		}
+		// The scan ray that a ScanObject's scan draws from the ship to what it scans: a blank placeholder with its line.
+		if (Resources.Load("Effects/Scanray") == null)
+		{
+			GameObject ray = UnityEngine.Engine.CreatePrefab("Scanray");
+			Add(ray, "LineRenderer");
+			Add(ray, "ScannerThingy");
+			UnityEngine.Engine.RegisterResource("Effects/Scanray", ray);
+		}
 		// The top bar's hard point marker (a prefab it copies when none is set): a blank placeholder; its tooltip
 		// text starts empty, as the editor saves a string. The area may be left for the map (the exit dialog's Yes).
 		GUITest bar = (GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest));

@@ -5,8 +5,8 @@ public static partial class Scenes
 {
 	// Vesta (CaptureVestaScript on "Vesta Capture", mission 16 "The Sacret Fire"): Vesta's sphere, its parts under
 	// "Mesh/vESTA" (each a RandomExplodeTimer), held by two lightning rods (each a LightningTargeter striking from its
-	// start to its end). Both rods destroyed explode the sphere; the trigger 777 sends a player's drone for Vesta's
-	// core (a Dii: the drone brings it aboard, PickupLoot), whose taking brings Vesta to Ceres (her closing dialog, 30) and
+	// start to its end). Both rods destroyed explode the sphere; her core scanned (its ScanObject) sends the trigger 777,
+	// a player's drone for Vesta's core (a Dii: the drone brings it aboard, PickupLoot), whose taking brings Vesta to Ceres (her closing dialog, 30) and
 	// completes the mission.
 	static readonly Thing[] Vesta =
 	{
@@ -20,7 +20,8 @@ public static partial class Scenes
 		new Thing("Vesta/Core2", "", "ParticleSystem", "Light"),
 		new Thing("Vesta/Orbs", ""),
 		// Vesta's core, the Dii that a player's drone brings aboard (PickupLoot hands a CeresObjectScript to Ceres).
-		new Thing("Vesta Core", "", "SphereCollider", "CeresObjectScript"),
+		// Scanned (ScanObject), it sends the capture its 777.
+		new Thing("Vesta Core", "", "Rigidbody", "SphereCollider", "CeresObjectScript", "ScanObject"),
 		new Thing("Lightning Rod 1", "", "Rigidbody", "BoxCollider"),
 		new Thing("Lightning Rod 1/StartLightning", "", "ParticleSystem"),
 		new Thing("Lightning Rod 1/EndLightning", "", "ParticleSystem"),
@@ -40,6 +41,12 @@ public static partial class Scenes
 		}
 		GameObject core = GameObject.Find("Vesta Core");
 		core.transform.position = vesta.transform.position;
+		// Held still, a trigger: the drone takes it by its distance (Drone.Update), and the ship it touches gives its
+		// CeresObjectScript, which has no target, no collision.
+		core.rigidbody.isKinematic = true;
+		core.collider.isTrigger = true;
+		((ScanObject)core.GetComponent(typeof(ScanObject))).TriggerObj = GameObject.Find("Vesta Capture").transform;
+		((ScanObject)core.GetComponent(typeof(ScanObject))).TriggerValue = 777;
 		CeresObjectScript dii = (CeresObjectScript)core.GetComponent(typeof(CeresObjectScript));
 		dii.DiiToAdd = "Vesta";
 		dii.CeresImpacteffect = UnityEngine.Engine.CreatePrefab("CeresImpactEffect");

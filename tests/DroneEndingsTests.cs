@@ -34,4 +34,20 @@ public class DroneEndingsTests : LoggedScene
 		Assert.Contains("Venus is with us now.", screen);
 		NoErrors("VenusBoardingScript", "VenusEncounterScript", "HackingScript", "DroneHandler", "DroneBoarding", "Drone", "MissionScript", "CeresObjectScript", "CaptainAI");
 	}
+
+	// Vesta, reached from the map: the player's ship flown near her core, the core clicked shows "Scan target" in its
+	// menu (GUITest); its scan sends the capture its 777: a drone from the player's ship takes the core, which completes
+	// the mission.
+	[Fact]
+	public void ScanningVestasCoreSendsADroneForItAndCompletesTheMission()
+	{
+		Reach("Vesta", 600);
+		Line("clickat left Leaf on the Wind\nframes 5\nkey M\nframes 2\nclickat left 0 0 400\nframes 600\nkey M\nframes 2\nclickat left 0 0 800\nframes 600\n" +
+			"key M\nframes 2\nclickat left 0 0 1000\nframes 600\nclickat left Vesta Core\nframes 3");
+		Assert.Contains("ScanTargetText", GUI.LastFrameText);
+		string screen = Line("click ScanTargetText\nframes 3\nclick Scan\nframes 700\nscreen\nframes 1800");
+		Assert.Contains("Vesta's core, free of her sphere: a drone is sent to bring her aboard.", screen);
+		Assert.True(Mission("The Sacret Fire").MissionCompleted);
+		NoErrors("CaptureVestaScript", "ScanObject", "CeresObjectScript", "GUITest", "DroneHandler", "Drone", "MissionScript", "MissionHandler");
+	}
 }

@@ -96,8 +96,7 @@ public class StoryEncounterAreasTests : LoggedScene
 		NoErrors("CetusforaChangewaves", "CetusRandomCloudScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
-	// Vesta, reached from the map: the mission is open on arrival; both lightning rods destroyed explode her sphere;
-	// the trigger 777 has a drone from the player's ship take her core, which completes the mission.
+	// Vesta, reached from the map: the mission is open on arrival; both lightning rods destroyed explode her sphere.
 	[Fact]
 	public void TheRodsDestroyedExplodeVestasSphere()
 	{
@@ -110,11 +109,7 @@ public class StoryEncounterAreasTests : LoggedScene
 		Frames(120);
 		Assert.Null(GameObject.Find("Vesta/Mesh/vESTA/Shell1"));
 		Assert.NotNull(GameObject.Find("Shell1"));
-		GameObject.Find("Vesta Capture").SendMessage("TriggerVal", 777);
-		Frames(1800);
-		Assert.True(mission.MissionCompleted);
-		Assert.False(mission.MissionFailed);
-		NoErrors("CaptureVestaScript", "LightningTargeter", "RandomExplodeTimer", "DroneHandler", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
+		NoErrors("CaptureVestaScript", "LightningTargeter", "RandomExplodeTimer", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
 	// Horizon, reached from the map: her distress call opens the mission and its message; set on her journey (trigger
