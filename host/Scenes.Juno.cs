@@ -7,8 +7,8 @@ public static partial class Scenes
 	// Juno's place as the encounter's eleventh point and Ceres tells of it (1010). Juno destroyed sends her Dii to the
 	// player's ship; its arrival plays Ceres's after-contact dialog (1214), completes the mission and opens missions 16
 	// and 14. The area's first entry (NeferisEnterAreaForFirstTime on "Juno Entry", mission 7): Ceres speaks (1212) once
-	// the mission is open; its trigger 2 opens her third answer and the mission's second text, 3 completes the mission
-	// and opens 14.
+	// the mission is open; her first answer sends its trigger 2, which opens her third answer and the mission's second
+	// text; the third sends 3, which completes the mission and opens 14.
 	static readonly Thing[] Juno =
 	{
 		// Ceres's dialogs (StoryDialog).
@@ -52,5 +52,29 @@ public static partial class Scenes
 		destruction.DialogAfterContact = StoryDialog("CeresJunoContact", 1214);
 		NeferisEnterAreaForFirstTime entry = (NeferisEnterAreaForFirstTime)Add(GameObject.Find("Juno Entry"), "NeferisEnterAreaForFirstTime");
 		entry.CeresFirstDialog = StoryDialog("CeresJunoFirst", entry.TriggerNumber, 3);
+		FirstEntryAnswers(entry.CeresFirstDialog, entry.transform);
+	}
+
+	// The answers of Ceres's first-entry dialog (Juno's, Mercury's) to its entry script: the first sends 2, which opens the
+	// third, and leads to a second page (one line, one answer that ends the talk) whose "Back" returns to the first
+	// (its Root), where the third answer sends 3.
+	static void FirstEntryAnswers(Transform first, Transform entry)
+	{
+		DialogTreeScript dialog = (DialogTreeScript)first.GetComponent(typeof(DialogTreeScript));
+		GameObject second = new GameObject(first.name + " Page");
+		second.transform.parent = first;
+		DialogTreeScript page = (DialogTreeScript)Add(second, "DialogTreeScript");
+		Serialized(page);
+		page.DialogString = new string[1];
+		page.DialogStringAvailable = new bool[] { true };
+		page.ResponeOptions = new string[1];
+		page.ResponeOptionsAvailable = new bool[] { true };
+		page.responseLink = new Transform[1];
+		page.Root = first;
+		dialog.responseLink[0] = second.transform;
+		dialog.ResponseTriggerLink[0] = entry;
+		dialog.ResponseTriggerNumber[0] = 2;
+		dialog.ResponseTriggerLink[2] = entry;
+		dialog.ResponseTriggerNumber[2] = 3;
 	}
 }

@@ -8,7 +8,8 @@ public static partial class Scenes
 	// name), where the Hydra lead Neptune, Neptune's flee points (the last one found by its name, "NeptuneFleePoint 3"),
 	// the Hydra's end fleet and Ceres's dialogs. The ships are built in WireNeptune. Mercury's first entry
 	// (MercuryEnterAreaForFirstTime on "Mercury Entry"): once mission 15 is taken, Ceres speaks (1212) and the mission's
-	// object gets "StartMission"; its trigger 2 opens mission 7, 3 completes it.
+	// object gets "StartMission"; her first answer sends its trigger 2, which opens mission 7 and her third answer, which
+	// sends 3 and completes it.
 	static readonly Thing[] Neptune =
 	{
 		new Thing("Neptune Mission", ""),
@@ -54,6 +55,7 @@ public static partial class Scenes
 		MercuryEnterAreaForFirstTime entry = (MercuryEnterAreaForFirstTime)Add(GameObject.Find("Mercury Entry"), "MercuryEnterAreaForFirstTime");
 		entry.MissionStart = code.transform;
 		entry.CeresFirstDialog = StoryDialog("CeresMercuryFirst", entry.TriggerNumber, 3);
+		FirstEntryAnswers(entry.CeresFirstDialog, entry.transform);
 		// The reinforcements: Hydra frigates made near Neptune, from a prefab as active as the engine's prefabs are (an inactive
 		// one made inactive copies, whose ShipStats NeptuneRandomShipGen did not find).
 		foreach (Transform spawner in code.transform)

@@ -11,21 +11,20 @@ public class PlaceScriptsTests : LoggedScene
 		return (DialogTreeTrigger)GameObject.Find("DialogManager/" + name).GetComponent(typeof(DialogTreeTrigger));
 	}
 
-	// Juno's first entry: Ceres speaks once Finding Juno is open, her third answer closed; trigger 2 opens it and the
-	// mission's second text, 3 completes the mission and opens Minerva's.
+	// Juno's first entry: Ceres speaks once Finding Juno is open, her third answer closed; her first answer (trigger 2)
+	// opens it and the mission's second text and leads to her second page, whose Back returns; the third (3) completes
+	// the mission and opens Minerva's.
 	[Fact]
-	public void CeresSpeaksOnEnteringJunosAreaAndHerTriggersEndFindingJuno()
+	public void CeresSpeaksOnEnteringJunosAreaAndHerAnswersEndFindingJuno()
 	{
 		Reach("Juno", 700);
 		Assert.Equal(TriggerOn.EventTrigged, Dialog("CeresJunoFirst").@event);
 		Assert.Contains("Juno hides in this area, captain.", GUI.LastFrameText);
-		DialogTreeScript dialog = (DialogTreeScript)GameObject.Find("DialogManager/CeresJunoFirst").GetComponent(typeof(DialogTreeScript));
-		Assert.False(dialog.ResponeOptionsAvailable[2]);
-		GameObject entry = GameObject.Find("Juno Entry");
-		entry.SendMessage("TriggerVal", 2);
-		Assert.True(dialog.ResponeOptionsAvailable[2]);
-		entry.SendMessage("TriggerVal", 3);
-		Frames(10);
+		Assert.DoesNotContain("Done.", GUI.LastFrameText);
+		string screen = Line("click Where do we look?\nframes 2\nscreen\nclick Back\nframes 2\nscreen");
+		Assert.Contains("We must scan it to find her.\nI see.\nBack\n", screen);
+		Assert.Contains("Where do we look?\nLater.\nDone.\n", screen);
+		Line("click Done.\nframes 10");
 		Assert.True(Mission("Finding Juno").MissionCompleted);
 		Assert.True(Mission("Minerva").MissionActive);
 		NoErrors("NeferisEnterAreaForFirstTime", "DialogTreeScript", "DialogTreeTrigger", "MissionScript", "MissionHandler");
