@@ -50,5 +50,12 @@ public static partial class Scenes
 		ctrl.Enc = map;
 		ctrl.CompletionDialog = completion;
 		distress.SetActive(true);
+		// The liner's captain speaks as a player's ship comes near her, once the mission is open (the host's sender): her
+		// first answer sets her out (666), her second ends the script's watch (1234).
+		DialogTreeScript talk = StoryAnswers("HorizonLiner", -1, 1, new Transform[] { distress.transform, distress.transform }, new int[] { 666, 1234 });
+		DialogTreeTrigger near = (DialogTreeTrigger)talk.GetComponent(typeof(DialogTreeTrigger));
+		near.@event = TriggerOn.Proximity;
+		near.MessageOrigin = liner.transform;
+		near.MissionLinked = mission.transform;
 	}
 }

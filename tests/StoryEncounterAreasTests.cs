@@ -112,22 +112,25 @@ public class StoryEncounterAreasTests : LoggedScene
 		NoErrors("CaptureVestaScript", "LightningTargeter", "RandomExplodeTimer", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
-	// Horizon, reached from the map: her distress call opens the mission and its message; set on her journey (trigger
-	// 666) and lost with nobody rescued, she fails it.
+	// Horizon, reached from the map: her distress call opens the mission and its message; near her, her captain's first
+	// answer sets her on her journey (666); the player's ship destroys her with nobody rescued, which fails the mission.
 	[Fact]
-	public void TheHorizonsDistressCallOpensTheMissionAndHerLossFailsIt()
+	public void TheHorizonsCaptainSetsOutAndHerLossFailsTheMission()
 	{
 		Reach("Horizon");
 		MissionScript mission = Mission("The Horizon");
 		Frames(2700);
 		Assert.True(mission.MissionActive);
 		Assert.True(((messageWindow)GameObject.Find("Horizon Distress").GetComponent(typeof(messageWindow))).ShowMessage);
-		GameObject.Find("Horizon Distress").SendMessage("TriggerVal", 666);
-		Frames(120);
-		UnityEngine.Object.Destroy(GameObject.Find("Horizon Liner"));
-		Frames(180);
+		string screen = Line("clickat left Leaf on the Wind\nframes 5\nkey M\nframes 2\nclickat left 0 0 600\nframes 1200\nscreen");
+		Assert.Contains("Horizon here. Our drive is back; we can make for the Sleepy Rabbit.", screen);
+		Line("click Set out; our drones will take your passengers off on the way.\nframes 120");
+		HorizonCtrl ctrl = (HorizonCtrl)GameObject.Find("Horizon Distress").GetComponent(typeof(HorizonCtrl));
+		Assert.True(ctrl.MissionStarted);
+		Line("clickat left Horizon Liner\nframes 3\nclick AttackAndTrackImage\nframes 3600");
+		Assert.Null(GameObject.Find("Horizon Liner"));
 		Assert.True(mission.MissionFailed);
-		NoErrors("HorizonCtrl", "messageWindow", "NeededsacrificeRewardText", "MissionScript", "MissionHandler", "EncounterMap");
+		NoErrors("HorizonCtrl", "messageWindow", "NeededsacrificeRewardText", "DialogTreeScript", "DialogTreeTrigger", "MissionScript", "MissionHandler", "EncounterMap");
 	}
 
 	// Leto, reached from the map: Ceres speaks of Apollo on arrival (EnterAreaApolloForFirstTime); Leto speaks when the
