@@ -31,9 +31,10 @@ public class PlaceScriptsTests : LoggedScene
 	}
 
 	// Mercury's first entry: once the fleeing god's mission is taken, Ceres speaks and the mission's object starts it
-	// (the Hydra's escorts shown); her trigger 2 opens Finding Juno.
+	// (the Hydra's escorts shown); her first answer (trigger 2) opens Finding Juno and her third answer, which (3)
+	// completes it.
 	[Fact]
-	public void TakingTheFleeingGodAtMercuryStartsItAndCeresOpensFindingJuno()
+	public void TakingTheFleeingGodAtMercuryStartsItAndCeresAnswersEndFindingJuno()
 	{
 		Reach("Mercury", 300);
 		NeptuneMissionCode code = (NeptuneMissionCode)GameObject.Find("Neptune Mission").GetComponent(typeof(NeptuneMissionCode));
@@ -43,13 +44,13 @@ public class PlaceScriptsTests : LoggedScene
 		Assert.True(code.MissionStarted);
 		Assert.True(code.EscortHydra[0].activeSelf);
 		Assert.Equal(TriggerOn.EventTrigged, Dialog("CeresMercuryFirst").@event);
-		GameObject.Find("Mercury Entry").SendMessage("TriggerVal", 2);
-		Frames(320);
+		Line("click How?\nframes 320");
 		Assert.True(Mission("Finding Juno").MissionActive);
+		Line("click Back\nframes 2\nclick Done.\nframes 10");
+		Assert.True(Mission("Finding Juno").MissionCompleted);
 		NoErrors("MercuryEnterAreaForFirstTime", "NeptuneMissionCode", "DialogTreeScript", "DialogTreeTrigger", "MissionScript", "MissionHandler");
 	}
 
-	// Sleeping Beauty's gravity hole: a ship near it is pulled in and worn by its pressure, and crushed in its core.
 	[Fact]
 	public void TheGravityHolePullsThePlayersShipAndCrushesIt()
 	{
