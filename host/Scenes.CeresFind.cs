@@ -20,7 +20,10 @@ public static partial class Scenes
 		// The captain's closing dialog (its lines in AllSceneFiles under "CeresFind/NOCAPT-DialogTreeTutorialEnd."): its
 		// answer sends the tutorial's end its trigger 2.
 		new Thing("DialogManager", ""),
-		new Thing("DialogManager/DialogTreeTutorialEnd", "", "DialogTreeScript")
+		new Thing("DialogManager/DialogTreeTutorialEnd", "", "DialogTreeScript"),
+		// A place of interest: the wormhole that ScanCeres and EndTutorial hand Ceres's wormhole dialog (the "Wormhole"
+		// children of "PlacesOfInterest"); a player's ship within its radar range discovers it (PlaceOfInterest.LayerLoop).
+		new Thing("PlacesOfInterest/Wormhole", "", "PlaceOfInterest")
 	};
 
 	// CeresFind's inspector values: the station ahead, the captain who speaks and the extra ship (Terran
@@ -28,6 +31,13 @@ public static partial class Scenes
 	static void WireCeresFind()
 	{
 		GameObject.Find("Trade Station Khaos").transform.position = new Vector3(0f, 0f, 2500f);
+		// The wormhole lies west, beyond the radar's reach from the entry; its texts' languages empty, as the editor
+		// serializes them (slot 0 takes Text).
+		PlaceOfInterest wormhole = (PlaceOfInterest)GameObject.Find("PlacesOfInterest/Wormhole").GetComponent(typeof(PlaceOfInterest));
+		wormhole.transform.position = new Vector3(-1100f, 0f, -500f);
+		wormhole.Text = "Wormhole";
+		wormhole.TextArray = new string[] { "", "", "" };
+		wormhole.DescriptionArray = new string[] { "", "", "" };
 		EndTutorial end = (EndTutorial)GameObject.Find("10TutorialEndM2").GetComponent(typeof(EndTutorial));
 		end.MessageFrom = BuildShip("Romulus", global::Type.Cruiser, "Terran Alliance", new string[0]);
 		end.MessageFrom.transform.position = new Vector3(100f, 0f, -300f);

@@ -128,4 +128,21 @@ public partial class AreasTests : LoggedScene
 		Assert.Contains("Player:\nWhat is your cargo worth?", logged);
 		NoErrors("DialogTreeScript", "DialogTreeTrigger", "DialogGui", "StoredDialogs");
 	}
+
+	// Ceres's wormhole, a place of interest: out of the player's radar at the entry, it is discovered as the ship flies
+	// west: the notice (shown for 3 s: the screen is read each second), its point in the navigation computer and a
+	// camera view of it.
+	[Fact]
+	public void ThePlayersShipDiscoversTheWormholeAtCeres()
+	{
+		string screen = Play("Domitianus", "Ceres", "click Thank you. I am ready.\nframes 300", (Action)(() =>
+		{
+			Assert.False(((PlaceOfInterest)GameObject.Find("PlacesOfInterest/Wormhole").GetComponent(typeof(PlaceOfInterest))).Discovered);
+		}), "key M\nclickat left -200 0 -200\n" +
+			string.Concat(System.Linq.Enumerable.Repeat("frames 60\nscreen\n", 10)) + "click WaypointBtn\nframes 2\nscreen");
+		Assert.Contains("Place of interest detected!\nWormhole\n", screen);
+		Assert.Contains("Custom points\nBeaconBtn\nWormhole\n", screen);
+		Assert.Same(GameObject.Find("PlacesOfInterest/Wormhole").transform, ((SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera))).CinematicTrans1);
+		NoErrors("PlaceOfInterest", "LandMarks", "SwitchCamera", "NotifierQueuer");
+	}
 }
