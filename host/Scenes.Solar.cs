@@ -6,13 +6,13 @@ using UnityEngine;
 public static partial class Scenes
 {
 	// The solar map: its "GUI" (tagged GUI: the captain window finds the ship GUI, off, by the tag) carries the solar clock
-	// (LoadScene) and the solar GUI (InGameGUI); the windows' click sound is "NormalClickSound" (Captain); the camera's
+	// (LoadScene); the windows' click sound is "NormalClickSound" (Captain); the camera's
 	// Blur is what the in-game menu turns on and off (InGameGUI.CloseInGameGui).
 	// Inspector fields are set in WireMap.
 	static readonly Thing[] Solar =
 	{
 		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "Blur"),
-		new Thing("GUI", "GUI", "AudioSource", "SolarSystemGui", "SolarTimeControl", "ShipGUI2"),
+		new Thing("GUI", "GUI", "AudioSource", "SolarTimeControl", "ShipGUI2"),
 		new Thing("NormalClickSound", "", "AudioSource"),
 		new Thing("EventGManager", "", "GameEventManager"),
 		new Thing("Notifier", "", "NotifierScript")
@@ -36,10 +36,14 @@ public static partial class Scenes
 		// The dialog log travels with the game into the areas, whose saves write them.
 		new Thing("GameControl/DialogManagerGC", "", "StoredDialogs"),
 		new Thing("CeresAIManager", "", "CeresAIManager"),
-		new Thing("UndestructableData", "", "CharacterSelectedFromSolar")
+		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
+		// The captain selection (it loads a save's fleet into "SolarPlayerFleet") and the solar GUI (InGameGUI: its hotkeys
+		// wait for the selection's GameStarted; its courses are the solar fleet's): the new game's map's, not the star map's.
+		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar"),
+		new Thing("GUI", "GUI", "SolarSystemGui")
 	};
 
-	// On both maps (a new game's and the one loaded back): the camera's look-at point (CameraNumpadMove), the course
+	// On both maps (a new game's and the star map): the camera's look-at point (CameraNumpadMove), the course
 	// curve (SolarSystemGui.HBezier), the database (SolarCamera, kept from the map where it was made).
 	static readonly Thing[] MapCourse =
 	{
@@ -47,9 +51,7 @@ public static partial class Scenes
 		new Thing("Bezier", "Bexier", "HandleBezier", "drawBezierCurve", "LineRenderer", "LineRendererLength"),
 		new Thing("Bezier/1Start", "", "SetSameTransform"),
 		new Thing("Bezier/4End", "", "SetSameTransform"),
-		new Thing("DataBaseManager", "", "DataBaseScript", "DontDestroyMeOnLoad"),
-		// The captain selection, whose GameStarted the solar GUI's hotkeys wait for.
-		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar")
+		new Thing("DataBaseManager", "", "DataBaseScript", "DontDestroyMeOnLoad")
 	};
 
 	// Travel on the solar map: the course curve's start marker (LineRendererLength flies from it).
@@ -138,8 +140,6 @@ public static partial class Scenes
 		clock.SolarS = clock.SolarScript;
 		clock.Timelevel = 3;
 		clock.TimeDilationFactor = 36000f;
-		// The solar GUI's tooltip, empty as the editor serializes a string.
-		((SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui))).ToolTipTextResult = "";
 		// The map's ship GUI is off: the captain window reads its tooltip flag.
 		((MonoBehaviour)GameObject.Find("GUI").GetComponent(typeof(ShipGUI2))).enabled = false;
 	}
@@ -200,9 +200,13 @@ public static partial class Scenes
 	};
 
 	// A new game's inspector fields: the candidate ships and the captain window's placeholder art (a head shot named after
-	// its captain, so that `click <captain>` picks it), the click sounds.
+	// its captain, so that `click <captain>` picks it), the click sounds; the solar GUI's course curve and its tooltip,
+	// empty as the editor serializes a string.
 	static void WireNewGame()
 	{
+		SolarSystemGui gui = (SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui));
+		gui.HBezier = (HandleBezier)GameObject.Find("Bezier").GetComponent(typeof(HandleBezier));
+		gui.ToolTipTextResult = "";
 		CharacterSetupSolar setup = (CharacterSetupSolar)GameObject.Find("CharacterStartSetupSol").GetComponent(typeof(CharacterSetupSolar));
 		Candidates(setup.CaptainsShip, setup.HeadShots, setup.ShipNames, setup.PerkStart, setup.CaptainName, setup.StructuralEngineer);
 		setup.ShipImages = new Texture[3];
@@ -212,10 +216,9 @@ public static partial class Scenes
 		((SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ObjectNextTo = GameObject.Find("PlayerStartPosition");
 	}
 
-	// Travel's inspector fields: the flight's start marker, the sun's time, the solar GUI's course curve.
+	// Travel's inspector fields: the flight's start marker, the sun's time.
 	static void WireTravel()
 	{
-		((SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui))).HBezier = (HandleBezier)GameObject.Find("Bezier").GetComponent(typeof(HandleBezier));
 		LineRendererLength line = (LineRendererLength)GameObject.Find("Bezier").GetComponent(typeof(LineRendererLength));
 		line.StartObject = GameObject.Find("CourseStart");
 		line.SolarScript = (SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem));

@@ -1,4 +1,4 @@
-// The player's everyday paths throw nothing into the log: entering an area from the map, and the star map loaded back.
+// The player's everyday paths throw nothing into the log: entering an area from the map, and the star map loaded.
 using System.IO;
 using Xunit;
 
@@ -19,10 +19,12 @@ public class EverydayPathsTests
 			"click Select\nclick Start\nframes 300\nclick Trade Station\nframes 1\nclick Set course\nframes 500\nclick Enter\nframes 900\n");
 	}
 
-	// The star map that an area's exit and a save's load bring back ("SolarSystem"), past its top menu's 3 seconds.
+	// The star map ("SolarSystem", reached only by load) loaded once a new game's captain is chosen (the player's
+	// GameStarted), past its top menu's 3 seconds: it holds no captain selection, which would load a save's fleet there.
 	[Fact]
 	public void TheLoadedStarMapThrowsNothing()
 	{
-		NoException("frames 3\nload SolarSystem\nframes 300\n");
+		NoException("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\n" +
+			"click Select\nclick Start\nframes 300\nload SolarSystem\nframes 300\n");
 	}
 }
