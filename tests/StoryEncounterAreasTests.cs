@@ -152,4 +152,21 @@ public class StoryEncounterAreasTests : LoggedScene
 		Assert.True(Mission("Freeing Apollo").MissionCompleted);
 		NoErrors("StartLetoMissions", "EnterAreaApolloForFirstTime", "DialogTree", "DialogGui", "CeresObjectScript", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks");
 	}
+
+	// Leto's survey, played by input: her first answer opens it; the player's ship, its active scan on (V), flown in hops
+	// (M and a click ahead, the camera following) within 300 of each scan point, scans it in ten seconds: the point
+	// goes into the navigation computer and, both scanned, Leto's scanning result turns to its second page.
+	[Fact]
+	public void LetosSurveyIsScannedAtBothPointsByTheActiveScan()
+	{
+		Reach("Leto", 900);
+		string screen = Line("click Answer 1.\nframes 60\nkey LeftAlt\nframes 2\nkey V\nframes 2\nkey M\nclickat left -500 0 500\nframes 1500\n" +
+			"key M\nclickat left -1700 0 950\nframes 1500\nkey M\nclickat left -2000 0 1000\nframes 1500\nkey M\nclickat left -2000 0 2000\nframes 2400\n" +
+			"click WaypointBtn\nframes 2\nscreen");
+		EncounterMap survey = (EncounterMap)GameObject.Find("Encounters/Leto's Survey").GetComponent(typeof(EncounterMap));
+		Assert.Equal(new bool[] { true, true }, survey.EventGOCompletedBool);
+		Assert.Contains("Leto Scan 1\nDeleteBtn\nSet course\nJump\nBeaconBtn\nLeto Scan 2\n", screen);
+		Assert.Equal(1, ((DialogTreeScript)GameObject.Find("DialogManager/LetoDialogScanningResult").GetComponent(typeof(DialogTreeScript))).DialogNumbers);
+		NoErrors("ScanAreaCode", "StartLetoMissions", "LandMarks", "EncounterMap", "ShipStats");
+	}
 }
