@@ -118,6 +118,9 @@ public static partial class Scenes
 			area = area.Substring(area.IndexOf("Area :") + 6);
 			mission.MissionLocationName = area.Substring(0, area.IndexOf('*'));
 			mission.ObjectAward = new GameObject[0];
+			// Its pay (the host's choice: no script or text file names an amount): the fleet's starting money
+			// (FleetInventory.Money), which HorizonCtrl's share of the 25 passengers rescued divides evenly.
+			mission.MoneyReward = 1000;
 			((EncounterMap)GameObject.Find("Encounters/" + m.name).GetComponent(typeof(EncounterMap))).MissionID = m.id;
 		}
 	}

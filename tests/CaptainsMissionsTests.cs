@@ -119,7 +119,6 @@ public class CaptainsMissionsTests
 		MissionHandler log = (MissionHandler)GameObject.Find("MissionHandler").GetComponent(typeof(MissionHandler));
 		MissionScript mission = (MissionScript)GameObject.Find("MissionHandler/Sleeping Beauty").GetComponent(typeof(MissionScript));
 		FleetInventory fleet = (FleetInventory)GameObject.Find("Fleets/PlayerFleet").GetComponent(typeof(FleetInventory));
-		mission.MoneyReward = 500;
 		Assert.Equal("Sleeping Beauty", mission.MissionName);
 		Assert.Equal("Sleeping Beauty.", mission.MissionText);
 		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 20);
@@ -133,11 +132,11 @@ public class CaptainsMissionsTests
 		GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 20);
 		Frames(2);
 		Assert.True(mission.MissionCompleted);
-		Assert.Equal(money + 500, fleet.Money);
+		Assert.Equal(money + 1000, fleet.Money);
 		Assert.Equal(" Sleeping Beauty completed.", mission.MissionResultText);
 		Assert.DoesNotContain("Sleeping Beauty", Names(log.MissionList));
 		Assert.Equal(new string[] { "Sleeping Beauty" }, Names(log.CompletedMissionList));
-		Assert.Contains("500", mission.AwardText);
+		Assert.Contains("1000", mission.AwardText);
 	}
 
 	static string[] Names(UnityScript.Lang.Array list)
