@@ -121,7 +121,7 @@ public static partial class Scenes
 			// Its pay (the host's choice: no script or text file names an amount): the fleet's starting money
 			// (FleetInventory.Money), which HorizonCtrl's share of the 25 passengers rescued divides evenly.
 			mission.MoneyReward = 1000;
-			((EncounterMap)GameObject.Find("Encounters/" + m.name).GetComponent(typeof(EncounterMap))).MissionID = m.id;
+			((EncounterMap)StoryEncounter(m.name).GetComponent(typeof(EncounterMap))).MissionID = m.id;
 		}
 	}
 }

@@ -4,17 +4,13 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// The area's mission: opened on arrival, as the player took it on the map (an open mission starts its encounter
-	// when its scene is loaded, MissionScript.LateUpdate), where no script of the area opens it. Its encounter on the map.
+	// The area's mission: opened on arrival by the game's own ActivateMission (its notice and award text), as the
+	// player took it on the map (an open mission starts its encounter when its scene is loaded,
+	// MissionScript.LateUpdate), where no script of the area opens it. Its encounter on the map.
 	static EncounterMap OpenStoryMission(string name, string scene)
 	{
 		MissionScript mission = StoryMission(name, scene);
-		if (!mission.MissionCompleted)
-		{
-			mission.MissionAvailable = true;
-			mission.MissionActive = true;
-			mission.MissionAcceptedByPlayer = true;
-		}
+		mission.StartCoroutine_Auto(mission.ActivateMission(mission.MissionID));
 		return (EncounterMap)StoryEncounter(name).GetComponent(typeof(EncounterMap));
 	}
 

@@ -267,14 +267,15 @@ public static partial class Scenes
 			WireBodies();
 			WireMap();
 		}
+		// The missions first: an area opens its mission as it is wired.
+		if (parts.Contains(Missions) && !kept.Contains("MissionHandler"))
+		{
+			WireMissions();
+		}
 		if (parts.Contains(Combat))
 		{
 			WireArea(scene);
 			WireStory(scene);
-		}
-		if (parts.Contains(Missions) && !kept.Contains("MissionHandler"))
-		{
-			WireMissions();
 		}
 		if (parts.Contains(CeresFind))
 		{

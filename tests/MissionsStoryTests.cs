@@ -46,6 +46,17 @@ public class MissionsStoryTests
 		Assert.Contains("Main missions\nFirst Steps\n", screen);
 	}
 
+	// An area whose mission no script opens (Cetus) opens it on arrival as the game does: the "Mission received" notice,
+	// and the log shows its award.
+	[Fact]
+	public void AnAreaOpensItsMissionOnArrivalWithItsNoticeAndAward()
+	{
+		string screen = PlayChecked(NewGame + "click Cetus\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 60\nscreen\n"
+			+ "frames 240\nkey K\nframes 2\nclick Hunting Cetus\nframes 2\nscreen\n", "MissionScript", "MissionHandler");
+		Assert.Contains("Mission received:\nHunting Cetus", screen);
+		Assert.Contains("Award\nSolaris : 1000\nXP : 200\n", screen);
+	}
+
 	// Into Ceres's area, its first talk answered, and the player's ship ordered to the Situla (M, then a click on the plane there).
 	const string ToSitula = NewGame + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\nscreen\n"
 		+ "click Thank you. I am ready.\nframes 300\nscreen\nkey M\nclickat left -87 0 -87\nframes 600\n";
