@@ -12,7 +12,7 @@ public static partial class Scenes
 		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "AntialiasingAsPostEffect", "Blur", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
 		new Thing("CameraLookAt", ""),
 		new Thing("Group", ""),
-		new Thing("HeadshotList", "", "AllPrefabs"),
+		new Thing("HeadshotList", "", "AllPrefabs", "CaptainGeadshotList"),
 		new Thing("PlaneSelector", ""),
 		new Thing("Gui", "GUI", "AudioSource", "SwitchCamera", "ShipGUI2", "TimeControl", "GUITest", "UnitDisplayer"),
 		new Thing("Gui/Group1", "", "Group"),
@@ -60,6 +60,16 @@ public static partial class Scenes
 			Add(marker, "SolarFleet");
 			Add(marker, "DontDestroyMeOnLoad");
 			UnityEngine.Engine.RegisterResource("RequiredObjects/SolarPlayerFleet", marker);
+		}
+		// A save of the area loaded from the start menu makes the player's ship again from its prefab, which the map's
+		// captain selection registers (NewGameShip): the same prefabs, the selection's values.
+		if (Resources.Load("ShipsPrefabs/CharacterShips/Dominator") == null)
+		{
+			CharacterSetupSolar setup = new CharacterSetupSolar();
+			for (int i = 0; i < 3; i++)
+			{
+				BuildShip(setup.ShipNames[i], NewGameShipTypes[i], "Player", setup.PerkStart, setup.StructuralEngineer[i], true);
+			}
 		}
 		// The camera starts on the player's ship, which it follows into the area, looking down on it.
 		GameObject camera = GameObject.Find("CombatCamera");

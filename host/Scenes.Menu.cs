@@ -37,8 +37,12 @@ public static partial class Scenes
 		((LoadScreen)made["GameControl/LoadScreen"].GetComponent(typeof(LoadScreen))).BackgroundTexture = new Texture[] { new Texture2D(1, 1) };
 	}
 
+	// Also the dialog log and the database, made on the map and kept across loads, which the load fills in: made here for
+	// a save of an area (a save of the map finds the map's).
 	static readonly Thing[] LoadLoading =
 	{
-		new Thing("MissionHandler", "")
+		new Thing("MissionHandler", ""),
+		new Thing("GameControl/DialogManagerGC", "", "StoredDialogs"),
+		new Thing("DataBaseManager", "", "DataBaseScript", "DontDestroyMeOnLoad")
 	};
 }

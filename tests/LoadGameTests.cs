@@ -94,4 +94,20 @@ public class LoadGameTests
 		Assert.False(((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).LoadingData);
 		Assert.True(((SolarMissionLabel)GameObject.Find("Ceres").GetComponent(typeof(SolarMissionLabel))).ShowEnterEncounter);
 	}
+
+	// A save made inside an area (Ceres's, once its first talk is answered) loads back from the start menu into that
+	// area: the dialog log, the database and the player's ship prefab are there as on the map, and the menu opens again.
+	[Fact]
+	public void ASaveMadeInAnAreaLoadsBackIntoIt()
+	{
+		StringWriter log = new StringWriter();
+		Play(log, NewGameAsDomitianus + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\n"
+			+ "click Thank you. I am ready.\nframes 300\nkey Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60\n");
+		string name = ((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).SaveGameNameStr;
+		string menu = Play(log, "frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 900\nkey Escape\nframes 30\nscreen\n");
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Equal("CeresFind", Application.loadedLevelName);
+		Assert.Equal("Leaf on the Wind", ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.name);
+		Assert.Contains("Quit to Menu", menu);
+	}
 }
