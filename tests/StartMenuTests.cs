@@ -68,7 +68,9 @@ public class StartMenuTests
 	[Fact]
 	public void VolumeControlsShowTheVolumesAndPlayTheMusicAtTheMusicVolume()
 	{
-		Play("");
+		// On a fresh data folder the music plays at the default volume, as the other three.
+		Play(Open);
+		Assert.Equal(0.5f, ((MusicController)GameObject.Find("GameControl/Music").GetComponent(typeof(MusicController))).MusicVolume);
 		PlayerPrefs.SetFloat("musicVolume", 0.25f);
 		string volumes = After(Play(Open + "click Volume Controls\nframes 1\nscreen\n"), "Music volume");
 		Assert.StartsWith("Music volume\nCaptain volume\nDialog volume\nEffect volume\nClose\n", volumes);

@@ -253,6 +253,7 @@ public class InGameGUI : MonoBehaviour
 		SetUpKeysFirst();
 		// Volumes missing from prefs default to 0.5 so that later GetFloat calls do not read 0 and
 		// mute the audio.
+		if(!PlayerPrefs.HasKey("musicVolume")){PlayerPrefs.SetFloat("musicVolume",0.5f);}
 		if(!PlayerPrefs.HasKey("CaptainVolume")){PlayerPrefs.SetFloat("CaptainVolume",0.5f);}
 		if(!PlayerPrefs.HasKey("DialogVolume")){PlayerPrefs.SetFloat("DialogVolume",0.5f);}
 		if(!PlayerPrefs.HasKey("EffectVolume")){PlayerPrefs.SetFloat("EffectVolume",0.5f);}
