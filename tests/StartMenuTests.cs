@@ -107,10 +107,11 @@ public class StartMenuTests
 			Assert.Contains("Screen options\nInput\nAntialiasing\nMiscellaneous\nWindowed\nFull screen\nQuality Setting : Beautiful\n", screen);
 			Assert.Equal(1280, Screen.width);
 			Assert.Equal(1024, Screen.height);
+			// The quality is read back on a later start.
+			Assert.Contains("Quality Setting : Beautiful\n", Play(Open + "click Game Controls\nframes 1\nscreen\n"));
 		}
 		finally
 		{
-			QualitySettings.IncreaseLevel();
 			Screen.SetResolution(1280, 720, false);
 		}
 	}

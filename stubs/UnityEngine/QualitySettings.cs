@@ -3,27 +3,26 @@ namespace UnityEngine
 {
 	public static class QualitySettings
 	{
-		// The six levels of the engine's default list, Fastest (0) to Fantastic (5).
-		private static int level = 5;
-
+		// The six levels of the engine's default list, Fastest (0) to Fantastic (5), kept between runs in the player prefs
+		// as the engine keeps them.
 		public static int GetQualityLevel()
 		{
-			return level;
+			return PlayerPrefs.GetInt("UnityGraphicsQuality", 5);
 		}
 
 		public static void IncreaseLevel()
 		{
-			if (level < 5)
+			if (GetQualityLevel() < 5)
 			{
-				level++;
+				PlayerPrefs.SetInt("UnityGraphicsQuality", GetQualityLevel() + 1);
 			}
 		}
 
 		public static void DecreaseLevel()
 		{
-			if (level > 0)
+			if (GetQualityLevel() > 0)
 			{
-				level--;
+				PlayerPrefs.SetInt("UnityGraphicsQuality", GetQualityLevel() - 1);
 			}
 		}
 	}
