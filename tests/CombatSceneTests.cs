@@ -82,7 +82,8 @@ public class CombatSceneTests
 		Assert.Equal(ship, ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip);
 	}
 
-	// In the area: the player's ship, launched from the solar fleet (gone), is a player unit; the combat top bar draws.
+	// In the area: the player's ship, launched from the solar fleet (gone), is a player unit; the combat top bar draws
+	// (the fleet's money with First Steps's pay).
 	static void Check()
 	{
 		Assert.Equal("CeresFind", Application.loadedLevelName);
@@ -91,7 +92,7 @@ public class CombatSceneTests
 		Assert.Equal("Leaf on the Wind", ship.name);
 		Assert.Null(ship.transform.parent);
 		Assert.Equal(ship, UnitManager.GetInstance().PlayerUnitsList[0]);
-		Assert.Contains("Solaris:1000", GUI.LastFrameText);
+		Assert.Contains("Solaris:2000", GUI.LastFrameText);
 		Assert.Contains("MenuBtn", GUI.LastFrameText);
 	}
 }
