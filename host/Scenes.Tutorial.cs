@@ -19,6 +19,9 @@ public static partial class Scenes
 		new Thing("StationBackground", "", "GUITexture"),
 		// The database that the top bar's panels close (GUITest), as the map makes it for the areas.
 		new Thing("DataBaseManager", "", "DataBaseScript", "DontDestroyMeOnLoad"),
+		// The mission log, empty (no mission of the tutorial), that the top bar's panels close too (GUITest.ToggleAllFalse
+		// finds it by its tag).
+		new Thing("MissionHandler", "MissionHandler", "MissionHandler"),
 		// The refit window's cameras, that the station's InventoryAndMod2 finds by name: the ship's view (it orbits the
 		// shown ship) and the one its clicks on the hardpoints go through.
 		new Thing("RenderCamera", "", "Camera", "RenderCameraInv", "MouseOrbitInv"),

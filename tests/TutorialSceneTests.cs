@@ -38,6 +38,10 @@ public class TutorialSceneTests
 		Assert.Null(GameObject.Find("Dominator"));
 		string lesson = Play(ToTheTutorial + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 800\nclick Movement\nframes 5\nscreen\n");
 		Assert.Contains("Give a move order.", lesson);
+		// The in-game menu opens over the tutorial (its top bar's panels closed, the mission log among them).
+		StringWriter log = new StringWriter();
+		Assert.Contains("Restart Tutorial", Play(ToTheTutorial + "click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 800\nkey Escape\nframes 5\nscreen\n", log));
+		Assert.DoesNotContain("at GUITest.", log.ToString());
 		Assert.DoesNotContain("Do you need instructions?", lesson);
 	}
 }
