@@ -68,7 +68,9 @@ public class StartMenuTests
 	[Fact]
 	public void VolumeControlsShowTheVolumesAndPlayTheMusicAtTheMusicVolume()
 	{
-		Play("");
+		// On a fresh data folder the music plays at the default volume, as the other three.
+		Play(Open);
+		Assert.Equal(0.5f, ((MusicController)GameObject.Find("GameControl/Music").GetComponent(typeof(MusicController))).MusicVolume);
 		PlayerPrefs.SetFloat("musicVolume", 0.25f);
 		string volumes = After(Play(Open + "click Volume Controls\nframes 1\nscreen\n"), "Music volume");
 		Assert.StartsWith("Music volume\nCaptain volume\nDialog volume\nEffect volume\nClose\n", volumes);
@@ -105,10 +107,11 @@ public class StartMenuTests
 			Assert.Contains("Screen options\nInput\nAntialiasing\nMiscellaneous\nWindowed\nFull screen\nQuality Setting : Beautiful\n", screen);
 			Assert.Equal(1280, Screen.width);
 			Assert.Equal(1024, Screen.height);
+			// The quality is read back on a later start.
+			Assert.Contains("Quality Setting : Beautiful\n", Play(Open + "click Game Controls\nframes 1\nscreen\n"));
 		}
 		finally
 		{
-			QualitySettings.IncreaseLevel();
 			Screen.SetResolution(1280, 720, false);
 		}
 	}
