@@ -53,8 +53,20 @@ public static partial class Scenes
 	// ship takes in when it comes within reach (PickupLoot).
 	static void WireAsteroids()
 	{
+		AsteroidField(null, new Vector3(-80f, 0f, -120f));
+		GameObject crate = (GameObject)Object.Instantiate(Resources.Load("Objects/Loot"), new Vector3(-60f, 0f, -40f), Quaternion.identity);
+		crate.name = "Crate";
+		Loot goods = (Loot)crate.GetComponent(typeof(Loot));
+		goods.TradeTypeNumber = 2;
+		goods.Amount = 30;
+	}
+
+	// An asteroid field with its asteroid of minerals, at its place under the given parent (none: the scene's root).
+	static void AsteroidField(Transform parent, Vector3 position)
+	{
 		GameObject field = new GameObject("Asteroid Field");
-		field.transform.position = new Vector3(-80f, 0f, -120f);
+		field.transform.parent = parent;
+		field.transform.position = position;
 		GameObject asteroid = new GameObject("Asteroid");
 		asteroid.transform.parent = field.transform;
 		asteroid.transform.localPosition = Vector3.zero;
@@ -63,10 +75,5 @@ public static partial class Scenes
 		Add(asteroid, "MeshRenderer");
 		Add(asteroid, "MiningAsteroid");
 		Add(field, "ManageAsteroids");
-		GameObject crate = (GameObject)Object.Instantiate(Resources.Load("Objects/Loot"), new Vector3(-60f, 0f, -40f), Quaternion.identity);
-		crate.name = "Crate";
-		Loot goods = (Loot)crate.GetComponent(typeof(Loot));
-		goods.TradeTypeNumber = 2;
-		goods.Amount = 30;
 	}
 }

@@ -65,7 +65,9 @@ public static partial class Scenes
 		new Thing("Neptune Mission", "Mercury", "NeptuneMissionCode"),
 		// The smaller encounters (Scenes.SmallEncounters.cs) whose scripts message their own encounter.
 		new Thing("Encounters/The Lost Viking", "TheLostVikingArea", "TheLostViking"),
-		new Thing("Encounters/Hoarding Data", "HoardingDataArea", "HoardingDataEnc")
+		new Thing("Encounters/Hoarding Data", "HoardingDataArea", "HoardingDataEnc"),
+		// Leto's ore handed over (StartLetoMissions sends its encounter "DeliverGoods").
+		new Thing("Encounters/Leto's Ore", "Leto", "MiningMaterialTracker")
 	};
 
 	// The kept encounters that get their area's scripts: inactive until the area's inspector values are set, so that the

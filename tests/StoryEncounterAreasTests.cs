@@ -133,21 +133,40 @@ public class StoryEncounterAreasTests : LoggedScene
 		NoErrors("HorizonCtrl", "messageWindow", "NeededsacrificeRewardText", "DialogTreeScript", "DialogTreeTrigger", "MissionScript", "MissionHandler", "EncounterMap");
 	}
 
-	// Leto, reached from the map: Ceres speaks of Apollo on arrival (EnterAreaApolloForFirstTime); Leto speaks when the
-	// player's ship comes near; her first answer opens her three missions
-	// and, as Apollo is bought with the same trigger (22), sends Apollo's Dii to the player's ship, whose arrival
-	// completes Freeing Apollo.
+	// Leto, reached from the map: Ceres speaks of Apollo on arrival (EnterAreaApolloForFirstTime) and opens Leto's answer
+	// about him; Leto speaks when the player's ship comes near, that answer (22) opens her three missions and her tasks'
+	// page. The ore mined by the ship's drone at her first mining place and handed over by her ore page's answer (25)
+	// completes Leto's Ore; with her pirates and survey done too, her last answer (28) releases Apollo, whose Dii flies
+	// to the player's ship and completes Freeing Apollo.
 	[Fact]
-	public void LetosFirstAnswerOpensHerMissionsAndApollosArrivalCompletesHisRelease()
+	public void LetosTasksDoneAndHerAnswerReleaseApollo()
 	{
-		Scene.Play("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\nclick Select\nclick Start\nframes 300\nclick Leto\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 900\nclick Answer 1.\nframes 60\n", log);
+		Reach("Leto", 900);
 		Assert.Equal(TriggerOn.EventTrigged, ((DialogTreeTrigger)GameObject.Find("DialogManager/CeresApolloFirst").GetComponent(typeof(DialogTreeTrigger))).@event);
+		string screen = Line("click What would free Apollo?\nframes 60\nscreen");
+		Assert.Contains("The ore?\nThe pirates?\nThe survey?\n", screen);
 		Assert.True(Mission("Leto's Ore").MissionActive);
 		Assert.True(Mission("Leto's Pirates").MissionActive);
 		Assert.True(Mission("Leto's Survey").MissionActive);
+		Assert.False(Mission("Freeing Apollo").MissionCompleted);
+		ShipCargo hold = (ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo));
+		int minerals = hold.TradeAmount[1];
+		Line("click The ore?\nframes 30\nclick Farewell.\nframes 30\nkey LeftAlt\nframes 5\nclickat right Mining Point 1/Asteroid Field/Asteroid\nframes 900");
+		Assert.True(hold.TradeAmount[1] >= minerals + 20);
+		Line("clickat left Leto\nframes 3\nclick Talk\nframes 30\nclick About your tasks.\nframes 30\nclick The ore?\nframes 30\nclick Here is the ore.\nframes 300");
+		Assert.True(Mission("Leto's Ore").MissionCompleted);
+		// The pirates (their fight is the ships' AI's) and the survey (ScanAreaCode at her scan points) are done here.
+		foreach (GameObject pirate in ((EncounterMap)GameObject.Find("Encounters/Leto's Pirates").GetComponent(typeof(EncounterMap))).EventGO)
+		{
+			UnityEngine.Object.Destroy(pirate);
+		}
+		EncounterMap survey = (EncounterMap)GameObject.Find("Encounters/Leto's Survey").GetComponent(typeof(EncounterMap));
+		survey.EventBool[0] = survey.EventBool[1] = true;
+		Frames(600);
+		Line("clickat left Leto\nframes 3\nclick Talk\nframes 30\nclick About your tasks.\nframes 30\nclick Release Apollo.\nframes 60");
 		// The Dii flies at ten a second.
 		Frames(1800);
 		Assert.True(Mission("Freeing Apollo").MissionCompleted);
-		NoErrors("StartLetoMissions", "EnterAreaApolloForFirstTime", "DialogTree", "DialogGui", "CeresObjectScript", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks");
+		NoErrors("StartLetoMissions", "EnterAreaApolloForFirstTime", "MiningMaterialTracker", "DialogTree", "DialogGui", "CeresObjectScript", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "MiningScript", "DroneHandler");
 	}
 }
