@@ -74,6 +74,8 @@ public static partial class Scenes
 		((SphereCollider)Add(asteroid, "SphereCollider")).radius = 0.4f;
 		Add(asteroid, "MeshRenderer");
 		Add(asteroid, "MiningAsteroid");
+		// Saved by it as the area is left (SaveGameManagerScript.SaveMineralAsteroid).
+		Add(asteroid, "SaveGameID");
 		Add(field, "ManageAsteroids");
 	}
 }

@@ -3,10 +3,10 @@ using UnityEngine;
 
 public static partial class Scenes
 {
-	// Leto (StartLetoMissions on "Leto Missions"): her ship and her dialogs; her dialog's answer (trigger 22) opens
-	// missions 10 to 12 (mining at three places, the pirates, the scan) and lists the mining places; the three done turn
-	// her dialog and bring Niobe's attack; Apollo bought or released (22 once the missions are open, 28) flies as a Dii to
-	// the player's ship and completes mission 9 (Ceres's 6969), then opens missions 15 and 14.
+	// Leto (StartLetoMissions on "Leto Missions"): her ship and her dialogs; her answer about Apollo's price (trigger 22)
+	// opens missions 10 to 12 (mining at three places, the pirates, the scan) and lists the mining places; the three done
+	// turn her dialog and bring Niobe's attack; Apollo bought (her paid answer: 0) or released (28) flies as a Dii to the
+	// player's ship and completes mission 9 (Ceres's 6969), then opens missions 15 and 14.
 	static readonly Thing[] Leto =
 	{
 		new Thing("Leto Missions", ""),
