@@ -135,6 +135,13 @@ public static partial class Scenes
 		// The drone bay's mouth lies beyond SpaceShip.MoveRange (30) of the hull's centre: a drone sent to its mothership
 		// from nearer stops at once without turning to it (MoveToDestinationGO), so a repair drone's ray never meets the hull.
 		made["DroneSpawnPosition"].transform.localPosition = new Vector3(0f, -40f, 0f);
+		// The points its drones keep to about it (SpaceShip.SetTargetDirectionObj picks one at random): four, 25 units off each side.
+		foreach (Vector3 at in new Vector3[] { new Vector3(25f, 0f, 0f), new Vector3(-25f, 0f, 0f), new Vector3(0f, 0f, 25f), new Vector3(0f, 0f, -25f) })
+		{
+			GameObject point = new GameObject("FollowPoint");
+			point.transform.parent = made["DroneFollowPoints"].transform;
+			point.transform.localPosition = at;
+		}
 		foreach (string perk in perks)
 		{
 			GameObject perkObject = new GameObject(perk);
@@ -305,7 +312,10 @@ public static partial class Scenes
 			droneBody.mass = droneStats.ShipMass;
 			droneBody.drag = droneStats.RigidbodyDrag;
 			Add(d, "ShipCargo");
-			Add(d, "SpaceShip");
+			// A drone's drive (DroneMySelf): it flies on to its point, past the checks that stop a ship short of the ship it
+			// is sent to (so a drone returning to its bay comes within docking range, Drone.DockWithMotherShip) and that steer
+			// a ship clear of others.
+			((SpaceShip)Add(d, "SpaceShip")).DroneMySelf = true;
 			Add(d, "Drone");
 			// What the radars read of it (CombatLayerChanger.SignalBeyondRadar).
 			Add(d, "CombatLayerChanger");

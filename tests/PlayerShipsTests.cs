@@ -120,6 +120,18 @@ public class PlayerShipsTests : LoggedScene
 		NoErrors("DroneHandler", "Drone", "RepairDrone", "GUITest");
 	}
 
+	// Two utility drones launched and recalled ("Recall All Drones") make for the ship's follow points and dock back
+	// into the bay.
+	[Fact]
+	public void RecalledDronesDockBackIntoTheBay()
+	{
+		Run(IntoCeres + "click DronesBtn\nframes 2\nclick UtilityDroneLaunch\nclick UtilityDroneLaunch\nframes 240\n", (Action)(() =>
+			Assert.Equal(2, ((DroneHandler)Player().GetComponent(typeof(DroneHandler))).StandardDrones.length)), "click RecallDrones\nframes 600\n");
+		Assert.Equal(0, ((DroneHandler)Player().GetComponent(typeof(DroneHandler))).StandardDrones.length);
+		Assert.Equal(2, ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).Drones[0]);
+		NoErrors("SpaceShip", "Drone", "DroneHandler", "ShipGUI2");
+	}
+
 	// A raider (made with the ship builder, no hacking resistance) near the player's ship: its menu (a left click on it
 	// in the 3D view opens it), "Hack Target", then "Disable ship" at its chance: the hack runs on the ship's energy and
 	// ends "Target disabled".
