@@ -319,6 +319,11 @@ public static partial class Scenes
 			Add(d, "Drone");
 			// What the radars read of it (CombatLayerChanger.SignalBeyondRadar).
 			Add(d, "CombatLayerChanger");
+			// Its trade card (FactoryInfo names a drone by its own name) and its picture (blank: no art, named as the drone),
+			// that the fleet view draws for each of the player's units until its list drops the drones (FleetView.ShipList2).
+			FactoryInfo card = (FactoryInfo)Add(d, "FactoryInfo");
+			card.image = new Texture2D(1, 1);
+			card.image.name = drone;
 			// Its hull: the collider that Drone turns on 2 s after launch (ToggleColliders), that meets the ship a boarding
 			// drone latches on (DroneBoarding.OnCollisionEnter) and that ShipStats's collision damage passes over; on the
 			// ships' layer (0, where CombatLayerChanger puts a seen drone), that the ships' rays see (their masks leave out 2,

@@ -155,6 +155,21 @@ public class FleetViewTests
 		Assert.False(view.FormationLink[2].gameObject.activeSelf);
 	}
 
+	// In Ceres' area with two utility drones out (the player's units, which the fleet view's list drops one a pass), the
+	// top bar's fleet view lists the ships.
+	[Fact]
+	public void TheFleetViewOpensWithDronesOut()
+	{
+		StringWriter log = new StringWriter();
+		string screen = Scene.Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
+			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\nkey LeftAlt\nclick DronesBtn\nclick UtilityDroneLaunch\nclick UtilityDroneLaunch\nframes 240", (Action)(() =>
+				Assert.Equal(2, ((DroneHandler)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.GetComponent(typeof(DroneHandler))).StandardDrones.length)),
+			"click FleetBtn\nframes 5\nscreen");
+		Assert.Contains("Leaf on the Wind", screen);
+		Assert.DoesNotContain("at FleetView.", log.ToString());
+	}
+
 	[Fact]
 	public void ACarrierDocksOneShipAtATimeUpToItsRoom()
 	{
