@@ -69,12 +69,14 @@ public static partial class Scenes
 		GameObject.Find("CameraOver").camera.enabled = false;
 		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2).
 		((BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider))).size = new Vector3(100000f, 0f, 100000f);
-		// The four ship groups of the number keys, empty, each with its formation (Group.IsSelected lays it out).
+		// The four ship groups of the number keys, empty, each with its formation (Group.IsSelected lays it out), flying in
+		// it: a move order sends each ship to its slot of the formation at the point (Group.MoveDestinationTexture).
 		for (int i = 1; i <= 4; i++)
 		{
 			Group group = (Group)GameObject.Find("Gui/Group" + i).GetComponent(typeof(Group));
 			group.ShipsInGroup = new Transform[0];
 			group.FormationTrans = GameObject.Find("Gui/Group" + i + "/Formation").transform;
+			group.GroupInFormation = true;
 		}
 		// The active scan's effect, that a ship puts under itself while it scans (ShipStats.RadarEffect): a blank placeholder.
 		if (Resources.Load("Effects/RadarEffect") == null)

@@ -237,4 +237,31 @@ public class FleetUnitsTests
 		Assert.Equal(0, units.PlayerUnitsList.length);
 		Assert.Null(ship.GetComponent(typeof(TemporaryTagChanger)));
 	}
+
+	// In the carrier's area, the fleet (Gaius's Dominator, the carrier, the corvette) saved as group 1 and selected with
+	// formation 2 (F6), its markers laid out a row as the fleet view's Formations page lets the player place them: a
+	// move order (M, a click on the plane) sends each ship to its own slot of the formation at the clicked point.
+	[Fact]
+	public void AGroupInFormationTakesTheFormationsSlotsAtTheMovePoint()
+	{
+		System.IO.StringWriter log = new System.IO.StringWriter();
+		Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Gaius\nframes 1\n" +
+			"click Select\nframes 1\nclick Start\nframes 300\nclick Carrier Fleet\nframes 1\nclick Set course\nframes 700\nclick Enter\nframes 900\n" +
+			"key LeftAlt\nframes 2\nkey LeftControl+F1\nframes 10\nkey F1\nframes 10", (Action)(() =>
+			{
+				DragFormation second = (DragFormation)((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).FormationLink[1].GetComponent(typeof(DragFormation));
+				for (int i = 0; i < 3; i++)
+				{
+					second.FormationPoints[i].localPosition = new Vector3(80f * i - 80f, 0f, 0f);
+				}
+			}), "key F6\nframes 60\nkey M\nclickat left 300 0 300\nframes 3000");
+		DragFormation formation = (DragFormation)((Group)GameObject.Find("Group1").GetComponent(typeof(Group))).FormationTrans.GetComponent(typeof(DragFormation));
+		foreach (string name in new string[] { "Dominator", "Carrier", "Corvette" })
+		{
+			Transform ship = GameObject.Find(name).transform;
+			Vector3 slot = formation.GetDestination(ship);
+			Assert.True(Vector3.Distance(ship.position, slot) < 25f, name + " " + ship.position + " " + slot);
+		}
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
 }
