@@ -15,7 +15,7 @@ public static partial class Scenes
 		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules", "BoundingBoxes", "BoundingBoxes/BoundingBox1",
 		"BoundingBoxes/BoundingBox2", "BoundingBoxes/BoundingBox3", "BoundingBoxes/BoundingBox4", "BoundingBoxes/BoundingBox5",
 		"BoundingBoxes/BoundingBox6", "BoundingBoxes/BoundingBox7", "BoundingBoxes/BoundingBox8", "InteriorModules",
-		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction", "DroneSpawnPosition", "DroneFollowPoints", "ArmorSlots",
+		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction", "DroneSpawnPosition", "ArmorSlots",
 		"ArmorSlots/Armor1_S", "ArmorSlots/Armor2_S", "Bridge", "Colliders"
 	};
 
@@ -135,13 +135,6 @@ public static partial class Scenes
 		// The drone bay's mouth lies beyond SpaceShip.MoveRange (30) of the hull's centre: a drone sent to its mothership
 		// from nearer stops at once without turning to it (MoveToDestinationGO), so a repair drone's ray never meets the hull.
 		made["DroneSpawnPosition"].transform.localPosition = new Vector3(0f, -40f, 0f);
-		// The points its drones keep to about it (SpaceShip.SetTargetDirectionObj picks one at random): four, 25 units off each side.
-		foreach (Vector3 at in new Vector3[] { new Vector3(25f, 0f, 0f), new Vector3(-25f, 0f, 0f), new Vector3(0f, 0f, 25f), new Vector3(0f, 0f, -25f) })
-		{
-			GameObject point = new GameObject("FollowPoint");
-			point.transform.parent = made["DroneFollowPoints"].transform;
-			point.transform.localPosition = at;
-		}
 		foreach (string perk in perks)
 		{
 			GameObject perkObject = new GameObject(perk);
@@ -272,6 +265,16 @@ public static partial class Scenes
 			Add(g, "MeshRenderer");
 		}
 		UnityEngine.Engine.RegisterResource("Other/MovePlane", plane);
+		// The points that a ship's drones keep to about it (SpaceShip.SetTargetDirectionObj picks one at random), which
+		// DroneHandler gives each ship (none has its own): four, 25 units off each side.
+		GameObject follow = UnityEngine.Engine.CreatePrefab("DroneFollowPoints");
+		foreach (Vector3 at in new Vector3[] { new Vector3(25f, 0f, 0f), new Vector3(-25f, 0f, 0f), new Vector3(0f, 0f, 25f), new Vector3(0f, 0f, -25f) })
+		{
+			GameObject point = new GameObject("FollowPoint");
+			point.transform.parent = follow.transform;
+			point.transform.localPosition = at;
+		}
+		UnityEngine.Engine.RegisterResource("Other/DroneFollowPoints", follow);
 		// The damage figure a hit shows (ShipStats sends it "Display"), and the hacking effect HackingScript parents to its ship.
 		GameObject popup = UnityEngine.Engine.CreatePrefab("DamagePopup");
 		Add(popup, "GUIText");
