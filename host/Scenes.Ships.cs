@@ -15,7 +15,7 @@ public static partial class Scenes
 		"Ship Captain", "Ship Captain/Perks", "AudioForOrders", "Mesh", "ExteriorModules", "BoundingBoxes", "BoundingBoxes/BoundingBox1",
 		"BoundingBoxes/BoundingBox2", "BoundingBoxes/BoundingBox3", "BoundingBoxes/BoundingBox4", "BoundingBoxes/BoundingBox5",
 		"BoundingBoxes/BoundingBox6", "BoundingBoxes/BoundingBox7", "BoundingBoxes/BoundingBox8", "InteriorModules",
-		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction", "DroneSpawnPosition", "DroneFollowPoints", "ArmorSlots",
+		"DirectionRay", "DirectionRay2", "DirectionRay2/Direction", "DroneSpawnPosition", "ArmorSlots",
 		"ArmorSlots/Armor1_S", "ArmorSlots/Armor2_S", "Bridge", "Colliders"
 	};
 
@@ -265,6 +265,16 @@ public static partial class Scenes
 			Add(g, "MeshRenderer");
 		}
 		UnityEngine.Engine.RegisterResource("Other/MovePlane", plane);
+		// The points that a ship's drones keep to about it (SpaceShip.SetTargetDirectionObj picks one at random), which
+		// DroneHandler gives each ship (none has its own): four, 25 units off each side.
+		GameObject follow = UnityEngine.Engine.CreatePrefab("DroneFollowPoints");
+		foreach (Vector3 at in new Vector3[] { new Vector3(25f, 0f, 0f), new Vector3(-25f, 0f, 0f), new Vector3(0f, 0f, 25f), new Vector3(0f, 0f, -25f) })
+		{
+			GameObject point = new GameObject("FollowPoint");
+			point.transform.parent = follow.transform;
+			point.transform.localPosition = at;
+		}
+		UnityEngine.Engine.RegisterResource("Other/DroneFollowPoints", follow);
 		// The damage figure a hit shows (ShipStats sends it "Display"), and the hacking effect HackingScript parents to its ship.
 		GameObject popup = UnityEngine.Engine.CreatePrefab("DamagePopup");
 		Add(popup, "GUIText");
@@ -305,10 +315,18 @@ public static partial class Scenes
 			droneBody.mass = droneStats.ShipMass;
 			droneBody.drag = droneStats.RigidbodyDrag;
 			Add(d, "ShipCargo");
-			Add(d, "SpaceShip");
+			// A drone's drive (DroneMySelf): it flies on to its point, past the checks that stop a ship short of the ship it
+			// is sent to (so a drone returning to its bay comes within docking range, Drone.DockWithMotherShip) and that steer
+			// a ship clear of others.
+			((SpaceShip)Add(d, "SpaceShip")).DroneMySelf = true;
 			Add(d, "Drone");
 			// What the radars read of it (CombatLayerChanger.SignalBeyondRadar).
 			Add(d, "CombatLayerChanger");
+			// Its trade card (FactoryInfo names a drone by its own name) and its picture (blank: no art, named as the drone),
+			// that the fleet view draws for each of the player's units until its list drops the drones (FleetView.ShipList2).
+			FactoryInfo card = (FactoryInfo)Add(d, "FactoryInfo");
+			card.image = new Texture2D(1, 1);
+			card.image.name = drone;
 			// Its hull: the collider that Drone turns on 2 s after launch (ToggleColliders), that meets the ship a boarding
 			// drone latches on (DroneBoarding.OnCollisionEnter) and that ShipStats's collision damage passes over; on the
 			// ships' layer (0, where CombatLayerChanger puts a seen drone), that the ships' rays see (their masks leave out 2,
