@@ -40,17 +40,19 @@ public static partial class Scenes
 	};
 
 	// The tutorial menu's lessons other than the movement: each an object of its own under "GameStart" with its voice and
-	// its lesson's script (the menu's field, the object's name, the script). The combat lesson's object is "5Combat", as
-	// the drones lesson finds it; the menu's is "TutorialMenuGO", as the combat lesson finds it.
+	// its lesson's script (the menu's field, the object's name, the script, its counter's count: the number that its last
+	// step shows). The combat lesson's object is "5Combat", as the drones lesson finds it; the menu's is "TutorialMenuGO",
+	// as the combat lesson finds it.
 	static readonly string[,] TutorialLessons =
 	{
-		{ "MouseC", "Mouse", "ViewControl" }, { "ArmamentsC", "Armaments", "ArmamentTutorial" },
-		{ "CombatC", "5Combat", "CombatTutorial" }, { "RepairsC", "Repairs", "RepairTutorial" }, { "PowerC", "Power", "PowerTutorial" },
-		{ "RadarC", "Radar", "RadarTutorial" }, { "TradeAndModC", "TradeAndMod", "TradeAndModTutorial" },
-		{ "MiningandLoot", "MiningandLoot", "MiningLootCargo" }, { "StancesC", "Stances", "StancesTutorial" },
-		{ "DronesC", "Drones", "DroneTutorial" }, { "UnitDisplay", "UnitDisplay", "UnitDisplayTutorial" },
-		{ "FleetDisplay", "FleetDisplay", "FleetTutorial" }, { "FleetControl", "FleetControl", "FleetControl" },
-		{ "CaptainControl", "CaptainControl", "CaptainTutorial" }, { "Hacking", "Hacking", "HackingTutorial" }
+		{ "MouseC", "Mouse", "ViewControl", "2" }, { "ArmamentsC", "Armaments", "ArmamentTutorial", "3" },
+		{ "CombatC", "5Combat", "CombatTutorial", "8" }, { "RepairsC", "Repairs", "RepairTutorial", "2" },
+		{ "PowerC", "Power", "PowerTutorial", "2" }, { "RadarC", "Radar", "RadarTutorial", "5" },
+		{ "TradeAndModC", "TradeAndMod", "TradeAndModTutorial", "5" }, { "MiningandLoot", "MiningandLoot", "MiningLootCargo", "2" },
+		{ "StancesC", "Stances", "StancesTutorial", "1" }, { "DronesC", "Drones", "DroneTutorial", "1" },
+		{ "UnitDisplay", "UnitDisplay", "UnitDisplayTutorial", "2" }, { "FleetDisplay", "FleetDisplay", "FleetTutorial", "7" },
+		{ "FleetControl", "FleetControl", "FleetControl", "4" }, { "CaptainControl", "CaptainControl", "CaptainTutorial", "4" },
+		{ "Hacking", "Hacking", "HackingTutorial", "1" }
 	};
 
 	// The tutorial's inspector fields: the candidate ships (as a new game's), the captain window showing from the start
@@ -107,6 +109,7 @@ public static partial class Scenes
 			Add(lesson, "AudioSource");
 			Component script = Add(lesson, TutorialLessons[i, 2]);
 			typeof(TutorialMenu).GetField(TutorialLessons[i, 0]).SetValue(menu, lesson);
+			script.GetType().GetField("MaxTutorialNumber").SetValue(script, int.Parse(TutorialLessons[i, 3]));
 			foreach (FieldInfo field in script.GetType().GetFields())
 			{
 				if (field.FieldType == typeof(AudioSource))
@@ -160,6 +163,7 @@ public static partial class Scenes
 		menuObject.SetActive(false);
 		MovementTutorial movement = (MovementTutorial)menu.MovementC.GetComponent(typeof(MovementTutorial));
 		movement.MessageFrom = speaker;
+		movement.MaxTutorialNumber = 5;
 		movement.MoveToObj = GameObject.Find("GameStart/2Movement/LightBeacon");
 		// The beacons, between the chosen ship's place and the commander's (at the centre).
 		movement.MoveToObj.transform.position = new Vector3(150f, 0f, -200f);

@@ -75,6 +75,7 @@ public class TutorialLessonsTests : LoggedScene
 		Click("Proceed");
 		Frames(5);
 		Shows("Armaments, step 3.");
+		Shows("3 / 3");
 	}
 
 	[Fact]
