@@ -23,7 +23,8 @@ public static partial class Scenes
 		new Thing("DialogManager/DialogTreeTutorialEnd", "", "DialogTreeScript"),
 		// A place of interest: the wormhole that ScanCeres and EndTutorial hand Ceres's wormhole dialog (the "Wormhole"
 		// children of "PlacesOfInterest"); a player's ship within its radar range discovers it (PlaceOfInterest.LayerLoop).
-		new Thing("PlacesOfInterest/Wormhole", "", "PlaceOfInterest")
+		// A save keeps its discovery under its SaveGameID (SaveGameManagerScript.SavePlaceOfInt).
+		new Thing("PlacesOfInterest/Wormhole", "", "PlaceOfInterest", "SaveGameID")
 	};
 
 	// CeresFind's inspector values: the station ahead, the captain who speaks and the extra ship (Terran
