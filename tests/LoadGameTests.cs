@@ -110,4 +110,18 @@ public class LoadGameTests
 		Assert.Equal("Leaf on the Wind", ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.name);
 		Assert.Contains("Quit to Menu", menu);
 	}
+
+	// A save made in an area that holds no ship but the player's (Sleeping Beauty's) loads to its end: the menu opens.
+	[Fact]
+	public void ASaveMadeInAnAreaWithNoOtherShipLoads()
+	{
+		StringWriter log = new StringWriter();
+		Play(log, NewGameAsDomitianus + "click Sleeping Beauty\nframes 1\nclick Set course\nframes 1500\nclick Enter\nframes 900\n"
+			+ "key Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60\n");
+		string name = ((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).SaveGameNameStr;
+		string menu = Play(log, "frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 900\nkey Escape\nframes 30\nscreen\n");
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Equal("SleepingBeautyArea", Application.loadedLevelName);
+		Assert.Contains("Quit to Menu", menu);
+	}
 }

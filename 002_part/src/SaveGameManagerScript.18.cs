@@ -326,13 +326,14 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                         index++;
                         break;
                     default:
-                        // Unlike the wreck loader, an empty id array never sets the flag, so it
-                        // stays false.
                         self.BoolShipsLoaded = false;
                         if (!ES2.Exists(self.filename))
                             return false;
                         self.ObjIds = ES2.LoadArray<int>(self.filename + "?tag=SpaceShipIds");
                         count = self.ObjIds.Length;
+                        // As in the wreck loader, an empty id list never reaches the resume branch.
+                        if (count == 0)
+                            self.BoolShipsLoaded = true;
                         UnityEngine.Debug.Log("Loading " + self.ObjIds.Length + " ships");
                         index = 0;
                         break;
