@@ -4,7 +4,8 @@ using UnityEngine;
 public static partial class Scenes
 {
 	// The pirates: each built as its prefab (BuildShip), with its captain's behaviour (CaptainAI: it retreats when hurt),
-	// its movement around the enemy (HostileAIMovement), the XP it awards to the player's ships that destroy it (XPAward)
+	// its movement around the enemy (HostileAIMovement, orbiting it at its guns' reach: nothing else moves a pirate that its
+	// captain sets on a target), the XP it awards to the player's ships that destroy it (XPAward)
 	// and the wreck it leaves (BuildShip's). They wait where the fleet's entry line ends, within their reach.
 	static readonly string[] Pirates = { "Raider", "Marauder" };
 
@@ -40,17 +41,20 @@ public static partial class Scenes
 		GameObject ship = BuildShip(name, global::Type.Frigate, "Pirates", new string[0], prefab: prefab);
 		((CaptainAI)Add(ship.transform.Find("Ship Captain").gameObject, "CaptainAI")).WillRetreat = true;
 		((SpaceShip)ship.GetComponent(typeof(SpaceShip))).IgnoreTargets = new GameObject[0];
-		Add(ship, "HostileAIMovement");
+		((HostileAIMovement)Add(ship, "HostileAIMovement")).DoOrbit = true;
 		Add(ship, "XPAward");
 		return ship;
 	}
 
 	// The factions' standing at a new game, the UnitManager's inspector tables: the pirates and the player are each
-	// other's enemies; the independents (the station) are neutral to both.
+	// other's enemies, and the player's of the story areas' hostiles, tagged "Enemy" (the tag the code gives the player's
+	// enemies: EncounterScript, RespawnScript), whom a right click attacks only when listed here; the independents (the
+	// station) are neutral to both.
 	static void WireHostility(GameObject manager)
 	{
 		UnitManager units = (UnitManager)manager.GetComponent(typeof(UnitManager));
 		units.PlayerHostileTags[0] = "Pirates";
+		units.PlayerHostileTags[1] = "Enemy";
 		units.PlayerNeutralTags[0] = "Independent";
 		units.PirateHostileTags[0] = "Player";
 		units.PirateNeutralTags[0] = "Independent";

@@ -195,8 +195,13 @@ public static partial class Scenes
 		// Its picture in the fleet view, a button that selects it (blank: no art), named as the ship.
 		info.image = new Texture2D(1, 1);
 		info.image.name = name;
-		// Its captain's structural skill (his own default, 25, unless given), that the ship's hull is scaled by as it wakes.
-		((Captain)Add(made["Ship Captain"], "Captain")).StructuralEngineer = structuralEngineer;
+		// Its captain's structural skill (his own default, 25, unless given), that the ship's hull is scaled by as it wakes, and
+		// his power management at full: at his default of 25 the ship gets half its reactor's output (ShipStats.ManageAll:
+		// 20), below what its modules draw (21 for a frigate), and runs dry unhit (a player's captain takes his skills from
+		// the character selection).
+		Captain captain = (Captain)Add(made["Ship Captain"], "Captain");
+		captain.StructuralEngineer = structuralEngineer;
+		captain.Powermanagement = 100;
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");
 		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));

@@ -109,7 +109,7 @@ public partial class AreasTests : LoggedScene
 		}), "frames 400", (Action)(() =>
 		{
 			Assert.True(((CaptainAI)GameObject.Find("Raider/Ship Captain").GetComponent(typeof(CaptainAI))).Retreating);
-			Assert.Equal(State.Evasive, ((SpaceShip)GameObject.Find("Raider").GetComponent(typeof(SpaceShip))).CurrentState);
+			Assert.Equal(State.Evasive, ((SpaceShip)GameObject.Find("Raider").GetComponent(typeof(SpaceShip))).BehavioralState);
 		}));
 		NoErrors("CaptainAI", "HostileAIMovement", "XPAward", "SpaceShipDestroyed", "Captain");
 	}

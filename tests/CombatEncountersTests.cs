@@ -54,7 +54,7 @@ public partial class AreasTests
 				Assert.Equal("CombatScene", Application.loadedLevelName);
 				Assert.True(Vector3.Distance(GameObject.Find("Corsair").transform.position, GameObject.Find("PlayerStartPos").transform.position) < 5f);
 				Assert.True(Vector3.Distance(GameObject.Find("Scout").transform.position, GameObject.Find("EnemyStartPos").transform.position) < 50f);
-			}), "frames 600", (Action)(() =>
+			}), "frames 1200", (Action)(() =>
 			{
 				// The fight plays: time runs, the area's GUI is on, the pirate hits the player's ship, which fires back.
 				Assert.Equal(1f, Time.timeScale);

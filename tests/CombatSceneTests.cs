@@ -95,3 +95,51 @@ public class CombatSceneTests
 		Assert.Contains("MenuBtn", GUI.LastFrameText);
 	}
 }
+
+// Pirate Space from the start, with no orders: the pirates close on the player's ship and fire, keep their power, and
+// one hurt below its retreat line flies away from the fight.
+public class PirateSpaceTests : LoggedScene
+{
+	[Fact]
+	public void ThePiratesCloseInFireAndAHurtOneRetreats()
+	{
+		Reach("Pirate Space", 1);
+		Transform player = PlayerShip();
+		bool[] closed = new bool[2];
+		CaptainAI retreating = null;
+		for (int i = 0; i < 150 && retreating == null; i++)
+		{
+			Frames(30);
+			for (int p = 0; p < 2; p++)
+			{
+				GameObject pirate = GameObject.Find(new[] { "Raider", "Marauder" }[p]);
+				if (pirate == null)
+				{
+					continue;
+				}
+				Assert.False(((ShipStats)pirate.GetComponent(typeof(ShipStats))).PowerAllDown);
+				closed[p] |= Vector3.Distance(pirate.transform.position, player.position) < 150f;
+				CaptainAI captain = (CaptainAI)pirate.transform.Find("Ship Captain").GetComponent(typeof(CaptainAI));
+				if (captain.Retreating)
+				{
+					retreating = captain;
+				}
+			}
+		}
+		Assert.True(closed[0] && closed[1]);
+		Assert.True(((ShipStats)player.GetComponent(typeof(ShipStats))).TotalRecievedDamage > 0);
+		// Its captain turned it evasive: it flies off from the player's ship (while it lasts under the player's fire).
+		Transform ship = retreating.transform.parent;
+		float start = Vector3.Distance(ship.position, player.position), farthest = start;
+		for (int i = 0; i < 30 && ship; i++)
+		{
+			Frames(10);
+			if (ship)
+			{
+				farthest = Math.Max(farthest, Vector3.Distance(ship.position, player.position));
+			}
+		}
+		Assert.True(farthest > start + 15f, start + " to " + farthest);
+		NoErrors("CaptainAI", "HostileAIMovement", "ShipOrbit", "SpaceShip");
+	}
+}

@@ -67,7 +67,7 @@ public class HostileAIMovement : MonoBehaviour
 
     public virtual void RandomPositionMovement()
     {
-        if ((HostileAIMovement) transform.GetComponent(typeof(HostileAIMovement)))
+        if (!(HostileAIMovement) transform.GetComponent(typeof(HostileAIMovement)))
             return;
 
         if (RunningRPM)
@@ -156,7 +156,7 @@ public class HostileAIMovement : MonoBehaviour
 
     public virtual void DoLoop()
     {
-        if ((HostileAIMovement) transform.GetComponent(typeof(HostileAIMovement)))
+        if (!(HostileAIMovement) transform.GetComponent(typeof(HostileAIMovement)))
             return;
 
         // Orbit radius follows the weapon range each loop, e.g. FireRange 300 gives 210, replacing

@@ -1359,7 +1359,7 @@ public class SpaceShip : MonoBehaviour
 				//Sets the position further away when its at a reasonable distance
 				float distToEnemy = Vector3.Distance(MyTransform.position, MovePosition);
 
-				if (!(distToEnemy >= this.ShipSt.RadarRange * 2))
+				if (distToEnemy >= this.ShipSt.RadarRange * 2)
 				{
 					CurrentMovementState = MovementState.Stop;
 					HasReachedDestination = true;
