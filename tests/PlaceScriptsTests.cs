@@ -30,17 +30,18 @@ public class PlaceScriptsTests : LoggedScene
 		NoErrors("NeferisEnterAreaForFirstTime", "DialogTreeScript", "DialogTreeTrigger", "MissionScript", "MissionHandler");
 	}
 
-	// Mercury's first entry: once the fleeing god's mission is taken, Ceres speaks and the mission's object starts it
-	// (the Hydra's escorts shown); her first answer (trigger 2) opens Finding Juno and her third answer, which (3)
-	// completes it.
+	// Mercury's first entry: the fleeing god's mission taken at Leto (Apollo bought: missions 15 and 14 open), the fleet
+	// leaves her area and, the map's time started again, flies to Mercury; there Ceres speaks and the mission's object
+	// starts it (the Hydra's escorts shown); her first answer (trigger 2) opens Finding Juno and her third answer, which
+	// (3) completes it.
 	[Fact]
-	public void TakingTheFleeingGodAtMercuryStartsItAndCeresAnswersEndFindingJuno()
+	public void TakingTheFleeingGodAtLetoStartsItAtMercuryAndCeresAnswersEndFindingJuno()
 	{
-		Reach("Mercury", 300);
+		Reach("Leto", 900);
+		Line("click We will buy Apollo: 1000 credits.\nframes 2400");
+		Assert.True(Mission("The Fleeing god").MissionActive);
+		Line("click StarSystemBtn\nframes 2\nclick Yes\nframes 300\nclick Plus\nframes 2\nclick Mercury\nframes 1\nclick Set course\nframes 1800\nclick Enter\nframes 700");
 		NeptuneMissionCode code = (NeptuneMissionCode)GameObject.Find("Neptune Mission").GetComponent(typeof(NeptuneMissionCode));
-		Assert.False(code.EscortHydra[0].activeSelf);
-		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 15);
-		Frames(400);
 		Assert.True(code.MissionStarted);
 		Assert.True(code.EscortHydra[0].activeSelf);
 		Assert.Equal(TriggerOn.EventTrigged, Dialog("CeresMercuryFirst").@event);

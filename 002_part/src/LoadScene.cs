@@ -179,10 +179,9 @@ public virtual IEnumerator LoadLevel (string LevelTo) {
 		if(!(DontDestroyMeOnLoad)(GameObject.Find("SolarPlayerFleet").GetComponent(typeof(DontDestroyMeOnLoad))))
 			{
 				GameObject.Find("SolarPlayerFleet").AddComponent(typeof(DontDestroyMeOnLoad));
-				// The fleet is detached to the scene root when it gets DontDestroyMeOnLoad.
-				GameObject.Find("SolarPlayerFleet").transform.parent=null;
-
 			}
+		// The fleet is detached to the scene root, out of the body it orbits (SetOrbitTo), which the load destroys.
+		GameObject.Find("SolarPlayerFleet").transform.parent=null;
 
 		
 		} 
