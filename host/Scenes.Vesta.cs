@@ -5,7 +5,8 @@ public static partial class Scenes
 {
 	// Vesta (CaptureVestaScript on "Vesta Capture", mission 16 "The Sacret Fire"): Vesta's sphere, its parts under
 	// "Mesh/vESTA" (each a RandomExplodeTimer), held by two lightning rods (each a LightningTargeter striking from its
-	// start to its end). Both rods destroyed explode the sphere; her core scanned (its ScanObject) sends the trigger 777,
+	// start to its end), each an object's hull (ObjectStructure: its damage destroys it) tagged "Enemy", so that a right click
+	// attacks it. Both rods destroyed explode the sphere; her core scanned (its ScanObject) sends the trigger 777,
 	// a player's drone for Vesta's core (a Dii: the drone brings it aboard, PickupLoot), whose taking brings Vesta to Ceres (her closing dialog, 30) and
 	// completes the mission.
 	static readonly Thing[] Vesta =
@@ -22,10 +23,10 @@ public static partial class Scenes
 		// Vesta's core, the Dii that a player's drone brings aboard (PickupLoot hands a CeresObjectScript to Ceres).
 		// Scanned (ScanObject), it sends the capture its 777.
 		new Thing("Vesta Core", "", "Rigidbody", "SphereCollider", "CeresObjectScript", "ScanObject"),
-		new Thing("Lightning Rod 1", "", "Rigidbody", "BoxCollider"),
+		new Thing("Lightning Rod 1", "Enemy", "Rigidbody", "BoxCollider", "ObjectStructure"),
 		new Thing("Lightning Rod 1/StartLightning", "", "ParticleSystem"),
 		new Thing("Lightning Rod 1/EndLightning", "", "ParticleSystem"),
-		new Thing("Lightning Rod 2", "", "Rigidbody", "BoxCollider"),
+		new Thing("Lightning Rod 2", "Enemy", "Rigidbody", "BoxCollider", "ObjectStructure"),
 		new Thing("Lightning Rod 2/StartLightning", "", "ParticleSystem"),
 		new Thing("Lightning Rod 2/EndLightning", "", "ParticleSystem")
 	};
@@ -50,6 +51,13 @@ public static partial class Scenes
 		CeresObjectScript dii = (CeresObjectScript)core.GetComponent(typeof(CeresObjectScript));
 		dii.DiiToAdd = "Vesta";
 		dii.CeresImpacteffect = UnityEngine.Engine.CreatePrefab("CeresImpactEffect");
+		// The thunder of a strike on a ship (LightningTargeter loads five when given none): blank audio prefabs.
+		for (int i = Resources.Load("Sounds/AudioPrefabs/AudioThunder 1") == null ? 1 : 6; i <= 5; i++)
+		{
+			GameObject thunder = UnityEngine.Engine.CreatePrefab("AudioThunder " + i);
+			Add(thunder, "AudioSource");
+			UnityEngine.Engine.RegisterResource("Sounds/AudioPrefabs/AudioThunder " + i, thunder);
+		}
 		Transform[] rods = new Transform[2];
 		for (int i = 0; i < 2; i++)
 		{

@@ -96,20 +96,21 @@ public class StoryEncounterAreasTests : LoggedScene
 		NoErrors("CetusforaChangewaves", "CetusRandomCloudScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
-	// Vesta, reached from the map: the mission is open on arrival; both lightning rods destroyed explode her sphere.
+	// Vesta, reached from the map: the mission is open on arrival; both lightning rods, each attacked by the player's ship
+	// flown near it (a right click on it), destroyed explode her sphere.
 	[Fact]
 	public void TheRodsDestroyedExplodeVestasSphere()
 	{
-		Reach("Vesta");
+		Reach("Vesta", 600);
 		MissionScript mission = Mission("The Sacret Fire");
 		Assert.True(mission.MissionActive);
-		Frames(120);
-		UnityEngine.Object.Destroy(GameObject.Find("Lightning Rod 1"));
-		UnityEngine.Object.Destroy(GameObject.Find("Lightning Rod 2"));
-		Frames(120);
+		Line("key LeftAlt\nframes 2\nkey M\nclickat left -300 0 500\nframes 2400\nkey M\nclickat left -400 0 1080\nframes 2400\nclickat right Lightning Rod 1\nframes 600");
+		Assert.Null(GameObject.Find("Lightning Rod 1"));
+		Line("key M\nclickat left 400 0 1080\nframes 3000\nclickat right Lightning Rod 2\nframes 600");
+		Assert.Null(GameObject.Find("Lightning Rod 2"));
 		Assert.Null(GameObject.Find("Vesta/Mesh/vESTA/Shell1"));
 		Assert.NotNull(GameObject.Find("Shell1"));
-		NoErrors("CaptureVestaScript", "LightningTargeter", "RandomExplodeTimer", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
+		NoErrors("CaptureVestaScript", "LightningTargeter", "RandomExplodeTimer", "ObjectStructure", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
 	// Horizon, reached from the map: her distress call opens the mission and its message; near her, her captain's first
