@@ -5,23 +5,27 @@ using Xunit;
 
 public partial class AreasTests
 {
-	// The fight: both sides take hits; the player's ship, ordered to attack the raider, destroys it, which leaves its wreck
-	// where it stood, and its captain gains the raider's XP. Given the rest of a perk level's XP (as a mission's award adds
-	// it), the top bar offers the level-up: its button lists the captain, his window's perk list, a perk taken with the
-	// new point.
+	// The fight: both sides take hits; the player's ship, stopped on its entry course and ordered to attack and track the
+	// raider (a double right click), follows it as it orbits and flees when hurt, and destroys it, which leaves its wreck
+	// where it falls, and its captain gains the raider's XP (Gaius: only ships above a corvette get it). Given the rest of a
+	// perk level's XP (as a mission's award adds it), the top bar offers the level-up: its button lists the captain, his
+	// window's perk list, a perk taken with the new point.
 	[Fact]
 	public void ThePlayerDestroysAPirateThatLeavesAWreckAndTheCaptainLevelsUpAndTakesAPerk()
 	{
 		Captain captain = null;
-		string screen = Play("Gaius", "Pirate Space", "key LeftAlt\nframes 2\nclickat right Raider\nframes 600", (Action)(() =>
+		string screen = Play("Gaius", "Pirate Space", "key LeftAlt\nframes 2\nkey S\nframes 2\nclickat right Raider\nclickat right Raider", (Action)(() =>
 		{
-			// The fight's length follows the shots' rolls: a minute at most.
-			for (int i = 0; i < 40 && GameObject.Find("Raider"); i++)
+			// The chase's length follows the shots' rolls and the raider's flight: two and a half minutes at most.
+			Vector3 last = Vector3.zero;
+			for (int i = 0; i < 900 && GameObject.Find("Raider"); i++)
 			{
-				Frames(60);
+				last = GameObject.Find("Raider").transform.position;
+				Frames(10);
 			}
 			Assert.Null(GameObject.Find("Raider"));
-			Assert.True(Vector3.Distance(Vector3.zero, GameObject.FindGameObjectWithTag("Wreck").transform.position) < 10f);
+			Assert.True(Vector3.Distance(last, GameObject.FindGameObjectWithTag("Wreck").transform.position) < 10f);
+			Assert.True(Vector3.Distance(Vector3.zero, last) > 50f);
 			Assert.True(Stats("Dominator").TotalRecievedDamage > 0);
 			captain = (Captain)GameObject.Find("Dominator/Ship Captain").GetComponent(typeof(Captain));
 			Assert.True(captain.Experience > 0);
