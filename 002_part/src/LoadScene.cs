@@ -179,10 +179,11 @@ public virtual IEnumerator LoadLevel (string LevelTo) {
 		if(!(DontDestroyMeOnLoad)(GameObject.Find("SolarPlayerFleet").GetComponent(typeof(DontDestroyMeOnLoad))))
 			{
 				GameObject.Find("SolarPlayerFleet").AddComponent(typeof(DontDestroyMeOnLoad));
-				// The fleet is detached to the scene root when it gets DontDestroyMeOnLoad.
-				GameObject.Find("SolarPlayerFleet").transform.parent=null;
 
 			}
+		// The fleet, parked at a body (SolarFleet.SetOrbitTo parents it to it), is detached to the scene root, where
+		// DontDestroyMeOnLoad keeps it.
+		GameObject.Find("SolarPlayerFleet").transform.parent=null;
 
 		
 		} 
