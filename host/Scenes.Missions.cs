@@ -64,7 +64,9 @@ public static partial class Scenes
 		new Mission("The Faculty", 31, false),
 		new Mission("Wandering Rogues", 28, false),
 		new Mission("Watery Grave", 29, false),
-		new Mission("Unwanted Presence", 30, false)
+		// The Herring's at Ceres (GermanaTrigger, its name the host's): 25, the mission that EelAttackCtrl's 22 makes
+		// available (SetMissionAvailable), as GermanaTrigger waits for.
+		new Mission("Unwanted Presence", 25, false)
 	};
 
 	// The mission log (tagged MissionHandler: the GUIs find it by the tag) and the encounters, each child with a

@@ -30,8 +30,9 @@ public static partial class Scenes
 	}
 
 	// The whalers at Cetus (WhalersTriggerScript on "Whalers Trigger"): their group held on its way to Cetus
-	// (SetMoveOrderNPCGroup, stopped by the trigger's 2), their dialog (two lines, five answers) whose second answer sends
-	// the trigger its 45: the hunt's encounter takes its event and the dialog turns.
+	// (SetMoveOrderNPCGroup, stopped by the trigger's 2), their dialog (two lines, five answers), opened near the lead
+	// whaler (its DialogTreeTrigger by Proximity, the host's trigger), whose second answer sends the trigger its 45: the
+	// hunt's encounter takes its event and the dialog turns.
 	static void WireWhalers(EncounterMap hunt, GameObject[] whalers, Transform cetus)
 	{
 		GameObject group = new GameObject("Whalers Route");
@@ -51,12 +52,17 @@ public static partial class Scenes
 		trigger.WhalerDialog = StoryAnswers("Whalers Dialog", 45, 2, new Transform[] { null, holder.transform, null, null, null }, new int[] { 0, trigger.TriggerNumber, 0, 0, 0 });
 		trigger.WhalerDialog.DialogStringAvailable[1] = false;
 		trigger.WhalerDialog.ResponeOptionsAvailable[3] = trigger.WhalerDialog.ResponeOptionsAvailable[4] = false;
+		DialogTreeTrigger near = (DialogTreeTrigger)trigger.WhalerDialog.GetComponent(typeof(DialogTreeTrigger));
+		near.@event = TriggerOn.Proximity;
+		near.MessageOrigin = whalers[0].transform;
+		near.TargetTriggerIsPlayer = true;
 	}
 
-	// The unwanted presence at Ceres (GermanaTrigger on "Germana", the encounter "Unwanted Presence", the host's mission 30):
-	// the Herring lies off Ceres's station, its captain's dialog opened near it (the host's trigger);
-	// with the mission available, its answer leads to the terms: persuaded (0) or bribed (1, while the fleet has the money)
-	// it completes the encounter and leaves for its destination; -1 refuses the bribe for good.
+	// The unwanted presence at Ceres (GermanaTrigger on "Germana", the encounter "Unwanted Presence", mission 25, made
+	// available by Zotiak's 22): the Herring lies off Ceres's station, its captain's dialog opened near it (the host's
+	// trigger); with the mission available as the area is entered, its answer leads to the terms: persuaded (0) or bribed
+	// (1, while the fleet has the money) it completes the encounter and leaves for its destination; -1 refuses the bribe
+	// for good.
 	static readonly Thing[] Germana =
 	{
 		new Thing("Germana", "", "GermanaTrigger"),
@@ -65,7 +71,7 @@ public static partial class Scenes
 
 	static void WireGermana()
 	{
-		StoryMission("Unwanted Presence", "CeresFind").MissionAvailable = true;
+		StoryMission("Unwanted Presence", "CeresFind");
 		GermanaTrigger germana = (GermanaTrigger)GameObject.Find("Germana").GetComponent(typeof(GermanaTrigger));
 		germana.UnwantedPresense = GameObject.Find("Encounters/Unwanted Presence").transform;
 		GameObject herring = StoryShip("The Herring", "Independent", new Vector3(-2000f, 0f, 1500f), true);

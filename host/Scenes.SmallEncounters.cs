@@ -34,9 +34,14 @@ public static partial class Scenes
 	};
 
 	// The wandering rogues (WanderingRoguesCtrl): every rogue destroyed completes the mission. The watery grave
-	// (WateryGraveCtrl): every water works destroyed fails it.
+	// (WateryGraveCtrl): every water works destroyed fails it; the raiders sent at them destroyed complete it.
 	static readonly Thing[] Rogues = { new Thing("Rogues", "", "WanderingRoguesCtrl") };
-	static readonly Thing[] WateryGrave = { new Thing("Water Works", "", "WateryGraveCtrl") };
+	static readonly Thing[] WateryGrave =
+	{
+		new Thing("Water Works", "", "WateryGraveCtrl"),
+		new Thing("Raiders", "", "SetMoveOrderNPCGroup"),
+		new Thing("Raiders Destination", "")
+	};
 
 	static Thing[] SmallEncounterArea(string scene)
 	{
@@ -87,8 +92,30 @@ public static partial class Scenes
 					grave.WaterWorks[i] = BuildShip("Water Works " + (i + 1), global::Type.Station, "Civilian", new string[0]);
 					grave.WaterWorks[i].transform.position = new Vector3(800f * i - 400f, 0f, 1200f);
 				}
+				WireGraveRaiders(grave);
 				break;
 		}
+	}
+
+	// The raiders that come for the water works: sent to the grave's Destination among them (SetMoveOrderNPCGroup, as it
+	// starts); the encounter ends, completing the mission, once they are destroyed (its Destroy event).
+	static void WireGraveRaiders(WateryGraveCtrl grave)
+	{
+		grave.Destination = GameObject.Find("Raiders Destination").transform;
+		grave.Destination.position = new Vector3(0f, 0f, 1100f);
+		SetMoveOrderNPCGroup raid = (SetMoveOrderNPCGroup)GameObject.Find("Raiders").GetComponent(typeof(SetMoveOrderNPCGroup));
+		raid.Ships = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			raid.Ships[i] = StoryShip("Raiders/Raider " + (i + 1), "Enemy", new Vector3(300f * i - 150f, 0f, 2200f), true);
+		}
+		raid.Destination = grave.Destination;
+		raid.MultipleDestination = new Transform[0];
+		grave.Enc.EventTrig = EventTrigger.Destroy;
+		grave.Enc.EventGO = raid.Ships;
+		grave.Enc.EventNames = new string[] { "Raider 1", "Raider 2" };
+		grave.Enc.EventGOCompletedBool = new bool[2];
+		grave.Enc.EventBool = new bool[2];
 	}
 
 	// A ship that follows waypoints (WaypointScript, which finds its route's line "WaypointLine").
@@ -133,11 +160,25 @@ public static partial class Scenes
 		// The route is enabled by the script once the eels are gone.
 		viking.WaypointScript = NeedyRoute("Viking Route", viking.arz.transform.position, viking.LastPoint.position, viking.arz);
 		viking.WaypointScript.enabled = false;
-		// Arz's dialog: its lines before and after the eels, its answers (the first two before, the last three after).
-		viking.VikingDialog = StoryAnswers("VikingDialog", 1123, 2, new Transform[5], new int[5]);
-		viking.VikingDialog.transform.parent = viking.arz.transform.Find("Ship Captain");
-		viking.VikingDialog.DialogStringAvailable[1] = false;
-		viking.VikingDialog.ResponeOptionsAvailable[2] = viking.VikingDialog.ResponeOptionsAvailable[3] = viking.VikingDialog.ResponeOptionsAvailable[4] = false;
+		// Arz's dialog: its lines before and after the eels, its answers (the first two before, the next three after):
+		// "Wait here." sends the encounter its 4; the last, the trade, open throughout, is a Trader check whose success
+		// sends it its 1 (the host's links). Arz pays at its station only for that success (the inspector's false).
+		Transform to = encounter.transform;
+		viking.PlayerTraderSuccess = false;
+		DialogTreeScript dialog = viking.VikingDialog = StoryAnswers("VikingDialog", 1123, 2, new Transform[] { null, null, null, to, null, null }, new int[] { 0, 0, 0, 4, 0, 0 });
+		dialog.transform.parent = viking.arz.transform.Find("Ship Captain");
+		dialog.DialogStringAvailable[1] = false;
+		dialog.ResponeOptionsAvailable[2] = dialog.ResponeOptionsAvailable[3] = dialog.ResponeOptionsAvailable[4] = false;
+		dialog.SkillBasedResponse = new string[] { "", "", "", "", "", "Trader" };
+		dialog.SkillBasedPercentage = new int[] { 0, 0, 0, 0, 0, 20 };
+		dialog.SkillSuccessLink = dialog.SkillFailureLink = new Transform[] { null, null, null, null, null, dialog.transform };
+		dialog.SkillSuccessTriggerLink = new Transform[] { null, null, null, null, null, to };
+		dialog.SkillTriggerNumber = new int[] { 0, 0, 0, 0, 0, 1 };
+		// Talked to again through Arz's commander (the ship GUI's Talk), whose dialog the encounter takes away at its end:
+		// its lines read as "TheLostVikingArea/Arz-VikingDialog.".
+		Captain captain = (Captain)viking.arz.transform.Find("Ship Captain").GetComponent(typeof(Captain));
+		captain.Name = captain.EnglishName = "Arz";
+		captain.DialogOptions = dialog.transform;
 	}
 
 	static void WireHoardingData()
@@ -195,9 +236,13 @@ public static partial class Scenes
 		near.@event = TriggerOn.Proximity;
 		near.MessageOrigin = station.transform;
 		near.TargetTriggerIsPlayer = true;
-		// The professor's dialog: its second line and answer once the minerals are in.
+		// The professor's dialog: its second line and answer once the minerals are in; opened as the mission is taken
+		// (its DialogTreeTrigger by MissionStarted, the host's trigger).
 		faculty.Dialog2 = StoryAnswers("Faculty Professor", 32, 2, new Transform[2], new int[2]);
 		faculty.Dialog2.DialogStringAvailable[1] = false;
 		faculty.Dialog2.ResponeOptionsAvailable[1] = false;
+		DialogTreeTrigger taken = (DialogTreeTrigger)faculty.Dialog2.GetComponent(typeof(DialogTreeTrigger));
+		taken.@event = TriggerOn.MissionStarted;
+		taken.MissionLinked = GameObject.Find("MissionHandler/The Faculty").transform;
 	}
 }

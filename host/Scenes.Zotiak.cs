@@ -5,9 +5,10 @@ public static partial class Scenes
 {
 	// The eels at Zotiak (EelAttackCtrl on "Eel Attack", mission 23): a player's ship near the station Zotiak opens Ceres's
 	// warning (5597) and the mission, and brings the first eels, the second 45 s later; every eel destroyed completes
-	// the mission (Ceres's 6666), Zotiak destroyed fails it. Trigger 999 opens mission 24, the eel hives: its encounter
-	// completes it once both hives are destroyed, and EelHiveDestructionCtrl on Ceres's dialog of their end sends it its
-	// number (30).
+	// the mission (Ceres's 6666), Zotiak destroyed fails it. That dialog's answer sends the script its 999, which opens
+	// mission 24, the eel hives: its encounter completes it once both hives are destroyed, and EelHiveDestructionCtrl on
+	// Ceres's dialog of their end sends it its number (30), whose answer sends the script its 22: mission 25 (the Herring's
+	// at Ceres) is made available.
 	static readonly Thing[] Zotiak =
 	{
 		// Ceres's dialogs (StoryDialog).
@@ -28,7 +29,8 @@ public static partial class Scenes
 		}
 		Transform zotiak = StoryShip("Zotiak", "Civilian", Vector3.zero, true).transform;
 		Transform warning = StoryDialog("CeresEelsWarning", 5597);
-		Transform destroyed = StoryDialog("CeresEelsDestroyed", 6666);
+		// The script's triggers, sent by Ceres's answers (the host's links).
+		Transform destroyed = StoryAnswers("CeresEelsDestroyed", 6666, 1, new Transform[] { attack.transform }, new int[] { 999 }).transform;
 		// The script's inspector values are set before its Awake, which lists the eels.
 		attack.SetActive(false);
 		EelAttackCtrl eels = (EelAttackCtrl)Add(attack, "EelAttackCtrl");
@@ -39,11 +41,11 @@ public static partial class Scenes
 		eels.DialogTrigger = warning;
 		eels.DialogTriggerEelsdestroyed = destroyed;
 		attack.SetActive(true);
-		WireEelHives();
+		WireEelHives(attack.transform);
 	}
 
 	// The eel hives, far beyond Zotiak: the encounter of mission 24 has them destroyed.
-	static void WireEelHives()
+	static void WireEelHives(Transform attack)
 	{
 		StoryMission("The Eel Hive", "Zotiak");
 		EncounterMap hive = (EncounterMap)GameObject.Find("Encounters/The Eel Hive").GetComponent(typeof(EncounterMap));
@@ -56,7 +58,7 @@ public static partial class Scenes
 		hive.EventNames = new string[] { "Eel Hive 1", "Eel Hive 2" };
 		hive.EventGOCompletedBool = new bool[2];
 		hive.EventBool = new bool[2];
-		Transform end = StoryDialog("CeresEelHivesDestroyed", 30);
+		Transform end = StoryAnswers("CeresEelHivesDestroyed", 30, 1, new Transform[] { attack }, new int[] { 22 }).transform;
 		EelHiveDestructionCtrl destruction = (EelHiveDestructionCtrl)Add(end.gameObject, "EelHiveDestructionCtrl");
 		destruction.Enc = hive;
 		destruction.EelHives = hive.EventGO;

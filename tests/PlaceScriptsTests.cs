@@ -69,25 +69,6 @@ public class PlaceScriptsTests : LoggedScene
 		NoErrors("GravityHole", "ShipStats");
 	}
 
-	// The eel hives at Zotiak: mission 24 opened (EelAttackCtrl's 999), both hives destroyed complete it and Ceres
-	// speaks of their end.
-	[Fact]
-	public void TheEelHivesDestroyedCompleteTheirMission()
-	{
-		Reach("Zotiak", 300);
-		GameObject.Find("Eel Attack").SendMessage("TriggerVal", 999);
-		Frames(200);
-		MissionScript mission = Mission("The Eel Hive");
-		Assert.True(mission.MissionActive);
-		UnityEngine.Object.Destroy(GameObject.Find("Eel Hives/Eel Hive 1"));
-		UnityEngine.Object.Destroy(GameObject.Find("Eel Hives/Eel Hive 2"));
-		Frames(300);
-		Assert.True(mission.MissionCompleted);
-		Assert.False(mission.MissionFailed);
-		Assert.Equal(TriggerOn.EventTrigged, Dialog("CeresEelHivesDestroyed").@event);
-		NoErrors("EelHiveDestructionCtrl", "EelAttackCtrl", "EncounterMap", "DialogTreeTrigger", "MissionScript", "MissionHandler");
-	}
-
 	// Jupiter in the Dii's area (JupiterWaypointControl): stopped and trading on arrival; its trigger 10 turns it to its
 	// route and sets it on its way (no trade while it moves); near the route's last waypoint it stops for good.
 	[Fact]

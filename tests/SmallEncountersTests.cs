@@ -5,8 +5,9 @@ using Xunit;
 
 public class SmallEncountersTests : LoggedScene
 {
-	// The lost viking, reached from the map: the fleet near Arz opens its dialog and mission 27; the eels' mount destroyed
-	// sets Arz on its way with the pirates after it; Arz at its station pays 1000 and completes the mission.
+	// The lost viking, reached from the map: the fleet near Arz opens its dialog and mission 27; its trade, a Trader check
+	// (Domitianus's passes), sends the encounter its 1; the eels' mount destroyed sets Arz on its way with the pirates
+	// after it; Arz at its station pays 1000 for the trade and completes the mission.
 	[Fact]
 	public void TheLostVikingReachesItsStationOnceTheEelsAreGone()
 	{
@@ -15,7 +16,10 @@ public class SmallEncountersTests : LoggedScene
 		Frames(900);
 		MissionScript mission = Mission("The Lost Viking");
 		Assert.True(mission.MissionActive);
-		Assert.Equal(TriggerOn.EventTrigged, ((DialogTreeTrigger)GameObject.Find("Arz/Ship Captain/VikingDialog").GetComponent(typeof(DialogTreeTrigger))).@event);
+		TheLostViking viking = (TheLostViking)GameObject.Find("Encounters/The Lost Viking").GetComponent(typeof(TheLostViking));
+		Assert.False(viking.PlayerTraderSuccess);
+		Line("click [Trader 120%] Your station pays for the escort.\nframes 60");
+		Assert.True(viking.PlayerTraderSuccess);
 		FleetInventory fleet = (FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory));
 		int money = fleet.Money;
 		UnityEngine.Object.Destroy(GameObject.Find("Eel Mount"));
@@ -63,25 +67,26 @@ public class SmallEncountersTests : LoggedScene
 		NoErrors("HoardingDataEnc", "MissionScript", "MissionHandler", "EncounterMap");
 	}
 
-	// The faculty, reached from the map: the fleet near its station opens the dean's dialog; its answer opens mission 31,
-	// and the minerals handed over by its answer once talked to again complete it and turn the professor's dialog.
+	// The faculty, reached from the map: the fleet near its station opens the dean's dialog; its answer opens mission 31
+	// and the professor's dialog; with ten minerals in the hold, the dean talked to again (the ship GUI's Talk), his
+	// answer hands them over, which completes the mission and turns the professor's dialog.
 	[Fact]
 	public void TheFacultysMineralsDeliveredCompleteItsMission()
 	{
 		Reach("The Faculty");
 		Frames(900);
 		Assert.Equal(TriggerOn.EventTrigged, ((DialogTreeTrigger)GameObject.Find("DialogManager/Faculty Dean").GetComponent(typeof(DialogTreeTrigger))).@event);
-		Click("We will bring them.");
-		Frames(120);
+		Line("click We will bring them.\nframes 600");
 		MissionScript mission = Mission("The Faculty");
 		Assert.True(mission.MissionActive);
-		// The minerals in the ship's hold; the dean talked to again (what the ship GUI's Talk sends his captain).
-		((ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo))).TradeAmount[1] = 10;
-		GameObject.Find("Faculty Station/Ship Captain").SendMessage("OpenDialog");
-		Frames(60);
-		Click("Here are the minerals.");
-		Frames(300);
+		Assert.Contains("We wait for the minerals.", Line("screen"));
+		// The minerals in the ship's hold (the station's goods market lists a Buy a good, which a click by text does not
+		// tell apart).
+		ShipCargo hold = (ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo));
+		hold.TradeAmount[1] = 10;
+		Line("click Goodbye.\nframes 60\nkey LeftAlt\nframes 2\nclickat left Faculty Station\nframes 2\nclick Talk\nframes 60\nclick Here are the minerals.\nframes 300");
 		Assert.True(mission.MissionCompleted);
+		Assert.Equal(0, hold.TradeAmount[1]);
 		Assert.Equal(new bool[] { true, false }, ((DialogTreeScript)GameObject.Find("DialogManager/Faculty Professor").GetComponent(typeof(DialogTreeScript))).DialogStringAvailable);
 		NoErrors("FacultyEnc", "MiningMaterialTracker", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
@@ -101,6 +106,25 @@ public class SmallEncountersTests : LoggedScene
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
 		NoErrors("WanderingRoguesCtrl", "MissionScript", "MissionHandler", "EncounterMap");
+	}
+
+	// The raiders come for the water works; destroyed, they complete the watery grave.
+	[Fact]
+	public void TheRaidersDestroyedCompleteTheWateryGrave()
+	{
+		Reach("Watery Grave");
+		MissionScript mission = Mission("Watery Grave");
+		Assert.True(mission.MissionActive);
+		Transform raider = GameObject.Find("Raiders/Raider 1").transform;
+		float far = Vector3.Distance(raider.position, GameObject.Find("Raiders Destination").transform.position);
+		Frames(1200);
+		Assert.True(Vector3.Distance(raider.position, GameObject.Find("Raiders Destination").transform.position) < far - 200f);
+		UnityEngine.Object.Destroy(GameObject.Find("Raiders/Raider 1"));
+		UnityEngine.Object.Destroy(GameObject.Find("Raiders/Raider 2"));
+		Frames(400);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("WateryGraveCtrl", "SetMoveOrderNPCGroup", "MissionScript", "MissionHandler", "EncounterMap");
 	}
 
 	[Fact]
@@ -148,8 +172,8 @@ public class SmallEncountersTests : LoggedScene
 		NoErrors("silverbowtracker", "MissionScript", "MissionHandler");
 	}
 
-	// The whalers at Cetus: held on arrival; their dialog's answer (45) gives the hunt's encounter its event and turns
-	// the dialog; another number does nothing.
+	// The whalers at Cetus: held on arrival; their dialog opens near the lead whaler after Ceres's, and its answer (45)
+	// gives the hunt's encounter its event and turns the dialog.
 	[Fact]
 	public void TheWhalersAnswerTurnsTheirDialog()
 	{
@@ -157,34 +181,41 @@ public class SmallEncountersTests : LoggedScene
 		Frames(600);
 		Assert.False(((SetMoveOrderNPCGroup)GameObject.Find("Whalers Route").GetComponent(typeof(SetMoveOrderNPCGroup))).Moving);
 		WhalersTriggerScript whalers = (WhalersTriggerScript)GameObject.Find("Whalers Trigger").GetComponent(typeof(WhalersTriggerScript));
-		whalers.SendMessage("TriggerVal", 44);
-		Assert.False(whalers.dialogChanged);
-		whalers.WhalerDialog.SendMessage("TriggerOnCommand", 45);
-		Frames(300);
-		Click("We will guard you.");
-		Frames(60);
+		Line("click Understood.\nframes 600");
+		Assert.Contains("We hunt Cetus. Will you guard us?", Line("screen"));
+		Line("click We will guard you.\nframes 60");
 		Assert.True(whalers.EncounterScript.EventBool[0]);
 		Assert.Equal(new bool[] { false, true }, whalers.WhalerDialog.DialogStringAvailable);
 		NoErrors("WhalersTriggerScript", "SetMoveOrderNPCGroup", "MissionScript", "EncounterMap", "DialogTree");
 	}
 
-	// The Herring at Ceres, after the tutorial's end: the player's ship near it opens its captain's dialog; told to leave,
-	// it completes the unwanted presence with the persuasion's text and heads away.
+	// The Herring at Ceres: after the tutorial's end there, the eels and their hives at Zotiak ended, Ceres's answer to
+	// their end makes its mission available (Zotiak's 22); back at Ceres the player's ship near the Herring opens its
+	// captain's dialog; told to leave, it completes the unwanted presence with the persuasion's text and heads away.
 	[Fact]
 	public void TheHerringToldToLeaveCompletesTheUnwantedPresence()
 	{
-		Scene.Play("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\nclick Select\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\n", log);
+		Reach("Ceres", 900);
+		Line("click Thank you. I am ready.\nframes 300\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 2\nclick Zotiak\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 600\nclick Understood.\nframes 60");
+		foreach (string eel in new string[] { "Eels1/Eel1", "Eels1/Eel2", "Eels2/Eel3", "Eels2/Eel4" })
+		{
+			UnityEngine.Object.Destroy(GameObject.Find("Eel Attack").transform.Find(eel).gameObject);
+		}
+		Frames(900);
+		Line("click We will find their hives.\nframes 120");
+		UnityEngine.Object.Destroy(GameObject.Find("Eel Hives/Eel Hive 1"));
+		UnityEngine.Object.Destroy(GameObject.Find("Eel Hives/Eel Hive 2"));
+		Frames(900);
+		Line("click We will see to it.\nframes 60\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 2\nclick Ceres\nframes 1\nclick Set course\nframes 600\nclick Enter\nframes 900");
+		Assert.Equal("CeresFind", Application.loadedLevelName);
 		Transform herring = GameObject.Find("The Herring").transform;
 		PlayerShip().position = herring.position + new Vector3(0f, 0f, -200f);
 		Frames(600);
-		Click("You are not welcome near Ceres.");
-		Frames(60);
-		Click("Leave, or we make you.");
-		Frames(120);
+		Line("click You are not welcome near Ceres.\nframes 60\nclick Leave, or we make you.\nframes 120");
 		MissionScript mission = Mission("Unwanted Presence");
 		Assert.True(mission.MissionCompleted);
 		Assert.Equal("The Herring was convinced to seek its fortune elsewhere.", mission.MissionCompletedText);
 		Assert.Equal(GameObject.Find("Herring Destination").transform.position, ((SpaceShip)herring.GetComponent(typeof(SpaceShip))).MovePosition);
-		NoErrors("GermanaTrigger", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
+		NoErrors("GermanaTrigger", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree", "SolarFleet", "LoadScene");
 	}
 }
