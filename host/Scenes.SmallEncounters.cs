@@ -171,7 +171,11 @@ public static partial class Scenes
 		dialog.ResponeOptionsAvailable[2] = dialog.ResponeOptionsAvailable[3] = dialog.ResponeOptionsAvailable[4] = false;
 		dialog.SkillBasedResponse = new string[] { "", "", "", "", "", "Trader" };
 		dialog.SkillBasedPercentage = new int[] { 0, 0, 0, 0, 0, 20 };
-		dialog.SkillSuccessLink = dialog.SkillFailureLink = new Transform[] { null, null, null, null, null, dialog.transform };
+		// The check's outcome, each a page of its own with its goodbye.
+		Transform won = StoryAnswers("VikingTradeWon", 0, 1, new Transform[1], new int[1]).transform;
+		Transform lost = StoryAnswers("VikingTradeLost", 0, 1, new Transform[1], new int[1]).transform;
+		dialog.SkillSuccessLink = new Transform[] { null, null, null, null, null, won };
+		dialog.SkillFailureLink = new Transform[] { null, null, null, null, null, lost };
 		dialog.SkillSuccessTriggerLink = new Transform[] { null, null, null, null, null, to };
 		dialog.SkillTriggerNumber = new int[] { 0, 0, 0, 0, 0, 1 };
 		// Talked to again through Arz's commander (the ship GUI's Talk), whose dialog the encounter takes away at its end:

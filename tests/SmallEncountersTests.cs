@@ -18,7 +18,7 @@ public class SmallEncountersTests : LoggedScene
 		Assert.True(mission.MissionActive);
 		TheLostViking viking = (TheLostViking)GameObject.Find("Encounters/The Lost Viking").GetComponent(typeof(TheLostViking));
 		Assert.False(viking.PlayerTraderSuccess);
-		Line("click [Trader 120%] Your station pays for the escort.\nframes 60");
+		Assert.Contains("Agreed", Line("click [Trader 120%] Your station pays for the escort.\nframes 60\nscreen\nclick Goodbye.\nframes 60"));
 		Assert.True(viking.PlayerTraderSuccess);
 		FleetInventory fleet = (FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory));
 		int money = fleet.Money;
