@@ -289,11 +289,12 @@ public class TutorialLessonsTests : LoggedScene
 		}
 	}
 
-	// Steps frames, a minute's worth at most, until the lesson's window shows the text (if any) and the condition holds.
+	// Steps frames, two minutes' worth at most, until the lesson's window shows the text (if any) and the condition holds
+	// (the combat lesson's loot drifts out of its reach at the speeds Loot.ActivateColliders gives it, some slowly).
 	void Until(string text, Func<bool> done = null)
 	{
 		Func<bool> reached = () => (text == null || GUI.LastFrameText.Contains(text)) && (done == null || done());
-		for (int i = 0; i < 3600 && !reached(); i++)
+		for (int i = 0; i < 7200 && !reached(); i++)
 		{
 			Frames(1);
 		}
