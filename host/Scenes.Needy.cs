@@ -42,7 +42,7 @@ public static partial class Scenes
 		GameObject encounter = StoryEncounter("For the Needy");
 		FortheNeedyCtrl needy = (FortheNeedyCtrl)encounter.GetComponent(typeof(FortheNeedyCtrl));
 		Vector3 atlas = new Vector3(0f, 0f, 300f);
-		Vector3 zotiko = new Vector3(6000f, 0f, 300f);
+		Vector3 zotiko = new Vector3(1500f, 0f, 300f);
 		needy.Zotiko = BuildShip("Zotiko", global::Type.Station, "Independent", new string[0]);
 		needy.Zotiko.transform.position = zotiko;
 		needy.EscortShip = BuildShip("Hermes", global::Type.Freighter, "Independent", new string[0]);
@@ -59,6 +59,11 @@ public static partial class Scenes
 		atlasDialog.responseLink = new Transform[2];
 		atlasDialog.ResponseTriggerLink = new Transform[] { null, encounter.transform };
 		atlasDialog.ResponseTriggerNumber = new int[] { 0, 10 };
+		// It opens when a player's ship comes near the escort waiting at Atlas (the host's trigger: by proximity).
+		DialogTreeTrigger near = (DialogTreeTrigger)atlasDialog.GetComponent(typeof(DialogTreeTrigger));
+		near.@event = TriggerOn.Proximity;
+		near.MessageOrigin = needy.EscortShip.transform;
+		near.DistanceTrigger = 600f;
 		needy.AtlasDialog = atlasDialog.transform;
 		needy.FirstWaypointScript = NeedyRoute("Route Out", atlas, zotiko, needy.EscortShip);
 		needy.SecondWaypointScript = NeedyRoute("Route Back", zotiko, atlas, needy.EscortShip);

@@ -82,33 +82,27 @@ public class StoryAreasTests : LoggedScene
 		NoErrors("MinervaEncounterScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTreeScript", "DialogTreeTrigger", "CeresObjectScript", "CeresAIManager");
 	}
 
-	// For the needy: the escort's answer in Atlas's dialog opens mission 26 and sends the escort along its route; at
-	// Zotiko the cargo is unloaded and the escort heads back; its arrival completes the mission.
+	// For the needy: near the escort at Atlas, Atlas's dialog opens; its answer opens mission 26 and sends the escort
+	// along its route; at Zotiko the cargo is unloaded and the escort heads back; its arrival completes the mission.
 	[Fact]
 	public void TheEscortBackFromZotikoCompletesForTheNeedy()
 	{
-		Reach("For the Needy", 400);
+		Reach("For the Needy", 900);
 		Assert.Equal("ForTheNeedyArea", Application.loadedLevelName);
 		MissionScript mission = Mission("For the Needy");
-		GameObject.Find("DialogManager/Atlas Dialog").SendMessage("TriggerOnCommand", 10);
-		Frames(600);
-		Click("We will escort it.");
-		Frames(2);
+		Assert.Contains("Zotiko needs this cargo. Will you escort it?", GUI.LastFrameText);
+		Line("click We will escort it.\nframes 2");
 		Assert.True(mission.MissionActive);
 		FortheNeedyCtrl needy = (FortheNeedyCtrl)GameObject.Find("Encounters/For the Needy").GetComponent(typeof(FortheNeedyCtrl));
-		Frames(330);
-		Assert.True(needy.EscortShipFollowingWaypoints);
-		needy.EscortShip.transform.position = needy.LastWayPoint.position;
-		Frames(60 * 35);
+		Line("frames 11400");
 		Assert.True(needy.GoingBack);
 		Assert.False(mission.MissionCompleted);
-		needy.EscortShip.transform.position = needy.LastWayPoint.position;
-		Frames(200);
+		Line("frames 7800");
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
 		// The encounter, woken again once its area was wired, still follows its mission.
 		Assert.True(needy.Enc.EventCompleted);
-		NoErrors("FortheNeedyCtrl", "MissionScript", "MissionHandler", "EncounterMap", "NPCWaypointHandler", "WaypointScript", "DialogTreeScript");
+		NoErrors("FortheNeedyCtrl", "MissionScript", "MissionHandler", "EncounterMap", "NPCWaypointHandler", "WaypointScript", "DialogTreeScript", "DialogTreeTrigger");
 	}
 
 	// Dii Consentes: before mission 17 Charon's dialog for no mission stands; his trigger 10 tells the Dii the first
