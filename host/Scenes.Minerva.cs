@@ -9,7 +9,7 @@ public static partial class Scenes
 	// Glaucus and the encounter's scripts (StoryScripts) are wired in WireMinerva.
 	static readonly Thing[] Minerva =
 	{
-		new Thing("Wrecked Ship", ""),
+		new Thing("Wrecked Ship", "", "Rigidbody", "BoxCollider"),
 		new Thing("Wrecked Ship/Minerva Part", "", "Rigidbody", "BoxCollider", "Loot"),
 		new Thing("Area 3", ""),
 		new Thing("Trader (1)", ""),
@@ -46,6 +46,25 @@ public static partial class Scenes
 		minerva.CeresMinervalOnBoardDialog = StoryDialog("Ceres Minerva On Board", minerva.MinervaOnBoardTrigger, 1);
 		minerva.CeresAfterScanningGlaucusDialog = StoryDialog("Ceres Glaucus Scanned", minerva.AfterScanningGlaucusTrigger, 1);
 		minerva.CeresHasCodesDialog = StoryDialog("Ceres Glaucus Codes", 9966, 1);
+		// The host's senders, in the mission's order: Ceres's first answer brings the boarding advice (1510); the wreck
+		// scanned ejects Minerva's part (3325); the part scanned, its button takes her on board (1568); Glaucus scanned
+		// (12320); Ceres's answer on it gives his codes (9966), which arm the proximity trigger at Glaucus
+		// (SendTriggerValOnProximity on the encounter, placed at him): near him it opens Ceres's codes dialog, whose
+		// answer turns him into the player's ship (1500).
+		LinkAnswer(minerva.CeresFirstDialog, encounter.transform, minerva.TriggerEncounterAdvice);
+		LinkAnswer(minerva.CeresAfterScanningGlaucusDialog, encounter.transform, 9966);
+		LinkAnswer(minerva.CeresHasCodesDialog, encounter.transform, minerva.TriggerGlaucusToPlayer);
+		wreck.rigidbody.useGravity = false;
+		StoryScan(wreck, encounter.transform, minerva.EjectMinervaPart, false);
+		// Minerva's part is pushed off the wreck (8000 at once): it drifts some 30 units clear and stops.
+		minerva.minervaPart1.rigidbody.mass = 20f;
+		minerva.minervaPart1.rigidbody.drag = 0.2f;
+		StoryScan(minerva.minervaPart1, encounter.transform, minerva.MinervaPartonBoardTriggerNr, true);
+		StoryScan(glaucus, encounter.transform, minerva.AfterScanningGlaucusTrigger, false);
+		encounter.transform.position = glaucus.transform.position;
+		SendTriggerValOnProximity near = (SendTriggerValOnProximity)encounter.GetComponent(typeof(SendTriggerValOnProximity));
+		near.Receiver = minerva.CeresHasCodesDialog;
+		near.TriggerValue = 9966;
 		// Ceres flying from her start to the player's ship: a body that hits its target.
 		minerva.CeresInstPos = GameObject.Find("Ceres Start").transform;
 		minerva.CeresObj = StoryFlyer("Ceres Object");

@@ -10,7 +10,7 @@ public static partial class Scenes
 	// wired in WireSleepingBeauty.
 	static readonly Thing[] SleepingBeauty =
 	{
-		new Thing("Wreck Beacon", ""),
+		new Thing("Wreck Beacon", "", "Rigidbody", "BoxCollider"),
 		new Thing("Wreck", "", "messageWindow"),
 		new Thing("Wrecked Cruiser", "", "Rigidbody", "BoxCollider"),
 		new Thing("Gravity Hole", "", "SphereCollider", "GravityHole")
@@ -38,5 +38,10 @@ public static partial class Scenes
 		ctrl.Cryotube = StoryPrefab("Cryotube", "Rigidbody", "SaveGameID");
 		ctrl.Cryotube.rigidbody.useGravity = false;
 		((sleepingBSalvage)encounter.GetComponent(typeof(sleepingBSalvage))).MissionTrans = encounter.transform;
+		// The host's senders: the beacon scanned shows the cruiser (87); the cruiser scanned offers its salvage, whose
+		// button pays for it (14, sleepingBSalvage).
+		ctrl.MessageOrigin.rigidbody.useGravity = false;
+		StoryScan(ctrl.MessageOrigin.gameObject, encounter.transform, 87, false);
+		StoryScan(cruiser, encounter.transform, 14, true);
 	}
 }

@@ -77,4 +77,37 @@ public static partial class Scenes
 		Add(voice, "AudioSource");
 		return g.transform;
 	}
+
+	// A scannable object of a story area (ScanObject: its window by a click on it, its text under
+	// "<scene>/ScanObject-<name>" in AllSceneFiles): a finished scan sends the number to the receiver, or, with a button,
+	// the button sends it once the scan is done. The scan's ray (Effects/Scanray) is a blank placeholder.
+	static ScanObject StoryScan(GameObject target, Transform receiver, int number, bool button)
+	{
+		if (Resources.Load("Effects/Scanray") == null)
+		{
+			GameObject ray = UnityEngine.Engine.CreatePrefab("Scanray");
+			Add(ray, "LineRenderer");
+			Add(ray, "ScannerThingy");
+			UnityEngine.Engine.RegisterResource("Effects/Scanray", ray);
+		}
+		ScanObject scan = (ScanObject)Add(target, "ScanObject");
+		if (button)
+		{
+			scan.BtnTrigger = receiver;
+		}
+		else
+		{
+			scan.TriggerObj = receiver;
+		}
+		scan.TriggerValue = number;
+		return scan;
+	}
+
+	// A story dialog's first answer sends the number to the receiver.
+	static void LinkAnswer(Transform dialog, Transform receiver, int number)
+	{
+		DialogTreeScript tree = (DialogTreeScript)dialog.GetComponent(typeof(DialogTreeScript));
+		tree.ResponseTriggerLink[0] = receiver;
+		tree.ResponseTriggerNumber[0] = number;
+	}
 }

@@ -6,29 +6,26 @@ using Xunit;
 
 public class StoryAreasTests : LoggedScene
 {
-	// Sleeping beauty: the wreck's beacon greets the fleet and opens mission 20; once the cruiser shows (its trigger 87)
-	// a boarding drone on it has a cryotube launched, and the tube in the player's inventory completes the mission.
+	// Sleeping beauty: the wreck's beacon greets the fleet and opens mission 20; the beacon scanned shows the cruiser
+	// (87); the cruiser scanned offers its salvage, whose button pays for it (14) and completes the mission.
 	[Fact]
-	public void SleepingBeautysCryotubeTakenCompletesItsMission()
+	public void SleepingBeautysCruiserScannedAndSalvagedCompletesItsMission()
 	{
 		Reach("Sleeping Beauty", 400);
 		Assert.Equal("SleepingBeautyArea", Application.loadedLevelName);
 		MissionScript mission = Mission("Sleeping Beauty");
 		Assert.True(mission.MissionActive);
 		Assert.Contains("A wrecked cruiser sends a beacon.", GUI.LastFrameText);
-		GameObject encounter = GameObject.Find("Encounters/Sleeping Beauty");
-		encounter.SendMessage("TriggerVal", 87);
-		GameObject cruiser = GameObject.Find("Wrecked Cruiser");
+		GameObject cruiser = ((SleepingBeautyCtrl)GameObject.Find("Encounters/Sleeping Beauty").GetComponent(typeof(SleepingBeautyCtrl))).WreckedCruiser.gameObject;
+		Assert.False(cruiser.activeSelf);
+		Line("key LeftAlt\nkey M\nclickat left 0 0 150\nframes 600\nclickat right Wreck Beacon\nframes 60\nclick Scan\nframes 700");
+		Assert.Contains("The beacon leads to a wrecked cruiser.", GUI.LastFrameText);
 		Assert.True(cruiser.activeSelf);
-		((Behaviour)Scene.Child(cruiser, "Boarding Drone").AddComponent(typeof(DroneBoarding))).enabled = false;
-		Frames(400);
-		SleepingBeautyCtrl ctrl = (SleepingBeautyCtrl)encounter.GetComponent(typeof(SleepingBeautyCtrl));
-		Assert.True(ctrl.CryoTubeLanched);
-		ctrl.Cryotube.transform.parent = GameObject.Find("PlayerFleet/PlayerInventory").transform;
-		Frames(70);
+		((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = 20000;
+		Line("click Close\nkey M\nclickat left 0 0 700\nframes 900\nclickat right Wrecked Cruiser\nframes 60\nclick Scan\nframes 700\nclick Salvage\nframes 120");
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
-		NoErrors("SleepingBeautyCtrl", "sleepingBSalvage", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "messageWindow");
+		NoErrors("SleepingBeautyCtrl", "sleepingBSalvage", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "messageWindow", "ScanObject", "CameraClickLookAt2", "GUITest");
 	}
 
 	// The slumbering beast: on arrival the Carthago sets out for its destination and the protected area's ships are set
@@ -58,28 +55,33 @@ public class StoryAreasTests : LoggedScene
 		NoErrors("SlumberingBeast", "SlumberingManager", "SafeAreaCode", "DialogTrigger", "LandMarks");
 	}
 
-	// Minerva: Ceres speaks first and mission 14 opens once Glaucus is there; Minerva's part on board and Glaucus
-	// scanned reach the encounter's steps and the mission's texts; Glaucus turned into the player's ship completes it.
+	// Minerva: Ceres speaks first and mission 14 opens once Glaucus is there; her answer brings the boarding advice;
+	// the wreck scanned ejects Minerva's part, the part scanned takes her on board (its button), Glaucus scanned and
+	// Ceres's answer give his codes; near him Ceres's codes dialog opens, whose answer turns him into the player's ship
+	// and completes the mission.
 	[Fact]
 	public void GlaucusTurnedIntoThePlayersShipCompletesMinerva()
 	{
-		Reach("Minerva", 400);
+		Reach("Minerva", 900);
 		Assert.Equal("MinervaArea", Application.loadedLevelName);
 		MissionScript mission = Mission("Minerva");
-		Frames(300);
 		Assert.True(mission.MissionActive);
 		Assert.Contains("Minerva was aboard that wreck, captain.", GUI.LastFrameText);
+		Line("click I will look for her.\nframes 400");
+		Assert.Contains("Scan the wreck for Minerva's part.", GUI.LastFrameText);
+		Line("click Close\nkey LeftAlt\nkey M\nclickat left 0 0 400\nframes 900\nclickat right Wrecked Ship\nframes 60\nclick Scan\nframes 700\nclick Close");
+		Line("frames 200\nclickat left Wrecked Ship/Minerva Part\nframes 30\nclick ScanTargetText\nframes 60\nclick Scan\nframes 700\nclick Bring her aboard\nframes 400");
 		GameObject encounter = GameObject.Find("Encounters/Minerva");
-		encounter.SendMessage("TriggerVal", 1568);
-		encounter.SendMessage("TriggerVal", 12320);
-		Frames(2);
-		Assert.Equal(new bool[] { true, true, false }, ((EncounterMap)encounter.GetComponent(typeof(EncounterMap))).EventBool);
+		Assert.Equal(new bool[] { true, false, false }, ((EncounterMap)encounter.GetComponent(typeof(EncounterMap))).EventBool);
+		Assert.Equal("Find Minerva.\n\nBring her aboard.", mission.MissionText);
+		Line("click Close\nclick Understood.\nframes 60\nclickat left Glaucus\nframes 30\nclick ScanTargetText\nframes 60\nclick Scan\nframes 700\nclick Close\nframes 400");
 		Assert.Equal("Find Minerva.\n\nBring her aboard.\n\nScan Glaucus.", mission.MissionText);
-		encounter.SendMessage("TriggerVal", 1500);
-		Frames(200);
+		Line("click Take his codes from the scan.\nframes 900");
+		Assert.Equal(new bool[] { true, true, true }, ((EncounterMap)encounter.GetComponent(typeof(EncounterMap))).EventBool);
+		Line("click Take Glaucus.\nframes 600");
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
-		NoErrors("MinervaEncounterScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTreeScript", "DialogTreeTrigger", "CeresObjectScript", "CeresAIManager");
+		NoErrors("MinervaEncounterScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTreeScript", "DialogTreeTrigger", "CeresObjectScript", "CeresAIManager", "ScanObject", "SendTriggerValOnProximity", "CannibalStationCapture");
 	}
 
 	// For the needy: near the escort at Atlas, Atlas's dialog opens; its answer opens mission 26 and sends the escort
