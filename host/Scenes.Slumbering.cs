@@ -11,8 +11,6 @@ public static partial class Scenes
 	{
 		new Thing("Carthago Destination", ""),
 		new Thing("Torpedoes", ""),
-		new Thing("Torpedoes/Torpedo 1", ""),
-		new Thing("Torpedoes/Torpedo 2", ""),
 		new Thing("Area Protect", "", "SafeAreaCode"),
 		new Thing("DialogManager/Slumbering Dialog 1", ""),
 		new Thing("DialogManager/Slumbering Dialog 1/The Slumbering Beast", "", "DialogTrigger"),
@@ -24,9 +22,11 @@ public static partial class Scenes
 
 	static void WireSlumbering()
 	{
-		StoryMission("The Slumbering Beast", "TheSlumberingBeastArea");
+		// Mission 40 opened on arrival (no script opens it); its encounter ends when the torpedoes are destroyed (its
+		// points: SlumberingBeast takes a completed encounter for torpedoes gone).
+		EncounterMap map = OpenStoryMission("The Slumbering Beast", "TheSlumberingBeastArea");
 		GameObject carthago = BuildShip("Carthago", global::Type.Cruiser, "Pirates", new string[0]);
-		carthago.transform.position = new Vector3(0f, 0f, 1500f);
+		carthago.transform.position = new Vector3(0f, 0f, 2500f);
 		GameObject.Find("Carthago Destination").transform.position = new Vector3(0f, 0f, 5000f);
 		GameObject encounter = StoryEncounter("The Slumbering Beast");
 		SlumberingBeast beast = (SlumberingBeast)encounter.GetComponent(typeof(SlumberingBeast));
@@ -34,6 +34,20 @@ public static partial class Scenes
 		beast.CarthagoShip = carthago;
 		beast.DestPos = GameObject.Find("Carthago Destination").transform;
 		beast.Torpedoes = GameObject.Find("Torpedoes").transform;
+		// The torpedoes: two small unarmed pirate craft near the fleet's entry, outside the protected area (1600 about the
+		// Carthago, where SafeAreaCode holds every ship's fire), for the player's ships to destroy.
+		GameObject[] torpedoes = new GameObject[2];
+		for (int i = 0; i < 2; i++)
+		{
+			torpedoes[i] = BuildShip("Torpedo " + (i + 1), global::Type.Drone, "Pirates", new string[0]);
+			torpedoes[i].transform.parent = beast.Torpedoes;
+			torpedoes[i].transform.position = new Vector3(60f * i, 0f, 150f);
+		}
+		map.EventTrig = EventTrigger.Destroy;
+		map.EventGO = torpedoes;
+		map.EventNames = new string[] { "Torpedo 1", "Torpedo 2" };
+		map.EventGOCompletedBool = new bool[2];
+		map.EventBool = new bool[2];
 		beast.AreaProtect = GameObject.Find("Area Protect").transform;
 		beast.AreaProtect.position = carthago.transform.position;
 		((SafeAreaCode)beast.AreaProtect.GetComponent(typeof(SafeAreaCode))).GraveYardDefenses = new GameObject[0];
@@ -43,6 +57,13 @@ public static partial class Scenes
 		{
 			dialogs[i] = StoryMessage("DialogManager/Slumbering Dialog " + (i + 1) + "/The Slumbering Beast", carthago.transform, i + 1);
 		}
+		// The host's triggers of the three messages: the mission taken, a torpedo destroyed, all of them destroyed.
+		dialogs[0].@event = TriggerOn.MissionStarted;
+		dialogs[0].TriggerObj = new GameObject[] { GameObject.Find("MissionHandler/The Slumbering Beast") };
+		dialogs[1].@event = TriggerOn.Destruction;
+		dialogs[1].TriggerObj = torpedoes;
+		dialogs[2].@event = TriggerOn.AllDestroyed;
+		dialogs[2].TriggerObj = torpedoes;
 		manager.Dialog1 = dialogs[0];
 		manager.Dialog2 = dialogs[1];
 		manager.Dialog3 = dialogs[2];

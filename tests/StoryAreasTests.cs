@@ -28,31 +28,31 @@ public class StoryAreasTests : LoggedScene
 		NoErrors("SleepingBeautyCtrl", "sleepingBSalvage", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "messageWindow", "ScanObject", "CameraClickLookAt2", "GUITest");
 	}
 
-	// The slumbering beast: on arrival the Carthago sets out for its destination and the protected area's ships are set
-	// to attack; once every torpedo is gone they stand down, and the Carthago seen by the player gets a camera view.
+	// The slumbering beast: mission 40 opened on arrival, its first message with it; the Carthago sets out for its
+	// destination and the protected area's ships are set to attack; the player's ships destroy its torpedoes (the
+	// second message at the first, the third at the last), the protectors stand down and the mission is completed.
 	[Fact]
-	public void TheCarthagoSetsOutAndItsProtectorsStandDownWhenTheTorpedoesAreGone()
+	public void TheCarthagosTorpedoesDestroyedCompleteTheSlumberingBeast()
 	{
 		Reach("The Slumbering Beast", 400);
 		Assert.Equal("TheSlumberingBeastArea", Application.loadedLevelName);
+		MissionScript mission = Mission("The Slumbering Beast");
+		Assert.True(mission.MissionActive);
 		SafeAreaCode protect = (SafeAreaCode)GameObject.Find("Area Protect").GetComponent(typeof(SafeAreaCode));
 		GameObject carthago = GameObject.Find("Carthago");
 		Assert.True(protect.AllShipsToAttack);
 		float z = carthago.transform.position.z;
-		Frames(300);
+		Line("frames 300");
 		Assert.True(carthago.transform.position.z > z);
-		foreach (Transform torpedo in GameObject.Find("Torpedoes").transform)
-		{
-			UnityEngine.Object.Destroy(torpedo.gameObject);
-		}
-		Frames(70);
+		Assert.Contains("The Carthago, message 1.", GUI.LastFrameText);
+		// The ship attacks the first torpedo, then the second (its next target).
+		Line("click Close\nkey LeftAlt\nclickat right Torpedoes/Torpedo 1\nframes 2400");
+		Assert.Equal(0, GameObject.Find("Torpedoes").transform.childCount);
+		Assert.Contains("The Carthago, message 3.", GUI.LastFrameText);
 		Assert.False(protect.AllShipsToAttack);
-		SwitchCamera cameras = (SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera));
-		Assert.Null(cameras.CinematicTrans1);
-		PlayerShip().position = carthago.transform.position - new Vector3(0f, 0f, 200f);
-		Frames(70);
-		Assert.Same(carthago.transform, cameras.CinematicTrans1);
-		NoErrors("SlumberingBeast", "SlumberingManager", "SafeAreaCode", "DialogTrigger", "LandMarks");
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("SlumberingBeast", "SlumberingManager", "SafeAreaCode", "DialogTrigger", "LandMarks", "EncounterMap", "MissionScript");
 	}
 
 	// Minerva: Ceres speaks first and mission 14 opens once Glaucus is there; her answer brings the boarding advice;
