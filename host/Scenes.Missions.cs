@@ -88,11 +88,12 @@ public static partial class Scenes
 	// "NotifierQ2" of the map's "GUI" or of the area's "Gui").
 	static readonly Thing[] SolarNotices = { new Thing("GUI/NotifierQ2", "", "NotifierQueuer") };
 	// In an area, also the game's end: GameEnd's closing window once Dii Consentes is completed, DemoEnd's once Lost
-	// souls is (in the demo only: it removes itself otherwise).
+	// souls is (in the demo only: it destroys its own object otherwise, so it stands apart from GameEnd).
 	static readonly Thing[] AreaNotices =
 	{
 		new Thing("Gui/NotifierQ2", "", "NotifierQueuer"),
-		new Thing("GameEnd", "", "AudioSource", "GameEnd", "DemoEnd")
+		new Thing("GameEnd", "", "AudioSource", "GameEnd"),
+		new Thing("DemoEnd", "", "DemoEnd")
 	};
 
 	// The end window waits for its closing words (a blank clip, not playing).

@@ -83,11 +83,12 @@ public class MissionsStoryTests
 		}
 	}
 
-	// Dii Consentes completed in an area: the closing window pauses the game, and its Quit to Menu goes back to the start menu.
+	// Dii Consentes completed in an area (after DemoEnd has removed itself, 5 s in): the closing window pauses the game,
+	// and its Quit to Menu goes back to the start menu.
 	[Fact]
 	public void TheEndOfTheGameGoesBackToTheStartMenu()
 	{
-		PlayChecked("load CeresFind\nframes 60\n");
+		PlayChecked("load CeresFind\nframes 400\n");
 		GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 17);
 		Frames(240);
 		Assert.True(((GameEnd)GameObject.Find("GameEnd").GetComponent(typeof(GameEnd))).ShowGui);
