@@ -17,8 +17,6 @@ public static partial class Scenes
 		new Thing("Warp Gate/Tube 2", "", "SimpleRotate", "GateRotateTo"),
 		new Thing("Warp Gate/Gate Axis", ""),
 		new Thing("Warp Gate Nodes", ""),
-		new Thing("Warp Gate Nodes/Hydra Node 1", ""),
-		new Thing("Warp Gate Nodes/Hydra Node 2", ""),
 		new Thing("Dii Nodes", ""),
 		new Thing("Jupiter End Position", ""),
 		new Thing("Charon Controller", "", "CharonController"),
@@ -58,7 +56,7 @@ public static partial class Scenes
 		dii.Enc = (EncounterMap)encounter.GetComponent(typeof(EncounterMap));
 		dii.Clouds = new GameObject[] { GameObject.Find("Clouds/Hydra Cloud") };
 		dii.WarpGate = GameObject.Find("Warp Gate").transform;
-		dii.WarpGate.position = new Vector3(0f, 0f, 4000f);
+		dii.WarpGate.position = new Vector3(0f, 0f, 900f);
 		dii.tube1 = GameObject.Find("Warp Gate/Tube 1").transform;
 		dii.tube2 = GameObject.Find("Warp Gate/Tube 2").transform;
 		// The tubes spin until the gate is recovered, then turn back to face the gate's axis.
@@ -70,21 +68,34 @@ public static partial class Scenes
 			turn.enabled = false;
 		}
 		dii.WarpGateNodeParent = GameObject.Find("Warp Gate Nodes").transform;
+		// The Hydra's nodes holding the gate: two small unarmed craft of the Hydra for the player's ships to destroy; the
+		// Hydra and the player are enemies in this area (the unit manager's faction tables).
+		UnitManager units = (UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
+		units.PlayerHostileTags[1] = "Hydra";
+		units.HydraHostileTags[0] = "Player";
+		for (int i = 0; i < 2; i++)
+		{
+			GameObject node = BuildShip("Hydra Node " + (i + 1), global::Type.Drone, "Hydra", new string[0]);
+			node.transform.parent = dii.WarpGateNodeParent;
+			node.transform.position = dii.WarpGate.position + new Vector3(300f * i - 150f, 0f, 0f);
+		}
 		// Jupiter, the Dii's ship, near the fleet's entry; the Dii fly from it to their twelve places.
 		dii.Jupiter = BuildShip("Jupiter", global::Type.BattleShip, "Independent", new string[0]);
-		dii.Jupiter.transform.position = new Vector3(0f, 0f, 1000f);
+		dii.Jupiter.transform.position = new Vector3(-800f, 0f, 600f);
 		// Jupiter trades and refits once the Dii are aboard (DiiConsentesScript, JupiterWaypointControl: WillTrade).
 		SpaceStationEncounter trade = (SpaceStationEncounter)Add(dii.Jupiter, "SpaceStationEncounter");
 		trade.canTrade = true;
 		RouteShip(dii.Jupiter);
 		dii.JupiterEndPosition = GameObject.Find("Jupiter End Position").transform;
-		dii.JupiterEndPosition.position = new Vector3(0f, 0f, 3000f);
+		dii.JupiterEndPosition.position = new Vector3(-300f, 0f, 900f);
 		dii.DiiNodeParent = GameObject.Find("Dii Nodes").transform;
 		for (int i = 0; i < 12; i++)
 		{
 			StoryPoint(dii.DiiNodeParent, "Dii Node " + (i + 1), dii.JupiterEndPosition.position + Quaternion.Euler(0f, 30f * i, 0f) * new Vector3(0f, 0f, 20f));
 		}
-		// The encounter's first point is Jupiter (NoCharon names it once Charon is gone).
+		// The encounter's first point is Jupiter (NoCharon names it once Charon is gone); its event flag, set once Charon
+		// has led the player there (78), does not end it: only the gate's recovery completes mission 17.
+		dii.Enc.EventTrig = EventTrigger.NonSpecific;
 		dii.Enc.EventGO = new GameObject[] { dii.Jupiter };
 		dii.Enc.EventNames = new string[] { "Jupiter" };
 		dii.Enc.EventGOCompletedBool = new bool[1];
@@ -102,9 +113,30 @@ public static partial class Scenes
 		dii.CeresEntryDialog = StoryDialog("Ceres Dii Entry", 25, 1);
 		dii.CeresEntryDialog2 = StoryDialog("Ceres Dii Entry Again", 26, 1);
 		dii.CeresMeetJupiterDialog = StoryDialog("Ceres Meets Jupiter", 78, 1);
-		dii.CharonNoMissionStartedDialog = StoryDialog("Charon No Mission", 1, 1);
-		dii.CharonMissionStartedDialog = StoryDialog("Charon Mission", 2, 1);
-		dii.JupiterControlDialog = StoryDialog("Jupiter Control", 3, 1);
+		// The host's senders. Charon speaks when a player's ship comes near him: with mission 17 on, his mission dialog
+		// (DiiConsentesScript turns its MissionStarted into Proximity), whose answers start (10, and 1), halt (2) and
+		// resume (3) him (CharonController). Ceres's answer on meeting Jupiter sends the encounter its 80; Jupiter's
+		// dialog (the Talk of his captain, DiiConsentesScript) starts (10, and 1), halts (2) and resumes (3) his route
+		// (JupiterWaypointControl).
+		CharonController ctrl = (CharonController)GameObject.Find("Charon Controller").GetComponent(typeof(CharonController));
+		Transform to = ctrl.transform;
+		Transform jupiterRoute = GameObject.Find("Jupiter Waypoints").transform;
+		dii.CharonNoMissionStartedDialog = StoryAnswers("Charon No Mission", 1, 1, new Transform[1], new int[1]).transform;
+		dii.CharonMissionStartedDialog = StoryAnswers("Charon Mission", 2, 1, new Transform[] { to, to, to, to }, new int[] { 10, 2, 3, 1 }).transform;
+		dii.JupiterControlDialog = StoryAnswers("Jupiter Control", 3, 1, new Transform[] { jupiterRoute, jupiterRoute, jupiterRoute, jupiterRoute }, new int[] { 10, 2, 3, 1 }).transform;
+		foreach (Transform charonDialog in new Transform[] { dii.CharonNoMissionStartedDialog, dii.CharonMissionStartedDialog })
+		{
+			DialogTreeTrigger near = (DialogTreeTrigger)charonDialog.GetComponent(typeof(DialogTreeTrigger));
+			near.@event = TriggerOn.Proximity;
+			near.MessageOrigin = dii.Charon.transform;
+			near.DistanceTrigger = 800f;
+		}
+		((DialogTreeTrigger)dii.CharonMissionStartedDialog.GetComponent(typeof(DialogTreeTrigger))).@event = TriggerOn.MissionStarted;
+		// Talked to again through his captain (the ship GUI's Talk): its lines read as "DiiConsentesArea/Charon-Charon Mission.".
+		Captain ferryman = (Captain)dii.Charon.transform.Find("Ship Captain").GetComponent(typeof(Captain));
+		ferryman.Name = ferryman.EnglishName = "Charon";
+		ferryman.DialogOptions = dii.CharonMissionStartedDialog;
+		LinkAnswer(dii.CeresMeetJupiterDialog, encounter.transform, 80);
 		dii.DiiConsentiisDialog = StoryDialog("Dii In Jupiter", 30, 1);
 		dii.DiiConsentiisFinalDialog = StoryDialog("Dii To The Gate", 3131474, 1);
 		dii.DiiArrivalDialog = StoryDialog("Dii Arrival", 301111, 1);
@@ -129,17 +161,24 @@ public static partial class Scenes
 		CharonController ctrl = (CharonController)GameObject.Find("Charon Controller").GetComponent(typeof(CharonController));
 		ctrl.Charon = charon.transform;
 		NPCWaypointHandler route = (NPCWaypointHandler)GameObject.Find("Charon Route").GetComponent(typeof(NPCWaypointHandler));
+		// His route ends 300 short of Jupiter.
+		Vector3 end = dii.Jupiter.transform.position + (charon.transform.position - dii.Jupiter.transform.position).normalized * 300f;
 		for (int i = 1; i <= 6; i++)
 		{
-			StoryPoint(route.transform, "Wp" + i, Vector3.Lerp(charon.transform.position, dii.Jupiter.transform.position, i / 6f));
+			StoryPoint(route.transform, "Wp" + i, Vector3.Lerp(charon.transform.position, end, i / 6f));
 		}
 		route.ShipList = new GameObject[] { charon };
 		route.StartWaypointOnStart = false;
+		// A looped route keeps its passed waypoints, which ReturnToGate reverses (a route that clears them leaves the
+		// reversed one empty where Charon is headed); he stops within 50 of Wp2, which his way back to Wp1 passes through.
+		route.LoopWaypoints = true;
 		ctrl.Waypointscript = route;
 		ctrl.FirstWayPoint = route.transform.Find("Wp1");
 		ctrl.LastWayPoint = route.transform.Find("Wp6");
-		ctrl.ReturnWayPoint = route.transform.Find("Wp1");
+		ctrl.ReturnWayPoint = route.transform.Find("Wp2");
 		ctrl.CharonEndDialog = StoryDialog("Charon End", 66, 1);
+		// Its answer sends the encounter its 78 (the host's link): Charon returns to the gate and Ceres meets Jupiter.
+		LinkAnswer(ctrl.CharonEndDialog, dii.Enc.transform, 78);
 		dii.ReturnCharonWaypointSystem = ctrl.transform;
 		dii.WayPointSystem = route.transform;
 		GameObject attack = GameObject.Find("Charon Attack Trigger");
@@ -184,6 +223,7 @@ public static partial class Scenes
 	{
 		GameObject flyer = StoryPrefab(name, "SphereCollider", "Rigidbody", "CeresObjectScript");
 		flyer.rigidbody.useGravity = false;
+		((CeresObjectScript)flyer.GetComponent(typeof(CeresObjectScript))).speed = 60f;
 		((CeresObjectScript)flyer.GetComponent(typeof(CeresObjectScript))).CeresImpacteffect = StoryPrefab(name + " Impact");
 		return flyer;
 	}

@@ -107,40 +107,46 @@ public class StoryAreasTests : LoggedScene
 		NoErrors("FortheNeedyCtrl", "MissionScript", "MissionHandler", "EncounterMap", "NPCWaypointHandler", "WaypointScript", "DialogTreeScript", "DialogTreeTrigger");
 	}
 
-	// Dii Consentes: before mission 17 Charon's dialog for no mission stands; his trigger 10 tells the Dii the first
-	// dialog is done and sends him along his route, and at its end the player's arrival sends his closing dialog and
-	// turns him back. With the mission on, the Hydra's nodes destroyed and Jupiter at its end position, the Dii fly to
-	// the gate and its recovery completes the mission.
+	// Dii Consentes to the game's end. Mission 17 is opened by CeresAIManager once seven Dii are found (a whole game):
+	// the test opens it. Charon's dialog opens near him; "Lead on." sends him to Jupiter, the fleet following; his closing
+	// dialog's answer (78) turns him back to the gate and Ceres meets Jupiter; her answer (80) takes her and the Dii
+	// aboard; Jupiter's dialog (his captain's Talk) sets him on his route; the Hydra's nodes destroyed and Jupiter at
+	// his end position, the Dii fly to the gate, whose recovery completes the mission and shows the end window, whose
+	// Quit to Menu returns to the start menu.
 	[Fact]
-	public void CharonLeadsToJupiterAndTheDiiRecoverTheGate()
+	public void CharonLeadsToJupiterAndTheDiiRecoverTheGateToTheGamesEnd()
 	{
-		Reach("Dii Consentes", 400);
-		Assert.Equal("DiiConsentesArea", Application.loadedLevelName);
-		Assert.True(GameObject.Find("DialogManager/Charon No Mission"));
-		Assert.Null(GameObject.Find("DialogManager/Charon Mission"));
-		GameObject encounter = GameObject.Find("Encounters/Dii Consentes");
-		DiiConsentesScript dii = (DiiConsentesScript)encounter.GetComponent(typeof(DiiConsentesScript));
-		CharonController charon = (CharonController)GameObject.Find("Charon Controller").GetComponent(typeof(CharonController));
-		charon.gameObject.SendMessage("TriggerVal", 10);
-		Assert.True(dii.FirstDialogCompleted);
-		Assert.True(charon.followingWayPoints);
-		charon.Charon.position = charon.LastWayPoint.position;
-		PlayerShip().position = charon.LastWayPoint.position - new Vector3(0f, 0f, 300f);
-		Frames(200);
-		Assert.True(charon.ReturningToGate);
-
-		MissionScript mission = Mission("Dii Consentes");
+		Reach("Dii Consentes", 1);
 		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 17);
-		foreach (GameObject node in dii.HydraNodes)
-		{
-			UnityEngine.Object.Destroy(node);
-		}
-		dii.Jupiter.transform.position = dii.JupiterEndPosition.position;
-		Frames(60 * 40);
+		Line("frames 1200");
+		Assert.Equal("DiiConsentesArea", Application.loadedLevelName);
+		Assert.Null(GameObject.Find("DialogManager/Charon No Mission"));
+		Assert.Contains("Follow me to Jupiter.", GUI.LastFrameText);
+		DiiConsentesScript dii = (DiiConsentesScript)GameObject.Find("Encounters/Dii Consentes").GetComponent(typeof(DiiConsentesScript));
+		CharonController charon = (CharonController)GameObject.Find("Charon Controller").GetComponent(typeof(CharonController));
+		Line("click Lead on.\nkey LeftAlt\nkey M\nclickat left -500 0 500\nframes 2700");
+		Assert.True(dii.FirstDialogCompleted);
+		Assert.Contains("Here is Jupiter.", GUI.LastFrameText);
+		Line("click Thank you, Charon.\nframes 900");
+		Assert.True(dii.CharonReturning);
+		Assert.Contains("Jupiter is here.", GUI.LastFrameText);
+		Line("click Go aboard Jupiter.\nframes 1200");
+		Assert.True(dii.DiiInJupiter);
+		Line("frames 200\nclick Understood.\nframes 60\nclickat left Jupiter\nframes 30\nclick Talk\nframes 400");
+		Assert.Contains("Set course for the gate.", GUI.LastFrameText);
+		Line("click Set course for the gate.\nframes 60\nkey M\nclickat left -150 0 700\nframes 1200\nclickat right Warp Gate Nodes/Hydra Node 1\nclickat right Warp Gate Nodes/Hydra Node 1\nframes 900");
+		Line("clickat right Warp Gate Nodes/Hydra Node 2\nclickat right Warp Gate Nodes/Hydra Node 2\nframes 1200");
+		Assert.Equal(0, dii.WarpGateNodeParent.childCount);
+		Assert.False(charon.ReturningToGate);
+		Line("frames 3600");
+		MissionScript mission = Mission("Dii Consentes");
 		Assert.True(dii.GateRecovered);
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
-		NoErrors("DiiConsentesScript", "CharonController", "CharonTriggerAttack", "MissionScript", "MissionHandler", "EncounterMap", "CeresObjectScript", "GateRotateTo", "DialogTreeScript");
+		Assert.Contains("Congratulations", GUI.LastFrameText);
+		Line("click Quit to Menu\nframes 120");
+		Assert.Equal("StartMenu", Application.loadedLevelName);
+		NoErrors("DiiConsentesScript", "CharonController", "CharonTriggerAttack", "JupiterWaypointControl", "WaypointScript", "NPCWaypointHandler", "MissionScript", "MissionHandler", "EncounterMap", "CeresObjectScript", "GateRotateTo", "DialogTreeScript", "DialogTreeTrigger", "GameEnd");
 	}
 
 	// The fleeing god, in Mercury's area: with mission 15 opened, Mercury's first entry sends its start; the
