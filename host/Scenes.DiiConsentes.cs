@@ -7,7 +7,8 @@ public static partial class Scenes
 	// the twelve places the Dii fly to from Jupiter, Jupiter's end position, Charon's controller with his route (its
 	// last waypoint "Wp6") and his attack trigger (CharonTriggerAttack), the gate's effects, the random encounters the
 	// recovery ends, the notices (DiiConsentesScript finds "NotifierQ") and the encounter's dialogs (Ceres's read as
-	// "Ceres/NOCAPT-<name>.", the others as "<scene>/NOCAPT-<name>."). Charon, Jupiter and the Hydra's nodes are built in WireDiiConsentes.
+	// "Ceres/NOCAPT-<name>.", the others as "<scene>/NOCAPT-<name>."). Charon, Jupiter and the Hydra's nodes are built
+	// in WireDiiConsentes.
 	static readonly Thing[] DiiConsentes =
 	{
 		new Thing("Clouds", ""),
