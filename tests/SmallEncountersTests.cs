@@ -119,19 +119,20 @@ public class SmallEncountersTests : LoggedScene
 		NoErrors("WateryGraveCtrl", "MissionScript", "MissionHandler", "EncounterMap");
 	}
 
-	// The cannibal station on Minerva's third area: its ships destroyed, its message shows and the station falls.
+	// The cannibal station on Minerva's third area: the player's ship flies there and destroys its ships (each attacked
+	// from its menu, which makes them enemies, then attacked and tracked); its message shows and the station falls.
 	[Fact]
 	public void TheCannibalStationFallsOnceItsShipsAreDestroyed()
 	{
-		Load("MinervaArea");
-		Frames(120);
-		UnityEngine.Object.Destroy(GameObject.Find("Area 3/Cannibal 1"));
-		Frames(180);
+		Reach("Minerva", 900);
+		Line("click I will look for her.\nframes 400\nclick Close\nkey LeftAlt\nkey M\nclickat left 2400 0 1500\nframes 9000");
+		Line("clickat left Area 3/Cannibal 1\nframes 30\nclick AttackImage\nframes 30\nclickat right Area 3/Cannibal 1\nclickat right Area 3/Cannibal 1\nframes 2400");
+		Assert.Null(GameObject.Find("Area 3/Cannibal 1"));
 		Assert.False(((CannibalStationCapture)GameObject.Find("Area 3").GetComponent(typeof(CannibalStationCapture))).DestroyBaseTriggered);
-		UnityEngine.Object.Destroy(GameObject.Find("Area 3/Cannibal 2"));
-		Frames(120);
+		Line("key M\nclickat left 3000 0 1600\nframes 1500\nclickat left Area 3/Cannibal 2\nframes 30\nclick AttackImage\nframes 30\nclickat right Area 3/Cannibal 2\nclickat right Area 3/Cannibal 2\nframes 2400");
+		Assert.Null(GameObject.Find("Area 3/Cannibal 2"));
 		Assert.True(((messageWindow)GameObject.Find("Cannibal Message").GetComponent(typeof(messageWindow))).ShowMessage);
-		Frames(60 * 36);
+		Line("frames 2160");
 		Assert.Null(GameObject.Find("Cannibal Station"));
 		NoErrors("CannibalStationCapture", "messageWindow", "ShipStats");
 	}
