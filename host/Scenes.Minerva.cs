@@ -9,8 +9,8 @@ public static partial class Scenes
 	// Glaucus and the encounter's scripts (StoryScripts) are wired in WireMinerva.
 	static readonly Thing[] Minerva =
 	{
-		new Thing("Wrecked Ship", "", "Rigidbody", "BoxCollider"),
-		new Thing("Wrecked Ship/Minerva Part", "", "Rigidbody", "BoxCollider", "Loot"),
+		new Thing("Derelict Ship", "", "Rigidbody", "BoxCollider"),
+		new Thing("Derelict Ship/Minerva Part", "", "Rigidbody", "BoxCollider", "Loot"),
 		new Thing("Area 3", ""),
 		new Thing("Trader (1)", ""),
 		new Thing("Minerva Advice", "", "messageWindow"),
@@ -29,10 +29,10 @@ public static partial class Scenes
 			minerva.EncounterScript.EventBool = new bool[3];
 		}
 		((Behaviour)encounter.GetComponent(typeof(SendTriggerValOnProximity))).enabled = false;
-		GameObject wreck = GameObject.Find("Wrecked Ship");
+		GameObject wreck = GameObject.Find("Derelict Ship");
 		wreck.transform.position = new Vector3(0f, 0f, 600f);
 		minerva.WreckedShip = wreck.transform;
-		minerva.minervaPart1 = GameObject.Find("Wrecked Ship/Minerva Part");
+		minerva.minervaPart1 = GameObject.Find("Derelict Ship/Minerva Part");
 		minerva.minervaPart1.rigidbody.useGravity = false;
 		minerva.minervaPart1.SetActive(false);
 		GameObject glaucus = BuildShip("Glaucus", global::Type.Frigate, "Independent", new string[0]);

@@ -10,9 +10,9 @@ public static partial class Scenes
 	// wired in WireSleepingBeauty.
 	static readonly Thing[] SleepingBeauty =
 	{
-		new Thing("Wreck Beacon", "", "Rigidbody", "BoxCollider"),
+		new Thing("Cruiser Beacon", "", "Rigidbody", "BoxCollider"),
 		new Thing("Wreck", "", "messageWindow"),
-		new Thing("Wrecked Cruiser", "", "Rigidbody", "BoxCollider"),
+		new Thing("Derelict Cruiser", "", "Rigidbody", "BoxCollider"),
 		new Thing("Gravity Hole", "", "SphereCollider", "GravityHole")
 	};
 
@@ -21,10 +21,10 @@ public static partial class Scenes
 		StoryMission("Sleeping Beauty", "SleepingBeautyArea");
 		GameObject encounter = StoryEncounter("Sleeping Beauty");
 		SleepingBeautyCtrl ctrl = (SleepingBeautyCtrl)encounter.GetComponent(typeof(SleepingBeautyCtrl));
-		ctrl.MessageOrigin = GameObject.Find("Wreck Beacon").transform;
+		ctrl.MessageOrigin = GameObject.Find("Cruiser Beacon").transform;
 		ctrl.MessageOrigin.position = new Vector3(0f, 0f, 300f);
 		ctrl.MessageTrans = GameObject.Find("Wreck").transform;
-		GameObject cruiser = GameObject.Find("Wrecked Cruiser");
+		GameObject cruiser = GameObject.Find("Derelict Cruiser");
 		cruiser.transform.position = new Vector3(0f, 0f, 900f);
 		cruiser.rigidbody.useGravity = false;
 		ctrl.WreckedCruiser = cruiser.transform;

@@ -18,11 +18,11 @@ public class StoryAreasTests : LoggedScene
 		Assert.Contains("A wrecked cruiser sends a beacon.", GUI.LastFrameText);
 		GameObject cruiser = ((SleepingBeautyCtrl)GameObject.Find("Encounters/Sleeping Beauty").GetComponent(typeof(SleepingBeautyCtrl))).WreckedCruiser.gameObject;
 		Assert.False(cruiser.activeSelf);
-		Line("key LeftAlt\nkey M\nclickat left 0 0 150\nframes 600\nclickat right Wreck Beacon\nframes 60\nclick Scan\nframes 700");
+		Line("key LeftAlt\nkey M\nclickat left 0 0 150\nframes 600\nclickat right Cruiser Beacon\nframes 60\nclick Scan\nframes 700");
 		Assert.Contains("The beacon leads to a wrecked cruiser.", GUI.LastFrameText);
 		Assert.True(cruiser.activeSelf);
 		((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = 20000;
-		Line("click Close\nkey M\nclickat left 0 0 700\nframes 900\nclickat right Wrecked Cruiser\nframes 60\nclick Scan\nframes 700\nclick Salvage\nframes 120");
+		Line("click Close\nkey M\nclickat left 0 0 700\nframes 900\nclickat right Derelict Cruiser\nframes 60\nclick Scan\nframes 700\nclick Salvage\nframes 120");
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
 		NoErrors("SleepingBeautyCtrl", "sleepingBSalvage", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "messageWindow", "ScanObject", "CameraClickLookAt2", "GUITest");
@@ -69,8 +69,8 @@ public class StoryAreasTests : LoggedScene
 		Assert.Contains("Minerva was aboard that wreck, captain.", GUI.LastFrameText);
 		Line("click I will look for her.\nframes 400");
 		Assert.Contains("Scan the wreck for Minerva's part.", GUI.LastFrameText);
-		Line("click Close\nkey LeftAlt\nkey M\nclickat left 0 0 400\nframes 900\nclickat right Wrecked Ship\nframes 60\nclick Scan\nframes 700\nclick Close");
-		Line("frames 200\nclickat left Wrecked Ship/Minerva Part\nframes 30\nclick ScanTargetText\nframes 60\nclick Scan\nframes 700\nclick Bring her aboard\nframes 400");
+		Line("click Close\nkey LeftAlt\nkey M\nclickat left 0 0 400\nframes 900\nclickat right Derelict Ship\nframes 60\nclick Scan\nframes 700\nclick Close");
+		Line("frames 200\nclickat left Derelict Ship/Minerva Part\nframes 30\nclick ScanTargetText\nframes 60\nclick Scan\nframes 700\nclick Bring her aboard\nframes 400");
 		GameObject encounter = GameObject.Find("Encounters/Minerva");
 		Assert.Equal(new bool[] { true, false, false }, ((EncounterMap)encounter.GetComponent(typeof(EncounterMap))).EventBool);
 		Assert.Equal("Find Minerva.\n\nBring her aboard.", mission.MissionText);
