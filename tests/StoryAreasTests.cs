@@ -6,145 +6,147 @@ using Xunit;
 
 public class StoryAreasTests : LoggedScene
 {
-	// Sleeping beauty: the wreck's beacon greets the fleet and opens mission 20; once the cruiser shows (its trigger 87)
-	// a boarding drone on it has a cryotube launched, and the tube in the player's inventory completes the mission.
+	// Sleeping beauty: the wreck's beacon greets the fleet and opens mission 20; the beacon scanned shows the cruiser
+	// (87); the cruiser scanned offers its salvage, whose button pays for it (14) and completes the mission.
 	[Fact]
-	public void SleepingBeautysCryotubeTakenCompletesItsMission()
+	public void SleepingBeautysCruiserScannedAndSalvagedCompletesItsMission()
 	{
 		Reach("Sleeping Beauty", 400);
 		Assert.Equal("SleepingBeautyArea", Application.loadedLevelName);
 		MissionScript mission = Mission("Sleeping Beauty");
 		Assert.True(mission.MissionActive);
 		Assert.Contains("A wrecked cruiser sends a beacon.", GUI.LastFrameText);
-		GameObject encounter = GameObject.Find("Encounters/Sleeping Beauty");
-		encounter.SendMessage("TriggerVal", 87);
-		GameObject cruiser = GameObject.Find("Wrecked Cruiser");
+		GameObject cruiser = ((SleepingBeautyCtrl)GameObject.Find("Encounters/Sleeping Beauty").GetComponent(typeof(SleepingBeautyCtrl))).WreckedCruiser.gameObject;
+		Assert.False(cruiser.activeSelf);
+		Line("key LeftAlt\nkey M\nclickat left 0 0 150\nframes 600\nclickat right Cruiser Beacon\nframes 60\nclick Scan\nframes 700");
+		Assert.Contains("The beacon leads to a wrecked cruiser.", GUI.LastFrameText);
 		Assert.True(cruiser.activeSelf);
-		((Behaviour)Scene.Child(cruiser, "Boarding Drone").AddComponent(typeof(DroneBoarding))).enabled = false;
-		Frames(400);
-		SleepingBeautyCtrl ctrl = (SleepingBeautyCtrl)encounter.GetComponent(typeof(SleepingBeautyCtrl));
-		Assert.True(ctrl.CryoTubeLanched);
-		ctrl.Cryotube.transform.parent = GameObject.Find("PlayerFleet/PlayerInventory").transform;
-		Frames(70);
+		((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = 20000;
+		Line("click Close\nkey M\nclickat left 0 0 700\nframes 900\nclickat right Derelict Cruiser\nframes 60\nclick Scan\nframes 700\nclick Salvage\nframes 120");
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
-		NoErrors("SleepingBeautyCtrl", "sleepingBSalvage", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "messageWindow");
+		NoErrors("SleepingBeautyCtrl", "sleepingBSalvage", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "messageWindow", "ScanObject", "CameraClickLookAt2", "GUITest");
 	}
 
-	// The slumbering beast: on arrival the Carthago sets out for its destination and the protected area's ships are set
-	// to attack; once every torpedo is gone they stand down, and the Carthago seen by the player gets a camera view.
+	// The slumbering beast: mission 40 opened on arrival, its first message with it; the Carthago sets out for its
+	// destination and the protected area's ships are set to attack; the player's ships destroy its torpedoes (the
+	// second message at the first, the third at the last), the protectors stand down and the mission is completed.
 	[Fact]
-	public void TheCarthagoSetsOutAndItsProtectorsStandDownWhenTheTorpedoesAreGone()
+	public void TheCarthagosTorpedoesDestroyedCompleteTheSlumberingBeast()
 	{
 		Reach("The Slumbering Beast", 400);
 		Assert.Equal("TheSlumberingBeastArea", Application.loadedLevelName);
+		MissionScript mission = Mission("The Slumbering Beast");
+		Assert.True(mission.MissionActive);
 		SafeAreaCode protect = (SafeAreaCode)GameObject.Find("Area Protect").GetComponent(typeof(SafeAreaCode));
 		GameObject carthago = GameObject.Find("Carthago");
 		Assert.True(protect.AllShipsToAttack);
 		float z = carthago.transform.position.z;
-		Frames(300);
+		Line("frames 300");
 		Assert.True(carthago.transform.position.z > z);
-		foreach (Transform torpedo in GameObject.Find("Torpedoes").transform)
-		{
-			UnityEngine.Object.Destroy(torpedo.gameObject);
-		}
-		Frames(70);
+		Assert.Contains("The Carthago, message 1.", GUI.LastFrameText);
+		// The ship attacks the first torpedo, then the second (its next target).
+		Line("click Close\nkey LeftAlt\nclickat right Torpedoes/Torpedo 1\nframes 2400");
+		Assert.Equal(0, GameObject.Find("Torpedoes").transform.childCount);
+		Assert.Contains("The Carthago, message 3.", GUI.LastFrameText);
 		Assert.False(protect.AllShipsToAttack);
-		SwitchCamera cameras = (SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera));
-		Assert.Null(cameras.CinematicTrans1);
-		PlayerShip().position = carthago.transform.position - new Vector3(0f, 0f, 200f);
-		Frames(70);
-		Assert.Same(carthago.transform, cameras.CinematicTrans1);
-		NoErrors("SlumberingBeast", "SlumberingManager", "SafeAreaCode", "DialogTrigger", "LandMarks");
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("SlumberingBeast", "SlumberingManager", "SafeAreaCode", "DialogTrigger", "LandMarks", "EncounterMap", "MissionScript");
 	}
 
-	// Minerva: Ceres speaks first and mission 14 opens once Glaucus is there; Minerva's part on board and Glaucus
-	// scanned reach the encounter's steps and the mission's texts; Glaucus turned into the player's ship completes it.
+	// Minerva: Ceres speaks first and mission 14 opens once Glaucus is there; her answer brings the boarding advice;
+	// the wreck scanned ejects Minerva's part, the part scanned takes her on board (its button), Glaucus scanned and
+	// Ceres's answer give his codes; near him Ceres's codes dialog opens, whose answer turns him into the player's ship
+	// and completes the mission.
 	[Fact]
 	public void GlaucusTurnedIntoThePlayersShipCompletesMinerva()
 	{
-		Reach("Minerva", 400);
+		Reach("Minerva", 900);
 		Assert.Equal("MinervaArea", Application.loadedLevelName);
 		MissionScript mission = Mission("Minerva");
-		Frames(300);
 		Assert.True(mission.MissionActive);
 		Assert.Contains("Minerva was aboard that wreck, captain.", GUI.LastFrameText);
+		Line("click I will look for her.\nframes 400");
+		Assert.Contains("Scan the wreck for Minerva's part.", GUI.LastFrameText);
+		Line("click Close\nkey LeftAlt\nkey M\nclickat left 0 0 400\nframes 900\nclickat right Derelict Ship\nframes 60\nclick Scan\nframes 700\nclick Close");
+		Line("frames 200\nclickat left Derelict Ship/Minerva Part\nframes 30\nclick ScanTargetText\nframes 60\nclick Scan\nframes 700\nclick Bring her aboard\nframes 400");
 		GameObject encounter = GameObject.Find("Encounters/Minerva");
-		encounter.SendMessage("TriggerVal", 1568);
-		encounter.SendMessage("TriggerVal", 12320);
-		Frames(2);
-		Assert.Equal(new bool[] { true, true, false }, ((EncounterMap)encounter.GetComponent(typeof(EncounterMap))).EventBool);
+		Assert.Equal(new bool[] { true, false, false }, ((EncounterMap)encounter.GetComponent(typeof(EncounterMap))).EventBool);
+		Assert.Equal("Find Minerva.\n\nBring her aboard.", mission.MissionText);
+		Line("click Close\nclick Understood.\nframes 60\nclickat left Glaucus\nframes 30\nclick ScanTargetText\nframes 60\nclick Scan\nframes 700\nclick Close\nframes 400");
 		Assert.Equal("Find Minerva.\n\nBring her aboard.\n\nScan Glaucus.", mission.MissionText);
-		encounter.SendMessage("TriggerVal", 1500);
-		Frames(200);
+		Line("click Take his codes from the scan.\nframes 900");
+		Assert.Equal(new bool[] { true, true, true }, ((EncounterMap)encounter.GetComponent(typeof(EncounterMap))).EventBool);
+		Line("click Take Glaucus.\nframes 600");
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
-		NoErrors("MinervaEncounterScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTreeScript", "DialogTreeTrigger", "CeresObjectScript", "CeresAIManager");
+		NoErrors("MinervaEncounterScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTreeScript", "DialogTreeTrigger", "CeresObjectScript", "CeresAIManager", "ScanObject", "SendTriggerValOnProximity", "CannibalStationCapture");
 	}
 
-	// For the needy: the escort's answer in Atlas's dialog opens mission 26 and sends the escort along its route; at
-	// Zotiko the cargo is unloaded and the escort heads back; its arrival completes the mission.
+	// For the needy: near the escort at Atlas, Atlas's dialog opens; its answer opens mission 26 and sends the escort
+	// along its route; at Zotiko the cargo is unloaded and the escort heads back; its arrival completes the mission.
 	[Fact]
 	public void TheEscortBackFromZotikoCompletesForTheNeedy()
 	{
-		Reach("For the Needy", 400);
+		Reach("For the Needy", 900);
 		Assert.Equal("ForTheNeedyArea", Application.loadedLevelName);
 		MissionScript mission = Mission("For the Needy");
-		GameObject.Find("DialogManager/Atlas Dialog").SendMessage("TriggerOnCommand", 10);
-		Frames(600);
-		Click("We will escort it.");
-		Frames(2);
+		Assert.Contains("Zotiko needs this cargo. Will you escort it?", GUI.LastFrameText);
+		Line("click We will escort it.\nframes 2");
 		Assert.True(mission.MissionActive);
 		FortheNeedyCtrl needy = (FortheNeedyCtrl)GameObject.Find("Encounters/For the Needy").GetComponent(typeof(FortheNeedyCtrl));
-		Frames(330);
-		Assert.True(needy.EscortShipFollowingWaypoints);
-		needy.EscortShip.transform.position = needy.LastWayPoint.position;
-		Frames(60 * 35);
+		Line("frames 11400");
 		Assert.True(needy.GoingBack);
 		Assert.False(mission.MissionCompleted);
-		needy.EscortShip.transform.position = needy.LastWayPoint.position;
-		Frames(200);
+		Line("frames 7800");
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
 		// The encounter, woken again once its area was wired, still follows its mission.
 		Assert.True(needy.Enc.EventCompleted);
-		NoErrors("FortheNeedyCtrl", "MissionScript", "MissionHandler", "EncounterMap", "NPCWaypointHandler", "WaypointScript", "DialogTreeScript");
+		NoErrors("FortheNeedyCtrl", "MissionScript", "MissionHandler", "EncounterMap", "NPCWaypointHandler", "WaypointScript", "DialogTreeScript", "DialogTreeTrigger");
 	}
 
-	// Dii Consentes: before mission 17 Charon's dialog for no mission stands; his trigger 10 tells the Dii the first
-	// dialog is done and sends him along his route, and at its end the player's arrival sends his closing dialog and
-	// turns him back. With the mission on, the Hydra's nodes destroyed and Jupiter at its end position, the Dii fly to
-	// the gate and its recovery completes the mission.
+	// Dii Consentes to the game's end. Mission 17 is opened by CeresAIManager once seven Dii are found (a whole game):
+	// the test opens it. Charon's dialog opens near him; "Lead on." sends him to Jupiter, the fleet following; his closing
+	// dialog's answer (78) turns him back to the gate and Ceres meets Jupiter; her answer (80) takes her and the Dii
+	// aboard; Jupiter's dialog (his captain's Talk) sets him on his route; the Hydra's nodes destroyed and Jupiter at
+	// his end position, the Dii fly to the gate, whose recovery completes the mission and shows the end window, whose
+	// Quit to Menu returns to the start menu.
 	[Fact]
-	public void CharonLeadsToJupiterAndTheDiiRecoverTheGate()
+	public void CharonLeadsToJupiterAndTheDiiRecoverTheGateToTheGamesEnd()
 	{
-		Reach("Dii Consentes", 400);
-		Assert.Equal("DiiConsentesArea", Application.loadedLevelName);
-		Assert.True(GameObject.Find("DialogManager/Charon No Mission"));
-		Assert.Null(GameObject.Find("DialogManager/Charon Mission"));
-		GameObject encounter = GameObject.Find("Encounters/Dii Consentes");
-		DiiConsentesScript dii = (DiiConsentesScript)encounter.GetComponent(typeof(DiiConsentesScript));
-		CharonController charon = (CharonController)GameObject.Find("Charon Controller").GetComponent(typeof(CharonController));
-		charon.gameObject.SendMessage("TriggerVal", 10);
-		Assert.True(dii.FirstDialogCompleted);
-		Assert.True(charon.followingWayPoints);
-		charon.Charon.position = charon.LastWayPoint.position;
-		PlayerShip().position = charon.LastWayPoint.position - new Vector3(0f, 0f, 300f);
-		Frames(200);
-		Assert.True(charon.ReturningToGate);
-
-		MissionScript mission = Mission("Dii Consentes");
+		Reach("Dii Consentes", 1);
 		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 17);
-		foreach (GameObject node in dii.HydraNodes)
-		{
-			UnityEngine.Object.Destroy(node);
-		}
-		dii.Jupiter.transform.position = dii.JupiterEndPosition.position;
-		Frames(60 * 40);
+		Line("frames 1200");
+		Assert.Equal("DiiConsentesArea", Application.loadedLevelName);
+		Assert.Null(GameObject.Find("DialogManager/Charon No Mission"));
+		Assert.Contains("Follow me to Jupiter.", GUI.LastFrameText);
+		DiiConsentesScript dii = (DiiConsentesScript)GameObject.Find("Encounters/Dii Consentes").GetComponent(typeof(DiiConsentesScript));
+		CharonController charon = (CharonController)GameObject.Find("Charon Controller").GetComponent(typeof(CharonController));
+		Line("click Lead on.\nkey LeftAlt\nkey M\nclickat left -500 0 500\nframes 2700");
+		Assert.True(dii.FirstDialogCompleted);
+		Assert.Contains("Here is Jupiter.", GUI.LastFrameText);
+		Line("click Thank you, Charon.\nframes 900");
+		Assert.True(dii.CharonReturning);
+		Assert.Contains("Jupiter is here.", GUI.LastFrameText);
+		Line("click Go aboard Jupiter.\nframes 1200");
+		Assert.True(dii.DiiInJupiter);
+		Line("frames 200\nclick Understood.\nframes 60\nclickat left Jupiter\nframes 30\nclick Talk\nframes 400");
+		Assert.Contains("Set course for the gate.", GUI.LastFrameText);
+		Line("click Set course for the gate.\nframes 60\nkey M\nclickat left -150 0 700\nframes 1200\nclickat right Warp Gate Nodes/Hydra Node 1\nclickat right Warp Gate Nodes/Hydra Node 1\nframes 900");
+		Line("clickat right Warp Gate Nodes/Hydra Node 2\nclickat right Warp Gate Nodes/Hydra Node 2\nframes 1200");
+		Assert.Equal(0, dii.WarpGateNodeParent.childCount);
+		Assert.False(charon.ReturningToGate);
+		Line("frames 3600");
+		MissionScript mission = Mission("Dii Consentes");
 		Assert.True(dii.GateRecovered);
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
-		NoErrors("DiiConsentesScript", "CharonController", "CharonTriggerAttack", "MissionScript", "MissionHandler", "EncounterMap", "CeresObjectScript", "GateRotateTo", "DialogTreeScript");
+		Assert.Contains("Congratulations", GUI.LastFrameText);
+		Line("click Quit to Menu\nframes 120");
+		Assert.Equal("StartMenu", Application.loadedLevelName);
+		NoErrors("DiiConsentesScript", "CharonController", "CharonTriggerAttack", "JupiterWaypointControl", "WaypointScript", "NPCWaypointHandler", "MissionScript", "MissionHandler", "EncounterMap", "CeresObjectScript", "GateRotateTo", "DialogTreeScript", "DialogTreeTrigger", "GameEnd");
 	}
 
 	// The fleeing god, in Mercury's area: with mission 15 opened, Mercury's first entry sends its start; the
