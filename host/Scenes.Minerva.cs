@@ -30,7 +30,9 @@ public static partial class Scenes
 		}
 		((Behaviour)encounter.GetComponent(typeof(SendTriggerValOnProximity))).enabled = false;
 		GameObject wreck = GameObject.Find("Derelict Ship");
-		wreck.transform.position = new Vector3(0f, 0f, 600f);
+		// Above the move plane (y 0): Minerva's part drifts off it a few units up or down as the random push has it, and
+		// below the plane a click on it lands on the plane.
+		wreck.transform.position = new Vector3(0f, 20f, 600f);
 		minerva.WreckedShip = wreck.transform;
 		minerva.minervaPart1 = GameObject.Find("Derelict Ship/Minerva Part");
 		minerva.minervaPart1.rigidbody.useGravity = false;
