@@ -324,7 +324,10 @@ public static partial class Scenes
 			// is sent to (so a drone returning to its bay comes within docking range, Drone.DockWithMotherShip) and that steer
 			// a ship clear of others.
 			((SpaceShip)Add(d, "SpaceShip")).DroneMySelf = true;
-			Add(d, "Drone");
+			// Its reach for loot (Drone.pickupDist, 15 by the script): the drive stops a drone sent to a crate once it is within
+			// MoveRange (30) of it (SetTargetDirectionObj, MoveToDestinationGO), as it docks within the same 30
+			// (Drone.DockWithMotherDistance); within 15 it came only by coasting, so a drifting crate was followed at 20 to 30.
+			((Drone)Add(d, "Drone")).pickupDist = 30f;
 			// What the radars read of it (CombatLayerChanger.SignalBeyondRadar).
 			Add(d, "CombatLayerChanger");
 			// Its trade card (FactoryInfo names a drone by its own name) and its picture (blank: no art, named as the drone),

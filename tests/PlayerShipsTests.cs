@@ -120,6 +120,21 @@ public class PlayerShipsTests : LoggedScene
 		NoErrors("DroneHandler", "Drone", "RepairDrone", "GUITest");
 	}
 
+	// In the carrier's area the ship panel's Gather Loot button sends a utility drone from the bay after the crate of 30
+	// rare metals: it takes the crate, brings it to the ship, which takes it into its hold, and docks again.
+	[Fact]
+	public void ADroneSentToGatherBringsTheCrateIntoTheHold()
+	{
+		int metals = 0;
+		Run(IntoTheSolarSystem + "click Carrier Fleet\nframes 1\nclick Set course\nframes 700\nclick Enter\nframes 900\n", (Action)(() =>
+			metals = ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[2]), "clickat left Leaf on the Wind\nframes 2\nclick GatherLootBtn\nframes 1200\n");
+		Assert.Null(GameObject.Find("Crate"));
+		Assert.Equal(metals + 30, ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[2]);
+		Assert.Equal(2, ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).Drones[0]);
+		Assert.Contains("Dropping of loot Crate", log.ToString());
+		NoErrors("Drone", "DroneHandler", "PickupLoot", "SpaceShip");
+	}
+
 	// Two utility drones launched and recalled ("Recall All Drones") make for the ship's follow points and dock back
 	// into the bay.
 	[Fact]

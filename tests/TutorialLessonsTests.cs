@@ -254,8 +254,12 @@ public class TutorialLessonsTests : LoggedScene
 			Until(null, () => !drone);
 		}
 		Until("The dummy ship is destroyed.");
-		Lines("click DronesBtn\nclick UtilityDroneLaunch");
-		Until("No loot or debris left.");
+		// The ship panel's Gather Loot button (the order the lesson's window pictures) sends a utility drone after the
+		// loot: it takes a crate and brings it into the hold.
+		ShipCargo hold = (ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo));
+		int held = hold.UsedCargoSpace;
+		Lines("click GatherLootBtn");
+		Until("No loot or debris left.", () => hold.UsedCargoSpace > held);
 		Lines("click I'm ready");
 		Until("A second frigate has spawned.");
 		GameObject pirate = GameObject.Find("PirateArmed1");
