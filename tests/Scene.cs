@@ -306,6 +306,30 @@ public abstract class LoggedScene
 		return output.ToString();
 	}
 
+	// A hostile attacked and tracked by input lines: brought by the arrow keys into the view's upper part (clear of the
+	// panels and the top bar; behind the camera it is panned to from behind), two right clicks on it, then frames until
+	// it is destroyed, a minute and a half at most.
+	protected void AttackUntilDestroyed(string path)
+	{
+		GameObject ship = GameObject.Find(path);
+		for (int i = 0; i < 1000; i++)
+		{
+			Vector3 seen = Camera.main.WorldToScreenPoint(ship.transform.position);
+			string key = seen.z <= 0f || seen.y < 500f ? "DownArrow" : seen.y > 640f ? "UpArrow" : seen.x < 300f ? "LeftArrow" : seen.x > 1000f ? "RightArrow" : null;
+			if (key == null)
+			{
+				break;
+			}
+			Line("key " + key);
+		}
+		Line("clickat right " + path + "\nclickat right " + path);
+		for (int i = 0; i < 90 && ship; i++)
+		{
+			Frames(60);
+		}
+		Assert.False(ship, path);
+	}
+
 	// Starts the host and loads the area by its `load` line; what the scripts throw goes to the test's log.
 	protected void Load(string scene)
 	{

@@ -93,23 +93,18 @@ public class SmallEncountersTests : LoggedScene
 
 	// The wandering rogues, fought by input lines from the map: the player's ship (no saved group: a group's formation move
 	// turns the attack-and-track back into a move that stops beyond its guns' reach) steps towards them and attacks and
-	// tracks one (two right clicks), destroyed within a minute; the other flies off out of the view meanwhile, and is
-	// destroyed here: both destroyed complete the rogues' mission.
+	// tracks one (two right clicks); the other, alerted by its hit (SpaceShip.FriendlyBeingAttackedFromDir), flies off
+	// along the line to the attacker, past the player's ship and out of the view, where the arrow keys bring the camera
+	// round for the same attack on it: both destroyed complete the rogues' mission.
 	[Fact]
 	public void TheRoguesDestroyedCompleteTheirMission()
 	{
 		Reach("Wandering Rogues", 900);
 		MissionScript mission = Mission("Wandering Rogues");
 		Assert.True(mission.MissionActive);
-		Line("key LeftAlt\nkey M\nclickat left 0 0 300\nframes 900\nkey M\nclickat left 0 0 650\nframes 1500\nclickat right Rogues/Rogue 2\nclickat right Rogues/Rogue 2");
-		for (int i = 0; i < 90 && GameObject.Find("Rogues/Rogue 2"); i++)
-		{
-			Frames(60);
-		}
-		Assert.Null(GameObject.Find("Rogues/Rogue 2"));
-		Frames(400);
-		Assert.False(mission.MissionCompleted);
-		UnityEngine.Object.Destroy(GameObject.Find("Rogues/Rogue 1"));
+		Line("key LeftAlt\nkey M\nclickat left 0 0 300\nframes 900\nkey M\nclickat left 0 0 650\nframes 1500");
+		AttackUntilDestroyed("Rogues/Rogue 2");
+		AttackUntilDestroyed("Rogues/Rogue 1");
 		Frames(400);
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
