@@ -189,11 +189,11 @@ public static class Program
 			return;
 		}
 		Vector3 screen = Camera.main.WorldToScreenPoint(atPoint ? new Vector3(x, y, z) : named.transform.position);
-		// A point behind the camera or off the screen is not in its view: no click there (a player's mouse stays on the
-		// screen; a projection behind the camera, mirrored, would put it where no ray meets what the line names).
-		if (screen.z <= 0f || screen.x < 0f || screen.x > Screen.width || screen.y < 0f || screen.y > Screen.height)
+		// A point behind the camera is not in its view: no click there (its projection, mirrored, would put the mouse
+		// where no ray meets what the line names).
+		if (screen.z <= 0f)
 		{
-			output.WriteLine("clickat: out of the camera's view: " + rest);
+			output.WriteLine("clickat: behind the camera: " + rest);
 			return;
 		}
 		Input.SetMousePosition(new Vector3(screen.x, screen.y, 0f));

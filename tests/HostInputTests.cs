@@ -110,12 +110,12 @@ public class HostInputTests : LoggedScene
 		NoErrors("InGameGUI");
 	}
 
-	// No area has a hostile yet: the test places one ahead of the player's ship, in the camera's view.
+	// No area has a hostile yet: the test places one ahead of the player's ship.
 	[Fact]
 	public void ARightClickOnAHostileShipAttacksItAndALeftClickOnThePlaneMoves()
 	{
 		Host(string.Format(NewGame, "") + ToCeres + "key LeftAlt\nframes 2\n");
-		ShipStats raider = Scene.Ship("Raider", "Pirates", PlayerShip().transform.position + new Vector3(0f, 0f, 100f), 100);
+		ShipStats raider = Scene.Ship("Raider", "Pirates", PlayerShip().transform.position + new Vector3(0f, 0f, 200f), 100);
 		raider.gameObject.SetActive(true);
 		UnitManager.GetInstance().SetToHostileToPlayer("Pirates");
 		Line("clickat right Raider");
