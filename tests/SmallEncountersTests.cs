@@ -22,7 +22,13 @@ public class SmallEncountersTests : LoggedScene
 		Assert.True(viking.PlayerTraderSuccess);
 		FleetInventory fleet = (FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory));
 		int money = fleet.Money;
-		UnityEngine.Object.Destroy(GameObject.Find("Eel Mount"));
+		// The mount attacked and tracked from beside Arz, which stands in the view's line to it from straight behind.
+		Line("key LeftAlt\nkey M\nclickat left 0 0 300\nframes 900\nkey M\nclickat left 0 0 650\nframes 1500\nkey M\nclickat left 300 0 950\nframes 1200\nclickat right Eel Mount\nclickat right Eel Mount");
+		for (int i = 0; i < 60 && GameObject.Find("Eel Mount"); i++)
+		{
+			Frames(60);
+		}
+		Assert.Null(GameObject.Find("Eel Mount"));
 		Frames(600);
 		Assert.True(GameObject.Find("Pirate Group").transform.Find("Viking Pirate").gameObject.activeSelf);
 		Frames(2400);
@@ -111,7 +117,9 @@ public class SmallEncountersTests : LoggedScene
 		NoErrors("WanderingRoguesCtrl", "MissionScript", "MissionHandler", "EncounterMap", "SpaceShip", "GunTurret", "RayTurret", "Bullet");
 	}
 
-	// The raiders come for the water works; destroyed, they complete the watery grave.
+	// The raiders come for the water works; the player's ship, stepped towards them, attacks and tracks the first (two
+	// right clicks); the other, called by its ally's hits, comes to the player's ship and stops beside it, and is attacked
+	// from a step aside: both destroyed complete the watery grave.
 	[Fact]
 	public void TheRaidersDestroyedCompleteTheWateryGrave()
 	{
@@ -120,10 +128,10 @@ public class SmallEncountersTests : LoggedScene
 		Assert.True(mission.MissionActive);
 		Transform raider = GameObject.Find("Raiders/Raider 1").transform;
 		float far = Vector3.Distance(raider.position, GameObject.Find("Raiders Destination").transform.position);
-		Frames(1200);
+		Line("frames 840\nkey LeftAlt\nkey M\nclickat left 0 0 300\nframes 900\nkey M\nclickat left 0 0 650\nframes 1500");
 		Assert.True(Vector3.Distance(raider.position, GameObject.Find("Raiders Destination").transform.position) < far - 200f);
-		UnityEngine.Object.Destroy(GameObject.Find("Raiders/Raider 1"));
-		UnityEngine.Object.Destroy(GameObject.Find("Raiders/Raider 2"));
+		AttackUntilDestroyed("Raiders/Raider 1");
+		AttackUntilDestroyed("Raiders/Raider 2");
 		Frames(400);
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
