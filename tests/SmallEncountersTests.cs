@@ -6,8 +6,9 @@ using Xunit;
 public class SmallEncountersTests : LoggedScene
 {
 	// The lost viking, reached from the map: the fleet near Arz opens its dialog and mission 27; its trade, a Trader check
-	// (Domitianus's passes), sends the encounter its 1; the eels' mount destroyed sets Arz on its way with the pirates
-	// after it; Arz at its station pays 1000 for the trade and completes the mission.
+	// (Domitianus's passes), sends the encounter its 1; the eels' mount, attacked and tracked by the player's ship after
+	// its steps towards it, destroyed sets Arz on its way with the pirates after it; Arz at its station pays 1000 for
+	// the trade and completes the mission.
 	[Fact]
 	public void TheLostVikingReachesItsStationOnceTheEelsAreGone()
 	{
