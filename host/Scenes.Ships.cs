@@ -356,6 +356,13 @@ public static partial class Scenes
 				miner.DirtAndDust = UnityEngine.Engine.CreatePrefab("DirtAndDust");
 				miner.MaximumMinerals = 20;
 			}
+			if (drone == "Drone-Boarding")
+			{
+				// The boarder: DroneBoarding takes its target (SetTarget), makes for it and latches on its hull; a combat drone
+				// by its kind, as DroneHandler counts it back into its bay (AddDrone: Drones[7]).
+				((Drone)d.GetComponent(typeof(Drone))).Dtype = DroneTypes.Combat;
+				Add(d, "DroneBoarding");
+			}
 			UnityEngine.Engine.RegisterResource("drones/" + drone, d);
 		}
 		foreach (ModuleKind kind in ModuleKinds)
