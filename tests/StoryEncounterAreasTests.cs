@@ -140,10 +140,34 @@ public class StoryEncounterAreasTests : LoggedScene
 		Line("click Set out; our drones will take your passengers off on the way.\nframes 120");
 		HorizonCtrl ctrl = (HorizonCtrl)GameObject.Find("Horizon Distress").GetComponent(typeof(HorizonCtrl));
 		Assert.True(ctrl.MissionStarted);
-		Line("clickat left Horizon Liner\nframes 3\nclick AttackAndTrackImage\nframes 3600");
+		Console.WriteLine("SCREEN1 " + Line("clickat left Horizon Liner\nframes 3\nscreen\nclick AttackAndTrackImage\nframes 3600"));
 		Assert.Null(GameObject.Find("Horizon Liner"));
 		Assert.True(mission.MissionFailed);
 		NoErrors("HorizonCtrl", "messageWindow", "NeededsacrificeRewardText", "DialogTreeScript", "DialogTreeTrigger", "MissionScript", "MissionHandler", "EncounterMap");
+	}
+
+	// Horizon: a boarding drone launched at the liner from her menu latches on her (DroneBoarding) and HorizonCtrl gives it
+	// an EvacuateFromTarget, which wakes the zealots; it takes three passengers off in a minute and, docked, brings them
+	// into the player's ship, which HorizonCtrl counts as rescued. (The bay's three boarding drones stand for the ones
+	// bought at the trade station, whose move into the ship the host's click cannot reach: see the README.)
+	[Fact]
+	public void ABoardingDroneTakesTheHorizonsPassengersOff()
+	{
+		Reach("Horizon");
+		Frames(2700);
+		Line("clickat left Leaf on the Wind\nframes 5\nkey M\nframes 2\nclickat left 0 0 600\nframes 1200");
+		Line("click Set out; our drones will take your passengers off on the way.\nframes 120");
+		((ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo))).Drones[7] = 3;
+		HorizonCtrl ctrl = (HorizonCtrl)GameObject.Find("Horizon Distress").GetComponent(typeof(HorizonCtrl));
+		Line("clickat left Horizon Liner\nframes 3\nclick DroneAttackText\nframes 2\nclick LaunchBoardingDr\nframes 1200");
+		Assert.Equal(1, ctrl.NumberOfDronesOnShip);
+		Assert.True(ctrl.ZealotsAttacking);
+		Frames(4200);
+		Assert.Equal(22, ((Passengers)GameObject.Find("Horizon Liner").GetComponent(typeof(Passengers))).PassengerNumber);
+		Assert.Equal(3, ((Passengers)PlayerShip().GetComponent(typeof(Passengers))).PassengerNumber);
+		Assert.Equal(3, ctrl.NumberRescued);
+		Assert.Equal(3, ((ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo))).Drones[7]);
+		NoErrors("HorizonCtrl", "DroneBoarding", "EvacuateFromTarget", "DroneHandler", "Drone", "Passengers", "UnitManager", "GUITest");
 	}
 
 	// Leto, reached from the map: Ceres speaks of Apollo on arrival (EnterAreaApolloForFirstTime) and opens Leto's answer
