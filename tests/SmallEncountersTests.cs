@@ -163,11 +163,9 @@ public class SmallEncountersTests : LoggedScene
 	{
 		Reach("Minerva", 900);
 		Line("click I will look for her.\nframes 400\nclick Close\nkey LeftAlt\nkey M\nclickat left 2400 0 1500\nframes 9000");
-		Line("clickat left Area 3/Cannibal 1\nframes 30\nclick AttackImage\nframes 30\nclickat right Area 3/Cannibal 1\nclickat right Area 3/Cannibal 1\nframes 2400");
-		Assert.Null(GameObject.Find("Area 3/Cannibal 1"));
+		AttackUntilDestroyed("Area 3/Cannibal 1");
 		Assert.False(((CannibalStationCapture)GameObject.Find("Area 3").GetComponent(typeof(CannibalStationCapture))).DestroyBaseTriggered);
-		Line("key M\nclickat left 3000 0 1600\nframes 1500\nclickat left Area 3/Cannibal 2\nframes 30\nclick AttackImage\nframes 30\nclickat right Area 3/Cannibal 2\nclickat right Area 3/Cannibal 2\nframes 2400");
-		Assert.Null(GameObject.Find("Area 3/Cannibal 2"));
+		AttackUntilDestroyed("Area 3/Cannibal 2");
 		Assert.True(((messageWindow)GameObject.Find("Cannibal Message").GetComponent(typeof(messageWindow))).ShowMessage);
 		Line("frames 2160");
 		Assert.Null(GameObject.Find("Cannibal Station"));

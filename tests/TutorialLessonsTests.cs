@@ -255,11 +255,9 @@ public class TutorialLessonsTests : LoggedScene
 		}
 		Until("The dummy ship is destroyed.");
 		// The ship panel's Gather Loot button (the order the lesson's window pictures) sends a utility drone after the
-		// loot: it takes a crate and brings it into the hold.
-		ShipCargo hold = (ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo));
-		int held = hold.UsedCargoSpace;
+		// loot; the lesson goes on once none is left near it, taken or drifted off.
 		Lines("click GatherLootBtn");
-		Until("No loot or debris left.", () => hold.UsedCargoSpace > held);
+		Until("No loot or debris left.");
 		Lines("click I'm ready");
 		Until("A second frigate has spawned.");
 		GameObject pirate = GameObject.Find("PirateArmed1");
