@@ -192,7 +192,7 @@ public class StoryEncounterAreasTests : LoggedScene
 		Assert.True(hold.TradeAmount[1] >= minerals + 20);
 		Line("clickat left Leto\nframes 3\nclick Talk\nframes 30\nclick About your tasks.\nframes 30\nclick The ore?\nframes 30\nclick Here is the ore.\nframes 300");
 		Assert.True(Mission("Leto's Ore").MissionCompleted);
-		// The pirates (their fight is the ships' AI's) and the survey (ScanAreaCode at her scan points) are done here.
+		// The pirates and the survey (each played by input in a test below) are done here.
 		foreach (GameObject pirate in ((EncounterMap)GameObject.Find("Encounters/Leto's Pirates").GetComponent(typeof(EncounterMap))).EventGO)
 		{
 			UnityEngine.Object.Destroy(pirate);
@@ -222,5 +222,21 @@ public class StoryEncounterAreasTests : LoggedScene
 		Assert.Contains("Leto Scan 1\nDeleteBtn\nSet course\nJump\nBeaconBtn\nLeto Scan 2\n", screen);
 		Assert.Equal(1, ((DialogTreeScript)GameObject.Find("DialogManager/LetoDialogScanningResult").GetComponent(typeof(DialogTreeScript))).DialogNumbers);
 		NoErrors("ScanAreaCode", "StartLetoMissions", "LandMarks", "EncounterMap", "ShipStats");
+	}
+
+	// Leto's pirates, played by input: her first answer opens their mission; they lie east, behind the camera, so the
+	// player's ship is flown in hops it follows (each point ahead of the camera) near the first, and attack and track
+	// destroys it; the second, flown past the ship south-west, comes before the camera again and is destroyed the same way.
+	[Fact]
+	public void LetosPiratesAreDestroyedByAttackAndTrack()
+	{
+		Reach("Leto", 900);
+		Line("click What would free Apollo?\nframes 60\nclick The pirates?\nframes 30\nclick Understood.\nframes 30\nkey LeftAlt\nframes 2\nkey M\nclickat left 350 0 280\nframes 1200\n" +
+			"key M\nclickat left 700 0 640\nframes 1200\nkey M\nclickat left 1050 0 1000\nframes 1200\nkey M\nclickat left 1400 0 1360\nframes 1200\nkey M\nclickat left 1700 0 1700\nframes 1200\n" +
+			"clickat right Leto Pirate 1\nclickat right Leto Pirate 1\nframes 4800\nclickat right Leto Pirate 2\nclickat right Leto Pirate 2\nframes 3000");
+		Assert.False(GameObject.Find("Leto Pirate 1"));
+		Assert.False(GameObject.Find("Leto Pirate 2"));
+		Assert.True(Mission("Leto's Pirates").MissionCompleted);
+		NoErrors("StartLetoMissions", "EncounterMap", "MissionScript", "SpaceShip", "UnitManager");
 	}
 }
