@@ -143,4 +143,29 @@ public class PirateSpaceTests : LoggedScene
 		Assert.True(farthest > start + 15f, start + " to " + farthest);
 		NoErrors("CaptainAI", "HostileAIMovement", "ShipOrbit", "SpaceShip");
 	}
+
+	// The player's ship's store run dry mid-fight: its modules power down, and once the store refills past 50 they power
+	// up and the cannon fires again (at no power ModuleBase sets its reload infinite; the gun reads it afresh).
+	[Fact]
+	public void AShipPoweredDownForLackOfEnergyFiresAgainOncePoweredUp()
+	{
+		Reach("Pirate Space", 1);
+		ShipStats ship = (ShipStats)PlayerShip().GetComponent(typeof(ShipStats));
+		ShipCargo cargo = (ShipCargo)ship.GetComponent(typeof(ShipCargo));
+		for (int i = 0; i < 150 && cargo.CannonAmmo > 95; i++)
+		{
+			Frames(30);
+		}
+		ship.CurrentEnergy = -20;
+		Frames(30);
+		Assert.True(ship.PowerAllDown);
+		for (int i = 0; i < 100 && ship.PowerAllDown; i++)
+		{
+			Frames(30);
+		}
+		Frames(180);
+		int ammo = cargo.CannonAmmo;
+		Frames(600);
+		Assert.True(cargo.CannonAmmo < ammo - 1, ammo + " then " + cargo.CannonAmmo);
+	}
 }

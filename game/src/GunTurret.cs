@@ -23,7 +23,7 @@ public class GunTurret : Turret
 	public bool BoostedRateOfFire;
 	public bool UsesAmmo = true;
 	protected float NoFireUntil;
-	protected float NextShot;
+	protected float LastShot = float.NegativeInfinity;
 
 	public override void Awake()
 	{
@@ -48,10 +48,11 @@ public class GunTurret : Turret
 		Transform fp = FirePoint.transform;
 		if (Vector3.Distance(fp.position, aimPos) > AttackRange || Vector3.Angle(fp.forward, aimPos - fp.position) > FireAngle)
 			return;
-		if (Time.time >= NoFireUntil && !HoldFireOrder && !HoldFireType && Time.time >= NextShot)
+		// Cannon Frenzy and Missile Barrage halve the reload (ModuleBase doubles the energy drain for it); a coolant leak doubles it.
+		// The reload is read each frame, as ModuleBase sets it: infinite at no power, finite again once powered up.
+		if (Time.time >= NoFireUntil && !HoldFireOrder && !HoldFireType && Time.time >= LastShot + (BoostedRateOfFire ? reloadTime / 2 : reloadTime) * (Time.time < CoolantLeakUntil ? 2 : 1))
 		{
-			// Cannon Frenzy and Missile Barrage halve the reload (ModuleBase doubles the energy drain for it); a coolant leak doubles it.
-			NextShot = Time.time + (BoostedRateOfFire ? reloadTime / 2 : reloadTime) * (Time.time < CoolantLeakUntil ? 2 : 1);
+			LastShot = Time.time;
 			StartCoroutine(Fire(aim));
 		}
 	}
