@@ -166,6 +166,8 @@ public class SmallEncountersTests : LoggedScene
 		AttackUntilDestroyed("Area 3/Cannibal 1");
 		Assert.False(((CannibalStationCapture)GameObject.Find("Area 3").GetComponent(typeof(CannibalStationCapture))).DestroyBaseTriggered);
 		AttackUntilDestroyed("Area 3/Cannibal 2");
+		// The capture looks for its ships once a second.
+		Line("frames 90");
 		Assert.True(((messageWindow)GameObject.Find("Cannibal Message").GetComponent(typeof(messageWindow))).ShowMessage);
 		Line("frames 2160");
 		Assert.Null(GameObject.Find("Cannibal Station"));
