@@ -76,16 +76,9 @@ public static partial class Scenes
 
 	// A scannable object of a story area (ScanObject: its window by a click on it, its text under
 	// "<scene>/ScanObject-<name>" in AllSceneFiles): a finished scan sends the number to the receiver, or, with a button,
-	// the button sends it once the scan is done. The scan's ray (Effects/Scanray) is a blank placeholder.
+	// the button sends it once the scan is done. The scan's ray (Effects/Scanray) is WireArea's.
 	static ScanObject StoryScan(GameObject target, Transform receiver, int number, bool button)
 	{
-		if (Resources.Load("Effects/Scanray") == null)
-		{
-			GameObject ray = UnityEngine.Engine.CreatePrefab("Scanray");
-			Add(ray, "LineRenderer");
-			Add(ray, "ScannerThingy");
-			UnityEngine.Engine.RegisterResource("Effects/Scanray", ray);
-		}
 		ScanObject scan = (ScanObject)Add(target, "ScanObject");
 		if (button)
 		{
