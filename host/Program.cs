@@ -12,7 +12,7 @@ public static class Program
 		return Run(Console.In, Console.Out);
 	}
 
-	// Commands, one a line: click <control text>, key <KeyCode>[+<KeyCode>], type [<text>], slide <value> <label>,
+	// Commands, one a line: click <control text>[ after <control text>], key <KeyCode>[+<KeyCode>], type [<text>], slide <value> <label>,
 	// clickat left|right <object name>|<x> <y> <z>, drag <picture> > <picture>, frames <n>, screen, load <scene>, quit (README.md says what each does).
 	public static int Run(TextReader input, TextWriter output)
 	{
@@ -46,12 +46,19 @@ public static class Program
 				// moved onto it in the same frame (a map body's label moves with the body); on a button laid out with
 				// GUILayout, where the mouse is not already, it moves onto it and a frame passes first, as a hand rests
 				// on a button before pressing it (screen coordinates count from the bottom).
+				// "click <text> after <text>": the first control with the text drawn after the one with the other text.
 				Rect place;
-				if (GUI.LastFramePlaces.TryGetValue(rest, out place))
+				cut = rest.IndexOf(" after ");
+				string after = cut < 0 ? null : rest.Substring(cut + 7).Trim();
+				rest = cut < 0 ? rest : rest.Substring(0, cut).Trim();
+				int at = after == null ? -1 : GUI.LastFrameText.IndexOf(after);
+				at = at < 0 ? -1 : GUI.LastFrameText.IndexOf(rest, at + 1);
+				if (after == null && GUI.LastFramePlaces.TryGetValue(rest, out place))
 				{
 					MouseOnto(place);
 				}
-				else if (GUILayout.LastFramePlaces.TryGetValue(rest, out place) && !place.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
+				else if ((after == null ? GUILayout.LastFramePlaces.TryGetValue(rest, out place) : GUILayout.LastFrameDrawnAt.TryGetValue(at, out place))
+					&& !place.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 				{
 					MouseOnto(place);
 					UnityEngine.Engine.Step();
@@ -59,6 +66,7 @@ public static class Program
 				Input.PressMouseButton(0);
 				Input.ReleaseMouseButton(0);
 				GUI.Click = rest;
+				GUI.ClickAfter = after;
 				UnityEngine.Engine.Step();
 				break;
 			case "key":

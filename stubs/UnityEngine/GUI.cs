@@ -15,6 +15,10 @@ namespace UnityEngine
 		// Host side: the text of a control to click in the next OnGUI pass; cleared at the end of the frame.
 		public static string Click;
 
+		// Host side: with Click, the control clicked is the first with Click's text drawn after the control with this
+		// text (rows that share a button's text); cleared at the end of the frame.
+		public static string ClickAfter;
+
 		// Host side: where each label's text was drawn in the last completed frame (GUI coordinates), for a click on it.
 		public static Dictionary<string, Rect> LastFramePlaces = new Dictionary<string, Rect>();
 
@@ -25,6 +29,7 @@ namespace UnityEngine
 		public static float SlideValue;
 
 		static bool slideNext;
+		static bool clickNext;
 		static List<string> drawing = new List<string>();
 		static Dictionary<string, Rect> placing = new Dictionary<string, Rect>();
 		static readonly GUISkin defaultSkin = new GUISkin();
@@ -77,6 +82,7 @@ namespace UnityEngine
 			placing = new Dictionary<string, Rect>();
 			changed = false;
 			slideNext = false;
+			clickNext = false;
 			GUILayout.BeginFrame();
 			Event.BeginFrame();
 		}
@@ -89,6 +95,7 @@ namespace UnityEngine
 			drawing = new List<string>();
 			placing = new Dictionary<string, Rect>();
 			Click = null;
+			ClickAfter = null;
 			Typed = null;
 			SlideAfter = null;
 		}
@@ -99,7 +106,14 @@ namespace UnityEngine
 			{
 				drawing.Add(text);
 				slideNext = slideNext || text == SlideAfter;
+				clickNext = clickNext || text == ClickAfter;
 			}
+		}
+
+		// How many texts the frame has drawn so far: the index in LastFrameText of the next.
+		internal static int Drawn
+		{
+			get { return drawing.Count; }
 		}
 
 		internal static void Record(GUIContent content)
@@ -112,7 +126,7 @@ namespace UnityEngine
 		internal static bool Pressed(string text)
 		{
 			Record(text);
-			if (string.IsNullOrEmpty(text) || text != Click || Event.current.type == EventType.Used)
+			if (string.IsNullOrEmpty(text) || text != Click || ClickAfter != null && !clickNext || Event.current.type == EventType.Used)
 			{
 				return false;
 			}

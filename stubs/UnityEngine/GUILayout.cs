@@ -13,9 +13,13 @@ namespace UnityEngine
 		public static Dictionary<string, Rect> LastFramePictures = new Dictionary<string, Rect>();
 		public static Dictionary<string, Rect> LastFramePlaces = new Dictionary<string, Rect>();
 
+		// Host side: the same places by the index of the control's text in GUI.LastFrameText.
+		public static Dictionary<int, Rect> LastFrameDrawnAt = new Dictionary<int, Rect>();
+
 		internal static Rect Last = new Rect(0f, 0f, 100f, 20f);
 		static Dictionary<string, Rect> pictures = new Dictionary<string, Rect>();
 		static Dictionary<string, Rect> places = new Dictionary<string, Rect>();
+		static Dictionary<int, Rect> drawnAt = new Dictionary<int, Rect>();
 		static readonly Stack<Rect> areas = new Stack<Rect>();
 		static Rect area;
 
@@ -23,6 +27,7 @@ namespace UnityEngine
 		{
 			pictures = new Dictionary<string, Rect>();
 			places = new Dictionary<string, Rect>();
+			drawnAt = new Dictionary<int, Rect>();
 			areas.Clear();
 			area = new Rect(0f, 0f, 0f, 0f);
 		}
@@ -31,8 +36,10 @@ namespace UnityEngine
 		{
 			LastFramePictures = pictures;
 			LastFramePlaces = places;
+			LastFrameDrawnAt = drawnAt;
 			pictures = new Dictionary<string, Rect>();
 			places = new Dictionary<string, Rect>();
+			drawnAt = new Dictionary<int, Rect>();
 		}
 
 		// The next control's place in its area (area.height counts the controls' height so far), on the screen.
@@ -59,6 +66,7 @@ namespace UnityEngine
 			if (!string.IsNullOrEmpty(name))
 			{
 				places[name] = place;
+				drawnAt[GUI.Drawn] = place;
 			}
 			return name;
 		}
