@@ -87,13 +87,13 @@ public class SmallEncountersTests : LoggedScene
 		MissionScript mission = Mission("The Faculty");
 		Assert.True(mission.MissionActive);
 		Assert.Contains("We wait for the minerals.", Line("screen"));
-		// The minerals in the ship's hold (the station's goods market lists a Buy a good, which a click by text does not
-		// tell apart).
+		Line("click Goodbye.\nframes 60\nkey LeftAlt\nframes 2\nclickat left Faculty Station\nframes 2\nclick Talk\nframes 60");
+		// The minerals from the ship's own hold (a new fleet's ships carry 50 for their repairs).
 		ShipCargo hold = (ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo));
-		hold.TradeAmount[1] = 10;
-		Line("click Goodbye.\nframes 60\nkey LeftAlt\nframes 2\nclickat left Faculty Station\nframes 2\nclick Talk\nframes 60\nclick Here are the minerals.\nframes 300");
+		int minerals = hold.TradeAmount[1];
+		Line("click Here are the minerals.\nframes 300");
 		Assert.True(mission.MissionCompleted);
-		Assert.Equal(0, hold.TradeAmount[1]);
+		Assert.Equal(minerals - 10, hold.TradeAmount[1]);
 		Assert.Equal(new bool[] { true, false }, ((DialogTreeScript)GameObject.Find("DialogManager/Faculty Professor").GetComponent(typeof(DialogTreeScript))).DialogStringAvailable);
 		NoErrors("FacultyEnc", "MiningMaterialTracker", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
