@@ -63,11 +63,20 @@ public static class Program
 					MouseOnto(place);
 					UnityEngine.Engine.Step();
 				}
+				// A repeat button answers while the button is held: it comes up in the next frame.
+				bool held = GUILayout.LastFrameRepeats.Contains(rest);
 				Input.PressMouseButton(0);
-				Input.ReleaseMouseButton(0);
+				if (!held)
+				{
+					Input.ReleaseMouseButton(0);
+				}
 				GUI.Click = rest;
 				GUI.ClickAfter = after;
 				UnityEngine.Engine.Step();
+				if (held)
+				{
+					Input.ReleaseMouseButton(0);
+				}
 				break;
 			case "key":
 				// The keys before the last are held (modifiers) while the last goes down for a frame and comes up
