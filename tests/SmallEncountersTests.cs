@@ -38,26 +38,27 @@ public class SmallEncountersTests : LoggedScene
 		NoErrors("TheLostViking", "NPCWaypointHandler", "WaypointScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
-	// The hoarded data, reached from the map: the mission is open on arrival and the transport on its way; its crew killed
-	// by the player's boarders gives the data, and the player's ship brought to the station completes the mission.
+	// The hoarded data, reached from the trade station: a boarding drone bought (its Drones ammo) and loaded into the
+	// ship's bay (the refit's +), the fleet flies to the area, where the mission is open on arrival and the transport on
+	// its way; the player's ship, stepped up to it, launches the drone at it from its menu, whose 30 s aboard give the
+	// data, and the navigation computer's course to the station (its mission point once the data is taken) completes the
+	// mission.
 	[Fact]
 	public void TheHoardedDataTakenAndBroughtToTheStationCompletesTheMission()
 	{
-		Reach("Hoarding Data");
+		Scene.Play(Scene.DockedAtTheStation, log);
+		Line("click Goods market\nframes 2\nclick Drones ammo\nframes 2\nclick Buy: 125\nframes 30\nclick Refit ship\nframes 30\nclick Drones\nframes 5\nclick + after Boarding Drone: 0 / 1\nframes 30");
+		Assert.Equal(1, ((ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo))).Drones[7]);
+		Line("click Close\nframes 30\nclick StarSystemBtn\nclick Yes\nframes 300\nclick Plus\nclick Hoarding Data\nframes 1\nclick Set course\nframes 1800\nclick Enter\nframes 900");
 		MissionScript mission = Mission("Hoarding Data");
 		Assert.True(mission.MissionActive);
-		Transform transport = GameObject.Find("Data Transport").transform;
-		Vector3 start = transport.position;
-		Frames(600);
-		Assert.NotEqual(start, transport.position);
-		((ShipCrew)transport.GetComponent(typeof(ShipCrew))).KilledCrew = 5;
-		Frames(60);
+		Line("key LeftAlt\nkey M\nclickat left 0 0 400\nframes 600\nkey M\nclickat left 30 0 800\nframes 600\nkey M\nclickat left 50 0 1200\nframes 600\nkey M\nclickat left 100 0 1550\nframes 600\nkey M\nclickat left 200 0 1950\nframes 600");
+		Line("clickat left Data Transport\nframes 2\nclick DroneAttackText\nframes 2\nclick LaunchBoardingDr\nframes 3600");
 		Assert.Contains("The data is taken", mission.MissionText);
-		PlayerShip().position = GameObject.Find("Data Station").transform.position + new Vector3(0f, 0f, 300f);
-		Frames(180);
+		Line("click WaypointBtn\nclick Mission points\nclick Set course after Data Station\nclick Close\nframes 4800");
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
-		NoErrors("HoardingDataEnc", "SetMoveOrderNPCGroup", "ShipCrew", "MissionScript", "MissionHandler", "EncounterMap");
+		NoErrors("HoardingDataEnc", "SetMoveOrderNPCGroup", "DroneBoarding", "ShipCrew", "LandMarks", "MissionScript", "MissionHandler", "EncounterMap");
 	}
 
 	// The transport destroyed before its data is taken fails the mission with its failure text.
