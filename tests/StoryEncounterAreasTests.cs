@@ -59,35 +59,58 @@ public class StoryEncounterAreasTests : LoggedScene
 		NoErrors("EelAttackCtrl", "EelHiveDestructionCtrl", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
-	// Finding Juno, reached from the map: the mission is open on arrival; the player's ship scanning five of the places
-	// shows Juno's place and opens Ceres's dialog; Juno destroyed sends her Dii to the player's ship, whose arrival
-	// completes the mission and opens The Sacret Fire.
+	// Finding Juno, played by input from the map: the mission is open on arrival and Ceres speaks; her first answer (2)
+	// adds the mission's second text and opens her third, "Done." (3), which stays open until her next dialog takes the
+	// window. The active scan (V) and move orders in hops west along the scan places (each ahead of the camera that
+	// follows the ship) scan five of them, which shows Juno's place in the navigation computer and opens Ceres's dialog;
+	// a course set there brings the ship to Juno, attacked and tracked until destroyed; her Dii comes out where the
+	// search is, and the ship, set on its course back to the first scan, meets it, which completes the mission, opens
+	// The Sacret Fire and Ceres's dialog after the contact.
 	[Fact]
 	public void FiveScansShowJunoAndHerDestructionCompletesFindingJuno()
 	{
-		Reach("Juno");
+		Reach("Juno", 700);
 		MissionScript mission = Mission("Finding Juno");
 		Assert.True(mission.MissionActive);
-		ShipStats player = (ShipStats)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.GetComponent(typeof(ShipStats));
-		// The ship's active scan (ShipGUI2's scan button), once it has come to its place in the area.
-		Frames(600);
-		player.ScanAreaOn();
-		for (int i = 1; i <= 5; i++)
+		Assert.Contains("Where do we look?\nLater.\nDone.\n", Line("click Where do we look?\nframes 2\nclick Back\nframes 2\nscreen"));
+		Assert.True(mission.ShowText2);
+		Line("key LeftAlt\nframes 2\nkey V\nframes 2");
+		for (int i = 6; i >= 2; i--)
 		{
-			player.transform.position = GameObject.Find("Juno Search/Scan " + i).transform.position;
-			// Each scan takes ten seconds (ScanAreaCode.ScanTime).
-			Frames(660);
+			ScanAreaCode scan = (ScanAreaCode)GameObject.Find("Juno Search/Scan " + i).GetComponent(typeof(ScanAreaCode));
+			Line("key M\nclickat left " + 500 * (i - 6) + " 0 800");
+			// Each scan takes ten seconds (ScanAreaCode.ScanTime) within 300 of its place.
+			for (int s = 0; s < 40 && !scan.ScanComplete; s++)
+			{
+				Frames(60);
+			}
+			Assert.True(scan.ScanComplete);
 		}
-		Frames(240);
+		// JunoCode counts the scans every three seconds, and Ceres's dialog opens at its trigger's next look.
+		DialogTreeTrigger found = (DialogTreeTrigger)GameObject.Find("DialogManager/CeresJunoFound").GetComponent(typeof(DialogTreeTrigger));
+		for (int i = 0; i < 10 && found.@event != TriggerOn.EventTrigged; i++)
+		{
+			Frames(60);
+		}
+		Assert.Equal(TriggerOn.EventTrigged, found.@event);
 		Assert.True(GameObject.Find("Juno Search").transform.Find("Juno Location").gameObject.activeSelf);
-		Assert.Equal(TriggerOn.EventTrigged, ((DialogTreeTrigger)GameObject.Find("DialogManager/CeresJunoFound").GetComponent(typeof(DialogTreeTrigger))).@event);
-		// Her Dii comes out where the search is; the player's ship meets it there.
-		UnityEngine.Object.Destroy(GameObject.Find("Juno"));
-		player.transform.position = new Vector3(0f, 0f, 30f);
-		Frames(900);
+		Line("click Understood.\nframes 2\nclick WaypointBtn\nframes 2\nclick Mission points\nframes 2\nclick Set course after Juno Location\nframes 2\nclick Close");
+		Transform juno = GameObject.Find("Juno").transform;
+		for (int i = 0; i < 120 && Vector3.Distance(PlayerShip().position, juno.position) > 300f; i++)
+		{
+			Frames(60);
+		}
+		AttackUntilDestroyed("Juno");
+		Line("click WaypointBtn\nframes 2\nclick Custom points\nframes 2\nclick Set course after Scan 6\nframes 2\nclick Close");
+		for (int i = 0; i < 150 && !mission.MissionCompleted; i++)
+		{
+			Frames(60);
+		}
 		Assert.True(mission.MissionCompleted);
 		Assert.True(Mission("The Sacret Fire").MissionActive);
-		NoErrors("JunoCode", "JunoDestruction", "ScanAreaCode", "CeresObjectScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
+		// Ceres's dialog after the contact (1214) opens at its trigger's next look, within three seconds.
+		Assert.Contains("Juno is with us.\nUnderstood.\n", Line("frames 240\nscreen"));
+		NoErrors("JunoCode", "JunoDestruction", "ScanAreaCode", "CeresObjectScript", "NeferisEnterAreaForFirstTime", "LandMarks", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
 	// Cetus, reached from the map: the player's ship near the lead whaler opens Ceres's dialog and the hunt, whose first
