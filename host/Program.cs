@@ -63,11 +63,22 @@ public static class Program
 					MouseOnto(place);
 					UnityEngine.Engine.Step();
 				}
+				// A repeat button answers while the button is held on it (the refit's + and - refuse the frame it comes up in):
+				// the button comes up after that frame, and a frame passes.
+				bool held = GUILayout.LastFrameRepeatButtons.Contains(rest);
 				Input.PressMouseButton(0);
-				Input.ReleaseMouseButton(0);
+				if (!held)
+				{
+					Input.ReleaseMouseButton(0);
+				}
 				GUI.Click = rest;
 				GUI.ClickAfter = after;
 				UnityEngine.Engine.Step();
+				if (held)
+				{
+					Input.ReleaseMouseButton(0);
+					UnityEngine.Engine.Step();
+				}
 				break;
 			case "key":
 				// The keys before the last are held (modifiers) while the last goes down for a frame and comes up

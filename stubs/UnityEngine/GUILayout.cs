@@ -16,10 +16,14 @@ namespace UnityEngine
 		// Host side: the same places by the index of the control's text in GUI.LastFrameText.
 		public static Dictionary<int, Rect> LastFrameDrawnAt = new Dictionary<int, Rect>();
 
+		// Host side: the texts of the repeat buttons drawn in the last completed frame (they answer while the mouse is held on them).
+		public static HashSet<string> LastFrameRepeatButtons = new HashSet<string>();
+
 		internal static Rect Last = new Rect(0f, 0f, 100f, 20f);
 		static Dictionary<string, Rect> pictures = new Dictionary<string, Rect>();
 		static Dictionary<string, Rect> places = new Dictionary<string, Rect>();
 		static Dictionary<int, Rect> drawnAt = new Dictionary<int, Rect>();
+		static HashSet<string> repeats = new HashSet<string>();
 		static readonly Stack<Rect> areas = new Stack<Rect>();
 		static Rect area;
 
@@ -28,6 +32,7 @@ namespace UnityEngine
 			pictures = new Dictionary<string, Rect>();
 			places = new Dictionary<string, Rect>();
 			drawnAt = new Dictionary<int, Rect>();
+			repeats = new HashSet<string>();
 			areas.Clear();
 			area = new Rect(0f, 0f, 0f, 0f);
 		}
@@ -37,6 +42,8 @@ namespace UnityEngine
 			LastFramePictures = pictures;
 			LastFramePlaces = places;
 			LastFrameDrawnAt = drawnAt;
+			LastFrameRepeatButtons = repeats;
+			repeats = new HashSet<string>();
 			pictures = new Dictionary<string, Rect>();
 			places = new Dictionary<string, Rect>();
 			drawnAt = new Dictionary<int, Rect>();
@@ -186,6 +193,7 @@ namespace UnityEngine
 
 		public static bool RepeatButton(string text, GUIStyle style, params GUILayoutOption[] options)
 		{
+			repeats.Add(text);
 			return GUI.Pressed(Clickable(text));
 		}
 
