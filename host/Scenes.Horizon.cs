@@ -39,6 +39,14 @@ public static partial class Scenes
 		{
 			StoryShip("Zealots/Zealot" + i, "Enemy", new Vector3(300f * i, 0f, 1200f), true);
 		}
+		// The encounter's points, taken in order (HorizonCtrl sets its destnumb to 1 for the station leg once she is
+		// emptied or lost): the liner, then the Sleepy Rabbit, each the navigation computer's mission point in turn.
+		// Only HorizonCtrl ends the mission (its event flags stay unset).
+		map.EventTrig = EventTrigger.EventHandler;
+		map.EventGO = new GameObject[] { liner, station.gameObject };
+		map.EventNames = new string[] { "Horizon Liner", "Sleepy Rabbit" };
+		map.EventGOCompletedBool = new bool[2];
+		map.EventBool = new bool[2];
 		Transform completion = StoryDialog("CeresHorizonCompletion", 333);
 		// The script's inspector values are set before its Awake, which hides the zealots.
 		distress.SetActive(false);

@@ -146,28 +146,52 @@ public class StoryEncounterAreasTests : LoggedScene
 		NoErrors("HorizonCtrl", "messageWindow", "NeededsacrificeRewardText", "DialogTreeScript", "DialogTreeTrigger", "MissionScript", "MissionHandler", "EncounterMap");
 	}
 
-	// Horizon: a boarding drone launched at the liner from her menu latches on her (DroneBoarding) and HorizonCtrl gives it
-	// an EvacuateFromTarget, which wakes the zealots; it takes three passengers off in a minute and, docked, brings them
-	// into the player's ship, which HorizonCtrl counts as rescued. (The bay's three boarding drones stand for the ones
-	// bought at the trade station, whose move into the ship the host's click cannot reach: see the README.)
+	// Horizon played to its end: three boarding drones bought at the trade station's drone market and loaded into the
+	// player's ship at its refit (the boarding drones' row's +); at Horizon, her captain's answer sets her out, and the
+	// ship, flown in hops after her (north, the way the camera looks), launches them at her from her menu, round after
+	// round: each takes three passengers off in a minute and docks with them. She emptied, the Sleepy Rabbit is the
+	// navigation computer's mission point; its Set course brings the rescued within 500 of it, which completes the mission.
 	[Fact]
-	public void ABoardingDroneTakesTheHorizonsPassengersOff()
+	public void TheHorizonsPassengersTakenOffByBoardingDronesAndBroughtToTheSleepyRabbitCompleteIt()
 	{
-		Reach("Horizon");
-		Frames(2700);
-		Line("clickat left Leaf on the Wind\nframes 5\nkey M\nframes 2\nclickat left 0 0 600\nframes 1200");
-		Line("click Set out; our drones will take your passengers off on the way.\nframes 120");
-		((ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo))).Drones[7] = 3;
+		Scene.Play(Scene.DockedAtTheStation + "click Goods market\nframes 5\nclick Drones ammo\nframes 5\ntype 3\nframes 2\nclick Buy: 375\nframes 5\n" +
+			"click Refit ship\nframes 30\nclick Drones\nframes 5\nclick + after Boarding Drone: 0 / 3\nframes 30\nclick + after Boarding Drone: 1 / 2\nframes 30\n" +
+			"click + after Boarding Drone: 2 / 1\nframes 30\nclick Close\nframes 5\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 2\n" +
+			"click Horizon\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 60\n", log);
+		Transform ship = PlayerShip();
+		ShipCargo bay = (ShipCargo)ship.GetComponent(typeof(ShipCargo));
+		Assert.Equal(3, bay.Drones[7]);
+		MissionScript mission = Mission("The Horizon");
+		for (int i = 0; i < 60 && !mission.MissionActive; i++)
+		{
+			Frames(60);
+		}
+		Line("clickat left Leaf on the Wind\nframes 5\nkey M\nframes 2\nclickat left 0 0 600\nframes 1200\nclick Set out; our drones will take your passengers off on the way.\nframes 120");
 		HorizonCtrl ctrl = (HorizonCtrl)GameObject.Find("Horizon Distress").GetComponent(typeof(HorizonCtrl));
-		Line("clickat left Horizon Liner\nframes 3\nclick DroneAttackText\nframes 2\nclick LaunchBoardingDr\nframes 1200");
-		Assert.Equal(1, ctrl.NumberOfDronesOnShip);
-		Assert.True(ctrl.ZealotsAttacking);
-		Frames(4200);
-		Assert.Equal(22, ((Passengers)GameObject.Find("Horizon Liner").GetComponent(typeof(Passengers))).PassengerNumber);
-		Assert.Equal(3, ((Passengers)PlayerShip().GetComponent(typeof(Passengers))).PassengerNumber);
-		Assert.Equal(3, ctrl.NumberRescued);
-		Assert.Equal(3, ((ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo))).Drones[7]);
-		NoErrors("HorizonCtrl", "DroneBoarding", "EvacuateFromTarget", "DroneHandler", "Drone", "Passengers", "UnitManager", "GUITest");
+		Transform liner = GameObject.Find("Horizon Liner").transform;
+		for (int round = 0; round < 5 && !ctrl.ShipEvacuated; round++)
+		{
+			for (int hop = 0; hop < 10 && liner.position.z - ship.position.z > 300f; hop++)
+			{
+				Line("key M\nframes 2\nclickat left 0 0 " + (int)Mathf.Min(ship.position.z + 400f, liner.position.z - 100f) + "\nframes 600");
+			}
+			Line("clickat left Horizon Liner\nframes 3\nclick DroneAttackText\nframes 2\nclick LaunchBoardingDr\nframes 20\nclick LaunchBoardingDr\nframes 20\nclick LaunchBoardingDr\nframes 20");
+			for (int i = 0; i < 180 && (bay.Drones[7] < 3 || UnityEngine.Object.FindObjectsOfType(typeof(DroneBoarding)).Length > 0); i++)
+			{
+				Frames(60);
+			}
+		}
+		Assert.True(ctrl.ShipEvacuated);
+		Assert.True(ctrl.NumberRescued > 0);
+		Line("click WaypointBtn\nframes 2\nclick Mission points\nframes 2\nclick Set course after Sleepy Rabbit\nframes 60");
+		for (int i = 0; i < 120 && !mission.MissionCompleted; i++)
+		{
+			Frames(60);
+		}
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		Assert.Equal("You've managed to save " + ctrl.NumberRescued + " of the 25 passengers aboard the Horizon.", mission.MissionCompletedText);
+		NoErrors("HorizonCtrl", "DroneBoarding", "EvacuateFromTarget", "DroneHandler", "Drone", "Passengers", "UnitManager", "GUITest", "InventoryAndMod2", "LandMarks", "EncounterMap", "MissionScript");
 	}
 
 	// Leto, reached from the map: Ceres speaks of Apollo on arrival (EnterAreaApolloForFirstTime) and opens Leto's answer
