@@ -63,8 +63,9 @@ public static class Program
 					MouseOnto(place);
 					UnityEngine.Engine.Step();
 				}
-				// A repeat button answers while the button is held: it comes up in the next frame.
-				bool held = GUILayout.LastFrameRepeats.Contains(rest);
+				// A repeat button answers while the button is held on it (the refit's + and - refuse the frame it comes up in):
+				// the button comes up after that frame, and a frame passes.
+				bool held = GUILayout.LastFrameRepeatButtons.Contains(rest);
 				Input.PressMouseButton(0);
 				if (!held)
 				{
@@ -76,6 +77,7 @@ public static class Program
 				if (held)
 				{
 					Input.ReleaseMouseButton(0);
+					UnityEngine.Engine.Step();
 				}
 				break;
 			case "key":

@@ -16,9 +16,8 @@ namespace UnityEngine
 		// Host side: the same places by the index of the control's text in GUI.LastFrameText.
 		public static Dictionary<int, Rect> LastFrameDrawnAt = new Dictionary<int, Rect>();
 
-		// Host side: the names of the repeat buttons drawn in the last completed frame, which answer while the mouse
-		// button is held (the game's code refuses them in the frame it comes up).
-		public static HashSet<string> LastFrameRepeats = new HashSet<string>();
+		// Host side: the texts of the repeat buttons drawn in the last completed frame (they answer while the mouse is held on them).
+		public static HashSet<string> LastFrameRepeatButtons = new HashSet<string>();
 
 		internal static Rect Last = new Rect(0f, 0f, 100f, 20f);
 		static Dictionary<string, Rect> pictures = new Dictionary<string, Rect>();
@@ -33,6 +32,7 @@ namespace UnityEngine
 			pictures = new Dictionary<string, Rect>();
 			places = new Dictionary<string, Rect>();
 			drawnAt = new Dictionary<int, Rect>();
+			repeats = new HashSet<string>();
 			areas.Clear();
 			area = new Rect(0f, 0f, 0f, 0f);
 		}
@@ -42,7 +42,7 @@ namespace UnityEngine
 			LastFramePictures = pictures;
 			LastFramePlaces = places;
 			LastFrameDrawnAt = drawnAt;
-			LastFrameRepeats = repeats;
+			LastFrameRepeatButtons = repeats;
 			repeats = new HashSet<string>();
 			pictures = new Dictionary<string, Rect>();
 			places = new Dictionary<string, Rect>();
