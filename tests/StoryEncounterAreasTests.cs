@@ -163,7 +163,7 @@ public class StoryEncounterAreasTests : LoggedScene
 		Line("click Set out; our drones will take your passengers off on the way.\nframes 120");
 		HorizonCtrl ctrl = (HorizonCtrl)GameObject.Find("Horizon Distress").GetComponent(typeof(HorizonCtrl));
 		Assert.True(ctrl.MissionStarted);
-		Console.WriteLine("SCREEN1 " + Line("clickat left Horizon Liner\nframes 3\nscreen\nclick AttackAndTrackImage\nframes 3600"));
+		Line("clickat left Horizon Liner\nframes 3\nclick AttackAndTrackImage\nframes 3600");
 		Assert.Null(GameObject.Find("Horizon Liner"));
 		Assert.True(mission.MissionFailed);
 		NoErrors("HorizonCtrl", "messageWindow", "NeededsacrificeRewardText", "DialogTreeScript", "DialogTreeTrigger", "MissionScript", "MissionHandler", "EncounterMap");
