@@ -64,7 +64,8 @@ public static partial class Scenes
 
 	// A loot crate as the code makes it (Objects/Loot: a ship's dropped module, the hold's overflow): tagged Loot, its
 	// collider and body, its Loot; a piece of a destroyed ship's debris (under Debris: SpaceShipDestroyed.CreateDebris
-	// gives it its Loot); and the text a pickup shows (other/LootText).
+	// gives it its Loot); and the text a pickup shows (other/LootText). The crate's drag stops it near where it is thrown
+	// out (30 u/s, ShipCargo.DestructionReleaseCargo) to be gathered (DroneHandler.GatherLoot): without it, it flew on.
 	static void RegisterLoot()
 	{
 		if (Resources.Load("Objects/Loot") != null)
@@ -74,7 +75,9 @@ public static partial class Scenes
 		GameObject crate = UnityEngine.Engine.CreatePrefab("Loot");
 		crate.tag = "Loot";
 		Add(crate, "BoxCollider");
-		((Rigidbody)Add(crate, "Rigidbody")).useGravity = false;
+		Rigidbody crateBody = (Rigidbody)Add(crate, "Rigidbody");
+		crateBody.useGravity = false;
+		crateBody.drag = 1f;
 		Add(crate, "Loot");
 		UnityEngine.Engine.RegisterResource("Objects/Loot", crate);
 		UnityEngine.Engine.RegisterResource("Debris/Debris", DebrisPiece("Debris"));
