@@ -15,7 +15,11 @@ public static partial class Scenes
 		new Thing("Eel Attack", ""),
 		new Thing("Eel Attack/Eels1", ""),
 		new Thing("Eel Attack/Eels2", ""),
-		new Thing("Eel Hives", "")
+		new Thing("Eel Hives", ""),
+		// The hives, nests and not ships: each an object's hull (ObjectStructure: its damage destroys it) tagged "Enemy", so
+		// that a right click attacks it.
+		new Thing("Eel Hives/Eel Hive 1", "Enemy", "Rigidbody", "BoxCollider", "ObjectStructure"),
+		new Thing("Eel Hives/Eel Hive 2", "Enemy", "Rigidbody", "BoxCollider", "ObjectStructure")
 	};
 
 	static void WireZotiak()
@@ -53,7 +57,9 @@ public static partial class Scenes
 		hive.EventGO = new GameObject[2];
 		for (int i = 0; i < 2; i++)
 		{
-			hive.EventGO[i] = StoryShip("Eel Hives/Eel Hive " + (i + 1), "Enemy", new Vector3(3000f + 600f * i, 0f, 3000f), true);
+			hive.EventGO[i] = GameObject.Find("Eel Hives/Eel Hive " + (i + 1));
+			hive.EventGO[i].transform.position = new Vector3(3000f + 600f * i, 0f, 3000f);
+			hive.EventGO[i].rigidbody.useGravity = false;
 		}
 		hive.EventNames = new string[] { "Eel Hive 1", "Eel Hive 2" };
 		hive.EventGOCompletedBool = new bool[2];
