@@ -308,7 +308,7 @@ public abstract class LoggedScene
 
 	// A hostile attacked and tracked by input lines: brought by the arrow keys into the view's upper part (clear of the
 	// panels and the top bar; behind the camera it is panned to from behind), two right clicks on it, then frames until
-	// it is destroyed, a minute and a half at most.
+	// it is destroyed, three minutes at most.
 	protected void AttackUntilDestroyed(string path)
 	{
 		GameObject ship = GameObject.Find(path);
@@ -323,7 +323,7 @@ public abstract class LoggedScene
 			Line("key " + key);
 		}
 		Line("clickat right " + path + "\nclickat right " + path);
-		for (int i = 0; i < 90 && ship; i++)
+		for (int i = 0; i < 180 && ship; i++)
 		{
 			Frames(60);
 		}
@@ -337,9 +337,9 @@ public abstract class LoggedScene
 	}
 
 	// From the start: a new game, a course to the area's body on the map, its Enter and the frames after it.
-	protected void Reach(string body, int frames = 60)
+	protected void Reach(string body, int frames = 60, string captain = "Domitianus")
 	{
-		Scene.Play("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\nclick Select\nclick Start\nframes 300\nclick " + body + "\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes " + frames + "\n", log);
+		Scene.Play("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick " + captain + "\nclick Select\nclick Start\nframes 300\nclick " + body + "\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes " + frames + "\n", log);
 	}
 
 	protected static Transform PlayerShip()

@@ -203,33 +203,68 @@ public class SmallEncountersTests : LoggedScene
 		NoErrors("WhalersTriggerScript", "SetMoveOrderNPCGroup", "MissionScript", "EncounterMap", "DialogTree");
 	}
 
-	// The Herring at Ceres: after the tutorial's end there, the eels and their hives at Zotiak ended, Ceres's answer to
-	// their end makes its mission available (Zotiak's 22); back at Ceres the player's ship near the Herring opens its
-	// captain's dialog; told to leave, it completes the unwanted presence with the persuasion's text and heads away.
+	// The eels at Zotiak and their hives, fought by input lines after Ceres's tutorial, then the Herring at Ceres. Gaius's
+	// Dominator, a frigate as the eels are (Domitianus's corvette falls to the fourth), is selected and attacks and tracks
+	// each eel (two right clicks), its drone gathering the wreck's shells after each; every eel destroyed completes the
+	// mission, Ceres's answer opens the hives' (999); both hives, attacked the same way, destroyed complete it, and her answer to their end makes the Herring's mission available (22). Back at Ceres
+	// the ship flown near the Herring opens its captain's dialog; told to leave, it completes the unwanted presence with
+	// the persuasion's text and heads away.
 	[Fact]
-	public void TheHerringToldToLeaveCompletesTheUnwantedPresence()
+	public void TheEelsAndHivesAtZotiakEndAndTheHerringToldToLeaveCompletesTheUnwantedPresence()
 	{
-		Reach("Ceres", 900);
-		Line("click Thank you. I am ready.\nframes 300\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 2\nclick Zotiak\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 600\nclick Understood.\nframes 60");
+		Reach("Ceres", 900, "Gaius");
+		Line("click Thank you. I am ready.\nframes 300\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 2\nclick Zotiak\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 600");
+		MissionScript eels = Mission("Eels at Zotiak");
+		Assert.True(eels.MissionActive);
+		Line("click Understood.\nframes 60\nkey LeftAlt");
+		ShipCargo hold = (ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo));
 		foreach (string eel in new string[] { "Eels1/Eel1", "Eels1/Eel2", "Eels2/Eel3", "Eels2/Eel4" })
 		{
-			UnityEngine.Object.Destroy(GameObject.Find("Eel Attack").transform.Find(eel).gameObject);
+			// The second group comes 45 s after the first.
+			for (int i = 0; i < 60 && !GameObject.Find("Eel Attack/" + eel); i++)
+			{
+				Frames(60);
+			}
+			AttackUntilDestroyed("Eel Attack/" + eel);
+			// A drone gathers its wreck's crates, its shells among them: the hold's hundred do not last four eels.
+			int shells = hold.CannonAmmo;
+			Line("click GatherLootBtn");
+			for (int i = 0; i < 90 && hold.CannonAmmo <= shells; i++)
+			{
+				Frames(60);
+			}
 		}
-		Frames(900);
+		// The eels are looked for once a second, and their end opens Ceres's dialog 5 s later.
+		for (int i = 0; i < 20 && !Line("frames 60\nscreen").Contains("We will find their hives."); i++)
+		{
+		}
+		Assert.True(eels.MissionCompleted);
+		Assert.False(eels.MissionFailed);
 		Line("click We will find their hives.\nframes 120");
-		UnityEngine.Object.Destroy(GameObject.Find("Eel Hives/Eel Hive 1"));
-		UnityEngine.Object.Destroy(GameObject.Find("Eel Hives/Eel Hive 2"));
-		Frames(900);
-		Line("click We will see to it.\nframes 60\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 2\nclick Ceres\nframes 1\nclick Set course\nframes 600\nclick Enter\nframes 900");
+		MissionScript hives = Mission("The Eel Hive");
+		Assert.True(hives.MissionActive);
+		AttackUntilDestroyed("Eel Hives/Eel Hive 1");
+		AttackUntilDestroyed("Eel Hives/Eel Hive 2");
+		// The hives are looked for every 3 s, and their end opens Ceres's dialog.
+		for (int i = 0; i < 20 && !Line("frames 60\nscreen").Contains("We will see to it."); i++)
+		{
+		}
+		Assert.True(hives.MissionCompleted);
+		Assert.False(Mission("Unwanted Presence").MissionAvailable);
+		Line("click We will see to it.\nframes 60");
+		Assert.True(Mission("Unwanted Presence").MissionAvailable);
+		Line("click StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 2\nclick Ceres\nframes 1\nclick Set course\nframes 600\nclick Enter\nframes 900");
 		Assert.Equal("CeresFind", Application.loadedLevelName);
-		Transform herring = GameObject.Find("The Herring").transform;
-		PlayerShip().position = herring.position + new Vector3(0f, 0f, -200f);
-		Frames(600);
+		Line("key LeftAlt\nkey M\nclickat left -1900 0 1400");
+		for (int i = 0; i < 120 && !Line("frames 60\nscreen").Contains("You are not welcome near Ceres."); i++)
+		{
+		}
 		Line("click You are not welcome near Ceres.\nframes 60\nclick Leave, or we make you.\nframes 120");
 		MissionScript mission = Mission("Unwanted Presence");
 		Assert.True(mission.MissionCompleted);
 		Assert.Equal("The Herring was convinced to seek its fortune elsewhere.", mission.MissionCompletedText);
+		Transform herring = GameObject.Find("The Herring").transform;
 		Assert.Equal(GameObject.Find("Herring Destination").transform.position, ((SpaceShip)herring.GetComponent(typeof(SpaceShip))).MovePosition);
-		NoErrors("GermanaTrigger", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree", "SolarFleet", "LoadScene");
+		NoErrors("EelAttackCtrl", "EelHiveDestructionCtrl", "GermanaTrigger", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree", "SolarFleet", "LoadScene");
 	}
 }

@@ -1,4 +1,4 @@
-// The story areas of Venus, Zotiak and Juno, each reached as the host reaches it: the encounter's opening on arrival and its ending on
+// The story areas of Venus, Juno, Cetus, Vesta, Horizon and Leto, each reached as the host reaches it: the encounter's opening on arrival and its ending on
 // the player's actions, with no exception through the encounter's code.
 using System;
 using System.IO;
@@ -24,39 +24,6 @@ public class StoryEncounterAreasTests : LoggedScene
 		Frames(200);
 		Assert.True(Mission("Indentured Servant").MissionFailed);
 		NoErrors("MissionScript", "MissionHandler", "EncounterMap");
-	}
-
-	// The eels at Zotiak, reached from the map: the player's ship near Zotiak opens Ceres's warning and the mission and
-	// brings the first eels; every eel destroyed completes it. Ceres's answer then opens mission 24 (999), both hives
-	// destroyed complete it, and her answer to their end makes mission 25, the Herring's, available (22).
-	[Fact]
-	public void TheEelsAtZotiakAndTheirHivesEndByCeresAnswers()
-	{
-		Reach("Zotiak");
-		Assert.Equal("Zotiak", Application.loadedLevelName);
-		Frames(600);
-		MissionScript mission = Mission("Eels at Zotiak");
-		Assert.True(mission.MissionActive);
-		Assert.True(GameObject.Find("Eel Attack/Eels1").activeSelf);
-		Line("click Understood.\nframes 60");
-		foreach (string eel in new string[] { "Eels1/Eel1", "Eels1/Eel2", "Eels2/Eel3", "Eels2/Eel4" })
-		{
-			UnityEngine.Object.Destroy(GameObject.Find("Eel Attack").transform.Find(eel).gameObject);
-		}
-		Frames(900);
-		Assert.True(mission.MissionCompleted);
-		Assert.False(mission.MissionFailed);
-		Line("click We will find their hives.\nframes 120");
-		MissionScript hives = Mission("The Eel Hive");
-		Assert.True(hives.MissionActive);
-		UnityEngine.Object.Destroy(GameObject.Find("Eel Hives/Eel Hive 1"));
-		UnityEngine.Object.Destroy(GameObject.Find("Eel Hives/Eel Hive 2"));
-		Frames(900);
-		Assert.True(hives.MissionCompleted);
-		Assert.False(Mission("Unwanted Presence").MissionAvailable);
-		Line("click We will see to it.\nframes 60");
-		Assert.True(Mission("Unwanted Presence").MissionAvailable);
-		NoErrors("EelAttackCtrl", "EelHiveDestructionCtrl", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
 	// Finding Juno, reached from the map: the mission is open on arrival; the player's ship scanning five of the places
