@@ -330,6 +330,8 @@ public static partial class Scenes
 			((Drone)Add(d, "Drone")).pickupDist = 30f;
 			// What the radars read of it (CombatLayerChanger.SignalBeyondRadar).
 			Add(d, "CombatLayerChanger");
+			// Its tactical map line, that its drive clears as it is selected (SpaceShip.IsSelected: `key LeftAlt` with a drone out).
+			Add(d, "tacticalMapScript");
 			// Its trade card (FactoryInfo names a drone by its own name) and its picture (blank: no art, named as the drone),
 			// that the fleet view draws for each of the player's units until its list drops the drones (FleetView.ShipList2).
 			FactoryInfo card = (FactoryInfo)Add(d, "FactoryInfo");

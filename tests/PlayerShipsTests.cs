@@ -120,6 +120,15 @@ public class PlayerShipsTests : LoggedScene
 		NoErrors("DroneHandler", "Drone", "RepairDrone", "GUITest");
 	}
 
+	// With a utility drone out of the bay, select-all (`key LeftAlt`) takes the ship and the drone.
+	[Fact]
+	public void SelectAllTakesALaunchedDrone()
+	{
+		Run(IntoCeres + "click DronesBtn\nframes 2\nclick UtilityDroneLaunch\nframes 180\nkey LeftAlt\nframes 2\n");
+		Assert.Equal(2, UnitManager.GetInstance().selectedPlayerUnitsList.length);
+		NoErrors("SpaceShip", "UnitManager");
+	}
+
 	// In the carrier's area the ship panel's Gather Loot button sends a utility drone from the bay after the crate of 30
 	// rare metals: it takes the crate, brings it to the ship, which takes it into its hold, and docks again.
 	[Fact]
