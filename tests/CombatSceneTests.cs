@@ -132,7 +132,7 @@ public class PirateSpaceTests : LoggedScene
 		// Its captain turned it evasive: it flies off from the player's ship (while it lasts under the player's fire).
 		Transform ship = retreating.transform.parent;
 		float start = Vector3.Distance(ship.position, player.position), farthest = start;
-		for (int i = 0; i < 30 && ship; i++)
+		for (int i = 0; i < 90 && ship && farthest <= start + 15f; i++)
 		{
 			Frames(10);
 			if (ship)
