@@ -173,7 +173,11 @@ public class StoryEncounterAreasTests : LoggedScene
 	// Leto, reached from the map: Ceres speaks of Apollo on arrival (EnterAreaApolloForFirstTime) and opens Leto's answer
 	// about him; Leto speaks when the player's ship comes near, that answer (22) opens her three missions and her tasks'
 	// page. The ore mined by the ship's drone at her first mining place and handed over by her ore page's answer (25)
-	// completes Leto's Ore; with her pirates and survey done too, her last answer (28) releases Apollo, whose Dii flies
+	// completes Leto's Ore. Her pirates lie east, behind the camera: the ship alone (with its drone, still out, it would
+	// move as a group, at the group's pace) is flown in hops near them and destroys both by attack and track. Its active
+	// scan on (V), the navigation computer's mission points take it to each scan point, scanned in ten seconds: the
+	// point goes into the custom points and, both scanned, Leto's scanning result turns to its second page. The course
+	// to her first mining place brings the ship back to her, and her last answer (28) releases Apollo, whose Dii flies
 	// to the player's ship and completes Freeing Apollo.
 	[Fact]
 	public void LetosTasksDoneAndHerAnswerReleaseApollo()
@@ -188,55 +192,37 @@ public class StoryEncounterAreasTests : LoggedScene
 		Assert.False(Mission("Freeing Apollo").MissionCompleted);
 		ShipCargo hold = (ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo));
 		int minerals = hold.TradeAmount[1];
-		Line("click The ore?\nframes 30\nclick Farewell.\nframes 30\nkey LeftAlt\nframes 5\nclickat right Mining Point 1/Asteroid Field/Asteroid\nframes 900");
-		Assert.True(hold.TradeAmount[1] >= minerals + 20);
-		Line("clickat left Leto\nframes 3\nclick Talk\nframes 30\nclick About your tasks.\nframes 30\nclick The ore?\nframes 30\nclick Here is the ore.\nframes 300");
+		Line("click The ore?\nframes 30\nclick Farewell.\nframes 30\nkey LeftAlt\nframes 5\nclickat right Mining Point 1/Asteroid Field/Asteroid");
+		Until(() => hold.TradeAmount[1] >= minerals + 20, 60);
+		Line("clickat left Leto\nframes 3\nclick Talk\nframes 30\nclick About your tasks.\nframes 30\nclick The ore?\nframes 30\nclick Here is the ore.");
+		Until(() => Mission("Leto's Ore").MissionCompleted, 20);
 		Assert.True(Mission("Leto's Ore").MissionCompleted);
-		// The pirates and the survey (each played by input in a test below) are done here.
-		foreach (GameObject pirate in ((EncounterMap)GameObject.Find("Encounters/Leto's Pirates").GetComponent(typeof(EncounterMap))).EventGO)
+		Line("clickat left Leaf on the Wind\nframes 2");
+		foreach (string hop in new string[] { "350 0 280", "700 0 640", "1050 0 1000", "1400 0 1360", "1700 0 1700" })
 		{
-			UnityEngine.Object.Destroy(pirate);
+			FlyTo(hop);
 		}
-		EncounterMap survey = (EncounterMap)GameObject.Find("Encounters/Leto's Survey").GetComponent(typeof(EncounterMap));
-		survey.EventBool[0] = survey.EventBool[1] = true;
-		Frames(600);
-		Line("clickat left Leto\nframes 3\nclick Talk\nframes 30\nclick About your tasks.\nframes 30\nclick Release Apollo.\nframes 60");
-		// The Dii flies at ten a second.
-		Frames(1800);
-		Assert.True(Mission("Freeing Apollo").MissionCompleted);
-		NoErrors("StartLetoMissions", "EnterAreaApolloForFirstTime", "MiningMaterialTracker", "DialogTree", "DialogGui", "CeresObjectScript", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "MiningScript", "DroneHandler");
-	}
-
-	// Leto's survey, played by input: her first answer opens it; the player's ship, its active scan on (V), flown in hops
-	// (M and a click ahead, the camera following) within 300 of each scan point, scans it in ten seconds: the point
-	// goes into the navigation computer and, both scanned, Leto's scanning result turns to its second page.
-	[Fact]
-	public void LetosSurveyIsScannedAtBothPointsByTheActiveScan()
-	{
-		Reach("Leto", 900);
-		string screen = Line("click What would free Apollo?\nframes 60\nclick The survey?\nframes 30\nclick Understood.\nframes 30\nkey LeftAlt\nframes 2\nkey V\nframes 2\nkey M\nclickat left -500 0 500\nframes 1500\n" +
-			"key M\nclickat left -1700 0 950\nframes 1500\nkey M\nclickat left -2000 0 1000\nframes 1500\nkey M\nclickat left -2000 0 2000\nframes 2400\n" +
-			"click WaypointBtn\nframes 2\nscreen");
-		EncounterMap survey = (EncounterMap)GameObject.Find("Encounters/Leto's Survey").GetComponent(typeof(EncounterMap));
-		Assert.Equal(new bool[] { true, true }, survey.EventGOCompletedBool);
-		Assert.Contains("Leto Scan 1\nDeleteBtn\nSet course\nJump\nBeaconBtn\nLeto Scan 2\n", screen);
-		Assert.Equal(1, ((DialogTreeScript)GameObject.Find("DialogManager/LetoDialogScanningResult").GetComponent(typeof(DialogTreeScript))).DialogNumbers);
-		NoErrors("ScanAreaCode", "StartLetoMissions", "LandMarks", "EncounterMap", "ShipStats");
-	}
-
-	// Leto's pirates, played by input: her first answer opens their mission; they lie east, behind the camera, so the
-	// player's ship is flown in hops it follows (each point ahead of the camera) near the first, and attack and track
-	// destroys it; the second, flown past the ship south-west, comes before the camera again and is destroyed the same way.
-	[Fact]
-	public void LetosPiratesAreDestroyedByAttackAndTrack()
-	{
-		Reach("Leto", 900);
-		Line("click What would free Apollo?\nframes 60\nclick The pirates?\nframes 30\nclick Understood.\nframes 30\nkey LeftAlt\nframes 2\nkey M\nclickat left 350 0 280\nframes 1200\n" +
-			"key M\nclickat left 700 0 640\nframes 1200\nkey M\nclickat left 1050 0 1000\nframes 1200\nkey M\nclickat left 1400 0 1360\nframes 1200\nkey M\nclickat left 1700 0 1700\nframes 1200\n" +
-			"clickat right Leto Pirate 1\nclickat right Leto Pirate 1\nframes 4800\nclickat right Leto Pirate 2\nclickat right Leto Pirate 2\nframes 3000");
-		Assert.False(GameObject.Find("Leto Pirate 1"));
-		Assert.False(GameObject.Find("Leto Pirate 2"));
+		AttackUntilDestroyed("Leto Pirate 1");
+		AttackUntilDestroyed("Leto Pirate 2");
+		Until(() => Mission("Leto's Pirates").MissionCompleted, 10);
 		Assert.True(Mission("Leto's Pirates").MissionCompleted);
-		NoErrors("StartLetoMissions", "EncounterMap", "MissionScript", "SpaceShip", "UnitManager");
+		EncounterMap survey = (EncounterMap)GameObject.Find("Encounters/Leto's Survey").GetComponent(typeof(EncounterMap));
+		Line("key V\nframes 2");
+		for (int point = 0; point < 2; point++)
+		{
+			Line("click WaypointBtn\nframes 2\nclick Mission points\nframes 2\nclick Set course after Leto Scan " + (point + 1) + "\nframes 2\nclick Close\nframes 2");
+			Until(() => survey.EventGOCompletedBool[point], 150);
+		}
+		Assert.Equal(new bool[] { true, true }, survey.EventGOCompletedBool);
+		Assert.Contains("Leto Scan 1\nDeleteBtn\nSet course\nJump\nBeaconBtn\nLeto Scan 2\n", Line("click WaypointBtn\nframes 2\nclick Custom points\nframes 2\nscreen"));
+		Assert.Equal(1, ((DialogTreeScript)GameObject.Find("DialogManager/LetoDialogScanningResult").GetComponent(typeof(DialogTreeScript))).DialogNumbers);
+		Line("click Set course after Mining area 1\nframes 2\nclick Close\nframes 2");
+		Until(() => Vector3.Distance(PlayerShip().position, GameObject.Find("Mining Point 1").transform.position) < 100f, 150);
+		Line("clickat left Leto\nframes 3\nclick Talk\nframes 30\nclick About your tasks.\nframes 30\nclick Release Apollo.");
+		// The Dii flies at ten a second.
+		Until(() => Mission("Freeing Apollo").MissionCompleted, 60);
+		Assert.True(Mission("Freeing Apollo").MissionCompleted);
+		Assert.True(Mission("Leto's Survey").MissionCompleted);
+		NoErrors("StartLetoMissions", "EnterAreaApolloForFirstTime", "MiningMaterialTracker", "DialogTree", "DialogGui", "CeresObjectScript", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "MiningScript", "DroneHandler", "ScanAreaCode", "ShipStats", "SpaceShip", "UnitManager");
 	}
 }
