@@ -330,15 +330,6 @@ public abstract class LoggedScene
 		Assert.False(ship, path);
 	}
 
-	// A move order by input lines (M, a click at the point), then frames until the player's ship is there, a minute at most.
-	protected void FlyTo(string point)
-	{
-		string[] xyz = point.Split(' ');
-		Vector3 at = new Vector3(float.Parse(xyz[0]), float.Parse(xyz[1]), float.Parse(xyz[2]));
-		Line("key M\nclickat left " + point);
-		Until(() => Vector3.Distance(PlayerShip().position, at) <= 50f, 60);
-	}
-
 	// Frames, a second at a time, until the condition holds, the given seconds at most.
 	protected void Until(Func<bool> done, int seconds)
 	{

@@ -173,12 +173,12 @@ public class StoryEncounterAreasTests : LoggedScene
 	// Leto, reached from the map: Ceres speaks of Apollo on arrival (EnterAreaApolloForFirstTime) and opens Leto's answer
 	// about him; Leto speaks when the player's ship comes near, that answer (22) opens her three missions and her tasks'
 	// page. The ore mined by the ship's drone at her first mining place and handed over by her ore page's answer (25)
-	// completes Leto's Ore. Her pirates lie east, behind the camera: the ship alone (with its drone, still out, it would
-	// move as a group, at the group's pace) is flown in hops near them and destroys both by attack and track. Its active
-	// scan on (V), the navigation computer's mission points take it to each scan point, scanned in ten seconds: the
-	// point goes into the custom points and, both scanned, Leto's scanning result turns to its second page. The course
-	// to her first mining place brings the ship back to her, and her last answer (28) releases Apollo, whose Dii flies
-	// to the player's ship and completes Freeing Apollo.
+	// completes Leto's Ore. The ship alone (with its drone, still out, it would move as a group, at the group's pace) is
+	// set on course to her first pirate by the navigation computer's mission points and stopped short of it, and
+	// destroys both by attack and track. Its active scan on (V), the mission points take it to each scan point, scanned
+	// in ten seconds: the point goes into the custom points and, both scanned, Leto's scanning result turns to its
+	// second page. The course to her first mining place brings the ship back to her, and her last answer (28) releases
+	// Apollo, whose Dii flies to the player's ship and completes Freeing Apollo.
 	[Fact]
 	public void LetosTasksDoneAndHerAnswerReleaseApollo()
 	{
@@ -197,26 +197,24 @@ public class StoryEncounterAreasTests : LoggedScene
 		Line("clickat left Leto\nframes 3\nclick Talk\nframes 30\nclick About your tasks.\nframes 30\nclick The ore?\nframes 30\nclick Here is the ore.");
 		Until(() => Mission("Leto's Ore").MissionCompleted, 20);
 		Assert.True(Mission("Leto's Ore").MissionCompleted);
-		Line("clickat left Leaf on the Wind\nframes 2");
-		foreach (string hop in new string[] { "350 0 280", "700 0 640", "1050 0 1000", "1400 0 1360", "1700 0 1700" })
-		{
-			FlyTo(hop);
-		}
+		Line("clickat left Leaf on the Wind\nframes 2\nclick WaypointBtn\nclick Mission points\nclick Set course after Leto Pirate 1\nclick Close");
+		Until(() => Vector3.Distance(PlayerShip().position, GameObject.Find("Leto Pirate 1").transform.position) < 400f, 120);
+		Line("key S");
 		AttackUntilDestroyed("Leto Pirate 1");
 		AttackUntilDestroyed("Leto Pirate 2");
 		Until(() => Mission("Leto's Pirates").MissionCompleted, 10);
 		Assert.True(Mission("Leto's Pirates").MissionCompleted);
 		EncounterMap survey = (EncounterMap)GameObject.Find("Encounters/Leto's Survey").GetComponent(typeof(EncounterMap));
-		Line("key V\nframes 2");
+		Line("key V");
 		for (int point = 0; point < 2; point++)
 		{
-			Line("click WaypointBtn\nframes 2\nclick Mission points\nframes 2\nclick Set course after Leto Scan " + (point + 1) + "\nframes 2\nclick Close\nframes 2");
+			Line("click WaypointBtn\nclick Mission points\nclick Set course after Leto Scan " + (point + 1) + "\nclick Close");
 			Until(() => survey.EventGOCompletedBool[point], 150);
 		}
 		Assert.Equal(new bool[] { true, true }, survey.EventGOCompletedBool);
-		Assert.Contains("Leto Scan 1\nDeleteBtn\nSet course\nJump\nBeaconBtn\nLeto Scan 2\n", Line("click WaypointBtn\nframes 2\nclick Custom points\nframes 2\nscreen"));
+		Assert.Contains("Leto Scan 1\nDeleteBtn\nSet course\nJump\nBeaconBtn\nLeto Scan 2\n", Line("click WaypointBtn\nclick Custom points\nscreen"));
 		Assert.Equal(1, ((DialogTreeScript)GameObject.Find("DialogManager/LetoDialogScanningResult").GetComponent(typeof(DialogTreeScript))).DialogNumbers);
-		Line("click Set course after Mining area 1\nframes 2\nclick Close\nframes 2");
+		Line("click Set course after Mining area 1\nclick Close");
 		Until(() => Vector3.Distance(PlayerShip().position, GameObject.Find("Mining Point 1").transform.position) < 100f, 150);
 		Line("clickat left Leto\nframes 3\nclick Talk\nframes 30\nclick About your tasks.\nframes 30\nclick Release Apollo.");
 		// The Dii flies at ten a second.
