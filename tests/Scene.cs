@@ -330,6 +330,15 @@ public abstract class LoggedScene
 		Assert.False(ship, path);
 	}
 
+	// Frames, a second at a time, until the condition holds, the given seconds at most.
+	protected void Until(Func<bool> done, int seconds)
+	{
+		for (int i = 0; i < seconds && !done(); i++)
+		{
+			Frames(60);
+		}
+	}
+
 	// Starts the host and loads the area by its `load` line; what the scripts throw goes to the test's log.
 	protected void Load(string scene)
 	{
