@@ -438,13 +438,6 @@ public static partial class Scenes
 	static void WireFleetStores(FleetInventory inventory)
 	{
 		inventory.DronesNumber = new int[TradeStuff.droneTextList.Length];
-		// The trade goods' pictures (blank), large and small, one for each good TradeStuff names.
-		TradeStuff trade = TradeStuff.GetInstance();
-		if (trade != null && trade.TradeImageSmall == null)
-		{
-			trade.TradeImage = new Texture2D[TradeStuff.TradeName.length];
-			trade.TradeImageSmall = new Texture2D[TradeStuff.TradeName.length];
-		}
 		RegisterShipResources();
 		Transform pool = GameObject.Find("PlayerFleet/PlayerModules").transform;
 		foreach (string spare in new string[] { "Gun Turret mk1", "Heavy Laser mk1", "Radar mk1" })

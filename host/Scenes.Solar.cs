@@ -238,6 +238,13 @@ public static partial class Scenes
 			icons[i] = icon;
 		}
 		((ShipMaterials)GameObject.Find("ShipMaterials").GetComponent(typeof(ShipMaterials))).PlayerFactionIcons = icons;
+		// The trade goods' pictures (blank), large and small, one for each good TradeStuff names.
+		TradeStuff trade = TradeStuff.GetInstance();
+		if (trade != null && trade.TradeImageSmall == null)
+		{
+			trade.TradeImage = new Texture2D[TradeStuff.TradeName.length];
+			trade.TradeImageSmall = new Texture2D[TradeStuff.TradeName.length];
+		}
 		for (int i = 0; i < Voices.Length; i++)
 		{
 			foreach (string line in VoiceLines)

@@ -69,10 +69,11 @@ public static partial class Scenes
 
 	// The fleet view's object is the one tagged PlayerFleet (SolarSystemGui toggles it by the tag); it holds the
 	// fleet's inventory, reserves and formations (four, each a DragFormation on the plane selector). On the map and in an
-	// area, under "Fleets" (where MissionScript.AwardPlayer pays it); its inspector values are set in WireFleet.
+	// area, under "Fleets" (where MissionScript.AwardPlayer pays it); its inspector values are set in WireFleet. Kept across
+	// loads: no load between the map and an area hands on its money and stores (LoadAllSceneLoaded, LoadSolarSystem).
 	static readonly Thing[] Fleet =
 	{
-		new Thing("Fleets", "Fleets"),
+		new Thing("Fleets", "Fleets", "DontDestroyMeOnLoad"),
 		new Thing("Fleets/PlayerFleet", "PlayerFleet", "FleetInventory", "FleetView"),
 		new Thing("Fleets/PlayerFleet/FleetFormationCam", "", "Camera"),
 		new Thing("Fleets/PlayerFleet/FleetBackground", "", "GUITexture"),
@@ -202,7 +203,10 @@ public static partial class Scenes
 		{
 			foreach (Thing t in part)
 			{
-				GameObject g = GameObject.Find("/" + t.path);
+				// A kept object's children are its own, inactive ones too (the fleet view's formations off on the map).
+				int cut = t.path.LastIndexOf('/');
+				Transform child = cut > 0 && kept.Contains(t.path.Substring(0, cut)) ? made[t.path.Substring(0, cut)].transform.Find(t.path.Substring(cut + 1)) : null;
+				GameObject g = child != null ? child.gameObject : GameObject.Find("/" + t.path);
 				if (g != null && !made.ContainsKey(t.path))
 				{
 					made[t.path] = g;
@@ -221,13 +225,13 @@ public static partial class Scenes
 		{
 			foreach (Thing t in part)
 			{
-				if (kept.Contains(t.path))
-				{
-					continue;
-				}
 				foreach (string name in t.components)
 				{
-					Add(made[t.path], name);
+					// A kept object takes only the components it lacks (the star map's parts of the new game's fleet).
+					if (!kept.Contains(t.path) || made[t.path].GetComponent(name) == null)
+					{
+						Add(made[t.path], name);
+					}
 				}
 			}
 		}
@@ -245,7 +249,7 @@ public static partial class Scenes
 		WireLoadScreen(made, kept);
 		WireHostility(made["UnitManager"]);
 		WireSaves(made["SaveGameManager"]);
-		if (parts.Contains(Fleet))
+		if (parts.Contains(Fleet) && !kept.Contains("Fleets/PlayerFleet"))
 		{
 			WireFleet();
 		}

@@ -265,6 +265,22 @@ public class StationsTradeTests
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
+	// A boarding drone bought at the trade station stays bought: the fleet (Fleets, kept across loads as no load hands
+	// it on) carries its money and its store to the map and into the next area, Ceres's.
+	[Fact]
+	public void WhatIsBoughtAtTheStationStaysPaidForInTheNextArea()
+	{
+		StringWriter log = new StringWriter();
+		Play(log, DockedAtTheStation + "click Goods market\nframes 2\nclick Drones ammo\nframes 2\nclick Buy: 125\nframes 5\nclick Close\n" +
+			"frames 5\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 2\nclick Ceres\nframes 1\nclick Set course\n" +
+			"frames 420\nclick Enter\nframes 900\n");
+		Assert.Equal("CeresFind", Application.loadedLevelName);
+		FleetInventory fleet = (FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory));
+		Assert.Equal(875, fleet.Money);
+		Assert.Equal(1, fleet.DronesNumber[Array.IndexOf(TradeStuff.droneTextList, "Boarding Drone")]);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
 	// Mercury's area, entered from the map: the Neptune mission's spawner, told to Generate (as NeptuneMissionCode
 	// tells it), makes its ships on the sphere around it, tagged with its faction, named, and sent at whichever of the
 	// player's ship and Neptune is nearer.
