@@ -239,15 +239,16 @@ public class FleetUnitsTests
 	}
 
 	// In the carrier's area, the fleet (Gaius's Dominator, the carrier, the corvette) saved as group 1 and selected with
-	// formation 2 (F6), its markers laid out a row as the fleet view's Formations page lets the player place them: a
-	// move order (M, a click on the plane) sends each ship to its own slot of the formation at the clicked point.
+	// formation 2 (F6), its markers (given to the ships as the fleet view's Formations page shows F6) laid out a row as
+	// that page lets the player place them: a move order (M, a click on the plane) sends each ship to its own slot of the
+	// formation at the clicked point.
 	[Fact]
 	public void AGroupInFormationTakesTheFormationsSlotsAtTheMovePoint()
 	{
 		System.IO.StringWriter log = new System.IO.StringWriter();
 		Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Gaius\nframes 1\n" +
 			"click Select\nframes 1\nclick Start\nframes 300\nclick Carrier Fleet\nframes 1\nclick Set course\nframes 700\nclick Enter\nframes 900\n" +
-			"key LeftAlt\nframes 2\nkey LeftControl+F1\nframes 10\nkey F1\nframes 10", (Action)(() =>
+			"click FleetBtn\nframes 2\nclick Formations\nframes 2\nclick F6\nframes 10\nclick Close\nframes 2\nkey LeftAlt\nframes 2\nkey LeftControl+F1\nframes 10\nkey F1\nframes 10", (Action)(() =>
 			{
 				DragFormation second = (DragFormation)((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).FormationLink[1].GetComponent(typeof(DragFormation));
 				for (int i = 0; i < 3; i++)
