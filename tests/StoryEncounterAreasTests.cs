@@ -98,6 +98,43 @@ public class StoryEncounterAreasTests : LoggedScene
 		NoErrors("CetusforaChangewaves", "CetusRandomCloudScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
+	// The hunt at Cetus won by Gaius's Dominator: docked at the trade station, two hundred slugs bought into the fleet's
+	// store and loaded into the ship at its refit, one a click of the slugs' + (the hundred it starts with last the six
+	// raiders only just); at Cetus each wave's two raiders are attacked in turn as they come, a drone gathering their
+	// wrecks' crates after them; all six destroyed complete the mission.
+	[Fact]
+	public void TheRaidersDestroyedCompleteTheHuntAtCetus()
+	{
+		Scene.Play(Scene.DockedAtTheStation.Replace("Domitianus", "Gaius") + "click Goods market\nframes 5\nclick Drones ammo\nframes 5\ntype 200\nframes 2\n" +
+			"click Buy: 200 after Slugs\nframes 5\nclick Refit ship\nframes 30\nclick Internals\nframes 5\nclick Cargo ammo\nframes 5\n", log);
+		for (int i = 0; i < 200; i++)
+		{
+			Line("click + after Slugs:");
+		}
+		Assert.Equal(300, ((ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo))).CannonAmmo);
+		Line("click Close\nframes 5\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 2\nclick Cetus\nframes 1\nclick Set course\nframes 900\n" +
+			"click Enter\nframes 600\nclick Understood.\nframes 60\nkey LeftAlt");
+		for (int w = 1; w <= 3; w++)
+		{
+			string first = "Cetus Hunt/Wave" + w + "/Raider" + (2 * w - 1);
+			for (int i = 0; i < 240 && !GameObject.Find(first); i++)
+			{
+				Frames(60);
+			}
+			AttackUntilDestroyed(first);
+			AttackUntilDestroyed("Cetus Hunt/Wave" + w + "/Raider" + 2 * w);
+			Line("click GatherLootBtn");
+		}
+		MissionScript mission = Mission("Hunting Cetus");
+		for (int i = 0; i < 20 && !mission.MissionCompleted; i++)
+		{
+			Frames(60);
+		}
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("CetusforaChangewaves", "CetusRandomCloudScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree", "InventoryAndMod2");
+	}
+
 	// Vesta, reached from the map: the mission is open on arrival; both lightning rods, each attacked by the player's ship
 	// flown near it (a right click on it), destroyed explode her sphere.
 	[Fact]
