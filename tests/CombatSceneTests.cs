@@ -97,8 +97,8 @@ public class CombatSceneTests
 	}
 }
 
-// Pirate Space from the start, with no orders: the pirates close on the player's ship and fire, keep their power, and
-// one hurt below its retreat line flies away from the fight.
+// Pirate Space from the start, with no orders: the pirates close on the player's ship and fire, keep their power (unless a hit
+// puts their generators out), and one hurt below its retreat line flies away from the fight.
 public class PirateSpaceTests : LoggedScene
 {
 	[Fact]
@@ -106,7 +106,7 @@ public class PirateSpaceTests : LoggedScene
 	{
 		Reach("Pirate Space", 1);
 		Transform player = PlayerShip();
-		bool[] closed = new bool[2];
+		bool[] closed = new bool[2], generatorHit = new bool[2];
 		CaptainAI retreating = null;
 		for (int i = 0; i < 150 && retreating == null; i++)
 		{
@@ -118,7 +118,10 @@ public class PirateSpaceTests : LoggedScene
 				{
 					continue;
 				}
-				Assert.False(((ShipStats)pirate.GetComponent(typeof(ShipStats))).PowerAllDown);
+				// No power-down unless a hit put its main generators out (ShipDamageControl's critical damage: no supply).
+				ShipStats stats = (ShipStats)pirate.GetComponent(typeof(ShipStats));
+				generatorHit[p] |= stats.DamageC.SystemDamaged[(int)ShipDamageControl.ShipDamageSystems.PowerGridOnline];
+				Assert.False(stats.PowerAllDown && !generatorHit[p], pirate.name);
 				closed[p] |= Vector3.Distance(pirate.transform.position, player.position) < 150f;
 				CaptainAI captain = (CaptainAI)pirate.transform.Find("Ship Captain").GetComponent(typeof(CaptainAI));
 				if (captain.Retreating)
