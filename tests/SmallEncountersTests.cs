@@ -119,13 +119,13 @@ public class SmallEncountersTests : LoggedScene
 		NoErrors("WanderingRoguesCtrl", "MissionScript", "MissionHandler", "EncounterMap", "SpaceShip", "GunTurret", "RayTurret", "Bullet");
 	}
 
-	// The raiders come for the water works; the player's ship, stepped towards them, attacks and tracks the first (two
-	// right clicks); the other, called by its ally's hits, comes to the player's ship and stops beside it, and is attacked
-	// from a step aside: both destroyed complete the watery grave.
+	// The raiders come for the water works; the player's ship (Gaius's frigate: a corvette can fall to the second),
+	// stepped towards them, attacks and tracks the first (two right clicks); the other, called by its ally's hits, comes
+	// to the player's ship and stops beside it, and is attacked from a step aside: both destroyed complete the watery grave.
 	[Fact]
 	public void TheRaidersDestroyedCompleteTheWateryGrave()
 	{
-		Reach("Watery Grave");
+		Reach("Watery Grave", 60, "Gaius");
 		MissionScript mission = Mission("Watery Grave");
 		Assert.True(mission.MissionActive);
 		Transform raider = GameObject.Find("Raiders/Raider 1").transform;
@@ -157,12 +157,13 @@ public class SmallEncountersTests : LoggedScene
 		NoErrors("WateryGraveCtrl", "MissionScript", "MissionHandler", "EncounterMap");
 	}
 
-	// The cannibal station on Minerva's third area: the player's ship flies there and destroys its ships (each attacked
-	// from its menu, which makes them enemies, then attacked and tracked); its message shows and the station falls.
+	// The cannibal station on Minerva's third area: the player's ship (Gaius's frigate) flies there and destroys its ships
+	// (each attacked from its menu, which makes them enemies, then attacked and tracked); its message shows and the
+	// station falls.
 	[Fact]
 	public void TheCannibalStationFallsOnceItsShipsAreDestroyed()
 	{
-		Reach("Minerva", 900);
+		Reach("Minerva", 900, "Gaius");
 		Line("click I will look for her.\nframes 400\nclick Close\nkey LeftAlt\nkey M\nclickat left 2400 0 1500\nframes 9000");
 		AttackUntilDestroyed("Area 3/Cannibal 1");
 		Assert.False(((CannibalStationCapture)GameObject.Find("Area 3").GetComponent(typeof(CannibalStationCapture))).DestroyBaseTriggered);
