@@ -12,8 +12,9 @@ public static class Program
 		return Run(Console.In, Console.Out);
 	}
 
-	// Commands, one a line: click <control text>[ after <control text>], key <KeyCode>[+<KeyCode>], type [<text>], slide <value> <label>,
-	// clickat left|right <object name>|<x> <y> <z>, drag <picture> > <picture>, frames <n>, screen, load <scene>, quit (README.md says what each does).
+	// Commands, one a line: click <control text>[ after <control text>], key <KeyCode>[+<KeyCode>], type [<text>],
+	// slide <value> <label>, clickat left|right <object name>|<x> <y> <z>, drag <picture> > <picture>, frames <n>, screen,
+	// load <scene>, quit (README.md says what each does).
 	public static int Run(TextReader input, TextWriter output)
 	{
 		UnityEngine.Engine.Reset();
@@ -63,8 +64,8 @@ public static class Program
 					MouseOnto(place);
 					UnityEngine.Engine.Step();
 				}
-				// A repeat button answers while the button is held on it (the refit's + and - refuse the frame it comes up in):
-				// the button comes up after that frame, and a frame passes.
+				// A repeat button answers while the button is held on it (the refit's + and - refuse the frame it comes up
+				// in): the button comes up after that frame, and a frame passes.
 				bool held = GUILayout.LastFrameRepeatButtons.Contains(rest);
 				Input.PressMouseButton(0);
 				if (!held)

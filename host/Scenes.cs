@@ -205,7 +205,8 @@ public static partial class Scenes
 			{
 				// A kept object's children are its own, inactive ones too (the fleet view's formations off on the map).
 				int cut = t.path.LastIndexOf('/');
-				Transform child = cut > 0 && kept.Contains(t.path.Substring(0, cut)) ? made[t.path.Substring(0, cut)].transform.Find(t.path.Substring(cut + 1)) : null;
+				string parent = cut > 0 ? t.path.Substring(0, cut) : null;
+				Transform child = parent != null && kept.Contains(parent) ? made[parent].transform.Find(t.path.Substring(cut + 1)) : null;
 				GameObject g = child != null ? child.gameObject : GameObject.Find("/" + t.path);
 				if (g != null && !made.ContainsKey(t.path))
 				{

@@ -95,17 +95,25 @@ public class LoadGameTests
 		Assert.True(((SolarMissionLabel)GameObject.Find("Ceres").GetComponent(typeof(SolarMissionLabel))).ShowEnterEncounter);
 	}
 
+	// A new game's fleet taken into an area by the lines given, saved there from the in-game menu and loaded back from the
+	// start menu, with no exception on the way: the in-game menu's text after the load.
+	static string SavedInAreaAndLoaded(string toArea)
+	{
+		StringWriter log = new StringWriter();
+		Play(log, NewGameAsDomitianus + toArea + "key Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60\n");
+		string name = ((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).SaveGameNameStr;
+		string menu = Play(log, "frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 900\nkey Escape\nframes 30\nscreen\n");
+		Assert.DoesNotContain("Exception", log.ToString());
+		return menu;
+	}
+
 	// A save made inside an area (Ceres's, once its first talk is answered) loads back from the start menu into that
 	// area: the dialog log, the database and the player's ship prefab are there as on the map, and the menu opens again.
 	[Fact]
 	public void ASaveMadeInAnAreaLoadsBackIntoIt()
 	{
-		StringWriter log = new StringWriter();
-		Play(log, NewGameAsDomitianus + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\n"
-			+ "click Thank you. I am ready.\nframes 300\nkey Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60\n");
-		string name = ((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).SaveGameNameStr;
-		string menu = Play(log, "frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 900\nkey Escape\nframes 30\nscreen\n");
-		Assert.DoesNotContain("Exception", log.ToString());
+		string menu = SavedInAreaAndLoaded("click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\n"
+			+ "click Thank you. I am ready.\nframes 300\n");
 		Assert.Equal("CeresFind", Application.loadedLevelName);
 		Assert.Equal("Leaf on the Wind", ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.name);
 		Assert.Contains("Quit to Menu", menu);
@@ -115,12 +123,7 @@ public class LoadGameTests
 	[Fact]
 	public void ASaveMadeInAnAreaWithNoOtherShipLoads()
 	{
-		StringWriter log = new StringWriter();
-		Play(log, NewGameAsDomitianus + "click Sleeping Beauty\nframes 1\nclick Set course\nframes 1500\nclick Enter\nframes 900\n"
-			+ "key Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60\n");
-		string name = ((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).SaveGameNameStr;
-		string menu = Play(log, "frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 900\nkey Escape\nframes 30\nscreen\n");
-		Assert.DoesNotContain("Exception", log.ToString());
+		string menu = SavedInAreaAndLoaded("click Sleeping Beauty\nframes 1\nclick Set course\nframes 1500\nclick Enter\nframes 900\n");
 		Assert.Equal("SleepingBeautyArea", Application.loadedLevelName);
 		Assert.Contains("Quit to Menu", menu);
 	}

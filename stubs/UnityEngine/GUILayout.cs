@@ -16,7 +16,8 @@ namespace UnityEngine
 		// Host side: the same places by the index of the control's text in GUI.LastFrameText.
 		public static Dictionary<int, Rect> LastFrameDrawnAt = new Dictionary<int, Rect>();
 
-		// Host side: the texts of the repeat buttons drawn in the last completed frame (they answer while the mouse is held on them).
+		// Host side: the texts of the repeat buttons drawn in the last completed frame (they answer while the mouse is held
+		// on them).
 		public static HashSet<string> LastFrameRepeatButtons = new HashSet<string>();
 
 		internal static Rect Last = new Rect(0f, 0f, 100f, 20f);
