@@ -1,6 +1,6 @@
 // The missions and the story encounters: the mission log's missions under "MissionHandler" and their encounters under
-// "Encounters", made on the map and kept across loads (MissionScript.OnLevelWasLoaded finds its places again in
-// each scene), so that the areas' story scripts find both.
+// "Encounters", made on the map and kept with GameControl across loads (MissionScript.OnLevelWasLoaded finds its places
+// again in each scene), so that the areas' story scripts find both; they die with it on Quit to Menu.
 using UnityEngine;
 
 public static partial class Scenes
@@ -76,12 +76,12 @@ public static partial class Scenes
 	static Thing[] MissionThings()
 	{
 		Thing[] things = new Thing[2 + 2 * MissionRows.Length];
-		things[0] = new Thing("MissionHandler", "MissionHandler", "MissionHandler", "DontDestroyMeOnLoad");
-		things[1] = new Thing("Encounters", "", "DontDestroyMeOnLoad");
+		things[0] = new Thing("GameControl/MissionHandler", "MissionHandler", "MissionHandler");
+		things[1] = new Thing("GameControl/Encounters", "");
 		for (int i = 0; i < MissionRows.Length; i++)
 		{
-			things[2 + 2 * i] = new Thing("MissionHandler/" + MissionRows[i].name, "", "MissionScript", "SaveGameID");
-			things[3 + 2 * i] = new Thing("Encounters/" + MissionRows[i].name, "", "EncounterMap", "SaveGameID");
+			things[2 + 2 * i] = new Thing("GameControl/MissionHandler/" + MissionRows[i].name, "", "MissionScript", "SaveGameID");
+			things[3 + 2 * i] = new Thing("GameControl/Encounters/" + MissionRows[i].name, "", "EncounterMap", "SaveGameID");
 		}
 		return things;
 	}

@@ -15,7 +15,7 @@ public static partial class Scenes
 		// The player's fleet (the fleet view's, Fleet) on the star map: it moves (StarShipSolarSystem), holds its ships
 		// (FleetScript), sees as far as its ships' radar (ShipRadarSolarSystem) and scouts (Recon); its ship is made in
 		// WireStarMap. The recon keeps it into its area, where it stands in for the area's own.
-		new Thing("Fleets/PlayerFleet", "PlayerFleet", "Rigidbody", "BoxCollider", "StarShipSolarSystem", "FleetScript", "ShipRadarSolarSystem", "Recon"),
+		new Thing("GameControl/Fleets/PlayerFleet", "PlayerFleet", "Rigidbody", "BoxCollider", "StarShipSolarSystem", "FleetScript", "ShipRadarSolarSystem", "Recon"),
 		// An asteroid field where the fleet is parked, within its radar (Recon counts the fields by their tags).
 		new Thing("0_SUN/Asteroid Field", "AsteroidEarth"),
 		// The random encounters: every 20 s a roll may send a pirate fleet at the player's fleet (RandomEncounterGenerator;

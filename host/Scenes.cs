@@ -69,25 +69,26 @@ public static partial class Scenes
 
 	// The fleet view's object is the one tagged PlayerFleet (SolarSystemGui toggles it by the tag); it holds the
 	// fleet's inventory, reserves and formations (four, each a DragFormation on the plane selector). On the map and in an
-	// area, under "Fleets" (where MissionScript.AwardPlayer pays it); its inspector values are set in WireFleet. Kept across
-	// loads: no load between the map and an area hands on its money and stores (LoadAllSceneLoaded, LoadSolarSystem).
+	// area, under "Fleets" (where MissionScript.AwardPlayer pays it); its inspector values are set in WireFleet. Under
+	// GameControl, which LoadScene keeps into an area and back (no load between them hands on its money and stores:
+	// LoadAllSceneLoaded, LoadSolarSystem), and with which it dies on Quit to Menu (InGameGUI).
 	static readonly Thing[] Fleet =
 	{
-		new Thing("Fleets", "Fleets", "DontDestroyMeOnLoad"),
-		new Thing("Fleets/PlayerFleet", "PlayerFleet", "FleetInventory", "FleetView"),
-		new Thing("Fleets/PlayerFleet/FleetFormationCam", "", "Camera"),
-		new Thing("Fleets/PlayerFleet/FleetBackground", "", "GUITexture"),
-		new Thing("Fleets/PlayerFleet/ShipReserves", ""),
-		new Thing("Fleets/PlayerFleet/Captains", ""),
-		new Thing("Fleets/PlayerFleet/PlayerModules", "PlayerModules"),
+		new Thing("GameControl/Fleets", "Fleets"),
+		new Thing("GameControl/Fleets/PlayerFleet", "PlayerFleet", "FleetInventory", "FleetView"),
+		new Thing("GameControl/Fleets/PlayerFleet/FleetFormationCam", "", "Camera"),
+		new Thing("GameControl/Fleets/PlayerFleet/FleetBackground", "", "GUITexture"),
+		new Thing("GameControl/Fleets/PlayerFleet/ShipReserves", ""),
+		new Thing("GameControl/Fleets/PlayerFleet/Captains", ""),
+		new Thing("GameControl/Fleets/PlayerFleet/PlayerModules", "PlayerModules"),
 		// The fleet's inventory and refit windows, found by this name ("Refit ship", GameControlSolarM.StartFleetControl).
 		new Thing("FleetInventoryAndMod", "", "InventoryAndMod"),
-		new Thing("Fleets/PlayerFleet/PlayerInventory", ""),
-		new Thing("Fleets/PlayerFleet/FleetFormations", ""),
-		new Thing("Fleets/PlayerFleet/FleetFormations/Formation5", "", "DragFormation"),
-		new Thing("Fleets/PlayerFleet/FleetFormations/Formation6", "", "DragFormation"),
-		new Thing("Fleets/PlayerFleet/FleetFormations/Formation7", "", "DragFormation"),
-		new Thing("Fleets/PlayerFleet/FleetFormations/Formation8", "", "DragFormation")
+		new Thing("GameControl/Fleets/PlayerFleet/PlayerInventory", ""),
+		new Thing("GameControl/Fleets/PlayerFleet/FleetFormations", ""),
+		new Thing("GameControl/Fleets/PlayerFleet/FleetFormations/Formation5", "", "DragFormation"),
+		new Thing("GameControl/Fleets/PlayerFleet/FleetFormations/Formation6", "", "DragFormation"),
+		new Thing("GameControl/Fleets/PlayerFleet/FleetFormations/Formation7", "", "DragFormation"),
+		new Thing("GameControl/Fleets/PlayerFleet/FleetFormations/Formation8", "", "DragFormation")
 	};
 
 	// The tactical camera rig's plain objects, in an area and in the tutorial: the overview camera, the cinematic
@@ -250,7 +251,7 @@ public static partial class Scenes
 		WireLoadScreen(made, kept);
 		WireHostility(made["UnitManager"]);
 		WireSaves(made["SaveGameManager"]);
-		if (parts.Contains(Fleet) && !kept.Contains("Fleets/PlayerFleet"))
+		if (parts.Contains(Fleet) && !kept.Contains("GameControl/Fleets/PlayerFleet"))
 		{
 			WireFleet();
 		}
@@ -273,7 +274,7 @@ public static partial class Scenes
 			WireMap();
 		}
 		// The missions first: an area opens its mission as it is wired.
-		if (parts.Contains(Missions) && !kept.Contains("MissionHandler"))
+		if (parts.Contains(Missions) && !kept.Contains("GameControl/MissionHandler"))
 		{
 			WireMissions();
 		}

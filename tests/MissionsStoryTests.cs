@@ -37,13 +37,24 @@ public class MissionsStoryTests
 		return (MissionScript)GameObject.Find("MissionHandler/" + name).GetComponent(typeof(MissionScript));
 	}
 
-	// The new game opens its first mission: the mission log on the map lists it among the main missions.
+	// The new game opens its first mission: the mission log on the map lists it among the main missions. A game quit to
+	// the menu (First Steps completed at Ceres, its pay in the fleet) leaves nothing to the next new game: its fleet
+	// and missions die with GameControl, and the new ones start afresh.
 	[Fact]
-	public void ANewGameOpensItsFirstMissionInTheLog()
+	public void ANewGameOpensItsFirstMissionInTheLogAlsoAfterQuitToMenu()
 	{
 		string screen = PlayChecked(NewGame + "click MissionBtnNotify\nframes 2\nscreen\n", "MissionScript", "MissionHandler");
 		Assert.True(Mission("First Steps").MissionActive);
 		Assert.Contains("Main missions\nFirst Steps\n", screen);
+		screen = PlayChecked(NewGame + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\n"
+			+ "click Thank you. I am ready.\nframes 300\nscreen\nkey Escape\nframes 30\nclick Quit to Menu\nframes 5\nclick Yes\nframes 60\n"
+			+ NewGame.Replace("Domitianus", "Gaius") + "screen\nclick Fleet\nframes 2\nscreen\n", "MissionScript", "MissionHandler", "FleetView");
+		string second = screen.Substring(screen.IndexOf("Solaris:2000"));
+		Assert.Contains("Mission received:\nFirst Steps", second);
+		Assert.Contains("Solaris: 1000", second);
+		Assert.True(Mission("First Steps").MissionActive);
+		Assert.False(Mission("First Steps").MissionCompleted);
+		Assert.False(Mission("Lost souls").MissionActive);
 	}
 
 	// An area whose mission no script opens (Cetus) opens it on arrival as the game does: the "Mission received" notice,

@@ -265,8 +265,8 @@ public class StationsTradeTests
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
-	// A boarding drone bought at the trade station stays bought: the fleet (Fleets, kept across loads as no load hands
-	// it on) carries its money and its store to the map and into the next area, Ceres's.
+	// A boarding drone bought at the trade station stays bought: the fleet (Fleets, kept with GameControl across loads as
+	// no load hands it on) carries its money and its store to the map and into the next area, Ceres's.
 	[Fact]
 	public void WhatIsBoughtAtTheStationStaysPaidForInTheNextArea()
 	{
