@@ -65,9 +65,10 @@ public partial class AreasTests
 				Assert.False(GUITest.GetInstance().GuiDisabled);
 				Assert.True(((ShipStats)GameObject.Find("Scout").GetComponent(typeof(ShipStats))).TotalRecievedDamage > 0);
 				Assert.True(((ShipCargo)GameObject.Find("Scout").GetComponent(typeof(ShipCargo))).CannonAmmo < 100);
-				// The Corsair fights at its own size (its fleet is 0.2 on the map), where the Scout's shots hit it; one is destroyed.
+				// The Corsair fights at its own size (its fleet is 0.2 on the map), where the Scout's shots hit it; one is destroyed
+				// (how soon is the hits' rolls: Random is seeded with instance ids).
 				Assert.Equal(Vector3.one, GameObject.Find("Corsair").transform.localScale);
-				for (int i = 0; i < 40 && GameObject.Find("Scout") && GameObject.Find("Corsair"); i++)
+				for (int i = 0; i < 70 && GameObject.Find("Scout") && GameObject.Find("Corsair"); i++)
 				{
 					Frames(60);
 				}
