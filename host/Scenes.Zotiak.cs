@@ -19,19 +19,29 @@ public static partial class Scenes
 		// The hives, nests and not ships: each an object's hull (ObjectStructure: its damage destroys it) tagged "Enemy", so
 		// that a right click attacks it.
 		new Thing("Eel Hives/Eel Hive 1", "Enemy", "Rigidbody", "BoxCollider", "ObjectStructure"),
-		new Thing("Eel Hives/Eel Hive 2", "Enemy", "Rigidbody", "BoxCollider", "ObjectStructure")
+		new Thing("Eel Hives/Eel Hive 2", "Enemy", "Rigidbody", "BoxCollider", "ObjectStructure"),
+		// Where each spawns its eels (spawnEels.SpawnPoint), on its side toward Zotiak.
+		new Thing("Eel Hives/Eel Hive 1/SpawnPoint", ""),
+		new Thing("Eel Hives/Eel Hive 2/SpawnPoint", "")
 	};
 
 	static void WireZotiak()
 	{
 		StoryMission("Eels at Zotiak", "Zotiak");
 		GameObject attack = GameObject.Find("Eel Attack");
+		// The eels are monsters, and they and the player enemies here (the unit manager's faction tables): the player's
+		// ships fire on them, and the hives see the player's ships (spawnEels: the Monsters' hostile units).
+		UnitManager units = (UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
+		units.PlayerHostileTags[2] = "Monster";
+		units.MonsterHostileTags[0] = "Player";
+		GameObject eel = Eel();
 		for (int i = 1; i <= 2; i++)
 		{
-			StoryShip("Eel Attack/Eels1/Eel" + i, "Enemy", new Vector3(400f * i, 0f, 600f), true);
-			StoryShip("Eel Attack/Eels2/Eel" + (i + 2), "Enemy", new Vector3(-400f * i, 0f, 600f), true);
+			AttackEel(eel, "Eel Attack/Eels1/Eel" + i, new Vector3(400f * i, 0f, 600f));
+			AttackEel(eel, "Eel Attack/Eels2/Eel" + (i + 2), new Vector3(-400f * i, 0f, 600f));
 		}
-		Transform zotiak = StoryShip("Zotiak", "Civilian", Vector3.zero, true).transform;
+		// Off the origin, which SpaceShip.RotateTowardsTarget takes for no point to turn to: an eel flies at its modules.
+		Transform zotiak = StoryShip("Zotiak", "Civilian", new Vector3(0f, 0f, 300f), true).transform;
 		Transform warning = StoryDialog("CeresEelsWarning", 5597);
 		// The script's triggers, sent by Ceres's answers (the host's links).
 		Transform destroyed = StoryAnswers("CeresEelsDestroyed", 6666, 1, new Transform[] { attack.transform }, new int[] { 999 }).transform;
@@ -45,11 +55,39 @@ public static partial class Scenes
 		eels.DialogTrigger = warning;
 		eels.DialogTriggerEelsdestroyed = destroyed;
 		attack.SetActive(true);
-		WireEelHives(attack.transform);
+		WireEelHives(attack.transform, eel);
+	}
+
+	// The code's eel (EelScript: it makes for the unit of the highest energy signature within its sight, flies into it,
+	// latches on, drains its energy and damages it; ShipStats and SpaceShip know an eel by its name): a monster, an
+	// unarmed small craft (BuildShip's drone: a drive and its power) with an empty hold, its drain's glow a blank
+	// placeholder, its sight (SpaceShip.SeekTargetDistance, 100 by the script) the hives' (spawnEels.DetectionRange).
+	// The prefab that the hives spawn (spawnEels.EelPrefab).
+	static GameObject Eel()
+	{
+		GameObject eel = BuildShip("Eel", global::Type.Drone, "Monster", new string[0], prefab: true);
+		ShipCargo hold = (ShipCargo)eel.GetComponent(typeof(ShipCargo));
+		hold.CannonAmmo = hold.TradeAmount[1] = 0;
+		SpaceShip drive = (SpaceShip)eel.GetComponent(typeof(SpaceShip));
+		drive.SeekTargetDistance = 1000;
+		drive.IgnoreTargets = new GameObject[0];
+		GameObject drain = new GameObject("DrainEffect");
+		drain.transform.parent = eel.transform;
+		((EelScript)Add(eel, "EelScript")).DrainEffect = drain;
+		return eel;
+	}
+
+	// An eel of the attack: a copy of the eel at its place in its group.
+	static void AttackEel(GameObject eel, string path, Vector3 position)
+	{
+		int cut = path.LastIndexOf('/');
+		GameObject copy = (GameObject)Object.Instantiate(eel, position, Quaternion.identity);
+		copy.name = path.Substring(cut + 1);
+		copy.transform.parent = GameObject.Find(path.Substring(0, cut)).transform;
 	}
 
 	// The eel hives, far beyond Zotiak: the encounter of mission 24 has them destroyed.
-	static void WireEelHives(Transform attack)
+	static void WireEelHives(Transform attack, GameObject eel)
 	{
 		StoryMission("The Eel Hive", "Zotiak");
 		EncounterMap hive = (EncounterMap)GameObject.Find("Encounters/The Eel Hive").GetComponent(typeof(EncounterMap));
@@ -60,6 +98,14 @@ public static partial class Scenes
 			hive.EventGO[i] = GameObject.Find("Eel Hives/Eel Hive " + (i + 1));
 			hive.EventGO[i].transform.position = new Vector3(3000f + 600f * i, 0f, 3000f);
 			hive.EventGO[i].rigidbody.useGravity = false;
+			// A hive spawns its eels (spawnEels) once hit (ObjectStructure sends it TakingDamage), and has its neighbours spawn
+			// theirs, or once the eels' radars show it a player's ship within its reach.
+			Transform spawnPoint = hive.EventGO[i].transform.Find("SpawnPoint");
+			spawnPoint.localPosition = new Vector3(0f, 0f, -30f);
+			spawnPoint.rotation = Quaternion.Euler(0f, 180f, 0f);
+			spawnEels spawner = (spawnEels)Add(hive.EventGO[i], "spawnEels");
+			spawner.EelPrefab = eel;
+			spawner.SpawnPoint = spawnPoint;
 		}
 		hive.EventNames = new string[] { "Eel Hive 1", "Eel Hive 2" };
 		hive.EventGOCompletedBool = new bool[2];

@@ -205,12 +205,12 @@ public class SmallEncountersTests : LoggedScene
 		NoErrors("WhalersTriggerScript", "SetMoveOrderNPCGroup", "MissionScript", "EncounterMap", "DialogTree");
 	}
 
-	// The eels at Zotiak and their hives, fought by input lines after Ceres's tutorial, then the Herring at Ceres. Gaius's
-	// Dominator, a frigate as the eels are (Domitianus's corvette falls to the fourth), is selected and attacks and tracks
-	// each eel (two right clicks), its drone gathering the wreck's shells after each; every eel destroyed completes the
-	// mission, Ceres's answer opens the hives' (999); both hives, attacked the same way, destroyed complete it, and her answer to their end makes the Herring's mission available (22). Back at Ceres
-	// the ship flown near the Herring opens its captain's dialog; told to leave, it completes the unwanted presence with
-	// the persuasion's text and heads away.
+	// The eels at Zotiak and their hives, fought by input lines after Ceres's tutorial, then the Herring at Ceres. The eels
+	// (EelScript) make for Zotiak; Gaius's Dominator is selected and attacks and tracks each (two right clicks) before it
+	// drains the station; every eel destroyed completes the mission, Ceres's answer opens the hives' (999); the first hive
+	// hit spawns its eels and its neighbour's (spawnEels), and both hives destroyed complete it; her answer to their end
+	// makes the Herring's mission available (22). Back at Ceres the ship flown near the Herring opens its captain's dialog;
+	// told to leave, it completes the unwanted presence with the persuasion's text and heads away.
 	[Fact]
 	public void TheEelsAndHivesAtZotiakEndAndTheHerringToldToLeaveCompletesTheUnwantedPresence()
 	{
@@ -219,22 +219,11 @@ public class SmallEncountersTests : LoggedScene
 		MissionScript eels = Mission("Eels at Zotiak");
 		Assert.True(eels.MissionActive);
 		Line("click Understood.\nframes 60\nkey LeftAlt");
-		ShipCargo hold = (ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo));
 		foreach (string eel in new string[] { "Eels1/Eel1", "Eels1/Eel2", "Eels2/Eel3", "Eels2/Eel4" })
 		{
 			// The second group comes 45 s after the first.
-			for (int i = 0; i < 60 && !GameObject.Find("Eel Attack/" + eel); i++)
-			{
-				Frames(60);
-			}
+			Until(() => GameObject.Find("Eel Attack/" + eel), 60);
 			AttackUntilDestroyed("Eel Attack/" + eel);
-			// A drone gathers its wreck's crates, its shells among them: the hold's hundred do not last four eels.
-			int shells = hold.CannonAmmo;
-			Line("click GatherLootBtn");
-			for (int i = 0; i < 90 && hold.CannonAmmo <= shells; i++)
-			{
-				Frames(60);
-			}
 		}
 		// The eels are looked for once a second, and their end opens Ceres's dialog 5 s later.
 		for (int i = 0; i < 20 && !Line("frames 60\nscreen").Contains("We will find their hives."); i++)
@@ -246,8 +235,11 @@ public class SmallEncountersTests : LoggedScene
 		MissionScript hives = Mission("The Eel Hive");
 		Assert.True(hives.MissionActive);
 		AttackUntilDestroyed("Eel Hives/Eel Hive 1");
+		Assert.NotNull(GameObject.Find("Eel(Clone)"));
 		AttackUntilDestroyed("Eel Hives/Eel Hive 2");
-		// The hives are looked for every 3 s, and their end opens Ceres's dialog.
+		// The hives' eels drain a lone ship that they latch on: it flies off, faster than they swim, while the hives are
+		// looked for (every 3 s) and their end opens Ceres's dialog, and leaves once its radar has lost them.
+		Line("key M\nclickat left 3300 0 4200");
 		for (int i = 0; i < 20 && !Line("frames 60\nscreen").Contains("We will see to it."); i++)
 		{
 		}
@@ -255,6 +247,7 @@ public class SmallEncountersTests : LoggedScene
 		Assert.False(Mission("Unwanted Presence").MissionAvailable);
 		Line("click We will see to it.\nframes 60");
 		Assert.True(Mission("Unwanted Presence").MissionAvailable);
+		Until(() => !UnitManager.GetInstance().CombatInProgress(), 60);
 		Line("click StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 2\nclick Ceres\nframes 1\nclick Set course\nframes 600\nclick Enter\nframes 900");
 		Assert.Equal("CeresFind", Application.loadedLevelName);
 		Line("key LeftAlt\nkey M\nclickat left -1900 0 1400");
@@ -267,6 +260,6 @@ public class SmallEncountersTests : LoggedScene
 		Assert.Equal("The Herring was convinced to seek its fortune elsewhere.", mission.MissionCompletedText);
 		Transform herring = GameObject.Find("The Herring").transform;
 		Assert.Equal(GameObject.Find("Herring Destination").transform.position, ((SpaceShip)herring.GetComponent(typeof(SpaceShip))).MovePosition);
-		NoErrors("EelAttackCtrl", "EelHiveDestructionCtrl", "GermanaTrigger", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree", "SolarFleet", "LoadScene");
+		NoErrors("EelAttackCtrl", "EelScript", "spawnEels", "EelHiveDestructionCtrl", "GermanaTrigger", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree", "SolarFleet", "LoadScene");
 	}
 }
