@@ -33,11 +33,25 @@ public static partial class Scenes
 				waves[w][i] = StoryShip("Cetus Hunt/Wave" + (w + 1) + "/Raider" + (w * 2 + i + 1), "Enemy", new Vector3(600f * (i - 1) + 300f, 0f, 1500f + 200f * w), true);
 			}
 		}
+		// The whalers' asteroid field, on their way to Cetus: each whaler's MiningAI (MiningAIscript, to which the script sends
+		// StartMining) flies it to its mining point (a child the script leaves in place) and sends its drones to the asteroid,
+		// whose minerals (MiningAsteroid.MiningMaterial: the script's 100 last their four drones half a minute) last the hunt.
+		AsteroidField(null, new Vector3(50f, 0f, 600f));
+		GameObject[] asteroids = { GameObject.Find("Asteroid Field/Asteroid") };
+		((MiningAsteroid)asteroids[0].GetComponent(typeof(MiningAsteroid))).MiningMaterial = 2000;
 		GameObject[] whalers = new GameObject[2];
 		for (int i = 0; i < 2; i++)
 		{
 			whalers[i] = StoryShip("Whaler " + (i + 1), "Civilian", new Vector3(100f * i, 0f, 200f), true);
-			new GameObject("MiningAI").transform.parent = whalers[i].transform.Find("Ship Captain");
+			GameObject ai = new GameObject("MiningAI");
+			ai.transform.parent = whalers[i].transform.Find("Ship Captain");
+			ai.transform.localPosition = Vector3.zero;
+			GameObject point = new GameObject("MiningPosition");
+			point.transform.parent = ai.transform;
+			point.transform.position = new Vector3(100f * i, 0f, 450f);
+			MiningAIscript mining = (MiningAIscript)Add(ai, "MiningAIscript");
+			mining.Asteroids = asteroids;
+			mining.MiningPosition = point.transform;
 		}
 		Transform cetus = GameObject.Find("Cetus").transform;
 		cetus.position = new Vector3(0f, 0f, 1000f);

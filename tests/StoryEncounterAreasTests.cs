@@ -81,7 +81,7 @@ public class StoryEncounterAreasTests : LoggedScene
 	}
 
 	// Cetus, reached from the map: the player's ship near the lead whaler opens Ceres's dialog and the hunt, whose first
-	// wave comes some thirty seconds later; the lead whaler lost fails the mission.
+	// wave comes some thirty seconds later while the whalers mine; the lead whaler lost fails the mission.
 	[Fact]
 	public void TheHuntAtCetusOpensByTheWhalersAndLosingTheLeadWhalerFailsIt()
 	{
@@ -92,6 +92,10 @@ public class StoryEncounterAreasTests : LoggedScene
 		Assert.Equal(TriggerOn.EventTrigged, ((DialogTreeTrigger)GameObject.Find("DialogManager/CeresAtCetus").GetComponent(typeof(DialogTreeTrigger))).@event);
 		Frames(2400);
 		Assert.True(GameObject.Find("Cetus Hunt/Wave1/Raider1").activeSelf);
+		// The whalers (their MiningAI) mine their asteroid as the wave comes.
+		Assert.Equal(MiningStat.Mining, ((MiningAIscript)GameObject.Find("Whaler 1/Ship Captain/MiningAI").GetComponent(typeof(MiningAIscript))).MiningState);
+		Assert.True(((MiningAsteroid)GameObject.Find("Asteroid Field/Asteroid").GetComponent(typeof(MiningAsteroid))).MiningMaterial < 2000);
+		NoErrors("MiningAIscript", "MiningScript");
 		UnityEngine.Object.Destroy(GameObject.Find("Whaler 1"));
 		Frames(300);
 		Assert.True(mission.MissionFailed);
