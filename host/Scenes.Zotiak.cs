@@ -106,6 +106,10 @@ public static partial class Scenes
 			spawnEels spawner = (spawnEels)Add(hive.EventGO[i], "spawnEels");
 			spawner.EelPrefab = eel;
 			spawner.SpawnPoint = spawnPoint;
+			// Two eels a hive at a time (its count runs to SpawnAmount and one past), then one as each is made up for
+			// (RegenerateRate, 30 s): the script's 10, eleven a hive and as many from its neighbour, latch on a new game's
+			// frigate at once, out of its guns' reach, and drain it within seconds.
+			spawner.SpawnAmount = 1;
 		}
 		hive.EventNames = new string[] { "Eel Hive 1", "Eel Hive 2" };
 		hive.EventGOCompletedBool = new bool[2];

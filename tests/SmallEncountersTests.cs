@@ -237,16 +237,17 @@ public class SmallEncountersTests : LoggedScene
 		AttackUntilDestroyed("Eel Hives/Eel Hive 1");
 		Assert.NotNull(GameObject.Find("Eel(Clone)"));
 		AttackUntilDestroyed("Eel Hives/Eel Hive 2");
-		// The hives' eels drain a lone ship that they latch on: it flies off, faster than they swim, while the hives are
-		// looked for (every 3 s) and their end opens Ceres's dialog, and leaves once its radar has lost them.
-		Line("key M\nclickat left 3300 0 4200");
+		// The hives' eels drain a lone ship that they latch on: it flies off in two hops, faster than they swim, while the
+		// hives are looked for (every 3 s) and their end opens Ceres's dialog, and leaves once its radar has lost them.
+		Line("key M\nclickat left 3500 0 3700");
 		for (int i = 0; i < 20 && !Line("frames 60\nscreen").Contains("We will see to it."); i++)
 		{
 		}
 		Assert.True(hives.MissionCompleted);
 		Assert.False(Mission("Unwanted Presence").MissionAvailable);
-		Line("click We will see to it.\nframes 60");
+		Line("click We will see to it.\nframes 900");
 		Assert.True(Mission("Unwanted Presence").MissionAvailable);
+		Line("key M\nclickat left 3500 0 4400");
 		Until(() => !UnitManager.GetInstance().CombatInProgress(), 60);
 		Line("click StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 2\nclick Ceres\nframes 1\nclick Set course\nframes 600\nclick Enter\nframes 900");
 		Assert.Equal("CeresFind", Application.loadedLevelName);
