@@ -35,10 +35,10 @@ public static partial class Scenes
 		}
 	}
 
-	// A pirate ship, in the scene or as a prefab (the random encounters' ship).
-	static GameObject Pirate(string name, bool prefab)
+	// A pirate ship, in the scene or as a prefab (the random encounters' ship, the recon area's cruisers).
+	static GameObject Pirate(string name, bool prefab, global::Type type = global::Type.Frigate)
 	{
-		GameObject ship = BuildShip(name, global::Type.Frigate, "Pirates", new string[0], prefab: prefab);
+		GameObject ship = BuildShip(name, type, "Pirates", new string[0], prefab: prefab);
 		((CaptainAI)Add(ship.transform.Find("Ship Captain").gameObject, "CaptainAI")).WillRetreat = true;
 		((SpaceShip)ship.GetComponent(typeof(SpaceShip))).IgnoreTargets = new GameObject[0];
 		((HostileAIMovement)Add(ship, "HostileAIMovement")).DoOrbit = true;

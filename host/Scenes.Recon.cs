@@ -26,17 +26,20 @@ public static partial class Scenes
 		new Thing("Camera", "", "MouseOrbit")
 	};
 
-	// The recon area: its "Game" (tagged GameController) builds the scouted area (GameControlSolarM.StartRecon).
+	// The recon area: its "Game" (tagged GameController) builds the scouted area (GameControlSolarM.StartRecon); the
+	// exits that its cruisers' moves keep out of (HostileAIMovement).
 	static readonly Thing[] ReconArea =
 	{
-		new Thing("Game", "GameController", "AreaRecon")
+		new Thing("Game", "GameController", "AreaRecon"),
+		new Thing("Grid/ExitAreas", "")
 	};
 
 	// What the recon's area is built from (Recon.EnterReconArea loads them): the asteroids and the debris, blank
-	// placeholders for their art.
+	// placeholders for their art, and its hostile cruisers (pirates, who attack the player's ships).
 	static readonly string[] ReconPrefabs =
 	{
-		"Asteroids/Asteroid1", "Asteroids/LongAsteroid", "Debris/Debris1", "Debris/Debris2", "Debris/Debris3", "Debris/Debris4"
+		"Asteroids/Asteroid1", "Asteroids/LongAsteroid", "Debris/Debris1", "Debris/Debris2", "Debris/Debris3", "Debris/Debris4",
+		"Ships/Cruiser-Cannon", "Ships/Cruiser-Rocket"
 	};
 
 	// The star map's inspector values: the fleet's ship, its place (at the field), a body the physics leave still (the
@@ -63,7 +66,8 @@ public static partial class Scenes
 			if (Resources.Load(path) == null)
 			{
 				string name = path.Substring(path.IndexOf('/') + 1);
-				UnityEngine.Engine.RegisterResource(path, path.StartsWith("Debris/") ? DebrisPiece(name) : UnityEngine.Engine.CreatePrefab(name));
+				UnityEngine.Engine.RegisterResource(path, path.StartsWith("Debris/") ? DebrisPiece(name) :
+					path.StartsWith("Ships/") ? Pirate(name, true, global::Type.Cruiser) : UnityEngine.Engine.CreatePrefab(name));
 			}
 		}
 	}

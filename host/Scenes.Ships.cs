@@ -192,6 +192,8 @@ public static partial class Scenes
 		// Its class's line in "Ships" (by the class's number) names it.
 		info.LocalizationID = (int)type;
 		info.BaseBuyCost = hull * 20;
+		// A station that sells it always has one in stock (TradeModules.GetRespawnChance).
+		info.BaseStoreChance = 1f;
 		// Its picture in the fleet view, a button that selects it (blank: no art), named as the ship.
 		info.image = new Texture2D(1, 1);
 		info.image.name = name;
@@ -202,6 +204,12 @@ public static partial class Scenes
 		Captain captain = (Captain)Add(made["Ship Captain"], "Captain");
 		captain.StructuralEngineer = structuralEngineer;
 		captain.Powermanagement = 100;
+		// The player's captain is of the player's faction (a station's copy of his ship is named from its list:
+		// RandomShipNames).
+		if (tag == "Player")
+		{
+			captain.Faction = FactionOpt.Player;
+		}
 		Add(made["AudioForOrders"], "AudioSource");
 		Add(made["AudioForOrders"], "ShipAudioHandler");
 		ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
@@ -448,6 +456,9 @@ public static partial class Scenes
 			GameObject m = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(kind.folder + "/" + kind.name));
 			m.name = kind.name;
 			m.transform.parent = pool;
+			// Its name and size in its language, as a station stocks its modules before it switches them off (ModuleBase.Start
+			// would).
+			((ModuleBase)m.GetComponent(typeof(ModuleBase))).SetLanguage(PlayerPrefs.GetInt("Language"));
 			m.SetActive(false);
 		}
 	}

@@ -70,7 +70,12 @@ public static partial class Scenes
 		dock.ModRange = 120f;
 		made["ReleasePoint"].transform.localPosition = new Vector3(0f, 0f, -60f);
 		Add(made["TradeModules"], "TradeModules");
-		((TradeModules)Add(made["TradeShips"], "TradeModules")).Modules = new GameObject[0];
+		// The ships it sells: the host's ship prefabs (those AllPrefabs lists), a copy of each stocked as the station starts
+		// (TradeModules.SpawnStuff: one, as the count's upper bound is left out), at their prices (FactoryInfo.BaseBuyCost).
+		TradeModules ships = (TradeModules)Add(made["TradeShips"], "TradeModules");
+		ships.Modules = System.Array.ConvertAll(Resources.LoadAll("ShipsPrefabs", typeof(GameObject)), o => (GameObject)o);
+		ships.MinNumberAvailable = System.Array.ConvertAll(ships.Modules, o => 1);
+		ships.MaxNumberAvailable = System.Array.ConvertAll(ships.Modules, o => 2);
 		Add(made["Ship Captain"], "Captain");
 		// The captain for hire, a prefab that CaptainListToLoad puts under the list.
 		GameObject gaius = UnityEngine.Engine.CreatePrefab("Gaius");

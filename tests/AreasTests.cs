@@ -45,8 +45,9 @@ public partial class AreasTests : LoggedScene
 	}
 
 	// The station: the fleet comes to a stop in its range and docks. Goods: one water is bought into the selected
-	// ship's hold and sold back. The module market sells a module
-	// into the fleet's store; a captain is hired into the fleet's captains; the prices come off the fleet's money.
+	// ship's hold and sold back. The module market lists the fleet's stored modules by name and sells a module into the
+	// fleet's store at the price its row shows; a captain is hired into the fleet's captains; the prices come off the
+	// fleet's money.
 	[Fact]
 	public void TheFleetDocksAtTheStationTradesGoodsBuysAModuleAndHiresACaptain()
 	{
@@ -60,13 +61,37 @@ public partial class AreasTests : LoggedScene
 			{
 				Assert.Equal(1000, Money());
 				Assert.Equal(0, Water());
-			}), "click Module market\nframes 2", (Action)(() => spare = SpareModules()), "click Buy\nframes 2\nclick Crew captains\nframes 2\nscreen\nclick Hire\nframes 2");
+			}), "click Module market\nframes 2\nscreen", (Action)(() => spare = SpareModules()), "click Buy\nframes 2",
+			(Action)(() => Assert.Equal(1000 - 150, Money())), "click Crew captains\nframes 2\nscreen\nclick Hire\nframes 2");
+		Assert.Contains("Fleet\nGun Turret\n150\nInfo\nSell\nHeavy Laser\n600\n", screen);
+		Assert.Contains("Name\nSolaris\nGun Turret\n150\nInfo\nBuy\n", screen);
 		Assert.Contains("Gaius", screen);
 		Assert.Equal(spare + 1, SpareModules());
 		Transform captains = GameObject.Find("PlayerFleet/Captains").transform;
 		Assert.Equal("Gaius", ((Captain)captains.GetChild(captains.childCount - 1).GetComponent(typeof(Captain))).Name);
 		Assert.True(Money() < 1000 - 427);
 		NoErrors("SpaceStationEncounter", "TradeModules", "CaptainListToLoad", "CaptainForHire", "GUITest", "TradeStuff", "ShipCargo");
+	}
+
+	// The ship market: the station sells a copy of each of the host's ships at its price; with the new game's 1000 Solaris
+	// none is affordable and its button refuses; with enough, the first affordable is bought, its price paid, and it
+	// leaves the dock into the fleet (the fleet view counts it).
+	[Fact]
+	public void TheStationSellsAShipIntoTheFleetAndRefusesOneTooDear()
+	{
+		string screen = Play("Domitianus", "Trade Station", "click OpenStation\nframes 70\nclick Ship market\nframes 2\nscreen\nclick Can't afford\nframes 2",
+			(Action)(() =>
+			{
+				Assert.Equal(1000, Money());
+				Assert.Equal(1, UnitManager.GetInstance().GetPlayerShipsnumber());
+				((FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = 7000;
+			}), "frames 2\nscreen\nclick Buy\nframes 600\nclick Close\nframes 2\nclick FleetBtn\nframes 2\nscreen");
+		Assert.Contains("Frigate\nFrigate\nInfo\nCost: 8400\nCan't afford\n", screen);
+		Assert.Contains("Freighter\nFreighter\nInfo\nCost: 7000\nCan't afford\n", screen);
+		Assert.Contains("Corvette\nCorvette\nInfo\nCost: 6250\nBuy\n", screen);
+		Assert.Equal(7000 - 6250, Money());
+		Assert.Contains("Ships 2 / 10", screen);
+		NoErrors("SpaceStationEncounter", "TradeModules", "ShipStats", "SpaceShip", "FleetView");
 	}
 
 	// Too little money: with 100 solaris left, a buy of 999 water (cut to the station's stock, 50 at the least, at 7.5
@@ -131,7 +156,7 @@ public partial class AreasTests : LoggedScene
 
 	// Ceres's wormhole, a place of interest: out of the player's radar at the entry, it is discovered as the ship flies
 	// west: the notice (shown for 3 s: the screen is read each second), its point in the navigation computer and a
-	// camera view of it.
+	// camera view of it; a course set to its point ends at the wormhole (its save id its own, none of the missions').
 	[Fact]
 	public void ThePlayersShipDiscoversTheWormholeAtCeres()
 	{
@@ -139,10 +164,12 @@ public partial class AreasTests : LoggedScene
 		{
 			Assert.False(((PlaceOfInterest)GameObject.Find("PlacesOfInterest/Wormhole").GetComponent(typeof(PlaceOfInterest))).Discovered);
 		}), "key M\nclickat left -200 0 -200\n" +
-			string.Concat(System.Linq.Enumerable.Repeat("frames 60\nscreen\n", 10)) + "click WaypointBtn\nframes 2\nscreen");
+			string.Concat(System.Linq.Enumerable.Repeat("frames 60\nscreen\n", 10)) + "click WaypointBtn\nframes 2\nscreen",
+			(Action)(() => Assert.Same(GameObject.Find("PlacesOfInterest/Wormhole").transform, ((SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera))).CinematicTrans1)),
+			"click Set course after Wormhole\nframes 2\nclick Close\nframes 1800");
 		Assert.Contains("Place of interest detected!\nWormhole\n", screen);
 		Assert.Contains("Custom points\nBeaconBtn\nWormhole\n", screen);
-		Assert.Same(GameObject.Find("PlacesOfInterest/Wormhole").transform, ((SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera))).CinematicTrans1);
+		Assert.True(Vector3.Distance(PlayerShip().position, GameObject.Find("PlacesOfInterest/Wormhole").transform.position) < 50f);
 		NoErrors("PlaceOfInterest", "LandMarks", "SwitchCamera", "NotifierQueuer");
 	}
 }

@@ -135,5 +135,22 @@ public class MissionsStoryTests
 		}
 		// One field: between 0.7 and 1.3 floating objects, rounded.
 		Assert.Equal(1, found);
+		// Its 5 to 10 cruisers, pirates; the nearest, attacked and tracked by two right clicks on it, fights back.
+		ShipStats[] cruisers = System.Array.FindAll((ShipStats[])UnityEngine.Object.FindObjectsOfType(typeof(ShipStats)), s => s.name.StartsWith("Cruiser-"));
+		Assert.InRange(cruisers.Length, 5, 10);
+		Vector3 scout = GameObject.Find("Scout").transform.position;
+		ShipStats cruiser = System.Array.Find(cruisers, s => s.tag == "Pirates" && !System.Array.Exists(cruisers, o => Vector3.Distance(o.transform.position, scout) < Vector3.Distance(s.transform.position, scout)));
+		string at = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} {2}", cruiser.transform.position.x, cruiser.transform.position.y, cruiser.transform.position.z);
+		StringWriter log = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(log);
+		foreach (string line in ("frames 270\nkey LeftAlt\nframes 2\nclickat right " + at + "\nclickat right " + at + "\nframes 7200").Split('\n'))
+		{
+			Program.Command(line, TextWriter.Null);
+		}
+		Console.SetError(error);
+		Assert.DoesNotContain("Exception", log.ToString());
+		Assert.Same(GameObject.Find("Scout"), ((SpaceShip)cruiser.GetComponent(typeof(SpaceShip))).Enemy);
+		Assert.True(cruiser.TotalRecievedDamage > 0 && ((ShipStats)GameObject.Find("Scout").GetComponent(typeof(ShipStats))).TotalRecievedDamage > 0);
 	}
 }

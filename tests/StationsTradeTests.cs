@@ -244,16 +244,16 @@ public class StationsTradeTests
 		Assert.Same(listGo.transform, other.transform.parent);
 	}
 
-	// The station's "Refit ship": the corvette's hardpoints and the fleet's stored modules show; the stored gun turret,
-	// dragged onto the laser turret's hardpoint, is fitted there and the laser goes to the store, inactive; the heavy
-	// laser (a large module) dragged onto a medium hardpoint is refused and stays in the store.
+	// The station's "Refit ship": the corvette's hardpoints and the fleet's stored modules show (by name and size); the
+	// stored gun turret, dragged onto the laser turret's hardpoint, is fitted there and the laser goes to the store,
+	// inactive; the heavy laser (a large module) dragged onto a medium hardpoint is refused and stays in the store.
 	[Fact]
 	public void TheRefitScreenFitsAModuleStoresTheOneItReplacesAndRefusesAnIncompatibleOne()
 	{
 		StringWriter log = new StringWriter();
 		string screen = Play(log, DockedAtTheStation + "click Refit ship\nframes 30\nscreen\ndrag Gun Turret mk1 > Laser Turret mk1\nframes 30\n" +
 			"drag Heavy Laser mk1 > Gun Turret mk1\nframes 30\n");
-		Assert.Contains("(M)Gun Turret\nLaser Turret mk1\n(M)Laser Turret", screen);
+		Assert.Contains("(M)Gun Turret\nLaser Turret mk1\n(M)Laser Turret\nGun Turret\nSize:Small\n", screen);
 		Transform hardpoints = GameObject.Find("Leaf on the Wind/ExteriorModules").transform;
 		Transform store = GameObject.Find("PlayerModules").transform;
 		Assert.Equal("Gun Turret mk1", hardpoints.Find("ExtModPlace2_M").GetChild(0).name);

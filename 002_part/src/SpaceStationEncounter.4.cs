@@ -174,7 +174,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
             }
             if (GUILayout.Button(Buy_, "TradeButton"))
             {
-                // The rounded price shown in the row is the one passed to the trade, cast to int.
+                // The rounded price shown in the row, cast to int, is the one the trade pays.
                 TradeModule(Player, Station, gameObject2, 1, (int)num4, 1);
             }
             GUILayout.EndHorizontal();

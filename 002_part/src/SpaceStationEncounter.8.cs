@@ -234,13 +234,13 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
             TradeItem.transform.parent = tradeParent;
             if (Seller == this.gameObject)
             {
-                ((FleetInventory)this.Player.GetComponent(typeof(FleetInventory))).ChangeMoney((int)UnityEngine.Mathf.Round(-Prize * PriceMod));
-                this.gameObject.SendMessage("ChangeMoney", (object)UnityEngine.Mathf.Round(Prize * PriceMod));
+                ((FleetInventory)this.Player.GetComponent(typeof(FleetInventory))).ChangeMoney(-Prize);
+                this.gameObject.SendMessage("ChangeMoney", (object)Prize);
             }
             else
             {
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).ChangeMoney(Prize);
-                this.gameObject.SendMessage("ChangeMoney", (object)UnityEngine.Mathf.Round(-Prize * PriceMod));
+                this.gameObject.SendMessage("ChangeMoney", (object)(-Prize));
             }
         }
     }

@@ -652,8 +652,9 @@ public class StarMapGui : MonoBehaviour{
 		
 		if (GUI.Button (new Rect (SizeX / 4, 40, SizeX / 2, 30), "Yes")) 
 		{
-			// "Yes" closes the prompt but leaves time paused and the scan status showing.
+			// "Yes" closes the prompt and lets time run again for the area it enters, as "Attack?" does.
 			EnterReconArea = false;
+			Time.timeScale=1;
 			GameObject.FindGameObjectWithTag("PlayerFleet").SendMessage("EnterReconArea");
 		}
 		if (GUI.Button (new Rect (SizeX / 4, 70, SizeX / 2, 30), "No")) 

@@ -39,9 +39,20 @@ public class GameSettings : MonoBehaviour
 		}
 	}
 
+	/// <summary>
+	/// The next number that no object holds: the objects kept from the scene before (the missions) hold numbers of that
+	/// scene's count, and this scene's count starts again at 0.
+	/// </summary>
 	public virtual int IncrementHighest()
 	{
 		HighestId++;
+		foreach (SaveGameID held in (SaveGameID[])FindObjectsOfType(typeof(SaveGameID)))
+		{
+			if (held.SaveGID == HighestId)
+			{
+				return IncrementHighest();
+			}
+		}
 		return HighestId;
 	}
 
