@@ -40,7 +40,7 @@ public class SmallEncountersTests : LoggedScene
 
 	// The hoarded data, reached from the trade station: a boarding drone bought (its Drones ammo) and loaded into the
 	// ship's bay (the refit's +), the fleet flies to the area, where the mission is open on arrival and the transport on
-	// its way; the player's ship, stepped up to it, launches the drone at it from its menu, whose 30 s aboard give the
+	// its way; the player's ship, stepped ahead of it, launches the drone at it from its menu, whose 30 s aboard give the
 	// data, and the navigation computer's course to the station (its mission point once the data is taken) completes the
 	// mission.
 	[Fact]
@@ -53,9 +53,9 @@ public class SmallEncountersTests : LoggedScene
 		MissionScript mission = Mission("Hoarding Data");
 		Assert.True(mission.MissionActive);
 		Line("key LeftAlt\nkey M\nclickat left 0 0 400\nframes 600\nkey M\nclickat left 30 0 800\nframes 600\nkey M\nclickat left 50 0 1200\nframes 600\nkey M\nclickat left 100 0 1550\nframes 600\nkey M\nclickat left 200 0 1950\nframes 600");
-		Line("clickat left Data Transport\nframes 2\nclick DroneAttackText\nframes 2\nclick LaunchBoardingDr\nframes 3600");
+		Line("key M\nclickat left 1400 0 2100\nframes 2400\nclickat left Data Transport\nframes 2\nclick DroneAttackText\nframes 2\nclick LaunchBoardingDr\nframes 3600");
 		Assert.Contains("The data is taken", mission.MissionText);
-		Line("click WaypointBtn\nclick Mission points\nclick Set course after Data Station\nclick Close\nframes 4800");
+		Line("click WaypointBtn\nclick Mission points\nclick Set course after Data Station\nclick Close\nframes 6000");
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
 		NoErrors("HoardingDataEnc", "SetMoveOrderNPCGroup", "DroneBoarding", "ShipCrew", "LandMarks", "MissionScript", "MissionHandler", "EncounterMap");
