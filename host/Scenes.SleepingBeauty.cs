@@ -34,8 +34,12 @@ public static partial class Scenes
 		SphereCollider core = (SphereCollider)ctrl.GravityHole.GetComponent(typeof(SphereCollider));
 		core.isTrigger = true;
 		core.radius = 50f;
-		// The cryotube the cruiser launches: a body that drifts, found again by its save id.
-		ctrl.Cryotube = StoryPrefab("Cryotube", "Rigidbody", "SaveGameID");
+		// The cryotube the cruiser launches: a body that drifts, found again by its save id; a pickup (tagged Loot, as the
+		// drones and ships look for it) that goes whole into the fleet's PlayerInventory (MoveToInventory), where
+		// SleepingBeautyCtrl waits for it, the pickup showing its name (FactoryInfo).
+		ctrl.Cryotube = StoryPrefab("Cryotube", "Rigidbody", "SaveGameID", "MoveToInventory", "FactoryInfo");
+		ctrl.Cryotube.tag = "Loot";
+		((FactoryInfo)ctrl.Cryotube.GetComponent(typeof(FactoryInfo))).Name = "Cryotube";
 		ctrl.Cryotube.rigidbody.useGravity = false;
 		((sleepingBSalvage)encounter.GetComponent(typeof(sleepingBSalvage))).MissionTrans = encounter.transform;
 		// The host's senders: the beacon scanned shows the cruiser (87); the cruiser scanned offers its salvage, whose

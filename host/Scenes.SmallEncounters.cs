@@ -161,11 +161,12 @@ public static partial class Scenes
 		viking.WaypointScript = NeedyRoute("Viking Route", viking.arz.transform.position, viking.LastPoint.position, viking.arz);
 		viking.WaypointScript.enabled = false;
 		// Arz's dialog: its lines before and after the eels, its answers (the first two before, the next three after):
-		// "Wait here." sends the encounter its 4; the last, the trade, open throughout, is a Trader check whose success
-		// sends it its 1 (the host's links). Arz pays at its station only for that success (the inspector's false).
+		// "Follow us." sends the encounter its 3, "Wait here." its 4; the last, the trade, open throughout, is a Trader
+		// check whose success sends it its 1 (the host's links). Arz pays at its station only for that success (the
+		// inspector's false).
 		Transform to = encounter.transform;
 		viking.PlayerTraderSuccess = false;
-		DialogTreeScript dialog = viking.VikingDialog = StoryAnswers("VikingDialog", 1123, 2, new Transform[] { null, null, null, to, null, null }, new int[] { 0, 0, 0, 4, 0, 0 });
+		DialogTreeScript dialog = viking.VikingDialog = StoryAnswers("VikingDialog", 1123, 2, new Transform[] { null, null, to, to, null, null }, new int[] { 0, 0, 3, 4, 0, 0 });
 		dialog.transform.parent = viking.arz.transform.Find("Ship Captain");
 		dialog.DialogStringAvailable[1] = false;
 		dialog.ResponeOptionsAvailable[2] = dialog.ResponeOptionsAvailable[3] = dialog.ResponeOptionsAvailable[4] = false;

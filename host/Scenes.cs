@@ -328,6 +328,9 @@ public static partial class Scenes
 			// Each formation labels its ships where the formation camera sees them.
 			((DragFormation)view.FormationLink[i].GetComponent(typeof(DragFormation))).Cam = view.FleetFormationCam.camera;
 		}
+		// The fleet's inventory, where a pickup that goes whole (MoveToInventory: Sleeping Beauty's cryotube) is put, stays
+		// tagged as loot there: it lies far below the areas' plane, out of the reach of the drones and ships that gather loot.
+		fleet.transform.Find("PlayerInventory").localPosition = new Vector3(0f, -100000f, 0f);
 		FleetInventory inventory = (FleetInventory)fleet.GetComponent(typeof(FleetInventory));
 		inventory.FactoryObjectsAtStartOfGame = new GameObject[0];
 		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;

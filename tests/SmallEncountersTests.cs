@@ -7,10 +7,11 @@ public class SmallEncountersTests : LoggedScene
 {
 	// The lost viking, reached from the map: the fleet near Arz opens its dialog and mission 27; its trade, a Trader check
 	// (Domitianus's passes), sends the encounter its 1; the eels' mount, attacked and tracked by the player's ship after
-	// its steps towards it, destroyed sets Arz on its way with the pirates after it; Arz at its station pays 1000 for
-	// the trade and completes the mission.
+	// its steps towards it, destroyed sets Arz on its way with the pirates after it; talked to again (its captain's Talk),
+	// "Wait here." (4) stops Arz and "Follow us." (3) sets it on again; Arz at its station completes the mission, which
+	// pays its 1000, and pays 1000 for the trade, once.
 	[Fact]
-	public void TheLostVikingReachesItsStationOnceTheEelsAreGone()
+	public void TheLostVikingWaitsFollowsAndPaysOnceAtItsStation()
 	{
 		Reach("The Lost Viking");
 		Assert.Equal("TheLostVikingArea", Application.loadedLevelName);
@@ -30,11 +31,22 @@ public class SmallEncountersTests : LoggedScene
 			Frames(60);
 		}
 		Assert.Null(GameObject.Find("Eel Mount"));
-		Frames(600);
+		Frames(300);
 		Assert.True(GameObject.Find("Pirate Group").transform.Find("Viking Pirate").gameObject.activeSelf);
-		Frames(2400);
+		// Arz, passed by the ship, is behind the camera: the arrow keys bring it into view.
+		for (int i = 0; i < 102; i++)
+		{
+			Line("key DownArrow");
+		}
+		Assert.Contains("Wait here.", Line("clickat left Arz\nclick Talk\nframes 60\nscreen"));
+		Transform arz = GameObject.Find("Arz").transform;
+		Line("click Wait here.\nframes 300");
+		Vector3 waiting = arz.position;
+		Frames(600);
+		Assert.True(Vector3.Distance(waiting, arz.position) < 1f);
+		Line("clickat left Arz\nclick Talk\nframes 60\nclick Follow us.\nframes 2400");
 		Assert.True(mission.MissionCompleted);
-		Assert.True(fleet.Money >= money + 1000);
+		Assert.Equal(money + 2000, fleet.Money);
 		NoErrors("TheLostViking", "NPCWaypointHandler", "WaypointScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
@@ -189,9 +201,9 @@ public class SmallEncountersTests : LoggedScene
 	}
 
 	// The whalers at Cetus: held on arrival; their dialog opens near the lead whaler after Ceres's, and its answer (45)
-	// gives the hunt's encounter its event and turns the dialog.
+	// gives the hunt's encounter its event, turns the dialog and sets the whalers out for Cetus.
 	[Fact]
-	public void TheWhalersAnswerTurnsTheirDialog()
+	public void TheWhalersAnswerTurnsTheirDialogAndSetsThemOut()
 	{
 		Reach("Cetus");
 		Frames(600);
@@ -199,9 +211,12 @@ public class SmallEncountersTests : LoggedScene
 		WhalersTriggerScript whalers = (WhalersTriggerScript)GameObject.Find("Whalers Trigger").GetComponent(typeof(WhalersTriggerScript));
 		Line("click Understood.\nframes 600");
 		Assert.Contains("We hunt Cetus. Will you guard us?", Line("screen"));
-		Line("click We will guard you.\nframes 60");
+		Line("click We will guard you.\nframes 600");
 		Assert.True(whalers.EncounterScript.EventBool[0]);
 		Assert.Equal(new bool[] { false, true }, whalers.WhalerDialog.DialogStringAvailable);
+		// The answer sets the whalers out for Cetus (the group's SetShips).
+		Assert.True(((SetMoveOrderNPCGroup)GameObject.Find("Whalers Route").GetComponent(typeof(SetMoveOrderNPCGroup))).Moving);
+		Assert.True(GameObject.Find("Whaler 1").transform.position.z > 300f);
 		NoErrors("WhalersTriggerScript", "SetMoveOrderNPCGroup", "MissionScript", "EncounterMap", "DialogTree");
 	}
 

@@ -28,6 +28,30 @@ public class StoryAreasTests : LoggedScene
 		NoErrors("SleepingBeautyCtrl", "sleepingBSalvage", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "messageWindow", "ScanObject", "CameraClickLookAt2", "GUITest");
 	}
 
+	// Sleeping beauty by the drone route: a boarding drone bought at the trade station and loaded into the ship's bay;
+	// at the cruiser, shown by the beacon's scan, the drone launched at it from its menu has its cryotube launched
+	// towards the gravity hole; Gather Loot sends a utility drone that brings the tube into the fleet's inventory, which
+	// completes the mission.
+	[Fact]
+	public void SleepingBeautysCryotubeGatheredByADroneCompletesItsMission()
+	{
+		Scene.Play(Scene.DockedAtTheStation, log);
+		Line("click Goods market\nframes 2\nclick Drones ammo\nframes 2\nclick Buy: 125\nframes 30\nclick Refit ship\nframes 30\nclick Drones\nframes 5\nclick + after Boarding Drone: 0 / 1\nframes 30");
+		Line("click Close\nframes 30\nclick StarSystemBtn\nclick Yes\nframes 300\nclick Plus\nclick Sleeping Beauty\nframes 1\nclick Set course\nframes 1800\nclick Enter\nframes 400");
+		MissionScript mission = Mission("Sleeping Beauty");
+		Assert.True(mission.MissionActive);
+		Line("key LeftAlt\nkey M\nclickat left 0 0 150\nframes 600\nclickat right Cruiser Beacon\nframes 60\nclick Scan\nframes 700\nclick Close\nkey M\nclickat left 0 0 700\nframes 900");
+		Line("clickat left Derelict Cruiser\nframes 2\nclick DroneAttackText\nframes 2\nclick LaunchBoardingDr\nframes 600");
+		SleepingBeautyCtrl ctrl = (SleepingBeautyCtrl)GameObject.Find("Encounters/Sleeping Beauty").GetComponent(typeof(SleepingBeautyCtrl));
+		Assert.True(ctrl.CryoTubeLanched);
+		Assert.False(mission.MissionCompleted);
+		Line("click GatherLootBtn\nframes 600");
+		Assert.Equal("PlayerInventory", ctrl.Cryotube.transform.parent.name);
+		Assert.True(mission.MissionCompleted);
+		Assert.False(mission.MissionFailed);
+		NoErrors("SleepingBeautyCtrl", "PickupLoot", "FleetInventory", "Drone", "DroneBoarding", "MissionScript", "MissionHandler");
+	}
+
 	// The slumbering beast: mission 40 opened on arrival, its first message with it; the Carthago sets out for its
 	// destination and the protected area's ships are set to attack; the player's ships destroy its torpedoes (the
 	// second message at the first, the third at the last), the protectors stand down and the mission is completed.

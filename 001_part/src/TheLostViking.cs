@@ -128,18 +128,18 @@ public class TheLostViking : MonoBehaviour
 	{
 		while (true)
 		{
-			// This loop never exits. While arz stays within 150 units of LastPoint,
-			// TriggerVal(3321) runs every second.
+			// Checked every second; arz within 150 units of LastPoint completes the mission once.
 			if ((Vector3.Distance(arz.transform.position, LastPoint.position) < 150) == true)
 			{
 				TriggerVal(3321);
+				yield break;
 			}
 			yield return new WaitForSeconds(1);
 		}
 	}
 	
 	/// <summary>
-	/// Value 1 marks trader success and 3321 completes the mission.
+	/// Value 1 marks trader success, 3321 completes the mission, 3 resumes arz's route and 4 stops it.
 	/// </summary>
 	public virtual void  TriggerVal ( int val  )
 	{
@@ -158,7 +158,7 @@ public class TheLostViking : MonoBehaviour
 			transform.SendMessage("TriggerEncounterCompletion", SendMessageOptions.DontRequireReceiver);
 			((Captain)arz.transform.Find("Ship Captain").GetComponent(typeof(Captain))).DialogOptions = null;
 		}
-		if ((val == 4) == true)
+		if ((val == 3) == true)
 		{
 			ContinueWaypointFollowing();
 		}

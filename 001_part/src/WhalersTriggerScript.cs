@@ -35,9 +35,9 @@ public class WhalersTriggerScript : MonoBehaviour
         if (numb != TriggerNumber || EncounterScript.eventStatus != EventStat.Running)
             return;
         ((EncounterMap)Target.GetComponent(typeof(EncounterMap))).EventBool[EventBoolNumber] = true;
-        ChangeDialog();
         if (dialogChanged)
             return;
+        ChangeDialog();
         WaypointTrans.SendMessage("SetShips");
     }
 
