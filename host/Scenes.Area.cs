@@ -37,6 +37,8 @@ public static partial class Scenes
 		// interest the area's scripts list.
 		new Thing("PointsOfInterest", "", "LandMarks"),
 		new Thing("PlacesOfInterest", "", "PlaceOfInterestHandler"),
+		// The navigation computer's Jump and a marker's "Jump Here" send the selected ships through it (LandMarks, LongDistanceCapable).
+		new Thing("LongDistanceFunction", "", "LongDistanceMovement"),
 		// The area's encounter on its GameController: the ships' and places' mouse-over read its displayMouseOverShipsData
 		// (CombatLayerChanger, PlaceOfInterest), the fleet's entry restarts its Start (SolarFleet.EnableFleetForEncounter).
 		new Thing("Game", "GameController", "EncounterScript")
@@ -111,6 +113,10 @@ public static partial class Scenes
 		LandMarks places = (LandMarks)GameObject.Find("PointsOfInterest").GetComponent(typeof(LandMarks));
 		places.PrePlace = new Transform[0];
 		places.PrePlaceName = new string[0];
+		// The jump's driver starts with no ships and no jump asked (its toggle would start one to no destination).
+		LongDistanceMovement jump = (LongDistanceMovement)GameObject.Find("LongDistanceFunction").GetComponent(typeof(LongDistanceMovement));
+		jump.Ships = new Transform[0];
+		jump.LongDistanceTravelBoostToggle = false;
 		// A right click's ray hits every layer but "Ignore Raycast", for an order on a ship or a place.
 		CameraClickLookAt2 clicks = (CameraClickLookAt2)camera.GetComponent(typeof(CameraClickLookAt2));
 		clicks.Ignore = ~(1 << 2);
