@@ -39,6 +39,13 @@ public static partial class Scenes
 		new Thing("PlacesOfInterest", "", "PlaceOfInterestHandler"),
 		// The navigation computer's Jump and a marker's "Jump Here" send the selected ships through it (LandMarks, LongDistanceCapable).
 		new Thing("LongDistanceFunction", "", "LongDistanceMovement"),
+		// The area's edge: four walls about it, each a trigger that asks a player's ship reaching it whether to leave
+		// (EncounterAreaEdgeExit); sized in WireArea.
+		new Thing("AreaEdge", ""),
+		new Thing("AreaEdge/North", "", "BoxCollider", "EncounterAreaEdgeExit"),
+		new Thing("AreaEdge/South", "", "BoxCollider", "EncounterAreaEdgeExit"),
+		new Thing("AreaEdge/East", "", "BoxCollider", "EncounterAreaEdgeExit"),
+		new Thing("AreaEdge/West", "", "BoxCollider", "EncounterAreaEdgeExit"),
 		// The area's encounter on its GameController: the ships' and places' mouse-over read its displayMouseOverShipsData
 		// (CombatLayerChanger, PlaceOfInterest), the fleet's entry restarts its Start (SolarFleet.EnableFleetForEncounter).
 		new Thing("Game", "GameController", "EncounterScript")
@@ -113,6 +120,16 @@ public static partial class Scenes
 		LandMarks places = (LandMarks)GameObject.Find("PointsOfInterest").GetComponent(typeof(LandMarks));
 		places.PrePlace = new Transform[0];
 		places.PrePlaceName = new string[0];
+		// The area's edge, a band 1000 wide from 8000 off its centre, beyond the farthest place its encounters name (6000): on
+		// "Ignore Raycast", so that neither a click nor a ship's ray meets it.
+		string[] sides = { "North", "South", "East", "West" };
+		for (int i = 0; i < 4; i++)
+		{
+			GameObject wall = GameObject.Find("AreaEdge/" + sides[i]);
+			wall.layer = 2;
+			wall.transform.position = new Vector3(i < 2 ? 0f : i == 2 ? 8500f : -8500f, 0f, i >= 2 ? 0f : i == 0 ? 8500f : -8500f);
+			((BoxCollider)wall.GetComponent(typeof(BoxCollider))).size = i < 2 ? new Vector3(18000f, 1000f, 1000f) : new Vector3(1000f, 1000f, 18000f);
+		}
 		// The jump's driver starts with no ships and no jump asked (its toggle would start one to no destination).
 		LongDistanceMovement jump = (LongDistanceMovement)GameObject.Find("LongDistanceFunction").GetComponent(typeof(LongDistanceMovement));
 		jump.Ships = new Transform[0];

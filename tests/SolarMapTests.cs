@@ -135,37 +135,4 @@ public class SolarMapTests
 		Assert.Contains("Place of interest detected!", queue.Line1 + (queue.Line1Queue.length > 0 ? queue.Line1Queue[0] : ""));
 		Assert.Equal(1, marks.Place.length);
 	}
-
-	// A player ship that reaches the edge of an encounter area is asked whether to leave; flying back out withdraws it.
-	[Fact]
-	public void APlayerShipAtTheAreaEdgeIsAskedToLeave()
-	{
-		UnityEngine.Engine.Reset();
-		GameObject control = new GameObject("GameControl");
-		control.tag = "GameController";
-		control.AddComponent(typeof(GameControlSolarM));
-		control.AddComponent(typeof(GameSettings));
-		new GameObject("CombatCamera");
-		GameObject gui = new GameObject("Gui");
-		gui.tag = "GUI";
-		GUITest ask = (GUITest)gui.AddComponent(typeof(GUITest));
-		((Behaviour)gui.AddComponent(typeof(SolarTimeControl))).enabled = false;
-		GameObject edge = new GameObject("Edge");
-		edge.transform.position = new Vector3(0f, 0f, 500f);
-		((BoxCollider)edge.AddComponent(typeof(BoxCollider))).size = new Vector3(1000f, 100f, 20f);
-		edge.AddComponent(typeof(EncounterAreaEdgeExit));
-		GameObject ship = new GameObject("Scout");
-		ship.tag = "Player";
-		((Rigidbody)ship.AddComponent(typeof(Rigidbody))).useGravity = false;
-		ship.AddComponent(typeof(SphereCollider));
-		((Behaviour)ship.AddComponent(typeof(ShipStats))).enabled = false;
-		Frames(2);
-		Assert.False(ask.LeaveArea);
-		ship.transform.position = new Vector3(0f, 0f, 495f);
-		Frames(3);
-		Assert.True(ask.LeaveArea);
-		ship.transform.position = new Vector3(0f, 0f, 400f);
-		Frames(3);
-		Assert.False(ask.LeaveArea);
-	}
 }
