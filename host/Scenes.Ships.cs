@@ -54,6 +54,8 @@ public static partial class Scenes
 		new ModuleKind("Cargo Hold mk1", "Modules/Internal/Cargo", ModuleTyp.Cargo, ModuleLoc.Interior, ModuleSize.Medium, 0, 200, "Cargo"),
 		new ModuleKind("Repair mk1", "Modules/Internal/Repair", ModuleTyp.Repair, ModuleLoc.Interior, ModuleSize.Small, -3, 400, "Repair"),
 		new ModuleKind("Drone Bay mk1", "Modules/Internal/drone modules", ModuleTyp.Drone, ModuleLoc.Interior, ModuleSize.Medium, -2, 400, "DroneModule"),
+		// The constructor (ShipGUI2's Factory button, HasFactory), sold at the station and fitted at its refit, not carried.
+		new ModuleKind("NanoFactory mk1", "Modules/Internal/Factories", ModuleTyp.Factory, ModuleLoc.Interior, ModuleSize.Small, -3, 1500, "NanoFactory"),
 		new ModuleKind("Gun Turret mk1", "Modules/Turrets/GunTurret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 300, "GunTurret"),
 		new ModuleKind("Laser Turret mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -4, 500, "RayTurret"),
 		new ModuleKind("Armor Plate mk1", "Modules/Armor", ModuleTyp.Armor, ModuleLoc.Armor, ModuleSize.Small, 0, 200, "Armor"),
@@ -179,6 +181,8 @@ public static partial class Scenes
 		Add(ship, "tacticalMapScript");
 		Add(ship, "CombatLayerChanger");
 		Add(ship, "RepairSystems");
+		// Its build queue (Construction), that a fitted NanoFactory's orders fill.
+		Add(ship, "Construction");
 		Add(ship, "DroneHandler");
 		// Its loot pickup: what its drones bring aboard (Drone hands it a crate: PickUpLoot), and for the player's, a
 		// crate it comes within 10 units of, goes into its hold.
@@ -302,6 +306,12 @@ public static partial class Scenes
 		((Rigidbody)Add(bullet, "Rigidbody")).useGravity = false;
 		((SphereCollider)Add(bullet, "SphereCollider")).enabled = false;
 		((Bullet)Add(bullet, "Bullet")).Explosion = UnityEngine.Engine.CreatePrefab("Explosion");
+		// The bullet is the fleet's first blueprint too (FleetInventory.FactoryObjectsAtStartOfGame, "Bullet" in the
+		// construction page and a save's list): its mineral cost in minerals, ten slugs a build (the host's).
+		FactoryInfo slugs = (FactoryInfo)Add(bullet, "FactoryInfo");
+		slugs.AmountToCreate[1] = slugs.MineralCost;
+		slugs.AmountCreated = 10;
+		slugs.Name = "Slugs";
 		// The drones DroneHandler.SetupDrones loads ("drones/<name>"): small ships with the drone script; the utility drone
 		// carries the repair ray (its "Mining Ray" and sparks) that mends a ship with its mothership's minerals.
 		foreach (string drone in DroneNames)
@@ -381,6 +391,8 @@ public static partial class Scenes
 			FactoryInfo info = (FactoryInfo)Add(m, "FactoryInfo");
 			info.BaseBuyCost = kind.price;
 			info.MineralCost = kind.price / 10;
+			// The constructor is always in the station's stock.
+			info.BaseStoreChance = kind.type == ModuleTyp.Factory ? 1f : info.BaseStoreChance;
 			// Its picture in the refit screen (blank: no art), named as the module, that a drag picks it by.
 			info.image = new Texture2D(1, 1);
 			info.image.name = kind.name;

@@ -315,7 +315,7 @@ public static partial class Scenes
 	}
 
 
-	// The fleet view's inspector values: its camera, background and formations; no factory objects at the start.
+	// The fleet view's inspector values: its camera, background and formations; the gun turrets' bullet its first blueprint.
 	static void WireFleet()
 	{
 		GameObject fleet = GameObject.Find("Fleets/PlayerFleet");
@@ -329,9 +329,9 @@ public static partial class Scenes
 			((DragFormation)view.FormationLink[i].GetComponent(typeof(DragFormation))).Cam = view.FleetFormationCam.camera;
 		}
 		FleetInventory inventory = (FleetInventory)fleet.GetComponent(typeof(FleetInventory));
-		inventory.FactoryObjectsAtStartOfGame = new GameObject[0];
-		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;
 		WireFleetStores(inventory);
+		inventory.FactoryObjectsAtStartOfGame = new GameObject[] { ((GunTurret)((GameObject)Resources.Load("Modules/Turrets/GunTurret/Gun Turret mk1")).GetComponent(typeof(GunTurret))).Projectile };
+		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;
 	}
 
 	// The save manager's inspector values: a preview image a level, shown for the selected save (no art: blank).

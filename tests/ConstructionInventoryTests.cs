@@ -1,5 +1,6 @@
 // Construction, the inventory window's rules, wreck salvage, cargo containers and asteroid haulers.
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 using static Scene;
@@ -22,37 +23,29 @@ public class ConstructionInventoryTests
 		return ship;
 	}
 
-	// A queued module waits its build time, takes its minerals from the hold and lands in the fleet's module store.
+	// A build from minerals: the NanoFactory, bought at the station's module market and fitted at its refit in place of
+	// the repair module, makes the ship a constructor. Its panel's Factory button opens the fleet view's Construction page,
+	// where the ship, picked, lists the fleet's first blueprint, the gun turrets' slugs; Build queues them on the ship's
+	// Construction, which after their build time takes their minerals from the hold and puts ten slugs in it.
 	[Fact]
-	public void AFactoryBuildsAQueuedModuleFromTheHoldsMinerals()
+	public void ANanoFactoryFittedAtTheStationBuildsSlugsFromTheHoldsMinerals()
 	{
-		FleetInventory fleet;
-		GameObject ship = FleetShip(out fleet);
-		ShipCargo cargo = Add<ShipCargo>(ship);
-		Construction factory = Add<Construction>(ship);
-		GameObject shield = UnityEngine.Engine.CreatePrefab("Shield");
-		Add<ModuleBase>(shield);
-		FactoryInfo info = Add<FactoryInfo>(shield);
-		info.TimeToCreate = 0.5f;
-		info.AmountToCreate[1] = 20;
-		Frames(1);
-		cargo.TradeAmount[1] = 30;
-		factory.AddToBuildQueue(shield);
-		Frames(20);
-		Assert.Equal(30, cargo.TradeAmount[1]);
-		Frames(30);
-		Assert.Equal(10, cargo.TradeAmount[1]);
-		GameObject store = GameObject.Find("PlayerModules");
-		Assert.Equal(1, store.transform.childCount);
-		Assert.Equal("Shield", store.transform.GetChild(0).name);
-		Assert.Equal(0, factory.BuildQueue.length);
-		// Too few minerals: the next order stalls at the head of the queue and takes nothing.
-		factory.AddToBuildQueue(shield);
-		Frames(60);
-		Assert.True(factory.NotEnoughMaterialForQueueObject);
-		Assert.Equal(10, cargo.TradeAmount[1]);
-		Assert.Equal(1, factory.BuildQueue.length);
-		Assert.Equal(1, store.transform.childCount);
+		StringWriter log = new StringWriter();
+		ShipCargo hold = null;
+		int minerals = 0, slugs = 0;
+		string screen = Play(log, DockedAtTheStation + "click Goods market\nframes 2\nclick Module market\nframes 2\nclick Internals\nframes 2\n" +
+			"click Buy after NanoFactory\nframes 30\nclick Refit ship\nframes 30\nclick Internals\nframes 5\ndrag NanoFactory mk1 > Repair mk1\n" +
+			"frames 30\nclick Close\nframes 30\nclickat left Leaf on the Wind\nframes 2\nclick FactoryBtn\nframes 2\nclick Leaf on the Wind\nframes 2\nscreen", (Action)(() =>
+			{
+				hold = (ShipCargo)GameObject.Find("Leaf on the Wind").GetComponent(typeof(ShipCargo));
+				minerals = hold.TradeAmount[1];
+				slugs = hold.CannonAmmo;
+			}), "click Build: 10\nframes 300", (Action)(() => Assert.Equal(minerals, hold.TradeAmount[1])), "frames 360");
+		Assert.Contains("Bullets\nBuild time: 10\nBuild: 10\nMinerals:\n10\n", screen);
+		Assert.Equal(minerals - 10, hold.TradeAmount[1]);
+		Assert.Equal(slugs + 10, hold.CannonAmmo);
+		Assert.Equal(0, ((Construction)hold.GetComponent(typeof(Construction))).BuildQueue.length);
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	// A mining drone salvages a wreck a unit a tick until it is empty; the emptied wreck stops being a wreck.
