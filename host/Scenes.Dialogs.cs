@@ -11,6 +11,14 @@ public static partial class Scenes
 		GameObject hauler = BuildShip("Ore Hauler", global::Type.Freighter, "Civilian", new string[0]);
 		hauler.transform.position = new Vector3(-80f, 5f, -60f);
 		DialogTree(hauler, "DialogTreeOreHauler", "Cargo", 300f);
+		// It pushes its ore, an asteroid 25 ahead, that rides with it and adds its mass to the ship's (AsteroidHauler).
+		GameObject rock = new GameObject("Asteroid");
+		rock.transform.position = hauler.transform.position + hauler.transform.forward * 25f;
+		((SphereCollider)Add(rock, "SphereCollider")).radius = 10f;
+		Rigidbody body = (Rigidbody)Add(rock, "Rigidbody");
+		body.useGravity = false;
+		body.mass = 500f;
+		((AsteroidHauler)Add(hauler, "AsteroidHauler")).Asteroid = rock;
 	}
 
 	// A ship's dialog tree (DialogTreeScript; the root fills every page from its text): the root page, one line and two

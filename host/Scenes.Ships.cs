@@ -192,6 +192,12 @@ public static partial class Scenes
 			Add(ship, "HackingScript");
 			pickup.CanPickupWithinDistance = true;
 		}
+		// The player's freighter, a carrier of goods, is a cargo hauler: its drones line up huge containers behind it
+		// (DroneHandler.RequestDropOfPos), and selecting it tells the top bar (SpaceShip.IsSelected).
+		if (tag == "Player" && type == global::Type.Freighter)
+		{
+			Add(ship, "CargoHauler");
+		}
 		FactoryInfo info = (FactoryInfo)Add(ship, "FactoryInfo");
 		// Its class's line in "Ships" (by the class's number) names it.
 		info.LocalizationID = (int)type;

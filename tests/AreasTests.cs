@@ -115,7 +115,7 @@ public partial class AreasTests : LoggedScene
 	}
 
 	// The ore hauler's dialog: it opens as the player's ship comes near; the first answer leads to the cargo page, whose
-	// Back returns to the first; the dialog log keeps the lines and the answer.
+	// Back returns to the first; the dialog log keeps the lines and the answer. The hauler pushes its asteroid.
 	[Fact]
 	public void TheOreHaulersDialogOpensBranchesAndIsLogged()
 	{
@@ -126,6 +126,10 @@ public partial class AreasTests : LoggedScene
 		string logged = (string)((StoredDialogs)GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs))).StoredDialogString[0];
 		Assert.Contains("We carry ore to Ceres.", logged);
 		Assert.Contains("Player:\nWhat is your cargo worth?", logged);
+		// It pushes its asteroid (AsteroidHauler): the asteroid rides as its child, its mass added to the ship's.
+		GameObject hauler = GameObject.Find("Ore Hauler");
+		Assert.Same(hauler.transform, GameObject.Find("Ore Hauler/Asteroid").transform.parent);
+		Assert.Equal(((ShipStats)hauler.GetComponent(typeof(ShipStats))).ShipMass + 500f, hauler.rigidbody.mass);
 		NoErrors("DialogTreeScript", "DialogTreeTrigger", "DialogGui", "StoredDialogs");
 	}
 

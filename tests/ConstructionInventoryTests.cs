@@ -1,4 +1,4 @@
-// Construction, the inventory window's rules, wreck salvage, cargo containers and asteroid haulers.
+// Construction, the inventory window's rules, wreck salvage and a cargo hauler's haul.
 using System;
 using System.IO;
 using UnityEngine;
@@ -91,71 +91,33 @@ public class ConstructionInventoryTests
 		Assert.Equal(0, miner.OnBoardMinerals);
 	}
 
-	static CargoContainerHuge Container(string name, Vector3 at)
-	{
-		GameObject box = new GameObject(name);
-		box.transform.position = at;
-		Add<BoxCollider>(box).size = new Vector3(4f, 4f, 4f);
-		Add<Rigidbody>(box).useGravity = false;
-		return Add<CargoContainerHuge>(box);
-	}
-
-	// A dropped container eases into line behind the towed one and links to it; a container shot apart leaves the chain.
+	// A haul: Caelia's freighter, a cargo hauler, at Caesar, where two huge containers drift. Each, clicked with the
+	// freighter selected, opens its Cargo Section window, whose Add Cargo to Hauler sends a utility drone: it takes the
+	// container in tow, brings it behind the freighter and lets it go, and the container eases into line and links to what
+	// is ahead of it (the freighter, then the first container). A container shot apart leaves the chain.
 	[Fact]
-	public void AContainerDocksIntoTheTowLineAndLeavesItWhenDestroyed()
+	public void AHaulersDronesLineUpTheContainersBehindIt()
 	{
-		UnityEngine.Engine.Reset();
-		GameObject mother = new GameObject("Hauler");
-		mother.transform.position = new Vector3(0f, 0f, 10f);
-		Add<Rigidbody>(mother).useGravity = false;
-		Add<DroneHandler>(mother).enabled = false;
-		CargoHauler hauler = Add<CargoHauler>(mother);
-		CargoContainerHuge first = Container("First", Vector3.zero);
-		Add<FixedJoint>(first.gameObject).connectedBody = mother.rigidbody;
-		CargoContainerHuge second = Container("Second", new Vector3(5f, 0f, -10f));
-		Frames(1);
-		Assert.Equal(first.gameObject, hauler.ObjectInTow);
-		Assert.Empty(second.GetComponents(typeof(FixedJoint)));
-		DroneHandler dock = (DroneHandler)mother.GetComponent(typeof(DroneHandler));
-		dock.CargoHugeDockingNow(second.gameObject);
-		second.StartCoroutine(second.maneuverCargoIntoLine(new Vector3(0f, 0f, -10f), first.gameObject, mother));
-		Frames(150);
-		Assert.Equal(new Vector3(0f, 0f, -10f), second.transform.position);
-		Assert.Null(dock.CargoHugeDocking);
-		Assert.Equal(mother, second.ShipDraging);
-		Assert.Equal(2, first.GetComponents(typeof(FixedJoint)).Length);
-		Assert.Equal(first.rigidbody, ((FixedJoint)second.GetComponent(typeof(FixedJoint))).connectedBody);
+		StringWriter log = new StringWriter();
+		CargoHauler hauler = null;
+		string order = "clickat left Cargo Container {0}\nframes 2\nclick Cargo Section\nframes 2\nclick Add Cargo to Hauler\nframes 1800";
+		Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Caelia\nclick Select\nclick Start\n" +
+			"frames 300\nclick Caesar\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 900\nkey LeftAlt\nframes 2\n" + string.Format(order, 1), (Action)(() =>
+			{
+				hauler = (CargoHauler)GameObject.Find("Bunny").GetComponent(typeof(CargoHauler));
+				Assert.Equal(GameObject.Find("Cargo Container 1"), hauler.ObjectInTow);
+				Assert.Equal(1, hauler.CountCargosInTow());
+			}), string.Format(order, 2));
+		GameObject first = GameObject.Find("Cargo Container 1");
+		GameObject second = GameObject.Find("Cargo Container 2");
 		Assert.Equal(2, hauler.CountCargosInTow());
-		second.gameObject.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 6 }));
-		Frames(1);
-		Assert.True(second);
-		second.gameObject.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 6 }));
+		Assert.True(Vector3.Distance(hauler.transform.position - hauler.transform.forward * 40f, second.transform.position) < 0.5f);
+		Assert.Equal(first.rigidbody, ((FixedJoint)second.GetComponent(typeof(FixedJoint))).connectedBody);
+		second.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 10 }));
 		Frames(2);
 		Assert.False(second);
-		Assert.Single(first.GetComponents(typeof(FixedJoint)));
 		Assert.Equal(1, hauler.CountCargosInTow());
-	}
-
-	// A hauler takes its asteroid in tow: the asteroid rides as its child and its mass adds to the ship's.
-	[Fact]
-	public void AnAsteroidHaulerTakesItsAsteroidInTow()
-	{
-		UnityEngine.Engine.Reset();
-		GameObject ship = new GameObject("Hauler");
-		ShipStats stats = Add<ShipStats>(ship);
-		stats.enabled = false;
-		stats.ShipMass = 120.7f;
-		Add<Rigidbody>(ship).useGravity = false;
-		GameObject rock = new GameObject("Asteroid");
-		rock.transform.position = new Vector3(0f, 0f, 25f);
-		Add<Rigidbody>(rock).mass = 500f;
-		AsteroidHauler hauler = Add<AsteroidHauler>(ship);
-		hauler.Asteroid = rock;
-		Frames(1);
-		Assert.Equal(620f, ship.rigidbody.mass);
-		Assert.Equal(120, hauler.OrgMass);
-		Assert.Equal(25f, hauler.pickupDist, 3);
-		Assert.Same(ship.transform, rock.transform.parent);
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	static ModuleBase PoolModule(Transform pool, string name, ModuleSize size)

@@ -741,6 +741,7 @@ public class GUITest : MonoBehaviour
 		GUI.skin = AttackHackGUISkin;
 		if (ShowHackingMenu) HMwindowRect = GUI.Window(62, HMwindowRect, new GUI.WindowFunction(this.HackingMenu), Hacking_, (GUIStyle)"ExtraWindowOptions");
 		if (ShowAttackModuleMenu) TMwindowRect = GUI.Window(58, TMwindowRect, new GUI.WindowFunction(this.TargetModules), TargetModules_, (GUIStyle)"ExtraWindowOptions");
+		if (ShowCargoSectionMenu) SCwindowRect = GUI.Window(63, SCwindowRect, new GUI.WindowFunction(this.CargoSectionMenu), string.Empty, (GUIStyle)"ExtraWindowOptions");
 		GUI.skin = Skin1;
 		// The exit dialog reuses the station menu rect and ignores the window ID.
 		if (LeaveArea) GUI.Window(67, SMwindowRect, windowID => ExitArea(), Exitarea_);
