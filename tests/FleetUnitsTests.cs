@@ -95,7 +95,7 @@ public class FleetUnitsTests
 		Assert.Contains("Pirates", units.PlayerHostileTags);
 	}
 
-	// A unit's tag handlers as the ship scripts answer GivePlayerControl.
+	// A unit's tag handlers as the ship scripts answer a tag change (TemporaryTagChanger).
 	public class Tagger : MonoBehaviour
 	{
 		public bool added;

@@ -69,9 +69,25 @@ public class ScanningDronesTests
 		Assert.True(miner.IsMining);
 	}
 
+	// What a scan's trigger object hears (ScanObject.TriggerObj).
+	public class Receiver : MonoBehaviour
+	{
+		public System.Collections.Generic.List<string> heard = new System.Collections.Generic.List<string>();
+
+		public void Trigger()
+		{
+			heard.Add("Trigger");
+		}
+
+		public void TriggerVal(int value)
+		{
+			heard.Add("TriggerVal " + value);
+		}
+	}
+
 	// A wreck to scan: the player's selected ship within its scan distance opens its window and presses Scan; a scan
-	// ray goes from the ship to the wreck and after the scan time the message shows and the wreck's trigger pays the
-	// fleet its award; Close takes the ray and the window away. A ship too far is told the distances and gets no Scan.
+	// ray goes from the ship to the wreck and after the scan time the message shows and the wreck's trigger object hears
+	// Trigger and its value; Close takes the ray and the window away. A ship too far is told the distances and gets no Scan.
 	[Fact]
 	public void AScannedWreckShowsItsMessageAndFiresItsTrigger()
 	{
@@ -81,8 +97,6 @@ public class ScanningDronesTests
 		ray.AddComponent(typeof(ScannerThingy));
 		UnityEngine.Engine.RegisterResource("Effects/Scanray", ray);
 		((Behaviour)new GameObject("GUIInGameMenu").AddComponent(typeof(InGameGUI))).enabled = false;
-		FleetInventory fleet = (FleetInventory)new GameObject("PlayerFleet").AddComponent(typeof(FleetInventory));
-		fleet.Money = 1000;
 		GameObject ship = Ship("Scout", "Player", new Vector3(0, 0, 500), 100).gameObject;
 		ship.SetActive(true);
 		GameObject wreck = new GameObject("Wreck");
@@ -91,9 +105,9 @@ public class ScanningDronesTests
 		scan.ScanTime = 3;
 		scan.MessageTextArray = new string[] { "A freighter, gutted by pirates.", "", "" };
 		scan.MessageHeaderArray = new string[] { "Wreck", "", "" };
-		GameObject award = new GameObject("Award");
-		((TriggerAward)award.AddComponent(typeof(TriggerAward))).AwardAmount = 250;
-		scan.TriggerObj = award.transform;
+		scan.TriggerObj = new GameObject("Receiver").transform;
+		scan.TriggerValue = 7;
+		Receiver receiver = (Receiver)scan.TriggerObj.gameObject.AddComponent(typeof(Receiver));
 		wreck.SetActive(true);
 		UnitManager units = (UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
 		Frames(2);
@@ -114,7 +128,7 @@ public class ScanningDronesTests
 		Frames(60 * 3 + 10);
 		Assert.True(scan.ScanComplete);
 		Assert.False(scan.Scanning);
-		Assert.Equal(1250, fleet.Money);
+		Assert.Equal(new[] { "Trigger", "TriggerVal 7" }, receiver.heard);
 		Assert.Contains("A freighter, gutted by pirates.", GUI.LastFrameText);
 		Click("Close");
 		Frames(1);

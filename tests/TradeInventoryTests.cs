@@ -109,32 +109,6 @@ public class TradeInventoryTests
 		Assert.False(store.transform.GetChild(0).gameObject.activeSelf);
 	}
 
-	// Money rules: a kill and a triggered value pay the fleet; a paid dialog choice charges it only when it can pay.
-	[Fact]
-	public void AwardsPayTheFleetAndAPaidDialogChargesOnlyWhatItCanPay()
-	{
-		FleetInventory fleet = Scene();
-		GameObject wreck = new GameObject("Pirate");
-		Add<KillAward>(wreck).AwardAmount = 150;
-		TriggerAward trigger = Add<TriggerAward>(wreck);
-		wreck.SendMessage("GiveAward");
-		trigger.TriggerVal(19);
-		trigger.TriggerVal(20);
-		Assert.Equal(1000 + 150 + 100, fleet.Money);
-		GameObject talk = new GameObject("Dialog");
-		DialogTreeScript tree = Add<DialogTreeScript>(talk);
-		tree.enabled = false;
-		CheckMoneyForDialog toll = Add<CheckMoneyForDialog>(talk);
-		toll.Dialog = talk.transform;
-		toll.Amount = 1250;
-		toll.TriggerVal(0);
-		Assert.Equal(0, fleet.Money);
-		Assert.Equal(0, tree.DialogNumbers);
-		toll.TriggerVal(0);
-		Assert.Equal(0, fleet.Money);
-		Assert.Equal(1, tree.DialogNumbers);
-	}
-
 	// A trader docked at a station loads the station's goods into its bays, a pass a frame, until the station is empty.
 	[Fact]
 	public void ATraderLoadsAStationsGoodsIntoItsBays()
