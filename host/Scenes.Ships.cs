@@ -451,6 +451,13 @@ public static partial class Scenes
 		}
 	}
 
+	// The gun turrets' bullet, the fleet's first blueprint ("Bullet").
+	static GameObject Bullet()
+	{
+		RegisterShipResources();
+		return ((GunTurret)((GameObject)Resources.Load("Modules/Turrets/GunTurret/Gun Turret mk1")).GetComponent(typeof(GunTurret))).Projectile;
+	}
+
 	static readonly string[] DroneNames = { "Drone-Utility", "Drone-Defense", "Drone-Cannon", "Drone-Missile", "Drone-Laser", "Drone-Recon", "Drone-Plasma", "Drone-Boarding" };
 
 	// The fleet's stores: a count for each of the drones that TradeStuff names, and the spare modules in the

@@ -237,6 +237,11 @@ public static partial class Scenes
 			}
 		}
 		WireStoryScripts(scene);
+		// The prefab lists' slug, that a save's list of blueprints names "Bullet" (AllPrefabs.ReturnObjByName).
+		if (made.ContainsKey("HeadshotList") && !kept.Contains("HeadshotList"))
+		{
+			((AllPrefabs)made["HeadshotList"].GetComponent(typeof(AllPrefabs))).Slug = Bullet();
+		}
 		WireMenu(made, kept);
 		// The music's tracks (blank placeholders), on the kept GameControl or this scene's.
 		foreach (string track in new string[] { "AmbientMusic/Ambient", "CombatMusic/Combat" })
@@ -330,7 +335,7 @@ public static partial class Scenes
 		}
 		FleetInventory inventory = (FleetInventory)fleet.GetComponent(typeof(FleetInventory));
 		WireFleetStores(inventory);
-		inventory.FactoryObjectsAtStartOfGame = new GameObject[] { ((GunTurret)((GameObject)Resources.Load("Modules/Turrets/GunTurret/Gun Turret mk1")).GetComponent(typeof(GunTurret))).Projectile };
+		inventory.FactoryObjectsAtStartOfGame = new GameObject[] { Bullet() };
 		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;
 	}
 
