@@ -54,6 +54,8 @@ public static partial class Scenes
 		new ModuleKind("Cargo Hold mk1", "Modules/Internal/Cargo", ModuleTyp.Cargo, ModuleLoc.Interior, ModuleSize.Medium, 0, 200, "Cargo"),
 		new ModuleKind("Repair mk1", "Modules/Internal/Repair", ModuleTyp.Repair, ModuleLoc.Interior, ModuleSize.Small, -3, 400, "Repair"),
 		new ModuleKind("Drone Bay mk1", "Modules/Internal/drone modules", ModuleTyp.Drone, ModuleLoc.Interior, ModuleSize.Medium, -2, 400, "DroneModule"),
+		// The constructor (ShipGUI2's Factory button, HasFactory), sold at the station and fitted at its refit, not carried.
+		new ModuleKind("NanoFactory mk1", "Modules/Internal/Factories", ModuleTyp.Factory, ModuleLoc.Interior, ModuleSize.Small, -3, 1500, "NanoFactory"),
 		new ModuleKind("Gun Turret mk1", "Modules/Turrets/GunTurret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 300, "GunTurret"),
 		new ModuleKind("Laser Turret mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -4, 500, "RayTurret"),
 		new ModuleKind("Armor Plate mk1", "Modules/Armor", ModuleTyp.Armor, ModuleLoc.Armor, ModuleSize.Small, 0, 200, "Armor"),
@@ -179,6 +181,8 @@ public static partial class Scenes
 		Add(ship, "tacticalMapScript");
 		Add(ship, "CombatLayerChanger");
 		Add(ship, "RepairSystems");
+		// Its build queue (Construction), that a fitted NanoFactory's orders fill.
+		Add(ship, "Construction");
 		Add(ship, "DroneHandler");
 		// Its loot pickup: what its drones bring aboard (Drone hands it a crate: PickUpLoot), and for the player's, a
 		// crate it comes within 10 units of, goes into its hold.
@@ -187,6 +191,12 @@ public static partial class Scenes
 		{
 			Add(ship, "HackingScript");
 			pickup.CanPickupWithinDistance = true;
+		}
+		// The player's freighter, a carrier of goods, is a cargo hauler: its drones line up huge containers behind it
+		// (DroneHandler.RequestDropOfPos), and selecting it tells the top bar (SpaceShip.IsSelected).
+		if (tag == "Player" && type == global::Type.Freighter)
+		{
+			Add(ship, "CargoHauler");
 		}
 		FactoryInfo info = (FactoryInfo)Add(ship, "FactoryInfo");
 		// Its class's line in "Ships" (by the class's number) names it.
@@ -310,6 +320,12 @@ public static partial class Scenes
 		((Rigidbody)Add(bullet, "Rigidbody")).useGravity = false;
 		((SphereCollider)Add(bullet, "SphereCollider")).enabled = false;
 		((Bullet)Add(bullet, "Bullet")).Explosion = UnityEngine.Engine.CreatePrefab("Explosion");
+		// The bullet is the fleet's first blueprint too (FleetInventory.FactoryObjectsAtStartOfGame, "Bullet" in the
+		// construction page and a save's list): its mineral cost in minerals, ten slugs a build (the host's).
+		FactoryInfo slugs = (FactoryInfo)Add(bullet, "FactoryInfo");
+		slugs.AmountToCreate[1] = slugs.MineralCost;
+		slugs.AmountCreated = 10;
+		slugs.Name = "Slugs";
 		// The drones DroneHandler.SetupDrones loads ("drones/<name>"): small ships with the drone script; the utility drone
 		// carries the repair ray (its "Mining Ray" and sparks) that mends a ship with its mothership's minerals.
 		foreach (string drone in DroneNames)
@@ -389,6 +405,8 @@ public static partial class Scenes
 			FactoryInfo info = (FactoryInfo)Add(m, "FactoryInfo");
 			info.BaseBuyCost = kind.price;
 			info.MineralCost = kind.price / 10;
+			// The constructor is always in the station's stock.
+			info.BaseStoreChance = kind.type == ModuleTyp.Factory ? 1f : info.BaseStoreChance;
 			// Its picture in the refit screen (blank: no art), named as the module, that a drag picks it by.
 			info.image = new Texture2D(1, 1);
 			info.image.name = kind.name;
@@ -439,6 +457,13 @@ public static partial class Scenes
 				fitted.transform.localPosition = Vector3.zero;
 			}
 		}
+	}
+
+	// The gun turrets' bullet, the fleet's first blueprint ("Bullet").
+	static GameObject Bullet()
+	{
+		RegisterShipResources();
+		return ((GunTurret)((GameObject)Resources.Load("Modules/Turrets/GunTurret/Gun Turret mk1")).GetComponent(typeof(GunTurret))).Projectile;
 	}
 
 	static readonly string[] DroneNames = { "Drone-Utility", "Drone-Defense", "Drone-Cannon", "Drone-Missile", "Drone-Laser", "Drone-Recon", "Drone-Plasma", "Drone-Boarding" };

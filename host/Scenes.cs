@@ -238,6 +238,11 @@ public static partial class Scenes
 			}
 		}
 		WireStoryScripts(scene);
+		// The prefab lists' slug, that a save's list of blueprints names "Bullet" (AllPrefabs.ReturnObjByName).
+		if (made.ContainsKey("HeadshotList") && !kept.Contains("HeadshotList"))
+		{
+			((AllPrefabs)made["HeadshotList"].GetComponent(typeof(AllPrefabs))).Slug = Bullet();
+		}
 		WireMenu(made, kept);
 		// The music's tracks (blank placeholders), on the kept GameControl or this scene's.
 		foreach (string track in new string[] { "AmbientMusic/Ambient", "CombatMusic/Combat" })
@@ -316,7 +321,7 @@ public static partial class Scenes
 	}
 
 
-	// The fleet view's inspector values: its camera, background and formations; no factory objects at the start.
+	// The fleet view's inspector values: its camera, background and formations; the gun turrets' bullet its first blueprint.
 	static void WireFleet()
 	{
 		GameObject fleet = GameObject.Find("Fleets/PlayerFleet");
@@ -333,9 +338,9 @@ public static partial class Scenes
 		// tagged as loot there: it lies far below the areas' plane, out of the reach of the drones and ships that gather loot.
 		fleet.transform.Find("PlayerInventory").localPosition = new Vector3(0f, -100000f, 0f);
 		FleetInventory inventory = (FleetInventory)fleet.GetComponent(typeof(FleetInventory));
-		inventory.FactoryObjectsAtStartOfGame = new GameObject[0];
-		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;
 		WireFleetStores(inventory);
+		inventory.FactoryObjectsAtStartOfGame = new GameObject[] { Bullet() };
+		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;
 	}
 
 	// The save manager's inspector values: a preview image a level, shown for the selected save (no art: blank).

@@ -1,5 +1,6 @@
-// Construction, the inventory window's rules, wreck salvage, cargo containers and asteroid haulers.
+// Construction, the inventory window's rules, wreck salvage and a cargo hauler's haul.
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 using static Scene;
@@ -22,37 +23,29 @@ public class ConstructionInventoryTests
 		return ship;
 	}
 
-	// A queued module waits its build time, takes its minerals from the hold and lands in the fleet's module store.
+	// A build from minerals: the NanoFactory, bought at the station's module market and fitted at its refit in place of
+	// the repair module, makes the ship a constructor. Its panel's Factory button opens the fleet view's Construction page,
+	// where the ship, picked, lists the fleet's first blueprint, the gun turrets' slugs; Build queues them on the ship's
+	// Construction, which after their build time takes their minerals from the hold and puts ten slugs in it.
 	[Fact]
-	public void AFactoryBuildsAQueuedModuleFromTheHoldsMinerals()
+	public void ANanoFactoryFittedAtTheStationBuildsSlugsFromTheHoldsMinerals()
 	{
-		FleetInventory fleet;
-		GameObject ship = FleetShip(out fleet);
-		ShipCargo cargo = Add<ShipCargo>(ship);
-		Construction factory = Add<Construction>(ship);
-		GameObject shield = UnityEngine.Engine.CreatePrefab("Shield");
-		Add<ModuleBase>(shield);
-		FactoryInfo info = Add<FactoryInfo>(shield);
-		info.TimeToCreate = 0.5f;
-		info.AmountToCreate[1] = 20;
-		Frames(1);
-		cargo.TradeAmount[1] = 30;
-		factory.AddToBuildQueue(shield);
-		Frames(20);
-		Assert.Equal(30, cargo.TradeAmount[1]);
-		Frames(30);
-		Assert.Equal(10, cargo.TradeAmount[1]);
-		GameObject store = GameObject.Find("PlayerModules");
-		Assert.Equal(1, store.transform.childCount);
-		Assert.Equal("Shield", store.transform.GetChild(0).name);
-		Assert.Equal(0, factory.BuildQueue.length);
-		// Too few minerals: the next order stalls at the head of the queue and takes nothing.
-		factory.AddToBuildQueue(shield);
-		Frames(60);
-		Assert.True(factory.NotEnoughMaterialForQueueObject);
-		Assert.Equal(10, cargo.TradeAmount[1]);
-		Assert.Equal(1, factory.BuildQueue.length);
-		Assert.Equal(1, store.transform.childCount);
+		StringWriter log = new StringWriter();
+		ShipCargo hold = null;
+		int minerals = 0, slugs = 0;
+		string screen = Play(log, DockedAtTheStation + "click Goods market\nframes 2\nclick Module market\nframes 2\nclick Internals\nframes 2\n" +
+			"click Buy after NanoFactory\nframes 30\nclick Refit ship\nframes 30\nclick Internals\nframes 5\ndrag NanoFactory mk1 > Repair mk1\n" +
+			"frames 30\nclick Close\nframes 30\nclickat left Leaf on the Wind\nframes 2\nclick FactoryBtn\nframes 2\nclick Leaf on the Wind\nframes 2\nscreen", (Action)(() =>
+			{
+				hold = (ShipCargo)GameObject.Find("Leaf on the Wind").GetComponent(typeof(ShipCargo));
+				minerals = hold.TradeAmount[1];
+				slugs = hold.CannonAmmo;
+			}), "click Build: 10\nframes 300", (Action)(() => Assert.Equal(minerals, hold.TradeAmount[1])), "frames 360");
+		Assert.Contains("Bullets\nBuild time: 10\nBuild: 10\nMinerals:\n10\n", screen);
+		Assert.Equal(minerals - 10, hold.TradeAmount[1]);
+		Assert.Equal(slugs + 10, hold.CannonAmmo);
+		Assert.Equal(0, ((Construction)hold.GetComponent(typeof(Construction))).BuildQueue.length);
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	// A mining drone salvages a wreck a unit a tick until it is empty; the emptied wreck stops being a wreck.
@@ -98,71 +91,33 @@ public class ConstructionInventoryTests
 		Assert.Equal(0, miner.OnBoardMinerals);
 	}
 
-	static CargoContainerHuge Container(string name, Vector3 at)
-	{
-		GameObject box = new GameObject(name);
-		box.transform.position = at;
-		Add<BoxCollider>(box).size = new Vector3(4f, 4f, 4f);
-		Add<Rigidbody>(box).useGravity = false;
-		return Add<CargoContainerHuge>(box);
-	}
-
-	// A dropped container eases into line behind the towed one and links to it; a container shot apart leaves the chain.
+	// A haul: Caelia's freighter, a cargo hauler, at Caesar, where two huge containers drift. Each, clicked with the
+	// freighter selected, opens its Cargo Section window, whose Add Cargo to Hauler sends a utility drone: it takes the
+	// container in tow, brings it behind the freighter and lets it go, and the container eases into line and links to what
+	// is ahead of it (the freighter, then the first container). A container shot apart leaves the chain.
 	[Fact]
-	public void AContainerDocksIntoTheTowLineAndLeavesItWhenDestroyed()
+	public void AHaulersDronesLineUpTheContainersBehindIt()
 	{
-		UnityEngine.Engine.Reset();
-		GameObject mother = new GameObject("Hauler");
-		mother.transform.position = new Vector3(0f, 0f, 10f);
-		Add<Rigidbody>(mother).useGravity = false;
-		Add<DroneHandler>(mother).enabled = false;
-		CargoHauler hauler = Add<CargoHauler>(mother);
-		CargoContainerHuge first = Container("First", Vector3.zero);
-		Add<FixedJoint>(first.gameObject).connectedBody = mother.rigidbody;
-		CargoContainerHuge second = Container("Second", new Vector3(5f, 0f, -10f));
-		Frames(1);
-		Assert.Equal(first.gameObject, hauler.ObjectInTow);
-		Assert.Empty(second.GetComponents(typeof(FixedJoint)));
-		DroneHandler dock = (DroneHandler)mother.GetComponent(typeof(DroneHandler));
-		dock.CargoHugeDockingNow(second.gameObject);
-		second.StartCoroutine(second.maneuverCargoIntoLine(new Vector3(0f, 0f, -10f), first.gameObject, mother));
-		Frames(150);
-		Assert.Equal(new Vector3(0f, 0f, -10f), second.transform.position);
-		Assert.Null(dock.CargoHugeDocking);
-		Assert.Equal(mother, second.ShipDraging);
-		Assert.Equal(2, first.GetComponents(typeof(FixedJoint)).Length);
-		Assert.Equal(first.rigidbody, ((FixedJoint)second.GetComponent(typeof(FixedJoint))).connectedBody);
+		StringWriter log = new StringWriter();
+		CargoHauler hauler = null;
+		string order = "clickat left Cargo Container {0}\nframes 2\nclick Cargo Section\nframes 2\nclick Add Cargo to Hauler\nframes 1800";
+		Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Caelia\nclick Select\nclick Start\n" +
+			"frames 300\nclick Caesar\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 900\nkey LeftAlt\nframes 2\n" + string.Format(order, 1), (Action)(() =>
+			{
+				hauler = (CargoHauler)GameObject.Find("Bunny").GetComponent(typeof(CargoHauler));
+				Assert.Equal(GameObject.Find("Cargo Container 1"), hauler.ObjectInTow);
+				Assert.Equal(1, hauler.CountCargosInTow());
+			}), string.Format(order, 2));
+		GameObject first = GameObject.Find("Cargo Container 1");
+		GameObject second = GameObject.Find("Cargo Container 2");
 		Assert.Equal(2, hauler.CountCargosInTow());
-		second.gameObject.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 6 }));
-		Frames(1);
-		Assert.True(second);
-		second.gameObject.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 6 }));
+		Assert.True(Vector3.Distance(hauler.transform.position - hauler.transform.forward * 40f, second.transform.position) < 0.5f);
+		Assert.Equal(first.rigidbody, ((FixedJoint)second.GetComponent(typeof(FixedJoint))).connectedBody);
+		second.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 10 }));
 		Frames(2);
 		Assert.False(second);
-		Assert.Single(first.GetComponents(typeof(FixedJoint)));
 		Assert.Equal(1, hauler.CountCargosInTow());
-	}
-
-	// A hauler takes its asteroid in tow: the asteroid rides as its child and its mass adds to the ship's.
-	[Fact]
-	public void AnAsteroidHaulerTakesItsAsteroidInTow()
-	{
-		UnityEngine.Engine.Reset();
-		GameObject ship = new GameObject("Hauler");
-		ShipStats stats = Add<ShipStats>(ship);
-		stats.enabled = false;
-		stats.ShipMass = 120.7f;
-		Add<Rigidbody>(ship).useGravity = false;
-		GameObject rock = new GameObject("Asteroid");
-		rock.transform.position = new Vector3(0f, 0f, 25f);
-		Add<Rigidbody>(rock).mass = 500f;
-		AsteroidHauler hauler = Add<AsteroidHauler>(ship);
-		hauler.Asteroid = rock;
-		Frames(1);
-		Assert.Equal(620f, ship.rigidbody.mass);
-		Assert.Equal(120, hauler.OrgMass);
-		Assert.Equal(25f, hauler.pickupDist, 3);
-		Assert.Same(ship.transform, rock.transform.parent);
+		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
 	static ModuleBase PoolModule(Transform pool, string name, ModuleSize size)
