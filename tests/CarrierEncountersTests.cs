@@ -66,6 +66,23 @@ public class CarrierEncountersTests : LoggedScene
 		Assert.DoesNotContain("Localiz. error", log.ToString());
 	}
 
+	// The drones' keys, the Input Manager's ReturnOrder (R) and DockOrder (D): the mining drone, selected with the fleet
+	// (select-all), brings its load home at once by R, then docks by D, back in the ship's bay.
+	[Fact]
+	public void AMiningDroneBringsItsLoadHomeByRAndDocksByD()
+	{
+		int minerals = 0;
+		Play(string.Format(ToArea, "Carrier Fleet"), "clickat left Dominator\nframes 2\nclickat right Asteroid Field/Asteroid\nframes 400\nkey LeftAlt\nframes 2", (Action)(() =>
+		{
+			MiningScript miner = (MiningScript)GameObject.Find("Drone-Utility").GetComponent(typeof(MiningScript));
+			Assert.InRange(miner.OnBoardMinerals, 1, miner.MaximumMinerals - 1);
+			minerals = Hold().TradeAmount[1] + miner.OnBoardMinerals;
+		}), "key R\nframes 30", (Action)(() => Assert.Equal(minerals, Hold().TradeAmount[1])), "key D\nframes 300");
+		Assert.Null(GameObject.Find("Drone-Utility"));
+		Assert.Equal(2, Hold().Drones[0]);
+		NoErrors("Drone.", "MiningScript", "DroneHandler");
+	}
+
 	static ShipCargo Hold()
 	{
 		return (ShipCargo)GameObject.Find("Dominator").GetComponent(typeof(ShipCargo));

@@ -100,24 +100,42 @@ public class PlayerShipsTests : LoggedScene
 
 	// The Drones panel launches a utility drone from the bay; the ship's "Repair target" order (its menu opened by a
 	// right-click on the ship in the 3D view, on its top by its first gun, above the ship panel at the screen's foot)
-	// makes it a repair drone that mends the hull with the hold's minerals.
+	// makes it a repair drone that mends the hull with the hold's minerals until it is whole (a mineral for 3 points).
 	[Fact]
 	public void TheDronesPanelLaunchesARepairDroneThatMendsTheHull()
 	{
-		int hull = 0;
 		int minerals = 0;
 		Run(IntoCeres + "click DronesBtn\nframes 2\nclick UtilityDroneLaunch\nframes 120\n", (Action)(() =>
 		{
 			DroneHandler bay = (DroneHandler)Player().GetComponent(typeof(DroneHandler));
 			Assert.Equal(1, bay.StandardDrones.length);
 			Assert.Equal(1, ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).Drones[0]);
-			Player().HitPoints -= 30;
-			hull = Player().HitPoints;
+			Player().HitPoints -= 20;
 			minerals = ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1];
 		}), "clickat right Leaf on the Wind/ExteriorModules/ExtModPlace1_M\nframes 2\nclick RepairTargetTexture\nframes 1800\n");
-		Assert.True(Player().HitPoints > hull);
-		Assert.True(((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1] < minerals);
-		NoErrors("DroneHandler", "Drone", "RepairDrone", "GUITest");
+		Assert.Equal(Player().MaxHitpoints, Player().HitPoints);
+		Assert.Equal(minerals - 7, ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1]);
+		NoErrors("DroneHandler", "Drone", "RepairDrone", "GUITest", "ShipStats");
+	}
+
+	// The repair panel's buttons without text, named by their style: Repair All Armor (RepairAllOn) sets the repair
+	// module on every armour face, which it mends from the hold's minerals; the structure toggle (the skin's "button",
+	// the first drawn) turns the structure repair on and off.
+	[Fact]
+	public void TheRepairPanelRepairsAllArmourAndTogglesTheStructureRepair()
+	{
+		Armor plate = null;
+		Run(IntoCeres, (Action)(() =>
+		{
+			plate = (Armor)Player().GetComponentInChildren(typeof(Armor));
+			plate.cen[2] -= 10;
+		}), "click RepairBtn\nframes 2\nclick RepairAllOn\nframes 900\n", (Action)(() =>
+		{
+			Assert.True(Player().RepairAllBool);
+			Assert.Equal(plate.MaxArmor[2], plate.cen[2]);
+		}), "click button\nframes 2\n", (Action)(() => Assert.True(Player().RepairStructureBool)), "click button\nframes 2\n");
+		Assert.False(Player().RepairStructureBool);
+		NoErrors("Repair", "ShipStats", "ShipGUI2");
 	}
 
 	// With a utility drone out of the bay, select-all (`key LeftAlt`) takes the ship and the drone.

@@ -361,7 +361,9 @@ public       class DroneHandler : MonoBehaviour
                 var numb = ShipC.Drones [0];
                 numb--;
                 ShipC.Drones [0] = numb;
-                ((RepairDrone)drone.GetComponent (typeof(RepairDrone))).SendMessage ("RepairTargetGo", go);
+                // A repair drone with its target: its RepairDrone.Start sends it to the target.
+                ((Drone)drone.GetComponent (typeof(Drone))).SetAsRepairDrone ();
+                ((RepairDrone)drone.GetComponent (typeof(RepairDrone))).TargetToRepair = go;
                 ((RepairDrone)drone.GetComponent (typeof(RepairDrone))).MotherShip = MotherShip;
                 GetTotalDronesInUse ();
                 yield return new WaitForSeconds (1.0f);

@@ -284,9 +284,10 @@ namespace UnityEngine
 			return Pressed(image);
 		}
 
+		// Drawn as Unity draws it, in the skin's "button" style.
 		public static bool Button(Rect position, GUIContent content)
 		{
-			return Pressed(content);
+			return Button(position, content, skin.GetStyle("button"));
 		}
 
 		public static bool Button(Rect position, string text, GUIStyle style)
@@ -299,9 +300,11 @@ namespace UnityEngine
 			return Pressed(image);
 		}
 
+		// A button without text or picture (a picture in its style) is named by its style.
 		public static bool Button(Rect position, GUIContent content, GUIStyle style)
 		{
-			return Pressed(content);
+			string name = Name(content);
+			return Pressed(string.IsNullOrEmpty(name) && style != null ? style.name : name);
 		}
 
 		public static bool RepeatButton(Rect position, GUIContent content, GUIStyle style)

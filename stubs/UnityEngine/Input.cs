@@ -105,7 +105,9 @@ namespace UnityEngine
 		}
 
 		// Unity's default buttons: Fire1 = left ctrl or mouse 0, Fire2 = left alt or mouse 1, Jump = space; and the
-		// game's own "Ctrl" = either control key. The game's other own buttons are not set up here and never answer.
+		// game's own: "Ctrl" = either control key, the drones' "GatherLoot", "DockOrder" and "ReturnOrder" = G, D and R
+		// (the keys InGameGui binds cInput's actions of those names to). Its other own buttons are not set up here and
+		// never answer.
 		public static bool GetButton(string name)
 		{
 			return Button(name, held, mouseHeld);
@@ -195,6 +197,12 @@ namespace UnityEngine
 					return keys.Contains(KeyCode.Space);
 				case "Ctrl":
 					return keys.Contains(KeyCode.LeftControl) || keys.Contains(KeyCode.RightControl);
+				case "GatherLoot":
+					return keys.Contains(KeyCode.G);
+				case "DockOrder":
+					return keys.Contains(KeyCode.D);
+				case "ReturnOrder":
+					return keys.Contains(KeyCode.R);
 				default:
 					return false;
 			}
