@@ -52,6 +52,8 @@ public static class Program
 				cut = rest.IndexOf(" after ");
 				string after = cut < 0 ? null : rest.Substring(cut + 7).Trim();
 				rest = cut < 0 ? rest : rest.Substring(0, cut).Trim();
+				// A control whose text has spaces about it (the refit's " - ") is named without them, as the line is trimmed.
+				rest = GUI.LastFrameText.Contains(rest) ? rest : GUI.LastFrameText.Find(text => text.Trim() == rest) ?? rest;
 				int at = after == null ? -1 : GUI.LastFrameText.IndexOf(after);
 				at = at < 0 ? -1 : GUI.LastFrameText.IndexOf(rest, at + 1);
 				if (after == null && GUI.LastFramePlaces.TryGetValue(rest, out place))

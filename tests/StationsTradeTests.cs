@@ -265,6 +265,19 @@ public class StationsTradeTests
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
+	// The refit's minus rows (" - ", named "-"): a utility drone taken out of the ship's bay into the fleet's store (its
+	// Drones page), and a slug out of its hold (Internals, Cargo ammo).
+	[Fact]
+	public void TheRefitsMinusTakesADroneAndASlugBackIntoTheStore()
+	{
+		StringWriter log = new StringWriter();
+		string screen = Play(log, DockedAtTheStation + "click Refit ship\nframes 30\nclick Drones\nframes 5\nclick - after Utility Drone: 2 / 0\n" +
+			"frames 30\nscreen\nclick Internals\nframes 5\nclick Cargo ammo\nframes 5\nclick - after Slugs:\nframes 30\nscreen\n");
+		Assert.Contains("Utility Drone: 1 / 1", screen);
+		Assert.Contains("Slugs:\n99\n+\n - \n1", screen);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
 	// A boarding drone bought at the trade station stays bought: the fleet (Fleets, kept with GameControl across loads as
 	// no load hands it on) carries its money and its store to the map and into the next area, Ceres's.
 	[Fact]
