@@ -13,8 +13,8 @@ public static class Program
 	}
 
 	// Commands, one a line: click <control text>[ after <control text>], key <KeyCode>[+<KeyCode>], type [<text>],
-	// slide <value> <label>, clickat left|right <object name>|<x> <y> <z>, drag <picture> > <picture>, frames <n>, screen,
-	// load <scene>, quit (README.md says what each does).
+	// slide <value> <label>, clickat left|right <object name>|<x> <y> <z>, drag <picture> > <picture>,
+	// dragat <camera> <object name> > <x> <y> <z>, frames <n>, screen, load <scene>, quit (README.md says what each does).
 	public static int Run(TextReader input, TextWriter output)
 	{
 		UnityEngine.Engine.Reset();
@@ -133,6 +133,9 @@ public static class Program
 			case "drag":
 				Drag(rest, output);
 				break;
+			case "dragat":
+				DragAt(rest, output);
+				break;
 			case "frames":
 				int n;
 				int.TryParse(rest, out n);
@@ -181,6 +184,37 @@ public static class Program
 		{
 			MouseOnto(to);
 		}
+		UnityEngine.Engine.Step();
+		Input.ReleaseMouseButton(0);
+		UnityEngine.Engine.Step();
+	}
+
+	// A drag with the left button in a camera's view ("<camera> <object name> > <x> <y> <z>"): the mouse moves to where the
+	// named camera sees the object, a frame passes; the button goes down, a frame; the mouse moves to where the camera
+	// sees the point, a frame; the button comes up, a frame.
+	static void DragAt(string rest, TextWriter output)
+	{
+		int cut = rest.IndexOf(' ');
+		int to = rest.IndexOf(" > ");
+		GameObject viewer = cut < 0 ? null : GameObject.Find(rest.Substring(0, cut));
+		GameObject named = cut < 0 || to < cut ? null : GameObject.Find(rest.Substring(cut + 1, to - cut - 1).Trim());
+		string[] xyz = to < 0 ? new string[0] : rest.Substring(to + 3).Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		float x = 0f, y = 0f, z = 0f;
+		if (viewer == null || viewer.camera == null || named == null || xyz.Length != 3
+			|| !float.TryParse(xyz[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+			|| !float.TryParse(xyz[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y)
+			|| !float.TryParse(xyz[2], NumberStyles.Float, CultureInfo.InvariantCulture, out z))
+		{
+			output.WriteLine("dragat <camera> <object name> > <x> <y> <z>: " + rest);
+			return;
+		}
+		Vector3 from = viewer.camera.WorldToScreenPoint(named.transform.position);
+		Vector3 onto = viewer.camera.WorldToScreenPoint(new Vector3(x, y, z));
+		Input.SetMousePosition(new Vector3(from.x, from.y, 0f));
+		UnityEngine.Engine.Step();
+		Input.PressMouseButton(0);
+		UnityEngine.Engine.Step();
+		Input.SetMousePosition(new Vector3(onto.x, onto.y, 0f));
 		UnityEngine.Engine.Step();
 		Input.ReleaseMouseButton(0);
 		UnityEngine.Engine.Step();

@@ -323,11 +323,29 @@ public static partial class Scenes
 		FleetView view = (FleetView)fleet.GetComponent(typeof(FleetView));
 		view.FleetFormationCam = fleet.transform.Find("FleetFormationCam");
 		view.FleetBackground = fleet.transform.Find("FleetBackground");
+		// The formation camera looks down on the formations from above (DragFormation makes it orthographic), 150 units
+		// about their centre in its view's height.
+		view.FleetFormationCam.localPosition = new Vector3(0f, 500f, 0f);
+		view.FleetFormationCam.rotation = Quaternion.Euler(90f, 0f, 0f);
+		view.FleetFormationCam.camera.orthographicSize = 150f;
 		for (int i = 0; i < 4; i++)
 		{
 			view.FormationLink[i] = fleet.transform.Find("FleetFormations/Formation" + (i + 5));
-			// Each formation labels its ships where the formation camera sees them.
-			((DragFormation)view.FormationLink[i].GetComponent(typeof(DragFormation))).Cam = view.FleetFormationCam.camera;
+			// Each formation labels its ships where the formation camera sees them, and is the editor's: the player drags
+			// its markers (layer 23, DragFormation.ExtractRenderMeshes) across its plane ("FormationPlane", on layer 8,
+			// that the ships' rays leave out), flat through its centre, which each marker's height line is drawn to (a
+			// marker with no plane drops its box: DrawLineToPlane).
+			DragFormation formation = (DragFormation)view.FormationLink[i].GetComponent(typeof(DragFormation));
+			formation.Cam = view.FleetFormationCam.camera;
+			formation.FormationMenuOpen = true;
+			formation.LayerM = 1 << 8;
+			formation.LayerM2 = 1 << 23;
+			GameObject plane = new GameObject("FormationPlane");
+			plane.layer = 8;
+			plane.transform.parent = formation.transform;
+			plane.transform.localPosition = Vector3.zero;
+			((BoxCollider)Add(plane, "BoxCollider")).size = new Vector3(2000f, 0f, 2000f);
+			formation.PlaneMoveSelector = plane.transform;
 		}
 		// The fleet's inventory, where a pickup that goes whole (MoveToInventory: Sleeping Beauty's cryotube) is put, stays
 		// tagged as loot there: it lies far below the areas' plane, out of the reach of the drones and ships that gather loot.

@@ -238,31 +238,31 @@ public class FleetUnitsTests
 		Assert.Null(ship.GetComponent(typeof(TemporaryTagChanger)));
 	}
 
-	// In the carrier's area, the fleet (Gaius's Dominator, the carrier, the corvette) saved as group 1 and selected with
-	// formation 2 (F6), its markers (given to the ships as the fleet view's Formations page shows F6) laid out a row as
-	// that page lets the player place them: a move order (M, a click on the plane) sends each ship to its own slot of the
-	// formation at the clicked point.
+	// In the carrier's area, the fleet (Gaius's Dominator, the carrier, the corvette) saved as group 1 and given formation 2
+	// (F6), the keys two frames apart; the fleet view's Formations page shows F6 with the ships' markers on its centre,
+	// two of which the player drags apart in the formation camera's view (the top one each time: the Dominator's, the
+	// corvette's); closed, the page hands the layout to the group, and a move order (M, a click on the plane) sends each
+	// ship to its own slot of the formation at the clicked point.
 	[Fact]
 	public void AGroupInFormationTakesTheFormationsSlotsAtTheMovePoint()
 	{
 		System.IO.StringWriter log = new System.IO.StringWriter();
 		Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Gaius\nframes 1\n" +
 			"click Select\nframes 1\nclick Start\nframes 300\nclick Carrier Fleet\nframes 1\nclick Set course\nframes 700\nclick Enter\nframes 900\n" +
-			"click FleetBtn\nframes 2\nclick Formations\nframes 2\nclick F6\nframes 10\nclick Close\nframes 2\nkey LeftAlt\nframes 2\nkey LeftControl+F1\nframes 10\nkey F1\nframes 10", (Action)(() =>
-			{
-				DragFormation second = (DragFormation)((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).FormationLink[1].GetComponent(typeof(DragFormation));
-				for (int i = 0; i < 3; i++)
-				{
-					second.FormationPoints[i].localPosition = new Vector3(80f * i - 80f, 0f, 0f);
-				}
-			}), "key F6\nframes 60\nkey M\nclickat left 300 0 300\nframes 3000");
+			"key LeftAlt\nkey LeftControl+F1\nkey F1\nkey F6\nclick FleetBtn\nclick Formations\nclick F6\nframes 10\n" +
+			"dragat FleetFormationCam Formation6/Dominator Mesh > -80 0 0\ndragat FleetFormationCam Formation6/Corvette Mesh > 80 0 0\n" +
+			"click Close\nkey M\nclickat left 300 0 300\nframes 3000");
 		DragFormation formation = (DragFormation)((Group)GameObject.Find("Group1").GetComponent(typeof(Group))).FormationTrans.GetComponent(typeof(DragFormation));
-		foreach (string name in new string[] { "Dominator", "Carrier", "Corvette" })
+		Vector3[] slots = new Vector3[3];
+		string[] names = { "Dominator", "Carrier", "Corvette" };
+		for (int i = 0; i < 3; i++)
 		{
-			Transform ship = GameObject.Find(name).transform;
-			Vector3 slot = formation.GetDestination(ship);
-			Assert.True(Vector3.Distance(ship.position, slot) < 25f, name + " " + ship.position + " " + slot);
+			Transform ship = GameObject.Find(names[i]).transform;
+			slots[i] = formation.GetDestination(ship);
+			Assert.True(Vector3.Distance(ship.position, slots[i]) < 25f, names[i] + " " + ship.position + " " + slots[i]);
 		}
+		Assert.InRange(Vector3.Distance(slots[0], slots[1]), 79f, 81f);
+		Assert.InRange(Vector3.Distance(slots[2], slots[1]), 79f, 81f);
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 }

@@ -390,6 +390,10 @@ public class DragFormation : MonoBehaviour
                 ResizeFormationPoints(go.transform);
             }
             yield return null;
+            // A group's copy runs this on its group, which destroys the copy when another formation replaces it
+            // (Group.SetFormationTo): the check ends with its formation.
+            if(!this)
+                yield break;
         }
     }
     
