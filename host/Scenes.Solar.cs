@@ -237,7 +237,16 @@ public static partial class Scenes
 			UnityEngine.Engine.RegisterResource("Textures/Captains/Faction Icons/" + icon.name, icon);
 			icons[i] = icon;
 		}
-		((ShipMaterials)GameObject.Find("ShipMaterials").GetComponent(typeof(ShipMaterials))).PlayerFactionIcons = icons;
+		ShipMaterials materials = (ShipMaterials)GameObject.Find("ShipMaterials").GetComponent(typeof(ShipMaterials));
+		materials.PlayerFactionIcons = icons;
+		// Each faction's paints and wreckage paints (art: none, an empty set each), that SwitchMaterial gives a model.
+		foreach (System.Reflection.FieldInfo set in typeof(ShipMaterials).GetFields())
+		{
+			if (set.FieldType == typeof(Material[]))
+			{
+				set.SetValue(materials, new Material[0]);
+			}
+		}
 		// The trade goods' pictures (blank), large and small, one for each good TradeStuff names.
 		TradeStuff trade = TradeStuff.GetInstance();
 		if (trade != null && trade.TradeImageSmall == null)
