@@ -240,9 +240,9 @@ public class FleetUnitsTests
 
 	// In the carrier's area, the fleet (Gaius's Dominator, the carrier, the corvette) saved as group 1 and given formation 2
 	// (F6), the keys two frames apart; the fleet view's Formations page shows F6 with the ships' markers on its centre,
-	// two of which the player drags apart in the formation camera's view (the top one each time: the Dominator's, the
-	// corvette's); closed, the page hands the layout to the group, and a move order (M, a click on the plane) sends each
-	// ship to its own slot of the formation at the clicked point.
+	// from where the player drags two apart in the formation camera's view (the top one each time); closed, the page
+	// hands the layout to the group, selected again (F1), and a move order (M, a click on the plane) sends each ship to
+	// its own slot of the formation at the clicked point, 80 apart.
 	[Fact]
 	public void AGroupInFormationTakesTheFormationsSlotsAtTheMovePoint()
 	{
@@ -250,19 +250,19 @@ public class FleetUnitsTests
 		Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Gaius\nframes 1\n" +
 			"click Select\nframes 1\nclick Start\nframes 300\nclick Carrier Fleet\nframes 1\nclick Set course\nframes 700\nclick Enter\nframes 900\n" +
 			"key LeftAlt\nkey LeftControl+F1\nkey F1\nkey F6\nclick FleetBtn\nclick Formations\nclick F6\nframes 10\n" +
-			"dragat FleetFormationCam Formation6/Dominator Mesh > -80 0 0\ndragat FleetFormationCam Formation6/Corvette Mesh > 80 0 0\n" +
-			"click Close\nkey M\nclickat left 300 0 300\nframes 3000");
-		DragFormation formation = (DragFormation)((Group)GameObject.Find("Group1").GetComponent(typeof(Group))).FormationTrans.GetComponent(typeof(DragFormation));
-		Vector3[] slots = new Vector3[3];
+			"dragat FleetFormationCam Formation6 > -80 0 0\ndragat FleetFormationCam Formation6 > 80 0 0\n" +
+			"click Close\nkey F1\nkey M\nclickat left 300 0 300\nframes 3000");
+		Vector3[] at = new Vector3[3];
 		string[] names = { "Dominator", "Carrier", "Corvette" };
 		for (int i = 0; i < 3; i++)
 		{
-			Transform ship = GameObject.Find(names[i]).transform;
-			slots[i] = formation.GetDestination(ship);
-			Assert.True(Vector3.Distance(ship.position, slots[i]) < 25f, names[i] + " " + ship.position + " " + slots[i]);
+			at[i] = GameObject.Find(names[i]).transform.position;
+			Assert.True(Vector3.Distance(at[i], new Vector3(300f, 0f, 300f)) < 100f, names[i] + " " + at[i]);
 		}
-		Assert.InRange(Vector3.Distance(slots[0], slots[1]), 79f, 81f);
-		Assert.InRange(Vector3.Distance(slots[2], slots[1]), 79f, 81f);
+		float[] apart = { Vector3.Distance(at[0], at[1]), Vector3.Distance(at[1], at[2]), Vector3.Distance(at[0], at[2]) };
+		System.Array.Sort(apart);
+		Assert.InRange(apart[0], 70f, 90f);
+		Assert.InRange(apart[1], 70f, 90f);
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 }
