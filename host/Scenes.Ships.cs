@@ -164,9 +164,12 @@ public static partial class Scenes
 			plate.transform.parent = made[slot].transform;
 		}
 		((BoxCollider)Add(made["Mesh"], "BoxCollider")).size = new Vector3(20f, 10f, 40f);
-		// Its model, a blank placeholder: the renderer whose bounds size its marker in the fleet view's formations (the
-		// box that the player picks it by, DragFormation.ExtractRenderMeshes).
-		Add(made["Mesh"], "MeshRenderer");
+		// For the player's, its model, a blank placeholder: the renderer whose bounds size its marker in the fleet view's
+		// formations (the box that the player picks it by, DragFormation.ExtractRenderMeshes).
+		if (tag == "Player")
+		{
+			Add(made["Mesh"], "MeshRenderer");
+		}
 		// Its destruction (its wreck, no great blast) when its hull is gone.
 		SpaceShipDestroyed destroyed = (SpaceShipDestroyed)Add(ship, "SpaceShipDestroyed");
 		destroyed.Wreck = new Transform[] { ShipWreck.transform };

@@ -46,12 +46,12 @@ public partial class AreasTests : LoggedScene
 
 	// The station: the fleet comes to a stop in its range and docks. Goods: one water is bought into the selected
 	// ship's hold and sold back. The module market lists the fleet's stored modules by name and sells a module into the
-	// fleet's store at the price its row shows; a captain is hired into the fleet's captains; the prices come off the
-	// fleet's money.
+	// fleet's store at the price its row shows (the first row of the station's stock, which it rolls as it stocks it);
+	// a captain is hired into the fleet's captains; the prices come off the fleet's money.
 	[Fact]
 	public void TheFleetDocksAtTheStationTradesGoodsBuysAModuleAndHiresACaptain()
 	{
-		int spare = 0;
+		int spare = 0, price = 0;
 		string screen = Play("Domitianus", "Trade Station", "click OpenStation\nframes 70\nclick Goods market\nframes 2",
 			(Action)(() => Assert.Equal(1000, Money())), "type 1\nclick Leaf on the Wind\nframes 2\nclick Buy\nframes 30", (Action)(() =>
 			{
@@ -61,10 +61,14 @@ public partial class AreasTests : LoggedScene
 			{
 				Assert.Equal(1000, Money());
 				Assert.Equal(0, Water());
-			}), "click Module market\nframes 2\nscreen", (Action)(() => spare = SpareModules()), "click Buy\nframes 2",
-			(Action)(() => Assert.Equal(1000 - 150, Money())), "click Crew captains\nframes 2\nscreen\nclick Hire\nframes 2");
+			}), "click Module market\nframes 2\nscreen", (Action)(() =>
+			{
+				spare = SpareModules();
+				price = int.Parse(GUI.LastFrameText[GUI.LastFrameText.IndexOf("Buy") - 2]);
+			}), "click Buy\nframes 2", (Action)(() => Assert.Equal(1000 - price, Money())),
+			"click Crew captains\nframes 2\nscreen\nclick Hire\nframes 2");
 		Assert.Contains("Fleet\nGun Turret\n150\nInfo\nSell\nHeavy Laser\n600\n", screen);
-		Assert.Contains("Name\nSolaris\nGun Turret\n150\nInfo\nBuy\n", screen);
+		Assert.Matches("Name\nSolaris\n[^\n]+\n" + price + "\nInfo\nBuy\n", screen);
 		Assert.Contains("Gaius", screen);
 		Assert.Equal(spare + 1, SpareModules());
 		Transform captains = GameObject.Find("PlayerFleet/Captains").transform;
