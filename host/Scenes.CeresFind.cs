@@ -24,7 +24,17 @@ public static partial class Scenes
 		// A place of interest: the wormhole that ScanCeres and EndTutorial hand Ceres's wormhole dialog (the "Wormhole"
 		// children of "PlacesOfInterest"); a player's ship within its radar range discovers it (PlaceOfInterest.LayerLoop).
 		// A save keeps its discovery under its SaveGameID (SaveGameManagerScript.SavePlaceOfInt).
-		new Thing("PlacesOfInterest/Wormhole", "", "PlaceOfInterest", "SaveGameID")
+		new Thing("PlacesOfInterest/Wormhole", "", "PlaceOfInterest", "SaveGameID"),
+		// Ceres's derelict (ScanCeres, scanned from within its MinimumScanDistance; a right click on it, tagged ScanAble,
+		// opens its window: CameraClickLookAt2's OpenMenu), its wreck ("CeresShip", killed in the explosion), the point that
+		// Lost souls leads to before it, Ceres's wormhole message (a DialogTrigger by proximity to the wormhole, which
+		// ScanCeres hands the player's ship as its origin) and the message window those triggers fill.
+		new Thing("Derelict Ship", "ScanAble", "BoxCollider", "AudioSource", "CombatLayerChanger", "ScanCeres"),
+		new Thing("Derelict Ship/CeresShip", "", "ObjectDestroy"),
+		new Thing("Lost souls Signal", ""),
+		new Thing("DialogManager/CeresDialogTriggers", ""),
+		new Thing("DialogManager/CeresDialogTriggers/NearWormhole", "", "DialogTrigger"),
+		new Thing("DialogTriggerHandler", "", "DialogTriggerHndlScript")
 	};
 
 	// CeresFind's inspector values: the station ahead, the captain who speaks and the extra ship (Terran
@@ -50,17 +60,21 @@ public static partial class Scenes
 		end.Position.position = new Vector3(0f, 0f, -200f);
 		GameObject.Find("DestinationPosForOct").transform.position = new Vector3(0f, 0f, -200f);
 		NoDialogAudio();
-		// Lost souls plays here: its encounter's destination is the Situla (the kept encounter takes this area's point
-		// while it is loaded), and the mission starts its encounter in this scene. It drifts ahead of the player's ship
-		// in the view that the closing talk leaves (the camera looks north-west down on the ship), beyond the encounter's reach.
+		// Lost souls plays here: its encounter's destinations are the Situla, the signal beyond her and Ceres's derelict
+		// (the kept encounter takes this area's points while it is loaded), and the mission starts its encounter in this
+		// scene. The Situla drifts ahead of the player's ship in the view that the closing talk leaves (the camera looks
+		// north-west down on the ship), beyond the encounter's reach; the signal and the derelict lie on beyond her. The
+		// derelict reached, or Ceres found (ScanCeres's Mission), completes it.
 		GameObject situla = LostSoulsShip("Situla", "Tacita Vita", new Vector3(-87f, 0f, -87f));
 		StoryMission("Lost souls", "CeresFind");
 		EncounterMap lost = (EncounterMap)GameObject.Find("Encounters/Lost souls").GetComponent(typeof(EncounterMap));
 		lost.EventTrig = EventTrigger.Destination;
-		lost.EventGO = new GameObject[] { situla };
-		lost.EventNames = new string[] { situla.name };
-		lost.EventGOCompletedBool = new bool[1];
-		lost.EventBool = new bool[1];
+		GameObject signal = GameObject.Find("Lost souls Signal");
+		signal.transform.position = new Vector3(-400f, 0f, 300f);
+		lost.EventGO = new GameObject[] { situla, signal, WireDerelict(lost.gameObject) };
+		lost.EventNames = new string[] { situla.name, signal.name, "Derelict Ship" };
+		lost.EventGOCompletedBool = new bool[3];
+		lost.EventBool = new bool[3];
 		DialogTreeScript dialog = (DialogTreeScript)GameObject.Find("DialogManager/DialogTreeTutorialEnd").GetComponent(typeof(DialogTreeScript));
 		end.newDialogSystem = dialog.transform;
 		dialog.DialogString = new string[1];
@@ -93,5 +107,64 @@ public static partial class Scenes
 		DialogTreeTrigger tree = DialogTree(ship, "DialogTree" + name, "Page", 80f);
 		tree.DialogToTrigger.Capt = capt;
 		return ship;
+	}
+
+	// Ceres's derelict (ScanCeres) and what it reads: its wreck, Lost souls' encounter (its Mission), the voice lines of
+	// each language ("<language>/Dialog1" to 5), Ceres's strike at the player's ship (CeresObj, a flyer with
+	// CeresObjectScript that adds no Dii: ScanCeres installs Ceres by the talk's "Ceres?"), its impact (a particle effect
+	// and a blank placeholder), Ceres's AI (the CeresAIManager's, its image for her wormhole message) and that message.
+	// Found once (CeresAIManager.CeresFound), the event is complete in a later entry: the wreck is gone.
+	static GameObject WireDerelict(GameObject mission)
+	{
+		GameObject derelict = GameObject.Find("Derelict Ship");
+		derelict.transform.position = new Vector3(-700f, 0f, 600f);
+		((BoxCollider)derelict.GetComponent(typeof(BoxCollider))).size = new Vector3(40f, 20f, 80f);
+		for (int language = 0; language < 3; language++)
+		{
+			GameObject lines = new GameObject(language.ToString());
+			lines.transform.parent = derelict.transform;
+			for (int i = 1; i <= 5; i++)
+			{
+				GameObject line = new GameObject("Dialog" + i);
+				line.transform.parent = lines.transform;
+				((AudioSource)Add(line, "AudioSource")).clip = new AudioClip();
+			}
+		}
+		CeresAIManager manager = (CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager));
+		ScanCeres scan = (ScanCeres)derelict.GetComponent(typeof(ScanCeres));
+		scan.EventComplete = manager.CeresFound;
+		scan.Mission = mission;
+		scan.CeresAI = manager.CeresIGo.transform;
+		scan.CeresImage = new Texture2D(1, 1);
+		scan.CeresObj = StoryFlyer("Ceres Strike");
+		((CeresObjectScript)scan.CeresObj.GetComponent(typeof(CeresObjectScript))).CollisionAddToShip = false;
+		scan.CeresImpacteffect = StoryPrefab("Ceres Impact Effect", "ParticleSystem");
+		scan.Impact = StoryPrefab("Ceres Impact");
+		DialogTrigger wormhole = (DialogTrigger)GameObject.Find("DialogManager/CeresDialogTriggers/NearWormhole").GetComponent(typeof(DialogTrigger));
+		wormhole.TriggerObj = new GameObject[] { GameObject.Find("PlacesOfInterest/Wormhole") };
+		wormhole.MultiMessage = new Transform[0];
+		wormhole.TriggerObjects = new GameObject[0];
+		return derelict;
+	}
+
+	// Ceres, the AI that the derelict installs on the player's ship (CeresAIManager.CeresIGo: a ship's AI, CeresAI), on a
+	// new GameControl; and in an area with dialogs, Ceres's words once seven Dii are found (CeresDialogGathered, its
+	// 6666), which CeresAIManager sends as it opens mission 17.
+	static void WireCeresAI(bool area)
+	{
+		CeresAIManager manager = (CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager));
+		if (manager.CeresIGo == null)
+		{
+			manager.CeresIGo = StoryPrefab("Ceres", "ShipAI");
+			ShipAI ceres = (ShipAI)manager.CeresIGo.GetComponent(typeof(ShipAI));
+			ceres.Name = "Ceres";
+			ceres.CeresAI = true;
+			ceres.Image = new Texture2D(1, 1);
+			ceres.SkillValues = new int[ShipAI.SkillArray.Length];
+		}
+		if (area && GameObject.Find("DialogManager") != null)
+		{
+			manager.CeresDialogGathered = StoryDialog("Ceres Dii Gathered", 6666);
+		}
 	}
 }

@@ -19,7 +19,8 @@ public static partial class Scenes
 
 	static void WireJuno()
 	{
-		EncounterMap map = OpenStoryMission("Finding Juno", "Juno");
+		StoryMission("Finding Juno", "Juno");
+		EncounterMap map = (EncounterMap)StoryEncounter("Finding Juno").GetComponent(typeof(EncounterMap));
 		GameObject code = GameObject.Find("Juno Search");
 		// The encounter's scan points, each a place in the area (the eleventh is Juno's, once found).
 		map.EventTrig = EventTrigger.ScanArea;

@@ -19,7 +19,7 @@ public static partial class Scenes
 
 	static void WireLeto()
 	{
-		OpenStoryMission("Freeing Apollo", "Leto");
+		StoryMission("Freeing Apollo", "Leto");
 		EncounterMap mining = (EncounterMap)StoryEncounter("Leto's Ore").GetComponent(typeof(EncounterMap));
 		EncounterMap pirates = (EncounterMap)GameObject.Find("Encounters/Leto's Pirates").GetComponent(typeof(EncounterMap));
 		EncounterMap scan = (EncounterMap)GameObject.Find("Encounters/Leto's Survey").GetComponent(typeof(EncounterMap));

@@ -27,6 +27,9 @@ public static partial class Scenes
 		new Mission("First Steps", 37, true),
 		// The first mission after the tutorial (EndTutorial.FirstMissionID), accepted in CeresFind.
 		new Mission("Lost souls", 3, true),
+		// Opened with Ceres found (ScanCeres.cs:444, CeresAIManager.cs:776), completed with 17 (DiiConsentesScript.cs:695): the
+		// search for the Dii (its name the host's).
+		new Mission("Gathering the Dii", 1, true),
 		// DiiConsentesScript and CeresAIManager: mission 17.
 		new Mission("Dii Consentes", 17, true),
 		// SleepingBeautyCtrl: mission 20.

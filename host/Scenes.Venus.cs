@@ -18,7 +18,8 @@ public static partial class Scenes
 
 	static void WireVenus()
 	{
-		EncounterMap map = OpenStoryMission("Indentured Servant", "Venus");
+		StoryMission("Indentured Servant", "Venus");
+		EncounterMap map = (EncounterMap)StoryEncounter("Indentured Servant").GetComponent(typeof(EncounterMap));
 		GameObject pyskhai = StoryShip("Venus/Pyskhai", "Pirates", new Vector3(0f, 0f, 1500f), true);
 		for (int i = 1; i <= 3; i++)
 		{

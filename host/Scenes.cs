@@ -248,6 +248,7 @@ public static partial class Scenes
 			}
 		}
 		WireLoadScreen(made, kept);
+		WireCeresAI(parts.Contains(Combat));
 		WireHostility(made["UnitManager"]);
 		WireSaves(made["SaveGameManager"]);
 		if (parts.Contains(Fleet) && !kept.Contains("Fleets/PlayerFleet"))

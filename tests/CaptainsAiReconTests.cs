@@ -1,4 +1,4 @@
-// Ceres' scan, an AI captain's choices, captain voices, and the perk window's list on the map through the host.
+// An AI captain's choices, captain voices, and the perk window's list on the map through the host.
 using System;
 using UnityEngine;
 using Xunit;
@@ -6,48 +6,6 @@ using static Scene;
 
 public class CaptainsAiReconTests : LoggedScene
 {
-	// Ceres' derelict: the event window offers the scan only to a player ship within the minimum distance; the
-	// scan counts down, then the window moves to the scan's result and its text.
-	[Fact]
-	public void TheDerelictIsScannedFromCloseRangeAndShowsItsResult()
-	{
-		UnityEngine.Engine.Reset();
-		TextFiles();
-		GameObject cam = Make("MainCamera", "MainCamera", typeof(Camera));
-		((MonoBehaviour)cam.AddComponent(typeof(CameraClickLookAt2))).enabled = false;
-		PlayerHandler player = (PlayerHandler)Make("PlayerManager", "", typeof(PlayerHandler)).GetComponent(typeof(PlayerHandler));
-		player.enabled = false;
-		player.PlayerShip = Make("PlayerShip", "Player").transform;
-		player.PlayerShip.position = new Vector3(400, 0, 0);
-		Make("Derelict", "");
-		Make("Derelict/0", "");
-		for (int i = 1; i <= 5; i++)
-		{
-			Make("Derelict/0/Dialog" + i, "", typeof(AudioSource));
-		}
-		ScanCeres ceres = (ScanCeres)GameObject.Find("Derelict").AddComponent(typeof(ScanCeres));
-		ceres.ScanTime = 1f;
-		Frames(200);
-		ceres.OpenMenu();
-		Frames(1);
-		Assert.Equal("Scanning the derelict.", ceres.MessageText);
-		Assert.DoesNotContain(ceres.Scan_, GUI.LastFrameText);
-		Assert.Contains(ceres.YourDistance_ + "400", GUI.LastFrameText);
-		player.PlayerShip.position = new Vector3(100, 0, 0);
-		Frames(61);
-		Assert.Contains(ceres.Scan_, GUI.LastFrameText);
-		Click(ceres.Scan_);
-		Assert.True(ceres.Scanning);
-		Frames(30);
-		Assert.Equal(TutorialE.first, ceres.CeresStep);
-		Frames(40);
-		Assert.True(ceres.ScanComplete);
-		Assert.False(ceres.Scanning);
-		Assert.Equal(TutorialE.second, ceres.CeresStep);
-		Assert.Equal("Scan complete.", ceres.MessageText);
-		Assert.Contains(ceres.Proceed_, GUI.LastFrameText);
-	}
-
 	// A ship as a battle scene holds it, of the given threat.
 	static ShipStats Ship(string name, string tag, Vector3 position, int threat)
 	{

@@ -14,12 +14,12 @@ public class DroneEndingsTests : LoggedScene
 	[Fact]
 	public void ADroneSentFromTheBoardingWindowTakesPyskhaiAndCompletesVenus()
 	{
-		string lines = IntoTheMap + "click Venus\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 600\nclickat left Leaf on the Wind\nframes 5\n";
+		string lines = "click Venus\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 600\nclickat left Leaf on the Wind\nframes 5\n";
 		foreach (int z in new int[] { 400, 800, 1150 })
 		{
 			lines += "key M\nframes 2\nclickat left 0 0 " + z + "\nframes 600\n";
 		}
-		string screen = Scene.Play(log, lines + "click Understood.\nkey M\nframes 2\nclickat left 0 0 1330\nframes 300\nclickat left Venus/Pyskhai\nframes 2\n" +
+		string screen = Scene.Play(log, IntoTheMap, (Action)(() => Open(13)), lines + "click Understood.\nkey M\nframes 2\nclickat left 0 0 1330\nframes 300\nclickat left Venus/Pyskhai\nframes 2\n" +
 			"click HackTarget\nframes 2\n", (Action)(() =>
 			{
 				// Its chance ("Disable ship 90%") is the captains' skills'; its roll comes from one random sequence, whatever ran before.

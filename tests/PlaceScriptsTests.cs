@@ -17,7 +17,7 @@ public class PlaceScriptsTests : LoggedScene
 	[Fact]
 	public void CeresSpeaksOnEnteringJunosAreaAndHerAnswersEndFindingJuno()
 	{
-		Reach("Juno", 700);
+		Reach("Juno", 700, "Domitianus", 7);
 		Assert.Equal(TriggerOn.EventTrigged, Dialog("CeresJunoFirst").@event);
 		Assert.Contains("Juno hides in this area, captain.", GUI.LastFrameText);
 		Assert.DoesNotContain("Done.", GUI.LastFrameText);
@@ -37,7 +37,7 @@ public class PlaceScriptsTests : LoggedScene
 	[Fact]
 	public void TakingTheFleeingGodAtLetoStartsItAtMercuryAndCeresAnswersEndFindingJuno()
 	{
-		Reach("Leto", 900);
+		Reach("Leto", 900, "Domitianus", 9);
 		Line("click We will buy Apollo: 1000 credits.\nframes 2400");
 		Assert.True(Mission("The Fleeing god").MissionActive);
 		Line("click StarSystemBtn\nframes 2\nclick Yes\nframes 300\nclick Plus\nframes 2\nclick Mercury\nframes 1\nclick Set course\nframes 1800\nclick Enter\nframes 700");

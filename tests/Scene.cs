@@ -345,10 +345,22 @@ public abstract class LoggedScene
 		Scene.Play("frames 3\nload " + scene + "\nframes 1\n", log);
 	}
 
-	// From the start: a new game, a course to the area's body on the map, its Enter and the frames after it.
-	protected void Reach(string body, int frames = 60, string captain = "Domitianus")
+	// From the start: a new game, a course to the area's body on the map, its Enter and the frames after it. The missions
+	// named are opened on the map first, as the story's sender opens them (Ceres's 1, 7, 9 and 13: her talk at the
+	// derelict, played in MissionsStoryTests).
+	protected void Reach(string body, int frames = 60, string captain = "Domitianus", params int[] opened)
 	{
-		Scene.Play("frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick " + captain + "\nclick Select\nclick Start\nframes 300\nclick " + body + "\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes " + frames + "\n", log);
+		Scene.Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick " + captain + "\nclick Select\nclick Start\nframes 300\n",
+			(Action)(() => Open(opened)), "click " + body + "\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes " + frames + "\n");
+	}
+
+	// The missions opened, as the game's own senders broadcast them.
+	protected static void Open(params int[] missions)
+	{
+		foreach (int id in missions)
+		{
+			GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", id);
+		}
 	}
 
 	protected static Transform PlayerShip()

@@ -7,11 +7,13 @@ using Xunit;
 
 public class StoryEncounterAreasTests : LoggedScene
 {
-	// Venus: the mission open on arrival starts the encounter, which shows Pyskhai; Pyskhai destroyed fails it.
+	// Venus: the mission, open (as Ceres's talk at the derelict opens it), starts the encounter, which shows Pyskhai;
+	// Pyskhai destroyed fails it.
 	[Fact]
 	public void PyskhaiShowsOnArrivalAndHerLossFailsVenus()
 	{
 		Load("Venus");
+		Open(13);
 		GameObject pyskhai = GameObject.Find("Venus/Pyskhai");
 		Frames(200);
 		Assert.False(pyskhai.activeSelf);
@@ -26,8 +28,8 @@ public class StoryEncounterAreasTests : LoggedScene
 		NoErrors("MissionScript", "MissionHandler", "EncounterMap");
 	}
 
-	// Finding Juno, played by input from the map: the mission is open on arrival and Ceres speaks; her first answer (2)
-	// adds the mission's second text and opens her third, "Done." (3), which stays open until her next dialog takes the
+	// Finding Juno, played by input from the map: the mission is open (Ceres's, opened on the map) and Ceres speaks; her
+	// first answer (2) adds the mission's second text and opens her third, "Done." (3), which stays open until her next dialog takes the
 	// window. The active scan (V) and move orders in hops west along the scan places (each ahead of the camera that
 	// follows the ship) scan five of them, which shows Juno's place in the navigation computer and opens Ceres's dialog;
 	// a course set there brings the ship to Juno, attacked and tracked until destroyed; her Dii comes out where the
@@ -36,7 +38,7 @@ public class StoryEncounterAreasTests : LoggedScene
 	[Fact]
 	public void FiveScansShowJunoAndHerDestructionCompletesFindingJuno()
 	{
-		Reach("Juno", 700);
+		Reach("Juno", 700, "Domitianus", 7);
 		MissionScript mission = Mission("Finding Juno");
 		Assert.True(mission.MissionActive);
 		Assert.Contains("Where do we look?\nLater.\nDone.\n", Line("click Where do we look?\nframes 2\nclick Back\nframes 2\nscreen"));
@@ -233,7 +235,7 @@ public class StoryEncounterAreasTests : LoggedScene
 	[Fact]
 	public void LetosTasksDoneAndHerAnswerReleaseApollo()
 	{
-		Reach("Leto", 900);
+		Reach("Leto", 900, "Domitianus", 9);
 		Assert.Equal(TriggerOn.EventTrigged, ((DialogTreeTrigger)GameObject.Find("DialogManager/CeresApolloFirst").GetComponent(typeof(DialogTreeTrigger))).@event);
 		string screen = Line("click What would free Apollo?\nframes 60\nscreen");
 		Assert.Contains("The ore?\nThe pirates?\nThe survey?\n", screen);
