@@ -50,7 +50,7 @@ public static partial class Scenes
 		wormhole.TextArray = new string[] { "", "", "" };
 		wormhole.DescriptionArray = new string[] { "", "", "" };
 		EndTutorial end = (EndTutorial)GameObject.Find("10TutorialEndM2").GetComponent(typeof(EndTutorial));
-		end.MessageFrom = BuildShip("Romulus", global::Type.Cruiser, "Terran Alliance", new string[0]);
+		end.MessageFrom = BuildShip("Romulus", global::Type.Frigate, "Terran Alliance", new string[0]);
 		end.MessageFrom.transform.position = new Vector3(100f, 0f, -300f);
 		end.ExtraShip = BuildShip("Ching Yuan", global::Type.Frigate, "Terran Alliance", new string[0]);
 		GameObject.Find("ExtraShipStartPos").transform.position = new Vector3(-100f, 0f, -300f);
@@ -70,11 +70,13 @@ public static partial class Scenes
 		EncounterMap lost = (EncounterMap)GameObject.Find("Encounters/Lost souls").GetComponent(typeof(EncounterMap));
 		lost.EventTrig = EventTrigger.Destination;
 		GameObject signal = GameObject.Find("Lost souls Signal");
-		signal.transform.position = new Vector3(-400f, 0f, 300f);
-		lost.EventGO = new GameObject[] { situla, signal, WireDerelict(lost.gameObject) };
+		signal.transform.position = new Vector3(-700f, 0f, 500f);
+		GameObject derelict = WireDerelict(lost.gameObject);
+		lost.EventGO = new GameObject[] { situla, signal, derelict };
 		lost.EventNames = new string[] { situla.name, signal.name, "Derelict Ship" };
 		lost.EventGOCompletedBool = new bool[3];
 		lost.EventBool = new bool[3];
+		WireCeresCombat(derelict, lost.gameObject, end.MessageFrom);
 		DialogTreeScript dialog = (DialogTreeScript)GameObject.Find("DialogManager/DialogTreeTutorialEnd").GetComponent(typeof(DialogTreeScript));
 		end.newDialogSystem = dialog.transform;
 		dialog.DialogString = new string[1];
@@ -117,8 +119,10 @@ public static partial class Scenes
 	static GameObject WireDerelict(GameObject mission)
 	{
 		GameObject derelict = GameObject.Find("Derelict Ship");
-		derelict.transform.position = new Vector3(-700f, 0f, 600f);
-		((BoxCollider)derelict.GetComponent(typeof(BoxCollider))).size = new Vector3(40f, 20f, 80f);
+		derelict.transform.position = new Vector3(-1400f, 0f, 900f);
+		((BoxCollider)derelict.GetComponent(typeof(BoxCollider))).size = new Vector3(80f, 30f, 160f);
+		// Its power dead, it shows on a ship's radar only within 400 (1000 less 600: CombatLayerChanger.SignalBeyondRadar).
+		((CombatLayerChanger)derelict.GetComponent(typeof(CombatLayerChanger))).SignalBeyondRadar = -600;
 		for (int language = 0; language < 3; language++)
 		{
 			GameObject lines = new GameObject(language.ToString());

@@ -180,6 +180,7 @@ public static partial class Scenes
 		if (scene == "CeresFind")
 		{
 			parts.Add(CeresFind);
+			parts.Add(CeresCombat);
 			parts.Add(Germana);
 		}
 		if (scene == "SolarSystem")

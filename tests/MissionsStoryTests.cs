@@ -62,23 +62,25 @@ public class MissionsStoryTests
 		+ "click Thank you. I am ready.\nframes 300\nscreen\nkey M\nclickat left -87 0 -87\nframes 600\n";
 
 	// In Ceres's area the tutorial's captain speaks once the area is set up, and his answer completes the first mission
-	// and opens Lost souls, which leads past the Situla and her signal to Ceres's derelict. Its window offers the scan
-	// only within its reach; scanned, the derelict explodes, Ceres strikes the player's ship and speaks, and her talk
-	// installs her as the ship's AI (CeresAIManager.AddCeres), completes Lost souls and opens missions 1, 7, 9 and 13.
+	// and opens Lost souls, which leads past the Situla and her signal to Ceres's derelict. Near it the Hydra there show
+	// and attack (CeresCombatMK2), and the Terran fleet comes with Romulus. The derelict's window offers the scan within
+	// its reach; scanned, the derelict explodes, Ceres strikes the player's ship and speaks, and her talk installs her as
+	// the ship's AI (CeresAIManager.AddCeres), completes Lost souls and opens missions 1, 7, 9 and 13.
 	[Fact]
 	public void CeresFoundInTheDerelictBecomesTheShipsAiAndOpensHerMissions()
 	{
-		string screen = PlayChecked(ToSitula + "key M\nclickat left -400 0 300\nframes 900\nkey LeftAlt\nclickat right Derelict Ship\nframes 2\nscreen\n"
-			+ "key M\nclickat left -620 0 500\nframes 900\nscreen\nclick Scan\nframes 700\nscreen\nframes 2100\nscreen\nclick Ceres?\nframes 2\n"
-			+ "click Wait, What?\nframes 2\nclick Dii Consentes?? What?\nframes 2\nclick Strength?\nframes 2\nclick Uh... Okay?\nframes 2\n"
-			+ "click Right..\nframes 600\nkey K\nframes 2\nscreen\n",
+		string screen = PlayChecked(ToSitula + "key M\nclickat left -700 0 500\nframes 1500\nclick WaypointBtn\nframes 2\nclick Mission points\nframes 2\n"
+			+ "click Set course after Derelict Ship\nframes 2\nclick Close\nframes 1800\nscreen\nclick Close\nframes 2\nkey LeftAlt\nclickat right -1400 0 970\nframes 2\n"
+			+ "screen\nclick Scan\nframes 700\nscreen\nframes 2100\nscreen\nclick Ceres?\nframes 2\nclick Wait, What?\nframes 2\nclick Dii Consentes?? What?\nframes 2\n"
+			+ "click Strength?\nframes 2\nclick Uh... Okay?\nframes 2\nclick Right..\nframes 600\nkey K\nframes 2\nscreen\n",
 			"MissionScript", "MissionHandler", "EndTutorial", "CeresFindStart", "DialogTreeScript", "EncounterMap", "CameraClickLookAt2",
-			"ScanCeres", "CeresObjectScript", "CeresAIManager", "DialogTrigger", "ObjectDestroy");
+			"ScanCeres", "CeresObjectScript", "CeresAIManager", "DialogTrigger", "ObjectDestroy", "CeresCombatMK2", "ShipStats");
 		Assert.Contains("Well flown, captain. Your training is over; Ceres station has work for you.", screen);
 		Assert.True(Mission("First Steps").MissionCompleted);
 		Assert.Contains("Mission received:\nLost souls", screen);
-		string[] steps = { "Scanning the derelict.\nMinimum distance for scanning: 250\nYour distance: ", "Scanning the derelict.\nScan\n",
-			"Scan complete.\nProceed\n", "Info\nCeres?\n", "Main missions\nGathering the Dii\nSecondary missions\nIndentured Servant\nFinding Juno\nFreeing Apollo\nCompleted missions\nFirst Steps\nLost souls\n" };
+		string[] steps = { "The big Hydra ship is powering up its weapons.\nClose\n", "Scanning the derelict.\nScan\n", "Scan complete.\nProceed\n",
+			"Romulus here, captain. We take on the big one: keep its escorts off us.\n", "Info\nCeres?\n",
+			"Main missions\nGathering the Dii\nSecondary missions\nIndentured Servant\nFinding Juno\nFreeing Apollo\nCompleted missions\nFirst Steps\nLost souls\n" };
 		int at = 0;
 		foreach (string step in steps)
 		{
@@ -86,6 +88,7 @@ public class MissionsStoryTests
 			Assert.True(at >= 0, step + " in\n" + screen);
 		}
 		Assert.Null(GameObject.Find("Derelict Ship/CeresShip"));
+		Assert.Equal("Romulus", ((CeresCombatMK2)GameObject.Find("Ceres Combat").GetComponent(typeof(CeresCombatMK2))).TerranFleet[0].name);
 		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
 		ShipAI ai = (ShipAI)ship.Find("Ship AI").GetComponentInChildren(typeof(ShipAI));
 		Assert.Equal("Ceres", ai.Name);

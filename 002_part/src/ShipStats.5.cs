@@ -112,19 +112,19 @@ public partial class ShipStats : MonoBehaviour
 				// are dropped.
 				if ((bool)Lowest)
 				{
-					if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "Armor", new object[1] { loc }), changeHP), RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "MaxArmor", new object[1] { loc }))))
+					if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "cen", new object[1] { loc }), changeHP), RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "MaxArmor", new object[1] { loc }))))
 					{
-						RuntimeServices.SetSlice(Lowest.GetComponent("Armor"), "Armor", new object[2] { loc, RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "MaxArmor", new object[1] { loc }) });
+						RuntimeServices.SetSlice(Lowest.GetComponent("Armor"), "cen", new object[2] { loc, RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "MaxArmor", new object[1] { loc }) });
 						changeHP = MaxArmorAtLoc - CurrentArmorAtloc;
 					}
 					else
 					{
-						RuntimeServices.SetSlice(Lowest.GetComponent("Armor"), "Armor", new object[2] { loc, RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "Armor", new object[1] { loc }), changeHP) });
+						RuntimeServices.SetSlice(Lowest.GetComponent("Armor"), "cen", new object[2] { loc, RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "cen", new object[1] { loc }), changeHP) });
 						changeHP = 0;
 					}
 
 					// The routine stops as soon as the chosen face reaches its maximum.
-					if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "Armor", new object[1] { loc }), RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "MaxArmor", new object[1] { loc })))
+					if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "cen", new object[1] { loc }), RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "MaxArmor", new object[1] { loc })))
 					{
 						yield break;
 					}
