@@ -70,7 +70,7 @@ public static partial class Scenes
 		EncounterMap lost = (EncounterMap)GameObject.Find("Encounters/Lost souls").GetComponent(typeof(EncounterMap));
 		lost.EventTrig = EventTrigger.Destination;
 		GameObject signal = GameObject.Find("Lost souls Signal");
-		signal.transform.position = new Vector3(-700f, 0f, 500f);
+		signal.transform.position = new Vector3(-800f, 0f, 200f);
 		GameObject derelict = WireDerelict(lost.gameObject);
 		lost.EventGO = new GameObject[] { situla, signal, derelict };
 		lost.EventNames = new string[] { situla.name, signal.name, "Derelict Ship" };
@@ -119,7 +119,7 @@ public static partial class Scenes
 	static GameObject WireDerelict(GameObject mission)
 	{
 		GameObject derelict = GameObject.Find("Derelict Ship");
-		derelict.transform.position = new Vector3(-1400f, 0f, 900f);
+		derelict.transform.position = new Vector3(-1600f, 0f, 300f);
 		((BoxCollider)derelict.GetComponent(typeof(BoxCollider))).size = new Vector3(80f, 30f, 160f);
 		// Its power dead, it shows on a ship's radar only within 400 (1000 less 600: CombatLayerChanger.SignalBeyondRadar).
 		((CombatLayerChanger)derelict.GetComponent(typeof(CombatLayerChanger))).SignalBeyondRadar = -600;

@@ -69,8 +69,8 @@ public class MissionsStoryTests
 	[Fact]
 	public void CeresFoundInTheDerelictBecomesTheShipsAiAndOpensHerMissions()
 	{
-		string screen = PlayChecked(ToSitula + "key M\nclickat left -700 0 500\nframes 1500\nclick WaypointBtn\nframes 2\nclick Mission points\nframes 2\n"
-			+ "click Set course after Derelict Ship\nframes 2\nclick Close\nframes 1800\nscreen\nclick Close\nframes 2\nkey LeftAlt\nclickat right -1400 0 970\nframes 2\n"
+		string screen = PlayChecked(ToSitula + "click WaypointBtn\nframes 2\nclick Mission points\nframes 2\nclick Set course after Lost souls Signal\nframes 2\nclick Close\nframes 1500\nclick WaypointBtn\nframes 2\nclick Mission points\nframes 2\n"
+			+ "click Set course after Derelict Ship\nframes 2\nclick Close\nframes 1800\nscreen\nclick Close\nframes 2\nkey LeftAlt\nclickat right -1600 0 370\nframes 2\n"
 			+ "screen\nclick Scan\nframes 700\nscreen\nframes 2100\nscreen\nclick Ceres?\nframes 2\nclick Wait, What?\nframes 2\nclick Dii Consentes?? What?\nframes 2\n"
 			+ "click Strength?\nframes 2\nclick Uh... Okay?\nframes 2\nclick Right..\nframes 600\nkey K\nframes 2\nscreen\n",
 			"MissionScript", "MissionHandler", "EndTutorial", "CeresFindStart", "DialogTreeScript", "EncounterMap", "CameraClickLookAt2",
