@@ -17,8 +17,8 @@ public static partial class Scenes
 		new Thing("ExtraShipPos", ""),
 		new Thing("Station Position", ""),
 		new Thing("DestinationPosForOct", ""),
-		// The captain's closing dialog (its lines in AllSceneFiles under "CeresFind/NOCAPT-DialogTreeTutorialEnd."): its
-		// answer sends the tutorial's end its trigger 2.
+		// The captain's closing dialog (its lines in AllSceneFiles under "CeresFind/NOCAPT-DialogTreeTutorialEnd."; its
+		// answers: WireClosingTalk).
 		new Thing("DialogManager", ""),
 		new Thing("DialogManager/DialogTreeTutorialEnd", "", "DialogTreeScript"),
 		// A place of interest: the wormhole that ScanCeres and EndTutorial hand Ceres's wormhole dialog (the "Wormhole"
@@ -69,24 +69,27 @@ public static partial class Scenes
 		StoryMission("Lost souls", "CeresFind");
 		EncounterMap lost = (EncounterMap)GameObject.Find("Encounters/Lost souls").GetComponent(typeof(EncounterMap));
 		lost.EventTrig = EventTrigger.Destination;
+		// Reached by a ship within 200 (the fleet, selected, flies in formation around a point).
+		lost.DestinationRange = 200f;
 		GameObject signal = GameObject.Find("Lost souls Signal");
 		signal.transform.position = new Vector3(-800f, 0f, 200f);
 		GameObject derelict = WireDerelict(lost.gameObject);
-		lost.EventGO = new GameObject[] { situla, signal, derelict };
+		// The derelict's point is its wreck's near end, on the side the signal is (a ship there sees the derelict off the
+		// screen's centre, which the ship panel covers).
+		Transform wreck = derelict.transform.Find("CeresShip");
+		wreck.localPosition = new Vector3(150f, 0f, -20f);
+		lost.EventGO = new GameObject[] { situla, signal, wreck.gameObject };
 		lost.EventNames = new string[] { situla.name, signal.name, "Derelict Ship" };
 		lost.EventGOCompletedBool = new bool[3];
 		lost.EventBool = new bool[3];
 		WireCeresCombat(derelict, lost.gameObject, end.MessageFrom);
+		Transform leaves = WireOctavious(end, wormhole.gameObject);
+		((ScanCeres)derelict.GetComponent(typeof(ScanCeres))).OcativiousByeBye = leaves;
+		WireLostSoulsCourse(lost, signal.transform, GameObject.Find("Big Hydra"), leaves);
 		DialogTreeScript dialog = (DialogTreeScript)GameObject.Find("DialogManager/DialogTreeTutorialEnd").GetComponent(typeof(DialogTreeScript));
 		end.newDialogSystem = dialog.transform;
-		dialog.DialogString = new string[1];
-		dialog.DialogStringAvailable = new bool[] { true };
-		dialog.ResponeOptions = new string[1];
-		dialog.ResponeOptionsAvailable = new bool[] { true };
-		dialog.responseLink = new Transform[1];
-		dialog.ResponseTriggerLink = new Transform[] { end.transform };
-		dialog.ResponseTriggerNumber = new int[] { 2 };
 		Serialized(dialog);
+		WireClosingTalk(dialog, end);
 		// The Situla's captain speaks as the player's ship reaches her (DialogTreeScript reads her tree's lines under
 		// "CeresFind/Tacita Vita-"); her second answer calls the Satyr, whose captain Cato then speaks (his tree's
 		// trigger, number 1, under "CeresFind/Cato-"). What opens the two trees the code does not tell: the host's choice.

@@ -62,17 +62,7 @@ public static partial class Scenes
 	static void FirstEntryAnswers(Transform first, Transform entry)
 	{
 		DialogTreeScript dialog = (DialogTreeScript)first.GetComponent(typeof(DialogTreeScript));
-		GameObject second = new GameObject(first.name + " Page");
-		second.transform.parent = first;
-		DialogTreeScript page = (DialogTreeScript)Add(second, "DialogTreeScript");
-		Serialized(page);
-		page.DialogString = new string[1];
-		page.DialogStringAvailable = new bool[] { true };
-		page.ResponeOptions = new string[1];
-		page.ResponeOptionsAvailable = new bool[] { true };
-		page.responseLink = new Transform[1];
-		page.Root = first;
-		dialog.responseLink[0] = second.transform;
+		dialog.responseLink[0] = TalkPage(dialog, first.name + " Page", null, 0).transform;
 		dialog.ResponseTriggerLink[0] = entry;
 		dialog.ResponseTriggerNumber[0] = 2;
 		dialog.ResponseTriggerLink[2] = entry;

@@ -61,41 +61,6 @@ public class MissionsStoryTests
 	const string ToSitula = NewGame + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\nscreen\n"
 		+ "click Thank you. I am ready.\nframes 300\nscreen\nkey M\nclickat left -87 0 -87\nframes 600\n";
 
-	// In Ceres's area the tutorial's captain speaks once the area is set up, and his answer completes the first mission
-	// and opens Lost souls, which leads past the Situla and her signal to Ceres's derelict. Near it the Hydra there show
-	// and attack (CeresCombatMK2), and the Terran fleet comes with Romulus. The derelict's window offers the scan within
-	// its reach; scanned, the derelict explodes, Ceres strikes the player's ship and speaks, and her talk installs her as
-	// the ship's AI (CeresAIManager.AddCeres), completes Lost souls and opens missions 1, 7, 9 and 13.
-	[Fact]
-	public void CeresFoundInTheDerelictBecomesTheShipsAiAndOpensHerMissions()
-	{
-		string screen = PlayChecked(ToSitula + "click WaypointBtn\nframes 2\nclick Mission points\nframes 2\nclick Set course after Lost souls Signal\nframes 2\nclick Close\nframes 1500\nclick WaypointBtn\nframes 2\nclick Mission points\nframes 2\n"
-			+ "click Set course after Derelict Ship\nframes 2\nclick Close\nframes 1800\nscreen\nclick Close\nframes 2\nkey LeftAlt\nclickat right -1600 0 370\nframes 2\n"
-			+ "screen\nclick Scan\nframes 700\nscreen\nframes 2100\nscreen\nclick Ceres?\nframes 2\nclick Wait, What?\nframes 2\nclick Dii Consentes?? What?\nframes 2\n"
-			+ "click Strength?\nframes 2\nclick Uh... Okay?\nframes 2\nclick Right..\nframes 600\nkey K\nframes 2\nscreen\n",
-			"MissionScript", "MissionHandler", "EndTutorial", "CeresFindStart", "DialogTreeScript", "EncounterMap", "CameraClickLookAt2",
-			"ScanCeres", "CeresObjectScript", "CeresAIManager", "DialogTrigger", "ObjectDestroy", "CeresCombatMK2", "ShipStats");
-		Assert.Contains("Well flown, captain. Your training is over; Ceres station has work for you.", screen);
-		Assert.True(Mission("First Steps").MissionCompleted);
-		Assert.Contains("Mission received:\nLost souls", screen);
-		string[] steps = { "The big Hydra ship is powering up its weapons.\nClose\n", "Scanning the derelict.\nScan\n", "Scan complete.\nProceed\n",
-			"Romulus here, captain. We take on the big one: keep its escorts off us.\n", "Info\nCeres?\n",
-			"Main missions\nGathering the Dii\nSecondary missions\nIndentured Servant\nFinding Juno\nFreeing Apollo\nCompleted missions\nFirst Steps\nLost souls\n" };
-		int at = 0;
-		foreach (string step in steps)
-		{
-			at = screen.IndexOf(step, at);
-			Assert.True(at >= 0, step + " in\n" + screen);
-		}
-		Assert.Null(GameObject.Find("Derelict Ship/CeresShip"));
-		Assert.Equal("Romulus", ((CeresCombatMK2)GameObject.Find("Ceres Combat").GetComponent(typeof(CeresCombatMK2))).TerranFleet[0].name);
-		Transform ship = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
-		ShipAI ai = (ShipAI)ship.Find("Ship AI").GetComponentInChildren(typeof(ShipAI));
-		Assert.Equal("Ceres", ai.Name);
-		Assert.True(CeresAIManager.GetInstance().CeresFound);
-		Assert.False(Mission("Lost souls").MissionFailed);
-	}
-
 	// At the Situla her captain speaks: her first answer leads to her second page and back, her second calls the Satyr,
 	// whose captain answers in turn with his own second page.
 	[Fact]

@@ -107,6 +107,64 @@ public class StoryAreasTests : LoggedScene
 		NoErrors("FortheNeedyCtrl", "MissionScript", "MissionHandler", "EncounterMap", "NPCWaypointHandler", "WaypointScript", "DialogTreeScript", "DialogTreeTrigger");
 	}
 
+	// Ceres's area from the new game: Romulus's closing talk takes Octavious's Ching Yuan into the fleet (its 1, then 2)
+	// and opens Lost souls, which leads past the Situla to her signal, where a cloud halves the ships' radar and Octavious
+	// speaks of it (OctaviousCloudEnter); near Ceres's derelict the Hydra there attack (CeresCombatMK2) and the Terran
+	// fleet comes with Romulus. The derelict scanned explodes, Ceres strikes the player's ship and her talk installs her as
+	// its AI (CeresAIManager.AddCeres), completes Lost souls and opens missions 1, 7, 9 and 13, and Octavious leaves for
+	// the station; the big Hydra ship destroyed, a broken part of Ceres's ship shows, and scanned it brings Octavious's
+	// word and Lost souls' third text (MoveDestionation).
+	[Fact]
+	public void CeresFoundAtTheDerelictBecomesTheShipsAiOpensHerMissionsAndOctaviousLeaves()
+	{
+		Reach("Ceres", 900);
+		Assert.Contains("Well flown, captain. Your training is over; Ceres station has work for you.", GUI.LastFrameText);
+		Line("click May the Ching Yuan fly with us?\nframes 2\nclick Then we are ready.\nframes 600");
+		GameObject octavious = GameObject.Find("Ching Yuan");
+		Assert.Equal("Player", octavious.tag);
+		Assert.True(Mission("Lost souls").MissionActive);
+		Assert.Contains("Lost souls, captain? The Ching Yuan flies with you.", GUI.LastFrameText);
+		string points = "click WaypointBtn\nframes 2\nclick Mission points\nframes 2\nclick Set course after ";
+		Line("click Close\nkey M\nclickat left -87 0 -87\nframes 600\nkey LeftAlt\n" + points + "Lost souls Signal\nframes 2\nclick Close\nframes 1500");
+		Until(() => GUI.LastFrameText.Contains("This cloud halves our radar. Stay close."), 30);
+		Assert.Contains("This cloud halves our radar. Stay close.", GUI.LastFrameText);
+		Line("click Close\nclickat left Leaf on the Wind\nframes 2\n" + points + "Derelict Ship\nframes 2\nclick Close\nframes 1800");
+		Until(() => Vector3.Distance(PlayerShip().position, GameObject.Find("Derelict Ship/CeresShip").transform.position) < 30f, 30);
+		CeresCombatMK2 combat = (CeresCombatMK2)GameObject.Find("Ceres Combat").GetComponent(typeof(CeresCombatMK2));
+		Assert.True(combat.CeresShipSeen);
+		string screen = Line("click Close\nframes 2\nkey LeftAlt\nclickat right Derelict Ship\nframes 2\nscreen\nclick Scan\nframes 700\nscreen\nframes 2100\nscreen\n"
+			+ "click Ceres?\nframes 2\nclick Wait, What?\nframes 2\nclick Dii Consentes?? What?\nframes 2\nclick Strength?\nframes 2\nclick Uh... Okay?\nframes 2\n"
+			+ "click Right..\nframes 600\nscreen\nkey K\nframes 2\nscreen\nkey K\nframes 2");
+		string[] steps = { "Scanning the derelict.\nScan\n", "Scan complete.\nProceed\n", "Info\nCeres?\n",
+			"Ceres is with you now; the station needs the Ching Yuan back. Good hunting, captain.\n",
+			"Main missions\nGathering the Dii\nSecondary missions\nIndentured Servant\nFinding Juno\nFreeing Apollo\nCompleted missions\nFirst Steps\nLost souls\n" };
+		int at = 0;
+		foreach (string step in steps)
+		{
+			at = screen.IndexOf(step, at);
+			Assert.True(at >= 0, step + " in\n" + screen);
+		}
+		Assert.Null(GameObject.Find("Derelict Ship/CeresShip"));
+		ShipAI ai = (ShipAI)PlayerShip().Find("Ship AI").GetComponentInChildren(typeof(ShipAI));
+		Assert.Equal("Ceres", ai.Name);
+		Assert.True(CeresAIManager.GetInstance().CeresFound);
+		Assert.Equal("Romulus", combat.TerranFleet[0].name);
+		Frames(300);
+		Assert.Equal("Terran Alliance", octavious.tag);
+		if (combat.BigHydraShip)
+		{
+			AttackUntilDestroyed("Big Hydra");
+		}
+		Until(() => GameObject.Find("Lost souls Signal").transform.position.x < -1000f, 20);
+		Assert.Contains("The big Hydra ship is gone.", Mission("Lost souls").MissionText);
+		Line("click Close\nframes 2\nclickat right Broken Part\nframes 2\nclick Scan\nframes 700");
+		Assert.Equal(2, ((EncounterMap)GameObject.Find("Encounters/Lost souls").GetComponent(typeof(EncounterMap))).destnumb);
+		Assert.EndsWith("The part is Ceres's own ship: she is aboard the derelict.", Mission("Lost souls").MissionText);
+		Assert.Contains("That part is no Hydra make. Whatever sleeps in that derelict is older.", GUI.LastFrameText);
+		NoErrors("EndTutorial", "CeresFindStart", "DialogTreeScript", "DialogTrigger", "EncounterMap", "MissionScript", "ScanCeres", "CeresObjectScript",
+			"CeresAIManager", "ObjectDestroy", "CeresCombatMK2", "ShipStats", "OctaviousCloudEnter", "ChTagAndGiveDest", "MoveDestionation", "ScanObject");
+	}
+
 	// Dii Consentes to the game's end. Mission 17 is opened by CeresAIManager once seven Dii are found (a whole game):
 	// the test opens it. Charon's dialog opens near him; "Lead on." sends him to Jupiter, the fleet following; his closing
 	// dialog's answer (78) turns him back to the gate and Ceres meets Jupiter; her answer (80) takes her and the Dii
