@@ -162,7 +162,8 @@ public static partial class Scenes
 		CeresAIManager manager = (CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager));
 		if (manager.CeresIGo == null)
 		{
-			manager.CeresIGo = StoryPrefab("Ceres", "ShipAI");
+			manager.CeresIGo = StoryPrefab("Ceres", "ShipAI", "FactoryInfo", "ModuleBase");
+			((ModuleBase)manager.CeresIGo.GetComponent(typeof(ModuleBase))).ModuleType = ModuleTyp.Ceres;
 			ShipAI ceres = (ShipAI)manager.CeresIGo.GetComponent(typeof(ShipAI));
 			ceres.Name = "Ceres";
 			ceres.CeresAI = true;

@@ -165,8 +165,10 @@ public class StoryAreasTests : LoggedScene
 			"CeresAIManager", "ObjectDestroy", "CeresCombatMK2", "ShipStats", "OctaviousCloudEnter", "ChTagAndGiveDest", "MoveDestionation", "ScanObject");
 	}
 
-	// Dii Consentes to the game's end. Mission 17 is opened by CeresAIManager once seven Dii are found (a whole game):
-	// the test opens it. Charon's dialog opens near him; "Lead on." sends him to Jupiter, the fleet following; his closing
+	// Dii Consentes to the game's end. Mission 17 is opened by CeresAIManager once seven Dii are found: the whole game
+	// (each Dii's own test plays its finding) is stood in for by the found Dii that a save's load hands the manager
+	// (UploadBoolData: Ceres, Juno, Vesta, Venus, Minerva, Neptune and Apollo); some 10 s later it opens 17 with Ceres's
+	// words (6666). Charon's dialog opens near him; "Lead on." sends him to Jupiter, the fleet following; his closing
 	// dialog's answer (78) turns him back to the gate and Ceres meets Jupiter; her answer (80) takes her and the Dii
 	// aboard; Jupiter's dialog (his captain's Talk) sets him on his route; the Hydra's nodes destroyed and Jupiter at
 	// his end position, the Dii fly to the gate, whose recovery completes the mission and shows the end window, whose
@@ -175,8 +177,18 @@ public class StoryAreasTests : LoggedScene
 	public void CharonLeadsToJupiterAndTheDiiRecoverTheGateToTheGamesEnd()
 	{
 		Reach("Dii Consentes", 1);
-		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 17);
-		Line("frames 1200");
+		CeresAIManager manager = (CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager));
+		bool[] found = new bool[14];
+		foreach (int index in new int[] { 0, 1, 3, 4, 9, 10, 11 })
+		{
+			found[index] = true;
+		}
+		manager.StartCoroutine(manager.UploadBoolData(found));
+		Until(() => Mission("Dii Consentes").MissionActive, 60);
+		Assert.True(manager.LastMissionTriggered);
+		Until(() => GUI.LastFrameText.Contains("Understood."), 10);
+		Assert.Contains("Seven of us are gathered, captain. The Dii Consentes can be reached now: set course for them.", GUI.LastFrameText);
+		Line("click Understood.\nframes 1200");
 		Assert.Equal("DiiConsentesArea", Application.loadedLevelName);
 		Assert.Null(GameObject.Find("DialogManager/Charon No Mission"));
 		Assert.Contains("Follow me to Jupiter.", GUI.LastFrameText);
@@ -204,7 +216,7 @@ public class StoryAreasTests : LoggedScene
 		Assert.Contains("Congratulations", GUI.LastFrameText);
 		Line("click Quit to Menu\nframes 120");
 		Assert.Equal("StartMenu", Application.loadedLevelName);
-		NoErrors("DiiConsentesScript", "CharonController", "CharonTriggerAttack", "JupiterWaypointControl", "WaypointScript", "NPCWaypointHandler", "MissionScript", "MissionHandler", "EncounterMap", "CeresObjectScript", "GateRotateTo", "DialogTreeScript", "DialogTreeTrigger", "GameEnd");
+		NoErrors("DiiConsentesScript", "CharonController", "CharonTriggerAttack", "JupiterWaypointControl", "WaypointScript", "NPCWaypointHandler", "MissionScript", "MissionHandler", "EncounterMap", "CeresObjectScript", "GateRotateTo", "DialogTreeScript", "DialogTreeTrigger", "GameEnd", "CeresAIManager");
 	}
 
 	// The fleeing god, in Mercury's area: with mission 15 opened, Mercury's first entry sends its start; the
