@@ -113,7 +113,7 @@ public class StoryAreasTests : LoggedScene
 	// fleet comes with Romulus. The derelict scanned explodes, Ceres strikes the player's ship and her talk installs her as
 	// its AI (CeresAIManager.AddCeres), completes Lost souls and opens missions 1, 7, 9 and 13, and Octavious leaves for
 	// the station; the big Hydra ship destroyed, a broken part of Ceres's ship shows, and scanned it brings Octavious's
-	// word and Lost souls' third text (MoveDestionation).
+	// word and Lost souls' third text (MoveDestionation). The area is then left for the map.
 	[Fact]
 	public void CeresFoundAtTheDerelictBecomesTheShipsAiOpensHerMissionsAndOctaviousLeaves()
 	{
@@ -161,7 +161,19 @@ public class StoryAreasTests : LoggedScene
 		Assert.Equal(2, ((EncounterMap)GameObject.Find("Encounters/Lost souls").GetComponent(typeof(EncounterMap))).destnumb);
 		Assert.EndsWith("The part is Ceres's own ship: she is aboard the derelict.", Mission("Lost souls").MissionText);
 		Assert.Contains("That part is no Hydra make. Whatever sleeps in that derelict is older.", GUI.LastFrameText);
-		NoErrors("EndTutorial", "CeresFindStart", "DialogTreeScript", "DialogTrigger", "EncounterMap", "MissionScript", "ScanCeres", "CeresObjectScript",
+		// The Hydra left destroyed, the area is left for the map: its exit saves the fleet's stored modules, the ship's
+		// former AI among them.
+		Line("click Close\nframes 2\nclick Close\nframes 2");
+		foreach (string hydra in new string[] { "Hydra 1", "Hydra 2", "Hydra 3" })
+		{
+			if (GameObject.Find(hydra))
+			{
+				AttackUntilDestroyed(hydra);
+			}
+		}
+		Line("click StarSystemBtn\nframes 2\nclick Yes\nframes 300");
+		Assert.Equal("Solar System", Application.loadedLevelName);
+		NoErrors("SaveGameManagerScript", "EndTutorial", "CeresFindStart", "DialogTreeScript", "DialogTrigger", "EncounterMap", "MissionScript", "ScanCeres", "CeresObjectScript",
 			"CeresAIManager", "ObjectDestroy", "CeresCombatMK2", "ShipStats", "OctaviousCloudEnter", "ChTagAndGiveDest", "MoveDestionation", "ScanObject");
 	}
 
