@@ -163,9 +163,10 @@ public static partial class Scenes
 		if (manager.CeresIGo == null)
 		{
 			manager.CeresIGo = StoryPrefab("Ceres", "ShipAI", "FactoryInfo", "ModuleBase");
-			((ModuleBase)manager.CeresIGo.GetComponent(typeof(ModuleBase))).ModuleType = ModuleTyp.Ceres;
 			// Named by the modules' text ("Ship AI 4": Ceres, her module type's number).
 			((FactoryInfo)manager.CeresIGo.GetComponent(typeof(FactoryInfo))).LocalizationID = 4;
+			((ModuleBase)manager.CeresIGo.GetComponent(typeof(ModuleBase))).ModuleType = ModuleTyp.Ceres;
+			((ModuleBase)manager.CeresIGo.GetComponent(typeof(ModuleBase))).enabled = false;
 			ShipAI ceres = (ShipAI)manager.CeresIGo.GetComponent(typeof(ShipAI));
 			ceres.Name = "Ceres";
 			ceres.CeresAI = true;

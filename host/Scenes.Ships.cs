@@ -252,11 +252,13 @@ public static partial class Scenes
 		}
 		// The ship's AI (a novice: no skill points), a prefab that ShipStats.SetAI puts under the ship's "Ship AI"; a module
 		// of its kind (ModuleBase, AI, named by its FactoryInfo's -1: "Ship AI -1" in TextFiles/Modules and ships), as the
-		// saves of the fleet's stored modules take it once Ceres has put it there.
+		// saves of the fleet's stored modules take it once Ceres has put it there, which draws and does nothing (off).
 		GameObject ai = UnityEngine.Engine.CreatePrefab("Ship AI");
 		((ShipAI)Add(ai, "ShipAI")).SkillValues = new int[ShipAI.SkillArray.Length];
 		Add(ai, "FactoryInfo");
-		((ModuleBase)Add(ai, "ModuleBase")).ModuleType = ModuleTyp.AI;
+		ModuleBase aiModule = (ModuleBase)Add(ai, "ModuleBase");
+		aiModule.ModuleType = ModuleTyp.AI;
+		aiModule.enabled = false;
 		UnityEngine.Engine.RegisterResource("Modules/Ship AI/Ship AI", ai);
 		// A destroyed ship's wreck (tagged Wreck, a body and collider, mineable), its loot and its debris.
 		ShipWreck = UnityEngine.Engine.CreatePrefab("Wreck");

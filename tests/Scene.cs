@@ -312,6 +312,19 @@ public abstract class LoggedScene
 	protected void AttackUntilDestroyed(string path)
 	{
 		GameObject ship = GameObject.Find(path);
+		IntoView(path);
+		Line("clickat right " + path + "\nclickat right " + path);
+		for (int i = 0; i < 180 && ship; i++)
+		{
+			Frames(60);
+		}
+		Assert.False(ship, path);
+	}
+
+	// The arrow keys (a key a step of the camera's look-at point) bring the named object into the view's upper part.
+	protected void IntoView(string path)
+	{
+		GameObject ship = GameObject.Find(path);
 		for (int i = 0; i < 1000; i++)
 		{
 			Vector3 seen = Camera.main.WorldToScreenPoint(ship.transform.position);
@@ -322,12 +335,6 @@ public abstract class LoggedScene
 			}
 			Line("key " + key);
 		}
-		Line("clickat right " + path + "\nclickat right " + path);
-		for (int i = 0; i < 180 && ship; i++)
-		{
-			Frames(60);
-		}
-		Assert.False(ship, path);
 	}
 
 	// Frames, a second at a time, until the condition holds, the given seconds at most.

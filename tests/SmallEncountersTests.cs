@@ -40,9 +40,10 @@ public class SmallEncountersTests : LoggedScene
 
 	// The hoarded data, reached from the trade station: a boarding drone bought (its Drones ammo) and loaded into the
 	// ship's bay (the refit's +), the fleet flies to the area, where the mission is open on arrival and the transport on
-	// its way; the player's ship, stepped up to it, launches the drone at it from its menu, whose 30 s aboard give the
-	// data, and the navigation computer's course to the station (its mission point once the data is taken) completes the
-	// mission.
+	// its way; the player's ship, stepped up to it, launches the drone at it from its menu (the transport brought into
+	// the view), whose 30 s aboard give the data, and the navigation computer's course to the station (its mission point
+	// once the data is taken) completes the mission; the waits go by what they wait for, as the chase goes by the game's
+	// random rolls.
 	[Fact]
 	public void TheHoardedDataTakenAndBroughtToTheStationCompletesTheMission()
 	{
@@ -53,9 +54,14 @@ public class SmallEncountersTests : LoggedScene
 		MissionScript mission = Mission("Hoarding Data");
 		Assert.True(mission.MissionActive);
 		Line("key LeftAlt\nkey M\nclickat left 0 0 400\nframes 600\nkey M\nclickat left 30 0 800\nframes 600\nkey M\nclickat left 50 0 1200\nframes 600\nkey M\nclickat left 100 0 1550\nframes 600\nkey M\nclickat left 200 0 1950\nframes 600");
+		IntoView("Data Transport");
 		Line("clickat left Data Transport\nframes 2\nclick DroneAttackText\nframes 2\nclick LaunchBoardingDr\nframes 3600");
+		Until(() => mission.MissionText.Contains("The data is taken"), 120);
 		Assert.Contains("The data is taken", mission.MissionText);
-		Line("click WaypointBtn\nclick Mission points\nclick Set course after Data Station\nclick Close\nframes 4800");
+		EncounterMap encounter = (EncounterMap)GameObject.Find("Encounters/Hoarding Data").GetComponent(typeof(EncounterMap));
+		Until(() => encounter.destnumb == 1, 120);
+		Line("frames 120\nclick WaypointBtn\nclick Mission points\nclick Set course after Data Station\nclick Close\nframes 4800");
+		Until(() => mission.MissionCompleted, 120);
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
 		NoErrors("HoardingDataEnc", "SetMoveOrderNPCGroup", "DroneBoarding", "ShipCrew", "LandMarks", "MissionScript", "MissionHandler", "EncounterMap");

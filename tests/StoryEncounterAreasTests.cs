@@ -138,11 +138,12 @@ public class StoryEncounterAreasTests : LoggedScene
 	}
 
 	// Vesta, reached from the map: the mission is open on arrival; both lightning rods, each attacked by the player's ship
-	// flown near it (a right click on it), destroyed explode her sphere.
+	// flown near it (a right click on it), destroyed explode her sphere. Played as Gaius, whose frigate outlasts her
+	// lightning, where Domitianus's corvette can fall to it by the game's random rolls.
 	[Fact]
 	public void TheRodsDestroyedExplodeVestasSphere()
 	{
-		Reach("Vesta", 600);
+		Reach("Vesta", 600, "Gaius");
 		MissionScript mission = Mission("The Sacret Fire");
 		Assert.True(mission.MissionActive);
 		Line("key LeftAlt\nframes 2\nkey M\nclickat left -300 0 500\nframes 2400\nkey M\nclickat left -400 0 1080\nframes 2400\nclickat right Lightning Rod 1\nframes 600");
