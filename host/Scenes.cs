@@ -181,6 +181,7 @@ public static partial class Scenes
 		if (scene == "CeresFind")
 		{
 			parts.Add(CeresFind);
+			parts.Add(CeresCombat);
 			parts.Add(Germana);
 		}
 		if (scene == "SolarSystem")
@@ -254,6 +255,7 @@ public static partial class Scenes
 			}
 		}
 		WireLoadScreen(made, kept);
+		WireCeresAI(parts.Contains(Combat));
 		WireHostility(made["UnitManager"]);
 		WireSaves(made["SaveGameManager"]);
 		if (parts.Contains(Fleet) && !kept.Contains("GameControl/Fleets/PlayerFleet"))

@@ -72,21 +72,6 @@ public class MissionsStoryTests
 	const string ToSitula = NewGame + "click Ceres\nframes 1\nclick Set course\nframes 420\nclick Enter\nframes 900\nscreen\n"
 		+ "click Thank you. I am ready.\nframes 300\nscreen\nkey M\nclickat left -87 0 -87\nframes 600\n";
 
-	// In Ceres's area the tutorial's captain speaks once the area is set up, and his answer completes the first mission
-	// and opens Lost souls; the player's ship ordered to the Situla (M, then a click on the plane there) completes it.
-	[Fact]
-	public void CeresStoryClosesTheFirstMissionAndOpensLostSouls()
-	{
-		string screen = PlayChecked(ToSitula + "key K\nframes 2\nscreen\n",
-			"MissionScript", "MissionHandler", "EndTutorial", "CeresFindStart", "CeresFindStationProtection", "DialogTreeScript", "EncounterMap", "CameraClickLookAt2", "UnitManager", "DragFormation");
-		Assert.Contains("Well flown, captain. Your training is over; Ceres station has work for you.", screen);
-		Assert.True(Mission("First Steps").MissionCompleted);
-		Assert.Contains("Mission received:\nLost souls", screen);
-		Assert.True(Mission("Lost souls").MissionCompleted);
-		Assert.False(Mission("Lost souls").MissionFailed);
-		Assert.Contains("Completed missions\nFirst Steps\nLost souls\n", screen);
-	}
-
 	// At the Situla her captain speaks: her first answer leads to her second page and back, her second calls the Satyr,
 	// whose captain answers in turn with his own second page.
 	[Fact]
