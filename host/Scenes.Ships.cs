@@ -55,6 +55,8 @@ public static partial class Scenes
 		new ModuleKind("Repair mk1", "Modules/Internal/Repair", ModuleTyp.Repair, ModuleLoc.Interior, ModuleSize.Small, -3, 400, "Repair"),
 		new ModuleKind("Drone Bay mk1", "Modules/Internal/drone modules", ModuleTyp.Drone, ModuleLoc.Interior, ModuleSize.Medium, -2, 400, "DroneModule"),
 		new ModuleKind("Gun Turret mk1", "Modules/Turrets/GunTurret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 300, "GunTurret"),
+		new ModuleKind("Missile Turret mk1", "Modules/Turrets/Missile Turret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 400, "GunTurret"),
+		new ModuleKind("Plasma Turret mk1", "Modules/Turrets/Plasma Turrets", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -6, 700, "RayTurret"),
 		new ModuleKind("Laser Turret mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -4, 500, "RayTurret"),
 		new ModuleKind("Armor Plate mk1", "Modules/Armor", ModuleTyp.Armor, ModuleLoc.Armor, ModuleSize.Small, 0, 200, "Armor"),
 		new ModuleKind("Heavy Laser mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Large, -12, 1200, "RayTurret")
@@ -431,6 +433,7 @@ public static partial class Scenes
 				fitted.transform.localPosition = Vector3.zero;
 			}
 		}
+		RegisterWeapons();
 	}
 
 	static readonly string[] DroneNames = { "Drone-Utility", "Drone-Defense", "Drone-Cannon", "Drone-Missile", "Drone-Laser", "Drone-Recon", "Drone-Plasma", "Drone-Boarding" };

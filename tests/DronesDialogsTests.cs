@@ -6,56 +6,6 @@ using static Scene;
 
 public class DronesDialogsTests
 {
-	// A drone prefab: a small ship with the drone script, and the combat script for an attack drone.
-	static GameObject DronePrefab(string name, DroneTypes type)
-	{
-		GameObject p = UnityEngine.Engine.CreatePrefab(name);
-		((Rigidbody)p.AddComponent(typeof(Rigidbody))).useGravity = false;
-		Child(p, "ExteriorModules");
-		Child(p, "InteriorModules");
-		p.AddComponent(typeof(ShipStats));
-		p.AddComponent(typeof(ShipCargo));
-		p.AddComponent(typeof(SpaceShip));
-		((Drone)p.AddComponent(typeof(Drone))).Dtype = type;
-		return p;
-	}
-
-	// The attack order: queued, the bay opens and after its release time an armed cannon drone leaves stock, takes
-	// its ammunition from the mothership and goes for the target; recalled, it docks back into stock.
-	[Fact]
-	public void AMothershipLaunchesAnAttackDroneThatDocksBack()
-	{
-		DroneBattle();
-		GameObject cannon = DronePrefab("Drone-Cannon", DroneTypes.Combat);
-		((DroneController)cannon.AddComponent(typeof(DroneController))).CombatDroneType = DroneCTypes.Cannon;
-		DroneHandler handler = Mothership(new GameObject[] { null, null, cannon, null, null, null, null, null });
-		ShipCargo cargo = (ShipCargo)handler.GetComponent(typeof(ShipCargo));
-		cargo.Drones[2] = 2;
-		cargo.CannonAmmo = 25;
-		GameObject pirate = Ship("Pirate", "Pirates", new Vector3(0, 0, 200), 100).gameObject;
-		pirate.SetActive(true);
-		Frames(120);
-		Assert.Equal(4, handler.MaxDronesNumber);
-		handler.LaunchAttackDrone(2, pirate);
-		Frames(60);
-		Assert.Equal(1, handler.CannonDrones.length);
-		Assert.Equal(1, cargo.Drones[2]);
-		Assert.Equal(15, cargo.CannonAmmo);
-		GameObject drone = (GameObject)handler.CannonDrones[0];
-		Assert.Equal("Player", drone.tag);
-		DroneController combat = (DroneController)drone.GetComponent(typeof(DroneController));
-		Assert.Equal(10, ((ShipCargo)drone.GetComponent(typeof(ShipCargo))).CannonAmmo);
-		Frames(5);
-		Assert.Same(pirate.transform, combat.EnemyTarget);
-		Assert.True(combat.CombatActive);
-		drone.transform.position = handler.transform.Find("DroneSpawnPosition").position;
-		combat.ReturnToMotherShip();
-		Frames(2);
-		Assert.Equal(0, handler.CannonDrones.length);
-		Assert.Equal(2, cargo.Drones[2]);
-		Assert.False(drone);
-	}
-
 	// A captain for hire on an independent ship: he keeps his faction as the tag to go back to; hired through his
 	// dialog's first answer, the fleet pays his price, he is in the hire records and his ship joins the player.
 	[Fact]

@@ -198,9 +198,11 @@ namespace UnityEngine
 			return GUI.Pressed(Clickable(text));
 		}
 
+		// As Button: a repeat button without text is named by its style.
 		public static bool RepeatButton(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
 		{
-			return GUI.Pressed(Clickable(GUI.Name(content)));
+			string name = GUI.Name(content);
+			return RepeatButton(string.IsNullOrEmpty(name) && style != null ? style.name : name, style);
 		}
 
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options)

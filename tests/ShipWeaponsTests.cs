@@ -1,0 +1,63 @@
+// What the player's ships fight with beyond their guns, played from the start through the host: the combat drones
+// bought, loaded and launched in Pirate Space.
+using System;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+using static Scene;
+
+public class ShipWeaponsTests : LoggedScene
+{
+	// From the station (docked), out to the map and into Pirate Space, where the pirates have come within the drones' reach.
+	const string ToPirateSpace = "click Close\nframes 2\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 1\n" +
+		"click Pirate Space\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 1200\n";
+
+	static ShipCargo Hold()
+	{
+		return (ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo));
+	}
+
+	static DroneController Drone(string name)
+	{
+		return (DroneController)GameObject.Find(name).GetComponent(typeof(DroneController));
+	}
+
+	// The four combat drones and ten missiles bought at the station, loaded at the refit (the missiles into the hold), then
+	// launched from the ship panel at the pirates: each goes out with its controller and its kind, the cannon drone takes
+	// ten shells and the missile drone the ten missiles from the hold, each attacks a pirate and spends its ammunition;
+	// the pirates destroyed, they come home into the bay.
+	[Fact]
+	public void TheCombatDronesAreBoughtLoadedLaunchedAtThePiratesAndComeHome()
+	{
+		string missiles = string.Concat(Enumerable.Repeat("click + after Missiles:\n", 10));
+		Scene.Play(log, DockedAtTheStation + "click Goods market\nframes 2\nclick Drones ammo\nframes 2\ntype 10\nclick Buy: 50 after Missiles\nframes 30\n" +
+			"type 1\nclick Buy: 15 after Cannon Drone\nframes 30\nclick Buy: 25 after Missile Drone\nframes 30\nclick Buy: 38 after Laser Drone\nframes 30\n" +
+			"click Buy: 75 after Plasma Drone\nframes 30\nclick Refit ship\nframes 30\nclick Drones\nframes 2\nclick + after Cannon Drone: 0 / 1\nframes 30\n" +
+			"click + after Missile Drone: 0 / 1\nframes 30\nclick + after Laser Drone: 0 / 1\nframes 30\nclick + after Plasma Drone: 0 / 1\nframes 30\n" +
+			"click Internals\nframes 2\nclick Cargo ammo\nframes 2\n" + missiles + ToPirateSpace, (Action)(() =>
+			{
+				Assert.Equal(new[] { 1, 1, 1, 0, 1 }, Hold().Drones.Skip(2).Take(5).ToArray());
+				Assert.Equal(10, Hold().Missiles);
+			}), "key LeftAlt\nframes 2\nclick DronesBtn\nframes 2\nclick DroneCannAttack\nframes 60\nclick DroneMissAttack\nframes 60\n" +
+			"click DroneLaserAttack\nframes 60\nclick DronePlasmaAttack\nframes 300", (Action)(() =>
+			{
+				Assert.Equal(new[] { 0, 0, 0, 0, 0 }, Hold().Drones.Skip(2).Take(5).ToArray());
+				Assert.Equal(0, Hold().Missiles);
+				Assert.Equal(DroneCTypes.Cannon, Drone("Drone-Cannon").CombatDroneType);
+				Assert.Equal(DroneCTypes.Plasma, Drone("Drone-Plasma").CombatDroneType);
+				foreach (string name in new[] { "Drone-Cannon", "Drone-Missile", "Drone-Laser", "Drone-Plasma" })
+				{
+					Assert.Equal("Pirates", Drone(name).EnemyTarget.tag);
+				}
+			}), "frames 600", (Action)(() =>
+			{
+				Assert.True(((ShipCargo)GameObject.Find("Drone-Cannon").GetComponent(typeof(ShipCargo))).CannonAmmo < 10);
+				Assert.True(((ShipCargo)GameObject.Find("Drone-Missile").GetComponent(typeof(ShipCargo))).Missiles < 10);
+				Until(() => !GameObject.FindObjectsOfType(typeof(DroneController)).Any(), 120);
+			}));
+		Assert.Null(GameObject.Find("Raider"));
+		Assert.Null(GameObject.Find("Marauder"));
+		Assert.Equal(new[] { 1, 1, 1, 0, 1 }, Hold().Drones.Skip(2).Take(5).ToArray());
+		NoErrors("DroneHandler", "DroneController", "Drone", "GunTurret", "RayTurret", "Rocket", "ShipGUI2");
+	}
+}
