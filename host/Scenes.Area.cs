@@ -118,5 +118,6 @@ public static partial class Scenes
 		// The captains' level-ups (LevelNotifierScript) under the Gui: Captain.LevelUpNotification broadcasts GainedLevel
 		// to the GUI-tagged object and its children.
 		GameObject.Find("LevelNotifier").transform.parent = GameObject.Find("Gui").transform;
+		WirePerkButtons();
 	}
 }

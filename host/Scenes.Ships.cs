@@ -345,7 +345,7 @@ public static partial class Scenes
 			// 8, 9, 10; SpaceShip's proximity check passes over drones by their script). A bullet's collider wakes 0.2 s after
 			// its shot (Bullet.StartCollider), 60 units out, past the drones about its ship.
 			((SphereCollider)Add(d, "SphereCollider")).radius = 3f;
-			if (drone == "Drone-Utility")
+			if (drone.StartsWith("Drone-Utility"))
 			{
 				GameObject ray = new GameObject("Mining Ray");
 				ray.transform.parent = d.transform;
@@ -360,7 +360,7 @@ public static partial class Scenes
 				miner.DirtAndDust = UnityEngine.Engine.CreatePrefab("DirtAndDust");
 				miner.MaximumMinerals = 20;
 			}
-			if (drone == "Drone-Boarding")
+			if (drone.StartsWith("Drone-Boarding"))
 			{
 				// The boarder: DroneBoarding takes its target (SetTarget), makes for it and latches on its hull; a combat drone
 				// by its kind, as DroneHandler counts it back into its bay (AddDrone: Drones[7]).
@@ -434,9 +434,15 @@ public static partial class Scenes
 			}
 		}
 		RegisterWeapons();
+		RegisterPerks();
 	}
 
-	static readonly string[] DroneNames = { "Drone-Utility", "Drone-Defense", "Drone-Cannon", "Drone-Missile", "Drone-Laser", "Drone-Recon", "Drone-Plasma", "Drone-Boarding" };
+	// The drones, and the Drone Expert perk's own at its first two levels (DroneHandler.SetupDrones: armored, armored 2;
+	// the plasma drone stays as it is), that RegisterWeapons makes sturdier.
+	static readonly string[] DroneNames = { "Drone-Utility", "Drone-Defense", "Drone-Cannon", "Drone-Missile", "Drone-Laser", "Drone-Recon", "Drone-Plasma", "Drone-Boarding",
+		"Drone-Utility armored", "Drone-Defense armored", "Drone-Cannon armored", "Drone-Missile armored", "Drone-Laser armored", "Drone-Recon armored",
+		"Drone-Boarding armored", "Drone-Utility armored 2", "Drone-Defense armored 2", "Drone-Cannon armored 2", "Drone-Missile armored 2",
+		"Drone-Laser armored 2", "Drone-Recon armored 2", "Drone-Boarding armored 2" };
 
 	// The fleet's stores: a count for each of the drones that TradeStuff names, and the spare modules in the
 	// PlayerModules pool (kept inactive, as InventoryAndMod stores them) that the refit fits; a save's load replaces them.

@@ -31,15 +31,34 @@ public static partial class Scenes
 		((RayTurret)((GameObject)Resources.Load("Modules/Turrets/Plasma Turrets/Plasma Turret mk1")).GetComponent(typeof(RayTurret))).RayType = RayTyp.Plasma;
 		foreach (string[] drone in CombatDrones)
 		{
-			GameObject d = (GameObject)Resources.Load("drones/" + drone[0]);
-			((Drone)d.GetComponent(typeof(Drone))).Dtype = DroneTypes.Combat;
-			((DroneController)Add(d, "DroneController")).CombatDroneType = (DroneCTypes)System.Enum.Parse(typeof(DroneCTypes), drone[1]);
-			GameObject slot = new GameObject("ExtModPlace1_M");
-			slot.transform.parent = d.transform.Find("ExteriorModules");
-			GameObject weapon = (GameObject)Object.Instantiate(Resources.Load(drone[2]));
-			weapon.name = drone[2].Substring(drone[2].LastIndexOf('/') + 1);
-			weapon.transform.parent = slot.transform;
-			weapon.transform.localPosition = Vector3.zero;
+			foreach (string grade in drone[0] == "Drone-Plasma" ? new[] { "" } : new[] { "", " armored", " armored 2" })
+			{
+				GameObject d = (GameObject)Resources.Load("drones/" + drone[0] + grade);
+				((Drone)d.GetComponent(typeof(Drone))).Dtype = DroneTypes.Combat;
+				((DroneController)Add(d, "DroneController")).CombatDroneType = (DroneCTypes)System.Enum.Parse(typeof(DroneCTypes), drone[1]);
+				GameObject slot = new GameObject("ExtModPlace1_M");
+				slot.transform.parent = d.transform.Find("ExteriorModules");
+				GameObject weapon = (GameObject)Object.Instantiate(Resources.Load(drone[2]));
+				weapon.name = drone[2].Substring(drone[2].LastIndexOf('/') + 1);
+				weapon.transform.parent = slot.transform;
+				weapon.transform.localPosition = Vector3.zero;
+				// Drone Expert's second level betters their damage (the perk's description).
+				if (grade == " armored 2")
+				{
+					Turret gun = (Turret)weapon.GetComponent(typeof(Turret));
+					gun.lowDamage *= 2;
+					gun.highDamage *= 2;
+				}
+			}
+		}
+		// Drone Expert's drones: its first level gives them armour (the perk's description), twice a drone's hull.
+		foreach (string drone in DroneNames)
+		{
+			if (drone.Contains(" armored"))
+			{
+				ShipStats stats = (ShipStats)((GameObject)Resources.Load("drones/" + drone)).GetComponent(typeof(ShipStats));
+				stats.HitPoints = stats.MaxHitpoints = stats.OriginalMaxHitpoints = 20;
+			}
 		}
 	}
 

@@ -60,4 +60,27 @@ public class ShipWeaponsTests : LoggedScene
 		Assert.Equal(new[] { 1, 1, 1, 0, 1 }, Hold().Drones.Skip(2).Take(5).ToArray());
 		NoErrors("DroneHandler", "DroneController", "Drone", "GunTurret", "RayTurret", "Rocket", "ShipGUI2");
 	}
+
+	// The perks: a player's captain is given every registered perk (PerkHandler, from Resources "Perks"), each by its
+	// name in his perk list; with a level gained (its XP given, as a mission's award adds it), Cannon Frenzy is taken, and
+	// the ship panel's button of the perk turns it on: the ship's cannons fire at twice their rate.
+	[Fact]
+	public void ACaptainTakesCannonFrenzyAndItsButtonDoublesTheCannonsRate()
+	{
+		Reach("Pirate Space", 60, "Gaius");
+		Captain captain = (Captain)GameObject.Find("Dominator/Ship Captain").GetComponent(typeof(Captain));
+		GameObject.Find("Dominator").BroadcastMessage("AddXP", captain.xpsForEachLevel[3] - captain.Experience);
+		string screen = Line("frames 60\nclick LevelUpBtn\nframes 2\nclick Gaius\nframes 2\nclick Perks: 1 of 2\nframes 2\nscreen\nclick Cannon Frenzy\n" +
+			"frames 2\nclick Take perk\nframes 30\nclick Close\nframes 2\nkey LeftAlt\nframes 30\nclick CannonFrenzyOff\nframes 5");
+		Assert.Contains("Nuclear Codes\nDrone Expert\nCannon Frenzy\nMissile Barrage\nAI Expert\nData Analyst", screen);
+		Assert.True(((BasePerkScript)captain.transform.Find("Perks/Cannon Frenzy").GetComponent(typeof(BasePerkScript))).PerkActive);
+		Assert.True(((PerkHandler)captain.GetComponent(typeof(PerkHandler))).CannonFrenzy);
+		Assert.True(((SpaceShip)GameObject.Find("Dominator").GetComponent(typeof(SpaceShip))).CannonFrenzy);
+		foreach (GunTurret gun in GameObject.Find("Dominator").GetComponentsInChildren(typeof(GunTurret)))
+		{
+			Assert.True(gun.BoostedRateOfFire);
+		}
+		Assert.Contains("CannonFrenzyOn", GUI.LastFrameText);
+		NoErrors("PerkHandler", "BasePerkScript", "CaptainPerkList", "ShipGUI2", "SpaceShip");
+	}
 }

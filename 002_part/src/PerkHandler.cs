@@ -224,9 +224,9 @@ public class PerkHandler : MonoBehaviour {
 				PlasmaMaster = true;
 			// GetComponent by string finds the component by its type name, so renaming that class
 			// breaks this check.
-			if(perk.GetComponent("CannonFrenzy") && ((BasePerkScript)perk.GetComponent("CannonFrenzy")).PerkActive)
+			if(perk.GetComponent("CannonFrenzy") && ((CannonFrenzy)perk.GetComponent("CannonFrenzy")).PerkActive)
 				CannonFrenzy = true;
-			if(perk.GetComponent("MissileBarrage") && ((BasePerkScript)perk.GetComponent("MissileBarrage")).PerkActive)
+			if(perk.GetComponent("MissileBarrage") && ((MissileBarrage)perk.GetComponent("MissileBarrage")).PerkActive)
 				MissileBarrage = true;
 			
 			if(perk.GetComponent(typeof(NuclearCodes)) && ((NuclearCodes)perk.GetComponent(typeof(NuclearCodes))).PerkActive)
