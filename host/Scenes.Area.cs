@@ -77,8 +77,10 @@ public static partial class Scenes
 		camera.transform.rotation = Quaternion.Euler(30f, 0f, 0f);
 		// The overview (map) camera starts off: SwitchCamera.ChangeCam turns the combat and map cameras each the other way.
 		GameObject.Find("CameraOver").camera.enabled = false;
-		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2).
+		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2), on the planes' layer (8, that
+		// the ships', drones' and missiles' rays leave out: "PlaneSelector").
 		((BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider))).size = new Vector3(100000f, 0f, 100000f);
+		GameObject.Find("FreeMovement").layer = 8;
 		// The four ship groups of the number keys, empty, each with its formation (Group.IsSelected lays it out), flying in
 		// it: a move order sends each ship to its slot of the formation at the point (Group.MoveDestinationTexture).
 		for (int i = 1; i <= 4; i++)

@@ -57,6 +57,7 @@ public static partial class Scenes
 		new ModuleKind("Gun Turret mk1", "Modules/Turrets/GunTurret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 300, "GunTurret"),
 		new ModuleKind("Missile Turret mk1", "Modules/Turrets/Missile Turret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 400, "GunTurret"),
 		new ModuleKind("Plasma Turret mk1", "Modules/Turrets/Plasma Turrets", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -6, 700, "RayTurret"),
+		new ModuleKind("Point Defense mk1", "Modules/Turrets/PointDefense", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 400, "RayTurret"),
 		new ModuleKind("Laser Turret mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -4, 500, "RayTurret"),
 		new ModuleKind("Armor Plate mk1", "Modules/Armor", ModuleTyp.Armor, ModuleLoc.Armor, ModuleSize.Small, 0, 200, "Armor"),
 		new ModuleKind("Heavy Laser mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Large, -12, 1200, "RayTurret")

@@ -1,23 +1,27 @@
-// What the ships and their drones fight with beyond the gun and laser turrets: the combat drones' controllers and
-// weapons, the missiles the launchers fire.
+// What the ships and their drones fight with beyond the gun and laser turrets: the drones' controllers, weapons and
+// radars, the missiles the launchers fire.
 using UnityEngine;
 
 public static partial class Scenes
 {
-	// The combat drones that DroneHandler.SetupDrones loads: each carries its DroneController with its kind, which
-	// ArmDrone loads (cannon shells and missiles from the mothership's hold, AmmoCapacity at a time: laser and plasma
-	// need none), and the weapon of its kind in its exterior hardpoint, that its attack order (AttackOrder) turns on
-	// the target.
-	static readonly string[][] CombatDrones =
+	// The drones that DroneHandler.SetupDrones loads, with what each carries beyond its drive: a combat drone its
+	// DroneController with its kind, which ArmDrone loads (cannon shells and missiles from the mothership's hold,
+	// AmmoCapacity at a time: laser and plasma need none), and the weapon of its kind in its exterior hardpoint, that its
+	// attack order (AttackOrder) turns on the target; the point-defence drone its PointDefenseDrone (it keeps to a follow
+	// point of its ship and burns the enemy's missiles and drones coming near) and a point-defence laser; the recon drone
+	// a radar, to see beyond its ship's.
+	static readonly string[][] DroneKits =
 	{
 		new[] { "Drone-Cannon", "Cannon", "Modules/Turrets/GunTurret/Gun Turret mk1" },
 		new[] { "Drone-Missile", "Missile", "Modules/Turrets/Missile Turret/Missile Turret mk1" },
 		new[] { "Drone-Laser", "Laser", "Modules/Turrets/Laser turret/Laser Turret mk1" },
-		new[] { "Drone-Plasma", "Plasma", "Modules/Turrets/Plasma Turrets/Plasma Turret mk1" }
+		new[] { "Drone-Plasma", "Plasma", "Modules/Turrets/Plasma Turrets/Plasma Turret mk1" },
+		new[] { "Drone-Defense", "PointDefence", "Modules/Turrets/PointDefense/Point Defense mk1" },
+		new[] { "Drone-Recon", "Recon", "Modules/Internal/radar/Radar mk1" }
 	};
 
-	// The weapons' own parts, once the modules are registered: the launchers' missiles, the plasma turret's beam, and
-	// the combat drones' controllers and guns.
+	// The weapons' own parts, once the modules are registered: the launchers' missiles, the plasma turret's beam, the
+	// point defence's aim at missiles, and the drones' kits.
 	static void RegisterWeapons()
 	{
 		GunTurret launcher = (GunTurret)((GameObject)Resources.Load("Modules/Turrets/Missile Turret/Missile Turret mk1")).GetComponent(typeof(GunTurret));
@@ -29,29 +33,43 @@ public static partial class Scenes
 		launcher.AttackRange = 300f;
 		launcher.FireAngle = 30f;
 		((RayTurret)((GameObject)Resources.Load("Modules/Turrets/Plasma Turrets/Plasma Turret mk1")).GetComponent(typeof(RayTurret))).RayType = RayTyp.Plasma;
-		foreach (string[] drone in CombatDrones)
+		// The point defence: a laser that aims at the nearest hostile missile within its reach, turning fast enough to
+		// follow one, and burns a missile's structure (5) in a tick.
+		RayTurret pd = (RayTurret)((GameObject)Resources.Load("Modules/Turrets/PointDefense/Point Defense mk1")).GetComponent(typeof(RayTurret));
+		pd.PointDefence = true;
+		pd.AttackRange = 80f;
+		pd.BaseRotateSpeed = pd.CannonRotateSpeed = 720f;
+		pd.lowDamage = pd.highDamage = 20;
+		foreach (string[] drone in DroneKits)
 		{
 			foreach (string grade in drone[0] == "Drone-Plasma" ? new[] { "" } : new[] { "", " armored", " armored 2" })
 			{
 				GameObject d = (GameObject)Resources.Load("drones/" + drone[0] + grade);
+				bool recon = drone[1] == "Recon";
+				GameObject slot = new GameObject(recon ? "IntModPlace3_M" : "ExtModPlace1_M");
+				slot.transform.parent = d.transform.Find(recon ? "InteriorModules" : "ExteriorModules");
+				GameObject module = Refit(slot, drone[2]);
+				if (recon || drone[1] == "PointDefence")
+				{
+					((Drone)d.GetComponent(typeof(Drone))).Dtype = (DroneTypes)System.Enum.Parse(typeof(DroneTypes), drone[1]);
+					if (!recon)
+					{
+						Add(d, "PointDefenseDrone");
+					}
+					continue;
+				}
 				((Drone)d.GetComponent(typeof(Drone))).Dtype = DroneTypes.Combat;
 				((DroneController)Add(d, "DroneController")).CombatDroneType = (DroneCTypes)System.Enum.Parse(typeof(DroneCTypes), drone[1]);
-				GameObject slot = new GameObject("ExtModPlace1_M");
-				slot.transform.parent = d.transform.Find("ExteriorModules");
-				GameObject weapon = (GameObject)Object.Instantiate(Resources.Load(drone[2]));
-				weapon.name = drone[2].Substring(drone[2].LastIndexOf('/') + 1);
-				weapon.transform.parent = slot.transform;
-				weapon.transform.localPosition = Vector3.zero;
 				// Drone Expert's second level betters their damage (the perk's description).
 				if (grade == " armored 2")
 				{
-					Turret gun = (Turret)weapon.GetComponent(typeof(Turret));
+					Turret gun = (Turret)module.GetComponent(typeof(Turret));
 					gun.lowDamage *= 2;
 					gun.highDamage *= 2;
 				}
 			}
 		}
-		// Drone Expert's drones: its first level gives them armour (the perk's description), twice a drone's hull.
+	// Drone Expert's drones: its first level gives them armour (the perk's description), twice a drone's hull.
 		foreach (string drone in DroneNames)
 		{
 			if (drone.Contains(" armored"))
@@ -60,6 +78,21 @@ public static partial class Scenes
 				stats.HitPoints = stats.MaxHitpoints = stats.OriginalMaxHitpoints = 20;
 			}
 		}
+	}
+
+	// A hardpoint's module taken off and another fitted in its place, as the refit does.
+	static GameObject Refit(GameObject slot, string module)
+	{
+		foreach (Transform fitted in slot.transform)
+		{
+			Object.DestroyImmediate(fitted.gameObject);
+		}
+		GameObject m = (GameObject)Object.Instantiate(Resources.Load(module));
+		m.name = module.Substring(module.LastIndexOf('/') + 1);
+		m.transform.parent = slot.transform;
+		m.transform.localPosition = Vector3.zero;
+		m.transform.localRotation = Quaternion.identity;
+		return m;
 	}
 
 	// A missile as the launchers fire it (Rocket): its body, its collider (that Rocket turns on after its launch), its

@@ -83,4 +83,43 @@ public class ShipWeaponsTests : LoggedScene
 		Assert.Contains("CannonFrenzyOn", GUI.LastFrameText);
 		NoErrors("PerkHandler", "BasePerkScript", "CaptainPerkList", "ShipGUI2", "SpaceShip");
 	}
+
+	// A point-defence drone and a recon drone bought, loaded and launched in Pirate Space, where the Marauder fires
+	// missiles at the player's ship: the point-defence drone (PointDefenseDrone) keeps near its ship and burns missiles
+	// down (their structure gone: a missile that reaches the hull keeps it), the recon drone carries its own radar; each
+	// comes home at its row's recall.
+	[Fact]
+	public void APointDefenceDroneBurnsThePiratesMissilesAndAReconDroneScouts()
+	{
+		System.Collections.Generic.List<Rocket> missiles = new System.Collections.Generic.List<Rocket>();
+		Scene.Play(log, DockedAtTheStation + "click Goods market\nframes 2\nclick Drones ammo\nframes 2\ntype 1\nclick Buy: 50 after PD Drone\nframes 30\n" +
+			"click Buy: 12 after Recon Drone\nframes 30\nclick Refit ship\nframes 30\nclick Drones\nframes 2\nclick + after PD Drone: 0 / 1\nframes 30\n" +
+			"click + after Recon Drone: 0 / 1\nframes 30\n" + ToPirateSpace + "key LeftAlt\nframes 2\nclick DronesBtn\nframes 2\nclick DronePDLaunch\nframes 60\n" +
+			"click ReconDroneLaunch\nframes 180", (Action)(() =>
+			{
+				Assert.Equal(MotherOf("Drone-Defense"), PlayerShip().gameObject);
+				Assert.Equal(500, ((ShipStats)GameObject.Find("Drone-Recon").GetComponent(typeof(ShipStats))).RadarRange);
+				for (int i = 0; i < 120; i++)
+				{
+					Frames(10);
+					foreach (Rocket missile in GameObject.FindObjectsOfType(typeof(Rocket)))
+					{
+						if (!missiles.Contains(missile))
+						{
+							missiles.Add(missile);
+						}
+					}
+				}
+				Assert.Equal(new[] { 0, 0 }, new[] { Hold().Drones[1], Hold().Drones[5] });
+			}), "click RecallDrones after DronePDLaunch\nframes 2\nclick RecallDrones after ReconDroneLaunch\nframes 600");
+		Assert.Contains(missiles, missile => missile.Owner.name == "Marauder" && missile.Structure <= 0);
+		Assert.Equal(new[] { 1, 1 }, new[] { Hold().Drones[1], Hold().Drones[5] });
+		Assert.Null(GameObject.Find("Drone-Defense"));
+		NoErrors("DroneHandler", "PointDefenseDrone", "Drone", "RayTurret", "GunTurret", "Rocket", "ShipGUI2");
+	}
+
+	static GameObject MotherOf(string drone)
+	{
+		return ((PointDefenseDrone)GameObject.Find(drone).GetComponent(typeof(PointDefenseDrone))).MotherShip;
+	}
 }

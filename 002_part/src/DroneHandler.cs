@@ -1017,7 +1017,7 @@ public       class DroneHandler : MonoBehaviour
             if (Tnumb == 5)
                 ReconDrones.Add (drone);
             if (Tnumb == 1) {
-                SetScriptValue (drone.GetComponent ("Drone-Defense"), "MotherShip", MotherShip);
+                SetScriptValue (drone.GetComponent ("PointDefenseDrone"), "MotherShip", MotherShip);
                 PDDrones.Add (drone);
             }
             var numb = ShipC.Drones [Tnumb];

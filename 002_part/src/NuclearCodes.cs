@@ -40,7 +40,9 @@ public class NuclearCodes : MonoBehaviour
 	public virtual void SetShipStats(ShipStats ShipS)
 	{
 		SpaceSh = (SpaceShip)ShipS.transform.GetComponent(typeof(SpaceShip));
-		SpaceSh.CanFireNuke = CanFireRocket;
+		// Every captain holds every perk (Captain.Awake), a station's too, whose ShipStats has no SpaceShip to fire nukes.
+		if (SpaceSh)
+			SpaceSh.CanFireNuke = CanFireRocket;
 	}
 
 	/// <summary>

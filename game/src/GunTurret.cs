@@ -73,6 +73,9 @@ public class GunTurret : Turret
 				Bullet bullet = (Bullet)shot.GetComponent(typeof(Bullet));
 				if (rocket)
 				{
+					// Of its ship's side, as the unit manager lists missiles (a point defence finds its enemy's by it).
+					if (BaseShip)
+						shot.tag = BaseShip.tag;
 					rocket.SetOrigin(BaseShip, transform);
 					rocket.SetDamage((int)(lowDamage * DamageMod), (int)(highDamage * DamageMod), ExplosionRadius);
 					rocket.TrackRocket(MissileSpeed, MissileRotation, aim);

@@ -81,7 +81,8 @@ public class RayTurret : Turret
 	{
 		Transform fp = FirePoint.transform;
 		RaycastHit hit;
-		if (!Physics.Raycast(fp.position, fp.forward, out hit, AttackRange) || hit.transform.root == BaseShip)
+		// The beam passes the layers the game's rays leave out (2 Ignore Raycast, 8 the move planes, 10), not missiles (9).
+		if (!Physics.Raycast(fp.position, fp.forward, out hit, AttackRange, ~((1 << 2) | (1 << 8) | (1 << 10))) || hit.transform.root == BaseShip)
 			return;
 		float dmg = UnityEngine.Random.Range(lowDamage, highDamage + 1) * DamageMod * DamageInterval;
 		if (Boosted)
