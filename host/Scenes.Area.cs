@@ -9,7 +9,7 @@ public static partial class Scenes
 	// set in WireArea.
 	static readonly Thing[] Combat =
 	{
-		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "AntialiasingAsPostEffect", "Blur", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
+		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "AntialiasingAsPostEffect", "Blur", "Bloom", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
 		new Thing("CameraLookAt", ""),
 		new Thing("Group", ""),
 		new Thing("HeadshotList", "", "AllPrefabs", "CaptainGeadshotList"),
@@ -78,9 +78,12 @@ public static partial class Scenes
 		// The overview (map) camera starts off: SwitchCamera.ChangeCam turns the combat and map cameras each the other way.
 		GameObject.Find("CameraOver").camera.enabled = false;
 		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2), on the planes' layer (8, that
-		// the ships', drones' and missiles' rays leave out: "PlaneSelector").
-		((BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider))).size = new Vector3(100000f, 0f, 100000f);
-		GameObject.Find("FreeMovement").layer = 8;
+		// the ships', drones' and missiles' rays leave out: "PlaneSelector"); a trigger, which the clicks' rays meet and
+		// the bodies (missiles, bullets) pass.
+		BoxCollider plane = (BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider));
+		plane.size = new Vector3(100000f, 0f, 100000f);
+		plane.isTrigger = true;
+		plane.gameObject.layer = 8;
 		// The four ship groups of the number keys, empty, each with its formation (Group.IsSelected lays it out), flying in
 		// it: a move order sends each ship to its slot of the formation at the point (Group.MoveDestinationTexture).
 		for (int i = 1; i <= 4; i++)

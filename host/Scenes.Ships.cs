@@ -58,6 +58,8 @@ public static partial class Scenes
 		new ModuleKind("Missile Turret mk1", "Modules/Turrets/Missile Turret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 400, "GunTurret"),
 		new ModuleKind("Plasma Turret mk1", "Modules/Turrets/Plasma Turrets", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -6, 700, "RayTurret"),
 		new ModuleKind("Point Defense mk1", "Modules/Turrets/PointDefense", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 400, "RayTurret"),
+		new ModuleKind("Torpedo Launcher mk1", "Modules/Turrets/Missile Turret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Medium, -3, 800, "GunTurret"),
+		new ModuleKind("Bridge mk1", "Modules/Bridges", ModuleTyp.Bridge, ModuleLoc.Interior, ModuleSize.Medium, 0, 600, "BridgeModule"),
 		new ModuleKind("Laser Turret mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -4, 500, "RayTurret"),
 		new ModuleKind("Armor Plate mk1", "Modules/Armor", ModuleTyp.Armor, ModuleLoc.Armor, ModuleSize.Small, 0, 200, "Armor"),
 		new ModuleKind("Heavy Laser mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Large, -12, 1200, "RayTurret")
@@ -166,6 +168,8 @@ public static partial class Scenes
 			plate.name = "Armor Plate mk1";
 			plate.transform.parent = made[slot].transform;
 		}
+		// Its bridge, that the mount installs as the ship wakes (BridgeModuleInstall).
+		((BridgeModuleInstall)Add(made["Bridge"], "BridgeModuleInstall")).Module = (GameObject)Resources.Load("Modules/Bridges/Bridge mk1");
 		((BoxCollider)Add(made["Mesh"], "BoxCollider")).size = new Vector3(20f, 10f, 40f);
 		// Its destruction (its wreck, no great blast) when its hull is gone.
 		SpaceShipDestroyed destroyed = (SpaceShipDestroyed)Add(ship, "SpaceShipDestroyed");

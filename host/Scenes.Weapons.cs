@@ -24,15 +24,51 @@ public static partial class Scenes
 	// point defence's aim at missiles, and the drones' kits.
 	static void RegisterWeapons()
 	{
-		GunTurret launcher = (GunTurret)((GameObject)Resources.Load("Modules/Turrets/Missile Turret/Missile Turret mk1")).GetComponent(typeof(GunTurret));
-		launcher.TurretType = GTType.Missile;
-		launcher.Projectile = Missile("Missile", MissType.Rocket, 100f, 5);
-		launcher.lowDamage = 10;
-		launcher.highDamage = 15;
-		launcher.reloadTime = 4f;
-		launcher.AttackRange = 300f;
-		launcher.FireAngle = 30f;
-		((RayTurret)((GameObject)Resources.Load("Modules/Turrets/Plasma Turrets/Plasma Turret mk1")).GetComponent(typeof(RayTurret))).RayType = RayTyp.Plasma;
+		Launcher("Missile Turret mk1", GTType.Missile, Missile("Missile", MissType.Rocket, 100f, 5), 10, 15, 4f);
+		// The torpedo launcher: slower, heavier shots; with the Nuclear Codes perk its ship fires nukes (ShipGUI2:
+		// TorpedoLauncher), the nuke that SpaceShip.FireNuke loads, which blasts all within its radius (its explosion's Nuke).
+		Launcher("Torpedo Launcher mk1", GTType.Torpedo, Missile("Torpedo", MissType.Torpedo, 60f, 20), 30, 40, 8f).TorpedoLauncher = true;
+		Rocket nuke = (Rocket)Missile("Nuke", MissType.Nuke, 60f, 30).GetComponent(typeof(Rocket));
+		nuke.lowDamage = 100;
+		nuke.highDamage = 150;
+		nuke.ExplosionRadius = 100;
+		nuke.Trotation = 90f;
+		nuke.reduceTrot = false;
+		nuke.timeOut = 15f;
+		((ExplosionAdvanced)Add(nuke.explosion, "ExplosionAdvanced")).Nuke = true;
+		// The blast's reach as the nuke order shows it under the cursor (CameraClickLookAt2.DrawNukeRadius): a ring and its
+		// sphere.
+		GameObject reach = UnityEngine.Engine.CreatePrefab("NukeExplosionRadius");
+		new GameObject("Sphere").transform.parent = reach.transform;
+		Add(reach, "LineRenderer");
+		CreateLineRCircle ring = (CreateLineRCircle)Add(reach, "CreateLineRCircle");
+		ring.degreesPerSegment = 10;
+		ring.Speed = 1f;
+		UnityEngine.Engine.RegisterResource("Effects/NukeExplosionRadius", reach);
+		// The plasma turret: its beam's effect is a flame, a cone that burns what stands in it (ParticleDamage, and
+		// FlameThrower for its particles' hits), plasma damage both.
+		RayTurret plasma = (RayTurret)((GameObject)Resources.Load("Modules/Turrets/Plasma Turrets/Plasma Turret mk1")).GetComponent(typeof(RayTurret));
+		plasma.RayType = RayTyp.Plasma;
+		plasma.lowDamage = plasma.highDamage = 8;
+		plasma.LaserEffect = new GameObject("Flame");
+		plasma.LaserEffect.transform.parent = plasma.FirePoint.transform;
+		Add(plasma.LaserEffect, "ParticleSystem");
+		((FlameThrower)Add(plasma.LaserEffect, "FlameThrower")).SetDamageAndRange(4, 8, 100, 500);
+		ParticleDamage flame = (ParticleDamage)Add(plasma.LaserEffect, "ParticleDamage");
+		flame.lowDamage = 4;
+		flame.highDamage = 8;
+		// The station always has these in stock (their chance of a place in its market, FactoryInfo.BaseStoreChance).
+		foreach (string module in new[] { "Turrets/Missile Turret/Missile Turret mk1", "Turrets/Missile Turret/Torpedo Launcher mk1",
+			"Turrets/Plasma Turrets/Plasma Turret mk1", "Turrets/PointDefense/Point Defense mk1", "Bridges/Bridge mk1" })
+		{
+			((FactoryInfo)((GameObject)Resources.Load("Modules/" + module)).GetComponent(typeof(FactoryInfo))).BaseStoreChance = 1f;
+		}
+		// The bridge: the crew it takes and how well it runs the ship (the refit shows them).
+		BridgeModule bridge = (BridgeModule)((GameObject)Resources.Load("Modules/Bridges/Bridge mk1")).GetComponent(typeof(BridgeModule));
+		bridge.OperationMod = 1f;
+		bridge.MaxCrewMod = 10;
+		bridge.SkeletonCrewMod = 2;
+		bridge.DamageResistance = 0.1f;
 		// The point defence: a laser that aims at the nearest hostile missile within its reach, turning fast enough to
 		// follow one, and burns a missile's structure (5) in a tick.
 		RayTurret pd = (RayTurret)((GameObject)Resources.Load("Modules/Turrets/PointDefense/Point Defense mk1")).GetComponent(typeof(RayTurret));
@@ -69,15 +105,37 @@ public static partial class Scenes
 				}
 			}
 		}
-	// Drone Expert's drones: its first level gives them armour (the perk's description), twice a drone's hull.
 		foreach (string drone in DroneNames)
 		{
+			GameObject d = (GameObject)Resources.Load("drones/" + drone);
+			// Its end when its hull is gone (SpaceShipDestroyed tells its mothership, Drone.DroneDestroyed): no wreck, debris
+			// or dropped modules.
+			SpaceShipDestroyed end = (SpaceShipDestroyed)Add(d, "SpaceShipDestroyed");
+			end.Wreck = new Transform[0];
+			end.Bigexplosion = new GameObject[0];
+			end.DoCreateDebris = end.DoDropModules = false;
+			// Drone Expert's drones: its first level gives them armour (the perk's description), twice a drone's hull.
 			if (drone.Contains(" armored"))
 			{
-				ShipStats stats = (ShipStats)((GameObject)Resources.Load("drones/" + drone)).GetComponent(typeof(ShipStats));
+				ShipStats stats = (ShipStats)d.GetComponent(typeof(ShipStats));
 				stats.HitPoints = stats.MaxHitpoints = stats.OriginalMaxHitpoints = 20;
 			}
 		}
+	}
+
+	// A launcher module: the kind of its shots, its projectile (under "Projectile prefabs"), their damage, its reload, its
+	// reach and its wide aim (the missiles home in).
+	static GunTurret Launcher(string name, GTType type, GameObject projectile, int low, int high, float reload)
+	{
+		GunTurret launcher = (GunTurret)((GameObject)Resources.Load("Modules/Turrets/Missile Turret/" + name)).GetComponent(typeof(GunTurret));
+		launcher.TurretType = type;
+		launcher.Projectile = projectile;
+		launcher.lowDamage = low;
+		launcher.highDamage = high;
+		launcher.reloadTime = reload;
+		launcher.AttackRange = 300f;
+		launcher.FireAngle = 30f;
+		return launcher;
 	}
 
 	// A hardpoint's module taken off and another fitted in its place, as the refit does.
@@ -95,13 +153,16 @@ public static partial class Scenes
 		return m;
 	}
 
-	// A missile as the launchers fire it (Rocket): its body, its collider (that Rocket turns on after its launch), its
+	// A missile as the launchers fire it (Rocket), under "Projectile prefabs" (where SpaceShip.FireNuke loads the nuke):
+	// its body (its drag keeps its flight along its heading), its collider (that Rocket turns on after its launch), its
 	// thrust sound, its blast, its speed and its structure (what a point defence shoots through).
 	static GameObject Missile(string name, MissType type, float speed, int structure)
 	{
 		GameObject p = UnityEngine.Engine.CreatePrefab(name);
 		p.layer = 9;
-		((Rigidbody)Add(p, "Rigidbody")).useGravity = false;
+		Rigidbody body = (Rigidbody)Add(p, "Rigidbody");
+		body.useGravity = false;
+		body.drag = 2f;
 		((SphereCollider)Add(p, "SphereCollider")).radius = 1f;
 		Add(p, "AudioSource");
 		Rocket rocket = (Rocket)Add(p, "Rocket");
@@ -112,6 +173,7 @@ public static partial class Scenes
 		rocket.Structure = rocket.OrgStructure = structure;
 		rocket.TrackTarget = true;
 		rocket.timeOut = 6f;
+		UnityEngine.Engine.RegisterResource("Projectile prefabs/" + name, p);
 		return p;
 	}
 }

@@ -91,20 +91,6 @@ static class Scene
 		}
 	}
 
-	// A rocket prefab as the launchers fire it (a missile or a torpedo): its body, collider, thrust sound and blast.
-	public static GameObject RocketPrefab(string name, MissType type)
-	{
-		GameObject p = UnityEngine.Engine.CreatePrefab(name);
-		((Rigidbody)p.AddComponent(typeof(Rigidbody))).useGravity = false;
-		p.AddComponent(typeof(SphereCollider));
-		p.AddComponent(typeof(AudioSource));
-		Rocket rocket = (Rocket)p.AddComponent(typeof(Rocket));
-		rocket.MissileType = type;
-		rocket.explosion = UnityEngine.Engine.CreatePrefab("Explosion");
-		rocket.Audio = new AudioClip[0];
-		return p;
-	}
-
 	public static string Play(string commands)
 	{
 		StringWriter output = new StringWriter();

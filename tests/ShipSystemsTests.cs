@@ -1,4 +1,4 @@
-// Ships' systems: energy from the reactor and the modules' demand, damage control, wrecks and salvage, torpedoes.
+// Ships' systems: energy from the reactor and the modules' demand, damage control, wrecks and salvage.
 using System;
 using System.IO;
 using UnityEngine;
@@ -147,32 +147,5 @@ public class ShipSystemsTests
 		Assert.Equal(7, wreck.rigidbody.velocity.z, 1);
 		Assert.True(wreck.TimerDestruct);
 		Assert.Equal((int)Type.Drone, wreck.debrisMult);
-	}
-
-	[Fact]
-	public void ATorpedoLauncherSpendsTheTorpedoesInTheCargoHoldAndStopsWhenTheyRunOut()
-	{
-		Battle();
-		ShipStats shooter = Ship("Shooter", "Terran Alliance", Vector3.zero, 100);
-		ShipStats target = Ship("Raider", "Pirates", new Vector3(0, 0, 100), 100);
-		ShipCargo cargo = (ShipCargo)shooter.gameObject.AddComponent(typeof(ShipCargo));
-		GameObject mount = new GameObject("Torpedo launcher");
-		mount.SetActive(false);
-		mount.transform.parent = shooter.transform.Find("ExteriorModules");
-		mount.transform.localPosition = new Vector3(0, 0, 11);
-		GunTurret launcher = (GunTurret)mount.AddComponent(typeof(GunTurret));
-		launcher.TurretType = GTType.Torpedo;
-		launcher.Projectile = RocketPrefab("Torpedo", MissType.Torpedo);
-		launcher.lowDamage = 30;
-		launcher.highDamage = 30;
-		Wake(shooter, target, launcher);
-		Seconds(0.1f);
-		cargo.Torpedoes = 1;
-		launcher.SendMessage("AttackTarget", target.gameObject);
-		// One torpedo in the hold: it is loaded and fired, strikes for its 30, and the launcher stays silent after.
-		Seconds(6);
-		Assert.Equal(0, cargo.Torpedoes);
-		Assert.Equal(70, target.HitPoints);
-		Assert.Null(GameObject.FindObjectOfType(typeof(Rocket)));
 	}
 }

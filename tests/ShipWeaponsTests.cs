@@ -84,7 +84,7 @@ public class ShipWeaponsTests : LoggedScene
 		NoErrors("PerkHandler", "BasePerkScript", "CaptainPerkList", "ShipGUI2", "SpaceShip");
 	}
 
-	// A point-defence drone and a recon drone bought, loaded and launched in Pirate Space, where the Marauder fires
+	// A point-defence drone and a recon drone bought, loaded and launched in Pirate Space, where the Raider fires
 	// missiles at the player's ship: the point-defence drone (PointDefenseDrone) keeps near its ship and burns missiles
 	// down (their structure gone: a missile that reaches the hull keeps it), the recon drone carries its own radar; each
 	// comes home at its row's recall.
@@ -98,7 +98,6 @@ public class ShipWeaponsTests : LoggedScene
 			"click ReconDroneLaunch\nframes 180", (Action)(() =>
 			{
 				Assert.Equal(MotherOf("Drone-Defense"), PlayerShip().gameObject);
-				Assert.Equal(500, ((ShipStats)GameObject.Find("Drone-Recon").GetComponent(typeof(ShipStats))).RadarRange);
 				for (int i = 0; i < 120; i++)
 				{
 					Frames(10);
@@ -111,8 +110,9 @@ public class ShipWeaponsTests : LoggedScene
 					}
 				}
 				Assert.Equal(new[] { 0, 0 }, new[] { Hold().Drones[1], Hold().Drones[5] });
+				Assert.Equal(500, ((ShipStats)GameObject.Find("Drone-Recon").GetComponent(typeof(ShipStats))).RadarRange);
 			}), "click RecallDrones after DronePDLaunch\nframes 2\nclick RecallDrones after ReconDroneLaunch\nframes 600");
-		Assert.Contains(missiles, missile => missile.Owner.name == "Marauder" && missile.Structure <= 0);
+		Assert.Contains(missiles, missile => missile.Owner.name == "Raider" && missile.Structure <= 0);
 		Assert.Equal(new[] { 1, 1 }, new[] { Hold().Drones[1], Hold().Drones[5] });
 		Assert.Null(GameObject.Find("Drone-Defense"));
 		NoErrors("DroneHandler", "PointDefenseDrone", "Drone", "RayTurret", "GunTurret", "Rocket", "ShipGUI2");
@@ -121,5 +121,40 @@ public class ShipWeaponsTests : LoggedScene
 	static GameObject MotherOf(string drone)
 	{
 		return ((PointDefenseDrone)GameObject.Find(drone).GetComponent(typeof(PointDefenseDrone))).MotherShip;
+	}
+
+	// The torpedo launcher and the ammunition bought at the station, the launcher fitted at the refit in the laser's
+	// place (the refit shows the ship's bridge) and torpedoes and a nuke loaded into the hold: in Pirate Space the launcher
+	// spends the torpedoes at the pirates; with Nuclear Codes taken (a level gained, as a mission's award adds it), the
+	// ship panel's nuke order and a click on the Marauder fire the nuke from the hold, whose blast hurts both pirates.
+	[Fact]
+	public void ATorpedoLauncherIsFittedAndWithNuclearCodesFiresTheNukeAtThePirates()
+	{
+		int[] before = null;
+		string screen = Scene.Play(log, DockedAtTheStation + "click Goods market\nframes 2\nclick Module market\nframes 2\nclick Buy after Torpedo Launcher\n" +
+			"frames 30\nclick Drones ammo\nframes 2\ntype 5\nclick Buy: 125 after Torpedoes\nframes 30\ntype 1\nclick Buy: 150 after Nukes\nframes 30\n" +
+			"click Refit ship\nframes 30\ndrag Torpedo Launcher mk1 > Laser Turret mk1\nframes 30\nclick AI bridge\nframes 5\nscreen\nclick Internals\n" +
+			"frames 2\nclick Cargo ammo\nframes 2\n" + string.Concat(Enumerable.Repeat("click + after Torpedoes:\n", 5)) + "click + after Nukes:\n", (Action)(() =>
+			{
+				Assert.Equal(5, Hold().Torpedoes);
+				Assert.Equal(1, Hold().NukeAmmo);
+				Assert.NotNull(PlayerShip().Find("ExteriorModules/ExtModPlace2_M/Torpedo Launcher mk1"));
+			}), ToPirateSpace, (Action)(() =>
+			{
+				Assert.True(Hold().Torpedoes < 5);
+				Captain captain = (Captain)PlayerShip().Find("Ship Captain").GetComponent(typeof(Captain));
+				PlayerShip().BroadcastMessage("AddXP", captain.xpsForEachLevel[3] - captain.Experience);
+			}), "frames 60\nclick LevelUpBtn\nframes 2\nclick Domitianus\nframes 2\nclick Perks: 1 of 2\nframes 2\nclick Nuclear Codes\nframes 2\n" +
+			"click Take perk\nframes 30\nclick Close\nframes 2\nkey LeftAlt\nframes 30", (Action)(() =>
+				before = new[] { Stats("Raider").HitPoints, Stats("Marauder").HitPoints }), "click NukeBtn\nframes 2\nclickat left Marauder\nframes 180");
+		Assert.Contains("Bridge mk1\nBridge\nPerformance : 100%", screen);
+		Assert.Equal(0, Hold().NukeAmmo);
+		Assert.True(Stats("Raider").HitPoints < before[0] - 50 && Stats("Marauder").HitPoints < before[1] - 50, before[0] + " " + before[1]);
+		NoErrors("SpaceShip", "CameraClickLookAt2", "Rocket", "ExplosionAdvanced", "GunTurret", "NuclearCodes", "InventoryAndMod2", "ShipGUI2");
+	}
+
+	static ShipStats Stats(string name)
+	{
+		return (ShipStats)GameObject.Find(name).GetComponent(typeof(ShipStats));
 	}
 }
