@@ -168,8 +168,11 @@ public static partial class Scenes
 			plate.name = "Armor Plate mk1";
 			plate.transform.parent = made[slot].transform;
 		}
-		// Its bridge, that the mount installs as the ship wakes (BridgeModuleInstall).
-		((BridgeModuleInstall)Add(made["Bridge"], "BridgeModuleInstall")).Module = (GameObject)Resources.Load("Modules/Bridges/Bridge mk1");
+		// The player's ship's bridge, that the mount installs as the ship wakes (BridgeModuleInstall).
+		if (tag == "Player")
+		{
+			((BridgeModuleInstall)Add(made["Bridge"], "BridgeModuleInstall")).Module = (GameObject)Resources.Load("Modules/Bridges/Bridge mk1");
+		}
 		((BoxCollider)Add(made["Mesh"], "BoxCollider")).size = new Vector3(20f, 10f, 40f);
 		// Its destruction (its wreck, no great blast) when its hull is gone.
 		SpaceShipDestroyed destroyed = (SpaceShipDestroyed)Add(ship, "SpaceShipDestroyed");
