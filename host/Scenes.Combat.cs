@@ -33,8 +33,8 @@ public static partial class Scenes
 			ship.transform.position = new Vector3(60f * i, 0f, 0f);
 			ship.transform.rotation = Quaternion.Euler(0f, 180f, 0f);
 		}
-		// The Raider fires missiles in place of its laser (a point defence's quarry).
-		Refit(GameObject.Find("Raider/ExteriorModules/ExtModPlace3_M"), "Modules/Turrets/Missile Turret/Missile Turret mk1");
+		// The Raider fires missiles in place of one of its guns (a point defence's quarry).
+		Refit(GameObject.Find("Raider/ExteriorModules/ExtModPlace1_M"), "Modules/Turrets/Missile Turret/Missile Turret mk1");
 	}
 
 	// A pirate ship, in the scene or as a prefab (the random encounters' ship).

@@ -24,7 +24,7 @@ public static partial class Scenes
 	// point defence's aim at missiles, and the drones' kits.
 	static void RegisterWeapons()
 	{
-		Launcher("Missile Turret mk1", GTType.Missile, Missile("Missile", MissType.Rocket, 100f, 5), 10, 15, 4f);
+		Launcher("Missile Turret mk1", GTType.Missile, Missile("Missile", MissType.Rocket, 100f, 5), 5, 10, 4f);
 		// The torpedo launcher: slower, heavier shots; with the Nuclear Codes perk its ship fires nukes (ShipGUI2:
 		// TorpedoLauncher), the nuke that SpaceShip.FireNuke loads, which blasts all within its radius (its explosion's Nuke).
 		Launcher("Torpedo Launcher mk1", GTType.Torpedo, Missile("Torpedo", MissType.Torpedo, 60f, 20), 30, 40, 8f).TorpedoLauncher = true;
@@ -114,12 +114,10 @@ public static partial class Scenes
 			end.Wreck = new Transform[0];
 			end.Bigexplosion = new GameObject[0];
 			end.DoCreateDebris = end.DoDropModules = false;
-			// Drone Expert's drones: its first level gives them armour (the perk's description), twice a drone's hull.
-			if (drone.Contains(" armored"))
-			{
-				ShipStats stats = (ShipStats)d.GetComponent(typeof(ShipStats));
-				stats.HitPoints = stats.MaxHitpoints = stats.OriginalMaxHitpoints = 20;
-			}
+			// Its hull, a target drone's (BuildShip's for the class); Drone Expert's first level gives them armour (the perk's
+			// description): twice that.
+			ShipStats stats = (ShipStats)d.GetComponent(typeof(ShipStats));
+			stats.HitPoints = stats.MaxHitpoints = stats.OriginalMaxHitpoints = drone.Contains(" armored") ? 100 : 50;
 		}
 	}
 

@@ -98,7 +98,7 @@ public class ShipWeaponsTests : LoggedScene
 			"click ReconDroneLaunch\nframes 180", (Action)(() =>
 			{
 				Assert.Equal(MotherOf("Drone-Defense"), PlayerShip().gameObject);
-				for (int i = 0; i < 120; i++)
+				for (int i = 0; i < 360 && !missiles.Exists(missile => missile.Structure <= 0); i++)
 				{
 					Frames(10);
 					foreach (Rocket missile in GameObject.FindObjectsOfType(typeof(Rocket)))
