@@ -9,7 +9,7 @@ public static partial class Scenes
 	// set in WireArea.
 	static readonly Thing[] Combat =
 	{
-		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "AntialiasingAsPostEffect", "Blur", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
+		new Thing("CombatCamera", "MainCamera", "Camera", "AudioListener", "AudioSource", "AntialiasingAsPostEffect", "Blur", "Bloom", "MouseOrbit", "CameraNumpadMove", "CameraClickLookAt2", "ModifyCamera"),
 		new Thing("CameraLookAt", ""),
 		new Thing("Group", ""),
 		new Thing("HeadshotList", "", "AllPrefabs", "CaptainGeadshotList"),
@@ -86,8 +86,13 @@ public static partial class Scenes
 		camera.transform.rotation = Quaternion.Euler(30f, 0f, 0f);
 		// The overview (map) camera starts off: SwitchCamera.ChangeCam turns the combat and map cameras each the other way.
 		GameObject.Find("CameraOver").camera.enabled = false;
-		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2).
-		((BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider))).size = new Vector3(100000f, 0f, 100000f);
+		// The area's flat move plane, where a move order's click lands (CameraClickLookAt2), on the planes' layer (8, that
+		// the ships', drones' and missiles' rays leave out: "PlaneSelector"); a trigger, which the clicks' rays meet and
+		// the bodies (missiles, bullets) pass.
+		BoxCollider plane = (BoxCollider)GameObject.Find("FreeMovement").GetComponent(typeof(BoxCollider));
+		plane.size = new Vector3(100000f, 0f, 100000f);
+		plane.isTrigger = true;
+		plane.gameObject.layer = 8;
 		// The four ship groups of the number keys, empty, each with its formation (Group.IsSelected lays it out), flying in
 		// it: a move order sends each ship to its slot of the formation at the point (Group.MoveDestinationTexture).
 		for (int i = 1; i <= 4; i++)
@@ -141,5 +146,6 @@ public static partial class Scenes
 		// The captains' level-ups (LevelNotifierScript) under the Gui: Captain.LevelUpNotification broadcasts GainedLevel
 		// to the GUI-tagged object and its children.
 		GameObject.Find("LevelNotifier").transform.parent = GameObject.Find("Gui").transform;
+		WirePerkButtons();
 	}
 }

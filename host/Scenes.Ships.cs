@@ -57,6 +57,11 @@ public static partial class Scenes
 		// The constructor (ShipGUI2's Factory button, HasFactory), sold at the station and fitted at its refit, not carried.
 		new ModuleKind("NanoFactory mk1", "Modules/Internal/Factories", ModuleTyp.Factory, ModuleLoc.Interior, ModuleSize.Small, -3, 1500, "NanoFactory"),
 		new ModuleKind("Gun Turret mk1", "Modules/Turrets/GunTurret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 300, "GunTurret"),
+		new ModuleKind("Missile Turret mk1", "Modules/Turrets/Missile Turret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 400, "GunTurret"),
+		new ModuleKind("Plasma Turret mk1", "Modules/Turrets/Plasma Turrets", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -6, 700, "RayTurret"),
+		new ModuleKind("Point Defense mk1", "Modules/Turrets/PointDefense", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Small, -2, 400, "RayTurret"),
+		new ModuleKind("Torpedo Launcher mk1", "Modules/Turrets/Missile Turret", ModuleTyp.GunTurret, ModuleLoc.Exterior, ModuleSize.Medium, -3, 800, "GunTurret"),
+		new ModuleKind("Bridge mk1", "Modules/Bridges", ModuleTyp.Bridge, ModuleLoc.Interior, ModuleSize.Medium, 0, 600, "BridgeModule"),
 		new ModuleKind("Laser Turret mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Medium, -4, 500, "RayTurret"),
 		new ModuleKind("Armor Plate mk1", "Modules/Armor", ModuleTyp.Armor, ModuleLoc.Armor, ModuleSize.Small, 0, 200, "Armor"),
 		new ModuleKind("Heavy Laser mk1", "Modules/Turrets/Laser turret", ModuleTyp.RayTurret, ModuleLoc.Exterior, ModuleSize.Large, -12, 1200, "RayTurret")
@@ -164,6 +169,11 @@ public static partial class Scenes
 			GameObject plate = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Modules/Armor/Armor Plate mk1"));
 			plate.name = "Armor Plate mk1";
 			plate.transform.parent = made[slot].transform;
+		}
+		// The player's ship's bridge, that the mount installs as the ship wakes (BridgeModuleInstall).
+		if (tag == "Player")
+		{
+			((BridgeModuleInstall)Add(made["Bridge"], "BridgeModuleInstall")).Module = (GameObject)Resources.Load("Modules/Bridges/Bridge mk1");
 		}
 		((BoxCollider)Add(made["Mesh"], "BoxCollider")).size = new Vector3(20f, 10f, 40f);
 		// For the player's, its model, a blank placeholder: the renderer whose bounds size its marker in the fleet view's
@@ -379,7 +389,7 @@ public static partial class Scenes
 			// 8, 9, 10; SpaceShip's proximity check passes over drones by their script). A bullet's collider wakes 0.2 s after
 			// its shot (Bullet.StartCollider), 60 units out, past the drones about its ship.
 			((SphereCollider)Add(d, "SphereCollider")).radius = 3f;
-			if (drone == "Drone-Utility")
+			if (drone.StartsWith("Drone-Utility"))
 			{
 				GameObject ray = new GameObject("Mining Ray");
 				ray.transform.parent = d.transform;
@@ -394,7 +404,7 @@ public static partial class Scenes
 				miner.DirtAndDust = UnityEngine.Engine.CreatePrefab("DirtAndDust");
 				miner.MaximumMinerals = 20;
 			}
-			if (drone == "Drone-Boarding")
+			if (drone.StartsWith("Drone-Boarding"))
 			{
 				// The boarder: DroneBoarding takes its target (SetTarget), makes for it and latches on its hull; a combat drone
 				// by its kind, as DroneHandler counts it back into its bay (AddDrone: Drones[7]).
@@ -469,6 +479,8 @@ public static partial class Scenes
 				fitted.transform.localPosition = Vector3.zero;
 			}
 		}
+		RegisterWeapons();
+		RegisterPerks();
 	}
 
 	// The gun turrets' bullet, the fleet's first blueprint ("Bullet").
@@ -478,7 +490,12 @@ public static partial class Scenes
 		return ((GunTurret)((GameObject)Resources.Load("Modules/Turrets/GunTurret/Gun Turret mk1")).GetComponent(typeof(GunTurret))).Projectile;
 	}
 
-	static readonly string[] DroneNames = { "Drone-Utility", "Drone-Defense", "Drone-Cannon", "Drone-Missile", "Drone-Laser", "Drone-Recon", "Drone-Plasma", "Drone-Boarding" };
+	// The drones, and the Drone Expert perk's own at its first two levels (DroneHandler.SetupDrones: armored, armored 2;
+	// the plasma drone stays as it is), that RegisterWeapons makes sturdier.
+	static readonly string[] DroneNames = { "Drone-Utility", "Drone-Defense", "Drone-Cannon", "Drone-Missile", "Drone-Laser", "Drone-Recon", "Drone-Plasma", "Drone-Boarding",
+		"Drone-Utility armored", "Drone-Defense armored", "Drone-Cannon armored", "Drone-Missile armored", "Drone-Laser armored", "Drone-Recon armored",
+		"Drone-Boarding armored", "Drone-Utility armored 2", "Drone-Defense armored 2", "Drone-Cannon armored 2", "Drone-Missile armored 2",
+		"Drone-Laser armored 2", "Drone-Recon armored 2", "Drone-Boarding armored 2" };
 
 	// The fleet's stores: a count for each of the drones that TradeStuff names, and the spare modules in the
 	// PlayerModules pool (kept inactive, as InventoryAndMod stores them) that the refit fits; a save's load replaces them.
