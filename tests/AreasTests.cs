@@ -51,7 +51,8 @@ public partial class AreasTests : LoggedScene
 	[Fact]
 	public void TheFleetDocksAtTheStationTradesGoodsBuysAModuleAndHiresACaptain()
 	{
-		int spare = 0;
+		int spare = 0, paid = 0;
+		string bought = null;
 		string screen = Play("Domitianus", "Trade Station", "click OpenStation\nframes 70\nclick Goods market\nframes 2",
 			(Action)(() => Assert.Equal(1000, Money())), "type 1\nclick Leaf on the Wind\nframes 2\nclick Buy\nframes 30", (Action)(() =>
 			{
@@ -62,9 +63,16 @@ public partial class AreasTests : LoggedScene
 				Assert.Equal(1000, Money());
 				Assert.Equal(0, Water());
 			}), "click Module market\nframes 2\nscreen", (Action)(() => spare = SpareModules()), "click Buy\nframes 2",
-			(Action)(() => Assert.Equal(1000 - 150, Money())), "click Crew captains\nframes 2\nscreen\nclick Hire\nframes 2");
+			(Action)(() =>
+			{
+				paid = 1000 - Money();
+				Transform store = GameObject.FindGameObjectWithTag("PlayerModules").transform;
+				bought = ((ModuleBase)store.GetChild(store.childCount - 1).GetComponent(typeof(ModuleBase))).ModuleName;
+			}), "click Crew captains\nframes 2\nscreen\nclick Hire\nframes 2");
 		Assert.Contains("Fleet\nGun Turret\n150\nInfo\nSell\nHeavy Laser\n600\n", screen);
-		Assert.Contains("Name\nSolaris\nGun Turret\n150\nInfo\nBuy\n", screen);
+		// The station's first row (its stock is rolled as it starts): the module its Buy stored, by name, and the price paid.
+		System.Text.RegularExpressions.Match row = System.Text.RegularExpressions.Regex.Match(screen, "Name\nSolaris\n([^\n]+)\n([0-9]+)\nInfo\nBuy\n");
+		Assert.Equal(bought + "\n" + paid, row.Groups[1].Value + "\n" + row.Groups[2].Value);
 		Assert.Contains("Gaius", screen);
 		Assert.Equal(spare + 1, SpareModules());
 		Transform captains = GameObject.Find("PlayerFleet/Captains").transform;

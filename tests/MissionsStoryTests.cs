@@ -155,9 +155,17 @@ public class MissionsStoryTests
 		StringWriter log = new StringWriter();
 		TextWriter error = Console.Error;
 		Console.SetError(log);
-		foreach (string line in ("frames 270\nkey LeftAlt\nframes 2\nclickat right " + at + "\nclickat right " + at + "\nframes 7200").Split('\n'))
+		foreach (string line in ("frames 270\nkey LeftAlt\nframes 2\nclickat right " + at + "\nclickat right " + at).Split('\n'))
 		{
 			Program.Command(line, TextWriter.Null);
+		}
+		// The Scout flies at it (its place is rolled: up to 2000 units off, some three and a half minutes) until they fight.
+		GameObject player = GameObject.Find("Scout");
+		Func<bool> fighting = () => player && cruiser && ((SpaceShip)cruiser.GetComponent(typeof(SpaceShip))).Enemy == player &&
+			cruiser.TotalRecievedDamage > 0 && ((ShipStats)player.GetComponent(typeof(ShipStats))).TotalRecievedDamage > 0;
+		for (int i = 0; i < 240 && !fighting(); i++)
+		{
+			Program.Command("frames 60", TextWriter.Null);
 		}
 		Console.SetError(error);
 		Assert.DoesNotContain("Exception", log.ToString());

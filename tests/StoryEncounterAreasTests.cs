@@ -102,20 +102,21 @@ public class StoryEncounterAreasTests : LoggedScene
 		NoErrors("CetusforaChangewaves", "CetusRandomCloudScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
-	// The hunt at Cetus won by Gaius's Dominator: docked at the trade station, two hundred slugs bought into the fleet's
+	// The hunt at Cetus won by Gaius's Dominator: docked at the trade station, nine hundred slugs bought into the fleet's
 	// store and loaded into the ship at its refit, one a click of the slugs' + (the hundred it starts with last the six
-	// raiders only just); at Cetus each wave's two raiders are attacked in turn as they come, a drone gathering their
-	// wrecks' crates after them; all six destroyed complete the mission.
+	// raiders only just, and a hit that breaks its ammo feed spills some two hundred from the hold); at Cetus each wave's
+	// two raiders are attacked in turn as they come, a drone gathering their wrecks' crates after them; all six destroyed
+	// complete the mission.
 	[Fact]
 	public void TheRaidersDestroyedCompleteTheHuntAtCetus()
 	{
-		Scene.Play(Scene.DockedAtTheStation.Replace("Domitianus", "Gaius") + "click Goods market\nframes 5\nclick Drones ammo\nframes 5\ntype 200\nframes 2\n" +
-			"click Buy: 200 after Slugs\nframes 5\nclick Refit ship\nframes 30\nclick Internals\nframes 5\nclick Cargo ammo\nframes 5\n", log);
-		for (int i = 0; i < 200; i++)
+		Scene.Play(Scene.DockedAtTheStation.Replace("Domitianus", "Gaius") + "click Goods market\nframes 5\nclick Drones ammo\nframes 5\ntype 900\nframes 2\n" +
+			"click Buy: 900 after Slugs\nframes 5\nclick Refit ship\nframes 30\nclick Internals\nframes 5\nclick Cargo ammo\nframes 5\n", log);
+		for (int i = 0; i < 900; i++)
 		{
 			Line("click + after Slugs:");
 		}
-		Assert.Equal(300, ((ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo))).CannonAmmo);
+		Assert.Equal(1000, ((ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo))).CannonAmmo);
 		Line("click Close\nframes 5\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 2\nclick Cetus\nframes 1\nclick Set course\nframes 900\n" +
 			"click Enter\nframes 600\nclick Understood.\nframes 60\nkey LeftAlt");
 		for (int w = 1; w <= 3; w++)
