@@ -45,7 +45,9 @@ public class StoryAreasTests : LoggedScene
 		SleepingBeautyCtrl ctrl = (SleepingBeautyCtrl)GameObject.Find("Encounters/Sleeping Beauty").GetComponent(typeof(SleepingBeautyCtrl));
 		Assert.True(ctrl.CryoTubeLanched);
 		Assert.False(mission.MissionCompleted);
-		Line("click GatherLootBtn\nframes 600");
+		// The drone's flight to the drifting tube and back takes some 11 s.
+		Line("click GatherLootBtn");
+		Until(() => ctrl.Cryotube.transform.parent && ctrl.Cryotube.transform.parent.name == "PlayerInventory" && mission.MissionCompleted, 60);
 		Assert.Equal("PlayerInventory", ctrl.Cryotube.transform.parent.name);
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
