@@ -126,9 +126,10 @@ public class TheLostViking : MonoBehaviour
 	
 	public virtual IEnumerator CheckIfVikingHasReachedStation ()
 	{
-		while (true)
+		// Checked every second until the mission is complete: arz within 150 units of LastPoint completes it once, also
+		// where Start ran again (GameControl's "Start" broadcast at an area's entry) and started a second watcher.
+		while (!MissionComplete)
 		{
-			// Checked every second; arz within 150 units of LastPoint completes the mission once.
 			if ((Vector3.Distance(arz.transform.position, LastPoint.position) < 150) == true)
 			{
 				TriggerVal(3321);
