@@ -94,12 +94,14 @@ public class ConstructionInventoryTests
 	// A haul: Caelia's freighter, a cargo hauler, at Caesar, where two huge containers drift. Each, clicked with the
 	// freighter selected, opens its Cargo Section window, whose Add Cargo to Hauler sends a utility drone: it takes the
 	// container in tow, brings it behind the freighter and lets it go, and the container eases into line and links to what
-	// is ahead of it (the freighter, then the first container). A container shot apart leaves the chain.
+	// is ahead of it (the freighter, then the first container); the freighter moved off, the chain follows it. A container
+	// shot apart leaves the chain.
 	[Fact]
 	public void AHaulersDronesLineUpTheContainersBehindIt()
 	{
 		StringWriter log = new StringWriter();
 		CargoHauler hauler = null;
+		Vector3 from = Vector3.zero;
 		string order = "clickat left Cargo Container {0}\nframes 2\nclick Cargo Section\nframes 2\nclick Add Cargo to Hauler\nframes 1800";
 		Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Caelia\nclick Select\nclick Start\n" +
 			"frames 300\nclick Caesar\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 900\nkey LeftAlt\nframes 2\n" + string.Format(order, 1), (Action)(() =>
@@ -107,10 +109,12 @@ public class ConstructionInventoryTests
 				hauler = (CargoHauler)GameObject.Find("Bunny").GetComponent(typeof(CargoHauler));
 				Assert.Equal(GameObject.Find("Cargo Container 1"), hauler.ObjectInTow);
 				Assert.Equal(1, hauler.CountCargosInTow());
-			}), string.Format(order, 2));
+			}), string.Format(order, 2), (Action)(() => from = hauler.transform.position), "key M\nclickat left 0 0 200\nframes 600");
 		GameObject first = GameObject.Find("Cargo Container 1");
 		GameObject second = GameObject.Find("Cargo Container 2");
 		Assert.Equal(2, hauler.CountCargosInTow());
+		// The freighter moved off, the chain follows it in line.
+		Assert.True(Vector3.Distance(from, hauler.transform.position) > 50f);
 		Assert.True(Vector3.Distance(hauler.transform.position - hauler.transform.forward * 40f, second.transform.position) < 0.5f);
 		Assert.Equal(first.rigidbody, ((FixedJoint)second.GetComponent(typeof(FixedJoint))).connectedBody);
 		second.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 10 }));

@@ -223,7 +223,8 @@ public class SmallEncountersTests : LoggedScene
 	// The eels at Zotiak and their hives, fought by input lines after Ceres's tutorial, then the Herring at Ceres. The eels
 	// (EelScript) make for Zotiak; Gaius's Dominator is selected and attacks and tracks each (two right clicks) before it
 	// drains the station; every eel destroyed completes the mission, Ceres's answer opens the hives' (999); the first hive
-	// hit spawns its eels and its neighbour's (spawnEels), and both hives destroyed complete it; her answer to their end
+	// hit spawns its eels and its neighbour's (spawnEels), one latched on the ship rides with it as it flies off, and both
+	// hives destroyed complete it; her answer to their end
 	// makes the Herring's mission available (22). Back at Ceres the ship flown near the Herring opens its captain's dialog;
 	// told to leave, it completes the unwanted presence with the persuasion's text and heads away.
 	[Fact]
@@ -254,7 +255,24 @@ public class SmallEncountersTests : LoggedScene
 		AttackUntilDestroyed("Eel Hives/Eel Hive 2");
 		// The hives' eels drain a lone ship that they latch on: it flies off in two hops, faster than they swim, while the
 		// hives are looked for (every 3 s) and their end opens Ceres's dialog, and leaves once its radar has lost them.
+		// An eel latched on rides with it, at its place on the hull, until it lets go (its target search, every 3 s).
+		EelScript latched = null;
+		for (int i = 0; i < 180 && !(latched = LatchedEel()); i++)
+		{
+			Frames(10);
+		}
+		Transform ship = PlayerShip();
+		Vector3 from = ship.position;
+		Vector3 place = ship.InverseTransformPoint(latched.transform.position);
+		float moved = 0f;
 		Line("key M\nclickat left 3500 0 3700");
+		for (int i = 0; i < 300 && latched && latched.EelState == Eelstate.Attached; i++)
+		{
+			Assert.True(Vector3.Distance(place, ship.InverseTransformPoint(latched.transform.position)) < 0.01f);
+			moved = Vector3.Distance(from, ship.position);
+			Frames(1);
+		}
+		Assert.True(moved > 1f);
 		for (int i = 0; i < 20 && !Line("frames 60\nscreen").Contains("We will see to it."); i++)
 		{
 		}
@@ -277,5 +295,17 @@ public class SmallEncountersTests : LoggedScene
 		Transform herring = GameObject.Find("The Herring").transform;
 		Assert.Equal(GameObject.Find("Herring Destination").transform.position, ((SpaceShip)herring.GetComponent(typeof(SpaceShip))).MovePosition);
 		NoErrors("EelAttackCtrl", "EelScript", "spawnEels", "EelHiveDestructionCtrl", "GermanaTrigger", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree", "SolarFleet", "LoadScene");
+	}
+
+	static EelScript LatchedEel()
+	{
+		foreach (Object eel in Object.FindObjectsOfType(typeof(EelScript)))
+		{
+			if (((EelScript)eel).EelState == Eelstate.Attached)
+			{
+				return (EelScript)eel;
+			}
+		}
+		return null;
 	}
 }

@@ -1,7 +1,7 @@
 // A stand-in for the Unity engine: Collider.
 namespace UnityEngine
 {
-	// Every collider is tested as a sphere or as a box that stays axis-aligned in the world.
+	// Every collider is tested as a sphere or as a box that turns with its transform.
 	// The base shape (MeshCollider and others) is a unit box around the transform.
 	public class Collider : Component
 	{
@@ -95,6 +95,7 @@ namespace UnityEngine
 			}
 		}
 
+		// The extents of the box that holds the shape, along the world's axes.
 		internal Vector3 WorldExtents
 		{
 			get
@@ -104,9 +105,16 @@ namespace UnityEngine
 					float r = WorldRadius;
 					return new Vector3(r, r, r);
 				}
-				Vector3 size = Mul(LocalSize, LossyScale());
-				return new Vector3(System.Math.Abs(size.x), System.Math.Abs(size.y), System.Math.Abs(size.z)) * 0.5f;
+				Vector3 h = HalfSize;
+				Quaternion q = transform.rotation;
+				return Abs(q * new Vector3(h.x, 0f, 0f)) + Abs(q * new Vector3(0f, h.y, 0f)) + Abs(q * new Vector3(0f, 0f, h.z));
 			}
+		}
+
+		// A box's half size along its own axes.
+		internal Vector3 HalfSize
+		{
+			get { return Abs(Mul(LocalSize, LossyScale())) * 0.5f; }
 		}
 
 		internal Vector3 ClosestPoint(Vector3 p)
@@ -118,8 +126,10 @@ namespace UnityEngine
 				float r = WorldRadius;
 				return d.magnitude <= r ? p : c + d.normalized * r;
 			}
-			Vector3 e = WorldExtents;
-			return new Vector3(Clamp(p.x, c.x - e.x, c.x + e.x), Clamp(p.y, c.y - e.y, c.y + e.y), Clamp(p.z, c.z - e.z, c.z + e.z));
+			Vector3 e = HalfSize;
+			Quaternion q = transform.rotation;
+			Vector3 l = Transform.Inverse(q) * (p - c);
+			return c + q * new Vector3(Clamp(l.x, -e.x, e.x), Clamp(l.y, -e.y, e.y), Clamp(l.z, -e.z, e.z));
 		}
 
 		internal bool OverlapsSphere(Vector3 center, float radius)
@@ -142,9 +152,31 @@ namespace UnityEngine
 			{
 				return other.OverlapsSphere(WorldCenter, WorldRadius);
 			}
+			// Two boxes overlap unless one of their 15 separating axes (the faces' normals and the edges' crossings) parts them.
 			Vector3 d = WorldCenter - other.WorldCenter;
-			Vector3 e = WorldExtents + other.WorldExtents;
-			return System.Math.Abs(d.x) < e.x && System.Math.Abs(d.y) < e.y && System.Math.Abs(d.z) < e.z;
+			Vector3[] a = Axes(transform.rotation, HalfSize);
+			Vector3[] b = Axes(other.transform.rotation, other.HalfSize);
+			for (int i = 0; i < 15; i++)
+			{
+				Vector3 axis = i < 3 ? a[i] : (i < 6 ? b[i - 3] : Vector3.Cross(a[(i - 6) / 3], b[(i - 6) % 3]));
+				if (axis.sqrMagnitude > 1e-12f && System.Math.Abs(Vector3.Dot(d, axis)) >= Reach(a, axis) + Reach(b, axis))
+				{
+					return false;
+				}
+			}
+			return true;
+		}
+
+		// A box's half axes in the world.
+		private static Vector3[] Axes(Quaternion q, Vector3 h)
+		{
+			return new Vector3[] { q * new Vector3(h.x, 0f, 0f), q * new Vector3(0f, h.y, 0f), q * new Vector3(0f, 0f, h.z) };
+		}
+
+		// How far a box of those half axes reaches along the axis from its centre (scaled by the axis's length).
+		private static float Reach(Vector3[] halfAxes, Vector3 axis)
+		{
+			return System.Math.Abs(Vector3.Dot(halfAxes[0], axis)) + System.Math.Abs(Vector3.Dot(halfAxes[1], axis)) + System.Math.Abs(Vector3.Dot(halfAxes[2], axis));
 		}
 
 		// Where a ray (dir normalized) first enters the shape grown by `inflate`; a ray that starts inside hits nothing.
@@ -173,14 +205,19 @@ namespace UnityEngine
 				normal = (origin + dir * t - c).normalized;
 				return true;
 			}
-			Vector3 e = WorldExtents + new Vector3(inflate, inflate, inflate);
+			// The box's own space: the ray turned back by its rotation, the normal turned forth.
+			Quaternion rotation = transform.rotation;
+			Quaternion inverse = Transform.Inverse(rotation);
+			origin = inverse * (origin - c);
+			dir = inverse * dir;
+			Vector3 e = HalfSize + new Vector3(inflate, inflate, inflate);
 			float tmin = float.NegativeInfinity;
 			float tmax = float.PositiveInfinity;
 			int axis = -1;
 			float sign = 0f;
 			for (int k = 0; k < 3; k++)
 			{
-				float o = Get(origin, k) - Get(c, k);
+				float o = Get(origin, k);
 				float d = Get(dir, k);
 				float ek = Get(e, k);
 				if (System.Math.Abs(d) < 1e-8f)
@@ -218,7 +255,7 @@ namespace UnityEngine
 				return false;
 			}
 			distance = tmin;
-			normal = new Vector3(axis == 0 ? sign : 0f, axis == 1 ? sign : 0f, axis == 2 ? sign : 0f);
+			normal = rotation * new Vector3(axis == 0 ? sign : 0f, axis == 1 ? sign : 0f, axis == 2 ? sign : 0f);
 			return true;
 		}
 
@@ -241,6 +278,11 @@ namespace UnityEngine
 		private static Vector3 Mul(Vector3 a, Vector3 b)
 		{
 			return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+		}
+
+		private static Vector3 Abs(Vector3 v)
+		{
+			return new Vector3(System.Math.Abs(v.x), System.Math.Abs(v.y), System.Math.Abs(v.z));
 		}
 
 		private static float Get(Vector3 v, int k)

@@ -114,13 +114,15 @@ namespace UnityEngine
 			s_Ignored.Add((collider1, collider2));
 		}
 
-		// Called by the frame loop after FixedUpdate: moves rigidbodies and fires trigger and collision callbacks.
+		// Called by the frame loop after FixedUpdate: moves rigidbodies, holds joined ones together, and fires trigger and
+		// collision callbacks.
 		internal static void Step(float deltaTime)
 		{
 			foreach (Object o in Object.FindObjectsOfType(typeof(Rigidbody)))
 			{
 				((Rigidbody)o).Integrate(deltaTime, s_Gravity);
 			}
+			Joint.HoldBodies();
 			FireContacts();
 		}
 

@@ -265,7 +265,7 @@ namespace UnityEngine
 			return Quaternion.Euler(v.x, v.y, v.z);
 		}
 
-		static Quaternion Inverse(Quaternion q)
+		internal static Quaternion Inverse(Quaternion q)
 		{
 			return new Quaternion(-q.x, -q.y, -q.z, q.w);
 		}
