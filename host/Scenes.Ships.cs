@@ -157,7 +157,8 @@ public static partial class Scenes
 			bool exterior = kind.location == ModuleLoc.Exterior;
 			GameObject slot = new GameObject((exterior ? "ExtModPlace" : "IntModPlace") + (++count[exterior ? 0 : 1]) + "_M");
 			slot.transform.parent = made[exterior ? "ExteriorModules" : "InteriorModules"].transform;
-			slot.transform.localPosition = exterior ? new Vector3(0f, 5f, 10f - 5f * count[0]) : Vector3.zero;
+			// An exterior hardpoint, a turret's mount, stands within the hull's box (10 high), 3 under its top.
+			slot.transform.localPosition = exterior ? new Vector3(0f, 2f, 10f - 5f * count[0]) : Vector3.zero;
 			GameObject fitted = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(kind.folder + "/" + kind.name));
 			fitted.name = kind.name;
 			fitted.transform.parent = slot.transform;
@@ -433,8 +434,9 @@ public static partial class Scenes
 			info.image = new Texture2D(1, 1);
 			info.image.name = kind.name;
 			Component script = Add(m, kind.script);
-			// A turret's barrel (Turret.Cannon), that pitches toward the target, fires from its mouth (FirePoint), above the
-			// hull that the mount stands on (a beam that meets its own ship first does nothing: RayTurret.Shoot).
+			// A turret's barrel (Turret.Cannon), that pitches toward the target, fires from its mouth (FirePoint), within the
+			// hull's box that holds the mount: a ray meets no collider it starts in, so the ship's own hull blocks no beam (one
+			// that meets its own ship first does nothing: RayTurret.Shoot), as the model's turrets fire clear of its hull.
 			if (script is Turret)
 			{
 				GameObject barrel = new GameObject("Cannon");

@@ -2,6 +2,7 @@
 // the carrier, random encounters.
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -129,7 +130,9 @@ public partial class AreasTests : LoggedScene
 		target.SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { damage, ship.transform, Vector3.up, null, null, 2, target, target.transform.position, Vector3.forward, "Laser" }));
 	}
 
-	// The pirates: they find the player's ship and attack it; hit to a fifth of its hull, a pirate retreats (evades).
+	// The pirates: they find the player's ship and attack it; hit to a fifth of its hull or below, a pirate retreats (evades).
+	// The hit meets the face that the pirate, turning and rolling, shows it: it takes that face's armour (a plate's, at
+	// most) with it.
 	[Fact]
 	public void PiratesAttackAndAHurtOneRetreats()
 	{
@@ -138,7 +141,7 @@ public partial class AreasTests : LoggedScene
 			GameObject ship = (GameObject)UnitManager.GetInstance().PlayerUnitsList[0];
 			Assert.Same(ship, ((SpaceShip)GameObject.Find("Raider").GetComponent(typeof(SpaceShip))).Enemy);
 			Assert.True(Stats("Dominator").TotalRecievedDamage > 0);
-			Hit("Raider", Stats("Raider").HitPoints - Stats("Raider").MaxHitpoints / 5);
+			Hit("Raider", Stats("Raider").HitPoints - Stats("Raider").MaxHitpoints / 5 + Stats("Raider").TotalArmor.Max());
 		}), "frames 400", (Action)(() =>
 		{
 			Assert.True(((CaptainAI)GameObject.Find("Raider/Ship Captain").GetComponent(typeof(CaptainAI))).Retreating);
