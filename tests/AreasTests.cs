@@ -82,7 +82,8 @@ public partial class AreasTests : LoggedScene
 		NoErrors("SpaceStationEncounter", "TradeModules", "CaptainListToLoad", "CaptainForHire", "GUITest", "TradeStuff", "ShipCargo");
 	}
 
-	// The ship market: the station sells a copy of each of the host's ships at its price; with the new game's 1000 Solaris
+	// The ship market: the station sells a copy of each of the host's ships at its price (the sum of the cards aboard: its
+	// own twice, its modules', its AI's 10; halved by Domitianus's trade skill); with the new game's 1000 Solaris
 	// none is affordable and its button refuses; with enough, the first affordable is bought, its price paid, and it
 	// leaves the dock into the fleet (the fleet view counts it).
 	[Fact]
@@ -95,10 +96,10 @@ public partial class AreasTests : LoggedScene
 				Assert.Equal(1, UnitManager.GetInstance().GetPlayerShipsnumber());
 				((FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = 7000;
 			}), "frames 2\nscreen\nclick Buy\nframes 600\nclick Close\nframes 2\nclick FleetBtn\nframes 2\nscreen");
-		Assert.Contains("Frigate\nFrigate\nInfo\nCost: 8400\nCan't afford\n", screen);
-		Assert.Contains("Freighter\nFreighter\nInfo\nCost: 7000\nCan't afford\n", screen);
-		Assert.Contains("Corvette\nCorvette\nInfo\nCost: 6250\nBuy\n", screen);
-		Assert.Equal(7000 - 6250, Money());
+		Assert.Contains("Frigate\nFrigate\nInfo\nCost: 8405\nCan't afford\n", screen);
+		Assert.Contains("Freighter\nFreighter\nInfo\nCost: 7005\nCan't afford\n", screen);
+		Assert.Contains("Corvette\nCorvette\nInfo\nCost: 6255\nBuy\n", screen);
+		Assert.Equal(7000 - 6255, Money());
 		Assert.Contains("Ships 2 / 10", screen);
 		NoErrors("SpaceStationEncounter", "TradeModules", "ShipStats", "SpaceShip", "FleetView");
 	}
