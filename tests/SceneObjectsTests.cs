@@ -43,15 +43,16 @@ public class SceneObjectsTests : LoggedScene
 		NoErrors("LandMarks", "GUITest");
 	}
 
-	// The navigation computer's Jump and a marker's "Jump Here" (LongDistanceFunction): at Leto, her first answer lists
-	// her scan points and pirates among the mission points. A click on a scan point's marker opens its Jump Here (the
+	// The navigation computer's Jump and a marker's "Jump Here" (LongDistanceFunction): at Leto (mission 9 opened on the
+	// map, as Ceres's talk at the derelict opens it, for her answer), her first answer lists her scan points and pirates
+	// among the mission points. A click on a scan point's marker opens its Jump Here (the
 	// mouse then moved off the marker, and the ship selected again); then, the ship selected, the navigation computer's
 	// Jump sends it to her first pirate. Each time the ship turns to the point and flies at five times its speed until
 	// it is within 1500 of it (LongDistanceMovement.StopDistance), where the boost is turned off.
 	[Fact]
 	public void TheNavigationComputersJumpFliesTheShipToThePoint()
 	{
-		Reach("Leto", 900);
+		Reach("Leto", 900, "Domitianus", 9);
 		Line("click What would free Apollo?\nframes 60\nclick Farewell.\nframes 30\nclickat left Leaf on the Wind\nframes 2");
 		ShipStats ship = (ShipStats)PlayerShip().GetComponent(typeof(ShipStats));
 		string[] jumps = { "clickat left Leto Scan 1\nclickat left 0 0 200\nkey LeftAlt\nclick Jump Here", "click WaypointBtn\nclick Mission points\nclick Jump after Leto Pirate 1\nclick Close" };
