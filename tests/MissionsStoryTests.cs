@@ -131,10 +131,12 @@ public class MissionsStoryTests
 		}
 		// One field: between 0.7 and 1.3 floating objects, rounded.
 		Assert.Equal(1, found);
-		// Its 5 to 10 cruisers, pirates; the nearest, attacked and tracked by two right clicks on it, fights back.
+		// Its 5 to 10 cruisers, pirates; the nearest over the move plane (at 0: a click at one under it meets the plane, a
+		// move order there), attacked and tracked by two right clicks on it, fights back.
 		ShipStats[] cruisers = System.Array.FindAll((ShipStats[])UnityEngine.Object.FindObjectsOfType(typeof(ShipStats)), s => s.name.StartsWith("Cruiser-"));
 		Assert.InRange(cruisers.Length, 5, 10);
 		Vector3 scout = GameObject.Find("Scout").transform.position;
+		cruisers = System.Array.FindAll(cruisers, s => s.transform.position.y > 0f);
 		ShipStats cruiser = System.Array.Find(cruisers, s => s.tag == "Pirates" && !System.Array.Exists(cruisers, o => Vector3.Distance(o.transform.position, scout) < Vector3.Distance(s.transform.position, scout)));
 		string at = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} {2}", cruiser.transform.position.x, cruiser.transform.position.y, cruiser.transform.position.z);
 		StringWriter log = new StringWriter();
