@@ -205,12 +205,13 @@ public class StoryAreasTests : LoggedScene
 
 	// Dii Consentes to the game's end. Mission 17 is opened by CeresAIManager once seven Dii are found: the whole game
 	// (each Dii's own test plays its finding) is stood in for by the found Dii that a save's load hands the manager
-	// (UploadBoolData: Ceres, Juno, Vesta, Venus, Minerva, Neptune and Apollo); some 10 s later it opens 17 with Ceres's
-	// words (6666). Charon's dialog opens near him; "Lead on." sends him to Jupiter, the fleet following; his closing
-	// dialog's answer (78) turns him back to the gate and Ceres meets Jupiter; her answer (80) takes her and the Dii
-	// aboard; Jupiter's dialog (his captain's Talk) sets him on his route; the Hydra's nodes destroyed and Jupiter at
-	// his end position, the Dii fly to the gate, whose recovery completes the mission and shows the end window, whose
-	// Quit to Menu returns to the start menu.
+	// (UploadBoolData: Ceres, Juno, Vesta, Venus, Minerva, Neptune and Apollo). Ceres found, the area's Start run again
+	// by GameControl's broadcast at the fleet's entry shows her entry words (25), which hold the manager while open;
+	// answered, it opens 17 with Ceres's words (6666). Charon's dialog opens near him; "Lead on." sends him to Jupiter,
+	// the fleet following; his closing dialog's answer (78) turns him back to the gate and Ceres meets Jupiter; her
+	// answer (80) takes her and the Dii aboard; Jupiter's dialog (his captain's Talk) sets him on his route; the Hydra's
+	// nodes destroyed and Jupiter at his end position, the Dii fly to the gate, whose recovery completes the mission and
+	// shows the end window, whose Quit to Menu returns to the start menu.
 	[Fact]
 	public void CharonLeadsToJupiterAndTheDiiRecoverTheGateToTheGamesEnd()
 	{
@@ -222,6 +223,8 @@ public class StoryAreasTests : LoggedScene
 			found[index] = true;
 		}
 		manager.StartCoroutine(manager.UploadBoolData(found));
+		Until(() => GUI.LastFrameText.Contains("The gate is near, captain.") && GUI.LastFrameText.Contains("Understood."), 20);
+		Line("click Understood.\nframes 2");
 		Until(() => Mission("Dii Consentes").MissionActive, 60);
 		Assert.True(manager.LastMissionTriggered);
 		Until(() => GUI.LastFrameText.Contains("Understood."), 10);
