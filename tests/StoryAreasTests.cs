@@ -41,8 +41,11 @@ public class StoryAreasTests : LoggedScene
 		MissionScript mission = Mission("Sleeping Beauty");
 		Assert.True(mission.MissionActive);
 		Line("key LeftAlt\nkey M\nclickat left 0 0 150\nframes 600\nclickat right Cruiser Beacon\nframes 60\nclick Scan\nframes 700\nclick Close\nkey M\nclickat left 0 0 700\nframes 900");
-		Line("clickat left Derelict Cruiser\nframes 2\nclick DroneAttackText\nframes 2\nclick LaunchBoardingDr\nframes 600");
+		Line("clickat left Derelict Cruiser\nframes 2\nclick DroneAttackText\nframes 2\nclick LaunchBoardingDr");
 		SleepingBeautyCtrl ctrl = (SleepingBeautyCtrl)GameObject.Find("Encounters/Sleeping Beauty").GetComponent(typeof(SleepingBeautyCtrl));
+		// The drone's drive wakes at its ShipStats' first count of its engines, a roll of up to 3 s (ManageAll): the tube
+		// is launched some 9 to 13 s after the click (its flight, the watch's second, the 3 s the cruiser waits).
+		Until(() => ctrl.CryoTubeLanched, 20);
 		Assert.True(ctrl.CryoTubeLanched);
 		Assert.False(mission.MissionCompleted);
 		// The drone's flight to the drifting tube and back takes some 11 s.
