@@ -50,6 +50,9 @@ public static partial class Scenes
 		combat.TerranFleetDestination = GameObject.Find("Terran Fleet Destination").transform;
 		combat.TerranFleetDestination.position = new Vector3(-1600f, 0f, 450f);
 		combat.TheRealRomulus = romulus.transform;
+		// Romulus outlives the battle (the script gives him his Talk after it and the Terran commander guards him): his
+		// hull gone, his ship is disabled for a while, not destroyed (SpaceShipDestroyed.DisabledOnDestruction).
+		((SpaceShipDestroyed)romulus.GetComponent(typeof(SpaceShipDestroyed))).DisabledOnDestruction = true;
 		BattleCommander terrans = (BattleCommander)GameObject.Find("BattleCommandersAfterCeres/Terrans").GetComponent(typeof(BattleCommander));
 		terrans.ProtectiveTargets = new GameObject[1];
 		terrans.Ships = new GameObject[] { GameObject.Find("Terran Fleet/Terran Frigate 1"), GameObject.Find("Terran Fleet/Terran Frigate 2") };

@@ -175,7 +175,10 @@ public class StoryAreasTests : LoggedScene
 		Assert.Equal("Ceres", ai.Name);
 		Assert.True(CeresAIManager.GetInstance().CeresFound);
 		Assert.Equal("Romulus", combat.TerranFleet[0].name);
+		// Romulus's hull lost in the fight, his ship is disabled, not destroyed: the script's later steps need him.
+		((ShipStats)combat.TheRealRomulus.GetComponent(typeof(ShipStats))).ApplyDamage(100000);
 		Frames(300);
+		Assert.True(combat.TheRealRomulus);
 		Assert.Equal("Terran Alliance", octavious.tag);
 		if (combat.BigHydraShip)
 		{
