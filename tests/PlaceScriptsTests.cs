@@ -100,18 +100,4 @@ public class PlaceScriptsTests : LoggedScene
 		Assert.Equal("Caesar", ((NotifierQueuer)GameObject.Find("Gui/NotifierQ").GetComponent(typeof(NotifierQueuer))).Line1);
 		NoErrors("CaesarEnterArea", "NotifierQueuer");
 	}
-
-	// The Acheron cloud, reached from the map with Ceres found: she speaks 3 s in (EnterAcheronCloud).
-	[Fact]
-	public void CeresSpeaksInTheAcheronCloudOnceFound()
-	{
-		Scene.Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Domitianus\n" +
-			"click Select\nclick Start\nframes 300\nclick Acheron Cloud\nframes 1\nclick Set course\nframes 900\n",
-			(Action)(() => ((CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).CeresFound = true),
-			"click Enter\nframes 800\n");
-		Assert.Equal("AcheronCloud", Application.loadedLevelName);
-		Assert.True(((EnterAcheronCloud)GameObject.Find("Acheron Entry").GetComponent(typeof(EnterAcheronCloud))).AreaEntered);
-		Assert.Equal(TriggerOn.EventTrigged, Dialog("CeresAcheronCloud").@event);
-		NoErrors("EnterAcheronCloud", "DialogTreeTrigger", "DialogTreeScript");
-	}
 }

@@ -139,7 +139,8 @@ public class StoryAreasTests : LoggedScene
 	// fleet comes with Romulus. The derelict scanned explodes, Ceres strikes the player's ship and her talk installs her as
 	// its AI (CeresAIManager.AddCeres), completes Lost souls and opens missions 1, 7, 9 and 13, and Octavious leaves for
 	// the station; the big Hydra ship destroyed, a broken part of Ceres's ship shows, and scanned it brings Octavious's
-	// word and Lost souls' third text (MoveDestionation). The area is then left for the map.
+	// word and Lost souls' third text (MoveDestionation); Romulus's hull lost, his ship is only disabled. The area is then
+	// left for the map, and in the Acheron cloud Ceres, found, speaks.
 	[Fact]
 	public void CeresFoundAtTheDerelictBecomesTheShipsAiOpensHerMissionsAndOctaviousLeaves()
 	{
@@ -202,8 +203,13 @@ public class StoryAreasTests : LoggedScene
 		}
 		Line("click StarSystemBtn\nframes 2\nclick Yes\nframes 300");
 		Assert.Equal("Solar System", Application.loadedLevelName);
+		// Ceres found, she speaks 3 s into the Acheron cloud (EnterAcheronCloud).
+		Line("click Plus\nframes 2\nclick Acheron Cloud\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 800");
+		Assert.Equal("AcheronCloud", Application.loadedLevelName);
+		Assert.True(((EnterAcheronCloud)GameObject.Find("Acheron Entry").GetComponent(typeof(EnterAcheronCloud))).AreaEntered);
+		Assert.Equal(TriggerOn.EventTrigged, ((DialogTreeTrigger)GameObject.Find("DialogManager/CeresAcheronCloud").GetComponent(typeof(DialogTreeTrigger))).@event);
 		NoErrors("SaveGameManagerScript", "EndTutorial", "CeresFindStart", "DialogTreeScript", "DialogTrigger", "EncounterMap", "MissionScript", "ScanCeres", "CeresObjectScript",
-			"CeresAIManager", "ObjectDestroy", "CeresCombatMK2", "ShipStats", "OctaviousCloudEnter", "ChTagAndGiveDest", "MoveDestionation", "ScanObject");
+			"CeresAIManager", "ObjectDestroy", "CeresCombatMK2", "ShipStats", "OctaviousCloudEnter", "ChTagAndGiveDest", "MoveDestionation", "ScanObject", "EnterAcheronCloud", "DialogTreeTrigger");
 	}
 
 	// Dii Consentes to the game's end. Mission 17 is opened by CeresAIManager once seven Dii are found: the whole game
