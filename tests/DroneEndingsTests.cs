@@ -37,17 +37,38 @@ public class DroneEndingsTests : LoggedScene
 
 	// Vesta, reached from the map: the player's ship flown near her core, the core clicked shows "Scan target" in its
 	// menu (GUITest); its scan sends the capture its 777: a drone from the player's ship takes the core, which completes
-	// the mission.
+	// the mission. The six other Dii found are a save's, handed to the manager on the map as its load does (UploadBoolData:
+	// Ceres, Juno, Venus, Minerva, Neptune and Apollo): Vesta is the seventh, and CeresAIManager opens Dii Consentes (17)
+	// with Ceres's words in an area: left for the map at once, it waits there (no "Gui" on the map) and opens it back in
+	// Vesta's area.
 	[Fact]
 	public void ScanningVestasCoreSendsADroneForItAndCompletesTheMission()
 	{
-		Reach("Vesta", 600);
+		Scene.Play(log, IntoTheMap, (Action)(() =>
+		{
+			CeresAIManager manager = (CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager));
+			bool[] found = new bool[14];
+			foreach (int index in new int[] { 0, 3, 4, 9, 10, 11 })
+			{
+				found[index] = true;
+			}
+			manager.StartCoroutine(manager.UploadBoolData(found));
+		}), "frames 60\nclick Vesta\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 600\n");
 		Line("clickat left Leaf on the Wind\nframes 5\nkey M\nframes 2\nclickat left 0 0 400\nframes 600\nkey M\nframes 2\nclickat left 0 0 800\nframes 600\n" +
 			"key M\nframes 2\nclickat left 0 0 1000\nframes 600\nclickat left Vesta Core\nframes 3");
 		Assert.Contains("ScanTargetText", GUI.LastFrameText);
 		string screen = Line("click ScanTargetText\nframes 3\nclick Scan\nframes 700\nscreen\nframes 1800");
 		Assert.Contains("Vesta's core, free of her sphere: a drone is sent to bring her aboard.", screen);
 		Assert.True(Mission("The Sacret Fire").MissionCompleted);
-		NoErrors("CaptureVestaScript", "ScanObject", "CeresObjectScript", "GUITest", "DroneHandler", "Drone", "MissionScript", "MissionHandler");
+		Assert.True(((CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).VestaFound);
+		Line("click StarSystemBtn\nframes 2\nclick Yes\nframes 900");
+		Assert.Equal("Solar System", Application.loadedLevelName);
+		Assert.False(Mission("Dii Consentes").MissionActive);
+		Line("click Plus\nframes 2\nclick Vesta\nframes 1\nclick Set course\nframes 300\nclick Enter\nframes 600");
+		Until(() => Mission("Dii Consentes").MissionActive, 30);
+		Assert.True(Mission("Dii Consentes").MissionActive);
+		Until(() => GUI.LastFrameText.Contains("Understood."), 10);
+		Assert.Contains("Seven of us are gathered, captain. The Dii Consentes can be reached now: set course for them.", GUI.LastFrameText);
+		NoErrors("CaptureVestaScript", "ScanObject", "CeresObjectScript", "GUITest", "DroneHandler", "Drone", "MissionScript", "MissionHandler", "CeresAIManager");
 	}
 }

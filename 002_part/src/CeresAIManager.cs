@@ -335,8 +335,8 @@ public class CeresAIManager : MonoBehaviour
 			if (DiiC >= NumberToTriggerFinal && !LastMissionTriggered && !JupiterFound)
 			{
 				yield return new WaitForSeconds(10f);
-				// Waits for any open dialog to close before the final mission dialog is sent.
-				while (((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ActiveDialog)
+				// Waits for an area (the solar map has no "Gui") and for any open dialog to close before the final mission dialog is sent.
+				while (!GameObject.Find("Gui") || ((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ActiveDialog)
 				{
 					yield return new WaitForSeconds(3f);
 				}
