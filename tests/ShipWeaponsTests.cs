@@ -94,8 +94,7 @@ public class ShipWeaponsTests : LoggedScene
 		System.Collections.Generic.List<Rocket> missiles = new System.Collections.Generic.List<Rocket>();
 		Scene.Play(log, DockedAtTheStation + "click Goods market\nframes 2\nclick Drones ammo\nframes 2\ntype 1\nclick Buy: 50 after PD Drone\nframes 30\n" +
 			"click Buy: 12 after Recon Drone\nframes 30\nclick Refit ship\nframes 30\nclick Drones\nframes 2\nclick + after PD Drone: 0 / 1\nframes 30\n" +
-			"click + after Recon Drone: 0 / 1\nframes 30\n" + ToPirateSpace + "key LeftAlt\nframes 2\nclick DronesBtn\nframes 2\nclick DronePDLaunch\nframes 60\n" +
-			"click ReconDroneLaunch\nframes 180", (Action)(() =>
+			"click + after Recon Drone: 0 / 1\nframes 30\n" + ToPirateSpace + "key LeftAlt\nframes 2\nclick DronesBtn\nframes 2\nclick DronePDLaunch\nframes 60", (Action)(() =>
 			{
 				Assert.Equal(MotherOf("Drone-Defense"), PlayerShip().gameObject);
 				for (int i = 0; i < 360 && !missiles.Exists(missile => missile.Structure <= 0); i++)
@@ -109,6 +108,8 @@ public class ShipWeaponsTests : LoggedScene
 						}
 					}
 				}
+			}), "click ReconDroneLaunch\nframes 180", (Action)(() =>
+			{
 				Assert.Equal(new[] { 0, 0 }, new[] { Hold().Drones[1], Hold().Drones[5] });
 				Assert.Equal(500, ((ShipStats)GameObject.Find("Drone-Recon").GetComponent(typeof(ShipStats))).RadarRange);
 			}), "click RecallDrones after DronePDLaunch\nframes 2\nclick RecallDrones after ReconDroneLaunch\nframes 600");
