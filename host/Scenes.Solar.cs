@@ -35,6 +35,7 @@ public static partial class Scenes
 		new Thing("PlaneSelector", ""),
 		// The dialog log travels with the game into the areas, whose saves write them.
 		new Thing("GameControl/DialogManagerGC", "", "StoredDialogs"),
+		new Thing("CeresAIManager", "", "CeresAIManager"),
 		new Thing("UndestructableData", "", "CharacterSelectedFromSolar"),
 		// The captain selection (it loads a save's fleet into "SolarPlayerFleet") and the solar GUI (InGameGUI: its hotkeys
 		// wait for the selection's GameStarted; its courses are the solar fleet's): the new game's map's, not the star map's.

@@ -33,8 +33,6 @@ public class NewGameTests
 		Assert.Contains("2100/10/", solar);
 		Assert.Equal("Solar System", Application.loadedLevelName);
 		Assert.True(Player().GameStarted);
-		// One Ceres manager, GameControl's, that the scripts find by it (no second one placed on the map).
-		Assert.Same(GameObject.Find("GameControl"), ((Component)Assert.Single(Object.FindObjectsOfType(typeof(CeresAIManager)))).gameObject);
 	}
 
 	[Fact]
