@@ -117,8 +117,7 @@ public class SmallEncountersTests : LoggedScene
 		NoErrors("FacultyEnc", "MiningMaterialTracker", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
-	// The wandering rogues, fought by input lines from the map: the player's ship (Gaius's frigate: an ammo-feed hit can
-	// leak a corvette's shells away in the first fight; no saved group: a group's formation move
+	// The wandering rogues, fought by input lines from the map: the player's ship (no saved group: a group's formation move
 	// turns the attack-and-track back into a move that stops beyond its guns' reach) steps towards them and attacks and
 	// tracks one (two right clicks); the other, alerted by its hit (SpaceShip.FriendlyBeingAttackedFromDir), flies off
 	// along the line to the attacker, past the player's ship and out of the view, where the arrow keys bring the camera
@@ -126,7 +125,7 @@ public class SmallEncountersTests : LoggedScene
 	[Fact]
 	public void TheRoguesDestroyedCompleteTheirMission()
 	{
-		Reach("Wandering Rogues", 900, "Gaius");
+		Reach("Wandering Rogues", 900);
 		MissionScript mission = Mission("Wandering Rogues");
 		Assert.True(mission.MissionActive);
 		Line("key LeftAlt\nkey M\nclickat left 0 0 300\nframes 900\nkey M\nclickat left 0 0 650\nframes 1500");
