@@ -44,16 +44,7 @@ public class DroneEndingsTests : LoggedScene
 	[Fact]
 	public void ScanningVestasCoreSendsADroneForItAndCompletesTheMission()
 	{
-		Scene.Play(log, IntoTheMap, (Action)(() =>
-		{
-			CeresAIManager manager = (CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager));
-			bool[] found = new bool[14];
-			foreach (int index in new int[] { 0, 3, 4, 9, 10, 11 })
-			{
-				found[index] = true;
-			}
-			manager.StartCoroutine(manager.UploadBoolData(found));
-		}), "frames 60\nclick Vesta\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 600\n");
+		Scene.Play(log, IntoTheMap, (Action)(() => HandFoundDii(0, 3, 4, 9, 10, 11)), "frames 60\nclick Vesta\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 600\n");
 		Line("clickat left Leaf on the Wind\nframes 5\nkey M\nframes 2\nclickat left 0 0 400\nframes 600\nkey M\nframes 2\nclickat left 0 0 800\nframes 600\n" +
 			"key M\nframes 2\nclickat left 0 0 1000\nframes 600\nclickat left Vesta Core\nframes 3");
 		Assert.Contains("ScanTargetText", GUI.LastFrameText);

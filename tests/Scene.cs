@@ -347,6 +347,19 @@ public abstract class LoggedScene
 			(Action)(() => Open(opened)), "click " + body + "\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes " + frames + "\n");
 	}
 
+	// The Dii found that a save's load hands CeresAIManager (UploadBoolData), by their index in its list; the manager.
+	protected static CeresAIManager HandFoundDii(params int[] indices)
+	{
+		CeresAIManager manager = (CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager));
+		bool[] found = new bool[14];
+		foreach (int index in indices)
+		{
+			found[index] = true;
+		}
+		manager.StartCoroutine(manager.UploadBoolData(found));
+		return manager;
+	}
+
 	// The missions opened, as the game's own senders broadcast them.
 	protected static void Open(params int[] missions)
 	{

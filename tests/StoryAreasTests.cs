@@ -228,13 +228,7 @@ public class StoryAreasTests : LoggedScene
 	public void CharonLeadsToJupiterAndTheDiiRecoverTheGateToTheGamesEnd()
 	{
 		Reach("Dii Consentes", 1);
-		CeresAIManager manager = (CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager));
-		bool[] found = new bool[14];
-		foreach (int index in new int[] { 0, 1, 3, 4, 9, 10, 11 })
-		{
-			found[index] = true;
-		}
-		manager.StartCoroutine(manager.UploadBoolData(found));
+		CeresAIManager manager = HandFoundDii(0, 1, 3, 4, 9, 10, 11);
 		Until(() => GUI.LastFrameText.Contains("The gate is near, captain.") && GUI.LastFrameText.Contains("Understood."), 20);
 		Line("click Understood.\nframes 2");
 		Until(() => Mission("Dii Consentes").MissionActive, 60);
