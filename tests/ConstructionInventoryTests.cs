@@ -91,6 +91,11 @@ public class ConstructionInventoryTests
 		Assert.Equal(0, miner.OnBoardMinerals);
 	}
 
+	// A new game as the captain named, at Caesar, the fleet selected; the cargo order at a container.
+	const string AtCaesar = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick {0}\nclick Select\nclick Start\n" +
+		"frames 300\nclick Caesar\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 900\nkey LeftAlt\nframes 2\n";
+	const string CargoOrder = "clickat left Cargo Container {0}\nframes 2\nclick Cargo Section\nframes 2\nclick Add Cargo to Hauler\nframes 1800";
+
 	// A haul: Caelia's freighter, a cargo hauler, at Caesar, where two huge containers drift. Each, clicked with the
 	// freighter selected, opens its Cargo Section window, whose Add Cargo to Hauler sends a utility drone: it takes the
 	// container in tow, brings it behind the freighter and lets it go, and the container eases into line and links to what
@@ -102,14 +107,12 @@ public class ConstructionInventoryTests
 		StringWriter log = new StringWriter();
 		CargoHauler hauler = null;
 		Vector3 from = Vector3.zero;
-		string order = "clickat left Cargo Container {0}\nframes 2\nclick Cargo Section\nframes 2\nclick Add Cargo to Hauler\nframes 1800";
-		Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nclick Caelia\nclick Select\nclick Start\n" +
-			"frames 300\nclick Caesar\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 900\nkey LeftAlt\nframes 2\n" + string.Format(order, 1), (Action)(() =>
+		Play(log, string.Format(AtCaesar, "Caelia") + string.Format(CargoOrder, 1), (Action)(() =>
 			{
 				hauler = (CargoHauler)GameObject.Find("Bunny").GetComponent(typeof(CargoHauler));
 				Assert.Equal(GameObject.Find("Cargo Container 1"), hauler.ObjectInTow);
 				Assert.Equal(1, hauler.CountCargosInTow());
-			}), string.Format(order, 2), (Action)(() => from = hauler.transform.position), "key M\nclickat left 0 0 200\nframes 600");
+			}), string.Format(CargoOrder, 2), (Action)(() => from = hauler.transform.position), "key M\nclickat left 0 0 200\nframes 600");
 		GameObject first = GameObject.Find("Cargo Container 1");
 		GameObject second = GameObject.Find("Cargo Container 2");
 		Assert.Equal(2, hauler.CountCargosInTow());
@@ -121,6 +124,17 @@ public class ConstructionInventoryTests
 		Frames(2);
 		Assert.False(second);
 		Assert.Equal(1, hauler.CountCargosInTow());
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
+	// With no hauler selected (Domitianus's corvette) the container's window offers no Add Cargo to Hauler: no drone goes.
+	[Fact]
+	public void TheCargoOrderIsOfferedOnlyWithAHaulerSelected()
+	{
+		StringWriter log = new StringWriter();
+		Play(log, string.Format(AtCaesar, "Domitianus") + string.Format(CargoOrder, 1));
+		Assert.Contains("Cargo Container 1", GUI.LastFrameText);
+		Assert.Equal(0, ((DroneHandler)GameObject.Find("Leaf on the Wind").GetComponent(typeof(DroneHandler))).CargoHuge.length);
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 

@@ -1311,7 +1311,8 @@ public class GUITest : MonoBehaviour
 		if (!(bool)(UnityEngine.Object)SelectedCargo) return;
 		GUILayout.BeginVertical();
 		GUILayout.Label(((UnityEngine.Object)SelectedCargo).name);
-		if (GUILayout.Button("Add Cargo to Hauler"))
+		// The order is offered only while a cargo hauler is selected (CargoHaulerSelected).
+		if (CargoHauler && GUILayout.Button("Add Cargo to Hauler"))
 		{
 			// Cargo still held by a FixedJoint is released before it is lined up for the hauler.
 			if ((bool)(UnityEngine.Object)(FixedJoint)((Component)SelectedCargo.rigidbody).gameObject.GetComponent(typeof(FixedJoint))) SelectedCargo.SendMessage("ReleaseSingleCargo");
