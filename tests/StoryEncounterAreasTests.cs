@@ -282,4 +282,20 @@ public class StoryEncounterAreasTests : LoggedScene
 		Assert.True(Mission("Leto's Survey").MissionCompleted);
 		NoErrors("StartLetoMissions", "EnterAreaApolloForFirstTime", "MiningMaterialTracker", "DialogTree", "DialogGui", "CeresObjectScript", "MissionScript", "MissionHandler", "EncounterMap", "LandMarks", "MiningScript", "DroneHandler", "ScanAreaCode", "ShipStats", "SpaceShip", "UnitManager");
 	}
+
+	// Leto's pirates left alive: her area left, they are gone with its scene, not destroyed, so their encounter (its
+	// Destroy event, kept under GameControl) leaves the mission open on the map, and a later entry has them to fight.
+	[Fact]
+	public void LetosPiratesLeftAliveKeepTheirMissionOpenForALaterEntry()
+	{
+		Reach("Leto", 900, "Domitianus", 9);
+		Line("click What would free Apollo?\nframes 60\nclick Farewell.\nframes 30\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400");
+		Assert.Equal("Solar System", Application.loadedLevelName);
+		Assert.False(Mission("Leto's Pirates").MissionCompleted);
+		Line("click Plus\nframes 2\nclick Leto\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 300");
+		Assert.Equal("Leto", Application.loadedLevelName);
+		Assert.True(GameObject.Find("Leto Pirate 1"));
+		Assert.True(Mission("Leto's Pirates").MissionActive);
+		NoErrors("EncounterMap", "MissionScript", "StartLetoMissions", "ExitScene", "LandMarks");
+	}
 }

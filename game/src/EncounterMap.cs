@@ -139,6 +139,9 @@ public class EncounterMap : MonoBehaviour
 	/// </summary>
 	public virtual void CheckEvents()
 	{
+		// The targets stand in the mission's area: out of it they are gone with its scene, not destroyed.
+		if (EventTrig == EventTrigger.Destroy && Application.loadedLevelName != ((MissionScript)MissionLink.GetComponent(typeof(MissionScript))).MissionSceneName)
+			return;
 		for (int i = 0; i < EventGO.Length; i++)
 		{
 			if (EventTrig == EventTrigger.Destroy)
