@@ -12,6 +12,19 @@ public class ShipWeaponsTests : LoggedScene
 	const string ToPirateSpace = "click Close\nframes 2\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 1\n" +
 		"click Pirate Space\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 1200\n";
 
+	// The four combat drones and ten missiles bought at the station, loaded at the refit (the missiles into the hold), then
+	// into Pirate Space.
+	static readonly string CombatDronesToPirateSpace = DockedAtTheStation + "click Goods market\nframes 2\nclick Drones ammo\nframes 2\ntype 10\n" +
+		"click Buy: 50 after Missiles\nframes 30\ntype 1\nclick Buy: 15 after Cannon Drone\nframes 30\nclick Buy: 25 after Missile Drone\nframes 30\n" +
+		"click Buy: 38 after Laser Drone\nframes 30\nclick Buy: 75 after Plasma Drone\nframes 30\nclick Refit ship\nframes 30\nclick Drones\nframes 2\n" +
+		"click + after Cannon Drone: 0 / 1\nframes 30\nclick + after Missile Drone: 0 / 1\nframes 30\nclick + after Laser Drone: 0 / 1\nframes 30\n" +
+		"click + after Plasma Drone: 0 / 1\nframes 30\nclick Internals\nframes 2\nclick Cargo ammo\nframes 2\n" +
+		string.Concat(Enumerable.Repeat("click + after Missiles:\n", 10)) + ToPirateSpace;
+
+	// The four launched from the ship panel, one after another.
+	const string LaunchCombatDrones = "key LeftAlt\nframes 2\nclick DronesBtn\nframes 2\nclick DroneCannAttack\nframes 60\nclick DroneMissAttack\nframes 60\n" +
+		"click DroneLaserAttack\nframes 60\nclick DronePlasmaAttack\n";
+
 	static ShipCargo Hold()
 	{
 		return (ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo));
@@ -22,24 +35,17 @@ public class ShipWeaponsTests : LoggedScene
 		return (DroneController)GameObject.Find(name).GetComponent(typeof(DroneController));
 	}
 
-	// The four combat drones and ten missiles bought at the station, loaded at the refit (the missiles into the hold), then
-	// launched from the ship panel at the pirates: each goes out with its controller and its kind, the cannon drone takes
-	// ten shells and the missile drone the ten missiles from the hold, each attacks a pirate and spends its ammunition;
-	// the pirates destroyed, they come home into the bay.
+	// The four combat drones launched from the ship panel at the pirates: each goes out with its controller and its kind,
+	// the cannon drone takes ten shells and the missile drone the ten missiles from the hold, each attacks a pirate and
+	// spends its ammunition; the pirates destroyed, they come home into the bay.
 	[Fact]
 	public void TheCombatDronesAreBoughtLoadedLaunchedAtThePiratesAndComeHome()
 	{
-		string missiles = string.Concat(Enumerable.Repeat("click + after Missiles:\n", 10));
-		Scene.Play(log, DockedAtTheStation + "click Goods market\nframes 2\nclick Drones ammo\nframes 2\ntype 10\nclick Buy: 50 after Missiles\nframes 30\n" +
-			"type 1\nclick Buy: 15 after Cannon Drone\nframes 30\nclick Buy: 25 after Missile Drone\nframes 30\nclick Buy: 38 after Laser Drone\nframes 30\n" +
-			"click Buy: 75 after Plasma Drone\nframes 30\nclick Refit ship\nframes 30\nclick Drones\nframes 2\nclick + after Cannon Drone: 0 / 1\nframes 30\n" +
-			"click + after Missile Drone: 0 / 1\nframes 30\nclick + after Laser Drone: 0 / 1\nframes 30\nclick + after Plasma Drone: 0 / 1\nframes 30\n" +
-			"click Internals\nframes 2\nclick Cargo ammo\nframes 2\n" + missiles + ToPirateSpace, (Action)(() =>
+		Scene.Play(log, CombatDronesToPirateSpace, (Action)(() =>
 			{
 				Assert.Equal(new[] { 1, 1, 1, 0, 1 }, Hold().Drones.Skip(2).Take(5).ToArray());
 				Assert.Equal(10, Hold().Missiles);
-			}), "key LeftAlt\nframes 2\nclick DronesBtn\nframes 2\nclick DroneCannAttack\nframes 60\nclick DroneMissAttack\nframes 60\n" +
-			"click DroneLaserAttack\nframes 60\nclick DronePlasmaAttack\nframes 300", (Action)(() =>
+			}), LaunchCombatDrones + "frames 300", (Action)(() =>
 			{
 				Assert.Equal(new[] { 0, 0, 0, 0, 0 }, Hold().Drones.Skip(2).Take(5).ToArray());
 				Assert.Equal(0, Hold().Missiles);
@@ -59,6 +65,26 @@ public class ShipWeaponsTests : LoggedScene
 		Assert.Null(GameObject.Find("Marauder"));
 		Assert.Equal(new[] { 1, 1, 1, 0, 1 }, Hold().Drones.Skip(2).Take(5).ToArray());
 		NoErrors("DroneHandler", "DroneController", "Drone", "GunTurret", "RayTurret", "Rocket", "ShipGUI2");
+	}
+
+	// Recalled mid-fight, each by its row's RecallDrones (DroneController.ReturnToMotherShip), the four combat drones stop
+	// orbiting their pirates (their ShipOrbit ended, as the D key's order ends it) and dock while the pirates live.
+	[Fact]
+	public void TheCombatDronesRecalledMidFightComeHome()
+	{
+		Func<int> orbiting = () => GameObject.FindObjectsOfType(typeof(ShipOrbit)).Count(o => ((ShipOrbit)o).Orbiter && ((ShipOrbit)o).GetComponent(typeof(DroneController)));
+		Scene.Play(log, CombatDronesToPirateSpace + LaunchCombatDrones + "frames 60", (Action)(() =>
+			{
+				Until(() => orbiting() == 4, 30);
+				Assert.Equal(4, orbiting());
+			}), "click RecallDrones after DroneCannAttack\nframes 2\nclick RecallDrones after DroneMissAttack\nframes 2\n" +
+			"click RecallDrones after DroneLaserAttack\nframes 2\nclick RecallDrones after DronePlasmaAttack\nframes 2", (Action)(() =>
+			{
+				Until(() => !GameObject.FindObjectsOfType(typeof(DroneController)).Any(), 30);
+			}));
+		Assert.True(GameObject.Find("Raider"));
+		Assert.Equal(new[] { 1, 1, 1, 0, 1 }, Hold().Drones.Skip(2).Take(5).ToArray());
+		NoErrors("DroneHandler", "DroneController", "Drone", "ShipOrbit", "ShipGUI2");
 	}
 
 	// The perks: a player's captain is given every registered perk (PerkHandler, from Resources "Perks"), each by its

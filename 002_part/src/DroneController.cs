@@ -270,6 +270,7 @@ public class DroneController : MonoBehaviour
     {
         DockWithMother = true;
         SpaceS.OrbitEnemy = false;
+        SendMessage("DestroyOrbit", SendMessageOptions.DontRequireReceiver);
         // Broadcasting FireTFalse to the exterior modules makes the turrets stop firing while the
         // drone returns.
         transform.Find("ExteriorModules")
