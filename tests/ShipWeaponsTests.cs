@@ -8,9 +8,11 @@ using static Scene;
 
 public class ShipWeaponsTests : LoggedScene
 {
-	// From the station (docked), out to the map and into Pirate Space, where the pirates have come within the drones' reach.
-	const string ToPirateSpace = "click Close\nframes 2\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 1\n" +
-		"click Pirate Space\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 1200\n";
+	// From the station (docked), out to the map and into Pirate Space; then frames until the pirates have come within the
+	// drones' reach.
+	const string EnterPirateSpace = "click Close\nframes 2\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 1\n" +
+		"click Pirate Space\nframes 1\nclick Set course\nframes 900\nclick Enter\n";
+	const string ToPirateSpace = EnterPirateSpace + "frames 1200\n";
 
 	// The four combat drones and ten missiles bought at the station, loaded at the refit (the missiles into the hold), then
 	// into Pirate Space.
@@ -113,14 +115,19 @@ public class ShipWeaponsTests : LoggedScene
 	// A point-defence drone and a recon drone bought, loaded and launched in Pirate Space, where the Raider fires
 	// missiles at the player's ship: the point-defence drone (PointDefenseDrone) keeps near its ship and burns missiles
 	// down (their structure gone: a missile that reaches the hull keeps it), the recon drone carries its own radar; each
-	// comes home at its row's recall.
+	// comes home at its row's recall. The drone goes out as the pirates come within 100 of the ship (its flight in ended),
+	// well before the Raider's first missile that flies clear of the pirates' hulls (most strike the Raider or the
+	// Marauder at their launch); sent out at the combat drones' time, it was out a second before that missile.
 	[Fact]
 	public void APointDefenceDroneBurnsThePiratesMissilesAndAReconDroneScouts()
 	{
 		System.Collections.Generic.List<Rocket> missiles = new System.Collections.Generic.List<Rocket>();
 		Scene.Play(log, DockedAtTheStation + "click Goods market\nframes 2\nclick Drones ammo\nframes 2\ntype 1\nclick Buy: 50 after PD Drone\nframes 30\n" +
 			"click Buy: 12 after Recon Drone\nframes 30\nclick Refit ship\nframes 30\nclick Drones\nframes 2\nclick + after PD Drone: 0 / 1\nframes 30\n" +
-			"click + after Recon Drone: 0 / 1\nframes 30\n" + ToPirateSpace + "key LeftAlt\nframes 2\nclick DronesBtn\nframes 2\nclick DronePDLaunch\nframes 60", (Action)(() =>
+			"click + after Recon Drone: 0 / 1\nframes 30\n" + EnterPirateSpace, (Action)(() =>
+			{
+				Until(() => GameObject.Find("Raider") && Vector3.Distance(GameObject.Find("Raider").transform.position, PlayerShip().position) < 100f, 30);
+			}), "key LeftAlt\nframes 2\nclick DronesBtn\nframes 2\nclick DronePDLaunch\nframes 60", (Action)(() =>
 			{
 				Assert.Equal(MotherOf("Drone-Defense"), PlayerShip().gameObject);
 				for (int i = 0; i < 360 && !missiles.Exists(missile => missile.Structure <= 0); i++)
