@@ -206,6 +206,9 @@ public class StoryAreasTests : LoggedScene
 		}
 		Line("click StarSystemBtn\nframes 2\nclick Yes\nframes 300");
 		Assert.Equal("Solar System", Application.loadedLevelName);
+		// The map's clock stands after the exit (LoadScene's SetTimeToStop on the sun), the time scale at 1.
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Equal(0.001f, ((SolarSystem)GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem))).TimeSpeed, 4);
 		// Ceres found, she speaks 3 s into the Acheron cloud (EnterAcheronCloud).
 		Line("click Plus\nframes 2\nclick Acheron Cloud\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 800");
 		Assert.Equal("AcheronCloud", Application.loadedLevelName);
