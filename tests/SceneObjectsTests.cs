@@ -69,21 +69,16 @@ public class SceneObjectsTests : LoggedScene
 		NoErrors("LandMarks", "LongDistanceMovement", "LongDistanceCapable", "UnitManager");
 	}
 
-	// The area's edge (AreaEdge, 8000 off the centre): the player's ship, sent west in hops of 400 (each a move order at a
-	// point ahead of it, in the view), reaches it, and the exit window asks whether to leave the area (EncounterAreaEdgeExit,
+	// The area's edge (AreaEdge, a band from 8000 off the centre): the player's ship, sent west by one move order at a
+	// point in the band (in the view), reaches it, and the exit window asks whether to leave the area (EncounterAreaEdgeExit,
 	// GUITest.TriggerExitGui); its Yes takes the fleet to the solar map.
 	[Fact]
 	public void AShipAtTheAreasEdgeIsAskedToLeaveAndLeaves()
 	{
 		Reach("Caesar", 900);
-		Line("key LeftAlt");
 		GUITest bar = (GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest));
-		for (int hop = 0; hop < 25 && !bar.LeaveArea; hop++)
-		{
-			Vector3 at = PlayerShip().position;
-			Line("key M\nclickat left " + (int)(at.x - 400f) + " 0 " + (int)at.z);
-			Until(() => bar.LeaveArea || PlayerShip().position.x < at.x - 380f, 15);
-		}
+		Line("key LeftAlt\nkey M\nclickat left -8300 0 0");
+		Until(() => bar.LeaveArea, 240);
 		Assert.True(bar.LeaveArea);
 		Assert.InRange(PlayerShip().position.x, -8100f, -7900f);
 		Assert.Contains("Exit area\nLeave Caesar?\n", Line("frames 2\nscreen"));
