@@ -53,14 +53,16 @@ public static partial class Scenes
 		return page;
 	}
 
-	// Octavious's messages ("OctaviousDialog" under his ship, off until he joins the fleet: EndTutorial.ActivateExtraShip
-	// turns it on), each a DialogTrigger from his ship (its lines under "CeresFind/DialogT-<captain>-<name>", NOCAPT
-	// before his captain is read): on Lost souls taken (StartingMission), near the wormhole (DialogWormhole), at the
-	// broken part's scan (MoveDestionation's OctDialog, 0), in a cloud (OctaviousCloudEnter, 12) and as he leaves
-	// (OctaviousLeaves, which ScanCeres triggers once Ceres is found, with its ChangeTag: his ship back to the Terran
-	// Alliance, bound for the station). His talk (his captain's Talk: DialogTreeOctavious, its Questions page, its lines
-	// under "CeresFind/Octavious-DialogTreeOctavious."): while he is not with the fleet, "Fly with us, Octavious." takes his
-	// ship at once (EndTutorial's 3); with it, "How long will you fly with us?".
+	// Octavious's messages ("OctaviousDialog", off until he joins the fleet: EndTutorial.ActivateExtraShip turns it on),
+	// each a DialogTrigger from his ship (its lines under "CeresFind/DialogT-<captain>-<name>", NOCAPT before his captain
+	// is read): on Lost souls taken (StartingMission), near the wormhole (DialogWormhole), at the broken part's scan
+	// (MoveDestionation's OctDialog, 0), in a cloud (OctaviousCloudEnter, 12) and as he leaves (OctaviousLeaves, which
+	// ScanCeres triggers once Ceres is found, with its ChangeTag: his ship back to the Terran Alliance, bound for the
+	// station). His talk (his captain's Talk: DialogTreeOctavious, its Questions page, its lines under
+	// "CeresFind/Octavious-DialogTreeOctavious."): while he is not with the fleet, "Fly with us, Octavious." takes his
+	// ship at once (EndTutorial's 3); with it, "How long will you fly with us?". Both are the area's, under its
+	// DialogManager (EndTutorial finds them by name), not his ship's: the fleet takes his ship on to areas that have no
+	// such lines, and starts what it carries anew at each entry (SolarFleet.EnableFleetForEncounter).
 	static Transform WireOctavious(EndTutorial end, GameObject wormhole)
 	{
 		GameObject ship = end.ExtraShip;
@@ -68,14 +70,14 @@ public static partial class Scenes
 		captain.Name = captain.EnglishName = "Octavious";
 		Add(ship, "OctaviousCloudEnter");
 		GameObject dialogs = new GameObject("OctaviousDialog");
-		dialogs.transform.parent = ship.transform;
+		dialogs.transform.parent = GameObject.Find("DialogManager").transform;
 		dialogs.SetActive(false);
 		end.OctivaviousDialog = dialogs;
-		OctaviousMessage(dialogs, "StartingMission", TriggerOn.MissionStarted, 0).TriggerObj = new GameObject[1];
-		OctaviousMessage(dialogs, "DialogWormhole", TriggerOn.Proximity, 0).TriggerObj = new GameObject[] { wormhole };
-		OctaviousMessage(dialogs, "Octavious Broken Part", TriggerOn.TriggerOnCommand, 0);
-		OctaviousMessage(dialogs, "Octavious Cloud", TriggerOn.TriggerOnCommand, 12);
-		Transform leaves = OctaviousMessage(dialogs, "OctaviousLeaves", TriggerOn.TriggerOnCommand, 5).transform;
+		OctaviousMessage(dialogs, ship, "StartingMission", TriggerOn.MissionStarted, 0).TriggerObj = new GameObject[1];
+		OctaviousMessage(dialogs, ship, "DialogWormhole", TriggerOn.Proximity, 0).TriggerObj = new GameObject[] { wormhole };
+		OctaviousMessage(dialogs, ship, "Octavious Broken Part", TriggerOn.TriggerOnCommand, 0);
+		OctaviousMessage(dialogs, ship, "Octavious Cloud", TriggerOn.TriggerOnCommand, 12);
+		Transform leaves = OctaviousMessage(dialogs, ship, "OctaviousLeaves", TriggerOn.TriggerOnCommand, 5).transform;
 		GameObject change = new GameObject("ChangeTag");
 		change.transform.parent = leaves;
 		ChTagAndGiveDest goes = (ChTagAndGiveDest)Add(change, "ChTagAndGiveDest");
@@ -84,7 +86,7 @@ public static partial class Scenes
 		goes.Position = GameObject.Find("Trade Station Khaos").transform;
 		goes.WaitTime = 3f;
 		GameObject talk = new GameObject("DialogTreeOctavious");
-		talk.transform.parent = ship.transform;
+		talk.transform.parent = dialogs.transform.parent;
 		DialogTreeScript root = (DialogTreeScript)Add(talk, "DialogTreeScript");
 		DialogTreeScript questions = TalkPage(root, "Questions", null, 0);
 		Serialized(root);
@@ -108,12 +110,12 @@ public static partial class Scenes
 	}
 
 	// One of Octavious's messages, from his ship.
-	static DialogTrigger OctaviousMessage(GameObject dialogs, string name, TriggerOn on, int id)
+	static DialogTrigger OctaviousMessage(GameObject dialogs, GameObject ship, string name, TriggerOn on, int id)
 	{
 		GameObject g = new GameObject(name);
 		g.transform.parent = dialogs.transform;
 		DialogTrigger trigger = (DialogTrigger)Add(g, "DialogTrigger");
-		trigger.MessageOrigin = dialogs.transform.parent;
+		trigger.MessageOrigin = ship.transform;
 		trigger.@event = on;
 		trigger.DialogID = id;
 		trigger.TriggerObj = new GameObject[0];

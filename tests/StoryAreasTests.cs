@@ -215,6 +215,19 @@ public class StoryAreasTests : LoggedScene
 			"CeresAIManager", "ObjectDestroy", "CeresCombatMK2", "ShipStats", "OctaviousCloudEnter", "ChTagAndGiveDest", "MoveDestionation", "ScanObject", "EnterAcheronCloud", "DialogTreeTrigger");
 	}
 
+	// Octavious with the fleet beyond Ceres's area: his messages and talk are that area's (their lines are its alone), so
+	// at the trade station, where the fleet's entry starts his ship anew, none of them looks for its lines.
+	[Fact]
+	public void OctaviousFliesWithTheFleetIntoTheTradeStationAndNoneOfHisDialogsComesWithHim()
+	{
+		Reach("Ceres", 900);
+		Line("click May the Ching Yuan fly with us?\nframes 2\nclick Then we are ready.\nframes 600\nclick Close\nframes 300\nclick StarSystemBtn\nframes 2\n" +
+			"click Yes\nframes 300\nclick Plus\nframes 2\nclick Trade Station\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 900");
+		Assert.Equal("StationTrade", Application.loadedLevelName);
+		Assert.Equal("Player", GameObject.Find("Ching Yuan").tag);
+		NoErrors("DialogTrigger", "DialogTreeScript");
+	}
+
 	// Dii Consentes to the game's end. Mission 17 is opened by CeresAIManager once seven Dii are found: the whole game
 	// (each Dii's own test plays its finding) is stood in for by the found Dii that a save's load hands the manager
 	// (UploadBoolData: Ceres, Juno, Vesta, Venus, Minerva, Neptune and Apollo). Ceres found, the area's Start run again
