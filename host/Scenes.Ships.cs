@@ -343,12 +343,8 @@ public static partial class Scenes
 		((Rigidbody)Add(bullet, "Rigidbody")).useGravity = false;
 		((SphereCollider)Add(bullet, "SphereCollider")).enabled = false;
 		((Bullet)Add(bullet, "Bullet")).Explosion = UnityEngine.Engine.CreatePrefab("Explosion");
-		// The bullet is the fleet's first blueprint too (FleetInventory.FactoryObjectsAtStartOfGame, "Bullet" in the
-		// construction page and a save's list): its mineral cost in minerals, ten slugs a build (the host's).
-		FactoryInfo slugs = (FactoryInfo)Add(bullet, "FactoryInfo");
-		slugs.AmountToCreate[1] = slugs.MineralCost;
-		slugs.AmountCreated = 10;
-		slugs.Name = "Slugs";
+		// The bullet is one of the fleet's first blueprints too (Blueprints): ten slugs a build.
+		Blueprint(bullet, "Slugs", 10, 10);
 		// The drones DroneHandler.SetupDrones loads ("drones/<name>"): small ships with the drone script; the utility drone
 		// carries the repair ray (its "Mining Ray" and sparks) that mends a ship with its mothership's minerals.
 		foreach (string drone in DroneNames)
@@ -490,6 +486,24 @@ public static partial class Scenes
 	{
 		RegisterShipResources();
 		return ((GunTurret)((GameObject)Resources.Load("Modules/Turrets/GunTurret/Gun Turret mk1")).GetComponent(typeof(GunTurret))).Projectile;
+	}
+
+	// The fleet's first blueprints (FleetInventory.FactoryObjectsAtStartOfGame, the construction page's list and a save's):
+	// the gun turrets' bullet and the launchers' missile and torpedo, named as a save's list finds them again
+	// (AllPrefabs.ReturnObjByName: "Bullet", "Missile_A", "Torpedo_A").
+	static GameObject[] Blueprints()
+	{
+		return new GameObject[] { Bullet(), (GameObject)Resources.Load("Projectile prefabs/Missile_A"), (GameObject)Resources.Load("Projectile prefabs/Torpedo_A") };
+	}
+
+	// A projectile as a blueprint (FactoryInfo): its cost in minerals (AmountToCreate by trade slot: 1, the minerals)
+	// and the number a build makes (the host's values).
+	static void Blueprint(GameObject projectile, string name, int minerals, int made)
+	{
+		FactoryInfo info = (FactoryInfo)Add(projectile, "FactoryInfo");
+		info.MineralCost = info.AmountToCreate[1] = minerals;
+		info.AmountCreated = made;
+		info.Name = name;
 	}
 
 	// The drones, and the Drone Expert perk's own at its first two levels (DroneHandler.SetupDrones: armored, armored 2;

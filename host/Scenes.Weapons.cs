@@ -24,10 +24,15 @@ public static partial class Scenes
 	// point defence's aim at missiles, and the drones' kits.
 	static void RegisterWeapons()
 	{
-		Launcher("Missile Turret mk1", GTType.Missile, Missile("Missile", MissType.Rocket, 100f, 5), 5, 10, 4f);
+		// The missile and the torpedo are blueprints too (Blueprints): two missiles for 10 minerals, a torpedo for 25.
+		GameObject missile = Missile("Missile_A", MissType.Rocket, 100f, 5);
+		Blueprint(missile, "Missiles", 10, 2);
+		Launcher("Missile Turret mk1", GTType.Missile, missile, 5, 10, 4f);
 		// The torpedo launcher: slower, heavier shots; with the Nuclear Codes perk its ship fires nukes (ShipGUI2:
 		// TorpedoLauncher), the nuke that SpaceShip.FireNuke loads, which blasts all within its radius (its explosion's Nuke).
-		Launcher("Torpedo Launcher mk1", GTType.Torpedo, Missile("Torpedo", MissType.Torpedo, 60f, 20), 30, 40, 8f).TorpedoLauncher = true;
+		GameObject torpedo = Missile("Torpedo_A", MissType.Torpedo, 60f, 20);
+		Blueprint(torpedo, "Torpedoes", 25, 1);
+		Launcher("Torpedo Launcher mk1", GTType.Torpedo, torpedo, 30, 40, 8f).TorpedoLauncher = true;
 		Rocket nuke = (Rocket)Missile("Nuke", MissType.Nuke, 60f, 30).GetComponent(typeof(Rocket));
 		nuke.lowDamage = 100;
 		nuke.highDamage = 150;

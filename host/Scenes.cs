@@ -239,10 +239,15 @@ public static partial class Scenes
 			}
 		}
 		WireStoryScripts(scene);
-		// The prefab lists' slug, that a save's list of blueprints names "Bullet" (AllPrefabs.ReturnObjByName).
+		// The prefab lists' slug, missile and torpedo, that a save's list of blueprints names "Bullet", "Missile_A" and
+		// "Torpedo_A" (AllPrefabs.ReturnObjByName).
 		if (made.ContainsKey("HeadshotList") && !kept.Contains("HeadshotList"))
 		{
-			((AllPrefabs)made["HeadshotList"].GetComponent(typeof(AllPrefabs))).Slug = Bullet();
+			AllPrefabs prefabs = (AllPrefabs)made["HeadshotList"].GetComponent(typeof(AllPrefabs));
+			GameObject[] blueprints = Blueprints();
+			prefabs.Slug = blueprints[0];
+			prefabs.Missile = blueprints[1];
+			prefabs.Torpedo = blueprints[2];
 		}
 		WireMenu(made, kept);
 		// The music's tracks (blank placeholders), on the kept GameControl or this scene's.
@@ -359,7 +364,7 @@ public static partial class Scenes
 		fleet.transform.Find("PlayerInventory").localPosition = new Vector3(0f, -100000f, 0f);
 		FleetInventory inventory = (FleetInventory)fleet.GetComponent(typeof(FleetInventory));
 		WireFleetStores(inventory);
-		inventory.FactoryObjectsAtStartOfGame = new GameObject[] { Bullet() };
+		inventory.FactoryObjectsAtStartOfGame = Blueprints();
 		inventory.FactoryObject = inventory.FactoryObjectsAtStartOfGame;
 	}
 

@@ -25,10 +25,11 @@ public class ConstructionInventoryTests
 
 	// A build from minerals: the NanoFactory, bought at the station's module market and fitted at its refit in place of
 	// the repair module, makes the ship a constructor. Its panel's Factory button opens the fleet view's Construction page,
-	// where the ship, picked, lists the fleet's first blueprint, the gun turrets' slugs; Build queues them on the ship's
-	// Construction, which after their build time takes their minerals from the hold and puts ten slugs in it.
+	// where the ship, picked, lists the fleet's first blueprints, the gun turrets' slugs, the launchers' missiles and their
+	// torpedo; Build queues them on the ship's Construction, which after each one's build time takes its minerals from the
+	// hold and puts what it makes in it: ten slugs, two missiles, a torpedo.
 	[Fact]
-	public void ANanoFactoryFittedAtTheStationBuildsSlugsFromTheHoldsMinerals()
+	public void ANanoFactoryFittedAtTheStationBuildsSlugsMissilesAndATorpedoFromTheHoldsMinerals()
 	{
 		StringWriter log = new StringWriter();
 		ShipCargo hold = null;
@@ -40,10 +41,12 @@ public class ConstructionInventoryTests
 				hold = (ShipCargo)GameObject.Find("Leaf on the Wind").GetComponent(typeof(ShipCargo));
 				minerals = hold.TradeAmount[1];
 				slugs = hold.CannonAmmo;
-			}), "click Build: 10\nframes 300", (Action)(() => Assert.Equal(minerals, hold.TradeAmount[1])), "frames 360");
-		Assert.Contains("Bullets\nBuild time: 10\nBuild: 10\nMinerals:\n10\n", screen);
-		Assert.Equal(minerals - 10, hold.TradeAmount[1]);
+			}), "click Build: 10\nclick Build: 2\nclick Build: 1\nframes 300", (Action)(() => Assert.Equal(minerals, hold.TradeAmount[1])), "frames 1800");
+		Assert.Contains("Bullets\nBuild time: 10\nBuild: 10\nMinerals:\n10\nMissiles\nBuild time: 10\nBuild: 2\nMinerals:\n10\n" +
+			"Torpedoes\nBuild time: 10\nBuild: 1\nMinerals:\n25\n", screen);
+		Assert.Equal(minerals - 45, hold.TradeAmount[1]);
 		Assert.Equal(slugs + 10, hold.CannonAmmo);
+		Assert.Equal(new int[] { 2, 1 }, new int[] { hold.Missiles, hold.Torpedoes });
 		Assert.Equal(0, ((Construction)hold.GetComponent(typeof(Construction))).BuildQueue.length);
 		Assert.DoesNotContain("Exception", log.ToString());
 	}

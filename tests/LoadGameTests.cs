@@ -61,8 +61,8 @@ public class LoadGameTests
 
 	// The round trip through the game's own code: a new game saved from the in-game menu (SaveAll: the solar map's file
 	// and PlayerData), then, in a new run, the start menu's load window loads it (LoadAll, LoadSolarSystem,
-	// LoadSolarSystem2): the player's ship is made again from its prefab with its name and captain, the fleet's money
-	// and the solar clock come back; a course set after the load arrives.
+	// LoadSolarSystem2): the player's ship is made again from its prefab with its name and captain, the fleet's money,
+	// its blueprints and the solar clock come back; a course set after the load arrives.
 	[Fact]
 	public void ASavedGameLoadsBackWithItsShipCaptainMoneyAndTime()
 	{
@@ -89,7 +89,10 @@ public class LoadGameTests
 		Assert.Equal("SolarPlayerFleet", ship.parent.name);
 		// The new game's candidate ships, destroyed once the loaded player's ship is known, are no player's units.
 		Assert.Equal(new object[] { ship.gameObject }, UnitManager.GetInstance().PlayerUnitsList.ToBuiltin(typeof(object)));
-		Assert.Equal(4321, ((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money);
+		FleetInventory fleet = (FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory));
+		Assert.Equal(4321, fleet.Money);
+		// The fleet's blueprints, saved by name, are found again by it (AllPrefabs.ReturnObjByName).
+		Assert.Equal(new string[] { "Bullet", "Missile_A", "Torpedo_A" }, Array.ConvertAll(fleet.FactoryObject, blueprint => blueprint?.name));
 		Assert.Equal("2101/02/03:04", loadedTime);
 		Assert.False(((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).LoadingData);
 		Assert.True(((SolarMissionLabel)GameObject.Find("Ceres").GetComponent(typeof(SolarMissionLabel))).ShowEnterEncounter);

@@ -111,7 +111,10 @@ public class ShipWeaponsTests : LoggedScene
 			}), "click ReconDroneLaunch\nframes 180", (Action)(() =>
 			{
 				Assert.Equal(new[] { 0, 0 }, new[] { Hold().Drones[1], Hold().Drones[5] });
-				Assert.Equal(500, ((ShipStats)GameObject.Find("Drone-Recon").GetComponent(typeof(ShipStats))).RadarRange);
+				// Its radar counts at its ShipStats' first pass, after a start of up to 3 s (ManageAll's roll).
+				ShipStats recon = (ShipStats)GameObject.Find("Drone-Recon").GetComponent(typeof(ShipStats));
+				Until(() => recon.RadarRange == 500, 3);
+				Assert.Equal(500, recon.RadarRange);
 			}), "click RecallDrones after DronePDLaunch\nframes 2\nclick RecallDrones after ReconDroneLaunch\nframes 600");
 		Assert.Contains(missiles, missile => missile.Owner.name == "Raider" && missile.Structure <= 0);
 		Assert.Equal(new[] { 1, 1 }, new[] { Hold().Drones[1], Hold().Drones[5] });
