@@ -57,7 +57,9 @@ public partial class AreasTests
 			{
 				Assert.Equal("CombatScene", Application.loadedLevelName);
 				Assert.True(Vector3.Distance(GameObject.Find("Corsair").transform.position, GameObject.Find("PlayerStartPos").transform.position) < 5f);
-				Assert.True(Vector3.Distance(GameObject.Find("Scout").transform.position, GameObject.Find("EnemyStartPos").transform.position) < 50f);
+				// The defender in its fleet's line about its start point (SetPlayerFleetFormationLine: 10 apart, centred on the
+				// count of the fleet's children, its blueprints' copies among them: FleetView.Start).
+				Assert.True(Vector3.Distance(GameObject.Find("Scout").transform.position, GameObject.Find("EnemyStartPos").transform.position) < 60f);
 			}), "frames 1200", (Action)(() =>
 			{
 				// The fight plays: time runs, the area's GUI is on, the pirate hits the player's ship, which fires back.

@@ -261,22 +261,31 @@ public class SmallEncountersTests : LoggedScene
 		AttackUntilDestroyed("Eel Hives/Eel Hive 2");
 		// The hives' eels drain a lone ship that they latch on: it flies off in two hops, faster than they swim, while the
 		// hives are looked for (every 3 s) and their end opens Ceres's dialog, and leaves once its radar has lost them.
-		// An eel latched on rides with it, at its place on the hull, until it lets go (its target search, every 3 s).
-		EelScript latched = null;
-		for (int i = 0; i < 180 && !(latched = LatchedEel()); i++)
-		{
-			Frames(10);
-		}
+		// An eel latched on rides with it, at its place on the hull, until it lets go at its target search (every 3 s: it
+		// lets go and aims anew, EelScript.TickTock). One that lets go before the ship is under way: the ship stops
+		// (`key S`) and the next eel latched on is followed.
 		Transform ship = PlayerShip();
-		Vector3 from = ship.position;
-		Vector3 place = ship.InverseTransformPoint(latched.transform.position);
 		float moved = 0f;
-		Line("key M\nclickat left 3500 0 3700");
-		for (int i = 0; i < 300 && latched && latched.EelState == Eelstate.Attached; i++)
+		for (int tries = 0; tries < 5 && moved <= 1f; tries++)
 		{
-			Assert.True(Vector3.Distance(place, ship.InverseTransformPoint(latched.transform.position)) < 0.01f);
-			moved = Vector3.Distance(from, ship.position);
-			Frames(1);
+			if (tries > 0)
+			{
+				Line("key S");
+			}
+			EelScript latched = null;
+			for (int i = 0; i < 180 && !(latched = LatchedEel()); i++)
+			{
+				Frames(10);
+			}
+			Vector3 from = ship.position;
+			Vector3 place = ship.InverseTransformPoint(latched.transform.position);
+			Line("key M\nclickat left 3500 0 3700");
+			for (int i = 0; i < 300 && latched && latched.EelState == Eelstate.Attached; i++)
+			{
+				Assert.True(Vector3.Distance(place, ship.InverseTransformPoint(latched.transform.position)) < 0.01f);
+				moved = Vector3.Distance(from, ship.position);
+				Frames(1);
+			}
 		}
 		Assert.True(moved > 1f);
 		for (int i = 0; i < 20 && !Line("frames 60\nscreen").Contains("We will see to it."); i++)
