@@ -355,6 +355,8 @@ public static partial class Scenes
 				new GameObject(part).transform.parent = d.transform;
 			}
 			new GameObject("Direction").transform.parent = d.transform.Find("DirectionRay2");
+			// Its order voice, whose volume InGameGUI.LoadPlayerPrefs sets on every unit with an "AudioForOrders".
+			Add(d.transform.Find("AudioForOrders").gameObject, "AudioSource");
 			Rigidbody droneBody = (Rigidbody)Add(d, "Rigidbody");
 			droneBody.useGravity = false;
 			ShipStats droneStats = (ShipStats)Add(d, "ShipStats");

@@ -232,9 +232,14 @@ public static partial class Scenes
 		Texture[] icons = new Texture[FactionIcons.Length];
 		for (int i = 0; i < icons.Length; i++)
 		{
-			Texture2D icon = new Texture2D(1, 1);
-			icon.name = FactionIcons[i];
-			UnityEngine.Engine.RegisterResource("Textures/Captains/Faction Icons/" + icon.name, icon);
+			// The same icons in every scene, as assets are: a captain's icon from an earlier scene is found in the list.
+			Texture icon = (Texture)Resources.Load("Textures/Captains/Faction Icons/" + FactionIcons[i]);
+			if (!icon)
+			{
+				icon = new Texture2D(1, 1);
+				icon.name = FactionIcons[i];
+				UnityEngine.Engine.RegisterResource("Textures/Captains/Faction Icons/" + icon.name, icon);
+			}
 			icons[i] = icon;
 		}
 		ShipMaterials materials = (ShipMaterials)GameObject.Find("ShipMaterials").GetComponent(typeof(ShipMaterials));

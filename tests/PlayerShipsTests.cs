@@ -101,6 +101,7 @@ public class PlayerShipsTests : LoggedScene
 	// The Drones panel launches a utility drone from the bay; the ship's "Repair target" order (its menu opened by a
 	// right-click on the ship in the 3D view, on its top by its first gun, above the ship panel at the screen's foot)
 	// makes it a repair drone that mends the hull with the hold's minerals until it is whole (a mineral for 3 points).
+	// The volume settings, closed with the drone out, set its order voice's volume as every unit's.
 	[Fact]
 	public void TheDronesPanelLaunchesARepairDroneThatMendsTheHull()
 	{
@@ -112,10 +113,11 @@ public class PlayerShipsTests : LoggedScene
 			Assert.Equal(1, ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).Drones[0]);
 			Player().HitPoints -= 20;
 			minerals = ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1];
-		}), "clickat right Leaf on the Wind/ExteriorModules/ExtModPlace1_M\nframes 2\nclick RepairTargetTexture\nframes 1800\n");
+		}), "clickat right Leaf on the Wind/ExteriorModules/ExtModPlace1_M\nframes 2\nclick RepairTargetTexture\nframes 1800\n" +
+			"key Escape\nframes 2\nclick Volume Controls\nframes 2\nclick Close\nframes 2\nclick Yes\nframes 10\n");
 		Assert.Equal(Player().MaxHitpoints, Player().HitPoints);
 		Assert.Equal(minerals - 7, ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1]);
-		NoErrors("DroneHandler", "Drone", "RepairDrone", "GUITest", "ShipStats");
+		NoErrors("DroneHandler", "Drone", "RepairDrone", "GUITest", "ShipStats", "InGameGUI");
 	}
 
 	// The repair panel's buttons without text, named by their style: Repair All Armor (RepairAllOn) sets the repair

@@ -228,7 +228,10 @@ public class StoryAreasTests : LoggedScene
 			"click Yes\nframes 300\nclick Plus\nframes 2\nclick Trade Station\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 900");
 		Assert.Equal("StationTrade", Application.loadedLevelName);
 		Assert.Equal("Player", GameObject.Find("Ching Yuan").tag);
-		NoErrors("DialogTrigger", "DialogTreeScript");
+		// On into a third area, his captain's faction icon is found among the icons (Captain.Start).
+		Line("click StarSystemBtn\nframes 2\nclick Yes\nframes 300\nclick Plus\nframes 2\nclick Ceres\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 900");
+		Assert.Equal("CeresFind", Application.loadedLevelName);
+		NoErrors("DialogTrigger", "DialogTreeScript", "Captain");
 	}
 
 	// Dii Consentes to the game's end. Mission 17 is opened by CeresAIManager once seven Dii are found: the whole game
