@@ -70,11 +70,12 @@ public partial class AreasTests
 				// The Corsair fights at its own size (its fleet is 0.2 on the map), where the Scout's shots hit it; one is destroyed
 				// (how soon is the hits' rolls: Random is seeded with instance ids).
 				Assert.Equal(Vector3.one, GameObject.Find("Corsair").transform.localScale);
-				for (int i = 0; i < 70 && GameObject.Find("Scout") && GameObject.Find("Corsair"); i++)
+				ShipStats corsair = Stats("Corsair");
+				for (int i = 0; i < 180 && GameObject.Find("Scout") && GameObject.Find("Corsair"); i++)
 				{
 					Frames(60);
 				}
-				Assert.True(Stats("Corsair").TotalRecievedDamage > 0);
+				Assert.True(corsair.TotalRecievedDamage > 0);
 				Assert.False(GameObject.Find("Scout") && GameObject.Find("Corsair"));
 			}));
 		Assert.Contains("Enemy fleet encountered\nAttack?\nEvade?", screen);

@@ -138,15 +138,27 @@ public class MissionsStoryTests
 		Vector3 scout = GameObject.Find("Scout").transform.position;
 		cruisers = System.Array.FindAll(cruisers, s => s.transform.position.y > 0f);
 		ShipStats cruiser = System.Array.Find(cruisers, s => s.tag == "Pirates" && !System.Array.Exists(cruisers, o => Vector3.Distance(o.transform.position, scout) < Vector3.Distance(s.transform.position, scout)));
-		string at = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} {2}", cruiser.transform.position.x, cruiser.transform.position.y, cruiser.transform.position.z);
 		StringWriter log = new StringWriter();
 		TextWriter error = Console.Error;
 		Console.SetError(log);
-		foreach (string line in ("frames 270\nkey LeftAlt\nframes 2\nclickat right " + at + "\nclickat right " + at).Split('\n'))
+		// Beyond the Scout's radar it stays on layer 11, which a click passes through, and the view shows it far up, where the
+		// top bar takes a click: the Scout is moved towards it in hops of 200 on the plane, in view, until it is seen below
+		// the bar.
+		Program.Command("frames 270", TextWriter.Null);
+		Program.Command("key LeftAlt", TextWriter.Null);
+		for (int i = 0; i < 10 && (cruiser.gameObject.layer == 11 || Camera.main.WorldToScreenPoint(cruiser.transform.position).y > Screen.height * 3 / 4); i++)
 		{
-			Program.Command(line, TextWriter.Null);
+			Vector3 hop = GameObject.Find("Scout").transform.position;
+			Vector3 way = new Vector3(cruiser.transform.position.x - hop.x, 0f, cruiser.transform.position.z - hop.z);
+			hop += way.normalized * Mathf.Min(200f, way.magnitude);
+			Program.Command("key M", TextWriter.Null);
+			Program.Command(string.Format(System.Globalization.CultureInfo.InvariantCulture, "clickat left {0} 0 {1}", hop.x, hop.z), TextWriter.Null);
+			Program.Command("frames 600", TextWriter.Null);
 		}
-		// The Scout flies at it (its place is rolled: up to 2000 units off, some three and a half minutes) until they fight.
+		string at = string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0} {1} {2}", cruiser.transform.position.x, cruiser.transform.position.y, cruiser.transform.position.z);
+		Program.Command("clickat right " + at, TextWriter.Null);
+		Program.Command("clickat right " + at, TextWriter.Null);
+		// The Scout flies at it until they fight.
 		GameObject player = GameObject.Find("Scout");
 		Func<bool> fighting = () => player && cruiser && ((SpaceShip)cruiser.GetComponent(typeof(SpaceShip))).Enemy == player &&
 			cruiser.TotalRecievedDamage > 0 && ((ShipStats)player.GetComponent(typeof(ShipStats))).TotalRecievedDamage > 0;
