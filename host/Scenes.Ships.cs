@@ -432,7 +432,8 @@ public static partial class Scenes
 			Component script = Add(m, kind.script);
 			// A turret's barrel (Turret.Cannon), that pitches toward the target, fires from its mouth (FirePoint), within the
 			// hull's box that holds the mount: a ray meets no collider it starts in, so the ship's own hull blocks no beam (one
-			// that meets its own ship first does nothing: RayTurret.Shoot), as the model's turrets fire clear of its hull.
+			// that meets its own ship first does nothing: RayTurret.Shoot), as the model's turrets fire clear of its hull (a
+			// launcher's mouth stands above it: Launcher).
 			if (script is Turret)
 			{
 				GameObject barrel = new GameObject("Cannon");

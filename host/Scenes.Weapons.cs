@@ -127,7 +127,8 @@ public static partial class Scenes
 	}
 
 	// A launcher module: the kind of its shots, its projectile (under "Projectile prefabs"), their damage, its reload, its
-	// reach and its wide aim (the missiles home in).
+	// reach, its wide aim (the missiles home in) and its mouth, 5 above the hull's top: a missile's collider wakes 0.3 s
+	// after its launch (Rocket.EnableColl), some 8 units out, and within the hull's box it struck its own ship.
 	static GunTurret Launcher(string name, GTType type, GameObject projectile, int low, int high, float reload)
 	{
 		GunTurret launcher = (GunTurret)((GameObject)Resources.Load("Modules/Turrets/Missile Turret/" + name)).GetComponent(typeof(GunTurret));
@@ -138,6 +139,7 @@ public static partial class Scenes
 		launcher.reloadTime = reload;
 		launcher.AttackRange = 300f;
 		launcher.FireAngle = 30f;
+		launcher.FirePoint.transform.localPosition = new Vector3(0f, 8f, 0f);
 		return launcher;
 	}
 

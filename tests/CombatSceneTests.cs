@@ -148,6 +148,22 @@ public class PirateSpaceTests : LoggedScene
 		NoErrors("CaptainAI", "HostileAIMovement", "ShipOrbit", "SpaceShip");
 	}
 
+	// The Raider's launcher fires from above its hull: its first missile still flies past its collider's waking
+	// (Rocket.EnableColl, 0.3 s), when from within the hull's box it struck the Raider.
+	[Fact]
+	public void TheRaidersMissileFliesClearOfItsOwnHull()
+	{
+		Reach("Pirate Space", 1);
+		Rocket missile = null;
+		for (int i = 0; i < 150 && missile == null; i++)
+		{
+			Frames(10);
+			missile = (Rocket)GameObject.FindObjectOfType(typeof(Rocket));
+		}
+		Frames(30);
+		Assert.True(missile);
+	}
+
 	// The player's ship's store run dry mid-fight: its modules power down, and once the store refills past 50 they power
 	// up and the cannon fires again (at no power ModuleBase sets its reload infinite; the gun reads it afresh).
 	[Fact]

@@ -116,8 +116,7 @@ public class ShipWeaponsTests : LoggedScene
 	// missiles at the player's ship: the point-defence drone (PointDefenseDrone) keeps near its ship and burns missiles
 	// down (their structure gone: a missile that reaches the hull keeps it), the recon drone carries its own radar; each
 	// comes home at its row's recall. The drone goes out as the pirates come within 100 of the ship (its flight in ended),
-	// well before the Raider's first missile that flies clear of the pirates' hulls (most strike the Raider or the
-	// Marauder at their launch); sent out at the combat drones' time, it was out a second before that missile.
+	// as the Raider fires its first missile, which it burns a second later.
 	[Fact]
 	public void APointDefenceDroneBurnsThePiratesMissilesAndAReconDroneScouts()
 	{
