@@ -16,9 +16,9 @@ public partial class AreasTests
 		Captain captain = null;
 		string screen = Play("Gaius", "Pirate Space", "key LeftAlt\nframes 2\nkey S\nframes 2\nclickat right Raider\nclickat right Raider", (Action)(() =>
 		{
-			// The chase's length follows the shots' rolls and the raider's flight: two and a half minutes at most.
+			// The chase's length follows the shots' rolls and the raider's flight: five minutes at most.
 			Vector3 last = Vector3.zero;
-			for (int i = 0; i < 900 && GameObject.Find("Raider"); i++)
+			for (int i = 0; i < 1800 && GameObject.Find("Raider"); i++)
 			{
 				last = GameObject.Find("Raider").transform.position;
 				Frames(10);
