@@ -67,8 +67,10 @@ public static partial class Scenes
 		SendTriggerValOnProximity near = (SendTriggerValOnProximity)encounter.GetComponent(typeof(SendTriggerValOnProximity));
 		near.Receiver = minerva.CeresHasCodesDialog;
 		near.TriggerValue = 9966;
-		// Ceres flying from her start to the player's ship: a body that hits its target.
+		// Ceres flying from her start to the player's ship: a body that hits its target and adds no Dii (the encounter adds
+		// Minerva itself: AddToCeres at 1500).
 		minerva.CeresInstPos = GameObject.Find("Ceres Start").transform;
 		minerva.CeresObj = StoryFlyer("Ceres Object");
+		((CeresObjectScript)minerva.CeresObj.GetComponent(typeof(CeresObjectScript))).CollisionAddToShip = false;
 	}
 }

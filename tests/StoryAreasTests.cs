@@ -86,8 +86,8 @@ public class StoryAreasTests : LoggedScene
 
 	// Minerva: Ceres speaks first and mission 14 opens once Glaucus is there; her answer brings the boarding advice;
 	// the wreck scanned ejects Minerva's part, the part scanned takes her on board (its button), Glaucus scanned and
-	// Ceres's answer give his codes; near him Ceres's codes dialog opens, whose answer turns him into the player's ship
-	// and completes the mission.
+	// Ceres's answer give his codes; near him Ceres's codes dialog opens, whose answer turns him into the player's ship,
+	// adds Minerva to Ceres and completes the mission; Ceres's flyer, come to the ship, adds no other Dii.
 	[Fact]
 	public void GlaucusTurnedIntoThePlayersShipCompletesMinerva()
 	{
@@ -108,6 +108,11 @@ public class StoryAreasTests : LoggedScene
 		Line("click Take his codes from the scan.\nframes 900");
 		Assert.Equal(new bool[] { true, true, true }, ((EncounterMap)encounter.GetComponent(typeof(EncounterMap))).EventBool);
 		Line("click Take Glaucus.\nframes 600");
+		MinervaEncounterScript minerva = (MinervaEncounterScript)encounter.GetComponent(typeof(MinervaEncounterScript));
+		Until(() => !minerva.CeresObj, 30);
+		Assert.False(minerva.CeresObj);
+		Assert.True(CeresAIManager.GetInstance().MinervaFound);
+		Assert.False(CeresAIManager.GetInstance().JunoFound);
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
 		NoErrors("MinervaEncounterScript", "MissionScript", "MissionHandler", "EncounterMap", "DialogTreeScript", "DialogTreeTrigger", "CeresObjectScript", "CeresAIManager", "ScanObject", "SendTriggerValOnProximity", "CannibalStationCapture");
