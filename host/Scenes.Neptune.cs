@@ -57,11 +57,14 @@ public static partial class Scenes
 		entry.CeresFirstDialog = StoryDialog("CeresMercuryFirst", entry.TriggerNumber, 3);
 		FirstEntryAnswers(entry.CeresFirstDialog, entry.transform);
 		// The reinforcements: Hydra frigates made near Neptune, from a prefab as active as the engine's prefabs are (an inactive
-		// one made inactive copies, whose ShipStats NeptuneRandomShipGen did not find).
+		// one made inactive copies, whose ShipStats NeptuneRandomShipGen did not find), kept out of the scene (made as a
+		// ship of the scene, it stood at the spawner, near the fleet's entry, a Hydra ship of its own).
+		GameObject raider = BuildShip("Hydra Raider", global::Type.Frigate, "Hydra", new string[0], prefab: true);
+		Add(raider.transform.Find("Ship Captain").gameObject, "CaptainAI");
 		foreach (Transform spawner in code.transform)
 		{
 			NeptuneRandomShipGen gen = (NeptuneRandomShipGen)spawner.GetComponent(typeof(NeptuneRandomShipGen));
-			gen.Ships = new GameObject[] { StoryShip("Hydra Raider", "Hydra", Vector3.zero, true) };
+			gen.Ships = new GameObject[] { raider };
 			gen.Neptune = code.Neptune.gameObject;
 			gen.TagToShip = "Hydra";
 			gen.RandomExternals = false;

@@ -311,8 +311,7 @@ public class StationsTradeTests
 				gen.SendMessage("Generate");
 			}), "frames 2");
 		GameObject player = (GameObject)UnitManager.GetInstance().PlayerUnitsList[0];
-		// (The spawner's prefab, "Hydra Raider" too, stands at the spawner.)
-		GameObject[] raiders = Array.FindAll(GameObject.FindGameObjectsWithTag("Hydra"), g => g.name == "Hydra Raider" && Vector3.Distance(g.transform.position, gen.transform.position) > 1f);
+		GameObject[] raiders = Array.FindAll(GameObject.FindGameObjectsWithTag("Hydra"), g => g.name == "Hydra Raider");
 		Assert.Equal(3, raiders.Length);
 		foreach (GameObject ship in raiders)
 		{
