@@ -26,15 +26,23 @@ public static partial class Scenes
 	static void WireNeptune()
 	{
 		StoryMission("The Fleeing god", "Mercury");
+		// The Hydra and the player are enemies in this area (the unit manager's faction tables): the escorts are fought.
+		UnitManager units = (UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
+		units.PlayerHostileTags[2] = "Hydra";
+		units.HydraHostileTags[0] = "Player";
 		NeptuneMissionCode code = (NeptuneMissionCode)storyWaking.Find(g => g.name == "Neptune Mission").GetComponent(typeof(NeptuneMissionCode));
-		code.Neptune = BuildShip("Neptune", global::Type.BattleShip, "Independent", new string[0]).transform;
+		// Neptune, a battleship, his captain's structural skill the highest (his hull 400: the end fleet's fire on him, powered
+		// down, is held while the player's ship fights it).
+		code.Neptune = BuildShip("Neptune", global::Type.BattleShip, "Independent", new string[0], 100).transform;
 		code.Neptune.position = new Vector3(0f, 0f, 1500f);
 		code.HydraCruiser = StoryShip("Hydra Cruiser", "Hydra", new Vector3(100f, 0f, 1500f), true).transform;
-		code.EscortHydra = new GameObject[] { StoryShip("Hydra Escort 1", "Hydra", new Vector3(-100f, 0f, 1500f), true), StoryShip("Hydra Escort 2", "Hydra", new Vector3(0f, 100f, 1500f), true) };
+		// The escorts on the move plane, where the view's arrow keys bring them into its upper part to be clicked.
+		code.EscortHydra = new GameObject[] { StoryShip("Hydra Escort 1", "Hydra", new Vector3(-100f, 0f, 1500f), true), StoryShip("Hydra Escort 2", "Hydra", new Vector3(0f, 0f, 1400f), true) };
 		code.FreeEscortHydra = new GameObject[0];
+		// The end fleet, four corvettes (as the Hydra at Ceres), near the last flee point.
 		for (int i = 1; i <= 4; i++)
 		{
-			StoryShip("Hydra End Fleet/Hydra " + i, "Hydra", new Vector3(6000f + 100f * i, 0f, 6000f), true);
+			CombatShip("Hydra End Fleet/Hydra " + i, global::Type.Corvette, "Hydra", new Vector3(2500f + 100f * i, 0f, 4000f));
 		}
 		code.HydraEndFleet = GameObject.Find("Hydra End Fleet").transform;
 		code.HydraDestination = GameObject.Find("Hydra Destination").transform;
@@ -42,9 +50,11 @@ public static partial class Scenes
 		code.NeptuneDestination1 = GameObject.Find("NeptuneFleePoint 1").transform;
 		code.NeptuneDestination2 = GameObject.Find("NeptuneFleePoint 2").transform;
 		code.NeptuneDestination3 = GameObject.Find("NeptuneFleePoint 3").transform;
-		code.NeptuneDestination1.position = new Vector3(3000f, 0f, 3000f);
-		code.NeptuneDestination2.position = new Vector3(5000f, 0f, 5000f);
-		code.NeptuneDestination3.position = new Vector3(6000f, 0f, 6000f);
+		// Flown in some four minutes from where the escorts fall, within the six before the reinforcements come
+		// (StartSpawningRandomHydraShips).
+		code.NeptuneDestination1.position = new Vector3(1000f, 0f, 3000f);
+		code.NeptuneDestination2.position = new Vector3(2000f, 0f, 3500f);
+		code.NeptuneDestination3.position = new Vector3(2500f, 0f, 4000f);
 		code.CeresEscortDestroyedDialog = StoryDialog("Ceres Neptune Free", code.CeresEscortTriggerNumber, 1);
 		code.CeresNeptuneHasStoppedDialog = StoryDialog("Ceres Neptune Stopped", code.CeresNeptuneHasStoppedTriggerNumber, 1);
 		code.CeresNeptuneSelfDestructDialog = StoryDialog("Ceres Neptune Self Destruct", code.CeresNeptuneSelfDestructNumber, 1);

@@ -271,41 +271,46 @@ public class StoryAreasTests : LoggedScene
 		NoErrors("DiiConsentesScript", "CharonController", "CharonTriggerAttack", "JupiterWaypointControl", "WaypointScript", "NPCWaypointHandler", "MissionScript", "MissionHandler", "EncounterMap", "CeresObjectScript", "GateRotateTo", "DialogTreeScript", "DialogTreeTrigger", "GameEnd", "CeresAIManager");
 	}
 
-	// The fleeing god, in Mercury's area: with mission 15 opened, Mercury's first entry sends its start; the
-	// Hydra's escorts hack and lead Neptune; once they are destroyed Neptune flees along its flee points and powers down
-	// at the last, where the Hydra's end fleet wakes; the Hydra all gone, the mission is completed.
+	// The fleeing god, played as Gaius: Apollo bought at Leto opens mission 15; at Mercury its first entry starts it, the
+	// Hydra's escorts (the player's enemies in this area) are fought and destroyed, and Neptune, freed, flees along its
+	// flee points, the player's ship following him; at the last he powers down and the Hydra's end fleet wakes. Four of
+	// them destroyed, Neptune destroys himself and his Dii flies to the player's ship ("Adding Neptune"); the Hydra all
+	// gone, the mission is completed.
 	[Fact]
 	public void NeptuneFreedFromTheHydraCompletesTheFleeingGod()
 	{
-		Reach("Mercury", 400);
-		Assert.Equal("Mercury", Application.loadedLevelName);
-		MissionScript mission = Mission("The Fleeing god");
-		GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 15);
+		Reach("Leto", 900, "Gaius");
+		Line("click We will buy Apollo: 1000 credits.\nframes 2400\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 300\nclick Plus\nframes 2\nclick Mercury\nframes 1\n" +
+			"click Set course\nframes 1800\nclick Enter\nframes 700\nclick Later.\nframes 600\nkey LeftAlt\nkey M\nclickat left 0 0 400\nframes 900");
 		NeptuneMissionCode code = (NeptuneMissionCode)GameObject.Find("Neptune Mission").GetComponent(typeof(NeptuneMissionCode));
-		Frames(600);
-		Assert.True(mission.MissionActive);
-		Assert.True(code.EscortHydra[0].transform.Find("HackEffect"));
-		foreach (GameObject escort in code.EscortHydra)
-		{
-			UnityEngine.Object.Destroy(escort);
-		}
-		UnityEngine.Object.Destroy(code.HydraCruiser.gameObject);
-		Frames(60 * 10);
-		Assert.True(code.NeptuneIsFleeing);
-		foreach (Transform point in new Transform[] { code.NeptuneDestination1, code.NeptuneDestination2, code.NeptuneDestination3 })
-		{
-			code.Neptune.position = point.position;
-			Frames(90);
-		}
+		// The slugs a player stocks for the fight (README's route gathers them from wrecks), given at once: a new game's
+		// hundred run out before the fourth corvette of the end fleet.
+		((ShipCargo)PlayerShip().GetComponent(typeof(ShipCargo))).CannonAmmo = 300;
+		AttackUntilDestroyed("Hydra Escort 1");
+		AttackUntilDestroyed("Hydra Escort 2");
+		IntoView("Neptune");
+		Line("clickat right Neptune\nclickat right Neptune");
+		Until(() => GUI.LastFrameText.Contains("Neptune is free of its escorts."), 20);
+		Line("click Understood.");
+		Until(() => GUI.LastFrameText.Contains("Neptune has stopped."), 600);
 		Assert.Equal(4, code.NeptuneNextDest);
-		PlayerShip().position = code.Neptune.position + new Vector3(0f, 0f, -50f);
-		Frames(60 * 62);
-		foreach (Transform ship in code.HydraEndFleet)
+		// The ship steps off Neptune (his end throws out debris and crates), within reach of the end fleet.
+		Line("click Understood.\nkey H\nkey M\nclickat left 2100 0 3740\nframes 300\nkey H\nkey M\nclickat left 1980 0 3720\nframes 300");
+		Transform first = code.HydraEndFleet.GetChild(0);
+		Vector3 woken = first.position;
+		Until(() => first.position != woken, 120);
+		Frames(600);
+		for (int i = 1; i <= 4; i++)
 		{
-			UnityEngine.Object.Destroy(ship.gameObject);
+			if (GameObject.Find("Hydra End Fleet/Hydra " + i))
+			{
+				AttackUntilDestroyed("Hydra End Fleet/Hydra " + i);
+			}
 		}
-		Frames(60 * 10);
-		Assert.True(code.MissionEnded);
+		MissionScript mission = Mission("The Fleeing god");
+		Until(() => mission.MissionCompleted, 60);
+		Assert.True(code.NeptuneSelfDestructed);
+		Assert.True(CeresAIManager.GetInstance().NeptuneFound);
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
 		NoErrors("NeptuneMissionCode", "NeptuneRandomShipGen", "MissionScript", "MissionHandler", "EncounterMap", "CeresObjectScript", "CeresAIManager");
