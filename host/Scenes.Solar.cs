@@ -40,7 +40,9 @@ public static partial class Scenes
 		// The captain selection (it loads a save's fleet into "SolarPlayerFleet") and the solar GUI (InGameGUI: its hotkeys
 		// wait for the selection's GameStarted; its courses are the solar fleet's): the new game's map's, not the star map's.
 		new Thing("CharacterStartSetupSol", "", "AudioSource", "CharacterSetupSolar"),
-		new Thing("GUI", "GUI", "SolarSystemGui")
+		// Beside the ship GUI, the areas' top bar (GUITest), off as it: a captain loaded with skill points left flags its
+		// level-up there (Captain.OnLoadCheckLevelGain), the captain window's Close and Escape find it (GetInstance).
+		new Thing("GUI", "GUI", "SolarSystemGui", "GUITest")
 	};
 
 	// On both maps (a new game's and the star map): the camera's look-at point (CameraNumpadMove), the course
@@ -207,6 +209,10 @@ public static partial class Scenes
 		SolarSystemGui gui = (SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui));
 		gui.HBezier = (HandleBezier)GameObject.Find("Bezier").GetComponent(typeof(HandleBezier));
 		gui.ToolTipTextResult = "";
+		// The areas' top bar, off; its hard point marker as an area's (the in-game menu's SetWindows reaches it).
+		GUITest bar = (GUITest)GameObject.Find("GUI").GetComponent(typeof(GUITest));
+		bar.HardP = UnityEngine.Engine.CreatePrefab("HardP");
+		bar.enabled = false;
 		CharacterSetupSolar setup = (CharacterSetupSolar)GameObject.Find("CharacterStartSetupSol").GetComponent(typeof(CharacterSetupSolar));
 		Candidates(setup.CaptainsShip, setup.HeadShots, setup.ShipNames, setup.PerkStart, setup.CaptainName, setup.StructuralEngineer);
 		setup.ShipImages = new Texture[3];

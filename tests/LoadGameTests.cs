@@ -62,13 +62,15 @@ public class LoadGameTests
 	// The round trip through the game's own code: a new game saved from the in-game menu (SaveAll: the solar map's file
 	// and PlayerData), then, in a new run, the start menu's load window loads it (LoadAll, LoadSolarSystem,
 	// LoadSolarSystem2): the player's ship is made again from its prefab with its name and captain, the fleet's money,
-	// its blueprints and the solar clock come back; a course set after the load arrives.
+	// its blueprints and the solar clock come back; a course set after the load arrives. The captain, a level gained and
+	// its skill points left, flags the level-up on the map's top bar of the areas (GUITest, off there: not drawn).
 	[Fact]
 	public void ASavedGameLoadsBackWithItsShipCaptainMoneyAndTime()
 	{
 		Action earn = () =>
 		{
 			((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = 4321;
+			GameObject.Find("Leaf on the Wind/Ship Captain").SendMessage("AddXP", 868);
 			((SolarTimeControl)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl))).SetTimeFromString("2101/02/03:04");
 		};
 		string loadedTime = null;
@@ -85,7 +87,10 @@ public class LoadGameTests
 		PlayerHandler player = (PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
 		Transform ship = player.PlayerShip;
 		Assert.Equal("Leaf on the Wind", ship.name);
-		Assert.Equal("Domitianus", ((Captain)ship.Find("Ship Captain").GetComponent(typeof(Captain))).Name);
+		Captain captain = (Captain)ship.Find("Ship Captain").GetComponent(typeof(Captain));
+		Assert.Equal("Domitianus", captain.Name);
+		Assert.Equal(10, captain.AvailableSkillPoints);
+		Assert.True(((GUITest)GameObject.Find("GUI").GetComponent(typeof(GUITest))).ShowLevelUpBtn);
 		Assert.Equal("SolarPlayerFleet", ship.parent.name);
 		// The new game's candidate ships, destroyed once the loaded player's ship is known, are no player's units.
 		Assert.Equal(new object[] { ship.gameObject }, UnitManager.GetInstance().PlayerUnitsList.ToBuiltin(typeof(object)));
