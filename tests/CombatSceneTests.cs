@@ -98,13 +98,14 @@ public class CombatSceneTests
 }
 
 // Pirate Space from the start, with no orders: the pirates close on the player's ship and fire, keep their power (unless a hit
-// puts their generators out), and one hurt below its retreat line flies away from the fight.
+// puts their generators out), and one hurt below its retreat line flies away from the fight. As Gaius: his frigate's guns
+// bring one below its line within the minute; Domitianus's corvette may fall to their fire as one goes below it.
 public class PirateSpaceTests : LoggedScene
 {
 	[Fact]
 	public void ThePiratesCloseInFireAndAHurtOneRetreats()
 	{
-		Reach("Pirate Space", 1);
+		Reach("Pirate Space", 1, "Gaius");
 		Transform player = PlayerShip();
 		bool[] closed = new bool[2], generatorHit = new bool[2];
 		CaptainAI retreating = null;

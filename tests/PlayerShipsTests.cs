@@ -51,8 +51,13 @@ public class PlayerShipsTests : LoggedScene
 			armour = (int[])Player().TotalArmor.Clone();
 			GameObject raider = Scenes.BuildShip("Raider", global::Type.Frigate, "Pirates", new string[0]);
 			raider.transform.position = Player().transform.position + new Vector3(0f, 0f, 150f);
-			// Its order waits for its first stats pass (ShipStats waits up to 3 s): before it, its radar reaches 1 unit.
-		}), "frames 200\n", (Action)(() => GameObject.Find("Raider").SendMessage("Attack", Player().gameObject)), "frames 900\n", (Action)(() =>
+		}), (Action)(() =>
+		{
+			// Its order waits for its first stats pass (ShipStats waits a roll of up to 3 s): before it, its radar reaches 1 unit.
+			ShipStats raider = (ShipStats)GameObject.Find("Raider").GetComponent(typeof(ShipStats));
+			Until(() => raider.RadarRange > 1f, 5);
+			raider.SendMessage("Attack", Player().gameObject);
+		}), "frames 900\n", (Action)(() =>
 		{
 			Assert.True(Player().TotalArmor.Sum() < armour.Sum());
 			Assert.Equal(hull, Player().HitPoints);
