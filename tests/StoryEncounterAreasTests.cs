@@ -218,6 +218,8 @@ public class StoryEncounterAreasTests : LoggedScene
 		}
 		Assert.True(ctrl.ShipEvacuated);
 		Assert.True(ctrl.NumberRescued > 0);
+		FleetInventory fleet = (FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory));
+		int money = fleet.Money;
 		Line("click WaypointBtn\nframes 2\nclick Mission points\nframes 2\nclick Set course after Sleepy Rabbit\nframes 60");
 		for (int i = 0; i < 120 && !mission.MissionCompleted; i++)
 		{
@@ -226,6 +228,8 @@ public class StoryEncounterAreasTests : LoggedScene
 		Assert.True(mission.MissionCompleted);
 		Assert.False(mission.MissionFailed);
 		Assert.Equal("You've managed to save " + ctrl.NumberRescued + " of the 25 passengers aboard the Horizon.", mission.MissionCompletedText);
+		// Paid once, by the share rescued (the window's updates on the way scaled it again each time, to 0 at the start).
+		Assert.Equal(money + (int)(1000 * (ctrl.NumberRescued / 25f)), fleet.Money);
 		NoErrors("HorizonCtrl", "DroneBoarding", "EvacuateFromTarget", "DroneHandler", "Drone", "Passengers", "UnitManager", "GUITest", "InventoryAndMod2", "LandMarks", "EncounterMap", "MissionScript");
 	}
 

@@ -219,10 +219,6 @@ public class HorizonCtrl : UnityEngine.MonoBehaviour
             RewardNumb--;
         }
 
-        // Scales the reward by the share rescued. With 15 of 25 rescued the factor is 0.6, so a
-        // reward of 1000 becomes 600. The float multiply keeps the integer division from rounding
-        // the factor to 0.
-        MissionS.MoneyReward = (int)(MissionS.MoneyReward * (NumberRescued * 1f / NumberneededToRescue * 1f));
         MNS.SendMessage("SetRewardNumb", RewardNumb);
         // The drop-off line is added only after evacuation. It is the same for all languages.
         if (ShipEvacuated)
@@ -532,6 +528,9 @@ public class HorizonCtrl : UnityEngine.MonoBehaviour
                         UnityEngine.Debug.Log("Remove 2");
                     }
 
+                    // Scales the reward by the share rescued. With 15 of 25 rescued the factor is 0.6, so a
+                    // reward of 1000 becomes 600. The float multiply keeps the integer division from rounding
+                    // the factor to 0.
                     MissionS.MoneyReward = (int)(MissionS.MoneyReward * (NumberRescued * 1f / NumberneededToRescue * 1f));
                     NeedeS.SendMessage("SetRewardNumb", RewardNumb);
                     UnityEngine.GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 34);
