@@ -170,6 +170,19 @@ public class FleetViewTests
 		Assert.DoesNotContain("at FleetView.", log.ToString());
 	}
 
+	// Opened and closed in quick turns in Ceres' area, the fleet view closes each time, its close walking the player's ships a
+	// frame each while the radar pass, once a second, writes each ship back into the same list.
+	[Fact]
+	public void TheFleetViewClosesWhileTheRadarPasses()
+	{
+		StringWriter log = new StringWriter();
+		Scene.Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
+			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\n" + new System.Text.StringBuilder().Insert(0, "click FleetBtn\nframes 2\nclick Close\nframes 1\n", 40),
+			(Action)(() => Assert.False(((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).ShowFleet)));
+		Assert.DoesNotContain("at FleetView.", log.ToString());
+	}
+
 	[Fact]
 	public void ACarrierDocksOneShipAtATimeUpToItsRoom()
 	{

@@ -477,8 +477,10 @@ public partial class FleetView : MonoBehaviour
         StartCoroutine(ToggleFormationsAllOff());
         StartCoroutine(UpdateGroupFormations());
 
-        foreach (GameObject Ship in PlayerShips)
+        // UnityScript's for-in: the radar writes each ship back into the list while this waits.
+        for (IEnumerator ships = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(PlayerShips); ships.MoveNext();)
         {
+            GameObject Ship = (GameObject)ships.Current;
             if (Ship && ((ShipStats)Ship.GetComponent(typeof(ShipStats))).CeresOnBoard)
                 ((Ceres)((ShipStats)Ship.GetComponent(typeof(ShipStats))).CeresOnBoard.GetComponent(typeof(Ceres))).ShowCeres = true;
 
