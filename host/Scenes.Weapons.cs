@@ -101,6 +101,12 @@ public static partial class Scenes
 				}
 				((Drone)d.GetComponent(typeof(Drone))).Dtype = DroneTypes.Combat;
 				((DroneController)Add(d, "DroneController")).CombatDroneType = (DroneCTypes)System.Enum.Parse(typeof(DroneCTypes), drone[1]);
+				// The missile drone's launcher fires only when pointed at its target: a missile barely turns (Rocket's
+				// TrackTargetDelay, Trotation, ReduceTrotation) and flies where it was pointed.
+				if (drone[1] == "Missile")
+				{
+					((GunTurret)module.GetComponent(typeof(GunTurret))).FireAngle = 5f;
+				}
 				// Drone Expert's second level betters their damage (the perk's description).
 				if (grade == " armored 2")
 				{
@@ -127,7 +133,7 @@ public static partial class Scenes
 	}
 
 	// A launcher module: the kind of its shots, its projectile (under "Projectile prefabs"), their damage, its reload, its
-	// reach, its wide aim (the missiles home in) and its mouth, 5 above the hull's top: a missile's collider wakes 0.3 s
+	// reach, its wide aim and its mouth, 5 above the hull's top: a missile's collider wakes 0.3 s
 	// after its launch (Rocket.EnableColl), some 8 units out, and within the hull's box it struck its own ship.
 	static GunTurret Launcher(string name, GTType type, GameObject projectile, int low, int high, float reload)
 	{

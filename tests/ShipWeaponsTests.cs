@@ -89,6 +89,27 @@ public class ShipWeaponsTests : LoggedScene
 		NoErrors("DroneHandler", "DroneController", "Drone", "ShipOrbit", "ShipGUI2");
 	}
 
+	// The missile drone launched alone at the pirates: its launcher fires when pointed at its pirate (a missile barely
+	// turns: Rocket's TrackTargetDelay and Trotation), and each of its first five missiles strikes a pirate (its blast,
+	// ExplosionAdvanced, on a pirate's hull); fired up to 30 degrees off, some flew past and ended on their fuse.
+	[Fact]
+	public void TheMissileDronesMissilesStrikeThePirates()
+	{
+		System.Collections.Generic.List<Rocket> fired = new System.Collections.Generic.List<Rocket>();
+		System.Collections.Generic.List<ExplosionAdvanced> blasts = new System.Collections.Generic.List<ExplosionAdvanced>();
+		Scene.Play(log, CombatDronesToPirateSpace + "key LeftAlt\nframes 2\nclick DronesBtn\nframes 2\nclick DroneMissAttack", (Action)(() =>
+			{
+				for (int i = 0; i < 600 && (fired.Count < 5 || fired.Take(5).Any(missile => missile)); i++)
+				{
+					Frames(10);
+					fired.AddRange(GameObject.FindObjectsOfType(typeof(Rocket)).Cast<Rocket>().Where(m => m.Owner && m.Owner.name == "Drone-Missile" && !fired.Contains(m)));
+					blasts.AddRange(GameObject.FindObjectsOfType(typeof(ExplosionAdvanced)).Cast<ExplosionAdvanced>().Where(b => b.MissileOwner && b.MissileOwner.name == "Drone-Missile" && !blasts.Contains(b)));
+				}
+			}));
+		Assert.Equal(Enumerable.Repeat("Pirates", 5), blasts.Take(5).Select(blast => blast.TTag));
+		NoErrors("DroneController", "GunTurret", "Rocket", "ExplosionAdvanced");
+	}
+
 	// The perks: a player's captain is given every registered perk (PerkHandler, from Resources "Perks"), each by its
 	// name in his perk list; with a level gained (its XP given, as a mission's award adds it), Cannon Frenzy is taken, and
 	// the ship panel's button of the perk turns it on: the ship's cannons fire at twice their rate.
