@@ -189,6 +189,30 @@ public class ShipWeaponsTests : LoggedScene
 		NoErrors("SpaceShip", "CameraClickLookAt2", "Rocket", "ExplosionAdvanced", "GunTurret", "NuclearCodes", "InventoryAndMod2", "ShipGUI2");
 	}
 
+	// The Missile Turret fitted in the laser's place and five missiles loaded: in Pirate Space each missile the ship fires
+	// leaves it, as the ship flies on, and strikes a pirate, never the ship (each blast's contact, ExplosionAdvanced).
+	[Fact]
+	public void TheShipsMissilesLeaveItAndStrikeThePirates()
+	{
+		System.Collections.Generic.HashSet<ExplosionAdvanced> blasts = new System.Collections.Generic.HashSet<ExplosionAdvanced>();
+		Scene.Play(log, DockedAtTheStation + "click Goods market\nframes 2\nclick Module market\nframes 2\nclick Buy after Missile Turret\nframes 30\n" +
+			"click Drones ammo\nframes 2\ntype 5\nclick Buy: 25 after Missiles\nframes 30\nclick Refit ship\nframes 30\n" +
+			"drag Missile Turret mk1 > Laser Turret mk1\nframes 30\nclick Internals\nframes 2\nclick Cargo ammo\nframes 2\n" +
+			string.Concat(Enumerable.Repeat("click + after Missiles:\n", 5)) + EnterPirateSpace, (Action)(() =>
+			{
+				for (int i = 0; i < 480 && (Hold().Missiles > 0 || GameObject.FindObjectsOfType(typeof(Rocket)).Any(r => ((Rocket)r).Owner == PlayerShip())); i++)
+				{
+					Frames(15);
+					blasts.UnionWith(GameObject.FindObjectsOfType(typeof(ExplosionAdvanced)).Cast<ExplosionAdvanced>().Where(e => e.MissileOwner == PlayerShip() && e.ContactCollider));
+				}
+			}));
+		Assert.Equal(0, Hold().Missiles);
+		string[] struck = blasts.Select(e => e.ContactCollider.root.name).ToArray();
+		Assert.DoesNotContain(PlayerShip().name, struck);
+		Assert.Contains("Raider", struck);
+		NoErrors("GunTurret", "Rocket", "ExplosionAdvanced");
+	}
+
 	static ShipStats Stats(string name)
 	{
 		return (ShipStats)GameObject.Find(name).GetComponent(typeof(ShipStats));

@@ -79,6 +79,8 @@ public class GunTurret : Turret
 					rocket.SetOrigin(BaseShip, transform);
 					rocket.SetDamage((int)(lowDamage * DamageMod), (int)(highDamage * DamageMod), ExplosionRadius);
 					rocket.TrackRocket(MissileSpeed, MissileRotation, aim);
+					// It leaves at its speed, as a bullet does, clear of its ship flying on when its collider wakes (Rocket.EnableColl).
+					shot.rigidbody.velocity = fp.transform.forward * MissileSpeed;
 				}
 				else if (bullet)
 				{
