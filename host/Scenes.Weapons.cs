@@ -133,8 +133,8 @@ public static partial class Scenes
 	}
 
 	// A launcher module: the kind of its shots, its projectile (under "Projectile prefabs"), their damage, its reload, its
-	// reach, its wide aim and its mouth, 5 above the hull's top: a missile's collider wakes 0.3 s
-	// after its launch (Rocket.EnableColl), some 30 units out, and within the hull's box it struck its own ship.
+	// reach, its wide aim and its mouth, 5 above the hull's top: a missile leaves at its speed (GunTurret.Fire) and its
+	// collider wakes 0.3 s after its launch (Rocket.EnableColl), some 30 units out, clear of the hull's box.
 	static GunTurret Launcher(string name, GTType type, GameObject projectile, int low, int high, float reload)
 	{
 		GunTurret launcher = (GunTurret)((GameObject)Resources.Load("Modules/Turrets/Missile Turret/" + name)).GetComponent(typeof(GunTurret));
