@@ -43,8 +43,8 @@ public class AsteroidLoader : MonoBehaviour
             AstRot[(int)count] = thissegchild.rotation;
             UnityRuntimeServices.Update(enumerator, (object)thissegchild);
             // The child's order is only a default index. It stays as the prefab index when no
-            // prefab name matches.
-            AstNumber[(int)count] = (int)count;
+            // prefab name matches and it is within the prefab array; otherwise the first prefab is used.
+            AstNumber[(int)count] = (int)count < AsteroidPrefs.Length ? (int)count : 0;
             if ((Boolean)((UnityEngine.Object)(RandomRotate)((Component)thissegchild).GetComponent(typeof(RandomRotate))))
             {
                 // Speed.x holds SpeedMax and Speed.y holds SpeedMin. Children without RandomRotate
@@ -58,9 +58,9 @@ public class AsteroidLoader : MonoBehaviour
             GameObject[] prefabs = AsteroidPrefs;
             int prefabCount = ((System.Array)prefabs).Length;
             for (int index = 0;index < prefabCount; ++index) {
-                // Names are compared exactly. Instantiated copies carry a "(Clone)" suffix, so
-                // they match no prefab.
-                if (prefabs[index].name == thissegchild.name) {
+                // Names are compared exactly once the "(Clone)" suffix that instantiated copies
+                // carry is removed.
+                if (prefabs[index].name == thissegchild.name.Replace("(Clone)", string.Empty).Trim()) {
                     AstNumber[(int)count] = (int)i;
                     break;
                 }
