@@ -46,11 +46,13 @@ public partial class CeresFindStart : MonoBehaviour
         GameObject.Find("Gui").SendMessage("AllGUIBoolOnStart", true);
         GameObject.FindGameObjectWithTag("MainCamera").SendMessage("fadeIn");
         // When the game is already marked started, the greeting and camera move are skipped and
-        // only PlayerHandler's flags are set.
+        // only PlayerHandler's flags are set and the ship's order audio is restored.
         if (GameStarted)
         {
             ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).GameStarted = true;
             ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).CheckPlayer = true;
+            ((ShipAudioHandler)((Component)((Component)PlayerStartShip).transform.Find("AudioForOrders")).GetComponent(typeof(ShipAudioHandler))).AudioAllowed = true;
+            ((Component)((Component)PlayerStartShip).transform.Find("AudioForOrders")).gameObject.SetActive(true);
             yield break;
         }
         PlayGreeting();
