@@ -233,7 +233,7 @@ public class CeresFindStationProtection : MonoBehaviour
     {
         int index = 0;
         GameObject ship;
-        IEnumerator ships = UnityRuntimeServices.GetEnumerator(ShipsWithinRange);
+        IEnumerator ships = UnityRuntimeServices.GetEnumerator(new ArrayList(ShipsWithinRange));
         while (ships.MoveNext())
         {
             object current = ships.Current;
@@ -246,8 +246,9 @@ public class CeresFindStationProtection : MonoBehaviour
                 UnityRuntimeServices.Update(ships, ship);
                 SetShipToViolent(ship);
                 UnityRuntimeServices.Update(ships, ship);
-                // Removes by an index counted over the list while it is being enumerated.
+                // Removes by an index counted over the live list while a copy is enumerated.
                 ShipsWithinRange.RemoveAt(index);
+                continue;
             }
             index++;
         }
