@@ -259,16 +259,16 @@ public class CetusforaChangewaves : MonoBehaviour
 	{
 		GameObject target = null;
 		Array playerActUnits = null;
-		playerActUnits = UnitManager.GetInstance().PlayerUnitsList;
+		playerActUnits = new Array();
 		int position = 0;
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(playerActUnits);
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
 		while (enumerator.MoveNext())
 		{
 			GameObject ship = (GameObject)RuntimeServices.Coerce(enumerator.Current, typeof(GameObject));
 			// Player units whose ShipType value is 1 or less are not chosen as targets.
-			if ((bool)ship && UnityBuiltins.parseInt((int)((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType) <= 1)
+			if (!((bool)ship && UnityBuiltins.parseInt((int)((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType) <= 1))
 			{
-				playerActUnits.RemoveAt(position);
+				playerActUnits.Add(ship);
 			}
 			position++;
 		}
