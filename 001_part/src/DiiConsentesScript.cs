@@ -431,10 +431,11 @@ public class DiiConsentesScript : MonoBehaviour
             try
             {
                 GameObject.Find("SaveGameManager").SendMessage("ToggleTempSaveBool", true);
-                // If Jupiter is already moving, this yield break ends the coroutine inside the
-                // try, so the lines that switch temp saving off never run.
+                // If Jupiter is already moving, temp saving is switched off again and this yield
+                // break ends the coroutine inside the try.
                 if (JupiterOntheMove)
                 {
+                    GameObject.Find("SaveGameManager").SendMessage("ToggleTempSaveBool", false);
                     yield break;
                 }
                 ((Component)ReturnCharonWaypointSystem).SendMessage("ReturnToGate");
