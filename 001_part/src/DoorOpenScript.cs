@@ -60,13 +60,14 @@ public class DoorOpenScript : MonoBehaviour
                 animations[num].wrapMode = WrapMode.ClampForever;
                 if (!animations[num].isPlaying)
                 {
-                    // The speed is set only on a door at rest; a door already moving is switched
-                    // to the open clip at its current speed.
+                    // A door at rest or already moving plays the open clip forward at the
+                    // open speed.
                     animations[num].animation["Open Door"].speed = this.SpeedOpen;
                     animations[num].animation.Play("Open Door");
                 }
                 else
                 {
+                    animations[num].animation["Open Door"].speed = this.SpeedOpen;
                     animations[num].animation.Play("Open Door");
                 }
             }
@@ -99,7 +100,16 @@ public class DoorOpenScript : MonoBehaviour
                 }
                 else
                 {
-                    animations2[num2].animation.Play("Close Door");
+                    if (animations2[num2].animation["Close Door"])
+                    {
+                        animations2[num2].animation.Play("Close Door");
+                    }
+                    else
+                    {
+                        animations2[num2].animation["Open Door"].speed = -this.SpeedOpen;
+                        animations2[num2].animation["Open Door"].time = Mathf.Min(animations2[num2].animation["Open Door"].time, animations2[num2].animation["Open Door"].length);
+                        animations2[num2].animation.Play("Open Door");
+                    }
                 }
             }
         }
