@@ -109,6 +109,7 @@ public class FortheNeedyCtrl : MonoBehaviour
 			{
 				MissionSc.EventFailed(26);
 				MissionActivated = false;
+				GoingBack = true;
 				SetGoBack();
 				Enc.destnumb = 0;
 				((WaypointScript)EscortShip.transform.GetComponent(typeof(WaypointScript))).WaypointNumber = 0;
@@ -231,9 +232,9 @@ public class FortheNeedyCtrl : MonoBehaviour
 				EscortShip.BroadcastMessage("StopMoving");
 				CancelInvoke("CheckLastWaypointDistance");
 			}
-			// Restores the captain's dialog whenever it is empty, which also re-fills it right
-			// after completion clears it.
-			if (!((Captain)Capt.GetComponent(typeof(Captain))).DialogOptions)
+			// Restores the captain's dialog whenever it is empty, unless the mission has been
+			// completed.
+			if (!((Captain)Capt.GetComponent(typeof(Captain))).DialogOptions && !MissionCompleted)
 			{
 				((Captain)Capt.GetComponent(typeof(Captain))).DialogOptions = Dialog;
 			}
