@@ -33,7 +33,7 @@ public class GravityHole : MonoBehaviour
         {
             Array allObjects = (Array)(Rigidbody[])FindObjectsOfType(typeof(Rigidbody));
             float dist = default(float);
-            Rigids = new Array();
+            Array found = new Array();
             IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(allObjects);
             while (enumerator.MoveNext())
             {
@@ -46,7 +46,7 @@ public class GravityHole : MonoBehaviour
                     // closer than DamageRange.
                     if (!(dist >= Range))
                     {
-                        Rigids.Add(child);
+                        found.Add(child);
                         UnityRuntimeServices.Update(enumerator, child);
                         if (!(dist >= DamageRange))
                         {
@@ -61,6 +61,7 @@ public class GravityHole : MonoBehaviour
                 }
                 yield return null;
             }
+            Rigids = found;
             yield return new WaitForSeconds((float)0.5F);
         }
     }
