@@ -100,9 +100,9 @@ public class GuiDamage : MonoBehaviour
 		{
 			MoveUpAmount += MoveUpSpeed / Mod;
 		}
-		// Adding to y moves the label down in GUI space; at 3/10 per frame it shifts 0.3 px each
+		// Subtracting from y moves the label up in GUI space; at 3/10 per frame it shifts 0.3 px each
 		// frame.
-		GuiRect.y = GuiRect.y + MoveUpAmount;
+		GuiRect.y = GuiRect.y - MoveUpAmount;
 	}
 	public virtual void Update()
 	{
