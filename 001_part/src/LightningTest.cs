@@ -49,7 +49,7 @@ public class LightningTest : MonoBehaviour
         int i = 1;
         while(i < Segments - 1)
         {
-            MidPoint = Vector3.Cross(point, Coords[i]).normalized * UnityEngine.Random.Range(- offsetAmount, amount);
+            MidPoint = point * i / (Segments - 1) + Vector3.Cross(point, Vector3.up).normalized * UnityEngine.Random.Range(- offsetAmount, amount);
             print("MidPoint " + MidPoint);
             Coords[i] = MidPoint;
             // The upper bound doubles through the first half and halves after it. With
