@@ -56,7 +56,7 @@ public class RandomCaptainGeneration : MonoBehaviour {
 			case ProfessionOpts.Trader:
 				SkillPrimaryBool[8] = true;
 				SkillPrimaryBool[7] = true;
-				SkillPrimaryBool[11] = true;
+				SkillPrimaryBool[10] = true;
 				break;
 			case ProfessionOpts.CargoRunner:
 				SkillPrimaryBool[8] = true;
@@ -101,7 +101,7 @@ public class RandomCaptainGeneration : MonoBehaviour {
 		var skillcount = TotalpointsPerLevel;
 		var pskillcnt = primaryskillincrease;
 
-		var I = true;
+		var I = System.Array.IndexOf(SkillPrimaryBool, true) >= 0;
 		while(I){
 
 			for(int i = 0; i < SkillPrimaryBool.Length; i++){
