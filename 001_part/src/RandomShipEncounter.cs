@@ -377,6 +377,7 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
         {
             var val = (global::UnityEngine.Transform)ie9.Current;
             int num = 0;
+            gameObject = null;
             // Hardpoint names choose the pool: "_ST", "_MT" and "_LT" draw from the turret pools,
             // and other "_S", "_M" and "_L" names draw from the Fixed pools. A name holding
             // several markers gets several modules, and only the last one is kept in gameObject.
@@ -384,16 +385,15 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
             {
                 if (val.name.Contains("_ST"))
                 {
-                    // Int Random.Range excludes its max, and the max here is Length - 1, so the
-                    // last entry of each pool is never chosen. A pool of length 1 still gives
-                    // index 0, but an empty pool throws.
-                    num = global::UnityEngine.Random.Range(0, ExternalModulesSmall.Length - 1);
+                    // Int Random.Range excludes its max, and the max here is Length, so every
+                    // entry of each pool can be chosen. An empty pool throws.
+                    num = global::UnityEngine.Random.Range(0, ExternalModulesSmall.Length);
                     gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesSmall[num], val.position, global::UnityEngine.Quaternion.identity);
                     gameObject.name = ExternalModulesSmall[num].name;
                 }
                 else
                 {
-                    num = global::UnityEngine.Random.Range(0, ExternalModulesSmallFixed.Length - 1);
+                    num = global::UnityEngine.Random.Range(0, ExternalModulesSmallFixed.Length);
                     gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesSmallFixed[num], val.position, global::UnityEngine.Quaternion.identity);
                     gameObject.name = ExternalModulesSmallFixed[num].name;
                 }
@@ -403,13 +403,13 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
             {
                 if (val.name.Contains("_MT"))
                 {
-                    num = global::UnityEngine.Random.Range(0, ExternalModulesMedium.Length - 1);
+                    num = global::UnityEngine.Random.Range(0, ExternalModulesMedium.Length);
                     gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesMedium[num], val.position, global::UnityEngine.Quaternion.identity);
                     gameObject.name = ExternalModulesMedium[num].name;
                 }
                 else
                 {
-                    num = global::UnityEngine.Random.Range(0, ExternalModulesMediumFixed.Length - 1);
+                    num = global::UnityEngine.Random.Range(0, ExternalModulesMediumFixed.Length);
                     gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesMediumFixed[num], val.position, global::UnityEngine.Quaternion.identity);
                     gameObject.name = ExternalModulesMediumFixed[num].name;
                 }
@@ -419,20 +419,20 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
             {
                 if (val.name.Contains("_LT"))
                 {
-                    num = global::UnityEngine.Random.Range(0, ExternalModulesLarge.Length - 1);
+                    num = global::UnityEngine.Random.Range(0, ExternalModulesLarge.Length);
                     gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesLarge[num], val.position, global::UnityEngine.Quaternion.identity);
                     gameObject.name = ExternalModulesLarge[num].name;
                 }
                 else
                 {
-                    num = global::UnityEngine.Random.Range(0, ExternalModulesLargeFixed.Length - 1);
+                    num = global::UnityEngine.Random.Range(0, ExternalModulesLargeFixed.Length);
                     gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesLargeFixed[num], val.position, global::UnityEngine.Quaternion.identity);
                     gameObject.name = ExternalModulesLargeFixed[num].name;
                 }
             }
 
-            // gameObject carries over between hardpoints, so a hardpoint with no size marker
-            // re-parents the previous module onto itself.
+            // gameObject is reset for each hardpoint, so a hardpoint with no size marker
+            // receives no module.
             if ((bool)(global::UnityEngine.Object)gameObject)
             {
                 gameObject.transform.position = val.position;
@@ -440,10 +440,9 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
                 gameObject.transform.localRotation = global::UnityEngine.Quaternion.identity;
                 // Layer 11 also turns its renderers off, except any named "MuzzleFlash".
                 ChangeLayerRecursive(gameObject.transform, 11);
+                if (this.transform.name == "ExteriorModules")
+                    AddHoloScriptstoExternalMeshes(gameObject);
             }
-
-            if (this.transform.name == "ExteriorModules")
-                AddHoloScriptstoExternalMeshes(gameObject);
         }
     }
     public virtual void AddHoloScriptstoExternalMeshes(global::UnityEngine.GameObject targ)
