@@ -49,7 +49,7 @@ public class SlumberingBeast : MonoBehaviour
 	{
 		while (true)
 		{
-			if (Torpedoes.childCount == 0)
+			if (!Torpedoes || Torpedoes.childCount == 0)
 				AreaProtect.SendMessage("SetAllAttackToFalse");
 			if (((CombatLayerChanger) CarthagoShip.GetComponent(typeof (CombatLayerChanger))).Seen)
 			{
