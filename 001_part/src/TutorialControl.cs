@@ -22,7 +22,11 @@ public class TutorialControl : MonoBehaviour
 		// it after one second.
 		if (!(PlayerH))
 		{
-			PlayerH = (PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
+			GameObject manager = GameObject.Find("PlayerManager");
+			if (manager)
+			{
+				PlayerH = (PlayerHandler)manager.GetComponent(typeof(PlayerHandler));
+			}
 		}
 		if (!(PlayerH))
 		{
