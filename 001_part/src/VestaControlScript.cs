@@ -63,13 +63,13 @@ public class VestaControlScript : UnityEngine.MonoBehaviour
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)ship);
 			i++;
 		}
-		StartCoroutine(TriggerCeresDialog());
 		// Falls back to this object, which then must carry an EncounterMap or the GetComponent
 		// casts below fail.
 		if (!(bool)EncounterLink)
 		{
 			EncounterLink = transform;
 		}
+		StartCoroutine(TriggerCeresDialog());
 		InvokeRepeating("Looper", 2f, 1f);
 		yield return new UnityEngine.WaitForSeconds(2f);
 		// Waits 2 seconds first so EncounterMap has had time to set destnumb before it is polled.
@@ -159,10 +159,11 @@ public class VestaControlScript : UnityEngine.MonoBehaviour
 			UnityEngine.GameObject ship = (UnityEngine.GameObject)obj;
 			if ((bool)InvokeFleetCenter && !(UnityEngine.Vector3.Distance(ship.transform.position, InvokeFleetCenter.position) >= 4000f))
 			{
-				// CancelInvoke does not end this loop, so several units in range in the same pass
-				// each start another DoActivateAttackFleet.
+				// CancelInvoke does not end this loop, so it is left after the first unit in range
+				// starts DoActivateAttackFleet.
 				StartCoroutine(DoActivateAttackFleet());
 				CancelInvoke("ActivateAttackFleet");
+				break;
 			}
 		}
 	}
