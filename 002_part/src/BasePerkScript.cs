@@ -202,12 +202,12 @@ public class BasePerkScript : MonoBehaviour
 
 	public virtual IEnumerator IncreaseLevel()
 	{
-		// The level stops at MaxPerkLevel, but the bonuses below grow on every call, so picks past
-		// the cap still add stats.
-		if (PerkLevel < MaxPerkLevel)
+		// The level stops at MaxPerkLevel, and picks past the cap add no further stats.
+		if (PerkLevel >= MaxPerkLevel)
 		{
-			PerkLevel++;
+			yield break;
 		}
+		PerkLevel++;
 		CannonDamageBonus += CannonDamageIncrease;
 		LaserDamageBonus += LaserDamageIncrease;
 		MissileDamageBonus += MissileDamageIncrease;
