@@ -537,7 +537,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     /// <summary>
     /// Mouse order handling. Most branches raycast from the current camera and take the rigidbody
     /// owner of the hit collider as the target. MouseOverObj, set from outside by MouseOverCLC,
-    /// counts as a hit even when the ray misses, but then hit keeps the previous frame's data.
+    /// counts as a hit even when the ray misses, but then hit holds no collider.
     /// </summary>
     public virtual void InputControls()
     {
@@ -555,7 +555,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
         // in the ship GUI.
         if (cInput.GetButtonDown("Fire2") && !this.MouseOverMenu && (Physics.Raycast(this.SwitchCam.currentCam.ScreenPointToRay(Input.mousePosition), out this.hit, 30000f, this.Ignore) || (bool) this.MouseOverObj))
         {
-            if ((bool) this.hit.collider.attachedRigidbody)
+            if ((bool) this.hit.collider && (bool) this.hit.collider.attachedRigidbody)
             {
                 this.MouseOverObj = ((Component) this.hit.collider.attachedRigidbody).gameObject;
             }
@@ -574,11 +574,11 @@ public partial class CameraClickLookAt2 : MonoBehaviour
             this.Mouse2Up();
             if (Physics.Raycast(this.SwitchCam.currentCam.ScreenPointToRay(Input.mousePosition), out this.hit, 3000000f, this.Ignore) || (bool) this.MouseOverObj)
             {
-                if ((bool) this.hit.collider.attachedRigidbody)
+                if ((bool) this.hit.collider && (bool) this.hit.collider.attachedRigidbody)
                 {
                     this.MouseOverObj = ((Component) this.hit.collider.attachedRigidbody).gameObject;
                 }
-                string hitTag = ((Component) this.hit.collider).tag;
+                string hitTag = (bool) this.hit.collider ? ((Component) this.hit.collider).tag : string.Empty;
                 // These tags may sit on colliders without a rigidbody, so the collider's own
                 // object is used as the target.
                 if (hitTag == "ScanAble" || hitTag == "Minerable" || hitTag == "Loot" || hitTag == "Wreck" || hitTag == "Debris")
