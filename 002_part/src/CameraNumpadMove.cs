@@ -422,15 +422,15 @@ public class CameraNumpadMove : UnityEngine.MonoBehaviour
         UnityEngine.Transform Pos = (UnityEngine.Transform)(((object)MoveArray[0])is UnityEngine.Transform?((object)MoveArray[0]):Boo.Lang.Runtime.RuntimeServices.Coerce(((object)MoveArray[0]),typeof(UnityEngine.Transform)));
         float DistanceFrom = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(MoveArray[1]);
         UnityEngine.Vector3 trans = (UnityEngine.Vector3)(object)MoveArray[2];
-        // This moves the passed Transform itself. For example, offset (0,0,1) with distance 20
-        // shifts it 20 units along z.
-        Pos.position = Pos.position+trans*DistanceFrom;
+        // The destination is offset from the passed Transform. For example, offset (0,0,1) with
+        // distance 20 aims 20 units along z from it.
+        UnityEngine.Vector3 dest = Pos.position+trans*DistanceFrom;
         while(true)
         {
-            transform.position = UnityEngine.Vector3.Lerp(transform.position,Pos.position,MoveToSpeed*UnityEngine.Time.deltaTime);
+            transform.position = UnityEngine.Vector3.Lerp(transform.position,dest,MoveToSpeed*UnityEngine.Time.deltaTime);
             // Ends once the camera is within 5 units. At 60 fps with speed 5 the Lerp factor is
             // about 0.083 per frame.
-            if(UnityEngine.Vector3.Distance(transform.position,Pos.position)<5){yield break;}
+            if(UnityEngine.Vector3.Distance(transform.position,dest)<5){yield break;}
             yield return null;
         }
     }
