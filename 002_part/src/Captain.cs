@@ -1764,8 +1764,8 @@ public class Captain : MonoBehaviour
 
 	/// <summary>
 	/// Skill cost per point rises in tiers: 1 below 50, 2 from 50 to 74, 3 from 75 to 99, and 4 at
-	/// 100 or more. The refund on "-" uses the tier of the value before it is lowered, so stepping
-	/// down from 50 returns 2.
+	/// 100 or more. The refund on "-" uses the tier of the value after it is lowered, so stepping
+	/// down from 50 returns 1.
 	/// </summary>
 	public virtual void SkillWindow()
 	{
@@ -1803,7 +1803,7 @@ public class Captain : MonoBehaviour
 			if (GUILayout.Button("-" + this.SkillCost, "SkillModNeg") && this.MinLeadership != this.Leadership)
 			{
 				this.Leadership--;
-				this.AvailableSkillPoints += this.SkillCost;
+				this.AvailableSkillPoints += this.GetSkillCost(this.Leadership);
 			}
 
 			// Raising a skill requires enough points for the current tier.
@@ -1839,7 +1839,7 @@ public class Captain : MonoBehaviour
 			if (GUILayout.Button("-" + this.SkillCost, "SkillModNeg") && this.MinHacking != this.Hacking)
 			{
 				this.Hacking--;
-				this.AvailableSkillPoints += this.SkillCost;
+				this.AvailableSkillPoints += this.GetSkillCost(this.Hacking);
 			}
 
 			if (GUILayout.Button("+" + this.SkillCost, "SkillModPlus") && this.AvailableSkillPoints > 0 && this.AvailableSkillPoints >= this.SkillCost)
@@ -1874,7 +1874,7 @@ public class Captain : MonoBehaviour
 			if (GUILayout.Button("-" + this.SkillCost, "SkillModNeg") && this.MinPowermanagement != this.Powermanagement)
 			{
 				this.Powermanagement--;
-				this.AvailableSkillPoints += this.SkillCost;
+				this.AvailableSkillPoints += this.GetSkillCost(this.Powermanagement);
 			}
 
 			if (GUILayout.Button("+" + this.SkillCost, "SkillModPlus") && this.AvailableSkillPoints > 0 && this.AvailableSkillPoints >= this.SkillCost)
@@ -1909,7 +1909,7 @@ public class Captain : MonoBehaviour
 			if (GUILayout.Button("-" + this.SkillCost, "SkillModNeg") && this.MinSensors != this.Sensors)
 			{
 				this.Sensors--;
-				this.AvailableSkillPoints += this.SkillCost;
+				this.AvailableSkillPoints += this.GetSkillCost(this.Sensors);
 			}
 
 			if (GUILayout.Button("+" + this.SkillCost, "SkillModPlus") && this.AvailableSkillPoints > 0 && this.AvailableSkillPoints >= this.SkillCost)
@@ -1944,7 +1944,7 @@ public class Captain : MonoBehaviour
 			if (GUILayout.Button("-" + this.SkillCost, "SkillModNeg") && this.MinBeamWeapons != this.BeamWeapons)
 			{
 				this.BeamWeapons--;
-				this.AvailableSkillPoints += this.SkillCost;
+				this.AvailableSkillPoints += this.GetSkillCost(this.BeamWeapons);
 			}
 
 			if (GUILayout.Button("+" + this.SkillCost, "SkillModPlus") && this.AvailableSkillPoints > 0 && this.AvailableSkillPoints >= this.SkillCost)
@@ -1979,7 +1979,7 @@ public class Captain : MonoBehaviour
 			if (GUILayout.Button("-" + this.SkillCost, "SkillModNeg") && this.MinKineticWeapons != this.KineticWeapons)
 			{
 				this.KineticWeapons--;
-				this.AvailableSkillPoints += this.SkillCost;
+				this.AvailableSkillPoints += this.GetSkillCost(this.KineticWeapons);
 			}
 
 			if (GUILayout.Button("+" + this.SkillCost, "SkillModPlus") && this.AvailableSkillPoints > 0 && this.AvailableSkillPoints >= this.SkillCost)
@@ -2014,7 +2014,7 @@ public class Captain : MonoBehaviour
 			if (GUILayout.Button("-" + this.SkillCost, "SkillModNeg") && this.MinGuidedWeapons != this.GuidedWeapons)
 			{
 				this.GuidedWeapons--;
-				this.AvailableSkillPoints += this.SkillCost;
+				this.AvailableSkillPoints += this.GetSkillCost(this.GuidedWeapons);
 			}
 
 			if (GUILayout.Button("+" + this.SkillCost, "SkillModPlus") && this.AvailableSkillPoints > 0 && this.AvailableSkillPoints >= this.SkillCost)
@@ -2051,7 +2051,7 @@ public class Captain : MonoBehaviour
 			if (GUILayout.Button("-" + this.SkillCost, "SkillModNeg") && this.MinCargoOrganizer != this.CargoOrganizer)
 			{
 				this.CargoOrganizer--;
-				this.AvailableSkillPoints += this.SkillCost;
+				this.AvailableSkillPoints += this.GetSkillCost(this.CargoOrganizer);
 			}
 
 			if (GUILayout.Button("+" + this.SkillCost, "SkillModPlus") && this.AvailableSkillPoints > 0 && this.AvailableSkillPoints >= this.SkillCost)
@@ -2086,7 +2086,7 @@ public class Captain : MonoBehaviour
 			if (GUILayout.Button("-" + this.SkillCost, "SkillModNeg") && this.MinPropulsionEngineer != this.PropulsionEngineer)
 			{
 				this.PropulsionEngineer--;
-				this.AvailableSkillPoints += this.SkillCost;
+				this.AvailableSkillPoints += this.GetSkillCost(this.PropulsionEngineer);
 			}
 
 			if (GUILayout.Button("+" + this.SkillCost, "SkillModPlus") && this.AvailableSkillPoints > 0 && this.AvailableSkillPoints >= this.SkillCost)
@@ -2121,7 +2121,7 @@ public class Captain : MonoBehaviour
 			if (GUILayout.Button("-" + this.SkillCost, "SkillModNeg") && this.MinStructuralEngineer != this.StructuralEngineer)
 			{
 				this.StructuralEngineer--;
-				this.AvailableSkillPoints += this.SkillCost;
+				this.AvailableSkillPoints += this.GetSkillCost(this.StructuralEngineer);
 			}
 
 			if (GUILayout.Button("+" + this.SkillCost, "SkillModPlus") && this.AvailableSkillPoints > 0 && this.AvailableSkillPoints >= this.SkillCost)
@@ -2156,7 +2156,7 @@ public class Captain : MonoBehaviour
 			if (GUILayout.Button("-" + this.SkillCost, "SkillModNeg") && this.MinTrader != this.Trader)
 			{
 				this.Trader--;
-				this.AvailableSkillPoints += this.SkillCost;
+				this.AvailableSkillPoints += this.GetSkillCost(this.Trader);
 			}
 
 			if (GUILayout.Button("+" + this.SkillCost, "SkillModPlus") && this.AvailableSkillPoints > 0 && this.AvailableSkillPoints >= this.SkillCost)
@@ -2254,6 +2254,26 @@ public class Captain : MonoBehaviour
 
 			GUILayout.Label(this.AvailableSkillPoints.ToString());
 		}
+	}
+
+	private int GetSkillCost(int value)
+	{
+		if (value >= 100)
+		{
+			return 4;
+		}
+
+		if (value >= 75)
+		{
+			return 3;
+		}
+
+		if (value >= 50)
+		{
+			return 2;
+		}
+
+		return 1;
 	}
 
 	public virtual void ToolTips()
