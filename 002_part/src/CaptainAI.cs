@@ -183,13 +183,13 @@ public class CaptainAI : MonoBehaviour
 					{
 						if(UnitManager.GetInstance().GetStatusToPlayer(SpaceS.transform.tag) == "Hostile")
 						{
-							if(!(HostileAIMovement) transform.parent.GetComponent(typeof(HostileAIMovement))) SpaceS.AttackAndTrackSelectedUnit(AttackTargets[0]); else SpaceS.AttackAndTrackSelectedUnit(AttackTargets[0]);
+							if(!(HostileAIMovement) transform.parent.GetComponent(typeof(HostileAIMovement))) SpaceS.AttackAndTrackSelectedUnit(ShipS.UnderAttackFrom.gameObject); else SpaceS.AttackAndTrackSelectedUnit(ShipS.UnderAttackFrom.gameObject);
 							SpaceS.FriendlyBeingAttackedFromDir(ShipS.UnderAttackFrom.transform.position);
 						}
 					}
 					else
 					{
-						if(!(HostileAIMovement) transform.parent.GetComponent(typeof(HostileAIMovement))) SpaceS.AttackAndTrackSelectedUnit(AttackTargets[0]); else SpaceS.AttackAndTrackSelectedUnit(AttackTargets[0]);
+						if(!(HostileAIMovement) transform.parent.GetComponent(typeof(HostileAIMovement))) SpaceS.AttackAndTrackSelectedUnit(ShipS.UnderAttackFrom.gameObject); else SpaceS.AttackAndTrackSelectedUnit(ShipS.UnderAttackFrom.gameObject);
 						SpaceS.FriendlyBeingAttackedFromDir(ShipS.UnderAttackFrom.transform.position);
 					}
 				}
@@ -247,13 +247,15 @@ public class CaptainAI : MonoBehaviour
 					{
 						if(SpaceS.IgnoreTargets.Length > 0)
 						{
+							bool ignored = false;
 							foreach(GameObject b in SpaceS.IgnoreTargets)
 							{
-								if(b != gameObject)
-								{
-									PrimaryTargets[i] = gameObject;
-									i++;
-								}
+								if(b == gameObject) ignored = true;
+							}
+							if(!ignored)
+							{
+								PrimaryTargets[i] = gameObject;
+								i++;
 							}
 						}
 						else
