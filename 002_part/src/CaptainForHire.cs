@@ -247,6 +247,7 @@ public class CaptainForHire : MonoBehaviour
 	public virtual void Fired()
 	{
 		CurrentlyHired = false;
+		CancelInvoke("LoopCost");
 	}
 
 	public virtual IEnumerator TriggerVal(int val)
@@ -382,6 +383,7 @@ public class CaptainForHire : MonoBehaviour
 			((Captain)((Component)transform).GetComponent(typeof(Captain))).DialogOptions = NotHiredDialog;
 		}
 		CurrentlyHired = false;
+		CancelInvoke("LoopCost");
 		((Captain)((Component)transform).GetComponent(typeof(Captain))).CalcHireCost();
 		((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip))).NotSelected();
 		// The starting distance is larger than any expected station distance, so the first station
@@ -445,10 +447,11 @@ public class CaptainForHire : MonoBehaviour
 			}
 			else
 			{
+				ShipStats Stats = (ShipStats)((Component)((Component)transform).GetComponentInParent(typeof(ShipStats)));
 				CaptainHireManager.GetInstance().DisMissCaptainNoShip(((Component)this).gameObject, Closest);
 				((Component)this).transform.position = ((Component)Closest.transform.Find("CaptainsForHire")).transform.position;
 				((Component)this).transform.parent = ((Component)Closest.transform.Find("CaptainsForHire")).transform;
-				((ShipStats)((Component)((Component)transform).GetComponentInParent(typeof(ShipStats)))).RemoveCaptain();
+				Stats.RemoveCaptain();
 			}
 		}
 		else
@@ -463,6 +466,7 @@ public class CaptainForHire : MonoBehaviour
 	{
 		MonoBehaviour.print((object)"Fuck Off I'm leaving!");
 		CurrentlyHired = false;
+		CancelInvoke("LoopCost");
 	}
 
 	public virtual void RevertBackToOriginal()
