@@ -44,7 +44,7 @@ public class CaptainListToLoad  : MonoBehaviour{
 
     public   virtual  void  SetAsHired ( int  CaptID  ){
         for(int i=0;i<Hired.Length;i++){
-            if(((CaptainForHire)CaptainsAvailable[i].GetComponent(typeof(CaptainForHire))).CaptainID==CaptID){
+            if(CaptainsAvailable[i]!=null && ((CaptainForHire)CaptainsAvailable[i].GetComponent(typeof(CaptainForHire))).CaptainID==CaptID){
                 Hired[i]=true;
                 break;
             }
