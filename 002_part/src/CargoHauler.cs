@@ -289,10 +289,11 @@ public class CargoHauler : MonoBehaviour
 					{
 						continue;
 					}
-					cargo = item.connectedBody.gameObject;
 					previous = cargo;
+					cargo = item.connectedBody.gameObject;
 					num++;
 					MonoBehaviour.print(num + "  " + cargo);
+					break;
 				}
 			}
 			else
