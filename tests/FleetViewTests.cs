@@ -190,6 +190,7 @@ public class FleetViewTests
 		GameObject carrier = new GameObject("Carrier");
 		carrier.tag = "Player";
 		Child(carrier, "DockedCorvette");
+		Child(carrier, "DockedMiner");
 		Child(carrier, "FreePoint");
 		((CreateLine)Child(carrier, "CorvetteLine").AddComponent(typeof(CreateLine))).number = 2;
 		((CreateLine)Child(carrier, "MinerLine").AddComponent(typeof(CreateLine))).number = 0;

@@ -73,7 +73,7 @@ public class Carrier : MonoBehaviour
 		// child.
 		AllowedCorvettes    = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke(transform.Find("CorvetteLine").GetComponent("CreateLine"), "GetNumber", new object[0], typeof(MonoBehaviour)));
 		minerPosLine        = new bool[10];
-		DockedMiners        = transform.Find("DockedCorvette").childCount;
+		DockedMiners        = transform.Find("DockedMiner").childCount;
 		AllowedMiners       = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke(transform.Find("MinerLine").GetComponent("CreateLine"), "GetNumber", new object[0], typeof(MonoBehaviour)));
 		SetAllLinesToFalse ((Array)(System.Array)corvettePosLine);
 		SetAllLinesToFalse ((Array)(System.Array)minerPosLine);
