@@ -628,7 +628,8 @@ public class CeresAIManager : MonoBehaviour
 			}
 			else
 			{
-				gameObject.transform.parent = playerShip.Find("Ship AI");
+				gameObject.transform.name = "Ship AI";
+				gameObject.transform.parent = playerShip;
 				gameObject.transform.localPosition = Vector3.zero;
 				gameObject.gameObject.SetActive(true);
 			}
@@ -669,6 +670,7 @@ public class CeresAIManager : MonoBehaviour
 			}
 			else
 			{
+				gameObject.transform.name = "Ship AI";
 				gameObject.transform.parent = playerShip;
 				gameObject.transform.localPosition = Vector3.zero;
 			}
