@@ -135,6 +135,11 @@ public class CeresCombat : MonoBehaviour
             // run.
             if (HydraCount <= HydraCountToFlee)
             {
+                if (!(bool) BigHydraShip)
+                {
+                    CancelInvoke("CheckForHydraShips");
+                    break;
+                }
                 BigHydraShip.SendMessage("SetTargetDirection", DestPos.position);
                 modules = ((ShipStats) BigHydraShip.GetComponent(typeof(ShipStats))).ModulesBaseList;
                 for (i = 0; i < modules.length; i++)
