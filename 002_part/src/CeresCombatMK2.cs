@@ -92,8 +92,8 @@ public class CeresCombatMK2 : MonoBehaviour
                 ((CombatLayerChanger)CeresShip.GetComponent(typeof(CombatLayerChanger))).Seen;
             if (flag4)
             {
-                // Trigger may already have run through DoTrigger, and this would start it again.
-                // Each run activates the Ceres group again and assigns new targets.
+                // Trigger may already have run through DoTrigger; it then returns without
+                // activating the Ceres group again.
                 StartCoroutine_Auto(Trigger());
                 CeresShipSeen = true;
                 CancelInvoke("Doohickey");
@@ -104,6 +104,11 @@ public class CeresCombatMK2 : MonoBehaviour
     //=========================================
     public virtual System.Collections.IEnumerator Trigger()
     {
+        if (triggerStarted)
+        {
+            yield break;
+        }
+        triggerStarted = true;
         StartCoroutine_Auto(InvokeHydraFleetAtCeres());
         TriggerCeresSight.SendMessage("Trigger", NumberToTrigger, SendMessageOptions.DontRequireReceiver);
         yield return (object)(new WaitForSeconds((float)4));
@@ -157,16 +162,19 @@ public class CeresCombatMK2 : MonoBehaviour
             // through the count; that is when the count is already low enough or the big Hydra
             // ship has lost any armor. Example: with 14 ships and a threshold of 2, it takes 12
             // missing ships before the count alone triggers it.
-            bool flag2 = HydraCount <= HydraCountTriggerReinforcements || CheckIfBigHydraTakesDamage();//invoke fleet
+            bool flag2 = HydraCount <= HydraCountTriggerReinforcements || (BigHydraShip && CheckIfBigHydraTakesDamage());//invoke fleet
             if (flag2)
             {
                 print("InvokingFleet");
                 StartCoroutine_Auto(InvokeHydraFleet());
                 HydraBC.enabled = true;
-                BigHydraShip.SendMessage("EnableFire");
-                CombatLayerChanger component =
-                    (CombatLayerChanger)BigHydraShip.GetComponent(typeof(CombatLayerChanger));
-                component.SignalBeyondRadar = 3200;
+                if (BigHydraShip)
+                {
+                    BigHydraShip.SendMessage("EnableFire");
+                    CombatLayerChanger component =
+                        (CombatLayerChanger)BigHydraShip.GetComponent(typeof(CombatLayerChanger));
+                    component.SignalBeyondRadar = 3200;
+                }
                 BigHydraPoweringupDialog.SendMessage("Trigger", null, SendMessageOptions.DontRequireReceiver);
                 StartCoroutine_Auto(ActivateTerranFleetDelay());
                 bool flag3 = BigHydraShip;
@@ -343,7 +351,10 @@ public class CeresCombatMK2 : MonoBehaviour
     //=========================================
     public virtual void HydraCruiserAttackCruiser()
     {
-        BigHydraShip.SendMessage("AttackAndTrackSelectedUnit", TheRealRomulus.gameObject);
+        if (BigHydraShip)
+        {
+            BigHydraShip.SendMessage("AttackAndTrackSelectedUnit", TheRealRomulus.gameObject);
+        }
     }
 
     //=========================================
@@ -692,6 +703,8 @@ public class CeresCombatMK2 : MonoBehaviour
     public bool TriggerExtraFleets;
 
     public bool CeresShipSeen;
+
+    private bool triggerStarted;
 
     public Transform TriggerCeresSight;
 
