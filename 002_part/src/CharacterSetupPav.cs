@@ -1069,7 +1069,7 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 			i = 0;
 			for (; i < TempShipStats.ExteriorModulePL.childCount; i++)
 			{
-				UnityEngine.GUILayout.Label(RuntimeServices.op_Addition("Weapon : ", TempShipStats.ExteriorModulePL.GetChild(i).GetChild(i).transform.name), UnityEngine.GUILayout.Width(180));
+				UnityEngine.GUILayout.Label(RuntimeServices.op_Addition("Weapon : ", TempShipStats.ExteriorModulePL.GetChild(i).GetChild(0).transform.name), UnityEngine.GUILayout.Width(180));
 			}
 		}
 		UnityEngine.GUILayout.EndVertical();
@@ -1306,7 +1306,7 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 			}
 		}
 		CaptainChild.SendMessage("CheckForSpecialPerks");
-		((ShipStats) PlayerStartShip.GetComponent(typeof(ShipStats))).Name = ShipNames[CharSelected];
+		((ShipStats) PlayerStartShip.GetComponent(typeof(ShipStats))).Name = ShipName;
 		// An empty voice name leaves the ship's own voice setup untouched. This happens when the
 		// default captain was kept without clicking a portrait or a voice.
 		if (CaptainVoiceName.Length > 0)
