@@ -1177,7 +1177,7 @@ public class CharacterSetupSolar : MonoBehaviour
 		else 
 		{		for (int i=0; i < stats.ExteriorModulePL.childCount; i++)
 			{
-			GUILayout.Label(Weapon_ + " : "+ stats.ExteriorModulePL.GetChild(i).GetChild(i).transform.name,GUILayout.Width(180));	
+			GUILayout.Label(Weapon_ + " : "+ stats.ExteriorModulePL.GetChild(i).GetChild(0).transform.name,GUILayout.Width(180));	
 			}
 		}
 		GUILayout.EndVertical();
@@ -1384,7 +1384,7 @@ public class CharacterSetupSolar : MonoBehaviour
 		}
 		CaptainsShip[CharSelected].transform.Find("Ship Captain").SendMessage("CheckForSpecialPerks"); 
 	
-		CaptainsShip[CharSelected].GetComponent<ShipStats>().Name = ShipNames[CharSelected]; 
+		CaptainsShip[CharSelected].GetComponent<ShipStats>().Name = ShipName; 
 		// With no voice name, the ship keeps its existing audio setup and the captain's default
 		// voice.
 		if (CaptainVoiceName.Length>0) 
