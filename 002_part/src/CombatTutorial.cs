@@ -436,14 +436,13 @@ public class CombatTutorial : MonoBehaviour
 		if(TutorialStep == TutorialE.sixth) {
 		  // Repeats the attack order every second, so the pirate keeps attacking the player.
 		  if(PReturnFire) PReturnFire.BroadcastMessage("AttackTarget", PlayerShip, SendMessageOptions.DontRequireReceiver);
-		  if(SeventhAudio) PlayAudio(SeventhAudio.clip);
 
 		  if(!PReturnFire)
 		  {
 		    scrollViewVectorSM.y = 0;
 		    TutorialStep = TutorialE.seventh;
 		    GameObject.Find("TutorialMenuGO").SendMessage("ResetShowFirst", SendMessageOptions.DontRequireReceiver);
-		    if(EigthAudio) PlayAudio(EigthAudio.clip);
+		    if(SeventhAudio) PlayAudio(SeventhAudio.clip);
 		  }
 		} 
 		
