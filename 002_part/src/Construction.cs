@@ -44,11 +44,10 @@ public class Construction : MonoBehaviour
         if (i == 0)
         {
             BuildObj = null;
+            BuildTime = 0;
+            // A huge elapsed time ends the TimeToWait loop on its next tick.
+            timetowait = 1000000;
         }
-
-        BuildTime = 0;
-        // A huge elapsed time ends the TimeToWait loop on its next tick.
-        timetowait = 1000000;
         yield return new WaitForSeconds(0.1f);
         yield break;
     }
@@ -141,7 +140,7 @@ public class Construction : MonoBehaviour
         ObjConstructCompleted = false;
         print(RuntimeServices.op_Addition("Queue size : ", BuildQueue.length));
         BuildObj = (GameObject) RuntimeServices.Coerce(BuildQueue[0], typeof(GameObject));
-        BuildTime = ((FactoryInfo) BuildObj.GetComponent(typeof(FactoryInfo))).TimeToCreate;
+        BuildTime = ((FactoryInfo) BuildObj.GetComponent(typeof(FactoryInfo))).TimeToCreate * ConstructTimeModifier;
         var sendto = transform;
         var SpaceLoc = Application.loadedLevelName;
         // In the solar system view, produced ammo and drones go to the fleet object instead of
@@ -173,8 +172,8 @@ public class Construction : MonoBehaviour
             yield break;
         }
 
-        // TimeToWait sets this only on reaching the full time; a removal pushes timetowait to
-        // 1000000, which ends the wait at once.
+        // TimeToWait sets this only on reaching the full time; removing the head item pushes
+        // timetowait to 1000000, which ends the wait at once.
         if (ObjConstructCompleted)
         {
             BuildTime += 0.1f;
