@@ -218,7 +218,7 @@ public class DataBaseScript : MonoBehaviour
 			if(InfoWindowRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 			{
 				// The main camera may not have existed in Start, so the lookup is retried here.
-				if(!InputC)
+				if(!InputC && Camera.main)
 				InputC = Camera.main.GetComponent<CameraClickLookAt2>() as CameraClickLookAt2;
 				
 				if(InputC)
@@ -472,8 +472,8 @@ public class DataBaseScript : MonoBehaviour
 			GUILayout.EndVertical();
 			
 			
-			// The sender details depend on InfoText, not on a dialog having been selected.
-			if(InfoText.Length > 0)
+			// The sender details are shown once a dialog has been selected.
+			if(!String.IsNullOrEmpty(DialogFrom))
 			{
 				GUILayout.Label(MessageFrom_ + " " + DialogFrom);
 				
@@ -488,7 +488,7 @@ public class DataBaseScript : MonoBehaviour
 			}
 			
 			scrollViewVectorSM = GUILayout.BeginScrollView(scrollViewVectorSM);
-			if(InfoText.Length > 0)
+			if(!String.IsNullOrEmpty(DialogFrom))
 				GUILayout.Label(DialogText);
 			GUILayout.EndScrollView();
 			
