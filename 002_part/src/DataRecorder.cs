@@ -33,9 +33,9 @@ public class DataRecorder : MonoBehaviour
     // Sets position on first frame if loaded form an inventory item
     public virtual void Start()
     {
-        // The saved language is overwritten with this recorder's Language each time a recorder
-        // starts.
-        PlayerPrefs.SetInt("Language", Language);
+        // The saved language is read each time a recorder starts, with this recorder's Language
+        // as the default.
+        Language = PlayerPrefs.GetInt("Language", Language);
         SetLanguage(Language);
         // Set in the Inspector, Pos gives its name and save ID; when it is missing, it is looked
         // up again after load.
@@ -123,7 +123,7 @@ public class DataRecorder : MonoBehaviour
         print(((transform).name) + (" Discovered"));
         GameObject dataRecorderCopy;
         // The copy is attached to Targ so that it outlives this object, which is destroyed below.
-        // TriggerObject and TriggerNumber are not copied, so the copy's Close button fires no
+        // TriggerObject and TriggerNumber are copied, so the copy's Close button fires the
         // trigger.
         dataRecorderCopy = new GameObject("Data");
         dataRecorderCopy.transform.parent = Targ;
@@ -135,6 +135,10 @@ public class DataRecorder : MonoBehaviour
         tmpObj.PosName = PosName;
         tmpObj.Pos = Pos;
         tmpObj.MissionID = MissionID;
+        tmpObj.TriggerObject = TriggerObject;
+        tmpObj.TriggerNumber = TriggerNumber;
+        tmpObj.StringToLoad = StringToLoad;
+        tmpObj.Language = Language;
         tmpObj.AddToPOI = AddToPOI;
         tmpObj.skin = skin;
         if (OpenWindowOnDiscovery) tmpObj.OpenWindow();
