@@ -145,7 +145,7 @@ public class DialogTreeScript : MonoBehaviour
 			From = Capt.Name;
 			// Only a root tree, one whose parent holds no DialogTreeScript, pushes captain data
 			// down. Children receive it through SetCaptData and do not broadcast again from here.
-			if (!(bool)((DialogTreeScript)transform.parent.GetComponent(typeof(DialogTreeScript))))
+			if (!(bool)transform.parent || !(bool)((DialogTreeScript)transform.parent.GetComponent(typeof(DialogTreeScript))))
 			{
 				IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
 				while (enumerator.MoveNext())
@@ -293,13 +293,14 @@ public class DialogTreeScript : MonoBehaviour
 		print(RuntimeServices.op_Addition("String To Load: ", NameToFind));
 		try
 		{
-			// When the key is missing, IndexOf returns -1 and Substring throws. The catch leaves
-			// Data as the whole file, so parsing then starts at the file's first block.
+			// When the key is missing, IndexOf returns -1 and Substring throws. The catch then
+			// ends the coroutine, so no node's strings are changed.
 			Data = Data.Substring(Data.IndexOf(NameToFind));
 		}
 		catch (Exception e)
 		{
 			print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(e, "    "), NameToFind));
+			yield break;
 		}
 		// Everything after the first "#ENDOFFILE#" is dropped. That marker must exist after the
 		// key, or this Substring throws and the coroutine ends.
@@ -1134,7 +1135,7 @@ public class DialogTreeScript : MonoBehaviour
 		{
 			ResponseString = ResponeOptions[i];
 			float partoSuccess;
-			if ((bool)PlayerSkills)
+			if ((bool)PlayerSkills && SkillBasedPercentage.Length > 0)
 			{
 				// The percentage shown is the base percentage minus the player's skill modifier,
 				// clamped at 0. For example, 40 with a modifier of 10 shows "[skill 30%]". Without
@@ -1443,8 +1444,8 @@ public class DialogTreeScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Logs the last reply and ends the stored conversation, then collapses the window. The loop
-	/// keeps re-applying the closed state every frame after the window is collapsed.
+	/// Logs the last reply and ends the stored conversation, then collapses the window. Once the
+	/// window is collapsed, the loop applies the closed state and ends.
 	/// </summary>
 	public virtual IEnumerator ForceClose()
 	{
@@ -1469,6 +1470,7 @@ public class DialogTreeScript : MonoBehaviour
 					audioOrder.audio.Stop();
 				}
 				CancelInvoke();
+				break;
 			}
 			yield return null;
 		}
@@ -1501,6 +1503,7 @@ public class DialogTreeScript : MonoBehaviour
 					audioOrder.audio.Stop();
 				}
 				CancelInvoke();
+				break;
 			}
 			yield return null;
 		}
