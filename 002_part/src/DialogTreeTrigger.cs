@@ -152,8 +152,8 @@ public class DialogTreeTrigger : MonoBehaviour
     public void Looper()
     {
         // TargetTrigger may still be null here when TargetTriggerIsPlayer is set, since it is only
-        // filled further down; with TargHostile on, the first tick dereferences it.
-        if (this.TargHostile && UnitManager.GetInstance().IsTagHostile(this.MessageOrigin.tag, this.TargetTrigger.tag))
+        // filled further down; the hostility check is skipped until it has been set.
+        if (this.TargHostile && (UnityEngine.Object) this.TargetTrigger != (UnityEngine.Object) null && UnitManager.GetInstance().IsTagHostile(this.MessageOrigin.tag, this.TargetTrigger.tag))
             return;
         if (!((Component) this).gameObject.active)
             return;
