@@ -98,7 +98,7 @@ public class DialogTrigger : MonoBehaviour {
 			OnTime();
 			break;
 		}
-		if (MessageOrigin) Capt=(Captain)MessageOrigin.Find("Ship Captain").GetComponent(typeof(Captain)); //for combat objects that are already taken
+		if (MessageOrigin && MessageOrigin.Find("Ship Captain")) Capt=(Captain)MessageOrigin.Find("Ship Captain").GetComponent(typeof(Captain)); //for combat objects that are already taken
 		if (Capt && !Image) {
 			Image=Capt.Image;
 			From=Capt.Name;
