@@ -113,8 +113,8 @@ public class DialogTriggerHndlScript : MonoBehaviour
 			{
 				TriggerMinimize = true;
 				StartCoroutine_Auto(MinimizeWindow());
-				((StoredDialogs)GameObject.Find("DialogManager").GetComponent(typeof(StoredDialogs))).AddToCurrentStorage(From, MessageText);
-				((StoredDialogs)GameObject.Find("DialogManager").GetComponent(typeof(StoredDialogs))).EndStorate();
+				((StoredDialogs)GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs))).AddToCurrentStorage(From, MessageText);
+				((StoredDialogs)GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs))).EndStorate();
 				yield break;
 			}
 			yield return null;
@@ -138,9 +138,8 @@ public class DialogTriggerHndlScript : MonoBehaviour
 	{
 		WindowResizing = true;
 		WindowMinimized = true;
-		// Copies the current height so the lerp below runs from where the window is now. Resizing
-		// starts from any height, not from a fixed one.
-		MinimizedwindowRect.height = windowRect.height;
+		// The lerp below runs from where the window is now. Resizing starts from any height, not
+		// from a fixed one.
 		tParam = 0;
 		MonoBehaviour.print("Minimize Window");
 		while (true)
@@ -270,10 +269,11 @@ public class DialogTriggerHndlScript : MonoBehaviour
 		{
 			// Without a clip object, a shared "Audio1" object is played instead, if the scene has
 			// one.
-			audioOrder = GameObject.Find("Audio1");
-			if ((bool)audioOrder)
+			audioOrder = null;
+			GameObject sharedAudio = GameObject.Find("Audio1");
+			if ((bool)sharedAudio)
 			{
-				audioOrder.audio.Play();
+				sharedAudio.audio.Play();
 			}
 		}
 		StartCoroutine_Auto(MaximizeWindow());
