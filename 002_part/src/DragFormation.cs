@@ -181,10 +181,12 @@ public class DragFormation : MonoBehaviour
     public virtual void ShowAll()
     {
         for(var i=0; i<FormationPoints.Length; i++)
-            if(FormationPoints[i])
+            if(FormationPoints[i] && FormationShip[i])
             {
                 FormationPoints[i].gameObject.SetActive(true);
-                FormationPoints[i] = ExtractRenderMeshes(FormationShip[i], FormationPoints[i].position);
+                var oldPoint = FormationPoints[i];
+                FormationPoints[i] = ExtractRenderMeshes(FormationShip[i], oldPoint.position);
+                Destroy(oldPoint.gameObject);
             }
     }
     
@@ -265,7 +267,13 @@ public class DragFormation : MonoBehaviour
         {
             if(go.name != "FormationPlane")
             {
-                Destroy(go.gameObject);
+                var isPoint = false;
+                for(var g = 0; g<FormationPoints.Length; g++)
+                    if(FormationPoints[g] && (go.gameObject == FormationPoints[g].gameObject))
+                        isPoint = true;
+
+                if(!isPoint)
+                    Destroy(go.gameObject);
             }
         }
 
@@ -303,7 +311,7 @@ public class DragFormation : MonoBehaviour
     public virtual Vector3 GetDestination(Transform ship)
     {
         for(var i=0; i<FormationShip.Length; i++)
-            if(FormationShip[i]==ship)
+            if(FormationShip[i]==ship && FormationPoints[i])
                 return FormationPoints[i].position;
 
         return Vector3.zero;
