@@ -85,6 +85,9 @@ public class DroneAudioHandler : MonoBehaviour
     }
 
     public virtual void ActionDroneReturn () {
+        if(transform.parent.tag != "Player")
+            return;
+
         if(MainCam.transform.Find("DroneSound") || DroneReturn.Length == 0)
             return;
         GameObject DroneAudio = (GameObject)Instantiate(this.gameObject, MainCam.transform.position, Quaternion.identity);
