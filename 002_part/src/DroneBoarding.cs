@@ -287,7 +287,7 @@ public class DroneBoarding : MonoBehaviour {
 	}
 	
 	public virtual void OnGUI () {
-		if (!ShowData && Invading)
+		if (!ShowData || !Invading)
 			return;
 		GUI.skin = GuiSkin;
 		DrawOutline(GuiRect, GuiText, GUI.skin.GetStyle("Label"), Color.black);
@@ -324,9 +324,10 @@ public class DroneBoarding : MonoBehaviour {
 			// the target object itself; any other hit is ignored.
 			if (Target && Hit.attachedRigidbody && Hit.attachedRigidbody.gameObject != Target.gameObject)
 				return;
-			if (Target.gameObject && !Hit.attachedRigidbody && Target != Hit.gameObject)
+			if (Target.gameObject && !Hit.attachedRigidbody && Target.gameObject != Hit.gameObject)
 				return;
-			DroneState = BoardDState.Boarding;
+			if (DroneState != BoardDState.WillNotUseNayOfThis)
+				DroneState = BoardDState.Boarding;
 			// Parenting to the hit collider makes the drone ride along with the ship, and it also
 			// makes the drone count as a child in InvadeTarget.
 			transform.parent = Hit.transform;
