@@ -279,6 +279,8 @@ public class DroneController : MonoBehaviour
 
     public virtual void DockWithMotherShipToRearm()
     {
+        if (!MotherShip)
+            return;
         float distance;
         if (MotherShip.transform.Find("DroneSpawnPosition"))
         {
