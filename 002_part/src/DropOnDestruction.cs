@@ -119,11 +119,11 @@ public class DropOnDestruction : MonoBehaviour
             UnityRuntimeServices.Update(enumerator, child);
             if ((bool)child.rigidbody)
             {
-                direction = child.rigidbody.transform.position - new Vector3((float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10));
+                Vector3 partDirection = child.rigidbody.transform.position - new Vector3((float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10));
                 UnityRuntimeServices.Update(enumerator, child);
-                // This push uses the shared direction field even though it was just recalculated
-                // for this part. A part without a rigidbody is only shown and detached.
-                child.rigidbody.AddForceAtPosition(direction.normalized * Force, transform.position - new Vector3((float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10)));
+                // This push uses a direction just calculated for this part, leaving the shared
+                // direction field untouched. A part without a rigidbody is only shown and detached.
+                child.rigidbody.AddForceAtPosition(partDirection.normalized * Force, transform.position - new Vector3((float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10)));
                 UnityRuntimeServices.Update(enumerator, child);
                 child.SendMessage("Start");
                 UnityRuntimeServices.Update(enumerator, child);
