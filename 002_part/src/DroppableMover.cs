@@ -19,7 +19,7 @@ public class DroppableMover : MonoBehaviour
 	public virtual void Bounce(Vector3 force)
 	{
 		position = ((Component) this).transform.position;
-		velocity = new Vector3(0, 0, 0);
+		velocity = force;
 	}
 
 	public virtual void Update()
