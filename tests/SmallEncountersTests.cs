@@ -261,8 +261,8 @@ public class SmallEncountersTests : LoggedScene
 		AttackUntilDestroyed("Eel Hives/Eel Hive 2");
 		// The hives' eels drain a lone ship that they latch on: it flies off in two hops, faster than they swim, while the
 		// hives are looked for (every 3 s) and their end opens Ceres's dialog, and leaves once its radar has lost them.
-		// An eel latched on rides with it, at its place on the hull, until it lets go at its target search (every 3 s: it
-		// lets go and aims anew, EelScript.TickTock). One that lets go before the ship is under way: the ship stops
+		// An eel latched on rides with it, at its place on the hull, until it lets go (the ship's energy drained, or a new
+		// target at its search every 3 s, EelScript.TickTock). One that lets go before the ship is under way: the ship stops
 		// (`key S`) and the next eel latched on is followed.
 		Transform ship = PlayerShip();
 		float moved = 0f;
@@ -310,6 +310,29 @@ public class SmallEncountersTests : LoggedScene
 		Transform herring = GameObject.Find("The Herring").transform;
 		Assert.Equal(GameObject.Find("Herring Destination").transform.position, ((SpaceShip)herring.GetComponent(typeof(SpaceShip))).MovePosition);
 		NoErrors("EelAttackCtrl", "EelScript", "spawnEels", "EelHiveDestructionCtrl", "GermanaTrigger", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree", "SolarFleet", "LoadScene");
+	}
+
+	// An eel of the attack at Zotiak, latched on the station, holds on through its next target search (EelScript.TickTock,
+	// every 3 s): the eels take the station's hull in some 5 s.
+	[Fact]
+	public void AnEelAtZotiakHoldsOnThroughItsTargetSearch()
+	{
+		Reach("Zotiak", 600, "Gaius");
+		Line("click Understood.\nframes 60");
+		EelScript latched = null;
+		for (int i = 0; i < 120 && !(latched = LatchedEel()); i++)
+		{
+			Frames(30);
+		}
+		GameObject target = latched.AttackTarget;
+		for (int i = 0; i < 200 && target && latched.EelState == Eelstate.Attached; i++)
+		{
+			Frames(1);
+		}
+		Assert.True(target);
+		Assert.Equal(Eelstate.Attached, latched.EelState);
+		Assert.Same(target, latched.AttackTarget);
+		NoErrors("EelScript");
 	}
 
 	static EelScript LatchedEel()

@@ -309,9 +309,6 @@ public class EelScript : MonoBehaviour
         int shipThreat = 0;
         float seekDistance = SpaceS.SeekTargetDistance;
         int highestSignature = 0;
-        // Clearing AttackTarget here means that while the search is running, the drain and damage
-        // loops see no target.
-        AttackTarget = null;
         IEnumerator units = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().allUnitsList);
         while (units.MoveNext())
         {
@@ -332,12 +329,12 @@ public class EelScript : MonoBehaviour
                 {
                     GameObject[] ignoreTargets = SpaceS.IgnoreTargets;
                     // When the ignore list is empty, the loop body still runs once so the ship is
-                    // evaluated. When the list is not empty, the ship is evaluated once for each
-                    // entry that does not match it.
+                    // evaluated. When the list is not empty, a ship on the list is skipped, and any
+                    // other ship is evaluated once for each entry.
                     int checks = ignoreTargets.Length > 0 ? ignoreTargets.Length : 1;
                     for (int i = 0; i < checks; i++)
                     {
-                        if (ignoreTargets.Length > 0 && ignoreTargets[i] == ship)
+                        if (ignoreTargets.Length > 0 && System.Array.IndexOf(ignoreTargets, ship) >= 0)
                         {
                             continue;
                         }
@@ -385,7 +382,7 @@ public class EelScript : MonoBehaviour
                         int checks = ignoreTargets.Length > 0 ? ignoreTargets.Length : 1;
                         for (int i = 0; i < checks; i++)
                         {
-                            if (ignoreTargets.Length > 0 && ignoreTargets[i] == ship2)
+                            if (ignoreTargets.Length > 0 && System.Array.IndexOf(ignoreTargets, ship2) >= 0)
                             {
                                 continue;
                             }
