@@ -51,6 +51,11 @@ public class EvacuateFromTarget : MonoBehaviour
 			yield return new WaitForSeconds(EvacTicker);
 			if(transform.GetComponentInParent<Passengers>())
 			{				
+				if(transform.GetComponentInParent<Passengers>().PassengerNumber <= 0)
+				{
+					TargetEmpty = true;
+					break;
+				}
 				transform.GetComponentInParent<Passengers>().RemovePassenger(1);
 				numberOnBoard += 1;
 				if(numberOnBoard >= MaxNumberOnBoard || transform.GetComponentInParent<Passengers>().PassengerNumber == 0) 
