@@ -36,7 +36,7 @@ public class ExitScene : MonoBehaviour
 							// ones go back to their start position and stay behind.
 							if ( !( ( Captain )( ( Component )ship.transform.Find( "Ship Captain" ) ).GetComponent( typeof( Captain ) ) ).SceneSpecific ) {
 								if ( ship.transform.parent ) {
-									if ( !Equals( ship.transform.parent, "ShipReserves" ) ) {
+									if ( ship.transform.parent.name != "ShipReserves" ) {
 										fleet.push( ship );
 									}
 								} else {
@@ -65,7 +65,7 @@ public class ExitScene : MonoBehaviour
 							}
 						}
 					} else if ( ship.transform.parent ) {
-						if ( !Equals( ship.transform.parent, "ShipReserves" ) ) {
+						if ( ship.transform.parent.name != "ShipReserves" ) {
 							fleet.push( ship );
 						}
 					} else {
