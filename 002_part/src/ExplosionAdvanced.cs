@@ -271,14 +271,15 @@ public class ExplosionAdvanced : MonoBehaviour {
                         {
                             // A linecast that ends on the directly touched rigidbody sends
                             // nothing, because that body already took the contact damage.
-                            if (Contact.otherCollider.attachedRigidbody && hit2.transform != Contact.otherCollider.attachedRigidbody.transform)
+                            Rigidbody contactBody = ContactCollider.collider ? ContactCollider.collider.attachedRigidbody : null;
+                            if (!contactBody || hit2.transform != contactBody.transform)
                             {
                                 norm = hit2.normal;
-                                if (Contact.otherCollider)
+                                if (Contact.otherCollider && Contact.otherCollider.attachedRigidbody)
                                     if (Contact.otherCollider.attachedRigidbody.tag == "Pirates") Damage2 = (int)(Damage2 * damagemodPI);
-                                if (Contact.otherCollider)
+                                if (Contact.otherCollider && Contact.otherCollider.attachedRigidbody)
                                     if (Contact.otherCollider.attachedRigidbody.tag == "Terran Alliance") Damage2 = (int)(Damage2 * damagemodTA);
-                                if (Contact.otherCollider)
+                                if (Contact.otherCollider && Contact.otherCollider.attachedRigidbody)
                                     if (Contact.otherCollider.attachedRigidbody.tag == "Hydra") Damage2 = (int)(Damage2 * damagemodHY);
                                 // This array has 9 entries and no source name, unlike the direct
                                 // hit.
