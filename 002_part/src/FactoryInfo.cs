@@ -226,11 +226,11 @@ public class FactoryInfo : MonoBehaviour
                         {
                             // Continuation lines are appended until a "****" or "Type:" line;
                             // running off the end of the file throws.
-                            if (infosplitted[nrstep + 2].Contains("****") || infosplitted[nrstep + 2].Contains("Type:"))
+                            if (infosplitted[nrstep + 3].Contains("****") || infosplitted[nrstep + 3].Contains("Type:"))
                             {
                                 break;
                             }
-                            Description = Description + infosplitted[nrstep + 2];
+                            Description = Description + infosplitted[nrstep + 3];
                             nrstep += 1;
                             // Yields once per continuation line, so a long description is
                             // assembled over several frames.
