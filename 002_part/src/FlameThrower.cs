@@ -37,9 +37,10 @@ public class FlameThrower : MonoBehaviour {
 
                 damage = (int)(Random.Range(lowDamage, highDamage) * DamageMod);
 
-                // Beyond EffectiveRange 100, with NoEffectRange 500, a hit 300 away scales by (300
-                // - 100) / 500 = 0.4: 20 becomes 8.
-                if (dist > EffectiveRange) damage = (int)(damage * ((dist - EffectiveRange) / NoEffectRange * 1));
+                // Between EffectiveRange 100 and NoEffectRange 500, a hit 300 away scales by 1 - (300
+                // - 100) / (500 - 100) = 0.5: 20 becomes 10. At or beyond NoEffectRange it deals none.
+                if (dist >= NoEffectRange) damage = 0;
+                else if (dist > EffectiveRange) damage = (int)(damage * (1 - (dist - EffectiveRange) / (NoEffectRange - EffectiveRange)));
 
                 // Slot 5 is 4 and the source is "Plasma", so receivers treat flame hits as plasma.
                 UnityScript.Lang.Array ApplyDamageArray = new UnityScript.Lang.Array(new object[] { damage, transform, null, null, null, 4, null, intersection, transform.forward, "Plasma" });
