@@ -83,6 +83,7 @@ public class FleetInventory : MonoBehaviour {
 					
 					module .transform.parent = GameObject.Find("PlayerModules").transform;
 					module .transform.position = GameObject.Find("PlayerModules").transform.position;
+					module .SetActive(false);
 					go .SetActive(false);
 					Destroy(go);
 					return;
