@@ -15,15 +15,14 @@ public virtual void CaptainListGUI(){
 		// Collapsed mode, entered by clicking a portrait or Assign Ship; clicking the portrait
 		// again clears the selection and returns to the full list.
 		if(SelectedCapt && (Shrink || AssignShipBool == true)){ //Only when you want a Captain to Shrink
+			bool ClearSelection = false;
 			GUILayout.BeginVertical();
 			GUILayout.Label(SelectedCapt.Name, "Label4");
 			GUILayout.BeginHorizontal();
 			if(GUILayout.Button(SelectedCapt.Image,"Button1",GUILayout.Width(BoxWidth), GUILayout.Height(BoxHeight))){
 				Shrink = false;
-				// SelectedCapt is null from here on in this pass, so the SelectedCapt.level and
-				// parent lookups below can throw unless Unity's null check on a destroyed object
-				// says otherwise.
-				SelectedCapt = null;
+				// The selection is cleared once this captain's entry has been drawn in this pass.
+				ClearSelection = true;
 			}
 			GUILayout.BeginVertical();
 			GUILayout.Label(Level_ + " : " + SelectedCapt.level); 
@@ -36,7 +35,7 @@ public virtual void CaptainListGUI(){
 				SelectedCapt.gameObject.BroadcastMessage("Start");
 				((Captain)SelectedCapt.GetComponent(typeof(Captain))).ToggleCaptain(!((Captain)SelectedCapt.GetComponent(typeof(Captain))).ShowCaptain); //ShowCaptain
 			}
-			if(GUILayout.Button(DismissCaptain_ ))
+			if(SelectedCapt.GetComponent(typeof(CaptainForHire)) && GUILayout.Button(DismissCaptain_ ))
 			if(Application.loadedLevelName != "Solar System") //If youre in edit or test scene which needs to be fixed you can dismiss your crew anyway
 				((CaptainForHire)SelectedCapt.GetComponent(typeof(CaptainForHire))).OpenDismissCaptainDialog();
 			
@@ -48,6 +47,7 @@ public virtual void CaptainListGUI(){
 			GUILayout.EndVertical();
 			GUILayout.EndHorizontal();
 			GUILayout.EndVertical();
+			if(ClearSelection) SelectedCapt = null;
 		}
 		else { //the normal mode
 		// Ships without a "Ship Captain" child are skipped, and ships carrying TemporaryTagChanger
