@@ -146,10 +146,10 @@ public partial class FleetView : MonoBehaviour
 						GUILayout.Button( EmtpySlot , "EmptyShipSlot" ) ;
 						// Info for the dragging to be able to drop in an empty slot
 						Rect r = GUILayoutUtility.GetLastRect() ;
-						// The empty slot is converted to screen space with FleetBox and BarHeight
-						// only.
-						r.x += FleetBox.x ;
-						r.y += FleetBox.y + BarHeight ;
+						// The empty slot is converted to screen space with the same offsets as an
+						// occupied slot.
+						r.x += FleetBox.x + FleetShipBox.x ;
+						r.y += FleetBox.y + FleetShipBox.y + BarHeight + ShipYMod;
 						
 						if( r.Contains( new Vector2( Input.mousePosition.x, Screen.height - (Input.mousePosition.y) ) ) )
 							if( this.DragObject )
@@ -195,10 +195,10 @@ public partial class FleetView : MonoBehaviour
 				
 				// Info for the dragging...
 				Rect r = GUILayoutUtility.GetLastRect();
-				r.x += FleetReserveBox.x + FleetBox.x ;
-				// This rect is offset by the reserve box, the fleet box and the bar height, so it
-				// lines up with the mouse in screen space.
-				r.y += FleetReserveBox.y + FleetBox.y + BarHeight + 57.5f ;
+				r.x += FleetReserveBox.x + FleetBox.x - scrollViewReserve.x ;
+				// This rect is offset by the reserve box, the fleet box and the bar height, less the
+				// scroll position, so it lines up with the mouse in screen space.
+				r.y += FleetReserveBox.y + FleetBox.y + BarHeight + 57.5f - scrollViewReserve.y ;
 				
 				// ah, need to set the object ready to be dragged :)
 				if(r.Contains(new Vector2(Input.mousePosition.x , Screen.height - (Input.mousePosition.y))))
@@ -271,7 +271,7 @@ public partial class FleetView : MonoBehaviour
 		// If you want to put a ship back in the reserves :) 
 		if( this.DragObject )
 			if(Input.GetMouseButtonUp(0))
-			if( this.DragObject.gameObject != ( GameObject.Find( "PlayerManager" ).GetComponent( "PlayerHandler" ) as PlayerHandler ).PlayerShip.gameObject )
+			if( this.DragObject.transform != ( GameObject.Find( "PlayerManager" ).GetComponent( "PlayerHandler" ) as PlayerHandler ).PlayerShip )
 				if( ( this.DragObject.GetComponent( "SpaceShip" ) as SpaceShip ).Sellable )
 				{	if( DragOrigin != "Fleet" )
 							if( OverShip && ! ( OverShip.GetComponent( "SpaceShip" ) as SpaceShip ).TemporaryControlOverShip && ! ( OverShip.GetComponent( "TemporaryTagChanger" ) as TemporaryTagChanger ) )
