@@ -83,18 +83,19 @@ public partial class FleetView
 		if (SelectedShip && ShowShipBonus && SelectedShip.transform.Find ("Ship Captain")) {
 			GUILayout.Label (CrewAIandLeadershipbonus_ + " : " + (SelectedShip.GetComponent (typeof(ShipCrew)) as ShipCrew).TotalBonus.ToString ("#.00"), "ShipDetailLabel");
 			GUILayout.Space (3);
+			ShipAI shipAI = SelectedShip.transform.Find ("Ship AI") ? SelectedShip.transform.Find ("Ship AI").GetComponentInChildren (typeof(ShipAI)) as ShipAI : null;
 			for (int i = 0; i < SkillNames.Length; i++)
 				if (i != 7) {
 				GUILayout.BeginHorizontal ();
 				// Each value is the captain skill doubled as a percent, scaled up by the AI skill
 				// percent. For example, captain 50 and AI 20 gives 50 * 2 / 100 = 1.0, then 1.0 *
-				// 1.2 = 1.2. The AI is looked up scene-wide by name, not under the selected ship.
+				// 1.2 = 1.2. The AI is looked up under the selected ship; without one its skill counts as 0.
 				GUILayout.Label (SkillNames [i] + ": " + 
           ((SelectedShip.transform.Find ("Ship Captain").GetComponent (typeof(Captain)) as Captain).GetSkill (i) * 2f / 100 * 
-           (1f + (GameObject.Find ("Ship AI").GetComponentInChildren (typeof(ShipAI)) as ShipAI).GetSkillArray (i) * 1f / 100)), "ShipDetailLabel");
+           (1f + (shipAI ? shipAI.GetSkillArray (i) : 0) * 1f / 100)), "ShipDetailLabel");
 				// Shows the two inputs: the doubled captain skill and the AI skill as a fraction.
 				GUILayout.Label ("( " + ((SelectedShip.transform.Find ("Ship Captain").GetComponent (typeof(Captain)) as Captain).GetSkill (i) * 2f) + 
-                         " / " + ((GameObject.Find ("Ship AI").GetComponentInChildren (typeof(ShipAI)) as ShipAI).GetSkillArray (i) * 1f / 100) + " )", "ShipDetailLabel");
+                         " / " + ((shipAI ? shipAI.GetSkillArray (i) : 0) * 1f / 100) + " )", "ShipDetailLabel");
 				GUILayout.EndHorizontal ();
 			}
 		}		
@@ -267,8 +268,9 @@ public partial class FleetView
 				}
 			}
 		} else {
+			GUILayout.BeginHorizontal ();
 			for (int i = 0; i < SelectedShipStats.ExteriorModulePL.childCount; i++)
-				GUILayout.Label (Weapon_ + " : " + SelectedShipStats.ExteriorModulePL.GetChild (i).GetChild (i).transform.name, "ShipDetailLabel");
+				GUILayout.Label (Weapon_ + " : " + SelectedShipStats.ExteriorModulePL.GetChild (i).GetChild (0).transform.name, "ShipDetailLabel");
 		}
 		GUILayout.EndHorizontal ();
 		
