@@ -128,10 +128,10 @@ public partial class FleetView : MonoBehaviour{
 					// Skill index 7 is skipped, and index 0 too, since the loop starts at 1.
 					if(i != 7){
 						// Bonus per skill is the captain's skill times 2 percent plus the Ship AI
-						// skill times 1 percent, so captain 10 and AI 5 shows 0.25. This looks up
-						// the "Ship Captain" child directly and needs it present, unlike the list
-						// above, which allows a ship with no captain.
-						GUILayout.Label(SkillNames[i]+": ("+(((Captain)SelectedShip.transform.Find("Ship Captain").GetComponent(typeof(Captain))).GetSkill(i) * 2f / 100 + ((ShipAI)GameObject.Find("Ship AI").GetComponentInChildren(typeof(ShipAI))).GetSkillArray(i) * 1f / 100)+")","ShipDetailLabel");
+						// skill times 1 percent, so captain 10 and AI 5 shows 0.25. A ship with no
+						// "Ship Captain" child counts the captain part as 0, as the list above
+						// allows a ship with no captain; the AI is this ship's own, 0 without one.
+						GUILayout.Label(SkillNames[i]+": ("+((SelectedShip.transform.Find("Ship Captain") ? ((Captain)SelectedShip.transform.Find("Ship Captain").GetComponent(typeof(Captain))).GetSkill(i) * 2f / 100 : 0f) + (SelectedShip.transform.Find("Ship AI") ? ((ShipAI)SelectedShip.transform.Find("Ship AI").GetComponentInChildren(typeof(ShipAI))).GetSkillArray(i) * 1f / 100 : 0f))+")","ShipDetailLabel");
 					}
 				}
 				
@@ -287,9 +287,8 @@ public partial class FleetView : MonoBehaviour{
 			else
 			{
 				for(var i = 0; i < SelectedShipStats.ExteriorModulePL.childCount; i++){
-					// The index i is used both for the slot and for the child within that slot, so
-					// slot i has to have at least i+1 children.
-					GUILayout.Label(Weapon_+" : "+SelectedShipStats.ExteriorModulePL.GetChild(i).GetChild(i).transform.name,"ShipDetailLabel");
+					// The index i picks the slot, and the weapon is the first child within that slot.
+					GUILayout.Label(Weapon_+" : "+SelectedShipStats.ExteriorModulePL.GetChild(i).GetChild(0).transform.name,"ShipDetailLabel");
 				}
 			}
 			
