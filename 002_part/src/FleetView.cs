@@ -380,11 +380,10 @@ public partial class FleetView : MonoBehaviour
                 // removed from that shared list. This runs every frame while the panel is open.
                 PlayerShips = UnitManager.GetInstance().PlayerUnitsList;
 
-                int i = 0;
-                var enumerator2 = UnityRuntimeServices.GetEnumerator(PlayerShips);
-                while(enumerator2.MoveNext())
+                int i = PlayerShips.length - 1;
+                while(i >= 0)
                 {
-                    GameObject ship = (GameObject)enumerator2.Current;
+                    GameObject ship = (GameObject)PlayerShips[i];
 
                     if((bool)(UnityEngine.Object)ship)
                     {
@@ -395,7 +394,7 @@ public partial class FleetView : MonoBehaviour
                     }
                     else
                         PlayerShips.RemoveAt(i);
-                    i += 1;
+                    i -= 1;
                 }
             }
             yield return null;
