@@ -51,7 +51,7 @@ public partial class FleetView1 : MonoBehaviour {
 							// When a captain child exists, Assign shows only if that captain can
 							// be reassigned; the other branch draws the button only for ships with
 							// no "Ship Captain" child.
-							if (Ship.transform.Find("Ship Captain").GetComponent<Captain>().CanBeReAsigned) {
+							if (!Ship.transform.Find("Ship Captain").GetComponent<Captain>() || Ship.transform.Find("Ship Captain").GetComponent<Captain>().CanBeReAsigned) {
 							
 								if (GUILayout.Button("Assign",GUILayout.Width(160))){
 									
@@ -379,10 +379,9 @@ public partial class FleetView1 : MonoBehaviour {
 			else { //In the case we dont have a ship.
 				GUILayout.Button(EmtpySlot,"EmptyShipSlot");
 				Rect tempRect2 = GUILayoutUtility.GetLastRect();
-					// Empty slots add only FleetBox and BarHeight, not the FleetShipBox and
-					// ShipYMod offsets that filled slots use.
-					tempRect2.x += FleetBox.x;
-					tempRect2.y += FleetBox.y + BarHeight; //+ BarHeight = offset for bar at the top.
+					// Empty slots add the same area offsets that filled slots use.
+					tempRect2.x += FleetBox.x + FleetShipBox.x;
+					tempRect2.y += FleetBox.y + FleetShipBox.y + BarHeight + ShipYMod; //+ BarHeight = offset for bar at the top.
 					
 				if (tempRect2.Contains(new Vector2(Input.mousePosition.x, Screen.height-Input.mousePosition.y)) && DragObject) EmptySlot = true;
 			}
@@ -417,8 +416,9 @@ public partial class FleetView1 : MonoBehaviour {
 					Rect tempRect = GUILayoutUtility.GetLastRect();
 					tempRect.x += FleetReserveBox.x + FleetBox.x;
 					// The fixed 57.5 shifts the rect down to where the reserve buttons are drawn;
-					// the scroll position is not added.
-					tempRect.y += FleetReserveBox.y + FleetBox.y + BarHeight + 57.5f; //+ BarHeight = offset for bar at the top.
+					// the scroll position is subtracted.
+					tempRect.x -= scrollViewReserve.x;
+					tempRect.y += FleetReserveBox.y + FleetBox.y + BarHeight + 57.5f - scrollViewReserve.y; //+ BarHeight = offset for bar at the top.
 						//If we are draggigStuff and this ship slot is where the mouse is.
 					if (tempRect.Contains(new Vector2(Input.mousePosition.x, Screen.height-Input.mousePosition.y))&& !DraggingObject && CanAccessReserves){
 							DragObject = ReserveShip;
