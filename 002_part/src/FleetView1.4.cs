@@ -28,7 +28,7 @@ public partial class FleetView1 : MonoBehaviour
         if (Input.GetMouseButtonUp(0))
             DraggingObject = false;
         // The player's own ship and ships that are not Sellable are never moved by a drop.
-        if (DragObject && Input.GetMouseButtonUp(0) && DragObject.gameObject != GameObject.Find("PlayerManager").GetComponent<PlayerHandler>().PlayerShip.gameObject && DragObject.GetComponent<SpaceShip>().Sellable)
+        if (DragObject && Input.GetMouseButtonUp(0) && DragObject.transform != GameObject.Find("PlayerManager").GetComponent<PlayerHandler>().PlayerShip && DragObject.GetComponent<SpaceShip>().Sellable)
         {
             if (DragOrigin != "Fleet")
                 if (OverShip) //if there is an object in the box you are adding
