@@ -90,6 +90,7 @@ public partial class FleetView1 : MonoBehaviour
 		if (ShowShipBonus && SelectedShip.transform.Find("Ship Captain"))
 		{
 			GUILayout.Label("Crew, A.I and Leadership bonus: "+((ShipCrew)SelectedShip.GetComponent(typeof(ShipCrew))).TotalBonus.ToString("#.00"), "ShipDetailLabel");
+			ShipAI BonusAI = SelectedShip.transform.Find("Ship AI") ? (ShipAI)SelectedShip.transform.Find("Ship AI").GetComponentInChildren(typeof(ShipAI)) : null;
 			GUILayout.Space(3f);
 			for (int i = 0; i < SkillNames.Length; i++)
 			{
@@ -101,10 +102,9 @@ public partial class FleetView1 : MonoBehaviour
 				print("i "+i+SkillNames[i]);
 				GUILayout.BeginHorizontal();
 				// Captain skill s and AI skill a give s*2/100*(1+a/100). For example, s=10 and
-				// a=50 gives 0.2*1.5 = 0.3. The AI is found with a scene-wide
-				// GameObject.Find("Ship AI"), not under this ship.
-				GUILayout.Label(SkillNames[i]+": "+(((Captain)SelectedShip.transform.Find("Ship Captain").GetComponent(typeof(Captain))).GetSkill(i) * 2f / 100 * (1f + ((ShipAI)GameObject.Find("Ship AI").GetComponentInChildren(typeof(ShipAI))).GetSkillArray(i) * 1f / 100)), "ShipDetailLabel");
-				GUILayout.Label("( "+(((Captain)SelectedShip.transform.Find("Ship Captain").GetComponent(typeof(Captain))).GetSkill(i) * 2f)+" / "+(((ShipAI)GameObject.Find("Ship AI").GetComponentInChildren(typeof(ShipAI))).GetSkillArray(i) * 1f / 100)+" )", "ShipDetailLabel");
+				// a=50 gives 0.2*1.5 = 0.3. The AI is found under this ship; without one, a is 0.
+				GUILayout.Label(SkillNames[i]+": "+(((Captain)SelectedShip.transform.Find("Ship Captain").GetComponent(typeof(Captain))).GetSkill(i) * 2f / 100 * (1f + (BonusAI ? BonusAI.GetSkillArray(i) * 1f : 0f) / 100)), "ShipDetailLabel");
+				GUILayout.Label("( "+(((Captain)SelectedShip.transform.Find("Ship Captain").GetComponent(typeof(Captain))).GetSkill(i) * 2f)+" / "+((BonusAI ? BonusAI.GetSkillArray(i) * 1f : 0f) / 100)+" )", "ShipDetailLabel");
 				GUILayout.EndHorizontal();
 				}
 			}
@@ -326,15 +326,14 @@ public partial class FleetView1 : MonoBehaviour
 		{
 			for (int i = 0; i < SelectedShipStats.ExteriorModulePL.childCount; i++)
 			{
-				// GetChild(i).GetChild(i) uses the same index for both the slot and the child
-				// inside it.
-				GUILayout.Label("Weapon : "+SelectedShipStats.ExteriorModulePL.GetChild(i).GetChild(i).transform.name, "ShipDetailLabel");
+				// GetChild(i).GetChild(0) takes the first child inside each slot.
+				GUILayout.Label("Weapon : "+SelectedShipStats.ExteriorModulePL.GetChild(i).GetChild(0).transform.name, "ShipDetailLabel");
 			}
 		}
 		
-		// This closes the horizontal group opened only inside the ship-type branch. In the other
-		// branch the Begin/End calls do not match.
-		GUILayout.EndHorizontal();
+		// This closes the horizontal group opened only inside the ship-type branch, so it runs
+		// only for that branch.
+		if ((int)SelectedShipStats.ShipType > 1) GUILayout.EndHorizontal();
 		if (SelectedHPModule)
 		{
 			SelectedScript();
