@@ -80,9 +80,9 @@ public partial class FleetView1 : MonoBehaviour
                     // name at any other index is still listed.
                     if (this.SkillNames[num] != "Other Weapons" || num != 7)
                     {
-                        // Both Find lookups run for every skill on every GUI pass, and both
-                        // objects must exist or the line throws.
-                        GUILayout.Label(this.SkillNames[num] + ": (" + ((this.SelectedShip.transform.Find("Ship Captain").GetComponent(typeof(Captain)) as Captain).GetSkill(num) * 2f / 100f + (GameObject.Find("Ship AI").GetComponentInChildren(typeof(ShipAI)) as ShipAI).GetSkillArray(num) * 1f / 100f) + ")", "ShipDetailLabel", new GUILayoutOption[0]);
+                        // Both Find lookups run for every skill on every GUI pass; the captain
+                        // must exist or the line throws, a ship without an AI counts it as 0.
+                        GUILayout.Label(this.SkillNames[num] + ": (" + ((this.SelectedShip.transform.Find("Ship Captain").GetComponent(typeof(Captain)) as Captain).GetSkill(num) * 2f / 100f + (this.SelectedShip.transform.Find("Ship AI") ? (this.SelectedShip.transform.Find("Ship AI").GetComponentInChildren(typeof(ShipAI)) as ShipAI).GetSkillArray(num) * 1f / 100f : 0f)) + ")", "ShipDetailLabel", new GUILayoutOption[0]);
                     }
                 }
             }
@@ -316,11 +316,11 @@ public partial class FleetView1 : MonoBehaviour
             }
             else
             {
-                // For small ships the loop index picks both the hardpoint and the child inside it,
-                // so hardpoint n lists its n-th child and needs more than n children.
+                // For small ships the loop index picks the hardpoint, and each hardpoint lists its
+                // first child, so every hardpoint needs at least one child.
                 for (num = 0; num < this.SelectedShipStats.ExteriorModulePL.childCount; num++)
                 {
-                    GUILayout.Label("Weapon : " + this.SelectedShipStats.ExteriorModulePL.GetChild(num).GetChild(num).transform.name, "ShipDetailLabel", new GUILayoutOption[0]);
+                    GUILayout.Label("Weapon : " + this.SelectedShipStats.ExteriorModulePL.GetChild(num).GetChild(0).transform.name, "ShipDetailLabel", new GUILayoutOption[0]);
                 }
             }
             GUILayout.EndVertical();
