@@ -61,7 +61,7 @@ print (reassign);
 // Button appears only outside combat, for a captain that allows reassignment and on a ship without
 // a TemporaryTagChanger. The GUILayout.Button call comes last in the chain, so when any earlier
 // test fails no button is drawn at all.
-if (((Captain)((Captain)Target.transform.Find("Ship Captain").GetComponent(typeof(Captain)))).CanBeReAsigned && !UnitManager.GetInstance().CombatInProgress() && !reassign && !((bool)((TemporaryTagChanger)Target.GetComponent(typeof(TemporaryTagChanger)))) && GUILayout.Button (Assign_, new UnityEngine.GUILayoutOption []{GUILayout.Width (160)})){
+if ((((Captain)Target.transform.Find("Ship Captain").GetComponent(typeof(Captain))) == null || ((Captain)((Captain)Target.transform.Find("Ship Captain").GetComponent(typeof(Captain)))).CanBeReAsigned) && !UnitManager.GetInstance().CombatInProgress() && !reassign && !((bool)((TemporaryTagChanger)Target.GetComponent(typeof(TemporaryTagChanger)))) && GUILayout.Button (Assign_, new UnityEngine.GUILayoutOption []{GUILayout.Width (160)})){
 if (((bool)Target.transform.Find("Ship Captain") )) {
 if (((bool)((Captain)((Captain)Target.transform.Find("Ship Captain").GetComponent(typeof(Captain))) != null) )) {
 ((ShipStats)Target.GetComponent(typeof(ShipStats))).RemoveCaptain ();
