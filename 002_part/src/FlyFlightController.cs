@@ -40,6 +40,9 @@ public class FlyFlightController : MonoBehaviour
 	public int rotationX;
 	public int rotationY;
 	public int rotationZ;
+	private float rotationXFine;
+	private float rotationYFine;
+	private float rotationZFine;
 	public int sensitivityX;
 	public int minimumX;
 	public int maximumX;
@@ -76,6 +79,9 @@ public class FlyFlightController : MonoBehaviour
 			rigidbody.freezeRotation = true;
 		}
 		originalRotation = transform.localRotation;
+		rotationXFine = rotationX;
+		rotationYFine = rotationY;
+		rotationZFine = rotationZ;
 		moveDirection = transform.TransformDirection(Vector3.forward);
 	}
 
@@ -142,36 +148,41 @@ public class FlyFlightController : MonoBehaviour
 			{
 				if(axes == RotationAxes.MouseXAndY)
 				{
-					// The sum is cast to int, truncating toward zero. With rotationX 10, a +0.95
-					// step leaves it at 10, while a -0.05 step drops it to 9.
-					rotationX = ((int)(rotationX + Input.GetAxis("Mouse X") * sensitivityX));
-					rotationY = ((int)(rotationY + Input.GetAxis("Mouse Y") * sensitivityY));
+					// The angles accumulate as floats; the int fields hold a truncated copy.
+					rotationXFine += Input.GetAxis("Mouse X") * sensitivityX;
+					rotationX = ((int)rotationXFine);
+					rotationYFine += Input.GetAxis("Mouse Y") * sensitivityY;
+					rotationY = ((int)rotationYFine);
 					// Horizontal mouse also rolls the craft, opposite to the yaw, scaled by
 					// sensitivityZ.
-					rotationZ = ((int)(rotationZ + Input.GetAxis("Mouse X") * -sensitivityZ));
-					xQuaternion = Quaternion.AngleAxis(((float)rotationX), Vector3.up);
-					yQuaternion = Quaternion.AngleAxis(((float)rotationY), Vector3.right);
-					zQuaternion = Quaternion.AngleAxis(((float)rotationZ), Vector3.forward);
+					rotationZFine += Input.GetAxis("Mouse X") * -sensitivityZ;
+					rotationZ = ((int)rotationZFine);
+					xQuaternion = Quaternion.AngleAxis(rotationXFine, Vector3.up);
+					yQuaternion = Quaternion.AngleAxis(rotationYFine, Vector3.right);
+					zQuaternion = Quaternion.AngleAxis(rotationZFine, Vector3.forward);
 					// Rebuilt each frame from the accumulated angles on top of the Awake rotation,
 					// rather than added to the current one.
 					transform.localRotation = xQuaternion * yQuaternion * zQuaternion * originalRotation;
 				}
 				else if(axes == RotationAxes.MouseX)
 				{
-					rotationX = ((int)(rotationX + Input.GetAxis("Mouse X") * sensitivityX));
-					rotationZ = ((int)(rotationZ + Input.GetAxis("Mouse X") * -sensitivityZ));
-					zQuaternion = Quaternion.AngleAxis(((float)rotationZ), Vector3.forward);
-					xQuaternion = Quaternion.AngleAxis(((float)rotationX), Vector3.up);
+					rotationXFine += Input.GetAxis("Mouse X") * sensitivityX;
+					rotationX = ((int)rotationXFine);
+					rotationZFine += Input.GetAxis("Mouse X") * -sensitivityZ;
+					rotationZ = ((int)rotationZFine);
+					zQuaternion = Quaternion.AngleAxis(rotationZFine, Vector3.forward);
+					xQuaternion = Quaternion.AngleAxis(rotationXFine, Vector3.up);
 					// originalRotation comes first here, so yaw and roll act about the starting
 					// local axes.
 					transform.localRotation = originalRotation * xQuaternion * zQuaternion;
 				}
 				else
 				{
-					rotationY = ((int)(rotationY + Input.GetAxis("Mouse Y") * sensitivityY));
+					rotationYFine += Input.GetAxis("Mouse Y") * sensitivityY;
+					rotationY = ((int)rotationYFine);
 					// Pitches about Vector3.left, the opposite sign to the combined mode's
 					// Vector3.right.
-					yQuaternion = Quaternion.AngleAxis(((float)rotationY), Vector3.left);
+					yQuaternion = Quaternion.AngleAxis(rotationYFine, Vector3.left);
 					transform.localRotation = originalRotation * yQuaternion;
 				}
 			}
