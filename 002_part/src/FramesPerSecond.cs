@@ -45,7 +45,7 @@ class FramesPerSecond : MonoBehaviour {
 		{
 			// Every 0.1 s spent below desiredFPS thins each field again; count tallies those
 			// rounds.
-			if (FPSnumber < desiredFPS) {
+			if (FPSnumber > 0f && FPSnumber < desiredFPS) {
 				foreach (Transform field in AsteroidFields) {
 					field.SendMessage("RemoveAsteroids");
 				}
