@@ -203,4 +203,26 @@ public class PlayerShipsTests : LoggedScene
 		Assert.Equal("Target disabled", hack.HackingResultString);
 		NoErrors("HackingScript", "GUITest", "UnitManager");
 	}
+
+	// The raider's menu (a left click on it) closes as soon as a selection box is dragged in the view
+	// (GUITest.CloseAttackMenu), not seconds after its own 5 s.
+	[Fact]
+	public void ADragInTheViewClosesAHostileShipsMenu()
+	{
+		GUITest gui = null;
+		Run(IntoCeres, (Action)(() =>
+		{
+			GameObject raider = Scenes.BuildShip("Raider", global::Type.Frigate, "Pirates", new string[0]);
+			raider.transform.position = Player().transform.position + new Vector3(0f, 0f, 150f);
+		}), "frames 300\nclickat left Raider\nframes 2\n", (Action)(() =>
+		{
+			gui = (GUITest)GameObject.Find("Gui").GetComponent(typeof(GUITest));
+			Assert.True(gui.ShowAttackMenu);
+			Vector3 to = Player().transform.position + new Vector3(-100f, 0f, 100f);
+			Line("dragat CombatCamera Raider > " + to.x + " " + to.y + " " + to.z);
+			Until(() => !gui.ShowAttackMenu, 2);
+		}));
+		Assert.False(gui.ShowAttackMenu);
+		NoErrors("GUITest");
+	}
 }

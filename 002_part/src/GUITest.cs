@@ -827,7 +827,7 @@ public class GUITest : MonoBehaviour
 			UnityRuntimeServices.Invoke((object)typeof(GUILayout), "Label", new object[]{RuntimeServices.InvokeBinaryOperator("op_Addition", (object)RuntimeServices.op_Addition(Target_, ": "), UnityRuntimeServices.GetProperty((object)SelectedTargetM.GetComponent("ShipStats"), "Name"))}, typeof(MonoBehaviour));
 			// Hack options appear only while the selected ship can see the target. Otherwise only
 			// the out-of-range text is shown.
-			if (!((SpaceShip)((Component)((ShipGUI2)((Component)((Component)transform).GetComponent(typeof(ShipGUI2)))).ShipSelected).GetComponent(typeof(SpaceShip))).CanISeeYou(SelectedTargetM)) GUILayout.Label(OutOfRange_); else if (ShowSpecificHackListDamage)
+			if (!((SpaceShip)((Component)((ShipGUI2)((Component)((Component)transform).GetComponent(typeof(ShipGUI2)))).ShipSelected).GetComponent(typeof(SpaceShip))).CanISeeYou(SelectedTargetM)) { GUILayout.Label(OutOfRange_); GUILayout.EndScrollView(); } else if (ShowSpecificHackListDamage)
 			{
 				GUILayout.Label(DamageSpecificmodule_);
 				IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(SelectedTargetModules);
@@ -1411,7 +1411,7 @@ public class GUITest : MonoBehaviour
 		CloseTime = 5f;
 	}
 
-	public virtual void CloseAttackMenu() => lastShot = Time.time + CloseTime + 10f;
+	public virtual void CloseAttackMenu() => lastShot = Time.time - CloseTime - 10f;
 
 	/// <summary>
 	/// Only one instance runs; later calls exit at once while CloseAttackMOpen is set. The menu and
