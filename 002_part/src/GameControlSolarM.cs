@@ -371,6 +371,10 @@ public class GameControlSolarM : MonoBehaviour
 		{
 			if (Application.loadedLevelName == "SolarSystem")
 			{
+				foreach (Transform planetChild in Planets.transform)
+				{
+					planetChild.gameObject.SetActive(true);
+				}
 				IEnumerator iterator3 = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(Fleets.transform);
 				while (iterator3.MoveNext())
 				{
@@ -378,7 +382,7 @@ public class GameControlSolarM : MonoBehaviour
 					global::System.Type systemType3 = typeof(Transform);
 					object coerced = ((item as Transform) != null) ? item : global::Boo.Lang.Runtime.RuntimeServices.Coerce(item, systemType3);
 					Transform fleetChild = ((Transform)(coerced));
-					// Only fleet children are switched back on after the load.
+					// Fleet children are switched back on after the load.
 					fleetChild.gameObject.SetActive(true);
 					global::UnityScript.Lang.UnityRuntimeServices.Update(iterator3, fleetChild);
 				}
@@ -395,8 +399,7 @@ public class GameControlSolarM : MonoBehaviour
 	}
 
    	/// <summary>
-   	/// Processing stops at the first null or destroyed entry, so callers must put live fleets
-   	/// before any empty slot. For each ship under a fleet it first switches off every MonoBehaviour
+   	/// Null or destroyed entries are skipped. For each ship under a fleet it first switches off every MonoBehaviour
    	/// and Collider, then turns back on only the module, cargo, stats, rotation and fleet-module
    	/// scripts; if that order were reversed, the blanket pass would undo the re-enables.
    	/// </summary>
@@ -408,7 +411,7 @@ public class GameControlSolarM : MonoBehaviour
 		{
 			if (!(bool)allRange[num])
 			{
-				return;
+				continue;
 			}
 			if ((bool)allRange[num].GetComponent("StarShipSolarSystem"))
 			{
@@ -805,13 +808,16 @@ public class GameControlSolarM : MonoBehaviour
    	/// </summary>
    	public virtual new void DisableEnable(GameObject Attackee, GameObject Defendee)
 	{
+		Attacker.Clear();
+		Defender.Clear();
 		CombatAttackFleet = Attackee;
 		// DontDestroyMeOnLoad is added so both fleets carry over into the next scene.
 		CombatAttackFleet.AddComponent("DontDestroyMeOnLoad");
+		CombatDefendFleet = Defendee;
 		if ((bool)Defendee)
 		{
-			CombatDefendFleet = Defendee;
 			CombatDefendFleet.AddComponent("DontDestroyMeOnLoad");
+			lastpositionDefendee = Defendee.transform.position;
 		}
 		lastpositionAttackee = Attackee.transform.position;
 		// The fleets are unparented before the Fleets container's children are deactivated below.
@@ -934,7 +940,10 @@ public class GameControlSolarM : MonoBehaviour
    	/// </summary>
    	public virtual new IEnumerator LoadRecon(GameObject Attackee, UnityScript.Lang.Array Data)
 	{
+		Attacker.Clear();
+		Defender.Clear();
 		CombatAttackFleet = Attackee;
+		CombatDefendFleet = null;
 		CombatAttackFleet.AddComponent("DontDestroyMeOnLoad");
 		lastpositionAttackee = Attackee.transform.position;
 		Attackee.transform.parent = null;
