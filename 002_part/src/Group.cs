@@ -351,17 +351,17 @@ public class Group : MonoBehaviour
 	public virtual Vector3 GetGroupPosition()
 	{
 		Vector3 TotalPosition = Vector3.zero;
-		int Divide = GroupList.length;
-		if(Divide == 0) return transform.position;
+		int Divide = 0;
 		foreach(GameObject go in GroupList)
 		{
 			if(go)
 			{
 				TotalPosition += go.transform.position;
+				Divide++;
 			}
 		}
-		// Divides by the full length, including destroyed entries, so a dead ship pulls the centre
-		// toward the origin.
+		if(Divide == 0) return transform.position;
+		// Divides by the number of live entries only.
 		TotalPosition /= Divide;
 		return TotalPosition;
 	}
@@ -611,7 +611,8 @@ public class Group : MonoBehaviour
 		
 		foreach(GameObject go in GroupList)
 		{
-			go.SendMessage("LookAt", MovePosition + (go.transform.position - transform.position));	
+			if(go)
+				go.SendMessage("LookAt", MovePosition + (go.transform.position - transform.position));	
 		}
 		
 		FormationTrans.gameObject.SetActive(false);
@@ -633,7 +634,8 @@ public class Group : MonoBehaviour
 		
 		foreach(GameObject go in GroupList)
 		{
-			go.SendMessage("MoveDestinationTexture", MovePosition + (go.transform.position - transform.position));	
+			if(go)
+				go.SendMessage("MoveDestinationTexture", MovePosition + (go.transform.position - transform.position));	
 		}
 	}
 	
@@ -646,7 +648,7 @@ public class Group : MonoBehaviour
 			foreach(GameObject go in GroupList)
 			{
 				if(go)
-					BroadcastMessage("StopMoving", SendMessageOptions.DontRequireReceiver);	
+					go.BroadcastMessage("StopMoving", SendMessageOptions.DontRequireReceiver);	
 			}
 		}
 	}
@@ -710,6 +712,7 @@ public class Group : MonoBehaviour
 		int NewSpeed = GetLowestSpeed();
 		foreach(Transform go in ShipsInGroup)
 		{
+			if(!go) continue;
 			go.SendMessage("LinerenderToFalse", SendMessageOptions.DontRequireReceiver);
 			go.SendMessage("GroupMove", 5, SendMessageOptions.DontRequireReceiver);	
 		}	
@@ -832,6 +835,7 @@ public class Group : MonoBehaviour
 		
 		foreach(Transform go in ShipsInGroup)
 		{
+			if(!go) continue;
 			go.SendMessage("LinerenderToFalse", SendMessageOptions.DontRequireReceiver);
 			go.SendMessage("GroupMove", 5, SendMessageOptions.DontRequireReceiver);
 		}
@@ -849,11 +853,12 @@ public class Group : MonoBehaviour
 					FormationTrans.position = FormationTrans.position + (FormationTrans.GetComponent<DragFormation>().FormationPoints[numb].localPosition + FormationTrans.forward*200);
 				}
 			
-				if(FormationDoubleClick == false)
-				{
-					break;	
-				}
 			}catch(System.Exception){}
+			
+			if(FormationDoubleClick == false)
+			{
+				break;	
+			}
 			
 			yield return null;
 		}
@@ -907,6 +912,7 @@ public class Group : MonoBehaviour
 			if(go)
 			{
 				go.SendMessage("GroupAttack", Enemy);
+				UnitManager.GetInstance().CheckForHostility(go.tag, Enemy.tag);
 			}
 		}
 		IsAttacking = true;
@@ -914,7 +920,6 @@ public class Group : MonoBehaviour
 		// Runs after SetTargetDirection, because that call resets DistanceRange to MoveRange. The
 		// order is what makes the attack range stick.
 		DistanceRange = GetAverageAttackRange();
-		UnitManager.GetInstance().CheckForHostility(Combatant.tag, Enemy.tag);
 	}
 	
 	public virtual void Attack(Array Targets)
