@@ -59,7 +59,7 @@ public class GroupOld : MonoBehaviour
     }
     public virtual void UpdateTargetPosition()
 {
-        this.Enemy = this.FindClosestInTarget();
+        if (!(bool) this.Enemy) this.Enemy = this.FindClosestInTarget();
         if (this.Enemy == null) return;
         this.SetTargetDirection(this.Enemy.transform.position);
     }
@@ -261,7 +261,7 @@ public class GroupOld : MonoBehaviour
     public virtual void UpdateGroupList()
 {
         int Empty = -1;
-        IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.GroupList);
+        IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(new System.Collections.ArrayList(this.GroupList));
         try
         {
             while (enumerator.MoveNext())
@@ -269,9 +269,9 @@ public class GroupOld : MonoBehaviour
                 object obj = ((object) enumerator.Current);
                 var l = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                 Empty++;
-                // Empty counts every entry visited, and a destroyed entry is removed at that
-                // index.
-                if (!l) this.GroupList.RemoveAt(Empty);
+                // Empty tracks the live index of each entry visited, and a destroyed entry is
+                // removed at that index.
+                if (!l) this.GroupList.RemoveAt(Empty--);
             }
         }
         finally
@@ -283,7 +283,7 @@ public class GroupOld : MonoBehaviour
     public virtual void UpdateTargetList()
 {
         int Empty = -1;
-        IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.Target);
+        IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(new System.Collections.ArrayList(this.Target));
         try
         {
             while (enumerator.MoveNext())
@@ -291,7 +291,7 @@ public class GroupOld : MonoBehaviour
                 object obj = ((object) enumerator.Current);
                 var t = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                 Empty++;
-                if (!t) this.Target.RemoveAt(Empty);
+                if (!t) this.Target.RemoveAt(Empty--);
             }
         }
         finally
@@ -488,10 +488,9 @@ public class GroupOld : MonoBehaviour
                 {
                     object obj = ((object) enumerator.Current);
                     var ohGod = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
-                    // StopMoving is broadcast over this group's own hierarchy once for each live
-                    // member. DontRequireReceiver keeps children without the method from raising
-                    // errors.
-                    if ((bool) ohGod) this.BroadcastMessage("StopMoving",SendMessageOptions.DontRequireReceiver);
+                    // StopMoving is sent to each live member. DontRequireReceiver keeps members
+                    // without the method from raising errors.
+                    if ((bool) ohGod) ohGod.SendMessage("StopMoving", SendMessageOptions.DontRequireReceiver);
                 }
             }
             finally
@@ -570,8 +569,9 @@ public class GroupOld : MonoBehaviour
     }
     public virtual void MoveGroupUnitsToDestination(Vector3 destinationPoint)
 {
-        // In formation, orders always go out. Otherwise they go out only when the last measured
-        // DebugDistance exceeds the stop radius.
+        // In formation, orders always go out. Otherwise they go out only when the destination's
+        // distance from the group, measured here, exceeds the stop radius.
+        this.DebugDistance = (int) Vector3.Distance(destinationPoint, this.transform.position);
         if (this.GroupInFormation) this.MoveFormation(destinationPoint);
         else if (this.DebugDistance > this.DistanceRange)
         {
@@ -685,7 +685,7 @@ public class GroupOld : MonoBehaviour
         if (this.Target != null)
         {
             int Empty = -1;
-            IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(this.Target);
+            IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(new System.Collections.ArrayList(this.Target));
             try
             {
                 while (enumerator.MoveNext())
@@ -704,7 +704,7 @@ public class GroupOld : MonoBehaviour
                             distance = (int) diff.magnitude;
                         }
                     }
-                    else this.Target.RemoveAt(Empty);
+                    else this.Target.RemoveAt(Empty--);
                 }
             }
             finally
