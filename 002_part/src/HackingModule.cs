@@ -95,6 +95,7 @@ public class HackingModule : MonoBehaviour
 				ControlShipTime = 0;
 				ControlTargetingSystemTime = 0;
 				CauseStructuralDamageTime = 0;
+				yield return null;
 		}
 
 	}
@@ -104,6 +105,7 @@ public class HackingModule : MonoBehaviour
 	/// </summary>
 	public virtual void  HackTarget (Array arr) {
 		Target = (GameObject)arr[0];
+		targetShipStats = (ShipStats)Target.GetComponent(typeof(ShipStats));
 		HackingType = (int)arr[1];
 		TargetOldTag = Target.tag;
 		StartTimeHack = Time.time;
@@ -227,7 +229,7 @@ public class HackingModule : MonoBehaviour
 		Array ModulesList = new Array();
 		Transform Module = null;
 		
-		ModulesList = targetShipStats.ModulesList;
+		ModulesList = new Array((IEnumerable)targetShipStats.ModulesList);
 	
 		//Have to remove Internal armor and structure from list of getting hit
 		for(int i = 0; i < ModulesList.length ;i++){
@@ -239,7 +241,7 @@ public class HackingModule : MonoBehaviour
 			}
 		}
 
-		int RandomModuleNumber = Random.Range(0,targetShipStats.ModulesList.length);
+		int RandomModuleNumber = Random.Range(0,ModulesList.length);
 		Module = (Transform)ModulesList[RandomModuleNumber];
 		
 		((ModuleBase)Module.GetComponent(typeof(ModuleBase))).HackingPowerDown();//turn off this module
@@ -251,7 +253,7 @@ public class HackingModule : MonoBehaviour
 		Array ModulesList = new Array();
 		Transform Module = null;
 		
-		ModulesList = targetShipStats.ModulesList;
+		ModulesList = new Array((IEnumerable)targetShipStats.ModulesList);
 		
 		//Have to remove Internal armor and structure from list of getting hit
 		for(int i = 0; i < ModulesList.length ;i++){
@@ -263,7 +265,7 @@ public class HackingModule : MonoBehaviour
 		}
 
 		//attack module
-		int RandomModuleNumber = Random.Range(0,targetShipStats.ModulesList.length);
+		int RandomModuleNumber = Random.Range(0,ModulesList.length);
 		Module = (Transform)ModulesList[RandomModuleNumber];
 		int MaxModuleStructure = ((ModuleBase)Module.GetComponent(typeof(ModuleBase))).MaxStructure;
 		// This adds to the field, not a local, so damage keeps growing across successive
@@ -279,7 +281,7 @@ public class HackingModule : MonoBehaviour
 		Array ModulesList = new Array();
 		Transform Module = null;
 		
-		ModulesList = targetShipStats.ModulesList;
+		ModulesList = new Array((IEnumerable)targetShipStats.ModulesList);
 		
 		//Have to remove Internal armor and structure from list of getting hit
 		for(int i = 0; i < ModulesList.length ;i++){
