@@ -116,6 +116,14 @@ public class StartMenuTests
 		}
 	}
 
+	// An emptied antialiasing field keeps its value, and the panel is drawn whole.
+	[Fact]
+	public void AnEmptiedAntialiasingFieldKeepsItsValue()
+	{
+		string aa = Play(Open + "click Game Controls\nframes 1\nclick Antialiasing\nframes 1\nclick NFAA\nframes 1\ntype\nframes 2\nscreen\n");
+		Assert.Contains("Edge detect offset\n0\nBlur Radius\n0\nShow Normals\n", aa);
+	}
+
 	[Fact]
 	public void AChangedSettingAsksToBeSavedOnClose()
 	{

@@ -1753,10 +1753,11 @@ public class InGameGUI : MonoBehaviour
 			{
 				GUILayout.Label(EdgeDetectOfs_);
 				// The text field is limited to 3 characters. Its content is parsed on every
-				// repaint, so its value must always be parseable as a float.
-				AltialoffsetScale = float.Parse(GUILayout.TextField(AltialoffsetScale.ToString(),3));
+				// repaint, and text that is not a float keeps the previous value.
+				float Fres;
+				if(float.TryParse(GUILayout.TextField(AltialoffsetScale.ToString(),3), out Fres)){AltialoffsetScale = Fres;}
 				GUILayout.Label(BlurRadius_);
-				AltialblurRadius = float.Parse(GUILayout.TextField(AltialblurRadius.ToString(),3));
+				if(float.TryParse(GUILayout.TextField(AltialblurRadius.ToString(),3), out Fres)){AltialblurRadius = Fres;}
 				AltialshowGeneratedNormals = GUILayout.Toggle(AltialshowGeneratedNormals,"Show Normals");
 			}
 			else if(Selected == 6)
@@ -1793,7 +1794,8 @@ public class InGameGUI : MonoBehaviour
 			GUI.SetNextControlName("ClippingFar");
 			// Only the focused field is bound to ClippingFar. The unfocused field shows oldangle,
 			// the last value confirmed with Return.
-			if(GUI.GetNameOfFocusedControl() == "ClippingFar"){ClippingFar = int.Parse(GUILayout.TextField(ClippingFar.ToString(),5,GUILayout.Width(40)));}
+			int Cres;
+			if(GUI.GetNameOfFocusedControl() == "ClippingFar"){if(int.TryParse(GUILayout.TextField(ClippingFar.ToString(),5,GUILayout.Width(40)), out Cres)){ClippingFar = Cres;}}
 			else
 			{GUILayout.TextField(oldangle.ToString(),5,GUILayout.Width(50));}
 			// Clamping only happens when Return is pressed, to the range 999 to 99999. For
@@ -1823,7 +1825,8 @@ public class InGameGUI : MonoBehaviour
 			}
 			// The field text is parsed back every frame, so the buttons around it change the value
 			// that the field redraws on the next pass. This holds for each speed field below.
-			xSpeed = int.Parse(GUILayout.TextField(xSpeed.ToString(),5,GUILayout.Width(40)));
+			int Ires;
+			if(int.TryParse(GUILayout.TextField(xSpeed.ToString(),5,GUILayout.Width(40)), out Ires)){xSpeed = Ires;}
 			if(GUILayout.Button("+","PlusMinus"))
 			{
 				xSpeed += 1;
@@ -1837,7 +1840,7 @@ public class InGameGUI : MonoBehaviour
 			{
 				ySpeed += -1;
 			}
-			ySpeed = int.Parse(GUILayout.TextField(ySpeed.ToString(),5,GUILayout.Width(40)));
+			if(int.TryParse(GUILayout.TextField(ySpeed.ToString(),5,GUILayout.Width(40)), out Ires)){ySpeed = Ires;}
 			if(GUILayout.Button("+","PlusMinus"))
 			{
 				ySpeed += 1;
@@ -1854,7 +1857,7 @@ public class InGameGUI : MonoBehaviour
 			{
 				EdgeMouseSpeedX += -1;
 			}
-			EdgeMouseSpeedX = int.Parse(GUILayout.TextField(EdgeMouseSpeedX.ToString(),5,GUILayout.Width(40)));
+			if(int.TryParse(GUILayout.TextField(EdgeMouseSpeedX.ToString(),5,GUILayout.Width(40)), out Ires)){EdgeMouseSpeedX = Ires;}
 			if(GUILayout.Button("+","PlusMinus"))
 			{
 				EdgeMouseSpeedX += 1;
@@ -1867,7 +1870,7 @@ public class InGameGUI : MonoBehaviour
 			{
 				EdgeMouseSpeedY += -1;
 			}
-			EdgeMouseSpeedY = int.Parse(GUILayout.TextField(EdgeMouseSpeedY.ToString(),5,GUILayout.Width(40)));
+			if(int.TryParse(GUILayout.TextField(EdgeMouseSpeedY.ToString(),5,GUILayout.Width(40)), out Ires)){EdgeMouseSpeedY = Ires;}
 			if(GUILayout.Button("+","PlusMinus"))
 			{
 				EdgeMouseSpeedY += 1;
