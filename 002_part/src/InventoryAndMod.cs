@@ -884,11 +884,11 @@ public class InventoryAndMod : MonoBehaviour
     {
         if (((ModuleBase)module.GetComponent(typeof(ModuleBase))).ModuleLocation == ModuleLoc.Armor)
         {
-            // The module is moved into each empty armor slot in turn, so it ends up in the last
-            // empty slot. If no slot is empty, it keeps its old parent.
+            // The module is moved into the chosen armor slot when that slot is empty. Otherwise
+            // it keeps its old parent.
             foreach (Transform armorl in SelectedShip.transform.Find("ArmorSlots"))
             {
-                if (armorl.childCount == 0)
+                if (armorl == HPS && armorl.childCount == 0)
                 {
                     module.position = armorl.position;
                     module.parent = armorl;
@@ -1108,17 +1108,16 @@ public class InventoryAndMod : MonoBehaviour
                 GUILayout.Label("Engine Power: " + ((Engine)SelectedHPModule.GetComponent(typeof(Engine))).Thrust, "Label3", GUILayout.Width(180));
 
 
-            // HPSelectedScript holds a component instance, so comparing it to a Type object does
-            // not match it.
-            if (HPSelectedScript == (object)typeof(RayTurret))
+            // HPSelectedScript holds a component instance, so it is tested by its type.
+            if (HPSelectedScript is RayTurret)
             {
                 GUILayout.Label("Fire time : " + UnityRuntimeServices.GetProperty(HPSelectedScript, "FireTime"), "Label3");
                 GUILayout.Label("Cooldown time: " + UnityRuntimeServices.GetProperty(HPSelectedScript, "CoolDown"), "Label3");
             }
-            if (HPSelectedScript == (object)typeof(GunTurret))
+            if (HPSelectedScript is GunTurret)
                 GUILayout.Label("Reload time : " + UnityRuntimeServices.GetProperty(HPSelectedScript, "reloadTime"), "Label3");
 
-            if (HPSelectedScript == (object)typeof(GunTurret) || HPSelectedScript == (object)typeof(RayTurret))
+            if (HPSelectedScript is GunTurret || HPSelectedScript is RayTurret)
             {
                 GUILayout.Label("Dmg Low/High : " + UnityRuntimeServices.GetProperty(HPSelectedScript, "lowDamage") + "/" + UnityRuntimeServices.GetProperty(HPSelectedScript, "highDamage"), "Label3");
                 GUILayout.Label("Rotate speed : " + UnityRuntimeServices.GetProperty(HPSelectedScript, "RotateSpeed"), "Label3");
@@ -1160,6 +1159,8 @@ public class InventoryAndMod : MonoBehaviour
                     else
                         comptable = false;
                 }
+            if (tag == "Ceres")
+                comptable = moduleShowScript.ModuleType == ModuleTyp.Ceres;
             if (tag == "IntModPlace")
                 if (moduleShowScript.ModuleLocation == ModuleLoc.Interior)
                     comptable = true;
