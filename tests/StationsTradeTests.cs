@@ -278,6 +278,19 @@ public class StationsTradeTests
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
+	// A recon drone bought, loaded at the refit (its row 6 counts the hold's sixth place, Drones[5]) and taken out again
+	// by its minus, with no boarding drone in the hold.
+	[Fact]
+	public void TheRefitsMinusTakesAReconDroneBackIntoTheStore()
+	{
+		StringWriter log = new StringWriter();
+		string screen = Play(log, DockedAtTheStation + "click Goods market\nframes 2\nclick Drones ammo\nframes 2\ntype 1\n" +
+			"click Buy: 12 after Recon Drone\nframes 30\nclick Refit ship\nframes 30\nclick Drones\nframes 2\nclick + after Recon Drone: 0 / 1\n" +
+			"frames 30\nclick - after Recon Drone: 1 / 0\nframes 30\nscreen\n");
+		Assert.Contains("Recon Drone: 0 / 1", screen);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
 	// A boarding drone bought at the trade station stays bought: the fleet (Fleets, kept with GameControl across loads as
 	// no load hands it on) carries its money and its store to the map and into the next area, Ceres's.
 	[Fact]

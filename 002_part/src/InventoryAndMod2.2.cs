@@ -133,7 +133,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
                         }
                         else if (i == 6)
                         {
-                            if (shipCargo.Drones[i + 1] >= amount)
+                            if (shipCargo.Drones[5] >= amount)
                             {
                                 number = shipCargo.Drones[5];
                                 if (amount > shipCargo.Drones[5]) amount = shipCargo.Drones[5];
@@ -189,7 +189,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
                 if (structure + 25 <= SelectedShipStats.MaxHitpoints + SelectedShipStats.ModMaxStructure)
                     SelectedShipStats.ChangeHitPoints(25);
                 else
-                    SelectedShipStats.ChangeHitPoints((SelectedShipStats.MaxHitpoints + SelectedShipStats.ModMaxStructure) - SelectedShipStats.HitPoints + SelectedShipStats.ModMaxStructure);
+                    SelectedShipStats.ChangeHitPoints((SelectedShipStats.MaxHitpoints + SelectedShipStats.ModMaxStructure) - SelectedShipStats.HitPoints - SelectedShipStats.ModStructure);
                 ((FleetInventory) (UnityEngine.Object) GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = ((FleetInventory) (UnityEngine.Object) GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money - 25;
                 transform.SendMessage("ChangeMoney", 25, SendMessageOptions.DontRequireReceiver);
             }
@@ -350,7 +350,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
                 {
                     HPSelected = transform1;
                     DoPlacementData(HPSelected);
-                    ArmorLoc = false;
+                    ArmorLoc = true;
                     MouseWithinBox = true;
                     if ((bool) (ModuleBase) (UnityEngine.Object) transform1.GetComponentInChildren(typeof(ModuleBase))) AddItemToDrag(((ModuleBase) (UnityEngine.Object) transform1.GetComponentInChildren(typeof(ModuleBase))).gameObject);
                 }
