@@ -336,6 +336,10 @@ public partial class InventoryAndMod2 : MonoBehaviour
 					((Component)transform).gameObject.layer = 11;
 				}
 			}
+			if (!ship)
+			{
+				continue;
+			}
 			Transform Hardpoints = ship.transform.Find("InteriorModules");
 			foreach (Transform item in Hardpoints)
 			{
@@ -352,13 +356,12 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		WindowHelpRect.y = Screen.height / 2 - WindowHelpRect.height / 2 + 50;
 		ToggleColliders(SelectedShip.transform.Find("InteriorModules"), true);
 		FocusRenderCamera(SelectedShip.transform);
-		// Stats, crew and bridge are re-read from the first listed ship, overwriting the values
-		// taken from SelectedShip above.
-		SelectedShipStats = (ShipStats)UnityRuntimeServices.Invoke((object)ShipsInList[0], "GetComponent", new object[1] { typeof(ShipStats) }, typeof(MonoBehaviour));
-		SelectedShipCrew = (ShipCrew)UnityRuntimeServices.Invoke((object)ShipsInList[0], "GetComponent", new object[1] { typeof(ShipCrew) }, typeof(MonoBehaviour));
-		if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke((object)UnityRuntimeServices.GetProperty((object)ShipsInList[0], "transform"), "Find", new object[1] { "Bridge" }, typeof(MonoBehaviour))))
+		// Stats, crew and bridge are re-read from the selected ship.
+		SelectedShipStats = (ShipStats)SelectedShip.GetComponent(typeof(ShipStats));
+		SelectedShipCrew = (ShipCrew)SelectedShip.GetComponent(typeof(ShipCrew));
+		if ((bool)SelectedShip.transform.Find("Bridge"))
 		{
-			SelectedShipBridge = (BridgeModule)UnityRuntimeServices.Invoke((object)UnityRuntimeServices.Invoke((object)UnityRuntimeServices.GetProperty((object)ShipsInList[0], "transform"), "Find", new object[1] { "Bridge" }, typeof(MonoBehaviour)), "GetComponentInChildren", new object[1] { typeof(BridgeModule) }, typeof(MonoBehaviour));
+			SelectedShipBridge = (BridgeModule)((Component)SelectedShip.transform.Find("Bridge")).GetComponentInChildren(typeof(BridgeModule));
 		}
 		ToggleShip((Transform)ShipsInList[0], true);
 		SetToExternal();
