@@ -22,7 +22,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
         ModuleBase moduleBase = default;
         if (SelectedHPModule) {
             moduleBase = (ModuleBase)SelectedHPModule.GetComponent(typeof(ModuleBase));
-            GUILayout.Label(moduleBase.ModuleName, "Label3");
+            if (moduleBase) GUILayout.Label(moduleBase.ModuleName, "Label3");
             string turretType;
             if (moduleBase)
             {
@@ -163,9 +163,9 @@ public partial class InventoryAndMod2 : MonoBehaviour
                 }
             }
         }
-        // Only modules at location 0 offer texture cycling; moduleBase is read here even when no
-        // module is selected.
-        if (UnityBuiltins.parseInt((int)moduleBase.ModuleLocation) == 0) {
+        // Only modules at location 0 offer texture cycling; moduleBase is checked first, since it
+        // stays unset when no module is selected.
+        if (moduleBase && UnityBuiltins.parseInt((int)moduleBase.ModuleLocation) == 0) {
             GUILayout.Label(Moduletexture_);
             GUILayout.BeginHorizontal();
             // The bool gives the direction: true steps back and false steps forward, and the
