@@ -260,8 +260,9 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 			GUILayout.Label(RuntimeServices.op_Addition(_selectedCargo.NukeAmmo, string.Empty), GUILayout.Width(35));
 			// RepeatButton reports true on every pass while held; the lastPress + repeatSpeed gate
 			// limits transfers to one per interval, and the mouse-up check skips the release pass.
-			// The free-space test only needs one unit of room, so a larger amount can take cargo
-			// past TotalCargoSpace.
+			// The free-space test only needs one unit of room; the amount is then clamped to what
+			// the free room holds (a unit takes 1 nuke, 5 torpedoes, 15 missiles or 100 slugs, as
+			// ShipCargo.CheckAmount counts them) so cargo stays within TotalCargoSpace.
 			if (GUILayout.RepeatButton("+", "ModButton1") && _fleetInventory.NukeAmmo > 0 && _selectedCargo.TotalCargoSpace - _selectedCargo.UsedCargoSpace > 0 && !(Time.realtimeSinceStartup <= lastPress + repeatSpeed) && !Input.GetMouseButtonUp(0)) {
 				lastPress = Time.realtimeSinceStartup;
 				// amount is shared by all rows and both directions; clamping it here also shrinks
@@ -269,6 +270,9 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 				// Example: fleet holds 3, amount 6, so 3 move and amount stays 3.
 				if (amount > _fleetInventory.NukeAmmo) {
 					amount = _fleetInventory.NukeAmmo;
+				}
+				if (amount > _selectedCargo.TotalCargoSpace - _selectedCargo.UsedCargoSpace) {
+					amount = (int)(_selectedCargo.TotalCargoSpace - _selectedCargo.UsedCargoSpace);
 				}
 				// Cargo and fleet change by the same amount, so the total held by the two stays
 				// the same.
@@ -294,6 +298,9 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 				if (amount > _fleetInventory.Torpedoes) {
 					amount = _fleetInventory.Torpedoes;
 				}
+				if (amount > (Mathf.Ceil(_selectedCargo.Torpedoes / 5f) + _selectedCargo.TotalCargoSpace - _selectedCargo.UsedCargoSpace) * 5 - _selectedCargo.Torpedoes) {
+					amount = (int)((Mathf.Ceil(_selectedCargo.Torpedoes / 5f) + _selectedCargo.TotalCargoSpace - _selectedCargo.UsedCargoSpace) * 5 - _selectedCargo.Torpedoes);
+				}
 				_selectedCargo.Torpedoes = _selectedCargo.Torpedoes + amount;
 				_fleetInventory.Torpedoes = _fleetInventory.Torpedoes - amount;
 			}
@@ -315,6 +322,9 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 				if (amount > _fleetInventory.Missiles) {
 					amount = _fleetInventory.Missiles;
 				}
+				if (amount > (Mathf.Ceil(_selectedCargo.Missiles / 15f) + _selectedCargo.TotalCargoSpace - _selectedCargo.UsedCargoSpace) * 15 - _selectedCargo.Missiles) {
+					amount = (int)((Mathf.Ceil(_selectedCargo.Missiles / 15f) + _selectedCargo.TotalCargoSpace - _selectedCargo.UsedCargoSpace) * 15 - _selectedCargo.Missiles);
+				}
 				_selectedCargo.Missiles = _selectedCargo.Missiles + amount;
 				_fleetInventory.Missiles = _fleetInventory.Missiles - amount;
 			}
@@ -335,6 +345,9 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 				lastPress = Time.realtimeSinceStartup;
 				if (amount > _fleetInventory.CannonAmmo) {
 					amount = _fleetInventory.CannonAmmo;
+				}
+				if (amount > (Mathf.Ceil(_selectedCargo.CannonAmmo / 100f) + _selectedCargo.TotalCargoSpace - _selectedCargo.UsedCargoSpace) * 100 - _selectedCargo.CannonAmmo) {
+					amount = (int)((Mathf.Ceil(_selectedCargo.CannonAmmo / 100f) + _selectedCargo.TotalCargoSpace - _selectedCargo.UsedCargoSpace) * 100 - _selectedCargo.CannonAmmo);
 				}
 				_selectedCargo.CannonAmmo = _selectedCargo.CannonAmmo + amount;
 				_fleetInventory.CannonAmmo = _fleetInventory.CannonAmmo - amount;
