@@ -417,7 +417,10 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				PointPos.push(transform);
 				UnityRuntimeServices.Update(enumerator, transform);
 			}
-			GUILayout.EndHorizontal();
+			else
+			{
+				GUILayout.EndHorizontal();
+			}
 		}
 		GUILayout.EndArea();
 	}
@@ -562,9 +565,12 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				if (rect3.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && DragingObject)
 				{
 					MonoBehaviour.print("Over droppoint");
-					// Unlike the left column, a drop here is accepted without a CanDropHere check.
-					DropPoint = transform;
-					DropPointRect = rect3;
+					// As in the left column, only a slot that CanDropHere accepts becomes DropPoint.
+					if (CanDropHere(transform))
+					{
+						DropPoint = transform;
+						DropPointRect = rect3;
+					}
 				}
 				if (rect3.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && !DragingObject)
 				{
