@@ -445,7 +445,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			SelectedShip = hit.rigidbody.gameObject;
 			AddHoloScriptstoExternalMeshes(  SelectedShip.transform  );
 			SelectedShipStats = (ShipStats)hit.rigidbody.gameObject.GetComponent( typeof(ShipStats) );
-			SelectedShipBridge = (BridgeModule)hit.rigidbody.gameObject.transform.Find("Bridge").GetComponentInChildren(typeof(BridgeModule));
+			SelectedShipBridge = hit.rigidbody.gameObject.transform.Find("Bridge") ? (BridgeModule)hit.rigidbody.gameObject.transform.Find("Bridge").GetComponentInChildren(typeof(BridgeModule)) : null;
 			SelectedShipCrew = (ShipCrew)hit.rigidbody.gameObject.GetComponent( typeof( ShipCrew ) ) ;
 			if( !((ShipStats)hit.rigidbody.gameObject.GetComponent( typeof( ShipStats ) )).enabled ){ ((ShipStats)hit.rigidbody.gameObject.GetComponent( typeof( ShipStats ) )).enabled = true;}
 			
@@ -499,7 +499,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 					if( DisplayModuleDataRect.Contains( new Vector2(  Input.mousePosition.x, Screen.height - Input.mousePosition.y ) ) ){ Over = true; }
 					if( DisplaySelModRect.Contains( new Vector2(  Input.mousePosition.x, Screen.height - Input.mousePosition.y ) ) ){ Over = true;}
 					
-					((MouseOrbitInv)RenderCam.GetComponent(typeof(MouseOrbitInv))).inputEnabled = !(Over);
+					if( RenderCam ){ ((MouseOrbitInv)RenderCam.GetComponent(typeof(MouseOrbitInv))).inputEnabled = !(Over); }
 					
 					
 					// The ship-preview and module-panel tests mirror the mouse horizontally
