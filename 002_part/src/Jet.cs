@@ -154,10 +154,10 @@ public class Jet : MonoBehaviour
             //Check to see if the application is using thrust, and the two particle emitters are turned off
             if (SpaceS.GetThrust() == true && emitter.emit == false)
             {
-                // The start branch needs emitter non-null and ShipSt present; a jet with only a
+                // The start branch needs emitter non-null; a jet with only a
                 // ParticleSystem throws here.
                 emitting = true;
-                Emitt(ShipSt.SpeedMod);
+                Emitt(ShipSt ? ShipSt.SpeedMod : currentSpeed);
             }
 
             //otherwise stop the TFX
@@ -169,7 +169,7 @@ public class Jet : MonoBehaviour
 
 
             // Check the speed to ensure the TFX reflect the ships movement
-            if ((emitting == true) && (currentSpeed != ShipSt.SpeedMod)) Emitt(ShipSt.SpeedMod);
+            if ((emitting == true) && ShipSt && (currentSpeed != ShipSt.SpeedMod)) Emitt(ShipSt.SpeedMod);
 
             // Check to make sure the main camera is near the flare, if it is then make it visiable
             if (JetFlare)
@@ -197,7 +197,7 @@ public class Jet : MonoBehaviour
             Vector3 direction = gameObject.transform.position - SwitchCam.currentCam.transform.position;
             float distance = direction.magnitude;
 
-            if (distance > FlareSeenDistance) return;
+            if (distance > FlareSeenDistance) { JetFlare.enabled = false; return; }
 
             JetFlare.enabled = true;
             // Brightness uses depth along the camera's forward axis, not straight distance: with
