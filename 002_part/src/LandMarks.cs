@@ -366,6 +366,21 @@ public class LandMarks : MonoBehaviour
 				this.BeaconPos = Vector3.zero;
 				this.ShowBeacon = false;
 			}
+			if (RuntimeServices.ToBool(this.PlaceActive[pos]))
+			{
+				this.DestroyLongDistanceCapable(pos);
+			}
+			for (int i = pos + 1; i < this.PlaceActive.length; i++)
+			{
+				if (RuntimeServices.ToBool(this.PlaceActive[i]))
+				{
+					GameObject jumpObject = GameObject.Find(RuntimeServices.op_Addition("WaypointLongDistanceCapable", (object)i));
+					if (jumpObject)
+					{
+						jumpObject.name = RuntimeServices.op_Addition("WaypointLongDistanceCapable", (object)(i - 1));
+					}
+				}
+			}
 			this.PlaceTans.RemoveAt(pos);
 			this.Place.RemoveAt(pos);
 			this.PlaceName.RemoveAt(pos);
