@@ -59,6 +59,8 @@ public virtual void SetLanguage (int val)
 	// Keeps the text after the LoadingText marker, up to the first "###EOF###".
 	LoadingText = FinalString.Substring(FinalString.IndexOf(code) + code.Length);
 	LoadingText = LoadingText.Substring(0,LoadingText.IndexOf("###EOF###"));
+	if(OrgText.length>0)
+		OrgText[0]=LoadingText;
 }
 
 public virtual void SetClock(int Year,int Month, int day,int Hour, int Minute,int Sec) 
