@@ -182,8 +182,9 @@ public class LongDistanceMovement : MonoBehaviour
         if (StopShips)
         {
             SetShips();
-            // SetShips first so StopMovement works on the current Ships, but SetShips also starts
-            // SetMoveDirection, which will switch the boost on again once the ships are aligned.
+            // SetShips first so StopMovement works on the current Ships; SetShips also starts
+            // SetMoveDirection, so the running coroutines are stopped before the boost is switched off.
+            StopAllCoroutines();
             StopMovement();
             StopShips = false;
         }
