@@ -192,7 +192,8 @@ public class Loot : MonoBehaviour
 		if (Application.loadedLevelName == "Solar System")
 			Destroy(gameObject);
 		DamageNotifierFab = (GameObject)Resources.Load("Other/DamagePopup", typeof(GameObject));
-		if (!(LootGui)gameObject.GetComponent(typeof(LootGui)))
+		LootG = (LootGui)gameObject.GetComponent(typeof(LootGui));
+		if (!LootG)
 			LootG = (LootGui)gameObject.AddComponent(typeof(LootGui));
 		if ((bool)GameObject.Find("SaveGameManager"))
 			((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).AddToLootList(gameObject);
