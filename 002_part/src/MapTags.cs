@@ -59,8 +59,8 @@ public class MapTags : MonoBehaviour {
 		
 	public void ShowDataGUI () {		
 		GUILayout.BeginArea (new Rect (x,y,xx,yy));
-			// The outline uses the area's last layout rect rather than reserving a new one.
-			if(DrawOutLinebool) DrawOutline(GUILayoutUtility.GetLastRect(),Text,GUI.skin.GetStyle("Label"),OutLineColor);
+			// The outline covers the whole area, in area-relative coordinates, rather than reserving a new layout rect.
+			if(DrawOutLinebool) DrawOutline(new Rect(0,0,xx,yy),Text,GUI.skin.GetStyle("Label"),OutLineColor);
 			else GUILayout.Label(Text);
 		GUILayout.EndArea ();	
 	}	
