@@ -17,14 +17,14 @@ public class MapTagsMult : MonoBehaviour {
 	// Use this for initialization
 	public void Start () {
 		// The object is hidden from the start; FindChildren still works while inactive since
-		// GetComponentsInChildren includes this object.
+		// GetComponentsInChildren is asked to include inactive objects.
 		gameObject.SetActive(false);
 
 	}
 	
 	public void FindChildren() {	
 		
-        Transform[] allChildren_ = GetComponentsInChildren<Transform>();
+        Transform[] allChildren_ = GetComponentsInChildren<Transform>(true);
 		children = new List<GameObject>(); 
 		
 		foreach(Transform child in allChildren_)

@@ -95,6 +95,11 @@ namespace UnityEngine
 			return go.GetComponentsInChildren<T>();
 		}
 
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			return go.GetComponentsInChildren<T>(includeInactive);
+		}
+
 		public Component GetComponentInParent(Type type)
 		{
 			return go.GetComponentInParent(type);

@@ -206,7 +206,12 @@ namespace UnityEngine
 
 		public T[] GetComponentsInChildren<T>()
 		{
-			return (T[])(object)GetComponentsInChildren(typeof(T), false);
+			return GetComponentsInChildren<T>(false);
+		}
+
+		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		{
+			return (T[])(object)GetComponentsInChildren(typeof(T), includeInactive);
 		}
 
 		public Component GetComponentInParent(Type type)
