@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// Mining state machine: fly to MiningPosition, send drones, recall them when cargo is full, fly to
@@ -123,16 +124,21 @@ public class MiningAIscript : MonoBehaviour
     {
         print("Recalling Mining Drones");
 
+        List<GameObject> destroyedDrones = new List<GameObject>();
+
         foreach (GameObject drone in DroneH.StandardDrones)
         {
             if (!drone)
             {
-                DroneH.StandardDrones.Remove(drone);
+                destroyedDrones.Add(drone);
                 continue;
             }
 
             drone.SendMessage("ReturnToMotherShip");
         }
+
+        foreach (GameObject drone in destroyedDrones)
+            DroneH.StandardDrones.Remove(drone);
     }
 
     public virtual bool CheckIfCargoIsFull()
