@@ -25,8 +25,8 @@ public class MissionHandler : MonoBehaviour
     public string MissionTxt;
     public string MissionTxt2;
     /// <summary>
-    /// Fixed at 15 rows; RunthroughList indexes rows by list position, so more than 15 secondary
-    /// missions overflow.
+    /// Starts at 15 rows; RunthroughList indexes rows by list position and grows Missiontoggles
+    /// when there are more secondary missions.
     /// </summary>
     public bool[,] CompletedMissiontoggles;
     public bool[,] Missiontoggles;
@@ -119,6 +119,16 @@ public class MissionHandler : MonoBehaviour
     /// </summary>
     public virtual void RunthroughList()
     {
+        if (MissionList.length > Missiontoggles.GetLength(0))
+        {
+            bool[,] grown = new bool[MissionList.length, 2];
+            for (int i = 0; i < Missiontoggles.GetLength(0); i++)
+            {
+                grown[i, 0] = Missiontoggles[i, 0];
+                grown[i, 1] = Missiontoggles[i, 1];
+            }
+            Missiontoggles = grown;
+        }
         int num = 0;
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(MissionList);
         while (enumerator.MoveNext())
@@ -383,13 +393,14 @@ public class MissionHandler : MonoBehaviour
 
     public virtual void MissionFailed(string MissionName)
     {
-        // Needs an object named "Gui" with a NotifierQ2 child; unlike the other notices, there is
-        // no fallback to "GUI" here.
-        Transform transform = GameObject.Find("Gui").transform.Find("NotifierQ2");
+        // Tries "Gui" first, then "GUI"; if neither exists, the lookup throws.
+        Transform transform;
+        if ((bool)GameObject.Find("Gui")) transform = GameObject.Find("Gui").transform.Find("NotifierQ2"); else
+            transform = GameObject.Find("GUI").transform.Find("NotifierQ2");
         ((NotifierQueuer)transform.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(RuntimeServices.op_Addition(MissionFailed_, "..."), MissionName);
         // Re-sorts the lists before the GUI is told, so the log already shows the new state.
         GetMissionList();
-        GameObject.FindGameObjectWithTag("GUI").SendMessage("MissionNotify", SendMessageOptions.DontRequireReceiver);
+        if ((bool)GameObject.FindGameObjectWithTag("GUI")) GameObject.FindGameObjectWithTag("GUI").SendMessage("MissionNotify", SendMessageOptions.DontRequireReceiver);
     }
 
     public virtual void MissionCompleted(string MissionName)
