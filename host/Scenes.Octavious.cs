@@ -126,8 +126,7 @@ public static partial class Scenes
 
 	// Lost souls past the Situla (MoveDestionation): the big Hydra ship destroyed, the mission's second text and, 10 s
 	// later, its signal (the encounter's second point) moves onto a broken part of Ceres's ship near the derelict (shown
-	// from the start: the script shows it itself only when its targets are gone within 3 s of its start, as on a later
-	// entry, since its Start takes the part for its Destination before StartDelay would show it); the part scanned
+	// from the start by the host; the script shows it as the signal moves there); the part scanned
 	// (a ScanObject, the host's sender of its Trigger, as the text asks; its text under "CeresFind/ScanObject-Broken
 	// Part") sends Octavious's message, turns the encounter to its third point, the derelict (destnumb 2), and adds the
 	// mission's third text. A cloud lies at the signal: a ship within it sees half as far (CloudBehaviorCombat), and the

@@ -27,7 +27,7 @@ public class MoveDestionation : MonoBehaviour
 	{
 		StartCoroutine_Auto(CheckIfAllDestroyed());
 		yield return new WaitForSeconds(3f);
-		if (!Destination)
+		if (!Destination && AllDestroyed)
 			Destination = BrokenPart;
 		if (AllDestroyed)
 		{
