@@ -33,6 +33,8 @@ public class MusicController : MonoBehaviour
     public bool noFocus = true;
     public bool ToCombat;
     public bool ToAmbient;
+    private int fadeId;
+    private bool fading;
 
     public virtual IEnumerator Start()
     {
@@ -76,8 +78,9 @@ public class MusicController : MonoBehaviour
 
             yield return new WaitForSeconds(1f);
             // Runs after the wait, so a fade that completed in that second has already set
-            // CurrentMusic, and any strays are silenced here.
-            StopAllOtherMusic(CurrentMusic);
+            // CurrentMusic, and any strays are silenced here unless a fade is still running.
+            if (!fading)
+                StopAllOtherMusic(CurrentMusic);
         }
     }
 
@@ -240,10 +243,14 @@ public class MusicController : MonoBehaviour
     /// </summary>
     public virtual IEnumerator FadeInAndOutMusic(AudioSource Music1, AudioSource Music2)
     {
+        int id = ++fadeId;
+        fading = true;
         Audio1Volume = 0;
         Audio2Volume = Music2.volume;
         while (true)
         {
+            if (id != fadeId)
+                yield break;
             if (!(Audio1Volume >= (double)MusicVolume))
             {
                 Audio1Volume += MusicController.FadeTime * Time.deltaTime;
@@ -259,6 +266,7 @@ public class MusicController : MonoBehaviour
                 // CurrentMusic changes only when the fade completes, so Music2 remains
                 // CurrentMusic until then.
                 CurrentMusic = Music1;
+                fading = false;
                 StopAllOtherMusic(CurrentMusic);
                 CurrentSongName = CurrentMusic.clip.name;
                 Music2.Stop();
