@@ -41,8 +41,8 @@ public class MusicHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Volume is not set from preferences here. When the clip ends, the whole music object is
-    /// destroyed, along with the loops running on it.
+    /// Volume is not set from preferences here. When the clip ends, this coroutine ends and the
+    /// running loop picks the next clip.
     /// </summary>
     public virtual IEnumerator PlayAudio(AudioClip clip1){
         audio.clip = clip1;
@@ -50,7 +50,7 @@ public class MusicHandler : MonoBehaviour
         while(true)
         {
             if(!audio.isPlaying)
-                Destroy(this.gameObject);
+                yield break;
             yield return new WaitForSeconds(0.1f);
         }
     }
