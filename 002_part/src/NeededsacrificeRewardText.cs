@@ -48,9 +48,7 @@ public class NeededsacrificeRewardText : MonoBehaviour
     //Text
     public virtual void UpdateWindowData()
     {
-        // Does nothing, including removing rewards, until the mission is completed.
-        if (!MissionS.MissionCompleted)
-            return;
+        // Rewards are removed only once the mission is completed.
 
         // Language 0 is English, 1 German and 2 Russian. Any other value leaves str1 null, so only
         // the original text and any status line are shown.
@@ -59,9 +57,9 @@ public class NeededsacrificeRewardText : MonoBehaviour
         MonoBehaviour.print("RewardNumb " + RewardNumb);
         // RewardNumb is the number of awards kept. For example, 1 keeps ObjectAward[0] and clears
         // ObjectAward[1], and 0 clears both. ObjectAward needs at least two entries.
-        if (RewardNumb < 2)
+        if (MissionS.MissionCompleted && RewardNumb < 2)
             MissionS.ObjectAward[1] = null;
-        if (RewardNumb < 1)
+        if (MissionS.MissionCompleted && RewardNumb < 1)
             MissionS.ObjectAward[0] = null;
         string str1 = null;
         string str2 = null;
