@@ -189,9 +189,10 @@ public class NeptuneRandomShipGen : MonoBehaviour {
 				
 				foreach(Transform ExtMods in ExteriorMods){	
 
-					// A slot whose name has none of "_S", "_M" or "_L" gets no new module, yet the
-					// lines below still move the last placed go into it.
+					// A slot whose name has none of "_S", "_M" or "_L" gets no new module and is
+					// skipped.
 					var Index=0;
+					go=null;
 					
 						//Depending on the slot type place a module.
 						if(ExtMods.name.Contains("_S")){
@@ -215,6 +216,7 @@ public class NeptuneRandomShipGen : MonoBehaviour {
 						}
 						
 					
+						if(go==null) continue;
 						go.transform.position=ExtMods.position;
 						// Parenting to the slot lets the module be found and restored when the
 						// ship is reloaded.
@@ -222,7 +224,7 @@ public class NeptuneRandomShipGen : MonoBehaviour {
 						go.transform.localRotation= Quaternion.identity;
 						
 						// On layer 11 the module renderers are also switched off.
-						if(	(this.transform.parent as Transform ).tag!="Player")
+						if(ship.tag!="Player")
 						ChangeLayerRecursive(go.transform,11);  
 						if(transform.name =="ExteriorModules")
 						AddHoloScriptstoExternalMeshes(go);
