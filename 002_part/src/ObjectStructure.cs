@@ -124,7 +124,7 @@ public IEnumerator ApplyDelayedDamage ( float delay ,  int damage ){
     }
 		 transform.BroadcastMessage("TakingDamage",SendMessageOptions.DontRequireReceiver);
 	
-		if(Structure  > 0 ){
+		if(Structure  > 0 && !UnableToDestroy ){
 			Structure -= damage;
 		if(Structure  <= 0 ){
 			
@@ -168,7 +168,7 @@ public void ApplyCloudDamage (int dmg  ){
 		DamageNotifier.SendMessage("Display",dmg);
     }
 	
-	if(Structure  > 0 ){
+	if(Structure  > 0 && !UnableToDestroy ){
        Structure -= dmg;
 	
 	if(Structure  <= 0 ){
@@ -188,7 +188,7 @@ public void ApplyLightningCloudDamage (int dmg  ){
 		DamageNotifier.SendMessage("Display",dmg);
     }
 	
-	if(Structure  > 0 ){
+	if(Structure  > 0 && !UnableToDestroy ){
        Structure -= dmg;
 	
 	if(Structure  <= 0 ){
