@@ -41,6 +41,7 @@ public class OrbitMe : MonoBehaviour
 		MoveDeg = 0;
 		OrbitStartPos = 0;
 		
+		StartScale = Orbitobj.transform.localScale;
 		Orbitobj.transform.localScale = Vector3.one * 0.05f;
 		Orbitobj.transform.LookAt(transform.position);
 		Orbitobj.transform.Rotate(0,-90,0);
@@ -109,7 +110,7 @@ public class OrbitMe : MonoBehaviour
 		
 		if(!orbit)
 		{
-			// Only restores the orbiter's scale if Start has run first to store it.
+			// Restores the orbiter's scale as stored when StartOrbit ran.
 			Orbitobj.transform.localScale = (Vector3) StartScale;
 		}
 	}
