@@ -52,9 +52,9 @@ public class ParticleDamage : MonoBehaviour {
 						// in [lowDamage, highDamage-1] before DamageMod.
 						damage = (int)(Random.Range(lowDamage, highDamage) * DamageMod);
 						if (distance > EffectiveRange) {//if target is not in effective range reduce damage
-							// Scaled by (distance-EffectiveRange)/NoEffectRange: with ranges 100
-							// and 500, a hit at 350 keeps 250/500 = half.
-							damage = (int)(damage * ( (distance-EffectiveRange)/NoEffectRange)*1);
+							// Falls off from full at EffectiveRange to none at NoEffectRange: with
+							// ranges 100 and 500, a hit at 300 keeps 200/400 = half.
+							damage = (int)(damage * Mathf.Clamp01((NoEffectRange-distance)/(NoEffectRange-EffectiveRange)));
 							print ("Hit "+colliders[i].name +" damage red. "+damage + " Dist: "+ distance);
 						} 
 						// Argument slots are positional; damage first, source transform second,
@@ -72,7 +72,7 @@ public class ParticleDamage : MonoBehaviour {
 
 	public virtual void OnParticleCollision (GameObject other) {
 		Rigidbody rb = other.rigidbody;
-		print ("Particle Collision "+other.rigidbody.name + " Safe CollEventSize "+particleSystem.safeCollisionEventSize);
+		print ("Particle Collision "+other.name + " Safe CollEventSize "+particleSystem.safeCollisionEventSize);
 		// Events beyond the buffer length are not returned; the buffer is only enlarged afterward,
 		// for later calls.
 		int numCollisionEvents = particleSystem.GetCollisionEvents (other, collisionEvents);
@@ -92,7 +92,7 @@ public class ParticleDamage : MonoBehaviour {
 				damage = (int)(Random.Range(lowDamage, highDamage) * DamageMod);
 	
 				if (distance > EffectiveRange) {
-					damage = (int)(damage * ( (distance-EffectiveRange)/NoEffectRange)*1);
+					damage = (int)(damage * Mathf.Clamp01((NoEffectRange-distance)/(NoEffectRange-EffectiveRange)));
 				}
 				
 				UnityScript.Lang.Array args = new UnityScript.Lang.Array(new object[]{damage, transform, null, null, null, 4, null, intersection, transform.forward, "Plasma"});
