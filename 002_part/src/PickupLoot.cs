@@ -72,8 +72,8 @@ public class PickupLoot : MonoBehaviour
         }
         else
         {
-            // This check is a separate if, not part of the chain, so a MoveToInventory object
-            // still goes through the data recorder and Loot checks below.
+            // This check heads the chain, so a MoveToInventory object skips the data recorder
+            // and Loot checks below.
             if (go.GetComponent(typeof(MoveToInventory)))
             {
                 ((FleetInventory)GameObject.Find("Fleets").transform.Find("PlayerFleet")
@@ -82,7 +82,7 @@ public class PickupLoot : MonoBehaviour
                 this.CreatLootMessage();
             }
 
-            if (go.transform.GetComponent(typeof(DataRecorder)))
+            else if (go.transform.GetComponent(typeof(DataRecorder)))
             {
                 UnityEngine.MonoBehaviour.print("Datarecorder recovered " + base.transform.name);
                 ((DataRecorder)go.transform.GetComponent(typeof(DataRecorder))).DiscoverToggle(base.transform);
@@ -155,7 +155,8 @@ public class PickupLoot : MonoBehaviour
                         this.DisplayLootString = LootAmount + " " + "Moneys";
                         this.CreatLootMessage();
                         this.AddMoneyToShip(((int)LootAmount), go);
-                        this.AddMoneyToFleet(((int)LootAmount), go);
+                        ((FleetInventory)GameObject.Find("Fleets").transform.Find("PlayerFleet").GetComponent(typeof(FleetInventory)))
+                            .ChangeMoney((int)LootAmount);
                     }
                 }
             }
