@@ -228,7 +228,7 @@ public class PlaceOfInterest : MonoBehaviour
 			Transform MissionTextC = GameObject.Find("Gui").transform.Find("NotifierQ");
 			if(Language == 0)((NotifierQueuer)MissionTextC.transform.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue("Place of interest detected!", Text);
 			if(Language == 1)((NotifierQueuer)MissionTextC.transform.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue("Ort von Interesse entdeckt!", Text);
-			if(Language == 2)((NotifierQueuer)MissionTextC.transform.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue("Капитан повышает уровень!", Text);
+			if(Language == 2)((NotifierQueuer)MissionTextC.transform.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue("Обнаружено место интереса!", Text);
 			
 			//add to lanmark script
 			if(transform.gameObject.GetComponent(typeof(SaveGameID)))
