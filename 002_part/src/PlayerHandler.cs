@@ -62,7 +62,10 @@ public class PlayerHandler : UnityEngine.MonoBehaviour
         // parent.
         if (PlayerShip)
         {
-            SetPlayerShip(PlayerShip);
+            UnityEngine.Transform startShip = PlayerShip;
+            if (!PlayerCharacter)
+                PlayerShip = null;
+            SetPlayerShip(startShip);
             GameStarted = true;
         }
         // Retried every loop pass in DooLoop, because the Gui object may not exist yet at startup.
@@ -318,9 +321,9 @@ public class PlayerHandler : UnityEngine.MonoBehaviour
                 UnityRuntimeServices.Update(ownUnits, (object)Ships);
             }
         }
-        // PlayerKilled shows the death message; any other defeat shows the mission-failure
+        // A lost captain shows the death message; any other defeat shows the mission-failure
         // message.
-        if (EndText && PlayerDead)
+        if (EndText && !PlayerCharacter)
         {
             EndText.SendMessage("FadeIn", (object)true);
         }
