@@ -40,8 +40,8 @@ public class PointDefenseDrone : MonoBehaviour
         SpaceS = (SpaceShip)transform.GetComponent(typeof(SpaceShip));
         ShipO = (ShipOrbit)transform.GetComponent(typeof(ShipOrbit));
         ShipC = (ShipCargo)transform.GetComponent(typeof(ShipCargo));
-        BaseShipScript = (SpaceShip)MotherShip.GetComponent(typeof(SpaceShip));
         MotherShip = ((Drone)this.transform.GetComponent(typeof(Drone))).MotherShip;
+        BaseShipScript = (SpaceShip)MotherShip.GetComponent(typeof(SpaceShip));
         GetASpotInDroneFollow();
         StartCoroutine(CheckForTargets());
     }
@@ -107,6 +107,8 @@ public class PointDefenseDrone : MonoBehaviour
                     i = 0;
                     foreach (GameObject dr in otherDrones)
                     {
+                        if (!dr)
+                            continue;
                         i = 0;
                         foreach (Transform trans in transArray)
                         {
@@ -264,6 +266,8 @@ public class PointDefenseDrone : MonoBehaviour
                         i = 0;
                         foreach (GameObject dr in otherDrones)
                         {
+                            if (!dr)
+                                continue;
                             foreach (Transform trans in transArray)
                             {
                                 if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(dr.GetComponent("PointDefenseDrone"), "MotherShipTrackPoint")) && RuntimeServices.EqualityOperator(trans.gameObject, UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(dr.transform.GetComponent("PointDefenseDrone"), "MotherShipTrackPoint"), "gameObject")))
@@ -329,6 +333,7 @@ public class PointDefenseDrone : MonoBehaviour
         // The search radius starts at AttackRange and shrinks to each closer hit, so the result is
         // the nearest match inside range.
         distance = AttackRange;
+        closest = null;
         if(Target !=null)
         foreach (GameObject target in Target)
         {
