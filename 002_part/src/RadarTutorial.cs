@@ -326,14 +326,14 @@ public class RadarTutorial : MonoBehaviour
 		if(TutorialStep == TutorialE.first &&
 		   GUILayout.Button(Tacticalbutton_, GUILayout.Width(120)))
 			TutorialStep = TutorialE.second;
-		if(TutorialStep == TutorialE.second &&
+		else if(TutorialStep == TutorialE.second &&
 		   GUILayout.Button(Radarbutton_, GUILayout.Width(120)))
 			TutorialStep = TutorialE.third;
-		if(TutorialStep == TutorialE.third &&
+		else if(TutorialStep == TutorialE.third &&
 		   GUILayout.Button(Cloud_, GUILayout.Width(120)))
 			TutorialStep = TutorialE.fourth;
 		// Step five has no forward button, so the tutorial stays there until StopDialog is called.
-		if(TutorialStep == TutorialE.fourth &&
+		else if(TutorialStep == TutorialE.fourth &&
 		   GUILayout.Button(Overviewbutton_, GUILayout.Width(120)))
 			TutorialStep = TutorialE.fifth;
 		GUILayout.EndHorizontal();
