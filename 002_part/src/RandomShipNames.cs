@@ -358,8 +358,8 @@ public class RandomShipNames : MonoBehaviour
 			}
 			// Callers get null for a pirate hull that none of the checks above matched.
 			return null;
-		// Terran Alliance checks run in order Frigate, Destroyer, Cruiser, Corvette. The first
-		// match returns, so a new hull check added after the last branch would never be reached.
+		// Terran Alliance checks run in order Frigate, Destroyer, Cruiser, Corvette, BattleCruiser,
+		// BattleShip. The first match returns, and a hull that matches none of them gets null.
 		case "TerranAlliance":
 			if (ShipType == "Frigate")
 			{
@@ -417,7 +417,7 @@ public class RandomShipNames : MonoBehaviour
 					return null;
 				}
 			}
-			if (ShipType == "BattleShip" || !string.IsNullOrEmpty("BattleCruiser"))
+			if (ShipType == "BattleCruiser")
 			{
 				switch (lang)
 				{
@@ -427,6 +427,20 @@ public class RandomShipNames : MonoBehaviour
 					return RandomTABattleCruiserNames[UnityEngine.Random.Range(0, RandomTABattleCruiserNames.Length)];
 				case 2:
 					return RandomTABattleCruiserNames3[UnityEngine.Random.Range(0, RandomTABattleCruiserNames3.Length)];
+				default:
+					return null;
+				}
+			}
+			if (ShipType == "BattleShip")
+			{
+				switch (lang)
+				{
+				case 0:
+					return RandomTABattleShipNames[UnityEngine.Random.Range(0, RandomTABattleShipNames.Length)];
+				case 1:
+					return RandomTABattleShipNames[UnityEngine.Random.Range(0, RandomTABattleShipNames.Length)];
+				case 2:
+					return RandomTABattleShipNames3[UnityEngine.Random.Range(0, RandomTABattleShipNames3.Length)];
 				default:
 					return null;
 				}
