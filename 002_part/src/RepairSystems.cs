@@ -70,7 +70,7 @@ public class RepairSystems : UnityEngine.MonoBehaviour {
 						UnityScript.Lang.UnityRuntimeServices.Update(armors, (object)module);
 						this.MaxArmorAtLoc = (int)module.MaxArmor[slot];
 						UnityScript.Lang.UnityRuntimeServices.Update(armors, (object)module);
-						if (this.ArmorAtLoc < this.MaxArmorAtLoc) {
+						if (this.ArmorAtLoc < this.MaxArmorAtLoc && this.RepairArmorAmountAllowed > 0) {
 							module.cen[slot] = (int)((int)this.ArmorAtLoc + (int)1);
 							UnityScript.Lang.UnityRuntimeServices.Update(armors, (object)module);
 							this.RepairArmorAmountAllowed--;
