@@ -514,7 +514,7 @@ public class Rocket : MonoBehaviour
 					_IsNuke = true;
 					advExp.SetDamage(lowDamage /10, lowDamage /5, ExplosionRadius, false);
 				} else
-					advExp.SetDamage(lowDamage, highDamage, ExplosionRadius, _IsNuke);
+					advExp.SetDamage(lowDamage, highDamage, ExplosionRadius, true);
 			else
 				advExp.SetDamage(lowDamage, highDamage, ExplosionRadius, _IsNuke);
 			
@@ -611,6 +611,7 @@ public class Rocket : MonoBehaviour
 		TrackTarget = true;
 		Trotation = rot;
 		Tspeed = sp;
+		FixedDestination = true;
 	}
 	
 	public virtual void UpdateTargetList(Array Target)
