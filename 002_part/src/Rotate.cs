@@ -27,11 +27,13 @@ public class Rotate : UnityEngine.MonoBehaviour {
 	}
 	
 	public virtual void Start() {
-	    OrbitalDistance = UnityEngine.Vector3.Distance(transform.position, RotateAroundObject.transform.position);
+	    if (RotateAroundObject != null) {
+	    	OrbitalDistance = UnityEngine.Vector3.Distance(transform.position, RotateAroundObject.transform.position);
+	    }
 		// Degrees per second scaled down by 1000. For example, with OrbitalTime 1 that gives 0.36
 		// deg/s. With OrbitalTime 0 this becomes infinity.
 		OrbitalDegSec = 360 / OrbitalTime / 1000;
-		if (!useOrbitPos) {
+		if (!useOrbitPos && RotateAroundObject != null) {
 			 UnityEngine.Vector3 relativePos = transform.position - RotateAroundObject.transform.position ;
 			// Vector3.Angle returns 0 to 180 degrees with no sign, so start points on either side
 			// of forward get the same angle.
