@@ -39,7 +39,9 @@ public class RotateAroundObj : UnityEngine.MonoBehaviour {
 			dir = orbitAxis;
 		}
 		// The orbiter becomes a child of obj, so it is also carried along with obj's own movement.
-		transform.parent = obj.transform;
+		if (obj) {
+			transform.parent = obj.transform;
+		}
 		thisTransform = transform;
 	}
 	
