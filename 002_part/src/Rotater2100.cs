@@ -28,10 +28,7 @@ public class Rotater2100 : UnityEngine.MonoBehaviour {
 			TotalRotate += 45;
 			if (TotalRotate >= 360) {
 				TotalRotate = 0;
-				 float num = pointObj.transform.eulerAngles.x + degreechange ;
-				 UnityEngine.Vector3 vector = pointObj.transform.eulerAngles ;
-				 vector.x = num ;
-				pointObj.transform.eulerAngles = vector ;
+				pointObj.transform.Rotate(degreechange, 0, 0);
 			}
 		}
 	}
