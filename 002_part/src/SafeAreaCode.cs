@@ -226,7 +226,7 @@ public class SafeAreaCode : UnityEngine.MonoBehaviour
 		{
 			if (item)
 			{
-				if (item.tag != "Player" || item.tag != "Pirates" || !item.tag.Contains("Hydra") || item.tag != "Monster")
+				if (item.tag == "Player" || (item.tag != "Pirates" && !item.tag.Contains("Hydra") && item.tag != "Monster"))
 				{
 					if (!HasShipBeenToggled(item))
 					{
@@ -287,7 +287,7 @@ public class SafeAreaCode : UnityEngine.MonoBehaviour
 		UnitManager.GetInstance().CheckForHostility(ship.tag, "Player");
 		SpaceShip scr = ship.GetComponent(typeof(SpaceShip)) as SpaceShip;
 		scr.EnableFire();
-		if (ship.tag == "Player" && PlayerWithinArea == true && ship.transform.parent.name != "ShipReserves")
+		if (ship.tag == "Player" && PlayerWithinArea == true && (!ship.transform.parent || ship.transform.parent.name != "ShipReserves"))
 		{
 			PlayerWithinArea = false;
 			UnitManager.GetInstance().PlayerWithinProtectiveArea = PlayerWithinArea;
