@@ -241,6 +241,7 @@ public partial class SaveGameFileScript : MonoBehaviour
 		// the restored state.
 		yield return new WaitForSeconds(0.2f);
 		GameObject.Find("GameControl").BroadcastMessage("Start");
+		PlayerH.CheckPlayer = true;
 	}
 
 	/// <summary>
