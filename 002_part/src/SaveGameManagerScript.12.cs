@@ -115,15 +115,17 @@ public partial class SaveGameManagerScript : MonoBehaviour {
             foreach (DialogTreeScript DTS in playerObj.GetComponentsInChildren(typeof(DialogTreeScript)))
             {
                 // Only dialog trees that have their own SaveGameID are saved. Each of their
-                // scripts is keyed by that tree's id, not by the ship's id.
+                // scripts is keyed by its own object's id, not by the ship's id; a script whose
+                // object has none is skipped.
                 if (DTS.transform.GetComponent(typeof(SaveGameID))){
                     foreach (MonoBehaviour dialogfile in DTS.transform.GetComponentsInChildren(typeof(MonoBehaviour))){
+                            if (!dialogfile.transform.GetComponent(typeof(SaveGameID))) continue;
 
                             int id = dialogfile.transform.GetComponent(typeof(SaveGameID)).GetComponent<SaveGameID>().SaveGID;
 
-                            // The Type object is passed here rather than the component, so the
-                            // fields read belong to System.Type itself, not to the dialog script.
-                            SaveScript(id, dialogfile.GetType(), dialogfile.GetType().Name + "Script");
+                            // The component itself is passed, so the fields read belong to the
+                            // dialog script.
+                            SaveScript(id, dialogfile, dialogfile.GetType().Name + "Script");
 
                     }
                 }
@@ -440,9 +442,10 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 
                         if (fieldType == "Transform")
                         {
-                            // A Transform value cannot be cast to GameObject, so this cast throws
-                            // and the whole field is skipped through the catch.
-                            fieldObj = (GameObject)valueOfField;
+                            // A Transform value is saved through its GameObject's SaveGameID,
+                            // the same way as a GameObject field.
+                            Transform fieldTrans = (Transform)valueOfField;
+                            fieldObj = fieldTrans ? fieldTrans.gameObject : null;
 
                             if (fieldObj)
                             {
