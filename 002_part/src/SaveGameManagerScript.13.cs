@@ -257,8 +257,13 @@ if(G.name == "Ching Yuan"){
 						Transform TransformModuleLoc = null;
 						foreach (Transform Trans in armorSlots)
 						{
-							// Slot lookup is by substring, and when several slot names contain Loc
-							// the last one in hierarchy order is used.
+							// A slot whose name equals Loc is used at once. Otherwise, when several
+							// slot names contain Loc, the last one in hierarchy order is used.
+							if(Trans.name == Loc)
+							{
+								TransformModuleLoc = Trans;
+								break;
+							}
 							if(Trans.name.Contains(Loc))
 							{
 								TransformModuleLoc = Trans;
@@ -430,14 +435,15 @@ if(G.name == "Ching Yuan"){
 			bridge.SendMessage("OnLoadCheckLevelGain",SendMessageOptions.DontRequireReceiver);
 			if(GameObject.Find("AudioForOrders"))
 				GameObject.Find("AudioForOrders").SendMessage("EnableAudio",SendMessageOptions.DontRequireReceiver);
-			// Dialogue tree components load under each object's own SaveGID, not RootID. Every
-			// MonoBehaviour under the tree must have a SaveGameID, or the lookup throws.
+			// Dialogue tree components load under each object's own SaveGID, not RootID. A
+			// MonoBehaviour whose object has no SaveGameID was not saved and is skipped.
 			foreach (Component DTS in bridge.GetComponentsInChildren(typeof(DialogTreeScript)))
 			{
 				if((DTS.transform.GetComponent(typeof(SaveGameID)) as SaveGameID)){
 					foreach (Component D in DTS.transform.GetComponentsInChildren(typeof(MonoBehaviour))){
+						if(!(D.transform.GetComponent(typeof(SaveGameID)) as SaveGameID)) continue;
 						int id = (D.transform.GetComponent(typeof(SaveGameID)) as SaveGameID).SaveGID;
-						LoadScript(id, (D as MonoBehaviour).GetType(), ((D as MonoBehaviour).GetType().Name + "Script"));
+						LoadScript(id, (D as MonoBehaviour), ((D as MonoBehaviour).GetType().Name + "Script"));
 					}
 				}
 			}
@@ -632,15 +638,19 @@ if(G.name == "Ching Yuan"){
 				else
 				{
 					Debug.Log("Can't find " + nam + " Path:" +pat + " Place: " + loc);
+					GameObject bObj = AllPrefs.ReturnObj(pat);
+					if(bObj)
+					{
 					if((G.transform.Find(loc).GetComponentInChildren(typeof(ModuleBase)) as ModuleBase))
 							Destroy((G.transform.Find(loc).GetComponentInChildren(typeof(ModuleBase)) as ModuleBase).gameObject);
-					newItem2  = (GameObject)Instantiate(AllPrefs.ReturnObj(pat));
+					newItem2  = (GameObject)Instantiate(bObj);
 					newItem2.name = nam;
 					newItem2.transform.position = G.transform.Find(loc).transform.position;
 					newItem2.transform.rotation = G.transform.Find(loc).transform.rotation;
 					newItem2.transform.parent = G.transform.Find(loc).transform;
 					LoadScript(RootID, (newItem2.GetComponent(typeof(ModuleBase)) as ModuleBase), ((loc + ":") + nam) + ":BridgeModuleBaseScript");
 					Debug.Log(newItem2 + " " + newItem2.transform.parent);
+					}
 				}
 			}
 			if(ES2.Exists((filename + "?tag=" + RootID) + ":ShipAI"))
