@@ -450,10 +450,11 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 			var ListObj = (SafeAreaCode[])UnityEngine.Object.FindObjectsOfType((typeof(SafeAreaCode) as System.Type));
 			var i = 0;
 			var j = (ListObj).Length;
+			enemiesNearby = false;
 			for (; i < j; i++)
 			{
-				// The flag is overwritten on every pass, so the result comes from the last safe
-				// area checked for the last hostile only.
+				// A hostile counts as safe when any safe area holds it, and every hostile must be
+				// held by one.
 				if (((ListObj[i]) as SafeAreaCode).CheckIfShipIsWithinRange(eachShip))
 				{
 					enemiesNearby = true;
@@ -461,8 +462,11 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				else
 				{
 					UnityEngine.Debug.Log((eachShip.name) + " Save is not allowed");
-					enemiesNearby = false;
 				}
+			}
+			if (!enemiesNearby)
+			{
+				return false;
 			}
 		}
 		return enemiesNearby;
