@@ -81,14 +81,14 @@ public partial class SaveGameManagerScript : MonoBehaviour
         GUILayout.Space(10);
         // Return is checked both through Input and through Event.current, and the window is closed
         // in each branch; since ShowSaveGameNameWindow is cleared, this method is normally not
-        // drawn again, but both checks can fire in one pass and start StartSave twice.
+        // drawn again, and the second check is skipped when the first fires, so StartSave starts once.
         if (Input.GetKey(KeyCode.Return) || Input.GetKey(KeyCode.KeypadEnter))
         {
             this.ShowSaveGameNotifier = true;
             this.ShowSaveGameNameWindow = false;
             StartCoroutine(this.StartSave());
         }
-        if (Event.current.keyCode == KeyCode.Return ||
+        else if (Event.current.keyCode == KeyCode.Return ||
             Event.current.keyCode == KeyCode.KeypadEnter)
         {
             this.ShowSaveGameNotifier = true;
