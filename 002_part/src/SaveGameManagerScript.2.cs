@@ -268,13 +268,13 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Passing true sets the block and returns at once; only false goes on to the 180-second wait.
+	/// Passing false clears the block and returns at once; true sets it and lifts it after 180 seconds.
 	/// </summary>
 	public virtual System.Collections.IEnumerator ToggleTempSave ( bool @bool  )
     {
 		print ("Temp save bool set 2 : " + @bool);
 		TempNoSaveAllowed = @bool;
-		if ( @bool )
+		if ( !@bool )
 			yield break;
 		yield return new UnityEngine.WaitForSeconds((float) 180);
 		TempNoSaveAllowed = !@bool;
