@@ -34,6 +34,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 			SaveSolarSystem();
 			// Counter restarts before the player ship pass writes into the PlayerData file.
 			Saved = 0;
+			string sceneFilename = filename;
 			// From here on, every write goes to a sibling "PlayerData" file. Everything after the
 			// last "/" is dropped, so "Saves/Slot1/Scene" becomes "Saves/Slot1/PlayerData".
 			filename = filename.Substring(0, filename.LastIndexOf("/"));
@@ -112,6 +113,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 			SaveAllMissionHandlers();
 			SaveUnitManager();
 			UnityEngine.Debug.Log("Saving Done");
+			filename = sceneFilename;
 			UpdateSaveGameList();
 			ShowSaveGameNotifier = false;
 		}
