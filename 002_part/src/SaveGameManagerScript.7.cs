@@ -274,6 +274,9 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 
 	public virtual void LoadAllPlacesOfInterest() {
 		foreach (string target in POIStrings) {
+			if (target == null) {
+				continue;
+			}
 			int ID = System.Int32.Parse(target.Substring(0, target.IndexOf(":")));
 			// Every entry scans all children, so a duplicate ID updates each matching place.
 			foreach (Transform Plant in GameObject.Find("PlacesOfInterest").transform) {
@@ -340,15 +343,20 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 					LoadScript(ID, DialTrans.GetType(), (DialTrans.GetType().Name + "Script"));
 					//Hide all dialogs broughut up by script setting.
 					((DialogTrigger)DialTrans.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow = false;
-				} else if (((bool)(DialogTreeScript)DialTrans.GetComponent(typeof(DialogTreeScript)))) {
-					// Every MonoBehaviour under a tree root is loaded by its own SaveGameID, so
-					// each of them must carry one.
+				}
+				if (((bool)(DialogTreeScript)DialTrans.GetComponent(typeof(DialogTreeScript)))) {
+					// Each MonoBehaviour under a tree root that carries a SaveGameID is loaded by
+					// that ID.
 					foreach (MonoBehaviour Script in DialTrans.GetComponentsInChildren(typeof(MonoBehaviour))) {
-						int ID = ((SaveGameID)Script.transform.GetComponent(typeof(SaveGameID))).SaveGID;
-						Debug.Log(("Loading " + Script));
-						LoadScript(ID, Script.GetType(), (Script.GetType().Name + "Script"));
+						if (((bool)(SaveGameID)Script.transform.GetComponent(typeof(SaveGameID)))) {
+							int ID = ((SaveGameID)Script.transform.GetComponent(typeof(SaveGameID))).SaveGID;
+							Debug.Log(("Loading " + Script));
+							LoadScript(ID, Script.GetType(), (Script.GetType().Name + "Script"));
+						}
 						//"Hide all dialogs broughut up by script setting."
-						((DialogTrigger)DialTrans.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow = false;
+						if (((bool)(DialogTrigger)DialTrans.GetComponentInChildren(typeof(DialogTrigger)))) {
+							((DialogTrigger)DialTrans.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow = false;
+						}
 					}
 				}
 			}
