@@ -262,11 +262,11 @@ public string SavegameLoad_;
 	public virtual IEnumerator ToggleTempSave(bool @bool)
 	{
 		TempNoSaveAllowed=@bool;
-		if(@bool)
+		if(!@bool)
 			yield break;
 		yield return new WaitForSeconds(180);
 		
-		if(TempNoSaveAllowed==true)
+		if(TempNoSaveAllowed==false)
 			yield break;
 		
 		TempNoSaveAllowed=!@bool;
