@@ -70,8 +70,11 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 					Component[] componentsInChildren = ((DialogTreeScript)components[i]).transform.GetComponentsInChildren(typeof(MonoBehaviour));
 					for (int length2 = componentsInChildren.Length; j < length2; j++)
 					{
-						int captainID = ((SaveGameID)((MonoBehaviour)componentsInChildren[j]).transform.GetComponent(typeof(SaveGameID))).SaveGID;
-						SaveScript(captainID, ((MonoBehaviour)componentsInChildren[j]).GetType(), ((MonoBehaviour)componentsInChildren[j]).GetType().Name + "Script");
+						if ((bool)((MonoBehaviour)componentsInChildren[j]).transform.GetComponent(typeof(SaveGameID)))
+						{
+							int captainID = ((SaveGameID)((MonoBehaviour)componentsInChildren[j]).transform.GetComponent(typeof(SaveGameID))).SaveGID;
+							SaveScript(captainID, (MonoBehaviour)componentsInChildren[j], ((MonoBehaviour)componentsInChildren[j]).GetType().Name + "Script");
+						}
 					}
 				}
 			}
