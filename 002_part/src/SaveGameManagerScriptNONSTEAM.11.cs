@@ -89,13 +89,13 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 						for (int i2 = 0; i2 < (((shipCaptain.GetComponentsInChildren(typeof(DialogTreeScript))[i1]) as DialogTreeScript).transform.GetComponentsInChildren(
 							typeof(MonoBehaviour)).Length); i2++)
 						{
+							if (!(((shipCaptain.GetComponentsInChildren(typeof(DialogTreeScript))[i1] as DialogTreeScript).transform.GetComponentsInChildren(typeof(MonoBehaviour))[i2] as MonoBehaviour).transform.GetComponent(typeof(SaveGameID)) as SaveGameID)) continue;
 
 							RootID2 = (((((shipCaptain.GetComponentsInChildren(typeof(DialogTreeScript))[i1]) as DialogTreeScript).transform.GetComponentsInChildren(typeof(MonoBehaviour))[i2]) as MonoBehaviour).transform.GetComponent(typeof(SaveGameID)) as SaveGameID).SaveGID;
 
-							// The Type object is passed rather than the component, so SaveScript
-							// reflects over System.Type's own public fields, not the dialog
-							// script's.
-							SaveScript(RootID2, (((shipCaptain.GetComponentsInChildren(typeof(DialogTreeScript))[i1]) as DialogTreeScript).transform.GetComponentsInChildren(typeof(MonoBehaviour))[i2] as MonoBehaviour).GetType(), (((shipCaptain.GetComponentsInChildren(typeof(DialogTreeScript))[i1]) as DialogTreeScript).transform.GetComponentsInChildren(typeof(MonoBehaviour))[i2] as MonoBehaviour).GetType().Name + "Script");
+							// The component itself is passed, so SaveScript reflects over the
+							// dialog script's public fields.
+							SaveScript(RootID2, (((shipCaptain.GetComponentsInChildren(typeof(DialogTreeScript))[i1]) as DialogTreeScript).transform.GetComponentsInChildren(typeof(MonoBehaviour))[i2] as MonoBehaviour), (((shipCaptain.GetComponentsInChildren(typeof(DialogTreeScript))[i1]) as DialogTreeScript).transform.GetComponentsInChildren(typeof(MonoBehaviour))[i2] as MonoBehaviour).GetType().Name + "Script");
 						}
 
 					}
@@ -346,9 +346,9 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 						}
 						if (TypeGo == "Transform")
 						{
-							// A Transform cannot be cast to GameObject, so this throws into the
-							// catch and Transform fields are never written.
-							go = (GameObject)VariableVal;
+							// The Transform's GameObject is used to look up its SaveGameID.
+							Transform tr = VariableVal as Transform;
+							go = tr ? tr.gameObject : null;
 
 							if (go)
 							{
