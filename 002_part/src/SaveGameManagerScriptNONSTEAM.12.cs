@@ -328,8 +328,9 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour {
 					string n2 = s2.Substring(s2.LastIndexOf(":") + 1);
 					Transform A = null;
 					foreach (Transform ct in ArmorSlots) {
-						// With no break, the last child whose name contains the slot text is used.
-						// For "Arm1" that can also match "Arm10".
+						// A child whose name equals the slot text is used at once. Otherwise the
+						// last child whose name contains the slot text is used.
+						if (ct.name == a2) { A = ct; break; }
 						if (ct.name.Contains(a2)) A = ct;
 					}
 					if (A) {
@@ -463,8 +464,9 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour {
 			else
 			{
 				Debug.Log("Can't find " + l + " Path:" + n3 + " Place: " + a);
-				if (shipToSpawn.transform.Find(a).GetComponentInChildren<ModuleBase>()) Destroy(shipToSpawn.transform.Find(a).GetComponentInChildren<ModuleBase>().gameObject);
 				GameObject origMod5 = AllPrefs.ReturnObj(n3);
+				if (origMod5) {
+				if (shipToSpawn.transform.Find(a).GetComponentInChildren<ModuleBase>()) Destroy(shipToSpawn.transform.Find(a).GetComponentInChildren<ModuleBase>().gameObject);
 				GameObject newM3 = (GameObject)GameObject.Instantiate(origMod5);
 				newM3.name = l;
 				newM3.transform.position = shipToSpawn.transform.Find(a).transform.position;
@@ -472,6 +474,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour {
 				newM3.transform.parent = shipToSpawn.transform.Find(a).transform;
 				LoadScript(RootID, newM3.GetComponent<ModuleBase>(), a + ":" + l + ":BridgeModuleBaseScript");
 				Debug.Log(newM3 + " " + newM3.transform.parent);
+				}
 			}
 			// Ship AI is only read inside the bridge block, so it loads only when a bridge entry
 			// was restored.
