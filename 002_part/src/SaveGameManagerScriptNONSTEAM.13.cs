@@ -370,19 +370,22 @@ public partial class SaveGameManagerScriptNONSTEAM: MonoBehaviour {
 			}
 		}
 		
+		bool allInSafeArea = true;
 		foreach (GameObject item in UnitManager.GetInstance().PlayerHostileUnitsList) {
 			SafeAreaCode[] objs = (SafeAreaCode[])(UnityEngine.Object.FindObjectsOfType(typeof(SafeAreaCode)));
+			bool inSafeArea = false;
 			for (int I = 0; I < objs.Length; I++) {
 				if(objs[I].CheckIfShipIsWithinRange(item) == true) {
-					output = true;
-				} 
-				else {
-					Debug.Log(item.name + " Save is not allowed");
-					output = false;
+					inSafeArea = true;
 				}
+			}
+			if (!inSafeArea) {
+				Debug.Log(item.name + " Save is not allowed");
+				allInSafeArea = false;
 			}
 			
 		}
+		output = allInSafeArea;
 		
 		return output;
 	}
