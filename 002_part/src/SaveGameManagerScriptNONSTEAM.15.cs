@@ -301,8 +301,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 				playerID = ES2.Load<int>(RuntimeServices.op_Addition(owner.filename, "?tag=MainPlayerID"));
 				Debug.Log(RuntimeServices.op_Addition("Loaded player ID ", playerID));
 				playerHandler = (PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
-				// Player checking stays off for the rest of this load, as nothing below sets it
-				// back.
+				// Player checking stays off until the player data below has been restored.
 				playerHandler.CheckPlayer = false;
 				playerIndex = 0;
 				players = GameObject.FindGameObjectsWithTag("Player");
@@ -361,6 +360,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 				((CameraNumpadMove)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
 				owner.ShowSaveGameWindow = false;
 				((SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui))).ShowMenu = false;
+				playerHandler.CheckPlayer = true;
 				// After a 0.2 s wait, state 2 broadcasts Start. This calls every Start method
 				// under GameControl again, now that the loaded data is in place.
 				return Yield(2, new WaitForSeconds(0.2f));
