@@ -55,7 +55,9 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 							UnityRuntimeServices.Update(ecj, eci);
 						}
 					}
-					// The 0.6 s wait lets those destroys complete before ClearAllData runs.
+					// The 0.6 s wait lets those destroys complete before ClearAllData runs. It uses
+					// scaled time, so timeScale is set back to 1 first.
+					Time.timeScale = 1f;
 					return Yield(2, new WaitForSeconds(0.6f));
 				}
 				if (_state == 2)
