@@ -279,11 +279,11 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                     Save = false;
                 }
                 
-                // An object without a parent keeps the verdict above. A child is kept only when
-                // its parent is MissionHandler or Encounters.
+                // An object without a parent keeps the verdict above. A child of MissionHandler or
+                // Encounters is left out, as SaveGameID leaves it out on load.
                 if (SGITrans.parent)
                 {
-                    if (SGITrans.parent.name != "MissionHandler" && SGITrans.parent.name != "Encounters")
+                    if (SGITrans.parent.name == "MissionHandler" || SGITrans.parent.name == "Encounters")
                     {
                         Save = false;
                     }
@@ -348,7 +348,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 
                 if (SGITrans.parent)
                 {
-                    if (SGITrans.parent.name == "MissionHandler" && SGITrans.parent.name == "Encounters")
+                    if (SGITrans.parent.name == "MissionHandler" || SGITrans.parent.name == "Encounters")
                     {
                         Save = false;
                     }
