@@ -197,7 +197,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour{
             Transform transform = ES2.Load<Transform>(filename+"?tag="+id+"Transform");
 			// The saved world position is written to localPosition. The two agree only when the
 			// object has no parent or an untransformed one.
-			ES2.Load(filename+"?tag="+id+"Prefab", prefab).transform.localPosition =
+			prefab.transform.localPosition =
 				transform.position;
 			
 			// Velocities are restored only for non-kinematic bodies. This mirrors
@@ -208,9 +208,9 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour{
 					prefab.rigidbody.velocity =	ES2.Load<Vector3>(filename+"?tag="+id+"RigidVelocity");
 					prefab.rigidbody.angularVelocity =	ES2.Load<Vector3>(filename+"?tag="+id+"RigidAngVelocity");
 				}
-			if(ES2.Load<GameObject>(filename+"?tag="+id+"Prefab", prefab) != null)
+			if(prefab != null)
 			{
-				ES2.Load<GameObject>(filename+"?tag="+id+"Prefab", prefab).transform.localPosition =
+				prefab.transform.localPosition =
 					transform.position;
                 
 				Component[] components;
@@ -246,12 +246,12 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour{
                 GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().ObjectNextTo = x;
                 // The fleet copies the neighbour's scale, and cachedScale and cachedSpeed are
                 // refreshed from the new state.
-                GameObject.Find("SolarPlayerFleet").transform.localScale = GameObject.Find(ES2.Load<string>(filename + "?tag=ObjectNextTo")).transform.localScale;
+                if (x) GameObject.Find("SolarPlayerFleet").transform.localScale = x.transform.localScale;
                 GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().cachedScale = GameObject.Find("SolarPlayerFleet").transform.localScale;
                 GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().cachedSpeed = GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().FleetSpeed;
                 // Places the fleet 100 units from the neighbour on both x and z. If no object with
                 // the saved name exists, the exception is swallowed and the fleet keeps its
-                // position. Lines 199 to 200 run outside this try, so they are not covered.
+                // position and scale.
                 try
                 {
 					
