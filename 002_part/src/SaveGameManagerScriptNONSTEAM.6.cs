@@ -392,6 +392,12 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
         int count = poILoadedStrings.Length;
         while (i < count)
         {
+            if (poILoadedStrings[i] == null)
+            {
+                i++;
+                continue;
+            }
+
             // Takes the number before the first ':'. int.Parse throws if that part is not an
             // integer.
             var IDNum = int.Parse(
@@ -502,9 +508,8 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 
         Transform transform2;
         int GID;
-        // In the tree branch below, every MonoBehaviour under the tree is expected to have a
-        // SaveGameID on its object and a DialogTrigger below the tree. Otherwise the casts return
-        // null and the member access throws.
+        // In the tree branch below, MonoBehaviours whose object has no SaveGameID are skipped, and
+        // the DialogTrigger is only closed when one exists below the tree.
         if (transform)
         {
             var enumerator = UnityRuntimeServices.GetEnumerator(transform);
@@ -535,13 +540,16 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                     Component[] MB = transform2.GetComponentsInChildren(typeof(MonoBehaviour));
                     for (int count = MB.Length; i < count; i++)
                     {
+                        if (!(bool) ((Component) MB[i]).transform.GetComponent(typeof(SaveGameID)))
+                            continue;
                         GID = ((SaveGameID) ((Component) ((Component) MB[i]).transform)
                             .GetComponent(typeof(SaveGameID))).SaveGID;
                         Debug.Log(RuntimeServices.op_Addition("Loading ", MB[i]));
                         LoadScript(GID, MB[i].GetType(),
                             RuntimeServices.op_Addition(MB[i].GetType().Name, "Script"));
-                        ((DialogTrigger) transform2.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow =
-                            false;
+                        if ((bool) ((DialogTrigger) transform2.GetComponentInChildren(typeof(DialogTrigger))))
+                            ((DialogTrigger) transform2.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow =
+                                false;
                         UnityRuntimeServices.Update(enumerator, transform2);
                     }
                 }
