@@ -126,7 +126,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 
                 foreach (Transform j in GameObject.Find("MissionHandler").transform)
                     if (j.GetComponent<SaveGameID>().SaveGID == MissionHandlerIds[i])
-                        ((Transform)AllMissionHandlers[i]).GetComponent<MissionScript>().LoadMissionData(missionData);
+                        j.GetComponent<MissionScript>().LoadMissionData(missionData);
             }
     }
 
@@ -181,13 +181,13 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
         int ObjID = 20000;
         if (Application.loadedLevelName != "Solar System")
         {
-            myArray = UnitManager.GetInstance().PlayerUnitsList;
+            myArray = new UnityScript.Lang.Array(UnitManager.GetInstance().PlayerUnitsList);
 
             foreach (Transform transform in SpaceShipParent)
                 if (transform)
                 {
                     Debug.Log("Saving Ship reserves " + transform.name);
-                    // Reserves are pushed into the live PlayerUnitsList itself, not into a copy.
+                    // Reserves are pushed into a copy of PlayerUnitsList, not into the live list.
                     myArray.Push(transform.gameObject);
                 }
 
@@ -231,6 +231,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
         else
         {
             myArray = GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().ShipsInFleet;
+            myArray = new UnityScript.Lang.Array(myArray);
 
             foreach (Transform transform in SpaceShipParent)
                 if (transform)
