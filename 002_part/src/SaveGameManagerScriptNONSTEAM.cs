@@ -194,16 +194,16 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
     }
 
     /// <summary>
-    /// Run as a coroutine. Passing true takes effect at once and ends here; passing false clears
-    /// the flag and then waits 180 seconds of scaled game time.
+    /// Run as a coroutine. Passing false takes effect at once and ends here; passing true sets
+    /// the flag and then clears it after 180 seconds of scaled game time.
     /// </summary>
     public virtual System.Collections.IEnumerator ToggleTempSave(bool @bool)
     {
         TempNoSaveAllowed = @bool;
-        if (@bool) yield break;
+        if (!@bool) yield break;
         yield return new WaitForSeconds(180);
-        // If the lock was set again during the wait, that newer setting is left as it is.
-        if (TempNoSaveAllowed) yield break;
+        // If the lock was cleared during the wait, that newer setting is left as it is.
+        if (!TempNoSaveAllowed) yield break;
         TempNoSaveAllowed = !@bool;
     }
 
