@@ -155,7 +155,7 @@ public class ScanAreaCode : MonoBehaviour
 			GameObject gameObject3 = (GameObject)item2;
 			// Any ship within range that has ActiveScan on advances the shared timer; CountDown is
 			// called only when both earlier checks pass.
-			if ((bool)gameObject3 && !(Vector3.Distance(vector, gameObject3.transform.position) >= RequiredDistanceToScan) && ((ShipStats)gameObject3.GetComponent(typeof(ShipStats))).ActiveScan && CountDown(ScanTime))
+			if ((bool)gameObject3 && !(Vector3.Distance(vector, gameObject3.transform.position) >= RequiredDistanceToScan) && (bool)(ShipStats)gameObject3.GetComponent(typeof(ShipStats)) && ((ShipStats)gameObject3.GetComponent(typeof(ShipStats))).ActiveScan && CountDown(ScanTime))
 			{
 				ShowData = false;
 				EncScript.EventGO[destnumb - 1].SendMessage("EventCompleted", SendMessageOptions.DontRequireReceiver);
