@@ -223,6 +223,22 @@ public class StoryAreasTests : LoggedScene
 			"CeresAIManager", "ObjectDestroy", "CeresCombatMK2", "ShipStats", "OctaviousCloudEnter", "ChTagAndGiveDest", "MoveDestionation", "ScanObject", "EnterAcheronCloud", "DialogTreeTrigger");
 	}
 
+	// The derelict scanned, its timer's explosion shows the warning in its window (ScanCeres.TriggerExplosion), some 10 s
+	// after the scan.
+	[Fact]
+	public void TheScannedDerelictWarnsThatItIsAboutToExplode()
+	{
+		Reach("Ceres", 900);
+		string points = "click WaypointBtn\nframes 2\nclick Mission points\nframes 2\nclick Set course after ";
+		Line("click May the Ching Yuan fly with us?\nframes 2\nclick Then we are ready.\nframes 600\nclick Close\nkey M\nclickat left -87 0 -87\nframes 600\nkey LeftAlt\n"
+			+ points + "Lost souls Signal\nframes 2\nclick Close\nframes 3000\nclick Close\nclickat left Leaf on the Wind\nframes 2\n" + points + "Derelict Ship\nframes 2\nclick Close\nframes 1800");
+		Until(() => Vector3.Distance(PlayerShip().position, GameObject.Find("Derelict Ship/CeresShip").transform.position) < 30f, 30);
+		Line("click Close\nframes 2\nkey LeftAlt\nclickat right Derelict Ship\nframes 2\nclick Scan\nframes 700");
+		Until(() => GUI.LastFrameText.Contains("The derelict is about to explode."), 20);
+		Assert.Contains("The derelict is about to explode.", GUI.LastFrameText);
+		NoErrors("ScanCeres");
+	}
+
 	// Octavious with the fleet beyond Ceres's area: his messages and talk are that area's (their lines are its alone), so
 	// at the trade station, where the fleet's entry starts his ship anew, none of them looks for its lines.
 	[Fact]

@@ -279,12 +279,11 @@ public virtual IEnumerator TriggerExplosion()
   // Guard so the timer and any repeat call fire the explosion only once.
   if(triggerExpl) yield break;
   triggerExpl = true;
-  // Reloading the language afterwards rebuilds MessageText21 from the file. At this point
-  // MessageText2 holds the text from before the reload.
-  MessageText2 = MessageText21;
   ShowWindow = true;
   Language = PlayerPrefs.GetInt("Language", Language);
   SetLanguage(Language);
+  // Set after the reload, which puts the scan-complete text back into MessageText2.
+  MessageText2 = MessageText21;
   // The temporary save flag stays on until DoStuffAfterConverstation turns it off at the end of
   // the conversation.
   GameObject.Find("SaveGameManager").SendMessage("ToggleTempSaveBool", true);
@@ -350,11 +349,11 @@ public virtual void EventWindow(int windowID)
       GUILayout.Label(YourDistance_ + SelectedShipDistance);
     }
   }
-  // Proceed does the same as the tail of TriggerExplosion. triggerExpl is not set here, so the
-  // pending timer still runs TriggerExplosion later; TargetPlayer's CO check limits it to one
-  // projectile.
+  // Proceed does the same as the tail of TriggerExplosion and sets triggerExpl, so the pending
+  // timer's TriggerExplosion call returns at once.
   if(CeresStep == TutorialE.second && GUILayout.Button(Proceed_, GUILayout.Width((float)120)))
   {
+    triggerExpl = true;
     CeresStep = TutorialE.third;
     UnitManager.GetInstance().MarkAsNotToLoad(Wreck.transform);
     Wreck.SendMessage("Kill", SendMessageOptions.DontRequireReceiver);
@@ -543,9 +542,9 @@ public virtual IEnumerator WaitABit(Transform targ)
   {
     flatFwd = new Vector3(targ.transform.forward.x, 0, targ.transform.forward.z);
     fwdRotation = Quaternion.LookRotation(flatFwd, Vector3.up);
-    // A ship already exactly level never enters the branch, and the loop keeps spinning each
-    // frame.
-    if(fwdRotation != targ.transform.rotation)
+    // A ship already exactly level still enters the branch through the angle check, so the loop
+    // ends.
+    if(fwdRotation != targ.transform.rotation || Vector3.Angle(targ.transform.up, Vector3.up) < 10)
     {
       //Rotate
       targ.transform.rotation = Quaternion.Lerp(targ.transform.rotation, fwdRotation, Time.fixedDeltaTime * .5f);
