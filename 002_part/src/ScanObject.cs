@@ -280,9 +280,9 @@ public class ScanObject : MonoBehaviour
 				}
 			}
 			
-			// Both arguments are this object's own position, so the distance is always zero and
-			// this branch never runs.
-			if(!(Vector3.Distance (transform.position, transform.position) <= MinimumScanDistance)){
+			// A scan in progress is cancelled once the scanning ship moves beyond the minimum
+			// scan distance.
+			if(Scanning && ClosestPl && !(Vector3.Distance (ClosestPl.transform.position, transform.position) <= MinimumScanDistance)){
 				Scanning = false;
 				ClosestPl = null;
 			}
