@@ -108,6 +108,8 @@ public class SetMoveOrderNPCGroup : MonoBehaviour
 
         if (!Triggered)
             StartCoroutine(SetShips());
+        else if (Destination)
+            SetMoveDirection();
     }
 
     public virtual IEnumerator Stop()
@@ -124,7 +126,8 @@ public class SetMoveOrderNPCGroup : MonoBehaviour
         // Waits a second before ordering each ship in ShipsArray to stop.
         foreach (GameObject ship in ShipsArray)
         {
-            ship.SendMessage("StopMoving", SendMessageOptions.DontRequireReceiver);
+            if (ship)
+                ship.SendMessage("StopMoving", SendMessageOptions.DontRequireReceiver);
         }
     }
 
