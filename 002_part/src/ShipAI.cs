@@ -360,10 +360,10 @@ public class ShipAI : MonoBehaviour
 		int ind = 0;
 		if (string.IsNullOrEmpty(str)) return null;
 		if (str.Length == 0) return null;
-		// The loop stops early only when str also contains "no"; otherwise ind ends at
+		// The loop stops at the first English line containing str; otherwise ind ends at
 		// ToolTipEnglish.Length and the check below returns str unchanged.
 		foreach (string st in ToolTipEnglish) {
-			if (st.Contains(str) && str.Contains("no")) break;
+			if (st.Contains(str)) break;
 			ind++;
 		}
 		// Guards ToolTipFile[ind] when no match was found or the translated file has fewer lines
