@@ -103,7 +103,7 @@ using System.Collections;
 		// would run.
 		if (SettingAudio) return;
 		SettingAudio=true;
-		if (!transform.parent.Find("Ship Captain"))
+		if (!transform.parent || !transform.parent.Find("Ship Captain"))
 		{
 			SettingAudio=false;
 			return;
@@ -122,7 +122,12 @@ using System.Collections;
 		}
 
 		// Each array is taken from the matching field of the voice pack's CaptainAudioCtrl. A pack
-		// missing at this path stops the load before SettingAudio is cleared.
+		// missing at this path stops the load and clears SettingAudio.
+		if (!GameObject.Find("CaptainAudioManager/" + Language + "/" + Character))
+		{
+			SettingAudio=false;
+			return;
+		}
 		MoveOrders = ((CaptainAudioCtrl)GameObject.Find("CaptainAudioManager/" + Language + "/" + Character).GetComponent(typeof(CaptainAudioCtrl))).MoveOrders;
 		LootOrders = ((CaptainAudioCtrl)GameObject.Find("CaptainAudioManager/" + Language + "/" + Character).GetComponent(typeof(CaptainAudioCtrl))).LootOrders;
 		AttackOrders = ((CaptainAudioCtrl)GameObject.Find("CaptainAudioManager/" + Language + "/" + Character).GetComponent(typeof(CaptainAudioCtrl))).AttackOrders;
@@ -319,6 +324,7 @@ using System.Collections;
 		}
 		
 		if (RepairGeneral.Length==0) return;
+		if (Loc == "Stop" && (RepairStop==null||RepairStop.Length==0)) return;
 		
 		if (MainCam.transform.Find("RepairOrders")) return;
 
@@ -420,7 +426,7 @@ using System.Collections;
 		
 		if (MainCam.transform.Find("EnemyDestroyed")) return;
 		
-		if (EnemyDestroyObj.Length==0) return;
+		if (EnemyDestroyObj==null||EnemyDestroyObj.Length==0) return;
 		
 		AudioClip clip = EnemyDestroyObj[Random.Range(0,EnemyDestroyObj.Length)] as AudioClip;
 		
@@ -442,7 +448,7 @@ using System.Collections;
 		
 		if (MainCam.transform.Find("EnemySpotted")) return;
 		
-		if (EnemySpotted.Length==0) return;
+		if (EnemySpotted==null||EnemySpotted.Length==0) return;
 		
 		AudioClip clip = EnemySpotted[Random.Range(0,EnemySpotted.Length)] as AudioClip;
 		GameObject auS = (GameObject)Instantiate(gameObject,transform.position,Quaternion.identity);
@@ -584,6 +590,7 @@ using System.Collections;
 		
 		if (MainCam.transform.Find("ScanOrder")) return;
 		
+		if (ScanOrders==null||ScanOrders.Length==0) return;
 		AudioClip clip = ScanOrders[Random.Range(0,ScanOrders.Length)] as AudioClip;
 		GameObject auS = (GameObject)Instantiate(gameObject,transform.position,Quaternion.identity);
 		auS.name = "ScanOrder";
