@@ -114,7 +114,7 @@ public class ShipCrew :  MonoBehaviour
         // Damage as a fraction of the bridge module's max structure, reduced by resistance; e.g.
         // 50 damage on 200 structure with 0.1 resistance gives 0.15. Zero or negative means nobody
         // is hit.
-        float percAmount = amount * 1f / BaseM.MaxStructure * 1f;
+        float percAmount = (bool)BaseM ? amount * 1f / BaseM.MaxStructure * 1f : 0f;
         percAmount = percAmount - DamageResistance;
         float rand = 0;
         for (var i = 0; i < casualties.length; i++)
