@@ -107,7 +107,7 @@ public class ShipDamageControl :  MonoBehaviour
     {
         for (var i = 0; i < DamagedSystems.Length; i++)
         {
-            if (DamagedSystems[i] != -1 && DamagedSystems[i] != numb)
+            if (DamagedSystems[i] != numb && (DamagedSystems[i] != -1 || Array.IndexOf(DamagedSystems, numb) != -1))
                 continue;
             print(
                 RuntimeServices.op_Addition(RuntimeServices.op_Addition("Adding ", Systems[numb]), " to damaged"));
