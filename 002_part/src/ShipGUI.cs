@@ -164,6 +164,19 @@ public class ShipGUI : MonoBehaviour
 	}
 	
 	
+	private void HideCaptain()
+	{
+		Transform cap = transform.Find("Ship Captain");
+		if(cap)
+			((Captain)cap.GetComponent(typeof(Captain))).ShowCaptain = false;
+	}
+	
+	private static int ParseOr(string text, int fallback)
+	{
+		int value;
+		return int.TryParse(text, out value) ? value : fallback;
+	}
+	
 	public virtual void allTo100()
 	{
 		WeaponPower = 100;
@@ -455,7 +468,7 @@ public class ShipGUI : MonoBehaviour
 				
 				ShowRepairArmorL = !ShowRepairArmorL;
 				ShowCargoMenu = false;
-				((Captain)transform.Find("Ship Captain").GetComponent(typeof(Captain))).ShowCaptain = false;
+				HideCaptain();
 				((DroneHandler)transform.GetComponent(typeof(DroneHandler))).ShowDroneMenu = false;	
 			}
 		}
@@ -466,7 +479,7 @@ public class ShipGUI : MonoBehaviour
 			ShowRotateMenu = false;
 			ShowEnergyShipMenu = false;
 			ShowRepairArmorL = false;
-			((Captain)transform.Find("Ship Captain").GetComponent(typeof(Captain))).ShowCaptain = false;
+			HideCaptain();
 			((DroneHandler)transform.GetComponent(typeof(DroneHandler))).ShowDroneMenu = false;	
 		}
 
@@ -481,7 +494,7 @@ public class ShipGUI : MonoBehaviour
 			// from inside it.
 			if(ShowEnergyShipMenu == false)
 			{
-				((Captain)transform.Find("Ship Captain").GetComponent(typeof(Captain))).ShowCaptain = false;
+				HideCaptain();
 				((DroneHandler)transform.GetComponent(typeof(DroneHandler))).ShowDroneMenu = false;	
 			}
 		}
@@ -567,7 +580,7 @@ public class ShipGUI : MonoBehaviour
 		
 		// The drop amount field is capped at 3 characters, so at most 999 units are dropped per
 		// click.
-		AmountToDrop = int.Parse(GUILayout.TextField(AmountToDrop + String.Empty, 3));
+		AmountToDrop = ParseOr(GUILayout.TextField(AmountToDrop + String.Empty, 3), AmountToDrop);
 		
 		GUILayout.EndHorizontal();
 		
@@ -782,7 +795,7 @@ public class ShipGUI : MonoBehaviour
 		if(GUILayout.Button("Drones"))
 		{
 			((DroneHandler) transform.GetComponent(typeof(DroneHandler))).ShowDroneMenu = !((DroneHandler) transform.GetComponent(typeof(DroneHandler))).ShowDroneMenu ;	
-			((Captain)transform.Find("Ship Captain").GetComponent(typeof(Captain))).ShowCaptain = false;
+			HideCaptain();
 		}
 		
 	}
@@ -795,11 +808,11 @@ public class ShipGUI : MonoBehaviour
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("Attack Range",GUILayout.Width(120));
 		// The text field is capped at 5 characters, so the typed range is at most 99999.
-		SpaceS.AttackRange = int.Parse(GUILayout.TextField(SpaceS.AttackRange + String.Empty, 5));
+		SpaceS.AttackRange = ParseOr(GUILayout.TextField(SpaceS.AttackRange + String.Empty, 5), SpaceS.AttackRange);
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("Seek Enemy Range",GUILayout.Width(120));
-		SpaceS.SeekTargetDistance = int.Parse(GUILayout.TextField(SpaceS.SeekTargetDistance + String.Empty, 5));
+		SpaceS.SeekTargetDistance = ParseOr(GUILayout.TextField(SpaceS.SeekTargetDistance + String.Empty, 5), SpaceS.SeekTargetDistance);
 		GUILayout.EndHorizontal();
 		GUILayout.Label("Priority Targets");
 		GUILayout.BeginHorizontal();
