@@ -335,6 +335,7 @@ public class ShipGUI1 : MonoBehaviour
 		{
 			ShowDroneShipMenu=true;
 			ShowShipMenu=false;
+			ShowConstructionMenu=false;
 			ShipSelected=SelShip;
 			DroneSc=SelShip.GetComponent<Drone>();
 			ShipSt=ShipSelected.GetComponent<ShipStats>();
@@ -429,7 +430,7 @@ public class ShipGUI1 : MonoBehaviour
 			}
 		}
 			
-		if(ConstructWinQueue)
+		if(ShowConstructionMenu && ConstructWinQueue)
 		{
 			if (constrQueueRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 			{
@@ -563,13 +564,11 @@ public class ShipGUI1 : MonoBehaviour
 					foreach(Transform u in ey)
 					{
 						
-						// The else belongs to the inner if, so each GunTurret overwrites the flag.
-						// Only the last gun turret checked decides whether the nuke button shows.
+						// Any gun turret with a torpedo launcher, while Nuclear Codes is active,
+						// shows the nuke button for this pass.
 						if(u.GetComponent<GunTurret>())
 							if(u.GetComponent<GunTurret>().TorpedoLauncher&&nuclearCodesOn!=false)
 								HasTorpedoLauncher=true;
-							else
-								HasTorpedoLauncher=false;
 						// Once a fixed-fire laser is found with Laser Overload active, the flag
 						// stays true for this pass.
 						if(u.GetComponent<RayTurret>()&&u.GetComponent<RayTurret>().FixedFire&&LaserOverloadBool)
@@ -1302,10 +1301,13 @@ public class ShipGUI1 : MonoBehaviour
 				ShowRepairArmorL=!ShowRepairArmorL;
 				ShowCargoMenu=false;
 				ShowRepairModules=false;
-				// This assumes a "Ship Captain" child with a Captain component, unlike the cargo
-				// and energy buttons, which check for it first.
-				ShipSelected.Find("Ship Captain").GetComponent<Captain>().ShowCaptain=false;
-				ShipSelected.Find("Ship Captain").SendMessage("PerkListOff",SendMessageOptions.DontRequireReceiver);
+				// The captain view is hidden only when a "Ship Captain" child with a Captain
+				// component exists.
+				if(ShipSelected.Find("Ship Captain")&&ShipSelected.Find("Ship Captain").GetComponent<Captain>())
+				{
+					ShipSelected.Find("Ship Captain").GetComponent<Captain>().ShowCaptain=false;
+					ShipSelected.Find("Ship Captain").SendMessage("PerkListOff",SendMessageOptions.DontRequireReceiver);
+				}
 				ShowDroneMenu=false;
 				ShowConstructionMenu=false;
 			}
@@ -1319,8 +1321,10 @@ public class ShipGUI1 : MonoBehaviour
 			ShowRepairArmorL=false;
 			ShowRepairModules=false;
 			if(ShipSelected.Find("Ship Captain"))
+			{
 			ShipSelected.Find("Ship Captain").GetComponent<Captain>().ShowCaptain=false;
 			ShipSelected.Find("Ship Captain").SendMessage("PerkListOff",SendMessageOptions.DontRequireReceiver);
+			}
 			ShowDroneMenu=false;
 			ShowConstructionMenu=false;
 		}
@@ -2044,15 +2048,18 @@ public class ShipGUI1 : MonoBehaviour
 			}
 			foreach(GameObject p in DroneScript.CannonDrones)
 			{
-				p.SendMessage("ReturnToMotherShip");
+				if(p)
+					p.SendMessage("ReturnToMotherShip");
 			}
 			foreach(GameObject t in DroneScript.LaserDrones)
 			{
-				t.SendMessage("ReturnToMotherShip");
+				if(t)
+					t.SendMessage("ReturnToMotherShip");
 			}
 			foreach(GameObject y in DroneScript.MissileDrones)
 			{
-				y.SendMessage("ReturnToMotherShip");
+				if(y)
+					y.SendMessage("ReturnToMotherShip");
 			}
 		}
 		GUILayout.EndHorizontal();
