@@ -493,8 +493,7 @@ public partial class ShipGUI2 : MonoBehaviour
 			{
 				int result = 0;
 				// Linear search; if str is not found, result ends equal to ToolTipEnglish.Length,
-				// which the next check treats as "not found" when the translated file has no more
-				// lines than the English one.
+				// which the next check treats as "not found".
 				for( int totint = 0, len = ToolTipEnglish.Length; totint < len; totint++ )
 				{
 					if( ToolTipEnglish[totint].Equals(str))
@@ -505,7 +504,7 @@ public partial class ShipGUI2 : MonoBehaviour
 				}
 				// Guards against the English file being longer than the translated one, so a match
 				// near the end cannot index past ToolTipFile.
-				if( result > ( ( System.Array )ToolTipFile ).Length - 1 )
+				if( result > ( ( System.Array )ToolTipFile ).Length - 1 || result >= ToolTipEnglish.Length )
 				{
 					finalString = str;
 				}
