@@ -44,4 +44,18 @@ public class ShipGuiTests : LoggedScene
 		Assert.Contains("50%", GUI.LastFrameText);
 		NoErrors("ShipGUI2", "SpaceShip", "RayTurret");
 	}
+
+	// The cargo menu's drop amount: its field emptied keeps the amount (the menu goes on drawing), and a number typed
+	// in is taken.
+	[Fact]
+	public void TheCargoMenusDropAmountKeepsItsValueWhenEmptiedAndTakesATypedOne()
+	{
+		Func<string> amount = () => GUI.LastFrameText[GUI.LastFrameText.LastIndexOf("Drop amount :") + 1];
+		Scene.Play(log, IntoCeres + "click CargoBtn\nframes 2\ntype\nframes 2", (Action)(() =>
+		{
+			Assert.Equal("25", amount());
+			Assert.Contains("Nukes:", GUI.LastFrameText);
+		}), "type 7\nframes 2", (Action)(() => Assert.Equal("7", amount())));
+		NoErrors("ShipGUI2");
+	}
 }

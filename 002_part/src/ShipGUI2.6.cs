@@ -58,7 +58,8 @@ public virtual void CargoMenu() {
     DrawOutline (GUILayoutUtility.GetLastRect(), DropAmount_ + " :", GUI.skin.GetStyle("Label"), new Color(0,0,0));
 	// The field takes at most 3 characters, so the amount is 0..999. Every drop button in this
 	// menu uses this same amount.
-	AmountToDrop = int.Parse(GUILayout.TextField(AmountToDrop + "",3, GUILayout.Width(30)));
+	int parsedAmount;
+	if (int.TryParse(GUILayout.TextField(AmountToDrop + "",3, GUILayout.Width(30)), out parsedAmount)) AmountToDrop = parsedAmount;
 	GUILayout.EndHorizontal();
 	GUILayout.Space(2);
 	GUILayout.BeginVertical();
@@ -147,7 +148,7 @@ public virtual void RepairModules () {
 		Rect RplaceMod = RepairModuleRect;
 		// Shift the list 10 px down so it starts below the top arrow. x is 0 because the nested
 		// area is placed relative to the enclosing one.
-		RplaceMod.y = RplaceMod.y + 10;
+		RplaceMod.y = 10;
 		RplaceMod.height = RplaceMod.height - 10;
 		RplaceMod.x = 0;
 		GUILayout.BeginArea(RplaceMod,string.Empty);
@@ -286,11 +287,13 @@ public virtual void CparamMenu () {
 		scrollViewVectorCPara = GUILayout.BeginScrollView (scrollViewVectorCPara);
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("Attack Range",GUILayout.Width(120));
-			SpaceS.AttackRange = int.Parse(GUILayout.TextField(SpaceS.AttackRange + "",5));
+			int parsedRange;
+			if (int.TryParse(GUILayout.TextField(SpaceS.AttackRange + "",5), out parsedRange)) SpaceS.AttackRange = parsedRange;
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal();
 		GUILayout.Label("Seek Enemy Range",GUILayout.Width(120));
-			SpaceS.SeekTargetDistance = int.Parse(GUILayout.TextField(SpaceS.SeekTargetDistance + "",5));
+			int parsedSeek;
+			if (int.TryParse(GUILayout.TextField(SpaceS.SeekTargetDistance + "",5), out parsedSeek)) SpaceS.SeekTargetDistance = parsedSeek;
 		GUILayout.EndHorizontal();
 		
 		GUILayout.Label("Priority Targets");
