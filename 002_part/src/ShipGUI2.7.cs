@@ -27,7 +27,7 @@ public partial class ShipGUI2 : MonoBehaviour
 		{
 			// Clears the drone script's queue before sending recall orders to every drone list.
 			DroneScript.Clearqueue();
-			foreach(GameObject D in DroneScript.StandardDrones)
+			foreach(GameObject D in new ArrayList(DroneScript.StandardDrones))
 			{
 				if (!D)
 				{
@@ -38,31 +38,31 @@ public partial class ShipGUI2 : MonoBehaviour
 			}
 			foreach(GameObject D in DroneScript.PlasmaDrones)
 			{
-				D.SendMessage("ReturnToMotherShip");
+				if (D) D.SendMessage("ReturnToMotherShip");
 			}
 			foreach(GameObject D in DroneScript.BoardingDrones)
 			{
-				D.SendMessage("ReturnToMotherShip");
+				if (D) D.SendMessage("ReturnToMotherShip");
 			}
 			foreach(GameObject D in DroneScript.CannonDrones)
 			{
-				D.SendMessage("ReturnToMotherShip");
+				if (D) D.SendMessage("ReturnToMotherShip");
 			}
 			foreach(GameObject D in DroneScript.LaserDrones)
 			{
-				D.SendMessage("ReturnToMotherShip");
+				if (D) D.SendMessage("ReturnToMotherShip");
 			}
 			foreach(GameObject D in DroneScript.MissileDrones)
 			{
-				D.SendMessage("ReturnToMotherShip");
+				if (D) D.SendMessage("ReturnToMotherShip");
 			}
 			foreach(GameObject D in DroneScript.ReconDrones)
 			{
-				D.SendMessage("ReturnToMotherShip");
+				if (D) D.SendMessage("ReturnToMotherShip");
 			}
 			foreach(GameObject D in DroneScript.PDDrones)
 			{
-				D.SendMessage("ReturnToMotherShip");
+				if (D) D.SendMessage("ReturnToMotherShip");
 			}
 		}
 		GUILayout.EndHorizontal();
@@ -118,7 +118,7 @@ public partial class ShipGUI2 : MonoBehaviour
 				{
 					if (i == 0)
 					{
-						foreach(GameObject D in DroneScript.StandardDrones)
+						foreach(GameObject D in new ArrayList(DroneScript.StandardDrones))
 						{
 							if (!D)
 							{
@@ -130,7 +130,7 @@ public partial class ShipGUI2 : MonoBehaviour
 					}
 					if (i == 2)
 					{
-						foreach(GameObject D in DroneScript.CannonDrones)
+						foreach(GameObject D in new ArrayList(DroneScript.CannonDrones))
 						{
 							if (!D)
 							{
@@ -142,7 +142,7 @@ public partial class ShipGUI2 : MonoBehaviour
 					}
 					if (i == 3)
 					{
-						foreach(GameObject D in DroneScript.MissileDrones)
+						foreach(GameObject D in new ArrayList(DroneScript.MissileDrones))
 						{
 							if (!D)
 							{
@@ -154,7 +154,7 @@ public partial class ShipGUI2 : MonoBehaviour
 					}
 					if (i == 4)
 					{
-						foreach(GameObject D in DroneScript.LaserDrones)
+						foreach(GameObject D in new ArrayList(DroneScript.LaserDrones))
 						{
 							if (!D)
 							{
@@ -212,7 +212,7 @@ public partial class ShipGUI2 : MonoBehaviour
 			{
 				if (i == 5)
 				{
-					foreach(GameObject D in DroneScript.PDDrones)
+					foreach(GameObject D in new ArrayList(DroneScript.PDDrones))
 					{
 						if (!D)
 						{
@@ -224,7 +224,7 @@ public partial class ShipGUI2 : MonoBehaviour
 				}
 				if (i == 6)
 				{
-					foreach(GameObject D in DroneScript.ReconDrones)
+					foreach(GameObject D in new ArrayList(DroneScript.ReconDrones))
 					{
 						if (!D)
 						{
@@ -236,7 +236,7 @@ public partial class ShipGUI2 : MonoBehaviour
 				}
 				if (i == 7)
 				{
-					foreach(GameObject D in DroneScript.PlasmaDrones)
+					foreach(GameObject D in new ArrayList(DroneScript.PlasmaDrones))
 					{
 						if (!D)
 						{
@@ -248,7 +248,7 @@ public partial class ShipGUI2 : MonoBehaviour
 				}
 				if (i == 8)
 				{
-					foreach(GameObject D in DroneScript.BoardingDrones)
+					foreach(GameObject D in new ArrayList(DroneScript.BoardingDrones))
 					{
 						if (!D)
 						{
