@@ -28,11 +28,11 @@ public class ShipOrbit : MonoBehaviour
 
     public IEnumerator RandomDirGen()
     {
+        System.Random rng = new System.Random(GetInstanceID());
         while (true)
         {
-            Random.seed = GetInstanceID();
-            dir = new Vector3(Random.Range(-1.0f, 1.0f), Random.Range(-1.0f, 1.0f), 0);
-            yield return Random.Range(15, 40);
+            dir = new Vector3((float)(rng.NextDouble() * 2.0 - 1.0), (float)(rng.NextDouble() * 2.0 - 1.0), 0);
+            yield return new WaitForSeconds(Random.Range(15, 40));
         }
     }
 
@@ -56,7 +56,10 @@ public class ShipOrbit : MonoBehaviour
         // Without a target, nothing is set up.
         if (!OrbitTarget) return;
         if (RandomDir)
-            StartCoroutine(RandomDirGen());
+        {
+            StopCoroutine("RandomDirGen");
+            StartCoroutine("RandomDirGen");
+        }
 
         RigidB = rigidbody;
         SpaceS = (SpaceShip)transform.GetComponent(typeof(SpaceShip));
@@ -71,7 +74,8 @@ public class ShipOrbit : MonoBehaviour
         Orbiter.transform.position = OrbitTarget.position + dir * OrbitDistance;
         SendMessage("SetTargetDirectionObj", Orbiter.gameObject, SendMessageOptions.DontRequireReceiver);
         StopCoroutine("Orbit");
-        StartCoroutine(Orbit());
+        DestroyOribitBool = false;
+        StartCoroutine("Orbit");
     }
 
     protected bool DestroyOribitBool;
@@ -79,8 +83,8 @@ public class ShipOrbit : MonoBehaviour
     {
         while (true)
         {
-            // DestroyOrbit sets this flag; the loop ends on its next pass and clears the flag so a
-            // later StartOrbit can run again.
+            // DestroyOrbit sets this flag; if the loop still runs, it ends on its next pass and clears
+            // the flag. StartOrbit also clears it so a later orbit can run again.
             if (DestroyOribitBool)
             {
                 DestroyOribitBool = false;
