@@ -44,6 +44,7 @@ public partial class ShipStats : MonoBehaviour
                         // so later passes never meet it.
                         StructureModules.Remove((object)b);
                         UnityEngine.Object.Destroy((UnityEngine.Object)b.gameObject);
+                        a--;
                     }
                 }
 
@@ -468,7 +469,7 @@ public partial class ShipStats : MonoBehaviour
 
         // ManageAll is stopped by name first so rebuilding never leaves two copies running.
         StopCoroutine("ManageAll");
-        StartCoroutine_Auto(ManageAll());
+        StartCoroutine("ManageAll");
     }
 
     /// <summary>
@@ -545,12 +546,12 @@ public partial class ShipStats : MonoBehaviour
             {
                 print(RuntimeServices.op_Addition("Module Gather 2 : ", ex));
                 StopCoroutine("ManageAll");
-                StartCoroutine_Auto(ManageAll());
+                StartCoroutine("ManageAll");
             }
         }
 
         StopCoroutine("ManageAll");
-        StartCoroutine_Auto(ManageAll());
+        StartCoroutine("ManageAll");
     }
 
     /// <summary>
