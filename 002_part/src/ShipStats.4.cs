@@ -31,7 +31,7 @@ public partial class ShipStats : MonoBehaviour {
 		// Stopping first keeps a single ManageArmor running if ManageAll is restarted.
 		StopCoroutine("ManageArmor");
 		
-		StartCoroutine(ManageArmor());
+		StartCoroutine("ManageArmor");
 		
 		// randomize start
 		Random.seed = GetInstanceID();
@@ -514,7 +514,7 @@ public partial class ShipStats : MonoBehaviour {
 			if (CurrentEnergy < -100) CurrentEnergy = -100;
 			
 			// If supply can't cover demand, modules still powering up are stopped.
-			if (TotalEnergyProvidedPerInterval <= TotalEnergyDemand) StopPowerUp();
+			if (TotalEnergyProvidedPerInterval <= -TotalEnergyDemand) StopPowerUp();
 			
 			
 			StartCoroutine(HandleRepair());
@@ -664,7 +664,7 @@ public partial class ShipStats : MonoBehaviour {
 				if((up.GetChild(0).GetComponent("ModuleBase") as ModuleBase).ModuleOn == false && up1 < highester)
 				{
 					highester = up1;
-					highestest = up;
+					highestest = up.GetChild(0);
 				}
 			}
 		}
