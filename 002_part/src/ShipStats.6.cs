@@ -94,8 +94,9 @@ public partial class ShipStats : MonoBehaviour
                 this.evx.perc = 0;
                 this.evw = 0;
                 for (; this.evw < UnityScript.Lang.Extensions.get_length(this.evx.TotalArmor); this.evw++)
-                    this.evx.perc = this.evx.perc + Mathf.Round(this.evx.TotalArmor[this.evw] * 1f /
-                                                                this.evx.MaxArmor[this.evw] * 100f);
+                    if (this.evx.MaxArmor[this.evw] > 0)
+                        this.evx.perc = this.evx.perc + Mathf.Round(this.evx.TotalArmor[this.evw] * 1f /
+                                                                    this.evx.MaxArmor[this.evw] * 100f);
                 // perc is the mean of six per-facing percentages, each already rounded, so 33.4,
                 // 33.4 and four 100s average to 66.5 and round to 66 or 67 depending on
                 // Mathf.Round's handling of halves.
@@ -239,7 +240,7 @@ public partial class ShipStats : MonoBehaviour
                 // Stopping by name before starting keeps a single ManageAll loop running instead
                 // of stacking a new one on each refresh.
                 this.owner.StopCoroutine("ManageAll");
-                this.owner.StartCoroutine_Auto(this.owner.ManageAll());
+                this.owner.StartCoroutine("ManageAll");
                 this.YieldDefault(1);
                 return false;
             }
@@ -366,14 +367,14 @@ public partial class ShipStats : MonoBehaviour
                         // ManageAll is restarted on each failure as well as after the loop, so it
                         // always ends with one fresh instance.
                         this.owner.StopCoroutine("ManageAll");
-                        this.owner.StartCoroutine_Auto(this.owner.ManageAll());
+                        this.owner.StartCoroutine("ManageAll");
                     }
 
                     this.index++;
                 }
 
                 this.owner.StopCoroutine("ManageAll");
-                this.owner.StartCoroutine_Auto(this.owner.ManageAll());
+                this.owner.StartCoroutine("ManageAll");
                 this.YieldDefault(1);
                 return false;
             }
