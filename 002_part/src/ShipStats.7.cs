@@ -594,8 +594,8 @@ public partial class ShipStats : MonoBehaviour
                 {
                     exq.CurrentEnergy = -100;
                 }
-                // StopPowerUp is called whenever supply is not greater than demand.
-                if (exq.TotalEnergyProvidedPerInterval <= exq.TotalEnergyDemand)
+                // StopPowerUp is called whenever supply is not greater than the draw.
+                if (exq.TotalEnergyProvidedPerInterval <= -exq.TotalEnergyDemand)
                 {
                     exq.StopPowerUp();
                 }
