@@ -110,4 +110,25 @@ public class NewGameTests
 		Assert.True(((SolarMissionLabel)ceres.GetComponent(typeof(SolarMissionLabel))).ShowEnterEncounter);
 		Assert.Contains("Enter", Play(IntoTheSolarSystem + "click Plus\nframes 1\nclick Plus\nframes 1\nclick Ceres\nframes 1\nclick Set course\nframes 420\nscreen\n"));
 	}
+
+	// Ceres's label opens its course window at whatever moment it is clicked: clicked six times, each a frame later in
+	// the map's time than the one before (the map's physics steps, 50 a second, pass by one frame in six), it opens.
+	[Fact]
+	public void ABodysLabelOpensItsCourseWindowInWhicheverFrameItIsClicked()
+	{
+		System.Collections.Generic.List<object> items = new System.Collections.Generic.List<object> { IntoTheSolarSystem };
+		for (int k = 1; k <= 6; k++)
+		{
+			items.Add("frames " + k + "\nclick Ceres");
+			items.Add((System.Action)(() =>
+			{
+				SolarMissionLabel ceres = (SolarMissionLabel)GameObject.Find("Ceres").GetComponent(typeof(SolarMissionLabel));
+				for (int i = 0; i < 10 && !ceres.ShowDestionationWindow; i++)
+					Frames(1);
+				Assert.True(ceres.ShowDestionationWindow);
+			}));
+			items.Add("click Cancel\nframes 2");
+		}
+		Play(new StringWriter(), items.ToArray());
+	}
 }

@@ -47,6 +47,8 @@ public class SolarMapTag : MonoBehaviour
 	
 	protected bool SeenByCam = true;
 	
+	private bool mouseUpPending;
+	
 	public Color OutlineColor; 
 	
 	public virtual void Start()
@@ -119,8 +121,16 @@ public class SolarMapTag : MonoBehaviour
 	}
 	
 	
+	private void Update()
+	{
+		if(Input.GetMouseButtonUp(0))
+			mouseUpPending = true;
+	}
+	
 	public virtual void FixedUpdate()
 	{
+		bool mouseUp = mouseUpPending || Input.GetMouseButtonUp(0);
+		mouseUpPending = false;
 		CalcGuiPos();
 		labelRect.x = CCam.WorldToScreenPoint(MyTransform.position).x + offset.x;
 		// GUI coordinates start at the top, screen coordinates at the bottom, hence the flip.
@@ -149,7 +159,7 @@ public class SolarMapTag : MonoBehaviour
 				
 				GameObject.Find("Cameras").SendMessage("SetCursorToInfo", SendMessageOptions.DontRequireReceiver);
 				
-				if(Input.GetMouseButtonUp(0))
+				if(mouseUp)
 					SendMessage("OpenDestinationWindow", SendMessageOptions.DontRequireReceiver);
 			}
 		}
