@@ -397,9 +397,9 @@ public class SolarSystemGui : MonoBehaviour
 		GUILayout.Label("Press right mouse button to set end position");
 		GUILayout.Label("Start Mult ");
 		// The TextField caps input at 5 characters here and 3 for the angles.
-		Onemult = System.Convert.ToInt32(GUILayout.TextField(Onemult + string.Empty, 5, GUILayout.Width(60f)));
+		Onemult = ParseField(GUILayout.TextField(Onemult + string.Empty, 5, GUILayout.Width(60f)), Onemult);
 		GUILayout.Label("End Mult ");
-		Twomult = System.Convert.ToInt32(GUILayout.TextField(Twomult + string.Empty, 5, GUILayout.Width(60f)));
+		Twomult = ParseField(GUILayout.TextField(Twomult + string.Empty, 5, GUILayout.Width(60f)), Twomult);
 		if (GUILayout.Button("Flip Start Dir"))
 		{
 			GameObject.Find("1Start").SendMessage("FlipDirection");
@@ -413,15 +413,21 @@ public class SolarSystemGui : MonoBehaviour
 		{
 			GameObject.Find("1Start").SendMessage("SetAngleY", Angle1);
 		}
-		Angle1 = System.Convert.ToInt32(GUILayout.TextField(Angle1 + string.Empty, 3, GUILayout.Width(30f)));
+		Angle1 = ParseField(GUILayout.TextField(Angle1 + string.Empty, 3, GUILayout.Width(30f)), Angle1);
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal();
 		if (GUILayout.Button("Set End Angle"))
 		{
 			GameObject.Find("4End").SendMessage("SetAngleY", Angle2);
 		}
-		Angle2 = System.Convert.ToInt32(GUILayout.TextField(Angle2 + string.Empty, 3, GUILayout.Width(30f)));
+		Angle2 = ParseField(GUILayout.TextField(Angle2 + string.Empty, 3, GUILayout.Width(30f)), Angle2);
 		GUILayout.EndHorizontal();
+	}
+
+	private static int ParseField(string text, int current)
+	{
+		int result;
+		return int.TryParse(text, out result) ? result : current;
 	}
 
 	public virtual void PlayClickSound()
