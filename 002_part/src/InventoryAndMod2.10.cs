@@ -542,7 +542,7 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 					if ((bool)owner.SelectedShip.transform.Find("Bridge"))
 					{
 						// This result is discarded, and SelectedShipBridge is set further down
-						// from ShipsInList[0].
+						// from SelectedShip.
 						owner.SelectedShip.transform.Find("Bridge").GetComponentInChildren(typeof(BridgeModule));
 					}
 				}
@@ -566,6 +566,10 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 						{
 							bridgeParts[bridgeIndex].gameObject.layer = 11;
 						}
+					}
+					if (!unit)
+					{
+						continue;
 					}
 					interiorModules = unit.transform.Find("InteriorModules");
 					UnityRuntimeServices.Update(unitEnumerator, unit);
@@ -592,23 +596,22 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 				InventoryAndMod2.WindowHelpRect.y = Screen.height / 2 - InventoryAndMod2.WindowHelpRect.height / 2 + 50;
 				owner.ToggleColliders(owner.SelectedShip.transform.Find("InteriorModules"), true);
 				owner.FocusRenderCamera(owner.SelectedShip.transform);
-				// Stats, crew and bridge are always taken from ShipsInList[0], even when
-				// SelectedShip was already set to a different ship above.
-				object stats = UnityRuntimeServices.Invoke(owner.ShipsInList[0], "GetComponent", new object[] { typeof(ShipStats) }, typeof(MonoBehaviour));
+				// Stats, crew and bridge are re-read from the selected ship.
+				object stats = UnityRuntimeServices.Invoke(owner.SelectedShip, "GetComponent", new object[] { typeof(ShipStats) }, typeof(MonoBehaviour));
 				if (!(stats is ShipStats))
 				{
 					stats = RuntimeServices.Coerce(stats, typeof(ShipStats));
 				}
 				owner.SelectedShipStats = (ShipStats)stats;
-				object crew = UnityRuntimeServices.Invoke(owner.ShipsInList[0], "GetComponent", new object[] { typeof(ShipCrew) }, typeof(MonoBehaviour));
+				object crew = UnityRuntimeServices.Invoke(owner.SelectedShip, "GetComponent", new object[] { typeof(ShipCrew) }, typeof(MonoBehaviour));
 				if (!(crew is ShipCrew))
 				{
 					crew = RuntimeServices.Coerce(crew, typeof(ShipCrew));
 				}
 				owner.SelectedShipCrew = (ShipCrew)crew;
-				if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(owner.ShipsInList[0], "transform"), "Find", new object[] { "Bridge" }, typeof(MonoBehaviour))))
+				if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(owner.SelectedShip, "transform"), "Find", new object[] { "Bridge" }, typeof(MonoBehaviour))))
 				{
-					object bridge = UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(owner.ShipsInList[0], "transform"), "Find", new object[] { "Bridge" }, typeof(MonoBehaviour)), "GetComponentInChildren", new object[] { typeof(BridgeModule) }, typeof(MonoBehaviour));
+					object bridge = UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(owner.SelectedShip, "transform"), "Find", new object[] { "Bridge" }, typeof(MonoBehaviour)), "GetComponentInChildren", new object[] { typeof(BridgeModule) }, typeof(MonoBehaviour));
 					if (!(bridge is BridgeModule))
 					{
 						bridge = RuntimeServices.Coerce(bridge, typeof(BridgeModule));
