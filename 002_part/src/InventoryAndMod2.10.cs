@@ -242,7 +242,10 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 						{
 							owner.Over = true;
 						}
-						((MouseOrbitInv)owner.RenderCam.GetComponent(typeof(MouseOrbitInv))).inputEnabled = !owner.Over;
+						if ((bool)owner.RenderCam)
+						{
+							((MouseOrbitInv)owner.RenderCam.GetComponent(typeof(MouseOrbitInv))).inputEnabled = !owner.Over;
+						}
 						// Both tests here mirror x as well as y, unlike the panel tests above, so
 						// they check a rect measured from the right edge of the screen.
 						if (owner.ShipImageRect.Contains(new Vector2((float)Screen.width - Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
