@@ -61,13 +61,13 @@ public partial class SaveGameManagerScript : MonoBehaviour
             {
                 if (dialog.transform.GetComponent<SaveGameID>())
                 {
-                    // Every MonoBehaviour under a dialog is saved under its own SaveGameID, so
-                    // each of those objects must carry one or GetComponent returns null and the
-                    // save throws.
+                    // Every MonoBehaviour under a dialog is saved under its own SaveGameID; one
+                    // whose object has none is skipped.
                     foreach (MonoBehaviour script in dialog.transform.GetComponentsInChildren<MonoBehaviour>())
                     {
+                        if (!script.transform.GetComponent<SaveGameID>()) continue;
                         int scriptId = script.transform.GetComponent<SaveGameID>().SaveGID;
-                        SaveScript(scriptId, script.GetType(), script.GetType().Name + "Script");
+                        SaveScript(scriptId, script, script.GetType().Name + "Script");
                     }
                 }
             }
