@@ -246,6 +246,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 		// GameControl hierarchy.
 		yield return new WaitForSeconds(0.2f);
 		GameObject.Find("GameControl").BroadcastMessage("Start");
+		PlayerH.CheckPlayer = true;
 	}
 
 	/// <summary>
