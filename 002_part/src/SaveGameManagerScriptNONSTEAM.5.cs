@@ -232,6 +232,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
         // again against the restored data.
         yield return (object)new WaitForSeconds(0.2f);
         GameObject.Find("GameControl").BroadcastMessage("Start");
+        PlayerH.CheckPlayer = true;
     }
 
     /// <summary>
