@@ -122,10 +122,9 @@ public partial class SaveGameManagerScript : MonoBehaviour
 			GameObject gameObject3 = (GameObject)Instantiate(original, gameObject.transform.position, Quaternion.identity);
 			ModuleBase componentInChildren = (ModuleBase)gameObject3.GetComponentInChildren(typeof(ModuleBase));
 			RuntimeServices.SetProperty(componentInChildren, "ModuleName", gameObject3.name);
-			// Structure and armor are read back as float and cast to int, which drops any
-			// fractional part.
-			componentInChildren.Structure = (int)ES2.Load<float>(filename + "?tag=" + RootID + "LootStructure");
-			componentInChildren.Armor = (int)ES2.Load<float>(filename + "?tag=" + RootID + "LootArmor");
+			// Structure and armor are read back as the ints they were saved as.
+			componentInChildren.Structure = ES2.Load<int>(filename + "?tag=" + RootID + "LootStructure");
+			componentInChildren.Armor = ES2.Load<int>(filename + "?tag=" + RootID + "LootArmor");
 			RuntimeServices.SetProperty(componentInChildren, "Module", true);
 		}
 	}
