@@ -183,6 +183,27 @@ public class SaveLoadTests
 		Assert.DoesNotContain("New Save", GUI.LastFrameText);
 	}
 
+	// Two saves on the map with a ship in reserve: each writes the reserve with the fleet's ships, and the fleet on
+	// the map keeps its own ships (the reserves are pushed onto a copy of ShipsInFleet).
+	[Fact]
+	public void TwoSavesOnTheMapLeaveTheReserveShipOutOfTheFleet()
+	{
+		SolarFleet fleet = null;
+		int ships = 0;
+		StringWriter log = new StringWriter();
+		const string Save = "click New Save\nframes 2\nclick Save game\nframes 60\n";
+		Play(log, IntoTheSolarSystem, (Action)(() =>
+		{
+			fleet = (SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet));
+			ships = fleet.ShipsInFleet.length;
+			GameObject spare = (GameObject)UnityEngine.Object.Instantiate(GameObject.Find("Leaf on the Wind"));
+			spare.name = "Spare";
+			spare.transform.parent = GameObject.Find("ShipReserves").transform;
+		}), "key Escape\nframes 30\nclick Save Game\nframes 5\n" + Save + Save);
+		Assert.Equal(ships, fleet.ShipsInFleet.length);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
 	// A ship as the player's fleet holds it: its captain and its AI slot with an AI, scripts off (no frame runs them).
 	static Transform Flagship(string name, bool ceresAI)
 	{

@@ -215,10 +215,8 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				UnityEngine.Transform handler = (UnityEngine.Transform)enumerator2.Current;
 				if (((SaveGameID)handler.GetComponent(typeof(SaveGameID))).SaveGID == MissionHandlerIds[i])
 				{
-					// The index i belongs to MissionHandlerIds, not to the matched child; the call
-					// reaches the handler's MissionScript only when AllMissionHandlers keeps the
-					// same order as the saved IDs.
-					UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(AllMissionHandlers[i], "GetComponent", new object[] { typeof(MissionScript) }, typeof(UnityEngine.MonoBehaviour)), "LoadMissionData", new object[] { array }, typeof(UnityEngine.MonoBehaviour));
+					// The data goes to the matched child, whatever the order of AllMissionHandlers.
+					UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(handler, "GetComponent", new object[] { typeof(MissionScript) }, typeof(UnityEngine.MonoBehaviour)), "LoadMissionData", new object[] { array }, typeof(UnityEngine.MonoBehaviour));
 					for (int j = 0; j < ((System.Array)handler.GetComponents(typeof(UnityEngine.MonoBehaviour))).Length; j++)
 					{
 						UnityEngine.MonoBehaviour behaviour = (UnityEngine.MonoBehaviour)handler.GetComponents(typeof(UnityEngine.MonoBehaviour))[j];
@@ -265,7 +263,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		// they come from the solar fleet, and each branch saves the same count and ID tags.
 		if (UnityEngine.Application.loadedLevelName != "Solar System")
 		{
-			UnityScript.Lang.Array array = UnitManager.GetInstance().PlayerUnitsList;
+			UnityScript.Lang.Array array = new UnityScript.Lang.Array(UnitManager.GetInstance().PlayerUnitsList);
 			System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
 			while (enumerator.MoveNext())
 			{
@@ -274,8 +272,8 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				{
 					UnityEngine.Debug.Log((object)("Saving Ship reserves " + ((UnityEngine.Object)reserve).name));
 					UnityRuntimeServices.Update(enumerator, reserve);
-					// Reserve ships are pushed onto the live player unit list rather than onto a
-					// copy, so the list grows by the reserve count on every save.
+					// Reserve ships are pushed onto a copy of the player unit list, not onto the
+					// live list.
 					array.Push(((UnityEngine.Component)reserve).gameObject);
 					UnityRuntimeServices.Update(enumerator, reserve);
 				}
@@ -340,7 +338,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 			ES2.Save(PlayerObjIds, filename + "?tag=PlayerSpaceShipIds");
 			return;
 		}
-		UnityScript.Lang.Array playerUnitsList = ((SolarFleet)UnityEngine.GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ShipsInFleet;
+		UnityScript.Lang.Array playerUnitsList = new UnityScript.Lang.Array(((SolarFleet)UnityEngine.GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ShipsInFleet);
 		System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(transform);
 		while (enumerator2.MoveNext())
 		{
