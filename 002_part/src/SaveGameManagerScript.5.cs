@@ -156,7 +156,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		// with that name if several share it.
 		if (toLookAt != "None") {
 			GameObject ObjectToLookAt = GameObject.Find(toLookAt);
-			g.transform.LookAt(ObjectToLookAt.transform.position);
+			if (ObjectToLookAt) g.transform.LookAt(ObjectToLookAt.transform.position);
 			((SolarFleet)g.GetComponent(typeof(SolarFleet))).ObjectNextTo = ObjectToLookAt;
 		}
 	}
