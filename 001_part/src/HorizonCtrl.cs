@@ -626,16 +626,15 @@ public class HorizonCtrl : UnityEngine.MonoBehaviour
     {
         UnityEngine.GameObject thisShip = null;
         var UA = new UnityScript.Lang.Array();
-        UA = UnitManager.GetInstance().PlayerUnitsList;
         var ShipNumb = 0;
         UnityEngine.GameObject ship;
-        foreach (UnityEngine.GameObject candidate in UA) 
+        foreach (UnityEngine.GameObject candidate in UnitManager.GetInstance().PlayerUnitsList) 
         {
             ship = candidate;
-            // Player units with ShipType 0 or 1 are taken out of the target pool.
-            if ((bool)ship && ((int)((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType<=1))
+            // Player units with ShipType 0 or 1 are left out of the target pool.
+            if (!((bool)ship && ((int)((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType<=1)))
             {
-                UA.RemoveAt(ShipNumb);
+                UA.Add(ship);
             }
 
             ShipNumb++;
