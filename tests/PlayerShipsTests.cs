@@ -145,6 +145,30 @@ public class PlayerShipsTests : LoggedScene
 		NoErrors("Repair", "ShipStats", "ShipGUI2");
 	}
 
+	// Repair All Armor with both plates hurt on one face: the hold's minerals pay for every point mended on either plate
+	// (the repair module's budget, a point a mineral, is checked for each plate, not once for the face).
+	[Fact]
+	public void TheRepairPanelPaysForEachPlatesArmourWithTheHoldsMinerals()
+	{
+		Component[] plates = null;
+		int minerals = 0;
+		Run(IntoCeres, (Action)(() =>
+		{
+			plates = Player().GetComponentsInChildren(typeof(Armor));
+			Assert.Equal(2, plates.Length);
+			foreach (Armor plate in plates)
+			{
+				plate.cen[2] -= 10;
+			}
+			minerals = ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1];
+		}), "click RepairBtn\nframes 2\nclick RepairAllOn\nframes 2\n");
+		Until(() => plates.All(p => ((Armor)p).cen[2] == ((Armor)p).MaxArmor[2]), 60);
+		int spent = minerals - ((ShipCargo)Player().GetComponent(typeof(ShipCargo))).TradeAmount[1];
+		Assert.True(plates.All(p => ((Armor)p).cen[2] == ((Armor)p).MaxArmor[2]));
+		Assert.True(spent >= 20, "minerals spent: " + spent);
+		NoErrors("Repair", "ShipStats", "ShipGUI2");
+	}
+
 	// With a utility drone out of the bay, select-all (`key LeftAlt`) takes the ship and the drone.
 	[Fact]
 	public void SelectAllTakesALaunchedDrone()

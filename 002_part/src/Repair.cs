@@ -186,7 +186,7 @@ public class Repair : MonoBehaviour
                             // every installed armor piece gets repaired in the same pass.
                             int armorAtLoc = RuntimeServices.UnboxInt32(RuntimeServices.GetSlice(module.GetChild(0).GetComponent("Armor"), "cen", new object[] { i }));
                             int maxArmorAtLoc = RuntimeServices.UnboxInt32(RuntimeServices.GetSlice(module.GetChild(0).GetComponent("Armor"), "MaxArmor", new object[] { i }));
-                            if (armorAtLoc < maxArmorAtLoc)
+                            if (armorAtLoc < maxArmorAtLoc && RepairArmorAmountAllowed > 0)
                             {
                                 RuntimeServices.SetSlice(module.GetChild(0).GetComponent("Armor"), "cen", new object[] { i, armorAtLoc + ArmorRepairPerTick });
                                 RepairArmorAmountAllowed--;
