@@ -25,6 +25,7 @@ public class SolarTimeControl : MonoBehaviour
 	public float LastTick;
 	public float SecondTime;
 	public int SecondsPassed;
+	private float SecondFraction;
 	public int MinutesPassed;
 	public int HoursPassed;
 	public int DaysPassed;
@@ -182,10 +183,13 @@ public class SolarTimeControl : MonoBehaviour
 		// happens.
 		if (!(Time.time <= SecondTime + LastTick))
 		{
-			// The cast truncates the whole sum, so an increment under 1 adds nothing. With
-			// SecondTime 1, factor 1 and speed 1, the step is 0.1 and the seconds never move.
+			// The whole part of the step is added and the fraction is carried to the next tick. With
+			// SecondTime 1, factor 1 and speed 1, the step is 0.1, so one second passes every 10 ticks.
 			// Speed 100 adds 10 per tick.
-			SecondsPassed = (int)(SecondsPassed + SecondTime * TimeDilationFactor * SolarScript.TimeSpeed / 10);
+			float secondStep = SecondFraction + SecondTime * TimeDilationFactor * SolarScript.TimeSpeed / 10;
+			int wholeSeconds = (int)secondStep;
+			SecondFraction = secondStep - wholeSeconds;
+			SecondsPassed = SecondsPassed + wholeSeconds;
 			if (SecondsPassed >= 60)
 			{
 				// Integer division carries whole minutes: 125 s becomes 2 min and 5 s.
