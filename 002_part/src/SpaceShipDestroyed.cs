@@ -172,7 +172,7 @@ public class SpaceShipDestroyed : MonoBehaviour {
 								ObjectStructure structure = (ObjectStructure)sos1[Num].GetComponent(typeof(ObjectStructure));
 								// Every wreck part takes the killing damage after 3 seconds and is
 								// set to destruct on a timer.
-								StartCoroutine(structure.ApplyDelayedDamage(3f, damage));
+								structure.StartCoroutine(structure.ApplyDelayedDamage(3f, damage));
 								structure.MeshNumber = mat;
 								structure.TimerDestruct = true;
 							}
@@ -226,7 +226,7 @@ public class SpaceShipDestroyed : MonoBehaviour {
 			// Debris with a roll of 0 or below carries no cargo; if it has a SaveGameID, that and
 			// its Loot are removed, so it is only scenery.
 			if (RandInt > 0)
-				Lt.Amount = UnityEngine.Random.Range(-1, 5 * shipsize);
+				Lt.Amount = RandInt;
 			else {
 				if (Wd.GetComponent(typeof(SaveGameID))) {
 					Destroy(Wd.GetComponent(typeof(SaveGameID)));
