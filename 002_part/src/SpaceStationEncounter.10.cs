@@ -275,7 +275,6 @@ public partial class SpaceStationEncounter : MonoBehaviour
                         station.SetLanguage(station.Language);
                         station.NormalizeMercantileMaxMinNumber();
                         station.ReleasePoint = ((Transform)station.transform).Find("ReleasePoint");
-                        station.TradeName = TradeStuff.TradeName;
                         station.TradeImages = TradeStuff.GetInstance().TradeImage;
                         // Only the reference to the ShipCargo's TradeAmount is copied here. The
                         // ticker refreshes it every second.
@@ -401,8 +400,8 @@ public partial class SpaceStationEncounter : MonoBehaviour
                         return true;
                     }
                     MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition(station.transform.name, " Respawning "));
-                    ((Transform)station.transform.Find("TradeModules")).SendMessage("RespawnObjects", SendMessageOptions.DontRequireReceiver);
-                    ((Transform)station.transform.Find("TradeShips")).SendMessage("RespawnObjects", SendMessageOptions.DontRequireReceiver);
+                    if (station.transform.Find("TradeModules")) { ((Transform)station.transform.Find("TradeModules")).SendMessage("RespawnObjects", SendMessageOptions.DontRequireReceiver); }
+                    if (station.transform.Find("TradeShips")) { ((Transform)station.transform.Find("TradeShips")).SendMessage("RespawnObjects", SendMessageOptions.DontRequireReceiver); }
                     // After a reset the tick below takes one off straight away, so the first value
                     // shown is RespawnEveryMin minus 1.
                     station.CurrentTimeLeft = (int)SpaceStationEncounter.RespawnEveryMin;
