@@ -24,8 +24,8 @@ public partial class SpaceStationEncounter : MonoBehaviour
 		else
 		{
 			// AddCrew must succeed before the hire counter drops and money is taken, so a full
-			// ship costs nothing. Hiring crew does not check the fleet's money.
-			if (Closest && 0 < CrewAwailableForHire && GUILayout.Button(Hire_, new GUILayoutOption[0]) && Closest && ((ShipCrew)Closest.GetComponent(typeof(ShipCrew))).AddCrew(1, 0))
+			// ship costs nothing. Hiring crew requires the fleet to have enough money.
+			if (Closest && 0 < CrewAwailableForHire && GUILayout.Button(Hire_, new GUILayoutOption[0]) && Closest && money >= Mathf.Round(PriceMod * CrewCost) && ((ShipCrew)Closest.GetComponent(typeof(ShipCrew))).AddCrew(1, 0))
 			{
 				CrewAwailableForHire--;
 				GameObject.FindGameObjectWithTag("PlayerFleet").SendMessage("ChangeMoney", -Mathf.Round(PriceMod * CrewCost));
