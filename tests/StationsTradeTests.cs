@@ -307,6 +307,20 @@ public class StationsTradeTests
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
+	// A drone sold at the station pays the fleet what its Sell button shows, as the station pays: a cannon drone bought
+	// for 15 sells for 8 (half its price, rounded).
+	[Fact]
+	public void ADroneSoldAtTheStationPaysWhatItsButtonShows()
+	{
+		StringWriter log = new StringWriter();
+		Play(log, DockedAtTheStation + "click Goods market\nframes 2\nclick Drones ammo\nframes 2\nclick Buy: 15 after Cannon Drone\nframes 5\n" +
+			"click Sell: 8 after Cannon Drone\nframes 5\n");
+		FleetInventory fleet = (FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory));
+		Assert.Equal(0, fleet.DronesNumber[Array.IndexOf(TradeStuff.droneTextList, "Cannon Drone")]);
+		Assert.Equal(993, fleet.Money);
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
 	// Mercury's area, entered from the map: the Neptune mission's spawner, told to Generate (as NeptuneMissionCode
 	// tells it), makes its ships on the sphere around it, tagged with its faction, named, and sent at whichever of the
 	// player's ship and Neptune is nearer.

@@ -540,7 +540,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
                     realamount = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).DronesNumber[i];
                 }
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).RemoveDrone(i, realamount);
-                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + (float)TradeStuff.DronePrice[i] * 0.5f * (float)realamount);
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round((float)TradeStuff.DronePrice[i] * PriceMod * (float)realamount * 0.5f));
                 Money = (int)((float)Money - Mathf.Round((float)TradeStuff.DronePrice[i] * PriceMod * (float)realamount * 0.5f));
             }
             GUILayout.Space(10f);
