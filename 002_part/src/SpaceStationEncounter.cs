@@ -162,7 +162,7 @@ public partial class SpaceStationEncounter : MonoBehaviour {
         transID = transform.GetInstanceID();
 
         //station background
-        if (!StationBackground) StationBackground = GameObject.Find("StationBackground").transform;
+        if (!StationBackground && GameObject.Find("StationBackground")) StationBackground = GameObject.Find("StationBackground").transform;
         // The background is detached from its parent and put on layer 0, so it no longer follows
         // or hides with the object it was under.
         if (StationBackground) {
@@ -247,8 +247,8 @@ public partial class SpaceStationEncounter : MonoBehaviour {
                 while (ShowStationMenu) yield return new WaitForSeconds(10f);
 
                 print(transform.name + " Respawning ");
-                transform.Find("TradeModules").SendMessage("RespawnObjects", SendMessageOptions.DontRequireReceiver);
-                transform.Find("TradeShips").SendMessage("RespawnObjects", SendMessageOptions.DontRequireReceiver);
+                if (transform.Find("TradeModules")) transform.Find("TradeModules").SendMessage("RespawnObjects", SendMessageOptions.DontRequireReceiver);
+                if (transform.Find("TradeShips")) transform.Find("TradeShips").SendMessage("RespawnObjects", SendMessageOptions.DontRequireReceiver);
 
                 // The countdown is reset before restocking, so the next restock comes a full
                 // RespawnEveryMin seconds after this one.
