@@ -447,7 +447,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
                         }
                         // A ship whose tag is no longer "Player" has left the player's control, so
                         // guidance stops for it.
-                        if (TheDeparted.tag != "Player")
+                        if (TheDeparted && TheDeparted.tag != "Player")
                         {
                             (TheDeparted.GetComponent(typeof(ShipStats)) as ShipStats).SpeedModifer = orgSpeed;
                             SpeedBool = false;
