@@ -84,9 +84,9 @@ public class SpacestationMoveToExit : MonoBehaviour
 		int i = 0;
 		while (i < numberofShips)
 		{
-			// Random.Range with int bounds excludes the upper bound, so the last prefab is never
-			// picked; with a single prefab the range is (0,0) and index 0 is used.
-			int length = ShipPrefabs.Length - 1;
+			// Random.Range with int bounds excludes the upper bound, so Length is passed to let
+			// every prefab be picked; with a single prefab the range is (0,1) and index 0 is used.
+			int length = ShipPrefabs.Length;
 			int upper = Math.Abs(length);
 			int MaxShipLastArrayItem = upper;
 			int RandomShip = UnityEngine.Random.Range(0, MaxShipLastArrayItem);
@@ -226,7 +226,7 @@ public class SpacestationMoveToExit : MonoBehaviour
 	/// </summary>
 	public virtual void GenerateNewCargoShip(object i)
 	{
-		int length = ShipPrefabs.Length - 1;
+		int length = ShipPrefabs.Length;
 		int upper = Math.Abs(length);
 		int MaxShipLastArrayItem = upper;
 		int RandomShip = UnityEngine.Random.Range(0, MaxShipLastArrayItem);
@@ -237,6 +237,7 @@ public class SpacestationMoveToExit : MonoBehaviour
 		Vector3 SpawnPos = GenerateRandomPos("Exit");
 		CargoShip[RuntimeServices.UnboxInt32(i)] = (GameObject)UnityEngine.Object.Instantiate(ShipObj, SpawnPos, Quaternion.identity);
 		TraffStatus[RuntimeServices.UnboxInt32(i)] = TrafficStatus.MovingToStation;
+		IsControlable[RuntimeServices.UnboxInt32(i)] = true;
 	}
 
 	public virtual void HasReachedExit(GameObject Ship, Vector3 Exit, int i)
