@@ -61,8 +61,6 @@ public class SpawnOnTrigger : MonoBehaviour
 			while (b < num)
 			{
 				c[b].SetActive(true);
-				// Runs Start on the object and all its children immediately.
-				c[b].BroadcastMessage("Start");
 				b++;
 			}
 		}
