@@ -59,6 +59,8 @@ public class SwitchCamera : MonoBehaviour
 
 	private bool buttonDown;
 
+	private IEnumerator keepAngleRoutine;
+
 	public Camera currentCam;
 
 	public bool OverCam;
@@ -323,9 +325,12 @@ public class SwitchCamera : MonoBehaviour
 	public virtual void ToggleCinematic(int numb)
 	{
             this.AllCinematicOff();
-            // StopCoroutine by name does not stop KeepAngle, because it was started from an
-            // IEnumerator and not by name. Earlier followers keep running after a switch.
-            this.StopCoroutine("KeepAngle");
+            // The running KeepAngle follower is stopped through its IEnumerator, so only one runs.
+            if (this.keepAngleRoutine != null)
+            {
+                this.StopCoroutine(this.keepAngleRoutine);
+                this.keepAngleRoutine = null;
+            }
             this.CameraToggle[0] = false;
             this.CameraToggle[1] = false;
             this.CameraToggle[2] = false;
@@ -337,17 +342,20 @@ public class SwitchCamera : MonoBehaviour
                 if (numb == 0)
                 {
                     this.CinematicC1.gameObject.SetActive(true);
-                    this.StartCoroutine(this.KeepAngle(this.CinematicC1, this.CinematicTrans1, this.Euler1, this.Dist1));
+                    this.keepAngleRoutine = this.KeepAngle(this.CinematicC1, this.CinematicTrans1, this.Euler1, this.Dist1);
+                    this.StartCoroutine(this.keepAngleRoutine);
                 }
                 if (numb == 1)
                 {
                     this.CinematicC2.gameObject.SetActive(true);
-                    this.StartCoroutine(this.KeepAngle(this.CinematicC2, this.CinematicTrans2, this.Euler2, this.Dist2));
+                    this.keepAngleRoutine = this.KeepAngle(this.CinematicC2, this.CinematicTrans2, this.Euler2, this.Dist2);
+                    this.StartCoroutine(this.keepAngleRoutine);
                 }
                 if (numb == 2)
                 {
                     this.CinematicC3.gameObject.SetActive(true);
-                    this.StartCoroutine(this.KeepAngle(this.CinematicC3, this.CinematicTrans3, this.Euler3, this.Dist3));
+                    this.keepAngleRoutine = this.KeepAngle(this.CinematicC3, this.CinematicTrans3, this.Euler3, this.Dist3);
+                    this.StartCoroutine(this.keepAngleRoutine);
                 }
                 this.ShowRenderTexture = true;
                 this.LastCameraNumbActive = numb;

@@ -839,6 +839,17 @@ namespace UnityEngine
 			}
 		}
 
+		internal static void StopRoutine(MonoBehaviour owner, IEnumerator routine)
+		{
+			foreach (Coroutine c in routines)
+			{
+				if (c.owner == (object)owner && c.routine == routine)
+				{
+					c.done = true;
+				}
+			}
+		}
+
 		// Runs a routine to its next yield and notes what it waits for.
 		static void Advance(Coroutine c)
 		{

@@ -39,6 +39,11 @@ namespace UnityEngine
 			Engine.StopRoutines(this, methodName);
 		}
 
+		public void StopCoroutine(IEnumerator routine)
+		{
+			Engine.StopRoutine(this, routine);
+		}
+
 		public void StopAllCoroutines()
 		{
 			Engine.StopRoutines(this, null);
