@@ -41,6 +41,21 @@ public class MenusGuiTests : LoggedScene
 		NoErrors("TimeControl");
 	}
 
+	// In Ceres' area the hourglass pauses the game and, clicked again, lets it go on; the Escape menu opened and closed
+	// after that leaves time running.
+	[Fact]
+	public void TheMenuClosedAfterTheHourglassResumedLetsTimeRun()
+	{
+		Scene.Play(log, IntoCeres + "\nclick HourGlass\nframes 1");
+		Assert.Equal(0f, Time.timeScale);
+		Line("click HourGlass\nframes 1\nkey Escape");
+		Until(() => GUI.LastFrameText.Contains("Close"), 2);
+		Line("click Close\nframes 1");
+		Assert.Equal(1f, Time.timeScale);
+		Assert.DoesNotContain("Paused", GUI.LastFrameText);
+		NoErrors("TimeControl", "InGameGui");
+	}
+
 	// The area's clock set to a day's last seconds carries into the next day.
 	[Fact]
 	public void TheClockTicksAndCarriesIntoTheNextDay()

@@ -526,6 +526,7 @@ public class TimeControl: MonoBehaviour
 	public virtual void ResumeGame()
 	{
 		Time.timeScale = 1;
+		GamePause = false;
 		ResumeAudio();
 	}
 
