@@ -64,6 +64,9 @@ public class TraderScript : MonoBehaviour {
 		{
 			// Update the Trade Amount for this ship.
 			int i = 0;
+			// Goods already in the cargo bays are not loaded again this pass.
+			for(int k = 0; k < TradeAmount.Length; k++)
+				TradeAmount[k] = 0;
 			
 			// At least one cycle through the cargo space or until all cargo bays have been used to distribute goods.
 			for(int j = 0; j < Need.Length;j++)
@@ -96,6 +99,12 @@ public class TraderScript : MonoBehaviour {
 			}
 			// Put the cargo in the designated cargo bays.
 			DistributeCargo();
+			// Goods that did not fit go back to the space station.
+			for(int k = 0; k < Need.Length; k++)
+			{
+				Avail[k] = Avail[k] + TradeAmount[k];
+				TradeAmount[k] = 0;
+			}
 			// if this ship is full or the space station is empty.
 			bool full = false;
 			// Only the last ShipCargo child decides whether the ship counts as full.
@@ -128,7 +137,7 @@ public class TraderScript : MonoBehaviour {
 			// One loading pass per frame.
 			yield return null;
 		}
-		// Update the Trade Goods of this ship (inside the loop it poured the stowed goods into the bays again).
+		// Update the Trade Goods of this ship.
 		UpdateSpace();
 	}
 	
