@@ -29,9 +29,10 @@ public class TriggerAttackOnPlayer : MonoBehaviour
     {
         if (OkayToScan)
         {
-            // This stops later polls once scanning is allowed, but the scan check below still runs
+            // This stops later polls once scanning is allowed, and the scan check below is skipped
             // on this pass.
             CancelInvoke("CheckIfPlayerIsScanningWithinRange");
+            return;
         }
         GameObject playerUnit;
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((object) UnitManager.GetInstance().PlayerUnitsList);
