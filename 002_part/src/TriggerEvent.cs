@@ -137,9 +137,10 @@ StartCoroutine( Begin ());
 					if(aa>1)
 					{
 						if(Vector3.Distance(transform.position,cc.transform.position)<DistanceToTrigger){
-							// Every ship in range during one check calls this, so the last one
-							// found becomes TriggerObj.
+							// The first ship found in range during one check becomes
+							// TriggerObj.
 							ActivateTrigger(cc);
+							return;
 							}
 					}
 				}//if not null
