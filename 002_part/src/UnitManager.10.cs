@@ -234,13 +234,13 @@ public partial class UnitManager : MonoBehaviour
 							obj2 = RuntimeServices.Coerce(obj2, typeof(GameObject));
 						}
 						playerUnit = (GameObject)obj2;
-						// A live unit whose tag is no longer "Player" is dropped; if it is also
-						// inactive a second RemoveAt removes the next entry too.
+						// A live unit whose tag is no longer "Player" is dropped, and only
+						// once even when it is also inactive.
 						if (playerUnit != null && playerUnit.tag != "Player")
 						{
 							manager.PlayerUnitsList.RemoveAt(index);
 						}
-						if (playerUnit == null)
+						else if (playerUnit == null)
 						{
 							manager.PlayerUnitsList.RemoveAt(index);
 						}
@@ -374,10 +374,11 @@ public partial class UnitManager : MonoBehaviour
 					manager.ClearselectedPlayerUnitsList();
 					manager.ClearGroup("player");
 					manager.Group = GameObject.Find("Group" + groupNumber);
-					// An empty group ends the selection here, and SelectingGroupBool stays true,
-					// so later selections are refused.
+					// An empty group ends the selection here and releases SelectingGroupBool,
+					// so later selections can run.
 					if (RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(manager.Group.GetComponent("Group"), "GroupList"), "length"), 0))
 					{
+						manager.SelectingGroupBool = false;
 						return false;
 					}
 					groupComponent = manager.Group.GetComponent("Group");
