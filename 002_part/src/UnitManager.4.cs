@@ -216,7 +216,7 @@ public partial class UnitManager : MonoBehaviour
                 int i;
                 try {
                     i = 0;
-                    System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(FriendlyUnitsList);
+                    System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(FriendlyUnitsList.ToBuiltin(typeof(object)));
                     while (enumerator.MoveNext())
                     {
                         object friendlyItem = enumerator.Current;
@@ -227,13 +227,14 @@ public partial class UnitManager : MonoBehaviour
                         }
                         if (!ship)
                         {
-                            // Removing while a foreach-style enumerator walks the same list makes
-                            // the next element slide into the removed slot. That element is then
-                            // skipped this tick and i runs one ahead of the real index. Any missed
-                            // dead entry is caught on a later tick.
+                            // The walk runs over a copy, so removing from the live list is safe;
+                            // i only advances past entries that are kept, so it tracks the real index.
                             FriendlyUnitsList.RemoveAt(i);
                         }
-                        i++;
+                        else
+                        {
+                            i++;
+                        }
                     }
                     i = 0;
                     System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(PlayerUnitsList);
@@ -246,13 +247,12 @@ public partial class UnitManager : MonoBehaviour
                             ship2 = (GameObject)RuntimeServices.Coerce(playerItem, typeof(GameObject));
                         }
                         // A ship whose tag is no longer "Player", for example one that changed
-                        // sides, is dropped. It is removed again below if it is also inactive,
-                        // which then removes a second entry at the same index.
+                        // sides, is dropped. It is removed only once, even if it is also inactive.
                         if (ship2 && ship2.tag != "Player")
                         {
                             PlayerUnitsList.RemoveAt(i);
                         }
-                        if (!ship2)
+                        else if (!ship2)
                         {
                             PlayerUnitsList.RemoveAt(i);
                         }
@@ -588,9 +588,8 @@ public partial class UnitManager : MonoBehaviour
         }
     }
     /// <summary>
-    /// Every three seconds, each debris or loot object is marked seen or unseen against each player
-    /// ship in turn. The last ship checked decides the final state, so an object in range of an
-    /// earlier ship can end up marked unseen.
+    /// Every three seconds, each debris or loot object is checked against each player ship in
+    /// turn, and is marked seen if any of those ships has it in radar range, otherwise unseen.
     /// </summary>
     public virtual System.Collections.IEnumerator IsLootDebrisSeenByPlayer()
     {
@@ -598,6 +597,8 @@ public partial class UnitManager : MonoBehaviour
         {
             GameObject[] ListofItems = GameObject.FindGameObjectsWithTag("Debris");
             ListofItems = ((GameObject[])RuntimeServices.AddArrays(typeof(GameObject), ListofItems, GameObject.FindGameObjectsWithTag("Loot")));
+            bool[] seenFlags = new bool[ListofItems.Length];
+            bool[] checkedFlags = new bool[ListofItems.Length];
             System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(PlayerUnitsList);
             while (enumerator.MoveNext())
             {
@@ -611,17 +612,21 @@ public partial class UnitManager : MonoBehaviour
                 // an object exactly at radar range counts as unseen.
                 for (int num = 0; num < ListofItems.Length; num++)
                 {
-                    if (ship.GetComponent("ShipStats"))
+                    if (ship && ship.GetComponent("ShipStats"))
                     {
+                        checkedFlags[num] = true;
                         if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(ship.GetComponent("ShipStats"), "RadarRange"), Vector3.Distance(ship.transform.position, ListofItems[num].transform.position))))
                         {
-                            ListofItems[num].SendMessage("IsSeen", true, SendMessageOptions.DontRequireReceiver);
-                        }
-                        else
-                        {
-                            ListofItems[num].SendMessage("IsSeen", false, SendMessageOptions.DontRequireReceiver);
+                            seenFlags[num] = true;
                         }
                     }
+                }
+            }
+            for (int num = 0; num < ListofItems.Length; num++)
+            {
+                if (checkedFlags[num])
+                {
+                    ListofItems[num].SendMessage("IsSeen", seenFlags[num], SendMessageOptions.DontRequireReceiver);
                 }
             }
             yield return new WaitForSeconds(3f);
