@@ -5,8 +5,8 @@ public partial class UnitManager : MonoBehaviour
 	/// <summary>
 	/// Returns true only when a cargo change was started. The ship must be within ModRange of the
 	/// position, e.g. ModRange 50 with a distance of 40 passes. A positive amount also needs free
-	/// cargo space. A negative amount needs the held trade amount of that type to be greater than
-	/// it.
+	/// cargo space. A negative amount needs the held trade amount of that type to be at least
+	/// its size.
 	/// </summary>
 	public virtual bool ChangeCargoAmount(GameObject ship,int amount , int type , Vector3 position , float ModRange)
     	{
@@ -21,9 +21,9 @@ public partial class UnitManager : MonoBehaviour
        			else if (amount < 0)
        			{
         				int[] trade = ((ShipCargo) ship.GetComponent(typeof(ShipCargo))).GetTradeAmount();
-        			// amount is negative here, so any held amount above it passes. For example,
-        			// with -5 requested, a held amount of 0 passes and -6 would not.
-        			if(trade[type] > amount)
+        			// amount is negative here, so the held amount must cover its size. For example,
+        			// with -5 requested, a held amount of 5 passes and 4 would not.
+        			if(trade[type] >= -amount)
         			{
         	 			// The change runs as a coroutine, so the cargo is not yet updated when
         	 			// true is returned.
@@ -272,16 +272,17 @@ public virtual void  	SetMoveDirectionShips(Vector3  destinationPoint ,  bool  L
 	// This is a temporary marker at the fleet's average position. It is destroyed once the orders
 	// are sent.
 	GameObject go = new GameObject("pointer");
-	int GroupCount = ShipGroup.length;
+	int GroupCount = 0;
 	Vector3 _groupPos = Vector3.zero;
 		
 		foreach(GameObject gos in ShipGroup)
 		{ if(gos){
-			// Null entries add nothing to the sum, but GroupCount still counts them.
+			// Null entries add nothing to the sum or to GroupCount.
 			_groupPos +=  gos.transform.position;
+			GroupCount++;
 		}
 		}	
-	    _groupPos /= GroupCount;
+	    if (GroupCount > 0) _groupPos /= GroupCount;
 		go.transform.position = _groupPos;
 			go.transform.LookAt(destinationPoint, Vector3.up);
 				foreach( GameObject go1 in ShipGroup)
