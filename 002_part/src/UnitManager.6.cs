@@ -65,7 +65,7 @@ public partial class UnitManager : MonoBehaviour
         // change persists in the group.
         for (int i = GroupScript.GroupList.length - 1; i >= 0; i--)
         {
-            if (GroupScript.GroupList[i].tag != "Player")
+            if ((GameObject)GroupScript.GroupList[i] && GroupScript.GroupList[i].tag != "Player")
             {
                 print(GroupScript.GroupList[i].name + " removed from group");
                 GroupScript.GroupList.RemoveAt(i);
