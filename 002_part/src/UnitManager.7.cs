@@ -623,7 +623,7 @@ public partial class UnitManager : MonoBehaviour
 				i++;
 			}
 			int j = 0;
-			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(units);
+			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((UnityScript.Lang.Array)units.Concat(new UnityScript.Lang.Array(), new object[0]));
 			while (enumerator.MoveNext())
 			{
 				object current = enumerator.Current;
@@ -637,6 +637,7 @@ public partial class UnitManager : MonoBehaviour
 				if (gameObject != null && gameObject.tag == "Player")
 				{
 					((CollectionBase)units).RemoveAt(j);
+					j--;
 				}
 				j++;
 			}
@@ -666,7 +667,7 @@ public partial class UnitManager : MonoBehaviour
 				i++;
 			}
 			int j = 0;
-			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(units);
+			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((UnityScript.Lang.Array)units.Concat(new UnityScript.Lang.Array(), new object[0]));
 			while (enumerator.MoveNext())
 			{
 				object current = enumerator.Current;
@@ -678,6 +679,7 @@ public partial class UnitManager : MonoBehaviour
 				if (gameObject != null && gameObject.tag == "Player")
 				{
 					((CollectionBase)units).RemoveAt(j);
+					j--;
 				}
 				j++;
 			}
