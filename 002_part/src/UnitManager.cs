@@ -339,7 +339,7 @@ public partial class UnitManager : MonoBehaviour
         // null pass below.
         for (int i = PlayerUnitsList.length - 1; i >= 0; i--) {
             obj = PlayerUnitsList[i] as GameObject;
-            if (obj.tag != "Player"){
+            if (obj != null && obj.tag != "Player"){
                 PlayerUnitsList.RemoveAt(i);
             }
         }
