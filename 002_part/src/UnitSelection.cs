@@ -55,7 +55,7 @@ public class UnitSelection : MonoBehaviour
         {
             this.Mouse1Up(Input.mousePosition);
         }
-        // These flags stay set after the key is released; only Mouse1Up clears MoveOrder.
+        // These flags stay set after the key is released; only Mouse1Up clears them.
         if (Input.GetKey("m"))
         {
             MoveOrder = true;
@@ -97,7 +97,6 @@ public class UnitSelection : MonoBehaviour
             if (!Attack)
             {
                 UnitManager.GetInstance().SelectPlayerUnitsInArea(selectionPointStart, selectionPointEnd);
-                UnitManager.GetInstance().ClearselectedPlayerUnitsList();
             }
             if (Attack)
             {
@@ -122,6 +121,7 @@ public class UnitSelection : MonoBehaviour
         // Ending the drag stops OnGUI drawing the box.
         mouseLeftDrag = false;
         MoveOrder = false;
+        Attack = false;
     }
 
     public virtual bool IsInRange(Vector2 v1, Vector2 v2)
