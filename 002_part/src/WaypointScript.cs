@@ -208,6 +208,8 @@ public class WaypointScript : MonoBehaviour
             if (!(o is GameObject))
                 o = RuntimeServices.Coerce(o, typeof(GameObject));
             points = (GameObject) o;
+            if (points == null)
+                continue;
             if (points == WaypointObj || points.transform.position.Equals(WaypointObj.transform.position))
             {
                 print("Exists");
