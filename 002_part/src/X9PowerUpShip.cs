@@ -93,7 +93,7 @@ public class X9PowerUpShip : MonoBehaviour
 				{
 					// The first player unit within PowerUpDistance of any target triggers the
 					// change and ends the scan.
-					bool flag2 = !(Vector3.Distance(gameObject.transform.position, targetShips[i].transform.position) >= this.PowerUpDistance);
+					bool flag2 = targetShips[i] && !(Vector3.Distance(gameObject.transform.position, targetShips[i].transform.position) >= this.PowerUpDistance);
 					if (flag2)
 					{
 						this.TriggerChange();
@@ -120,6 +120,10 @@ public class X9PowerUpShip : MonoBehaviour
 		// finish after the ships are destroyed.
 		for (shipsReplaceLen = targetShips.Length, i = 0; i < shipsReplaceLen; i++)
 		{
+			if (!targetShips[i])
+			{
+				continue;
+			}
 			int particleSystemsLength2 = 0;
 			Component[] particleSystems = targetShips[i].GetComponentsInChildren(typeof(ParticleSystem));
 			for (particleSystemsLength = particleSystems.Length, particleSystemsLength2 = 0; particleSystemsLength2 < particleSystemsLength; particleSystemsLength2++)
@@ -147,6 +151,11 @@ public class X9PowerUpShip : MonoBehaviour
 		GameObject[] targetShips3 = this.TargetShip;
 		for (targetShipsLength = targetShips3.Length; i3 < targetShipsLength; i3++)
 		{
+			if (!targetShips3[i3])
+			{
+				ShipsReplaceCount++;
+				continue;
+			}
 			// ShipToReplace is indexed in step with TargetShip, so it needs at least as many
 			// entries.
 			this.ShipToReplace[ShipsReplaceCount].SetActive(true);
