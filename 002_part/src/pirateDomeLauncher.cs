@@ -98,6 +98,7 @@ public class pirateDomeLauncher : MonoBehaviour
 	{
 		if (!HostileDetected)
 		{
+			HostileDetected = true;
 			StartCoroutine_Auto(DoLaunch());
 		}
 	}
