@@ -224,7 +224,7 @@ public class tacticalMapScript : MonoBehaviour
 				{
 					AttackLine.AddComponent(typeof(LineRenderer));
 					LineR = (LineRenderer)AttackLine.GetComponent(typeof(LineRenderer));
-					LineR.material = new Material (Shader.Find("Transparent/Cutout/SoftEdgeUnlit"));
+					LineR.material = new Material (Shader.Find("Transparent/Cutout/Soft Edge Unlit"));
 					LineR.SetColors(AttackC1, AttackC2);
 					LineR.SetWidth(width, width);
 					LineR.SetVertexCount(2);
