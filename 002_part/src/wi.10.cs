@@ -568,13 +568,16 @@ public partial class wi : MonoBehaviour
                         if (ExistingShip.transform.Find(tPlace).GetComponentInChildren<ModuleBase>())
                             Destroy(ExistingShip.transform.Find(tPlace).GetComponentInChildren<ModuleBase>().gameObject);
 
-                        GameObject specificItem4 = Instantiate(AllPrefs.ReturnObj(tPath)) as GameObject;
-                        specificItem4.name = tSlot;
-                        specificItem4.transform.position = ExistingShip.transform.Find(tPlace).transform.position;
-                        specificItem4.transform.rotation = ExistingShip.transform.Find(tPlace).transform.rotation;
-                        specificItem4.transform.parent = ExistingShip.transform.Find(tPlace);
-                        LoadScript(RootID, specificItem4.GetComponent<ModuleBase>(), tPlace + ":" + tSlot + ":BridgeModuleBaseScript");
-                        Debug.Log(specificItem4 + " " + specificItem4.transform.parent);
+                        GameObject BridgePrefab = AllPrefs.ReturnObj(tPath);
+                        if (BridgePrefab) {
+                            GameObject specificItem4 = Instantiate(BridgePrefab) as GameObject;
+                            specificItem4.name = tSlot;
+                            specificItem4.transform.position = ExistingShip.transform.Find(tPlace).transform.position;
+                            specificItem4.transform.rotation = ExistingShip.transform.Find(tPlace).transform.rotation;
+                            specificItem4.transform.parent = ExistingShip.transform.Find(tPlace);
+                            LoadScript(RootID, specificItem4.GetComponent<ModuleBase>(), tPlace + ":" + tSlot + ":BridgeModuleBaseScript");
+                            Debug.Log(specificItem4 + " " + specificItem4.transform.parent);
+                        }
                     }
                 }
 
