@@ -343,16 +343,17 @@ public virtual void SaveSceneState()
 		}
 		foreach(GameObject x in UnitManager.GetInstance().PlayerHostileUnitsList)
 		{
-		  // Each safe area overwrites canSave, so for every hostile only the last SafeAreaCode
-		  // checked decides, and the last hostile decides the result.
+		  // A hostile inside any safe area is allowed; one outside every safe area refuses the save.
+		  bool inSafeArea=false;
 		  foreach(SafeAreaCode j in FindObjectsOfType(typeof(SafeAreaCode)))
 			if(j.CheckIfShipIsWithinRange(x))
-			  canSave=true;
-			else
-			{
+			  inSafeArea=true;
+		  if(!inSafeArea)
+		  {
 			  Debug.Log(x.name+" Save is not allowed");
-			  canSave=false;
-			}
+			  return false;
+		  }
+		  canSave=true;
 		}
 		return canSave;
 		}
