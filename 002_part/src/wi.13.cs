@@ -222,9 +222,12 @@ public partial class wi : UnityEngine.MonoBehaviour {
                     if (!players[index].GetComponent(typeof(UnityEngine.Collider)) && ((SaveGameID)players[index].GetComponent(typeof(SaveGameID))).SaveGID == mainPlayerId) {
                         owner.LoadScript(0, playerHandler, "playerHandler");
                         playerHandler.SetPlayerShip(players[index].transform);
-                        // Unlike the scene path, there is no Exists check on CeresBoolData here.
-                        ceresBoolData = ES2.LoadArray<bool>(owner.filename + "?tag=CeresBoolData");
-                        owner.StartCoroutine_Auto(((CeresAIManager)UnityEngine.GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(ceresBoolData));
+                        // As in the scene path, CeresBoolData is only read when the tag exists.
+                        if (ES2.Exists(owner.filename + "?tag=CeresBoolData")) {
+                            ceresBoolData = ES2.LoadArray<bool>(owner.filename + "?tag=CeresBoolData");
+                            owner.StartCoroutine_Auto(((CeresAIManager)UnityEngine.GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(ceresBoolData));
+                        } else
+                            UnityEngine.Debug.LogError("Ceres Bool Data does not EXISTS!");
                         if (ES2.Exists(owner.filename + "?tag=AchievementsData")) {
                             achievementsData = ES2.LoadArray<int>(owner.filename + "?tag=AchievementsData");
                             if (UnityEngine.GameObject.Find("SteamStuff"))
@@ -273,6 +276,7 @@ public partial class wi : UnityEngine.MonoBehaviour {
                 ((CameraNumpadMove)UnityEngine.Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
                 owner.ShowSaveGameWindow = false;
                 ((SolarSystemGui)UnityEngine.GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui))).ShowMenu = false;
+                playerHandler.CheckPlayer = true;
                 return Yield(2, new UnityEngine.WaitForSeconds(0.2F));
             }
         }
