@@ -207,7 +207,13 @@ public partial class wi : MonoBehaviour
 		while (true)
 		{
 			int i = 0;
-			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(SaveGameIDList);
+			List<object> snapshot = new List<object>();
+			IEnumerator source = UnityRuntimeServices.GetEnumerator(SaveGameIDList);
+			while (source.MoveNext())
+			{
+				snapshot.Add(source.Current);
+			}
+			IEnumerator enumerator = snapshot.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
 				object current = enumerator.Current;
@@ -217,7 +223,7 @@ public partial class wi : MonoBehaviour
 				// whose object is gone.
 				if (!SGI)
 				{
-					SaveGameIDList.RemoveAt(i);
+					SaveGameIDList.Remove(SGI);
 				}
 				i++;
 				// It yields once per element, so the scan is spread over several frames and not
@@ -256,7 +262,7 @@ public partial class wi : MonoBehaviour
 				}
 				if ((bool)val.parent)
 				{
-					if (((UnityEngine.Object)val.parent).name == "MissionHandler" && ((UnityEngine.Object)val.parent).name == "Encounters")
+					if (((UnityEngine.Object)val.parent).name == "MissionHandler" || ((UnityEngine.Object)val.parent).name == "Encounters")
 					{
 						flag = false;
 					}
