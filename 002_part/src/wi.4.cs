@@ -289,6 +289,10 @@ public partial class wi : UnityEngine.MonoBehaviour {
 		int num = 0;
 		string[] pOIStrings = POIStrings;
 		for (int num2 = ((global::System.Array)pOIStrings).Length; num < num2; num++) {
+			if (pOIStrings[num] == null) {
+				continue;
+			}
+
 			int saveId = int.Parse(pOIStrings[num].Substring(0, pOIStrings[num].IndexOf(":")));
 			IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(UnityEngine.GameObject.Find("PlacesOfInterest").transform);
 			while (enumerator.MoveNext()) {
@@ -392,16 +396,24 @@ public partial class wi : UnityEngine.MonoBehaviour {
 					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, transform2);
 					((DialogTrigger)(object)transform2.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow = false;
 					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, transform2);
-				} else if ((bool)(DialogTreeScript)(object)transform2.GetComponent(typeof(DialogTreeScript))) {
+				}
+
+				if ((bool)(DialogTreeScript)(object)transform2.GetComponent(typeof(DialogTreeScript))) {
 					int i = 0;
 					UnityEngine.Component[] componentsInChildren = transform2.GetComponentsInChildren(typeof(UnityEngine.MonoBehaviour));
-					// Unlike the save path, every MonoBehaviour here must sit on an object with a
-					// SaveGameID.
+					// As in the save path, a MonoBehaviour on an object without a SaveGameID is
+					// skipped.
 					for (int num = ((global::System.Array)componentsInChildren).Length; i < num; i++) {
+						if (!(bool)(SaveGameID)(object)((UnityEngine.MonoBehaviour)componentsInChildren[i]).transform.GetComponent(typeof(SaveGameID))) {
+							continue;
+						}
+
 						int sGID2 = ((SaveGameID)(object)((UnityEngine.MonoBehaviour)componentsInChildren[i]).transform.GetComponent(typeof(SaveGameID))).SaveGID;
 						UnityEngine.Debug.Log((object)("Loading " + componentsInChildren[i]));
 						LoadScript(sGID2, ((object)componentsInChildren[i]).GetType(), Boo.Lang.Runtime.RuntimeServices.op_Addition(((object)componentsInChildren[i]).GetType().Name, (object)"Script"));
-						((DialogTrigger)(object)transform2.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow = false;
+						if ((bool)(DialogTrigger)(object)transform2.GetComponentInChildren(typeof(DialogTrigger))) {
+							((DialogTrigger)(object)transform2.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow = false;
+						}
 						UnityScript.Lang.UnityRuntimeServices.Update(enumerator, transform2);
 					}
 				}
