@@ -57,15 +57,17 @@ public partial class wi : MonoBehaviour
         {
             var component = crew.GetComponentsInChildren(typeof(DialogTreeScript));
             // Each captain with a SaveGameID is saved under its own id, not the ship's.
-            // GetComponent on a child that has no SaveGameID would fail inside this loop.
+            // Children without a SaveGameID of their own are skipped inside this loop.
             for (int i = 0; i < component.Length; i++)
                 if ((bool)(component[i].transform.GetComponent(typeof(SaveGameID))))
                 {
                     var componentsInChildren = component[i].transform.GetComponentsInChildren(typeof(MonoBehaviour));
                     for (int j = 0; j < componentsInChildren.Length; j++)
                     {
+                        if (!(bool)componentsInChildren[j].transform.GetComponent(typeof(SaveGameID)))
+                            continue;
                         var saveGid = ((SaveGameID)componentsInChildren[j].transform.GetComponent(typeof(SaveGameID))).SaveGID;
-                        SaveScript(saveGid, componentsInChildren[j].GetType(), RuntimeServices.op_Addition(componentsInChildren[j].GetType().Name, "Script"));
+                        SaveScript(saveGid, componentsInChildren[j], RuntimeServices.op_Addition(componentsInChildren[j].GetType().Name, "Script"));
                     }
                 }
 
