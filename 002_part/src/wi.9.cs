@@ -98,9 +98,10 @@ public partial class wi : MonoBehaviour
 					for (var x = 0; x < t.GetComponentsInChildren(typeof(DialogTreeScript)).Length; x++) {
 						if (((DialogTreeScript)t.GetComponentsInChildren(typeof(DialogTreeScript))[x]).transform.GetComponent(typeof(SaveGameID))) {
 							for (var y = 0; y < ((DialogTreeScript)t.GetComponentsInChildren(typeof(DialogTreeScript))[x]).transform.GetComponentsInChildren(typeof(MonoBehaviour)).Length; y++) {
+								if (!((DialogTreeScript)t.GetComponentsInChildren(typeof(DialogTreeScript))[x]).transform.GetComponentsInChildren(typeof(MonoBehaviour))[y].transform.GetComponent(typeof(SaveGameID))) continue;
 								var index = ((SaveGameID)((DialogTreeScript)t.GetComponentsInChildren(typeof(DialogTreeScript))[x]).transform.GetComponentsInChildren(typeof(MonoBehaviour))[y].transform.GetComponent(typeof(SaveGameID))).SaveGID;
 								
-								this.SaveScript(index, ((DialogTreeScript)t.GetComponentsInChildren(typeof(DialogTreeScript))[x]).transform.GetComponentsInChildren(typeof(MonoBehaviour))[y].GetType(), ((DialogTreeScript)t.GetComponentsInChildren(typeof(DialogTreeScript))[x]).transform.GetComponentsInChildren(typeof(MonoBehaviour))[y].GetType().Name + "Script");
+								this.SaveScript(index, ((DialogTreeScript)t.GetComponentsInChildren(typeof(DialogTreeScript))[x]).transform.GetComponentsInChildren(typeof(MonoBehaviour))[y], ((DialogTreeScript)t.GetComponentsInChildren(typeof(DialogTreeScript))[x]).transform.GetComponentsInChildren(typeof(MonoBehaviour))[y].GetType().Name + "Script");
 							}
 						}
 					}
