@@ -32,8 +32,8 @@ public partial class wi : UnityEngine.MonoBehaviour
             this.Saved = 0;
             // Swaps the last path segment, e.g. "Saves/Slot1/Solar" becomes
             // "Saves/Slot1/PlayerData". filename must contain "/", or Substring gets -1 and
-            // throws. This branch does not restore filename, so it still points at PlayerData when
-            // it returns.
+            // throws. The map path is kept and restored before the save-list update.
+            var temp = this.filename;
             this.filename = this.filename.Substring(0,this.filename.LastIndexOf("/"));
             this.filename = this.filename + "/PlayerData";
             UnityEngine.Debug.Log(this.filename);
@@ -106,6 +106,7 @@ public partial class wi : UnityEngine.MonoBehaviour
             this.SaveAllMissionHandlers();
             this.SaveUnitManager();
             UnityEngine.Debug.Log("Saving Done");
+            this.filename = temp;
             this.UpdateSaveGameList();
             this.ShowSaveGameNotifier = false;
             return;
