@@ -163,7 +163,7 @@ public class GameEnd : MonoBehaviour
             ShowGui = false;
             GUITest.GetInstance().AllGUIBool(true);
             GameObject.Find("CombatCamera").SendMessage("ToggleInput", true);
-            Time.timeScale = 1f;
+            GameObject.Find("Gui").BroadcastMessage("ResumeGame", SendMessageOptions.DontRequireReceiver);
         }
 
         GUILayout.EndHorizontal();
