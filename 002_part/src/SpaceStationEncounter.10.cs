@@ -290,7 +290,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
                         station.transID = ((Object)station.transform).GetInstanceID();
                         // The background is found by name only when none is assigned. It is then
                         // unparented so it does not move with the station.
-                        if (!station.StationBackground) { station.StationBackground = (Transform)GameObject.Find("StationBackground").transform; }
+                        if (!station.StationBackground && GameObject.Find("StationBackground")) { station.StationBackground = (Transform)GameObject.Find("StationBackground").transform; }
                         if (station.StationBackground)
                         {
                             station.StationBackground.parent = null;
