@@ -136,7 +136,6 @@ public partial class SpaceStationEncounter : MonoBehaviour {
 
         ReleasePoint = transform.Find("ReleasePoint");
 
-        TradeName = TradeStuff.TradeName;
         TradeImages = TradeStuff.GetInstance().TradeImage;
 
         // TradeResources refers to the ShipCargo's TradeAmount array itself, so stock changes here
