@@ -237,7 +237,7 @@ public partial class UnitManager : MonoBehaviour
                         }
                     }
                     i = 0;
-                    System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(PlayerUnitsList);
+                    System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(PlayerUnitsList.ToBuiltin(typeof(object)));
                     while (enumerator2.MoveNext())
                     {
                         object playerItem = enumerator2.Current;
@@ -260,10 +260,13 @@ public partial class UnitManager : MonoBehaviour
                         {
                             PlayerUnitsList.RemoveAt(i);
                         }
-                        i++;
+                        else
+                        {
+                            i++;
+                        }
                     }
                     i = 0;
-                    System.Collections.IEnumerator enumerator3 = UnityRuntimeServices.GetEnumerator(PlayerHostileUnitsList);
+                    System.Collections.IEnumerator enumerator3 = UnityRuntimeServices.GetEnumerator(PlayerHostileUnitsList.ToBuiltin(typeof(object)));
                     while (enumerator3.MoveNext())
                     {
                         object hostileItem = enumerator3.Current;
@@ -276,7 +279,10 @@ public partial class UnitManager : MonoBehaviour
                         {
                             PlayerHostileUnitsList.RemoveAt(i);
                         }
-                        i++;
+                        else
+                        {
+                            i++;
+                        }
                     }
                     i = 0;
                     int hostileIndex = 0;
