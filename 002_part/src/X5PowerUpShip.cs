@@ -70,7 +70,7 @@ public class X5PowerUpShip : MonoBehaviour
 			GameObject gameObject = (GameObject)(obj as GameObject ?? RuntimeServices.Coerce(obj, typeof(GameObject)));
 			// Triggers when any player unit is strictly closer than PowerUpDistance, e.g. 299
 			// units away with the default 300.
-			bool flag = (!gameObject ? false : !(Vector3.Distance(gameObject.transform.position, this.TargetShip.transform.position) >= this.PowerUpDistance));
+			bool flag = (!gameObject || !this.TargetShip ? false : !(Vector3.Distance(gameObject.transform.position, this.TargetShip.transform.position) >= this.PowerUpDistance));
 			if (flag)
 			{
 				this.StartCoroutine(this.TriggerChange());
