@@ -42,6 +42,7 @@ public virtual void SaveAll()
         // Swaps to a sibling "PlayerData" file in the same folder, e.g. "Saves/Slot1/Solar System"
         // becomes "Saves/Slot1/PlayerData". LastIndexOf returns -1 when there is no "/", and
         // Substring then throws, so filename must contain a slash.
+        string TempMo = filename;
         filename = filename.Substring(0, filename.LastIndexOf("/"));
         filename += "/PlayerData";
         UnityEngine.Debug.Log(filename);
@@ -122,6 +123,7 @@ public virtual void SaveAll()
         SaveAllMissionHandlers();
         SaveUnitManager();
         UnityEngine.Debug.Log("Saving Done");
+        filename = TempMo;
         UpdateSaveGameList();
         ShowSaveGameNotifier = false;
     }
