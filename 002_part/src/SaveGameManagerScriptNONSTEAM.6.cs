@@ -534,7 +534,8 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                     UnityRuntimeServices.Update(enumerator, transform2);
                     ((DialogTrigger) transform2.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow = false;
                     UnityRuntimeServices.Update(enumerator, transform2);
-                } else if ((bool)((DialogTreeScript)transform2.GetComponent(typeof(DialogTreeScript))))
+                }
+                if ((bool)((DialogTreeScript)transform2.GetComponent(typeof(DialogTreeScript))))
                 {
                     int i = 0;
                     Component[] MB = transform2.GetComponentsInChildren(typeof(MonoBehaviour));
