@@ -196,8 +196,13 @@ public partial class SaveGameManagerScript : MonoBehaviour
 				{
 					LoadScript(0, PlayerH, "playerHandler");
 					PlayerH.SetPlayerShip(playerObjects[i].transform);
-					// Unlike the scene load, this reads CeresBoolData without checking that the
-					// tag exists.
+					// As in the scene load, a missing Ceres entry skips the Ceres data and the
+					// achievements.
+					if (!ES2.Exists(RuntimeServices.op_Addition(filename, "?tag=CeresBoolData")))
+					{
+						Debug.LogError("Ceres Bool Data does not EXISTS!");
+						continue;
+					}
 					bool[] data = ES2.LoadArray<bool>(RuntimeServices.op_Addition(filename, "?tag=CeresBoolData"));
 					StartCoroutine(((CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(data));
 					if (!ES2.Exists(RuntimeServices.op_Addition(filename, "?tag=AchievementsData")))
