@@ -176,12 +176,16 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
         PlayerH.CheckPlayer = false;
         foreach (GameObject gameObject in GameObject.FindGameObjectsWithTag("Player"))
         {
-            // Same player-ship match as in the area load. Here CeresBoolData is read without an
-            // existence check.
+            // Same player-ship match and CeresBoolData check as in the area load.
             if (!(bool)(gameObject.GetComponent(typeof(Collider)) as Collider) && ((SaveGameID)gameObject.GetComponent(typeof(SaveGameID))).SaveGID == playerId)
             {
                 this.LoadScript(0, (object)PlayerH, "playerHandler");
                 PlayerH.SetPlayerShip(gameObject.transform);
+                if (!(bool)ES2.Exists(RuntimeServices.op_Addition(this.filename, (object)"?tag=CeresBoolData")))
+                {
+                    Debug.LogError((object)"Ceres Bool Data does not EXISTS!");
+                    continue;
+                }
                 bool[] newarrbool = (bool[])ES2.LoadArray<bool>(RuntimeServices.op_Addition(this.filename, (object)"?tag=CeresBoolData"));
                 this.StartCoroutine_Auto(((CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(newarrbool));
                 if ((bool)ES2.Exists(RuntimeServices.op_Addition(this.filename, (object)"?tag=AchievementsData")))
