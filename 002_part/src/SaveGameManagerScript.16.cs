@@ -572,8 +572,8 @@ public partial class SaveGameManagerScript : MonoBehaviour
                 this.mainPlayerId = ES2.Load<int>(RuntimeServices.op_Addition(this.manager.filename, "?tag=MainPlayerID"));
                 UnityEngine.Debug.Log(RuntimeServices.op_Addition("Loaded player ID ", (object)this.mainPlayerId));
                 this.playerHandler = (PlayerHandler) UnityEngine.GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
-                // Player checks are paused while the ship is being assigned. The Start broadcast
-                // after the wait follows the restore.
+                // Player checks are paused while the ship is being assigned, until the restore
+                // below is done.
                 this.playerHandler.CheckPlayer = false;
                 this.index = 0;
                 this.players = UnityEngine.GameObject.FindGameObjectsWithTag("Player");
@@ -584,10 +584,14 @@ public partial class SaveGameManagerScript : MonoBehaviour
                     {
                         this.manager.LoadScript(0, (object)this.playerHandler, "playerHandler");
                         this.playerHandler.SetPlayerShip(this.players[this.index].transform);
-                        // Unlike the scene loader, this path does not check that CeresBoolData
-                        // exists before reading it.
-                        this.ceresBoolData = ES2.LoadArray<bool>(RuntimeServices.op_Addition(this.manager.filename, "?tag=CeresBoolData"));
-                        this.manager.StartCoroutine_Auto(((CeresAIManager) UnityEngine.GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(this.ceresBoolData));
+                        // As in the scene loader, CeresBoolData is read only when it exists.
+                        if (ES2.Exists(RuntimeServices.op_Addition(this.manager.filename, "?tag=CeresBoolData")))
+                        {
+                            this.ceresBoolData = ES2.LoadArray<bool>(RuntimeServices.op_Addition(this.manager.filename, "?tag=CeresBoolData"));
+                            this.manager.StartCoroutine_Auto(((CeresAIManager) UnityEngine.GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(this.ceresBoolData));
+                        }
+                        else
+                            UnityEngine.Debug.LogError("Ceres Bool Data does not EXISTS!");
                         if (ES2.Exists(RuntimeServices.op_Addition(this.manager.filename, "?tag=AchievementsData")))
                         {
                             this.achievementsData = ES2.LoadArray<int>(RuntimeServices.op_Addition(this.manager.filename, "?tag=AchievementsData"));
@@ -637,6 +641,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
                 ((CameraNumpadMove) UnityEngine.Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
                 this.manager.ShowSaveGameWindow = false;
                 ((SolarSystemGui) UnityEngine.GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui))).ShowMenu = false;
+                this.playerHandler.CheckPlayer = true;
                 return Yield(2, new WaitForSeconds(0.2f));
             }
         }
