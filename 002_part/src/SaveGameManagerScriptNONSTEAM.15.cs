@@ -313,10 +313,14 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 					{
 						owner.LoadScript(0, playerHandler, "playerHandler");
 						playerHandler.SetPlayerShip(players[playerIndex].transform);
-						// Unlike the scene loader, CeresBoolData is read here without an existence
-						// check.
-						ceresBoolData = ES2.LoadArray<bool>(RuntimeServices.op_Addition(owner.filename, "?tag=CeresBoolData"));
-						owner.StartCoroutine(((CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(ceresBoolData));
+						// As in the scene loader, CeresBoolData is read only when it exists.
+						if (ES2.Exists(RuntimeServices.op_Addition(owner.filename, "?tag=CeresBoolData")))
+						{
+							ceresBoolData = ES2.LoadArray<bool>(RuntimeServices.op_Addition(owner.filename, "?tag=CeresBoolData"));
+							owner.StartCoroutine(((CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(ceresBoolData));
+						}
+						else
+							Debug.LogError("Ceres Bool Data does not EXISTS!");
 						if (ES2.Exists(RuntimeServices.op_Addition(owner.filename, "?tag=AchievementsData")))
 						{
 							achievementsData = ES2.LoadArray<int>(RuntimeServices.op_Addition(owner.filename, "?tag=AchievementsData"));
