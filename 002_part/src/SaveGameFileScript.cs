@@ -191,8 +191,13 @@ public partial class SaveGameFileScript : MonoBehaviour
 			{
 				LoadScript((0), PlayerH, "playerHandler");
 				PlayerH.SetPlayerShip(players[i].transform);
-				// Unlike the scene load, this has no existence check, so the CeresBoolData tag
-				// must be in the file.
+				// As in the scene load, a missing CeresBoolData tag skips the Ceres data and the
+				// achievements.
+				if (!ES2.Exists(((((filename) + "?tag=") + "CeresBoolData"))))
+				{
+					Debug.LogError("Ceres Bool Data does not EXISTS!");
+					continue;
+				}
 				var newarrbool = ES2.LoadArray<bool>(((((filename) + "?tag=") + "CeresBoolData")));
 				StartCoroutine_Auto(((CeresAIManager) GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(newarrbool));
 				if (ES2.Exists(((((filename) + "?tag=") + "AchievementsData"))))
