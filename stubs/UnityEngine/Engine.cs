@@ -828,22 +828,12 @@ namespace UnityEngine
 			return null;
 		}
 
-		internal static void StopRoutines(MonoBehaviour owner, string name)
+		// Stops the owner's routines: all, those started by the name, or the one routine given.
+		internal static void StopRoutines(MonoBehaviour owner, string name, IEnumerator routine = null)
 		{
 			foreach (Coroutine c in routines)
 			{
-				if (c.owner == (object)owner && (name == null || c.methodName == name))
-				{
-					c.done = true;
-				}
-			}
-		}
-
-		internal static void StopRoutine(MonoBehaviour owner, IEnumerator routine)
-		{
-			foreach (Coroutine c in routines)
-			{
-				if (c.owner == (object)owner && c.routine == routine)
+				if (c.owner == (object)owner && (routine != null ? c.routine == routine : name == null || c.methodName == name))
 				{
 					c.done = true;
 				}

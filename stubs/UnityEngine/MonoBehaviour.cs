@@ -41,7 +41,7 @@ namespace UnityEngine
 
 		public void StopCoroutine(IEnumerator routine)
 		{
-			Engine.StopRoutine(this, routine);
+			Engine.StopRoutines(this, null, routine);
 		}
 
 		public void StopAllCoroutines()
