@@ -1,4 +1,4 @@
-// The smaller story encounters of 001_part, each in its mission's area (MissionList) reached by the body of that name:
+// The smaller story encounters, each in its mission's area (MissionList) reached by the body of that name:
 // the lost viking (27), the hoarded data (33), the faculty (31), the wandering rogues and the watery grave (the host's 28
 // and 29). Their scripts stand on the kept encounter (StoryScripts) where they message it, else on an area object.
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The story areas of 001_part's encounters: each a combat area, named as its mission's area object in MissionList and
+// The story areas of the encounters: each a combat area, named as its mission's area object in MissionList and
 // reached from the map by the body of that name (MapBodies). The missions and their encounters are kept from the map
 // (Scenes.Missions.cs); an area puts its encounter's scripts on the kept encounter while it is loaded, so that they
 // find the area's objects and stop with it. One Scenes.<encounter>.cs a story area.

@@ -1,4 +1,4 @@
-// The smaller story encounters of 001_part, each reached as the host reaches it: its opening on arrival and its ending
+// The smaller story encounters, each reached as the host reaches it: its opening on arrival and its ending
 // on the player's actions, with no exception through the encounter's code.
 using UnityEngine;
 using Xunit;

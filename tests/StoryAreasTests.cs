@@ -1,4 +1,4 @@
-// The story encounters of 001_part in their areas, as the host builds them: from the start onto the map, a course to
+// The story encounters in their areas, as the host builds them: from the start onto the map, a course to
 // the area's body and in; the encounter opens on arrival and ends on what the player does.
 using System;
 using UnityEngine;
