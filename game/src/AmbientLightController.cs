@@ -18,7 +18,7 @@ public class AmbientLightController : MonoBehaviour
     {
         ColorInside = Color.white;
         ColorOutside = Color.white;
-        duration = (float)5;
+        duration = 5;
     }
 
     public virtual void Start()
@@ -26,21 +26,21 @@ public class AmbientLightController : MonoBehaviour
         Cam = GameObject.Find("CombatCamera").transform;
         // Store the camera's current mask as the outside mask, so ToggleCameraSeeLayer(false)
         // restores the mask the camera started with.
-        OutsideCullingMask = (int)(LayerMask)((Component)Cam).camera.cullingMask;
+        OutsideCullingMask = (int)(LayerMask)Cam.camera.cullingMask;
         ColorOutside = RenderSettings.ambientLight;
     }
     public virtual void Update()
     {
         // The Entering and Exiting flags start each fade once per zone change, not on every frame
         // the camera stays inside or outside.
-        if (((Component)this).renderer.bounds.Contains(Cam.position)) {
-            if (!((Boolean)Entering)) FadeColorToBlack();
+        if (renderer.bounds.Contains(Cam.position)) {
+            if (!Entering) FadeColorToBlack();
         }
-        else if (!((Boolean)Exiting)) FadeColorToLight();
+        else if (!Exiting) FadeColorToLight();
     }
     public virtual void ToggleCameraSeeLayer(bool @bool)
     {
-        if (@bool) ((Component)Cam).camera.cullingMask = (int)(InsideCullingMask); else ((Component)Cam).camera.cullingMask = (int)(OutsideCullingMask);
+        if (@bool) Cam.camera.cullingMask = (int)(InsideCullingMask); else Cam.camera.cullingMask = (int)(OutsideCullingMask);
     }
     public virtual void FadeColorToBlack()
     {
@@ -48,7 +48,7 @@ public class AmbientLightController : MonoBehaviour
         Exiting = false;
         startColor = ColorOutside;
         endColor = ColorInside;
-        t = (float)0;
+        t = 0;
         StartCoroutine_Auto(Lerp());
     }
     public virtual void FadeColorToLight()
@@ -57,14 +57,14 @@ public class AmbientLightController : MonoBehaviour
         Exiting = true;
         startColor = ColorInside;
         endColor = ColorOutside;
-        t = (float)0;
+        t = 0;
         StartCoroutine_Auto(Lerp());
     }
     public virtual void SetColorToLight()
     {
         Entering = false;
         Exiting = true;
-        t = (float)1;
+        t = 1;
         RenderSettings.ambientLight = ColorOutside;
     }
     public virtual System.Collections.IEnumerator Lerp()
@@ -74,7 +74,7 @@ public class AmbientLightController : MonoBehaviour
         while (true)
         {
             RenderSettings.ambientLight = Color.Lerp(startColor, endColor, t);
-            if (!((Boolean)(t >= 1))) {
+            if (!(t >= 1)) {
                 t += Time.deltaTime / duration;
             }
             else {

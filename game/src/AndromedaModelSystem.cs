@@ -23,9 +23,9 @@ public class AndromedaModelSystem : MonoBehaviour
     public float ySpeed;
     public AndromedaModelSystem()
     {
-        floatUpSpeed = (float)0.01f;
-        floatDownSpeed = (float)0.01f;
-        shakeIntensity = (float)0.1f;
+        floatUpSpeed = 0.01f;
+        floatDownSpeed = 0.01f;
+        shakeIntensity = 0.1f;
         maxFlicker = 1;
         xSpeed = 1;
         ySpeed = 1;
@@ -33,25 +33,25 @@ public class AndromedaModelSystem : MonoBehaviour
 
     public virtual void Start()
     {
-        floatup = (bool)false;
-        if (hologramModel == (UnityEngine.Object)null) Debug.LogError("You need to apply a model to the Hologram Model slot. The model must contain 1st the the Hologram Static Shader then the Hologram Solid Shader. Refer to the demo scene for an example if needed.");
+        floatup = false;
+        if (hologramModel == null) Debug.LogError("You need to apply a model to the Hologram Model slot. The model must contain 1st the the Hologram Static Shader then the Hologram Solid Shader. Refer to the demo scene for an example if needed.");
     }
     public virtual void Update()
     {
-        ((Component)this).transform.Rotate(Vector3.right * rotateSpeed);
-        ((Component)this).transform.Rotate(Vector3.up * rotateSpeed, Space.World);
+        transform.Rotate(Vector3.right * rotateSpeed);
+        transform.Rotate(Vector3.up * rotateSpeed, Space.World);
         // Zeroing the x and then the z euler angle every frame cancels the tilt from the first
         // Rotate. Only the spin around the world up axis remains.
-        Quaternion rotation = ((Component)this).transform.rotation;
+        Quaternion rotation = transform.rotation;
         Vector3 angles = rotation.eulerAngles;
-        angles.x = (float)0;
+        angles.x = 0;
         rotation.eulerAngles = angles;
-        ((Component)this).transform.rotation = rotation;
-        rotation = ((Component)this).transform.rotation;
+        transform.rotation = rotation;
+        rotation = transform.rotation;
         angles = rotation.eulerAngles;
-        angles.z = (float)0;
+        angles.z = 0;
         rotation.eulerAngles = angles;
-        ((Component)this).transform.rotation = rotation;
+        transform.rotation = rotation;
         // Offsets come from Time.time rather than being accumulated, so the texture scrolls xSpeed
         // and ySpeed units per second.
         offsetX = Time.time * xSpeed;
@@ -63,30 +63,30 @@ public class AndromedaModelSystem : MonoBehaviour
         // clamp.
         flickerSpeed = UnityEngine.Random.Range(minFlicker, maxFlicker);
         Color color = hologramModel.renderer.material.color;
-        color.a = (float)flickerSpeed;
+        color.a = flickerSpeed;
         hologramModel.renderer.material.color = color;
-        if (!((Single)maxFlicker <= 2)) Debug.LogError("Max flicker amount should not exceed 2");
-        if (!((Single)minFlicker >= -1)) Debug.LogError("Min flicker amount should not go below -1");
+        if (!(maxFlicker <= 2)) Debug.LogError("Max flicker amount should not exceed 2");
+        if (!(minFlicker >= -1)) Debug.LogError("Min flicker amount should not go below -1");
         hologramModel.renderer.material.mainTextureOffset = new Vector2(offsetX, offsetY);
     }
     public virtual IEnumerator floatingup()
     {
         // The step is shakeIntensity times deltaTime, e.g. 0.1 × 0.016 ≈ 0.0016 units.
-        float newY = ((Component)this).transform.position.y + shakeIntensity * Time.deltaTime;
-        Vector3 position = ((Component)this).transform.position;
+        float newY = transform.position.y + shakeIntensity * Time.deltaTime;
+        Vector3 position = transform.position;
         position.y = newY;
-        ((Component)this).transform.position = position;
+        transform.position = position;
         yield return new WaitForSeconds(floatUpSpeed);
-        floatup = (bool)false;
+        floatup = false;
     }
     public virtual IEnumerator floatingdown()
     {
-        float newY = ((Component)this).transform.position.y - shakeIntensity * Time.deltaTime;
-        Vector3 position = ((Component)this).transform.position;
+        float newY = transform.position.y - shakeIntensity * Time.deltaTime;
+        Vector3 position = transform.position;
         position.y = newY;
-        ((Component)this).transform.position = position;
+        transform.position = position;
         yield return new WaitForSeconds(floatDownSpeed);
-        floatup = (bool)true;
+        floatup = true;
     }
     public void Main()
     {

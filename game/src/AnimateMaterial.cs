@@ -21,7 +21,7 @@ public class AnimateMaterial : UnityEngine.MonoBehaviour
 		// Offset grows without bound; at 0.001 per frame and 60 fps it reaches 3.6 after one
 		// minute, and frame rate sets the scroll speed.
 		offset += Speed;
-		((UnityEngine.Component)this).renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, offset));
+		renderer.material.SetTextureOffset("_MainTex", new UnityEngine.Vector2(0f, offset));
 	}
 
 	public virtual void Main()

@@ -10,8 +10,8 @@ public class LoopAnimation : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        ((Component)this).animation["run"].wrapMode = WrapMode.Loop;
-        ((Component)this).animation["run"].speed = (float)2;
+        animation["run"].wrapMode = WrapMode.Loop;
+        animation["run"].speed = 2;
     }
     public virtual void Update()
     {
@@ -32,7 +32,7 @@ public class DustAnimator : MonoBehaviour
     {
         float offsetX = Time.time * xSpeed;
         float offsetY = Time.time * ySpeed;
-        ((Component)this).renderer.material.mainTextureOffset = new Vector2(offsetX, offsetY);
+        renderer.material.mainTextureOffset = new Vector2(offsetX, offsetY);
     }
     public void Main()
     {

@@ -191,12 +191,12 @@ public class Armor : MonoBehaviour
 			array[5] = 0;
 		}
 		// Scales from OrgMaxArmor, not the current max, so repeated calls never compound.
-		MaxArmor[0] = (int)((float)OrgMaxArmor[0] * mod * ModArray[0]);
-		MaxArmor[1] = (int)((float)OrgMaxArmor[1] * mod * ModArray[1]);
-		MaxArmor[2] = (int)((float)OrgMaxArmor[2] * mod * ModArray[2]);
-		MaxArmor[3] = (int)((float)OrgMaxArmor[3] * mod * ModArray[3]);
-		MaxArmor[4] = (int)((float)OrgMaxArmor[4] * mod * ModArray[4]);
-		MaxArmor[5] = (int)((float)OrgMaxArmor[5] * mod * ModArray[5]);
+		MaxArmor[0] = (int)(OrgMaxArmor[0] * mod * ModArray[0]);
+		MaxArmor[1] = (int)(OrgMaxArmor[1] * mod * ModArray[1]);
+		MaxArmor[2] = (int)(OrgMaxArmor[2] * mod * ModArray[2]);
+		MaxArmor[3] = (int)(OrgMaxArmor[3] * mod * ModArray[3]);
+		MaxArmor[4] = (int)(OrgMaxArmor[4] * mod * ModArray[4]);
+		MaxArmor[5] = (int)(OrgMaxArmor[5] * mod * ModArray[5]);
 		cen[0] = MaxArmor[0] - array[0];
 		cen[1] = MaxArmor[1] - array[1];
 		cen[2] = MaxArmor[2] - array[2];
@@ -210,12 +210,12 @@ public class Armor : MonoBehaviour
 	/// </summary>
 	public virtual void ShipModArmorMax(float[] ModArray, float mod)
 	{
-		MaxArmor[0] = (int)((float)OrgMaxArmor[0] * mod * ModArray[0]);
-		MaxArmor[1] = (int)((float)OrgMaxArmor[1] * mod * ModArray[1]);
-		MaxArmor[2] = (int)((float)OrgMaxArmor[2] * mod * ModArray[2]);
-		MaxArmor[3] = (int)((float)OrgMaxArmor[3] * mod * ModArray[3]);
-		MaxArmor[4] = (int)((float)OrgMaxArmor[4] * mod * ModArray[4]);
-		MaxArmor[5] = (int)((float)OrgMaxArmor[5] * mod * ModArray[5]);
+		MaxArmor[0] = (int)(OrgMaxArmor[0] * mod * ModArray[0]);
+		MaxArmor[1] = (int)(OrgMaxArmor[1] * mod * ModArray[1]);
+		MaxArmor[2] = (int)(OrgMaxArmor[2] * mod * ModArray[2]);
+		MaxArmor[3] = (int)(OrgMaxArmor[3] * mod * ModArray[3]);
+		MaxArmor[4] = (int)(OrgMaxArmor[4] * mod * ModArray[4]);
+		MaxArmor[5] = (int)(OrgMaxArmor[5] * mod * ModArray[5]);
 	}
 
 	/// <summary>
@@ -233,12 +233,12 @@ public class Armor : MonoBehaviour
 			MaxArmor[4] - cen[4],
 			MaxArmor[5] - cen[5]
 		};
-		MaxArmor[0] = (int)((float)OrgMaxArmor[0] * mod);
-		MaxArmor[1] = (int)((float)OrgMaxArmor[1] * mod);
-		MaxArmor[2] = (int)((float)OrgMaxArmor[2] * mod);
-		MaxArmor[3] = (int)((float)OrgMaxArmor[3] * mod);
-		MaxArmor[4] = (int)((float)OrgMaxArmor[4] * mod);
-		MaxArmor[5] = (int)((float)OrgMaxArmor[5] * mod);
+		MaxArmor[0] = (int)(OrgMaxArmor[0] * mod);
+		MaxArmor[1] = (int)(OrgMaxArmor[1] * mod);
+		MaxArmor[2] = (int)(OrgMaxArmor[2] * mod);
+		MaxArmor[3] = (int)(OrgMaxArmor[3] * mod);
+		MaxArmor[4] = (int)(OrgMaxArmor[4] * mod);
+		MaxArmor[5] = (int)(OrgMaxArmor[5] * mod);
 		if (array[0] < 0)
 		{
 			array[0] = 0;

@@ -23,7 +23,7 @@ public class AsteroidHauler : MonoBehaviour
     if (!(bool) this.Asteroid)
       return;
     if ((bool) this.Asteroid.rigidbody)
-      this.rigidbody.mass = (float) this.OrgMass + this.Asteroid.rigidbody.mass;
+      this.rigidbody.mass = OrgMass + this.Asteroid.rigidbody.mass;
     // The distance is taken before parenting, while both are in world space.
     this.pickupDist = Vector3.Distance(this.Asteroid.transform.position, this.transform.position);
     this.Asteroid.transform.parent = this.transform;

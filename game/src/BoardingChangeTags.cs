@@ -100,7 +100,7 @@ public class BoardingChangeTags : UnityEngine.MonoBehaviour
 			Target2.SendMessage("StopAttack", UnityEngine.SendMessageOptions.DontRequireReceiver);
 			Target2.SendMessage("Start", UnityEngine.SendMessageOptions.DontRequireReceiver);
 			int Playerships2 = UnitManager.GetInstance().GetPlayerShipsnumber();
-			UnityEngine.MonoBehaviour.print("Number of PlayerShips " + (object)Playerships2);
+			UnityEngine.MonoBehaviour.print("Number of PlayerShips " + Playerships2);
 		}
 		UnityEngine.Object.Destroy(this);
 	}

@@ -52,7 +52,7 @@ public class BreakApart : UnityEngine.MonoBehaviour
 					AllGone = false;
 				}
 			}
-			if ((bool)AllGone)
+			if (AllGone)
 			{
 				UnityEngine.Object.Destroy(this.gameObject);
 			}

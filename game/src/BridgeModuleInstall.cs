@@ -19,22 +19,22 @@ public class BridgeModuleInstall : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Module, ((Component)this).transform.position, Quaternion.identity);
-		((UnityEngine.Object)gameObject).name = ((UnityEngine.Object)Module).name;
-		gameObject.transform.position = ((Component)this).transform.position;
-		gameObject.transform.parent = ((Component)this).transform;
+		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Module, transform.position, Quaternion.identity);
+		gameObject.name = Module.name;
+		gameObject.transform.position = transform.position;
+		gameObject.transform.parent = transform;
 		gameObject.transform.localRotation = Quaternion.identity;
 		// Modules on non-player ships go to layer 11, where their renderers are hidden.
-		if (((Component)((Component)this).transform.parent).tag != "Player")
+		if (transform.parent.tag != "Player")
 		{
 			ChangeLayerRecursive(gameObject.transform, 11);
 		}
 		// Only a mount named exactly "Bridge" gets hologram material variants.
-		if (((UnityEngine.Object)((Component)this).transform).name == "Bridge")
+		if (transform.name == "Bridge")
 		{
 			AddHoloScriptstoExternalMeshes(gameObject);
 		}
-		((Component)((Component)this).transform.parent).SendMessage("SetBridge", gameObject.transform, SendMessageOptions.DontRequireReceiver);
+		transform.parent.SendMessage("SetBridge", gameObject.transform, SendMessageOptions.DontRequireReceiver);
 		UnityEngine.Object.Destroy(this);
 	}
 
@@ -63,7 +63,7 @@ public class BridgeModuleInstall : MonoBehaviour
 			switchMaterial.Mymaterials[1] = (Material)Resources.Load("Materials/HologramFlicker");
 			Material material = new Material(Shader.Find("Transparent/Diffuse"));
 			material.mainTexture = meshRenderer.material.mainTexture;
-			material.color = (Color)new Color32((byte)0, (byte)213, byte.MaxValue, byte.MaxValue);
+			material.color = (Color)new Color32(0, 213, byte.MaxValue, byte.MaxValue);
 			switchMaterial.Mymaterials[2] = material;
 		}
 	}
@@ -74,16 +74,16 @@ public class BridgeModuleInstall : MonoBehaviour
 	/// </summary>
 	public virtual void ChangeLayerRecursive(Transform root, int newLayer)
 	{
-		((Component)root).gameObject.layer = newLayer;
-		if ((bool)((Component)root).gameObject.renderer && ((UnityEngine.Object)((Component)root).gameObject).name != "MuzzleFlash")
+		root.gameObject.layer = newLayer;
+		if ((bool)root.gameObject.renderer && root.gameObject.name != "MuzzleFlash")
 		{
 			if (newLayer == 0)
 			{
-				((Component)root).gameObject.renderer.enabled = true;
+				root.gameObject.renderer.enabled = true;
 			}
 			if (newLayer == 11)
 			{
-				((Component)root).gameObject.renderer.enabled = false;
+				root.gameObject.renderer.enabled = false;
 			}
 		}
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(root);
@@ -103,7 +103,7 @@ public class BridgeModuleInstall : MonoBehaviour
 		Component[] lineRenderers = GetComponentsInChildren(typeof(LineRenderer));
 		for (int i = 0; i < lineRenderers.Length; i++)
 		{
-			((Component)(LineRenderer)lineRenderers[i]).gameObject.layer = 0;
+			((LineRenderer)lineRenderers[i]).gameObject.layer = 0;
 		}
 	}
 

@@ -38,7 +38,7 @@ public class Bullet : MonoBehaviour {
             InvokeRepeating("ReduceDamage", 0, 0.1f);
         }
 
-        ShipSt = (ShipStats)Origin.GetComponent<ShipStats>();
+        ShipSt = Origin.GetComponent<ShipStats>();
 
         fwd = transform.forward;
     }
@@ -48,7 +48,7 @@ public class Bullet : MonoBehaviour {
         timeOut -= 0.1f;
         // Linear fade: orgDamage 10, OriginalTime 2, after 0.5 s timeOut is 1.5 and damage is
         // ceil(7.5) = 8. Ceil keeps it at 1 or more while timeOut is above zero.
-        damage = (int)Mathf.Ceil((float)orgDamage * timeOut / OriginalTime);
+        damage = (int)Mathf.Ceil(orgDamage * timeOut / OriginalTime);
     }
 
     public virtual void StartCollider()

@@ -14,10 +14,10 @@ public class CaesarEnterArea : MonoBehaviour
     public int Line2Numb;
     public CaesarEnterArea()
     {
-        OrbitDist = (float)100;
-        XCam = (float)45;
-        YCam = (float)300;
-        ControlCamera = (bool)true;
+        OrbitDist = 100;
+        XCam = 45;
+        YCam = 300;
+        ControlCamera = true;
         Line1 = string.Empty;
         Line2 = string.Empty;
     }
@@ -30,7 +30,7 @@ public class CaesarEnterArea : MonoBehaviour
     {
         print("Start Enter Area  ");
         // Polls every frame until PlayerHandler has a ship.
-        while (!((UnityEngine.Object)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip)) 
+        while (!((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip) 
         {
             yield return null;
         }
@@ -38,10 +38,10 @@ public class CaesarEnterArea : MonoBehaviour
         SetLanguage(PlayerPrefs.GetInt("Language"));
         GameObject PlayerStartShip = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.gameObject;
         // The message below is queued whether or not the camera is moved.
-        if ((Boolean)ControlCamera) {
-            ((Component)GameObject.Find("CombatCamera").transform).SendMessage("SmoothMoveToo", PlayerStartShip, SendMessageOptions.DontRequireReceiver);
-            ((MouseOrbit)((Component)GameObject.Find("CombatCamera").transform).GetComponent(typeof(MouseOrbit))).TargetDistance = (float)OrbitDist;
-            ((MouseOrbit)((Component)GameObject.Find("CombatCamera").transform).GetComponent(typeof(MouseOrbit))).SetSelfXY((float)XCam, (float)YCam, (bool)true);
+        if (ControlCamera) {
+            GameObject.Find("CombatCamera").transform.SendMessage("SmoothMoveToo", PlayerStartShip, SendMessageOptions.DontRequireReceiver);
+            ((MouseOrbit)GameObject.Find("CombatCamera").transform.GetComponent(typeof(MouseOrbit))).TargetDistance = OrbitDist;
+            ((MouseOrbit)GameObject.Find("CombatCamera").transform.GetComponent(typeof(MouseOrbit))).SetSelfXY(XCam, YCam, true);
         }
         ((NotifierQueuer)GameObject.Find("NotifierQ").GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(Line1, Line2);
     }
@@ -51,22 +51,22 @@ public class CaesarEnterArea : MonoBehaviour
         // IndexOutOfRangeException.
         TextAsset[] AreaNameFile = null;
         AreaNameFile = new TextAsset[3];
-        ((Array)AreaNameFile).SetValue((UnityEngine.Object)Resources.Load("TextFiles/AreaNames", typeof(TextAsset)), (int)0);
-        ((Array)AreaNameFile).SetValue((UnityEngine.Object)Resources.Load("TextFiles/AreaNames" + "1", typeof(TextAsset)), (int)1);
-        ((Array)AreaNameFile).SetValue((UnityEngine.Object)Resources.Load("TextFiles/AreaNames" + "2", typeof(TextAsset)), (int)2);
-        TextAsset txt = AreaNameFile[(int)val];
+        AreaNameFile.SetValue(Resources.Load("TextFiles/AreaNames", typeof(TextAsset)), 0);
+        AreaNameFile.SetValue(Resources.Load("TextFiles/AreaNames" + "1", typeof(TextAsset)), 1);
+        AreaNameFile.SetValue(Resources.Load("TextFiles/AreaNames" + "2", typeof(TextAsset)), 2);
+        TextAsset txt = AreaNameFile[val];
         string[] lines = null;
         // Splits on '\n' only, so lines from CRLF files keep a trailing '\r'.
         lines = txt.text.Split("\n"[0]);
         // A number of -1 or less keeps the line as the empty string. Other values must be below
         // the file's line count.
-        if ((Boolean)(Line1Numb > -1)) 
+        if (Line1Numb > -1) 
         {
-            Line1 = lines[(int)Line1Numb];
+            Line1 = lines[Line1Numb];
         }
-        if ((Boolean)(Line2Numb > -1)) 
+        if (Line2Numb > -1) 
         {
-            Line2 = lines[(int)Line2Numb];
+            Line2 = lines[Line2Numb];
         }
     }
     public void Main()

@@ -93,7 +93,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     public virtual void Start()
     {
         // Freezing rotation keeps physics from turning the camera when it is driven by script.
-        if (((bool) ((UnityEngine.Object) this.rigidbody)))
+        if (((bool)rigidbody))
         {
             this.rigidbody.freezeRotation = true;
         }
@@ -144,12 +144,12 @@ public partial class CameraClickLookAt2 : MonoBehaviour
         if (Application.isEditor && Input.GetKeyUp("e"))
         {
             this.inputEnabled = true;
-            ((CameraNumpadMove) ((Component) this.transform).GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
-            ((MouseOrbit) ((Component) this.transform).GetComponent(typeof(MouseOrbit))).inputEnabled = true;
+            ((CameraNumpadMove)transform.GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
+            ((MouseOrbit)transform.GetComponent(typeof(MouseOrbit))).inputEnabled = true;
         }
         // A pending move order with nothing selected would leave the move cursor stuck, so it is
         // dropped and the cursor reset.
-        if (((bool) (this.MoveOrder && UnitManager.GetInstance().selectedPlayerUnitsList.length == 0)))
+        if (this.MoveOrder && UnitManager.GetInstance().selectedPlayerUnitsList.length == 0)
         {
             this.MoveOrder = false;
             GameObject.Find("Cameras").SendMessage("SetCursorToStandard");
@@ -172,7 +172,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
         // Drag handling runs before the menu check so a box started outside the menu can still be
         // released and closed.
         this.InputControlsDrag();
-        if (((bool) (((InGameGUI) ((Component) GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI))).GetComponent(typeof(InGameGUI))).showGUI)))
+        if (((InGameGUI)GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI)).GetComponent(typeof(InGameGUI))).showGUI)
         {
             return;
         }
@@ -245,7 +245,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
             }
             // The fleet panel can only be opened with this key while it is hidden. When it is
             // showing, this key does nothing.
-            if (!((bool) ((FleetView) ((Component) GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).GetComponent(typeof(FleetView))).ShowFleet) && cInput.GetButtonUp("FleetView"))
+            if (!((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView)).GetComponent(typeof(FleetView))).ShowFleet && cInput.GetButtonUp("FleetView"))
             {
                 GameObject.Find("Gui").SendMessage("ToggleFleet");
             }
@@ -299,7 +299,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
             UnitManager.GetInstance().SelectPlayerUnitsInArea(new Vector3(0f, Screen.height, 0f), new Vector3(Screen.width, 0f, 0f));
             if (UnitManager.GetInstance().PlayerUnitsList.length > 0)
             {
-                ShipGUI2 shipGui = (ShipGUI2) ((Component) GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).GetComponent(typeof(ShipGUI2));
+                ShipGUI2 shipGui = (ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2)).GetComponent(typeof(ShipGUI2));
                 object firstShip = UnityRuntimeServices.GetProperty(UnitManager.GetInstance().PlayerUnitsList[0], "transform");
                 if (!(firstShip is Transform))
                 {
@@ -342,7 +342,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
         this.orderBool = anyOrder;
         // Ctrl+F1..F4 saves the current group. The plain F1..F4 checks below still fire on the
         // same key release, so the saved group is also selected again at once.
-        if (((bool) (Input.GetButton("Ctrl") && UnitManager.GetInstance().GetHowManyInGroup() > 0)))
+        if (Input.GetButton("Ctrl") && UnitManager.GetInstance().GetHowManyInGroup() > 0)
         {
             if (Input.GetKeyUp("f1"))
             {
@@ -380,19 +380,19 @@ public partial class CameraClickLookAt2 : MonoBehaviour
             this.StartCoroutine(UnitManager.GetInstance().SelectGroup(4));
         }
         // F5..F8 apply formations "f1".."f4" to the current group.
-        if (((bool) (Input.GetKeyUp("f5") && UnitManager.GetInstance().GetHowManyInGroup() > 0)))
+        if (Input.GetKeyUp("f5") && UnitManager.GetInstance().GetHowManyInGroup() > 0)
         {
             UnitManager.GetInstance().Formation("f1");
         }
-        if (((bool) (Input.GetKeyUp("f6") && UnitManager.GetInstance().GetHowManyInGroup() > 0)))
+        if (Input.GetKeyUp("f6") && UnitManager.GetInstance().GetHowManyInGroup() > 0)
         {
             UnitManager.GetInstance().Formation("f2");
         }
-        if (((bool) (Input.GetKeyUp("f7") && UnitManager.GetInstance().GetHowManyInGroup() > 0)))
+        if (Input.GetKeyUp("f7") && UnitManager.GetInstance().GetHowManyInGroup() > 0)
         {
             UnitManager.GetInstance().Formation("f3");
         }
-        if (((bool) (Input.GetKeyUp("f8") && UnitManager.GetInstance().GetHowManyInGroup() > 0)))
+        if (Input.GetKeyUp("f8") && UnitManager.GetInstance().GetHowManyInGroup() > 0)
         {
             UnitManager.GetInstance().Formation("f4");
         }
@@ -401,17 +401,17 @@ public partial class CameraClickLookAt2 : MonoBehaviour
         if (cInput.GetButtonUp("FocusOnPlayer"))
         {
             Transform playerShip;
-            if (((bool) ((UnityEngine.Object) GameObject.Find("PlayerManager"))))
+            if (((bool)GameObject.Find("PlayerManager")))
             {
-                playerShip = ((PlayerHandler) ((Component) GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).GetComponent(typeof(PlayerHandler))).PlayerShip;
+                playerShip = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)).GetComponent(typeof(PlayerHandler))).PlayerShip;
             }
             else
             {
                 playerShip = GameObject.FindGameObjectWithTag("Player").transform;
             }
-            if (((bool) ((UnityEngine.Object) playerShip)))
+            if (((bool)playerShip))
             {
-                this.SendMessage("SetCameraLookatPosition", ((Component) playerShip).gameObject);
+                this.SendMessage("SetCameraLookatPosition", playerShip.gameObject);
                 // The camera distance is 90 for the player ship and 120 for the selected group.
                 this.BroadcastMessage("SetDistance", 90);
             }
@@ -434,20 +434,20 @@ public partial class CameraClickLookAt2 : MonoBehaviour
         }
         // Dock only arms the mode. The target is taken on the next left-button release in
         // InputControls.
-        if (((bool) (cInput.GetButtonUp("DockOrder") && UnitManager.GetInstance().GetHowManyInGroup() > 0)))
+        if (cInput.GetButtonUp("DockOrder") && UnitManager.GetInstance().GetHowManyInGroup() > 0)
         {
             this.DockOrder = true;
         }
         // Deselect all: clears the selection, turns off formations on Group1..Group4, and destroys
         // every child of "Group".
-        if (((bool) (cInput.GetButtonUp("DeSelectAllShips"))))
+        if (cInput.GetButtonUp("DeSelectAllShips"))
         {
             UnitManager.GetInstance().ClearselectedPlayerUnitsList();
             GameObject.Find("Group1").SendMessage("DisableFormation");
             GameObject.Find("Group2").SendMessage("DisableFormation");
             GameObject.Find("Group3").SendMessage("DisableFormation");
             GameObject.Find("Group4").SendMessage("DisableFormation");
-            if (((bool) (GameObject.Find("Group").transform.childCount > 0)))
+            if (GameObject.Find("Group").transform.childCount > 0)
             {
                 Transform child;
                 var children = UnityRuntimeServices.GetEnumerator(GameObject.Find("Group").transform);
@@ -459,7 +459,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
                         current = RuntimeServices.Coerce(current, typeof(Transform));
                     }
                     child = (Transform) current;
-                    UnityEngine.Object.Destroy(((Component) child).gameObject);
+                    UnityEngine.Object.Destroy(child.gameObject);
                     UnityRuntimeServices.Update(children, child);
                 }
             }
@@ -467,7 +467,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
             this.CtrlDown = false;
             // This second pass enumerates the GameObject rather than its transform. Because
             // Destroy is deferred to the end of the frame, childCount is still above zero here.
-            if (((bool) (GameObject.Find("Group").transform.childCount > 0)))
+            if (GameObject.Find("Group").transform.childCount > 0)
             {
                 Transform member;
                 var members = UnityRuntimeServices.GetEnumerator(GameObject.Find("Group"));
@@ -479,7 +479,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
                         current = RuntimeServices.Coerce(current, typeof(Transform));
                     }
                     member = (Transform) current;
-                    UnityEngine.Object.Destroy(((Component) member).gameObject);
+                    UnityEngine.Object.Destroy(member.gameObject);
                     UnityRuntimeServices.Update(members, member);
                 }
             }
@@ -487,14 +487,14 @@ public partial class CameraClickLookAt2 : MonoBehaviour
         // Escape cancels any pending targeting mode. It resets cursors, removes the nuke radius
         // preview, hides the move plane, and clears queued move orders. Dock is not cancelled
         // here.
-        if (((bool) (((bool) (Input.GetKeyUp(KeyCode.Escape) && (((bool) this.Attack) || ((bool) this.MoveOrder) || ((bool) this.FiringNuke) || ((bool) this.FormationOrder) || ((bool) this.ModuleTargetOrder) || ((bool) this.HackOrder) || ((bool) this.LookAtOrder)))))))
+        if (Input.GetKeyUp(KeyCode.Escape) && (Attack || MoveOrder || FiringNuke || FormationOrder || ModuleTargetOrder || HackOrder || LookAtOrder))
         {
             GameObject.Find("Cameras").SendMessage("AttackCursorbool", false);
             GameObject.Find("Cameras").SendMessage("SetCursorToStandard");
             this.FiringNuke = false;
-            if (((bool) ((UnityEngine.Object) this.transform.Find("NukeEffect"))))
+            if (((bool)this.transform.Find("NukeEffect")))
             {
-                UnityEngine.Object.Destroy(((Component) this.transform.Find("NukeEffect")).gameObject);
+                UnityEngine.Object.Destroy(this.transform.Find("NukeEffect").gameObject);
             }
             this.PlaneMoveSelector.SendMessage("FadeIn", false);
             this.FormationOrder = false;
@@ -514,7 +514,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     /// </summary>
     public virtual void InputControlsDrag()
     {
-        if (((bool) (((bool) (((bool) (Input.GetMouseButton(0) && this.mouseLeftDrag)) && !this.MouseOverMenu)) && this.MouseDownOutsideMenu)))
+        if (Input.GetMouseButton(0) && this.mouseLeftDrag && !this.MouseOverMenu && this.MouseDownOutsideMenu)
         {
             this.Mouse1DownDrag(Input.mousePosition);
         }
@@ -523,12 +523,12 @@ public partial class CameraClickLookAt2 : MonoBehaviour
             this.Mouse1Up(Input.mousePosition);
             this.MouseDownOutsideMenu = false;
         }
-        if (((bool) (Input.GetMouseButtonDown(0) && !this.MouseOverMenu)))
+        if (Input.GetMouseButtonDown(0) && !this.MouseOverMenu)
         {
             this.Mouse1Down(Input.mousePosition);
             this.MouseDownOutsideMenu = true;
         }
-        if (((bool) (((bool) (((bool) (Input.GetMouseButton(0) && !this.mouseLeftDrag)) && !this.MouseOverMenu)) && this.MouseDownOutsideMenu)))
+        if (Input.GetMouseButton(0) && !this.mouseLeftDrag && !this.MouseOverMenu && this.MouseDownOutsideMenu)
         {
             this.Mouse1DownDrag(Input.mousePosition);
         }
@@ -541,11 +541,11 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     /// </summary>
     public virtual void InputControls()
     {
-        if (((bool) (cInput.GetButtonDown("Fire2") && !this.MouseOverMenu)))
+        if (cInput.GetButtonDown("Fire2") && !this.MouseOverMenu)
         {
             this.mouseButton2DownPoint = Input.mousePosition;
         }
-        if (((bool) (cInput.GetButtonUp("Fire2") && !this.MouseOverMenu)))
+        if (cInput.GetButtonUp("Fire2") && !this.MouseOverMenu)
         {
             this.mouseButton2UpPoint = Input.mousePosition;
             this.Mouse2DownHeld = false;
@@ -557,11 +557,11 @@ public partial class CameraClickLookAt2 : MonoBehaviour
         {
             if ((bool) this.hit.collider && (bool) this.hit.collider.attachedRigidbody)
             {
-                this.MouseOverObj = ((Component) this.hit.collider.attachedRigidbody).gameObject;
+                this.MouseOverObj = hit.collider.attachedRigidbody.gameObject;
             }
             if ((bool) this.MouseOverObj && this.MouseOverObj.tag == "Player" && UnitManager.GetInstance().IsSelecteded(this.MouseOverObj) && (bool) ((ShipStats) this.MouseOverObj.GetComponent(typeof(ShipStats))))
             {
-                ((ShipGUI2) ((Component) GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).GetComponent(typeof(ShipGUI2))).SelectedShip(this.MouseOverObj.transform);
+                ((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2)).GetComponent(typeof(ShipGUI2))).SelectedShip(this.MouseOverObj.transform);
             }
             this.MouseOverObj = null;
         }
@@ -576,14 +576,14 @@ public partial class CameraClickLookAt2 : MonoBehaviour
             {
                 if ((bool) this.hit.collider && (bool) this.hit.collider.attachedRigidbody)
                 {
-                    this.MouseOverObj = ((Component) this.hit.collider.attachedRigidbody).gameObject;
+                    this.MouseOverObj = hit.collider.attachedRigidbody.gameObject;
                 }
-                string hitTag = (bool) this.hit.collider ? ((Component) this.hit.collider).tag : string.Empty;
+                string hitTag = (bool) this.hit.collider ? hit.collider.tag : string.Empty;
                 // These tags may sit on colliders without a rigidbody, so the collider's own
                 // object is used as the target.
                 if (hitTag == "ScanAble" || hitTag == "Minerable" || hitTag == "Loot" || hitTag == "Wreck" || hitTag == "Debris")
                 {
-                    this.MouseOverObj = ((Component) this.hit.collider).gameObject;
+                    this.MouseOverObj = hit.collider.gameObject;
                 }
                 bool isHostile = false;
                 if (this.Double2)
@@ -617,7 +617,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
                     {
                         this.MouseOverObj.SendMessage("OpenMenu", SendMessageOptions.DontRequireReceiver);
                     }
-                    MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(((UnityEngine.Object) this.MouseOverObj).name, " Tag : "), this.MouseOverObj.tag));
+                    MonoBehaviour.print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(MouseOverObj.name, " Tag : "), this.MouseOverObj.tag));
                     foreach (string hostileTag in UnitManager.GetInstance().PlayerHostileTags)
                     {
                         if (hostileTag == this.MouseOverObj.tag)
@@ -671,9 +671,9 @@ public partial class CameraClickLookAt2 : MonoBehaviour
         {
             if (Physics.Raycast(this.SwitchCam.currentCam.ScreenPointToRay(Input.mousePosition), out this.hit) || (bool) this.MouseOverObj)
             {
-                if ((bool) this.hit.collider.attachedRigidbody && ((Component) this.hit.collider.attachedRigidbody).gameObject.layer != 11)
+                if ((bool) this.hit.collider.attachedRigidbody && hit.collider.attachedRigidbody.gameObject.layer != 11)
                 {
-                    this.MouseOverObj = ((Component) this.hit.collider.attachedRigidbody).gameObject;
+                    this.MouseOverObj = hit.collider.attachedRigidbody.gameObject;
                     if (this.MouseOverObj.tag == "Player")
                     {
                         this.GuiInterfaceControl.OpenShipMenu(this.MouseOverObj);
@@ -695,22 +695,22 @@ public partial class CameraClickLookAt2 : MonoBehaviour
             if (Physics.Raycast(this.SwitchCam.currentCam.ScreenPointToRay(Input.mousePosition), out this.hit) || (bool) this.MouseOverObj)
             {
                 this.destination = this.hit.point;
-                if (((bool) (((Component) this.hit.collider).name == "ExitArea")))
+                if (hit.collider.name == "ExitArea")
                 {
                     this.destination.y = this.PlaneMoveSelector.transform.position.y;
                 }
-                if (((bool) (((Component) this.hit.collider).name == "FreeMovement")))
+                if (hit.collider.name == "FreeMovement")
                 {
                     this.destination.y = this.PlaneMoveSelector.transform.position.y;
                 }
-                if (((bool) this.FiringNuke))
+                if (FiringNuke)
                 {
                     this.DrawNukeRadius(this.destination);
                 }
             }
             // Shift+mouse Y raises or lowers the move plane by 10 units per unit of axis. Example:
             // an axis value of 0.5 moves it up 5. The plane's Y is then clamped to ±PlaneYMaxMin.
-            if (((bool) (Input.GetButton("shift") && this.MovePlaneAllowd)))
+            if (Input.GetButton("shift") && this.MovePlaneAllowd)
             {
                 this.MoveCollider.transform.position = this.MoveCollider.transform.position + Vector3.up * Input.GetAxis("Mouse Y") * 10f;
                 float colliderY = this.MoveCollider.transform.position.y;
@@ -736,7 +736,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
             }
             // In the overhead camera, the target height is pinned to the selected units' height so
             // a flat view cannot change altitude.
-            if (((bool) this.SwitchCam.OverCam))
+            if (SwitchCam.OverCam)
             {
                 Vector3 selectedPosition = UnitManager.GetInstance().GetSelectedUnitsPosition("player");
                 Vector3 colliderPosition = this.MoveCollider.transform.position;
@@ -756,14 +756,14 @@ public partial class CameraClickLookAt2 : MonoBehaviour
         }
         if (this.Attack && Input.GetMouseButtonDown(0) && !this.MouseOverMenu && (Physics.Raycast(this.SwitchCam.currentCam.ScreenPointToRay(Input.mousePosition), out this.hit) || (bool) this.MouseOverObj))
         {
-            if ((bool) this.hit.collider.attachedRigidbody && ((Component) this.hit.collider.attachedRigidbody).gameObject.layer != 11)
+            if ((bool) this.hit.collider.attachedRigidbody && hit.collider.attachedRigidbody.gameObject.layer != 11)
             {
-                this.MouseOverObj = ((Component) this.hit.collider.attachedRigidbody).gameObject;
+                this.MouseOverObj = hit.collider.attachedRigidbody.gameObject;
                 if ((bool) this.MouseOverObj && this.MouseOverObj.tag != "Player")
                 {
                     UnitManager.GetInstance().AttackSelectedUnit(this.MouseOverObj);
                     this.Attack = false;
-                    MonoBehaviour.print(RuntimeServices.op_Addition("Attack false ", ((UnityEngine.Object) this.MouseOverObj).name));
+                    MonoBehaviour.print(RuntimeServices.op_Addition("Attack false ", MouseOverObj.name));
                     GameObject.Find("Cameras").SendMessage("AttackCursorbool", false);
                     GameObject.Find("Cameras").SendMessage("SetCursorToStandard");
                 }
@@ -777,12 +777,12 @@ public partial class CameraClickLookAt2 : MonoBehaviour
             {
                 this.HackOrder = false;
                 MonoBehaviour.print(this.hit);
-                if ((bool) this.hit.collider.attachedRigidbody && ((Component) this.hit.collider.attachedRigidbody).gameObject.layer != 11 && (bool) ((ShipStats) ((Component) this.hit.collider.attachedRigidbody).gameObject.GetComponent(typeof(ShipStats))))
+                if ((bool) this.hit.collider.attachedRigidbody && hit.collider.attachedRigidbody.gameObject.layer != 11 && (bool) ((ShipStats)hit.collider.attachedRigidbody.gameObject.GetComponent(typeof(ShipStats))))
                 {
-                    if (((bool) (((ShipStats) ((Component) this.hit.collider.attachedRigidbody).gameObject.GetComponent(typeof(ShipStats))).HackAble)))
+                    if (((ShipStats)hit.collider.attachedRigidbody.gameObject.GetComponent(typeof(ShipStats))).HackAble)
                     {
                         GameObject.Find("Cameras").SendMessage("SetCursorToHackActive");
-                        this.MouseOverObj = ((Component) this.hit.collider.attachedRigidbody).gameObject;
+                        this.MouseOverObj = hit.collider.attachedRigidbody.gameObject;
                         if ((bool) this.MouseOverObj && this.MouseOverObj.tag != "Player")
                         {
                             ((GUITest) GameObject.Find("Gui").GetComponent(typeof(GUITest))).SelectedTargetM = this.MouseOverObj;
@@ -799,12 +799,12 @@ public partial class CameraClickLookAt2 : MonoBehaviour
         }
         // While hack mode is active, the cursor shows cancel when hovering over a ship that cannot
         // be hacked.
-        if (((bool) this.HackOrder))
+        if (HackOrder)
         {
             GameObject.Find("Cameras").SendMessage("SetCursorToHackActive");
             if (Physics.Raycast(this.SwitchCam.currentCam.ScreenPointToRay(Input.mousePosition), out this.hit) || (bool) this.MouseOverObj)
             {
-                if ((bool) this.hit.collider.attachedRigidbody && ((Component) this.hit.collider.attachedRigidbody).gameObject.layer != 11 && (bool) ((ShipStats) ((Component) this.hit.collider.attachedRigidbody).gameObject.GetComponent(typeof(ShipStats))) && !((ShipStats) ((Component) this.hit.collider.attachedRigidbody).gameObject.GetComponent(typeof(ShipStats))).HackAble)
+                if ((bool) this.hit.collider.attachedRigidbody && hit.collider.attachedRigidbody.gameObject.layer != 11 && (bool) ((ShipStats)hit.collider.attachedRigidbody.gameObject.GetComponent(typeof(ShipStats))) && !((ShipStats)hit.collider.attachedRigidbody.gameObject.GetComponent(typeof(ShipStats))).HackAble)
                 {
                     GameObject.Find("Cameras").SendMessage("SetCursorToCancel");
                 }
@@ -815,9 +815,9 @@ public partial class CameraClickLookAt2 : MonoBehaviour
         if (this.ModuleTargetOrder && Input.GetMouseButtonDown(0) && !this.MouseOverMenu && (Physics.Raycast(this.SwitchCam.currentCam.ScreenPointToRay(Input.mousePosition), out this.hit) || (bool) this.MouseOverObj))
         {
             this.ModuleTargetOrder = false;
-            if ((bool) this.hit.collider.attachedRigidbody && ((Component) this.hit.collider.attachedRigidbody).gameObject.layer != 11)
+            if ((bool) this.hit.collider.attachedRigidbody && hit.collider.attachedRigidbody.gameObject.layer != 11)
             {
-                this.MouseOverObj = ((Component) this.hit.collider.attachedRigidbody).gameObject;
+                this.MouseOverObj = hit.collider.attachedRigidbody.gameObject;
                 if ((bool) this.MouseOverObj && this.MouseOverObj.tag != "Player")
                 {
                     ((GUITest) GameObject.Find("Gui").GetComponent(typeof(GUITest))).SelectedTargetM = this.MouseOverObj;
@@ -830,11 +830,11 @@ public partial class CameraClickLookAt2 : MonoBehaviour
         // which follows the cursor. The ship must have a SpaceShip component.
         if (this.FiringNuke && Input.GetMouseButtonDown(0) && !this.MouseOverMenu && Physics.Raycast(this.SwitchCam.currentCam.ScreenPointToRay(Input.mousePosition), out this.hit))
         {
-            ((SpaceShip) ((Component) ((ShipGUI2) GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShipSelected).GetComponent(typeof(SpaceShip))).FireNuke(this.MoveCollider.transform.position, (GameObject) null);
+            ((SpaceShip)((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShipSelected.GetComponent(typeof(SpaceShip))).FireNuke(this.MoveCollider.transform.position, null);
             this.FiringNuke = false;
-            if (((bool) ((UnityEngine.Object) this.transform.Find("NukeEffect"))))
+            if (((bool)this.transform.Find("NukeEffect")))
             {
-                UnityEngine.Object.Destroy(((Component) this.transform.Find("NukeEffect")).gameObject);
+                UnityEngine.Object.Destroy(this.transform.Find("NukeEffect").gameObject);
             }
         }
         // Releasing the left button after a drag box in attack mode attacks every enemy in that
@@ -867,7 +867,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
             {
                 if ((bool) this.hit.collider.attachedRigidbody)
                 {
-                    this.MouseOverObj = ((Component) this.hit.collider.attachedRigidbody).gameObject;
+                    this.MouseOverObj = hit.collider.attachedRigidbody.gameObject;
                 }
                 if ((bool) this.MouseOverObj && this.MouseOverObj.tag == "Player")
                 {
@@ -889,7 +889,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
             {
                 if ((bool) this.hit.collider.attachedRigidbody)
                 {
-                    this.MouseOverObj = ((Component) this.hit.collider.attachedRigidbody).gameObject;
+                    this.MouseOverObj = hit.collider.attachedRigidbody.gameObject;
                 }
                 if ((bool) this.MouseOverObj && this.MouseOverObj.tag == "Player" && !this.Attack && !this.MoveOrder && (bool) ((ShipStats) this.MouseOverObj.GetComponent(typeof(ShipStats))))
                 {
@@ -905,9 +905,9 @@ public partial class CameraClickLookAt2 : MonoBehaviour
                     }
                 }
             }
-            if (((bool) this.MoveOrder))
+            if (MoveOrder)
             {
-                if (((bool) this.WaypointOrder))
+                if (WaypointOrder)
                 {
                     UnitManager.GetInstance().StartWaypoint();
                 }
@@ -915,22 +915,22 @@ public partial class CameraClickLookAt2 : MonoBehaviour
                 GameObject.Find("Cameras").SendMessage("SetCursorToStandard");
                 // A move is only issued if the ray hits something. In waypoint mode it starts the
                 // waypoint route instead.
-                if (((bool) Physics.Raycast(this.SwitchCam.currentCam.ScreenPointToRay(Input.mousePosition), out this.hitt) && !((bool) this.WaypointOrder)))
+                if ((Physics.Raycast(this.SwitchCam.currentCam.ScreenPointToRay(Input.mousePosition), out this.hitt) && !WaypointOrder))
                 {
                     UnitManager.GetInstance().MoveSelectedPlayerUnitsToPoint(this.MoveCollider.transform.position);
                 }
                 this.WaypointOrder = false;
             }
-            if (((bool) this.LookAtOrder))
+            if (LookAtOrder)
             {
                 this.LookAtOrder = false;
                 // Look-at first tries a ray limited to 1000 units with the Ignore mask, then falls
                 // back to the move collider's position.
-                if (((bool) Physics.Raycast(this.SwitchCam.currentCam.ScreenPointToRay(Input.mousePosition), out this.hitt, 1000f, this.Ignore) && !((bool) this.WaypointOrder)))
+                if ((Physics.Raycast(this.SwitchCam.currentCam.ScreenPointToRay(Input.mousePosition), out this.hitt, 1000f, this.Ignore) && !WaypointOrder))
                 {
                     UnitManager.GetInstance().LookAtPoint(this.hitt.point);
                 }
-                else if (((bool) (Physics.Raycast(this.SwitchCam.currentCam.ScreenPointToRay(Input.mousePosition), out this.hitt) && !((bool) this.WaypointOrder))))
+                else if (Physics.Raycast(this.SwitchCam.currentCam.ScreenPointToRay(Input.mousePosition), out this.hitt) && !WaypointOrder)
                 {
                     UnitManager.GetInstance().LookAtPoint(this.MoveCollider.transform.position);
                 }
@@ -941,14 +941,14 @@ public partial class CameraClickLookAt2 : MonoBehaviour
                 {
                     if ((bool) this.hit.collider.attachedRigidbody)
                     {
-                        this.MouseOverObj = ((Component) this.hit.collider.attachedRigidbody).gameObject;
+                        this.MouseOverObj = hit.collider.attachedRigidbody.gameObject;
                     }
                     // Docking only targets player ships whose type is "Carrier". The target must
                     // have ShipStats or the call fails.
                     if ((bool) this.MouseOverObj && this.MouseOverObj.tag == "Player")
                     {
                         ShipStats stats = (ShipStats) this.MouseOverObj.GetComponent(typeof(ShipStats));
-                        if (((bool) (stats.GetShipType() == "Carrier")))
+                        if (stats.GetShipType() == "Carrier")
                         {
                             UnitManager.GetInstance().DockShip(this.MouseOverObj);
                         }
@@ -992,7 +992,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     /// </summary>
     public virtual void SendData(string Owner, string Name, int Stamina, int UnitSpeed, int HitP)
     {
-        GUITest gui = (GUITest) ((Component) this.GuiInterfaceControl).GetComponent(typeof(GUITest));
+        GUITest gui = (GUITest)GuiInterfaceControl.GetComponent(typeof(GUITest));
     }
     
     /// <summary>
@@ -1001,11 +1001,11 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     /// </summary>
     public virtual void OnGUI()
     {
-        if (((bool) this.mouseLeftDrag))
+        if (mouseLeftDrag)
         {
             int width = (int) (this.mouseButton1UpPoint.x - this.mouseButton1DownPoint.x);
             int height = (int) (Screen.height - this.mouseButton1UpPoint.y - (Screen.height - this.mouseButton1DownPoint.y));
-            Rect selectionRect = new Rect(this.mouseButton1DownPoint.x, Screen.height - this.mouseButton1DownPoint.y, (float) width, (float) height);
+            Rect selectionRect = new Rect(this.mouseButton1DownPoint.x, Screen.height - this.mouseButton1DownPoint.y, width, height);
             GUI.DrawTexture(selectionRect, this.selectionTexture, ScaleMode.StretchToFill, true);
         }
     }
@@ -1016,7 +1016,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     /// </summary>
     public virtual void Mouse1DownDrag(Vector2 screenPosition)
     {
-        if (((bool) (screenPosition != this.mouseButton1DownPoint)))
+        if (screenPosition != this.mouseButton1DownPoint)
         {
             this.mouseLeftDrag = true;
             this.mouseButton1UpPoint = screenPosition;
@@ -1031,15 +1031,15 @@ public partial class CameraClickLookAt2 : MonoBehaviour
             {
                 this.drag = true;
             }
-            if (!((bool) this.Attack) && ((bool) this.drag))
+            if (!Attack && drag)
             {
-                if ((!((bool) this.CtrlDown)))
+                if ((!CtrlDown))
                 {
                     UnitManager.GetInstance().ClearselectedPlayerUnitsList();
                 }
                 UnitManager.GetInstance().SelectPlayerUnitsInArea(this.selectionPointStart, this.selectionPointEnd);
             }
-            if (((bool) this.Attack))
+            if (Attack)
             {
                 UnitManager.GetInstance().ClearselectedEnemyUnitsList();
                 UnitManager.GetInstance().SelectEnemyUnitsInArea(this.selectionPointStart, this.selectionPointEnd);
@@ -1119,7 +1119,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
         {
             foreach (GameObject candidate in candidates)
             {
-                if (((UnityEngine.Object) candidate).name == Name)
+                if (candidate.name == Name)
                 {
                     Vector3 offset = this.transform.position - candidate.transform.position;
                     if (!((double) offset.magnitude >= nearestDistance))
@@ -1140,7 +1140,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     
     public virtual void MouseOverLeftObject(GameObject obj)
     {
-        if (((bool) this.Attack))
+        if (Attack)
         {
             GameObject.Find("Cameras").SendMessage("SetCursorToTarget");
         }
@@ -1156,11 +1156,11 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     /// </summary>
     public virtual void SetHackOrder(bool @bool)
     {
-        if (!((bool) UnitManager.GetInstance().IsShipSelected()))
+        if (!UnitManager.GetInstance().IsShipSelected())
         {
             return;
         }
-        if (((bool) @bool))
+        if (@bool)
         {
             GameObject.Find("Cameras").SendMessage("SetCursorToHackActive");
         }
@@ -1176,11 +1176,11 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     
     public virtual void SetModuleTarget(bool @bool)
     {
-        if (!((bool) UnitManager.GetInstance().IsShipSelected()))
+        if (!UnitManager.GetInstance().IsShipSelected())
         {
             return;
         }
-        if (((bool) @bool))
+        if (@bool)
         {
             GameObject.Find("Cameras").SendMessage("SetCursorToTarget");
         }
@@ -1197,7 +1197,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     public virtual void SetAttackOrder(bool OAttack)
     {
         MonoBehaviour.print(RuntimeServices.op_Addition("Attack Order Set ", OAttack));
-        if (((bool) OAttack))
+        if (OAttack)
         {
             GameObject.Find("Cameras").SendMessage("SetCursorToTarget");
         }
@@ -1216,12 +1216,12 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     /// </summary>
     public virtual void SetNukeOrder(bool OAttack)
     {
-        if (!((bool) UnitManager.GetInstance().IsShipSelected()))
+        if (!UnitManager.GetInstance().IsShipSelected())
         {
             return;
         }
         MonoBehaviour.print("FiringNuke Order Set");
-        if (((bool) OAttack))
+        if (OAttack)
         {
             GameObject.Find("Cameras").SendMessage("SetCursorToNukes");
         }
@@ -1242,11 +1242,11 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     
     public virtual void SetMoveOrder(bool OMove)
     {
-        if (!((bool) UnitManager.GetInstance().IsShipSelected()))
+        if (!UnitManager.GetInstance().IsShipSelected())
         {
             return;
         }
-        if (((bool) OMove))
+        if (OMove)
         {
             GameObject.Find("Cameras").SendMessage("AttackCursorbool", false);
             GameObject.Find("Cameras").SendMessage("SetCursorToMove");
@@ -1268,11 +1268,11 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     
     public virtual void SetFormationOrder(bool @bool)
     {
-        if (!((bool) UnitManager.GetInstance().IsShipSelected()))
+        if (!UnitManager.GetInstance().IsShipSelected())
         {
             return;
         }
-        if (((bool) @bool))
+        if (@bool)
         {
             GameObject.Find("Cameras").SendMessage("SetCursorToMove");
         }
@@ -1290,12 +1290,12 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     
     public virtual bool GetMoveOrder()
     {
-        return (bool) this.MoveOrder;
+        return MoveOrder;
     }
     
     public virtual bool GetLookAtOrder()
     {
-        return (bool) this.LookAtOrder;
+        return LookAtOrder;
     }
     
     public virtual void SetStopOrder(bool OStop)
@@ -1305,7 +1305,7 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     
     public virtual bool GetStopOrder()
     {
-        return (bool) this.StopOrder;
+        return StopOrder;
     }
     
     /// <summary>
@@ -1314,10 +1314,10 @@ public partial class CameraClickLookAt2 : MonoBehaviour
     /// </summary>
     public virtual void DrawNukeRadius(Vector3 dest)
     {
-        if (!((bool) ((UnityEngine.Object) this.transform.Find("NukeEffect"))))
+        if (!((bool)this.transform.Find("NukeEffect")))
         {
             GameObject effect = (GameObject) UnityEngine.Object.Instantiate(Resources.Load("Effects/NukeExplosionRadius"));
-            ((UnityEngine.Object) effect).name = "NukeEffect";
+            effect.name = "NukeEffect";
             effect.transform.parent = this.transform;
             effect.BroadcastMessage("SetMaxScale", 220);
             GameObject.Find("Sphere").transform.localScale = Vector3.one * 220 * 2f;

@@ -109,7 +109,7 @@ public class CameraNumpadMove : UnityEngine.MonoBehaviour
         while(true)
         {
             // The loop runs every frame but skips all work while the camera component is disabled.
-            if (((UnityEngine.Behaviour)camera).enabled)
+            if (camera.enabled)
             {
                 forw = 0;
                 rightleft = 0;
@@ -419,9 +419,9 @@ public class CameraNumpadMove : UnityEngine.MonoBehaviour
     public virtual System.Collections.IEnumerator MoveToNorm(UnityScript.Lang.Array MoveArray)
     {
         // MoveArray must hold a Transform, a float distance and a Vector3 offset, in that order.
-        UnityEngine.Transform Pos = (UnityEngine.Transform)(((object)MoveArray[0])is UnityEngine.Transform?((object)MoveArray[0]):Boo.Lang.Runtime.RuntimeServices.Coerce(((object)MoveArray[0]),typeof(UnityEngine.Transform)));
+        UnityEngine.Transform Pos = (UnityEngine.Transform)(MoveArray[0] is UnityEngine.Transform? MoveArray[0] : Boo.Lang.Runtime.RuntimeServices.Coerce(MoveArray[0], typeof(UnityEngine.Transform)));
         float DistanceFrom = Boo.Lang.Runtime.RuntimeServices.UnboxSingle(MoveArray[1]);
-        UnityEngine.Vector3 trans = (UnityEngine.Vector3)(object)MoveArray[2];
+        UnityEngine.Vector3 trans = (UnityEngine.Vector3)MoveArray[2];
         // The destination is offset from the passed Transform. For example, offset (0,0,1) with
         // distance 20 aims 20 units along z from it.
         UnityEngine.Vector3 dest = Pos.position+trans*DistanceFrom;

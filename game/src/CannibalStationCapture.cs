@@ -14,8 +14,8 @@ public partial class CannibalStationCapture : MonoBehaviour
     public bool DestroyBaseTriggered;
     public CannibalStationCapture()
     {
-        MessageWindow1Number = (int)32421;
-        DestructionTimer = (float)30;
+        MessageWindow1Number = 32421;
+        DestructionTimer = 30;
     }
     /// <summary>
     /// Start runs as a coroutine, so Looper starts one second after the component starts.
@@ -57,24 +57,24 @@ public partial class CannibalStationCapture : MonoBehaviour
     {
         // The tag is cleared at once and again after the wait. HitPoints is set to -100 after
         // DestructionTimer seconds, 30 by default.
-        DestroyBaseTriggered = (bool)true;
-        ((Component)Station.transform).tag = "Untagged";
-        yield return new WaitForSeconds((float)DestructionTimer);
-        ((Component)Station.transform).tag = "Untagged";
-        ((ShipStats)Station.GetComponent(typeof(ShipStats))).HitPoints = (int)-100;
+        DestroyBaseTriggered = true;
+        Station.transform.tag = "Untagged";
+        yield return new WaitForSeconds(DestructionTimer);
+        Station.transform.tag = "Untagged";
+        ((ShipStats)Station.GetComponent(typeof(ShipStats))).HitPoints = -100;
     }
     public virtual IEnumerator DestroyBase2()
     {
-        DestroyBaseTriggered = (bool)true;
+        DestroyBaseTriggered = true;
         yield return new WaitForSeconds(5f);
         // Goes on only if Station still exists after 5 seconds. The total delay is 5 +
         // DestructionTimer, 35 seconds by default.
         if ((Boolean)Station) 
         {
-            ((Component)Station.transform).tag = "Untagged";
-            yield return new WaitForSeconds((float)DestructionTimer);
-            ((Component)Station.transform).tag = "Untagged";
-            ((ShipStats)Station.GetComponent(typeof(ShipStats))).HitPoints = (int)-100;
+            Station.transform.tag = "Untagged";
+            yield return new WaitForSeconds(DestructionTimer);
+            Station.transform.tag = "Untagged";
+            ((ShipStats)Station.GetComponent(typeof(ShipStats))).HitPoints = -100;
         }
     }
     public void Main()

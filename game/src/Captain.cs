@@ -502,7 +502,7 @@ public class Captain : MonoBehaviour
 		// it on.
 		this.CaptainG = (CaptainGui) this.gameObject.AddComponent(typeof(CaptainGui));
 		this.transform.name = "Ship Captain";
-		if ((bool) (UnityEngine.Object) GameObject.Find("GameControl"))
+		if ((bool)GameObject.Find("GameControl"))
 		{
 			if (((GameControlSolarM)GameObject.Find("GameControl").GetComponent(typeof(GameControlSolarM))).IsThisDemo)
 			{
@@ -591,10 +591,10 @@ public class Captain : MonoBehaviour
 		this.transID = this.transform.GetInstanceID();
 		// Only scene-placed captains record the parent ship's start position. They also get their
 		// tag reset to the CaptainForHire original, unless that original tag contains "Woopie".
-		if (this.SceneSpecific && (bool) (UnityEngine.Object) this.transform.GetComponentInParent(typeof(SpaceShip)))
+		if (this.SceneSpecific && (bool)this.transform.GetComponentInParent(typeof(SpaceShip)))
 		{
 			this.StartPosition = ((SpaceShip)this.transform.GetComponentInParent(typeof(SpaceShip))).transform.position;
-			if ((bool) (UnityEngine.Object) this.transform.GetComponent(typeof(CaptainForHire)) && !this.transform.tag.Equals(((CaptainForHire)this.transform.GetComponent(typeof(CaptainForHire))).OriginalTag) && !((CaptainForHire)this.transform.GetComponent(typeof(CaptainForHire))).OriginalTag.Contains("Woopie"))
+			if ((bool)this.transform.GetComponent(typeof(CaptainForHire)) && !this.transform.tag.Equals(((CaptainForHire)this.transform.GetComponent(typeof(CaptainForHire))).OriginalTag) && !((CaptainForHire)this.transform.GetComponent(typeof(CaptainForHire))).OriginalTag.Contains("Woopie"))
 			{
 				this.transform.tag = ((CaptainForHire)this.transform.GetComponent(typeof(CaptainForHire))).OriginalTag;
 			}
@@ -602,12 +602,12 @@ public class Captain : MonoBehaviour
 
 		this.SetWindows();
 		this.DamageNotifier = (GameObject)Resources.Load("Other/XpPopup", typeof(GameObject));
-		if (!(bool) (UnityEngine.Object) this.gameObject.GetComponent(typeof(CaptainPerkList)))
+		if (!(bool)this.gameObject.GetComponent(typeof(CaptainPerkList)))
 		{
 			this.gameObject.AddComponent(typeof(CaptainPerkList));
 		}
 
-		if (!(bool) (UnityEngine.Object) this.gameObject.GetComponent(typeof(PerkHandler)))
+		if (!(bool)this.gameObject.GetComponent(typeof(PerkHandler)))
 		{
 			this.gameObject.AddComponent(typeof(PerkHandler));
 		}
@@ -660,7 +660,7 @@ public class Captain : MonoBehaviour
 			this.GenerateRandomName = false;
 		}
 
-		if (!(bool) (UnityEngine.Object) this.FactionImage)
+		if (!(bool)FactionImage)
 		{
 			this.SetFactionImage();
 		}
@@ -668,13 +668,13 @@ public class Captain : MonoBehaviour
 		this.SkinTest = Resources.Load("GUI/Captain") as GUISkin;
 		this.InputC = (CameraClickLookAt2) GameObject.Find("CombatCamera").GetComponent(typeof(CameraClickLookAt2));
 		this.SetArray();
-		if (!(bool) (UnityEngine.Object) this.transform.GetComponent(typeof(CaptainAI)))
+		if (!(bool)this.transform.GetComponent(typeof(CaptainAI)))
 		{
 			CaptainAI cAI = (CaptainAI) this.gameObject.AddComponent(typeof(CaptainAI));
 			cAI.CaptainAIEnabled = false;
 		}
 
-		if ((bool) (UnityEngine.Object) this.DialogOptions)
+		if ((bool)DialogOptions)
 		{
 			this.DialogOptions.SendMessage("SetCaptData", this);
 		}
@@ -683,14 +683,14 @@ public class Captain : MonoBehaviour
 		// once setup is done.
 		this.txtFileFemale = null;
 		this.txtFileMale = null;
-		if ((bool) (UnityEngine.Object) this.Image)
+		if ((bool)Image)
 		{
-			ImageName = ((UnityEngine.Object)this.Image).name;
+			ImageName = Image.name;
 		}
 
-		if ((bool) (UnityEngine.Object) this.BackgroundImage)
+		if ((bool)BackgroundImage)
 		{
-			BackgroundImageName = ((UnityEngine.Object)this.BackgroundImage).name;
+			BackgroundImageName = BackgroundImage.name;
 		}
 
 		// The steps below depend on the parent ship and on ShipMaterials being ready, hence the
@@ -718,9 +718,9 @@ public class Captain : MonoBehaviour
 		this.SetCaptainVoice();
 		Voice = this.VoiceChoices[this.ChosenVoiceNmb];
 		// Audio is initialised only if the ship's order audio has no character assigned yet.
-		if ((bool) (UnityEngine.Object) this.transform.parent.transform.Find("AudioForOrders") && string.IsNullOrEmpty(((ShipAudioHandler)((Transform)this.transform.parent.transform.Find("AudioForOrders")).GetComponent(typeof(ShipAudioHandler))).Character))
+		if ((bool)this.transform.parent.transform.Find("AudioForOrders") && string.IsNullOrEmpty(((ShipAudioHandler)this.transform.parent.transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).Character))
 		{
-			((ShipAudioHandler)((Transform)this.transform.parent.transform.Find("AudioForOrders")).GetComponent(typeof(ShipAudioHandler))).SetAudio();
+			((ShipAudioHandler)this.transform.parent.transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).SetAudio();
 		}
 
 		// Rebuilt again because MaxLevel may have changed since Awake. CheckPerks then tops up
@@ -824,7 +824,7 @@ public class Captain : MonoBehaviour
 			while (i < l)
 			{
 				var ii = Factions[i];
-				if (((Texture)((Texture2D)ii)).name.Contains(factionname))
+				if (((Texture2D)ii).name.Contains(factionname))
 				{
 					this.FactionImage = (Texture)Factions[i];
 				}
@@ -840,7 +840,7 @@ public class Captain : MonoBehaviour
 	/// </summary>
 	public virtual void OpenDialog()
 	{
-		if ((bool) (UnityEngine.Object) this.DialogOptions)
+		if ((bool)DialogOptions)
 		{
 			this.DialogOptions.SendMessage("SetCaptData", this);
 			this.DialogOptions.SendMessage("SaveFirstLine");
@@ -918,12 +918,12 @@ public class Captain : MonoBehaviour
 	/// </summary>
 	public virtual void FindBackgroundFromName(string Fname)
 	{
-		this.BackgroundImage = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).ReturnTexture(Fname);
+		this.BackgroundImage = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).ReturnTexture(Fname);
 	}
 
 	public virtual void FindFaceFromName(string Fname)
 	{
-		this.Image = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).ReturnTexture(Fname);
+		this.Image = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).ReturnTexture(Fname);
 	}
 
 	/// <summary>
@@ -935,11 +935,11 @@ public class Captain : MonoBehaviour
 		this.Voice = this.VoiceChoices[this.ChosenVoiceNmb];
 		if (Voice.Length > 0)
 		{
-			if ((bool) (UnityEngine.Object) this.transform.parent.Find("AudioForOrders"))
+			if ((bool)this.transform.parent.Find("AudioForOrders"))
 			{
-				((ShipAudioHandler)((Transform)this.transform.parent.Find("AudioForOrders")).GetComponent(typeof(ShipAudioHandler))).Character = Voice;
-				((ShipAudioHandler)((Transform)this.transform.parent.Find("AudioForOrders")).GetComponent(typeof(ShipAudioHandler))).Start();
-				((ShipAudioHandler)((Transform)this.transform.parent.Find("AudioForOrders")).GetComponent(typeof(ShipAudioHandler))).AudioAllowed = true;
+				((ShipAudioHandler)this.transform.parent.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).Character = Voice;
+				((ShipAudioHandler)this.transform.parent.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).Start();
+				((ShipAudioHandler)this.transform.parent.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).AudioAllowed = true;
 			}
 			else
 			{
@@ -1068,7 +1068,7 @@ public class Captain : MonoBehaviour
 		while (enumerator2.MoveNext())
 		{
 			Transform perkTransform = (Transform) enumerator2.Current;
-			if ((bool) (UnityEngine.Object) perkTransform.GetComponent(typeof(BasePerkScript)) && ((BasePerkScript)perkTransform.GetComponent(typeof(BasePerkScript))).PerkActive)
+			if ((bool)perkTransform.GetComponent(typeof(BasePerkScript)) && ((BasePerkScript)perkTransform.GetComponent(typeof(BasePerkScript))).PerkActive)
 			{
 				perkPtr += ((BasePerkScript)perkTransform.GetComponent(typeof(BasePerkScript))).PerkLevel;
 				UnityRuntimeServices.Update(enumerator2, perkTransform);
@@ -1184,9 +1184,9 @@ public class Captain : MonoBehaviour
 		while (enumerator.MoveNext())
 		{
 			GameObject player = (GameObject) enumerator.Current;
-			if ((bool) (UnityEngine.Object) player && (bool) (UnityEngine.Object) player.transform.Find("Ship Captain") && (Captain)((Transform)player.transform.Find("Ship Captain")).GetComponent(typeof(Captain)) != this)
+			if ((bool)player && (bool)player.transform.Find("Ship Captain") && (Captain)player.transform.Find("Ship Captain").GetComponent(typeof(Captain)) != this)
 			{
-				((Captain)((Transform)player.transform.Find("Ship Captain")).GetComponent(typeof(Captain))).CloseWindow();
+				((Captain)player.transform.Find("Ship Captain").GetComponent(typeof(Captain))).CloseWindow();
 				UnityRuntimeServices.Update(enumerator, player);
 			}
 		}
@@ -1222,7 +1222,7 @@ public class Captain : MonoBehaviour
 				this.SendMessage("PerkListOff", SendMessageOptions.DontRequireReceiver);
 				this.ShowCaptain = false;
 				this.CaptainG.enabled = false;
-				if ((bool) (UnityEngine.Object) GameObject.Find("PlayerFleet"))
+				if ((bool)GameObject.Find("PlayerFleet"))
 				{
 					if (!((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).ShowFleet)
 					{
@@ -1235,7 +1235,7 @@ public class Captain : MonoBehaviour
 				}
 			}
 
-			if ((bool) (UnityEngine.Object) this.CptPerkList)
+			if ((bool)CptPerkList)
 			{
 				this.CptPerkList = (CaptainPerkList) this.gameObject.GetComponent(typeof(CaptainPerkList));
 			}
@@ -1243,13 +1243,13 @@ public class Captain : MonoBehaviour
 			// Input.mousePosition has its origin at the bottom-left, while GUI rects use the
 			// top-left, so y is flipped before the hit test. This stops camera clicks from passing
 			// through the window.
-			if (CaptainWindowRect.Contains(new Vector2(UnityEngine.Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && (bool) (UnityEngine.Object) this.InputC)
+			if (CaptainWindowRect.Contains(new Vector2(UnityEngine.Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && (bool)InputC)
 			{
 				this.InputC.MouseOver2dGUI();
 			}
 
 			// Only the player's own captain can be edited.
-			if ((bool) (UnityEngine.Object) this.PlayerH && (bool) (UnityEngine.Object) this.PlayerH.PlayerCapt)
+			if ((bool)PlayerH && (bool)PlayerH.PlayerCapt)
 			{
 				if (this.PlayerH.PlayerCapt.gameObject == this.gameObject)
 				{
@@ -1273,7 +1273,7 @@ public class Captain : MonoBehaviour
 
 		// This is the path for the test level-gain flag. It is honoured only for captains whose
 		// parent ship is tagged Player.
-		if (((Transform)this.transform.parent).tag == "Player" && this.TestLevelGain)
+		if (transform.parent.tag == "Player" && this.TestLevelGain)
 		{
 			this.TestLevelGain = false;
 			this.testLevelUp();
@@ -1288,7 +1288,7 @@ public class Captain : MonoBehaviour
 	public virtual IEnumerator OnLoadCheckLevelGain()
 	{
 		yield return new WaitForSeconds(1f);
-		if (AvailableSkillPoints > 0 && (bool) (UnityEngine.Object) GameObject.FindGameObjectWithTag("GUI"))
+		if (AvailableSkillPoints > 0 && (bool)GameObject.FindGameObjectWithTag("GUI"))
 		{
 			((GUITest)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(GUITest))).ShowLevelUp(true);
 		}
@@ -1316,7 +1316,7 @@ public class Captain : MonoBehaviour
 			yield break;
 		}
 
-		if ((bool) (UnityEngine.Object) this.transform.GetComponent(typeof(PerkHandler)) && ((PerkHandler)this.transform.GetComponent(typeof(PerkHandler))).SwiftLernerBool)
+		if ((bool)this.transform.GetComponent(typeof(PerkHandler)) && ((PerkHandler)this.transform.GetComponent(typeof(PerkHandler))).SwiftLernerBool)
 		{
 			print(PerkHandler.PerkBonusString[5]);
 			// Boosted XP is computed with both floor and ceiling. The ceiling is awarded, and the
@@ -1333,7 +1333,7 @@ public class Captain : MonoBehaviour
 			print(this.Name + " got " + amount + " XP SwiftLearner");
 		}
 
-		if ((bool) (UnityEngine.Object) this.DamageNotifier)
+		if ((bool)DamageNotifier)
 		{
 			GameObject DamageGo = (GameObject) UnityEngine.Object.Instantiate(this.DamageNotifier, this.transform.position, Quaternion.identity);
 			DamageGo.SendMessage("Display", amount);
@@ -1360,7 +1360,7 @@ public class Captain : MonoBehaviour
 				// that Cancel restores.
 				this.AvailableSkillPoints += this.skillpointsPerLevel;
 				this.TempAvailableSkillPoints = this.AvailableSkillPoints;
-				if ((bool) (UnityEngine.Object) this.transform.GetComponent(typeof(PerkHandler)) && ((PerkHandler)this.transform.GetComponent(typeof(PerkHandler))).ComprehensionBool)
+				if ((bool)this.transform.GetComponent(typeof(PerkHandler)) && ((PerkHandler)this.transform.GetComponent(typeof(PerkHandler))).ComprehensionBool)
 				{
 					this.AvailableSkillPoints = (int)(this.AvailableSkillPoints + PerkHandler.PerkBonusString[4]);
 				}
@@ -1392,7 +1392,7 @@ public class Captain : MonoBehaviour
 	public virtual void LeveledUp()
 	{
 		GameObject.FindGameObjectWithTag("GUI").BroadcastMessage("ClearList");
-		if ((bool) (UnityEngine.Object) this.gameObject.GetComponentInParent(typeof(ShipStats)))
+		if ((bool)this.gameObject.GetComponentInParent(typeof(ShipStats)))
 		{
 			((ShipStats)this.gameObject.GetComponentInParent(typeof(ShipStats))).SkillLevelUp();
 		}
@@ -1517,7 +1517,7 @@ public class Captain : MonoBehaviour
 			{
 				// The headshot list is re-fetched on each click. The index wraps in both
 				// directions across the player's available images.
-				this.HeadShots = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetPlayerAvailableImages();
+				this.HeadShots = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetPlayerAvailableImages();
 				this.currentnumb--;
 				if (this.currentnumb < 0)
 				{
@@ -1525,12 +1525,12 @@ public class Captain : MonoBehaviour
 				}
 
 				this.Image = this.HeadShots[this.currentnumb];
-				ImageName = ((UnityEngine.Object)this.Image).name;
+				ImageName = Image.name;
 			}
 
 			if (GUI.Button(Imgbutton2, ">"))
 			{
-				this.HeadShots = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetPlayerAvailableImages();
+				this.HeadShots = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetPlayerAvailableImages();
 				this.currentnumb++;
 				if (this.currentnumb > this.HeadShots.Length - 1)
 				{
@@ -1538,13 +1538,13 @@ public class Captain : MonoBehaviour
 				}
 
 				this.Image = this.HeadShots[this.currentnumb];
-				ImageName = ((UnityEngine.Object)this.Image).name;
+				ImageName = Image.name;
 			}
 
 			if (GUI.Button(backbutton1, "<"))
 			{
 				// Backgrounds cycle with the same wrap as headshots.
-				this.Backgr = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetBackgrounds();
+				this.Backgr = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetBackgrounds();
 				this.Backcurrentnumb--;
 				if (this.Backcurrentnumb < 0)
 				{
@@ -1552,12 +1552,12 @@ public class Captain : MonoBehaviour
 				}
 
 				this.BackgroundImage = this.Backgr[this.Backcurrentnumb];
-				BackgroundImageName = ((UnityEngine.Object)this.BackgroundImage).name;
+				BackgroundImageName = BackgroundImage.name;
 			}
 
 			if (GUI.Button(backbutton2, ">"))
 			{
-				this.Backgr = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetBackgrounds();
+				this.Backgr = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetBackgrounds();
 				this.Backcurrentnumb++;
 				if (this.Backcurrentnumb > this.Backgr.Length - 1)
 				{
@@ -1565,7 +1565,7 @@ public class Captain : MonoBehaviour
 				}
 
 				this.BackgroundImage = this.Backgr[this.Backcurrentnumb];
-				BackgroundImageName = ((UnityEngine.Object)this.BackgroundImage).name;
+				BackgroundImageName = BackgroundImage.name;
 			}
 
 			GUILayout.EndHorizontal();
@@ -1638,7 +1638,7 @@ public class Captain : MonoBehaviour
 			this.SendMessage("PerkListOff", SendMessageOptions.DontRequireReceiver);
 			this.ShowCaptain = false;
 			this.CaptainG.enabled = false;
-			if ((bool) (UnityEngine.Object) GameObject.Find("PlayerFleet"))
+			if ((bool)GameObject.Find("PlayerFleet"))
 			{
 				if (!((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).ShowFleet)
 				{
@@ -1666,10 +1666,10 @@ public class Captain : MonoBehaviour
 	{
 		this.Backcurrentnumb = this.OriginalBackground;
 		this.BackgroundImage = this.Backgr[this.Backcurrentnumb];
-		BackgroundImageName = ((UnityEngine.Object)this.BackgroundImage).name;
+		BackgroundImageName = BackgroundImage.name;
 		this.currentnumb = this.OriginalImage;
 		this.Image = this.HeadShots[this.currentnumb];
-		ImageName = ((UnityEngine.Object)this.Image).name;
+		ImageName = Image.name;
 		this.ChosenVoiceNmb = this.OrgVoice;
 		this.VoiceIndex = this.ChosenVoiceNmb;
 		this.Voice = this.VoiceChoices[this.ChosenVoiceNmb];
@@ -1682,7 +1682,7 @@ public class Captain : MonoBehaviour
 	/// </summary>
 	public virtual void PlayClickSound()
 	{
-		if (!(bool) (UnityEngine.Object) this.AudioClick)
+		if (!(bool)AudioClick)
 		{
 			this.AudioClick = (AudioSource) GameObject.Find("NormalClickSound").GetComponent(typeof(AudioSource));
 		}
@@ -2288,7 +2288,7 @@ public class Captain : MonoBehaviour
 	public virtual void AwardKill()
 	{
 		Kills++;
-		if (this.transform.parent.tag == "Player" && (bool) (UnityEngine.Object) GameObject.Find("SteamStuff"))
+		if (this.transform.parent.tag == "Player" && (bool)GameObject.Find("SteamStuff"))
 		{
 			GameObject.Find("SteamStuff").SendMessage("AwardPlayerKill", 1);
 		}
@@ -2323,17 +2323,17 @@ public class Captain : MonoBehaviour
 	/// </summary>
 	public virtual void RandomImages()
 	{
-		if ((bool) (UnityEngine.Object) GameObject.Find("HeadshotList"))
+		if ((bool)GameObject.Find("HeadshotList"))
 		{
 			if (this.Faction == FactionOpt.TerranAlliance)
 			{
 				if (SexPath == "Male")
 				{
-					this.HeadShots = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-TA_", "M");
+					this.HeadShots = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-TA_", "M");
 				}
 				else
 				{
-				this.HeadShots = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-TA_", "F");
+				this.HeadShots = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-TA_", "F");
 				}
 			}
 			else
@@ -2342,11 +2342,11 @@ public class Captain : MonoBehaviour
 			{
 				if (SexPath == "Male")
 				{
-					this.HeadShots = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-CO_", "M");
+					this.HeadShots = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-CO_", "M");
 				}
 				else
 				{
-				this.HeadShots = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-CO_", "F");
+				this.HeadShots = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-CO_", "F");
 				}
 			}
 			else
@@ -2355,11 +2355,11 @@ public class Captain : MonoBehaviour
 			{
 				if (SexPath == "Male")
 				{
-					this.HeadShots = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-Hy_", string.Empty);
+					this.HeadShots = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-Hy_", string.Empty);
 				}
 				else
 				{
-				this.HeadShots = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-Hy_", string.Empty);
+				this.HeadShots = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-Hy_", string.Empty);
 				}
 			}
 			else
@@ -2368,11 +2368,11 @@ public class Captain : MonoBehaviour
 			{
 				if (SexPath == "Male")
 				{
-					this.HeadShots = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-civ_", "M");
+					this.HeadShots = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-civ_", "M");
 				}
 				else
 				{
-				this.HeadShots = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-civ_", "F");
+				this.HeadShots = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-civ_", "F");
 				}
 			}
 			else
@@ -2381,11 +2381,11 @@ public class Captain : MonoBehaviour
 			{
 				if (SexPath == "Male")
 				{
-					this.HeadShots = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-in_", "M");
+					this.HeadShots = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-in_", "M");
 				}
 				else
 				{
-				this.HeadShots = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-in_", "F");
+				this.HeadShots = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetRandomFace("-in_", "F");
 				}
 			}
 			}
@@ -2395,19 +2395,19 @@ public class Captain : MonoBehaviour
 
 			// The upper bound is exclusive, so any index in the list can be chosen.
 			this.currentnumb = UnityEngine.Random.Range(0, this.HeadShots.Length);
-			this.BackgroundImage = ((CaptainGeadshotList) ((GameObject) GameObject.Find("HeadshotList")).GetComponent(typeof(CaptainGeadshotList))).GetRandomBackground();
+			this.BackgroundImage = ((CaptainGeadshotList)GameObject.Find("HeadshotList").GetComponent(typeof(CaptainGeadshotList))).GetRandomBackground();
 			this.Image = this.HeadShots[this.currentnumb];
-			ImageName = ((UnityEngine.Object)this.Image).name;
+			ImageName = Image.name;
 		}
 
-		if ((bool) (UnityEngine.Object) this.Image)
+		if ((bool)Image)
 		{
-			ImageName = ((UnityEngine.Object)this.Image).name;
+			ImageName = Image.name;
 		}
 
-		if ((bool) (UnityEngine.Object) this.BackgroundImage)
+		if ((bool)BackgroundImage)
 		{
-			BackgroundImageName = ((UnityEngine.Object)this.BackgroundImage).name;
+			BackgroundImageName = BackgroundImage.name;
 		}
 	}
 

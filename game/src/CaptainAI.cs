@@ -119,7 +119,7 @@ public class CaptainAI : MonoBehaviour
 		{
 			int num;
 			// Free drone slots. Nothing is launched when every slot is in use.
-			num = (int) (DroneH.MaxDronesNumber - DroneH.GetTotalDronesInUse());
+			num = DroneH.MaxDronesNumber - DroneH.GetTotalDronesInUse();
 			if(num == 0) return;
 			if(PrimaryTargets.Length > 0)
 			{
@@ -138,7 +138,7 @@ public class CaptainAI : MonoBehaviour
 		else
 		{
 			int num;
-			num = (int) (DroneH.MaxDronesNumber - DroneH.GetTotalDronesInUse());
+			num = DroneH.MaxDronesNumber - DroneH.GetTotalDronesInUse();
 			if(ShipC == null) return;
 			if(num == 0) return;
 			if(PrimaryTargets.Length > 0)
@@ -514,8 +514,8 @@ public class CaptainAI : MonoBehaviour
 	
 	public virtual void retreat()
 	{
-		this.Structure = (int) ShipS.GetHitpoints();
-		MaxStructure = (int) ShipS.GetMaxHitpoints();
+		this.Structure = ShipS.GetHitpoints();
+		MaxStructure = ShipS.GetMaxHitpoints();
 		Perc = (float) (this.Structure * 1f / MaxStructure) * 100f;
 		// At or below the threshold, the ship enters evasive state once. Above it, the ship stops
 		// evading after a delay of 5 and clears the flag, so the state changes only on crossing
@@ -541,9 +541,9 @@ public class CaptainAI : MonoBehaviour
 	public virtual void RepairStructureControl()
 	{
 		int num;
-		num = (int) ShipS.GetHitpoints();
+		num = ShipS.GetHitpoints();
 		int num2;
-		num2 = (int) ShipS.GetMaxHitpoints();
+		num2 = ShipS.GetMaxHitpoints();
 		float num3;
 		// Hull percentage, for example 40 of 50 points gives 80. At the default mark of 80, repair
 		// starts at 80% or below.
@@ -562,8 +562,8 @@ public class CaptainAI : MonoBehaviour
 		// Checks six armor sections, indexed 0 to 5, each against the same mark.
 		for(i = 0; i < 6; i++)
 		{
-			this.Armor = (int) ShipS.GetArmorpoints(i);
-			MaxArmor = (int) ShipS.GetMaxArmorpoints(i);
+			this.Armor = ShipS.GetArmorpoints(i);
+			MaxArmor = ShipS.GetMaxArmorpoints(i);
 			Perc2 = (float) (this.Armor * 1f / MaxArmor) * 100f;
 			if(!(Perc2 > RepairArmorMarkPerc)) ShipS.RepairArmorNumberBool(i, true);
 		}

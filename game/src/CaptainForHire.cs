@@ -55,11 +55,11 @@ public class CaptainForHire : MonoBehaviour
 		// set here is kept as the tag to restore on dismissal.
 		if (OriginalTag == " Woopie")
 		{
-			OriginalTag = ((Captain)((Component)transform).GetComponent(typeof(Captain))).GetTagFromCaptain();
+			OriginalTag = ((Captain)transform.GetComponent(typeof(Captain))).GetTagFromCaptain();
 		}
 		if (!OriginTrans)
 		{
-			OriginPoint = ((Component)this).transform.position;
+			OriginPoint = transform.position;
 		}
 		else
 		{
@@ -67,9 +67,9 @@ public class CaptainForHire : MonoBehaviour
 		}
 		if (CurrentlyHired)
 		{
-			if ((bool)NotHiredDialog && (bool)((DialogTreeTrigger)((Component)NotHiredDialog).GetComponent(typeof(DialogTreeTrigger))))
+			if ((bool)NotHiredDialog && (bool)((DialogTreeTrigger)NotHiredDialog.GetComponent(typeof(DialogTreeTrigger))))
 			{
-				((DialogTreeTrigger)((Component)NotHiredDialog).GetComponent(typeof(DialogTreeTrigger))).EventerTriggeredBool = true;
+				((DialogTreeTrigger)NotHiredDialog.GetComponent(typeof(DialogTreeTrigger))).EventerTriggeredBool = true;
 			}
 		}
 		else
@@ -83,7 +83,7 @@ public class CaptainForHire : MonoBehaviour
 	{
 		if (CurrentlyHired && (bool)HiredDialog)
 		{
-			((Captain)((Component)transform).GetComponent(typeof(Captain))).DialogOptions = HiredDialog;
+			((Captain)transform.GetComponent(typeof(Captain))).DialogOptions = HiredDialog;
 		}
 	}
 
@@ -100,7 +100,7 @@ public class CaptainForHire : MonoBehaviour
 			FleetInv.Money -= StartPrice;
 			if ((bool)HiredDialog)
 			{
-				((Captain)((Component)transform).GetComponent(typeof(Captain))).DialogOptions = HiredDialog;
+				((Captain)transform.GetComponent(typeof(Captain))).DialogOptions = HiredDialog;
 			}
 			// The ID is registered before the stations regather, so they regather with this hire
 			// already recorded.
@@ -122,18 +122,18 @@ public class CaptainForHire : MonoBehaviour
 		// The 2 s wait and the poll below let the player's units register before they are
 		// compared; this never proceeds while the list stays empty.
 		yield return new WaitForSeconds(2f);
-		MonoBehaviour.print((object)("Checking if hired " + UnitManager.GetInstance().PlayerUnitsList.length));
+		MonoBehaviour.print("Checking if hired " + UnitManager.GetInstance().PlayerUnitsList.length);
 		while (UnitManager.GetInstance().PlayerUnitsList.length == 0)
 		{
 			yield return new WaitForSeconds(0.1f);
 		}
-		if (!(bool)((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip))))
+		if (!(bool)((SpaceShip)transform.GetComponentInParent(typeof(SpaceShip))))
 		{
 			yield break;
 		}
-		if ((bool)((Component)transform).transform.parent)
+		if ((bool)transform.transform.parent)
 		{
-			string name = ((UnityEngine.Object)((Component)transform).transform.parent).name;
+			string name = transform.transform.parent.name;
 			// A captain parented under "Captains" is the player's own copy and is never removed.
 			if (name == "Captains")
 			{
@@ -142,25 +142,25 @@ public class CaptainForHire : MonoBehaviour
 		}
 		// Only non-player ships are checked, against three sources: the hire database, the
 		// player's ships' "Ship Captain" children, and PlayerFleet/Captains.
-		if (((Component)((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip)))).tag != "Player")
+		if (((SpaceShip)transform.GetComponentInParent(typeof(SpaceShip))).tag != "Player")
 		{
-			GameObject RootShip = ((Component)((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip)))).gameObject;
+			GameObject RootShip = ((SpaceShip)transform.GetComponentInParent(typeof(SpaceShip))).gameObject;
 			if (CaptainHireManager.GetInstance().CheckIfHired(CaptainID))
 			{
-				string name2 = ((UnityEngine.Object)((Component)transform).transform.parent).name;
+				string name2 = transform.transform.parent.name;
 				// A copy waiting at a station is removed on its own; otherwise the whole ship
 				// carrying it goes.
 				if (name2 == "CaptainsForHire")
 				{
-					MonoBehaviour.print((object)"Captain hired");
-					UnityEngine.Object.Destroy(((Component)this).gameObject);
+					MonoBehaviour.print("Captain hired");
+					UnityEngine.Object.Destroy(gameObject);
 				}
 				else
 				{
 					// The ship is taken out of UnitManager before Destroy so the list holds no
 					// destroyed object.
 					UnitManager.GetInstance().ClearUnitFromList(RootShip);
-					MonoBehaviour.print((object)("1Destroying root Ship " + RootShip));
+					MonoBehaviour.print("1Destroying root Ship " + RootShip);
 					UnityEngine.Object.Destroy(RootShip);
 				}
 			}
@@ -178,18 +178,18 @@ public class CaptainForHire : MonoBehaviour
 					gameObject = (GameObject)current;
 				}
 				GameObject ship = gameObject;
-				if ((bool)ship && (bool)ship.transform.Find("Ship Captain") && ((bool)((CaptainForHire)((Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(CaptainForHire)))) && ((CaptainForHire)((Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(CaptainForHire))).CaptainID == CaptainID)
+				if ((bool)ship && (bool)ship.transform.Find("Ship Captain") && ((bool)((CaptainForHire)ship.transform.Find("Ship Captain").GetComponent(typeof(CaptainForHire)))) && ((CaptainForHire)ship.transform.Find("Ship Captain").GetComponent(typeof(CaptainForHire))).CaptainID == CaptainID)
 				{
-					string name3 = ((UnityEngine.Object)((Component)transform).transform.parent).name;
+					string name3 = transform.transform.parent.name;
 					if (name3 == "CaptainsForHire")
 					{
-						MonoBehaviour.print((object)("2Destroying Captain " + ((Component)transform).gameObject));
-						UnityEngine.Object.Destroy(((Component)this).gameObject);
+						MonoBehaviour.print("2Destroying Captain " + transform.gameObject);
+						UnityEngine.Object.Destroy(this.gameObject);
 					}
 					else
 					{
 						UnitManager.GetInstance().ClearUnitFromList(RootShip);
-						MonoBehaviour.print((object)("2Destroying root Ship " + RootShip));
+						MonoBehaviour.print("2Destroying root Ship " + RootShip);
 						UnityEngine.Object.Destroy(RootShip);
 					}
 				}
@@ -208,19 +208,19 @@ public class CaptainForHire : MonoBehaviour
 					captTransform = (Transform)current2;
 				}
 				Transform Capt = captTransform;
-				if ((bool)Capt && (bool)((CaptainForHire)((Component)Capt).GetComponent(typeof(CaptainForHire)))
-					&& ((CaptainForHire)((Component)Capt).GetComponent(typeof(CaptainForHire))).CaptainID == CaptainID)
+				if ((bool)Capt && (bool)((CaptainForHire)Capt.GetComponent(typeof(CaptainForHire)))
+					&& ((CaptainForHire)Capt.GetComponent(typeof(CaptainForHire))).CaptainID == CaptainID)
 				{
-					string name4 = ((UnityEngine.Object)((Component)transform).transform.parent).name;
+					string name4 = transform.transform.parent.name;
 					if (name4 == "CaptainsForHire")
 					{
-						MonoBehaviour.print((object)("3Destroying root Ship " + ((Component)this).gameObject));
-						UnityEngine.Object.Destroy(((Component)this).gameObject);
+						MonoBehaviour.print("3Destroying root Ship " + gameObject);
+						UnityEngine.Object.Destroy(gameObject);
 					}
 					else
 					{
 						UnitManager.GetInstance().ClearUnitFromList(RootShip);
-						MonoBehaviour.print((object)("4Destroying root Ship " + RootShip));
+						MonoBehaviour.print("4Destroying root Ship " + RootShip);
 						UnityEngine.Object.Destroy(RootShip);
 					}
 				}
@@ -265,35 +265,35 @@ public class CaptainForHire : MonoBehaviour
 			}
 			if ((bool)DialogPosNegResponse)
 			{
-				((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, true);
-				((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, false);
-				((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).SetDialogNumber(0);
+				((DialogTreeScript)DialogPosNegResponse.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, true);
+				((DialogTreeScript)DialogPosNegResponse.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, false);
+				((DialogTreeScript)DialogPosNegResponse.GetComponent(typeof(DialogTreeScript))).SetDialogNumber(0);
 			}
 			else
 			{
-				Debug.LogError((object)("No DialogPosNegResponse for " + ((UnityEngine.Object)((Component)transform).transform.root).name));
+				Debug.LogError("No DialogPosNegResponse for " + transform.transform.root.name);
 			}
 			Hired();
 			// The ship leaves UnitManager under its old tag before being retagged "Player" and
 			// added again.
-			UnitManager.GetInstance().ClearUnitFromList(((Component)((Component)transform).transform.root).gameObject);
-			((Component)((Component)transform).transform.root).gameObject.SendMessage("SetTag", "Player");
-			((Component)((Component)transform).transform.root).gameObject.SendMessage("AddToUnitManager");
-			((Component)((Component)transform).transform.root).gameObject.SendMessage("SetAsPlayer");
-			((Component)((Component)((Component)transform).transform.root).gameObject.transform.Find("AudioForOrders")).SendMessage("Start", SendMessageOptions.DontRequireReceiver);
-			((SpaceShip)((Component)((Component)transform).transform.root).gameObject.GetComponent(typeof(SpaceShip))).SetTargetDirectionObj(((Component)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip).gameObject);
-			((Component)GameObject.Find("CombatCamera").transform).SendMessage("SmoothMoveToo", ((Component)((Component)transform).transform.root).gameObject, SendMessageOptions.DontRequireReceiver);
-			((MouseOrbit)((Component)GameObject.Find("CombatCamera").transform).GetComponent(typeof(MouseOrbit))).TargetDistance = 100f;
+			UnitManager.GetInstance().ClearUnitFromList(transform.transform.root.gameObject);
+			transform.transform.root.gameObject.SendMessage("SetTag", "Player");
+			transform.transform.root.gameObject.SendMessage("AddToUnitManager");
+			transform.transform.root.gameObject.SendMessage("SetAsPlayer");
+			transform.transform.root.gameObject.transform.Find("AudioForOrders").SendMessage("Start", SendMessageOptions.DontRequireReceiver);
+			((SpaceShip)transform.transform.root.gameObject.GetComponent(typeof(SpaceShip))).SetTargetDirectionObj(((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.gameObject);
+			GameObject.Find("CombatCamera").transform.SendMessage("SmoothMoveToo", transform.transform.root.gameObject, SendMessageOptions.DontRequireReceiver);
+			((MouseOrbit)GameObject.Find("CombatCamera").transform.GetComponent(typeof(MouseOrbit))).TargetDistance = 100f;
 			// Hire options are removed only when there is no HiredDialog to replace them.
 			if (RemoveDialogHireOptions && !HiredDialog)
 			{
-				((Captain)((Component)transform).GetComponent(typeof(Captain))).DialogOptions = null;
+				((Captain)transform.GetComponent(typeof(Captain))).DialogOptions = null;
 			}
 			// PerkHandler restarts one second after the ship has become a player unit.
 			yield return new WaitForSeconds(1f);
-			if ((bool)((PerkHandler)((Component)transform).GetComponent(typeof(PerkHandler))))
+			if ((bool)((PerkHandler)transform.GetComponent(typeof(PerkHandler))))
 			{
-				StartCoroutine_Auto(((PerkHandler)((Component)transform).GetComponent(typeof(PerkHandler))).Start());
+				StartCoroutine_Auto(((PerkHandler)transform.GetComponent(typeof(PerkHandler))).Start());
 			}
 		}
 		if (val == 1)
@@ -304,14 +304,14 @@ public class CaptainForHire : MonoBehaviour
 			PricePerDay = HagglePricePerDay;
 			if ((bool)NotHiredDialog)
 			{
-				MonoBehaviour.print((object)"Sent toggle");
-				((DialogTreeScript)((Component)NotHiredDialog).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
-				((DialogTreeScript)((Component)NotHiredDialog).GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
-				((DialogTreeScript)((Component)NotHiredDialog).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
+				MonoBehaviour.print("Sent toggle");
+				((DialogTreeScript)NotHiredDialog.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
+				((DialogTreeScript)NotHiredDialog.GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
+				((DialogTreeScript)NotHiredDialog.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
 			}
 			else
 			{
-				Debug.LogWarning((object)"NO HIRE DIALOG ");
+				Debug.LogWarning("NO HIRE DIALOG ");
 			}
 		}
 		if (val == 2)
@@ -336,10 +336,10 @@ public class CaptainForHire : MonoBehaviour
 			// 5 and 5 ships, this check passes.
 			if (GameSettings.GetInstance().MaxPlayerShipNumber < UnitManager.GetInstance().GetPlayerShipsnumber())
 			{
-				MonoBehaviour.print((object)("Too many ships " + UnitManager.GetInstance().GetPlayerShipsnumber()));
-				((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
-				((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
-				((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
+				MonoBehaviour.print("Too many ships " + UnitManager.GetInstance().GetPlayerShipsnumber());
+				((DialogTreeScript)DialogPosNegResponse.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
+				((DialogTreeScript)DialogPosNegResponse.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
+				((DialogTreeScript)DialogPosNegResponse.GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
 				return false;
 			}
 			FleetInv = (FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory));
@@ -349,10 +349,10 @@ public class CaptainForHire : MonoBehaviour
 			{
 				return true;
 			}
-			MonoBehaviour.print((object)"Not enough funds");
-			((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
-			((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
-			((DialogTreeScript)((Component)DialogPosNegResponse).GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
+			MonoBehaviour.print("Not enough funds");
+			((DialogTreeScript)DialogPosNegResponse.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
+			((DialogTreeScript)DialogPosNegResponse.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
+			((DialogTreeScript)DialogPosNegResponse.GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
 			return false;
 		}
 		return false;
@@ -363,47 +363,47 @@ public class CaptainForHire : MonoBehaviour
 		// The dismiss dialog is created once, kept as a child and reused on later calls.
 		if (!DismissDialog)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("CaptainsPrefs/DismissDialog"), ((Component)this).transform.position, Quaternion.identity);
-			((UnityEngine.Object)gameObject).name = "DissmissDialog";
+			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("CaptainsPrefs/DismissDialog"), transform.position, Quaternion.identity);
+			gameObject.name = "DissmissDialog";
 			DismissDialog = gameObject.transform;
-			((Component)DismissDialog).transform.parent = ((Component)this).transform;
+			DismissDialog.transform.parent = transform;
 		}
-		((DialogTreeScript)((Component)DismissDialog).GetComponent(typeof(DialogTreeScript))).SetImage((Texture2D)((Captain)((Component)transform).GetComponent(typeof(Captain))).Image);
-		((DialogTreeScript)((Component)DismissDialog).GetComponent(typeof(DialogTreeScript))).SetFrom(((Captain)((Component)transform).GetComponent(typeof(Captain))).Name);
-		((DialogTreeScript)((Component)DismissDialog).GetComponent(typeof(DialogTreeScript))).DialogString[0] = "Commander? \nAre you sure you don't need my services anymore?";
-		((DialogTreeScript)((Component)DismissDialog.Find("Dismissed")).GetComponent(typeof(DialogTreeScript))).DialogString[0] = "Allright you can find me at the nearest station";
-		((DialogTreeScript)((Component)DismissDialog).GetComponent(typeof(DialogTreeScript))).ResponseTriggerLink[0] = ((Component)this).transform;
-		((Component)DismissDialog).SendMessage("MaximizeWindow");
+		((DialogTreeScript)DismissDialog.GetComponent(typeof(DialogTreeScript))).SetImage((Texture2D)((Captain)transform.GetComponent(typeof(Captain))).Image);
+		((DialogTreeScript)DismissDialog.GetComponent(typeof(DialogTreeScript))).SetFrom(((Captain)transform.GetComponent(typeof(Captain))).Name);
+		((DialogTreeScript)DismissDialog.GetComponent(typeof(DialogTreeScript))).DialogString[0] = "Commander? \nAre you sure you don't need my services anymore?";
+		((DialogTreeScript)DismissDialog.Find("Dismissed").GetComponent(typeof(DialogTreeScript))).DialogString[0] = "Allright you can find me at the nearest station";
+		((DialogTreeScript)DismissDialog.GetComponent(typeof(DialogTreeScript))).ResponseTriggerLink[0] = transform;
+		DismissDialog.SendMessage("MaximizeWindow");
 	}
 
 	public virtual IEnumerator DismissCaptain()
 	{
 		if ((bool)NotHiredDialog)
 		{
-			((Captain)((Component)transform).GetComponent(typeof(Captain))).DialogOptions = NotHiredDialog;
+			((Captain)transform.GetComponent(typeof(Captain))).DialogOptions = NotHiredDialog;
 		}
 		CurrentlyHired = false;
 		CancelInvoke("LoopCost");
-		((Captain)((Component)transform).GetComponent(typeof(Captain))).CalcHireCost();
-		((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip))).NotSelected();
+		((Captain)transform.GetComponent(typeof(Captain))).CalcHireCost();
+		((SpaceShip)transform.GetComponentInParent(typeof(SpaceShip))).NotSelected();
 		// The starting distance is larger than any expected station distance, so the first station
 		// found is taken.
 		float Dist = 99900000f;
 		GameObject Closest = null;
-		Vector3 point = ((Component)((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip)))).transform.position;
+		Vector3 point = ((SpaceShip)transform.GetComponentInParent(typeof(SpaceShip))).transform.position;
 		SpaceStationEncounter[] array = (SpaceStationEncounter[])UnityEngine.Object.FindObjectsOfType(typeof(SpaceStationEncounter));
 		int index = 0;
 		for (int length = array.Length; index < length; index++)
 		{
 			// A strict less-than, so on equal distances the station found first is kept.
-			if (!(Vector3.Distance(((Component)array[index]).gameObject.transform.position, point) >= Dist))
+			if (!(Vector3.Distance(array[index].gameObject.transform.position, point) >= Dist))
 			{
-				Closest = ((Component)array[index]).gameObject;
-				Dist = Vector3.Distance(((Component)array[index]).gameObject.transform.position, point);
+				Closest = array[index].gameObject;
+				Dist = Vector3.Distance(array[index].gameObject.transform.position, point);
 			}
 		}
-		MonoBehaviour.print((object)Dist);
-		MonoBehaviour.print((object)"Dismissing");
+		MonoBehaviour.print(Dist);
+		MonoBehaviour.print("Dismissing");
 		// Within 700 units, point is still the ship's own position and the ship stays put. Beyond
 		// that, a spot is sought near the closest station.
 		if (!(Dist <= 700f))
@@ -416,12 +416,12 @@ public class CaptainForHire : MonoBehaviour
 			bool NoPoint = false;
 			// Candidates lie on a 500-unit sphere around the station. Each is rejected while any
 			// collider lies within 60 units.
-			point = UnityEngine.Random.onUnitSphere * (float)GenerateShipBubble + GeneratePosition;
+			point = UnityEngine.Random.onUnitSphere * GenerateShipBubble + GeneratePosition;
 			int tries = 0;
 			NoPoint = false;
-			while (Physics.CheckSphere(point, (float)ObjectRadius))
+			while (Physics.CheckSphere(point, ObjectRadius))
 			{
-				point = UnityEngine.Random.onUnitSphere * (float)GenerateShipBubble + GeneratePosition;
+				point = UnityEngine.Random.onUnitSphere * GenerateShipBubble + GeneratePosition;
 				tries++;
 				// After 150 rejected tries the last candidate is used anyway.
 				if (tries > MaxTries)
@@ -434,49 +434,49 @@ public class CaptainForHire : MonoBehaviour
 				yield return null;
 			}
 		}
-		if ((bool)((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip))))
+		if ((bool)((SpaceShip)transform.GetComponentInParent(typeof(SpaceShip))))
 		{
 			// A captain that cannot be reassigned goes back with the whole ship, which returns to
 			// OriginalTag. Otherwise the captain alone moves to the station's CaptainsForHire.
-			if (!((Captain)((Component)transform).GetComponent(typeof(Captain))).CanBeReAsigned)
+			if (!((Captain)transform.GetComponent(typeof(Captain))).CanBeReAsigned)
 			{
-				((Component)((SpaceShip)((Component)transform).GetComponentInParent(typeof(SpaceShip)))).transform.position = point;
-				UnitManager.GetInstance().ClearUnitFromList(((Component)((Component)transform).transform.root).gameObject);
-				((Component)((Component)transform).transform.root).gameObject.SendMessage("SetTag", OriginalTag);
-				((Component)((Component)transform).transform.root).gameObject.SendMessage("AddToUnitManager");
+				((SpaceShip)transform.GetComponentInParent(typeof(SpaceShip))).transform.position = point;
+				UnitManager.GetInstance().ClearUnitFromList(transform.transform.root.gameObject);
+				transform.transform.root.gameObject.SendMessage("SetTag", OriginalTag);
+				transform.transform.root.gameObject.SendMessage("AddToUnitManager");
 			}
 			else
 			{
-				ShipStats Stats = (ShipStats)((Component)((Component)transform).GetComponentInParent(typeof(ShipStats)));
-				CaptainHireManager.GetInstance().DisMissCaptainNoShip(((Component)this).gameObject, Closest);
-				((Component)this).transform.position = ((Component)Closest.transform.Find("CaptainsForHire")).transform.position;
-				((Component)this).transform.parent = ((Component)Closest.transform.Find("CaptainsForHire")).transform;
+				ShipStats Stats = (ShipStats)transform.GetComponentInParent(typeof(ShipStats));
+				CaptainHireManager.GetInstance().DisMissCaptainNoShip(gameObject, Closest);
+				transform.position = Closest.transform.Find("CaptainsForHire").transform.position;
+				transform.parent = Closest.transform.Find("CaptainsForHire").transform;
 				Stats.RemoveCaptain();
 			}
 		}
 		else
 		{
-			CaptainHireManager.GetInstance().DisMissCaptainNoShip(((Component)this).gameObject, Closest);
-			((Component)this).transform.position = ((Component)Closest.transform.Find("CaptainsForHire")).transform.position;
-			((Component)this).transform.parent = ((Component)Closest.transform.Find("CaptainsForHire")).transform;
+			CaptainHireManager.GetInstance().DisMissCaptainNoShip(gameObject, Closest);
+			transform.position = Closest.transform.Find("CaptainsForHire").transform.position;
+			transform.parent = Closest.transform.Find("CaptainsForHire").transform;
 		}
 	}
 
 	public virtual void Quit()
 	{
-		MonoBehaviour.print((object)"Fuck Off I'm leaving!");
+		MonoBehaviour.print("Fuck Off I'm leaving!");
 		CurrentlyHired = false;
 		CancelInvoke("LoopCost");
 	}
 
 	public virtual void RevertBackToOriginal()
 	{
-		MonoBehaviour.print((object)"Reverting Back");
+		MonoBehaviour.print("Reverting Back");
 		// This uses the direct parent, not the root as the hire path does.
-		UnitManager.GetInstance().ClearUnitFromList(((Component)((Component)transform).transform.parent).gameObject);
-		((Component)((Component)transform).transform.parent).SendMessage("SetTag", "Player");
-		((Component)((Component)transform).transform.parent).SendMessage("AddToUnitManager");
-		((Component)((Component)transform).transform.parent).SendMessage("SetCaptain");
+		UnitManager.GetInstance().ClearUnitFromList(transform.transform.parent.gameObject);
+		transform.transform.parent.SendMessage("SetTag", "Player");
+		transform.transform.parent.SendMessage("AddToUnitManager");
+		transform.transform.parent.SendMessage("SetCaptain");
 	}
 
 	public virtual void Main()

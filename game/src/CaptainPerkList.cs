@@ -26,7 +26,7 @@ public class CaptainPerkList : MonoBehaviour
 	
 	public CaptainPerkList()
 	{
-		this.PerkListRect = new Rect(610, (float)180, (float)380, (float)330);
+		this.PerkListRect = new Rect(610, 180, 380, 330);
 		this.PerkScroll = Vector2.zero;
 		this.arrActive = new Array();
 		this.arrNotActive = new Array();
@@ -102,7 +102,7 @@ public class CaptainPerkList : MonoBehaviour
 		{
 			Transform perk = ((Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform)));
 			// Every child of PerkList must carry a BasePerkScript, or this cast fails on a null.
-			if (((BasePerkScript)(perk.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkActive)
+			if (((BasePerkScript)(perk.GetComponent(typeof(BasePerkScript)))).PerkActive)
 			{
 				arrActive.Add(perk);
 				UnityRuntimeServices.Update(enumerator, perk);
@@ -131,7 +131,7 @@ public class CaptainPerkList : MonoBehaviour
 		{
 			object current = enumerator.Current;
 			Transform perk = ((Transform)RuntimeServices.Coerce(current, typeof(Transform)));
-			array2.Push(((BasePerkScript)(perk.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkLevelAvailability);
+			array2.Push(((BasePerkScript)(perk.GetComponent(typeof(BasePerkScript)))).PerkLevelAvailability);
 			UnityRuntimeServices.Update(enumerator, perk);
 		}
 		bool flag = default(bool);
@@ -170,7 +170,7 @@ public class CaptainPerkList : MonoBehaviour
 		GUI.skin = Skin;
 		GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(PerkpointsAvailable_, ": "), Capt.Perkpoints), new GUILayoutOption[0]);
 		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-		GUILayout.BeginVertical(new GUILayoutOption[]{GUILayout.Width((float)180)});
+		GUILayout.BeginVertical(new GUILayoutOption[]{GUILayout.Width(180) });
 		PerkScroll = GUILayout.BeginScrollView(PerkScroll, new GUILayoutOption[0]);
 		Transform transform;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(arrActive);
@@ -180,7 +180,7 @@ public class CaptainPerkList : MonoBehaviour
 			transform = ((Transform)RuntimeServices.Coerce(current, typeof(Transform)));
 			if (PerkSelected == transform)
 			{
-				if (GUILayout.Button(((BasePerkScript)(transform.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkName, "PerkTakenSelected", new GUILayoutOption[0]))
+				if (GUILayout.Button(((BasePerkScript)(transform.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkTakenSelected", new GUILayoutOption[0]))
 				{
 					PerkSelected = transform;
 					UnityRuntimeServices.Update(enumerator, transform);
@@ -188,7 +188,7 @@ public class CaptainPerkList : MonoBehaviour
 			}
 			else
 			{
-				if (GUILayout.Button(((BasePerkScript)(transform.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkName, "PerkTaken", new GUILayoutOption[0]))
+				if (GUILayout.Button(((BasePerkScript)(transform.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkTaken", new GUILayoutOption[0]))
 				{
 					PerkSelected = transform;
 					UnityRuntimeServices.Update(enumerator, transform);
@@ -203,11 +203,11 @@ public class CaptainPerkList : MonoBehaviour
 			transform2 = ((Transform)RuntimeServices.Coerce(current2, typeof(Transform)));
 			// A not-taken perk is only offered when the captain's level reaches its required
 			// level; others get the not-available style but can still be selected to read.
-			if (Capt.level >= ((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkLevelAvailability)
+			if (Capt.level >= ((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript)))).PerkLevelAvailability)
 			{
 				if (PerkSelected == transform2)
 				{
-					if (GUILayout.Button(((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkName, "PerkNotTakenSelected", new GUILayoutOption[0]))
+					if (GUILayout.Button(((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkNotTakenSelected", new GUILayoutOption[0]))
 					{
 						PerkSelected = transform2;
 						UnityRuntimeServices.Update(enumerator2, transform2);
@@ -215,7 +215,7 @@ public class CaptainPerkList : MonoBehaviour
 				}
 				else
 				{
-					if (GUILayout.Button(((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkName, "PerkNotTaken", new GUILayoutOption[0]))
+					if (GUILayout.Button(((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkNotTaken", new GUILayoutOption[0]))
 					{
 						PerkSelected = transform2;
 						UnityRuntimeServices.Update(enumerator2, transform2);
@@ -226,7 +226,7 @@ public class CaptainPerkList : MonoBehaviour
 			{
 				if (PerkSelected == transform2)
 				{
-					if (GUILayout.Button(((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkName, "PerkNotAvailableSelected", new GUILayoutOption[0]))
+					if (GUILayout.Button(((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkNotAvailableSelected", new GUILayoutOption[0]))
 					{
 						PerkSelected = transform2;
 						UnityRuntimeServices.Update(enumerator2, transform2);
@@ -234,7 +234,7 @@ public class CaptainPerkList : MonoBehaviour
 				}
 				else
 				{
-					if (GUILayout.Button(((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkName, "PerkNotAvailable", new GUILayoutOption[0]))
+					if (GUILayout.Button(((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkNotAvailable", new GUILayoutOption[0]))
 					{
 						PerkSelected = transform2;
 						UnityRuntimeServices.Update(enumerator2, transform2);
@@ -244,23 +244,23 @@ public class CaptainPerkList : MonoBehaviour
 		}
 		GUILayout.EndScrollView();
 		GUILayout.EndVertical();
-		GUILayout.Space((float)14);
+		GUILayout.Space(14);
 		// The detail column appears only after a perk has been clicked; the Transform test is
 		// false when nothing is selected.
 		if (PerkSelected)
 		{
-			GUILayout.BeginVertical(new GUILayoutOption[]{GUILayout.Width((float)230)});
-			GUILayout.Space((float)14);
-			GUILayout.Label(((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkName, new GUILayoutOption[0]);
-			GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Requiredlevel_, ": "), ((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkLevelAvailability), new GUILayoutOption[0]);
-			if (((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkActive)
+			GUILayout.BeginVertical(new GUILayoutOption[]{GUILayout.Width(230) });
+			GUILayout.Space(14);
+			GUILayout.Label(((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript)))).PerkName, new GUILayoutOption[0]);
+			GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Requiredlevel_, ": "), ((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript)))).PerkLevelAvailability), new GUILayoutOption[0]);
+			if (((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript)))).PerkActive)
 			{
-				GUILayout.Space((float)3);
+				GUILayout.Space(3);
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-				GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Level_, " "), ((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkLevel), string.Empty), "Level", new GUILayoutOption[0]);
+				GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Level_, " "), ((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript)))).PerkLevel), string.Empty), "Level", new GUILayoutOption[0]);
 				// Short-circuit order matters: the Level up button is only drawn when a point is
 				// free and the perk is below MaxPerkLevel.
-				if (((Capt.Perkpoints > 0) && (((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkLevel < ((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript))) as BasePerkScript).MaxPerkLevel)) && GUILayout.Button(Levelup_, new GUILayoutOption[0]))
+				if (((Capt.Perkpoints > 0) && (((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript)))).PerkLevel < ((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript)))).MaxPerkLevel)) && GUILayout.Button(Levelup_, new GUILayoutOption[0]))
 				{
 					StartCoroutine_Auto(GainPerkLevel());
 				}
@@ -270,17 +270,17 @@ public class CaptainPerkList : MonoBehaviour
 			{
 				// Taking a perk needs a free point and enough captain level, the same level rule
 				// that decides the list style.
-				if (((Capt.Perkpoints > 0) && (Capt.level >= ((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript))) as BasePerkScript).PerkLevelAvailability)) && GUILayout.Button(TakePerk_, new GUILayoutOption[0]))
+				if (((Capt.Perkpoints > 0) && (Capt.level >= ((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript)))).PerkLevelAvailability)) && GUILayout.Button(TakePerk_, new GUILayoutOption[0]))
 				{
 					StartCoroutine_Auto(GainPerkLevel());
 				}
 			}
-			GUILayout.TextArea(((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript))) as BasePerkScript).Description, new GUILayoutOption[0]);
+			GUILayout.TextArea(((BasePerkScript)(PerkSelected.GetComponent(typeof(BasePerkScript)))).Description, new GUILayoutOption[0]);
 			GUILayout.EndVertical();
 		}
 		GUILayout.EndHorizontal();
 		GUILayout.BeginVertical(new GUILayoutOption[0]);
-		GUILayout.Space((float)5);
+		GUILayout.Space(5);
 		GUILayout.EndVertical();
 	}
 

@@ -246,7 +246,7 @@ public class CaptainTutorial : MonoBehaviour
 	
 	public virtual bool ShipInRange ()
 	{
-		return (Vector3.Distance(PlayerShip.transform.position, TradeShip.transform.position) < ((SpaceStationEncounter)((Transform)TradeShip).GetComponent(typeof(SpaceStationEncounter))).ModRange);
+		return (Vector3.Distance(PlayerShip.transform.position, TradeShip.transform.position) < ((SpaceStationEncounter)TradeShip.GetComponent(typeof(SpaceStationEncounter))).ModRange);
 	}
 	
 	public virtual bool IsCameraViewingMessageFrom ()

@@ -25,9 +25,9 @@ public class CargoHauler : MonoBehaviour
 	{
 		print("ConnecToObj");
 		GameObject[] array = GameObject.FindGameObjectsWithTag("CargoSection");
-		GameObject gameObject = (GameObject)null;
+		GameObject gameObject = null;
 		// Only sections within 100 units are considered. The nearest one that qualifies wins.
-		float num = (float)100;
+		float num = 100;
 		Vector3 position = transform.position;
 		float num2 = default(float);
 		bool flag = default(bool);
@@ -65,12 +65,12 @@ public class CargoHauler : MonoBehaviour
 		}
 		if ((bool)gameObject)
 		{
-			Vector3 targetPos = gameObject.transform.position + gameObject.transform.forward * (float)10.2 * (float)num3;
+			Vector3 targetPos = gameObject.transform.position + gameObject.transform.forward * (float)10.2 * num3;
 			num2 = Vector3.Distance(transform.position, transform.Find("CargoConnectPoint").position);
 			// The target is 10.2 units past the section's centre, plus the hauler's connect-point
 			// offset, plus 10 more, all along the chosen side. For example, an offset of 4 with
 			// dirMod 1 puts the target 24.2 units ahead of the section.
-			targetPos = targetPos + gameObject.transform.forward * (num2 + (float)10) * (float)num3;
+			targetPos = targetPos + gameObject.transform.forward * (num2 + 10) * num3;
 			SendMessage("SetTargetDirection", targetPos);
 			StartCoroutine(CloseinToConnect(gameObject, targetPos, num3, num2));
 		}
@@ -82,12 +82,12 @@ public class CargoHauler : MonoBehaviour
 		// Probes 16 units ahead of and behind the section with radius-5 spheres. The result is 1
 		// if the front is clear, -1 if only the back is clear, and 0 if neither is. Callers use
 		// the sign as the approach direction.
-		Vector3 b = go.transform.forward * (float)1 * (float)16;
-		if (!Physics.CheckSphere(position + b, (float)5))
+		Vector3 b = go.transform.forward * 1 * 16;
+		if (!Physics.CheckSphere(position + b, 5))
 		{
 			return 1;
 		}
-		if (!Physics.CheckSphere(position - b, (float)5))
+		if (!Physics.CheckSphere(position - b, 5))
 		{
 			return -1;
 		}
@@ -111,12 +111,12 @@ public class CargoHauler : MonoBehaviour
 				break;
 			}
 			Vector3 pos = default(Vector3);
-			pos = obj.transform.position + obj.transform.forward * (float)10.2 * (float)dirMod;
+			pos = obj.transform.position + obj.transform.forward * (float)10.2 * dirMod;
 			float dist = default(float);
 			dist = Vector3.Distance(transform.position, TargetPos);
 			// The target is rebuilt every frame so it follows the section if it drifts. The
 			// distance check just above uses last frame's target.
-			TargetPos = pos + obj.transform.forward * (dist3 + (float)10) * (float)dirMod;
+			TargetPos = pos + obj.transform.forward * (dist3 + 10) * dirMod;
 			if (dist < 1 && CargoStatus == CargoHaulerDocking.MovingInFront)
 			{
 				CargoStatus = CargoHaulerDocking.RotatingAway;
@@ -127,9 +127,9 @@ public class CargoHauler : MonoBehaviour
 				// The hauler turns to face away from the section, toward a point 50 units out on
 				// the approach side. It leaves the turning state once it is within 1 degree of
 				// that heading.
-				transform.SendMessage("LookAt", obj.transform.position + obj.transform.forward * (float)50 * (float)dirMod);
+				transform.SendMessage("LookAt", obj.transform.position + obj.transform.forward * 50 * dirMod);
 				float angle = default(float);
-				angle = Vector3.Angle(transform.forward, obj.transform.forward * (float)1 * (float)dirMod);
+				angle = Vector3.Angle(transform.forward, obj.transform.forward * 1 * dirMod);
 				if (angle < 1)
 				{
 					CargoStatus = CargoHaulerDocking.BackingUp;
@@ -138,19 +138,19 @@ public class CargoHauler : MonoBehaviour
 			if (CargoStatus == CargoHaulerDocking.BackingUp)
 			{
 				float dist4 = default(float);
-				dist4 = Vector3.Distance(transform.position, obj.transform.position + obj.transform.forward * (float)10.2 * (float)dirMod);
+				dist4 = Vector3.Distance(transform.position, obj.transform.position + obj.transform.forward * (float)10.2 * dirMod);
 				Vector3 add = Vector3.zero - transform.forward;
 				ShipStats component = ((ShipStats)transform.GetComponent(typeof(ShipStats)));
 				// This is integer division, so a Speed of 25 gives 4 and a Speed of 5 gives 0,
 				// which means no reverse thrust.
 				int Speed = component.Speed / 6;
-				rigidbody.AddForce(((add * (float)Speed) * Time.deltaTime) * (float)100, ForceMode.Force);
+				rigidbody.AddForce(((add * Speed) * Time.deltaTime) * 100, ForceMode.Force);
 				// Docking completes when the hauler's centre is within 1 unit of its connect-point
 				// offset from the section's attach point.
 				if (dist4 - dist2 < 1)
 				{
 					ObjectInTow = obj;
-					obj.SendMessage("AttachFixedPoint", (Rigidbody)((Rigidbody)transform.rigidbody));
+					obj.SendMessage("AttachFixedPoint", transform.rigidbody);
 					CargoStatus = CargoHaulerDocking.Hauling;
 					break;
 				}
@@ -165,7 +165,7 @@ public class CargoHauler : MonoBehaviour
 		int i = 0;
 		for (int k = componentsA.Length; i < k; i++)
 		{
-			if (((Joint)((FixedJoint)componentsA[i])).connectedBody == go.rigidbody)
+			if (((FixedJoint)componentsA[i]).connectedBody == go.rigidbody)
 			{
 				UnityEngine.Object.Destroy((FixedJoint)componentsA[i]);
 			}
@@ -181,7 +181,7 @@ public class CargoHauler : MonoBehaviour
 			return;
 		}
 		ObjectInTow.SendMessage("ReleaseFixedPoint", gameObject, SendMessageOptions.DontRequireReceiver);
-		ObjectInTow = (GameObject)null;
+		ObjectInTow = null;
 		CargoStatus = CargoHaulerDocking.Free;
 		if ((bool)(FixedJoint)gameObject.GetComponent(typeof(FixedJoint)))
 		{
@@ -198,7 +198,7 @@ public class CargoHauler : MonoBehaviour
 			if (!(FixedJoint)gameObject.GetComponent(typeof(FixedJoint)))
 			{
 				FixedJoint fixedJoint = (FixedJoint)gameObject.AddComponent(typeof(FixedJoint));
-				((Joint)fixedJoint).connectedBody = ObjectInTow.rigidbody;
+				fixedJoint.connectedBody = ObjectInTow.rigidbody;
 			}
 		}
 	}
@@ -209,7 +209,7 @@ public class CargoHauler : MonoBehaviour
 		{
 			return 0;
 		}
-		GameObject cargo = ((Joint)((FixedJoint)this.gameObject.GetComponent(typeof(FixedJoint)))).connectedBody.gameObject;
+		GameObject cargo = ((FixedJoint)this.gameObject.GetComponent(typeof(FixedJoint))).connectedBody.gameObject;
 		GameObject previous = this.gameObject;
 		int result = 1;
 		Component[] components;
@@ -236,12 +236,12 @@ public class CargoHauler : MonoBehaviour
 			float num2 = Vector3.Distance(second.transform.position, transform.position);
 			if (!(num <= num2))
 			{
-				cargo = ((Joint)first).connectedBody.gameObject;
+				cargo = first.connectedBody.gameObject;
 				previous = cargo;
 			}
 			else
 			{
-				cargo = ((Joint)second).connectedBody.gameObject;
+				cargo = second.connectedBody.gameObject;
 				previous = cargo;
 			}
 			result++;
@@ -261,7 +261,7 @@ public class CargoHauler : MonoBehaviour
 		{
 			return gameObject;
 		}
-		GameObject cargo = ((Joint)((FixedJoint)this.gameObject.GetComponent(typeof(FixedJoint)))).connectedBody.gameObject;
+		GameObject cargo = ((FixedJoint)this.gameObject.GetComponent(typeof(FixedJoint))).connectedBody.gameObject;
 		GameObject previous = this.gameObject;
 		int num = default(int);
 		num = 0;
@@ -273,7 +273,7 @@ public class CargoHauler : MonoBehaviour
 			components = cargo.GetComponents(typeof(FixedJoint));
 			if (null == components)
 			{
-				return (GameObject)null;
+				return null;
 			}
 			MonoBehaviour.print("Two");
 			if (components.Length == 2)
@@ -304,13 +304,13 @@ public class CargoHauler : MonoBehaviour
 				}
 				if (components.Length == 0)
 				{
-					return (GameObject)null;
+					return null;
 				}
 			}
 			// After 100 steps the walk gives up and returns null.
 			if (num >= 100)
 			{
-				return (GameObject)null;
+				return null;
 			}
 		}
 		while (true);
@@ -325,7 +325,7 @@ public class CargoHauler : MonoBehaviour
 			return;
 		}
 		FixedJoint fixedJoint = (FixedJoint)gameObject.AddComponent(typeof(FixedJoint));
-		((Joint)fixedJoint).connectedBody = rigid;
+		fixedJoint.connectedBody = rigid;
 		if (!ObjectInTow)
 		{
 			ObjectInTow = rigid.gameObject;
@@ -338,7 +338,7 @@ public class CargoHauler : MonoBehaviour
 			return;
 		}
 		fixedJoint = (FixedJoint)rigid.gameObject.AddComponent(typeof(FixedJoint));
-		((Joint)fixedJoint).connectedBody = gameObject.rigidbody;
+		fixedJoint.connectedBody = gameObject.rigidbody;
 	}
 
 	public new void Main()

@@ -75,8 +75,8 @@ public class Carrier : MonoBehaviour
 		minerPosLine        = new bool[10];
 		DockedMiners        = transform.Find("DockedMiner").childCount;
 		AllowedMiners       = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke(transform.Find("MinerLine").GetComponent("CreateLine"), "GetNumber", new object[0], typeof(MonoBehaviour)));
-		SetAllLinesToFalse ((Array)(System.Array)corvettePosLine);
-		SetAllLinesToFalse ((Array)(System.Array)minerPosLine);
+		SetAllLinesToFalse ((Array)corvettePosLine);
+		SetAllLinesToFalse ((Array)minerPosLine);
 	}
 	
 	public virtual 

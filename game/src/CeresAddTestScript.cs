@@ -42,7 +42,7 @@ public class CeresAddTestScript : MonoBehaviour
         CeresAI.parent = targ;
         CeresAI.localRotation = Quaternion.identity;
         CeresAI.localPosition = Vector3.zero;
-        ((UnityEngine.Object)CeresAI).name = "Ship AI";
+        CeresAI.name = "Ship AI";
         yield return new WaitForSeconds(2f);
         AddJuno();
     }

@@ -45,7 +45,7 @@ public class CeresCombat : MonoBehaviour
             int i;
             foreach (GameObject playerShip_ in UnitManager.GetInstance().PlayerUnitsList)
             {
-                playerShip = (GameObject) playerShip_;
+                playerShip = playerShip_;
                 if (!(bool) playerShip
                     || !(Vector3.Distance(playerShip.transform.position, BigHydraShip.transform.position) <
                          DistanceToPlayer)) continue;
@@ -68,7 +68,7 @@ public class CeresCombat : MonoBehaviour
             GameObject playerShip;
             foreach (GameObject playerShip_ in UnitManager.GetInstance().PlayerUnitsList)
             {
-                playerShip = (GameObject) playerShip_;
+                playerShip = playerShip_;
                 BigHydraShip.SendMessage("SetTargetDirection", DestPos.position);
                 // The ship vanishes as soon as any one player ship is farther than
                 // DistanceToVanish, not all of them.
@@ -128,7 +128,7 @@ public class CeresCombat : MonoBehaviour
         GameObject hydraShip;
         foreach (GameObject hydraShip_ in HydraShips)
         {
-            hydraShip = (GameObject) hydraShip_;
+            hydraShip = hydraShip_;
             if ((hydraShip == null)) HydraCount--;
             // This is checked inside the loop, so the flee runs as soon as the running count
             // reaches the threshold, before later slots are counted; break then stops any second

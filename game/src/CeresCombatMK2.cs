@@ -33,7 +33,7 @@ public class CeresCombatMK2 : MonoBehaviour
     //=========================================
     public virtual System.Collections.IEnumerator Start() //Unity Function
     {
-        yield return (object)(new WaitForSeconds((float)2));
+        yield return new WaitForSeconds(2);
         // A destroyed Unity object tests false, so every such check skips the work once the ship
         // is gone.
         bool flag = BigHydraShip;
@@ -47,16 +47,16 @@ public class CeresCombatMK2 : MonoBehaviour
         }
         // Polls once a second until the Ceres ship is seen, then stops itself. DoTrigger and
         // TriggerExtraFleets reset after one use, so each fires once per time it is set.
-        InvokeRepeating("Doohickey", (float)0, 1.0f);
+        InvokeRepeating("Doohickey", 0, 1.0f);
         // This coroutine is also started in InvokeFleets, so two copies can run and both assign
         // the same dialog.
         StartCoroutine_Auto(ChangeRomulusDialogOptionsWhenCombatIsover());
         // The second wait gives PlayerUnitsList time to fill before the ignore entries are added.
-        yield return (object)(new WaitForSeconds((float)2));
+        yield return new WaitForSeconds(2);
         bool flag2 = BigHydraShip;
         if (flag2)
         {
-            System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((object)UnitManager.GetInstance().PlayerUnitsList);
+            System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
             while (enumerator.MoveNext())
             {
                 object obj = enumerator.Current;
@@ -64,7 +64,7 @@ public class CeresCombatMK2 : MonoBehaviour
                     obj = RuntimeServices.Coerce(obj, typeof(GameObject));
                 GameObject ship = (GameObject)obj;
                 ((SpaceShip)ship.GetComponent(typeof(SpaceShip))).AddToIgnoreTargets(BigHydraShip);
-                UnityRuntimeServices.Update(enumerator, (object)ship);
+                UnityRuntimeServices.Update(enumerator, ship);
             }
         }
     }
@@ -111,7 +111,7 @@ public class CeresCombatMK2 : MonoBehaviour
         triggerStarted = true;
         StartCoroutine_Auto(InvokeHydraFleetAtCeres());
         TriggerCeresSight.SendMessage("Trigger", NumberToTrigger, SendMessageOptions.DontRequireReceiver);
-        yield return (object)(new WaitForSeconds((float)4));
+        yield return new WaitForSeconds(4);
         StartCombat();
     }
 
@@ -119,7 +119,7 @@ public class CeresCombatMK2 : MonoBehaviour
     public virtual void StartCombat()
     {
         int n = 0;
-        int length = (int)UnitManager.GetInstance().PlayerUnitsList.length;
+        int length = UnitManager.GetInstance().PlayerUnitsList.length;
         GameObject ship = null;
         int num = 0;
         GameObject[] shipsAtCeres = HydraShipsAtCeres;
@@ -139,7 +139,7 @@ public class CeresCombatMK2 : MonoBehaviour
                 n = 0;
             }
         }
-        InvokeRepeating("CheckForHydraShipsAtCeres", (float)0, (float)4);
+        InvokeRepeating("CheckForHydraShipsAtCeres", 0, 4);
     }
 
     //=========================================
@@ -181,7 +181,7 @@ public class CeresCombatMK2 : MonoBehaviour
                 if (flag3)
                 {
                     System.Collections.IEnumerator enumerator =
-                        UnityRuntimeServices.GetEnumerator((object)UnitManager.GetInstance().PlayerUnitsList);
+                        UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
                     while (enumerator.MoveNext())
                     {
                         object obj = enumerator.Current;
@@ -190,7 +190,7 @@ public class CeresCombatMK2 : MonoBehaviour
                         GameObject ship = (GameObject)obj;
                         StartCoroutine_Auto(
                             ((SpaceShip)ship.GetComponent(typeof(SpaceShip))).RemoveFromIgnoreTarget(BigHydraShip));
-                        UnityRuntimeServices.Update(enumerator, (object)ship);
+                        UnityRuntimeServices.Update(enumerator, ship);
                     }
                 }
                 CancelInvoke("CheckForHydraShipsAtCeres");
@@ -209,10 +209,10 @@ public class CeresCombatMK2 : MonoBehaviour
         // message goes to the Ceres ship's hierarchy.
         while (BigHydraShip)
         {
-            yield return (object)(new WaitForSeconds(0.5f));
+            yield return new WaitForSeconds(0.5f);
         }
 
-        yield return (object)(new WaitForSeconds((float)5));
+        yield return new WaitForSeconds(5);
         bool flag = CeresShip;
         if (flag)
         {
@@ -260,10 +260,10 @@ public class CeresCombatMK2 : MonoBehaviour
                     // This only cancels an Invoke with that name. It does not stop this coroutine,
                     // and yield break ends it.
                     CancelInvoke("CheckIfRomulusCruiserIsSeen");
-                    yield return (object)(new WaitForSeconds((float)RomulusContactsPlayerTime));
+                    yield return new WaitForSeconds(RomulusContactsPlayerTime);
                     SwitchCamera cam =
                         (SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera));
-                    cam.AddNewView(TheRealRomulus.transform, (float)100, new Vector3((float)45, (float)45, (float)0));
+                    cam.AddNewView(TheRealRomulus.transform, 100, new Vector3(45, 45, 0));
                     RomulusDialogTrigger.SendMessage("TriggerOnCommand", RomulusTriggerNumber,
                         SendMessageOptions.DontRequireReceiver);
                     yield break;
@@ -272,7 +272,7 @@ public class CeresCombatMK2 : MonoBehaviour
 
             // The coroutine keeps polling every 2 seconds until Romulus is seen and the dialog
             // trigger is set. If the trigger is never assigned, it runs forever.
-            yield return (object)(new WaitForSeconds((float)2));
+            yield return new WaitForSeconds(2);
         }
     }
     
@@ -316,9 +316,9 @@ public class CeresCombatMK2 : MonoBehaviour
     {
         // The Terran fleet arrives TerranFleetDelay seconds after the reinforcement call. Five
         // seconds later the targets are assigned, once the ships are active.
-        yield return (object)(new WaitForSeconds((float)TerranFleetDelay));
+        yield return new WaitForSeconds(TerranFleetDelay);
         StartCoroutine_Auto(InvokeTerranFleet());
-        yield return (object)(new WaitForSeconds((float)5));
+        yield return new WaitForSeconds(5);
         HydraCruiserAttackCruiser();
         SendHydraToAttackTA();
         StartCoroutine_Auto(CheckIfRomulusCruiserIsSeen());
@@ -333,13 +333,13 @@ public class CeresCombatMK2 : MonoBehaviour
         StartCoroutine_Auto(InvokeHydraFleet());
         StartCoroutine_Auto(InvokeTerranFleet());
         HydraBC.enabled = true;
-        yield return (object)(new WaitForSeconds((float)1));
+        yield return new WaitForSeconds(1);
         TerranCruiserAttackHydra();
         HydraCruiserAttackCruiser();
         SendHydraToAttackTA();
         BigHydraShip.SendMessage("EnableFire");
         StartCoroutine_Auto(ChangeRomulusDialogOptionsWhenCombatIsover());
-        InvokeRepeating("CheckForHydraAfterCeres", (float)0, (float)4);
+        InvokeRepeating("CheckForHydraAfterCeres", 0, 4);
     }
 
     //=========================================
@@ -407,10 +407,10 @@ public class CeresCombatMK2 : MonoBehaviour
                 current2 = RuntimeServices.Coerce(current2, typeof(Transform));
             Transform ship = (Transform)current2;
             HydraShipsAtCeres[idx] = ship.gameObject;
-            UnityRuntimeServices.Update(enumerator, (object)ship);
+            UnityRuntimeServices.Update(enumerator, ship);
             // The ship starts inactive so it stays hidden until the encounter activates it.
             ship.gameObject.SetActive(false);
-            UnityRuntimeServices.Update(enumerator, (object)ship);
+            UnityRuntimeServices.Update(enumerator, ship);
             idx++;
         }
 
@@ -424,9 +424,9 @@ public class CeresCombatMK2 : MonoBehaviour
                 current3 = RuntimeServices.Coerce(current3, typeof(Transform));
             Transform ship2 = (Transform)current3;
             HydraExtraFleet[idx] = ship2.gameObject;
-            UnityRuntimeServices.Update(enumerator2, (object)ship2);
+            UnityRuntimeServices.Update(enumerator2, ship2);
             ship2.gameObject.SetActive(false);
-            UnityRuntimeServices.Update(enumerator2, (object)ship2);
+            UnityRuntimeServices.Update(enumerator2, ship2);
             idx++;
         }
 
@@ -440,9 +440,9 @@ public class CeresCombatMK2 : MonoBehaviour
                 current4 = RuntimeServices.Coerce(current4, typeof(Transform));
             Transform ship3 = (Transform)current4;
             TerranFleet[idx] = ship3.gameObject;
-            UnityRuntimeServices.Update(enumerator3, (object)ship3);
+            UnityRuntimeServices.Update(enumerator3, ship3);
             ship3.gameObject.SetActive(false);
-            UnityRuntimeServices.Update(enumerator3, (object)ship3);
+            UnityRuntimeServices.Update(enumerator3, ship3);
             idx++;
         }
     }
@@ -458,7 +458,7 @@ public class CeresCombatMK2 : MonoBehaviour
             shipsAtCeres[num].SetActive(true);
             // The 0.1 s wait lets the activated object initialise before Start is broadcast
             // manually and damage is applied.
-            yield return (object)(new WaitForSeconds((float)0.10));
+            yield return new WaitForSeconds((float)0.10);
             shipsAtCeres[num].BroadcastMessage("Start");
             // Detaching from the fleet parent keeps later changes to the parent from affecting the
             // ship.
@@ -467,17 +467,17 @@ public class CeresCombatMK2 : MonoBehaviour
             // maximum, so 50 to 99 here.
             for (int i = 0; i < 6; i++)
             {
-                ((Armor)((Component)shipsAtCeres[num].transform.Find("ArmorSlots"))
+                ((Armor)shipsAtCeres[num].transform.Find("ArmorSlots")
                     .GetComponentInChildren(typeof(Armor))).DamageArmor(UnityEngine.Random.Range(50, 100), i,
                     0);
             }
 
             // The hit point and module damage lands 2 s after the armor damage, so each ship takes
             // about 2.1 s and the group comes in one ship at a time.
-            yield return (object)(new WaitForSeconds((float)2));
+            yield return new WaitForSeconds(2);
             ((ShipStats)shipsAtCeres[num].GetComponent(typeof(ShipStats)))
                 .ChangeHitPoints(UnityEngine.Random.Range(25, 100));
-            ((Component)shipsAtCeres[num].transform.Find("ExteriorModules")).BroadcastMessage(
+            shipsAtCeres[num].transform.Find("ExteriorModules").BroadcastMessage(
                 "ApplyDamageToModuleStructure",
                 UnityEngine.Random.Range(10, 15));
             num++;
@@ -497,19 +497,19 @@ public class CeresCombatMK2 : MonoBehaviour
             hydraExtraFleet[num].SetActive(true);
             // The extra fleet is not detached from its parent and takes heavier armor damage, 100
             // to 199 per slot.
-            yield return (object)(new WaitForSeconds((float)0.10));
+            yield return new WaitForSeconds((float)0.10);
             hydraExtraFleet[num].BroadcastMessage("Start");
             for (int i = 0; i < 6; i++)
             {
-                ((Armor)((Component)hydraExtraFleet[num].transform.Find("ArmorSlots"))
+                ((Armor)hydraExtraFleet[num].transform.Find("ArmorSlots")
                     .GetComponentInChildren(typeof(Armor))).DamageArmor(UnityEngine.Random.Range(100, 200), i,
                     0);
             }
 
-            yield return (object)(new WaitForSeconds((float)2));
+            yield return new WaitForSeconds(2);
             ((ShipStats)hydraExtraFleet[num].GetComponent(typeof(ShipStats)))
                 .ChangeHitPoints(UnityEngine.Random.Range(25, 100));
-            ((Component)hydraExtraFleet[num].transform.Find("ExteriorModules")).BroadcastMessage(
+            hydraExtraFleet[num].transform.Find("ExteriorModules").BroadcastMessage(
                 "ApplyDamageToModuleStructure",
                 UnityEngine.Random.Range(10, 50));
             num++;
@@ -527,7 +527,7 @@ public class CeresCombatMK2 : MonoBehaviour
         while (num < length)
         {
             terranFleet[num].SetActive(true);
-            yield return (object)(new WaitForSeconds((float)0.10));
+            yield return new WaitForSeconds((float)0.10);
             terranFleet[num].BroadcastMessage("Start");
             num++;
         }
@@ -553,7 +553,7 @@ public class CeresCombatMK2 : MonoBehaviour
         // takes that slot so the move order and the random targeting in SendHydraToAttackTA never
         // pick a destroyed object.
         TerranFleet[0] = TheRealRomulus.gameObject;
-        yield return (object)(new WaitForSeconds((float)0.5));
+        yield return new WaitForSeconds((float)0.5);
         UnityScript.Lang.Array ShipsArray = new UnityScript.Lang.Array();
         int num2 = 0;
         GameObject[] terranFleet2 = TerranFleet;
@@ -577,7 +577,7 @@ public class CeresCombatMK2 : MonoBehaviour
         while (BigHydraShip)
         {
             TerranCruiserAttackHydra();
-            yield return (object)(new WaitForSeconds((float)1));
+            yield return new WaitForSeconds(1);
             bool flag = BigHydraShip;
             if (!(flag))
             {
@@ -639,14 +639,14 @@ public class CeresCombatMK2 : MonoBehaviour
                 yield break;
             }
 
-            yield return (object)(new WaitForSeconds((float)5));
+            yield return new WaitForSeconds(5);
         }
     }
 
     //=========================================
     public virtual System.Collections.IEnumerator ChangeRomulusDialogOptionsWhenCombatIsover()
     {
-        yield return (object)(new WaitForSeconds(0.5f));
+        yield return new WaitForSeconds(0.5f);
         // The "+ 1" counts the big Hydra ship, which is not in either array. The dialog changes
         // only when all of these ships are destroyed.
         int total = HydraShipsAtCeres.Length + HydraExtraFleet.Length + 1;
@@ -676,13 +676,13 @@ public class CeresCombatMK2 : MonoBehaviour
 
             if (remaining <= 0)
             {
-                yield return (object)(new WaitForSeconds((float)5));
+                yield return new WaitForSeconds(5);
                 ((Captain)TheRealRomulus.Find("Ship Captain").GetComponent(typeof(Captain))).DialogOptions =
                     NewRomulusDialog;
                 yield break;
             }
 
-            yield return (object)(new WaitForSeconds(0.5f));
+            yield return new WaitForSeconds(0.5f);
         }
     }
 

@@ -19,7 +19,7 @@ public partial class CeresFindStart : MonoBehaviour
         while (true)
         {
             PlayerStartShip = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
-            if ((bool)(UnityEngine.Object)PlayerStartShip)
+            if ((bool)PlayerStartShip)
             {
                 break;
             }
@@ -27,22 +27,22 @@ public partial class CeresFindStart : MonoBehaviour
         }
         // CamC and UnitManag are fetched but not used further in this method.
         Transform CamC = GameObject.Find("CombatCamera").transform;
-        ((CombatLayerChanger)((Component)PlayerStartShip).GetComponent(typeof(CombatLayerChanger))).enabled = true;
+        ((CombatLayerChanger)PlayerStartShip.GetComponent(typeof(CombatLayerChanger))).enabled = true;
         UnitManager UnitManag = (UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
-        if ((bool)(UnityEngine.Object)GameObject.Find("10TutorialEndM2"))
+        if ((bool)GameObject.Find("10TutorialEndM2"))
             GameObject.Find("10TutorialEndM2").SendMessage("SetPlayerShip", PlayerStartShip);
-        ((CombatLayerChanger)((Component)PlayerStartShip).GetComponent(typeof(CombatLayerChanger))).enabled = true;
-        if ((bool)(UnityEngine.Object)GameObject.Find("SceneNotifier"))
+        ((CombatLayerChanger)PlayerStartShip.GetComponent(typeof(CombatLayerChanger))).enabled = true;
+        if ((bool)GameObject.Find("SceneNotifier"))
             GameObject.Find("SceneNotifier").SendMessage("StartOnStart", 2f);
         GameObject.FindGameObjectWithTag("GUI").SendMessage("AllGUIBoolOnStart", true);
         // Enables CombatLayerChanger on every "Terran Alliance" object so their mouse-over
         // behaviour is active from the start.
         ToggleOnMouseOver(true);
-        ((ShipAudioHandler)((Component)((Component)PlayerStartShip).transform.Find("AudioForOrders")).GetComponent(typeof(ShipAudioHandler))).AudioAllowed = false;
+        ((ShipAudioHandler)PlayerStartShip.transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).AudioAllowed = false;
         // Waits a tenth of a second after muting the ship's order audio, so selecting the ship
         // below does not play an order sound.
         yield return new WaitForSeconds(0.1f);
-        GameObject.Find("Gui").SendMessage("SelectedShip", ((Component)PlayerStartShip).transform);
+        GameObject.Find("Gui").SendMessage("SelectedShip", PlayerStartShip.transform);
         GameObject.Find("Gui").SendMessage("AllGUIBoolOnStart", true);
         GameObject.FindGameObjectWithTag("MainCamera").SendMessage("fadeIn");
         // When the game is already marked started, the greeting and camera move are skipped and
@@ -51,22 +51,22 @@ public partial class CeresFindStart : MonoBehaviour
         {
             ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).GameStarted = true;
             ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).CheckPlayer = true;
-            ((ShipAudioHandler)((Component)((Component)PlayerStartShip).transform.Find("AudioForOrders")).GetComponent(typeof(ShipAudioHandler))).AudioAllowed = true;
-            ((Component)((Component)PlayerStartShip).transform.Find("AudioForOrders")).gameObject.SetActive(true);
+            ((ShipAudioHandler)PlayerStartShip.transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).AudioAllowed = true;
+            PlayerStartShip.transform.Find("AudioForOrders").gameObject.SetActive(true);
             yield break;
         }
         PlayGreeting();
         // Leaves two seconds for the greeting before the camera moves to the player ship.
         yield return new WaitForSeconds(2f);
-        ((Component)GameObject.Find("CombatCamera").transform).SendMessage("SmoothMoveToo", PlayerStartShip, SendMessageOptions.DontRequireReceiver);
-        ((MouseOrbit)((Component)GameObject.Find("CombatCamera").transform).GetComponent(typeof(MouseOrbit))).TargetDistance = 100f;
-        ((MouseOrbit)((Component)GameObject.Find("CombatCamera").transform).GetComponent(typeof(MouseOrbit))).SetSelfXY(45, 300, true);
-        ((ShipAudioHandler)((Component)((Component)PlayerStartShip).transform.Find("AudioForOrders")).GetComponent(typeof(ShipAudioHandler))).AudioAllowed = true;
-        ((Component)((Component)PlayerStartShip).transform.Find("AudioForOrders")).gameObject.SetActive(true);
+        GameObject.Find("CombatCamera").transform.SendMessage("SmoothMoveToo", PlayerStartShip, SendMessageOptions.DontRequireReceiver);
+        ((MouseOrbit)GameObject.Find("CombatCamera").transform.GetComponent(typeof(MouseOrbit))).TargetDistance = 100f;
+        ((MouseOrbit)GameObject.Find("CombatCamera").transform.GetComponent(typeof(MouseOrbit))).SetSelfXY(45, 300, true);
+        ((ShipAudioHandler)PlayerStartShip.transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).AudioAllowed = true;
+        PlayerStartShip.transform.Find("AudioForOrders").gameObject.SetActive(true);
         // Holds five seconds after the camera move before the tutorial object is messaged and the
         // game is marked started.
         yield return new WaitForSeconds(5);
-        if ((bool)(UnityEngine.Object)GameObject.Find("10TutorialEndM2"))
+        if ((bool)GameObject.Find("10TutorialEndM2"))
             GameObject.Find("10TutorialEndM2").SendMessage("SendMessageFromToPos", SendMessageOptions.DontRequireReceiver);
         GameStarted = true;
         ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).GameStarted = true;
@@ -84,14 +84,14 @@ public partial class CeresFindStart : MonoBehaviour
         for (GameObject[] allies = GameObject.FindGameObjectsWithTag("Terran Alliance"); index < allies.Length; index++)
         {
             layerChanger = (CombatLayerChanger)allies[index].GetComponent(typeof(CombatLayerChanger));
-            if ((bool)(UnityEngine.Object)layerChanger)
+            if ((bool)layerChanger)
                 layerChanger.enabled = @bool;
         }
     }
 
     public virtual void PlayGreeting()
     {
-        if ((bool)(UnityEngine.Object)GreetingsAudio)
+        if ((bool)GreetingsAudio)
             GreetingsAudio.Play();
     }
 }

@@ -48,7 +48,7 @@ public class CeresFindStationProtection : MonoBehaviour
         GatherLocalDefenders();
         InvokeRepeating("IsThePlayerAttackingAShip", 1f, 1f);
         InvokeRepeating("GatherLocalDefenders", 1f, 1f);
-        InputC = (CameraClickLookAt2)((Component)Camera.main).GetComponent(typeof(CameraClickLookAt2));
+        InputC = (CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2));
     }
 
     public virtual void Update()
@@ -361,6 +361,6 @@ public class CeresFindStationProtection : MonoBehaviour
     public virtual void OnDrawGizmosSelected()
     {
         Gizmos.color = Color.red;
-        Gizmos.DrawWireSphere(((Component)this).transform.position, AreaDistance);
+        Gizmos.DrawWireSphere(transform.position, AreaDistance);
     }
 }

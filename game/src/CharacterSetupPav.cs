@@ -142,9 +142,9 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 
 	protected int transID;
 
-	public UnityEngine.Rect CaptainWindowRect = new UnityEngine.Rect(((float) 260), ((float) 180), ((float) 320), ((float) 330));
+	public UnityEngine.Rect CaptainWindowRect = new UnityEngine.Rect(260, 180, 320, 330);
 
-	public UnityEngine.Rect ShipWindowRect = new UnityEngine.Rect(((float) 260), ((float) 180), ((float) 320), ((float) 330));
+	public UnityEngine.Rect ShipWindowRect = new UnityEngine.Rect(260, 180, 320, 330);
 
 	protected UnityEngine.Vector2 scrollViewVectorTM = UnityEngine.Vector2.zero;
 
@@ -211,11 +211,11 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 
 	public UnityEngine.Texture2D progressBarBlue;
 
-	public UnityEngine.Vector2 pos = new UnityEngine.Vector2(((float) 20), ((float) 130));
+	public UnityEngine.Vector2 pos = new UnityEngine.Vector2(20, 130);
 
-	public UnityEngine.Vector2 Maxsize = new UnityEngine.Vector2(((float) 200), ((float) 20));
+	public UnityEngine.Vector2 Maxsize = new UnityEngine.Vector2(200, 20);
 
-	public UnityEngine.Vector2 size = new UnityEngine.Vector2(((float) 50), ((float) 20));
+	public UnityEngine.Vector2 size = new UnityEngine.Vector2(50, 20);
 
 	public UnityEngine.Vector2 BlackOffset = new UnityEngine.Vector2(0.1f, 0.1f);
 
@@ -237,9 +237,9 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 	/// </summary>
 	public float FirstPageContSpace = 270f;
 
-	public UnityEngine.Rect NavButtons = new UnityEngine.Rect(((float) 200), ((float) 200), ((float) 200), ((float) 50));
+	public UnityEngine.Rect NavButtons = new UnityEngine.Rect(200, 200, 200, 50);
 
-	public UnityEngine.Rect NavButtonsShip = new UnityEngine.Rect(((float) 200), ((float) 200), ((float) 200), ((float) 50));
+	public UnityEngine.Rect NavButtonsShip = new UnityEngine.Rect(200, 200, 200, 50);
 
 	public string ShipName = "Junia's Hope";
 
@@ -260,7 +260,7 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 	/// </summary>
 	public string[] CaptainVoiceNameArray = new string[]{"Pirate1M", "Gen1M", "Gen1F"};
 
-	public UnityEngine.Rect VoiceWindowRect = new UnityEngine.Rect(((float) 260), ((float) 180), ((float) 320), ((float) 330));
+	public UnityEngine.Rect VoiceWindowRect = new UnityEngine.Rect(260, 180, 320, 330);
 
 	public UnityEngine.Vector2 ScrollVoice = UnityEngine.Vector2.zero;
 
@@ -301,17 +301,17 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 		transform.parent = MainCam.transform;
 		transform.localPosition = UnityEngine.Vector3.zero;
 		SelVoice = "Pirate male 1";
-		InputC = ((CameraClickLookAt2) ((UnityEngine.Camera) UnityEngine.Camera.main).GetComponent(typeof(CameraClickLookAt2)));
+		InputC = ((CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2)));
 		// Camera controls and combat layer switching stay off while the player is choosing.
 		// StartGame turns the layer switching back on through ToggleOnMouseOver(true).
 		if (!GameStarted)
 		{
-			((MouseOrbit) ((UnityEngine.Camera) UnityEngine.Camera.main).GetComponent(typeof(MouseOrbit))).inputEnabled = false;
-			((CameraNumpadMove) ((UnityEngine.Camera) UnityEngine.Camera.main).GetComponent(typeof(CameraNumpadMove))).inputEnabled = false;
-			((CameraClickLookAt2) ((UnityEngine.Camera) UnityEngine.Camera.main).GetComponent(typeof(CameraClickLookAt2))).inputEnabled = false;
-			if (((UnityEngine.Object) PlayerStartShip))
+			((MouseOrbit)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = false;
+			((CameraNumpadMove)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = false;
+			((CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2))).inputEnabled = false;
+			if (PlayerStartShip)
 			{
-				((UnityEngine.Behaviour) (CombatLayerChanger) PlayerStartShip.GetComponent(typeof(CombatLayerChanger))).enabled = false;
+				((CombatLayerChanger)PlayerStartShip.GetComponent(typeof(CombatLayerChanger))).enabled = false;
 			}
 			ToggleOnMouseOver(false);
 		}
@@ -375,9 +375,9 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 		{
 			CombatLayerChanger matHand = null;
 			matHand = (CombatLayerChanger) tagsList[i].GetComponent(typeof(CombatLayerChanger));
-			if (((UnityEngine.Object) matHand))
+			if (matHand)
 			{
-				((UnityEngine.Behaviour) matHand).enabled = @bool;
+				matHand.enabled = @bool;
 			}
 		}
 	}
@@ -1019,7 +1019,7 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 								temp2 = RuntimeServices.Coerce(temp2, typeof(UnityEngine.Transform));
 							}
 							child2 = (UnityEngine.Transform) temp2;
-							if (((UnityEngine.Object) (ModuleBase) child2.GetComponent(typeof(ModuleBase))))
+							if ((ModuleBase)child2.GetComponent(typeof(ModuleBase)))
 							{
 								UnityEngine.GUILayout.Label(new UnityEngine.GUIContent(((ModuleBase) child2.GetComponent(typeof(ModuleBase))).ModuleName, ((ModuleBase) child2.GetComponent(typeof(ModuleBase))).ModuleDescription), (UnityEngine.GUIStyle) "ModuleLabel2");
 								UnityScript.Lang.UnityRuntimeServices.Update(iterator, child2);
@@ -1055,7 +1055,7 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 							temp4 = RuntimeServices.Coerce(temp4, typeof(UnityEngine.Transform));
 						}
 						child4 = (UnityEngine.Transform) temp4;
-						if (((UnityEngine.Object) (ModuleBase) child4.GetComponent(typeof(ModuleBase))))
+						if ((ModuleBase)child4.GetComponent(typeof(ModuleBase)))
 						{
 							UnityEngine.GUILayout.Label(new UnityEngine.GUIContent(((ModuleBase) child4.GetComponent(typeof(ModuleBase))).ModuleName, ((ModuleBase) child4.GetComponent(typeof(ModuleBase))).ModuleDescription), (UnityEngine.GUIStyle) "ModuleLabel2");
 							UnityScript.Lang.UnityRuntimeServices.Update(iterator2, child4);
@@ -1105,7 +1105,7 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void PlayVoiceSample()
 	{
-		if ((object) CaptainVoices != null)
+		if (CaptainVoices != null)
 		{
 			if (CaptainVoices.length == 0)
 			{
@@ -1126,7 +1126,7 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 	public virtual void VoiceWindow()
 	{
 		UnityEngine.GUILayout.BeginHorizontal();
-		UnityEngine.GUILayout.BeginVertical(UnityEngine.GUILayout.Width(((float) 170)), UnityEngine.GUILayout.Height(((float) 200)));
+		UnityEngine.GUILayout.BeginVertical(UnityEngine.GUILayout.Width(170), UnityEngine.GUILayout.Height(200));
 		ScrollVoice = UnityEngine.GUILayout.BeginScrollView(ScrollVoice);
 		if (UnityEngine.GUILayout.Button("Terran Alliance male 1", (UnityEngine.GUIStyle) "VoiceBtn"))
 		{
@@ -1211,7 +1211,7 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 		}
 		UnityEngine.GUILayout.EndScrollView();
 		UnityEngine.GUILayout.EndHorizontal();
-		if ((object) CaptainVoices != null)
+		if (CaptainVoices != null)
 		{
 			if (CaptainVoices.length > 0)
 			{
@@ -1227,7 +1227,7 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 		UnityEngine.GUILayout.BeginHorizontal();
 		// "Select Voice" appears only after at least one clip has loaded, so this window cannot be
 		// closed with an empty pool.
-		if ((object) CaptainVoices != null)
+		if (CaptainVoices != null)
 		{
 			if (CaptainVoices.length > 0)
 			{
@@ -1260,7 +1260,7 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 		UnityEngine.Transform CombatCamera = UnityEngine.GameObject.Find("CombatCamera").transform;
 		// From here on CharSelected must be 0, 1 or 2. It indexes every per-captain array below.
 		PlayerStartShip = CaptainsShip[CharSelected];
-		((UnityEngine.Behaviour) (CombatLayerChanger) PlayerStartShip.GetComponent(typeof(CombatLayerChanger))).enabled = true;
+		((CombatLayerChanger)PlayerStartShip.GetComponent(typeof(CombatLayerChanger))).enabled = true;
 		PlayerStartShip.transform.position = (UnityEngine.GameObject.Find("PlayerStartPosition").transform.position);
 		PlayerStartShip.transform.rotation = (UnityEngine.GameObject.Find("PlayerStartPosition").transform.rotation);
 		UnitManager UnitManagerC = (UnitManager) UnityEngine.GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
@@ -1276,11 +1276,11 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 				UnityEngine.Object.Destroy(CaptainsShip[i]);
 			}
 		}
-		if (((UnityEngine.Object) UnityEngine.GameObject.Find("10TutorialEndM2")))
+		if (UnityEngine.GameObject.Find("10TutorialEndM2"))
 		{
 			UnityEngine.GameObject.Find("10TutorialEndM2").SendMessage("SetPlayerShip", PlayerStartShip.transform);
 		}
-		if (((UnityEngine.Object) UnityEngine.GameObject.Find("PlayerManager")))
+		if (UnityEngine.GameObject.Find("PlayerManager"))
 		{
 			UnityEngine.GameObject.Find("PlayerManager").SendMessage("SetPlayerShip", PlayerStartShip.transform);
 		}
@@ -1299,7 +1299,7 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 			UnityEngine.Transform child = (UnityEngine.Transform) temp;
 			// A perk is matched by child name, so each perk object's name must equal the PerkStart
 			// text exactly.
-			if (((UnityEngine.Object) child).name == PerkStart[CharSelected])
+			if (child.name == PerkStart[CharSelected])
 			{
 				child.SendMessage("PerkTaken");
 				UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
@@ -1333,12 +1333,12 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 		ShowCaptain = false;
 		ShowSideShipInfo = false;
 		ShipCrew CrewOfShip = (ShipCrew) PlayerStartShip.GetComponent(typeof(ShipCrew));
-		if (((UnityEngine.Object) CrewOfShip))
+		if (CrewOfShip)
 		{
 			CrewOfShip.AverageCrewXP = CrewXp[CharSelected];
 			CrewOfShip.Start();
 		}
-		((UnityEngine.Behaviour) (CombatLayerChanger) PlayerStartShip.GetComponent(typeof(CombatLayerChanger))).enabled = true;
+		((CombatLayerChanger)PlayerStartShip.GetComponent(typeof(CombatLayerChanger))).enabled = true;
 		UnityEngine.GameObject.Find("SceneNotifier").SendMessage("StartOnStart", 2f);
 		UnitManager.GetInstance().AddSelectedPlayerUnit(PlayerStartShip);
 		UnityEngine.GameObject.FindGameObjectWithTag("GUI").SendMessage("AllGUIBool", true);
@@ -1361,11 +1361,11 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 		yield return new UnityEngine.WaitForSeconds(2f);
 		CombatCamera.SendMessage("SmoothMoveToo", PlayerStartShip, UnityEngine.SendMessageOptions.DontRequireReceiver);
 		((MouseOrbit) CombatCamera.GetComponent(typeof(MouseOrbit))).TargetDistance = 100f;
-		((MouseOrbit) CombatCamera.GetComponent(typeof(MouseOrbit))).SetSelfXY(((float) 45), ((float) 300), true);
+		((MouseOrbit) CombatCamera.GetComponent(typeof(MouseOrbit))).SetSelfXY(45, 300, true);
 		((ShipAudioHandler) PlayerStartShip.transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).AudioAllowed = true;
 		PlayerStartShip.transform.Find("AudioForOrders").gameObject.SetActive(true);
 		MainCam.SendMessage("fadeIn");
-		yield return new UnityEngine.WaitForSeconds(((float) 5));
+		yield return new UnityEngine.WaitForSeconds(5);
 		// Either the tutorial starts or the end-of-tutorial object is told to carry on. The second
 		// message needs no receiver.
 		if (StartTutorialNext)
@@ -1400,10 +1400,10 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void PlayGreeting()
 	{
-		if (((UnityEngine.Object) GreetingsAudio))
+		if (GreetingsAudio)
 		{
 			GreetingsAudio.transform.parent = null;
-			((UnityEngine.Behaviour) (AudioOnePlay) GreetingsAudio.transform.GetComponent(typeof(AudioOnePlay))).enabled = true;
+			((AudioOnePlay)GreetingsAudio.transform.GetComponent(typeof(AudioOnePlay))).enabled = true;
 		}
 	}
 

@@ -33,19 +33,19 @@ public class CheckMoneyForDialog : UnityEngine.MonoBehaviour
 			if (num >= Amount)
 			{
 				((FleetInventory)UnityEngine.GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = num - Amount;
-				((DialogTreeScript)((UnityEngine.Component)Dialog).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, true);
-				((DialogTreeScript)((UnityEngine.Component)Dialog).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, false);
-				((DialogTreeScript)((UnityEngine.Component)Dialog).GetComponent(typeof(DialogTreeScript))).SetDialogNumber(0);
-				((DialogTreeScript)((UnityEngine.Component)Dialog).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(0, true);
-				((DialogTreeScript)((UnityEngine.Component)Dialog).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(1, false);
+				((DialogTreeScript)Dialog.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, true);
+				((DialogTreeScript)Dialog.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, false);
+				((DialogTreeScript)Dialog.GetComponent(typeof(DialogTreeScript))).SetDialogNumber(0);
+				((DialogTreeScript)Dialog.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(0, true);
+				((DialogTreeScript)Dialog.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(1, false);
 			}
 			else
 			{
-				((DialogTreeScript)((UnityEngine.Component)Dialog).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
-				((DialogTreeScript)((UnityEngine.Component)Dialog).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
-				((DialogTreeScript)((UnityEngine.Component)Dialog).GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
-				((DialogTreeScript)((UnityEngine.Component)Dialog).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(1, true);
-				((DialogTreeScript)((UnityEngine.Component)Dialog).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(0, false);
+				((DialogTreeScript)Dialog.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
+				((DialogTreeScript)Dialog.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
+				((DialogTreeScript)Dialog.GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
+				((DialogTreeScript)Dialog.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(1, true);
+				((DialogTreeScript)Dialog.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(0, false);
 			}
 		}
 	}

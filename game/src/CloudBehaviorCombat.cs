@@ -54,69 +54,69 @@ public class CloudBehaviorCombat : UnityEngine.MonoBehaviour
 	}
 	public virtual void OnTriggerEnter(UnityEngine.Collider other) {
 		// Only bodies with an attached rigidbody are affected; plain static colliders are ignored.
-		if (!((UnityEngine.Object) other.collider.attachedRigidbody)) {
+		if (!other.collider.attachedRigidbody) {
 			return;
 		}
 		if (this.CauseDamage) {
 			// A ship keeps at most one CloudConstantEffects found by GetComponent; when one exists
 			// and belongs to another cloud, this cloud's damage is not applied.
-			if (((UnityEngine.Object) ((CloudConstantEffects) (((UnityEngine.Component) other.collider.attachedRigidbody).gameObject.GetComponent(typeof(CloudConstantEffects))))))
+			if ((CloudConstantEffects)(other.collider.attachedRigidbody.gameObject.GetComponent(typeof(CloudConstantEffects))))
 			{
 				// Re-entering the same cloud only refreshes settings; the repeating timers were
 				// started in that component's Start and keep the earlier interval.
-				if ((((CloudConstantEffects) (((UnityEngine.Component) other.collider.attachedRigidbody).gameObject.GetComponent(typeof(CloudConstantEffects)))).ParentCloud == this.MyTransform)) {
-					((CloudConstantEffects) (((UnityEngine.Component) other.collider.attachedRigidbody).gameObject.GetComponent(typeof(CloudConstantEffects)))).SetDamage(this.DamageSecAndAmount, this.CauseDamage, this.MyTransform);
+				if ((((CloudConstantEffects) (other.collider.attachedRigidbody.gameObject.GetComponent(typeof(CloudConstantEffects)))).ParentCloud == this.MyTransform)) {
+					((CloudConstantEffects) (other.collider.attachedRigidbody.gameObject.GetComponent(typeof(CloudConstantEffects)))).SetDamage(this.DamageSecAndAmount, this.CauseDamage, this.MyTransform);
 				}
 			}
 			else {
-				((UnityEngine.Component) other.collider.attachedRigidbody).gameObject.AddComponent(typeof(CloudConstantEffects));
-				((CloudConstantEffects) (((UnityEngine.Component) other.collider.attachedRigidbody).gameObject.GetComponent(typeof(CloudConstantEffects)))).SetDamage(this.DamageSecAndAmount, this.CauseDamage, this.MyTransform);
+				other.collider.attachedRigidbody.gameObject.AddComponent(typeof(CloudConstantEffects));
+				((CloudConstantEffects) (other.collider.attachedRigidbody.gameObject.GetComponent(typeof(CloudConstantEffects)))).SetDamage(this.DamageSecAndAmount, this.CauseDamage, this.MyTransform);
 			}
 		}
 		// Shares the CloudConstantEffects with damage, so a cloud with both flags configures a
 		// single component.
 		if (this.ChangeEnergy) {
-			if (((UnityEngine.Object) ((CloudConstantEffects) (((UnityEngine.Component) other.collider.attachedRigidbody).gameObject.GetComponent(typeof(CloudConstantEffects))))))
+			if ((CloudConstantEffects)(other.collider.attachedRigidbody.gameObject.GetComponent(typeof(CloudConstantEffects))))
 			{
-				if ((((CloudConstantEffects) (((UnityEngine.Component) other.collider.attachedRigidbody).gameObject.GetComponent(typeof(CloudConstantEffects)))).ParentCloud == this.MyTransform)) {
-					((CloudConstantEffects) (((UnityEngine.Component) other.collider.attachedRigidbody).gameObject.GetComponent(typeof(CloudConstantEffects)))).SetEnergy(this.ChangeEffectIntervalAndAmount, this.ChangeEnergy, this.MyTransform);
+				if ((((CloudConstantEffects) (other.collider.attachedRigidbody.gameObject.GetComponent(typeof(CloudConstantEffects)))).ParentCloud == this.MyTransform)) {
+					((CloudConstantEffects) (other.collider.attachedRigidbody.gameObject.GetComponent(typeof(CloudConstantEffects)))).SetEnergy(this.ChangeEffectIntervalAndAmount, this.ChangeEnergy, this.MyTransform);
 				}
 			}
 			else {
-				((UnityEngine.Component) other.collider.attachedRigidbody).gameObject.AddComponent(typeof(CloudConstantEffects));
-				((CloudConstantEffects) (((UnityEngine.Component) other.collider.attachedRigidbody).gameObject.GetComponent(typeof(CloudConstantEffects)))).SetEnergy(this.ChangeEffectIntervalAndAmount, this.ChangeEnergy, this.MyTransform);
+				other.collider.attachedRigidbody.gameObject.AddComponent(typeof(CloudConstantEffects));
+				((CloudConstantEffects) (other.collider.attachedRigidbody.gameObject.GetComponent(typeof(CloudConstantEffects)))).SetEnergy(this.ChangeEffectIntervalAndAmount, this.ChangeEnergy, this.MyTransform);
 			}
 		}
 		// Entry sends the configured modifier; exit sends 0, so the receiver decides what 0 means.
 		if (this.LimitEnergySignature) {
-			((UnityEngine.Component) other.collider.attachedRigidbody).SendMessage("ChangeSignatureMod", this.EnergySignatureMod, UnityEngine.SendMessageOptions.DontRequireReceiver);
+			other.collider.attachedRigidbody.SendMessage("ChangeSignatureMod", this.EnergySignatureMod, UnityEngine.SendMessageOptions.DontRequireReceiver);
 		}
 		if (this.SlowTravel) {
-			((UnityEngine.Component) other.collider.attachedRigidbody).SendMessage("SetRigidbodyDrag", this.SlowTravelDrag, UnityEngine.SendMessageOptions.DontRequireReceiver);
+			other.collider.attachedRigidbody.SendMessage("SetRigidbodyDrag", this.SlowTravelDrag, UnityEngine.SendMessageOptions.DontRequireReceiver);
 		}
 		// Exit restores radar with 1f, so entering with RadarLimitSign 0.5 halves range, then
 		// leaving resets it to full, not to the prior value.
 		if (this.LimitRadarRange) {
-			((UnityEngine.Component) other.attachedRigidbody).SendMessage("ChangeRadarMod", this.RadarLimitSign, UnityEngine.SendMessageOptions.DontRequireReceiver);
+			other.attachedRigidbody.SendMessage("ChangeRadarMod", this.RadarLimitSign, UnityEngine.SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	public virtual void OnTriggerExit(UnityEngine.Collider other) {
-		if (!((UnityEngine.Object) other.collider.attachedRigidbody)) {
+		if (!other.collider.attachedRigidbody) {
 			return;
 		}
 		// DestroyMe carries this cloud's transform; the effects component removes itself only when
 		// it matches its ParentCloud, leaving another cloud's component in place.
 		if ((this.ChangeEnergy || this.CauseDamage)) {
-			((UnityEngine.Component) other.collider.attachedRigidbody).SendMessage("DestroyMe", this.MyTransform, UnityEngine.SendMessageOptions.DontRequireReceiver);
+			other.collider.attachedRigidbody.SendMessage("DestroyMe", this.MyTransform, UnityEngine.SendMessageOptions.DontRequireReceiver);
 		}
 		if (this.LimitEnergySignature) {
-			((UnityEngine.Component) other.collider.attachedRigidbody).SendMessage("ChangeSignatureMod", (float) 0, UnityEngine.SendMessageOptions.DontRequireReceiver);
+			other.collider.attachedRigidbody.SendMessage("ChangeSignatureMod", (float) 0, UnityEngine.SendMessageOptions.DontRequireReceiver);
 		}
 		if (this.SlowTravel) {
-			((UnityEngine.Component) other.collider.attachedRigidbody).SendMessage("ResetRigidbodyDrag", UnityEngine.SendMessageOptions.DontRequireReceiver);
+			other.collider.attachedRigidbody.SendMessage("ResetRigidbodyDrag", UnityEngine.SendMessageOptions.DontRequireReceiver);
 		}
 		if (this.LimitRadarRange) {
-			((UnityEngine.Component) ((UnityEngine.Component) other).collider.attachedRigidbody).SendMessage("ChangeRadarMod", 1f, UnityEngine.SendMessageOptions.DontRequireReceiver);
+			other.collider.attachedRigidbody.SendMessage("ChangeRadarMod", 1f, UnityEngine.SendMessageOptions.DontRequireReceiver);
 		}
 	}
 	public virtual void OnMouseOver() {
@@ -126,7 +126,7 @@ public class CloudBehaviorCombat : UnityEngine.MonoBehaviour
 	/// Coroutine keeps the label up for one second after the pointer leaves.
 	/// </summary>
 	public virtual System.Collections.IEnumerator OnMouseExit() {
-		yield return new UnityEngine.WaitForSeconds((float) 1);
+		yield return new UnityEngine.WaitForSeconds(1);
 		this.ShowData = false;
 	}
 	/// <summary>
@@ -146,8 +146,8 @@ public class CloudBehaviorCombat : UnityEngine.MonoBehaviour
 		// height 600, point y 400, offset 10 gives y 190.
 		this.x = (int) (((this.CCam.currentCam.WorldToScreenPoint(this.transform.position).x + this.xoffset)));
 		this.y = (int) ((((UnityEngine.Screen.height - this.CCam.currentCam.WorldToScreenPoint(this.transform.position).y) - this.yoffset)));
-		UnityEngine.GUI.Box(new UnityEngine.Rect((float) this.x, (float) this.y, (float) this.xx, (float) this.yy), string.Empty);
-		UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect((float) this.x, (float) this.y, (float) this.xx, (float) this.yy));
+		UnityEngine.GUI.Box(new UnityEngine.Rect(x, y, xx, yy), string.Empty);
+		UnityEngine.GUILayout.BeginArea(new UnityEngine.Rect(x, y, xx, yy));
 		UnityEngine.GUILayout.Label(this.CloudName, new UnityEngine.GUILayoutOption[]{});
 		UnityEngine.GUILayout.EndArea();
 	}

@@ -26,10 +26,10 @@ public class CloudConstantEffects : UnityEngine.MonoBehaviour
 		this.MyTransform = this.transform;
 		if (this.CauseDamage) {
 			// Fires immediately, then every x seconds; y is the amount sent each tick.
-			this.InvokeRepeating("CauseDamageFunc", (float) 0, this.DamageEffectIntervalAndAmount.x);
+			this.InvokeRepeating("CauseDamageFunc", 0, this.DamageEffectIntervalAndAmount.x);
 		}
 		if (this.ChangeEnergy) {
-			this.InvokeRepeating("ChangeEnergyFunc", (float) 0, this.ChangeEffectIntervalAndAmount.x);
+			this.InvokeRepeating("ChangeEnergyFunc", 0, this.ChangeEffectIntervalAndAmount.x);
 		}
 	}
 	public virtual void SetDamage(UnityEngine.Vector2 DataVector, bool  @bool, UnityEngine.Transform parentCl) {
@@ -48,13 +48,13 @@ public class CloudConstantEffects : UnityEngine.MonoBehaviour
 		if ((UnityEngine.Application.loadedLevelName == (string) ((object) "Solar Systen"))) {
 			UnityEngine.Object.Destroy(this);
 		}
-		((UnityEngine.Component) this.MyTransform).SendMessage("ChangeCurrentEnergy", this.ChangeEffectIntervalAndAmount.y, UnityEngine.SendMessageOptions.DontRequireReceiver);
+		MyTransform.SendMessage("ChangeCurrentEnergy", this.ChangeEffectIntervalAndAmount.y, UnityEngine.SendMessageOptions.DontRequireReceiver);
 	}
 	public virtual void CauseDamageFunc() {
 		if ((UnityEngine.Application.loadedLevelName == (string) ((object) "Solar Systen"))) {
 			UnityEngine.Object.Destroy(this);
 		}
-		((UnityEngine.Component) this.MyTransform).SendMessage("ApplyCloudDamage", this.DamageEffectIntervalAndAmount.y, UnityEngine.SendMessageOptions.DontRequireReceiver);
+		MyTransform.SendMessage("ApplyCloudDamage", this.DamageEffectIntervalAndAmount.y, UnityEngine.SendMessageOptions.DontRequireReceiver);
 	}
 	/// <summary>
 	/// Ignores requests from clouds other than the one that configured this component.

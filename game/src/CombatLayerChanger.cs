@@ -278,7 +278,7 @@ public class CombatLayerChanger : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator SetStartColor()
 	{
-		while (!(bool)(UnityEngine.Object)Unitm)
+		while (!(bool)Unitm)
 		{
 			Unitm = (UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
 			yield return null;
@@ -320,7 +320,7 @@ public class CombatLayerChanger : MonoBehaviour
 
 	public virtual void AutoSetFactionImage()
 	{
-		if ((bool)(UnityEngine.Object)Capt)
+		if ((bool)Capt)
 		{
 			FactionImage = Capt.FactionImage;
 		}
@@ -631,7 +631,7 @@ public class CombatLayerChanger : MonoBehaviour
 		}
 		// MuzzleFlash renderers are never forced on or off here. Layers other than 0 and 11 leave
 		// renderers as they are.
-		if ((bool)(UnityEngine.Object)root.gameObject.renderer && root.gameObject.name != "MuzzleFlash")
+		if ((bool)root.gameObject.renderer && root.gameObject.name != "MuzzleFlash")
 		{
 			if (newLayer == 0)
 			{
@@ -700,7 +700,7 @@ public class CombatLayerChanger : MonoBehaviour
 	/// </summary>
 	public virtual void LateUpdate()
 	{
-		if (!(UnityEngine.Object)CCam)
+		if (!CCam)
 		{
 			return;
 		}
@@ -712,7 +712,7 @@ public class CombatLayerChanger : MonoBehaviour
 		{
 			HideGui = false;
 		}
-		if (!(bool)(UnityEngine.Object)(ModifyCamera)CCam.MainCamera.GetComponent(typeof(ModifyCamera)))
+		if (!(bool)(ModifyCamera)CCam.MainCamera.GetComponent(typeof(ModifyCamera)))
 		{
 			return;
 		}
@@ -760,13 +760,13 @@ public class CombatLayerChanger : MonoBehaviour
 		{
 			return;
 		}
-		if (!(bool)(UnityEngine.Object)InputC)
+		if (!(bool)InputC)
 		{
 			InputC = (CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2));
 		}
 		// GUI y runs downward, so the mouse y is flipped before the hit test. The camera
 		// controller is only notified on enter and leave transitions.
-		if (IndRect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+		if (IndRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 		{
 			if (!ContainsMouse)
 			{
@@ -789,7 +789,7 @@ public class CombatLayerChanger : MonoBehaviour
 
 	public virtual void CalcGuiPos()
 	{
-		if ((!(bool)(UnityEngine.Object)CCam) && (bool)(UnityEngine.Object)GameObject.FindGameObjectWithTag("GUI"))
+		if ((!(bool)CCam) && (bool)GameObject.FindGameObjectWithTag("GUI"))
 		{
 			CCam = (SwitchCamera)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(SwitchCamera));
 		}
@@ -809,8 +809,8 @@ public class CombatLayerChanger : MonoBehaviour
 		{
 			if (!CamFocused)
 			{
-				x = (int)Mathf.Floor(CCam.currentCam.WorldToScreenPoint(MyTransform.position).x + (float)xoffset);
-				y = (int)Mathf.Floor((float)Screen.height - CCam.currentCam.WorldToScreenPoint(MyTransform.position).y - (float)yoffset);
+				x = (int)Mathf.Floor(CCam.currentCam.WorldToScreenPoint(MyTransform.position).x + xoffset);
+				y = (int)Mathf.Floor(Screen.height - CCam.currentCam.WorldToScreenPoint(MyTransform.position).y - yoffset);
 			}
 			else
 			{
@@ -933,7 +933,7 @@ public class CombatLayerChanger : MonoBehaviour
 				}
 			}
 		}
-		if ((int)DetectLvl >= 2 && !(bool)(UnityEngine.Object)FactionImage && transform.tag != "Untagged")
+		if ((int)DetectLvl >= 2 && !(bool)FactionImage && transform.tag != "Untagged")
 		{
 			int toPlayer4 = ToPlayer;
 			if (toPlayer4 == 0)
@@ -968,13 +968,13 @@ public class CombatLayerChanger : MonoBehaviour
 				GUILayout.EndArea();
 				return;
 			}
-			if ((bool)(UnityEngine.Object)Capt && !LimitedShowData && !TempLimitedShowData && Capt.Name.Length > 0)
+			if ((bool)Capt && !LimitedShowData && !TempLimitedShowData && Capt.Name.Length > 0)
 			{
 				GUILayout.Label("Capt: " + Capt.Name);
 				DrawOutline(GUILayoutUtility.GetLastRect(), "Capt: " + Capt.Name, GUI.skin.GetStyle("Label"), Color.black);
 			}
 		}
-		if ((ShowDamageControl || SeenByDataAnalyst) && (bool)(UnityEngine.Object)DamageC)
+		if ((ShowDamageControl || SeenByDataAnalyst) && (bool)DamageC)
 		{
 			DamageC.DisplayData();
 		}
@@ -1011,7 +1011,7 @@ public class CombatLayerChanger : MonoBehaviour
 	/// </summary>
 	public virtual void SetupArmorLoc()
 	{
-		if (!(bool)(UnityEngine.Object)ShipS)
+		if (!(bool)ShipS)
 		{
 			return;
 		}
@@ -1042,15 +1042,15 @@ public class CombatLayerChanger : MonoBehaviour
 	/// </summary>
 	public virtual void CalcArmorAndStructStats()
 	{
-		if ((bool)(UnityEngine.Object)ShipS)
+		if ((bool)ShipS)
 		{
-			ArmorAndStructStats[0] = ShipS.HitPoints * 1f / ((float)ShipS.MaxHitpoints * 1f);
-			ArmorAndStructStats[1] = (float)ShipS.TotalArmor[0] * 1f / ((float)ShipS.MaxArmor[0] * 1f);
-			ArmorAndStructStats[2] = (float)ShipS.TotalArmor[1] * 1f / ((float)ShipS.MaxArmor[1] * 1f);
-			ArmorAndStructStats[3] = (float)ShipS.TotalArmor[3] * 1f / ((float)ShipS.MaxArmor[3] * 1f);
-			ArmorAndStructStats[4] = (float)ShipS.TotalArmor[2] * 1f / ((float)ShipS.MaxArmor[2] * 1f);
-			ArmorAndStructStats[5] = (float)ShipS.TotalArmor[4] * 1f / ((float)ShipS.MaxArmor[4] * 1f);
-			ArmorAndStructStats[6] = (float)ShipS.TotalArmor[5] * 1f / ((float)ShipS.MaxArmor[5] * 1f);
+			ArmorAndStructStats[0] = ShipS.HitPoints * 1f / (ShipS.MaxHitpoints * 1f);
+			ArmorAndStructStats[1] = ShipS.TotalArmor[0] * 1f / (ShipS.MaxArmor[0] * 1f);
+			ArmorAndStructStats[2] = ShipS.TotalArmor[1] * 1f / (ShipS.MaxArmor[1] * 1f);
+			ArmorAndStructStats[3] = ShipS.TotalArmor[3] * 1f / (ShipS.MaxArmor[3] * 1f);
+			ArmorAndStructStats[4] = ShipS.TotalArmor[2] * 1f / (ShipS.MaxArmor[2] * 1f);
+			ArmorAndStructStats[5] = ShipS.TotalArmor[4] * 1f / (ShipS.MaxArmor[4] * 1f);
+			ArmorAndStructStats[6] = ShipS.TotalArmor[5] * 1f / (ShipS.MaxArmor[5] * 1f);
 		}
 	}
 
@@ -1099,7 +1099,7 @@ public class CombatLayerChanger : MonoBehaviour
 		{
 			return;
 		}
-		if ((bool)(UnityEngine.Object)GameObject.FindGameObjectWithTag("GameController") && !((EncounterScript)GameObject.FindGameObjectWithTag("GameController").GetComponent(typeof(EncounterScript))).displayMouseOverShipsData)
+		if ((bool)GameObject.FindGameObjectWithTag("GameController") && !((EncounterScript)GameObject.FindGameObjectWithTag("GameController").GetComponent(typeof(EncounterScript))).displayMouseOverShipsData)
 		{
 			return;
 		}
@@ -1195,7 +1195,7 @@ public class CombatLayerChanger : MonoBehaviour
 		{
 			CLGUI.enabled = true;
 		}
-		else if (ShowDamageControl && (bool)(UnityEngine.Object)DamageC && SeenByCam)
+		else if (ShowDamageControl && (bool)DamageC && SeenByCam)
 		{
 			CLGUI.enabled = true;
 		}
@@ -1207,7 +1207,7 @@ public class CombatLayerChanger : MonoBehaviour
 	/// </summary>
 	public virtual void GUIDATA()
 	{
-		if (HideGui || !(bool)(UnityEngine.Object)CCam || !TacticalSeen)
+		if (HideGui || !(bool)CCam || !TacticalSeen)
 		{
 			return;
 		}
@@ -1237,7 +1237,7 @@ public class CombatLayerChanger : MonoBehaviour
 				}
 			}
 		}
-		else if (ShowDamageControl && (bool)(UnityEngine.Object)DamageC && SeenByCam)
+		else if (ShowDamageControl && (bool)DamageC && SeenByCam)
 		{
 			if (DamageC.Damaged)
 			{
@@ -1261,14 +1261,14 @@ public class CombatLayerChanger : MonoBehaviour
 			return;
 		}
 		GUI.skin = GUiSkin;
-		IndRect.width = (float)Indicator.width;
-		IndRect.height = (float)Indicator.height;
+		IndRect.width = Indicator.width;
+		IndRect.height = Indicator.height;
 		if (!CamFocused || !CCam.OverCam)
 		{
 			if (!CamFocused)
 			{
 				IndRect.x = Mathf.Floor(CCam.currentCam.WorldToScreenPoint(MyTransform.position).x - IndRect.width / 2f);
-				IndRect.y = Mathf.Floor((float)Screen.height - CCam.currentCam.WorldToScreenPoint(MyTransform.position).y - IndRect.height / 2f);
+				IndRect.y = Mathf.Floor(Screen.height - CCam.currentCam.WorldToScreenPoint(MyTransform.position).y - IndRect.height / 2f);
 			}
 			else
 			{
@@ -1282,7 +1282,7 @@ public class CombatLayerChanger : MonoBehaviour
 			IndRect.y = Screen.height / 2 - IndRect.height / 2f;
 		}
 		// The indicator is clamped so at least 15 pixels of it stay on screen.
-		if (!(IndRect.x <= (float)(Screen.width - 15)))
+		if (!(IndRect.x <= Screen.width - 15))
 		{
 			IndRect.x = Screen.width - 15;
 		}
@@ -1290,7 +1290,7 @@ public class CombatLayerChanger : MonoBehaviour
 		{
 			IndRect.x = 0f;
 		}
-		if (!(IndRect.y <= (float)(Screen.height - 15)))
+		if (!(IndRect.y <= Screen.height - 15))
 		{
 			IndRect.y = Screen.height - 15;
 		}
@@ -1310,32 +1310,32 @@ public class CombatLayerChanger : MonoBehaviour
 
 	public virtual void ShowIndicatorSel()
 	{
-		if (!(UnityEngine.Object)IndicatorSelected || !(UnityEngine.Object)CCam)
+		if (!IndicatorSelected || !CCam)
 		{
 			return;
 		}
 		GUI.skin = GUiSkin;
-		IndRect.width = ((Texture)IndicatorSelected).width;
-		IndRect.height = ((Texture)IndicatorSelected).height;
-		if (!CamFocused || (bool)CCam.OverCam)
+		IndRect.width = IndicatorSelected.width;
+		IndRect.height = IndicatorSelected.height;
+		if (!CamFocused || CCam.OverCam)
 		{
 			if (CamFocused)
 			{
-				IndRect.x = Screen.width / 2 - ((Texture)IndicatorSelected).width / 2;
-				IndRect.y = Screen.height / 2 - ((Texture)IndicatorSelected).height / 2;
+				IndRect.x = Screen.width / 2 - IndicatorSelected.width / 2;
+				IndRect.y = Screen.height / 2 - IndicatorSelected.height / 2;
 			}
 			else
 			{
-				IndRect.x = Mathf.Floor(CCam.currentCam.WorldToScreenPoint(MyTransform.position).x - ((Texture)IndicatorSelected).width / 2);
-				IndRect.y = Mathf.Floor((float)Screen.height - CCam.currentCam.WorldToScreenPoint(MyTransform.position).y - ((Texture)IndicatorSelected).height / 2);
+				IndRect.x = Mathf.Floor(CCam.currentCam.WorldToScreenPoint(MyTransform.position).x - IndicatorSelected.width / 2);
+				IndRect.y = Mathf.Floor(Screen.height - CCam.currentCam.WorldToScreenPoint(MyTransform.position).y - IndicatorSelected.height / 2);
 			}
 		}
 		else
 		{
-			IndRect.x = Screen.width / 2 - ((Texture)IndicatorSelected).width / 2;
-			IndRect.y = Screen.height / 2 - ((Texture)IndicatorSelected).height / 2;
+			IndRect.x = Screen.width / 2 - IndicatorSelected.width / 2;
+			IndRect.y = Screen.height / 2 - IndicatorSelected.height / 2;
 		}
-		if (!(IndRect.x <= (float)(Screen.width - 15)))
+		if (!(IndRect.x <= Screen.width - 15))
 		{
 			IndRect.x = Screen.width - 15;
 		}
@@ -1343,7 +1343,7 @@ public class CombatLayerChanger : MonoBehaviour
 		{
 			IndRect.x = 0f;
 		}
-		if (!(IndRect.y <= (float)(Screen.height - 15)))
+		if (!(IndRect.y <= Screen.height - 15))
 		{
 			IndRect.y = Screen.height - 15;
 		}
@@ -1356,34 +1356,34 @@ public class CombatLayerChanger : MonoBehaviour
 
 	public virtual void ShowIndicatorDamage()
 	{
-		if (!(UnityEngine.Object)IndicatorSelected)
+		if (!IndicatorSelected)
 		{
 			return;
 		}
 		GUI.skin = GUiSkin;
-		IndRect.width = ((Texture)IndicatorDamage).width;
-		IndRect.height = ((Texture)IndicatorDamage).height;
-		IndRect.x = Mathf.Floor(CCam.currentCam.WorldToScreenPoint(MyTransform.position).x - ((Texture)IndicatorDamage).width / 2);
-		IndRect.y = Mathf.Floor((float)Screen.height - CCam.currentCam.WorldToScreenPoint(MyTransform.position).y - ((Texture)IndicatorDamage).height / 2);
-		if (!CamFocused || (bool)CCam.OverCam)
+		IndRect.width = IndicatorDamage.width;
+		IndRect.height = IndicatorDamage.height;
+		IndRect.x = Mathf.Floor(CCam.currentCam.WorldToScreenPoint(MyTransform.position).x - IndicatorDamage.width / 2);
+		IndRect.y = Mathf.Floor(Screen.height - CCam.currentCam.WorldToScreenPoint(MyTransform.position).y - IndicatorDamage.height / 2);
+		if (!CamFocused || CCam.OverCam)
 		{
 			if (CamFocused)
 			{
-				IndRect.x = Screen.width / 2 - ((Texture)IndicatorSelected).width / 2;
-				IndRect.y = Screen.height / 2 - ((Texture)IndicatorSelected).height / 2;
+				IndRect.x = Screen.width / 2 - IndicatorSelected.width / 2;
+				IndRect.y = Screen.height / 2 - IndicatorSelected.height / 2;
 			}
 			else
 			{
-				IndRect.x = Mathf.Floor(CCam.currentCam.WorldToScreenPoint(MyTransform.position).x - ((Texture)IndicatorDamage).width / 2);
-				IndRect.y = Mathf.Floor((float)Screen.height - CCam.currentCam.WorldToScreenPoint(MyTransform.position).y - ((Texture)IndicatorDamage).height / 2);
+				IndRect.x = Mathf.Floor(CCam.currentCam.WorldToScreenPoint(MyTransform.position).x - IndicatorDamage.width / 2);
+				IndRect.y = Mathf.Floor(Screen.height - CCam.currentCam.WorldToScreenPoint(MyTransform.position).y - IndicatorDamage.height / 2);
 			}
 		}
 		else
 		{
-			IndRect.x = Screen.width / 2 - ((Texture)IndicatorSelected).width / 2;
-			IndRect.y = Screen.height / 2 - ((Texture)IndicatorSelected).height / 2;
+			IndRect.x = Screen.width / 2 - IndicatorSelected.width / 2;
+			IndRect.y = Screen.height / 2 - IndicatorSelected.height / 2;
 		}
-		if (!(IndRect.x <= (float)(Screen.width - 15)))
+		if (!(IndRect.x <= Screen.width - 15))
 		{
 			IndRect.x = Screen.width - 15;
 		}
@@ -1391,7 +1391,7 @@ public class CombatLayerChanger : MonoBehaviour
 		{
 			IndRect.x = 0f;
 		}
-		if (!(IndRect.y <= (float)(Screen.height - 15)))
+		if (!(IndRect.y <= Screen.height - 15))
 		{
 			IndRect.y = Screen.height - 15;
 		}

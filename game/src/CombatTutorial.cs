@@ -354,7 +354,7 @@ public class CombatTutorial : MonoBehaviour
 	public virtual void CheckForEnemyInPlayerShip()
 	{
 		// Lets the player ship open fire only once it has chosen "PirateDummy1" as its enemy.
-		if(((SpaceShip)PlayerShip.GetComponent(typeof(SpaceShip))).Enemy && ((GameObject)((SpaceShip)PlayerShip.GetComponent(typeof(SpaceShip))).Enemy).name=="PirateDummy1")
+		if(((SpaceShip)PlayerShip.GetComponent(typeof(SpaceShip))).Enemy && ((SpaceShip)PlayerShip.GetComponent(typeof(SpaceShip))).Enemy.name=="PirateDummy1")
 		{
 			PlayerShip.SendMessage("EnableFire");
 			CancelInvoke("CheckForEnemyInPlayerShip");
@@ -392,7 +392,7 @@ public class CombatTutorial : MonoBehaviour
 		// example from second to third to fourth when a drone is already out.
 		if(((SpaceShip)PlayerShip.GetComponent(typeof(SpaceShip))).TargetGameObject) {
 		  if(TutorialStep == TutorialE.first) {
-			if(((GameObject)((SpaceShip)PlayerShip.GetComponent(typeof(SpaceShip))).TargetGameObject).name == "TargetDrone") {
+			if(((SpaceShip)PlayerShip.GetComponent(typeof(SpaceShip))).TargetGameObject.name == "TargetDrone") {
 				scrollViewVectorSM.y = 0;
 				TutorialStep = TutorialE.second;
 				if(SecondAudio) PlayAudio(SecondAudio.clip);
@@ -525,7 +525,7 @@ public class CombatTutorial : MonoBehaviour
 		foreach(GameObject unit in UnitManager.GetInstance().PlayerUnitsList) {
 		  	if(unit) {
 		  		// Counts only player drones whose Dtype is 0.
-		  		if(unit.GetComponent(typeof(Drone)) && (int)((Drone)unit.GetComponent(typeof(Drone))).Dtype==0) { 
+		  		if(unit.GetComponent(typeof(Drone)) && ((Drone)unit.GetComponent(typeof(Drone))).Dtype == 0) { 
 			  		return true;
 		  		}
 		  	}

@@ -39,7 +39,7 @@ public class Construction : MonoBehaviour
 
     public virtual IEnumerator RemoveFromBuildQueue(int i)
     {
-        ((System.Collections.CollectionBase) BuildQueue).RemoveAt(i);
+        BuildQueue.RemoveAt(i);
         // Only index 0 is the item being built, so only that removal cancels the current build.
         if (i == 0)
         {
@@ -59,8 +59,8 @@ public class Construction : MonoBehaviour
         {
             // Only entries above zero count, so an item listing 0 for a mineral builds even with
             // none of it in cargo.
-            if (RuntimeServices.ToBool((object) RuntimeServices.InvokeBinaryOperator("op_GreaterThan", array[i], 0))
-                && RuntimeServices.ToBool((object) RuntimeServices.InvokeBinaryOperator("op_LessThan", ShipC.TradeAmount[i], array[i])))
+            if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", array[i], 0))
+                && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", ShipC.TradeAmount[i], array[i])))
             {
                 return false;
             }
@@ -79,7 +79,7 @@ public class Construction : MonoBehaviour
             Component[] Modules;
             if (transform.Find("InteriorModules"))
             {
-                Modules = ((Component) transform.Find("InteriorModules")).GetComponentsInChildren(typeof(Transform));
+                Modules = transform.Find("InteriorModules").GetComponentsInChildren(typeof(Transform));
             }
             else
             {
@@ -92,10 +92,10 @@ public class Construction : MonoBehaviour
             {
                 var module = (Transform) Modules[index];
                 if (module.tag == "Module"
-                    && RuntimeServices.ToBool((object) UnityRuntimeServices.GetProperty((object) module.GetComponent("ModuleBase"), "ModuleOn")) && module.GetComponent("NanoFactory"))
+                    && RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(module.GetComponent("ModuleBase"), "ModuleOn")) && module.GetComponent("NanoFactory"))
                 {
                     ConstructTimeModifier =
-                        RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Multiply", ConstructTimeModifier, UnityRuntimeServices.GetProperty((object) module.GetComponent("NanoFactory"), "ConstructTimeModifier")));
+                        RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Multiply", ConstructTimeModifier, UnityRuntimeServices.GetProperty(module.GetComponent("NanoFactory"), "ConstructTimeModifier")));
                 }
             }
 
@@ -180,8 +180,8 @@ public class Construction : MonoBehaviour
             var ObjFactAmount = ((UnityScript.Lang.Array) ((FactoryInfo) BuildObj.GetComponent(typeof(FactoryInfo))).AmountToCreate);
             for (int i = 0; i < ObjFactAmount.length; i++)
             {
-                if (RuntimeServices.ToBool((object) RuntimeServices.InvokeBinaryOperator("op_GreaterThan", ObjFactAmount[i], 0))
-                    && RuntimeServices.ToBool((object) RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", ShipC.TradeAmount[i], ObjFactAmount[i]))) ShipC.TradeAmount[i] =
+                if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", ObjFactAmount[i], 0))
+                    && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThanOrEqual", ShipC.TradeAmount[i], ObjFactAmount[i]))) ShipC.TradeAmount[i] =
                     RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Subtraction", ShipC.TradeAmount[i], ObjFactAmount[i]));
             }
 

@@ -60,14 +60,14 @@ public class CyberWorld : UnityEngine.MonoBehaviour
 		// Checker polls the flags every 0.1 s, so Toggle takes effect on the next tick rather than
 		// immediately.
 		StartCoroutine_Auto(Checker());
-		((UnityEngine.Component)this).gameObject.AddComponent(typeof(UnityEngine.AudioSource));
+		gameObject.AddComponent(typeof(UnityEngine.AudioSource));
 	}
 
 	public virtual void PlaySound(UnityEngine.AudioClip clip)
 	{
-		((UnityEngine.Component)this).audio.clip = clip;
-		((UnityEngine.Component)this).audio.loop = false;
-		((UnityEngine.Component)this).audio.Play();
+		audio.clip = clip;
+		audio.loop = false;
+		audio.Play();
 	}
 
 	public virtual void ToggleOn()

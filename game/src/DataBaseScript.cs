@@ -131,9 +131,9 @@ public class DataBaseScript : MonoBehaviour
 
 		
 		if(Camera.main)
-			InputC = Camera.main.GetComponent<CameraClickLookAt2>() as CameraClickLookAt2;
+			InputC = Camera.main.GetComponent<CameraClickLookAt2>();
 		if(!InputC2 && GameObject.Find("CombatCamera"))
-			InputC2 = GameObject.Find("CombatCamera").GetComponent<SolarCamera>() as SolarCamera;
+			InputC2 = GameObject.Find("CombatCamera").GetComponent<SolarCamera>();
 
 		//Check if pirates end their current ceasefire.
 		StartCoroutine(CheckOnthePirates());
@@ -199,7 +199,7 @@ public class DataBaseScript : MonoBehaviour
 	//an array for storing all messages
 	public void AddToStoredMessages(string str)
 	{
-		if(GameObject.Find("Gui") && GameObject.Find("Gui").GetComponent<TimeControl>() as TimeControl)
+		if(GameObject.Find("Gui") && GameObject.Find("Gui").GetComponent<TimeControl>())
 			StoredMessages.Unshift(GameObject.Find("Gui").GetComponent<TimeControl>().CurrentTime + ": " + str);
 	}	
 	
@@ -219,7 +219,7 @@ public class DataBaseScript : MonoBehaviour
 			{
 				// The main camera may not have existed in Start, so the lookup is retried here.
 				if(!InputC && Camera.main)
-				InputC = Camera.main.GetComponent<CameraClickLookAt2>() as CameraClickLookAt2;
+				InputC = Camera.main.GetComponent<CameraClickLookAt2>();
 				
 				if(InputC)
 					InputC.MouseOver2dGUI();
@@ -257,7 +257,7 @@ public class DataBaseScript : MonoBehaviour
 	fileContents = fileContents.Substring(0,fileContents.IndexOf(End));
 	
 	//checks how many articles there are so we can setup the arrays
-	int IndexArrInt = (((string)fileContents).Split("*"[0])).Length-1;
+	int IndexArrInt = (fileContents.Split("*"[0])).Length-1;
     	DataBaseHeader = new string[IndexArrInt];
 		DataBaseBody = new string[IndexArrInt];
 	

@@ -98,9 +98,9 @@ public class DataRecorder : MonoBehaviour
             else variousTextLines = ((TextAsset) Resources.Load("TextFiles/Various files", typeof(TextAsset))).text;
             TextLang = ((TextAsset)Resources.Load((text) + ("2"), typeof(TextAsset))).text;
         }
-        var delimiter = ((string) ("\n"));
+        var delimiter = "\n";
         string[] Lines = null;
-        Lines = TextLang.Split(new char[]{((string) delimiter)[0]});
+        Lines = TextLang.Split(new char[]{ delimiter[0]});
         // The close button caption is taken from line 80 of the labels file.
         Close_ = Lines[79];
         // Cut out text from variousTextLines from StringToLoad to ###EOF###
@@ -110,9 +110,9 @@ public class DataRecorder : MonoBehaviour
         // throws.
         variousTextLines = variousTextLines.Substring(0, variousTextLines.IndexOf("###EOF###"));
         // split string text into array called VarLines
-        delimiter = ((string) ("\n"));
+        delimiter = "\n";
         string[] VarLines = null;
-        VarLines = variousTextLines.Split(new char[]{((string) delimiter)[0]});
+        VarLines = variousTextLines.Split(new char[]{ delimiter[0]});
         // Line 0 is the marker itself; lines 1 to 3 hold the name, info and position name.
         Name = VarLines[1];
         Info = VarLines[2];

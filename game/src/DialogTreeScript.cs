@@ -1140,7 +1140,7 @@ public class DialogTreeScript : MonoBehaviour
 				// The percentage shown is the base percentage minus the player's skill modifier,
 				// clamped at 0. For example, 40 with a modifier of 10 shows "[skill 30%]". Without
 				// player skills it shows 50.
-				partoSuccess = (float)(SkillBasedPercentage[i] - PlayerSkills.GetSkillCheckMod(SkillBasedResponse[i]));
+				partoSuccess = SkillBasedPercentage[i] - PlayerSkills.GetSkillCheckMod(SkillBasedResponse[i]);
 			}
 			else
 			{
@@ -1583,7 +1583,7 @@ public class DialogTreeScript : MonoBehaviour
 	{
 		if ((bool)GameObject.Find("Gui"))
 		{
-			if ((UnityEngine.Object)((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ActiveDialog != transform)
+			if (((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ActiveDialog != transform)
 			{
 				((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ForceDialogOn(transform);
 			}

@@ -59,18 +59,18 @@ public class DialogTreeTrigger : MonoBehaviour
             while (!((CeresAIManager) GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).CeresFound)
                 yield return new WaitForSeconds(1f);
         }
-        if ((UnityEngine.Object) this.DialogToTrigger == (UnityEngine.Object) null)
+        if (DialogToTrigger == null)
         {
-            Debug.LogWarning((object) (((Component) this).transform.name + " No dialogToTrigger selected trying to set transform as dialogToTrigger"));
-            this.DialogToTrigger = (DialogTreeScript) ((Component) this).transform.GetComponent(typeof(DialogTreeScript));
+            Debug.LogWarning(transform.name + " No dialogToTrigger selected trying to set transform as dialogToTrigger");
+            this.DialogToTrigger = (DialogTreeScript)this.transform.GetComponent(typeof(DialogTreeScript));
         }
-        if ((UnityEngine.Object) this.Image != (UnityEngine.Object) null)
+        if (Image != null)
             this.DialogToTrigger.SetImage(this.Image);
-        if ((UnityEngine.Object) this.MissionLinked != (UnityEngine.Object) null)
+        if (MissionLinked != null)
             this.MissionS = (MissionScript) this.MissionLinked.GetComponent(typeof(MissionScript));
         // Fallback: link by MissionID; with the default of -1 this only matches a mission that
         // also uses -1.
-        if ((UnityEngine.Object) this.MissionLinked == (UnityEngine.Object) null)
+        if (MissionLinked == null)
         {
             int index = 0;
             MissionScript[] objectsOfType = (MissionScript[]) UnityEngine.Object.FindObjectsOfType(typeof(MissionScript));
@@ -78,7 +78,7 @@ public class DialogTreeTrigger : MonoBehaviour
             {
                 if (objectsOfType[index].MissionID == this.MissionID)
                 {
-                    this.MissionLinked = ((Component) objectsOfType[index]).transform;
+                    this.MissionLinked = objectsOfType[index].transform;
                     this.MissionS = (MissionScript) this.MissionLinked.GetComponent(typeof(MissionScript));
                     break;
                 }
@@ -86,7 +86,7 @@ public class DialogTreeTrigger : MonoBehaviour
         }
         if (this.CeresMessageOrigin)
         {
-            MonoBehaviour.print((object) (((Component) this).transform.name + " Ceres Origin"));
+            MonoBehaviour.print(transform.name + " Ceres Origin");
             // For Ceres messages the origin is the player ship, so distances are measured from the
             // player; Looper refreshes it each tick in case the ship changed.
             this.MessageOrigin = ((PlayerHandler) GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
@@ -94,11 +94,11 @@ public class DialogTreeTrigger : MonoBehaviour
             this.Image = (Texture2D) Resources.Load("Textures/Captains/Ceres/Ceres", typeof(Texture));
             this.DialogToTrigger.SetImage(this.Image);
         }
-        DialogTreeScript ownDialog = (DialogTreeScript) ((Component) this).transform.GetComponent(typeof(DialogTreeScript));
+        DialogTreeScript ownDialog = (DialogTreeScript)transform.GetComponent(typeof(DialogTreeScript));
         // An explicit MessageOrigin, or the player ship for Ceres, wins over the captain of this
         // object's own dialog.
-        if ((UnityEngine.Object) this.MessageOrigin == (UnityEngine.Object) null && (UnityEngine.Object) ownDialog != (UnityEngine.Object) null && (UnityEngine.Object) ownDialog.Capt != (UnityEngine.Object) null)
-            this.MessageOrigin = ((Component) ownDialog.Capt).transform;
+        if (MessageOrigin == null && ownDialog != null && ownDialog.Capt != null)
+            this.MessageOrigin = ownDialog.Capt.transform;
         yield return new WaitForSeconds(3f);
         // The second wait plus the 3 second invoke delay means the first check runs about 9
         // seconds after Start.
@@ -119,7 +119,7 @@ public class DialogTreeTrigger : MonoBehaviour
 
     public void TriggerMLinkedDialogs()
     {
-        if ((UnityEngine.Object) this.DialogToTrigger != (UnityEngine.Object) null)
+        if (DialogToTrigger != null)
             this.TriggerMissionLinkedDialogs(this.DialogToTrigger);
     }
 
@@ -153,18 +153,18 @@ public class DialogTreeTrigger : MonoBehaviour
     {
         // TargetTrigger may still be null here when TargetTriggerIsPlayer is set, since it is only
         // filled further down; the hostility check is skipped until it has been set.
-        if (this.TargHostile && (UnityEngine.Object) this.TargetTrigger != (UnityEngine.Object) null && UnitManager.GetInstance().IsTagHostile(this.MessageOrigin.tag, this.TargetTrigger.tag))
+        if (this.TargHostile && TargetTrigger != null && UnitManager.GetInstance().IsTagHostile(this.MessageOrigin.tag, this.TargetTrigger.tag))
             return;
-        if (!((Component) this).gameObject.active)
+        if (!gameObject.active)
             return;
         // A linked mission must be active before any trigger type is evaluated.
-        if ((UnityEngine.Object) this.MissionS != (UnityEngine.Object) null && !this.MissionS.MissionActive)
+        if (MissionS != null && !this.MissionS.MissionActive)
             return;
         if (this.EventerTriggeredBool)
             return;
         if (this.@event == TriggerOn.EventTrigged)
             return;
-        if ((UnityEngine.Object) this.DialogToTrigger != (UnityEngine.Object) null)
+        if (DialogToTrigger != null)
             this.TriggerMissionLinkedDialogs(this.DialogToTrigger);
         if (this.CeresMessageOrigin)
             this.MessageOrigin = ((PlayerHandler) GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
@@ -175,7 +175,7 @@ public class DialogTreeTrigger : MonoBehaviour
         switch (this.@event)
         {
             case TriggerOn.EventStarted:
-                MonoBehaviour.print((object) "Opening dialog");
+                MonoBehaviour.print("Opening dialog");
                 this.DialogToTrigger.SaveFirstLine();
                 if (!this.UseHugeWindow)
                     this.StartCoroutine_Auto(this.DialogToTrigger.MaximizeWindow());
@@ -187,7 +187,7 @@ public class DialogTreeTrigger : MonoBehaviour
                 this.EventerTriggeredBool = true;
                 // Zooms on the target, which for player triggers is the player ship set just
                 // above.
-                if (this.MessageCausesCameraZoom && (UnityEngine.Object) this.TargetTrigger != (UnityEngine.Object) null)
+                if (this.MessageCausesCameraZoom && TargetTrigger != null)
                     ((SwitchCamera) GameObject.Find("Gui").GetComponent(typeof(SwitchCamera))).AddNewView(this.TargetTrigger.transform, this.MessageZoom, this.CamEuler);
                 this.CancelInvoke("Looper");
                 break;
@@ -210,9 +210,9 @@ public class DialogTreeTrigger : MonoBehaviour
 
     public void OnMissionStarted()
     {
-        if ((UnityEngine.Object) this.MissionS == (UnityEngine.Object) null)
-            Debug.LogError((object) ("NO Mission Selecteded!! " + ((UnityEngine.Object) ((Component) this).transform).name));
-        if ((UnityEngine.Object) this.MissionLinked == (UnityEngine.Object) null)
+        if (MissionS == null)
+            Debug.LogError("NO Mission Selecteded!! " + transform.name);
+        if (MissionLinked == null)
         {
             int index = 0;
             MissionScript[] objectsOfType = (MissionScript[]) UnityEngine.Object.FindObjectsOfType(typeof(MissionScript));
@@ -220,8 +220,8 @@ public class DialogTreeTrigger : MonoBehaviour
             {
                 if (objectsOfType[index].MissionID == this.MissionID)
                 {
-                    this.MissionLinked = ((Component) objectsOfType[index]).transform;
-                    this.MissionS = (MissionScript) ((Component) this.MissionLinked).GetComponent(typeof(MissionScript));
+                    this.MissionLinked = objectsOfType[index].transform;
+                    this.MissionS = (MissionScript)MissionLinked.GetComponent(typeof(MissionScript));
                     break;
                 }
             }
@@ -234,28 +234,28 @@ public class DialogTreeTrigger : MonoBehaviour
 
     public void OnSight()
     {
-        if ((UnityEngine.Object) this.MessageOrigin == (UnityEngine.Object) null)
+        if (MessageOrigin == null)
             return;
-        if ((UnityEngine.Object) this.TargetTrigger == (UnityEngine.Object) null)
-            Debug.LogError((object) ("No Target Trigger : " + ((UnityEngine.Object) ((Component) this).transform).name));
-        else if (((Component) this.TargetTrigger).gameObject.activeInHierarchy && ((SpaceShip) ((Component) this.MessageOrigin).GetComponent(typeof(SpaceShip))).CanISeeTarget(this.TargetTrigger))
+        if (TargetTrigger == null)
+            Debug.LogError("No Target Trigger : " + transform.name);
+        else if (TargetTrigger.gameObject.activeInHierarchy && ((SpaceShip)MessageOrigin.GetComponent(typeof(SpaceShip))).CanISeeTarget(this.TargetTrigger))
             this.@event = TriggerOn.EventStarted;
     }
 
     public void TriggerOnCommand(int ID)
     {
-        Debug.Log((object) ("Dialog trigger recieved, numb : " + (object) ID + " for : " + ((UnityEngine.Object) ((Component) this).transform).name));
+        Debug.Log("Dialog trigger recieved, numb : " + ID + " for : " + transform.name);
         // Unlike TriggerVal, this ignores an ID for a dialog that has already fired, so a command
         // cannot reopen it.
         if (this.DialogID != ID || this.@event == TriggerOn.EventTrigged)
             return;
         this.@event = TriggerOn.EventStarted;
-        Debug.Log((object) ("Dialog trigger Started, numb : " + (object) ID + " for : " + ((UnityEngine.Object) ((Component) this).transform).name));
+        Debug.Log("Dialog trigger Started, numb : " + ID + " for : " + transform.name);
     }
 
     public void TriggerVal(int ID)
     {
-        Debug.Log((object) ("Dialog trigger recieved, numb : " + (object) ID + " for : " + ((UnityEngine.Object) ((Component) this).transform).name));
+        Debug.Log("Dialog trigger recieved, numb : " + ID + " for : " + transform.name);
         if (this.DialogID != ID)
             return;
         // This sets EventStarted even after the dialog fired, but Looper still returns early on
@@ -268,12 +268,12 @@ public class DialogTreeTrigger : MonoBehaviour
     {
         if (this.EventerTriggeredBool)
             return;
-        if ((UnityEngine.Object) this.TargetTrigger != (UnityEngine.Object) null && !((Component) this.TargetTrigger).gameObject.activeInHierarchy)
+        if (TargetTrigger != null && !TargetTrigger.gameObject.activeInHierarchy)
             return;
-        if ((UnityEngine.Object) this.MessageOrigin == (UnityEngine.Object) null)
+        if (MessageOrigin == null)
             return;
-        if ((UnityEngine.Object) this.TargetTrigger == (UnityEngine.Object) null && !this.TargetTriggerIsPlayer)
-            Debug.LogError((object) ("No Target Trigger : " + ((UnityEngine.Object) ((Component) this).transform).name));
+        if (TargetTrigger == null && !this.TargetTriggerIsPlayer)
+            Debug.LogError("No Target Trigger : " + transform.name);
         else
         {
             // Reset to the same large value as the constructor so a stale distance from an earlier
@@ -283,19 +283,19 @@ public class DialogTreeTrigger : MonoBehaviour
             {
                 // Any one player unit inside DistanceTrigger starts the event; proximityDistance
                 // ends up holding the distance to the last non-null unit, not the nearest.
-                IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((object) UnitManager.GetInstance().PlayerUnitsList);
+                IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
                 while (enumerator.MoveNext())
                 {
                     object current = enumerator.Current;
                     if (!(current is GameObject))
-                        current = (object) RuntimeServices.Coerce(current, typeof (GameObject));
+                        current = RuntimeServices.Coerce(current, typeof(GameObject));
                     GameObject target = (GameObject) current;
-                    if ((UnityEngine.Object) target != (UnityEngine.Object) null)
+                    if (target != null)
                     {
                         this.proximityDistance = Vector3.Distance(this.MessageOrigin.position, target.transform.position);
-                        UnityRuntimeServices.Update(enumerator, (object) target);
+                        UnityRuntimeServices.Update(enumerator, target);
                         // Compared strictly: a distance equal to DistanceTrigger does not fire.
-                        if ((double) this.proximityDistance < (double) this.DistanceTrigger)
+                        if (proximityDistance < (double) this.DistanceTrigger)
                             this.@event = TriggerOn.EventStarted;
                     }
                 }
@@ -303,7 +303,7 @@ public class DialogTreeTrigger : MonoBehaviour
             else
             {
                 this.proximityDistance = Vector3.Distance(this.MessageOrigin.position, this.TargetTrigger.position);
-                if ((double) this.proximityDistance >= (double) this.DistanceTrigger)
+                if (proximityDistance >= (double) this.DistanceTrigger)
                     return;
                 this.@event = TriggerOn.EventStarted;
             }
@@ -312,7 +312,7 @@ public class DialogTreeTrigger : MonoBehaviour
 
     public void OnDrawGizmosSelected()
     {
-        if (!((UnityEngine.Object) this.MessageOrigin != (UnityEngine.Object) null))
+        if (!(MessageOrigin != null))
             return;
         Gizmos.color = Color.yellow;
         // The sphere drawn around MessageOrigin shows the DistanceTrigger range used by

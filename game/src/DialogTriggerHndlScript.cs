@@ -217,9 +217,9 @@ public class DialogTriggerHndlScript : MonoBehaviour
 		// otherwise the handler found by name is force-closed.
 		if ((bool)((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ActiveDialog)
 		{
-			if ((bool)(DialogTreeScript)((Component)((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ActiveDialog).GetComponent(typeof(DialogTreeScript)))
+			if ((bool)(DialogTreeScript)((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ActiveDialog.GetComponent(typeof(DialogTreeScript)))
 			{
-				StartCoroutine_Auto(((DialogTreeScript)((Component)((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ActiveDialog).GetComponent(typeof(DialogTreeScript))).ForceClose());
+				StartCoroutine_Auto(((DialogTreeScript)((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ActiveDialog.GetComponent(typeof(DialogTreeScript))).ForceClose());
 			}
 			else
 			{
@@ -303,7 +303,7 @@ public class DialogTriggerHndlScript : MonoBehaviour
 			}
 		}
 		GUILayout.BeginVertical(new GUILayoutOption[0]);
-		GUILayout.Space((float)TestSpace);
+		GUILayout.Space(TestSpace);
 		GUILayout.Label(From, "From", new GUILayoutOption[0]);
 		GUILayout.Label(ShipFrom, "From", new GUILayoutOption[0]);
 		GUILayout.EndVertical();

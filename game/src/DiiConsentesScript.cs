@@ -302,31 +302,31 @@ public class DiiConsentesScript : MonoBehaviour
         }
         // Any of accepted, active or available counts as started. In that case the "no mission"
         // dialog is hidden and the mission-started dialog is armed.
-        if ((bool)DiiConentesMission.MissionAcceptedByPlayer || (bool)DiiConentesMission.MissionActive || (bool)DiiConentesMission.MissionAvailable)
+        if (DiiConentesMission.MissionAcceptedByPlayer || DiiConentesMission.MissionActive || DiiConentesMission.MissionAvailable)
         {
             if ((bool)CharonNoMissionStartedDialog)
             {
-                ((Component)CharonNoMissionStartedDialog).gameObject.SetActive(false);
+                CharonNoMissionStartedDialog.gameObject.SetActive(false);
                 // Before the first dialog finishes, a dialog still waiting on MissionStarted
                 // is switched to fire on Proximity and reset, so it plays when the player arrives.
-                if (!FirstDialogCompleted && ((DialogTreeTrigger)((Component)CharonMissionStartedDialog).GetComponent(typeof(DialogTreeTrigger))).@event == TriggerOn.MissionStarted)
+                if (!FirstDialogCompleted && ((DialogTreeTrigger)CharonMissionStartedDialog.GetComponent(typeof(DialogTreeTrigger))).@event == TriggerOn.MissionStarted)
                 {
-                    ((DialogTreeTrigger)((Component)CharonMissionStartedDialog).GetComponent(typeof(DialogTreeTrigger))).@event = TriggerOn.Proximity;
-                    ((DialogTreeTrigger)((Component)CharonMissionStartedDialog).GetComponent(typeof(DialogTreeTrigger))).EventerTriggeredBool = false;
+                    ((DialogTreeTrigger)CharonMissionStartedDialog.GetComponent(typeof(DialogTreeTrigger))).@event = TriggerOn.Proximity;
+                    ((DialogTreeTrigger)CharonMissionStartedDialog.GetComponent(typeof(DialogTreeTrigger))).EventerTriggeredBool = false;
                 }
                 // Marks the dialog as already triggered, so it does not replay after the first run
                 // is done.
                 if (FirstDialogCompleted)
                 {
-                    ((DialogTreeTrigger)((Component)CharonMissionStartedDialog).GetComponent(typeof(DialogTreeTrigger))).EventerTriggeredBool = true;
+                    ((DialogTreeTrigger)CharonMissionStartedDialog.GetComponent(typeof(DialogTreeTrigger))).EventerTriggeredBool = true;
                 }
                 // Activating the object does not rerun its setup, so Start and StartLooper are
                 // sent by hand.
-                if (!((Component)CharonMissionStartedDialog).gameObject.activeSelf)
+                if (!CharonMissionStartedDialog.gameObject.activeSelf)
                 {
-                    ((Component)CharonMissionStartedDialog).gameObject.SetActive(true);
-                    ((Component)CharonMissionStartedDialog).SendMessage("Start");
-                    ((Component)CharonMissionStartedDialog).SendMessage("StartLooper");
+                    CharonMissionStartedDialog.gameObject.SetActive(true);
+                    CharonMissionStartedDialog.SendMessage("Start");
+                    CharonMissionStartedDialog.SendMessage("StartLooper");
                 }
             }
             if ((bool)AttackTriggerBox)
@@ -340,8 +340,8 @@ public class DiiConsentesScript : MonoBehaviour
         }
         else
         {
-            ((Component)CharonNoMissionStartedDialog).gameObject.SetActive(true);
-            ((Component)CharonMissionStartedDialog).gameObject.SetActive(false);
+            CharonNoMissionStartedDialog.gameObject.SetActive(true);
+            CharonMissionStartedDialog.gameObject.SetActive(false);
         }
     }
 
@@ -401,7 +401,7 @@ public class DiiConsentesScript : MonoBehaviour
                 print("NO Jupiter");
                 ((NotifierQueuer)GameObject.Find("NotifierQ").GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(JupiterString, JupiterDestroyedString);
                 yield return new WaitForSeconds(0.5f);
-                ((Component)DiiConentesMission).SendMessage("EventFailed", 17);
+                DiiConentesMission.SendMessage("EventFailed", 17);
             }
             yield return new WaitForSeconds(1f);
         }
@@ -410,14 +410,14 @@ public class DiiConsentesScript : MonoBehaviour
     public virtual IEnumerator DisplayCeresDialog()
     {
         yield return new WaitForSeconds(3f);
-        if ((bool)DiiConentesMission.MissionAcceptedByPlayer || (bool)DiiConentesMission.MissionActive || (bool)DiiConentesMission.MissionAvailable)
+        if (DiiConentesMission.MissionAcceptedByPlayer || DiiConentesMission.MissionActive || DiiConentesMission.MissionAvailable)
         {
-            ((Component)CeresEntryDialog2).SendMessage("TriggerVal", 26);
+            CeresEntryDialog2.SendMessage("TriggerVal", 26);
             DiiConentesMission.AddText2();
         }
         else
         {
-            ((Component)CeresEntryDialog).SendMessage("TriggerVal", 25);
+            CeresEntryDialog.SendMessage("TriggerVal", 25);
         }
     }
 
@@ -438,7 +438,7 @@ public class DiiConsentesScript : MonoBehaviour
                     GameObject.Find("SaveGameManager").SendMessage("ToggleTempSaveBool", false);
                     yield break;
                 }
-                ((Component)ReturnCharonWaypointSystem).SendMessage("ReturnToGate");
+                ReturnCharonWaypointSystem.SendMessage("ReturnToGate");
                 CharonReturning = true;
             }
             catch (Exception)
@@ -446,14 +446,14 @@ public class DiiConsentesScript : MonoBehaviour
             }
             // The 5-second wait sits outside the try because C# does not allow yield return inside
             // a try that has a catch.
-            yield return new WaitForSeconds((float)5);
+            yield return new WaitForSeconds(5);
             try
             {
                 // Moves the encounter to stage 1, which also stops NoCharon from triggering 78
                 // again.
                 Enc.EventBool[0] = true;
                 Enc.destnumb = 1;
-                ((Component)CeresMeetJupiterDialog).SendMessage("TriggerVal", 78);
+                CeresMeetJupiterDialog.SendMessage("TriggerVal", 78);
                 DiiConentesMission.AddText3();
             }
             catch (Exception)
@@ -465,7 +465,7 @@ public class DiiConsentesScript : MonoBehaviour
         {
             // After the 5-second delay, Ceres leaves the player ship for Jupiter, the player AI is
             // swapped, and Jupiter is opened for trading and ship control.
-            yield return new WaitForSeconds((float)5);
+            yield return new WaitForSeconds(5);
             JupiterOntheMove = true;
             StartCoroutine_Auto(MoveDiiToJupiter());
             ReplacePlayerAI();
@@ -478,7 +478,7 @@ public class DiiConsentesScript : MonoBehaviour
         if ((bool)Jupiter)
         {
             ((SpaceStationEncounter)Jupiter.GetComponent(typeof(SpaceStationEncounter))).WillTrade = true;
-            ((Captain)((Component)Jupiter.transform.Find("Ship Captain")).GetComponent(typeof(Captain))).DialogOptions = JupiterControlDialog;
+            ((Captain)Jupiter.transform.Find("Ship Captain").GetComponent(typeof(Captain))).DialogOptions = JupiterControlDialog;
         }
     }
 
@@ -495,13 +495,13 @@ public class DiiConsentesScript : MonoBehaviour
     public virtual void ReplacePlayerAI()
     {
         Transform playerShip = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(NewPlayerAI, ((Component)this).transform.position, Quaternion.identity);
+        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(NewPlayerAI, transform.position, Quaternion.identity);
         // Any existing "Ship AI" child is destroyed before the new AI is parented, and the new
         // object takes the prefab's name. In both cases SetAI makes the ship pick up the new AI.
         if ((bool)playerShip.Find("Ship AI"))
         {
-            Transform transform = ((Component)playerShip.Find("Ship AI")).transform;
-            UnityEngine.Object.Destroy(((Component)transform).gameObject);
+            Transform transform = playerShip.Find("Ship AI").transform;
+            UnityEngine.Object.Destroy(transform.gameObject);
             gameObject.transform.name = NewPlayerAI.name;
             gameObject.transform.parent = playerShip;
             gameObject.transform.localPosition = Vector3.zero;
@@ -511,7 +511,7 @@ public class DiiConsentesScript : MonoBehaviour
             gameObject.transform.parent = playerShip;
             gameObject.transform.localPosition = Vector3.zero;
         }
-        ((Component)playerShip).SendMessage("SetAI");
+        playerShip.SendMessage("SetAI");
     }
 
     public virtual IEnumerator MoveDiiToJupiter()
@@ -532,7 +532,7 @@ public class DiiConsentesScript : MonoBehaviour
             if (!obj)
             {
                 yield return new WaitForSeconds(5f);
-                ((Component)DiiConsentiisDialog).SendMessage("TriggerVal", 30);
+                DiiConsentiisDialog.SendMessage("TriggerVal", 30);
                 DiiInJupiter = true;
                 yield break;
             }
@@ -543,8 +543,8 @@ public class DiiConsentesScript : MonoBehaviour
     public virtual IEnumerator CheckForHostiles()
     {
         yield return new WaitForSeconds(3f);
-        ((DialogTreeTrigger)((Component)DiiArrivalDialog).GetComponent(typeof(DialogTreeTrigger))).DialogID = 301111;
-        ((DialogTreeTrigger)((Component)DiiArrivalDialog).GetComponent(typeof(DialogTreeTrigger))).@event = TriggerOn.TriggerOnCommand;
+        ((DialogTreeTrigger)DiiArrivalDialog.GetComponent(typeof(DialogTreeTrigger))).DialogID = 301111;
+        ((DialogTreeTrigger)DiiArrivalDialog.GetComponent(typeof(DialogTreeTrigger))).@event = TriggerOn.TriggerOnCommand;
         if (HostilesAtGateSeen)
         {
             yield break;
@@ -560,7 +560,7 @@ public class DiiConsentesScript : MonoBehaviour
                 // every frame until that happens.
                 if ((bool)clouds[index] && clouds[index].layer == 0)
                 {
-                    ((Component)DiiArrivalDialog).SendMessage("TriggerVal", 301111);
+                    DiiArrivalDialog.SendMessage("TriggerVal", 301111);
                     HostilesAtGateSeen = true;
                     yield break;
                 }
@@ -591,7 +591,7 @@ public class DiiConsentesScript : MonoBehaviour
             }
             UnityScript.Lang.Array ceresobjs = new UnityScript.Lang.Array();
             print(count);
-            ((Component)DiiConsentiisFinalDialog).SendMessage("TriggerOnCommand", 3131474);
+            DiiConsentiisFinalDialog.SendMessage("TriggerOnCommand", 3131474);
             yield return new WaitForSeconds(10f);
             int i = 0;
             // Spawns 12 Dii at Jupiter with random angles from 0 to 120 on two axes. Each gets its
@@ -599,7 +599,7 @@ public class DiiConsentesScript : MonoBehaviour
             // apart.
             while (i < 12)
             {
-                GameObject obj = (GameObject)UnityEngine.Object.Instantiate(DiiConsentiisObject, Jupiter.transform.position, Quaternion.EulerAngles((float)UnityEngine.Random.Range(0, 120), (float)UnityEngine.Random.Range(0, 120), 0f));
+                GameObject obj = (GameObject)UnityEngine.Object.Instantiate(DiiConsentiisObject, Jupiter.transform.position, Quaternion.EulerAngles(UnityEngine.Random.Range(0, 120), UnityEngine.Random.Range(0, 120), 0f));
                 obj.name = DiiConsentiisObject.name;
                 ((CeresObjectScript)obj.GetComponent(typeof(CeresObjectScript))).target = DiiTargets[i];
                 ((CeresObjectScript)obj.GetComponent(typeof(CeresObjectScript))).MainDiiTarget = WarpGate;
@@ -641,24 +641,24 @@ public class DiiConsentesScript : MonoBehaviour
         int index = 0;
         // Gate colliders are turned off during the effect, and back on about 15.5 s later, at 2 +
         // 1.5 + 12 seconds.
-        Component[] meshColliders = ((Component)WarpGate).GetComponentsInChildren(typeof(MeshCollider));
+        Component[] meshColliders = WarpGate.GetComponentsInChildren(typeof(MeshCollider));
         int i = meshColliders.Length;
         while (index < i)
         {
-            ((Collider)(MeshCollider)meshColliders[index]).enabled = false;
+            ((MeshCollider)meshColliders[index]).enabled = false;
             index++;
         }
         yield return new WaitForSeconds(2f);
-        ((SimpleRotate)((Component)tube1).GetComponent(typeof(SimpleRotate))).enabled = false;
-        ((GateRotateTo)((Component)tube1).GetComponent(typeof(GateRotateTo))).enabled = true;
-        ((SimpleRotate)((Component)tube2).GetComponent(typeof(SimpleRotate))).enabled = false;
-        ((GateRotateTo)((Component)tube2).GetComponent(typeof(GateRotateTo))).enabled = true;
+        ((SimpleRotate)tube1.GetComponent(typeof(SimpleRotate))).enabled = false;
+        ((GateRotateTo)tube1.GetComponent(typeof(GateRotateTo))).enabled = true;
+        ((SimpleRotate)tube2.GetComponent(typeof(SimpleRotate))).enabled = false;
+        ((GateRotateTo)tube2.GetComponent(typeof(GateRotateTo))).enabled = true;
         int index2 = 0;
         Transform[] lightningC = LightningC;
         int i2 = lightningC.Length;
         while (index2 < i2)
         {
-            ((Component)lightningC[index2]).SendMessage("SetStrikeCoolDownMin", 100);
+            lightningC[index2].SendMessage("SetStrikeCoolDownMin", 100);
             index2++;
         }
         yield return new WaitForSeconds(1.5f);
@@ -669,27 +669,27 @@ public class DiiConsentesScript : MonoBehaviour
         int i3 = lightningC2.Length;
         while (index3 < i3)
         {
-            ((Component)lightningC2[index3]).gameObject.SetActive(false);
+            lightningC2[index3].gameObject.SetActive(false);
             index3++;
         }
-        ((Component)WormholeEffect).gameObject.SetActive(false);
-        ((Component)CloudRoot).BroadcastMessage("FadeColor");
-        ((Component)EntryCloud).BroadcastMessage("FadeColor");
-        ((Component)FarawaySphere).BroadcastMessage("FadeColorToLight");
-        yield return new WaitForSeconds((float)12);
+        WormholeEffect.gameObject.SetActive(false);
+        CloudRoot.BroadcastMessage("FadeColor");
+        EntryCloud.BroadcastMessage("FadeColor");
+        FarawaySphere.BroadcastMessage("FadeColorToLight");
+        yield return new WaitForSeconds(12);
         int index4 = 0;
-        Component[] componentsInChildren = ((Component)WarpGate).GetComponentsInChildren(typeof(MeshCollider));
+        Component[] componentsInChildren = WarpGate.GetComponentsInChildren(typeof(MeshCollider));
         int i4 = componentsInChildren.Length;
         while (index4 < i4)
         {
-            ((Collider)(MeshCollider)componentsInChildren[index4]).enabled = true;
+            ((MeshCollider)componentsInChildren[index4]).enabled = true;
             index4++;
         }
-        ((Component)DiiFinalDialog).SendMessage("TriggerOnCommand", 303030);
+        DiiFinalDialog.SendMessage("TriggerOnCommand", 303030);
         GateRecovered = true;
         // Mission 17 is reported complete and then event 1 is reported, 0.1 s apart. The order
         // follows the calls below.
-        UnityEngine.Object.Destroy(((Component)CloudRoot).gameObject);
+        UnityEngine.Object.Destroy(CloudRoot.gameObject);
         UnityEngine.Object.Destroy(GameObject.Find("RandomEncounters").gameObject);
         GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 17);
         yield return new WaitForSeconds(0.1f);
@@ -702,25 +702,25 @@ public class DiiConsentesScript : MonoBehaviour
     /// </summary>
     public virtual IEnumerator GateRecovery2()
     {
-        ((SimpleRotate)((Component)tube1).GetComponent(typeof(SimpleRotate))).enabled = false;
-        ((GateRotateTo)((Component)tube1).GetComponent(typeof(GateRotateTo))).enabled = true;
-        ((SimpleRotate)((Component)tube2).GetComponent(typeof(SimpleRotate))).enabled = false;
-        ((GateRotateTo)((Component)tube2).GetComponent(typeof(GateRotateTo))).enabled = true;
-        UnityEngine.Object.Destroy(((Component)Particle1).gameObject);
-        UnityEngine.Object.Destroy(((Component)Particle2).gameObject);
+        ((SimpleRotate)tube1.GetComponent(typeof(SimpleRotate))).enabled = false;
+        ((GateRotateTo)tube1.GetComponent(typeof(GateRotateTo))).enabled = true;
+        ((SimpleRotate)tube2.GetComponent(typeof(SimpleRotate))).enabled = false;
+        ((GateRotateTo)tube2.GetComponent(typeof(GateRotateTo))).enabled = true;
+        UnityEngine.Object.Destroy(Particle1.gameObject);
+        UnityEngine.Object.Destroy(Particle2.gameObject);
         UnityEngine.Object.Destroy(GameObject.Find("RandomEncounters").gameObject);
         int index = 0;
         Transform[] lightningC = LightningC;
         int i = lightningC.Length;
         while (index < i)
         {
-            ((Component)lightningC[index]).gameObject.SetActive(false);
+            lightningC[index].gameObject.SetActive(false);
             index++;
         }
-        ((Component)WormholeEffect).gameObject.SetActive(false);
-        UnityEngine.Object.Destroy(((Component)CloudRoot).gameObject);
-        UnityEngine.Object.Destroy(((Component)EntryCloud).gameObject);
-        ((Component)FarawaySphere).BroadcastMessage("SetColorToLight");
+        WormholeEffect.gameObject.SetActive(false);
+        UnityEngine.Object.Destroy(CloudRoot.gameObject);
+        UnityEngine.Object.Destroy(EntryCloud.gameObject);
+        FarawaySphere.BroadcastMessage("SetColorToLight");
         yield return new WaitForSeconds(1f);
         GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 17);
         yield return new WaitForSeconds(0.1f);

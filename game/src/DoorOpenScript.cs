@@ -44,7 +44,7 @@ public class DoorOpenScript : MonoBehaviour
     public virtual void BayDoors(bool Open)
     {
         // An empty array only logs, so nothing is played.
-        if (((Array) this.DoorAnimation).Length == 0)
+        if (DoorAnimation.Length == 0)
         {
             MonoBehaviour.print("No Door animation");
         }
@@ -53,7 +53,7 @@ public class DoorOpenScript : MonoBehaviour
             MonoBehaviour.print("Open");
             int num = 0;
             Animation[] animations = this.DoorAnimation;
-            for (int length = ((Array) animations).Length; num < length; ++num)
+            for (int length = animations.Length; num < length; ++num)
             {
                 // ClampForever holds the last frame, which keeps an opened door open after the
                 // clip ends.
@@ -77,7 +77,7 @@ public class DoorOpenScript : MonoBehaviour
             MonoBehaviour.print("Close");
             int num2 = 0;
             Animation[] animations2 = this.DoorAnimation;
-            for (int length2 = ((Array) animations2).Length; num2 < length2; ++num2)
+            for (int length2 = animations2.Length; num2 < length2; ++num2)
             {
                 animations2[num2].wrapMode = WrapMode.ClampForever;
                 if (!animations2[num2].isPlaying)

@@ -49,7 +49,7 @@ public class DragDrop : MonoBehaviour
 			Vector3 mousePos = Input.mousePosition;
 			// GUI space has y pointing down, so y is flipped from mouse space; the label is
 			// shifted 25 pixels up and left of the cursor.
-			Rect itemRect = new Rect(mousePos.x - 25f, (float)Screen.height - mousePos.y - 25f, 60f, 60f);
+			Rect itemRect = new Rect(mousePos.x - 25f, Screen.height - mousePos.y - 25f, 60f, 60f);
 			GUI.Label(itemRect, DragDrop.item.name);
 		}
 	}

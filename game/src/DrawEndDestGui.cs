@@ -11,15 +11,15 @@ public class DrawEndDestGui : MonoBehaviour
 	public Camera CCam;
 	public DrawEndDestGui()
 	{
-		RectP = new Rect(((int)0), ((int)0), ((int)0), ((int)0));
+		RectP = new Rect(0, 0, 0, 0);
 	}
 
 	public virtual void Start()
 	{
 		CCam = GameObject.Find("CombatCamera").camera;
 		// imageGui must be assigned before Start, which reads its size here.
-		RectP.height = ((float)imageGui.height);
-		RectP.width = ((float)imageGui.width);
+		RectP.height = imageGui.height;
+		RectP.width = imageGui.width;
 	}
 
 	public virtual void Update()
@@ -40,8 +40,8 @@ public class DrawEndDestGui : MonoBehaviour
 		// Centres the texture on the object's screen point. GUI y runs downward, hence
 		// Screen.height minus y. For example, a 32 px image at screen (400,300) on a 600 px screen
 		// gives x 384, y 284.
-		RectP.x = Mathf.Floor(((float)(CCam.WorldToScreenPoint(transform.position).x - RectP.width / ((int)2))));
-		RectP.y = Mathf.Floor(((float)(Screen.height - CCam.WorldToScreenPoint(transform.position).y - RectP.height / ((int)2))));
+		RectP.x = Mathf.Floor(((float)(CCam.WorldToScreenPoint(transform.position).x - RectP.width / 2)));
+		RectP.y = Mathf.Floor(((float)(Screen.height - CCam.WorldToScreenPoint(transform.position).y - RectP.height / 2)));
 		GUI.Label(RectP, imageGui);
 	}
 
@@ -51,22 +51,22 @@ public class DrawEndDestGui : MonoBehaviour
 	public virtual void SetWhite()
 	{
 		imageGui = white;
-		RectP.height = ((float)imageGui.height);
-		RectP.width = ((float)imageGui.width);
+		RectP.height = imageGui.height;
+		RectP.width = imageGui.width;
 	}
 
 	public virtual void SetRed()
 	{
 		imageGui = red;
-		RectP.height = ((float)imageGui.height);
-		RectP.width = ((float)imageGui.width);
+		RectP.height = imageGui.height;
+		RectP.width = imageGui.width;
 	}
 
 	public virtual void SetGreen()
 	{
 		imageGui = green;
-		RectP.height = ((float)imageGui.height);
-		RectP.width = ((float)imageGui.width);
+		RectP.height = imageGui.height;
+		RectP.width = imageGui.width;
 	}
 
 	public virtual void OnGUI()

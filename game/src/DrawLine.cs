@@ -7,12 +7,12 @@ public class DrawLine : MonoBehaviour
 	public static Texture2D lineTex;
 	public static void btw(Rect rect)
 	{
-		btw(rect, GUI.contentColor, ((float)1));
+		btw(rect, GUI.contentColor, 1);
 	}
 
 	public static void btw(Rect rect, Color color)
 	{
-		btw(rect, color, ((float)1));
+		btw(rect, color, 1);
 	}
 
 	public static void btw(Rect rect, float width)
@@ -28,12 +28,12 @@ public class DrawLine : MonoBehaviour
 
 	public static void btw(Vector2 pointA, Vector2 pointB)
 	{
-		btw(pointA, pointB, GUI.contentColor, ((float)1));
+		btw(pointA, pointB, GUI.contentColor, 1);
 	}
 
 	public static void btw(Vector2 pointA, Vector2 pointB, Color color)
 	{
-		btw(pointA, pointB, color, ((float)1));
+		btw(pointA, pointB, color, 1);
 	}
 
 	public static void btw(Vector2 pointA, Vector2 pointB, float width)
@@ -65,7 +65,7 @@ public class DrawLine : MonoBehaviour
 		}
 		GUIUtility.ScaleAroundPivot(new Vector2((pointB - pointA).magnitude, width), new Vector2(pointA.x, pointA.y + ((float)0.5)));
 		GUIUtility.RotateAroundPivot(num, pointA);
-		GUI.DrawTexture(new Rect(pointA.x, pointA.y, ((float)1), ((float)1)), lineTex);
+		GUI.DrawTexture(new Rect(pointA.x, pointA.y, 1, 1), lineTex);
 		// GUI.matrix and GUI.color are restored so later GUI calls are not scaled, rotated or
 		// tinted.
 		GUI.matrix = matrix;

@@ -11,7 +11,7 @@ public class DrawLineBetweenPoints : MonoBehaviour
 	public bool DrawGizmos;
 	public DrawLineBetweenPoints()
 	{
-		SphereSize = ((float)50);
+		SphereSize = 50;
 		LightColor = Color.cyan;
 	}
 
@@ -37,7 +37,7 @@ public class DrawLineBetweenPoints : MonoBehaviour
 			UnityRuntimeServices.Update(enumerator, child);
 			num++;
 		}
-		num = ((int)0);
+		num = 0;
 		// Joins each child to the next. With fewer than two children no line is drawn.
 		while(num < array.Length - 1)
 		{
@@ -48,7 +48,7 @@ public class DrawLineBetweenPoints : MonoBehaviour
 		}
 		// The loop marks every point but the last, so the last gets its sphere here. This is
 		// skipped when there are no children.
-		if(array.Length > ((int)0))
+		if(array.Length > 0)
 		{
 			Gizmos.DrawSphere(array[array.Length - 1].transform.position, SphereSize);
 		}

@@ -11,7 +11,7 @@ public class DrawLineToPlane : MonoBehaviour
 	{
 		// Without a LineRenderer nothing is drawn or destroyed, and Update stays idle because Lr
 		// is null.
-		Lr = ((Component) this).GetComponent(typeof (LineRenderer)) as LineRenderer;
+		Lr = GetComponent(typeof (LineRenderer)) as LineRenderer;
 		if (!Lr) return;
 		Lr.material = new Material(Shader.Find("Transparent/Cutout/Soft Edge Unlit"));
 		Lr.material.mainTexture = Resources.Load("LaserLine", typeof (Texture)) as Texture;
@@ -20,7 +20,7 @@ public class DrawLineToPlane : MonoBehaviour
 		if (!plane)
 		{
 			UnityEngine.Object.Destroy(Lr);
-			UnityEngine.Object.Destroy(((Component) this).GetComponent(typeof (BoxCollider)) as BoxCollider);
+			UnityEngine.Object.Destroy(GetComponent(typeof (BoxCollider)) as BoxCollider);
 			UnityEngine.Object.Destroy(this);
 		}
 	}
@@ -29,9 +29,9 @@ public class DrawLineToPlane : MonoBehaviour
 	{
 		if (Lr && plane)
 		{
-			Lr.SetPosition(0, ((Component) this).transform.position);
+			Lr.SetPosition(0, transform.position);
 			Lr.SetPosition(1,
-				new Vector3(((Component) this).transform.position.x, plane.position.y, ((Component) this).transform.position.z));
+				new Vector3(transform.position.x, plane.position.y, transform.position.z));
 			aboveOrBelowPlane();
 		}
 	}
@@ -40,8 +40,8 @@ public class DrawLineToPlane : MonoBehaviour
 	{
 		// Heights are rounded before comparing, so a unit is blue only when more than 5 whole
 		// units from the plane, e.g. 12.4 vs 6.6 rounds to 12 vs 7, a gap of 5, not blue.
-		if (!(Mathf.Abs(Mathf.Round(((Component) this).transform.position.y) - Mathf.Round(plane.position.y)) > 5))
-			if (!(((Component) this).transform.position.y > plane.position.y)) Lr.material.SetColor("_Color", Color.white);
+		if (!(Mathf.Abs(Mathf.Round(transform.position.y) - Mathf.Round(plane.position.y)) > 5))
+			if (!(transform.position.y > plane.position.y)) Lr.material.SetColor("_Color", Color.white);
 			else Lr.material.SetColor("_Color", Color.red);
 		else Lr.material.color = Color.blue;
 	}

@@ -158,8 +158,8 @@ public class DroneTutorial : MonoBehaviour
         TooltipsFiles[1] = (TextAsset)Resources.Load("TextFiles/Buttons & Labels1", typeof(TextAsset));
         TooltipsFiles[2] = (TextAsset)Resources.Load("TextFiles/Buttons & Labels2", typeof(TextAsset));
 
-        string text = TooltipsFiles[(int)val].text;
-        Language = (int)val;
+        string text = TooltipsFiles[val].text;
+        Language = val;
 
         // Splits on "\n" only, so lines from files with CRLF endings keep a trailing "\r".
         ToolTipFile = text.Split("\n"[0]);
@@ -238,11 +238,11 @@ public class DroneTutorial : MonoBehaviour
     //CHECK IF EVENT CONDITION HAS BEEN MET FOR DRONE TUTORIAL
     public virtual bool  ModOpen()
     {
-        return ((InventoryAndMod)((GameObject)GameObject.Find("FleetInventoryAndMod")).GetComponent(typeof (InventoryAndMod))).ShowInventory ? true : false;
+        return ((InventoryAndMod)GameObject.Find("FleetInventoryAndMod").GetComponent(typeof (InventoryAndMod))).ShowInventory ? true : false;
     }
     public virtual bool  IsCameraViewingMessageFrom()
     {
-        return ((CameraNumpadMove)((Transform)CamC).GetComponent(typeof (CameraNumpadMove))).GetTarget() == MessageFrom ? true : false;
+        return ((CameraNumpadMove)CamC.GetComponent(typeof (CameraNumpadMove))).GetTarget() == MessageFrom ? true : false;
     }
 
     //NOTIFIER
@@ -268,7 +268,7 @@ public class DroneTutorial : MonoBehaviour
     	GUI.depth = -1000;
         // While the in-game menu shows its GUI, neither the tutorial nor its tooltip is drawn.
         if (GameObject.Find("GUIInGameMenu")){
-        	if (((InGameGUI)((GameObject)GameObject.Find("GUIInGameMenu")).GetComponent(typeof (InGameGUI))).showGUI) {return;}
+        	if (((InGameGUI)GameObject.Find("GUIInGameMenu").GetComponent(typeof (InGameGUI))).showGUI) {return;}
         }
         //====================================================================================
 

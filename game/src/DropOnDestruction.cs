@@ -59,7 +59,7 @@ public class DropOnDestruction : MonoBehaviour
         DropItems2();
         // The one-second delay keeps this object alive for a short time after the drops are
         // released; it is destroyed once the wait ends.
-        yield return (object)new WaitForSeconds(1f);
+        yield return new WaitForSeconds(1f);
         UnityEngine.Object.Destroy(gameObject);
     }
 
@@ -85,12 +85,12 @@ public class DropOnDestruction : MonoBehaviour
                         // Each Random.Range(-10, 10) uses integer arguments, so the offsets are
                         // whole numbers from -10 to 9. With a drop at (0,0,0) and an offset of
                         // (3,-2,9), the push points along (-3,2,-9) before it is normalized.
-                        direction = dropped.rigidbody.transform.position - new Vector3((float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10));
+                        direction = dropped.rigidbody.transform.position - new Vector3(UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-10, 10));
                     }
                     // Normalizing the vector makes Force the only thing that sets how strong the
                     // push is. The push is applied at a random point near this object, so the drop
                     // also spins.
-                    dropped.rigidbody.AddForceAtPosition(direction.normalized * Force, transform.position - new Vector3((float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10)));
+                    dropped.rigidbody.AddForceAtPosition(direction.normalized * Force, transform.position - new Vector3(UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-10, 10)));
                     dropped.SendMessage("Start");
                 }
             }
@@ -119,11 +119,11 @@ public class DropOnDestruction : MonoBehaviour
             UnityRuntimeServices.Update(enumerator, child);
             if ((bool)child.rigidbody)
             {
-                Vector3 partDirection = child.rigidbody.transform.position - new Vector3((float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10));
+                Vector3 partDirection = child.rigidbody.transform.position - new Vector3(UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-10, 10));
                 UnityRuntimeServices.Update(enumerator, child);
                 // This push uses a direction just calculated for this part, leaving the shared
                 // direction field untouched. A part without a rigidbody is only shown and detached.
-                child.rigidbody.AddForceAtPosition(partDirection.normalized * Force, transform.position - new Vector3((float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10), (float)UnityEngine.Random.Range(-10, 10)));
+                child.rigidbody.AddForceAtPosition(partDirection.normalized * Force, transform.position - new Vector3(UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-10, 10), UnityEngine.Random.Range(-10, 10)));
                 UnityRuntimeServices.Update(enumerator, child);
                 child.SendMessage("Start");
                 UnityRuntimeServices.Update(enumerator, child);

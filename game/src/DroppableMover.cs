@@ -18,7 +18,7 @@ public class DroppableMover : MonoBehaviour
 
 	public virtual void Bounce(Vector3 force)
 	{
-		position = ((Component) this).transform.position;
+		position = transform.position;
 		velocity = force;
 	}
 
@@ -35,7 +35,7 @@ public class DroppableMover : MonoBehaviour
 		{
 			gravity = 10f;
 			position = position + vector;
-			((Component) this).transform.position = new Vector3(position.x, position.y + 0.75f, position.z);
+			transform.position = new Vector3(position.x, position.y + 0.75f, position.z);
 		}
 	}
 }

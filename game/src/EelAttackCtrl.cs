@@ -63,9 +63,9 @@ public class EelAttackCtrl : MonoBehaviour
         while (enumerator.MoveNext())
         {
             var transform = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
-            if (((MissionScript) ((Component) transform).GetComponent(typeof(MissionScript))).MissionID == 23)
+            if (((MissionScript)transform.GetComponent(typeof(MissionScript))).MissionID == 23)
             {
-                this.MissionSc = (MissionScript) ((Component) transform).GetComponent(typeof(MissionScript));
+                this.MissionSc = (MissionScript)transform.GetComponent(typeof(MissionScript));
                 UnityRuntimeServices.Update(enumerator, transform);
             }
         }
@@ -104,7 +104,7 @@ public class EelAttackCtrl : MonoBehaviour
                     UnityRuntimeServices.Update(enumerator, ship);
                     if (!(proximityDistance >= this.DistanceTrigger))
                     {
-                        ((Component) this.DialogTrigger).SendMessage("TriggerOnCommand", 5597);
+                        DialogTrigger.SendMessage("TriggerOnCommand", 5597);
                         this.DialogTriggered = true;
                         yield return new WaitForSeconds(2f);
                         GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 23);
@@ -129,7 +129,7 @@ public class EelAttackCtrl : MonoBehaviour
         {
             var transform =
                 (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
-            ((Component) transform).SendMessage("SetTargetDirectionObj", ((Component) this.Zotiak).gameObject);
+            transform.SendMessage("SetTargetDirectionObj", Zotiak.gameObject);
             UnityRuntimeServices.Update(enumerator, transform);
         }
     }
@@ -163,7 +163,7 @@ public class EelAttackCtrl : MonoBehaviour
             {
                 // The 5 second pause comes before the completion dialog and the event.
                 yield return new WaitForSeconds(5f);
-                ((Component) this.DialogTriggerEelsdestroyed).SendMessage("TriggerOnCommand", 6666);
+                DialogTriggerEelsdestroyed.SendMessage("TriggerOnCommand", 6666);
                 GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 23);
                 this.AllEelsDestroyed = true;
                 yield break;
@@ -175,7 +175,7 @@ public class EelAttackCtrl : MonoBehaviour
     public virtual void TriggerVal(int val)
     {
         MonoBehaviour.print(RuntimeServices.op_Addition(
-            RuntimeServices.op_Addition(((UnityEngine.Object) ((Component) this).transform).name, " trigger recieved: "), val));
+            RuntimeServices.op_Addition(transform.name, " trigger recieved: "), val));
         // 999 activates mission 24; 22 makes mission 25 available, and that broadcast may reach no
         // receiver.
         if (val == 999)

@@ -17,7 +17,7 @@ public class EelHiveDestructionCtrl : MonoBehaviour
     {
         yield return new WaitForSeconds(2f);
         // A mission already completed when the scene loads never starts the check.
-        if (!((MissionScript) ((Component) this.Enc.MissionLink).GetComponent(typeof(MissionScript))).MissionCompleted)
+        if (!((MissionScript)Enc.MissionLink.GetComponent(typeof(MissionScript))).MissionCompleted)
         {
             StartCoroutine_Auto(CheckHives());
         }
@@ -29,12 +29,12 @@ public class EelHiveDestructionCtrl : MonoBehaviour
         {
             // Hives are counted only after the player accepts the mission, so hives destroyed
             // earlier report only then.
-            if (((MissionScript) ((Component) this.Enc.MissionLink).GetComponent(typeof(MissionScript))).MissionAcceptedByPlayer)
+            if (((MissionScript)Enc.MissionLink.GetComponent(typeof(MissionScript))).MissionAcceptedByPlayer)
             {
                 var AllDead = true;
                 int num = 0;
                 GameObject[] objs = this.EelHives;
-                for (int length = ((Array) objs).Length; num < length; ++num)
+                for (int length = objs.Length; num < length; ++num)
                 {
                     // One surviving hive is enough to keep waiting, so the scan stops there.
                     if (objs[num])
@@ -45,7 +45,7 @@ public class EelHiveDestructionCtrl : MonoBehaviour
                 }
                 if (AllDead)
                 {
-                    ((Component) ((Component) this).transform).SendMessage("TriggerVal", 30);
+                    transform.SendMessage("TriggerVal", 30);
                     yield break;
                 }
             }

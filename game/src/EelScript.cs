@@ -100,7 +100,7 @@ public class EelScript : MonoBehaviour
     {
         // The first target search starts 2 seconds after Start, and after that the search runs
         // every 3 seconds.
-        yield return (object)new WaitForSeconds(2f);
+        yield return new WaitForSeconds(2f);
         while (true)
         {
             if (CaptainAIEnabled)
@@ -128,7 +128,7 @@ public class EelScript : MonoBehaviour
                     EelState = Eelstate.Target;
                 }
             }
-            yield return (object)new WaitForSeconds(3f);
+            yield return new WaitForSeconds(3f);
         }
     }
 
@@ -153,7 +153,7 @@ public class EelScript : MonoBehaviour
                 }
             }
             StructureTick += 0.1f;
-            yield return (object)new WaitForSeconds(0.1f);
+            yield return new WaitForSeconds(0.1f);
         }
     }
 
@@ -182,7 +182,7 @@ public class EelScript : MonoBehaviour
                     Detach();
                 }
             }
-            yield return (object)new WaitForSeconds(Tick);
+            yield return new WaitForSeconds(Tick);
         }
     }
 
@@ -210,7 +210,7 @@ public class EelScript : MonoBehaviour
                 });
                 ((ShipStats)AttackTarget.transform.GetComponent(typeof(ShipStats))).SendMessage("ApplyDamage", array, SendMessageOptions.DontRequireReceiver);
             }
-            yield return (object)new WaitForSeconds(DamageTick);
+            yield return new WaitForSeconds(DamageTick);
         }
     }
 
@@ -236,7 +236,7 @@ public class EelScript : MonoBehaviour
         transform.Find("Mesh").BroadcastMessage("NormalSpeed", SendMessageOptions.DontRequireReceiver);
         // The monster stays attached for 10 seconds. It lets go only if the target is still empty
         // or gone after that time.
-        yield return (object)new WaitForSeconds(10f);
+        yield return new WaitForSeconds(10f);
         if ((bool)AttackTarget && ((ShipStats)AttackTarget.transform.GetComponent(typeof(ShipStats))).CurrentEnergy > 0f)
         {
             StickingAround = false;
@@ -342,7 +342,7 @@ public class EelScript : MonoBehaviour
                         // Only ships whose signature is strictly higher and whose energy is above
                         // zero can be chosen. When signatures are equal, the ship found first
                         // keeps the spot.
-                        if (!((float)stats.EnergySignature <= (float)highestSignature) && stats.CurrentEnergy > 0f)
+                        if (!(stats.EnergySignature <= highestSignature) && stats.CurrentEnergy > 0f)
                         {
                             NewTarget = ship;
                             UnityRuntimeServices.Update(units, ship);
@@ -387,7 +387,7 @@ public class EelScript : MonoBehaviour
                                 continue;
                             }
                             ShipStats stats = (ShipStats)ship2.GetComponent(typeof(ShipStats));
-                            if (!((float)stats.EnergySignature <= (float)highestSignature))
+                            if (!(stats.EnergySignature <= highestSignature))
                             {
                                 NewTarget = ship2;
                                 UnityRuntimeServices.Update(fallbackUnits, ship2);

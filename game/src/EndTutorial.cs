@@ -854,12 +854,12 @@ public class EndTutorial : MonoBehaviour
 						// Armor slots with no child, or whose child has no Armor component, are
 						// skipped.
 						if (slot.GetChildCount() > 0 &&
-						    ((Armor) ((Transform)
-							slot.GetChild(0)).GetComponent(typeof (Armor))) != null)
+						    ((Armor)
+							slot.GetChild(0).GetComponent(typeof (Armor))) != null)
 						{
 							var ArmorScript =
 								(Armor)
-								((Transform) slot.GetChild(0)).GetComponent(typeof (Armor));
+								slot.GetChild(0).GetComponent(typeof (Armor));
 							var SetCenArmor = ArmorScript.cen;
 							var MaxCenArmor = ArmorScript.MaxArmor;
 							for (var i = 0; i < 6; i++)

@@ -24,11 +24,11 @@ public class EnterAcheronCloud : MonoBehaviour
     /// </summary>
     public virtual void TriggerDialog()
     {
-        if (!((CeresAIManager) ((Component) GameObject.Find("GameControl").transform).GetComponent(typeof(CeresAIManager))).CeresFound)
+        if (!((CeresAIManager)GameObject.Find("GameControl").transform.GetComponent(typeof(CeresAIManager))).CeresFound)
         {
             return;
         }
-        ((Component) this.Dialog).SendMessage("TriggerVal", 1212);
+        Dialog.SendMessage("TriggerVal", 1212);
         this.AreaEntered = true;
     }
 

@@ -52,11 +52,11 @@ public class EnterAreaApolloForFirstTime : MonoBehaviour
             while (enumerator.MoveNext())
             {
                 var transform = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
-                if ((MissionScript) ((Component) transform).GetComponent(typeof(MissionScript)))
+                if ((MissionScript)transform.GetComponent(typeof(MissionScript)))
                 {
-                    if (((MissionScript) ((Component) transform).GetComponent(typeof(MissionScript))).MissionID == 9)
+                    if (((MissionScript)transform.GetComponent(typeof(MissionScript))).MissionID == 9)
                     {
-                        this.ApolloMission = (MissionScript) ((Component) transform).GetComponent(typeof(MissionScript));
+                        this.ApolloMission = (MissionScript)transform.GetComponent(typeof(MissionScript));
                         UnityRuntimeServices.Update(enumerator, transform);
                         break;
                     }
@@ -67,13 +67,13 @@ public class EnterAreaApolloForFirstTime : MonoBehaviour
         // The camera glides to the player ship, then its orbit distance and angles are set from
         // the inspector values.
         GameObject PlayerStartShip =
-            ((Component) (((PlayerHandler) GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)))
-                .PlayerShip)).gameObject;
-        ((Component) GameObject.Find("CombatCamera").transform).SendMessage("SmoothMoveToo", PlayerStartShip,
+            ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)))
+                .PlayerShip.gameObject;
+        GameObject.Find("CombatCamera").transform.SendMessage("SmoothMoveToo", PlayerStartShip,
             SendMessageOptions.DontRequireReceiver);
-        ((MouseOrbit) ((Component) GameObject.Find("CombatCamera").transform).GetComponent(typeof(MouseOrbit)))
+        ((MouseOrbit)GameObject.Find("CombatCamera").transform.GetComponent(typeof(MouseOrbit)))
             .TargetDistance = this.OrbitDist;
-        ((MouseOrbit) ((Component) GameObject.Find("CombatCamera").transform).GetComponent(typeof(MouseOrbit))).SetSelfXY(
+        ((MouseOrbit)GameObject.Find("CombatCamera").transform.GetComponent(typeof(MouseOrbit))).SetSelfXY(
             this.XCam, this.YCam, true);
         StartCoroutine_Auto(StartCeresDialog());
     }
@@ -86,7 +86,7 @@ public class EnterAreaApolloForFirstTime : MonoBehaviour
         {
             yield break;
         }
-        var DTS = (DialogTreeScript) ((Component) this.CeresFirstDialog).GetComponent(typeof(DialogTreeScript));
+        var DTS = (DialogTreeScript)CeresFirstDialog.GetComponent(typeof(DialogTreeScript));
         DTS.SetImage(this.CeresImage);
         DTS.SetFrom("Ceres");
         for (;;)
@@ -95,8 +95,8 @@ public class EnterAreaApolloForFirstTime : MonoBehaviour
             // dialog and unlocks Leto's response option 2.
             if (this.ApolloMission.MissionAvailable || this.ApolloMission.MissionAcceptedByPlayer)
             {
-                ((Component) ((Component) DTS).transform).SendMessage("TriggerOnCommand", this.TriggerNumber);
-                ((DialogTreeScript) ((Component) this.LetoDialog).GetComponent(typeof(DialogTreeScript)))
+                DTS.transform.SendMessage("TriggerOnCommand", this.TriggerNumber);
+                ((DialogTreeScript)LetoDialog.GetComponent(typeof(DialogTreeScript)))
                     .toggleResponeOptionsAvailable(2, true);
                 yield break;
             }

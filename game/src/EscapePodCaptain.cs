@@ -15,21 +15,21 @@ public class EscapePodCaptain : MonoBehaviour
 		if (!capt)
 		{
 			// A captain assigned in the Inspector takes precedence over the child search.
-			var Captobj = ((Component) this).transform.Find("Ship Captain");
-			if (Captobj) capt = ((Component) Captobj).gameObject;
+			var Captobj = transform.Find("Ship Captain");
+			if (Captobj) capt = Captobj.gameObject;
 		}
 		Unitm = GameObject.Find("UnitManager").GetComponent(typeof (UnitManager)) as UnitManager;
 		Cam = GameObject.FindGameObjectWithTag("MainCamera").camera;
-		render = ((Component) ((Component) this).transform).GetComponentInChildren(typeof (MeshRenderer)) as MeshRenderer;
-		if (!render) render = ((Component) ((Component) this).transform).GetComponent(typeof (MeshRenderer)) as MeshRenderer;
+		render = transform.GetComponentInChildren(typeof(MeshRenderer)) as MeshRenderer;
+		if (!render) render = transform.GetComponent(typeof(MeshRenderer)) as MeshRenderer;
 	}
 
 	public virtual IEnumerator Trigger()
 	{
 		if (!capt)
 		{
-			var Captobj = ((Component) this).transform.Find("Ship Captain");
-			if (Captobj) capt = ((Component) Captobj).gameObject;
+			var Captobj = transform.Find("Ship Captain");
+			if (Captobj) capt = Captobj.gameObject;
 		}
 		if (!capt)
 		{
@@ -38,18 +38,18 @@ public class EscapePodCaptain : MonoBehaviour
 		}
 		// Both the captain and the AI need a PlayerFleet-tagged object with "Captains" and
 		// "PlayerModules" children.
-		capt.transform.parent = ((Component) GameObject.FindGameObjectWithTag("PlayerFleet").transform.Find("Captains")).transform;
+		capt.transform.parent = GameObject.FindGameObjectWithTag("PlayerFleet").transform.Find("Captains").transform;
 		capt.transform.localPosition = Vector3.zero;
-		if ((bool) ((Component) this).transform.Find("Ship A.I"))
+		if ((bool)transform.Find("Ship A.I"))
 		{
-			var AITrans = ((Component) this).transform.Find("Ship A.I");
-			AITrans.parent = ((Component) GameObject.FindGameObjectWithTag("PlayerFleet").transform.Find("PlayerModules")).transform;
+			var AITrans = transform.Find("Ship A.I");
+			AITrans.parent = GameObject.FindGameObjectWithTag("PlayerFleet").transform.Find("PlayerModules").transform;
 			AITrans.localPosition = Vector3.zero;
-			((Component) AITrans).gameObject.SetActive(false);
+			AITrans.gameObject.SetActive(false);
 		}
 		// The 5-second wait comes after the transfer, so the captain and AI are already reparented
 		// before Detonate reaches this object and its children.
 		yield return new WaitForSeconds(5f);
-		((Component) this).BroadcastMessage("Detonate", SendMessageOptions.DontRequireReceiver);
+		BroadcastMessage("Detonate", SendMessageOptions.DontRequireReceiver);
 	}
 }

@@ -21,7 +21,7 @@ public class ExitScene : MonoBehaviour
 				print( ship.name + " Exiting " + ship.transform.parent );
 				ship.BroadcastMessage( "ReParentParticleEffect", SendMessageOptions.DontRequireReceiver );
 				// Ships whose ShipType is 0 are never carried over.
-				if ( ( int )( ( ShipStats )ship.GetComponent( typeof( ShipStats ) ) ).ShipType != 0 ) {
+				if (((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType != 0 ) {
 					// A ship with a TemporaryTagChanger gets its old tag back and stays behind.
 					// Any exception from that is swallowed.
 					if ( ( TemporaryTagChanger )ship.transform.GetComponent( typeof( TemporaryTagChanger ) ) ) {
@@ -31,10 +31,10 @@ public class ExitScene : MonoBehaviour
 						}
 					} else if ( ship.transform.Find( "Ship Captain" ) ) {
 						print( "ShipCaptain" );
-						if ( ( Captain )( ( Component )ship.transform.Find( "Ship Captain" ) ).GetComponent( typeof( Captain ) ) ) {
+						if ( ( Captain )ship.transform.Find("Ship Captain").GetComponent( typeof( Captain ) ) ) {
 							// Captains that are not scene-specific join the fleet. Scene-specific
 							// ones go back to their start position and stay behind.
-							if ( !( ( Captain )( ( Component )ship.transform.Find( "Ship Captain" ) ).GetComponent( typeof( Captain ) ) ).SceneSpecific ) {
+							if ( !( ( Captain )ship.transform.Find("Ship Captain").GetComponent( typeof( Captain ) ) ).SceneSpecific ) {
 								if ( ship.transform.parent ) {
 									if ( ship.transform.parent.name != "ShipReserves" ) {
 										fleet.push( ship );
@@ -44,20 +44,20 @@ public class ExitScene : MonoBehaviour
 								}
 							} else {
 								ship.transform.position =
-									( ( Captain )( ( Component )ship.transform.Find( "Ship Captain" ) ).GetComponent( typeof( Captain ) ) ).GetStartPosition();
+									( ( Captain )ship.transform.Find("Ship Captain").GetComponent( typeof( Captain ) ) ).GetStartPosition();
 								// A hired captain's ship gets its original tag back and is removed
 								// from the hire database. A failure is logged and the loop moves
 								// on to the next ship.
-								if ( ( CaptainForHire )( ( Component )ship.transform.Find( "Ship Captain" ) ).GetComponent( typeof( CaptainForHire ) ) ) {
+								if ( ( CaptainForHire )ship.transform.Find("Ship Captain").GetComponent( typeof( CaptainForHire ) ) ) {
 									try {
 										print( "Changing tag for " + ship + " to: " +
-										       ( ( CaptainForHire )( ( Component )ship.transform.Find( "Ship Captain" ) ).GetComponent( typeof( CaptainForHire ) ) )
+										       ( ( CaptainForHire )ship.transform.Find("Ship Captain").GetComponent( typeof( CaptainForHire ) ) )
 											.OriginalTag );
 										ship.tag =
-											( ( CaptainForHire )( ( Component )ship.transform.Find( "Ship Captain" ) ).GetComponent( typeof( CaptainForHire ) ) )
+											( ( CaptainForHire )ship.transform.Find("Ship Captain").GetComponent( typeof( CaptainForHire ) ) )
 											.OriginalTag;
 										CaptainHireManager.GetInstance()
-											.RemoveFromDataBase( ( (CaptainForHire)( (Component)ship.transform.Find( "Ship Captain" ) ).GetComponent( typeof( CaptainForHire ) ) ).CaptainID );
+											.RemoveFromDataBase( ( (CaptainForHire)ship.transform.Find("Ship Captain").GetComponent( typeof( CaptainForHire ) ) ).CaptainID );
 									} catch (Exception ex) {
 										Debug.LogError( ex );
 									}

@@ -52,7 +52,7 @@ public class FigtherLauncher : MonoBehaviour
         {
             if (NumberLaunched >= NumberToLaunch)
             {
-                ((Transform)transform).SendMessage("LaunchingDone", SendMessageOptions.DontRequireReceiver);
+                transform.SendMessage("LaunchingDone", SendMessageOptions.DontRequireReceiver);
                 yield break;
             }
             GameObject ship = (GameObject)Instantiate(FighterObj, LaunchPos.position, LaunchPos.rotation);

@@ -42,14 +42,14 @@ public class FleetInventory : MonoBehaviour {
 		// Arrays are fixed size, so each add copies into a growable array and converts back,
 		// leaving FactoryObject a new array every call.
 		UnityScript.Lang.Array newObjs = new UnityScript.Lang.Array((System.Collections.IEnumerable) FactoryObject );
-		newObjs.Add( (object) obj  );
+		newObjs.Add(obj);
 		FactoryObject = ((newObjs.ToBuiltin( typeof(GameObject) )) as GameObject[]);
 	}
 
 	public virtual void AddToFactoryObjects ( GameObject[] arr  ){
 		UnityScript.Lang.Array newObjs = new UnityScript.Lang.Array((System.Collections.IEnumerable) FactoryObject );
 		foreach( GameObject up in arr ){
-			 newObjs.Add( (GameObject) up  );
+			 newObjs.Add(up);
 		}
 		FactoryObject = ((newObjs.ToBuiltin( typeof(GameObject) )) as GameObject[]);
 	}
@@ -79,7 +79,7 @@ public class FleetInventory : MonoBehaviour {
 			
 				if(child.GetComponent( typeof(ModuleBase) ))
 				{
-					GameObject module = ((Component)child).gameObject;
+					GameObject module = child.gameObject;
 					
 					module .transform.parent = GameObject.Find("PlayerModules").transform;
 					module .transform.position = GameObject.Find("PlayerModules").transform.position;
@@ -128,7 +128,7 @@ public class FleetInventory : MonoBehaviour {
 	public virtual void DisableFleetModules (){
 		if(GameObject.Find("PlayerModules"))
 			foreach( Transform child in GameObject.Find("PlayerModules").transform ){
-				((Component)child).gameObject.SetActive(false);
+				child.gameObject.SetActive(false);
 			}
 	}
 	

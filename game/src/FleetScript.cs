@@ -142,7 +142,7 @@ public class FleetScript : MonoBehaviour
 		// would skip children.
 		while (base.transform.childCount > 0)
 		{
-			((Transform)base.transform.GetChild(0)).transform.parent = null;
+			base.transform.GetChild(0).transform.parent = null;
 		}
 		IEnumerator enumerator = Ships.GetEnumerator();
 		while (enumerator.MoveNext())
@@ -187,7 +187,7 @@ public class FleetScript : MonoBehaviour
 				ToggleShip(ship, true);
 			}
 		}
-		if ((UnityEngine.Object)ShipWithCeres == (UnityEngine.Object)null)
+		if (ShipWithCeres == null)
 		{
 			ShipWithCeres = GetFirstShip();
 		}
@@ -195,7 +195,7 @@ public class FleetScript : MonoBehaviour
 		while (enumerator2.MoveNext())
 		{
 			Transform ship2 = (Transform)enumerator2.Current;
-			if ((UnityEngine.Object)ship2 != (UnityEngine.Object)ShipWithCeres && (bool)ship2.GetComponent("SpaceShip"))
+			if (ship2 != ShipWithCeres && (bool)ship2.GetComponent("SpaceShip"))
 			{
 				ToggleShip(ship2, false);
 			}
@@ -388,7 +388,7 @@ public class FleetScript : MonoBehaviour
 
 	public virtual void ToggleChildrenColliders(bool @bool)
 	{
-		Component[] componentsInChildren = ((UnityEngine.Component)(this.transform)).GetComponentsInChildren(typeof(Collider));
+		Component[] componentsInChildren = this.transform.GetComponentsInChildren(typeof(Collider));
 		int i = 0;
 		Component[] array = componentsInChildren;
 		for (int length = array.Length; i < length; i++)
@@ -406,12 +406,12 @@ public class FleetScript : MonoBehaviour
 		int x = 0;
 		int y = 0;
 		Camera cam = GameObject.FindGameObjectWithTag("MainCamera").camera;
-		x = (int)Mathf.Floor(cam.WorldToScreenPoint(base.transform.position).x + (float)xOffset);
+		x = (int)Mathf.Floor(cam.WorldToScreenPoint(base.transform.position).x + xOffset);
 		// The screen y value is flipped because GUI coordinates start at the top while screen
 		// points start at the bottom.
-		y = (int)Mathf.Floor((float)Screen.height - cam.WorldToScreenPoint(base.transform.position).y - (float)yOffset);
+		y = (int)Mathf.Floor(Screen.height - cam.WorldToScreenPoint(base.transform.position).y - yOffset);
 		GUILayout.BeginArea(new Rect(x, y, width, height));
-		GUILayout.Label(RuntimeServices.op_Addition("Name : ", ((UnityEngine.Object)base.transform).name));
+		GUILayout.Label(RuntimeServices.op_Addition("Name : ", transform.name));
 		GUILayout.EndArea();
 	}
 
@@ -447,25 +447,25 @@ public class FleetScript : MonoBehaviour
 		while (enumerator.MoveNext())
 		{
 			Transform ship = (Transform)enumerator.Current;
-			if ((bool)((UnityEngine.Component)(ship.transform)).transform.Find("Max WeaponRange"))
+			if ((bool)ship.transform.transform.Find("Max WeaponRange"))
 			{
-				((UnityEngine.Component)(((UnityEngine.Component)(ship.transform)).transform.Find("Max WeaponRange"))).gameObject.SetActive(bol);
+				ship.transform.transform.Find("Max WeaponRange").gameObject.SetActive(bol);
 			}
-			if ((bool)((UnityEngine.Component)(ship.transform)).transform.Find("RangeRadar"))
+			if ((bool)ship.transform.transform.Find("RangeRadar"))
 			{
-				((UnityEngine.Component)(((UnityEngine.Component)(ship.transform)).transform.Find("RangeRadar"))).gameObject.SetActive(bol);
+				ship.transform.transform.Find("RangeRadar").gameObject.SetActive(bol);
 			}
-			if ((bool)((UnityEngine.Component)(ship.transform)).transform.Find("RangeWeapon"))
+			if ((bool)ship.transform.transform.Find("RangeWeapon"))
 			{
-				((UnityEngine.Component)(((UnityEngine.Component)(ship.transform)).transform.Find("RangeWeapon"))).gameObject.SetActive(bol);
+				ship.transform.transform.Find("RangeWeapon").gameObject.SetActive(bol);
 			}
-			if ((bool)((UnityEngine.Component)(ship.transform)).transform.Find("BoundingBoxes"))
+			if ((bool)ship.transform.transform.Find("BoundingBoxes"))
 			{
-				((UnityEngine.Component)(((UnityEngine.Component)(ship.transform)).transform.Find("BoundingBoxes"))).gameObject.SetActive(bol);
+				ship.transform.transform.Find("BoundingBoxes").gameObject.SetActive(bol);
 			}
-			if ((bool)((UnityEngine.Component)(ship.transform)).transform.Find("HealthPrefab"))
+			if ((bool)ship.transform.transform.Find("HealthPrefab"))
 			{
-				((UnityEngine.Component)(((UnityEngine.Component)(ship.transform)).transform.Find("HealthPrefab"))).gameObject.SetActive(bol);
+				ship.transform.transform.Find("HealthPrefab").gameObject.SetActive(bol);
 			}
 		}
 	}

@@ -413,7 +413,7 @@ public partial class FleetView : MonoBehaviour
             {
                 // The player's own ship is never drawn as a drag image. With no player ship,
                 // dragging shows only while the fleet has at least one unit.
-                if (Input.GetMouseButton(0) && (GameObject)DragObject.gameObject != (GameObject)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.gameObject)
+                if (Input.GetMouseButton(0) && DragObject.gameObject != ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.gameObject)
                 {
                     // The image is drawn at a low depth so it appears above the list, and depth is
                     // then put back to 0 for the rest of the window.

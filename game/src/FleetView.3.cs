@@ -132,28 +132,28 @@ public virtual void CaptainListGUI(){
 		// expected to carry a Captain component.
 		foreach (Transform trans in CaptainsList) { //this is the empty shipslots
 				GUILayout.BeginVertical();
-				GUILayout.Label(((Captain)((Transform)trans).GetComponent(typeof(Captain))).Name, "Label4");
+				GUILayout.Label(((Captain)trans.GetComponent(typeof(Captain))).Name, "Label4");
 				GUILayout.BeginHorizontal();
-				if(GUILayout.Button(((Captain)((Transform)trans).GetComponent(typeof(Captain))).Image,"Button1",GUILayout.Width(BoxWidth), GUILayout.Height(BoxHeight))){
-					SelectedCapt = (Captain)((Transform)trans).GetComponent(typeof(Captain));
+				if(GUILayout.Button(((Captain)trans.GetComponent(typeof(Captain))).Image,"Button1",GUILayout.Width(BoxWidth), GUILayout.Height(BoxHeight))){
+					SelectedCapt = (Captain)trans.GetComponent(typeof(Captain));
 					AssignShipBool = false;
 					Shrink = !Shrink;
 				}
 				GUILayout.BeginVertical();
-				GUILayout.Label(Level_ + " : " + ((Captain)((Transform)trans).GetComponent(typeof(Captain))).level);
+				GUILayout.Label(Level_ + " : " + ((Captain)trans.GetComponent(typeof(Captain))).level);
 				if(trans.parent.GetComponent(typeof(ShipStats)))
 					GUILayout.Label((((ShipStats)trans.parent.GetComponent(typeof(ShipStats))).Name)); 
 				else
 					GUILayout.Label((NotAssignedtoship_),"NotAssigned"); 
 				if(GUILayout.Button(Details_)){
-					foreach(MonoBehaviour Component in ((Transform)trans).gameObject.GetComponentsInChildren(typeof(MonoBehaviour),true))Component.enabled = true; //activate all scripts if they are disabled
-					((Transform)trans).gameObject.BroadcastMessage("Start");
-					((Captain)((Transform)trans).GetComponent(typeof(Captain))).ToggleCaptain(!((Captain)((Transform)trans).GetComponent(typeof(Captain))).ShowCaptain); //ShowCaptain
+					foreach(MonoBehaviour Component in trans.gameObject.GetComponentsInChildren(typeof(MonoBehaviour),true))Component.enabled = true; //activate all scripts if they are disabled
+					trans.gameObject.BroadcastMessage("Start");
+					((Captain)trans.GetComponent(typeof(Captain))).ToggleCaptain(!((Captain)trans.GetComponent(typeof(Captain))).ShowCaptain); //ShowCaptain
 				}
-				if(((Captain)((Transform)trans).GetComponent(typeof(Captain))).CanBeReAsigned) if(!UnitManager.GetInstance().CombatInProgress())
+				if(((Captain)trans.GetComponent(typeof(Captain))).CanBeReAsigned) if(!UnitManager.GetInstance().CombatInProgress())
 				if(GUILayout.Button(AssignShip_ )){
 					AssignShipBool = true;
-					SelectedCapt = (Captain)((Transform)trans).GetComponent(typeof(Captain));
+					SelectedCapt = (Captain)trans.GetComponent(typeof(Captain));
 				}
 				GUILayout.EndVertical();
 				GUILayout.EndHorizontal();

@@ -287,8 +287,8 @@ public partial class FleetView : MonoBehaviour
 							// out of the reserves and dropped back there does nothing.
 							if( FleetReserveBox.Contains( new Vector2( Input.mousePosition.x - FleetBox.x, Screen.height - (Input.mousePosition.y) ) ) )
 									if( DragOrigin != "Reserves" )
-							{	UnitManager.GetInstance().ClearUnitFromListALL(this.DragObject as GameObject);
-								ShipsInReserve.Add( this.DragObject as GameObject );
+							{	UnitManager.GetInstance().ClearUnitFromListALL(DragObject);
+								ShipsInReserve.Add(DragObject);
 								// Remove captain...
 								this.DragObject.SendMessage("RemoveCaptain" , SendMessageOptions.DontRequireReceiver );
 								// The captain is moved under the fleet's "Captains" holder before

@@ -6,7 +6,7 @@ public partial class FleetView : MonoBehaviour
 {
 	public virtual void DisplayModuleInfo()
 	{
-		GUILayout.BeginHorizontal(GUILayout.Width((float)ModuleInfoWidth));
+		GUILayout.BeginHorizontal(GUILayout.Width(ModuleInfoWidth));
 		GUILayout.BeginVertical();
 		if (this.SelectedHPModule) {
 			ModuleBase component = (ModuleBase)this.SelectedHPModule.GetComponent(typeof(ModuleBase));
@@ -15,11 +15,11 @@ public partial class FleetView : MonoBehaviour
 				// both the slider and the toggle button, and armor never shows them.
 				if (component.PowerState == PowerSt.ON || component.PowerState == PowerSt.Off) {
 					if (component.ModuleType != ModuleTyp.Armor) {
-						GUILayout.BeginHorizontal(GUILayout.Width((float)200));
+						GUILayout.BeginHorizontal(GUILayout.Width(200));
 						GUILayout.Label(this.EnergyLevel_, "ShipDetailLabelEnergyLevel", null);
 						// The slider runs 0..20 on a tenth of the stored value, so PowerPercentage
 						// spans 0..200; e.g. slider at 12.5 stores 125, shown as "125%".
-						component.PowerPercentage = GUILayout.HorizontalSlider((float)component.PowerPercentage / 10, (float)0, 20f, GUILayout.Width((float)120)) * 10;
+						component.PowerPercentage = GUILayout.HorizontalSlider(component.PowerPercentage / 10, 0, 20f, GUILayout.Width(120)) * 10;
 						GUILayout.Label(RuntimeServices.op_Addition(component.PowerPercentage.ToString("0"), "%"), "ShipDetailLabel", null);
 						GUILayout.EndHorizontal();
 						if (component.PowerState == PowerSt.ON) {
@@ -62,8 +62,8 @@ public partial class FleetView : MonoBehaviour
 				// is toggled on, rather than adding to them.
 				if (this.ShowDescription) {
 					GUILayout.Label(component.ModuleDescription, "ModuleDescription", new GUILayoutOption[] {
-						GUILayout.Height((float)this.DescriptionHeight),
-						GUILayout.Width((float)this.DescriptionSize)
+						GUILayout.Height(DescriptionHeight),
+						GUILayout.Width(DescriptionSize)
 					});
 				} else {
 					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Location_, ": "), component.ModuleLocationString), "ShipDetailLabel", null);

@@ -41,7 +41,7 @@ public partial class FleetView : MonoBehaviour
 				Captain captain;
 				if ((bool)ship.transform.Find("Ship Captain"))
 				{
-					captain = (Captain)((Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(Captain));
+					captain = (Captain)ship.transform.Find("Ship Captain").GetComponent(typeof(Captain));
 				}
 				else
 				{
@@ -308,7 +308,7 @@ public partial class FleetView : MonoBehaviour
 	{
 		Transform playerModules = GameObject.Find("PlayerModules").transform;
 		int childCount = GameObject.Find("PlayerModules").transform.childCount;
-		FleetInventory fleetInventory = (FleetInventory)((Component)transform).GetComponent(typeof(FleetInventory));
+		FleetInventory fleetInventory = (FleetInventory)transform.GetComponent(typeof(FleetInventory));
 		GUILayout.BeginHorizontal();
 		GUILayout.BeginVertical();
 		GUILayout.Label(Missiles_ + ": " + fleetInventory.Missiles, "FleetStuff");
@@ -358,9 +358,9 @@ public partial class FleetView : MonoBehaviour
 			// Items with a ModuleBase are labelled with the module name. Other items need a
 			// FactoryInfo to get a button and use its Name. Items with neither are skipped but
 			// still count toward row wrapping.
-			if ((bool)((Component)itemTransform).GetComponent(typeof(ModuleBase)))
+			if ((bool)itemTransform.GetComponent(typeof(ModuleBase)))
 			{
-				if (GUILayout.Button(new GUIContent(((FactoryInfo)((Component)itemTransform).GetComponent(typeof(FactoryInfo))).image, ((ModuleBase)((Component)itemTransform).GetComponent(typeof(ModuleBase))).ModuleName), "ModuleImage"))
+				if (GUILayout.Button(new GUIContent(((FactoryInfo)itemTransform.GetComponent(typeof(FactoryInfo))).image, ((ModuleBase)itemTransform.GetComponent(typeof(ModuleBase))).ModuleName), "ModuleImage"))
 				{
 					// Clicking the module already shown toggles the box. Clicking a different
 					// module always opens it for that module.
@@ -373,16 +373,16 @@ public partial class FleetView : MonoBehaviour
 						DisplayModuleBox = true;
 					}
 					DisplayModuleBoxTrans = itemTransform;
-					((ModuleBase)((Component)itemTransform).GetComponent(typeof(ModuleBase))).SetLanguage(PlayerPrefs.GetInt("Language"));
+					((ModuleBase)itemTransform.GetComponent(typeof(ModuleBase))).SetLanguage(PlayerPrefs.GetInt("Language"));
 					// The module box opens 20 pixels to the right of the cursor.
 					// Input.mousePosition has its origin at the bottom left, so y is flipped into
 					// GUI coordinates, which start at the top.
 					DisplayModuleRect.x = Input.mousePosition.x + 20f;
-					DisplayModuleRect.y = (float)Screen.height - Input.mousePosition.y;
+					DisplayModuleRect.y = Screen.height - Input.mousePosition.y;
 					GUI.BringWindowToFront(175544);
 				}
 			}
-			else if ((bool)((Component)itemTransform).GetComponent(typeof(FactoryInfo)) && GUILayout.Button(new GUIContent(((FactoryInfo)((Component)itemTransform).GetComponent(typeof(FactoryInfo))).image, ((FactoryInfo)((Component)itemTransform).GetComponent(typeof(FactoryInfo))).Name), "ModuleImage"))
+			else if ((bool)itemTransform.GetComponent(typeof(FactoryInfo)) && GUILayout.Button(new GUIContent(((FactoryInfo)itemTransform.GetComponent(typeof(FactoryInfo))).image, ((FactoryInfo)itemTransform.GetComponent(typeof(FactoryInfo))).Name), "ModuleImage"))
 			{
 				if (DisplayModuleBoxTrans == itemTransform)
 				{
@@ -392,10 +392,10 @@ public partial class FleetView : MonoBehaviour
 				{
 					DisplayModuleBox = true;
 				}
-				StartCoroutine(((FactoryInfo)((Component)itemTransform).GetComponent(typeof(FactoryInfo))).SetLanguage(PlayerPrefs.GetInt("Language")));
+				StartCoroutine(((FactoryInfo)itemTransform.GetComponent(typeof(FactoryInfo))).SetLanguage(PlayerPrefs.GetInt("Language")));
 				DisplayModuleBoxTrans = itemTransform;
 				DisplayModuleRect.x = Input.mousePosition.x + 20f;
-				DisplayModuleRect.y = (float)Screen.height - Input.mousePosition.y;
+				DisplayModuleRect.y = Screen.height - Input.mousePosition.y;
 				GUI.BringWindowToFront(175544);
 			}
 			// Wraps the module row after index 0 and every multiple of modulesDisplayedX. The

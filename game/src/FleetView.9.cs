@@ -385,7 +385,7 @@ public partial class FleetView : MonoBehaviour
     {
         // Starts from the hull price scaled by the ship's hitpoint fraction; e.g. a BaseBuyCost of
         // 1000 at 0.75 gives 750. The cast to int truncates, so 999.9 becomes 999.
-        int num = (int)((float)((FactoryInfo)Ship.GetComponent(typeof(FactoryInfo))).BaseBuyCost * ((ShipStats)Ship.GetComponent(typeof(ShipStats))).GetPercentHitpoints());
+        int num = (int)(((FactoryInfo)Ship.GetComponent(typeof(FactoryInfo))).BaseBuyCost * ((ShipStats)Ship.GetComponent(typeof(ShipStats))).GetPercentHitpoints());
         // Passing true also collects FactoryInfo on inactive children, so modules on a ship parked
         // in reserve, which DisableShip deactivates, are still counted.
         Component[] componentsInChildren = Ship.GetComponentsInChildren(typeof(FactoryInfo), true);
@@ -400,7 +400,7 @@ public partial class FleetView : MonoBehaviour
             {
                 // Each module is truncated on its own before summing; e.g. 150 at 0.5 adds 75, and
                 // 99 at 0.5 adds 49.
-                num += (int)((float)((FactoryInfo)array[i]).BaseBuyCost * ((ModuleBase)((FactoryInfo)array[i]).GetComponent(typeof(ModuleBase))).GetStructurePerc());
+                num += (int)(((FactoryInfo)array[i]).BaseBuyCost * ((ModuleBase)((FactoryInfo)array[i]).GetComponent(typeof(ModuleBase))).GetStructurePerc());
             }
         }
         return num;

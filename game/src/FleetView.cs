@@ -290,7 +290,7 @@ public partial class FleetView : MonoBehaviour
             yield break;
         }
         PlayerFleet = GameObject.FindGameObjectWithTag("PlayerFleet");
-        if((bool)(UnityEngine.Object)(GameObject.Find("UnitManager")))
+        if((bool)GameObject.Find("UnitManager"))
             UnitManag = (UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
         InputC = (CameraClickLookAt2)GameObject.Find("CombatCamera").GetComponent(typeof(CameraClickLookAt2));
 
@@ -356,12 +356,12 @@ public partial class FleetView : MonoBehaviour
             factorylist[i] = fac;
             // The factory instance has its SaveGameID removed, so the SaveGID comparison above and
             // the save IDs never see it.
-            if((bool)(UnityEngine.Object)(SaveGameID)fac.GetComponent(typeof(SaveGameID)))
+            if((bool)(SaveGameID)fac.GetComponent(typeof(SaveGameID)))
                 UnityEngine.Object.Destroy((SaveGameID)fac.GetComponent(typeof(SaveGameID)));
             factorylist[i].transform.parent = transform;
-            if((bool)(UnityEngine.Object)(ModuleBase)fac.GetComponent(typeof(ModuleBase)))
+            if((bool)(ModuleBase)fac.GetComponent(typeof(ModuleBase)))
                 ((ModuleBase)fac.GetComponent(typeof(ModuleBase))).SetLanguage(PlayerPrefs.GetInt("Language"));
-            if((bool)(UnityEngine.Object)(FactoryInfo)fac.GetComponent(typeof(FactoryInfo)))
+            if((bool)(FactoryInfo)fac.GetComponent(typeof(FactoryInfo)))
                 StartCoroutine(((FactoryInfo)fac.GetComponent(typeof(FactoryInfo))).SetLanguage(PlayerPrefs.GetInt("Language")));
             // Each factory copy stays parented to this object but inactive until something enables
             // it.
@@ -385,7 +385,7 @@ public partial class FleetView : MonoBehaviour
                 {
                     GameObject ship = (GameObject)PlayerShips[i];
 
-                    if((bool)(UnityEngine.Object)ship)
+                    if((bool)ship)
                     {
                         // Drones are dropped so the fleet list shows only real ships. Null
                         // entries, which are destroyed ships, are dropped by the else branch.
@@ -436,7 +436,7 @@ public partial class FleetView : MonoBehaviour
 
         // The reserve box sits ResereveWidth from the right edge of the fleet box: 1200 - 150 =
         // 1050. Its height is the fleet box height minus ReserveY.
-        FleetReserveBox = new Rect(FleetBox.width - (float)ResereveWidth, 20, 180, FleetBox.height - (float)ReserveY);
+        FleetReserveBox = new Rect(FleetBox.width - ResereveWidth, 20, 180, FleetBox.height - ReserveY);
         // SetWindows has to run again after any change to MoreInfoBox.x, because this width and
         // DescriptionSize both come from it. With x = 380 and the reserve box at 1050, the info
         // box is 670 wide and the description is 540.
@@ -455,7 +455,7 @@ public partial class FleetView : MonoBehaviour
     }
     public virtual void setFleetBackground(bool @bool)
     {
-        if((bool)(UnityEngine.Object)FleetBackground)
+        if((bool)FleetBackground)
         {
             // The background texture is only turned on or off here. Its position and size are
             // refreshed only when it is shown.
@@ -509,9 +509,9 @@ public partial class FleetView : MonoBehaviour
             while(enumerator8.MoveNext())
             {
                 GameObject unit = (GameObject)enumerator8.Current;
-                if((bool)(UnityEngine.Object)unit)
+                if((bool)unit)
                 {
-                    if((bool)(UnityEngine.Object)(SpaceStationEncounter)unit.GetComponent(typeof(SpaceStationEncounter)) && ((SpaceStationEncounter)unit.GetComponent(typeof(SpaceStationEncounter))).PlayerWithinRangeBool)
+                    if((bool)(SpaceStationEncounter)unit.GetComponent(typeof(SpaceStationEncounter)) && ((SpaceStationEncounter)unit.GetComponent(typeof(SpaceStationEncounter))).PlayerWithinRangeBool)
                         CanAccessReserves = true;
                 }
             }

@@ -53,20 +53,20 @@ public class FlyFlightController : MonoBehaviour
 	public RotationAxes axes;
 	public FlyFlightController()
 	{
-		flySpeed = ((float)8);
-		rotateSpeed = ((float)500);
+		flySpeed = 8;
+		rotateSpeed = 500;
 		slappedDirection = Vector3.zero;
 		moveDirection = Vector3.zero;
-		touchWallJumpTime = ((float)-1);
+		touchWallJumpTime = -1;
 		isControllable = true;
-		smooth = ((float)2);
-		sensitivityX = ((int)5);
-		minimumX = ((int)-360);
-		maximumX = ((int)360);
-		minimumY = ((int)-60);
-		maximumY = ((int)60);
-		sensitivityY = ((int)5);
-		sensitivityZ = ((int)1);
+		smooth = 2;
+		sensitivityX = 5;
+		minimumX = -360;
+		maximumX = 360;
+		minimumY = -60;
+		maximumY = 60;
+		sensitivityY = 5;
+		sensitivityZ = 1;
 		axes = RotationAxes.MouseXAndY;
 	}
 
@@ -90,23 +90,23 @@ public class FlyFlightController : MonoBehaviour
 		if(Input.GetButton("Fire1"))
 		{
 			// Sent to this object and its children every physics step while the button is held.
-			BroadcastMessage("Fire", ((object)false));
+			BroadcastMessage("Fire", false);
 		}
 		if(Input.GetButton("Thrust"))
 		{
 			// Speed accumulates while Thrust is held, up to one unit per physics step at full
 			// axis.
-			flySpeed += Input.GetAxis("Thrust") * ((int)1);
+			flySpeed += Input.GetAxis("Thrust") * 1;
 			MonoBehaviour.print(RuntimeServices.op_Addition("thrust: ", flySpeed));
 		}
 		// Kept within -30..60, so enough reverse thrust makes the craft fly backward.
-		if(flySpeed >= ((int)60))
+		if(flySpeed >= 60)
 		{
-			flySpeed = ((float)60);
+			flySpeed = 60;
 		}
-		if(flySpeed < ((int)-30))
+		if(flySpeed < -30)
 		{
-			flySpeed = ((float)-30);
+			flySpeed = -30;
 		}
 		// Forward force is applied every step even without input, and only stops when flySpeed is
 		// zero.
@@ -190,7 +190,7 @@ public class FlyFlightController : MonoBehaviour
 		if(slapped == flag)
 		{
 			// A pending slap is applied once as a force 1000 times its direction, then cleared.
-			rigidbody.AddRelativeForce(slappedDirection * ((int)1000));
+			rigidbody.AddRelativeForce(slappedDirection * 1000);
 			slapped = false;
 		}
 		if(!Grounded)

@@ -16,7 +16,7 @@ public class FlyPlaneScript : MonoBehaviour
 	private int thrust;
 	public FlyPlaneScript()
 	{
-		flySpeed = ((float)8);
+		flySpeed = 8;
 		slappedDirection = Vector3.zero;
 		moveDirection = Vector3.zero;
 		isControllable = true;
@@ -38,7 +38,7 @@ public class FlyPlaneScript : MonoBehaviour
 		{
 			thrust--;
 		}
-		rigidbody.AddRelativeForce(Vector3.forward * ((float)thrust) * ((float)0.1));
+		rigidbody.AddRelativeForce(Vector3.forward * thrust * ((float)0.1));
 		// Horizontal rolls and Vertical pitches through small torques. Rotation is not frozen
 		// here, so spin carries on under angular drag.
 		rigidbody.AddRelativeTorque(Vector3.forward * ((float)0.01) * -Input.GetAxis("Horizontal"));
@@ -54,7 +54,7 @@ public class FlyPlaneScript : MonoBehaviour
 		bool flag = true;
 		if(slapped == flag)
 		{
-			rigidbody.AddRelativeForce(slappedDirection * ((int)1000));
+			rigidbody.AddRelativeForce(slappedDirection * 1000);
 			slapped = false;
 		}
 	}

@@ -6,13 +6,13 @@ public class GUIFleetHandler : MonoBehaviour
 {
 	public UnityScript.Lang.Array PlayerOwnedModules = new UnityScript.Lang.Array();
 	public UnityScript.Lang.Array EquipedModules = new UnityScript.Lang.Array();
-	public int Xinterval = ((int)5);
-	public int Yinterval = ((int)5);
+	public int Xinterval = 5;
+	public int Yinterval = 5;
 	public Texture TestImage;
 	public virtual void OnGUI()
 	{
 		// A 100 px wide, full-height area holding ten rows of two 25 px buttons.
-		GUILayout.BeginArea(new Rect(((float)10), ((float)10), ((float)100), ((float)Screen.height)));
+		GUILayout.BeginArea(new Rect(10, 10, 100, Screen.height));
 		GUILayout.Label("Available Modules", new GUILayoutOption[]{});
 		for(int row = 0; row < 10; row++)
 		{
@@ -22,7 +22,7 @@ public class GUIFleetHandler : MonoBehaviour
 			for(int column = 0; column < 2; column++)
 			{
 				// The grid is a fixed 10 by 2, with every button showing TestImage.
-				if(GUILayout.Button(TestImage, new GUILayoutOption[]{GUILayout.Width(((float)25))}))
+				if(GUILayout.Button(TestImage, new GUILayoutOption[]{GUILayout.Width(25) }))
 				{
 					MonoBehaviour.print("ww");
 				}

@@ -219,7 +219,7 @@ public class GUITest : MonoBehaviour
 	public Array Interior = new Array();
 	public Array modules = new Array();
 	public Array Selectedunits = new Array();
-	public Rect ShipRect = new Rect(10f, 160f, 450f, (float)Screen.height);
+	public Rect ShipRect = new Rect(10f, 160f, 450f, Screen.height);
 	public string AreaName;
 	public bool ExitAvailable;
 	public bool ExititingArea;
@@ -238,11 +238,11 @@ public class GUITest : MonoBehaviour
 		// The GUI starts disabled. With ShowGuiOnStart it is enabled by AllGUIBoolOnStart three
 		// seconds later; otherwise DisableGUI is broadcast at once.
 		if (!ShowGuiOnStart) AllGUIBool(false); else StartCoroutine_Auto(AllGUIBoolOnStart(true));
-		SwitchC = (SwitchCamera)((Component)transform).GetComponent(typeof(SwitchCamera));
-		InputC = (CameraClickLookAt2)((Component)Camera.main).GetComponent(typeof(CameraClickLookAt2));
+		SwitchC = (SwitchCamera)transform.GetComponent(typeof(SwitchCamera));
+		InputC = (CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2));
 		// GamesScript stays null when no object is tagged GameController.
-		if ((bool)(UnityEngine.Object)GameObject.FindWithTag("GameController")) GamesScript = ((Component)GameObject.FindWithTag("GameController").transform).GetComponent("GameControl");
-		Movement = ((Component)transform).transform.Find("Movement");
+		if ((bool)GameObject.FindWithTag("GameController")) GamesScript = GameObject.FindWithTag("GameController").transform.GetComponent("GameControl");
+		Movement = transform.transform.Find("Movement");
 		SetWindows();
 		// The saved choice wins. The inspector value only serves as the default when no "Language"
 		// key exists in PlayerPrefs.
@@ -256,9 +256,9 @@ public class GUITest : MonoBehaviour
 
 	public virtual void SetWindows()
 	{
-		pos.x = (float)Screen.width - 200f;
-		SolarisRect.x = (float)Screen.width - SolarisRect.width - 10f;
-		if (!(bool)(UnityEngine.Object)HardP) HardP = (GameObject)(object)Instantiate((UnityEngine.Object)HardP, transform.position, Quaternion.identity);
+		pos.x = Screen.width - 200f;
+		SolarisRect.x = Screen.width - SolarisRect.width - 10f;
+		if (!(bool)HardP) HardP = (GameObject)(object)Instantiate(HardP, transform.position, Quaternion.identity);
 		HardP.SetActive(false);
 		TopRowRect.width = 270f;
 		// Screen.width / 2 is integer division; on a 1920 px screen the 270 px bar starts at x =
@@ -283,7 +283,7 @@ public class GUITest : MonoBehaviour
 	{
 		// Caches the first GUITest found. Returns null when none exists, and searches again on the
 		// next call.
-		if ((UnityEngine.Object)instance == (UnityEngine.Object)null) instance = (GUITest)(object)FindObjectOfType(typeof(GUITest));
+		if (instance == null) instance = (GUITest)(object)FindObjectOfType(typeof(GUITest));
 		return instance;
 	}
 
@@ -292,8 +292,8 @@ public class GUITest : MonoBehaviour
 		// Waits one second before reading ShipGUI2.Rect1Text.
 		yield return new WaitForSeconds(1f);
 		// Bottom-aligned; on a 1080 px screen y = 1080 - 233 - 145 = 702.
-		HMwindowRect.y = (float)Screen.height - HMwindowRect.height - ExtraWindowOffset.y;
-		HMwindowRect.x = ((ShipGUI2)((Component)((Component)transform).GetComponent(typeof(ShipGUI2)))).Rect1Text.x + ExtraWindowOffset.x;
+		HMwindowRect.y = Screen.height - HMwindowRect.height - ExtraWindowOffset.y;
+		HMwindowRect.x = ((ShipGUI2)transform.GetComponent(typeof(ShipGUI2))).Rect1Text.x + ExtraWindowOffset.x;
 		// Rect is a struct, so the module window gets a copy of this position and moves
 		// independently afterwards.
 		TMwindowRect = HMwindowRect;
@@ -303,10 +303,10 @@ public class GUITest : MonoBehaviour
 	{
 		// Only the first station is announced. Another one is reported only after OnGUI clears
 		// StationWithinRange.
-		if (!(bool)(UnityEngine.Object)StationWithinRange)
+		if (!(bool)StationWithinRange)
 		{
 			StationWithinRange = Trans;
-			((NotifierQueuer)GameObject.Find("NotifierQ").GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(Stationwithinrange_, (string)RuntimeServices.Coerce(UnityRuntimeServices.GetProperty((object)((Component)Trans).GetComponent("ShipStats"), "Name"), typeof(string)));
+			((NotifierQueuer)GameObject.Find("NotifierQ").GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(Stationwithinrange_, (string)RuntimeServices.Coerce(UnityRuntimeServices.GetProperty(Trans.GetComponent("ShipStats"), "Name"), typeof(string)));
 		}
 	}
 
@@ -365,7 +365,7 @@ public class GUITest : MonoBehaviour
 
 	public virtual void ToggleGUI()
 	{
-		print(RuntimeServices.op_Addition("Toggle GUI to", (object)!GuiDisabled));
+		print(RuntimeServices.op_Addition("Toggle GUI to", !GuiDisabled));
 		GuiDisabled = !GuiDisabled;
 	}
 
@@ -400,14 +400,14 @@ public class GUITest : MonoBehaviour
 
 		// The English lines are kept separately because GetToolTip looks keys up in English and
 		// reads the translation at the same index.
-		ToolTipFileEnglish = ((TextAsset)((UnityEngine.Object)Resources.Load(path, typeof(TextAsset)))).text.Split("\n"[0]);
+		ToolTipFileEnglish = ((TextAsset)Resources.Load(path, typeof(TextAsset))).text.Split("\n"[0]);
 		path = "TextFiles/Buttons & Labels";
 		TextAsset textAsset = (TextAsset)(object)Resources.Load(path, typeof(TextAsset));
 		if (Language == 1) textAsset = (TextAsset)(object)Resources.Load(RuntimeServices.op_Addition(path, "1"), typeof(TextAsset));
 		if (Language == 2) textAsset = (TextAsset)(object)Resources.Load(RuntimeServices.op_Addition(path, "2"), typeof(TextAsset));
 		// Falls back to the base file when the numbered file for the chosen language cannot be
 		// loaded.
-		if (!(bool)(UnityEngine.Object)textAsset) textAsset = (TextAsset)(object)Resources.Load(path, typeof(TextAsset));
+		if (!(bool)textAsset) textAsset = (TextAsset)(object)Resources.Load(path, typeof(TextAsset));
 		content = textAsset.text;
 		Language = val;
 		// Every label below is read by a fixed line index, so the file needs at least 744 lines.
@@ -501,44 +501,44 @@ public class GUITest : MonoBehaviour
 	public virtual void ToggleAllFalse()
 	{
 		((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ToggleView(false);
-		((LandMarks)((Component)((Component)GameObject.Find("PointsOfInterest").transform).GetComponent(typeof(LandMarks)))).ToggleView(false);
-		((DataBaseScript)((Component)((Component)GameObject.Find("DataBaseManager").transform).GetComponent(typeof(DataBaseScript)))).ToggleView(false);
+		((LandMarks)GameObject.Find("PointsOfInterest").transform.GetComponent(typeof(LandMarks))).ToggleView(false);
+		((DataBaseScript)GameObject.Find("DataBaseManager").transform.GetComponent(typeof(DataBaseScript))).ToggleView(false);
 		((LevelNotifierScript)GameObject.Find("LevelNotifier").GetComponent(typeof(LevelNotifierScript))).ToggleView(false);
-		UnityRuntimeServices.Invoke((object)GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
+		UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
 	}
 
 	public virtual void ToggleMissions()
 	{
 		((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ToggleView(false);
-		((LandMarks)((Component)((Component)GameObject.Find("PointsOfInterest").transform).GetComponent(typeof(LandMarks)))).ToggleView(false);
-		((DataBaseScript)((Component)((Component)GameObject.Find("DataBaseManager").transform).GetComponent(typeof(DataBaseScript)))).ToggleView(false);
+		((LandMarks)GameObject.Find("PointsOfInterest").transform.GetComponent(typeof(LandMarks))).ToggleView(false);
+		((DataBaseScript)GameObject.Find("DataBaseManager").transform.GetComponent(typeof(DataBaseScript))).ToggleView(false);
 		((LevelNotifierScript)GameObject.Find("LevelNotifier").GetComponent(typeof(LevelNotifierScript))).ToggleView(false);
 		// Called without the false argument used elsewhere, so the mission panel is toggled rather
 		// than closed.
-		UnityRuntimeServices.Invoke((object)GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[0], typeof(MonoBehaviour));
+		UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[0], typeof(MonoBehaviour));
 	}
 
 	public virtual void ToggleFleet()
 	{
 		// Closes the other panels and toggles the fleet view. ShipGUI2 then stays hidden for as
 		// long as the fleet view is shown.
-		if ((bool)(UnityEngine.Object)GameObject.FindGameObjectWithTag("MissionHandler")) UnityRuntimeServices.Invoke((object)GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
+		if ((bool)GameObject.FindGameObjectWithTag("MissionHandler")) UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
 
-		((LandMarks)((Component)((Component)GameObject.Find("PointsOfInterest").transform).GetComponent(typeof(LandMarks)))).ToggleView(false);
-		((DataBaseScript)((Component)((Component)GameObject.Find("DataBaseManager").transform).GetComponent(typeof(DataBaseScript)))).ToggleView(false);
+		((LandMarks)GameObject.Find("PointsOfInterest").transform.GetComponent(typeof(LandMarks))).ToggleView(false);
+		((DataBaseScript)GameObject.Find("DataBaseManager").transform.GetComponent(typeof(DataBaseScript))).ToggleView(false);
 		((LevelNotifierScript)GameObject.Find("LevelNotifier").GetComponent(typeof(LevelNotifierScript))).ToggleView(false);
 		((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ToggleView();
-		((ShipGUI2)((Component)((Component)transform).GetComponent(typeof(ShipGUI2)))).GuiDisabled = true;
-		((ShipGUI2)((Component)((Component)transform).GetComponent(typeof(ShipGUI2)))).GuiDisabled = ((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ShowFleet;
+		((ShipGUI2)transform.GetComponent(typeof(ShipGUI2))).GuiDisabled = true;
+		((ShipGUI2)transform.GetComponent(typeof(ShipGUI2))).GuiDisabled = ((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ShowFleet;
 	}
 
 	public virtual void ToggleWaypoints()
 	{
-		UnityRuntimeServices.Invoke((object)GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
+		UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
 		((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ToggleView(false);
-		((DataBaseScript)((Component)((Component)GameObject.Find("DataBaseManager").transform).GetComponent(typeof(DataBaseScript)))).ToggleView(false);
+		((DataBaseScript)GameObject.Find("DataBaseManager").transform.GetComponent(typeof(DataBaseScript))).ToggleView(false);
 		((LevelNotifierScript)GameObject.Find("LevelNotifier").GetComponent(typeof(LevelNotifierScript))).ToggleView(false);
-		((LandMarks)((Component)((Component)GameObject.Find("PointsOfInterest").transform).GetComponent(typeof(LandMarks)))).ToggleView();
+		((LandMarks)GameObject.Find("PointsOfInterest").transform.GetComponent(typeof(LandMarks))).ToggleView();
 		// MyNextBtn4 is the name given to the Navigation Computer button in OnGUI; an empty name
 		// clears focus.
 		if (((LandMarks)GameObject.Find("PointsOfInterest").GetComponent(typeof(LandMarks))).ShowGui) GUI.FocusControl("MyNextBtn4"); else GUI.FocusControl(string.Empty);
@@ -546,11 +546,11 @@ public class GUITest : MonoBehaviour
 
 	public virtual void ToggleDatabase()
 	{
-		UnityRuntimeServices.Invoke((object)GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
+		UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
 		((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ToggleView(false);
-		((LandMarks)((Component)((Component)GameObject.Find("PointsOfInterest").transform).GetComponent(typeof(LandMarks)))).ToggleView(false);
+		((LandMarks)GameObject.Find("PointsOfInterest").transform.GetComponent(typeof(LandMarks))).ToggleView(false);
 		((LevelNotifierScript)GameObject.Find("LevelNotifier").GetComponent(typeof(LevelNotifierScript))).ToggleView(false);
-		((DataBaseScript)((Component)((Component)GameObject.Find("DataBaseManager").transform).GetComponent(typeof(DataBaseScript)))).ToggleView();
+		((DataBaseScript)GameObject.Find("DataBaseManager").transform.GetComponent(typeof(DataBaseScript))).ToggleView();
 		if (((DataBaseScript)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).ShowInfo) GUI.FocusControl("MyNextBtn5"); else GUI.FocusControl(string.Empty);
 	}
 
@@ -558,9 +558,9 @@ public class GUITest : MonoBehaviour
 	{
 		// Does nothing in the demo. Otherwise camera input is paused for 2 seconds,
 		// TimeTo1IfNotPaused is sent, and the exit dialog opens.
-		if (!((GameControlSolarM)((Component)GameObject.Find("GameControl").transform).GetComponent(typeof(GameControlSolarM))).IsThisDemo)
+		if (!((GameControlSolarM)GameObject.Find("GameControl").transform.GetComponent(typeof(GameControlSolarM))).IsThisDemo)
 		{
-			((Component)GameObject.Find("CombatCamera").transform).SendMessage("DisableInputTemp", 2f, SendMessageOptions.DontRequireReceiver);
+			GameObject.Find("CombatCamera").transform.SendMessage("DisableInputTemp", 2f, SendMessageOptions.DontRequireReceiver);
 			GameObject.FindGameObjectWithTag("GUI").SendMessage("TimeTo1IfNotPaused");
 			GetInstance().TriggerExitGui(null);
 		}
@@ -581,14 +581,14 @@ public class GUITest : MonoBehaviour
 			if (SwitchC.OverCam) GUI.enabled = false;
 			if (GUILayout.Button(new GUIContent(string.Empty, "Menu"), (GUIStyle)"MenuBtn"))
 			{
-				print(RuntimeServices.op_Addition("Clicked ", (object)GuiDisabled));
+				print(RuntimeServices.op_Addition("Clicked ", GuiDisabled));
 				BroadcastMessage("ShowInGameGui", SendMessageOptions.DontRequireReceiver);
-				((Component)GameObject.Find("GameControl").transform).BroadcastMessage("ShowInGameGui", SendMessageOptions.DontRequireReceiver);
+				GameObject.Find("GameControl").transform.BroadcastMessage("ShowInGameGui", SendMessageOptions.DontRequireReceiver);
 			}
-			if (!((GameControlSolarM)((Component)GameObject.Find("GameControl").transform).GetComponent(typeof(GameControlSolarM))).IsThisDemo && GUILayout.Button(new GUIContent(string.Empty, "Star system"), (GUIStyle)"StarSystemBtn"))
+			if (!((GameControlSolarM)GameObject.Find("GameControl").transform.GetComponent(typeof(GameControlSolarM))).IsThisDemo && GUILayout.Button(new GUIContent(string.Empty, "Star system"), (GUIStyle)"StarSystemBtn"))
 			{
-				print(RuntimeServices.op_Addition("Clicked 2 ", (object)GuiDisabled));
-				((Component)GameObject.Find("CombatCamera").transform).SendMessage("DisableInputTemp", 2f, SendMessageOptions.DontRequireReceiver);
+				print(RuntimeServices.op_Addition("Clicked 2 ", GuiDisabled));
+				GameObject.Find("CombatCamera").transform.SendMessage("DisableInputTemp", 2f, SendMessageOptions.DontRequireReceiver);
 				GameObject.FindGameObjectWithTag("GUI").SendMessage("TimeTo1IfNotPaused");
 				GetInstance().TriggerExitGui(null);
 			}
@@ -600,10 +600,10 @@ public class GUITest : MonoBehaviour
 				if (GUILayout.Button(new GUIContent(string.Empty, "Mission log"), (GUIStyle)"MissionBtnNotify"))
 				{
 					((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ToggleView(false);
-					((LandMarks)((Component)((Component)GameObject.Find("PointsOfInterest").transform).GetComponent(typeof(LandMarks)))).ToggleView(false);
-					((DataBaseScript)((Component)((Component)GameObject.Find("DataBaseManager").transform).GetComponent(typeof(DataBaseScript)))).ToggleView(false);
+					((LandMarks)GameObject.Find("PointsOfInterest").transform.GetComponent(typeof(LandMarks))).ToggleView(false);
+					((DataBaseScript)GameObject.Find("DataBaseManager").transform.GetComponent(typeof(DataBaseScript))).ToggleView(false);
 					((LevelNotifierScript)GameObject.Find("LevelNotifier").GetComponent(typeof(LevelNotifierScript))).ToggleView(false);
-					UnityRuntimeServices.Invoke((object)GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[0], typeof(MonoBehaviour));
+					UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[0], typeof(MonoBehaviour));
 					NotifyMission = false;
 				}
 			}
@@ -613,10 +613,10 @@ public class GUITest : MonoBehaviour
 				if (GUILayout.Button(new GUIContent(string.Empty, "Mission log"), (GUIStyle)"MissionBtn"))
 				{
 					((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ToggleView(false);
-					((LandMarks)((Component)((Component)GameObject.Find("PointsOfInterest").transform).GetComponent(typeof(LandMarks)))).ToggleView(false);
-					((DataBaseScript)((Component)((Component)GameObject.Find("DataBaseManager").transform).GetComponent(typeof(DataBaseScript)))).ToggleView(false);
+					((LandMarks)GameObject.Find("PointsOfInterest").transform.GetComponent(typeof(LandMarks))).ToggleView(false);
+					((DataBaseScript)GameObject.Find("DataBaseManager").transform.GetComponent(typeof(DataBaseScript))).ToggleView(false);
 					((LevelNotifierScript)GameObject.Find("LevelNotifier").GetComponent(typeof(LevelNotifierScript))).ToggleView(false);
-					UnityRuntimeServices.Invoke((object)GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[0], typeof(MonoBehaviour));
+					UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[0], typeof(MonoBehaviour));
 					NotifyMission = false;
 				}
 			}
@@ -625,54 +625,54 @@ public class GUITest : MonoBehaviour
 			{
 				// Each panel button closes the other panels before toggling its own, so this bar
 				// opens at most one panel. The Fleet button also hides ShipGUI2.
-				if ((bool)(UnityEngine.Object)GameObject.FindGameObjectWithTag("MissionHandler")) UnityRuntimeServices.Invoke((object)GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
-				((LandMarks)((Component)((Component)GameObject.Find("PointsOfInterest").transform).GetComponent(typeof(LandMarks)))).ToggleView(false);
-				((DataBaseScript)((Component)((Component)GameObject.Find("DataBaseManager").transform).GetComponent(typeof(DataBaseScript)))).ToggleView(false);
+				if ((bool)GameObject.FindGameObjectWithTag("MissionHandler")) UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
+				((LandMarks)GameObject.Find("PointsOfInterest").transform.GetComponent(typeof(LandMarks))).ToggleView(false);
+				((DataBaseScript)GameObject.Find("DataBaseManager").transform.GetComponent(typeof(DataBaseScript))).ToggleView(false);
 				((LevelNotifierScript)GameObject.Find("LevelNotifier").GetComponent(typeof(LevelNotifierScript))).ToggleView(false);
 				((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ToggleView();
-				((ShipGUI2)((Component)((Component)transform).GetComponent(typeof(ShipGUI2)))).GuiDisabled = true;
+				((ShipGUI2)transform.GetComponent(typeof(ShipGUI2))).GuiDisabled = true;
 			}
 			// The control names MyNextBtn4 and MyNextBtn5 let ToggleWaypoints and ToggleDatabase
 			// focus these buttons.
 			GUI.SetNextControlName("MyNextBtn4");
 			if (GUILayout.Button(new GUIContent(string.Empty, "Navigation Computer"), (GUIStyle)"WaypointBtn"))
 			{
-				UnityRuntimeServices.Invoke((object)GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
+				UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
 				((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ToggleView(false);
-				((DataBaseScript)((Component)((Component)GameObject.Find("DataBaseManager").transform).GetComponent(typeof(DataBaseScript)))).ToggleView(false);
+				((DataBaseScript)GameObject.Find("DataBaseManager").transform.GetComponent(typeof(DataBaseScript))).ToggleView(false);
 				((LevelNotifierScript)GameObject.Find("LevelNotifier").GetComponent(typeof(LevelNotifierScript))).ToggleView(false);
-				((LandMarks)((Component)((Component)GameObject.Find("PointsOfInterest").transform).GetComponent(typeof(LandMarks)))).ToggleView();
+				((LandMarks)GameObject.Find("PointsOfInterest").transform.GetComponent(typeof(LandMarks))).ToggleView();
 			}
 			GUI.SetNextControlName("MyNextBtn5");
 			if (GUILayout.Button(new GUIContent(string.Empty, "Database"), (GUIStyle)"DatabaseBtn"))
 			{
-				UnityRuntimeServices.Invoke((object)GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
+				UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
 				((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ToggleView(false);
-				((LandMarks)((Component)((Component)GameObject.Find("PointsOfInterest").transform).GetComponent(typeof(LandMarks)))).ToggleView(false);
+				((LandMarks)GameObject.Find("PointsOfInterest").transform.GetComponent(typeof(LandMarks))).ToggleView(false);
 				((LevelNotifierScript)GameObject.Find("LevelNotifier").GetComponent(typeof(LevelNotifierScript))).ToggleView(false);
-				((DataBaseScript)((Component)((Component)GameObject.Find("DataBaseManager").transform).GetComponent(typeof(DataBaseScript)))).ToggleView();
+				((DataBaseScript)GameObject.Find("DataBaseManager").transform.GetComponent(typeof(DataBaseScript))).ToggleView();
 			}
 			if (SwitchC.OverCam) GUI.enabled = true;
-			if ((bool)(UnityEngine.Object)GameObject.FindWithTag("MainCamera")) if (((ModifyCamera)GameObject.FindWithTag("MainCamera").GetComponent(typeof(ModifyCamera))).AllTactical)
+			if ((bool)GameObject.FindWithTag("MainCamera")) if (((ModifyCamera)GameObject.FindWithTag("MainCamera").GetComponent(typeof(ModifyCamera))).AllTactical)
 			{
 				if (GUILayout.Button(new GUIContent(string.Empty, "Tactical View"), (GUIStyle)"TacticalViewBtnOn")) GameObject.FindWithTag("MainCamera").SendMessage("ToggleTacticalView");
 			}
 			else if (GUILayout.Button(new GUIContent(string.Empty, "Tactical View"), (GUIStyle)"TacticalViewBtn")) GameObject.FindWithTag("MainCamera").SendMessage("ToggleTacticalView");
-			if ((UnityEngine.Object)SwitchC.currentCam == (UnityEngine.Object)SwitchC.MapCamera)
+			if (SwitchC.currentCam == SwitchC.MapCamera)
 			{
-				if (GUILayout.Button(new GUIContent(string.Empty, "Map"), (GUIStyle)"WorldBtnOn")) ((Component)transform).SendMessage("ChangeCam", SendMessageOptions.DontRequireReceiver);
+				if (GUILayout.Button(new GUIContent(string.Empty, "Map"), (GUIStyle)"WorldBtnOn")) transform.SendMessage("ChangeCam", SendMessageOptions.DontRequireReceiver);
 			}
-			else if (GUILayout.Button(new GUIContent(string.Empty, "Map"), (GUIStyle)"WorldBtn")) ((Component)transform).SendMessage("ChangeCam", SendMessageOptions.DontRequireReceiver);
+			else if (GUILayout.Button(new GUIContent(string.Empty, "Map"), (GUIStyle)"WorldBtn")) transform.SendMessage("ChangeCam", SendMessageOptions.DontRequireReceiver);
 			if (ShowLevelUpBtn)
 			{
 				((LevelNotifierScript)GameObject.Find("LevelNotifier").GetComponent(typeof(LevelNotifierScript))).CheckCaptains();
 				GUI.SetNextControlName("MyNextBtn");
 				if (GUILayout.Button(new GUIContent(string.Empty, "LevelUp"), (GUIStyle)"LevelUpBtn"))
 				{
-					UnityRuntimeServices.Invoke((object)GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
+					UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
 					((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ToggleView(false);
-					((LandMarks)((Component)((Component)GameObject.Find("PointsOfInterest").transform).GetComponent(typeof(LandMarks)))).ToggleView(false);
-					((DataBaseScript)((Component)((Component)GameObject.Find("DataBaseManager").transform).GetComponent(typeof(DataBaseScript)))).ToggleView(false);
+					((LandMarks)GameObject.Find("PointsOfInterest").transform.GetComponent(typeof(LandMarks))).ToggleView(false);
+					((DataBaseScript)GameObject.Find("DataBaseManager").transform.GetComponent(typeof(DataBaseScript))).ToggleView(false);
 					((LevelNotifierScript)GameObject.Find("LevelNotifier").GetComponent(typeof(LevelNotifierScript))).ToggleView();
 				}
 			}
@@ -680,9 +680,9 @@ public class GUITest : MonoBehaviour
 			// map camera. If a station is set and the map camera is not active, but either
 			// condition fails, the station is cleared. StationWithinRangeNotify can then report
 			// the next one.
-			if ((bool)(UnityEngine.Object)StationWithinRange && (UnityEngine.Object)SwitchC.currentCam != (UnityEngine.Object)SwitchC.MapCamera) if (((SpaceStationEncounter)((Component)StationWithinRange).GetComponent(typeof(SpaceStationEncounter))).PlayerWithinRangeBool && ((SpaceStationEncounter)((Component)StationWithinRange).GetComponent(typeof(SpaceStationEncounter))).WillTrade)
+			if ((bool)StationWithinRange && SwitchC.currentCam != SwitchC.MapCamera) if (((SpaceStationEncounter)StationWithinRange.GetComponent(typeof(SpaceStationEncounter))).PlayerWithinRangeBool && ((SpaceStationEncounter)StationWithinRange.GetComponent(typeof(SpaceStationEncounter))).WillTrade)
 			{
-				if (GUILayout.Button(new GUIContent(string.Empty, "Dock with station"), (GUIStyle)"OpenStation")) ((Component)StationWithinRange).SendMessage("StationTradeToggle");
+				if (GUILayout.Button(new GUIContent(string.Empty, "Dock with station"), (GUIStyle)"OpenStation")) StationWithinRange.SendMessage("StationTradeToggle");
 			}
 			else StationWithinRange = null;
 			// A selected carrier's orders (CarrierSelected): build a ship of each class it has a prefab for
@@ -695,13 +695,13 @@ public class GUITest : MonoBehaviour
 		}
 		GUILayout.EndHorizontal();
 		GUILayout.EndArea();
-		if ((UnityEngine.Object)SwitchC.currentCam == (UnityEngine.Object)SwitchC.MapCamera) CameraOverViewGUI();
+		if (SwitchC.currentCam == SwitchC.MapCamera) CameraOverViewGUI();
 		GUI.skin = AttackHackGUISkin;
 		if (ShowAttackMenu)
 		{
 			// Player-tagged targets get the own-ship menu unless it was opened as friendly. Both
 			// AttackOptions variants share ID 6932, since only one is drawn at a time.
-			if (!(bool)(UnityEngine.Object)SelectedTargetM) ShowAttackMenu = false;
+			if (!(bool)SelectedTargetM) ShowAttackMenu = false;
 			else if (SelectedTargetM.tag != "Player") SATMwindowRect = GUI.Window(6932, SATMwindowRect, new GUI.WindowFunction(this.AttackOptions), Options_);
 			else if (ShowFriendlyMenu) SATMwindowRect = GUI.Window(6932, SATMwindowRect, new GUI.WindowFunction(this.AttackOptions), Options_);
 			else SATMwindowRect = GUI.Window(60, SATMwindowRect, new GUI.WindowFunction(this.ShipMenu), ShipOptions_);
@@ -720,7 +720,7 @@ public class GUITest : MonoBehaviour
 				ToolTipRect.x = Input.mousePosition.x + 22f;
 				// Converts the bottom-left mouse y to GUI space, placing the tooltip 10 px above
 				// the pointer.
-				ToolTipRect.y = (float)Screen.height - Input.mousePosition.y - 10f;
+				ToolTipRect.y = Screen.height - Input.mousePosition.y - 10f;
 				// GetToolTip can return null; the reset below restores an empty string before the
 				// next Length check.
 				ToolTipTextResult = GetToolTip(ToolTipTextResult);
@@ -755,7 +755,7 @@ public class GUITest : MonoBehaviour
 	public virtual void SolarisWindow()
 	{
 		GUILayout.BeginArea(SolarisRect);
-		GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Solaris_, ":"), (object)Money2), (GUIStyle)"SolarisLabel");
+		GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Solaris_, ":"), Money2), (GUIStyle)"SolarisLabel");
 		GUILayout.EndArea();
 	}
 
@@ -782,14 +782,14 @@ public class GUITest : MonoBehaviour
 			if (MapDataBtn) GameObject.Find("MapTags").BroadcastMessage("ToggleData");
 			if (WaypointBtn)
 			{
-				UnityRuntimeServices.Invoke((object)GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
+				UnityRuntimeServices.Invoke(GameObject.FindGameObjectWithTag("MissionHandler").GetComponent("MissionHandler"), "ToggleView", new object[]{false}, typeof(MonoBehaviour));
 				((FleetView)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetView))).ToggleView(false);
-				((DataBaseScript)((Component)((Component)GameObject.Find("DataBaseManager").transform).GetComponent(typeof(DataBaseScript)))).ToggleView(false);
+				((DataBaseScript)GameObject.Find("DataBaseManager").transform.GetComponent(typeof(DataBaseScript))).ToggleView(false);
 				((LevelNotifierScript)GameObject.Find("LevelNotifier").GetComponent(typeof(LevelNotifierScript))).ToggleView(false);
-				((LandMarks)((Component)((Component)GameObject.Find("PointsOfInterest").transform).GetComponent(typeof(LandMarks)))).ToggleView();
+				((LandMarks)GameObject.Find("PointsOfInterest").transform.GetComponent(typeof(LandMarks))).ToggleView();
 			}
-			else ((LandMarks)((Component)((Component)GameObject.Find("PointsOfInterest").transform).GetComponent(typeof(LandMarks)))).ToggleView(false);
-			if (PointOfInterestBtn && (bool)(UnityEngine.Object)GameObject.Find("PlacesOfInterest")) ((PlaceOfInterestHandler)GameObject.Find("PlacesOfInterest").GetComponent(typeof(PlaceOfInterestHandler))).ToggleView();
+			else ((LandMarks)GameObject.Find("PointsOfInterest").transform.GetComponent(typeof(LandMarks))).ToggleView(false);
+			if (PointOfInterestBtn && (bool)GameObject.Find("PlacesOfInterest")) ((PlaceOfInterestHandler)GameObject.Find("PlacesOfInterest").GetComponent(typeof(PlaceOfInterestHandler))).ToggleView();
 		}
 		GUILayout.EndArea();
 	}
@@ -798,25 +798,25 @@ public class GUITest : MonoBehaviour
 
 	public virtual void HackingMenu(int windowID)
 	{
-		if (!(bool)(UnityEngine.Object)((ShipGUI2)((Component)((Component)transform).GetComponent(typeof(ShipGUI2)))).ShipSelected)
+		if (!(bool)((ShipGUI2)transform.GetComponent(typeof(ShipGUI2))).ShipSelected)
 		{
 			ShowHackingMenu = false;
 			return;
 		}
-		if ((bool)(UnityEngine.Object)((ShipGUI2)((Component)((Component)transform).GetComponent(typeof(ShipGUI2)))).ShipSelected) HackScrip = (HackingScript)((Component)((ShipGUI2)((Component)((Component)transform).GetComponent(typeof(ShipGUI2)))).ShipSelected).GetComponent(typeof(HackingScript));
-		if (!(bool)(UnityEngine.Object)SelectedTargetM || (object)this == null || !(bool)(UnityEngine.Object)HackScrip)
+		if ((bool)((ShipGUI2)transform.GetComponent(typeof(ShipGUI2))).ShipSelected) HackScrip = (HackingScript)((ShipGUI2)transform.GetComponent(typeof(ShipGUI2))).ShipSelected.GetComponent(typeof(HackingScript));
+		if (!(bool)SelectedTargetM || (object)this == null || !(bool)HackScrip)
 		{
 			ShowHackingMenu = false;
 			return;
 		}
 		// A target that has a CombatLayerChanger but is not Seen closes the menu. Targets without
 		// one are allowed.
-		if ((bool)(UnityEngine.Object)(CombatLayerChanger)SelectedTargetM.GetComponent(typeof(CombatLayerChanger)) && !((CombatLayerChanger)SelectedTargetM.GetComponent(typeof(CombatLayerChanger))).Seen)
+		if ((bool)(CombatLayerChanger)SelectedTargetM.GetComponent(typeof(CombatLayerChanger)) && !((CombatLayerChanger)SelectedTargetM.GetComponent(typeof(CombatLayerChanger))).Seen)
 		{
 			ShowHackingMenu = false;
 			return;
 		}
-		if (!(bool)(UnityEngine.Object)SelectedTargetM.GetComponent("ShipStats"))
+		if (!(bool)SelectedTargetM.GetComponent("ShipStats"))
 		{
 			ShowHackingMenu = false;
 			return;
@@ -824,10 +824,10 @@ public class GUITest : MonoBehaviour
 		else
 		{
 			scrollViewVectorHM = GUILayout.BeginScrollView(scrollViewVectorHM);
-			UnityRuntimeServices.Invoke((object)typeof(GUILayout), "Label", new object[]{RuntimeServices.InvokeBinaryOperator("op_Addition", (object)RuntimeServices.op_Addition(Target_, ": "), UnityRuntimeServices.GetProperty((object)SelectedTargetM.GetComponent("ShipStats"), "Name"))}, typeof(MonoBehaviour));
+			UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]{RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.op_Addition(Target_, ": "), UnityRuntimeServices.GetProperty(SelectedTargetM.GetComponent("ShipStats"), "Name"))}, typeof(MonoBehaviour));
 			// Hack options appear only while the selected ship can see the target. Otherwise only
 			// the out-of-range text is shown.
-			if (!((SpaceShip)((Component)((ShipGUI2)((Component)((Component)transform).GetComponent(typeof(ShipGUI2)))).ShipSelected).GetComponent(typeof(SpaceShip))).CanISeeYou(SelectedTargetM)) { GUILayout.Label(OutOfRange_); GUILayout.EndScrollView(); } else if (ShowSpecificHackListDamage)
+			if (!((SpaceShip)((ShipGUI2)transform.GetComponent(typeof(ShipGUI2))).ShipSelected.GetComponent(typeof(SpaceShip))).CanISeeYou(SelectedTargetM)) { GUILayout.Label(OutOfRange_); GUILayout.EndScrollView(); } else if (ShowSpecificHackListDamage)
 			{
 				GUILayout.Label(DamageSpecificmodule_);
 				IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(SelectedTargetModules);
@@ -839,10 +839,10 @@ public class GUITest : MonoBehaviour
 					// The button tooltip is the module's instance ID, not display text, because
 					// HighLightModule matches on it. Armor modules are left out, compared by enum
 					// name.
-					if (RuntimeServices.op_Addition((object)((ModuleBase)((Component)module).GetComponent(typeof(ModuleBase))).ModuleLocation, string.Empty) != "Armor" && GUILayout.Button(new GUIContent(((UnityEngine.Object)module).name, RuntimeServices.op_Addition((object)((UnityEngine.Object)module).GetInstanceID(), string.Empty))))
+					if (RuntimeServices.op_Addition(((ModuleBase)module.GetComponent(typeof(ModuleBase))).ModuleLocation, string.Empty) != "Armor" && GUILayout.Button(new GUIContent(module.name, RuntimeServices.op_Addition(module.GetInstanceID(), string.Empty))))
 					{
 						UnitManager.GetInstance().HackEnemyShipSpecific(SelectedTargetM, 1, module);
-						UnityRuntimeServices.Update(enumerator, (object)module);
+						UnityRuntimeServices.Update(enumerator, module);
 						ShowSpecificHackListDamage = false;
 					}
 					// Highlighting runs only during Repaint, when GUI.tooltip reflects the hovered
@@ -866,10 +866,10 @@ public class GUITest : MonoBehaviour
 					object current3 = enumerator2.Current;
 					if (!(current3 is Transform)) current3 = RuntimeServices.Coerce(current3, typeof(Transform));
 					Transform module2 = (Transform)current3;
-					if (RuntimeServices.op_Addition((object)((ModuleBase)((Component)module2).GetComponent(typeof(ModuleBase))).ModuleLocation, string.Empty) != "Armor" && GUILayout.Button(new GUIContent(((UnityEngine.Object)module2).name, RuntimeServices.op_Addition((object)((UnityEngine.Object)module2).GetInstanceID(), string.Empty))))
+					if (RuntimeServices.op_Addition(((ModuleBase)module2.GetComponent(typeof(ModuleBase))).ModuleLocation, string.Empty) != "Armor" && GUILayout.Button(new GUIContent(module2.name, RuntimeServices.op_Addition(module2.GetInstanceID(), string.Empty))))
 					{
 						UnitManager.GetInstance().HackEnemyShipSpecific(SelectedTargetM, 0, module2);
-						UnityRuntimeServices.Update(enumerator2, (object)module2);
+						UnityRuntimeServices.Update(enumerator2, module2);
 						ShowSpecificHackListDisable = false;
 					}
 					if (Event.current.type == EventType.Repaint && !RunningHigh)
@@ -940,7 +940,7 @@ public class GUITest : MonoBehaviour
 	public virtual void AttackOptions(int windowID)
 	{
 		GUI.depth = 1;
-		if (!(bool)(UnityEngine.Object)SelectedTargetM) ShowAttackMenu = false;
+		if (!(bool)SelectedTargetM) ShowAttackMenu = false;
 		else
 		{
 			GUILayout.BeginHorizontal();
@@ -956,7 +956,7 @@ public class GUITest : MonoBehaviour
 				// Module targeting needs three things: a ship whose ShipType parses above 3, a
 				// selected ship able to aim at modules (CanTargetModules), and an attackable
 				// target.
-				if ((bool)(UnityEngine.Object)SelectedTargetM.GetComponent("ShipStats") && CanTargetModules && TargetAttackable && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", (object)UnityRuntimeServices.Invoke((object)typeof(UnityBuiltins), "parseInt", new object[]{UnityRuntimeServices.GetProperty((object)SelectedTargetM.GetComponent("ShipStats"), "ShipType")}, typeof(MonoBehaviour)), (object)3)) && GUILayout.Button(new GUIContent(string.Empty, "Target module"), (GUIStyle)"TargetModuleText"))
+				if ((bool)SelectedTargetM.GetComponent("ShipStats") && CanTargetModules && TargetAttackable && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.Invoke(typeof(UnityBuiltins), "parseInt", new object[] { UnityRuntimeServices.GetProperty(SelectedTargetM.GetComponent("ShipStats"), "ShipType") }, typeof(MonoBehaviour)), 3)) && GUILayout.Button(new GUIContent(string.Empty, "Target module"), (GUIStyle)"TargetModuleText"))
 				{
 					// The module window and the hacking window are exclusive; opening one closes
 					// the other.
@@ -964,7 +964,7 @@ public class GUITest : MonoBehaviour
 					ShowHackingMenu = false;
 				}
 				// Hacking is offered only when exactly one unit is in the group.
-				if ((bool)(UnityEngine.Object)SelectedTargetM.GetComponent("ShipStats") && RuntimeServices.ToBool(UnityRuntimeServices.GetProperty((object)SelectedTargetM.GetComponent("ShipStats"), "HackAble")) && UnitManager.GetInstance().GetHowManyInGroup() == 1 && GUILayout.Button(new GUIContent(string.Empty, "Hack Target"), (GUIStyle)"HackTarget"))
+				if ((bool)SelectedTargetM.GetComponent("ShipStats") && RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(SelectedTargetM.GetComponent("ShipStats"), "HackAble")) && UnitManager.GetInstance().GetHowManyInGroup() == 1 && GUILayout.Button(new GUIContent(string.Empty, "Hack Target"), (GUIStyle)"HackTarget"))
 				{
 					ShowHackingMenu = true;
 					ShowAttackModuleMenu = false;
@@ -978,10 +978,10 @@ public class GUITest : MonoBehaviour
 			else if (GUILayout.Button(new GUIContent(string.Empty, "Follow"), (GUIStyle)"FollowImage")) UnitManager.GetInstance().EnterFormation(SelectedTargetM);
 			if (DialogAvailable && GUILayout.Button(new GUIContent(string.Empty, "Talk"), (GUIStyle)"Talk"))
 			{
-				((Component)(Captain)((Component)SelectedTargetM.transform.Find("Ship Captain")).GetComponent(typeof(Captain))).SendMessage("OpenDialog");
+				((Captain)SelectedTargetM.transform.Find("Ship Captain").GetComponent(typeof(Captain))).SendMessage("OpenDialog");
 				ShowAttackMenu = false;
 			}
-			if ((bool)(UnityEngine.Object)(ScanObject)SelectedTargetM.GetComponent(typeof(ScanObject)) || SelectedTargetM.tag == "ScanAble") if (((Behaviour)(ScanObject)SelectedTargetM.GetComponent(typeof(ScanObject))).enabled || SelectedTargetM.tag == "ScanAble") if (GUILayout.Button(new GUIContent(string.Empty, "Scan target"), (GUIStyle)"ScanTargetText"))
+			if ((bool)(ScanObject)SelectedTargetM.GetComponent(typeof(ScanObject)) || SelectedTargetM.tag == "ScanAble") if (((ScanObject)SelectedTargetM.GetComponent(typeof(ScanObject))).enabled || SelectedTargetM.tag == "ScanAble") if (GUILayout.Button(new GUIContent(string.Empty, "Scan target"), (GUIStyle)"ScanTargetText"))
 			{
 				SelectedTargetM.SendMessage("OpenMenu", SendMessageOptions.DontRequireReceiver);
 				ShowAttackMenu = false;
@@ -992,17 +992,17 @@ public class GUITest : MonoBehaviour
 				GameObject.FindWithTag("MainCamera").BroadcastMessage("SetDistance", 120);
 				ShowAttackMenu = false;
 			}
-			if ((bool)(UnityEngine.Object)SelectedTargetM.GetComponent("ShipStats") && GUILayout.Button(new GUIContent(string.Empty, "Repair target"), (GUIStyle)"RepairTargetTexture"))
+			if ((bool)SelectedTargetM.GetComponent("ShipStats") && GUILayout.Button(new GUIContent(string.Empty, "Repair target"), (GUIStyle)"RepairTargetTexture"))
 			{
 				UnitManager.GetInstance().RepairTarget(SelectedTargetM);
 				ResetCloseTime();
 			}
-			if ((bool)(UnityEngine.Object)(SpaceStationEncounter)SelectedTargetM.GetComponent(typeof(SpaceStationEncounter)) && ((SpaceStationEncounter)SelectedTargetM.GetComponent(typeof(SpaceStationEncounter))).PlayerWithinRangeBool && ((SpaceStationEncounter)SelectedTargetM.GetComponent(typeof(SpaceStationEncounter))).WillTrade && GUILayout.Button(new GUIContent(string.Empty, "Dock with station"), (GUIStyle)"OpenStation"))
+			if ((bool)(SpaceStationEncounter)SelectedTargetM.GetComponent(typeof(SpaceStationEncounter)) && ((SpaceStationEncounter)SelectedTargetM.GetComponent(typeof(SpaceStationEncounter))).PlayerWithinRangeBool && ((SpaceStationEncounter)SelectedTargetM.GetComponent(typeof(SpaceStationEncounter))).WillTrade && GUILayout.Button(new GUIContent(string.Empty, "Dock with station"), (GUIStyle)"OpenStation"))
 			{
 				SelectedTargetM.SendMessage("StationTradeToggle");
 				ShowAttackMenu = false;
 			}
-			if ((bool)(UnityEngine.Object)(WreckMineable)SelectedTargetM.GetComponent(typeof(WreckMineable)) || (bool)(UnityEngine.Object)(MiningAsteroid)SelectedTargetM.GetComponent(typeof(MiningAsteroid))) if (GUILayout.Button(new GUIContent(string.Empty, "Mine"), (GUIStyle)"HarvestText"))
+			if ((bool)(WreckMineable)SelectedTargetM.GetComponent(typeof(WreckMineable)) || (bool)(MiningAsteroid)SelectedTargetM.GetComponent(typeof(MiningAsteroid))) if (GUILayout.Button(new GUIContent(string.Empty, "Mine"), (GUIStyle)"HarvestText"))
 			{
 				UnitManager.GetInstance().MineAsteroid(SelectedTargetM);
 				ResetCloseTime();
@@ -1065,7 +1065,7 @@ public class GUITest : MonoBehaviour
 
 	public virtual void TargetModules(int windowID)
 	{
-		if (!(bool)(UnityEngine.Object)SelectedTargetM) ShowAttackModuleMenu = false;
+		if (!(bool)SelectedTargetM) ShowAttackModuleMenu = false;
 		else
 		{
 			ModuleBase moduleBase = null;
@@ -1082,35 +1082,35 @@ public class GUITest : MonoBehaviour
 				object current = enumerator.Current;
 				if (!(current is Transform)) current = RuntimeServices.Coerce(current, typeof(Transform));
 				Transform module = (Transform)current;
-				if ((bool)(UnityEngine.Object)module)
+				if ((bool)module)
 				{
-					moduleBase = (ModuleBase)((Component)module).GetComponent(typeof(ModuleBase));
-					UnityRuntimeServices.Update(enumerator, (object)module);
+					moduleBase = (ModuleBase)module.GetComponent(typeof(ModuleBase));
+					UnityRuntimeServices.Update(enumerator, module);
 					// Only modules that are not armor, have Structure above 0 and are not of the
 					// Structure type are listed. The External and Internal buttons choose which
 					// location is shown.
-					if (RuntimeServices.op_Addition((object)moduleBase.ModuleLocation, string.Empty) != "Armor" && moduleBase.Structure > 0 && moduleBase.ModuleType != ModuleTyp.Structure) if (ShowExternalModules)
+					if (RuntimeServices.op_Addition(moduleBase.ModuleLocation, string.Empty) != "Armor" && moduleBase.Structure > 0 && moduleBase.ModuleType != ModuleTyp.Structure) if (ShowExternalModules)
 					{
 						// The module currently targeted by the single selected ship gets the
 						// TargetingModule style and is not highlighted.
-						if (moduleBase.ModuleLocation == ModuleLoc.Exterior) if (TargetingModule && (UnityEngine.Object)ModuleTarget == (UnityEngine.Object)((Component)module).gameObject)
+						if (moduleBase.ModuleLocation == ModuleLoc.Exterior) if (TargetingModule && ModuleTarget == module.gameObject)
 						{
-							if (GUILayout.Button(new GUIContent(moduleBase.ModuleName, RuntimeServices.op_Addition((object)((UnityEngine.Object)module).GetInstanceID(), string.Empty)), (GUIStyle)"TargetingModule"))
+							if (GUILayout.Button(new GUIContent(moduleBase.ModuleName, RuntimeServices.op_Addition(module.GetInstanceID(), string.Empty)), (GUIStyle)"TargetingModule"))
 							{
-								UnitManager.GetInstance().AttackSelectedUnitModule(SelectedTargetM, ((Component)module).gameObject, true);
-								UnityRuntimeServices.Update(enumerator, (object)module);
-								ModuleTarget = ((Component)module).gameObject;
-								UnityRuntimeServices.Update(enumerator, (object)module);
+								UnitManager.GetInstance().AttackSelectedUnitModule(SelectedTargetM, module.gameObject, true);
+								UnityRuntimeServices.Update(enumerator, module);
+								ModuleTarget = module.gameObject;
+								UnityRuntimeServices.Update(enumerator, module);
 							}
 						}
 						else
 						{
-							if (GUILayout.Button(new GUIContent(moduleBase.ModuleName, RuntimeServices.op_Addition((object)((UnityEngine.Object)module).GetInstanceID(), string.Empty))))
+							if (GUILayout.Button(new GUIContent(moduleBase.ModuleName, RuntimeServices.op_Addition(module.GetInstanceID(), string.Empty))))
 							{
-								UnitManager.GetInstance().AttackSelectedUnitModule(SelectedTargetM, ((Component)module).gameObject, true);
-								UnityRuntimeServices.Update(enumerator, (object)module);
-								ModuleTarget = ((Component)module).gameObject;
-								UnityRuntimeServices.Update(enumerator, (object)module);
+								UnitManager.GetInstance().AttackSelectedUnitModule(SelectedTargetM, module.gameObject, true);
+								UnityRuntimeServices.Update(enumerator, module);
+								ModuleTarget = module.gameObject;
+								UnityRuntimeServices.Update(enumerator, module);
 							}
 							if (Event.current.type == EventType.Repaint && !RunningHigh)
 							{
@@ -1120,24 +1120,24 @@ public class GUITest : MonoBehaviour
 							}
 						}
 					}
-					else if (moduleBase.ModuleLocation == ModuleLoc.Interior) if (TargetingModule && (UnityEngine.Object)ModuleTarget == (UnityEngine.Object)((Component)module).gameObject)
+					else if (moduleBase.ModuleLocation == ModuleLoc.Interior) if (TargetingModule && ModuleTarget == module.gameObject)
 					{
-						if (GUILayout.Button(new GUIContent(moduleBase.ModuleName, RuntimeServices.op_Addition((object)((UnityEngine.Object)module).GetInstanceID(), string.Empty)), (GUIStyle)"TargetingModule"))
+						if (GUILayout.Button(new GUIContent(moduleBase.ModuleName, RuntimeServices.op_Addition(module.GetInstanceID(), string.Empty)), (GUIStyle)"TargetingModule"))
 						{
-							UnitManager.GetInstance().AttackSelectedUnitModule(SelectedTargetM, ((Component)module).gameObject, true);
-							UnityRuntimeServices.Update(enumerator, (object)module);
-							ModuleTarget = ((Component)module).gameObject;
-							UnityRuntimeServices.Update(enumerator, (object)module);
+							UnitManager.GetInstance().AttackSelectedUnitModule(SelectedTargetM, module.gameObject, true);
+							UnityRuntimeServices.Update(enumerator, module);
+							ModuleTarget = module.gameObject;
+							UnityRuntimeServices.Update(enumerator, module);
 						}
 					}
 					else
 					{
-						if (GUILayout.Button(new GUIContent(moduleBase.ModuleName, RuntimeServices.op_Addition((object)((UnityEngine.Object)module).GetInstanceID(), string.Empty))))
+						if (GUILayout.Button(new GUIContent(moduleBase.ModuleName, RuntimeServices.op_Addition(module.GetInstanceID(), string.Empty))))
 						{
-							UnitManager.GetInstance().AttackSelectedUnitModule(SelectedTargetM, ((Component)module).gameObject, true);
-							UnityRuntimeServices.Update(enumerator, (object)module);
-							ModuleTarget = ((Component)module).gameObject;
-							UnityRuntimeServices.Update(enumerator, (object)module);
+							UnitManager.GetInstance().AttackSelectedUnitModule(SelectedTargetM, module.gameObject, true);
+							UnityRuntimeServices.Update(enumerator, module);
+							ModuleTarget = module.gameObject;
+							UnityRuntimeServices.Update(enumerator, module);
 						}
 						if (Event.current.type == EventType.Repaint && !RunningHigh)
 						{
@@ -1173,36 +1173,36 @@ public class GUITest : MonoBehaviour
 	{
 		string location = string.Empty;
 		int i = 0;
-		Component[] componentsInChildren = ((Component)SelectedTargetM.transform).GetComponentsInChildren(typeof(Transform));
+		Component[] componentsInChildren = SelectedTargetM.transform.GetComponentsInChildren(typeof(Transform));
 		int length = componentsInChildren.Length;
 		while (i < length)
 		{
 			// Only module buttons carry instance IDs as tooltips, and those modules all have a
 			// ModuleBase. So the matched child below always has one.
-			if (RuntimeServices.op_Addition((object)((UnityEngine.Object)(Transform)componentsInChildren[i]).GetInstanceID(), string.Empty) != ToolTipTextSt)
+			if (RuntimeServices.op_Addition(((Transform)componentsInChildren[i]).GetInstanceID(), string.Empty) != ToolTipTextSt)
 			{
-				if ((UnityEngine.Object)ModSel == (UnityEngine.Object)(Transform)componentsInChildren[i])
+				if (ModSel == (Transform)componentsInChildren[i])
 				{
-					location = RuntimeServices.op_Addition((object)((ModuleBase)((Component)(Transform)componentsInChildren[i]).GetComponent(typeof(ModuleBase))).ModuleLocation, string.Empty);
+					location = RuntimeServices.op_Addition(((ModuleBase)((Transform)componentsInChildren[i]).GetComponent(typeof(ModuleBase))).ModuleLocation, string.Empty);
 					if (location == "Interior")
 					{
-						((Component)(Transform)componentsInChildren[i]).BroadcastMessage("SetNormal", SendMessageOptions.DontRequireReceiver);
+						((Transform)componentsInChildren[i]).BroadcastMessage("SetNormal", SendMessageOptions.DontRequireReceiver);
 						// A module without its own mesh, or one already carrying the hard-point
 						// marker, has the shared HardP marker hidden and detached. This keeps the
 						// marker from staying on a module that is no longer highlighted.
-						if (!(bool)(UnityEngine.Object)(MeshRenderer)((Component)(Transform)componentsInChildren[i]).GetComponentInChildren(typeof(MeshRenderer)) || (bool)(UnityEngine.Object)((Transform)componentsInChildren[i]).Find("HardPointModuleTarg(Clone)"))
+						if (!(bool)(MeshRenderer)((Transform)componentsInChildren[i]).GetComponentInChildren(typeof(MeshRenderer)) || (bool)((Transform)componentsInChildren[i]).Find("HardPointModuleTarg(Clone)"))
 						{
-							if (!(bool)(UnityEngine.Object)HardP) HardP = (GameObject)(object)Instantiate((UnityEngine.Object)HardP, transform.position, Quaternion.identity);
+							if (!(bool)HardP) HardP = (GameObject)(object)Instantiate(HardP, transform.position, Quaternion.identity);
 							HardP.SetActive(false);
 							HardP.transform.parent = null;
 						}
 					}
 					else
 					{
-						((Component)(Transform)componentsInChildren[i]).BroadcastMessage("SetNormal", SendMessageOptions.DontRequireReceiver);
-						if (!(bool)(UnityEngine.Object)(MeshRenderer)((Component)(Transform)componentsInChildren[i]).GetComponentInChildren(typeof(MeshRenderer)) || (bool)(UnityEngine.Object)((Transform)componentsInChildren[i]).Find("HardPointModuleTarg(Clone)"))
+						((Transform)componentsInChildren[i]).BroadcastMessage("SetNormal", SendMessageOptions.DontRequireReceiver);
+						if (!(bool)(MeshRenderer)((Transform)componentsInChildren[i]).GetComponentInChildren(typeof(MeshRenderer)) || (bool)((Transform)componentsInChildren[i]).Find("HardPointModuleTarg(Clone)"))
 						{
-							if (!(bool)(UnityEngine.Object)HardP) HardP = (GameObject)(object)Instantiate((UnityEngine.Object)HardP, transform.position, Quaternion.identity);
+							if (!(bool)HardP) HardP = (GameObject)(object)Instantiate(HardP, transform.position, Quaternion.identity);
 							HardP.SetActive(false);
 							HardP.transform.parent = null;
 						}
@@ -1212,16 +1212,16 @@ public class GUITest : MonoBehaviour
 			}
 			else
 			{
-				location = RuntimeServices.op_Addition((object)((ModuleBase)((Component)(Transform)componentsInChildren[i]).GetComponent(typeof(ModuleBase))).ModuleLocation, string.Empty);
+				location = RuntimeServices.op_Addition(((ModuleBase)((Transform)componentsInChildren[i]).GetComponent(typeof(ModuleBase))).ModuleLocation, string.Empty);
 				ModSel = (Transform)componentsInChildren[i];
 				if (location == "Interior")
 				{
-					((Component)(Transform)componentsInChildren[i]).BroadcastMessage("SetHoloGramCyber", SendMessageOptions.DontRequireReceiver);
+					((Transform)componentsInChildren[i]).BroadcastMessage("SetHoloGramCyber", SendMessageOptions.DontRequireReceiver);
 					// A module with no MeshRenderer has nothing to tint. The single shared HardP
 					// marker is parented to it instead and placed at its position and rotation.
-					if (!(bool)(UnityEngine.Object)(MeshRenderer)((Component)(Transform)componentsInChildren[i]).GetComponentInChildren(typeof(MeshRenderer)))
+					if (!(bool)(MeshRenderer)((Transform)componentsInChildren[i]).GetComponentInChildren(typeof(MeshRenderer)))
 					{
-						if (!(bool)(UnityEngine.Object)HardP) HardP = (GameObject)(object)Instantiate((UnityEngine.Object)HardP, transform.position, Quaternion.identity);
+						if (!(bool)HardP) HardP = (GameObject)(object)Instantiate(HardP, transform.position, Quaternion.identity);
 						HardP.SetActive(true);
 						HardP.transform.parent = (Transform)componentsInChildren[i];
 						HardP.transform.position = ((Transform)componentsInChildren[i]).position;
@@ -1230,10 +1230,10 @@ public class GUITest : MonoBehaviour
 				}
 				else
 				{
-					((Component)(Transform)componentsInChildren[i]).BroadcastMessage("SetHoloGramCyber", SendMessageOptions.DontRequireReceiver);
-					if (!(bool)(UnityEngine.Object)(MeshRenderer)((Component)(Transform)componentsInChildren[i]).GetComponentInChildren(typeof(MeshRenderer)))
+					((Transform)componentsInChildren[i]).BroadcastMessage("SetHoloGramCyber", SendMessageOptions.DontRequireReceiver);
+					if (!(bool)(MeshRenderer)((Transform)componentsInChildren[i]).GetComponentInChildren(typeof(MeshRenderer)))
 					{
-						if (!(bool)(UnityEngine.Object)HardP) HardP = (GameObject)(object)Instantiate((UnityEngine.Object)HardP, transform.position, Quaternion.identity);
+						if (!(bool)HardP) HardP = (GameObject)(object)Instantiate(HardP, transform.position, Quaternion.identity);
 						HardP.SetActive(true);
 						HardP.transform.parent = (Transform)componentsInChildren[i];
 						HardP.transform.position = ((Transform)componentsInChildren[i]).position;
@@ -1252,7 +1252,7 @@ public class GUITest : MonoBehaviour
 		GUILayout.BeginHorizontal();
 		// For an own drone, Attack is offered only when Dtype is 3, and Gather Loot only for Dtype
 		// 0 or 1. Other own ships get attack, move, stop and talk.
-		if (OwnShip) if ((bool)(UnityEngine.Object)DroneC)
+		if (OwnShip) if ((bool)DroneC)
 		{
 			if (UnityBuiltins.parseInt((int)DroneC.Dtype) == 3 && GUILayout.Button(new GUIContent(string.Empty, "Attack"), (GUIStyle)"AttackImage")) GameObject.FindWithTag("MainCamera").SendMessage("SetAttackOrder", true);
 			if (GUILayout.Button(new GUIContent(string.Empty, "Move Ship"), (GUIStyle)"Move")) GameObject.FindWithTag("MainCamera").SendMessage("SetMoveOrder", true);
@@ -1282,7 +1282,7 @@ public class GUITest : MonoBehaviour
 			}
 			if (DialogAvailable && GUILayout.Button(new GUIContent(string.Empty, "Talk"), (GUIStyle)"Talk"))
 			{
-				((Component)(Captain)((Component)SelectedTargetM.transform.Find("Ship Captain")).GetComponent(typeof(Captain))).SendMessage("OpenDialog");
+				((Captain)SelectedTargetM.transform.Find("Ship Captain").GetComponent(typeof(Captain))).SendMessage("OpenDialog");
 				print("Sending to captain");
 				ShowAttackMenu = false;
 			}
@@ -1300,7 +1300,7 @@ public class GUITest : MonoBehaviour
 		// The window opens 30 px right of and 30 px above the cargo's screen point, in whole
 		// pixels.
 		float x = Mathf.Floor(camera.WorldToScreenPoint(SelectedCargo.transform.position).x + 30f);
-		float y = Mathf.Floor((float)Screen.height - camera.WorldToScreenPoint(SelectedCargo.transform.position).y - 30f);
+		float y = Mathf.Floor(Screen.height - camera.WorldToScreenPoint(SelectedCargo.transform.position).y - 30f);
 		SCwindowRect.x = x;
 		SCwindowRect.y = y;
 		ShowCargoSectionMenu = true;
@@ -1308,14 +1308,14 @@ public class GUITest : MonoBehaviour
 
 	public virtual void CargoSectionMenu(int windowID)
 	{
-		if (!(bool)(UnityEngine.Object)SelectedCargo) return;
+		if (!(bool)SelectedCargo) return;
 		GUILayout.BeginVertical();
-		GUILayout.Label(((UnityEngine.Object)SelectedCargo).name);
+		GUILayout.Label(SelectedCargo.name);
 		// The order is offered only while a cargo hauler is selected (CargoHaulerSelected).
 		if (CargoHauler && GUILayout.Button("Add Cargo to Hauler"))
 		{
 			// Cargo still held by a FixedJoint is released before it is lined up for the hauler.
-			if ((bool)(UnityEngine.Object)(FixedJoint)((Component)SelectedCargo.rigidbody).gameObject.GetComponent(typeof(FixedJoint))) SelectedCargo.SendMessage("ReleaseSingleCargo");
+			if ((bool)(FixedJoint)SelectedCargo.rigidbody.gameObject.GetComponent(typeof(FixedJoint))) SelectedCargo.SendMessage("ReleaseSingleCargo");
 			UnitManager.GetInstance().LineUpCargo(SelectedCargo);
 			ShowCargoSectionMenu = false;
 		}
@@ -1327,10 +1327,10 @@ public class GUITest : MonoBehaviour
 	public virtual void EnableTargetModules(GameObject ShipsSelected)
 	{
 		// Only objects with ShipStats can open the module menu.
-		if (!(bool)(UnityEngine.Object)ShipsSelected.GetComponent("ShipStats")) return;
+		if (!(bool)ShipsSelected.GetComponent("ShipStats")) return;
 		SelectedTargetM = ShipsSelected;
 		TargetAttackable = true;
-		if ((bool)(UnityEngine.Object)(SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))) TargetAttackable = ((SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))).IsAttackable;
+		if ((bool)(SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))) TargetAttackable = ((SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))).IsAttackable;
 		print("EnableTarget");
 		ShowAttackModuleMenu = true;
 	}
@@ -1340,22 +1340,22 @@ public class GUITest : MonoBehaviour
 		SelectedTargetM = ShipsSelected;
 		// A target without a SpaceShip counts as attackable.
 		TargetAttackable = true;
-		if ((bool)(UnityEngine.Object)(SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))) TargetAttackable = ((SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))).IsAttackable;
-		if ((bool)(UnityEngine.Object)(Drone)SelectedTargetM.GetComponent(typeof(Drone))) DroneC = (Drone)SelectedTargetM.GetComponent(typeof(Drone)); else DroneC = null;
-		if ((bool)(UnityEngine.Object)(CombatLayerChanger)ShipsSelected.GetComponent(typeof(CombatLayerChanger))) if (!((CombatLayerChanger)ShipsSelected.GetComponent(typeof(CombatLayerChanger))).CamFocused)
+		if ((bool)(SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))) TargetAttackable = ((SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))).IsAttackable;
+		if ((bool)(Drone)SelectedTargetM.GetComponent(typeof(Drone))) DroneC = (Drone)SelectedTargetM.GetComponent(typeof(Drone)); else DroneC = null;
+		if ((bool)(CombatLayerChanger)ShipsSelected.GetComponent(typeof(CombatLayerChanger))) if (!((CombatLayerChanger)ShipsSelected.GetComponent(typeof(CombatLayerChanger))).CamFocused)
 			{
 				SATMwindowRect.x = Mathf.Floor(SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).x + 30f);
-				SATMwindowRect.x = Mathf.Floor((float)Screen.height - SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).y - 30f);
+				SATMwindowRect.x = Mathf.Floor(Screen.height - SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).y - 30f);
 			}
 			else
 			{
-				SATMwindowRect.x = (float)(Screen.width / 2 + 30);
-				SATMwindowRect.x = (float)(Screen.height / 2 - 30);
+				SATMwindowRect.x = Screen.width / 2 + 30;
+				SATMwindowRect.x = Screen.height / 2 - 30;
 			}
 		else
 		{
 			SATMwindowRect.x = Mathf.Floor(SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).x + 30f);
-			SATMwindowRect.x = Mathf.Floor((float)Screen.height - SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).y - 30f);
+			SATMwindowRect.x = Mathf.Floor(Screen.height - SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).y - 30f);
 		}
 		// LateUpdate repositions the window every frame while it is shown.
 		ShowFriendlyMenu = false;
@@ -1369,17 +1369,17 @@ public class GUITest : MonoBehaviour
 	{
 		SelectedTargetM = ShipsSelected;
 		TargetAttackable = true;
-		if ((bool)(UnityEngine.Object)(SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))) TargetAttackable = ((SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))).IsAttackable;
-		if ((bool)(UnityEngine.Object)(Drone)SelectedTargetM.GetComponent(typeof(Drone))) DroneC = (Drone)SelectedTargetM.GetComponent(typeof(Drone)); else DroneC = null;
+		if ((bool)(SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))) TargetAttackable = ((SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))).IsAttackable;
+		if ((bool)(Drone)SelectedTargetM.GetComponent(typeof(Drone))) DroneC = (Drone)SelectedTargetM.GetComponent(typeof(Drone)); else DroneC = null;
 		if (!((CombatLayerChanger)ShipsSelected.GetComponent(typeof(CombatLayerChanger))).CamFocused)
 		{
 			SATMwindowRect.x = Mathf.Floor(SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).x + 30f);
-			SATMwindowRect.x = Mathf.Floor((float)Screen.height - SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).y - 30f);
+			SATMwindowRect.x = Mathf.Floor(Screen.height - SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).y - 30f);
 		}
 		else
 		{
-			SATMwindowRect.x = (float)(Screen.width / 2 + 30);
-			SATMwindowRect.x = (float)(Screen.height / 2 - 30);
+			SATMwindowRect.x = Screen.width / 2 + 30;
+			SATMwindowRect.x = Screen.height / 2 - 30;
 		}
 		ShowAttackMenu = true;
 		ShowFriendlyMenu = true;
@@ -1390,11 +1390,11 @@ public class GUITest : MonoBehaviour
 	public virtual void OpenShipMenu(GameObject ShipsSelected)
 	{
 		// Objects without ShipStats are ignored, and the drone bar is hidden on each open.
-		if (!(bool)(UnityEngine.Object)ShipsSelected.GetComponent("ShipStats")) return;
+		if (!(bool)ShipsSelected.GetComponent("ShipStats")) return;
 		SelectedTargetM = ShipsSelected;
 		TargetAttackable = true;
-		if ((bool)(UnityEngine.Object)(SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))) TargetAttackable = ((SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))).IsAttackable;
-		if ((bool)(UnityEngine.Object)(Drone)SelectedTargetM.GetComponent(typeof(Drone))) DroneC = (Drone)SelectedTargetM.GetComponent(typeof(Drone)); else DroneC = null;
+		if ((bool)(SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))) TargetAttackable = ((SpaceShip)SelectedTargetM.GetComponent(typeof(SpaceShip))).IsAttackable;
+		if ((bool)(Drone)SelectedTargetM.GetComponent(typeof(Drone))) DroneC = (Drone)SelectedTargetM.GetComponent(typeof(Drone)); else DroneC = null;
 		ShowDroneQuickGUI = false;
 		ShowAttackMenu = true;
 		ShowFriendlyMenu = false;
@@ -1444,23 +1444,23 @@ public class GUITest : MonoBehaviour
 		// The slider runs from 0 to 8 in steps worth 25%, so power ranges from 0 to 200%. The
 		// stored value is divided with integer division first. A value of 110 gives 4 and becomes
 		// 100 as soon as the slider is drawn.
-		WeaponPower = (int)(GUILayout.HorizontalSlider((float)(WeaponPower / 25), 0f, 8f, new GUILayoutOption[]{GUILayout.Width(60f)}) * 25f);
-		GUILayout.Label(RuntimeServices.op_Addition((object)WeaponPower, "%"), new GUILayoutOption[]{GUILayout.Width(50f)});
+		WeaponPower = (int)(GUILayout.HorizontalSlider(WeaponPower / 25, 0f, 8f, new GUILayoutOption[]{GUILayout.Width(60f)}) * 25f);
+		GUILayout.Label(RuntimeServices.op_Addition(WeaponPower, "%"), new GUILayoutOption[]{GUILayout.Width(50f)});
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal(new GUILayoutOption[]{GUILayout.Width(200f)});
 		GUILayout.Label("Engine");
-		EnginePower = (int)(GUILayout.HorizontalSlider((float)(EnginePower / 25), 0f, 8f, new GUILayoutOption[]{GUILayout.Width(60f)}) * 25f);
-		GUILayout.Label(RuntimeServices.op_Addition((object)EnginePower, "%"), new GUILayoutOption[]{GUILayout.Width(50f)});
+		EnginePower = (int)(GUILayout.HorizontalSlider(EnginePower / 25, 0f, 8f, new GUILayoutOption[]{GUILayout.Width(60f)}) * 25f);
+		GUILayout.Label(RuntimeServices.op_Addition(EnginePower, "%"), new GUILayoutOption[]{GUILayout.Width(50f)});
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal(new GUILayoutOption[]{GUILayout.Width(200f)});
 		GUILayout.Label("Repairs");
-		RepairPower = (int)(GUILayout.HorizontalSlider((float)(RepairPower / 25), 0f, 8f, new GUILayoutOption[]{GUILayout.Width(60f)}) * 25f);
-		GUILayout.Label(RuntimeServices.op_Addition((object)RepairPower, "%"), new GUILayoutOption[]{GUILayout.Width(50f)});
+		RepairPower = (int)(GUILayout.HorizontalSlider(RepairPower / 25, 0f, 8f, new GUILayoutOption[]{GUILayout.Width(60f)}) * 25f);
+		GUILayout.Label(RuntimeServices.op_Addition(RepairPower, "%"), new GUILayoutOption[]{GUILayout.Width(50f)});
 		GUILayout.EndHorizontal();
 		GUILayout.BeginHorizontal(new GUILayoutOption[]{GUILayout.Width(200f)});
 		GUILayout.Label("Radar");
-		RadarPower = (int)(GUILayout.HorizontalSlider((float)(RadarPower / 25), 0f, 8f, new GUILayoutOption[]{GUILayout.Width(60f)}) * 25f);
-		GUILayout.Label(RuntimeServices.op_Addition((object)RadarPower, "%"), new GUILayoutOption[]{GUILayout.Width(50f)});
+		RadarPower = (int)(GUILayout.HorizontalSlider(RadarPower / 25, 0f, 8f, new GUILayoutOption[]{GUILayout.Width(60f)}) * 25f);
+		GUILayout.Label(RuntimeServices.op_Addition(RadarPower, "%"), new GUILayoutOption[]{GUILayout.Width(50f)});
 		GUILayout.EndHorizontal();
 		if (GUILayout.Button(CloseTexture, new GUILayoutOption[]{GUILayout.Width(buttonHeight), GUILayout.Height(buttonWidth)})) ShowEnergyShipMenu = false;
 		GUI.DragWindow(new Rect(0f, 0f, 10000f, 20f));
@@ -1469,13 +1469,13 @@ public class GUITest : MonoBehaviour
 	public virtual void StationMenu(int windowID)
 	{
 		GUI.skin = StationMenuSkin;
-		UnityRuntimeServices.Invoke((object)typeof(GUILayout), "Label", new object[]{UnityRuntimeServices.GetProperty((object)SelectedStation.GetComponent("ShipStats"), "Name")}, typeof(MonoBehaviour));
+		UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]{UnityRuntimeServices.GetProperty(SelectedStation.GetComponent("ShipStats"), "Name")}, typeof(MonoBehaviour));
 		if (((SpaceStationEncounter)SelectedStation.GetComponent(typeof(SpaceStationEncounter))).ShowTradeMenu)
 		{
 			GUILayout.BeginHorizontal();
-			if ((bool)(UnityEngine.Object)SelectedStation.transform.Find("Ship Captain") && (bool)(UnityEngine.Object)((Captain)((Component)SelectedStation.transform.Find("Ship Captain")).GetComponent(typeof(Captain))).DialogOptions && GUILayout.Button("Station Commander"))
+			if ((bool)SelectedStation.transform.Find("Ship Captain") && (bool)((Captain)SelectedStation.transform.Find("Ship Captain").GetComponent(typeof(Captain))).DialogOptions && GUILayout.Button("Station Commander"))
 			{
-				((Component)(Captain)((Component)SelectedStation.transform.Find("Ship Captain")).GetComponent(typeof(Captain))).SendMessage("OpenDialog");
+				((Captain)SelectedStation.transform.Find("Ship Captain").GetComponent(typeof(Captain))).SendMessage("OpenDialog");
 				ShowAttackMenu = false;
 			}
 			if (((SpaceStationEncounter)SelectedStation.GetComponent(typeof(SpaceStationEncounter))).canTrade && GUILayout.Button("Mercantile")) ((SpaceStationEncounter)SelectedStation.GetComponent(typeof(SpaceStationEncounter))).OpenTrade();
@@ -1489,7 +1489,7 @@ public class GUITest : MonoBehaviour
 				GameObject.Find("FleetInventoryAndMod").SendMessage("FindFleet");
 				((InventoryAndMod)GameObject.Find("FleetInventoryAndMod").GetComponent(typeof(InventoryAndMod))).ShowInventory = true;
 				((InventoryAndMod)GameObject.Find("FleetInventoryAndMod").GetComponent(typeof(InventoryAndMod))).CanModifyShips = true;
-				((Behaviour)this).enabled = false;
+				enabled = false;
 			}
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal();
@@ -1520,7 +1520,7 @@ public class GUITest : MonoBehaviour
 
 	public virtual void LateUpdate()
 	{
-		if (!(bool)(UnityEngine.Object)InputC) InputC = (CameraClickLookAt2)(object)((Component)Camera.main).GetComponent(typeof(CameraClickLookAt2));
+		if (!(bool)InputC) InputC = (CameraClickLookAt2)(object)Camera.main.GetComponent(typeof(CameraClickLookAt2));
 		// Mirrors HideObjectGui of the shared instance, so setting it there hides the GUI of every
 		// GUITest.
 		if (GetInstance().HideObjectGui) HideGui = true; else HideGui = false;
@@ -1533,12 +1533,12 @@ public class GUITest : MonoBehaviour
 		// module list, the dialog check, the window hover tests and the selected-ship stats.
 		if (NoInputAllowed) return;
 		if (Input.GetButtonUp("ToggleGUI")) ToggleAllGUI();
-		if ((bool)(UnityEngine.Object)FleetI) Money2 = FleetI.Money;
+		if ((bool)FleetI) Money2 = FleetI.Money;
 		if (Input.GetKeyUp(KeyCode.Escape))
 		{
-			if ((UnityEngine.Object)SwitchC.currentCam == (UnityEngine.Object)SwitchC.MapCamera) ((Component)transform).SendMessage("ChangeCam", SendMessageOptions.DontRequireReceiver);
+			if (SwitchC.currentCam == SwitchC.MapCamera) transform.SendMessage("ChangeCam", SendMessageOptions.DontRequireReceiver);
 			ShowStationMenu = false;
-			if ((bool)(UnityEngine.Object)SelectedStation) SelectedStation.SendMessage("CloseWindows");
+			if ((bool)SelectedStation) SelectedStation.SendMessage("CloseWindows");
 			ShowAttackMenu = false;
 			ShowHackingMenu = false;
 			ShowAttackModuleMenu = false;
@@ -1551,7 +1551,7 @@ public class GUITest : MonoBehaviour
 		RepairTurret = false;
 		HackingModule = false;
 		RepairModule = true;
-		if ((bool)(UnityEngine.Object)SelectedTargetM)
+		if ((bool)SelectedTargetM)
 		{
 			// The module list is rebuilt from scratch every frame while a module menu is open, so
 			// added or destroyed modules show up at once. Exterior modules come first, then
@@ -1572,16 +1572,16 @@ public class GUITest : MonoBehaviour
 					if (slot.childCount > 0)
 					{
 						IEnumerator slotEnumerator = UnityRuntimeServices.GetEnumerator(slot);
-						UnityRuntimeServices.Update(exteriorEnumerator, (object)slot);
+						UnityRuntimeServices.Update(exteriorEnumerator, slot);
 						while (slotEnumerator.MoveNext())
 						{
 							object currentModule = slotEnumerator.Current;
 							if (!(currentModule is Transform)) currentModule = RuntimeServices.Coerce(currentModule, typeof(Transform));
 							Transform module = (Transform)currentModule;
-							if ((bool)(UnityEngine.Object)(ModuleBase)((Component)module).GetComponent(typeof(ModuleBase)))
+							if ((bool)(ModuleBase)module.GetComponent(typeof(ModuleBase)))
 							{
 								SelectedTargetModules.Add(module);
-								UnityRuntimeServices.Update(slotEnumerator, (object)module);
+								UnityRuntimeServices.Update(slotEnumerator, module);
 							}
 						}
 					}
@@ -1595,16 +1595,16 @@ public class GUITest : MonoBehaviour
 					if (interiorSlot.childCount > 0)
 					{
 						IEnumerator interiorSlotEnumerator = UnityRuntimeServices.GetEnumerator(interiorSlot);
-						UnityRuntimeServices.Update(interiorEnumerator, (object)interiorSlot);
+						UnityRuntimeServices.Update(interiorEnumerator, interiorSlot);
 						while (interiorSlotEnumerator.MoveNext())
 						{
 							object currentInteriorModule = interiorSlotEnumerator.Current;
 							if (!(currentInteriorModule is Transform)) currentInteriorModule = RuntimeServices.Coerce(currentInteriorModule, typeof(Transform));
 							Transform interiorModule = (Transform)currentInteriorModule;
-							if ((bool)(UnityEngine.Object)(ModuleBase)((Component)interiorModule).GetComponent(typeof(ModuleBase)))
+							if ((bool)(ModuleBase)interiorModule.GetComponent(typeof(ModuleBase)))
 							{
 								SelectedTargetModules.Add(interiorModule);
-								UnityRuntimeServices.Update(interiorSlotEnumerator, (object)interiorModule);
+								UnityRuntimeServices.Update(interiorSlotEnumerator, interiorModule);
 							}
 						}
 					}
@@ -1614,7 +1614,7 @@ public class GUITest : MonoBehaviour
 		DialogAvailable = false;
 		// Talking needs a captain with DialogOptions on the target. At least one player unit must
 		// also be strictly closer to the target than that unit's own RadarRange.
-		if ((bool)(UnityEngine.Object)SelectedTargetM && (bool)(UnityEngine.Object)SelectedTargetM.transform.Find("Ship Captain") && (bool)(UnityEngine.Object)(Captain)((Component)SelectedTargetM.transform.Find("Ship Captain")).GetComponent(typeof(Captain)) && (bool)(UnityEngine.Object)((Captain)((Component)SelectedTargetM.transform.Find("Ship Captain")).GetComponent(typeof(Captain))).DialogOptions)
+		if ((bool)SelectedTargetM && (bool)SelectedTargetM.transform.Find("Ship Captain") && (bool)(Captain)SelectedTargetM.transform.Find("Ship Captain").GetComponent(typeof(Captain)) && (bool)((Captain)SelectedTargetM.transform.Find("Ship Captain").GetComponent(typeof(Captain))).DialogOptions)
 		{
 			IEnumerator playerEnumerator = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
 			while (playerEnumerator.MoveNext())
@@ -1622,34 +1622,34 @@ public class GUITest : MonoBehaviour
 				object currentPlayerUnit = playerEnumerator.Current;
 				if (!(currentPlayerUnit is GameObject)) currentPlayerUnit = RuntimeServices.Coerce(currentPlayerUnit, typeof(GameObject));
 				GameObject playerUnit = (GameObject)currentPlayerUnit;
-				if ((bool)(UnityEngine.Object)playerUnit && !(Vector3.Distance(SelectedTargetM.transform.position, playerUnit.transform.position) >= ((ShipStats)playerUnit.GetComponent(typeof(ShipStats))).RadarRange))
+				if ((bool)playerUnit && !(Vector3.Distance(SelectedTargetM.transform.position, playerUnit.transform.position) >= ((ShipStats)playerUnit.GetComponent(typeof(ShipStats))).RadarRange))
 				{
 					DialogAvailable = true;
 					break;
 				}
 			}
 		}
-		if (ShowHackingMenu) if (!(bool)(UnityEngine.Object)SelectedTargetM || (object)this == null) ShowHackingMenu = false;
+		if (ShowHackingMenu) if (!(bool)SelectedTargetM || (object)this == null) ShowHackingMenu = false;
 		// Input.mousePosition has its origin at the bottom left and IMGUI rects at the top left,
 		// hence Screen.height minus y. Hovering a window reports it to the camera input, and
 		// WindowFoc takes the ID the window is drawn with.
-		if (ShowStationMenu) if (SMwindowRect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+		if (ShowStationMenu) if (SMwindowRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 			{
 				InputC.MouseOver2dGUI();
 				WindowFoc = 60;
 			}
-		if (TopRowRect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y))) InputC.MouseOver2dGUI();
+		if (TopRowRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y))) InputC.MouseOver2dGUI();
 		if (ShowAttackMenu)
 		{
-			if ((bool)(UnityEngine.Object)SelectedTargetM)
+			if ((bool)SelectedTargetM)
 			{
-				if ((bool)(UnityEngine.Object)(CombatLayerChanger)SelectedTargetM.GetComponent(typeof(CombatLayerChanger))) if (!((CombatLayerChanger)SelectedTargetM.GetComponent(typeof(CombatLayerChanger))).CamFocused)
+				if ((bool)(CombatLayerChanger)SelectedTargetM.GetComponent(typeof(CombatLayerChanger))) if (!((CombatLayerChanger)SelectedTargetM.GetComponent(typeof(CombatLayerChanger))).CamFocused)
 					{
 						// The menu follows the target on screen, 30 px right of and 30 px above
 						// its projected point, floored to whole pixels. For a target at screen
 						// (800, 600) on a 1080 px high screen this gives (830, 450).
 						SATMwindowRect.x = Mathf.Floor(SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).x + 30f);
-						SATMwindowRect.y = Mathf.Floor((float)Screen.height - SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).y - 30f);
+						SATMwindowRect.y = Mathf.Floor(Screen.height - SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).y - 30f);
 						DroneQuickRect.x = SATMwindowRect.x + DroneQuickRectOffset.x;
 						DroneQuickRect.y = SATMwindowRect.y + DroneQuickRectOffset.y;
 					}
@@ -1666,37 +1666,37 @@ public class GUITest : MonoBehaviour
 				else
 				{
 					SATMwindowRect.x = Mathf.Floor(SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).x + 30f);
-					SATMwindowRect.y = Mathf.Floor((float)Screen.height - SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).y - 30f);
+					SATMwindowRect.y = Mathf.Floor(Screen.height - SwitchC.currentCam.WorldToScreenPoint(SelectedTargetM.transform.position).y - 30f);
 					DroneQuickRect.x = SATMwindowRect.x + DroneQuickRectOffset.x;
 					DroneQuickRect.y = SATMwindowRect.y + DroneQuickRectOffset.y;
 				}
 				// The drone bar normally sits DroneQuickRectOffset (0, 30 by default) from the
 				// menu. It moves a further 25 px right for hackable targets.
-				if ((bool)(UnityEngine.Object)SelectedTargetM.GetComponent("ShipStats") && RuntimeServices.ToBool(UnityRuntimeServices.GetProperty((object)SelectedTargetM.GetComponent("ShipStats"), "HackAble"))) DroneQuickRect.x = DroneQuickRect.x + 25f;
+				if ((bool)SelectedTargetM.GetComponent("ShipStats") && RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(SelectedTargetM.GetComponent("ShipStats"), "HackAble"))) DroneQuickRect.x = DroneQuickRect.x + 25f;
 			}
 			else ShowAttackMenu = false;
-			if (SATMwindowRect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+			if (SATMwindowRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 			{
 				InputC.MouseOver2dGUI();
 				WindowFoc = 6932;
 			}
 		}
-		if (ShowDroneQuickGUI) if (DroneQuickRect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+		if (ShowDroneQuickGUI) if (DroneQuickRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 			{
 				InputC.MouseOver2dGUI();
 				WindowFoc = 61;
 			}
-		if (ShowAttackModuleMenu) if (TMwindowRect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+		if (ShowAttackModuleMenu) if (TMwindowRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 			{
 				InputC.MouseOver2dGUI();
 				WindowFoc = 58;
 			}
-		if (ShowHackingMenu) if (HMwindowRect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+		if (ShowHackingMenu) if (HMwindowRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 			{
 				InputC.MouseOver2dGUI();
 				WindowFoc = 62;
 			}
-		if ((UnityEngine.Object)SwitchC.currentCam == (UnityEngine.Object)SwitchC.MapCamera) if (OverViewRect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y))) InputC.MouseOver2dGUI();
+		if (SwitchC.currentCam == SwitchC.MapCamera) if (OverViewRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y))) InputC.MouseOver2dGUI();
 		// Repair orders set by the ManageShip buttons are carried out here, once, on SelectedShip.
 		if (RepairStructOrder)
 		{
@@ -1710,12 +1710,12 @@ public class GUITest : MonoBehaviour
 		}
 		// The order goes to whatever the click ray hits first, unless that rigidbody is tagged
 		// Player. AttackGO is then cleared, so the order is sent only once.
-		if ((bool)(UnityEngine.Object)AttackGO && Input.GetMouseButtonDown(0))
+		if ((bool)AttackGO && Input.GetMouseButtonDown(0))
 		{
 			RaycastHit raycastHit = default(RaycastHit);
-			if (Physics.Raycast(((Component)this).camera.ScreenPointToRay(Input.mousePosition), out raycastHit) && ((Component)raycastHit.collider.attachedRigidbody).tag != "Player")
+			if (Physics.Raycast(camera.ScreenPointToRay(Input.mousePosition), out raycastHit) && raycastHit.collider.attachedRigidbody.tag != "Player")
 			{
-				AttackGO.SendMessage("AttackOrder", ((Component)raycastHit.collider).gameObject);
+				AttackGO.SendMessage("AttackOrder", raycastHit.collider.gameObject);
 				AttackGO = null;
 			}
 		}
@@ -1724,7 +1724,7 @@ public class GUITest : MonoBehaviour
 		TargetingModule = false;
 		// True only for exactly one selected unit whose SpaceShip.ModuleTarget is the module last
 		// chosen in the menu. TargetModules then draws that module with the TargetingModule style.
-		if (Selectedunits.length == 1 && RuntimeServices.ToBool(Selectedunits[0]) && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(Selectedunits[0], "GetComponent", new object[]{typeof(SpaceShip)}, typeof(MonoBehaviour))) && RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(Selectedunits[0], "GetComponent", new object[]{typeof(SpaceShip)}, typeof(MonoBehaviour)), "ModuleTarget"), (object)ModuleTarget)) TargetingModule = true;
+		if (Selectedunits.length == 1 && RuntimeServices.ToBool(Selectedunits[0]) && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(Selectedunits[0], "GetComponent", new object[]{typeof(SpaceShip)}, typeof(MonoBehaviour))) && RuntimeServices.EqualityOperator(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(Selectedunits[0], "GetComponent", new object[]{typeof(SpaceShip)}, typeof(MonoBehaviour)), "ModuleTarget"), ModuleTarget)) TargetingModule = true;
 		int index = 0;
 		IEnumerator unitEnumerator = UnityRuntimeServices.GetEnumerator(Selectedunits);
 		while (unitEnumerator.MoveNext())
@@ -1734,12 +1734,12 @@ public class GUITest : MonoBehaviour
 			GameObject unit = (GameObject)currentUnit;
 			// A destroyed unit, or one without ExteriorModules, ends the pass. Later units get no
 			// stats this frame and do not set OwnShip.
-			if (!(bool)(UnityEngine.Object)unit) return;
-			if (!(bool)(UnityEngine.Object)unit.transform.Find("ExteriorModules")) return;
-			Component[] exteriorParts = ((Component)unit.transform.Find("ExteriorModules")).GetComponentsInChildren(typeof(Transform));
-			UnityRuntimeServices.Update(unitEnumerator, (object)unit);
-			Component[] interiorParts = ((Component)unit.transform.Find("InteriorModules")).GetComponentsInChildren(typeof(Transform));
-			UnityRuntimeServices.Update(unitEnumerator, (object)unit);
+			if (!(bool)unit) return;
+			if (!(bool)unit.transform.Find("ExteriorModules")) return;
+			Component[] exteriorParts = unit.transform.Find("ExteriorModules").GetComponentsInChildren(typeof(Transform));
+			UnityRuntimeServices.Update(unitEnumerator, unit);
+			Component[] interiorParts = unit.transform.Find("InteriorModules").GetComponentsInChildren(typeof(Transform));
+			UnityRuntimeServices.Update(unitEnumerator, unit);
 			// modules, ShipStatsA and the toggles rows share their index with Selectedunits, so
 			// ManageShip reads stats by the same position.
 			modules[index] = (Component[])RuntimeServices.AddArrays(typeof(Component), exteriorParts, interiorParts);
@@ -1751,27 +1751,27 @@ public class GUITest : MonoBehaviour
 				object currentPart = moduleEnumerator.Current;
 				if (!(currentPart is Transform)) currentPart = RuntimeServices.Coerce(currentPart, typeof(Transform));
 				Transform part = (Transform)currentPart;
-				if ((bool)(UnityEngine.Object)(ModuleBase)((Component)part).GetComponent(typeof(ModuleBase)))
+				if ((bool)(ModuleBase)part.GetComponent(typeof(ModuleBase)))
 				{
-					if (((ModuleBase)((Component)part).GetComponent(typeof(ModuleBase))).CheckIfWeapon())
+					if (((ModuleBase)part.GetComponent(typeof(ModuleBase))).CheckIfWeapon())
 					{
-						weaponPowerSum += ((ModuleBase)((Component)part).GetComponent(typeof(ModuleBase))).PowerPercentage;
-						UnityRuntimeServices.Update(moduleEnumerator, (object)part);
+						weaponPowerSum += ((ModuleBase)part.GetComponent(typeof(ModuleBase))).PowerPercentage;
+						UnityRuntimeServices.Update(moduleEnumerator, part);
 						weaponCount++;
-						if ((bool)(UnityEngine.Object)(RayTurret)((Component)part).GetComponent(typeof(RayTurret)) && !((RayTurret)((Component)part).GetComponent(typeof(RayTurret))).PointDefence && !((RayTurret)((Component)part).GetComponent(typeof(RayTurret))).FixedFire) CanTargetModules = true;
+						if ((bool)(RayTurret)part.GetComponent(typeof(RayTurret)) && !((RayTurret)part.GetComponent(typeof(RayTurret))).PointDefence && !((RayTurret)part.GetComponent(typeof(RayTurret))).FixedFire) CanTargetModules = true;
 					}
-					if (((ModuleBase)((Component)part).GetComponent(typeof(ModuleBase))).GetModuleType() == "Engine")
+					if (((ModuleBase)part.GetComponent(typeof(ModuleBase))).GetModuleType() == "Engine")
 					{
-						EnginePower = (int)((ModuleBase)((Component)part).GetComponent(typeof(ModuleBase))).PowerPercentage;
-						UnityRuntimeServices.Update(moduleEnumerator, (object)part);
+						EnginePower = (int)((ModuleBase)part.GetComponent(typeof(ModuleBase))).PowerPercentage;
+						UnityRuntimeServices.Update(moduleEnumerator, part);
 					}
 				}
 			}
 			// WeaponPower is the mean PowerPercentage over weapon modules; two weapons at 80 and
 			// 100 give 90. No weapons gives 0. EnginePower takes the last engine module found.
-			if (weaponCount == 0) WeaponPower = 0; else WeaponPower = (int)(weaponPowerSum / (float)weaponCount);
+			if (weaponCount == 0) WeaponPower = 0; else WeaponPower = (int)(weaponPowerSum / weaponCount);
 			ShipStatsA[index] = unit.GetComponent("ShipStats");
-			UnityRuntimeServices.Update(unitEnumerator, (object)unit);
+			UnityRuntimeServices.Update(unitEnumerator, unit);
 			index++;
 			OwnShip = true;
 		}
@@ -1789,7 +1789,7 @@ public class GUITest : MonoBehaviour
 			object current = enumerator.Current;
 			if (!(current is GameObject)) current = RuntimeServices.Coerce(current, typeof(GameObject));
 			GameObject ship = (GameObject)current;
-			if (!(bool)(UnityEngine.Object)ship)
+			if (!(bool)ship)
 			{
 				// Layout groups are closed before returning, so the Begin and End calls stay
 				// balanced.
@@ -1798,16 +1798,16 @@ public class GUITest : MonoBehaviour
 				return;
 			}
 			SelectedShip = ship;
-			UnityRuntimeServices.Update(enumerator, (object)ship);
+			UnityRuntimeServices.Update(enumerator, ship);
 			GUILayout.BeginVertical();
 			GUILayout.BeginHorizontal(new GUILayoutOption[]{GUILayout.Width(260f)});
 			// The row index follows the position in Selectedunits, the same index as ShipStatsA.
-			toggles[index, 0] = RuntimeServices.UnboxBoolean(UnityRuntimeServices.Invoke((object)typeof(GUILayout), "Toggle", new object[]{toggles[index, 0], UnityRuntimeServices.GetProperty(ShipStatsA[index], "Name")}, typeof(MonoBehaviour)));
+			toggles[index, 0] = RuntimeServices.UnboxBoolean(UnityRuntimeServices.Invoke(typeof(GUILayout), "Toggle", new object[]{toggles[index, 0], UnityRuntimeServices.GetProperty(ShipStatsA[index], "Name")}, typeof(MonoBehaviour)));
 			GUILayout.EndHorizontal();
 			if (toggles[index, 0])
 			{
 				GUILayout.BeginHorizontal(new GUILayoutOption[]{GUILayout.Width(200f)});
-				UnityRuntimeServices.Invoke((object)typeof(GUILayout), "Label", new object[]{RuntimeServices.InvokeBinaryOperator("op_Addition", (object)RuntimeServices.InvokeBinaryOperator("op_Addition", (object)RuntimeServices.InvokeBinaryOperator("op_Addition", (object)"Structure: ", UnityRuntimeServices.GetProperty(ShipStatsA[index], "HitPoints")), (object)"/"), UnityRuntimeServices.GetProperty(ShipStatsA[index], "MaxHitpoints"))}, typeof(MonoBehaviour));
+				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]{RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", "Structure: ", UnityRuntimeServices.GetProperty(ShipStatsA[index], "HitPoints")), "/"), UnityRuntimeServices.GetProperty(ShipStatsA[index], "MaxHitpoints"))}, typeof(MonoBehaviour));
 				string repairLabel = "Repair";
 				if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(ShipStatsA[index], "RepairStructureBool"))) repairLabel = "Repairing";
 				if (GUILayout.Button(repairLabel, new GUILayoutOption[]{GUILayout.Width(70f)}))
@@ -1825,8 +1825,8 @@ public class GUITest : MonoBehaviour
 				float armorSum = 0f;
 				// Each armor entry adds its percentage rounded to a whole number, then the sum is
 				// divided by 6. Six entries at 50 of 100 give 300 / 6 = 50%.
-				for (int iter = 0; RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", (object)iter, (object)UnityRuntimeServices.GetProperty(totalArmor, "length"))); iter++) armorSum += Mathf.Round(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Multiply", (object)RuntimeServices.InvokeBinaryOperator("op_Division", (object)RuntimeServices.InvokeBinaryOperator("op_Multiply", (object)RuntimeServices.GetSlice(totalArmor, string.Empty, new object[]{iter}), (object)1f), (object)RuntimeServices.GetSlice(maxArmor, string.Empty, new object[]{iter})), (object)100f)));
-				GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Av. Armor: ", (object)Mathf.Round(armorSum / 6f)), "%"));
+				for (int iter = 0; RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", iter, UnityRuntimeServices.GetProperty(totalArmor, "length"))); iter++) armorSum += Mathf.Round(RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Multiply", RuntimeServices.InvokeBinaryOperator("op_Division", RuntimeServices.InvokeBinaryOperator("op_Multiply", RuntimeServices.GetSlice(totalArmor, string.Empty, new object[] { iter }), 1f), RuntimeServices.GetSlice(maxArmor, string.Empty, new object[] { iter })), 100f)));
+				GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Av. Armor: ", Mathf.Round(armorSum / 6f)), "%"));
 				if (GUILayout.Button("Repair", new GUILayoutOption[]{GUILayout.Width(70f)}))
 				{
 					ShipStatsG = ShipStatsA[index];
@@ -1845,7 +1845,7 @@ public class GUITest : MonoBehaviour
 	{
 		// Pinned to the right 200 px of the screen. A ship is listed only while its cargo toggle
 		// (column 3) is on.
-		GUILayout.BeginArea(new Rect((float)Screen.width - 200f, 10f, 200f, (float)Screen.height - 10f));
+		GUILayout.BeginArea(new Rect(Screen.width - 200f, 10f, 200f, Screen.height - 10f));
 		GUILayout.BeginVertical();
 		int iter = 0;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(Selectedunits);
@@ -1854,7 +1854,7 @@ public class GUITest : MonoBehaviour
 			object current = enumerator.Current;
 			if (!(current is GameObject)) current = RuntimeServices.Coerce(current, typeof(GameObject));
 			GameObject ship = (GameObject)current;
-			if (!(bool)(UnityEngine.Object)ship)
+			if (!(bool)ship)
 			{
 				GUILayout.EndVertical();
 				GUILayout.EndArea();
@@ -1862,11 +1862,11 @@ public class GUITest : MonoBehaviour
 			}
 			GUILayout.BeginVertical();
 			ShipCargo cargo = (ShipCargo)ship.GetComponent(typeof(ShipCargo));
-			UnityRuntimeServices.Update(enumerator, (object)ship);
-			if ((bool)(UnityEngine.Object)cargo && toggles[iter, 3])
+			UnityRuntimeServices.Update(enumerator, ship);
+			if ((bool)cargo && toggles[iter, 3])
 			{
 				DrawCargo(ship, iter);
-				UnityRuntimeServices.Update(enumerator, (object)ship);
+				UnityRuntimeServices.Update(enumerator, ship);
 			}
 			GUILayout.EndVertical();
 			iter++;
@@ -1878,7 +1878,7 @@ public class GUITest : MonoBehaviour
 	public virtual void DrawCargo(GameObject Selected, int n)
 	{
 		ShipCargo shipCargo = (ShipCargo)Selected.GetComponent(typeof(ShipCargo));
-		toggles[n, 3] = GUILayout.Toggle(toggles[n, 3], RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Cargo: ", (object)shipCargo.UsedCargoSpace), " / "), (object)shipCargo.TotalCargoSpace));
+		toggles[n, 3] = GUILayout.Toggle(toggles[n, 3], RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Cargo: ", shipCargo.UsedCargoSpace), " / "), shipCargo.TotalCargoSpace));
 		Array tradeNames = shipCargo.TradeName;
 		int[] tradeAmounts = shipCargo.TradeAmount;
 		GUILayout.BeginVertical();
@@ -1887,9 +1887,9 @@ public class GUITest : MonoBehaviour
 		for (int iter = 0; iter < tradeNames.length; iter++) if (tradeAmounts[iter] > 0)
 			{
 				GUILayout.BeginHorizontal();
-				UnityRuntimeServices.Invoke((object)typeof(GUILayout), "Label", new object[]{tradeNames[iter], GUILayout.Width(70f)}, typeof(MonoBehaviour));
-				GUILayout.Label(RuntimeServices.op_Addition((object)tradeAmounts[iter], string.Empty), new GUILayoutOption[]{GUILayout.Width(30f)});
-				if (GUILayout.Button("Drop cargo (50)", new GUILayoutOption[]{GUILayout.Width(110f)})) UnityRuntimeServices.Invoke((object)Selected.GetComponent("ShipCargo"), "ReleaseCargoAmount", new object[]{iter, 200}, typeof(MonoBehaviour));
+				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]{tradeNames[iter], GUILayout.Width(70f)}, typeof(MonoBehaviour));
+				GUILayout.Label(RuntimeServices.op_Addition(tradeAmounts[iter], string.Empty), new GUILayoutOption[]{GUILayout.Width(30f)});
+				if (GUILayout.Button("Drop cargo (50)", new GUILayoutOption[]{GUILayout.Width(110f)})) UnityRuntimeServices.Invoke(Selected.GetComponent("ShipCargo"), "ReleaseCargoAmount", new object[]{iter, 200}, typeof(MonoBehaviour));
 				GUILayout.EndHorizontal();
 			}
 		GUILayout.EndVertical();
@@ -1911,7 +1911,7 @@ public class GUITest : MonoBehaviour
 	public virtual void ExitArea()
 	{
 		// Draws nothing while there is no player ship.
-		if (!(bool)(UnityEngine.Object)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip) return;
+		if (!(bool)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip) return;
 		if (GameSettings.GetInstance().ExitSceneAllowed)
 		{
 			// In the tutorial with ExitAvailable set, Yes clears units, tutorial ships and player
@@ -1928,9 +1928,9 @@ public class GUITest : MonoBehaviour
 						LeaveArea = false;
 						ExititingArea = true;
 						UnitManager.GetInstance().ClearArrays();
-						if ((bool)(UnityEngine.Object)GameObject.Find("14FleetManageMent")) ((FleetTutorial)GameObject.Find("14FleetManageMent").GetComponent(typeof(FleetTutorial))).ClearExtraShips();
+						if ((bool)GameObject.Find("14FleetManageMent")) ((FleetTutorial)GameObject.Find("14FleetManageMent").GetComponent(typeof(FleetTutorial))).ClearExtraShips();
 						GameObject.Find("PlayerManager").SendMessage("ClearPlayerData");
-						((TimeControl)((Component)transform).GetComponent(typeof(TimeControl))).InputDisabled = true;
+						((TimeControl)transform.GetComponent(typeof(TimeControl))).InputDisabled = true;
 						if (Application.loadedLevelName == "TutorialScene")
 						{
 							ExititingArea = true;
@@ -1964,11 +1964,11 @@ public class GUITest : MonoBehaviour
 						// ExititingArea stops OnGUI drawing from the next pass, so the dialog does
 						// not reappear during the exit.
 						ExititingArea = true;
-						((TimeControl)((Component)transform).GetComponent(typeof(TimeControl))).InputDisabled = true;
+						((TimeControl)transform.GetComponent(typeof(TimeControl))).InputDisabled = true;
 						if (Application.loadedLevelName == "TutorialScene")
 						{
 							UnitManager.GetInstance().ClearArrays();
-							if ((bool)(UnityEngine.Object)GameObject.Find("14FleetManageMent")) ((FleetTutorial)GameObject.Find("14FleetManageMent").GetComponent(typeof(FleetTutorial))).ClearExtraShips();
+							if ((bool)GameObject.Find("14FleetManageMent")) ((FleetTutorial)GameObject.Find("14FleetManageMent").GetComponent(typeof(FleetTutorial))).ClearExtraShips();
 							Application.LoadLevel("StartMenu");
 							Time.timeScale = 1f;
 							return;
@@ -2011,26 +2011,26 @@ public class GUITest : MonoBehaviour
 				object current = enumerator.Current;
 				if (!(current is Transform)) current = RuntimeServices.Coerce(current, typeof(Transform));
 				Transform ship = (Transform)current;
-				MonoBehaviour spaceShip = (MonoBehaviour)((Component)ship).GetComponent("SpaceShip");
-				UnityRuntimeServices.Update(enumerator, (object)ship);
-				if ((bool)(UnityEngine.Object)spaceShip) ((Behaviour)spaceShip).enabled = false;
+				MonoBehaviour spaceShip = (MonoBehaviour)ship.GetComponent("SpaceShip");
+				UnityRuntimeServices.Update(enumerator, ship);
+				if ((bool)spaceShip) spaceShip.enabled = false;
 				Component[] behaviours = fleets[fleetIndex].GetComponentsInChildren(typeof(MonoBehaviour));
 				int behaviourIndex = 0;
 				int behaviourCount = behaviours.Length;
 				while (behaviourIndex < behaviourCount)
 				{
-					((Behaviour)(MonoBehaviour)behaviours[behaviourIndex]).enabled = false;
+					((MonoBehaviour)behaviours[behaviourIndex]).enabled = false;
 					behaviourIndex++;
 				}
-				if ((bool)(UnityEngine.Object)((Component)ship).transform.Find("Selected"))
+				if ((bool)ship.transform.Find("Selected"))
 				{
-					((Component)((Component)ship).transform.Find("Selected")).renderer.enabled = false;
-					UnityRuntimeServices.Update(enumerator, (object)ship);
+					ship.transform.Find("Selected").renderer.enabled = false;
+					UnityRuntimeServices.Update(enumerator, ship);
 				}
-				if ((bool)(UnityEngine.Object)((Component)ship).transform.Find("MoveRing"))
+				if ((bool)ship.transform.Find("MoveRing"))
 				{
-					((Component)((Component)ship).transform.Find("MoveRing")).renderer.enabled = false;
-					UnityRuntimeServices.Update(enumerator, (object)ship);
+					ship.transform.Find("MoveRing").renderer.enabled = false;
+					UnityRuntimeServices.Update(enumerator, ship);
 				}
 			}
 			fleetIndex++;
@@ -2039,7 +2039,7 @@ public class GUITest : MonoBehaviour
 		GameObject.Find("GameControlSolarMap").SendMessage("LoadSolar");
 	}
 
-	public virtual void UpdateMovement(float CMovement) => RuntimeServices.SetProperty((object)((Component)((Component)transform).transform.Find("Movement")).GetComponent("GUIText"), "text", (object)RuntimeServices.op_Addition("Movement remaining : ", (object)CMovement));
+	public virtual void UpdateMovement(float CMovement) => RuntimeServices.SetProperty(transform.transform.Find("Movement").GetComponent("GUIText"), "text", RuntimeServices.op_Addition("Movement remaining : ", CMovement));
 
 	public virtual void ShipSelected(bool SS) => ShipSelectedB = SS;
 
@@ -2065,8 +2065,8 @@ public class GUITest : MonoBehaviour
 		// until a volume is stored.
 		if (Input.GetMouseButtonUp(0))
 		{
-			((Component)this).audio.volume = PlayerPrefs.GetFloat("EffectVolume");
-			((Component)this).audio.Play();
+			audio.volume = PlayerPrefs.GetFloat("EffectVolume");
+			audio.Play();
 		}
 	}
 

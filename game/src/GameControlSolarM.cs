@@ -177,8 +177,8 @@ public class GameControlSolarM : MonoBehaviour
    	/// </summary>
    	public virtual new int CheckShips()
 	{
-		int length1 = ((global::System.Array)PlayerShips).Length;
-		for (int i = 0; i < ((global::System.Array)PlayerShips).Length; i++)
+		int length1 = PlayerShips.Length;
+		for (int i = 0; i < PlayerShips.Length; i++)
 		{
 			if (!(bool)PlayerShips[i])
 			{
@@ -188,7 +188,7 @@ public class GameControlSolarM : MonoBehaviour
 				PlayerShips = ((GameObject[])(pss.ToBuiltin(typeof(GameObject))));
 			}
 		}
-		return ((global::System.Array)PlayerShips).Length;
+		return PlayerShips.Length;
 	}
 
    	/// <summary>
@@ -406,7 +406,7 @@ public class GameControlSolarM : MonoBehaviour
    	public virtual new void EnableForSolarSystem(GameObject[] AllObj)
 	{
 		GameObject[] allRange = AllObj;
-		int length = ((global::System.Array)allRange).Length;
+		int length = allRange.Length;
 		for (int num = 0; (num < length); num++)
 		{
 			if (!(bool)allRange[num])
@@ -459,7 +459,7 @@ public class GameControlSolarM : MonoBehaviour
 				Component[] allBehaviours = child2.GetComponentsInChildren(typeof(MonoBehaviour));
 				global::UnityScript.Lang.UnityRuntimeServices.Update(iterator, child2);
 				Component[] array = allBehaviours;
-				int length2 = ((global::System.Array)array).Length;
+				int length2 = array.Length;
 				for (int i = 0; i < length2; i++)
 				{
 					if ((bool)(MonoBehaviour)array[i])
@@ -470,7 +470,7 @@ public class GameControlSolarM : MonoBehaviour
 				Component[] allColls = child2.GetComponentsInChildren(typeof(Collider));
 				global::UnityScript.Lang.UnityRuntimeServices.Update(iterator, child2);
 				Component[] array2 = allColls;
-				int length3 = ((global::System.Array)array2).Length;
+				int length3 = array2.Length;
 				for (int i2 = 0; i2 < length3; i2++)
 				{
 					((Collider)array2[i2]).enabled = false;
@@ -614,14 +614,14 @@ public class GameControlSolarM : MonoBehaviour
 				battleship.SendMessage("StopMoving");
 				Component[] allBehaviours = battleship.GetComponentsInChildren(typeof(MonoBehaviour));
 				Component[] array = allBehaviours;
-				int length = ((global::System.Array)array).Length;
+				int length = array.Length;
 				for (int num = 0; (num < length); num++)
 				{
 					((MonoBehaviour)array[num]).enabled = true;
 				}
 				Component[] allColls = battleship.GetComponentsInChildren(typeof(Collider));
 				Component[] array2 = allColls;
-				int length2 = ((global::System.Array)array2).Length;
+				int length2 = array2.Length;
 				for (int i = 0; (i < length2); i++)
 				{
 					((Collider)array2[i]).collider.enabled = true;
@@ -636,7 +636,7 @@ public class GameControlSolarM : MonoBehaviour
 		}
 		// Enemy-tagged objects are registered even if they are not in either list.
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
-		int length1 = ((global::System.Array)enemies).Length;
+		int length1 = enemies.Length;
 		for (int num2 = 0; (num2 < length1); num2++)
 		{
 			enemies[num2].SendMessage("AddToUnitManager");
@@ -756,7 +756,7 @@ public class GameControlSolarM : MonoBehaviour
 				Component[] allBehaviours = battleshipTransform.GetComponentsInChildren(typeof(MonoBehaviour));
 				global::UnityScript.Lang.UnityRuntimeServices.Update(iterator, battleshipTransform);
 				Component[] array = allBehaviours;
-				int length = ((global::System.Array)array).Length;
+				int length = array.Length;
 				for (int num = 0; (num < length); num++)
 				{
 					((MonoBehaviour)array[num]).enabled = true;
@@ -764,7 +764,7 @@ public class GameControlSolarM : MonoBehaviour
 				Component[] allColls = battleshipTransform.GetComponentsInChildren(typeof(Collider));
 				global::UnityScript.Lang.UnityRuntimeServices.Update(iterator, battleshipTransform);
 				Component[] array2 = allColls;
-				int length2 = ((global::System.Array)array2).Length;
+				int length2 = array2.Length;
 				for (int i = 0; (i < length2); i++)
 				{
 					((Collider)array2[i]).collider.enabled = true;
@@ -785,7 +785,7 @@ public class GameControlSolarM : MonoBehaviour
 			global::UnityScript.Lang.UnityRuntimeServices.Update(iterator, battleshipTransform);
 		}
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
-		int length1 = ((global::System.Array)enemies).Length;
+		int length1 = enemies.Length;
 		for (int num2 = 0; (num2 < length1); num2++)
 		{
 			enemies[num2].SendMessage("AddToUnitManager");
@@ -798,7 +798,7 @@ public class GameControlSolarM : MonoBehaviour
 
    	public virtual new void DisableEnable(GameObject Attackee)
 	{
-		DisableEnable(Attackee, (GameObject)null);
+		DisableEnable(Attackee, null);
 	}
 
    	/// <summary>
@@ -1062,7 +1062,7 @@ public class GameControlSolarM : MonoBehaviour
 		EnableForSolarSystem(AllObj);
 		int num = 0;
 		GameObject[] allGo = AllObj;
-		int length = ((global::System.Array)allGo).Length;
+		int length = allGo.Length;
 		for (; (num < length); num++)
 		{
 			if ((bool)allGo[num])
@@ -1112,7 +1112,7 @@ public class GameControlSolarM : MonoBehaviour
 					Component[] allRig = child2.GetComponentsInChildren(typeof(Rigidbody));
 					global::UnityScript.Lang.UnityRuntimeServices.Update(iterator2, child2);
 					Component[] array = allRig;
-					int length2 = ((global::System.Array)array).Length;
+					int length2 = array.Length;
 					for (int i = 0; (i < length2); i++)
 					{
 						((Rigidbody)array[i]).isKinematic = true;

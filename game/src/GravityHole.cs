@@ -8,10 +8,10 @@ using UnityScript.Lang;
 [System.Serializable]
 public class GravityHole : MonoBehaviour
 {
-    public float DamageMod = (float)1;
+    public float DamageMod = 1;
     public int Range = 400;
     public int DamageRange = 400;
-    public float Force = (float)400;
+    public float Force = 400;
     /// <summary>
     /// Rebuilt on every scan; FixedUpdate applies force only to bodies in the latest list.
     /// </summary>
@@ -20,7 +20,7 @@ public class GravityHole : MonoBehaviour
     public virtual void Start()
     {
         // This object is discarded, so the scan starts without any delay.
-        new WaitForSeconds((float)1);
+        new WaitForSeconds(1);
         StartCoroutine(CheckForObjects());
     }
     /// <summary>
@@ -52,9 +52,9 @@ public class GravityHole : MonoBehaviour
                         {
                             // Damage grows as the body gets closer: with DamageRange 400 and
                             // DamageMod 1, a body at 100 takes 4, one at 200 takes 2.
-                            child.SendMessage("ApplyPressureDamage", Mathf.RoundToInt((float)DamageRange / dist * DamageMod), SendMessageOptions.DontRequireReceiver);
+                            child.SendMessage("ApplyPressureDamage", Mathf.RoundToInt(DamageRange / dist * DamageMod), SendMessageOptions.DontRequireReceiver);
                             UnityRuntimeServices.Update(enumerator, child);
-                            Debug.DrawLine(transform.position, child.transform.position, Color.red, (float)1);
+                            Debug.DrawLine(transform.position, child.transform.position, Color.red, 1);
                             UnityRuntimeServices.Update(enumerator, child);
                         }
                     }
@@ -98,8 +98,8 @@ public class GravityHole : MonoBehaviour
     public virtual void OnDrawGizmosSelected()
     {
         Gizmos.color = Color.white;
-        Gizmos.DrawWireSphere(transform.position, (float)Range);
+        Gizmos.DrawWireSphere(transform.position, Range);
         Gizmos.color = Color.red;
-        Gizmos.DrawWireSphere(transform.position, (float)DamageRange);
+        Gizmos.DrawWireSphere(transform.position, DamageRange);
     }
 }

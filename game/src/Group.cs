@@ -203,7 +203,7 @@ public class Group : MonoBehaviour
 			}
 			// Copy of GroupList, so claiming ships removes them from the copy and never from the
 			// group itself.
-			Array groupArray = new Array((IEnumerable)GroupList);
+			Array groupArray = new Array(GroupList);
  
 	        foreach(GameObject go in FormationArray)
 	        {
@@ -664,7 +664,7 @@ public class Group : MonoBehaviour
 		int lowestSpeed = GetLowestSpeed();
 		
 		print(FormationArray.length);
-		Array groupArray = new Array((IEnumerable)GroupList);
+		Array groupArray = new Array(GroupList);
 		
 		print("MoveFormation");
 		
@@ -686,7 +686,7 @@ public class Group : MonoBehaviour
 		int lowestSpeed = GetLowestSpeed();
 		
 		print(FormationArray.length);
-		Array groupArray = new Array((IEnumerable)GroupList);
+		Array groupArray = new Array(GroupList);
 		
 		print("MoveFormation");
 		

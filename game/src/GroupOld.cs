@@ -78,7 +78,7 @@ public class GroupOld : MonoBehaviour
         }
         Vector3 Direction = this.TargetDestination - this.transform.position;
         Direction = (Direction).normalized;
-        this.transform.Translate((Vector3) (Velocity * Direction));
+        this.transform.Translate(Velocity * Direction);
     }
     public virtual void Start()
 {
@@ -111,7 +111,7 @@ public class GroupOld : MonoBehaviour
         {
             while (enumerator.MoveNext())
             {
-                object obj = ((object) enumerator.Current);
+                object obj = enumerator.Current;
                 var S = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                 float xAxis = this.transform.position.x + xO;
                 float yAxis = this.transform.position.y + YO;
@@ -152,12 +152,12 @@ public class GroupOld : MonoBehaviour
         {
             while (enumerator.MoveNext())
             {
-                object obj = ((object) enumerator.Current);
+                object obj = enumerator.Current;
                 var t = (obj is Transform) ? ((Transform) obj) : ((Transform) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(Transform)));
                 if ((bool) t)
                 {
-                    UnityEngine.Object.Destroy((UnityEngine.Object) t.gameObject);
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) t);
+                    UnityEngine.Object.Destroy(t.gameObject);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, t);
                 }
             }
         }
@@ -231,18 +231,18 @@ public class GroupOld : MonoBehaviour
         {
             while (enumerator.MoveNext())
             {
-                object obj = ((object) enumerator.Current);
+                object obj = enumerator.Current;
                 var o = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                 if ((bool) o)
                 {
                     Component m = o.GetComponent("ArmyController");
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) o);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, o);
                     // ArmyController is tried first and Fighter is the fallback. The range is read
                     // by name through late binding, so the component must expose MoveRange.
                     if (m == null)
                     {
                         m = o.GetComponent("Fighter");
-                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) o);
+                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator, o);
                     }
                     {
                         this.MoveRangeAverage = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", this.MoveRangeAverage, UnityScript.Lang.UnityRuntimeServices.GetProperty(m, "MoveRange")));
@@ -266,7 +266,7 @@ public class GroupOld : MonoBehaviour
         {
             while (enumerator.MoveNext())
             {
-                object obj = ((object) enumerator.Current);
+                object obj = enumerator.Current;
                 var l = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                 Empty++;
                 // Empty tracks the live index of each entry visited, and a destroyed entry is
@@ -288,7 +288,7 @@ public class GroupOld : MonoBehaviour
         {
             while (enumerator.MoveNext())
             {
-                object obj = ((object) enumerator.Current);
+                object obj = enumerator.Current;
                 var t = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                 Empty++;
                 if (!t) this.Target.RemoveAt(Empty--);
@@ -311,13 +311,13 @@ public class GroupOld : MonoBehaviour
         {
             while (enumerator.MoveNext())
             {
-                object obj = ((object) enumerator.Current);
+                object obj = enumerator.Current;
                 var S = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                 if ((bool) S)
                 {
                     // Only live members add to the sum.
                     GroupPosition += S.transform.position;
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) S);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, S);
                 }
             }
         }
@@ -341,16 +341,16 @@ public class GroupOld : MonoBehaviour
         {
             while (enumerator.MoveNext())
             {
-                object obj = ((object) enumerator.Current);
+                object obj = enumerator.Current;
                 var T = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                 if ((bool) T)
                 {
                     Component m = T.GetComponent("ArmyController");
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) T);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, T);
                     if (m == null)
                     {
                         m = T.GetComponent("Fighter");
-                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) T);
+                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator, T);
                     }
                     {
                         this.AttackRangeAverage = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", this.AttackRangeAverage, UnityScript.Lang.UnityRuntimeServices.GetProperty(m, "AttackRange")));
@@ -376,12 +376,12 @@ public class GroupOld : MonoBehaviour
         {
             while (enumerator.MoveNext())
             {
-                object obj = ((object) enumerator.Current);
+                object obj = enumerator.Current;
                 var t = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                 if ((bool) t)
                 {
                     Component m = t.GetComponent("ArmyController");
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) t);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, t);
                     if ((bool) m)
                     {
                         if (
@@ -399,7 +399,7 @@ public class GroupOld : MonoBehaviour
                     {
                         // Members without an ArmyController are read as a Fighter.
                         m = t.GetComponent("Fighter");
-                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) t);
+                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator, t);
                         if (
                             Boo.Lang.Runtime.RuntimeServices.ToBool(
                                 Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator(
@@ -433,14 +433,14 @@ public class GroupOld : MonoBehaviour
         {
             while (enumerator.MoveNext())
             {
-                object obj = ((object) enumerator.Current);
+                object obj = enumerator.Current;
                 var T = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                 if ((bool) T)
                 {
                     this.GroupList.Add(T);
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) T);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, T);
                     UnityEngine.MonoBehaviour.print(T.name);
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) T);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, T);
                 }
             }
         }
@@ -486,7 +486,7 @@ public class GroupOld : MonoBehaviour
             {
                 while (enumerator.MoveNext())
                 {
-                    object obj = ((object) enumerator.Current);
+                    object obj = enumerator.Current;
                     var ohGod = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                     // StopMoving is sent to each live member. DontRequireReceiver keeps members
                     // without the method from raising errors.
@@ -524,7 +524,7 @@ public class GroupOld : MonoBehaviour
         {
             while (enumerator.MoveNext())
             {
-                object obj = ((object) enumerator.Current);
+                object obj = enumerator.Current;
                 var EGhod = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                 // Empty counts destroyed entries too, so member i still pairs with slot i after a
                 // skip.
@@ -544,11 +544,11 @@ public class GroupOld : MonoBehaviour
                                 Formation,
                                 "transform"),
                             "localPosition")));
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) EGhod);
+                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, EGhod);
                 EGhod.SendMessage(
                     "SetSpeed",
                     sSpeed);
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) EGhod);
+                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, EGhod);
                 // Members are also told the slot's world rotation, so they face the formation's
                 // heading on arrival.
                 EGhod.SendMessage(
@@ -558,7 +558,7 @@ public class GroupOld : MonoBehaviour
                             Formation,
                             "transform"),
                         "rotation"));
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) EGhod);
+                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, EGhod);
             }
         }
         finally
@@ -582,7 +582,7 @@ public class GroupOld : MonoBehaviour
             {
                 while (enumerator.MoveNext())
                 {
-                    object obj = ((object) enumerator.Current);
+                    object obj = enumerator.Current;
                     var EGhod = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                     if (!(bool) EGhod) continue;
                     // Each unit keeps its current offset from the centre. A unit at
@@ -590,15 +590,15 @@ public class GroupOld : MonoBehaviour
                     EGhod.SendMessage(
                         "MoveDestinationTexture",
                         destinationPoint + (EGhod.transform.position - this.transform.position));
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) EGhod);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, EGhod);
                     EGhod.SendMessage(
                         "SetSpeed",
                         tSpeed);
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) EGhod);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, EGhod);
                     EGhod.SendMessage(
                         "SetTargetDirection",
                         destinationPoint + (EGhod.transform.position - this.transform.position));
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) EGhod);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, EGhod);
                 }
             }
             finally
@@ -617,12 +617,12 @@ public class GroupOld : MonoBehaviour
         {
             while (enumerator.MoveNext())
             {
-                object obj = ((object) enumerator.Current);
+                object obj = enumerator.Current;
                 var j = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                 if ((bool) j)
                 {
                     j.SendMessage("GroupAttack", this.Enemy);
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) j);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, j);
                 }
             }
         }
@@ -650,12 +650,12 @@ public class GroupOld : MonoBehaviour
         {
             while (enumerator.MoveNext())
             {
-                object obj = ((object) enumerator.Current);
+                object obj = enumerator.Current;
                 var j = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                 if ((bool) j)
                 {
                     j.SendMessage("GroupAttack", this.Enemy);
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) j);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, j);
                 }
             }
         }
@@ -690,17 +690,17 @@ public class GroupOld : MonoBehaviour
             {
                 while (enumerator.MoveNext())
                 {
-                    object obj = ((object) enumerator.Current);
+                    object obj = enumerator.Current;
                     var go = (obj is GameObject) ? ((GameObject) obj) : ((GameObject) Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(GameObject)));
                     Empty++;
                     if (go)
                     {
                         Vector3 diff = this.transform.position - go.transform.position;
-                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) go);
+                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator, go);
                         if (diff.magnitude < distance)
                         {
                             closest = go;
-                            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object) go);
+                            UnityScript.Lang.UnityRuntimeServices.Update(enumerator, go);
                             distance = (int) diff.magnitude;
                         }
                     }

@@ -12,7 +12,7 @@ public class GuiDamage : MonoBehaviour
 	public float MoveUpSpeed = 3f;
 	public float Mod = 10f;
 	public float TimeAlive = 1.5f;
-	public Rect GuiRect = new Rect((float)0, (float)0, (float)100, (float)30);
+	public Rect GuiRect = new Rect(0, 0, 100, 30);
 	public string Damage = "33";
 	public float MoveUpAmount;
 	public GUISkin GSkin;

@@ -229,7 +229,7 @@ public class HackingModule : MonoBehaviour
 		Array ModulesList = new Array();
 		Transform Module = null;
 		
-		ModulesList = new Array((IEnumerable)targetShipStats.ModulesList);
+		ModulesList = new Array(targetShipStats.ModulesList);
 	
 		//Have to remove Internal armor and structure from list of getting hit
 		for(int i = 0; i < ModulesList.length ;i++){
@@ -253,7 +253,7 @@ public class HackingModule : MonoBehaviour
 		Array ModulesList = new Array();
 		Transform Module = null;
 		
-		ModulesList = new Array((IEnumerable)targetShipStats.ModulesList);
+		ModulesList = new Array(targetShipStats.ModulesList);
 		
 		//Have to remove Internal armor and structure from list of getting hit
 		for(int i = 0; i < ModulesList.length ;i++){
@@ -281,7 +281,7 @@ public class HackingModule : MonoBehaviour
 		Array ModulesList = new Array();
 		Transform Module = null;
 		
-		ModulesList = new Array((IEnumerable)targetShipStats.ModulesList);
+		ModulesList = new Array(targetShipStats.ModulesList);
 		
 		//Have to remove Internal armor and structure from list of getting hit
 		for(int i = 0; i < ModulesList.length ;i++){

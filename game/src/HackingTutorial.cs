@@ -39,11 +39,11 @@ public class HackingTutorial : UnityEngine.MonoBehaviour
 	public System.String Hackingmethods_ = @"Hacking methods";
 	public System.String Hackingtarget_ = @"Hacking target";
 	protected bool ContainedWithin;
-	protected UnityEngine.Rect windowRect = new UnityEngine.Rect((float) 0, (float) 375, (float) 260, (float) 250);
+	protected UnityEngine.Rect windowRect = new UnityEngine.Rect(0, 375, 260, 250);
 	protected UnityEngine.GameObject audioMessage;
 	public float audioVolume = 0.2F;
 	public UnityEngine.Vector2 scrollViewVectorSM = new UnityEngine.Vector2(0, 0);
-	protected float BoxWidth = (float) 50;
+	protected float BoxWidth = 50;
 	protected float BoxHeight = 62.5F;
 	public int MaxTutorialNumber = 2;
 	public int CurrentTutorialNumber = 1;
@@ -102,7 +102,7 @@ public class HackingTutorial : UnityEngine.MonoBehaviour
 		System.String[] array = null;
 		// Splits on "\n" only, so with CRLF files every label keeps a trailing '\r'. The fixed row
 		// indices below must stay in step with the label file.
-		array = ts.Split(new System.Char[]{(System.Char) "\n"[0]});
+		array = ts.Split(new System.Char[]{ "\n"[0] });
 		this.Hackingmethods_ = array[653];
 		this.Hackingtarget_ = array[654];
 		this.TutorialText = array[226];
@@ -182,7 +182,7 @@ public class HackingTutorial : UnityEngine.MonoBehaviour
 	
 	public virtual bool IsCameraViewingMessageFrom()
 	{
-		return (!(((CameraNumpadMove) CamC.GetComponent(typeof(CameraNumpadMove))).GetTarget() == (UnityEngine.GameObject) MessageFrom) ? 0 : 1) != 0;
+		return (!(((CameraNumpadMove) CamC.GetComponent(typeof(CameraNumpadMove))).GetTarget() == MessageFrom) ? 0 : 1) != 0;
 	}
 	
 	/// <summary>
@@ -205,7 +205,7 @@ public class HackingTutorial : UnityEngine.MonoBehaviour
 	public virtual void  OnGUI()
 	{
 		UnityEngine.GUI.depth = - 1000;
-		if (((UnityEngine.GameObject) UnityEngine.GameObject.Find("GUIInGameMenu")) && ((InGameGUI) UnityEngine.GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI))).showGUI)
+		if (UnityEngine.GameObject.Find("GUIInGameMenu") && ((InGameGUI) UnityEngine.GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI))).showGUI)
 			return ;
 		if (ShowWindow)
 		{
@@ -245,7 +245,7 @@ public class HackingTutorial : UnityEngine.MonoBehaviour
 	public virtual void  EventWindow(int windowID)
 	{
 		UnityEngine.GUILayout.BeginHorizontal();
-		UnityEngine.GUILayout.BeginVertical(UnityEngine.GUILayout.Height((float) 65));
+		UnityEngine.GUILayout.BeginVertical(UnityEngine.GUILayout.Height(65));
 		// The step counter is 1-based: the enum value plus one, shown over MaxTutorialNumber, for
 		// example "1 / 2".
 		UnityEngine.GUILayout.Label(((int) TutorialStep + 1) + " / " + MaxTutorialNumber, "TutNumber");
@@ -265,7 +265,7 @@ public class HackingTutorial : UnityEngine.MonoBehaviour
 		if (TutorialStep == TutorialE.first)
 		{
 			UnityEngine.GUILayout.BeginHorizontal();
-			if (UnityEngine.GUILayout.Button(Hackingtarget_, UnityEngine.GUILayout.Width((float) 130)))
+			if (UnityEngine.GUILayout.Button(Hackingtarget_, UnityEngine.GUILayout.Width(130)))
 			{
 				MessageText = TryHackTargetText;
 				// Spawns a target only when none exists. Wrecks from earlier targets are detonated
@@ -280,7 +280,7 @@ public class HackingTutorial : UnityEngine.MonoBehaviour
 					UnityEngine.Camera.main.SendMessage("SmoothMoveToo", TargetShip, UnityEngine.SendMessageOptions.DontRequireReceiver);
 				}
 			}
-			if (UnityEngine.GUILayout.Button(Hackingmethods_, UnityEngine.GUILayout.Width((float) 130)))
+			if (UnityEngine.GUILayout.Button(Hackingmethods_, UnityEngine.GUILayout.Width(130)))
 				MessageText = MethodsText;
 		}
 		UnityEngine.GUILayout.EndHorizontal();

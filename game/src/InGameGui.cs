@@ -399,7 +399,7 @@ public class InGameGUI : MonoBehaviour
 				// menu.
 				if(((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).LoadingData){return;}
 				if(((LoadScene)GameObject.Find("GameControl").GetComponent(typeof(LoadScene))).ShowLoadScreen){return;}
-				if(GameObject.Find("Gui")){((Transform)GameObject.Find("Gui").transform).SendMessage("ToggleAllFalse", SendMessageOptions.DontRequireReceiver);}
+				if(GameObject.Find("Gui")){ GameObject.Find("Gui").transform.SendMessage("ToggleAllFalse", SendMessageOptions.DontRequireReceiver);}
 				if(GameObject.Find("GUI") && (StartMenuDemo)GameObject.Find("GUI").GetComponent(typeof(StartMenuDemo)) && ((StartMenuDemo)GameObject.Find("GUI").GetComponent(typeof(StartMenuDemo))).ShowLoadingProgress){return;}
 				if(InputC.inputEnabled){StartCoroutine(ShowInGameGui());}
 			}
@@ -408,7 +408,7 @@ public class InGameGUI : MonoBehaviour
 		{
 			if((Input.GetKeyDown(KeyCode.Escape)))
 			{
-				if(GameObject.Find("Gui")){((Transform)GameObject.Find("Gui").transform).SendMessage("ToggleAllFalse", SendMessageOptions.DontRequireReceiver);}
+				if(GameObject.Find("Gui")){ GameObject.Find("Gui").transform.SendMessage("ToggleAllFalse", SendMessageOptions.DontRequireReceiver);}
 				if(((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).LoadingData){return;}
 				if(((LoadScene)GameObject.Find("GameControl").GetComponent(typeof(LoadScene))).ShowLoadScreen){return;}
 				if(GameObject.Find("GUI") && (StartMenuDemo)GameObject.Find("GUI").GetComponent(typeof(StartMenuDemo)) && ((StartMenuDemo)GameObject.Find("GUI").GetComponent(typeof(StartMenuDemo))).ShowLoadingProgress){return;}
@@ -530,7 +530,7 @@ public class InGameGUI : MonoBehaviour
 			SetLanguage(Language);
 			if(GameObject.Find("Gui")){((TimeControl)GameObject.Find("Gui").transform.GetComponent(typeof(TimeControl))).InputDisabled = true;}
 			yield return new WaitForEndOfFrame();
-			((Transform)GameObject.Find("Gui").transform).SendMessage("PauseAudio", SendMessageOptions.DontRequireReceiver);
+			GameObject.Find("Gui").transform.SendMessage("PauseAudio", SendMessageOptions.DontRequireReceiver);
 			((TimeControl)GameObject.Find("Gui").GetComponent(typeof(TimeControl))).MenuPausetoggle(true);
 			GameObject.Find("Gui").SendMessage("AllGUIBool", false);
 			((Behaviour)CamC.GetComponent("Blur")).enabled = true;
@@ -543,7 +543,7 @@ public class InGameGUI : MonoBehaviour
 		else
 		{
 			if(GameObject.Find("Gui")){((TimeControl)GameObject.Find("Gui").transform.GetComponent(typeof(TimeControl))).InputDisabled = false;}
-			((Transform)GameObject.Find("Gui").transform).SendMessage("ResumeAudio", SendMessageOptions.DontRequireReceiver);
+			GameObject.Find("Gui").transform.SendMessage("ResumeAudio", SendMessageOptions.DontRequireReceiver);
 			StartCoroutine(SetFirstResolutionSettings());
 			if(GameObject.Find("SaveGameManager")){((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).ShowSaveGameWindow = false;}
 			yield return new WaitForEndOfFrame();
@@ -643,7 +643,7 @@ public class InGameGUI : MonoBehaviour
 			// Closing starts a separate routine that restores music volume and the key snapshot.
 			// It then waits a frame before unpausing.
 			StartCoroutine(CloseInGameGui());
-			if(GameObject.Find("Gui")){((Transform)GameObject.Find("Gui").transform).SendMessage("ResumeAudio", SendMessageOptions.DontRequireReceiver);}
+			if(GameObject.Find("Gui")){ GameObject.Find("Gui").transform.SendMessage("ResumeAudio", SendMessageOptions.DontRequireReceiver);}
 			
 			
 		}
@@ -677,7 +677,7 @@ public class InGameGUI : MonoBehaviour
 			yield return new WaitForEndOfFrame();
 			if(GameObject.Find("Gui"))
 			{
-				((Transform)GameObject.Find("Gui").transform).SendMessage("PauseAudio", SendMessageOptions.DontRequireReceiver);
+				GameObject.Find("Gui").transform.SendMessage("PauseAudio", SendMessageOptions.DontRequireReceiver);
 				((TimeControl)GameObject.Find("Gui").GetComponent(typeof(TimeControl))).MenuPausetoggle(true);
 				GameObject.Find("Gui").SendMessage("AllGUIBool", false);
 			}
@@ -821,14 +821,14 @@ public class InGameGUI : MonoBehaviour
 		{
 			if(Screen.width != originalRes[PlayerPrefs.GetInt("_currentResolutionIndex")].width)
 			{
-				((Transform)transform).SendMessage("TryChangeResolution", PlayerPrefs.GetInt("_currentResolutionIndex") );
+				transform.SendMessage("TryChangeResolution", PlayerPrefs.GetInt("_currentResolutionIndex") );
 				break;
 			}
 			
 			
 			if(Screen.height != originalRes[PlayerPrefs.GetInt("_currentResolutionIndex")].height)
 			{
-				((Transform)transform).SendMessage("TryChangeResolution", PlayerPrefs.GetInt("_currentResolutionIndex") );
+				transform.SendMessage("TryChangeResolution", PlayerPrefs.GetInt("_currentResolutionIndex") );
 				break;
 			}
 			
@@ -1279,7 +1279,7 @@ public class InGameGUI : MonoBehaviour
 	/// </summary>
 	public virtual void SetPauseEvents()
 	{
-		if((GameEventManager)GameEventM)
+		if(GameEventM)
 		{
 			GameEventM.PauseOnAttacked = PauseOnAttacked;
 			GameEventM.PauseOnArmor50Perc = PauseOnArmor50Perc;
@@ -1712,7 +1712,7 @@ public class InGameGUI : MonoBehaviour
 		SaveAudio();
 		UpdateCamera();
 		SavePauseEvents();
-		((Transform)transform).SendMessage("Save",SendMessageOptions.DontRequireReceiver);
+		transform.SendMessage("Save",SendMessageOptions.DontRequireReceiver);
 	}
 	
 	public virtual void ShowGameControls()
@@ -1886,7 +1886,7 @@ public class InGameGUI : MonoBehaviour
 					BoundingBoxOn = false;
 					foreach(GameObject UnitGO1 in UnitManager.GetInstance().PlayerUnitsList)
 					{
-						GameObject UnitGO2 = (GameObject)UnitGO1;
+						GameObject UnitGO2 = UnitGO1;
 						if(UnitGO2 && UnitGO2.GetComponent(typeof(SpaceShip)))
 						{
 							((SpaceShip)UnitGO2.GetComponent(typeof(SpaceShip))).UseBoundingBoxes = false;
@@ -1901,7 +1901,7 @@ public class InGameGUI : MonoBehaviour
 					BoundingBoxOn = true;
 					foreach(GameObject UnitGO1 in UnitManager.GetInstance().PlayerUnitsList)
 					{
-						GameObject UnitGO2 = (GameObject)UnitGO1;
+						GameObject UnitGO2 = UnitGO1;
 						if(UnitGO2 && UnitGO2.GetComponent(typeof(SpaceShip)))
 						{
 							((SpaceShip)UnitGO2.GetComponent(typeof(SpaceShip))).UseBoundingBoxes = true;
@@ -2225,7 +2225,7 @@ public class InGameGUI : MonoBehaviour
 		{
 			try
 			{
-				if(go && go.transform.parent == null){((GameObject)go.gameObject).BroadcastMessage("SetLanguage",Language,SendMessageOptions.DontRequireReceiver);}
+				if(go && go.transform.parent == null){ go.gameObject.BroadcastMessage("SetLanguage",Language,SendMessageOptions.DontRequireReceiver);}
 			}
 			catch(System.Exception){}
 			yield return null;
@@ -2243,16 +2243,16 @@ public class InGameGUI : MonoBehaviour
 		GUILayout.Label(Musicvolume_);
 		// Sliders run from 0 to 1 even though the fields start at 100, so the first draw clamps
 		// any old value to 1.
-		TempmusicVolume = GUILayout.HorizontalSlider(TempmusicVolume,0,1,GUILayout.Width((float)SliderLengthEnergy));
+		TempmusicVolume = GUILayout.HorizontalSlider(TempmusicVolume,0,1,GUILayout.Width(SliderLengthEnergy));
 		// Next song is hidden in the start menus and in the solar system scene.
 		if(!Application.loadedLevelName.Contains("StartMenu") && !Application.loadedLevelName.Contains("Solar System")){if(GUILayout.Button(Nextsong_)){((MusicController)GameObject.Find("GameControl/Music").GetComponent(typeof(MusicController))).NextSong();}}
 		
 		GUILayout.Label(Captainvolume_);
-		CaptainVolume = GUILayout.HorizontalSlider(CaptainVolume,0,1,GUILayout.Width((float)SliderLengthEnergy));
+		CaptainVolume = GUILayout.HorizontalSlider(CaptainVolume,0,1,GUILayout.Width(SliderLengthEnergy));
 		GUILayout.Label(Dialogvolume_);
-		DialogVolume = GUILayout.HorizontalSlider(DialogVolume,0,1,GUILayout.Width((float)SliderLengthEnergy));
+		DialogVolume = GUILayout.HorizontalSlider(DialogVolume,0,1,GUILayout.Width(SliderLengthEnergy));
 		GUILayout.Label(Effectvolume_);
-		EffectVolume = GUILayout.HorizontalSlider(EffectVolume,0,1,GUILayout.Width((float)SliderLengthEnergy));
+		EffectVolume = GUILayout.HorizontalSlider(EffectVolume,0,1,GUILayout.Width(SliderLengthEnergy));
 		
 		GUILayout.EndArea();
 	}

@@ -664,7 +664,7 @@ public class InventoryAndMod : MonoBehaviour
         Transform hps = SelectedShip.transform.Find("ExteriorModules");
         foreach (Transform child in hps)
         {
-            if (!((Transform)child.transform.Find("HPSelect")))
+            if (!child.transform.Find("HPSelect"))
             {
                 GameObject par = (GameObject)MonoBehaviour.Instantiate(HardpointSelectedex, child.transform.position, child.transform.rotation);
                 par.name = "HPSelect";
@@ -676,7 +676,7 @@ public class InventoryAndMod : MonoBehaviour
         {
             if (child.name == "Ceres")
             {
-                if (!((Transform)child.transform.Find("HPSelect")))
+                if (!child.transform.Find("HPSelect"))
                 {
                     GameObject par = (GameObject)MonoBehaviour.Instantiate(HardpointCeres, child.transform.position, child.transform.rotation);
                     par.name = "HPSelect";
@@ -685,7 +685,7 @@ public class InventoryAndMod : MonoBehaviour
             }
             else
             {
-                if (!((Transform)child.transform.Find("HPSelect")))
+                if (!child.transform.Find("HPSelect"))
                 {
                     GameObject par = (GameObject)MonoBehaviour.Instantiate(HardpointSelectedin, child.transform.position, child.transform.rotation);
                     par.name = "HPSelect";
@@ -712,17 +712,17 @@ public class InventoryAndMod : MonoBehaviour
                         Transform extmod = ship.transform.Find("ExteriorModules");
                         foreach (Transform hp in extmod)
                         {
-                            if (((Transform)hp.transform.Find("HPSelect")))
+                            if (hp.transform.Find("HPSelect"))
                             {
-                                MonoBehaviour.Destroy(((Transform)hp.transform.Find("HPSelect")).gameObject);
+                                MonoBehaviour.Destroy(hp.transform.Find("HPSelect").gameObject);
                             }
                         }
                         Transform intmod = ship.transform.Find("InteriorModules");
                         foreach (Transform hp in intmod)
                         {
-                            if (((Transform)hp.transform.Find("HPSelect")))
+                            if (hp.transform.Find("HPSelect"))
                             {
-                                MonoBehaviour.Destroy(((Transform)hp.transform.Find("HPSelect")).gameObject);
+                                MonoBehaviour.Destroy(hp.transform.Find("HPSelect").gameObject);
                             }
                         }
                     }
@@ -747,7 +747,7 @@ public class InventoryAndMod : MonoBehaviour
         GUILayout.BeginVertical();
         for (var i = 0; i < CreaterShips.Length; i++)
         {
-            if (((GameObject)CreaterShips[i]))
+            if (CreaterShips[i])
             {
                 var shiptype = CreaterShips[i];
                 GUILayout.BeginHorizontal(GUILayout.Width(280));
@@ -912,7 +912,7 @@ public class InventoryAndMod : MonoBehaviour
                         current = mod;
                     }
                 }
-                if ((Transform)current)
+                if (current)
                     RemoveModuleFromShip(current);
             }
             module.position = HPS.position;
@@ -927,9 +927,9 @@ public class InventoryAndMod : MonoBehaviour
         StartCoroutine(SelectedShipStats.RecalucateArmor(0.5f));
         SelectedShip.SendMessage("GatherDroneModulesFromInterior", SendMessageOptions.DontRequireReceiver);
         EnableRenderers(module, true);
-        ((Transform)module).SendMessage("Start");
+        module.SendMessage("Start");
         yield return new WaitForSeconds(0.2f);
-        ((Transform)module).SendMessage("HoldFireOff", SendMessageOptions.DontRequireReceiver);
+        module.SendMessage("HoldFireOff", SendMessageOptions.DontRequireReceiver);
     }
 
     /// <summary>
@@ -942,7 +942,7 @@ public class InventoryAndMod : MonoBehaviour
             ((Armor)current.GetComponent(typeof(Armor))).ResetArmor();
         current.parent = Modules.transform;
         current.transform.localPosition = Vector3.zero;
-        ((Transform)current).gameObject.SetActive(false);	
+        current.gameObject.SetActive(false);	
         SelectedShipStats.RemoveModuleFromList();
     }
 
@@ -973,7 +973,7 @@ public class InventoryAndMod : MonoBehaviour
         if (!((FleetInventory)playerfleet.GetComponent(typeof(FleetInventory))))
             return;
 		
-        UnityScript.Lang.Array trade = (UnityScript.Lang.Array)(System.Array)((FleetInventory)playerfleet.GetComponent(typeof(FleetInventory))).GetTradeAmount();
+        UnityScript.Lang.Array trade = (UnityScript.Lang.Array)((FleetInventory)playerfleet.GetComponent(typeof(FleetInventory))).GetTradeAmount();
         UnityScript.Lang.Array tradeName = TradeStuff.TradeName;
 
         PlayerMineralsRect = new Rect(Screen.width - HorizontalWidth - 10, 30, HorizontalWidth + 10, Screen.height - 60);

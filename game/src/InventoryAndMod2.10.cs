@@ -19,17 +19,17 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 		if (Language == 0)
 		{
 			droneTextList = TradeStuff.droneTextList;
-			ArmorLocation = (System.Array)TradeStuff.ArmorLocations;
+			ArmorLocation = TradeStuff.ArmorLocations;
 		}
 		if (Language == 1)
 		{
 			droneTextList = TradeStuff.droneTextList1;
-			ArmorLocation = (System.Array)TradeStuff.ArmorLocations1;
+			ArmorLocation = TradeStuff.ArmorLocations1;
 		}
 		if (Language == 2)
 		{
 			droneTextList = TradeStuff.droneTextList2;
-			ArmorLocation = (System.Array)TradeStuff.ArmorLocations2;
+			ArmorLocation = TradeStuff.ArmorLocations2;
 		}
 		// Unity returns null when the resource path does not exist, so a missing language file
 		// makes this line throw. Values outside 0 to 2 also fail here, because the array has only
@@ -218,27 +218,27 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 						// GUI rects measure y from the top of the screen and Input.mousePosition
 						// measures it from the bottom, so y is flipped before each test. Over is
 						// true if the pointer is over any of these panels.
-						if (owner.PlayerModulesRect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+						if (owner.PlayerModulesRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 						{
 							owner.Over = true;
 						}
-						if (InventoryAndMod2.CicleBoxRight.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+						if (InventoryAndMod2.CicleBoxRight.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 						{
 							owner.Over = true;
 						}
-						if (InventoryAndMod2.CicleBox.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+						if (InventoryAndMod2.CicleBox.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 						{
 							owner.Over = true;
 						}
-						if (owner.PlayerModulesRect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+						if (owner.PlayerModulesRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 						{
 							owner.Over = true;
 						}
-						if (owner.DisplayModuleDataRect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+						if (owner.DisplayModuleDataRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 						{
 							owner.Over = true;
 						}
-						if (owner.DisplaySelModRect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+						if (owner.DisplaySelModRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 						{
 							owner.Over = true;
 						}
@@ -248,13 +248,13 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 						}
 						// Both tests here mirror x as well as y, unlike the panel tests above, so
 						// they check a rect measured from the right edge of the screen.
-						if (owner.ShipImageRect.Contains(new Vector2((float)Screen.width - Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+						if (owner.ShipImageRect.Contains(new Vector2(Screen.width - Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 						{
-							if (owner.PlayerModulesRect.Contains(new Vector2((float)Screen.width - Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+							if (owner.PlayerModulesRect.Contains(new Vector2(Screen.width - Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 							{
 								mousePoint = Input.mousePosition;
-								mousePoint.y = (float)Screen.height - mousePoint.y;
-								mousePoint.x = (float)Screen.width - Input.mousePosition.y;
+								mousePoint.y = Screen.height - mousePoint.y;
+								mousePoint.x = Screen.width - Input.mousePosition.y;
 								if (Input.GetAxis("Mouse ScrollWheel") != 0f)
 								{
 									// A positive wheel value makes the orthographic size smaller,

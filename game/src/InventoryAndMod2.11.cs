@@ -85,7 +85,7 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 				}
 				if (((ModuleBase)fho.GetComponent(typeof(ModuleBase))).ModuleType == ModuleTyp.Bridge) {
 					fhp.SelectedShipBridge = (BridgeModule)fho.GetComponent(typeof(BridgeModule));
-					((ShipCrew)((Component)fhp.SelectedShipStats).transform.GetComponent(typeof(ShipCrew))).Start();
+					((ShipCrew)fhp.SelectedShipStats.transform.GetComponent(typeof(ShipCrew))).Start();
 				}
 				fhp.StartCoroutine_Auto(fhp.SelectedShipStats.GatherModules2());
 				fhp.PlayInstallSound();

@@ -284,7 +284,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
                 }
                 else if (!MouseWithinBox) AddItemToDrag(null);
             }
-            if (SelectedShipStats.numberOfArmorSlots > 1 && (bool) (UnityEngine.Object) SelectedShipStats.ArmorSlots.transform.GetChild(1))
+            if (SelectedShipStats.numberOfArmorSlots > 1 && (bool)SelectedShipStats.ArmorSlots.transform.GetChild(1))
             {
                 if (GUILayout.Button(GetImage(SelectedShipStats.ArmorSlots.transform.GetChild(1)), "ModuleImg2"))
                 {
@@ -320,7 +320,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
                 }
                 else if (!MouseWithinBox) AddItemToDrag(null);
             }
-            if (SelectedShipStats.numberOfArmorSlots > 2 && (bool) (UnityEngine.Object) SelectedShipStats.ArmorSlots.transform.GetChild(2))
+            if (SelectedShipStats.numberOfArmorSlots > 2 && (bool)SelectedShipStats.ArmorSlots.transform.GetChild(2))
             {
                 if (GUILayout.Button(GetImage(SelectedShipStats.ArmorSlots.transform.GetChild(2)), "ModuleImg2"))
                 {
@@ -369,7 +369,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
     /// </summary>
     public virtual int GetAllRepairStructArm()
     {
-        if (!(bool) (UnityEngine.Object) SelectedShip)
+        if (!(bool)SelectedShip)
             return 0;
         // Only base hit points count here. Module structure is not part of the repair cost.
         int num1 = SelectedShipStats.HitPoints - SelectedShipStats.MaxHitpoints;

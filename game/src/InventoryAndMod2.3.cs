@@ -24,18 +24,18 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		GUILayout.BeginArea(CicleBox);
 		// The cost is checked against money only after the button returns true, so a click with
 		// too little money does nothing.
-		if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RepairAll_, " "), (object)TotalExternalCost), "Button2", new GUILayoutOption[0]) && TotalExternalCost <= ((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money)
+		if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RepairAll_, " "), TotalExternalCost), "Button2", new GUILayoutOption[0]) && TotalExternalCost <= ((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money)
 		{
 			((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = ((FleetInventory)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money - TotalExternalCost;
 			// The message passes the cost, not the new balance.
-			this.transform.SendMessage("ChangeMoney", (object)TotalExternalCost, SendMessageOptions.DontRequireReceiver);
+			this.transform.SendMessage("ChangeMoney", TotalExternalCost, SendMessageOptions.DontRequireReceiver);
 			RepairAllExternal();
 		}
 		for (int i = 0; i < num; i++)
 		{
 			transform = SelectedShip.transform.Find("ExteriorModules").GetChild(i);
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			if (GUILayout.Button((Texture)GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
+			if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
 			{
 				HPSelected = transform;
 				DoPlacementData(HPSelected);
@@ -45,35 +45,35 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			lastRect.x = lastRect.x + CicleBox.x;
 			// The GUI rect is local to the area, so the area origin is added back. The left column
 			// also subtracts its scroll offset; the right column does not.
-			lastRect.y = lastRect.y + (CicleBox.y - ((Vector2)CicleScrollVector).y);
+			lastRect.y = lastRect.y + (CicleBox.y - CicleScrollVector.y);
 			// Screen y is flipped because mouse input counts from the bottom while GUI rects count
 			// from the top.
-			if (lastRect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - ((Vector2)Input.mousePosition).y)) && DragingObject && CanDropHere(transform))
+			if (lastRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - ((Vector2)Input.mousePosition).y)) && DragingObject && CanDropHere(transform))
 			{
 				DropPoint = transform;
 				DropPointRect = lastRect;
 			}
 			// Hovering while no drag is active both selects the hardpoint and offers its module
 			// for dragging, so hover alone changes the selection.
-			if (lastRect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - ((Vector2)Input.mousePosition).y)) && !DragingObject)
+			if (lastRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - ((Vector2)Input.mousePosition).y)) && !DragingObject)
 			{
 				HPSelected = transform;
 				DoPlacementData(HPSelected);
 				ArmorLoc = false;
 				MouseWithinBox = true;
-				if ((bool)(ModuleBase)((Component)transform).GetComponentInChildren(typeof(ModuleBase)))
+				if ((bool)(ModuleBase)transform.GetComponentInChildren(typeof(ModuleBase)))
 				{
-					AddItemToDrag(((Component)(ModuleBase)((Component)transform).GetComponentInChildren(typeof(ModuleBase))).gameObject);
+					AddItemToDrag(((ModuleBase)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
 				}
 			}
 			else if (!MouseWithinBox)
 			{
-				AddItemToDrag((GameObject)null);
+				AddItemToDrag(null);
 			}
 			GUILayout.Label(GetHPName(transform), "ModuleNameLeft", new GUILayoutOption[0]);
 			GUILayout.EndHorizontal();
-			RectPos.push((object)GUILayoutUtility.GetLastRect());
-			PointPos.push((object)transform);
+			RectPos.push(GUILayoutUtility.GetLastRect());
+			PointPos.push(transform);
 		}
 		GUILayout.EndArea();
 		DrawLinesDohickey();
@@ -89,7 +89,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				transform = SelectedShip.transform.Find("ExteriorModules").GetChild(j);
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 				GUILayout.Label(GetHPName(transform), "ModuleNameRight", new GUILayoutOption[0]);
-				if (GUILayout.Button((Texture)GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
+				if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
 				{
 					HPSelected = transform;
 					DoPlacementData(HPSelected);
@@ -98,33 +98,33 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				Rect lastRect2 = GUILayoutUtility.GetLastRect();
 				lastRect2.x = lastRect2.x + CicleBoxRight.x;
 				lastRect2.y = lastRect2.y + CicleBoxRight.y;
-				if (lastRect2.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - ((Vector2)Input.mousePosition).y)) && DragingObject)
+				if (lastRect2.Contains(new Vector2(Input.mousePosition.x, Screen.height - ((Vector2)Input.mousePosition).y)) && DragingObject)
 				{
-					MonoBehaviour.print((object)"Over droppoint");
+					MonoBehaviour.print("Over droppoint");
 					if (CanDropHere(transform))
 					{
 						DropPoint = transform;
 						DropPointRect = lastRect2;
 					}
 				}
-				if (lastRect2.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - ((Vector2)Input.mousePosition).y)) && !DragingObject)
+				if (lastRect2.Contains(new Vector2(Input.mousePosition.x, Screen.height - ((Vector2)Input.mousePosition).y)) && !DragingObject)
 				{
 					MouseWithinBox = true;
 					HPSelected = transform;
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
-					if ((bool)(ModuleBase)((Component)transform).GetComponentInChildren(typeof(ModuleBase)))
+					if ((bool)(ModuleBase)transform.GetComponentInChildren(typeof(ModuleBase)))
 					{
-						AddItemToDrag(((Component)(ModuleBase)((Component)transform).GetComponentInChildren(typeof(ModuleBase))).gameObject);
+						AddItemToDrag(((ModuleBase)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
 					}
 				}
 				else if (!MouseWithinBox)
 				{
-					AddItemToDrag((GameObject)null);
+					AddItemToDrag(null);
 				}
 				GUILayout.EndHorizontal();
-				RectPosRight.push((object)GUILayoutUtility.GetLastRect());
-				PointPosRight.push((object)transform);
+				RectPosRight.push(GUILayoutUtility.GetLastRect());
+				PointPosRight.push(transform);
 			}
 			GUILayout.EndArea();
 			DrawLinesDohickeyRight();
@@ -137,10 +137,10 @@ public partial class InventoryAndMod2 : MonoBehaviour
 	/// </summary>
 	public virtual Texture2D GetImage(Transform pt)
 	{
-		if ((bool)(FactoryInfo)((Component)pt).GetComponentInChildren(typeof(FactoryInfo)))
+		if ((bool)(FactoryInfo)pt.GetComponentInChildren(typeof(FactoryInfo)))
 		{
-			if ((bool)((FactoryInfo)((Component)pt).GetComponentInChildren(typeof(FactoryInfo))).image)
-				return (Texture2D)((FactoryInfo)((Component)pt).GetComponentInChildren(typeof(FactoryInfo))).image;
+			if ((bool)((FactoryInfo)pt.GetComponentInChildren(typeof(FactoryInfo))).image)
+				return (Texture2D)((FactoryInfo)pt.GetComponentInChildren(typeof(FactoryInfo))).image;
 			else
 				return EmptySlot;
 		}
@@ -156,21 +156,21 @@ public partial class InventoryAndMod2 : MonoBehaviour
 	public virtual string GetHPName(Transform pt)
 	{
 		string text;
-		if ((bool)(ModuleBase)((Component)pt).GetComponentInChildren(typeof(ModuleBase)))
+		if ((bool)(ModuleBase)pt.GetComponentInChildren(typeof(ModuleBase)))
 		{
 			// For names with "_", the one character after the first "_" is put in brackets before
 			// the module name. Example: "HP_3x" gives "(3)" plus the module name.
-			text = ((!((UnityEngine.Object)pt).name.Contains("_"))?((ModuleBase)((Component)pt).GetComponentInChildren(typeof(ModuleBase))).ModuleName:RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("(", ((UnityEngine.Object)pt).name.Substring(((UnityEngine.Object)pt).name.IndexOf("_")+1, 1)), ")"), ((ModuleBase)((Component)pt).GetComponentInChildren(typeof(ModuleBase))).ModuleName));
+			text = ((!pt.name.Contains("_"))?((ModuleBase)pt.GetComponentInChildren(typeof(ModuleBase))).ModuleName:RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("(", pt.name.Substring(pt.name.IndexOf("_")+1, 1)), ")"), ((ModuleBase)pt.GetComponentInChildren(typeof(ModuleBase))).ModuleName));
 		}
 		else
 		{
 			// The slot code defaults to the last two characters of the name. When "_" is not at
 			// index 0 — including when it is absent (-1) — it is replaced by everything after the
 			// first "_", so an unmarked name yields the whole name and lands in the default case.
-			string text2 = ((UnityEngine.Object)pt).name.Substring(((UnityEngine.Object)pt).name.Length - 2);
-			if (((UnityEngine.Object)pt).name.IndexOf("_") != 0)
+			string text2 = pt.name.Substring(pt.name.Length - 2);
+			if (pt.name.IndexOf("_") != 0)
 			{
-				text2 = ((UnityEngine.Object)pt).name.Substring(((UnityEngine.Object)pt).name.IndexOf("_") + 1);
+				text2 = pt.name.Substring(pt.name.IndexOf("_") + 1);
 			}
 			string text3 = text2;
 			switch (text3)
@@ -292,7 +292,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		ShowSpecific = false;
 		ShowSensors = false;
 		ShowAllPlayerInventory = true;
-		((Component)RenderCam).gameObject.SetActive(true);
+		RenderCam.gameObject.SetActive(true);
 		ShowExternal = true;
 		ShowInternal = false;
 		AddToShipList();
@@ -321,19 +321,19 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			SelectedShipCrew = (ShipCrew)SelectedShip.GetComponent(typeof(ShipCrew));
 			if ((bool)SelectedShip.transform.Find("Bridge"))
 			{
-				((Component)SelectedShip.transform.Find("Bridge")).GetComponentInChildren(typeof(BridgeModule));
+				SelectedShip.transform.Find("Bridge").GetComponentInChildren(typeof(BridgeModule));
 			}
 		}
 		foreach (GameObject playerUnits in UnitManager.GetInstance().PlayerUnitsList)
 		{
-			GameObject ship = (GameObject)playerUnits;
+			GameObject ship = playerUnits;
 			if ((bool)ship && (bool)ship.transform.Find("Bridge"))
 			{
-				Component[] componentsInChildren = ((Component)ship.transform.Find("Bridge")).GetComponentsInChildren(typeof(Transform));
-				for (int i = 0; i < ((System.Array)componentsInChildren).Length; i++)
+				Component[] componentsInChildren = ship.transform.Find("Bridge").GetComponentsInChildren(typeof(Transform));
+				for (int i = 0; i < componentsInChildren.Length; i++)
 				{
 					Transform transform = (Transform)componentsInChildren[i];
-					((Component)transform).gameObject.layer = 11;
+					transform.gameObject.layer = 11;
 				}
 			}
 			if (!ship)
@@ -344,11 +344,11 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			foreach (Transform item in Hardpoints)
 			{
 				Transform point = item;
-				Component[] componentsInChildren2 = ((Component)point).GetComponentsInChildren(typeof(Transform));
-				for (int j = 0; j < ((System.Array)componentsInChildren2).Length; j++)
+				Component[] componentsInChildren2 = point.GetComponentsInChildren(typeof(Transform));
+				for (int j = 0; j < componentsInChildren2.Length; j++)
 				{
 					Transform transform2 = (Transform)componentsInChildren2[j];
-					((Component)transform2).gameObject.layer = 11;
+					transform2.gameObject.layer = 11;
 				}
 			}
 		}
@@ -361,7 +361,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		SelectedShipCrew = (ShipCrew)SelectedShip.GetComponent(typeof(ShipCrew));
 		if ((bool)SelectedShip.transform.Find("Bridge"))
 		{
-			SelectedShipBridge = (BridgeModule)((Component)SelectedShip.transform.Find("Bridge")).GetComponentInChildren(typeof(BridgeModule));
+			SelectedShipBridge = (BridgeModule)SelectedShip.transform.Find("Bridge").GetComponentInChildren(typeof(BridgeModule));
 		}
 		ToggleShip((Transform)ShipsInList[0], true);
 		SetToExternal();
@@ -384,15 +384,15 @@ public partial class InventoryAndMod2 : MonoBehaviour
 
 	public virtual void ToggleColliders(Transform par, bool @bool)
 	{
-		Component[] componentsInChildren = ((Component)par).GetComponentsInChildren(typeof(Collider));
-		for (int i = 0; i < ((System.Array)componentsInChildren).Length; i++)
+		Component[] componentsInChildren = par.GetComponentsInChildren(typeof(Collider));
+		for (int i = 0; i < componentsInChildren.Length; i++)
 		{
 			Collider collider = (Collider)componentsInChildren[i];
 			collider.enabled = @bool;
 		}
-		if ((bool)SelectedShip.transform.Find("Bridge") && (bool)(Collider)((Component)SelectedShip.transform.Find("Bridge")).GetComponentInChildren(typeof(Collider)))
+		if ((bool)SelectedShip.transform.Find("Bridge") && (bool)(Collider)SelectedShip.transform.Find("Bridge").GetComponentInChildren(typeof(Collider)))
 		{
-			((Collider)((Component)SelectedShip.transform.Find("Bridge")).GetComponentInChildren(typeof(Collider))).enabled = @bool;
+			((Collider)SelectedShip.transform.Find("Bridge").GetComponentInChildren(typeof(Collider))).enabled = @bool;
 		}
 	}
 
@@ -473,14 +473,14 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		{
 			ShipModules();
 		}
-		if (((bool)SelectedHPModule && RuntimeServices.ToBool((object)HPSelectedScript)))
+		if (((bool)SelectedHPModule && RuntimeServices.ToBool(HPSelectedScript)))
 		{
 			DisplaySelectedModuleData();
 		}
 		if ((bool)DragItem && DragingObject)
 		{
 			GUI.depth = -1000;
-			GUI.Button(DragItemRect, (Texture)DragItemTexture, "ModuleImg2");
+			GUI.Button(DragItemRect, DragItemTexture, "ModuleImg2");
 			GUI.depth = 0;
 		}
 		if (ShowWindowHelp)
@@ -505,37 +505,37 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		int num = 0;
 		if (ShowStructArmor)
 		{
-			GUILayout.Label((string)DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
-			GUILayout.Space((float)5);
-			GUILayout.Label((string)DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Space(5);
+			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
 		}
 		num++;
 		if (ShowBridge)
 		{
-			GUILayout.Label((string)DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
-			GUILayout.Space((float)5);
-			GUILayout.Label((string)DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Space(5);
+			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
 		}
 		num++;
 		if (ShowPropulsion)
 		{
-			GUILayout.Label((string)DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
-			GUILayout.Space((float)5);
-			GUILayout.Label((string)DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Space(5);
+			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
 		}
 		num++;
 		if (ShowPower)
 		{
-			GUILayout.Label((string)DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
-			GUILayout.Space((float)5);
-			GUILayout.Label((string)DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Space(5);
+			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
 		}
 		num++;
 		if (ShowExternal)
 		{
-			GUILayout.Label((string)DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
-			GUILayout.Space((float)5);
-			GUILayout.Label((string)DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Space(5);
+			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
 			// Setting this flag here also makes page 9 show under the external page on the same
 			// pass.
 			ShowAllPlayerInventory = true;
@@ -543,46 +543,46 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		num++;
 		if (ShowInternal)
 		{
-			GUILayout.Label((string)DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
-			GUILayout.Space((float)5);
-			GUILayout.Label((string)DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Space(5);
+			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
 		}
 		num++;
 		if (ShowDrones)
 		{
-			GUILayout.Label((string)DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
-			GUILayout.Space((float)5);
-			GUILayout.Label((string)DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Space(5);
+			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
 		}
 		num++;
 		if (ShowSensors)
 		{
-			GUILayout.Label((string)DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
-			GUILayout.Space((float)5);
-			GUILayout.Label((string)DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Space(5);
+			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
 		}
 		num++;
 		if (ShowCargo)
 		{
-			GUILayout.Label((string)DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
-			GUILayout.Space((float)5);
-			GUILayout.Label((string)DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Space(5);
+			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
 		}
 		num++;
 		if (ShowAllPlayerInventory)
 		{
-			GUILayout.Label((string)DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
-			GUILayout.Space((float)5);
-			GUILayout.Label((string)DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Space(5);
+			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
 		}
 		GUILayout.FlexibleSpace();
 		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 		GUILayout.FlexibleSpace();
 		if (GUILayout.Button(Close_, new GUILayoutOption[0]))
 		{
-			if ((bool)(SpaceStationEncounter)((Component)((Component)this).transform).GetComponent(typeof(SpaceStationEncounter)))
+			if ((bool)(SpaceStationEncounter)transform.GetComponent(typeof(SpaceStationEncounter)))
 			{
-				((SpaceStationEncounter)((Component)((Component)this).transform).GetComponent(typeof(SpaceStationEncounter))).ShowWindowHelp = false;
+				((SpaceStationEncounter)transform.GetComponent(typeof(SpaceStationEncounter))).ShowWindowHelp = false;
 			}
 			ShowWindowHelp = false;
 		}
@@ -604,7 +604,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		// Page count equals the number of '*' separators, so each page must have exactly one '*'
 		// between its header and its body. A stray '*' in body text makes the arrays longer than
 		// the pages actually parsed.
-		int length = ((System.Array)fileContents.Split(new char[1] { '*' })).Length - 1;
+		int length = fileContents.Split(new char[1] { '*' }).Length - 1;
 		DataBaseHeader = new string[length];
 		DataBaseBody = new string[length];
 		int i = 0;
@@ -636,18 +636,18 @@ public partial class InventoryAndMod2 : MonoBehaviour
 
 	public virtual void ToggleShip(Transform SelShip, bool boo)
 	{
-		if (!(RuntimeServices.EqualityOperator((object)Application.loadedLevel, (object)"FleetControl")))
+		if (!(RuntimeServices.EqualityOperator(Application.loadedLevel, "FleetControl")))
 		{
 			return;
 		}
 		// Returns early when the SetActive call's result converts to true.
-		if (RuntimeServices.ToBool((object)UnityRuntimeServices.Invoke((object)SelShip, "SetActive", new object[1] { boo }, typeof(MonoBehaviour))))
+		if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(SelShip, "SetActive", new object[1] { boo }, typeof(MonoBehaviour))))
 		{
 			return;
 		}
-		if (!((SpaceShip)((Component)((Component)this).transform).GetComponent(typeof(SpaceShip))))
+		if (!((SpaceShip)transform.GetComponent(typeof(SpaceShip))))
 		{
-			UnityRuntimeServices.Invoke((object)SelShip, "SetActive", new object[1] { boo }, typeof(MonoBehaviour));
+			UnityRuntimeServices.Invoke(SelShip, "SetActive", new object[1] { boo }, typeof(MonoBehaviour));
 		}
 		foreach (Transform item in SelShip)
 		{
@@ -662,9 +662,9 @@ public partial class InventoryAndMod2 : MonoBehaviour
 	/// </summary>
 	public virtual void ChangeRecursive(Transform root, bool boo)
 	{
-		if ((bool)(MeshRenderer)((Component)root).gameObject.GetComponent(typeof(MeshRenderer)))
+		if ((bool)(MeshRenderer)root.gameObject.GetComponent(typeof(MeshRenderer)))
 		{
-			((Renderer)(MeshRenderer)((Component)root).gameObject.GetComponent(typeof(MeshRenderer))).enabled = boo;
+			((MeshRenderer)root.gameObject.GetComponent(typeof(MeshRenderer))).enabled = boo;
 		}
 		foreach (Transform item in root)
 		{

@@ -64,7 +64,7 @@ public partial class InventoryAndMod2
 		HPSelectedType = false;
 		// Resets the three outputs first so a name without a usable suffix never reports the
 		// previous hardpoint's size or type.
-		if(((UnityEngine.Object)HPSelected).name.IndexOf("_")==-1)
+		if(HPSelected.name.IndexOf("_")==-1)
 		{
 			if(HPSelected.parent)
 				DoPlacementData(HPSelected.parent );
@@ -74,8 +74,8 @@ public partial class InventoryAndMod2
 				// The suffix keeps the underscore, so its second character is the size letter; for
 				// a name ending in "_MF", size is "M" and the mount test sees "F". A name
 				// containing no underscore walks up the parents until one does.
-				if(!string.IsNullOrEmpty((HPSelected).name.Substring((((UnityEngine.Object)HPSelected).name.IndexOf("_"))) ))
-				HPSelectedString = HPSelectedString = (((UnityEngine.Object)HPSelected).name.Substring((((UnityEngine.Object)HPSelected).name.IndexOf("_"))) );
+				if(!string.IsNullOrEmpty((HPSelected).name.Substring((HPSelected.name.IndexOf("_"))) ))
+				HPSelectedString = HPSelectedString = (HPSelected.name.Substring((HPSelected.name.IndexOf("_"))) );
 			if((HPSelectedString).Length > 0)
 			{
  					// Only S, M, L and H map to a size; any other letter leaves the raw letter in
@@ -222,7 +222,7 @@ public partial class InventoryAndMod2
 				    ArmorLoc = false;
 				    if(!ShowInternal)
 				    {
-					    ((Transform)SelectedShip.transform.Find("ExteriorModules")).BroadcastMessage("SetTransparent", SendMessageOptions.DontRequireReceiver);
+					    SelectedShip.transform.Find("ExteriorModules").BroadcastMessage("SetTransparent", SendMessageOptions.DontRequireReceiver);
 					    CloseAllButtons();
 					     HPInterior = ModuleLoc.Interior;
 					    ShowInternal = true;
@@ -236,7 +236,7 @@ public partial class InventoryAndMod2
                 lastRect.y += InventoryOptRect.y;
                 if(lastRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y  )) && Input.GetMouseButton(0))
                 	{
-							((Transform)SelectedShip.transform.Find("ExteriorModules")).BroadcastMessage("SetTransparent", SendMessageOptions.DontRequireReceiver);
+							SelectedShip.transform.Find("ExteriorModules").BroadcastMessage("SetTransparent", SendMessageOptions.DontRequireReceiver);
 							CloseAllButtons();
 							 HPInterior = ModuleLoc.Interior;
 							ShowInternal = true;
@@ -407,8 +407,8 @@ public partial class InventoryAndMod2
        if(Application.loadedLevelName == "FleetControl") 
 			    StartCoroutine_Auto(GameControlSolarM.GetInstance().LoadSolarFromFleetControl());
 			    else
-			        if(GameObject.Find("Gui") && GameObject.Find("Gui").GetComponent(typeof(GUITest) as System.Type) )
-			            (GameObject.Find("Gui").GetComponent(typeof(GUITest) as System.Type) as Behaviour).enabled = true;
+			        if(GameObject.Find("Gui") && GameObject.Find("Gui").GetComponent(typeof(GUITest)) )
+			            (GameObject.Find("Gui").GetComponent(typeof(GUITest)) as Behaviour).enabled = true;
         // Layer 11 is the normal layer for the bridge and interior modules of every player unit; a
         // unit without an "InteriorModules" child throws in the loop.
         foreach (GameObject item in (UnitManager.GetInstance().PlayerUnitsList as System.Collections.IEnumerable))
@@ -417,12 +417,12 @@ public partial class InventoryAndMod2
             {
 	                if(item.transform.Find("Bridge"))
 	                	foreach(Transform getChild in item.transform.Find("Bridge").GetComponentsInChildren(typeof(Transform)))
-            			    (getChild as Transform).gameObject.layer = 11;
+            			    getChild.gameObject.layer = 11;
 	                var Interior = item.transform.Find("InteriorModules");
 	                foreach (Transform child in (Interior as System.Collections.IEnumerable))
 	                {
 	                    foreach(Transform getChild in child.GetComponentsInChildren(typeof(Transform)))
-	            			(getChild as Transform).gameObject.layer = 11;
+	            			getChild.gameObject.layer = 11;
 	                }
 
             }
@@ -572,9 +572,9 @@ public partial class InventoryAndMod2
 	/// skipped.
 	/// </summary>
 	public virtual   void  ShipConstruction (){
-		if(!(PlayerFleet.GetComponent(typeof( FleetInventory ) as System.Type) as FleetInventory))return;
+		if(!(PlayerFleet.GetComponent(typeof( FleetInventory )) as FleetInventory))return;
 		
-			GameObject[] FactoryObject = (PlayerFleet.GetComponent(typeof( FleetInventory ) as System.Type) as FleetInventory).FactoryObject;
+			GameObject[] FactoryObject = (PlayerFleet.GetComponent(typeof( FleetInventory )) as FleetInventory).FactoryObject;
 	        GUI.Box(ShipConstructRect,string.Empty);
 			GUILayout.BeginArea(ShipConstructRect, string.Empty, "AreaBox");
 	          scrollViewVectorSC = GUILayout.BeginScrollView(scrollViewVectorSC, new GUILayoutOption[]{});
@@ -582,14 +582,14 @@ public partial class InventoryAndMod2
 					          for(int i= 0; i < FactoryObject.Length; i++){
 					          	if(FactoryObject[i])
 					          	{
-					          		GameObject item = FactoryObject[i] as GameObject;
+					          		GameObject item = FactoryObject[i];
 								     	GUILayout.BeginHorizontal(GUILayout.Width(280));
 						          	GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(item.name, string.Empty) , GUILayout.Width(MineralSize));
 						          	
 						          	// Each entry needs a FactoryInfo component, or the cost and
 						          	// time labels throw.
-						          	GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Cost_,": "), (item.GetComponent(typeof(FactoryInfo) as System.Type) as FactoryInfo).MineralCost ) , GUILayout.Width(MineralSize));
-						          	GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.  time_,": "), (item.GetComponent(typeof(FactoryInfo) as System.Type) as FactoryInfo).TimeToCreate ) , GUILayout.Width(MineralSize));
+						          	GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Cost_,": "), (item.GetComponent(typeof(FactoryInfo)) as FactoryInfo).MineralCost ) , GUILayout.Width(MineralSize));
+						          	GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.  time_,": "), (item.GetComponent(typeof(FactoryInfo)) as FactoryInfo).TimeToCreate ) , GUILayout.Width(MineralSize));
 						          	GUILayout.EndHorizontal();
 						         	if(GUILayout.Button(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Construct_, " "), item.name ) , GUILayout.Width(280)))
 						         	{

@@ -1,10 +1,10 @@
 public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
     public virtual void ShowFleetInventory ()
     {
-        UnityEngine.GUILayout.BeginArea(this.ShowFleetRect, (string) "", (UnityEngine.GUIStyle) "AreaBox");
+        UnityEngine.GUILayout.BeginArea(this.ShowFleetRect, "", (UnityEngine.GUIStyle) "AreaBox");
         // Closes the area before returning so Begin/End calls stay paired when the PlayerModules
         // object is absent; an unbalanced area breaks IMGUI layout.
-        if (!(bool) (UnityEngine.Object) UnityEngine.GameObject.Find("PlayerModules"))
+        if (!(bool)UnityEngine.GameObject.Find("PlayerModules"))
         {
             UnityEngine.GUILayout.EndArea();
             return;
@@ -13,16 +13,16 @@ public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
         UnityScript.Lang.Array list = new UnityScript.Lang.Array();
         // The children of PlayerModules are copied into a list first. Each child's ModuleBase is
         // then read while drawing, so every child is expected to carry one.
-        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object) transform);
+        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(transform);
         while (enumerator.MoveNext())
         {
-            list.push((object) ((UnityEngine.Transform)enumerator.Current));
+            list.push((UnityEngine.Transform)enumerator.Current);
         }
         UnityEngine.GUILayout.BeginVertical(new UnityEngine.GUILayoutOption[0]);
         // Assumes PlayerFleet carries a FleetInventory component. Width is fixed to MineralSize.
-        UnityEngine.GUILayout.Label((object)this.Credits_ + ": " + (object)((FleetInventory)this.PlayerFleet.GetComponent(typeof (FleetInventory))).Money, new UnityEngine.GUILayoutOption[1]
+        UnityEngine.GUILayout.Label((object)this.Credits_ + ": " + ((FleetInventory)PlayerFleet.GetComponent(typeof(FleetInventory))).Money, new UnityEngine.GUILayoutOption[1]
         {
-            UnityEngine.GUILayout.Width((float)this.MineralSize)
+            UnityEngine.GUILayout.Width(MineralSize)
         });
         // This horizontal group is opened and closed with nothing in it.
         UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[0]);
@@ -34,7 +34,7 @@ public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
             {
                 UnityEngine.Transform transform2 = (UnityEngine.Transform)list[index];
                 UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[0]);
-                if (UnityEngine.GUILayout.Button(((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleName, new UnityEngine.GUILayoutOption[0]))
+                if (UnityEngine.GUILayout.Button(((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleName, new UnityEngine.GUILayoutOption[0]))
                     this.SelectModule(transform2);
                 UnityEngine.GUILayout.EndHorizontal();
             }
@@ -44,19 +44,19 @@ public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
     }
     public virtual void PlayerModules ()
     {
-        UnityEngine.GUILayout.BeginArea(this.PlayerModulesRect, (string) "", (UnityEngine.GUIStyle) "AreaBox");
+        UnityEngine.GUILayout.BeginArea(this.PlayerModulesRect, "", (UnityEngine.GUIStyle) "AreaBox");
         // Same early exit as the fleet list. EndArea must still match BeginArea.
-        if (!(bool) ((UnityEngine.Object) UnityEngine.GameObject.Find("PlayerModules")))
+        if (!(bool)UnityEngine.GameObject.Find("PlayerModules"))
         {
             UnityEngine.GUILayout.EndArea();
             return;
         }
         UnityEngine.Transform transform = UnityEngine.GameObject.Find("PlayerModules").transform;
         UnityScript.Lang.Array list = new UnityScript.Lang.Array();
-        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object) transform);
+        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(transform);
         while (enumerator.MoveNext())
         {
-            list.push((object) ((UnityEngine.Transform)enumerator.Current));
+            list.push((UnityEngine.Transform)enumerator.Current);
         }
         this.scrollViewVectorPlayerMod = UnityEngine.GUILayout.BeginScrollView(this.scrollViewVectorPlayerMod, new UnityEngine.GUILayoutOption[0]);
         UnityEngine.GUILayout.BeginVertical(new UnityEngine.GUILayoutOption[0]);
@@ -76,21 +76,21 @@ public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
                         bool ShowModule = false;
                         // A module counts as point defence if either turret type on it has
                         // PointDefence set. It must also sit at HPInterior to be drawn.
-                        if ((bool) ((UnityEngine.Object) ((UnityEngine.Component) transform2).GetComponent("GunTurret")) && (bool)((GunTurret)((UnityEngine.Component) transform2).GetComponent("GunTurret")).PointDefence)
+                        if ((bool)transform2.GetComponent("GunTurret") && ((GunTurret)transform2.GetComponent("GunTurret")).PointDefence)
                             ShowModule = true;
-                        if ((bool) ((UnityEngine.Object) ((UnityEngine.Component) transform2).GetComponent("RayTurret")) && (bool)((RayTurret)((UnityEngine.Component) transform2).GetComponent("RayTurret")).PointDefence)
+                        if ((bool)transform2.GetComponent("RayTurret") && ((RayTurret)transform2.GetComponent("RayTurret")).PointDefence)
                             ShowModule = true;
-                        if (((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior && ShowModule)
+                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior && ShowModule)
                             this.ShowModuleData(transform2);
                     }
                     else if (this.ShowOffensive)
                     {
                         bool ShowModule = false;
-                        if ((bool) ((UnityEngine.Object) ((UnityEngine.Component) transform2).GetComponent("GunTurret")) && !(bool) ((GunTurret) ((UnityEngine.Component) transform2).GetComponent("GunTurret")).PointDefence)
+                        if ((bool)transform2.GetComponent("GunTurret") && !((GunTurret)transform2.GetComponent("GunTurret")).PointDefence)
                             ShowModule = true;
-                        if ((bool) ((UnityEngine.Object) ((UnityEngine.Component) transform2).GetComponent("RayTurret")) && !(bool) ((RayTurret) ((UnityEngine.Component) transform2).GetComponent("RayTurret")).PointDefence)
+                        if ((bool)transform2.GetComponent("RayTurret") && !((RayTurret)transform2.GetComponent("RayTurret")).PointDefence)
                             ShowModule = true;
-                        if (((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior && ShowModule)
+                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior && ShowModule)
                             this.ShowModuleData(transform2);
                     }
                     else if (this.ShowStructArmor)
@@ -98,49 +98,49 @@ public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
                         // Modules of the selected ModType at HPInterior are shown. Independently,
                         // structure modules at the fixed Interior location are always shown under
                         // this filter, whatever HPInterior is.
-                        if (((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleType == this.ModType)
+                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == this.ModType)
                         {
-                            if (((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                            if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
                                 this.ShowModuleData(transform2);
                         }
-                        else if (((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Structure && ((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleLocation == ModuleLoc.Interior)
+                        else if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Structure && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == ModuleLoc.Interior)
                             this.ShowModuleData(transform2);
                     }
                     else if (this.ShowBridge)
                     {
                         // The bridge filter also lists AI modules, provided they sit at
                         // HPInterior.
-                        if (((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Bridge && ((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Bridge && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
                             this.ShowModuleData(transform2);
-                        else if (((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.AI && ((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                        else if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.AI && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
                             this.ShowModuleData(transform2);
                     }
                     else if (this.ShowPower)
                     {
-                        if (((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.EnergyPlant && ((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.EnergyPlant && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
                             this.ShowModuleData(transform2);
                     }
                     else if (this.ShowDrones)
                     {
-                        if (((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Drone && ((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Drone && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
                             this.ShowModuleData(transform2);
                     }
                     else if (this.ShowPropulsion)
                     {
-                        if (((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Engine && ((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Engine && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
                             this.ShowModuleData(transform2);
                     }
                     else if (this.ShowCargo)
                     {
-                        if (((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Cargo && ((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Cargo && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
                             this.ShowModuleData(transform2);
                     }
-                    else if (this.ShowSensors && ((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Radar && ((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                    else if (this.ShowSensors && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Radar && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
                         this.ShowModuleData(transform2);
                 }
                 else if (this.ShowExternal || this.ShowInternal)
                 {
-                    if (((ModuleBase) ((UnityEngine.Component) transform2).GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                    if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
                         this.ShowModuleData(transform2);
                 }
                 else if (this.ShowAllPlayerInventory)
@@ -162,9 +162,9 @@ public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
         UnityEngine.GUILayout.FlexibleSpace();
         // Assumes every listed module has a FactoryInfo component. Price at the Solaris label also
         // reads it.
-        this.ModImage = ((FactoryInfo) ((UnityEngine.Component) mod).GetComponent(typeof (FactoryInfo))).image;
+        this.ModImage = ((FactoryInfo)mod.GetComponent(typeof (FactoryInfo))).image;
         // Falls back to NoImageAvailable when the factory image is missing.
-        if (!(bool) ((UnityEngine.Object) this.ModImage))
+        if (!(bool)ModImage)
             this.ModImage = this.NoImageAvailable;
         UnityEngine.GUILayout.Label(this.ModImage, (UnityEngine.GUIStyle) "ModuleImg", new UnityEngine.GUILayoutOption[0]);
         UnityEngine.Rect last = UnityEngine.GUILayoutUtility.GetLastRect();
@@ -175,97 +175,97 @@ public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
         last.y += this.PlayerModulesRect.y - this.scrollViewVectorPlayerMod.y;
         // IMGUI rects count y from the top, Input.mousePosition counts y from the bottom, so y is
         // flipped against Screen.height before every Contains test.
-        if (this.PlayerModulesRect.Contains(new UnityEngine.Vector2(UnityEngine.Input.mousePosition.x, (float) UnityEngine.Screen.height - UnityEngine.Input.mousePosition.y)))
+        if (this.PlayerModulesRect.Contains(new UnityEngine.Vector2(UnityEngine.Input.mousePosition.x, UnityEngine.Screen.height - UnityEngine.Input.mousePosition.y)))
         {
             // No new drag item is picked while one is already being dragged, so a drag in progress
             // keeps its module even when the cursor passes over other images.
-            if (last.Contains(new UnityEngine.Vector2(UnityEngine.Input.mousePosition.x, (float) UnityEngine.Screen.height - UnityEngine.Input.mousePosition.y)) && !this.DragingObject)
+            if (last.Contains(new UnityEngine.Vector2(UnityEngine.Input.mousePosition.x, UnityEngine.Screen.height - UnityEngine.Input.mousePosition.y)) && !this.DragingObject)
             {
                 if (this.ModifyShip)
                     this.SelectModule(mod);
                 this.MouseWithinBox = true;
-                this.AddItemToDrag(((UnityEngine.Component) mod).gameObject);
+                this.AddItemToDrag(mod.gameObject);
             }
             else if (!this.MouseWithinBox)
-                this.AddItemToDrag((UnityEngine.GameObject) null);
+                this.AddItemToDrag(null);
         }
         UnityEngine.GUILayout.FlexibleSpace();
         UnityEngine.GUILayout.EndHorizontal();
-        UnityEngine.GUILayout.Label(((ModuleBase) ((UnityEngine.Component) mod).GetComponent(typeof (ModuleBase))).ModuleName, (UnityEngine.GUIStyle) "ModuleName", new UnityEngine.GUILayoutOption[0]);
+        UnityEngine.GUILayout.Label(((ModuleBase)mod.GetComponent(typeof (ModuleBase))).ModuleName, (UnityEngine.GUIStyle) "ModuleName", new UnityEngine.GUILayoutOption[0]);
         UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[0]);
-        UnityEngine.GUILayout.Label((object)this.Size_ + ":" + ((ModuleBase) ((UnityEngine.Component) mod).GetComponent(typeof (ModuleBase))).SizeString, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
-        UnityEngine.GUILayout.Label((object)this.Solaris_ + ":" + (object)((FactoryInfo) ((UnityEngine.Component) mod).GetComponent(typeof (FactoryInfo))).BaseBuyCost, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+        UnityEngine.GUILayout.Label((object)this.Size_ + ":" + ((ModuleBase)mod.GetComponent(typeof (ModuleBase))).SizeString, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+        UnityEngine.GUILayout.Label((object)this.Solaris_ + ":" + ((FactoryInfo)mod.GetComponent(typeof(FactoryInfo))).BaseBuyCost, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
         UnityEngine.GUILayout.EndHorizontal();
         // A module carrying both turret scripts is shown only with GunTurret stats, because of the
         // else-if.
-        if ((bool) ((UnityEngine.Object) ((UnityEngine.Component) mod).GetComponent("GunTurret")))
+        if ((bool)mod.GetComponent("GunTurret"))
         {
             UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[0]);
-            UnityEngine.GUILayout.Label((object)this.Range_ + ": " + (object)((GunTurret) ((UnityEngine.Component) mod).GetComponent(typeof (GunTurret))).AttackRange, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+            UnityEngine.GUILayout.Label((object)this.Range_ + ": " + ((GunTurret)mod.GetComponent(typeof(GunTurret))).AttackRange, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
 
             // A module with zero energy use gets no energy label at all.
-            if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator((object) ((ModuleBase)((UnityEngine.Component) mod).GetComponent("ModuleBase")).EnergyPerInterval, (object) 0))
+            if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(((ModuleBase)mod.GetComponent("ModuleBase")).EnergyPerInterval, 0))
             {
                 // Negative EnergyPerInterval is multiplied by -1, so the label always shows the
                 // magnitude. Example: -15 and 15 both display as 15, and the sign itself is not
                 // shown.
-                if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", (object) ((ModuleBase)((UnityEngine.Component) mod).GetComponent("ModuleBase")).EnergyPerInterval, (object) 0)))
-                    UnityScript.Lang.UnityRuntimeServices.Invoke((object) typeof (UnityEngine.GUILayout), "Label", new object[2]
+                if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", ((ModuleBase)mod.GetComponent("ModuleBase")).EnergyPerInterval, 0)))
+                    UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUILayout), "Label", new object[2]
          {
-           Boo.Lang.Runtime.RuntimeServices. InvokeBinaryOperator("op_Addition", (object) (this.Energy_ + ": "), (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", (object) ((ModuleBase) ((UnityEngine.Component) mod).GetComponent("ModuleBase")).EnergyPerInterval, (object) -1)),
-           (object) "Moduletext"
+           Boo.Lang.Runtime.RuntimeServices. InvokeBinaryOperator("op_Addition",  this.Energy_ + ": ",  Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply",  ((ModuleBase)  mod.GetComponent("ModuleBase")).EnergyPerInterval,  -1)),
+           "Moduletext"
          }, typeof (UnityEngine.MonoBehaviour));
                 else
-                    UnityScript.Lang.UnityRuntimeServices.Invoke((object) typeof (UnityEngine.GUILayout), "Label", new object[2]
+                    UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUILayout), "Label", new object[2]
          {
-           Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) (this.Energy_ + ": "), (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", (object) ((ModuleBase) ((UnityEngine.Component) mod).GetComponent("ModuleBase")).EnergyPerInterval, (object) 1)),
-           (object) "Moduletext"
+           Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  this.Energy_ + ": ",  Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply",  ((ModuleBase)  mod.GetComponent("ModuleBase")).EnergyPerInterval,  1)),
+           "Moduletext"
          }, typeof (UnityEngine.MonoBehaviour));
             }
             UnityEngine.GUILayout.EndHorizontal();
 
             UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[0]);
-            UnityEngine.GUILayout.Label((object)this.DPS_ + ": " + (object)((GunTurret) ((UnityEngine.Component) mod).GetComponent(typeof (GunTurret))).lowDamage + " - " + (object)((GunTurret) ((UnityEngine.Component) mod).GetComponent(typeof (GunTurret))).highDamage, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+            UnityEngine.GUILayout.Label((object)this.DPS_ + ": " + ((GunTurret)mod.GetComponent(typeof(GunTurret))).lowDamage + " - " + ((GunTurret)mod.GetComponent(typeof(GunTurret))).highDamage, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
             // Turret types other than the three listed get no type label.
-            if (((GunTurret) ((UnityEngine.Component) mod).GetComponent(typeof (GunTurret))).TurretType == GTType.CannonT)
-                UnityEngine.GUILayout.Label((object) this.TypeCannon_ + (string) "", (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
-            else if (((GunTurret) ((UnityEngine.Component) mod).GetComponent(typeof (GunTurret))).TurretType == GTType.Missile)
-                UnityEngine.GUILayout.Label((object) this.TypeMissile_ + (string) "", (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
-            else if (((GunTurret) ((UnityEngine.Component) mod).GetComponent(typeof (GunTurret))).TurretType == GTType.Torpedo)
-                UnityEngine.GUILayout.Label((object) this.TypeTorpedo_ + (string) "", (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+            if (((GunTurret)mod.GetComponent(typeof (GunTurret))).TurretType == GTType.CannonT)
+                UnityEngine.GUILayout.Label((object) this.TypeCannon_ + "", (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+            else if (((GunTurret)mod.GetComponent(typeof (GunTurret))).TurretType == GTType.Missile)
+                UnityEngine.GUILayout.Label((object) this.TypeMissile_ + "", (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+            else if (((GunTurret)mod.GetComponent(typeof (GunTurret))).TurretType == GTType.Torpedo)
+                UnityEngine.GUILayout.Label((object) this.TypeTorpedo_ + "", (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
             UnityEngine.GUILayout.EndHorizontal();
         }
 
-        else if ((bool) ((UnityEngine.Object) ((UnityEngine.Component) mod).GetComponent("RayTurret")))
+        else if ((bool)mod.GetComponent("RayTurret"))
         {
             UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[0]);
-            UnityEngine.GUILayout.Label((object)this.Range_ + ": " + (object)((RayTurret) ((UnityEngine.Component) mod).GetComponent(typeof (RayTurret))).AttackRange, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+            UnityEngine.GUILayout.Label((object)this.Range_ + ": " + ((RayTurret)mod.GetComponent(typeof(RayTurret))).AttackRange, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
             // Same energy display rule as for gun turrets: nothing at zero, magnitude otherwise.
-            if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator((object) ((ModuleBase)((UnityEngine.Component) mod).GetComponent("ModuleBase")).EnergyPerInterval, (object) 0))
+            if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(((ModuleBase)mod.GetComponent("ModuleBase")).EnergyPerInterval, 0))
             {
-                if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", (object) ((ModuleBase)((UnityEngine.Component) mod).GetComponent("ModuleBase")).EnergyPerInterval, (object) 0)))
-                    UnityScript.Lang.UnityRuntimeServices.Invoke((object) typeof (UnityEngine.GUILayout), "Label", new object[2]
+                if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", ((ModuleBase)mod.GetComponent("ModuleBase")).EnergyPerInterval, 0)))
+                    UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUILayout), "Label", new object[2]
          {
-           Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) (this.Energy_ + ": "), (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", (object) (((ModuleBase)((UnityEngine.Component) mod).GetComponent("ModuleBase")).EnergyPerInterval), (object) -1)),
-           (object) "Moduletext"
+           Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  this.Energy_ + ": ",  Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply",  ((ModuleBase) mod.GetComponent("ModuleBase")).EnergyPerInterval,  -1)),
+           "Moduletext"
          }, typeof (UnityEngine.MonoBehaviour));
                 else
-                    UnityScript.Lang.UnityRuntimeServices.Invoke((object) typeof (UnityEngine.GUILayout), "Label", new object[2]
+                    UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUILayout), "Label", new object[2]
          {
-           Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) (this.Energy_ + ": "), (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", (object) (((ModuleBase)((UnityEngine.Component) mod).GetComponent("ModuleBase")).EnergyPerInterval), (object) 1)),
-           (object) "Moduletext"
+           Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  this.Energy_ + ": ",  Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply",  ((ModuleBase) mod.GetComponent("ModuleBase")).EnergyPerInterval,  1)),
+           "Moduletext"
          }, typeof (UnityEngine.MonoBehaviour));
             }
             UnityEngine.GUILayout.EndHorizontal();
 
             UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[0]);
-            UnityEngine.GUILayout.Label((object)this.DPS_ + ": " + (object)((RayTurret) ((UnityEngine.Component) mod).GetComponent(typeof (RayTurret))).lowDamage + " - " + (object)((RayTurret) ((UnityEngine.Component) mod).GetComponent(typeof (RayTurret))).highDamage, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+            UnityEngine.GUILayout.Label((object)this.DPS_ + ": " + ((RayTurret)mod.GetComponent(typeof(RayTurret))).lowDamage + " - " + ((RayTurret)mod.GetComponent(typeof(RayTurret))).highDamage, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
 
             // Ray types other than Laser and Plasma get no type label.
-            if (((RayTurret) ((UnityEngine.Component) mod).GetComponent(typeof (RayTurret))).RayType == RayTyp.Laser)
-                UnityEngine.GUILayout.Label((object)this.TypeLaser_ + (string) "", (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
-            else if (((RayTurret) ((UnityEngine.Component) mod).GetComponent(typeof (RayTurret))).RayType == RayTyp.Plasma)
-                UnityEngine.GUILayout.Label((object)this.TypePlasma_ + (string) "", (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+            if (((RayTurret)mod.GetComponent(typeof (RayTurret))).RayType == RayTyp.Laser)
+                UnityEngine.GUILayout.Label((object)this.TypeLaser_ + "", (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+            else if (((RayTurret)mod.GetComponent(typeof (RayTurret))).RayType == RayTyp.Plasma)
+                UnityEngine.GUILayout.Label((object)this.TypePlasma_ + "", (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
             UnityEngine.GUILayout.EndHorizontal();
         }
         else
@@ -273,77 +273,77 @@ public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
             UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[0]);
             // Same energy display rule as for turrets. This row may be empty if the module has no
             // energy use and none of the stat components below.
-            if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator((object) ((ModuleBase)((UnityEngine.Component) mod).GetComponent("ModuleBase")).EnergyPerInterval, (object) 0))
+            if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(((ModuleBase)mod.GetComponent("ModuleBase")).EnergyPerInterval, 0))
             {
-                if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", (object) ((ModuleBase) ((UnityEngine.Component) mod).GetComponent("ModuleBase")).EnergyPerInterval, (object) 0)))
-                    UnityScript.Lang.UnityRuntimeServices.Invoke((object) typeof (UnityEngine.GUILayout), "Label", new object[2]
+                if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", ((ModuleBase)mod.GetComponent("ModuleBase")).EnergyPerInterval, 0)))
+                    UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUILayout), "Label", new object[2]
          {
-           Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) (this.Energy_ + ": "), (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", (object) (((ModuleBase) ((UnityEngine.Component) mod).GetComponent("ModuleBase")).EnergyPerInterval), (object) -1)),
-           (object) "Moduletext"
+           Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  this.Energy_ + ": ",  Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply",  ((ModuleBase)  mod.GetComponent("ModuleBase")).EnergyPerInterval,  -1)),
+           "Moduletext"
          }, typeof (UnityEngine.MonoBehaviour));
                 else
-                    UnityScript.Lang.UnityRuntimeServices.Invoke((object) typeof (UnityEngine.GUILayout), "Label", new object[2]
+                    UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUILayout), "Label", new object[2]
          {
-           Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) (this.Energy_ + ": "), (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply", (object) (((ModuleBase) ((UnityEngine.Component) mod).GetComponent("ModuleBase")).EnergyPerInterval), (object) 1)),
-           (object) "Moduletext"
+           Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  this.Energy_ + ": ",  Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Multiply",  ((ModuleBase)  mod.GetComponent("ModuleBase")).EnergyPerInterval,  1)),
+           "Moduletext"
          }, typeof (UnityEngine.MonoBehaviour));
             }
 
             // A module with both EnergyPlant and Cargo shows only the capacitor value, because of
             // the else.
-            if ((bool) ((UnityEngine.Object) ((UnityEngine.Component) mod).GetComponent("EnergyPlant")))
-                UnityScript.Lang.UnityRuntimeServices.Invoke((object) typeof (UnityEngine.GUILayout), "Label", new object[2]
+            if ((bool)mod.GetComponent("EnergyPlant"))
+                UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUILayout), "Label", new object[2]
        {
-         Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) (this.Capacitors_ + ": "), (object) ((EnergyPlant)((UnityEngine.Component) mod).GetComponent("EnergyPlant")).Capacator),
-         (object) "Moduletext"
+         Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  this.Capacitors_ + ": ",  ((EnergyPlant) mod.GetComponent("EnergyPlant")).Capacator),
+         "Moduletext"
        }, typeof (UnityEngine.MonoBehaviour));
-            else if ((bool) (Cargo) ((UnityEngine.Component) mod).GetComponent(typeof(Cargo)))
-                UnityEngine.GUILayout.Label((object)this.Space_ + ": " + (object)((Cargo) ((UnityEngine.Component) mod).GetComponent(typeof (Cargo))).CargoSpace, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+            else if ((bool) (Cargo)mod.GetComponent(typeof(Cargo)))
+                UnityEngine.GUILayout.Label((object)this.Space_ + ": " + ((Cargo)mod.GetComponent(typeof(Cargo))).CargoSpace, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
 
             // For radar modules the Range label shows RadarStrength.
-            if ((bool) (ModuleRadar) ((UnityEngine.Component) mod).GetComponent(typeof(ModuleRadar)))
-                UnityEngine.GUILayout.Label((object)this.Range_ + ": " + (object)((ModuleRadar) ((UnityEngine.Component) mod).GetComponent(typeof (ModuleRadar))).RadarStrength, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+            if ((bool) (ModuleRadar)mod.GetComponent(typeof(ModuleRadar)))
+                UnityEngine.GUILayout.Label((object)this.Range_ + ": " + ((ModuleRadar)mod.GetComponent(typeof(ModuleRadar))).RadarStrength, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
 
-            if ((bool) (Engine) ((UnityEngine.Component) mod).GetComponent(typeof(Engine)))
-                UnityEngine.GUILayout.Label((object)this.Thrust_ + ": " + (object)((Engine) ((UnityEngine.Component) mod).GetComponent(typeof (Engine))).Thrust, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
-            if ((bool) (Armor) ((UnityEngine.Component) mod).GetComponent(typeof(Armor)))
+            if ((bool) (Engine)mod.GetComponent(typeof(Engine)))
+                UnityEngine.GUILayout.Label((object)this.Thrust_ + ": " + ((Engine)mod.GetComponent(typeof(Engine))).Thrust, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+            if ((bool) (Armor)mod.GetComponent(typeof(Armor)))
             {
                 int num1 = 0;
                 // Each MaxArmor element is cast to int before adding, so fractional parts are
                 // dropped per element before the sum.
-                for (int index = 0; index < ((System.Array) ((Armor)((UnityEngine.Component) mod).GetComponent(typeof (Armor))).MaxArmor).Length; ++index)
-                    num1 += (int) ((Armor) ((UnityEngine.Component) mod).GetComponent(typeof (Armor))).MaxArmor[index];
+                for (int index = 0; index < ((Armor)mod.GetComponent(typeof(Armor))).MaxArmor.Length; ++index)
+                    num1 += ((Armor)mod.GetComponent(typeof(Armor))).MaxArmor[index];
                 // The sum of MaxArmor is always divided by six, not by the array length, so the
                 // figure is only an average when there are six entries. Example: entries
                 // 60,60,60,60,60,60 sum to 360 and show 60. Integer division truncates, so a sum
                 // of 365 also shows 60.
                 int num2 = num1 / 6;
-                UnityEngine.GUILayout.Label((object)this.Armoraverage_ + ": " + (object) num2, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+                UnityEngine.GUILayout.Label((object)this.Armoraverage_ + ": " + num2, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
             }
             // The drone count gets its own row. The current horizontal row is closed here and a
             // fresh one is opened, which the EndHorizontal below then closes.
-            if ((bool) (DroneModule) ((UnityEngine.Component) mod).GetComponent(typeof(DroneModule)))
+            if ((bool) (DroneModule)mod.GetComponent(typeof(DroneModule)))
             {
                 UnityEngine.GUILayout.EndHorizontal();
                 UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[0]);
-                UnityEngine.GUILayout.Label((object)this.DroneControl_ + ": " + (object) ((DroneModule) ((UnityEngine.Component) mod).GetComponent(typeof (DroneModule))).MaxDronesNumber, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+                UnityEngine.GUILayout.Label((object)this.DroneControl_ + ": " + ((DroneModule)mod.GetComponent(typeof(DroneModule))).MaxDronesNumber, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
             }
             UnityEngine.GUILayout.EndHorizontal();
         }
-        UnityEngine.GUILayout.Label((string) "", (UnityEngine.GUIStyle) "Line", new UnityEngine.GUILayoutOption[0]);
+        UnityEngine.GUILayout.Label("", (UnityEngine.GUIStyle) "Line", new UnityEngine.GUILayoutOption[0]);
         UnityEngine.GUILayout.EndVertical();
     }
     public virtual void SelectModule (UnityEngine.Transform module)
     {
         // SelectModule keeps the GameObject and turns on the detail display. It is called by both
         // the fleet buttons and hovering images in modify-ship mode.
-        this.moduleShow = ((UnityEngine.Component) module).gameObject;
+        this.moduleShow = module.gameObject;
         this.ShowDisplayData = true;
         // WeaponScript records the weapon component found: 0 for GunTurret, 1 for RayTurret, -1
         // for none. GunTurret wins when both are present.
-        if ((bool) ((UnityEngine.Object) this.moduleShow.GetComponent("GunTurret")))
+        if ((bool)this.moduleShow.GetComponent("GunTurret"))
             this.WeaponScript = 0;
-        else if ((bool) ((UnityEngine.Object) this.moduleShow.GetComponent("RayTurret")))
+        else if ((bool)this.moduleShow.GetComponent("RayTurret"))
             this.WeaponScript = 1;
         else
             this.WeaponScript = -1;

@@ -192,14 +192,14 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		{
 			return;
 		}
-		Array TradeAmount = (Array)(System.Array)((FleetInventory)playerFleet.GetComponent(typeof(FleetInventory))).GetTradeAmount();
+		Array TradeAmount = (Array)((FleetInventory)playerFleet.GetComponent(typeof(FleetInventory))).GetTradeAmount();
 		Array TradeName = TradeStuff.TradeName;
 		GUI.Box(PlayerMineralsRect, string.Empty);
 		GUILayout.BeginArea(PlayerMineralsRect, string.Empty, "AreaBox");
 		GUILayout.BeginVertical();
-		GUILayout.BeginHorizontal(GUILayout.Width((float)HorizontalWidth));
-		GUILayout.Label(InStock_ + string.Empty, GUILayout.Width((float)PrizeSize));
-		GUILayout.Label(Name_ + string.Empty, GUILayout.Width((float)MineralSize));
+		GUILayout.BeginHorizontal(GUILayout.Width(HorizontalWidth));
+		GUILayout.Label(InStock_ + string.Empty, GUILayout.Width(PrizeSize));
+		GUILayout.Label(Name_ + string.Empty, GUILayout.Width(MineralSize));
 		GUILayout.EndHorizontal();
 		// TradeAmount and TradeName share indices; only goods with a positive quantity get a row.
 		for (int i = 0; i < TradeAmount.length; i++)
@@ -207,7 +207,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			int quantity = RuntimeServices.UnboxInt32(TradeAmount[i]);
 			if (quantity > 0)
 			{
-				GUILayout.BeginHorizontal(GUILayout.Width((float)HorizontalWidth));
+				GUILayout.BeginHorizontal(GUILayout.Width(HorizontalWidth));
 				if (GUILayout.Button(Eject_, GUILayout.Width(ButtonSize)))
 				{
 					print("Ejecting Stuff");
@@ -215,12 +215,12 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[2]
 				{
 					RuntimeServices.InvokeBinaryOperator("op_Addition", TradeName[i], string.Empty),
-					GUILayout.Width((float)MineralSize)
+					GUILayout.Width(MineralSize)
 				}, typeof(MonoBehaviour));
 				UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[2]
 				{
 					RuntimeServices.InvokeBinaryOperator("op_Addition", TradeAmount[i], string.Empty),
-					GUILayout.Width((float)PrizeSize)
+					GUILayout.Width(PrizeSize)
 				}, typeof(MonoBehaviour));
 				GUILayout.EndHorizontal();
 			}

@@ -15,22 +15,22 @@ public partial class InventoryAndMod2 : MonoBehaviour
     {
       // Nothing is drawn unless the shown object carries a ModuleBase, because every later line
       // reads moduleBase1.
-      if ((UnityEngine.Object) this.moduleShow == (UnityEngine.Object) null || this.moduleShow.GetComponent(typeof (ModuleBase)) == (UnityEngine.Object) null)
+      if (moduleShow == null || this.moduleShow.GetComponent(typeof (ModuleBase)) == null)
         return;
       // Ship AI modules list a row per skill further down, so they get the taller panel.
-      if (this.moduleShow.GetComponent(typeof (ShipAI)) != (UnityEngine.Object) null)
+      if (this.moduleShow.GetComponent(typeof (ShipAI)) != null)
         this.DisplayModuleDataRect.height = 300f;
       else
         this.DisplayModuleDataRect.height = 200f;
       // This pins the panel's bottom edge 30 pixels above the screen bottom. For example, on a
       // 1080-pixel screen a 300-high panel starts at y = 750.
-      this.DisplayModuleDataRect.y = (float) Screen.height - this.DisplayModuleDataRect.height - 30f;
+      this.DisplayModuleDataRect.y = Screen.height - this.DisplayModuleDataRect.height - 30f;
       GUILayout.BeginArea(this.DisplayModuleDataRect, string.Empty, "AreaBox");
       ModuleBase moduleBase1 = (ModuleBase) this.moduleShow.GetComponent(typeof (ModuleBase));
       // flag records whether the shown module fits the selected hardpoint. It stays false when no
       // hardpoint is selected.
       bool flag = false;
-      if ((UnityEngine.Object) this.HPSelected != (UnityEngine.Object) null)
+      if (HPSelected != null)
       {
         string name = this.HPSelected.name;
         // Only the first 11 characters of the hardpoint name are kept for the name tests below.
@@ -57,19 +57,19 @@ public partial class InventoryAndMod2 : MonoBehaviour
           flag = this.HPSelectedSizeValue < (int) moduleBase1.Size || this.HPSelectedType != ((ModuleBase) this.moduleShow.GetComponent(typeof (ModuleBase))).FixedExternal || moduleBase1.ModuleLocation != ModuleLoc.Exterior ? false : true;
         // The module type is turned into text and compared with "Ceres", and the full hardpoint
         // name must also be "Ceres". The button is drawn only when every test passes.
-        if (flag && Boo.Lang.Runtime.RuntimeServices.op_Addition((object) moduleBase1.ModuleType, string.Empty) == "Ceres" && this.HPSelected.name == "Ceres" && GUILayout.Button("Install Ceres"))
+        if (flag && Boo.Lang.Runtime.RuntimeServices.op_Addition(moduleBase1.ModuleType, string.Empty) == "Ceres" && this.HPSelected.name == "Ceres" && GUILayout.Button("Install Ceres"))
         {
           // Placement runs as a coroutine. moduleShow is cleared right after, so the rest of this
           // pass sees null.
           this.StartCoroutine_Auto(this.PlaceModule(this.HPSelected, this.moduleShow.transform));
-          this.moduleShow = (GameObject) null;
+          this.moduleShow = null;
         }
       }
       this.scrollViewVectorDMD = GUILayout.BeginScrollView(this.scrollViewVectorDMD);
       GUILayout.BeginVertical();
       // moduleShow may have just been cleared by the install above. In that case the groups opened
       // so far are closed, in reverse order, and nothing else is drawn.
-      if ((UnityEngine.Object) this.moduleShow == (UnityEngine.Object) null)
+      if (moduleShow == null)
       {
         GUILayout.EndVertical();
         GUILayout.EndScrollView();
@@ -88,9 +88,9 @@ public partial class InventoryAndMod2 : MonoBehaviour
           string message = this.Turret_;
           if (((ModuleBase) moduleBase1.GetComponent(typeof (ModuleBase))).FixedExternal)
             message = this.Fixed_;
-          if ((UnityEngine.Object) moduleBase1.GetComponent(typeof (RayTurret)) != (UnityEngine.Object) null)
+          if (moduleBase1.GetComponent(typeof(RayTurret)) != null)
             GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.TypeLaser_, (object) " - "), (object) message), "Label3");
-          if ((UnityEngine.Object) this.moduleShow.GetComponent(typeof (GunTurret)) != (UnityEngine.Object) null)
+          if (this.moduleShow.GetComponent(typeof(GunTurret)) != null)
           {
             GTType turretType = ((GunTurret) this.moduleShow.GetComponent(typeof (GunTurret))).TurretType;
             if (turretType == GTType.CannonT)
@@ -101,32 +101,32 @@ public partial class InventoryAndMod2 : MonoBehaviour
               GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.TypeTorpedo_, (object) " - "), (object) message), "Label3");
           }
         }
-        GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Location_, (object) ": "), (object) moduleBase1.ModuleLocation), "Label3");
+        GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Location_, (object) ": "), moduleBase1.ModuleLocation), "Label3");
         GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Size_, (object) ": "), (object) moduleBase1.SizeString), "Label3");
-        if ((UnityEngine.Object) this.moduleShow.GetComponent(typeof (Armor)) != (UnityEngine.Object) null)
+        if (this.moduleShow.GetComponent(typeof(Armor)) != null)
         {
           int index = 0;
           // The loop runs over the length of cen. ArmorLocation and MaxArmor are read with the
           // same index, so they must be at least as long as cen.
-          while (index < Extensions.get_length((System.Array) ((Armor) this.moduleShow.GetComponent(typeof (Armor))).cen))
+          while (index < Extensions.get_length(((Armor)moduleShow.GetComponent(typeof(Armor))).cen))
           {
             GUILayout.BeginHorizontal();
             UnityRuntimeServices.Invoke(typeof (GUILayout), "Label", new object[3]
             {
-              (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", this.ArmorLocation[index], (object) string.Empty),
-              (object) "Label3",
-              (object) GUILayout.Width(60f)
+              Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", this.ArmorLocation[index],  string.Empty),
+              "Label3",
+              GUILayout.Width(60f)
             }, typeof (MonoBehaviour));
-            GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition((object) ((Armor) this.moduleShow.GetComponent(typeof (Armor))).cen[index], "/"), (object) ((Armor) this.moduleShow.GetComponent(typeof (Armor))).MaxArmor[index]), string.Empty), "Label3");
+            GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(((Armor)this.moduleShow.GetComponent(typeof(Armor))).cen[index], "/"), ((Armor)this.moduleShow.GetComponent(typeof(Armor))).MaxArmor[index]), string.Empty), "Label3");
             GUILayout.EndHorizontal();
             ++index;
           }
           GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Resistances_, string.Empty), "Label3");
           GUILayout.BeginVertical();
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Kinetic_, "    : "), (object) ((Armor) this.moduleShow.GetComponent(typeof (Armor))).KineticResistance), "Label3");
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Explosive_, " : "), (object) ((Armor) this.moduleShow.GetComponent(typeof (Armor))).ExplosiveResistance), "Label3");
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Energy_, "    : "), (object) ((Armor) this.moduleShow.GetComponent(typeof (Armor))).EnergyResistance), "Label3");
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Corrosive_, " : "), (object) ((Armor) this.moduleShow.GetComponent(typeof (Armor))).CorrosiveResistance), "Label3");
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Kinetic_, "    : "), ((Armor)moduleShow.GetComponent(typeof(Armor))).KineticResistance), "Label3");
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Explosive_, " : "), ((Armor)moduleShow.GetComponent(typeof(Armor))).ExplosiveResistance), "Label3");
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Energy_, "    : "), ((Armor)moduleShow.GetComponent(typeof(Armor))).EnergyResistance), "Label3");
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Corrosive_, " : "), ((Armor)moduleShow.GetComponent(typeof(Armor))).CorrosiveResistance), "Label3");
           GUILayout.EndVertical();
         }
         else
@@ -134,10 +134,10 @@ public partial class InventoryAndMod2 : MonoBehaviour
           GUILayout.BeginHorizontal();
           // Modules without an Armor component show structure and armour, each with a paid repair
           // button.
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Structure_, (object) ": "), (object) moduleBase1.Structure), (object) "/"), (object) moduleBase1.MaxStructure), "Label3");
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Structure_, (object) ": "), moduleBase1.Structure), (object) "/"), moduleBase1.MaxStructure), "Label3");
           // The repair button appears only while Structure is below MaxStructure. Each click costs
           // 10 money and calls ChangeStructure(10).
-          if ((double) moduleBase1.Structure < (double) moduleBase1.MaxStructure && GUILayout.Button(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Repair_, " 10"), "Button1"))
+          if (moduleBase1.Structure < (double) moduleBase1.MaxStructure && GUILayout.Button(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Repair_, " 10"), "Button1"))
           {
             // With less than 10 money, nothing is repaired or charged. A failure sound plays
             // instead.
@@ -145,23 +145,23 @@ public partial class InventoryAndMod2 : MonoBehaviour
             {
               moduleBase1.ChangeStructure(10);
               ((FleetInventory) UnityEngine.GameObject.Find("PlayerFleet").GetComponent(typeof (FleetInventory))).Money = ((FleetInventory) UnityEngine.GameObject.Find("PlayerFleet").GetComponent(typeof (FleetInventory))).Money - 10;
-              this.transform.SendMessage("ChangeMoney", (object) 10, SendMessageOptions.DontRequireReceiver);
+              this.transform.SendMessage("ChangeMoney", 10, SendMessageOptions.DontRequireReceiver);
             }
             else
               UnityEngine.GameObject.Find("FailureClickSound").SendMessage("PlayAudio");
           }
           GUILayout.EndHorizontal();
           GUILayout.BeginHorizontal();
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Armor_, (object) ": "), (object) moduleBase1.Armor), (object) "/"), (object) moduleBase1.MaxArmor), "Label3");
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Armor_, (object) ": "), moduleBase1.Armor), (object) "/"), moduleBase1.MaxArmor), "Label3");
           // This is the same 10-for-10 rule as the structure repair, applied to armour through
           // ChangeArmor.
-          if ((double) moduleBase1.Armor < (double) moduleBase1.MaxArmor && GUILayout.Button(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Repair_, " 10"), "Button1"))
+          if (moduleBase1.Armor < (double) moduleBase1.MaxArmor && GUILayout.Button(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Repair_, " 10"), "Button1"))
           {
             if (((FleetInventory) UnityEngine.GameObject.Find("PlayerFleet").GetComponent(typeof (FleetInventory))).Money >= 10)
             {
               moduleBase1.ChangeArmor(10);
               ((FleetInventory) UnityEngine.GameObject.Find("PlayerFleet").GetComponent(typeof (FleetInventory))).Money = ((FleetInventory) UnityEngine.GameObject.Find("PlayerFleet").GetComponent(typeof (FleetInventory))).Money - 10;
-              this.transform.SendMessage("ChangeMoney", (object) 10, SendMessageOptions.DontRequireReceiver);
+              this.transform.SendMessage("ChangeMoney", 10, SendMessageOptions.DontRequireReceiver);
             }
             else
               UnityEngine.GameObject.Find("FailureClickSound").SendMessage("PlayAudio");
@@ -172,40 +172,40 @@ public partial class InventoryAndMod2 : MonoBehaviour
         if (moduleBase1.EnergyPerInterval != 0)
         {
           if (moduleBase1.EnergyPerInterval < 0)
-            GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Energy_, (object) ": "), (object) (moduleBase1.EnergyPerInterval * -1)), "Label3");
+            GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Energy_, (object) ": "), moduleBase1.EnergyPerInterval * -1), "Label3");
           else
-            GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Energy_, (object) ": "), (object) moduleBase1.EnergyPerInterval), "Label3");
+            GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Energy_, (object) ": "), moduleBase1.EnergyPerInterval), "Label3");
         }
         // EnergyPlant and its Capacator property are looked up by name at runtime, so renaming
         // either member makes this lookup fail.
-        if ((UnityEngine.Object) moduleBase1.GetComponent("EnergyPlant") != (UnityEngine.Object) null)
+        if (moduleBase1.GetComponent("EnergyPlant") != null)
           UnityRuntimeServices.Invoke(typeof (GUILayout), "Label", new object[2]
           {
-            (object) Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Capacitors_, (object) ": "), UnityRuntimeServices.GetProperty((object) moduleBase1.GetComponent("EnergyPlant"), "Capacator")),
-            (object) "Label3"
+            Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Capacitors_, (object) ": "), UnityRuntimeServices.GetProperty( moduleBase1.GetComponent("EnergyPlant"), "Capacator")),
+            "Label3"
           }, typeof (MonoBehaviour));
         if (moduleBase1.PowerUpTime != 0)
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Poweruptime_, (object) ": "), (object) moduleBase1.PowerUpTime), "Label3");
-        if ((UnityEngine.Object) this.moduleShow.GetComponent(typeof (Cargo)) != (UnityEngine.Object) null)
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.CargoSpace_, (object) ": "), (object) ((Cargo) this.moduleShow.GetComponent(typeof (Cargo))).CargoSpace), "Label3");
-        if ((UnityEngine.Object) this.moduleShow.GetComponent(typeof (ModuleRadar)) != (UnityEngine.Object) null)
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.RadarStrength_, (object) ": "), (object) ((ModuleRadar) this.moduleShow.GetComponent(typeof (ModuleRadar))).RadarStrength), "Label3");
-        if ((UnityEngine.Object) this.moduleShow.GetComponent(typeof (Engine)) != (UnityEngine.Object) null)
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.EnginePower_, (object) ": "), (object) ((Engine) this.moduleShow.GetComponent(typeof (Engine))).Thrust), "Label3");
-        if ((UnityEngine.Object) this.moduleShow.GetComponent(typeof (BridgeModule)) != (UnityEngine.Object) null)
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Poweruptime_, (object) ": "), moduleBase1.PowerUpTime), "Label3");
+        if (this.moduleShow.GetComponent(typeof(Cargo)) != null)
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.CargoSpace_, (object) ": "), ((Cargo)moduleShow.GetComponent(typeof(Cargo))).CargoSpace), "Label3");
+        if (this.moduleShow.GetComponent(typeof(ModuleRadar)) != null)
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.RadarStrength_, (object) ": "), ((ModuleRadar)moduleShow.GetComponent(typeof(ModuleRadar))).RadarStrength), "Label3");
+        if (this.moduleShow.GetComponent(typeof(Engine)) != null)
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.EnginePower_, (object) ": "), ((Engine)moduleShow.GetComponent(typeof(Engine))).Thrust), "Label3");
+        if (this.moduleShow.GetComponent(typeof(BridgeModule)) != null)
         {
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Performance_, (object) " : "), (object) ((BridgeModule) this.moduleShow.GetComponent(typeof (BridgeModule))).OperationMod));
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Maxcrew_, (object) ": "), (object) ((BridgeModule) this.moduleShow.GetComponent(typeof (BridgeModule))).MaxCrewMod));
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Skeletoncrew_, (object) ": "), (object) ((BridgeModule) this.moduleShow.GetComponent(typeof (BridgeModule))).SkeletonCrewMod));
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Damageresistance_, (object) ": "), (object) ((BridgeModule) this.moduleShow.GetComponent(typeof (BridgeModule))).DamageResistance));
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Performance_, (object) " : "), ((BridgeModule)moduleShow.GetComponent(typeof(BridgeModule))).OperationMod));
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Maxcrew_, (object) ": "), ((BridgeModule)moduleShow.GetComponent(typeof(BridgeModule))).MaxCrewMod));
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Skeletoncrew_, (object) ": "), ((BridgeModule)moduleShow.GetComponent(typeof(BridgeModule))).SkeletonCrewMod));
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Damageresistance_, (object) ": "), ((BridgeModule)moduleShow.GetComponent(typeof(BridgeModule))).DamageResistance));
         }
-        if ((UnityEngine.Object) this.moduleShow.GetComponent(typeof (Structure)) != (UnityEngine.Object) null)
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Structure_, (object) " : "), (object) ((Structure) this.moduleShow.GetComponent(typeof (Structure))).StructureIncrease));
-        if ((UnityEngine.Object) this.moduleShow.GetComponent(typeof (Repair)) != (UnityEngine.Object) null)
+        if (this.moduleShow.GetComponent(typeof(Structure)) != null)
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Structure_, (object) " : "), ((Structure)moduleShow.GetComponent(typeof(Structure))).StructureIncrease));
+        if (this.moduleShow.GetComponent(typeof(Repair)) != null)
         {
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Repairamountpermineral_, (object) " : "), (object) ((Repair) this.moduleShow.GetComponent(typeof (Repair))).RepairPerMineral), "Label3");
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.RepairArmorRate_, (object) " : "), (object) ((Repair) this.moduleShow.GetComponent(typeof (Repair))).ArmorRegenRateSec), "Label3");
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.RepairstructureRate_, (object) " : "), (object) ((Repair) this.moduleShow.GetComponent(typeof (Repair))).StructRegenRateSec), "Label3");
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Repairamountpermineral_, (object) " : "), ((Repair)moduleShow.GetComponent(typeof(Repair))).RepairPerMineral), "Label3");
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.RepairArmorRate_, (object) " : "), ((Repair)moduleShow.GetComponent(typeof(Repair))).ArmorRegenRateSec), "Label3");
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.RepairstructureRate_, (object) " : "), ((Repair)moduleShow.GetComponent(typeof(Repair))).StructRegenRateSec), "Label3");
         }
         // The ray and gun sections never show together. A ray display clears ShowGun, and a gun
         // display clears ShowRay. If both flags are set, the ray section wins.
@@ -215,18 +215,18 @@ public partial class InventoryAndMod2 : MonoBehaviour
           // member names on the turret scripts.
           UnityRuntimeServices.Invoke(typeof (GUILayout), "Label", new object[2]
           {
-            (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Firetime_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "FireTime")), (object) " sec"),
-            (object) "Label3"
+            Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Firetime_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "FireTime")),  " sec"),
+            "Label3"
           }, typeof (MonoBehaviour));
           UnityRuntimeServices.Invoke(typeof (GUILayout), "Label", new object[2]
           {
-            (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Cooldowntime_, ": "), UnityRuntimeServices.GetProperty(this.ModuleScript, "CoolDown")), (object) " sec"),
-            (object) "Label3"
+            Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Cooldowntime_, ": "), UnityRuntimeServices.GetProperty(this.ModuleScript, "CoolDown")),  " sec"),
+            "Label3"
           }, typeof (MonoBehaviour));
           UnityRuntimeServices.Invoke(typeof (GUILayout), "Label", new object[2]
           {
-            (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Fireenergycost_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "EnergyCostFirePerSec")),
-            (object) "Label3"
+            Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Fireenergycost_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "EnergyCostFirePerSec")),
+            "Label3"
           }, typeof (MonoBehaviour));
           this.ShowGun = false;
         }
@@ -234,15 +234,15 @@ public partial class InventoryAndMod2 : MonoBehaviour
         {
           UnityRuntimeServices.Invoke(typeof (GUILayout), "Label", new object[2]
           {
-            (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Reloadtime_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "reloadTime")),
-            (object) "Label3"
+            Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Reloadtime_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "reloadTime")),
+            "Label3"
           }, typeof (MonoBehaviour));
           // A burst count is listed only when BurstNumber is above zero.
-          if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(this.ModuleScript, "BurstNumber"), (object) 0)))
+          if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(this.ModuleScript, "BurstNumber"), 0)))
             UnityRuntimeServices.Invoke(typeof (GUILayout), "Label", new object[2]
             {
-              (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Burst_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "BurstNumber")),
-              (object) "Label3"
+              Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Burst_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "BurstNumber")),
+              "Label3"
             }, typeof (MonoBehaviour));
           this.ShowRay = false;
         }
@@ -251,45 +251,45 @@ public partial class InventoryAndMod2 : MonoBehaviour
         {
           UnityRuntimeServices.Invoke(typeof (GUILayout), "Label", new object[2]
           {
-            (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) Boo.Lang.Runtime.RuntimeServices.op_Addition(this.DmgLowHigh_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "lowDamage")), (object) "/"), UnityRuntimeServices.GetProperty(this.ModuleScript, "highDamage")),
-            (object) "Label3"
+            Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  Boo.Lang.Runtime.RuntimeServices.op_Addition(this.DmgLowHigh_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "lowDamage")),  "/"), UnityRuntimeServices.GetProperty(this.ModuleScript, "highDamage")),
+            "Label3"
           }, typeof (MonoBehaviour));
           // The missile count is the length of Firepoints, and it is shown only for gun turrets
           // whose TurretType text contains Missile or Torpedo.
           if (this.ShowGun && (UnityRuntimeServices.GetProperty(this.ModuleScript, "TurretType").ToString().Contains("Missile") || UnityRuntimeServices.GetProperty(this.ModuleScript, "TurretType").ToString().Contains("Torpedo")))
             UnityRuntimeServices.Invoke(typeof (GUILayout), "Label", new object[2]
             {
-              (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Missiles_, " : "), UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(this.ModuleScript, "Firepoints"), "length")),
-              (object) "Label3"
+              Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Missiles_, " : "), UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(this.ModuleScript, "Firepoints"), "length")),
+              "Label3"
             }, typeof (MonoBehaviour));
           UnityRuntimeServices.Invoke(typeof (GUILayout), "Label", new object[2]
           {
-            (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Rotatespeed_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "BaseRotateSpeed")),
-            (object) "Label3"
+            Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Rotatespeed_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "BaseRotateSpeed")),
+            "Label3"
           }, typeof (MonoBehaviour));
           UnityRuntimeServices.Invoke(typeof (GUILayout), "Label", new object[2]
           {
-            (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Rotatespeed_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "CannonRotateSpeed")),
-            (object) "Label3"
+            Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Rotatespeed_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "CannonRotateSpeed")),
+            "Label3"
           }, typeof (MonoBehaviour));
           UnityRuntimeServices.Invoke(typeof (GUILayout), "Label", new object[2]
           {
-            (object) Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", (object) Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Range_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "AttackRange")),
-            (object) "Label3"
+            Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition",  Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Range_, " : "), UnityRuntimeServices.GetProperty(this.ModuleScript, "AttackRange")),
+            "Label3"
           }, typeof (MonoBehaviour));
         }
-        if ((UnityEngine.Object) this.moduleShow.GetComponent(typeof (ShipAI)) != (UnityEngine.Object) null)
+        if (this.moduleShow.GetComponent(typeof(ShipAI)) != null)
         {
           ShipAI shipAi = (ShipAI) this.moduleShow.GetComponent(typeof (ShipAI));
           GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.SKILLSMODIFIER_, string.Empty), "Label3");
           int index = 2;
           // The loop starts at index 2 and stops one short of the end, so the first two skills and
           // the last one are never listed. SkillValues is read with the same index as SkillArray.
-          while (index < Extensions.get_length((System.Array) ShipAI.SkillArray) - 1)
+          while (index < Extensions.get_length(ShipAI.SkillArray) - 1)
           {
             GUILayout.BeginHorizontal();
             GUILayout.Label(ShipAI.SkillArray[index]);
-            GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition("+", (object) shipAi.SkillValues[index]));
+            GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition("+", shipAi.SkillValues[index]));
             GUILayout.EndHorizontal();
             ++index;
           }
@@ -315,32 +315,32 @@ public partial class InventoryAndMod2 : MonoBehaviour
       {
         // The step starts from the material the mesh's SwitchMaterial currently reports, not from
         // the stored AllSkins, so both rows stay in step with what is shown.
-        this.AllSkins = ((SwitchMaterial) ((Component) this.SelectedShip.transform.Find("Mesh")).GetComponentInChildren(typeof (SwitchMaterial))).SelectedMaterial;
+        this.AllSkins = ((SwitchMaterial)this.SelectedShip.transform.Find("Mesh").GetComponentInChildren(typeof (SwitchMaterial))).SelectedMaterial;
         --this.AllSkins;
-        ((Component) this.SelectedShip.transform.Find("ExteriorModules")).BroadcastMessage("SetCustomMaterial", (object) this.AllSkins, SendMessageOptions.DontRequireReceiver);
-        ((Component) this.SelectedShip.transform.Find("Mesh")).BroadcastMessage("SetCustomMaterial", (object) this.AllSkins, SendMessageOptions.DontRequireReceiver);
+        this.SelectedShip.transform.Find("ExteriorModules").BroadcastMessage("SetCustomMaterial", AllSkins, SendMessageOptions.DontRequireReceiver);
+        this.SelectedShip.transform.Find("Mesh").BroadcastMessage("SetCustomMaterial", AllSkins, SendMessageOptions.DontRequireReceiver);
       }
       if (GUILayout.Button(">", "ModButton2"))
       {
-        this.AllSkins = ((SwitchMaterial) ((Component) this.SelectedShip.transform.Find("Mesh")).GetComponentInChildren(typeof (SwitchMaterial))).SelectedMaterial;
+        this.AllSkins = ((SwitchMaterial)this.SelectedShip.transform.Find("Mesh").GetComponentInChildren(typeof (SwitchMaterial))).SelectedMaterial;
         ++this.AllSkins;
-        ((Component) this.SelectedShip.transform.Find("ExteriorModules")).BroadcastMessage("SetCustomMaterial", (object) this.AllSkins, SendMessageOptions.DontRequireReceiver);
-        ((Component) this.SelectedShip.transform.Find("Mesh")).BroadcastMessage("SetCustomMaterial", (object) this.AllSkins, SendMessageOptions.DontRequireReceiver);
+        this.SelectedShip.transform.Find("ExteriorModules").BroadcastMessage("SetCustomMaterial", AllSkins, SendMessageOptions.DontRequireReceiver);
+        this.SelectedShip.transform.Find("Mesh").BroadcastMessage("SetCustomMaterial", AllSkins, SendMessageOptions.DontRequireReceiver);
       }
       GUILayout.EndHorizontal();
       GUILayout.Label(this.Shiptexture_);
       GUILayout.BeginHorizontal();
       if (GUILayout.Button("<", "ModButton2"))
       {
-        this.AllSkins = ((SwitchMaterial) ((Component) this.SelectedShip.transform.Find("Mesh")).GetComponentInChildren(typeof (SwitchMaterial))).SelectedMaterial;
+        this.AllSkins = ((SwitchMaterial)this.SelectedShip.transform.Find("Mesh").GetComponentInChildren(typeof (SwitchMaterial))).SelectedMaterial;
         --this.AllSkins;
-        ((Component) this.SelectedShip.transform.Find("Mesh")).BroadcastMessage("SetCustomMaterial", (object) this.AllSkins, SendMessageOptions.DontRequireReceiver);
+        this.SelectedShip.transform.Find("Mesh").BroadcastMessage("SetCustomMaterial", AllSkins, SendMessageOptions.DontRequireReceiver);
       }
       if (GUILayout.Button(">", "ModButton2"))
       {
-        this.AllSkins = ((SwitchMaterial) ((Component) this.SelectedShip.transform.Find("Mesh")).GetComponentInChildren(typeof (SwitchMaterial))).SelectedMaterial;
+        this.AllSkins = ((SwitchMaterial)this.SelectedShip.transform.Find("Mesh").GetComponentInChildren(typeof (SwitchMaterial))).SelectedMaterial;
         ++this.AllSkins;
-        ((Component) this.SelectedShip.transform.Find("Mesh")).BroadcastMessage("SetCustomMaterial", (object) this.AllSkins, SendMessageOptions.DontRequireReceiver);
+        this.SelectedShip.transform.Find("Mesh").BroadcastMessage("SetCustomMaterial", AllSkins, SendMessageOptions.DontRequireReceiver);
       }
       GUILayout.EndHorizontal();
       GUILayout.EndArea();

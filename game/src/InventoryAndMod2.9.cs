@@ -32,17 +32,17 @@ public partial class InventoryAndMod2 : MonoBehaviour
         GUILayout.Label(SelectedShipStats.ShipTypeString, new GUILayoutOption[0]);
         GUILayout.Label(Type_ + " :" + SelectedShipStats.TypeName, new GUILayoutOption[0]);
         GUILayout.EndHorizontal();
-        string massText = Mass_ + ": " + (object)SelectedShipStats.ShipMass + " " + tons_;
+        string massText = Mass_ + ": " + SelectedShipStats.ShipMass + " " + tons_;
         GUILayout.Label(massText, new GUILayoutOption[0]);
         // The active cost is shown negated in brackets. A cost of 5 appears as "(-5)".
-        string energyText = EnergyProduction_ + ": " + (object)energyBalance + " (" + (object)(SelectedShipStats.ActiveEnergyCost*-1) + ")";
+        string energyText = EnergyProduction_ + ": " + energyBalance + " (" + SelectedShipStats.ActiveEnergyCost * -1 + ")";
         GUILayout.Label(energyText, new GUILayoutOption[0]);
-        string capacitorText = Capacitors_ + ": " + (object)currentEnergy + "/" + (object)maxEnergy;
+        string capacitorText = Capacitors_ + ": " + currentEnergy + "/" + maxEnergy;
         GUILayout.Label(capacitorText, GUILayout.Width(180f));
-        string enginePowerText = EnginePower_ + ": " + (object)SelectedShipStats.Speed;
+        string enginePowerText = EnginePower_ + ": " + SelectedShipStats.Speed;
         GUILayout.Label(enginePowerText, GUILayout.Width(180f));
         // This rounds to two decimals. A top velocity of 12.3456 shows as 12.35.
-        GUILayout.Label(TopSpeed_ + ": " + (object)(Mathf.Round(SelectedShipStats.topVelocity * 100f)/100f), new GUILayoutOption[0]);
+        GUILayout.Label(TopSpeed_ + ": " + Mathf.Round(SelectedShipStats.topVelocity * 100f) / 100f, new GUILayoutOption[0]);
         GUILayout.Label(new GUIContent(Radarrange_ + ":" + Mathf.Round(SelectedShipStats.RadarRange), calculatedRadarrange_ + string.Empty));
         GUILayout.EndArea();
     }
@@ -62,7 +62,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
         foreach (GameObject unit in UnitManager.GetInstance().PlayerUnitsList)
         {
             if (!unit) continue;
-            print("Shiplist :" + (object)unit);
+            print("Shiplist :" + unit);
             if (unit.GetComponent(typeof(SpaceShip)))
             {
                 if (((SpaceShip) unit.GetComponent(typeof(SpaceShip))).Moddable)
@@ -75,16 +75,16 @@ public partial class InventoryAndMod2 : MonoBehaviour
                         if (shipType > 1)
                         {
                             ShipsInList.Push(unit.transform);
-                            print("Shiplist :" + (object)unit + " added");
+                            print("Shiplist :" + unit + " added");
                             continue;
                         }
-                        print("Shiplist :" + (object) unit + " " + shipType);
+                        print("Shiplist :" + unit + " " + shipType);
                         continue;
                     }
-                    print("Shiplist :" + (object)unit + " No ShipStat");
+                    print("Shiplist :" + unit + " No ShipStat");
                     continue;
                 }
-                print("Shiplist :" + (object)unit + " not moddable");
+                print("Shiplist :" + unit + " not moddable");
             }
         }
     }
@@ -264,7 +264,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
     /// </summary>
     public virtual void AddHoloScriptstoExternalMeshes(Transform targ)
     {
-        print("adding Holo to " + (object) targ);
+        print("adding Holo to " + targ);
 
         Component[] meshRenderers = targ.gameObject.GetComponentsInChildren(typeof(MeshRenderer));
 

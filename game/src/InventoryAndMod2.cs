@@ -272,7 +272,7 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 					amount = _fleetInventory.NukeAmmo;
 				}
 				if (amount > _selectedCargo.TotalCargoSpace - _selectedCargo.UsedCargoSpace) {
-					amount = (int)(_selectedCargo.TotalCargoSpace - _selectedCargo.UsedCargoSpace);
+					amount = _selectedCargo.TotalCargoSpace - _selectedCargo.UsedCargoSpace;
 				}
 				// Cargo and fleet change by the same amount, so the total held by the two stays
 				// the same.

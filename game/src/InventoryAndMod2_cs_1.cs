@@ -28,7 +28,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			transform = (Transform)current;
 			// The ModuleType check is made before the cast to RayTurret, so the PointDefence flag
 			// is read only from a module of that type.
-			if ((UnityEngine.Object)transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModuleTyp.RayTurret && ((RayTurret)(object)transform.GetComponentInChildren(typeof(RayTurret))).PointDefence)
+			if (transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModuleTyp.RayTurret && ((RayTurret)(object)transform.GetComponentInChildren(typeof(RayTurret))).PointDefence)
 			{
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 				if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
@@ -46,7 +46,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				// Input.mousePosition has y counted from the bottom of the screen. It is flipped
 				// here to match the GUI rect, which was moved into screen space above by the area
 				// offset minus the scroll amount.
-				if (rect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && DragingObject)
+				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
 				{
 					MonoBehaviour.print("Over droppoint");
 					// While dragging, only slots that CanDropHere accepts become DropPoint. A row
@@ -61,14 +61,14 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				// Hovering with no drag in progress selects the slot and offers its module as the
 				// drag source. MouseWithinBox stays set, so rows drawn later in the same pass do
 				// not clear the drag item.
-				if (rect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && !DragingObject)
+				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
 				{
 					HPSelected = transform;
 					UnityRuntimeServices.Update(enumerator, transform);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 					MouseWithinBox = true;
-					if ((bool)(UnityEngine.Object)transform.GetComponentInChildren(typeof(ModuleBase)))
+					if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)))
 					{
 						AddItemToDrag(((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
 						UnityRuntimeServices.Update(enumerator, transform);
@@ -87,7 +87,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				PointPos.push(transform);
 				UnityRuntimeServices.Update(enumerator, transform);
 			}
-			else if ((UnityEngine.Object)transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModuleTyp.GunTurret && ((GunTurret)(object)transform.GetComponentInChildren(typeof(GunTurret))).PointDefence)
+			else if (transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModuleTyp.GunTurret && ((GunTurret)(object)transform.GetComponentInChildren(typeof(GunTurret))).PointDefence)
 			{
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 				if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
@@ -100,7 +100,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				rect = GUILayoutUtility.GetLastRect();
 				rect.x += CicleBox.x;
 				rect.y += CicleBox.y - CicleScrollVector.y;
-				if (rect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && DragingObject)
+				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
 				{
 					MonoBehaviour.print("Over droppoint");
 					if (CanDropHere(transform))
@@ -110,14 +110,14 @@ public partial class InventoryAndMod2 : MonoBehaviour
 						DropPointRect = rect;
 					}
 				}
-				if (rect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && !DragingObject)
+				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
 				{
 					HPSelected = transform;
 					UnityRuntimeServices.Update(enumerator, transform);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 					MouseWithinBox = true;
-					if ((bool)(UnityEngine.Object)transform.GetComponentInChildren(typeof(ModuleBase)))
+					if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)))
 					{
 						AddItemToDrag(((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
 						UnityRuntimeServices.Update(enumerator, transform);
@@ -188,7 +188,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				current = RuntimeServices.Coerce(current, typeof(Transform));
 			}
 			transform = (Transform)current;
-			if ((bool)(UnityEngine.Object)transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModType)
+			if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModType)
 			{
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 				if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
@@ -201,7 +201,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				rect = GUILayoutUtility.GetLastRect();
 				rect.x += CicleBox.x;
 				rect.y += CicleBox.y - CicleScrollVector.y;
-				if (rect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && DragingObject)
+				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
 				{
 					MonoBehaviour.print("Over droppoint");
 					if (CanDropHere(transform))
@@ -211,14 +211,14 @@ public partial class InventoryAndMod2 : MonoBehaviour
 						DropPointRect = rect;
 					}
 				}
-				if (rect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && !DragingObject)
+				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
 				{
 					HPSelected = transform;
 					UnityRuntimeServices.Update(enumerator, transform);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 					MouseWithinBox = true;
-					if ((bool)(UnityEngine.Object)transform.GetComponentInChildren(typeof(ModuleBase)))
+					if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)))
 					{
 						AddItemToDrag(((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
 						UnityRuntimeServices.Update(enumerator, transform);
@@ -256,7 +256,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				current = RuntimeServices.Coerce(current, typeof(Transform));
 			}
 			transform = (Transform)current;
-			if ((bool)(UnityEngine.Object)transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModType)
+			if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModType)
 			{
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 				if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
@@ -269,7 +269,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				rect = GUILayoutUtility.GetLastRect();
 				rect.x += CicleBox.x;
 				rect.y += CicleBox.y - CicleScrollVector.y;
-				if (rect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && DragingObject)
+				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
 				{
 					MonoBehaviour.print("Over droppoint");
 					if (CanDropHere(transform))
@@ -279,14 +279,14 @@ public partial class InventoryAndMod2 : MonoBehaviour
 						DropPointRect = rect;
 					}
 				}
-				if (rect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && !DragingObject)
+				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
 				{
 					HPSelected = transform;
 					UnityRuntimeServices.Update(enumerator, transform);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 					MouseWithinBox = true;
-					if ((bool)(UnityEngine.Object)transform.GetComponentInChildren(typeof(ModuleBase)))
+					if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)))
 					{
 						AddItemToDrag(((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
 						UnityRuntimeServices.Update(enumerator, transform);
@@ -314,7 +314,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		{
 			Vector3 vector = RenderCam.camera.WorldToScreenPoint((Vector3)UnityRuntimeServices.GetProperty(PointPosRight[i], "position"));
 			Vector2 vector2 = new Vector2((float)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(RectPosRight[i], "x"), CicleBoxRight.x)), (float)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(RectPosRight[i], "y"), CicleBoxRight.y), RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(RectPosRight[i], "height"), 2))));
-			Vector2 pos = new Vector2(vector.x, (float)Screen.height - vector.y);
+			Vector2 pos = new Vector2(vector.x, Screen.height - vector.y);
 			// Mirror of the left list: the right list is anchored at its left edge and its elbow
 			// sits 90 pixels further left. No scroll offset or clipping is applied here.
 			Vector2 end = new Vector2(vector2.x - 90f, vector2.y);
@@ -335,7 +335,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			vector2.y -= CicleScrollVector.y;
 			// WorldToScreenPoint gives y counted up from the bottom, while GUI y counts down from
 			// the top. Flipping it with Screen.height puts both line ends in the same space.
-			Vector2 pos = new Vector2(vector.x, (float)Screen.height - vector.y);
+			Vector2 pos = new Vector2(vector.x, Screen.height - vector.y);
 			// The line leaves the row horizontally for 90 pixels to the right and then bends
 			// toward the module's point on the ship.
 			Vector2 end = new Vector2(vector2.x + 90f, vector2.y);
@@ -371,7 +371,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			}
 			transform = (Transform)current;
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			if ((bool)(UnityEngine.Object)transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModType)
+			if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModType)
 			{
 				if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
 				{
@@ -383,7 +383,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				rect = GUILayoutUtility.GetLastRect();
 				rect.x += CicleBox.x;
 				rect.y += CicleBox.y - CicleScrollVector.y;
-				if (rect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && DragingObject)
+				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
 				{
 					MonoBehaviour.print("Over droppoint");
 					if (CanDropHere(transform))
@@ -393,14 +393,14 @@ public partial class InventoryAndMod2 : MonoBehaviour
 						DropPointRect = rect;
 					}
 				}
-				if (rect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && !DragingObject)
+				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
 				{
 					HPSelected = transform;
 					UnityRuntimeServices.Update(enumerator, transform);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 					MouseWithinBox = true;
-					if ((bool)(UnityEngine.Object)transform.GetComponentInChildren(typeof(ModuleBase)))
+					if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)))
 					{
 						AddItemToDrag(((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
 						UnityRuntimeServices.Update(enumerator, transform);
@@ -457,7 +457,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		}
 		// The Bridge is optional. When present it is listed first and takes a line of its own,
 		// separate from the six interior rows.
-		if ((bool)(UnityEngine.Object)SelectedShip.transform.Find("Bridge"))
+		if ((bool)SelectedShip.transform.Find("Bridge"))
 		{
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 			if (GUILayout.Button(GetImage(SelectedShip.transform.Find("Bridge")), "ModuleImg2", new GUILayoutOption[0]))
@@ -470,7 +470,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			rect.x += CicleBox.x;
 			rect.y += CicleBox.y - CicleScrollVector.y;
 			Transform transform2 = SelectedShip.transform.Find("Bridge");
-			if (rect.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)))
+			if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 			{
 				if (DragingObject)
 				{
@@ -509,18 +509,18 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			rect2.y += CicleBox.y - CicleScrollVector.y;
 			// CanDropHere is checked in the same condition, so a slot that refuses the module
 			// never becomes DropPoint.
-			if (rect2.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && DragingObject && CanDropHere(transform))
+			if (rect2.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject && CanDropHere(transform))
 			{
 				DropPoint = transform;
 				DropPointRect = rect2;
 			}
-			if (rect2.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && !DragingObject)
+			if (rect2.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
 			{
 				HPSelected = transform;
 				DoPlacementData(HPSelected);
 				ArmorLoc = false;
 				MouseWithinBox = true;
-				if ((bool)(UnityEngine.Object)transform.GetComponentInChildren(typeof(ModuleBase)))
+				if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)))
 				{
 					AddItemToDrag(((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
 				}
@@ -562,7 +562,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				rect3.x += CicleBoxRight.x;
 				// The right column has no scroll offset, so only the area position is added.
 				rect3.y += CicleBoxRight.y;
-				if (rect3.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && DragingObject)
+				if (rect3.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
 				{
 					MonoBehaviour.print("Over droppoint");
 					// As in the left column, only a slot that CanDropHere accepts becomes DropPoint.
@@ -572,13 +572,13 @@ public partial class InventoryAndMod2 : MonoBehaviour
 						DropPointRect = rect3;
 					}
 				}
-				if (rect3.Contains(new Vector2(Input.mousePosition.x, (float)Screen.height - Input.mousePosition.y)) && !DragingObject)
+				if (rect3.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
 				{
 					MouseWithinBox = true;
 					HPSelected = transform;
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
-					if ((bool)(UnityEngine.Object)transform.GetComponentInChildren(typeof(ModuleBase)))
+					if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)))
 					{
 						AddItemToDrag(((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
 					}

@@ -440,7 +440,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		
 		RaycastHit hit = new RaycastHit();
 		
-		if( Input.GetMouseButtonDown(0) && Physics.Raycast( (( Camera) Camera.mainCamera).camera.ScreenPointToRay( Input.mousePosition), out hit ) && hit.rigidbody ){
+		if( Input.GetMouseButtonDown(0) && Physics.Raycast(Camera.mainCamera.camera.ScreenPointToRay( Input.mousePosition), out hit ) && hit.rigidbody ){
 			ToggleShip( hit.rigidbody.transform, true );
 			SelectedShip = hit.rigidbody.gameObject;
 			AddHoloScriptstoExternalMeshes(  SelectedShip.transform  );
@@ -531,8 +531,8 @@ public partial class InventoryAndMod2 : MonoBehaviour
 								// Scales the offset from panel pixels to render camera pixels;
 								// with a 650 wide panel and a 1300 pixel camera an offset of 10
 								// becomes 20.
-								ScreenPoint.x = ScreenPoint.x * ( (Camera)RenderCam2.camera ).pixelWidth / ShipImageRect.width;
-								ScreenPoint.y = ScreenPoint.y * ( (Camera)RenderCam2.camera ).pixelHeight / ShipImageRect.height;
+								ScreenPoint.x = ScreenPoint.x * RenderCam2.camera.pixelWidth / ShipImageRect.width;
+								ScreenPoint.y = ScreenPoint.y * RenderCam2.camera.pixelHeight / ShipImageRect.height;
 								
 							}
 						}
@@ -559,13 +559,13 @@ public partial class InventoryAndMod2 : MonoBehaviour
 					// WeaponScript picks which turret component to read: 0 for GunTurret, 1 for
 					// RayTurret; any other value leaves ModuleScript and the Show flags unchanged.
 					if( WeaponScript == 0 ){
-						ModuleScript = (System.Object)moduleShow.GetComponent( "GunTurret" );
+						ModuleScript = moduleShow.GetComponent("GunTurret");
 						ShowGun = true;
 						ShowRay = false;
 					}
 					
 					if( WeaponScript == 1 ){
-						ModuleScript = (System.Object)moduleShow.GetComponent( "RayTurret" );
+						ModuleScript = moduleShow.GetComponent("RayTurret");
 						ShowRay = true;
 						ShowGun = false;
 					}
@@ -581,7 +581,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				if( ArmorLoc ){
 					HPInterior = ModuleLoc.Armor;
 					if( SelectedHPModule ){
-						if( SelectedHPModule.GetComponent( typeof( Armor ) )) {HPSelectedScript = (System.Object)SelectedHPModule.GetComponent( typeof( Armor ) );} else { HPSelectedScript = (System.Object)null ;}
+						if( SelectedHPModule.GetComponent( typeof( Armor ) )) {HPSelectedScript = SelectedHPModule.GetComponent(typeof(Armor)); } else { HPSelectedScript = null; }
 					}
 				}
 				
@@ -599,7 +599,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 						if( SelectedHPModule ){
 							// Components are checked in a fixed order and the first match wins, so
 							// a module carrying both a turret and Armor is treated as a turret.
-							if( SelectedHPModule.GetComponent( typeof( GunTurret ) )) {HPSelectedScript = (System.Object)SelectedHPModule.GetComponent( typeof( GunTurret ) );} else if( SelectedHPModule.GetComponent( typeof( RayTurret ) )) {HPSelectedScript = (System.Object)SelectedHPModule.GetComponent( typeof( RayTurret ) );} else if( SelectedHPModule.GetComponent( typeof( Armor ) )) {HPSelectedScript = (System.Object)SelectedHPModule.GetComponent( typeof( Armor ) );} else if( SelectedHPModule.GetComponent( typeof( Cargo ) )) {HPSelectedScript = (System.Object)SelectedHPModule.GetComponent( typeof( Cargo ) );} else if( SelectedHPModule.GetComponent( typeof( ModuleRadar ) )) {HPSelectedScript = (System.Object)SelectedHPModule.GetComponent( typeof( ModuleRadar ) );} else if( SelectedHPModule.GetComponent( typeof( Engine ) )) {HPSelectedScript = (System.Object)SelectedHPModule.GetComponent( typeof( Engine ) );} else if( SelectedHPModule.GetComponent( typeof( EnergyPlant ) )) {HPSelectedScript = (System.Object)SelectedHPModule.GetComponent( typeof( EnergyPlant ) );} else if( SelectedHPModule.GetComponent( typeof( Repair ) )) {HPSelectedScript = (System.Object)SelectedHPModule.GetComponent( typeof( Repair ) );} else if( SelectedHPModule.GetComponent( typeof( DroneModule ) )) {HPSelectedScript = (System.Object)SelectedHPModule.GetComponent( typeof( DroneModule ) );} else if( SelectedHPModule.GetComponent( typeof( BridgeModule ) )) {HPSelectedScript = (System.Object)SelectedHPModule.GetComponent( typeof( BridgeModule ) );} else { HPSelectedScript = (System.Object)null ; print ("empty hardpoint?!?!?");}
+							if( SelectedHPModule.GetComponent( typeof( GunTurret ) )) {HPSelectedScript = SelectedHPModule.GetComponent(typeof(GunTurret)); } else if( SelectedHPModule.GetComponent( typeof( RayTurret ) )) {HPSelectedScript = SelectedHPModule.GetComponent(typeof(RayTurret)); } else if( SelectedHPModule.GetComponent( typeof( Armor ) )) {HPSelectedScript = SelectedHPModule.GetComponent(typeof(Armor)); } else if( SelectedHPModule.GetComponent( typeof( Cargo ) )) {HPSelectedScript = SelectedHPModule.GetComponent(typeof(Cargo)); } else if( SelectedHPModule.GetComponent( typeof( ModuleRadar ) )) {HPSelectedScript = SelectedHPModule.GetComponent(typeof(ModuleRadar)); } else if( SelectedHPModule.GetComponent( typeof( Engine ) )) {HPSelectedScript = SelectedHPModule.GetComponent(typeof(Engine)); } else if( SelectedHPModule.GetComponent( typeof( EnergyPlant ) )) {HPSelectedScript = SelectedHPModule.GetComponent(typeof(EnergyPlant)); } else if( SelectedHPModule.GetComponent( typeof( Repair ) )) {HPSelectedScript = SelectedHPModule.GetComponent(typeof(Repair)); } else if( SelectedHPModule.GetComponent( typeof( DroneModule ) )) {HPSelectedScript = SelectedHPModule.GetComponent(typeof(DroneModule)); } else if( SelectedHPModule.GetComponent( typeof( BridgeModule ) )) {HPSelectedScript = SelectedHPModule.GetComponent(typeof(BridgeModule)); } else { HPSelectedScript = null; print ("empty hardpoint?!?!?");}
 						}
 					}
 				}

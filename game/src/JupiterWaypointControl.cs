@@ -85,7 +85,7 @@ public class JupiterWaypointControl : MonoBehaviour {
 	}
 
 	public virtual IEnumerator TriggerVal(int val) {
-		print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(transform.name, " : trigger : "), (object)val));
+		print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(transform.name, " : trigger : "), val));
 		// Code 10 turns the ship toward the first waypoint and waits 10 seconds before starting.
 		// Codes 1, 2 and 3 start, stop and continue at once.
 		if (val == 10) {

@@ -265,9 +265,9 @@ public class LandMarks : MonoBehaviour
 			{
 				print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(raycastHit.point, "  "), raycastHit.collider.name));
 				this.vectorPos = raycastHit.point;
-				if (raycastHit.collider.attachedRigidbody && ((Component)raycastHit.collider.attachedRigidbody).GetComponent(typeof(ShipStats)))
+				if (raycastHit.collider.attachedRigidbody && raycastHit.collider.attachedRigidbody.GetComponent(typeof(ShipStats)))
 				{
-					this.NewBeaconName = RuntimeServices.op_Addition((object)((ShipStats)((Component)raycastHit.collider.attachedRigidbody).GetComponent(typeof(ShipStats))).ShipType, string.Empty);
+					this.NewBeaconName = RuntimeServices.op_Addition(((ShipStats)raycastHit.collider.attachedRigidbody.GetComponent(typeof(ShipStats))).ShipType, string.Empty);
 				}
 				// Hits on the grid or movement planes take the height of the player character's
 				// parent, so the waypoint sits at the player's level instead of on the plane.
@@ -374,10 +374,10 @@ public class LandMarks : MonoBehaviour
 			{
 				if (RuntimeServices.ToBool(this.PlaceActive[i]))
 				{
-					GameObject jumpObject = GameObject.Find(RuntimeServices.op_Addition("WaypointLongDistanceCapable", (object)i));
+					GameObject jumpObject = GameObject.Find(RuntimeServices.op_Addition("WaypointLongDistanceCapable", i));
 					if (jumpObject)
 					{
-						jumpObject.name = RuntimeServices.op_Addition("WaypointLongDistanceCapable", (object)(i - 1));
+						jumpObject.name = RuntimeServices.op_Addition("WaypointLongDistanceCapable", i - 1);
 					}
 				}
 			}
@@ -533,7 +533,7 @@ public class LandMarks : MonoBehaviour
 				current = RuntimeServices.Coerce(current, typeof(Transform));
 			}
 			final = (Transform)current;
-			if ((bool)final && (bool)trans && ((Component)trans).gameObject == ((Component)final).gameObject)
+			if ((bool)final && (bool)trans && trans.gameObject == final.gameObject)
 			{
 				Debug.LogWarning("Mission point already exists");
 				this.MissionPlace[num] = trans.position;
@@ -541,9 +541,9 @@ public class LandMarks : MonoBehaviour
 				this.MissionPlaceActive[num] = false;
 				this.MissionPlaceTans[num] = trans;
 				this.MissionNumberPlace[num] = MissionNumber;
-				if (((Component)trans).GetComponent(typeof(SaveGameID)))
+				if (trans.GetComponent(typeof(SaveGameID)))
 				{
-					this.MissionSaveGameID[num] = ((SaveGameID)((Component)trans).GetComponent(typeof(SaveGameID))).SaveGID;
+					this.MissionSaveGameID[num] = ((SaveGameID)trans.GetComponent(typeof(SaveGameID))).SaveGID;
 				}
 				else
 				{
@@ -555,7 +555,7 @@ public class LandMarks : MonoBehaviour
 			num++;
 		}
 		// A new mission point is not added while its jump object is inactive.
-		if ((bool)((Component)trans).GetComponent(typeof(LongDistanceCapable)) && !((LongDistanceCapable)((Component)trans).GetComponent(typeof(LongDistanceCapable))).gameObject.active)
+		if ((bool)trans.GetComponent(typeof(LongDistanceCapable)) && !((LongDistanceCapable)trans.GetComponent(typeof(LongDistanceCapable))).gameObject.active)
 		{
 			return;
 		}
@@ -568,9 +568,9 @@ public class LandMarks : MonoBehaviour
 		this.MissionPlaceActive.push(false);
 		this.MissionPlaceTans.Push(trans);
 		this.MissionNumberPlace.Push(MissionNumber);
-		if (((Component)trans).GetComponent(typeof(SaveGameID)))
+		if (trans.GetComponent(typeof(SaveGameID)))
 		{
-			this.MissionSaveGameID.push(((SaveGameID)((Component)trans).GetComponent(typeof(SaveGameID))).SaveGID);
+			this.MissionSaveGameID.push(((SaveGameID)trans.GetComponent(typeof(SaveGameID))).SaveGID);
 		}
 		else
 		{
@@ -712,11 +712,11 @@ public class LandMarks : MonoBehaviour
 						{
 							// x and y were set by the CalculateBeaconDatat call just above, so the
 							// labels follow this beacon's screen position.
-							GUILayout.BeginArea(new Rect(this.x, this.y, (float)this.xx, (float)this.yy));
+							GUILayout.BeginArea(new Rect(this.x, this.y, xx, yy));
 							GUILayout.Label(this.PlaceName[num] as string, new GUILayoutOption[0]);
 							DrawOutline(GUILayoutUtility.GetLastRect(), this.PlaceName[num] as string, GUI.skin.GetStyle("Label"), Color.black);
-							GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Distance_, ":"), (object)this.distanceToEvent), new GUILayoutOption[0]);
-							DrawOutline(GUILayoutUtility.GetLastRect(), RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Distance_, ":"), (object)this.distanceToEvent), GUI.skin.GetStyle("Label"), Color.black);
+							GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Distance_, ":"), distanceToEvent), new GUILayoutOption[0]);
+							DrawOutline(GUILayoutUtility.GetLastRect(), RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Distance_, ":"), distanceToEvent), GUI.skin.GetStyle("Label"), Color.black);
 							GUILayout.EndArea();
 						}
 					}
@@ -734,11 +734,11 @@ public class LandMarks : MonoBehaviour
 						GUI.DrawTexture(this.BeaconRect, this.BeaconTexture);
 						if (this.distanceToEvent != -1f)
 						{
-							GUILayout.BeginArea(new Rect(this.x, this.y, (float)this.xx, (float)this.yy));
+							GUILayout.BeginArea(new Rect(this.x, this.y, xx, yy));
 							GUILayout.Label(this.MissionPlaceName[num] as string, new GUILayoutOption[0]);
 							DrawOutline(GUILayoutUtility.GetLastRect(), this.MissionPlaceName[num] as string, GUI.skin.GetStyle("Label"), Color.black);
-							GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Distance_, ":"), (object)this.distanceToEvent), new GUILayoutOption[0]);
-							DrawOutline(GUILayoutUtility.GetLastRect(), RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Distance_, ":"), (object)this.distanceToEvent), GUI.skin.GetStyle("Label"), Color.black);
+							GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Distance_, ":"), distanceToEvent), new GUILayoutOption[0]);
+							DrawOutline(GUILayoutUtility.GetLastRect(), RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Distance_, ":"), distanceToEvent), GUI.skin.GetStyle("Label"), Color.black);
 							GUILayout.EndArea();
 						}
 					}
@@ -996,12 +996,12 @@ public class LandMarks : MonoBehaviour
 				}
 				else
 				{
-					GUILayout.Label(RuntimeServices.op_Addition("Point: ", (object)this.vectorPos), new GUILayoutOption[0]);
+					GUILayout.Label(RuntimeServices.op_Addition("Point: ", vectorPos), new GUILayoutOption[0]);
 				}
 			}
 			else
 			{
-				GUILayout.Label(RuntimeServices.op_Addition("Point: ", (object)this.vectorPos), new GUILayoutOption[0]);
+				GUILayout.Label(RuntimeServices.op_Addition("Point: ", vectorPos), new GUILayoutOption[0]);
 			}
 		}
 		// After any GUI event consumed by the window, ShowBeacon is recomputed from both lists, so
@@ -1085,24 +1085,24 @@ public class LandMarks : MonoBehaviour
 	/// </summary>
 	public virtual void CreateLongDistanceCapable(Vector3 pos, int numb, bool @bool)
 	{
-		GameObject gameObject = new GameObject(RuntimeServices.op_Addition("WaypointLongDistanceCapable", (object)numb));
+		GameObject gameObject = new GameObject(RuntimeServices.op_Addition("WaypointLongDistanceCapable", numb));
 		gameObject.transform.position = pos;
 		LongDistanceCapable longDistanceCapable = (LongDistanceCapable)gameObject.AddComponent(typeof(LongDistanceCapable));
 		longDistanceCapable.GuiSkin = (Resources.Load("GUI/Communications") as GUISkin);
 		longDistanceCapable.ShowAllGui = false;
 		longDistanceCapable.LongDistanceActive = false;
-		longDistanceCapable.Description = RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Waypoint_, " "), (object)numb);
+		longDistanceCapable.Description = RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Waypoint_, " "), numb);
 		print(RuntimeServices.op_Addition("Jump point added to ", pos));
 	}
 
 	public virtual void CreateLongDistanceCapable(Vector3 pos, int numb)
 	{
-		GameObject gameObject = new GameObject(RuntimeServices.op_Addition("WaypointLongDistanceCapable", (object)numb));
+		GameObject gameObject = new GameObject(RuntimeServices.op_Addition("WaypointLongDistanceCapable", numb));
 		gameObject.transform.position = pos;
 		LongDistanceCapable longDistanceCapable = (LongDistanceCapable)gameObject.AddComponent(typeof(LongDistanceCapable));
 		longDistanceCapable.GuiSkin = (Resources.Load("GUI/Communications") as GUISkin);
 		longDistanceCapable.ShowAllGui = false;
-		longDistanceCapable.Description = RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Waypoint_, " "), (object)numb);
+		longDistanceCapable.Description = RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Waypoint_, " "), numb);
 		print(RuntimeServices.op_Addition("Jump point added to ", pos));
 	}
 
@@ -1112,7 +1112,7 @@ public class LandMarks : MonoBehaviour
 	/// </summary>
 	public virtual void DestroyLongDistanceCapable(int numb)
 	{
-		UnityEngine.Object.Destroy(GameObject.Find(RuntimeServices.op_Addition("WaypointLongDistanceCapable", (object)numb)));
+		UnityEngine.Object.Destroy(GameObject.Find(RuntimeServices.op_Addition("WaypointLongDistanceCapable", numb)));
 	}
 
 	/// <summary>

@@ -41,7 +41,7 @@ public class LaunchingShip : UnityEngine.MonoBehaviour
 		yield return new WaitForSeconds((float)0.3);
 		RuntimeServices.SetProperty(ShipScript, "enabled", true);
 		RuntimeServices.SetProperty(ShipScript, "RotateShip", true);
-		object[] args2 = { ((Component)Carrier.transform.Find("FreePoint")).gameObject };
+		object[] args2 = { Carrier.transform.Find("FreePoint").gameObject };
 		UnityRuntimeServices.Invoke(ShipScript, "SetTargetDirectionObj", args2, typeof(MonoBehaviour));
 		// Layer 10 is kept for the whole launch and reset to 0 only when the ship reaches its
 		// formation spot.

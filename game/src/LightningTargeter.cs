@@ -12,10 +12,10 @@ public partial class LightningTargeter : MonoBehaviour
     public GameObject[] AudioPrefabs;
     public GameObject AudioInUse;
     public bool LeaderScript = false;
-    public Transform target = ((Transform)(null));
-    public Transform EndLightning = ((Transform)(null));
-    public Transform StartLightning = ((Transform)(null));
-    public Collider targetCollider = ((Collider)(null));
+    public Transform target = null;
+    public Transform EndLightning = null;
+    public Transform StartLightning = null;
+    public Collider targetCollider = null;
     public int LightningMaxRange = 200;
     public int LightningMinRange = 100;
     public float LightningchangePosIntervalMin = 1f;
@@ -23,7 +23,7 @@ public partial class LightningTargeter : MonoBehaviour
     public float RandomTargetIntervalMin = 1f;
     public float RandomTargetIntervalMax = 3f;
     public float TargetSeekRange = 500f;
-    public Transform TargetSeekCenterTrans = ((Transform)(null));
+    public Transform TargetSeekCenterTrans = null;
     public float ChanceToStrike = 0.5f;
     public UnityScript.Lang.Array Objects = new UnityScript.Lang.Array();
     public float chanceOfExtralightning = 0.2f;
@@ -32,7 +32,7 @@ public partial class LightningTargeter : MonoBehaviour
     public int EnergyBoostToShip = 3;
     public bool DoRandomTargeting = true;
     public bool IfNoTargetUseEndPos = false;
-    public Transform EndPos = ((Transform)(null));
+    public Transform EndPos = null;
     public bool RandomStartPos = true;
     public string TagToIgnore = "";
     public int RandAudio = 0;
@@ -43,12 +43,12 @@ public partial class LightningTargeter : MonoBehaviour
     /// </summary>
     public virtual void Start()
     {
-        if(!(bool)((UnityEngine.Object)target))
+        if(!(bool)target)
         {
             target = EndPos;
             IfNoTargetUseEndPos = false;
         }
-        if(!(bool)((UnityEngine.Object)TargetSeekCenterTrans)) TargetSeekCenterTrans = transform;
+        if(!(bool)TargetSeekCenterTrans) TargetSeekCenterTrans = transform;
         target = null;
         ((ParticleSystem)EndLightning.GetComponent(typeof(ParticleSystem))).Stop();
         StartCoroutine(TargetRandomPositionOnTarget());
@@ -86,7 +86,7 @@ public partial class LightningTargeter : MonoBehaviour
                     object item = enumerator.Current;
                     if(!(item is GameObject)) item = RuntimeServices.Coerce(item, typeof(GameObject));
                     GameObject child = (GameObject)item;
-                    if((bool)((UnityEngine.Object)child))
+                    if((bool)child)
                     {
                         dist = (TargetSeekCenterTrans.position - child.transform.position).magnitude;
                         UnityRuntimeServices.Update(enumerator, child);
@@ -102,7 +102,7 @@ public partial class LightningTargeter : MonoBehaviour
                 }
                 // The target is cleared on every pass, so a strike lasts only one interval unless
                 // the same object is picked again.
-                target = ((Transform)(null));
+                target = null;
                 try
                 {
                     if(Objects.length > 0)
@@ -110,14 +110,14 @@ public partial class LightningTargeter : MonoBehaviour
                         // A strike happens when the roll is below ChanceToStrike (0.5 means half
                         // the passes). The int Range excludes its max, so the index is always
                         // within the list.
-                        if(!(UnityEngine.Random.Range((float)0, (float)1) >= ChanceToStrike)) target = (Objects[UnityEngine.Random.Range(0, Objects.length)] as GameObject).transform;
+                        if(!(UnityEngine.Random.Range(0, (float)1) >= ChanceToStrike)) target = (Objects[UnityEngine.Random.Range(0, Objects.length)] as GameObject).transform;
                     }
                     // This check measures from this object, not from the seek centre. Candidates
                     // beyond LightningMaxRange are dropped.
-                    if((bool)((UnityEngine.Object)target))
+                    if((bool)target)
                     {
                         dist = (transform.position - target.position).magnitude;
-                        if(!(dist <= (float)LightningMaxRange)) target = ((Transform)(null));
+                        if(!(dist <= LightningMaxRange)) target = null;
                     }
                 }
                 catch (Exception)
@@ -132,7 +132,7 @@ public partial class LightningTargeter : MonoBehaviour
     public virtual void Update()
     {
         // The bolt end follows the target every frame, because the target can move between passes.
-        if((bool)((UnityEngine.Object)target)) EndLightning.position = target.position;
+        if((bool)target) EndLightning.position = target.position;
     }
     
     /// <summary>
@@ -146,7 +146,7 @@ public partial class LightningTargeter : MonoBehaviour
         {
             if(DoRandomTargeting)
             {
-                if((bool)((UnityEngine.Object)target))
+                if((bool)target)
                 {
                     if(LeaderScript)
                     {
@@ -169,7 +169,7 @@ public partial class LightningTargeter : MonoBehaviour
                     }
                     // A random end is used when IfNoTargetUseEndPos is set or EndPos is missing.
                     // Otherwise the end is placed at EndPos.
-                    if(IfNoTargetUseEndPos || !(bool)((UnityEngine.Object)EndPos)) EndLightning.position = StartLightning.position + UnityEngine.Random.insideUnitSphere * UnityEngine.Random.Range(LightningMinRange, LightningMaxRange); else EndLightning.position = EndPos.position;
+                    if(IfNoTargetUseEndPos || !(bool)EndPos) EndLightning.position = StartLightning.position + UnityEngine.Random.insideUnitSphere * UnityEngine.Random.Range(LightningMinRange, LightningMaxRange); else EndLightning.position = EndPos.position;
                 }
             }
             yield return new WaitForSeconds(UnityEngine.Random.Range(LightningchangePosIntervalMin, LightningchangePosIntervalMax));
@@ -186,11 +186,11 @@ public partial class LightningTargeter : MonoBehaviour
         while(true)
         {
             yield return new WaitForSeconds(1f);
-            if((bool)((UnityEngine.Object)target))
+            if((bool)target)
             {
                 target.SendMessage("ApplyLightningCloudDamage", UnityEngine.Random.Range(MinDamage, MaxDamage + 1), SendMessageOptions.DontRequireReceiver);
                 target.SendMessage("ChangeCurrentEnergy", EnergyBoostToShip, SendMessageOptions.DontRequireReceiver);
-                if(AudioPrefabs.Length > 0 && !(bool)((UnityEngine.Object)AudioInUse))
+                if(AudioPrefabs.Length > 0 && !(bool)AudioInUse)
                 {
                     RandAudio = UnityEngine.Random.Range(0, AudioPrefabs.Length);
                     AudioInUse = (GameObject)Instantiate(AudioPrefabs[RandAudio], target.position, Quaternion.identity);
@@ -230,7 +230,7 @@ public partial class LightningTargeter : MonoBehaviour
     {
         Gizmos.color = Color.white;
         // Falls back to this object's position so the sphere also shows before Start has run.
-        if((bool)((UnityEngine.Object)TargetSeekCenterTrans)) Gizmos.DrawWireSphere(TargetSeekCenterTrans.position, TargetSeekRange); else Gizmos.DrawWireSphere(transform.position, TargetSeekRange);
+        if((bool)TargetSeekCenterTrans) Gizmos.DrawWireSphere(TargetSeekCenterTrans.position, TargetSeekRange); else Gizmos.DrawWireSphere(transform.position, TargetSeekRange);
     }
     
     public virtual void Main()

@@ -7,10 +7,10 @@ using UnityScript.Lang;
 public class LightningTest : MonoBehaviour
 {
     public bool DoTest = false;
-    public LineRenderer Lr = ((LineRenderer)(null));
+    public LineRenderer Lr = null;
     public int Segments = 0;
     public float offsetAmount = 10f;
-    public Transform Target = ((Transform)(null));
+    public Transform Target = null;
     public Vector3 LastPos = new Vector3();
     public Vector3[] Coords = new Vector3[]{};
     

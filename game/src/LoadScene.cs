@@ -132,7 +132,7 @@ public virtual void ProgressWindow ()
 	GUILayout.BeginHorizontal();
 	GUILayout.Label(loadingText ,(GUIStyle)"LoadingText");
 	GUILayout.FlexibleSpace();
-	GUILayout.Label((object)(progress)+"%",(GUIStyle)"LoadingText2");
+	GUILayout.Label(progress + "%",(GUIStyle)"LoadingText2");
 	GUILayout.EndHorizontal();
 }
 
@@ -162,7 +162,7 @@ public virtual IEnumerator LoopLoading ()
 public virtual IEnumerator LoadLevel (string LevelTo) {
 	Language=PlayerPrefs.GetInt("Language",Language);
 	SetLanguage(Language);
-	((Component)((Component)transform.Find("LoadScreen"))).SendMessage("BringUpScreen",SendMessageOptions.DontRequireReceiver);
+	((Component)transform.Find("LoadScreen")).SendMessage("BringUpScreen",SendMessageOptions.DontRequireReceiver);
 	ShowLoadScreen=true;
 	GetClockTime();	
 	// Gives the save and the load screen time to start before anything is torn down.
@@ -244,7 +244,7 @@ public virtual IEnumerator LoadLevelAS (string LevelTo) {
 	// Keeps the load screen up for 1.5 seconds while LoadAllSceneLoaded runs.
 	yield return new WaitForSeconds(1.5f);
 	ShowLoadScreen=false;
-	((Component)((Component)transform.Find("LoadScreen"))).SendMessage("BringDownScreen",SendMessageOptions.DontRequireReceiver);
+	((Component)transform.Find("LoadScreen")).SendMessage("BringDownScreen",SendMessageOptions.DontRequireReceiver);
 	Debug.Log("Loading complete of "+LevelTo);
 	if(LevelTo=="CeresFind")
 		StartCoroutine(((EndTutorial)GameObject.Find ("10TutorialEndM2").GetComponent(typeof(EndTutorial))).ReEnteringScene());

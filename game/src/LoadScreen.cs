@@ -10,13 +10,13 @@ public class LoadScreen : MonoBehaviour
 {
     public Texture[] BackgroundTexture;
     public Rect BackgroundRect = new Rect(0f, 0f, 0f, 0f);
-    public Texture CeresTexture = ((Texture)(null));
-    public Texture LogoTexture = ((Texture)(null));
+    public Texture CeresTexture = null;
+    public Texture LogoTexture = null;
     public bool ShowLoadingProgress = false;
     public string LevelToLoad = "CeresFind";
     public string TutorialLoad = "TutorialScene";
     public float Aspect = 1f;
-    public GUISkin GuiS = ((GUISkin)(null));
+    public GUISkin GuiS = null;
     public bool ShowScreen = false;
     public string[] Hints = new string[]{};
     public Vector2 scrollPosition = new Vector2();
@@ -25,14 +25,14 @@ public class LoadScreen : MonoBehaviour
     public int distanceFromEdgeBoxX = 25;
     public Color LineColors = new Color();
     public float fadeSpeed = 3f;
-    public Transform MusicObj = ((Transform)(null));
+    public Transform MusicObj = null;
     public ScaleMode ScMode = ScaleMode.StretchToFill;
     public int hintNumb = 0;
     public Rect TextBox = new Rect(0f, 0f, 300f, 300f);
     public bool ShowText = false;
     private Color OrgColor = new Color();
     public int Language = 0;
-    public TextAsset HintsText = ((TextAsset)(null));
+    public TextAsset HintsText = null;
 
     public virtual void Start()
     {
@@ -49,9 +49,9 @@ public class LoadScreen : MonoBehaviour
         BackgroundRect.width = Screen.width;
         BackgroundRect.height = Screen.height;
         // Anchors the hint box 10 px from the bottom-right corner, with its height forced to 500.
-        TextBox.x = ((float)Screen.width) - TextBox.width - 10;
+        TextBox.x = Screen.width - TextBox.width - 10;
         TextBox.height = 500;
-        TextBox.y = ((float)Screen.height) - TextBox.height - 10;
+        TextBox.y = Screen.height - TextBox.height - 10;
     }
     
     public virtual void RandomizeText()
@@ -113,7 +113,7 @@ public class LoadScreen : MonoBehaviour
     /// </summary>
     public virtual IEnumerator ExtractData()
     {
-        if(!(bool)((UnityEngine.Object)HintsText))
+        if(!(bool)HintsText)
         {
             yield break;
         }

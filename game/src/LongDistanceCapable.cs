@@ -30,8 +30,8 @@ public class LongDistanceCapable : UnityEngine.MonoBehaviour
 
 	public LongDistanceCapable()
 	{
-		IndRect = new Rect((float)0, (float)0, (float)20, (float)20);
-		GuiRect = new Rect((float)0, (float)0, (float)100, (float)20);
+		IndRect = new Rect(0, 0, 20, 20);
+		GuiRect = new Rect(0, 0, 100, 20);
 		LongDistanceActive = true;
 		ShowAllGui = true;
 		SpecificStopDistance = 2000;
@@ -39,14 +39,14 @@ public class LongDistanceCapable : UnityEngine.MonoBehaviour
 		// when no ship qualifies. UpdateLooper hides the distance for both.
 		distanceToEvent = 50000f;
 		Description = "";
-		DistanceRect = new Rect((float)0, (float)0, (float)100, (float)20);
+		DistanceRect = new Rect(0, 0, 100, 20);
 	}
 
 	public virtual void Start()
 	{
 		var gameobject = GameObject.FindGameObjectWithTag("GUI");
 		var component = gameobject.GetComponent<SwitchCamera>();
-		CCam = (SwitchCamera)component;
+		CCam = component;
 		CheckIfThisPointHasAMissionLinkedToIt();
 		LandM = GameObject.Find("PointsOfInterest").transform.GetComponent<LandMarks>();
 		StartCoroutine_Auto(Constant());
@@ -105,7 +105,7 @@ public class LongDistanceCapable : UnityEngine.MonoBehaviour
 			if (Input.GetKey(KeyCode.Escape)) {
 				ShowGui = false;
 			}
-			if (IndRect.Contains(new Vector2(Input.mousePosition.x, ((float)Screen.height - Input.mousePosition.y)))) {
+			if (IndRect.Contains(new Vector2(Input.mousePosition.x, (Screen.height - Input.mousePosition.y)))) {
 				ShowDistance = true;
 				// Points listed in PlaceTans or MissionPlaceTans never show the hover distance.
 				foreach (Transform t in LandM.PlaceTans) {
@@ -140,14 +140,14 @@ public class LongDistanceCapable : UnityEngine.MonoBehaviour
 				DistanceRect = IndRect;
 				DistanceRect.x = DistanceRect.x + 23;
 				DistanceRect.y = IndRect.y - 5;
-				DistanceRect.width = (float)150;
+				DistanceRect.width = 150;
 			} else {
 				ShowDistance = false;
 			}
 			// A ScanAreaCode component overrides the visibility flags: everything shows until the
 			// scan completes, then all is hidden.
 			if ((transform.GetComponent<ScanAreaCode>())) {
-				if (((ScanAreaCode)(transform.GetComponent<ScanAreaCode>())).ScanComplete) {
+				if (transform.GetComponent<ScanAreaCode>().ScanComplete) {
 					ShowGui2 = false;
 					ShowDistance = false;
 					ShowAllGui = false;
@@ -189,7 +189,7 @@ public class LongDistanceCapable : UnityEngine.MonoBehaviour
 			foreach (var ship in selectedShips) {
 				if ((ship) && ship.GetComponent<ShipStats>()) {
 					shipType = (int)ship.GetComponent<ShipStats>().ShipType;
-					if (!(((ShipStats)(ship.GetComponent<ShipStats>())).RadarRange < radarRange) && shipType > 1) {
+					if (!(ship.GetComponent<ShipStats>().RadarRange < radarRange) && shipType > 1) {
 						realDistance = Vector3.Distance(selectedPos, ship.transform.position);
 						if (!(realDistance >= distanceToEvent)) {
 							closestShip = ship;
@@ -215,7 +215,7 @@ public class LongDistanceCapable : UnityEngine.MonoBehaviour
 		// GUI y runs down from the top while screen y runs up, hence the flip. The rect is centred
 		// on the point: with a 20x20 rect at screen (400, 300) and height 600, x = 390 and y =
 		// 290.
-		IndRect.y = Mathf.Floor((float)Screen.height - CCam.currentCam.WorldToScreenPoint(transform.position).y - IndRect.height / 2);
+		IndRect.y = Mathf.Floor(Screen.height - CCam.currentCam.WorldToScreenPoint(transform.position).y - IndRect.height / 2);
 		DistanceRect = GuiRect;
 		DistanceRect.y = GuiRect.y - GuiRect.height - 5;
 		if (ShowGui) {
@@ -235,7 +235,7 @@ public class LongDistanceCapable : UnityEngine.MonoBehaviour
 			}
 			if (ShowGui) {
 				if (GUI.Button(GuiRect, "Jump Here")) {
-					((LongDistanceMovement)(GameObject.Find("LongDistanceFunction").GetComponent<LongDistanceMovement>())).SelectShipsFromUnitManager(transform);
+					GameObject.Find("LongDistanceFunction").GetComponent<LongDistanceMovement>().SelectShipsFromUnitManager(transform);
 					ShowGui = false;
 				}
 			}

@@ -46,7 +46,7 @@ public class LongDistanceMovement : MonoBehaviour
         StopRecieved = new bool[Ships.Length];
         {
             bool[] flags = StopRecieved;
-            for (int index = 0, count = ((System.Array)flags).Length; index < count; index++)
+            for (int index = 0, count = flags.Length; index < count; index++)
             {
                 flags[index] = false;
             }
@@ -54,7 +54,7 @@ public class LongDistanceMovement : MonoBehaviour
         {
             int index = 0;
             Transform[] ships = Ships;
-            for (int count = ((System.Array)ships).Length; index < count; index++)
+            for (int count = ships.Length; index < count; index++)
             {
                 Transform ship = ships[index];
                 ShipsArray.Push(ship.gameObject);
@@ -90,13 +90,13 @@ public class LongDistanceMovement : MonoBehaviour
                 current = enumerator.Current;
             }
             selected = (GameObject)current;
-            Ships[index] = (Transform)selected.transform;
+            Ships[index] = selected.transform;
             index++;
         }
         // Wraps the point in a new object so the Transform-based logic below can be reused.
         GameObject newDest = new GameObject("DestJump");
         newDest.transform.position = dest;
-        Destination = (Transform)newDest.transform;
+        Destination = newDest.transform;
         if (((LongDistanceCapable)Destination.GetComponent(typeof(LongDistanceCapable))) != null)
         {
             if (((LongDistanceCapable)Destination.GetComponent(typeof(LongDistanceCapable))).IsSpecificStopDistance)
@@ -143,7 +143,7 @@ public class LongDistanceMovement : MonoBehaviour
                 current = enumerator.Current;
             }
             selected = (GameObject)current;
-            Ships[index] = (Transform)selected.transform;
+            Ships[index] = selected.transform;
             index++;
         }
         Destination = dest;
@@ -204,7 +204,7 @@ public class LongDistanceMovement : MonoBehaviour
             {
                 int index = 0;
                 Transform[] ships = Ships;
-                for (int count = ((System.Array)ships).Length; index < count; index++)
+                for (int count = ships.Length; index < count; index++)
                 {
                     Transform ship = ships[index];
                     if (ship != null && !StopRecieved[i])
@@ -257,7 +257,7 @@ public class LongDistanceMovement : MonoBehaviour
 
                 int index = 0;
                 Transform[] ships = Ships;
-                for (int count = ((System.Array)ships).Length; index < count; index++)
+                for (int count = ships.Length; index < count; index++)
                 {
                     Transform ship = ships[index];
                     if (ship != null)
@@ -283,7 +283,7 @@ public class LongDistanceMovement : MonoBehaviour
         {
             int index = 0;
             Transform[] ships = Ships;
-            for (int count = ((System.Array)ships).Length; index < count; index++)
+            for (int count = ships.Length; index < count; index++)
             {
                 Transform ship = ships[index];
                 if (ship != null)
@@ -303,7 +303,7 @@ public class LongDistanceMovement : MonoBehaviour
         {
             int index = 0;
             Transform[] ships = Ships;
-            for (int count = ((System.Array)ships).Length; index < count; index++)
+            for (int count = ships.Length; index < count; index++)
             {
                 Transform ship = ships[index];
                 if (ship != null)

@@ -291,7 +291,7 @@ public class Loot : MonoBehaviour
 		if (TradeTypeNumber >= 12)
 			TradeTypeNumber = 1;
 		if (TradeName != null && !Module)
-			GuiText = (string)(TradeName[TradeTypeNumber] + " : " + Amount);
+			GuiText = TradeName[TradeTypeNumber] + " : " + Amount;
 		if (MoneyLoot && !Module)
 			GuiText = "Solaris: " + Amount;
 		if (Module)
@@ -347,10 +347,10 @@ public class Loot : MonoBehaviour
 			DamageNotifier.SendMessage("Display", dmg);
 			// The hitPoints > 0 check lets damage trigger Detonate only on the hit that crosses
 			// zero.
-			if ((float)hitPoints > 0f)
+			if (hitPoints > 0f)
 			{
 				hitPoints -= dmg;
-				if ((float)hitPoints <= 0f)
+				if (hitPoints <= 0f)
 					Detonate();
 			}
 		}
@@ -362,10 +362,10 @@ public class Loot : MonoBehaviour
 		{
 			DamageNotifier = (GameObject)Instantiate(DamageNotifierFab, transform.position, Quaternion.identity);
 			DamageNotifier.SendMessage("Display", dmg);
-			if ((float)hitPoints > 0f)
+			if (hitPoints > 0f)
 			{
 				hitPoints -= dmg;
-				if ((float)hitPoints <= 0f)
+				if (hitPoints <= 0f)
 					Detonate();
 			}
 		}
@@ -377,10 +377,10 @@ public class Loot : MonoBehaviour
 		{
 			DamageNotifier = (GameObject)Instantiate(DamageNotifierFab, transform.position, Quaternion.identity);
 			DamageNotifier.SendMessage("Display", dmg);
-			if ((float)hitPoints > 0f)
+			if (hitPoints > 0f)
 			{
 				hitPoints -= dmg;
-				if ((float)hitPoints <= 0f)
+				if (hitPoints <= 0f)
 					Detonate();
 			}
 		}
@@ -413,7 +413,7 @@ public class Loot : MonoBehaviour
 			x = (int)(CamM.currentCam.WorldToScreenPoint(transform.position).x + xoffset);
 			// The screen point's y grows upward, while GUI rects grow downward, so y is flipped
 			// against Screen.height.
-			y = (int)((float)Screen.height - CamM.currentCam.WorldToScreenPoint(transform.position).y - yoffset);
+			y = (int)(Screen.height - CamM.currentCam.WorldToScreenPoint(transform.position).y - yoffset);
 			CalcGuiPos();
 			lootRect.x = x;
 			lootRect.y = y;
@@ -502,10 +502,10 @@ public class Loot : MonoBehaviour
 			object obj = DamageArray[0];
 			DamageNotifier = (GameObject)Instantiate(DamageNotifierFab, transform.position, Quaternion.identity);
 			DamageNotifier.SendMessage("Display", obj);
-			if ((float)hitPoints > 0f)
+			if (hitPoints > 0f)
 			{
 				hitPoints = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Subtraction", hitPoints, obj));
-				if ((float)hitPoints <= 0f)
+				if (hitPoints <= 0f)
 					Detonate();
 			}
 		}
@@ -680,7 +680,7 @@ public class Loot : MonoBehaviour
 		Component[] array = componentsInChildren;
 		foreach (LineRenderer component in array)
 		{
-			((Component)(component)).gameObject.layer = 0;
+			component.gameObject.layer = 0;
 		}
 	}
 
@@ -735,10 +735,10 @@ public class Loot : MonoBehaviour
 	/// </summary>
 	public virtual void ShowGUI()
 	{
-		((Behaviour)LootG).enabled = false;
+		LootG.enabled = false;
 		if (!HideGui && ShowData && Seen && SeenByCam)
 		{
-			((Behaviour)LootG).enabled = true;
+			LootG.enabled = true;
 		}
 	}
 

@@ -27,7 +27,7 @@ public class ManageAsteroids : MonoBehaviour
 	{
 		AddAsteroidsToList();
 		// Rechecks every 5 seconds; one pass walks one asteroid per frame.
-		InvokeRepeating("LoopAsteroids",(float)0,(float)5);
+		InvokeRepeating("LoopAsteroids", 0, 5);
 	}
 	public virtual void Update ()
 	{
@@ -48,7 +48,7 @@ public class ManageAsteroids : MonoBehaviour
 		int i = 0;
 		int index = 0;
 		Transform[] items = Asteroids;
-		int count = ((System.Array)items).Length;
+		int count = items.Length;
 		while (index < count) {
 			// i and index advance together, so the three arrays must stay parallel as filled by
 			// AddAsteroidsToList.
@@ -85,7 +85,7 @@ public class ManageAsteroids : MonoBehaviour
 		GameObject[] ps = null;
 		distanceToEvent = 50000f;
 		float dist;
-		dist = (float) 0;
+		dist = 0;
 		ps = GameObject.FindGameObjectsWithTag("Player");
 		if (ps != null) foreach (GameObject ship in ps) {
 			if (ship && ship.GetComponent(typeof(ShipStats))) {

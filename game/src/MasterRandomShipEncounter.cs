@@ -36,14 +36,14 @@ public class MasterRandomShipEncounter : MonoBehaviour
 
 	public virtual void SetupChildren()
 	{
-		((Component)transform).BroadcastMessage("SetShipGenerationSphere", ShipGenerationSphere, SendMessageOptions.DontRequireReceiver);
+		transform.BroadcastMessage("SetShipGenerationSphere", ShipGenerationSphere, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual bool PlayerShipWithinRange()
 	{
 		// With no object named UnitManager, no ship counts as in range, and GetInstance is not
 		// called.
-		if (!((UnityEngine.Object)GameObject.Find("UnitManager")))
+		if (!GameObject.Find("UnitManager"))
 		{
 			return false;
 		}
@@ -54,12 +54,12 @@ public class MasterRandomShipEncounter : MonoBehaviour
 			GameObject playerUnit;
 			object obj = enumerator.Current;
 			playerUnit = ((!(obj is GameObject)) ? ((GameObject)RuntimeServices.Coerce(obj, typeof(GameObject))) : ((GameObject)obj));
-			if (!((UnityEngine.Object)playerUnit))
+			if (!playerUnit)
 			{
 				continue;
 			}
 			// Strictly closer than ShipGenerationSphere. The first such unit ends the search.
-			if (!(!(Vector3.Distance(playerUnit.transform.position, ((Component)this).transform.position) < ShipGenerationSphere)))
+			if (!(!(Vector3.Distance(playerUnit.transform.position, transform.position) < ShipGenerationSphere)))
 			{
 				print(RuntimeServices.op_Addition(playerUnit.transform.name, " Within Random range"));
 				UnityRuntimeServices.Update(enumerator, playerUnit);
@@ -96,10 +96,10 @@ public class MasterRandomShipEncounter : MonoBehaviour
 	{
 		// Integer Range excludes childCount, so the index names an existing child whenever there
 		// is one.
-		int randomIndex = UnityEngine.Random.Range(0, ((Component)this).transform.childCount);
-		if ((bool)((UnityEngine.Object)((Component)this).transform.GetChild(randomIndex)))
+		int randomIndex = UnityEngine.Random.Range(0, transform.childCount);
+		if ((bool)transform.GetChild(randomIndex))
 		{
-			((Component)((Component)this).transform.GetChild(randomIndex)).BroadcastMessage("Generate", SendMessageOptions.DontRequireReceiver);
+			transform.GetChild(randomIndex).BroadcastMessage("Generate", SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -111,7 +111,7 @@ public class MasterRandomShipEncounter : MonoBehaviour
 	public virtual void OnDrawGizmos()
 	{
 		UnityEngine.Gizmos.color = UnityEngine.Color.red;
-		UnityEngine.Gizmos.DrawWireSphere(((Component)this).transform.position, ShipGenerationSphere);
+		UnityEngine.Gizmos.DrawWireSphere(transform.position, ShipGenerationSphere);
 	}
 
 	public virtual void Main()

@@ -21,15 +21,15 @@ public class MaterialColorChange : UnityEngine.MonoBehaviour
 
 	public virtual void Start()
 	{
-		if (((UnityEngine.Object)((UnityEngine.Component)this).transform).name == "PlaneE")
+		if (transform.name == "PlaneE")
 		{
 			// Destroy takes effect at frame end, so the rest of Start still runs for this object.
 			UnityEngine.Object.Destroy(this);
 		}
 		SetUpMaterials();
-		if (((UnityEngine.Component)this).renderer.material.HasProperty("_Color"))
+		if (renderer.material.HasProperty("_Color"))
 		{
-			OriginalColor = ((UnityEngine.Component)this).renderer.material.color;
+			OriginalColor = renderer.material.color;
 		}
 	}
 
@@ -37,14 +37,14 @@ public class MaterialColorChange : UnityEngine.MonoBehaviour
 	{
 		// Slot 0 keeps the original material so SetNormal can restore it and SetHoloGram can copy
 		// its texture.
-		Mymaterials[0] = ((UnityEngine.Component)this).renderer.material;
+		Mymaterials[0] = renderer.material;
 		Mymaterials[1] = (UnityEngine.Material)UnityEngine.Resources.Load("Materials/HologramFlicker");
 		Mymaterials[2] = (UnityEngine.Material)UnityEngine.Resources.Load("Materials/HoloBase");
 	}
 
 	public virtual void ChangeToCyber()
 	{
-		if (((UnityEngine.Component)this).renderer.material.HasProperty("_Color"))
+		if (renderer.material.HasProperty("_Color"))
 		{
 			SetHoloGram();
 		}
@@ -52,7 +52,7 @@ public class MaterialColorChange : UnityEngine.MonoBehaviour
 
 	public virtual void ChangeToOrignal()
 	{
-		if (((UnityEngine.Component)this).renderer.material.HasProperty("_Color"))
+		if (renderer.material.HasProperty("_Color"))
 		{
 			SetNormal();
 		}
@@ -60,30 +60,30 @@ public class MaterialColorChange : UnityEngine.MonoBehaviour
 
 	public virtual void SetNormal()
 	{
-		((UnityEngine.Component)this).renderer.materials = new UnityEngine.Material[1];
-		((UnityEngine.Component)this).renderer.material = Mymaterials[0];
-		UnityEngine.Object.Destroy(((UnityEngine.Component)this).gameObject.GetComponent(typeof(AndromedaModelSystem1)));
+		renderer.materials = new UnityEngine.Material[1];
+		renderer.material = Mymaterials[0];
+		UnityEngine.Object.Destroy(gameObject.GetComponent(typeof(AndromedaModelSystem1)));
 	}
 
 	public virtual void SetHoloGram()
 	{
-		((UnityEngine.Component)this).renderer.materials = new UnityEngine.Material[2]
+		renderer.materials = new UnityEngine.Material[2]
 		{
 			Mymaterials[1],
 			Mymaterials[2]
 		};
-		((UnityEngine.Component)this).renderer.materials[1].mainTexture = Mymaterials[0].mainTexture;
+		renderer.materials[1].mainTexture = Mymaterials[0].mainTexture;
 		AndromedaModelSystem1 andromedaModelSystem;
 		// The existing component is reused so repeated calls never stack duplicates.
-		if ((bool)((AndromedaModelSystem1)((UnityEngine.Component)this).gameObject.GetComponent(typeof(AndromedaModelSystem1))))
+		if ((bool)((AndromedaModelSystem1)gameObject.GetComponent(typeof(AndromedaModelSystem1))))
 		{
-			andromedaModelSystem = (AndromedaModelSystem1)((UnityEngine.Component)this).gameObject.GetComponent(typeof(AndromedaModelSystem1));
+			andromedaModelSystem = (AndromedaModelSystem1)gameObject.GetComponent(typeof(AndromedaModelSystem1));
 		}
 		else
 		{
-			andromedaModelSystem = (AndromedaModelSystem1)((UnityEngine.Component)this).gameObject.AddComponent(typeof(AndromedaModelSystem1));
+			andromedaModelSystem = (AndromedaModelSystem1)gameObject.AddComponent(typeof(AndromedaModelSystem1));
 		}
-		andromedaModelSystem.hologramModel = ((UnityEngine.Component)this).gameObject;
+		andromedaModelSystem.hologramModel = gameObject;
 		andromedaModelSystem.shakeIntensity = 0;
 		andromedaModelSystem.rotateSpeed = 0;
 		andromedaModelSystem.minFlicker = 0.1f;

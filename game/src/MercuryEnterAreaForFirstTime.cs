@@ -40,7 +40,7 @@ public class MercuryEnterAreaForFirstTime : MonoBehaviour {
 				for (int index = 0; index < missions.Length; index++)
 				{
 					MissionScript mission = missions[index];
-					if (mission.MissionID == 15) MissionNeptune = (MissionScript)mission;
+					if (mission.MissionID == 15) MissionNeptune = mission;
 				}
 			}
 			yield return new WaitForSeconds(0.1f);
@@ -82,7 +82,7 @@ public class MercuryEnterAreaForFirstTime : MonoBehaviour {
 				for (int index = 0; index < missions.Length; index++)
 				{
 					MissionScript mission = missions[index];
-					if (mission.MissionID == 15) MissionNeptune = (MissionScript)mission;
+					if (mission.MissionID == 15) MissionNeptune = mission;
 				}
 			}
 			yield return new WaitForSeconds(0.1f);

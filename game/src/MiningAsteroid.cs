@@ -179,7 +179,7 @@ public class MiningAsteroid : MonoBehaviour
 			ShowData = false;
 			yield break;
 		}
-		yield return new WaitForSeconds((float)1);
+		yield return new WaitForSeconds(1);
 		ShowData = false;
 	}
 	public virtual void OnGUI ()
@@ -195,7 +195,7 @@ public class MiningAsteroid : MonoBehaviour
 		// point.
 		x = (int)(Ccamera.WorldToScreenPoint(transform.position).x + xoffset);
 		y = (int)(Screen.height - Ccamera.WorldToScreenPoint(transform.position).y - yoffset);
-		GUILayout.BeginArea(new Rect((float)x,(float)y,(float)xx,(float)yy));
+		GUILayout.BeginArea(new Rect(x, y, xx, yy));
 		GUILayout.Label(DistanceText);
 		DrawOutline(GUILayoutUtility.GetLastRect(),DistanceText,GUI.skin.GetStyle("Label"),Color.black);
 		if (ClaimedText.Length > 0) {

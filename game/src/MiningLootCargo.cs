@@ -38,11 +38,11 @@ public class MiningLootCargo : UnityEngine.MonoBehaviour
 	public int Language;
 	public System.String CargoBay_ = @"Cargo";
 	public System.String TutorialText = @"Mining and Loot";
-	protected UnityEngine.Rect windowRect = new UnityEngine.Rect((float) 0, (float) 375, (float) 260, (float) 250);
+	protected UnityEngine.Rect windowRect = new UnityEngine.Rect(0, 375, 260, 250);
 	protected UnityEngine.GameObject audioMessage;
 	public float audioVolume = 0.2F;
 	public UnityEngine.Vector2 scrollViewVectorSM = new UnityEngine.Vector2(0, 0);
-	protected float BoxWidth = (float) 50;
+	protected float BoxWidth = 50;
 	protected float BoxHeight = 62.5F;
 	public int MaxTutorialNumber = 2;
 	public int CurrentTutorialNumber = 1;
@@ -84,7 +84,7 @@ public class MiningLootCargo : UnityEngine.MonoBehaviour
 		this.Language = val;
 		// Label rows 721 and 583 must exist in every label file; a shorter file throws
 		// IndexOutOfRange.
-		System.String[] array = ts.Split(new System.Char[]{(System.Char) "\n"[0]});
+		System.String[] array = ts.Split(new System.Char[]{ "\n"[0] });
 		this.TutorialText = array[721];
 		this.CargoBay_ = array[583];
 	}
@@ -163,7 +163,7 @@ public class MiningLootCargo : UnityEngine.MonoBehaviour
 	
 	public virtual bool IsCameraViewingMessageFrom()
 	{
-		return (!(((CameraNumpadMove) CamC.GetComponent(typeof(CameraNumpadMove))).GetTarget() == (UnityEngine.GameObject) MessageFrom) ? 0 : 1) != 0;
+		return (!(((CameraNumpadMove) CamC.GetComponent(typeof(CameraNumpadMove))).GetTarget() == MessageFrom) ? 0 : 1) != 0;
 	}
 	
 	public virtual void  Notifier(UnityEngine.Transform parent)
@@ -178,7 +178,7 @@ public class MiningLootCargo : UnityEngine.MonoBehaviour
 	public virtual void  OnGUI()
 	{
 		UnityEngine.GUI.depth = - 1000;
-		if (((UnityEngine.GameObject) UnityEngine.GameObject.Find("GUIInGameMenu")) && ((InGameGUI) UnityEngine.GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI))).showGUI)
+		if (UnityEngine.GameObject.Find("GUIInGameMenu") && ((InGameGUI) UnityEngine.GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI))).showGUI)
 			return ;
 		if (ShowWindow)
 		{
@@ -216,7 +216,7 @@ public class MiningLootCargo : UnityEngine.MonoBehaviour
 	public virtual void  EventWindow(int windowID)
 	{
 		UnityEngine.GUILayout.BeginHorizontal();
-		UnityEngine.GUILayout.BeginVertical(UnityEngine.GUILayout.Height((float) 65));
+		UnityEngine.GUILayout.BeginVertical(UnityEngine.GUILayout.Height(65));
 		UnityEngine.GUILayout.Label(((int) TutorialStep + 1) + " / " + MaxTutorialNumber, "TutNumber");
 		UnityEngine.GUILayout.Label(From, "From");
 		UnityEngine.GUILayout.EndVertical();
@@ -241,7 +241,7 @@ public class MiningLootCargo : UnityEngine.MonoBehaviour
 		// The only step change in this class: the Cargo button advances from the first step to the
 		// second.
 		if (TutorialStep == TutorialE.first)
-			if (UnityEngine.GUILayout.Button(CargoBay_, UnityEngine.GUILayout.Width((float) 120)))
+			if (UnityEngine.GUILayout.Button(CargoBay_, UnityEngine.GUILayout.Width(120)))
 				TutorialStep = TutorialE.second;
 		UnityEngine.GUILayout.EndHorizontal();
 	}

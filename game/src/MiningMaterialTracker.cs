@@ -14,7 +14,7 @@ public class MiningMaterialTracker : MonoBehaviour
 	{
 		if (!Enc)
 		{
-			Enc = (EncounterMap)((Component)((Component)this).transform).GetComponent(typeof(EncounterMap));
+			Enc = (EncounterMap)transform.GetComponent(typeof(EncounterMap));
 		}
 	}
 

@@ -249,7 +249,7 @@ public class MiningScript : MonoBehaviour
 		}
 		if (Asteroid.tag == "Minerable")
 		{
-			AsteroidScript = (Component) Asteroid.GetComponent("MiningAsteroid");
+			AsteroidScript = Asteroid.GetComponent("MiningAsteroid");
 			
 		}
 		
@@ -257,7 +257,7 @@ public class MiningScript : MonoBehaviour
 		// component.
 		if (!AsteroidScript)
 		{
-			AsteroidScript = (Component) Asteroid.GetComponent("WreckMineable");
+			AsteroidScript = Asteroid.GetComponent("WreckMineable");
 		}
 		
 		if (OnBoardMinerals < MaximumMinerals)
@@ -318,7 +318,7 @@ public class MiningScript : MonoBehaviour
 		Ray.SetPosition(1, endpos);
 		
 		Ray.renderer.enabled = Stat;
-		MiningRay.light.enabled = (bool) Stat;
+		MiningRay.light.enabled = Stat;
 		DirtAndDust.SetActive(Stat);
 		DirtAndDust.transform.position = endpos;
 		DirtAndDust.transform.LookAt(transform);

@@ -48,7 +48,7 @@ public class MissionJumper : MonoBehaviour
 			GameObject item = (GameObject)current;
 			// Ships line up along +X from the wreck position, 30 units apart: the first lands on
 			// it, the fourth at +90.
-			item.transform.position = Wrecks.transform.position + Vector3.right * (float)num * (float)num2;
+			item.transform.position = Wrecks.transform.position + Vector3.right * num * num2;
 			UnityRuntimeServices.Update(enumerator, item);
 			num2++;
 		}

@@ -210,7 +210,7 @@ public class MissionScript : MonoBehaviour
 		string[] languagesplit = null;
 		// The labels are read by fixed line index, so the line order of the label files must not
 		// change.
-		languagesplit = data.Split(new char[1]{(char)"\n"[0]});
+		languagesplit = data.Split(new char[1]{ "\n"[0] });
 		Awards_ = languagesplit[602];
 		Solaris_ = languagesplit[462];
 		Experience_ = languagesplit[538];
@@ -266,15 +266,15 @@ public class MissionScript : MonoBehaviour
 		// Fields in the block are separated by '*'. Each step below cuts off the field it has just
 		// read.
 		MissionName = data.Substring(data.IndexOf(nameCheck) + nameCheck.Length);
-		MissionName = MissionName.Substring(0, MissionName.IndexOf((char)"*"[0]));
-		data = data.Substring(data.IndexOf((char)"*"[0]) + 1);
-		MissionLocationName = data.Substring(0, data.IndexOf((char)"*"[0]));
+		MissionName = MissionName.Substring(0, MissionName.IndexOf("*"[0]));
+		data = data.Substring(data.IndexOf("*"[0]) + 1);
+		MissionLocationName = data.Substring(0, data.IndexOf("*"[0]));
 		// Drops the six-character label before the location name.
 		MissionLocationName = MissionLocationName.Substring(6);
 		// The result of Replace is discarded, so any ':' is kept.
 		MissionLocationName.Replace(":", string.Empty);
-		data = data.Substring(data.IndexOf((char)"*"[0]) + 1);
-		MissionText = data.Substring(1, data.IndexOf((char)"*"[0]) - 1);
+		data = data.Substring(data.IndexOf("*"[0]) + 1);
+		MissionText = data.Substring(1, data.IndexOf("*"[0]) - 1);
 		// Drops the seven-character "Text :"-style prefix from the text.
 		MissionText = MissionText.Substring(7);
 		// MissionTextOrg keeps the text before Text2 or Text3 is appended.
@@ -282,21 +282,21 @@ public class MissionScript : MonoBehaviour
 		if (data.IndexOf("Text2") > 0)
 		{
 			string text2 = data.Substring(data.IndexOf("Text2"));
-			MissionText2 = text2.Substring(text2.IndexOf("Text2"), text2.IndexOf((char)"*"[0]));
+			MissionText2 = text2.Substring(text2.IndexOf("Text2"), text2.IndexOf("*"[0]));
 			MissionText2 = MissionText2.Substring(7);
 		}
 		if (data.IndexOf("Text3") > 0)
 		{
 			string text3 = data.Substring(data.IndexOf("Text3"));
-			MissionText3 = text3.Substring(text3.IndexOf("Text3"), text3.IndexOf((char)"*"[0]));
+			MissionText3 = text3.Substring(text3.IndexOf("Text3"), text3.IndexOf("*"[0]));
 			MissionText3 = MissionText3.Substring(7);
 		}
-		data = data.Substring(data.IndexOf((char)"*"[0]) + 1);
+		data = data.Substring(data.IndexOf("*"[0]) + 1);
 		MissionCompletedText = data.Substring(data.IndexOf("Completed :"));
-		MissionCompletedText = MissionCompletedText.Substring(0, MissionCompletedText.IndexOf((char)"*"[0]));
+		MissionCompletedText = MissionCompletedText.Substring(0, MissionCompletedText.IndexOf("*"[0]));
 		MissionCompletedText = MissionCompletedText.Substring(MissionCompletedText.IndexOf(":") + 1);
 		data = data.Substring(data.IndexOf("Failed :"));
-		MissionFailedText = data.Substring(data.IndexOf("Failed :"), data.IndexOf((char)"*"[0]));
+		MissionFailedText = data.Substring(data.IndexOf("Failed :"), data.IndexOf("*"[0]));
 		MissionFailedText = MissionFailedText.Substring(data.IndexOf(":") + 1);
 		// Appends the texts that were saved as shown. Because MissionText was rebuilt above,
 		// calling this again does not duplicate them.
@@ -395,7 +395,7 @@ public class MissionScript : MonoBehaviour
 				// The parent is notified only the first time the player accepts the mission.
 				if (!MissionAcceptedByPlayer)
 				{
-					((Transform)transform.parent).SendMessage("MissionRecieved", MissionName);
+					transform.parent.SendMessage("MissionRecieved", MissionName);
 				}
 				MissionActive = true;
 				MissionAcceptedByPlayer = true;
@@ -420,7 +420,7 @@ public class MissionScript : MonoBehaviour
 			MissionActive = false;
 			MissionFailed = true;
 			MissionResultText = MissionFailedText;
-			((Transform)transform.parent).SendMessage("MissionFailed", MissionName, SendMessageOptions.DontRequireReceiver);
+			transform.parent.SendMessage("MissionFailed", MissionName, SendMessageOptions.DontRequireReceiver);
 			// Failing mission ID 1 kills the player.
 			if (numb == 1)
 			{
@@ -449,7 +449,7 @@ public class MissionScript : MonoBehaviour
 			MissionCompleted = true;
 			MissionActive = false;
 			MissionResultText = MissionCompletedText;
-			((Transform)transform.parent).SendMessage("GetMissionList");
+			transform.parent.SendMessage("GetMissionList");
 			AwardPlayer();
 			if ((bool)GameObject.Find("SteamStuff"))
 			{
@@ -480,7 +480,7 @@ public class MissionScript : MonoBehaviour
 			}
 			if ((bool)o.GetComponent(typeof(ShipStats)))
 			{
-				AwardText = RuntimeServices.op_Addition(AwardText, RuntimeServices.op_Addition((object)((ShipStats)o.GetComponent(typeof(ShipStats))).ShipType, " :"));
+				AwardText = RuntimeServices.op_Addition(AwardText, RuntimeServices.op_Addition(((ShipStats)o.GetComponent(typeof(ShipStats))).ShipType, " :"));
 				AwardText = RuntimeServices.op_Addition(AwardText, RuntimeServices.op_Addition(((FactoryInfo)o.GetComponent(typeof(FactoryInfo))).Name, "\n"));
 			}
 			else if ((bool)o.GetComponent(typeof(FactoryInfo)))
@@ -666,7 +666,7 @@ public class MissionScript : MonoBehaviour
 			// Experience is split evenly across the ships counted above, truncated toward zero:
 			// 200 XP over 3 ships gives 66 each. With no ship counted the float division is by
 			// zero, and the cast of that result to int does not give a usable share.
-			int awardsplit = (int)((float)ExperienceAward * 1f / (float)unitcounter * 1f);
+			int awardsplit = (int)(ExperienceAward * 1f / unitcounter * 1f);
 			GameObject myEnumeratorItem2;
 			System.Collections.IEnumerator myEnumerator2 = UnityRuntimeServices.GetEnumerator(((UnitManager)UnitManager.GetInstance().GetComponent(typeof(UnitManager))).PlayerUnitsList);
 			while (myEnumerator2.MoveNext())

@@ -319,7 +319,7 @@ public class ModuleBase : MonoBehaviour
        fileText = longText.text;
        textData = fileText.Split('\n');
        int counter = 0;
-       string t = ((Object)this.transform).name;
+       string t = transform.name;
        // AI ships share the search key "Ship AI". The match is then narrowed by the FactoryInfo
        // LocalizationID on the same line.
        if( ((ShipAI)this.transform.GetComponent(typeof(ShipAI)))!=null )
@@ -387,16 +387,16 @@ public class ModuleBase : MonoBehaviour
           }
           catch( System.Exception ex )
           {
-             Debug.LogError(((Object)this.transform).name + " " + ex);
-             MonoBehaviour.print(searchText + " " + ((Object)this.transform).name);
+             Debug.LogError(transform.name + " " + ex);
+             MonoBehaviour.print(searchText + " " + transform.name);
           }
           
           counter++;
        }
        // Reaching this line means no entry matched. Objects named "Ship AI" are excluded from the
        // warning.
-       if( ((Object)this.transform).name != "Ship AI" )
-          Debug.LogWarning("Localiz. error! " + ((Object)this.transform).name + " not found");
+       if(transform.name != "Ship AI" )
+          Debug.LogWarning("Localiz. error! " + transform.name + " not found");
     }
 
     /// <summary>
@@ -741,7 +741,7 @@ public class ModuleBase : MonoBehaviour
        ModuleOn = false;
        PowerPercentage = 100.0f;
        PowerState = PowerSt.PowerDown;
-       MonoBehaviour.print(((Object)transform.root).name + ":  " + ((Object)transform).name + " Hacked!");
+       MonoBehaviour.print(transform.root.name + ":  " + transform.name + " Hacked!");
     }
 
     /// <summary>

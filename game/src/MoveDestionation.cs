@@ -31,14 +31,14 @@ public class MoveDestionation : MonoBehaviour
 			Destination = BrokenPart;
 		if (AllDestroyed)
 		{
-			((Component)BrokenPart).gameObject.SetActive(true);
+			BrokenPart.gameObject.SetActive(true);
 			if (!Destination)
 			{
 				Destination = BrokenPart;
-				((Component)BrokenPart).gameObject.SetActive(true);
-				while (!((Component)BrokenPart).gameObject.activeSelf)
+				BrokenPart.gameObject.SetActive(true);
+				while (!BrokenPart.gameObject.activeSelf)
 				{
-					((Component)BrokenPart).gameObject.SetActive(true);
+					BrokenPart.gameObject.SetActive(true);
 					yield return new WaitForSeconds(0.1f);
 				}
 			}
@@ -51,7 +51,7 @@ public class MoveDestionation : MonoBehaviour
 		if ((bool)OctDialog)
 		{
 			print("Sending ");
-			((Component)OctDialog).SendMessage("TriggerVal", 0, SendMessageOptions.DontRequireReceiver);
+			OctDialog.SendMessage("TriggerVal", 0, SendMessageOptions.DontRequireReceiver);
 		}
 		// Sets the encounter's destination number to 2 before the mission text with ID 3 is
 		// broadcast.
@@ -90,7 +90,7 @@ public class MoveDestionation : MonoBehaviour
 		if (!Destination)
 		{
 			Destination = BrokenPart;
-			((Component)BrokenPart).gameObject.SetActive(true);
+			BrokenPart.gameObject.SetActive(true);
 		}
 		// Puts the marker 10 units above the destination.
 		TransformToMove.position = Destination.position + Vector3.up * 10;

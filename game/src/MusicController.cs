@@ -59,7 +59,7 @@ public class MusicController : MonoBehaviour
     {
         // A false focusStatus means focus was lost. While noFocus is set, Update does nothing,
         // including restarting a finished track.
-        MonoBehaviour.print(((UnityEngine.Object)transform).name + " lost focus " + focusStatus);
+        MonoBehaviour.print(transform.name + " lost focus " + focusStatus);
         noFocus = !focusStatus;
     }
 
@@ -101,7 +101,7 @@ public class MusicController : MonoBehaviour
             MusicVolume = Mathf.Round(vol * 100) / 100;
         else
             MusicVolume = 0;
-        if ((UnityEngine.Object)CurrentMusic)
+        if (CurrentMusic)
             CurrentMusic.volume = MusicVolume;
     }
 
@@ -179,7 +179,7 @@ public class MusicController : MonoBehaviour
 
         // Refills silence when a track ends naturally, with a random pick from the active list. A
         // timeScale of 0 skips this, so pausing does not start a new song.
-        if ((UnityEngine.Object)CurrentMusic && !CurrentMusic.isPlaying && (double)Time.timeScale != 0)
+        if (CurrentMusic && !CurrentMusic.isPlaying && (double)Time.timeScale != 0)
         {
             if (MusicCurrentlyPlaying == MusicSty.Combat)
                 CurrentMusic = Combat[UnityEngine.Random.Range(0, Combat.Length)];
@@ -192,11 +192,11 @@ public class MusicController : MonoBehaviour
         }
 
         // Mirrors the playing states into public fields so they can be seen in the Inspector.
-        if ((UnityEngine.Object)CurrentMusic)
+        if (CurrentMusic)
             CurrentIsPlaying = CurrentMusic.isPlaying;
-        if ((UnityEngine.Object)SwitchTMusic)
+        if (SwitchTMusic)
             SwitchIsPlaying = SwitchTMusic.isPlaying;
-        if ((UnityEngine.Object)LastMusic)
+        if (LastMusic)
             LastMusicIsPlaying = LastMusic.isPlaying;
     }
 

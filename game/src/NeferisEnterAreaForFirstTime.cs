@@ -37,7 +37,7 @@ public class NeferisEnterAreaForFirstTime : MonoBehaviour
 
 	public virtual void Start()
 	{
-		((MonoBehaviour)this).StartCoroutine_Auto(EnteringArea());
+		StartCoroutine_Auto(EnteringArea());
 	}
 
 	/// <summary>
@@ -46,28 +46,28 @@ public class NeferisEnterAreaForFirstTime : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator EnteringArea()
 	{
-		print((object)"Start AsterpodArea  ");
+		print("Start AsterpodArea  ");
 		// PlayerShip may be unset for the first frames after load, so this polls every frame until
 		// it appears.
 		while (!((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip)
 		{
 			yield return null;
 		}
-		GameObject PlayerStartShip = ((Component)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip).gameObject;
-		((Component)GameObject.Find("CombatCamera").transform).SendMessage("SmoothMoveToo", (object)PlayerStartShip, SendMessageOptions.DontRequireReceiver);
-		((MouseOrbit)((Component)GameObject.Find("CombatCamera").transform).GetComponent(typeof(MouseOrbit))).TargetDistance = OrbitDist;
-		((MouseOrbit)((Component)GameObject.Find("CombatCamera").transform).GetComponent(typeof(MouseOrbit))).SetSelfXY(XCam, YCam, true);
-		((MonoBehaviour)this).StartCoroutine_Auto(StartCeresDialog());
+		GameObject PlayerStartShip = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.gameObject;
+		GameObject.Find("CombatCamera").transform.SendMessage("SmoothMoveToo", PlayerStartShip, SendMessageOptions.DontRequireReceiver);
+		((MouseOrbit)GameObject.Find("CombatCamera").transform.GetComponent(typeof(MouseOrbit))).TargetDistance = OrbitDist;
+		((MouseOrbit)GameObject.Find("CombatCamera").transform.GetComponent(typeof(MouseOrbit))).SetSelfXY(XCam, YCam, true);
+		StartCoroutine_Auto(StartCeresDialog());
 	}
 
 	public virtual IEnumerator StartCeresDialog()
 	{
-		yield return (object)new WaitForSeconds(1f);
+		yield return new WaitForSeconds(1f);
 		// Polls each frame until the MissionScript with MissionID 7 exists under MissionHandler.
 		// If there are several, the last match wins.
 		while (!MissionFindingJuno)
 		{
-			foreach (MissionScript component in ((Component)GameObject.Find("MissionHandler").transform).GetComponentsInChildren(typeof(MissionScript)))
+			foreach (MissionScript component in GameObject.Find("MissionHandler").transform.GetComponentsInChildren(typeof(MissionScript)))
 			{
 				if (component.MissionID == 7)
 				{
@@ -78,23 +78,23 @@ public class NeferisEnterAreaForFirstTime : MonoBehaviour
 		}
 		while (!MissionFindingJuno.MissionAvailable)
 		{
-			yield return (object)new WaitForSeconds(1f);
+			yield return new WaitForSeconds(1f);
 		}
 		// The dialog shows only once, and not at all once mission 7 is completed.
 		if (AreaEntered || MissionFindingJuno.MissionCompleted)
 		{
-			print((object)"already entered or mission completed");
+			print("already entered or mission completed");
 		}
 		else
 		{
-			yield return (object)new WaitForSeconds(timetowait);
-			DialogTreeScript dialogTree = (DialogTreeScript)((Component)CeresFirstDialog).transform.GetComponent(typeof(DialogTreeScript));
+			yield return new WaitForSeconds(timetowait);
+			DialogTreeScript dialogTree = (DialogTreeScript)CeresFirstDialog.transform.GetComponent(typeof(DialogTreeScript));
 			dialogTree.SetImage(CeresImage);
 			dialogTree.SetFrom("Ceres");
-			((DialogTreeScript)(object)((Component)CeresFirstDialog).transform.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(2, false);
-			((Component)((Component)dialogTree).transform).SendMessage("TriggerOnCommand", TriggerNumber);
+			((DialogTreeScript)(object)CeresFirstDialog.transform.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(2, false);
+			dialogTree.transform.SendMessage("TriggerOnCommand", TriggerNumber);
 			AreaEntered = true;
-			print((object)"Are we here yet?");
+			print("Are we here yet?");
 		}
 	}
 
@@ -106,7 +106,7 @@ public class NeferisEnterAreaForFirstTime : MonoBehaviour
 	{
 		if (val == MissionNumberTrigger)
 		{
-			((DialogTreeScript)(object)((Component)CeresFirstDialog).transform.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(2, true);
+			((DialogTreeScript)(object)CeresFirstDialog.transform.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(2, true);
 			MissionFindingJuno.AddText2();
 			AreaEntered = true;
 		}
@@ -118,7 +118,7 @@ public class NeferisEnterAreaForFirstTime : MonoBehaviour
 
 	public virtual void EndMission()
 	{
-		print((object)"Ending Mission");
+		print("Ending Mission");
 		// Completion of 7 is broadcast before 14 is activated, so receivers see the event in that
 		// order.
 		GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 7);

@@ -696,7 +696,7 @@ public class NeptuneMissionCode : MonoBehaviour
 	{
 		// The field is replaced by the new instance, so later calls clone that instance rather
 		// than the assigned prefab.
-		CeresObj = (GameObject)Instantiate((Object)CeresObj, CeresInstPos, Quaternion.identity);
+		CeresObj = (GameObject)Instantiate(CeresObj, CeresInstPos, Quaternion.identity);
 		(CeresObj.GetComponent(typeof(CeresObjectScript)) as CeresObjectScript).target = (GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)) as PlayerHandler).PlayerShip;
 	}
 

@@ -119,7 +119,7 @@ public class NeptuneRandomShipGen : MonoBehaviour {
 		var UMan   = UnitManager.GetInstance();
 		// Neptune is appended after the player units so the flagship competes on distance like any
 		// other unit.
-		var units	 = new UnityScript.Lang.Array((IEnumerable)UMan.PlayerUnitsList); //Since we do not know which one will be first.
+		var units	 = new UnityScript.Lang.Array(UMan.PlayerUnitsList); //Since we do not know which one will be first.
 		units.push(Neptune);
       GameObject bestTarget = null;
        // Units farther than 100000 units are never chosen; if none is nearer, or the list holds
@@ -148,7 +148,7 @@ public class NeptuneRandomShipGen : MonoBehaviour {
 	/// </summary>
 	/// <param name="ship">Ship.</param>
 	public void AddExternalModules(GameObject ship){
-			var ExteriorMods = (ship.transform.Find("ExteriorModules") as Transform).transform;
+			var ExteriorMods = ship.transform.Find("ExteriorModules").transform;
 			ShipModules    ShipM =  ExteriorMods.GetComponent(typeof(ShipModules)) as ShipModules;
 				 
 				GameObject go=null;

@@ -23,7 +23,7 @@ public class ObjSeen : MonoBehaviour
 		root.gameObject.layer = newLayer;
 		// Objects named MuzzleFlash keep their renderer state so their own visibility control is
 		// left alone.
-		if (root.gameObject.renderer && ((UnityEngine.Object)root.gameObject).name != "MuzzleFlash") {
+		if (root.gameObject.renderer && root.gameObject.name != "MuzzleFlash") {
 			if (newLayer == 0) root.gameObject.renderer.enabled = true;
 			if (newLayer == 11) root.gameObject.renderer.enabled = false;
 		}

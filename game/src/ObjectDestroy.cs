@@ -21,7 +21,7 @@ public class ObjectDestroy : MonoBehaviour
 	public virtual void Start ()
 	{
 		StartCoroutine(Checkifdestroyed());
-		if (TimeExplosion) Invoke("Kill",(float)timeOut);
+		if (TimeExplosion) Invoke("Kill", timeOut);
 	}
 	public virtual IEnumerator Checkifdestroyed ()
 	{

@@ -13,7 +13,7 @@ public class OctaviousCloudEnter : MonoBehaviour {
 		if (triggered) yield break;
 		yield return new WaitForSeconds (10);
 		
-		GameObject.Find ("OctaviousDialog").BroadcastMessage("TriggerOnCommand", (int) 12);
+		GameObject.Find ("OctaviousDialog").BroadcastMessage("TriggerOnCommand", 12);
 		
 		triggered = true;
 	}

@@ -84,8 +84,8 @@ public class PerkHandler : MonoBehaviour {
                     // exact names, so a name with a trailing space matches here but not there.
                     if (perk.name.TrimEnd() == ((GameObject)perks[j]).name.TrimEnd()) {
 						notPerkFound = true;
-						((BasePerkScript)((Transform)perk).GetComponent(typeof(BasePerkScript))).PerkName = ((BasePerkScript)((GameObject)perks[j]).transform.GetComponent(typeof(BasePerkScript))).PerkName;
-						((BasePerkScript)((Transform)perk).GetComponent(typeof(BasePerkScript))).Description = ((BasePerkScript)((GameObject)perks[j]).transform.GetComponent(typeof(BasePerkScript))).Description;
+						((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkName = ((BasePerkScript)((GameObject)perks[j]).transform.GetComponent(typeof(BasePerkScript))).PerkName;
+						((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).Description = ((BasePerkScript)((GameObject)perks[j]).transform.GetComponent(typeof(BasePerkScript))).Description;
 						break;
 					}
 				}
@@ -116,7 +116,7 @@ public class PerkHandler : MonoBehaviour {
             {
                 if (((GameObject)perks[j]).name == perk.name)
                 {
-                    perkBPS = (BasePerkScript)((Transform)perk).GetComponent(typeof(BasePerkScript));
+                    perkBPS = (BasePerkScript)perk.GetComponent(typeof(BasePerkScript));
                     ExperkBPS = (BasePerkScript)((GameObject)perks[j]).GetComponent(typeof(BasePerkScript));
                     perkBPS.Description = ExperkBPS.Description;
                     perkBPS.PerkName = ExperkBPS.PerkName;
@@ -200,7 +200,7 @@ public class PerkHandler : MonoBehaviour {
             // found by component type name instead.
             if(perk.name.TrimEnd() == "Drone Expert" && ((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkActive) {
 				DroneExpert = true;
-				((DroneHandler)transform.GetComponentInParent(typeof(DroneHandler))).SetDroneExpertLevel(((BasePerkScript)((Transform)perk).GetComponent(typeof(BasePerkScript))).PerkLevel);
+				((DroneHandler)transform.GetComponentInParent(typeof(DroneHandler))).SetDroneExpertLevel(((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkLevel);
 			}
 			if(perk.name.TrimEnd() == "Armorer" && ((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkActive) {
 				// Armor max is recalculated in a coroutine on the parent ShipStats, passing 0.1.

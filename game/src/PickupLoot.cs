@@ -64,7 +64,7 @@ public class PickupLoot : MonoBehaviour
         // This branch applies only when the collecting ship is the player's ship. Other ships fall
         // through to the generic handling below.
         if (go.transform.GetComponent(typeof(CeresObjectScript)) &&
-            ((PlayerHandler)((GameObject)GameObject.Find("PlayerManager")).GetComponent(typeof(PlayerHandler)))
+            ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)))
             .PlayerShip.gameObject == base.gameObject)
         {
             ((CeresObjectScript)go.GetComponent(typeof(CeresObjectScript))).AddToDii();
@@ -120,14 +120,14 @@ public class PickupLoot : MonoBehaviour
                         }
                     }
 
-                    this.StartCoroutine_Auto(((ShipCargo)base.GetComponent(typeof(ShipCargo))).ChangeAmountDrones((Loot)LootComp));
+                    this.StartCoroutine_Auto(((ShipCargo)base.GetComponent(typeof(ShipCargo))).ChangeAmountDrones(LootComp));
                     this.DisplayLootString = "Drones";
                     this.CreatLootMessage();
                     UnityEngine.MonoBehaviour.Destroy(go);
                 }
                 else if (LootComp.AmmoCrate)
                 {
-                    this.StartCoroutine_Auto(((ShipCargo)base.GetComponent(typeof(ShipCargo))).ChangeAmountAmmo((Loot)LootComp));
+                    this.StartCoroutine_Auto(((ShipCargo)base.GetComponent(typeof(ShipCargo))).ChangeAmountAmmo(LootComp));
                     this.DisplayLootString = "Ammo";
                     this.CreatLootMessage();
                     UnityEngine.MonoBehaviour.Destroy(go);
@@ -171,8 +171,8 @@ public class PickupLoot : MonoBehaviour
     public virtual void CreatLootMessage()
     {
         GameObject LootText = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(
-            (UnityEngine.GameObject)((UnityEngine.GameObject)UnityEngine.Resources.Load("other/LootText",
-                typeof(UnityEngine.GameObject))), base.transform.position, Quaternion.identity);
+            (UnityEngine.GameObject)UnityEngine.Resources.Load("other/LootText",
+                typeof(UnityEngine.GameObject)), base.transform.position, Quaternion.identity);
         ((LootTextScript)LootText.GetComponent(typeof(LootTextScript))).AmountStr(this.DisplayLootString);
     }
 
@@ -229,7 +229,7 @@ public class PickupLoot : MonoBehaviour
         // SendMessage passes one argument, so amount and type go as a two-element array: amount
         // first, type second.
         UnityScript.Lang.Array arr = new UnityScript.Lang.Array(new object[] { amount, LootType });
-        ((Component)this.ShipCargoScript).SendMessage("ChangeAmount", arr);
+        ShipCargoScript.SendMessage("ChangeAmount", arr);
         if (DestroyObj)
         {
             UnityEngine.MonoBehaviour.Destroy(go);
@@ -251,16 +251,16 @@ public class PickupLoot : MonoBehaviour
         {
             go.name = "Money";
             go.transform.position = base.transform.position;
-            go.transform.parent = (Transform)base.transform.Find("Cargo");
+            go.transform.parent = base.transform.Find("Cargo");
             go.transform.localScale = new Vector3(0.1f, 0.1f, 0.1f);
             go.collider.enabled = false;
             // Untagging keeps the loot scan from collecting the holder again.
             go.tag = "Untagged";
-            ((Rigidbody)go.rigidbody).isKinematic = true;
+            go.rigidbody.isKinematic = true;
         }
         else
         {
-            ((Transform)base.transform.Find("Cargo/Money")).SendMessage("AddAmount", amount);
+            base.transform.Find("Cargo/Money").SendMessage("AddAmount", amount);
             UnityEngine.MonoBehaviour.Destroy(go);
         }
     }

@@ -225,7 +225,7 @@ public class PlayerHandler : UnityEngine.MonoBehaviour
                 if (!PlayerShip && !PlayerDead)
                 {
                     bool AllDead = true;
-                    for (var units = UnityRuntimeServices.GetEnumerator((object)UnitManager.GetInstance().PlayerUnitsList); units.MoveNext();)
+                    for (var units = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList); units.MoveNext();)
                     {
                         var item = units.Current;
                         if (!(item is UnityEngine.GameObject))
@@ -271,7 +271,7 @@ public class PlayerHandler : UnityEngine.MonoBehaviour
         GUITest.GetInstance().DisableGUI();
         PlayerDeadReached = true;
         UnityEngine.MonoBehaviour.print("Player Killed");
-        for (var playerUnits = UnityRuntimeServices.GetEnumerator((object)UnitManager.GetInstance().PlayerUnitsList); playerUnits.MoveNext();)
+        for (var playerUnits = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList); playerUnits.MoveNext();)
         {
             var item = playerUnits.Current;
             if (!(item is UnityEngine.GameObject))
@@ -282,10 +282,10 @@ public class PlayerHandler : UnityEngine.MonoBehaviour
                 Ship.transform.Find("AudioForOrders").SendMessage("DisableAudio", UnityEngine.SendMessageOptions.DontRequireReceiver);
                 // Writes the element back into the list, as UnityScript enumeration does after a
                 // loop variable is changed.
-                UnityRuntimeServices.Update(playerUnits, (object)Ship);
+                UnityRuntimeServices.Update(playerUnits, Ship);
             }
         }
-        for (var hostileUnits = UnityRuntimeServices.GetEnumerator((object)((UnitManager)UnityEngine.GameObject.Find("UnitManager").GetComponent(typeof(UnitManager))).PlayerHostileUnitsList); hostileUnits.MoveNext();)
+        for (var hostileUnits = UnityRuntimeServices.GetEnumerator(((UnitManager)UnityEngine.GameObject.Find("UnitManager").GetComponent(typeof(UnitManager))).PlayerHostileUnitsList); hostileUnits.MoveNext();)
         {
             var item = hostileUnits.Current;
             if (!(item is UnityEngine.GameObject))
@@ -293,11 +293,11 @@ public class PlayerHandler : UnityEngine.MonoBehaviour
             UnityEngine.GameObject Ships = (UnityEngine.GameObject)item;
             if (Ships)
             {
-                Ships.transform.SendMessage("AllwaysSeen", (object)true, UnityEngine.SendMessageOptions.DontRequireReceiver);
-                UnityRuntimeServices.Update(hostileUnits, (object)Ships);
+                Ships.transform.SendMessage("AllwaysSeen", true, UnityEngine.SendMessageOptions.DontRequireReceiver);
+                UnityRuntimeServices.Update(hostileUnits, Ships);
             }
         }
-        for (var neutralUnits = UnityRuntimeServices.GetEnumerator((object)((UnitManager)UnityEngine.GameObject.Find("UnitManager").GetComponent(typeof(UnitManager))).NeutralUnitsList); neutralUnits.MoveNext();)
+        for (var neutralUnits = UnityRuntimeServices.GetEnumerator(((UnitManager)UnityEngine.GameObject.Find("UnitManager").GetComponent(typeof(UnitManager))).NeutralUnitsList); neutralUnits.MoveNext();)
         {
             var item = neutralUnits.Current;
             if (!(item is UnityEngine.GameObject))
@@ -305,11 +305,11 @@ public class PlayerHandler : UnityEngine.MonoBehaviour
             UnityEngine.GameObject Ships = (UnityEngine.GameObject)item;
             if (Ships)
             {
-                Ships.transform.SendMessage("AllwaysSeen", (object)true, UnityEngine.SendMessageOptions.DontRequireReceiver);
-                UnityRuntimeServices.Update(neutralUnits, (object)Ships);
+                Ships.transform.SendMessage("AllwaysSeen", true, UnityEngine.SendMessageOptions.DontRequireReceiver);
+                UnityRuntimeServices.Update(neutralUnits, Ships);
             }
         }
-        for (var ownUnits = UnityRuntimeServices.GetEnumerator((object)((UnitManager)UnityEngine.GameObject.Find("UnitManager").GetComponent(typeof(UnitManager))).PlayerUnitsList); ownUnits.MoveNext();)
+        for (var ownUnits = UnityRuntimeServices.GetEnumerator(((UnitManager)UnityEngine.GameObject.Find("UnitManager").GetComponent(typeof(UnitManager))).PlayerUnitsList); ownUnits.MoveNext();)
         {
             var item = ownUnits.Current;
             if (!(item is UnityEngine.GameObject))
@@ -317,23 +317,23 @@ public class PlayerHandler : UnityEngine.MonoBehaviour
             UnityEngine.GameObject Ships = (UnityEngine.GameObject)item;
             if (Ships)
             {
-                Ships.transform.BroadcastMessage("SetCaptainAI", (object)true, UnityEngine.SendMessageOptions.DontRequireReceiver);
-                UnityRuntimeServices.Update(ownUnits, (object)Ships);
+                Ships.transform.BroadcastMessage("SetCaptainAI", true, UnityEngine.SendMessageOptions.DontRequireReceiver);
+                UnityRuntimeServices.Update(ownUnits, Ships);
             }
         }
         // A lost captain shows the death message; any other defeat shows the mission-failure
         // message.
         if (EndText && !PlayerCharacter)
         {
-            EndText.SendMessage("FadeIn", (object)true);
+            EndText.SendMessage("FadeIn", true);
         }
         else if ((bool)EndText2)
         {
-            EndText2.SendMessage("FadeIn", (object)true);
+            EndText2.SendMessage("FadeIn", true);
         }
         UnityEngine.GameObject.Find("GUIInGameMenu").SendMessage("SetPlayerDead");
-        UnityEngine.GameObject.Find("CombatCamera").SendMessage("SetCameraLookatPosition", (object)PlayerLastPos, UnityEngine.SendMessageOptions.DontRequireReceiver);
-        UnityEngine.GameObject.Find("CombatCamera").BroadcastMessage("SetDistance", (object)120);
+        UnityEngine.GameObject.Find("CombatCamera").SendMessage("SetCameraLookatPosition", PlayerLastPos, UnityEngine.SendMessageOptions.DontRequireReceiver);
+        UnityEngine.GameObject.Find("CombatCamera").BroadcastMessage("SetDistance", 120);
         ((CameraClickLookAt2)UnityEngine.GameObject.Find("CombatCamera").GetComponent(typeof(CameraClickLookAt2))).inputEnabled = false;
         // Real time is used so the six seconds pass even when the game is paused.
         float StartTime = UnityEngine.Time.realtimeSinceStartup;
@@ -341,6 +341,6 @@ public class PlayerHandler : UnityEngine.MonoBehaviour
         {
             yield return null;
         }
-        UnityEngine.GameObject.Find("GUIInGameMenu").SendMessage("ShowInGameGuiBool", (object)true);
+        UnityEngine.GameObject.Find("GUIInGameMenu").SendMessage("ShowInGameGuiBool", true);
     }
 }

@@ -22,7 +22,7 @@ public class RandomRotAndPos : UnityEngine.MonoBehaviour {
 		}
 		 // The component removes itself once placement is done, so the randomisation runs only
 		 // once per object and nothing is left ticking.
-		 UnityEngine.Object.Destroy((UnityEngine.Object) this) ;
+		 UnityEngine.Object.Destroy(this) ;
 	}
 	
 	public virtual void RandomPosition() {

@@ -72,7 +72,7 @@ public class RandomRotate : UnityEngine.MonoBehaviour {
 		// removes itself, so they never rotate.
 		if (	DestroyIfunder2 && (			Rand < 2)) {
 			gameObject.isStatic = true;
-			 UnityEngine.Object.Destroy((UnityEngine.Object) this) ;
+			 UnityEngine.Object.Destroy(this) ;
 		}	
 		// Falls back to the first child MeshRenderer so that the visibility check in Update has
 		// something to test.

@@ -70,7 +70,7 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
         while (ie.MoveNext())
         {
             var ship = (global::UnityEngine.GameObject)ie.Current;
-            if ((bool)(global::UnityEngine.Object)ship && !(global::UnityEngine.Vector3.Distance(ship.transform.position, transform.position) >= ShipGenerationSphere))
+            if ((bool)ship && !(global::UnityEngine.Vector3.Distance(ship.transform.position, transform.position) >= ShipGenerationSphere))
             {
                 return true;
             }
@@ -116,7 +116,7 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
                 int num2 = global::UnityEngine.Random.Range(0, Ships.Length);
                 global::UnityEngine.GameObject ship = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(Ships[num2], vPos, global::UnityEngine.Quaternion.identity);
                 float captainLevel = global::UnityEngine.Random.Range(CaptainMinFloat, CaptainMaxFloat);
-                if ((bool)(global::UnityEngine.Object)ship.transform.Find("Ship Captain"))
+                if ((bool)ship.transform.Find("Ship Captain"))
                 {
                     ship.transform.Find("Ship Captain").SendMessage("RandomlyChangeWeaponrelatedSkills", captainLevel, global::UnityEngine.SendMessageOptions.DontRequireReceiver);
                     ship.transform.Find("Ship Captain").SendMessage("SetCaptainAI", true, global::UnityEngine.SendMessageOptions.DontRequireReceiver);
@@ -136,13 +136,13 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
                 // The tag is overwritten here, after the captain block has read the prefab tag for
                 // the "Monster" check. The hostility lookup below uses this new tag.
                 ship.tag = TagToShip;
-                if ((bool)(global::UnityEngine.Object)FactionIconToShip) ((CombatLayerChanger)ship.GetComponent(typeof(CombatLayerChanger))).FactionImage = FactionIconToShip;
+                if ((bool)FactionIconToShip) ((CombatLayerChanger)ship.GetComponent(typeof(CombatLayerChanger))).FactionImage = FactionIconToShip;
                 ship.name = Ships[num2].name;
-                if ((bool)(global::UnityEngine.Object)ship.GetComponent(typeof(SaveGameID)))
+                if ((bool)ship.GetComponent(typeof(SaveGameID)))
                 {
                     // Removing SaveGameID keeps the spawned ship from being treated as a saved
                     // scene object.
-                    global::UnityEngine.Object.Destroy((global::UnityEngine.Object)ship.GetComponent(typeof(SaveGameID)));
+                    global::UnityEngine.Object.Destroy(ship.GetComponent(typeof(SaveGameID)));
                 }
 
                 if (DoRandomExternalModules) AddExternalModules(ship);
@@ -186,7 +186,7 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
                 var gameObject2 = (global::UnityEngine.GameObject)ie.Current;
                 // Only player units with ShipStats and a ShipType value above 1 count as targets.
                 // The search starts at 100000, so units farther away than that are never picked.
-                if ((bool)(global::UnityEngine.Object)gameObject2 && (bool)(global::UnityEngine.Object)gameObject2.GetComponent(typeof(ShipStats)) && global::UnityScript.Lang.UnityBuiltins.parseInt((int)((ShipStats)gameObject2.GetComponent(typeof(ShipStats))).ShipType) > 1)
+                if ((bool)gameObject2 && (bool)gameObject2.GetComponent(typeof(ShipStats)) && global::UnityScript.Lang.UnityBuiltins.parseInt((int)((ShipStats)gameObject2.GetComponent(typeof(ShipStats))).ShipType) > 1)
                 {
                     global::UnityEngine.Vector3 vector = Trans.position - gameObject2.transform.position;
                     if (!(vector.magnitude >= num))
@@ -208,7 +208,7 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
         int num = 4000;
         // Uses the player captain's level, or 1 when there is no captain. Level 11 to 15 raises
         // the price cap to 6000, and above 15 to 300000.
-        int num2 = ((!(global::UnityEngine.Object)((PlayerHandler)global::UnityEngine.GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerCapt) ? 1 : ((PlayerHandler)global::UnityEngine.GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerCapt.level);
+        int num2 = ((!((PlayerHandler)UnityEngine.GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerCapt) ? 1 : ((PlayerHandler)global::UnityEngine.GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerCapt.level);
         if (num2 > 10)
         {
             num = 6000;
@@ -274,7 +274,7 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
             // costs less than 75% of Prize, and it has a GunTurret or RayTurret whose FixedFire
             // equals Fixed. With Prize 4000 the cost must be below 3000. A prefab with ModuleBase
             // but no FactoryInfo would throw here.
-            if ((bool)(global::UnityEngine.Object)val && (bool)(global::UnityEngine.Object)val.GetComponent(typeof(ModuleBase)) && (int)((ModuleBase)val.GetComponent(typeof(ModuleBase))).Size == Size && ((FactoryInfo)val.GetComponent(typeof(FactoryInfo))).AvailableforRandomSale && !(((FactoryInfo)val.GetComponent(typeof(FactoryInfo))).BaseBuyCost >= Prize * 0.75f) && ((bool)(global::UnityEngine.Object)val.GetComponent(typeof(GunTurret)) ? (((GunTurret)val.GetComponent(typeof(GunTurret))).FixedFire == Fixed ? true : false) : ((bool)(global::UnityEngine.Object)val.GetComponent(typeof(RayTurret)) && ((RayTurret)val.GetComponent(typeof(RayTurret))).FixedFire == Fixed)))
+            if ((bool)val && (bool)val.GetComponent(typeof(ModuleBase)) && (int)((ModuleBase)val.GetComponent(typeof(ModuleBase))).Size == Size && ((FactoryInfo)val.GetComponent(typeof(FactoryInfo))).AvailableforRandomSale && !(((FactoryInfo)val.GetComponent(typeof(FactoryInfo))).BaseBuyCost >= Prize * 0.75f) && ((bool)val.GetComponent(typeof(GunTurret)) ? (((GunTurret)val.GetComponent(typeof(GunTurret))).FixedFire == Fixed ? true : false) : ((bool)val.GetComponent(typeof(RayTurret)) && ((RayTurret)val.GetComponent(typeof(RayTurret))).FixedFire == Fixed)))
             {
                 array.Add(val);
             }
@@ -292,7 +292,7 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
         while (ie.MoveNext())
         {
             var gameObject = (global::UnityEngine.GameObject)ie.Current;
-            if ((bool)(global::UnityEngine.Object)gameObject && !(global::UnityEngine.Vector3.Distance(gameObject.transform.position, transform.position) >= ShipGenerationSphere))
+            if ((bool)gameObject && !(global::UnityEngine.Vector3.Distance(gameObject.transform.position, transform.position) >= ShipGenerationSphere))
             {
                 array.Push(gameObject.transform);
             }
@@ -339,14 +339,14 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
         ShipModules component = (ShipModules)transform.GetComponent(typeof(ShipModules));
         global::UnityEngine.GameObject gameObject = null;
         global::UnityEngine.MonoBehaviour.print("Random Generate for " + ship.name + "ShipM " + component);
-        if (!(global::UnityEngine.Object)component)
+        if (!component)
         {
             component = (ShipModules)transform.gameObject.AddComponent(typeof(ShipModules));
             var ie = transform.GetEnumerator();
             while (ie.MoveNext())
             {
                 var t = (global::UnityEngine.Transform)ie.Current;
-                if ((bool)(global::UnityEngine.Object)t.GetComponentInChildren(typeof(ModuleBase)))
+                if ((bool)t.GetComponentInChildren(typeof(ModuleBase)))
                 {
                     global::UnityEngine.Object.Destroy(((ModuleBase)t.GetComponentInChildren(typeof(ModuleBase))).gameObject);
                 }
@@ -355,7 +355,7 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
 
         // This branch is always reached when component was found or just added, so the ShipModules
         // component never survives this method.
-        if ((bool)(global::UnityEngine.Object)component)
+        if ((bool)component)
         {
             global::UnityEngine.Object.Destroy(component);
         }
@@ -366,7 +366,7 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
         while (ie4.MoveNext())
         {
             var t = (global::UnityEngine.Transform)ie4.Current;
-            if ((bool)(global::UnityEngine.Object)t.GetComponentInChildren(typeof(ModuleBase)))
+            if ((bool)t.GetComponentInChildren(typeof(ModuleBase)))
             {
                 global::UnityEngine.Object.Destroy(((ModuleBase)t.GetComponentInChildren(typeof(ModuleBase))).gameObject);
             }
@@ -433,7 +433,7 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
 
             // gameObject is reset for each hardpoint, so a hardpoint with no size marker
             // receives no module.
-            if ((bool)(global::UnityEngine.Object)gameObject)
+            if ((bool)gameObject)
             {
                 gameObject.transform.position = val.position;
                 gameObject.transform.parent = val;
@@ -452,7 +452,7 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
         for (int length = components.Length; i < length; i++)
         {
             SwitchMaterial switchMaterial;
-            if (!(global::UnityEngine.Object)((global::UnityEngine.MeshRenderer)components[i]).gameObject.GetComponent(typeof(SwitchMaterial)))
+            if (!((global::UnityEngine.MeshRenderer)components[i]).gameObject.GetComponent(typeof(SwitchMaterial)))
             {
                 switchMaterial = (SwitchMaterial)((global::UnityEngine.MeshRenderer)components[i]).gameObject.AddComponent(typeof(SwitchMaterial));
             }
@@ -477,7 +477,7 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
         root.gameObject.layer = newLayer;
         // Renderers are only switched for layers 0 (shown) and 11 (hidden). Other layers change
         // the layer and leave visibility as it is.
-        if ((bool)(global::UnityEngine.Object)root.gameObject.renderer && root.gameObject.name != "MuzzleFlash")
+        if ((bool)root.gameObject.renderer && root.gameObject.name != "MuzzleFlash")
         {
             if (newLayer == 0)
             {
@@ -512,12 +512,12 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
             {
                 object val = GeneratedHostileShips[i];
                 ship = (global::UnityEngine.GameObject)val;
-                if ((bool)(global::UnityEngine.Object)ship)
+                if ((bool)ship)
                 {
                     // A ship with neither Enemy nor TargetGameObject is treated as out of combat.
                     // It is cleared from UnitManager before being destroyed so no list keeps a
                     // dead reference.
-                    if (!(global::UnityEngine.Object)((SpaceShip)ship.GetComponent(typeof(SpaceShip))).Enemy && !(global::UnityEngine.Object)((SpaceShip)ship.GetComponent(typeof(SpaceShip))).TargetGameObject)
+                    if (!((SpaceShip)ship.GetComponent(typeof(SpaceShip))).Enemy && !((SpaceShip)ship.GetComponent(typeof(SpaceShip))).TargetGameObject)
                     {
                         UnitManager.GetInstance().ClearUnitFromListALL(ship);
                         global::UnityEngine.Object.Destroy(ship);

@@ -22,14 +22,14 @@ public class RandomizeAsteroids : UnityEngine.MonoBehaviour {
 				{
 					// Only direct children whose name exactly equals prefabToChange are collected;
 					// deeper descendants are not searched.
-					if (((UnityEngine.Object)(tr)).name == this.prefabToChange) {
+					if (tr.name == this.prefabToChange) {
 						this.Found.push(tr);
 					}
 				}
 			}
 		}
 		// This is half of all children, matching or not, by integer division: 7 children give 3.
-		this.replaceMany = (int)(((UnityEngine.Component)(this)).transform.childCount / 2);
+		this.replaceMany = this.transform.childCount / 2;
 		UnityEngine.Vector3 pos = new UnityEngine.Vector3();
 		UnityEngine.GameObject newTransform = null;
 		int i = 0;
@@ -40,8 +40,8 @@ public class RandomizeAsteroids : UnityEngine.MonoBehaviour {
 				{
 					pos = objToProcess.position;
 					newTransform = ((UnityEngine.GameObject)(UnityEngine.Object.Instantiate(this.ReplaceWith, pos, UnityEngine.Quaternion.identity)));
-					((UnityEngine.Object)(newTransform)).name = ((UnityEngine.Object)(this.ReplaceWith)).name;
-					UnityEngine.Object.Destroy(((UnityEngine.Component)(objToProcess)).gameObject);
+					newTransform.name = this.ReplaceWith.name;
+					UnityEngine.Object.Destroy(objToProcess.gameObject);
 					i++;
 					// This is checked after incrementing, so with replaceMany 3 the loop stops
 					// after the fourth replacement.

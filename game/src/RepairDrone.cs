@@ -46,7 +46,7 @@ public class RepairDrone : MonoBehaviour
 
     public virtual void Start()
     {
-        this.RepairRay = (Transform)base.transform.Find("Mining Ray");
+        this.RepairRay = base.transform.Find("Mining Ray");
         if (!(this.MotherShip))
         {
             this.MotherShip = ((Drone)base.transform.GetComponent(typeof(Drone))).MotherShip;
@@ -85,7 +85,7 @@ public class RepairDrone : MonoBehaviour
                 if (Physics.Raycast(this.RepairRay.position,
                         this.RepairRay.transform.forward, out this.hit2,
                         this.DistanceToRepair,
-                        ~this.CombinedMask) && (((Rigidbody)this.hit2.collider.attachedRigidbody)))
+                        ~this.CombinedMask) && hit2.collider.attachedRigidbody)
                 {
                     if (
                         this.hit2.collider.attachedRigidbody.gameObject ==
@@ -174,7 +174,7 @@ public class RepairDrone : MonoBehaviour
                         {
                             this.RayBool(true, this.hit.point);
                             MonoBehaviour.print("repairing target");
-                            this.RepairTarget(((Rigidbody)this.hit.collider.attachedRigidbody).gameObject);
+                            this.RepairTarget(hit.collider.attachedRigidbody.gameObject);
                         }
                         else
                         {
@@ -226,7 +226,7 @@ public class RepairDrone : MonoBehaviour
         }
 
         this.TargetToRepair = null;
-        ((MonoBehaviour)this).StopAllCoroutines();
+        StopAllCoroutines();
         this.RayBool(false, base.transform.position);
     }
 
@@ -299,7 +299,7 @@ public class RepairDrone : MonoBehaviour
     public virtual void RepairTargetGo(GameObject Go)
     {
         this.StartCoroutine_Auto(this.HoldOnOrders());
-        ((MonoBehaviour)this).StopAllCoroutines();
+        StopAllCoroutines();
         this.TargetToRepair = Go;
         base.transform.SendMessage("SetTargetDirectionObj",
             this.TargetToRepair);

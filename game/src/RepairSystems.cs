@@ -20,44 +20,44 @@ public class RepairSystems : UnityEngine.MonoBehaviour {
 	protected int ArmorAtLoc;
 	protected int MaxArmorAtLoc;
 	public RepairSystems () {
-		this.RepairPerMineral = (float)1;
-		this.ArmorRegenRateSec = (float)1;
-		this.OrgArmorRegenRateSec = (float)1;
-		this.StructRegenRateSec = (float)1;
-		this.OrgStructRegenRateSec = (float)1;
+		this.RepairPerMineral = 1;
+		this.ArmorRegenRateSec = 1;
+		this.OrgArmorRegenRateSec = 1;
+		this.StructRegenRateSec = 1;
+		this.OrgStructRegenRateSec = 1;
 		this.ArmorToggle = new bool[6];
 		this.RepairArmorBool = new bool[6];
 		this.ArmorSlotsInUse = new UnityScript.Lang.Array();
 	}
 	public virtual void Start () {
 		// The Org values keep the rates as set in the Inspector before any module changes them.
-		this.OrgArmorRegenRateSec = (float)this.ArmorRegenRateSec;
-		this.OrgStructRegenRateSec = (float)this.StructRegenRateSec;
-		if ((bool)((UnityEngine.Object)((UnityEngine.Component)((UnityEngine.Component)this).transform).GetComponent("ShipCargo"))) {
-			this.ShipCargo = (ShipCargo)(object)((UnityEngine.Component)((UnityEngine.Component)this).transform).GetComponent("ShipCargo");
+		this.OrgArmorRegenRateSec = ArmorRegenRateSec;
+		this.OrgStructRegenRateSec = StructRegenRateSec;
+		if ((bool)transform.GetComponent("ShipCargo")) {
+			this.ShipCargo = (ShipCargo)(object)transform.GetComponent("ShipCargo");
 		}
-		if ((bool)((UnityEngine.Object)((UnityEngine.Component)((UnityEngine.Component)this).transform).GetComponent("ShipStats"))) {
-			this.ShipStats = (ShipStats)(object)((UnityEngine.Component)((UnityEngine.Component)this).transform).GetComponent("ShipStats");
+		if ((bool)transform.GetComponent("ShipStats")) {
+			this.ShipStats = (ShipStats)(object)transform.GetComponent("ShipStats");
 		}
-		this.ArmorSlots = ((UnityEngine.Component)this).transform.Find("ArmorSlots");
+		this.ArmorSlots = this.transform.Find("ArmorSlots");
 		this.StartCoroutine_Auto(this.ManageArmorSlots());
 		// The repair loops start only when both ShipCargo and ShipStats are present on this
 		// object.
-		if ((bool)((UnityEngine.Object)this.ShipCargo) && (bool)((UnityEngine.Object)this.ShipStats)) {
+		if ((bool)ShipCargo && (bool)ShipStats) {
 			this.StartCoroutine_Auto(this.Regenerate());
 			this.StartCoroutine_Auto(this.RegenerateArmor());
 		}
 	}
 	public virtual System.Collections.IEnumerator RegenerateArmor () {
 		while (true) {
-			for (int slot = 0; slot < ((System.Array)this.ArmorToggle).Length; slot++) {
+			for (int slot = 0; slot < ArmorToggle.Length; slot++) {
 				// A new mineral is drawn only once the budget is used up, so one mineral covers
 				// several slots or ticks.
 				if (this.RepairArmorAmountAllowed <= 0) {
 					this.GetRepairArmorAmountallowed();
 				}
 				if (this.ArmorToggle[slot] && this.RepairArmorAmountAllowed > 0) {
-					System.Collections.IEnumerator armors = (System.Collections.IEnumerator)(UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)this.ArmorSlotsInUse));
+					System.Collections.IEnumerator armors = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(ArmorSlotsInUse);
 					while (armors.MoveNext()) {
 						object current = armors.Current;
 						if (!(current is Armor)) {
@@ -66,13 +66,13 @@ public class RepairSystems : UnityEngine.MonoBehaviour {
 						Armor module = (Armor)(current);
 						// Each selected slot raises every armor module in use by one point per
 						// tick, each time spending one point of the shared budget.
-						this.ArmorAtLoc = (int)module.cen[slot];
-						UnityScript.Lang.UnityRuntimeServices.Update(armors, (object)module);
-						this.MaxArmorAtLoc = (int)module.MaxArmor[slot];
-						UnityScript.Lang.UnityRuntimeServices.Update(armors, (object)module);
+						this.ArmorAtLoc = module.cen[slot];
+						UnityScript.Lang.UnityRuntimeServices.Update(armors, module);
+						this.MaxArmorAtLoc = module.MaxArmor[slot];
+						UnityScript.Lang.UnityRuntimeServices.Update(armors, module);
 						if (this.ArmorAtLoc < this.MaxArmorAtLoc && this.RepairArmorAmountAllowed > 0) {
-							module.cen[slot] = (int)((int)this.ArmorAtLoc + (int)1);
-							UnityScript.Lang.UnityRuntimeServices.Update(armors, (object)module);
+							module.cen[slot] = ArmorAtLoc + 1;
+							UnityScript.Lang.UnityRuntimeServices.Update(armors, module);
 							this.RepairArmorAmountAllowed--;
 						}
 					}
@@ -80,7 +80,7 @@ public class RepairSystems : UnityEngine.MonoBehaviour {
 			}
 			// The wait reads the current rate each pass, so a changed rate takes effect from the
 			// next tick.
-			yield return new UnityEngine.WaitForSeconds((float)this.ArmorRegenRateSec);
+			yield return new UnityEngine.WaitForSeconds(ArmorRegenRateSec);
 		}
 	}
 	public virtual System.Collections.IEnumerator Regenerate () {
@@ -92,28 +92,28 @@ public class RepairSystems : UnityEngine.MonoBehaviour {
 					this.GetRepairAmountallowed();
 				}
 				if (this.RepairAmountAllowed > 0) {
-					this.ShipStats.HitPoints = (int)((int)this.ShipStats.HitPoints + (int)1);
+					this.ShipStats.HitPoints = ShipStats.HitPoints + 1;
 					this.RepairAmountAllowed--;
 				}
 			}
-			yield return new UnityEngine.WaitForSeconds((float)this.StructRegenRateSec);
+			yield return new UnityEngine.WaitForSeconds(StructRegenRateSec);
 		}
 	}
 	public virtual System.Collections.IEnumerator ManageArmorSlots () {
 		// Slots are collected once, half a second after Start. Until then ArmorSlotsInUse is empty
 		// and armor repair does nothing, and modules fitted later are never added.
 		yield return new UnityEngine.WaitForSeconds((float)0.500f);
-		System.Collections.IEnumerator slots = (System.Collections.IEnumerator)(UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)this.ArmorSlots));
+		System.Collections.IEnumerator slots = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(ArmorSlots);
 		while (slots.MoveNext()) {
-			object item = (object)slots.Current;
+			object item = slots.Current;
 			if (!(item is UnityEngine.Transform)) {
-				item = (object)Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(UnityEngine.Transform));
+				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(UnityEngine.Transform));
 			}
 			UnityEngine.Transform child = (UnityEngine.Transform)item;
 			// Only the first child of each slot is checked for an Armor component.
-			if (child.childCount > 0 && (bool)((UnityEngine.Object)(Armor)(object)((UnityEngine.Component)child.GetChild((int)0)).GetComponent(typeof(Armor)))) {
-				this.ArmorSlotsInUse.push((object)(Armor)(object)((UnityEngine.Component)child.GetChild((int)0)).GetComponent(typeof(Armor)));
-				UnityScript.Lang.UnityRuntimeServices.Update(slots, (object)child);
+			if (child.childCount > 0 && (bool)(Armor)(object)child.GetChild(0).GetComponent(typeof(Armor))) {
+				this.ArmorSlotsInUse.push((Armor)(object)child.GetChild(0).GetComponent(typeof(Armor)));
+				UnityScript.Lang.UnityRuntimeServices.Update(slots, child);
 			}
 		}
 	}
@@ -122,83 +122,83 @@ public class RepairSystems : UnityEngine.MonoBehaviour {
 	/// modules tagged "Module" that are switched on and carry a Repair component count.
 	/// </summary>
 	public virtual void GatherRepairDataFromModules () {
-		this.Int = (UnityEngine.Transform)this.ShipStats.InteriorModulePL;
-		this.RepairPerMineral = (float)1;
-		this.ArmorRegenRateSec = (float)1;
-		this.OrgArmorRegenRateSec = (float)1;
+		this.Int = ShipStats.InteriorModulePL;
+		this.RepairPerMineral = 1;
+		this.ArmorRegenRateSec = 1;
+		this.OrgArmorRegenRateSec = 1;
 		// The hull budget is cleared here, but the armor budget is not, so leftover armor repair
 		// points carry over.
-		this.RepairAmountAllowed = (int)0;
-		this.StructRegenRateSec = (float)1;
-		this.OrgStructRegenRateSec = (float)1;
-		System.Collections.IEnumerator modules = (System.Collections.IEnumerator)(UnityScript.Lang.UnityRuntimeServices.GetEnumerator((object)this.Int));
+		this.RepairAmountAllowed = 0;
+		this.StructRegenRateSec = 1;
+		this.OrgStructRegenRateSec = 1;
+		System.Collections.IEnumerator modules = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(Int);
 		while (modules.MoveNext()) {
-			object item = (object)modules.Current;
+			object item = modules.Current;
 			if (!(item is UnityEngine.Transform)) {
-				item = (object)Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(UnityEngine.Transform));
+				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(UnityEngine.Transform));
 			}
 			UnityEngine.Transform module = (UnityEngine.Transform)item;
-			if (((UnityEngine.Component)module).tag == "Module" && ((ModuleBase)(object)(((UnityEngine.Component)module).GetComponent(typeof(ModuleBase)))).ModuleOn && (bool)((UnityEngine.Object)((Repair)(object)(((UnityEngine.Component)module).GetComponent(typeof(Repair))))))
+			if (module.tag == "Module" && ((ModuleBase)(object)(module.GetComponent(typeof(ModuleBase)))).ModuleOn && (bool)(Repair)(object)(module.GetComponent(typeof(Repair))))
 			{
-				Repair repair = (Repair)(object)(((UnityEngine.Component)module).GetComponent(typeof(Repair)));
-				UnityScript.Lang.UnityRuntimeServices.Update(modules, (object)module);
-				this.RepairPerMineral += (float)repair.RepairPerMineral;
-				this.ArmorRegenRateSec += (float)repair.ArmorRegenRateSec;
-				this.OrgArmorRegenRateSec += (float)repair.OrgArmorRegenRateSec;
-				this.RepairAmountAllowed += (int)repair.RepairAmountAllowed;
-				this.StructRegenRateSec += (float)repair.StructRegenRateSec;
-				this.OrgStructRegenRateSec += (float)repair.OrgStructRegenRateSec;
+				Repair repair = (Repair)(object)(module.GetComponent(typeof(Repair)));
+				UnityScript.Lang.UnityRuntimeServices.Update(modules, module);
+				this.RepairPerMineral += repair.RepairPerMineral;
+				this.ArmorRegenRateSec += repair.ArmorRegenRateSec;
+				this.OrgArmorRegenRateSec += repair.OrgArmorRegenRateSec;
+				this.RepairAmountAllowed += repair.RepairAmountAllowed;
+				this.StructRegenRateSec += repair.StructRegenRateSec;
+				this.OrgStructRegenRateSec += repair.OrgStructRegenRateSec;
 			}
 		}
 	}
 	public virtual void RepairArmorToggle (bool[] toggle) {
 		// The caller's array is stored as given, so later changes to it also change which sections
 		// get repaired.
-		this.ArmorToggle = (bool[])toggle;
+		this.ArmorToggle = toggle;
 	}
 	public virtual void RepairAllArmor (bool boo) {
-		int num = (int)0;
-		while (num < ((System.Array)this.ArmorToggle).Length) {
-			this.ArmorToggle[num] = (bool)boo;
+		int num = 0;
+		while (num < ArmorToggle.Length) {
+			this.ArmorToggle[num] = boo;
 			num++;
 		}
 	}
 	public virtual void RepairArmorNumber (int i) {
 		// i must be within 0 to 5 for the default six sections, or the array access throws.
-		bool flag = (bool)!(bool)this.ArmorToggle[(int)i];
-		this.ArmorToggle[(int)i] = (bool)flag;
+		bool flag = !this.ArmorToggle[i];
+		this.ArmorToggle[i] = flag;
 	}
 	public virtual void ToggleRepairOn (int i) {
-		this.ArmorToggle[(int)i] = (bool)true;
+		this.ArmorToggle[i] = true;
 	}
 	public virtual void ToggleRepairOff (int i) {
-		this.ArmorToggle[(int)i] = (bool)false;
+		this.ArmorToggle[i] = false;
 	}
 	public virtual void ToggleRepairStructure (bool toggle) {
-		this.Regen = (bool)toggle;
+		this.Regen = toggle;
 	}
 	public virtual void GetRepairArmorAmountallowed () {
 		// TradeAmount index 1 is the mineral cargo both repair loops draw from, so armor and hull
 		// compete for the same stock.
-		if (this.ShipCargo.TradeAmount[(int)1] > 0) {
+		if (this.ShipCargo.TradeAmount[1] > 0) {
 			this.RepairArmorAmountAllowed = (int)this.RepairPerMineral;
-			this.ShipCargo.TradeAmount[(int)1] = (int)((int)this.ShipCargo.TradeAmount[(int)1] - (int)1);
+			this.ShipCargo.TradeAmount[1] = this.ShipCargo.TradeAmount[1] - 1;
 		} else {
-			this.RepairArmorAmountAllowed = (int)0;
+			this.RepairArmorAmountAllowed = 0;
 		}
 	}
 	public virtual void GetRepairAmountallowed () {
-		if (this.ShipCargo.TradeAmount[(int)1] > 0) {
+		if (this.ShipCargo.TradeAmount[1] > 0) {
 			// The float total is truncated, so a fractional RepairPerMineral part is lost: 1 + 1.5
 			// + 1.5 = 4.0 gives 4 hit points per mineral, while 1 + 0.5 gives only 1.
 			this.RepairAmountAllowed = (int)this.RepairPerMineral;
-			this.ShipCargo.TradeAmount[(int)1] = (int)((int)this.ShipCargo.TradeAmount[(int)1] - (int)1);
+			this.ShipCargo.TradeAmount[1] = this.ShipCargo.TradeAmount[1] - 1;
 			// Hull repair switches itself off when mineral cargo runs out and stays off until
 			// ToggleRepairStructure turns it back on, even after minerals are restocked.
-			this.Regen = (bool)true;
+			this.Regen = true;
 		} else {
-			this.RepairAmountAllowed = (int)0;
-			this.Regen = (bool)false;
+			this.RepairAmountAllowed = 0;
+			this.Regen = false;
 		}
 	}
 }

@@ -343,10 +343,10 @@ public class RepairTutorial : MonoBehaviour
 		if (!NotifierPrefab)
 			return;
 		
-		NotifierGO = (GameObject)Instantiate((UnityEngine.Object)NotifierPrefab, parent.position+Vector3.up*5, Quaternion.identity);
+		NotifierGO = (GameObject)Instantiate(NotifierPrefab, parent.position+Vector3.up*5, Quaternion.identity);
 		NotifierGO.transform.parent = parent;
 		// Removes the timed destructor so the notifier stays until StopDialog destroys it.
-		UnityEngine.Object.Destroy((UnityEngine.Object)NotifierGO.GetComponent(typeof(TimedObjectDestructor)));
+		UnityEngine.Object.Destroy(NotifierGO.GetComponent(typeof(TimedObjectDestructor)));
 	}
 	
 	public virtual void  OnGUI()
@@ -388,7 +388,7 @@ public class RepairTutorial : MonoBehaviour
 		audioMessage.name = "AudioMessage";
 		// A scene object named "CombatCamera" must exist, and the sound is parented at its origin
 		// so it plays at the listener.
-		audioMessage.transform.parent = ((GameObject)GameObject.Find("CombatCamera")).transform;
+		audioMessage.transform.parent = GameObject.Find("CombatCamera").transform;
 		audioMessage.transform.localPosition = Vector3.zero;
 		
 		audioMessage.AddComponent(typeof(AudioSource));

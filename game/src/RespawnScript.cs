@@ -28,7 +28,7 @@ public class RespawnScript : UnityEngine.MonoBehaviour {
 		int TheCount = 0;
 		 // There is one ship for each spawn point, and ShipList[i] matches RespawnPoints[i] until
 		 // CheckShips compacts the list.
-		 ShipList = new UnityEngine.GameObject[UnityScript.Lang.Extensions.get_length((System.Array)RespawnPoints)] ;
+		 ShipList = new UnityEngine.GameObject[UnityScript.Lang.Extensions.get_length(RespawnPoints)] ;
 		 UnityEngine.Transform[] transforms = RespawnPoints;
 		for (int len = transforms.Length; TheCount < len; TheCount++) {
 			UnityEngine.Transform m = transforms[TheCount];
@@ -90,7 +90,7 @@ public class RespawnScript : UnityEngine.MonoBehaviour {
 	public virtual void CheckShips() {
 		// Removing an entry shifts later entries down, so the entry that moves into slot i is not
 		// checked until the next pass.
-		for (int i = 0; i < UnityScript.Lang.Extensions.get_length((System.Array)ShipList); i++) {
+		for (int i = 0; i < UnityScript.Lang.Extensions.get_length(ShipList); i++) {
 			if (!ShipList[i]) {
 				 UnityScript.Lang.Array array = new UnityScript.Lang.Array(ShipList) ;
 				array.RemoveAt(i);
@@ -104,7 +104,7 @@ public class RespawnScript : UnityEngine.MonoBehaviour {
 			CheckShips();
 			// A new wave spawns only when every ship of the last wave is gone. The check runs
 			// every 3 s.
-			if (UnityScript.Lang.Extensions.get_length((System.Array)ShipList) == 0) {
+			if (UnityScript.Lang.Extensions.get_length(ShipList) == 0) {
 				Spawn();
 			}
 			yield return new UnityEngine.WaitForSeconds(3);

@@ -260,7 +260,7 @@ public class Rocket : MonoBehaviour
 				if(!TargetRigidbody)
 				{
 					if(TargetCollider)
-						TargetRigidbody = (Rigidbody)  TargetCollider.collider.attachedRigidbody;
+						TargetRigidbody = TargetCollider.collider.attachedRigidbody;
 				}
 				
 				if(TargetRigidbody)

@@ -15,7 +15,7 @@ public class RotateRandomObject : MonoBehaviour
 	{
 		// Each axis gets a whole-degree turn from 0 to 359, because the int overload of
 		// Random.Range excludes its upper bound.
-		this.transform.Rotate((float)UnityEngine.Random.Range(0, 360), (float)UnityEngine.Random.Range(0, 360), (float)UnityEngine.Random.Range(0, 360));
+		this.transform.Rotate(UnityEngine.Random.Range(0, 360), UnityEngine.Random.Range(0, 360), UnityEngine.Random.Range(0, 360));
 		// A per-instance spin rate from 0 to 2, held boxed, so FixedUpdate multiplies it through
 		// the dynamic runtime.
 		this.Rand = UnityEngine.Random.Range(0f, 2f);

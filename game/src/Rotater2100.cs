@@ -24,7 +24,7 @@ public class Rotater2100 : UnityEngine.MonoBehaviour {
 			// Eight 45-degree steps every 0.1 s make one full turn in about 0.8 s. Each full turn
 			// then tips pointObj by degreechange about x.
 			yield return new UnityEngine.WaitForSeconds(0.1f);
-			transform.Rotate(UnityEngine.Vector3.forward * (float)45);
+			transform.Rotate(UnityEngine.Vector3.forward * 45);
 			TotalRotate += 45;
 			if (TotalRotate >= 360) {
 				TotalRotate = 0;

@@ -5,7 +5,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 {
 	public virtual void SaveAllMissionHandlers()
 	{
-		UnityEngine.Debug.Log((object)"Saving all MissionHandlers");
+		UnityEngine.Debug.Log("Saving all MissionHandlers");
 		// The count stored is the full list length, nulls included, and LoadAllMissionHandlers
 		// uses it as the loop bound over MissionHandlerIds.
 		ES2.Save((object)AllMissionHandlers.length, filename + "?tag=AllMissionHandlersCount");
@@ -40,7 +40,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				// SaveScript under the same ID.
 				if (!RuntimeServices.EqualityOperator(scri, typeof(MissionScript)))
 				{
-					SaveScript(num, UnityRuntimeServices.Invoke(AllMissionHandlers[i], "GetComponent", new object[] { ((object)scri).GetType() }, typeof(UnityEngine.MonoBehaviour)), ((object)scri).GetType().Name + "Script");
+					SaveScript(num, UnityRuntimeServices.Invoke(AllMissionHandlers[i], "GetComponent", new object[] { scri.GetType() }, typeof(UnityEngine.MonoBehaviour)), scri.GetType().Name + "Script");
 					UnityRuntimeServices.Update(enumerator, scri);
 				}
 			}
@@ -53,13 +53,13 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 	public virtual void SaveMissionHandler(UnityEngine.Transform prefabToSave)
 	{
 		int num = ((SaveGameID)prefabToSave.GetComponent(typeof(SaveGameID))).SaveGID;
-		UnityEngine.Debug.Log((object)("Saving " + prefabToSave.name + " RottId: " + num));
+		UnityEngine.Debug.Log("Saving " + prefabToSave.name + " RottId: " + num);
 		MissionHandlerIds[SavedMissionHandlers] = num;
 		if ((bool)(MissionScript)prefabToSave.GetComponent(typeof(MissionScript)))
 		{
-			SaveScript(num, (MissionScript)prefabToSave.GetComponent(typeof(MissionScript)), ((object)(MissionScript)prefabToSave.GetComponent(typeof(MissionScript))).GetType().Name + "Script");
+			SaveScript(num, (MissionScript)prefabToSave.GetComponent(typeof(MissionScript)), ((MissionScript)prefabToSave.GetComponent(typeof(MissionScript))).GetType().Name + "Script");
 		}
-		UnityEngine.Debug.Log((object)("Saving mission handlers" + prefabToSave.name));
+		UnityEngine.Debug.Log("Saving mission handlers" + prefabToSave.name);
 		SavedMissionHandlers++;
 	}
 
@@ -69,7 +69,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		MissionIds[SavedMissions] = num;
 		if ((bool)(EncounterMap)prefabToSave.GetComponent(typeof(EncounterMap)))
 		{
-			SaveScript(num, (EncounterMap)prefabToSave.GetComponent(typeof(EncounterMap)), ((object)(EncounterMap)prefabToSave.GetComponent(typeof(EncounterMap))).GetType().Name + "Script");
+			SaveScript(num, (EncounterMap)prefabToSave.GetComponent(typeof(EncounterMap)), ((EncounterMap)prefabToSave.GetComponent(typeof(EncounterMap))).GetType().Name + "Script");
 		}
 		SavedMissions++;
 	}
@@ -77,7 +77,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 	public virtual void LoadMissionStatus(int RootID)
 	{
 		UnityEngine.GameObject gameObject = null;
-		UnityEngine.Debug.Log((object)("Loading : " + RootID));
+		UnityEngine.Debug.Log("Loading : " + RootID);
 		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(AllMissions);
 		while (enumerator.MoveNext())
 		{
@@ -95,7 +95,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		{
 			if ((bool)(EncounterMap)gameObject.GetComponent(typeof(EncounterMap)))
 			{
-				LoadScript(RootID, (EncounterMap)gameObject.GetComponent(typeof(EncounterMap)), ((object)(EncounterMap)gameObject.GetComponent(typeof(EncounterMap))).GetType().Name + "Script");
+				LoadScript(RootID, (EncounterMap)gameObject.GetComponent(typeof(EncounterMap)), ((EncounterMap)gameObject.GetComponent(typeof(EncounterMap))).GetType().Name + "Script");
 			}
 			// SetLandMarks is sent after the encounter data is loaded, and DontRequireReceiver
 			// means an object without that method is not an error.
@@ -123,8 +123,8 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		{
 			if ((bool)(MissionScript)gameObject.GetComponent(typeof(MissionScript)))
 			{
-				UnityEngine.Debug.Log((object)("Loading Mission Script : " + ((UnityEngine.Object)gameObject).name + "  " + RootID));
-				LoadScript(RootID, (MissionScript)gameObject.GetComponent(typeof(MissionScript)), ((object)(MissionScript)gameObject.GetComponent(typeof(MissionScript))).GetType().Name + "Script");
+				UnityEngine.Debug.Log("Loading Mission Script : " + gameObject.name + "  " + RootID);
+				LoadScript(RootID, (MissionScript)gameObject.GetComponent(typeof(MissionScript)), ((MissionScript)gameObject.GetComponent(typeof(MissionScript))).GetType().Name + "Script");
 			}
 			// This reads MissionScript with no null check, so a handler that lacks one fails here;
 			// the encounter with the same MissionID is marked started so an active mission shows
@@ -143,12 +143,12 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 					}
 				}
 			}
-			for (int i = 0; i < ((System.Array)gameObject.GetComponents(typeof(UnityEngine.MonoBehaviour))).Length; i++)
+			for (int i = 0; i < gameObject.GetComponents(typeof(UnityEngine.MonoBehaviour)).Length; i++)
 			{
 				UnityEngine.MonoBehaviour behaviour = (UnityEngine.MonoBehaviour)gameObject.GetComponents(typeof(UnityEngine.MonoBehaviour))[i];
 				if (!RuntimeServices.EqualityOperator(behaviour, typeof(MissionScript)))
 				{
-					LoadScript(RootID, gameObject.GetComponent(((object)behaviour).GetType()), ((object)behaviour).GetType().Name + "Script");
+					LoadScript(RootID, gameObject.GetComponent(behaviour.GetType()), behaviour.GetType().Name + "Script");
 				}
 			}
 		}
@@ -163,7 +163,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		}
 		if ((bool)UnityEngine.GameObject.Find("Encounters"))
 		{
-			UnityEngine.Debug.Log((object)"Loading All Missions");
+			UnityEngine.Debug.Log("Loading All Missions");
 			System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnityEngine.GameObject.Find("Encounters").transform);
 			while (enumerator.MoveNext())
 			{
@@ -188,7 +188,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
 	public virtual void LoadAllMissionHandlers()
 	{
-		UnityEngine.Debug.Log((object)"Loading Mission Handler");
+		UnityEngine.Debug.Log("Loading Mission Handler");
 		// This needs a scene object named "MissionHandler"; its children are appended to
 		// AllMissionHandlers without clearing it.
 		System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnityEngine.GameObject.Find("MissionHandler").transform);
@@ -217,14 +217,14 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				{
 					// The data goes to the matched child, whatever the order of AllMissionHandlers.
 					UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(handler, "GetComponent", new object[] { typeof(MissionScript) }, typeof(UnityEngine.MonoBehaviour)), "LoadMissionData", new object[] { array }, typeof(UnityEngine.MonoBehaviour));
-					for (int j = 0; j < ((System.Array)handler.GetComponents(typeof(UnityEngine.MonoBehaviour))).Length; j++)
+					for (int j = 0; j < handler.GetComponents(typeof(UnityEngine.MonoBehaviour)).Length; j++)
 					{
 						UnityEngine.MonoBehaviour behaviour = (UnityEngine.MonoBehaviour)handler.GetComponents(typeof(UnityEngine.MonoBehaviour))[j];
 						if (RuntimeServices.EqualityOperator(behaviour, typeof(MissionScript)))
 						{
 							continue;
 						}
-						LoadScript(MissionHandlerIds[i], handler.GetComponent(((object)behaviour).GetType()), ((object)behaviour).GetType().Name + "Script");
+						LoadScript(MissionHandlerIds[i], handler.GetComponent(behaviour.GetType()), behaviour.GetType().Name + "Script");
 						UnityRuntimeServices.Update(enumerator2, handler);
 					}
 				}
@@ -242,12 +242,12 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		// loaded.
 		ObjIds = ES2.LoadArray<int>(filename + "?tag=PlayerSpaceShipIds");
 		int length = ObjIds.Length;
-		UnityEngine.Debug.Log((object)("Loading " + ObjIds.Length + " player ships"));
+		UnityEngine.Debug.Log("Loading " + ObjIds.Length + " player ships");
 		for (int i = 0; i < length; i++)
 		{
 			if (ObjIds[i] != 0)
 			{
-				UnityEngine.MonoBehaviour.print((object)("Loading " + ObjIds[i]));
+				UnityEngine.MonoBehaviour.print("Loading " + ObjIds[i]);
 				LoadPrefab(ObjIds[i]);
 			}
 		}
@@ -270,15 +270,15 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				UnityEngine.Transform reserve = (UnityEngine.Transform)enumerator.Current;
 				if ((bool)reserve)
 				{
-					UnityEngine.Debug.Log((object)("Saving Ship reserves " + ((UnityEngine.Object)reserve).name));
+					UnityEngine.Debug.Log("Saving Ship reserves " + reserve.name);
 					UnityRuntimeServices.Update(enumerator, reserve);
 					// Reserve ships are pushed onto a copy of the player unit list, not onto the
 					// live list.
-					array.Push(((UnityEngine.Component)reserve).gameObject);
+					array.Push(reserve.gameObject);
 					UnityRuntimeServices.Update(enumerator, reserve);
 				}
 			}
-			UnityEngine.Debug.Log((object)array.length);
+			UnityEngine.Debug.Log(array.length);
 			ES2.Save((object)array.length, filename + "?tag=PlayerprefabCount");
 			// PlayerObjIds is sized to the full list, so any slots the save calls never fill stay
 			// zero.
@@ -349,7 +349,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				UnityRuntimeServices.Update(enumerator2, reserveShip);
 			}
 		}
-		UnityEngine.Debug.Log((object)playerUnitsList.length);
+		UnityEngine.Debug.Log(playerUnitsList.length);
 		ES2.Save((object)playerUnitsList.length, filename + "?tag=PlayerprefabCount");
 		PlayerObjIds = new int[playerUnitsList.length];
 		for (int j = 0; j < playerUnitsList.length; j++)

@@ -13,7 +13,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 			// assigned.
 			if (ES2.Exists(filename + "?tag=" + RootID + ToLoad))
 			{
-				savedString = ((UnityScript.Lang.Array)(System.Array)ES2.LoadArray<System.String>(filename + "?tag=" + RootID + ToLoad));
+				savedString = ((UnityScript.Lang.Array)ES2.LoadArray<System.String>(filename + "?tag=" + RootID + ToLoad));
 			}
 			var theType = Script.GetType();
 			System.Int32 i = 0;
@@ -295,14 +295,14 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		}
 		// The scan is linear over every SaveGameID in the scene, and the first match wins if ids
 		// repeat.
-		var ListObj = (SaveGameID[])UnityEngine.Object.FindObjectsOfType((typeof(SaveGameID) as System.Type));
+		var ListObj = (SaveGameID[])UnityEngine.Object.FindObjectsOfType(typeof(SaveGameID));
 		var i = 0;
 		var j = (ListObj).Length;
 		for (; i < j; i++)
 		{
 			if (ListObj[i].SaveGID == SaveG)
 			{
-				return ((UnityEngine.Component)(ListObj[i])).gameObject;
+				return ListObj[i].gameObject;
 			}
 		}
 		return null;
@@ -362,7 +362,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		scenesavestate = true;
 		ShowSaveGameNotifier = true;
 		var crntFilePath = (UnityEngine.Application.persistentDataPath) + SteamUserName;
-		var crntFilename = ((System.String)(UnityEngine.Application.loadedLevelName));
+		var crntFilename = UnityEngine.Application.loadedLevelName;
 		var crntFolderPath = ("CurrentGameSession");
 		System.IO.DirectoryInfo crntdataPathfolder = (null);
 		if (!System.IO.Directory.Exists(crntFilePath + "/" + crntFolderPath))
@@ -399,7 +399,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				if (!UnityEngine.Application.isEditor)
 				{
 					DeleteFile = (UnityEngine.Application.persistentDataPath) + SteamUserName + "/" + FileSaveName;
-					UnityEngine.MonoBehaviour.print((System.Object)(DeleteFile));
+					UnityEngine.MonoBehaviour.print(DeleteFile);
 				}
 				else
 				{
@@ -409,7 +409,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				// folder. The return stops the loop after that one.
 				if (ES2.Exists(DeleteFile + "?tag=AutoSave") && ES2.Load<System.String>(DeleteFile + "?tag=AutoSave") == "True")
 				{
-					UnityEngine.MonoBehaviour.print((System.Object)("Deleting :" + DeleteFile));
+					UnityEngine.MonoBehaviour.print("Deleting :" + DeleteFile);
 					System.IO.Directory.Delete(DeleteFile + "-Data", true);
 					perSave.Delete();
 					return;
@@ -447,7 +447,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		foreach (UnityEngine.GameObject eachShip_loopVariable in UnitManager.GetInstance().PlayerHostileUnitsList)
 		{
 			eachShip = eachShip_loopVariable;
-			var ListObj = (SafeAreaCode[])UnityEngine.Object.FindObjectsOfType((typeof(SafeAreaCode) as System.Type));
+			var ListObj = (SafeAreaCode[])UnityEngine.Object.FindObjectsOfType(typeof(SafeAreaCode));
 			var i = 0;
 			var j = (ListObj).Length;
 			enemiesNearby = false;
@@ -455,7 +455,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 			{
 				// A hostile counts as safe when any safe area holds it, and every hostile must be
 				// held by one.
-				if (((ListObj[i]) as SafeAreaCode).CheckIfShipIsWithinRange(eachShip))
+				if (ListObj[i].CheckIfShipIsWithinRange(eachShip))
 				{
 					enemiesNearby = true;
 				}
@@ -496,7 +496,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		UnityEngine.Debug.Log(filename);
 		UnityEngine.Debug.Log(FileSaveName);
 		var crntFilePath = (UnityEngine.Application.persistentDataPath) + SteamUserName;
-		var crntFilename = ((System.String)(UnityEngine.Application.loadedLevelName));
+		var crntFilename = UnityEngine.Application.loadedLevelName;
 		// These tags go into the save's index file, and the data itself goes into the "-Data"
 		// folder beside it.
 		ES2.Save(((System.Object)(crntFilename)), filename + "?tag=ScenePlayerIn");
@@ -579,7 +579,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		UnityEngine.Debug.Log(filename);
 		UnityEngine.Debug.Log(FileSaveName);
 		var crntFilePath = (UnityEngine.Application.persistentDataPath) + SteamUserName;
-		var crntFilename = ((System.String)(UnityEngine.Application.loadedLevelName));
+		var crntFilename = UnityEngine.Application.loadedLevelName;
 		ES2.Save(((System.Object)(crntFilename)), filename + "?tag=ScenePlayerIn");
 		ES2.Save((filename + "-Data"), filename + "?tag=FolderPath");
 		ES2.Save((FileSaveName), filename + "?tag=FileSaveName");
@@ -639,21 +639,21 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 			UnityEngine.Time.timeScale = 1;
 			// Persistent objects are cleared or destroyed before LoadAll so the loaded state does
 			// not mix with the current one.
-			if ((bool)((UnityEngine.Object)UnityEngine.GameObject.Find(("CaptainsHireable"))))
+			if ((bool)UnityEngine.GameObject.Find(("CaptainsHireable")))
 			{
 				UnityEngine.GameObject.Find(("CaptainsHireable")).SendMessage(("ClearAllData"), UnityEngine.SendMessageOptions.DontRequireReceiver);
 			}
-			if ((bool)((UnityEngine.Object)UnityEngine.GameObject.Find(("MissionHandler"))))
+			if ((bool)UnityEngine.GameObject.Find(("MissionHandler")))
 			{
 				UnityEngine.GameObject.Find(("MissionHandler")).BroadcastMessage(("ClearMissionData"), UnityEngine.SendMessageOptions.DontRequireReceiver);
 			}
-			if ((bool)((UnityEngine.Object)UnityEngine.GameObject.Find(("StartGame"))))
+			if ((bool)UnityEngine.GameObject.Find(("StartGame")))
 			{
-				UnityEngine.GameObject.Destroy((UnityEngine.Object)UnityEngine.GameObject.Find(("StartGame")));
+				UnityEngine.GameObject.Destroy(UnityEngine.GameObject.Find(("StartGame")));
 			}
-			if ((bool)((UnityEngine.Object)UnityEngine.GameObject.Find(("SolarPlayerFleet"))))
+			if ((bool)UnityEngine.GameObject.Find(("SolarPlayerFleet")))
 			{
-				UnityEngine.GameObject.Destroy((UnityEngine.Object)UnityEngine.GameObject.Find(("SolarPlayerFleet")));
+				UnityEngine.GameObject.Destroy(UnityEngine.GameObject.Find(("SolarPlayerFleet")));
 			}
 			StartCoroutine_Auto(LoadAll());
 		}

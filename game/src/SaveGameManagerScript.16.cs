@@ -116,14 +116,14 @@ public partial class SaveGameManagerScript : MonoBehaviour
                             // count and id list written at the end therefore always match what
                             // SaveMiscellaneous was called for.
                             this.manager.SaveMiscellaneous(this.current, "Root");
-                            this.savedIds.push((object)this.ids[this.index].SaveGID);
+                            this.savedIds.push(ids[index].SaveGID);
                         }
                     }
                     // State 2 advances the index on the next resume, which spreads the scan over
                     // one frame per SaveGameID. With 300 ids, the save takes about 300 frames.
                     return YieldDefault(2);
                 }
-                UnityEngine.Debug.Log(RuntimeServices.op_Addition("COUNTER ", (object)this.counter));
+                UnityEngine.Debug.Log(RuntimeServices.op_Addition("COUNTER ", counter));
                 // The count comes from savedIds, not from the log counter. Both are incremented
                 // together, so they agree.
                 ES2.Save((object)this.savedIds.length, RuntimeServices.op_Addition(this.manager.filename, "?tag=MiscellaneousCount"));
@@ -204,7 +204,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
                 UnityEngine.Debug.Log("Loading Solar System");
                 if(UnityEngine.GameObject.Find("CharacterStartSetupSol"))
                 RuntimeServices.SetProperty(UnityEngine.GameObject.Find("CharacterStartSetupSol").GetComponent("CharacterSetupSolar"),
-                        "GameStarted", (object)true);
+                        "GameStarted", true);
                 this.solarIds = ES2.LoadArray<int>(RuntimeServices.op_Addition(this.manager.filename, "?tag=SolarIds"));
                 this.file = this.manager.filename;
                 // The scene's SaveGameIDs are cached on the manager before LoadMiscellaneous is
@@ -356,7 +356,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
                         // list in the same file.
                         this.doNotLoadIds = ES2.LoadArray<int>(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.manager.filename, "?tag="), this.manager.Scenesave), "DoNotLoadList"));
                         this.doNotLoadList = new UnityScript.Lang.Array(this.doNotLoadIds);
-                        UnityEngine.Debug.Log(RuntimeServices.op_Addition("DoNotLoad Length ", (object)this.doNotLoadList.length));
+                        UnityEngine.Debug.Log(RuntimeServices.op_Addition("DoNotLoad Length ", doNotLoadList.length));
                         // The do-not-load list is handed to UnitManager before any ships are
                         // loaded, so the later loaders can consult it.
                         UnitManager.GetInstance().SetDoNotLoadList(this.doNotLoadList);
@@ -381,7 +381,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
                 if (state == 3)
                 {
                     UnityEngine.Debug.Log("Loading all ships");
-                    UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load Ships ", (object)UnityEngine.Time.realtimeSinceStartup));
+                    UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load Ships ", Time.realtimeSinceStartup));
                     // Each stage is started as a coroutine and then polled through its manager
                     // flag. The order is ships, then loot, then missions and wrecks, so each stage
                     // runs after the one before it has finished.
@@ -395,7 +395,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
                     {
                         return YieldDefault(4);
                     }
-                    UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllLoot ", (object)UnityEngine.Time.realtimeSinceStartup));
+                    UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllLoot ", Time.realtimeSinceStartup));
                     this.manager.StartCoroutine_Auto(this.manager.LoadAllLoot());
                     state = 5;
                 }
@@ -406,9 +406,9 @@ public partial class SaveGameManagerScript : MonoBehaviour
                     {
                         return YieldDefault(5);
                     }
-                    UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllMissions ", (object)UnityEngine.Time.realtimeSinceStartup));
+                    UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllMissions ", Time.realtimeSinceStartup));
                     this.manager.LoadAllMissions();
-                    UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllWrecks ", (object)UnityEngine.Time.realtimeSinceStartup));
+                    UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllWrecks ", Time.realtimeSinceStartup));
                     this.manager.StartCoroutine_Auto(this.manager.LoadAllWrecks());
                 }
 
@@ -418,11 +418,11 @@ public partial class SaveGameManagerScript : MonoBehaviour
                 {
                     return YieldDefault(6);
                 }
-                UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllMineralAsteroids ", (object)UnityEngine.Time.realtimeSinceStartup));
+                UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllMineralAsteroids ", Time.realtimeSinceStartup));
                 this.manager.LoadAllMineralAsteroids();
-                UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load LoadLandMarkData ", (object)UnityEngine.Time.realtimeSinceStartup));
+                UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load LoadLandMarkData ", Time.realtimeSinceStartup));
                 this.manager.LoadLandMarkData();
-                UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllPlacesOfInterest ", (object)UnityEngine.Time.realtimeSinceStartup));
+                UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllPlacesOfInterest ", Time.realtimeSinceStartup));
                 this.manager.LoadAllPlacesOfInterest();
                 // The scene file name is cut off and "PlayerData" is put in its place. For
                 // example, ".../CurrentGameSession/Mars" becomes
@@ -432,7 +432,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
                 this.manager.filename = RuntimeServices.op_Addition(this.manager.filename, "/PlayerData");
                 UnityEngine.Debug.Log(this.manager.filename);
                 UnityEngine.Debug.Log("Loading player ships");
-                UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load Player Ships ", (object)UnityEngine.Time.realtimeSinceStartup));
+                UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load Player Ships ", Time.realtimeSinceStartup));
                 // When arriving from the Solar System scene, the player's ships, modules and fleet
                 // are not loaded again here.
                 if (this.lastLevel != "Solar System")
@@ -455,7 +455,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
                         // The main player ship is taken off the do-not-load list before it becomes
                         // the PlayerHandler's ship.
                         UnitManager.GetInstance().RemoveFromDoNotLoadList(this.players[this.index]);
-                        this.manager.LoadScript(0, (object)this.playerHandler, "playerHandler");
+                        this.manager.LoadScript(0, playerHandler, "playerHandler");
                         this.playerHandler.SetPlayerShip(this.players[this.index].transform);
                         this.manager.gameObject.transform.BroadcastMessage("EnableAudio", UnityEngine.SendMessageOptions.DontRequireReceiver);
                         if (ES2.Exists(RuntimeServices.op_Addition(this.manager.filename, "?tag=CeresBoolData")))
@@ -484,13 +484,13 @@ public partial class SaveGameManagerScript : MonoBehaviour
                 ((CameraClickLookAt2) UnityEngine.Camera.main.GetComponent(typeof(CameraClickLookAt2))).inputEnabled = true;
                 // This uses playerHandler.PlayerShip, which assumes a main player was matched in
                 // the loop above.
-                UnityEngine.Camera.main.SendMessage("SetCameraLookatPosition", (object) this.playerHandler.PlayerShip.gameObject, UnityEngine.SendMessageOptions.DontRequireReceiver);
-                UnityEngine.Camera.main.BroadcastMessage("SetDistance", (object)120);
+                UnityEngine.Camera.main.SendMessage("SetCameraLookatPosition", playerHandler.PlayerShip.gameObject, UnityEngine.SendMessageOptions.DontRequireReceiver);
+                UnityEngine.Camera.main.BroadcastMessage("SetDistance", 120);
                 ((GUITest) UnityEngine.GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(GUITest))).AllGUIBool(true);
                 // CheckPlayer goes back on only after the ship, camera and GUI are restored. It
                 // was switched off at the start of this stage.
                 this.playerHandler.CheckPlayer = true;
-                UnityEngine.Debug.Log(RuntimeServices.op_Addition("Loading done ", (object)UnityEngine.Time.realtimeSinceStartup));
+                UnityEngine.Debug.Log(RuntimeServices.op_Addition("Loading done ", Time.realtimeSinceStartup));
                 YieldDefault(1);
                 return false;
             }
@@ -570,7 +570,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
                 this.manager.StartCoroutine_Auto(this.manager.LoadPlayerModules());
                 this.manager.LoadPlayerFleet();
                 this.mainPlayerId = ES2.Load<int>(RuntimeServices.op_Addition(this.manager.filename, "?tag=MainPlayerID"));
-                UnityEngine.Debug.Log(RuntimeServices.op_Addition("Loaded player ID ", (object)this.mainPlayerId));
+                UnityEngine.Debug.Log(RuntimeServices.op_Addition("Loaded player ID ", mainPlayerId));
                 this.playerHandler = (PlayerHandler) UnityEngine.GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
                 // Player checks are paused while the ship is being assigned, until the restore
                 // below is done.
@@ -582,7 +582,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
                 {
                     if (!this.players[this.index].GetComponent(typeof(Collider)) && ((SaveGameID) this.players[this.index].GetComponent(typeof(SaveGameID))).SaveGID == this.mainPlayerId)
                     {
-                        this.manager.LoadScript(0, (object)this.playerHandler, "playerHandler");
+                        this.manager.LoadScript(0, playerHandler, "playerHandler");
                         this.playerHandler.SetPlayerShip(this.players[this.index].transform);
                         // As in the scene loader, CeresBoolData is read only when it exists.
                         if (ES2.Exists(RuntimeServices.op_Addition(this.manager.filename, "?tag=CeresBoolData")))
@@ -604,7 +604,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
                     this.index++;
                 }
                 UnityEngine.GameObject.Find("SolarPlayerFleet").SendMessage("DisableAllButPlayerShip");
-                UnityEngine.GameObject.Find("SolarPlayerFleet").SendMessage("SetEndDestination", (object)((LineRendererLength) UnityEngine.GameObject.FindGameObjectWithTag("Bexier").GetComponent(typeof(LineRendererLength))).ii);
+                UnityEngine.GameObject.Find("SolarPlayerFleet").SendMessage("SetEndDestination", ((LineRendererLength)GameObject.FindGameObjectWithTag("Bexier").GetComponent(typeof(LineRendererLength))).ii);
                 UnityEngine.GameObject.Find("0_SUN").SendMessage("SetTimeToStop", UnityEngine.SendMessageOptions.DontRequireReceiver);
                 UnityEngine.Debug.Log("Loading Stored Dialogs");
                 this.storedDialogs = (StoredDialogs) UnityEngine.GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs));

@@ -287,7 +287,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 					// The do-not-load list is handed to UnitManager before any ships are loaded,
 					// so units listed in it are known when LoadAllShips starts in state 5.
 					doNotLoadIds = ES2.LoadArray<int>(manager.filename + "?tag=" + manager.Scenesave + "DoNotLoadList");
-					doNotLoadList = new UnityScript.Lang.Array((IEnumerable)doNotLoadIds);
+					doNotLoadList = new UnityScript.Lang.Array(doNotLoadIds);
 					Debug.Log("DoNotLoad Length " + doNotLoadList.length);
 					UnitManager.GetInstance().SetDoNotLoadList(doNotLoadList);
 					Time.timeScale = 1f;
@@ -377,7 +377,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 					storedDialogs.StoredDialogDate = loadedArray;
 					loadedArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(manager.filename + "?tag=StoredDialogString"));
 					storedDialogs.StoredDialogString = loadedArray;
-					loadedArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<int>(manager.filename + "?tag=StoreDialogId"));
+					loadedArray = new UnityScript.Lang.Array(ES2.LoadArray<int>(manager.filename + "?tag=StoreDialogId"));
 					storedDialogs.StoreDialogId = loadedArray;
 					Debug.Log("Loading StoredMessages");
 					loadedArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(manager.filename + "?tag=StoredMessages"));
@@ -386,7 +386,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 					((DataBaseScript)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).InfoAvailable = ES2.LoadArray<bool>(manager.filename + "?tag=InfoAvailable");
 					// The float array is cast straight to UnityScript.Lang.Array and converted
 					// back with ToBuiltin before the standings upload.
-					loadedArray = (UnityScript.Lang.Array)(System.Array)ES2.LoadArray<float>(manager.filename + "?tag=FactionStandingsFloats");
+					loadedArray = (UnityScript.Lang.Array)ES2.LoadArray<float>(manager.filename + "?tag=FactionStandingsFloats");
 					((DataBaseScript)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).UploadStandingsFloat(loadedArray.ToBuiltin(typeof(float)) as float[]);
 					GameObject.Find("LoadScreen").SendMessage("BringDownScreen", SendMessageOptions.DontRequireReceiver);
 					((MouseOrbit)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = true;

@@ -276,7 +276,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		TempNoSaveAllowed = @bool;
 		if ( !@bool )
 			yield break;
-		yield return new UnityEngine.WaitForSeconds((float) 180);
+		yield return new UnityEngine.WaitForSeconds(180);
 		TempNoSaveAllowed = !@bool;
 	}
 	
@@ -306,7 +306,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 			// GUI rects measure y from the top and Input.mousePosition measures it from the
 			// bottom, so y is flipped. For example, with a screen height of 1080 and a mouse y of
 			// 100, the point tested is 980.
-			if ( SaveGameRect.Contains(new UnityEngine.Vector2((float) UnityEngine.Input.mousePosition.x, (float) UnityEngine.Screen.height - (float) UnityEngine.Input.mousePosition.y)) && InputC != null )
+			if ( SaveGameRect.Contains(new UnityEngine.Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && InputC != null )
 				InputC.MouseOver2dGUI();
 			// With no "UnitManager" object in the scene there is no combat to check, so saving is
 			// allowed.

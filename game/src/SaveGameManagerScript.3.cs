@@ -47,10 +47,10 @@ public partial class SaveGameManagerScript : MonoBehaviour
 			GameObject.Find("PlayerFleet").SendMessage("DisableShipsInReserves");
 			// PlayerShip must carry a SaveGameID, and a Captain somewhere in its children.
 			// Otherwise these lookups fail.
-			ES2.Save(((SaveGameID)((Component)playerHandler.PlayerShip).GetComponent(typeof(SaveGameID))).SaveGID, filename + "?tag=MainPlayerID");
-			ES2.Save(((Captain)((Component)playerHandler.PlayerShip).GetComponentInChildren(typeof(Captain))).Name, filename + "?tag=MainPlayerName");
-			ES2.Save(((Captain)((Component)playerHandler.PlayerShip).GetComponentInChildren(typeof(Captain))).level, filename + "?tag=MainPlayerLevel");
-			ES2.Save(((GameSettings)((Component)GameObject.Find("Game").transform).GetComponent(typeof(GameSettings))).AreaName, filename + "?tag=SceneAreaName");
+			ES2.Save(((SaveGameID)playerHandler.PlayerShip.GetComponent(typeof(SaveGameID))).SaveGID, filename + "?tag=MainPlayerID");
+			ES2.Save(((Captain)playerHandler.PlayerShip.GetComponentInChildren(typeof(Captain))).Name, filename + "?tag=MainPlayerName");
+			ES2.Save(((Captain)playerHandler.PlayerShip.GetComponentInChildren(typeof(Captain))).level, filename + "?tag=MainPlayerLevel");
+			ES2.Save(((GameSettings)GameObject.Find("Game").transform.GetComponent(typeof(GameSettings))).AreaName, filename + "?tag=SceneAreaName");
 			// Stores the scene build index alongside the area name.
 			ES2.Save(Application.loadedLevel, filename + "?tag=SceneAreaNumber");
 			// GameControl is optional. SteamStuff is looked up only under it, and is also
@@ -216,10 +216,10 @@ public partial class SaveGameManagerScript : MonoBehaviour
 			UnityEngine.Debug.Log(filename);
 			UnityEngine.Debug.Log("Saving Player Ships " + Time.realtimeSinceStartup);
 			SavePlayerSpaceShips();
-			ES2.Save(((SaveGameID)((Component)playerHandler.PlayerShip).GetComponent(typeof(SaveGameID))).SaveGID, filename + "?tag=MainPlayerID");
-			ES2.Save(((Captain)((Component)playerHandler.PlayerShip).GetComponentInChildren(typeof(Captain))).Name, filename + "?tag=MainPlayerName");
-			ES2.Save(((Captain)((Component)playerHandler.PlayerShip).GetComponentInChildren(typeof(Captain))).level, filename + "?tag=MainPlayerLevel");
-			ES2.Save(((GameSettings)((Component)GameObject.Find("Game").transform).GetComponent(typeof(GameSettings))).AreaName, filename + "?tag=SceneAreaName");
+			ES2.Save(((SaveGameID)playerHandler.PlayerShip.GetComponent(typeof(SaveGameID))).SaveGID, filename + "?tag=MainPlayerID");
+			ES2.Save(((Captain)playerHandler.PlayerShip.GetComponentInChildren(typeof(Captain))).Name, filename + "?tag=MainPlayerName");
+			ES2.Save(((Captain)playerHandler.PlayerShip.GetComponentInChildren(typeof(Captain))).level, filename + "?tag=MainPlayerLevel");
+			ES2.Save(((GameSettings)GameObject.Find("Game").transform.GetComponent(typeof(GameSettings))).AreaName, filename + "?tag=SceneAreaName");
 			ES2.Save(Application.loadedLevel, filename + "?tag=SceneAreaNumber");
 			if ((bool)GameObject.Find("GameControl"))
 			{

@@ -11,15 +11,15 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
         // Clears the combined array left from the previous save before it is replaced below.
         SpaceShips.Clear();
         SpaceShips = UnitManager.GetInstance().PirateUnitsList;
-        SpaceShips = SpaceShips.concat(((System.Collections.ICollection)(UnitManager.GetInstance().TerranAllianceUnitsList)));
-        SpaceShips = SpaceShips.concat(((System.Collections.ICollection)(UnitManager.GetInstance().HydraUnitsList)));
-        SpaceShips = SpaceShips.concat(((System.Collections.ICollection)(UnitManager.GetInstance().CivilianUnitsList)));
-        SpaceShips = SpaceShips.concat(((System.Collections.ICollection)(UnitManager.GetInstance().IndependentUnitsList)));
-        SpaceShips = SpaceShips.concat(((System.Collections.ICollection)(UnitManager.GetInstance().RogueHydraUnitsList)));
-        SpaceShips = SpaceShips.concat(((System.Collections.ICollection)(UnitManager.GetInstance().MarsNationUnitsList)));
-        SpaceShips = SpaceShips.concat(((System.Collections.ICollection)(UnitManager.GetInstance().DiiUnitsList)));
-        SpaceShips = SpaceShips.concat(((System.Collections.ICollection)(UnitManager.GetInstance().MonsterUnitsList)));
-        SpaceShips = SpaceShips.concat(((System.Collections.ICollection)(UnitManager.GetInstance().TartarusUnitsList)));
+        SpaceShips = SpaceShips.concat(UnitManager.GetInstance().TerranAllianceUnitsList);
+        SpaceShips = SpaceShips.concat(UnitManager.GetInstance().HydraUnitsList);
+        SpaceShips = SpaceShips.concat(UnitManager.GetInstance().CivilianUnitsList);
+        SpaceShips = SpaceShips.concat(UnitManager.GetInstance().IndependentUnitsList);
+        SpaceShips = SpaceShips.concat(UnitManager.GetInstance().RogueHydraUnitsList);
+        SpaceShips = SpaceShips.concat(UnitManager.GetInstance().MarsNationUnitsList);
+        SpaceShips = SpaceShips.concat(UnitManager.GetInstance().DiiUnitsList);
+        SpaceShips = SpaceShips.concat(UnitManager.GetInstance().MonsterUnitsList);
+        SpaceShips = SpaceShips.concat(UnitManager.GetInstance().TartarusUnitsList);
         UnityEngine.Debug.Log(("Starting To Save " + UnityEngine.Time.realtimeSinceStartup));
         Scenesave = UnityEngine.Application.loadedLevelName.ToString();
         ES2.Save(((object)(Scenesave)), (filename + "?tag=CurrentSceneSaved"));
@@ -30,7 +30,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
         ES2.Save(DNLArray, (((filename + "?tag=") + Scenesave) + "DoNotLoadList"));
         PlayerHandler PH = ((PlayerHandler)(UnityEngine.GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))));
         UnityEngine.Debug.Log(("Saving PlayerHandler " + UnityEngine.Time.realtimeSinceStartup));
-        SaveScript(0, ((object)(PH)), "playerHandler");
+        SaveScript(0, PH, "playerHandler");
         Saved = 0;
         SavedLoot = 0;
         SavedAsteroid = 0;
@@ -44,12 +44,12 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
         if (UnityEngine.GameObject.Find("Encounters"))
         {
             // Iterating a Transform yields only the direct children of Encounters.
-            missIterator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(((object)(UnityEngine.GameObject.Find("Encounters").transform)));
+            missIterator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(UnityEngine.GameObject.Find("Encounters").transform);
             while (missIterator.MoveNext())
             {
                 miss = ((UnityEngine.Transform)(missIterator.Current));
-                AllMissions.Add(((object)(miss)));
-                UnityScript.Lang.UnityRuntimeServices.Update(missIterator, ((object)(miss)));
+                AllMissions.Add(miss);
+                UnityScript.Lang.UnityRuntimeServices.Update(missIterator, miss);
             }
         }
         else
@@ -60,12 +60,12 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
         System.Collections.IEnumerator missHandlerIterator;
         if (UnityEngine.GameObject.Find("MissionHandler"))
         {
-            missHandlerIterator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(((object)(UnityEngine.GameObject.Find("MissionHandler").transform)));
+            missHandlerIterator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(UnityEngine.GameObject.Find("MissionHandler").transform);
             while (missHandlerIterator.MoveNext())
             {
                 missHandler = ((UnityEngine.Transform)(missHandlerIterator.Current));
-                AllMissionHandlers.Add(((object)(missHandler)));
-                UnityScript.Lang.UnityRuntimeServices.Update(missHandlerIterator, ((object)(missHandler)));
+                AllMissionHandlers.Add(missHandler);
+                UnityScript.Lang.UnityRuntimeServices.Update(missHandlerIterator, missHandler);
             }
         }
         else
@@ -95,7 +95,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
         string origFilename = filename;
         filename = filename.Substring(0, filename.LastIndexOf("/"));
         filename = (filename + "/PlayerData");
-        UnityEngine.Debug.Log(((object)(filename)));
+        UnityEngine.Debug.Log(filename);
         UnityEngine.Debug.Log(("Saving Player Ships " + UnityEngine.Time.realtimeSinceStartup));
         SavePlayerSpaceShips();
         // PlayerShip must carry a SaveGameID and have a Captain in its children. These lines do
@@ -103,17 +103,17 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
         ES2.Save(((object)(((SaveGameID)(PH.PlayerShip.GetComponent(typeof(SaveGameID)))).SaveGID)), (filename + "?tag=MainPlayerID"));
         ES2.Save(((object)(((Captain)(PH.PlayerShip.GetComponentInChildren(typeof(Captain)))).Name)), (filename + "?tag=MainPlayerName"));
         ES2.Save(((object)(((Captain)(PH.PlayerShip.GetComponentInChildren(typeof(Captain)))).level)), (filename + "?tag=MainPlayerLevel"));
-        ES2.Save(((object)(((GameSettings)(((UnityEngine.Transform)(((UnityEngine.GameObject)(UnityEngine.GameObject.Find("Game"))).transform)).GetComponent(typeof(GameSettings)))).AreaName)), (filename + "?tag=SceneAreaName"));
+        ES2.Save(((object)(((GameSettings)(UnityEngine.GameObject.Find("Game").transform.GetComponent(typeof(GameSettings)))).AreaName)), (filename + "?tag=SceneAreaName"));
         ES2.Save(((object)(UnityEngine.Application.loadedLevel)), (filename + "?tag=SceneAreaNumber"));
         // Ceres and achievement data are written only when these objects exist. Otherwise their
         // tags are absent from the file.
         if ((UnityEngine.GameObject.Find("GameControl")))
         {
-            bool[] boolData = ((CeresAIManager)(((UnityEngine.GameObject)(UnityEngine.GameObject.Find("GameControl"))).GetComponent(typeof(CeresAIManager)))).GatherBoolData();
+            bool[] boolData = ((CeresAIManager)(UnityEngine.GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager)))).GatherBoolData();
             ES2.Save(boolData, (filename + "?tag=CeresBoolData"));
             if ((UnityEngine.GameObject.Find("GameControl/SteamStuff")))
             {
-                ES2.Save(((Achievements)(((UnityEngine.GameObject)(UnityEngine.GameObject.Find("GameControl/SteamStuff"))).GetComponent(typeof(Achievements)))).SaveValues(), (filename + "?tag=AchievementsData"));
+                ES2.Save(((Achievements)(UnityEngine.GameObject.Find("GameControl/SteamStuff").GetComponent(typeof(Achievements)))).SaveValues(), (filename + "?tag=AchievementsData"));
             }
         }
         UnityEngine.Debug.Log(("Save Player Preferences " + UnityEngine.Time.realtimeSinceStartup));
@@ -128,21 +128,21 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
         StoredDialogs StoredDS = ((StoredDialogs)(UnityEngine.GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs))));
         // ES2 saves typed arrays, so each UnityScript Array is converted with ToBuiltin before
         // saving.
-        string[] StoredDS_StringArr = ((string[])(((StoredDS.StoredDialogName.ToBuiltin(typeof(string))) as string[])));
+        string[] StoredDS_StringArr = ((StoredDS.StoredDialogName.ToBuiltin(typeof(string))) as string[]);
         ES2.Save(StoredDS_StringArr, (filename + "?tag=StoredDialogName"));
-        StoredDS_StringArr = ((string[])(((StoredDS.StoredDialogPlace.ToBuiltin(typeof(string))) as string[])));
+        StoredDS_StringArr = ((StoredDS.StoredDialogPlace.ToBuiltin(typeof(string))) as string[]);
         ES2.Save(StoredDS_StringArr, (filename + "?tag=StoredDialogPlace"));
-        StoredDS_StringArr = ((string[])(((StoredDS.StoredDialogDate.ToBuiltin(typeof(string))) as string[])));
+        StoredDS_StringArr = ((StoredDS.StoredDialogDate.ToBuiltin(typeof(string))) as string[]);
         ES2.Save(StoredDS_StringArr, (filename + "?tag=StoredDialogDate"));
-        StoredDS_StringArr = ((string[])(((StoredDS.StoredDialogString.ToBuiltin(typeof(string))) as string[])));
+        StoredDS_StringArr = ((StoredDS.StoredDialogString.ToBuiltin(typeof(string))) as string[]);
         ES2.Save(StoredDS_StringArr, (filename + "?tag=StoredDialogString"));
-        int[] StoredDI_IntArr = ((int[])(((StoredDS.StoreDialogId.ToBuiltin(typeof(int))) as int[])));
+        int[] StoredDI_IntArr = ((StoredDS.StoreDialogId.ToBuiltin(typeof(int))) as int[]);
         ES2.Save(StoredDI_IntArr, (filename + "?tag=StoreDialogId"));
-        string[] msgString = ((string[])(((((DataBaseScript)(((UnityEngine.GameObject)(UnityEngine.GameObject.Find("DataBaseManager"))).GetComponent(typeof(DataBaseScript)))).StoredMessages.ToBuiltin(typeof(string))) as string[])));
+        string[] msgString = ((((DataBaseScript)(UnityEngine.GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript)))).StoredMessages.ToBuiltin(typeof(string))) as string[]);
         ES2.Save(msgString, (filename + "?tag=StoredMessages"));
-        bool[] BoolArr = ((DataBaseScript)(((UnityEngine.GameObject)(UnityEngine.GameObject.Find("DataBaseManager"))).GetComponent(typeof(DataBaseScript)))).InfoAvailable;
+        bool[] BoolArr = ((DataBaseScript)(UnityEngine.GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript)))).InfoAvailable;
         ES2.Save(BoolArr, (filename + "?tag=InfoAvailable"));
-        float[] FloatArr = ((DataBaseScript)(((UnityEngine.GameObject)(UnityEngine.GameObject.Find("DataBaseManager"))).GetComponent(typeof(DataBaseScript)))).GatherStandingsFloat();
+        float[] FloatArr = ((DataBaseScript)(UnityEngine.GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript)))).GatherStandingsFloat();
         ES2.Save(FloatArr, (filename + "?tag=FactionStandingsFloats"));
         SaveFormationFleet();
         SaveGroups();
@@ -158,12 +158,12 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
     public virtual void AddToSaveGameIDList(SaveGameID SaveID)
     {
-        SaveGameIDList.Add(((object)(SaveID)));
+        SaveGameIDList.Add(SaveID);
     }
 
     public virtual void RemoveFromSaveGameIDList(SaveGameID SaveID)
     {
-        SaveGameIDList.Remove(((object)(SaveID)));
+        SaveGameIDList.Remove(SaveID);
     }
 
     /// <summary>
@@ -181,7 +181,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
             while (i < SaveGameIDList.length)
             {
                 SGI = ((SaveGameID)(SaveGameIDList[i]));
-                if (!(((bool)(((UnityEngine.Object)(SGI))))))
+                if (!(((bool)SGI)))
                 {
                     // Unity's bool conversion is false for destroyed objects. i stays put because
                     // RemoveAt shifts the next entry into slot i.
@@ -212,14 +212,14 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
         SaveGameID[] idArray = ar;
         for (int limit = idArray.Length; index < limit; ++index)
         {
-            if (((bool)(((UnityEngine.Object)(idArray[index])))))
+            if (((bool)idArray[index]))
             {
                 add = true;
                 trans = idArray[index].transform;
                 // Ships, missions and wreck, loot, debris and minerable objects are excluded here
                 // because SaveAllAuto saves them in their own passes.
-                if (((bool)(((UnityEngine.Object)(((SpaceShip)(trans.GetComponent(typeof(SpaceShip))))))))
-                    || ((bool)(((UnityEngine.Object)(((MissionScript)(trans.GetComponent(typeof(MissionScript))))))))
+                if (((bool)((SpaceShip)(trans.GetComponent(typeof(SpaceShip)))))
+                    || ((bool)((MissionScript)(trans.GetComponent(typeof(MissionScript)))))
                     || (trans.tag == "Wreck")
                     || (trans.tag == "Loot")
                     || (trans.tag == "Debris")
@@ -229,7 +229,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                 }
                 // Only the direct parent is checked, so a grandchild of Encounters or
                 // MissionHandler is still saved as miscellaneous.
-                if (((bool)(((UnityEngine.Object)(trans.parent)))) && ((trans.parent.name == "MissionHandler") || (trans.parent.name == "Encounters")))
+                if (((bool)trans.parent) && ((trans.parent.name == "MissionHandler") || (trans.parent.name == "Encounters")))
                 {
                     add = false;
                 }
@@ -237,20 +237,20 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                 {
                     counter++;
                     SaveMiscellaneous(trans, "Root");
-                    tempArray.push(((object)(idArray[index].SaveGID)));
+                    tempArray.push(idArray[index].SaveGID);
                 }
             }
         }
         UnityEngine.Debug.Log(("COUNTER " + counter));
         ES2.Save(((object)(tempArray.length)), (filename + "?tag=MiscellaneousCount"));
-        SaveGameIDs = ((int[])((tempArray.ToBuiltin(typeof(int))) as int[]));
+        SaveGameIDs = (tempArray.ToBuiltin(typeof(int))) as int[];
         ES2.Save(SaveGameIDs, (filename + "?tag=MiscellaneousIds"));
     }
 
     public virtual void SaveLandMarkData()
     {
         LandMarks LM = ((LandMarks)(UnityEngine.Object.FindObjectOfType(typeof(LandMarks))));
-        if (!(((bool)(((UnityEngine.Object)(LM))))))
+        if (!(((bool)LM)))
         {
             UnityEngine.Debug.LogError("NO LANDMARKSCRIPT FOUND!");
         }
@@ -259,63 +259,63 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
         // tags are written.
         try
         {
-            ES2.Save((((UnityEngine.Vector3[])((LM.Place.ToBuiltin(typeof(UnityEngine.Vector3))) as UnityEngine.Vector3[]))), (filename + "?tag=LandMarkPlace"));
+            ES2.Save((LM.Place.ToBuiltin(typeof(UnityEngine.Vector3))) as UnityEngine.Vector3[], (filename + "?tag=LandMarkPlace"));
         }
         catch (System.Exception)
         {
         }
         try
         {
-            ES2.Save((((string[])((LM.PlaceName.ToBuiltin(typeof(string))) as string[]))), (filename + "?tag=LandMarkPlaceName"));
+            ES2.Save((LM.PlaceName.ToBuiltin(typeof(string))) as string[], (filename + "?tag=LandMarkPlaceName"));
         }
         catch (System.Exception)
         {
         }
         try
         {
-            ES2.Save((((bool[])((LM.PlaceActive.ToBuiltin(typeof(bool))) as bool[]))), (filename + "?tag=LandMarkPlaceActive"));
+            ES2.Save((LM.PlaceActive.ToBuiltin(typeof(bool))) as bool[], (filename + "?tag=LandMarkPlaceActive"));
         }
         catch (System.Exception)
         {
         }
         try
         {
-            ES2.Save((((int[])((LM.PlaceSaveGameID.ToBuiltin(typeof(int))) as int[]))), (filename + "?tag=LandMarkPlaceSaveGameID"));
+            ES2.Save((LM.PlaceSaveGameID.ToBuiltin(typeof(int))) as int[], (filename + "?tag=LandMarkPlaceSaveGameID"));
         }
         catch (System.Exception)
         {
         }
         try
         {
-            ES2.Save((((UnityEngine.Vector3[])((LM.MissionPlace.ToBuiltin(typeof(UnityEngine.Vector3))) as UnityEngine.Vector3[]))), (filename + "?tag=LandMarkMissionPlace"));
+            ES2.Save((LM.MissionPlace.ToBuiltin(typeof(UnityEngine.Vector3))) as UnityEngine.Vector3[], (filename + "?tag=LandMarkMissionPlace"));
         }
         catch (System.Exception)
         {
         }
         try
         {
-            ES2.Save((((string[])((LM.MissionPlaceName.ToBuiltin(typeof(string))) as string[]))), (filename + "?tag=LandMarkMissionPlaceName"));
+            ES2.Save((LM.MissionPlaceName.ToBuiltin(typeof(string))) as string[], (filename + "?tag=LandMarkMissionPlaceName"));
         }
         catch (System.Exception)
         {
         }
         try
         {
-            ES2.Save((((bool[])((LM.MissionPlaceActive.ToBuiltin(typeof(bool))) as bool[]))), (filename + "?tag=LandMarkMissionPlaceActive"));
+            ES2.Save((LM.MissionPlaceActive.ToBuiltin(typeof(bool))) as bool[], (filename + "?tag=LandMarkMissionPlaceActive"));
         }
         catch (System.Exception)
         {
         }
         try
         {
-            ES2.Save((((int[])((LM.MissionNumberPlace.ToBuiltin(typeof(int))) as int[]))), (filename + "?tag=LandMarkMissionNumberPlace"));
+            ES2.Save((LM.MissionNumberPlace.ToBuiltin(typeof(int))) as int[], (filename + "?tag=LandMarkMissionNumberPlace"));
         }
         catch (System.Exception)
         {
         }
         try
         {
-            ES2.Save((((int[])((LM.MissionSaveGameID.ToBuiltin(typeof(int))) as int[]))), (filename + "?tag=LandMarkMissionSaveGameID"));
+            ES2.Save((LM.MissionSaveGameID.ToBuiltin(typeof(int))) as int[], (filename + "?tag=LandMarkMissionSaveGameID"));
         }
         catch (System.Exception)
         {
@@ -326,7 +326,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     {
         // Looked up by the object name PointsOfInterest, while saving uses FindObjectOfType. If
         // that object is missing or lacks LandMarks, this throws before anything is loaded.
-        LandMarks LM = ((LandMarks)(((UnityEngine.GameObject)(UnityEngine.GameObject.Find("PointsOfInterest"))).GetComponent(typeof(LandMarks))));
+        LandMarks LM = ((LandMarks)(UnityEngine.GameObject.Find("PointsOfInterest").GetComponent(typeof(LandMarks))));
         // A tag missing from the file leaves that field at its current value, so a file without
         // landmark data loads without error.
         if (ES2.Exists((filename + "?tag=LandMarkPlace")))
@@ -374,7 +374,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     {
         // Checks for a scene object named UnitManager, but the saves below go through
         // GetInstance().
-        if (!(((bool)(((UnityEngine.Object)(UnityEngine.GameObject.Find("UnitManager")))))))
+        if (!(((bool)UnityEngine.GameObject.Find("UnitManager"))))
         {
             UnityEngine.Debug.LogWarning("NO UnitManager Found!");
             UnityEngine.Debug.Log("Saving UnitManager Arrays");

@@ -145,7 +145,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 				yield return new WaitForFixedUpdate();
 			}
 		}
-		Transform fleetToSpawn = (Transform)((PrefabHolder)GameObject.Find("PersistantObjects").GetComponent(typeof(PrefabHolder))).SolarPlayerFleetPrefab;
+		Transform fleetToSpawn = ((PrefabHolder)GameObject.Find("PersistantObjects").GetComponent(typeof(PrefabHolder))).SolarPlayerFleetPrefab;
 		GameObject g = GameObject.Find("SolarPlayerFleet");
 		if (!g) g = (GameObject)Instantiate(fleetToSpawn.gameObject,ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.position,ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.rotation);
         g.transform.position = ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.position;

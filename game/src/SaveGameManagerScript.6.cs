@@ -40,8 +40,8 @@ public partial class SaveGameManagerScript : MonoBehaviour
 			if (Application.loadedLevelName == "Solar System")
 			{
 				StartCoroutine(LoadSolarSystem());
-				((MouseOrbit)((Component)Camera.main).GetComponent(typeof(MouseOrbit))).inputEnabled = true;
-				((CameraNumpadMove)((Component)Camera.main).GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
+				((MouseOrbit)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = true;
+				((CameraNumpadMove)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
 				yield break;
 			}
 			PlayerHandler PlayerH = (PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
@@ -52,7 +52,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 			if (ES2.Exists(filename))
 			{
 				int[] doNotLoad = ES2.LoadArray<int>(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(filename, "?tag="), Scenesave), "DoNotLoadList"));
-				UnityScript.Lang.Array doNotLoadList = new UnityScript.Lang.Array((IEnumerable)doNotLoad);
+				UnityScript.Lang.Array doNotLoadList = new UnityScript.Lang.Array(doNotLoad);
 				Debug.Log(RuntimeServices.op_Addition("DoNotLoad Length ", doNotLoadList.length));
 				UnitManager.GetInstance().SetDoNotLoadList(doNotLoadList);
 			}
@@ -64,9 +64,9 @@ public partial class SaveGameManagerScript : MonoBehaviour
 			// second wait below.
 			Time.timeScale = 1f;
 			Debug.Log(RuntimeServices.op_Addition(Scenesave, " Loaded"));
-			MouseOrbit mouseOrbit = (MouseOrbit)((Component)Camera.main).GetComponent(typeof(MouseOrbit));
-			CameraNumpadMove numpadMove = (CameraNumpadMove)((Component)Camera.main).GetComponent(typeof(CameraNumpadMove));
-			CameraClickLookAt2 clickLookAt = (CameraClickLookAt2)((Component)Camera.main).GetComponent(typeof(CameraClickLookAt2));
+			MouseOrbit mouseOrbit = (MouseOrbit)Camera.main.GetComponent(typeof(MouseOrbit));
+			CameraNumpadMove numpadMove = (CameraNumpadMove)Camera.main.GetComponent(typeof(CameraNumpadMove));
+			CameraClickLookAt2 clickLookAt = (CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2));
 			mouseOrbit.inputEnabled = false;
 			numpadMove.inputEnabled = false;
 			clickLookAt.inputEnabled = false;
@@ -125,7 +125,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 			{
 				// Only Player-tagged objects without a Collider are matched against the saved main
 				// player ID.
-				if (!(Component)playerObjects[i].GetComponent(typeof(Collider)))
+				if (!playerObjects[i].GetComponent(typeof(Collider)))
 				{
 					if (((SaveGameID)playerObjects[i].GetComponent(typeof(SaveGameID))).SaveGID == ID)
 					{
@@ -134,7 +134,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 						UnitManager.GetInstance().RemoveFromDoNotLoadList(playerObjects[i]);
 						LoadScript(0, PlayerH, "playerHandler");
 						PlayerH.SetPlayerShip(playerObjects[i].transform);
-						((Component)((Component)this).gameObject.transform).BroadcastMessage("EnableAudio", SendMessageOptions.DontRequireReceiver);
+						gameObject.transform.BroadcastMessage("EnableAudio", SendMessageOptions.DontRequireReceiver);
 						// A missing Ceres entry skips both the Ceres data and the achievements for
 						// this object, but the loop goes on to the remaining objects.
 						if (!ES2.Exists(RuntimeServices.op_Addition(filename, "?tag=CeresBoolData")))
@@ -158,11 +158,11 @@ public partial class SaveGameManagerScript : MonoBehaviour
 					}
 				}
 			}
-			((MouseOrbit)((Component)Camera.main).GetComponent(typeof(MouseOrbit))).inputEnabled = true;
-			((CameraNumpadMove)((Component)Camera.main).GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
-			((CameraClickLookAt2)((Component)Camera.main).GetComponent(typeof(CameraClickLookAt2))).inputEnabled = true;
-			((Component)Camera.main).SendMessage("SetCameraLookatPosition", ((Component)PlayerH.PlayerShip).gameObject, SendMessageOptions.DontRequireReceiver);
-			((Component)Camera.main).BroadcastMessage("SetDistance", 120);
+			((MouseOrbit)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = true;
+			((CameraNumpadMove)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
+			((CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2))).inputEnabled = true;
+			Camera.main.SendMessage("SetCameraLookatPosition", PlayerH.PlayerShip.gameObject, SendMessageOptions.DontRequireReceiver);
+			Camera.main.BroadcastMessage("SetDistance", 120);
 			((GUITest)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(GUITest))).AllGUIBool(true);
 			PlayerH.CheckPlayer = true;
 			Debug.Log(RuntimeServices.op_Addition("Loading done ", Time.realtimeSinceStartup));
@@ -190,7 +190,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 		GameObject[] playerObjects = GameObject.FindGameObjectsWithTag("Player");
 		for (int count = playerObjects.Length; i < count; i++)
 		{
-			if (!(Component)playerObjects[i].GetComponent(typeof(Collider)))
+			if (!playerObjects[i].GetComponent(typeof(Collider)))
 			{
 				if (((SaveGameID)playerObjects[i].GetComponent(typeof(SaveGameID))).SaveGID == ID)
 				{
@@ -229,7 +229,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 		newArray = (StoredD.StoredDialogDate = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(filename, "?tag=StoredDialogDate"))));
 		newArray = (StoredD.StoredDialogDate = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(filename, "?tag=StoredDialogDate"))));
 		newArray = (StoredD.StoredDialogString = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(filename, "?tag=StoredDialogString"))));
-		newArray = (StoredD.StoreDialogId = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<int>(RuntimeServices.op_Addition(filename, "?tag=StoreDialogId"))));
+		newArray = (StoredD.StoreDialogId = new UnityScript.Lang.Array(ES2.LoadArray<int>(RuntimeServices.op_Addition(filename, "?tag=StoreDialogId"))));
 		// The same newArray variable is reused for each array. Each field receives its own new
 		// Array instance.
 		newArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(filename, "?tag=StoredMessages")));
@@ -237,14 +237,14 @@ public partial class SaveGameManagerScript : MonoBehaviour
 		((DataBaseScript)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).InfoAvailable = ES2.LoadArray<bool>(RuntimeServices.op_Addition(filename, "?tag=InfoAvailable"));
 		// The standings are converted to a built-in float[] before they are handed to
 		// DataBaseScript.
-		newArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<float>(RuntimeServices.op_Addition(filename, "?tag=FactionStandingsFloats")));
+		newArray = new UnityScript.Lang.Array(ES2.LoadArray<float>(RuntimeServices.op_Addition(filename, "?tag=FactionStandingsFloats")));
 		((DataBaseScript)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).UploadStandingsFloat(newArray.ToBuiltin(typeof(float)) as float[]);
 		LoadAllMissionHandlers();
 		StartCoroutine(LoadFormationsFleet(filename));
 		StartCoroutine(LoadGroups(filename));
 		LoadUnitManager();
-		((MouseOrbit)((Component)Camera.main).GetComponent(typeof(MouseOrbit))).inputEnabled = true;
-		((CameraNumpadMove)((Component)Camera.main).GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
+		((MouseOrbit)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = true;
+		((CameraNumpadMove)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
 		ShowSaveGameWindow = false;
 		((SolarSystemGui)GameObject.Find("GUI").GetComponent(typeof(SolarSystemGui))).ShowMenu = false;
 		// The short wait lets the restored state settle before Start is re-broadcast through the
@@ -270,13 +270,13 @@ public partial class SaveGameManagerScript : MonoBehaviour
 		// Each GroupN tag holds the save IDs of the ships in that control group. Group1 to Group4
 		// must all exist as children of Gui.
 		int[] GroupSaveGIDs = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Group1"));
-		((Group)((Component)GUITrans.Find("Group1")).GetComponent(typeof(Group))).SetGroupShips(GroupSaveGIDs);
+		((Group)GUITrans.Find("Group1").GetComponent(typeof(Group))).SetGroupShips(GroupSaveGIDs);
 		GroupSaveGIDs = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Group2"));
-		((Group)((Component)GUITrans.Find("Group2")).GetComponent(typeof(Group))).SetGroupShips(GroupSaveGIDs);
+		((Group)GUITrans.Find("Group2").GetComponent(typeof(Group))).SetGroupShips(GroupSaveGIDs);
 		GroupSaveGIDs = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Group3"));
-		((Group)((Component)GUITrans.Find("Group3")).GetComponent(typeof(Group))).SetGroupShips(GroupSaveGIDs);
+		((Group)GUITrans.Find("Group3").GetComponent(typeof(Group))).SetGroupShips(GroupSaveGIDs);
 		GroupSaveGIDs = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Group4"));
-		((Group)((Component)GUITrans.Find("Group4")).GetComponent(typeof(Group))).SetGroupShips(GroupSaveGIDs);
+		((Group)GUITrans.Find("Group4").GetComponent(typeof(Group))).SetGroupShips(GroupSaveGIDs);
 	}
 
 	/// <summary>
@@ -287,23 +287,23 @@ public partial class SaveGameManagerScript : MonoBehaviour
 	{
 		yield return new WaitForSeconds(1f);
 		Debug.Log("Loading Fleet formations");
-		Transform FleetFormations = ((Component)GameObject.Find("PlayerFleet").transform.Find("FleetFormations")).transform;
+		Transform FleetFormations = GameObject.Find("PlayerFleet").transform.Find("FleetFormations").transform;
 		Vector3[] FormationP = ES2.LoadArray<Vector3>(RuntimeServices.op_Addition(file, "?tag=Formation5Points"));
-		((DragFormation)((Component)FleetFormations.Find("Formation5")).GetComponent(typeof(DragFormation))).SetFormationPoints(FormationP);
+		((DragFormation)FleetFormations.Find("Formation5").GetComponent(typeof(DragFormation))).SetFormationPoints(FormationP);
 		FormationP = ES2.LoadArray<Vector3>(RuntimeServices.op_Addition(file, "?tag=Formation6Points"));
-		((DragFormation)((Component)FleetFormations.Find("Formation6")).GetComponent(typeof(DragFormation))).SetFormationPoints(FormationP);
+		((DragFormation)FleetFormations.Find("Formation6").GetComponent(typeof(DragFormation))).SetFormationPoints(FormationP);
 		FormationP = ES2.LoadArray<Vector3>(RuntimeServices.op_Addition(file, "?tag=Formation7Points"));
-		((DragFormation)((Component)FleetFormations.Find("Formation7")).GetComponent(typeof(DragFormation))).SetFormationPoints(FormationP);
+		((DragFormation)FleetFormations.Find("Formation7").GetComponent(typeof(DragFormation))).SetFormationPoints(FormationP);
 		FormationP = ES2.LoadArray<Vector3>(RuntimeServices.op_Addition(file, "?tag=Formation8Points"));
-		((DragFormation)((Component)FleetFormations.Find("Formation8")).GetComponent(typeof(DragFormation))).SetFormationPoints(FormationP);
+		((DragFormation)FleetFormations.Find("Formation8").GetComponent(typeof(DragFormation))).SetFormationPoints(FormationP);
 		int[] FormSaveGIDs = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Formation5SGIDs"));
-		((DragFormation)((Component)FleetFormations.Find("Formation5")).GetComponent(typeof(DragFormation))).SetFormationShips(FormSaveGIDs);
+		((DragFormation)FleetFormations.Find("Formation5").GetComponent(typeof(DragFormation))).SetFormationShips(FormSaveGIDs);
 		FormSaveGIDs = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Formation6SGIDs"));
-		((DragFormation)((Component)FleetFormations.Find("Formation6")).GetComponent(typeof(DragFormation))).SetFormationShips(FormSaveGIDs);
+		((DragFormation)FleetFormations.Find("Formation6").GetComponent(typeof(DragFormation))).SetFormationShips(FormSaveGIDs);
 		FormSaveGIDs = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Formation7SGIDs"));
-		((DragFormation)((Component)FleetFormations.Find("Formation7")).GetComponent(typeof(DragFormation))).SetFormationShips(FormSaveGIDs);
+		((DragFormation)FleetFormations.Find("Formation7").GetComponent(typeof(DragFormation))).SetFormationShips(FormSaveGIDs);
 		FormSaveGIDs = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Formation8SGIDs"));
-		((DragFormation)((Component)FleetFormations.Find("Formation8")).GetComponent(typeof(DragFormation))).SetFormationShips(FormSaveGIDs);
+		((DragFormation)FleetFormations.Find("Formation8").GetComponent(typeof(DragFormation))).SetFormationShips(FormSaveGIDs);
 	}
 
 	/// <summary>

@@ -6,20 +6,20 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 
 	public virtual IEnumerator LoadAll() {
 		//Destroy squadrons
-		if (((bool)(GameObject.Find("SolarPlayerFleet") as Object))) {
-			Object.Destroy((Object)GameObject.Find("SolarPlayerFleet"));
+		if (((bool)GameObject.Find("SolarPlayerFleet"))) {
+			Object.Destroy(GameObject.Find("SolarPlayerFleet"));
 		}
 		//Start the load screen!
 		GameObject.Find("LoadScreen").SendMessage("BringUpScreen", UnityEngine.SendMessageOptions.DontRequireReceiver);
 		//Destroy reserve ships and modules
 		foreach (Transform go in GameObject.Find("ShipReserves").transform) {
-			if (((bool)(go as Object))) {
-				Object.Destroy((Object)go.gameObject);
+			if (((bool)go)) {
+				Object.Destroy(go.gameObject);
 			}
 		}
 		foreach (Transform go in GameObject.Find("PlayerModules").transform) {
-			if (((bool)(go as Object))) {
-				Object.Destroy((Object)go.gameObject);
+			if (((bool)go)) {
+				Object.Destroy(go.gameObject);
 			}
 		}
 		//Stop the events from happening so they don't fire
@@ -39,9 +39,9 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		// of the save file the player picked, so the save folder can be found even if it was
 		// moved. For example, "x/y/Game1-Data" with a picked file in "C:/Saves" gives
 		// "C:/Saves/Game1-Data".
-		filename = ((System.String)((System.String)filename).Substring(((System.String)filename).LastIndexOf("/") + 1));
+		filename = filename.Substring(filename.LastIndexOf("/") + 1);
 		System.String filenamePath = ((SelectedFileDir + "/") + filename);
-		filename = ((System.String)((System.String)filename).Substring(0, ((System.String)filename).IndexOf("-Data")));
+		filename = filename.Substring(0, filename.IndexOf("-Data"));
 		// The scene file sits inside the save folder under the scene name read from the
 		// ScenePlayerIn tag. Later scene-specific loads read from this path.
 		filename = ((filenamePath + "/") + Scenesave);
@@ -61,7 +61,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		}
 		// PlayerData lives next to the scene file in the same folder. The mission handlers are
 		// read from there before the real scene is loaded.
-		filename = ((System.String)((System.String)filename).Substring(0, ((System.String)filename).LastIndexOf("/")));
+		filename = filename.Substring(0, filename.LastIndexOf("/"));
 		filename = (filename + "/PlayerData");
 		//Load missions
 		LoadAllMissionHandlers();
@@ -106,7 +106,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		}
 		//Load the DoNotLoad ships first, as we need them to not be created infront of normal ships
 		int[] DoNotLoad = ES2.LoadArray<int>(filename + "?tag=" + Scenesave + "DoNotLoadList");
-		UnityScript.Lang.Array DoNotL = new UnityScript.Lang.Array((IEnumerable)DoNotLoad);
+		UnityScript.Lang.Array DoNotL = new UnityScript.Lang.Array(DoNotLoad);
 		Debug.Log(("DoNotLoad Length " + DoNotL.length));
 		//Upload the DoNotLoad list!
 		UnitManager.GetInstance().SetDoNotLoadList(DoNotL);
@@ -141,7 +141,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		LoadLandMarkData();
 		// From here on filename points to PlayerData for the player, dialog, message and standings
 		// reads.
-		filename = ((System.String)((System.String)filename).Substring(0, ((System.String)filename).LastIndexOf("/")));
+		filename = filename.Substring(0, filename.LastIndexOf("/"));
 		filename = (filename + "/PlayerData");
 		Debug.Log((filename));
 		Debug.Log(("Loading player data " + Time.realtimeSinceStartup));
@@ -172,7 +172,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 						StartCoroutine(((CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(arrbool));
 						if (ES2.Exists((filename + "?tag=AchievementsData"))) {
 							int[] arrint = ES2.LoadArray<int>(filename + "?tag=AchievementsData");
-							if (((bool)(GameObject.Find("GameControl/SteamStuff") as Object))) {
+							if (((bool)GameObject.Find("GameControl/SteamStuff"))) {
 								((Achievements)GameObject.Find("GameControl/SteamStuff").GetComponent(typeof(Achievements))).LoadValues(arrint);
 							}
 						}
@@ -193,7 +193,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		StoredD.StoredDialogDate = newarr;
 		newarr = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(filename + "?tag=StoredDialogString"));
 		StoredD.StoredDialogString = newarr;
-		newarr = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<int>(filename + "?tag=StoreDialogId"));
+		newarr = new UnityScript.Lang.Array(ES2.LoadArray<int>(filename + "?tag=StoreDialogId"));
 		StoredD.StoreDialogId = newarr;
 		//Message manager
 		Debug.Log("Loading StoredMessages");
@@ -203,7 +203,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		Debug.Log("Loading InfoAvailable");
 		((DataBaseScript)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).InfoAvailable = ES2.LoadArray<bool>(filename + "?tag=InfoAvailable");
 		//Faction standings setup
-		newarr = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<float>(filename + "?tag=FactionStandingsFloats"));
+		newarr = new UnityScript.Lang.Array(ES2.LoadArray<float>(filename + "?tag=FactionStandingsFloats"));
 		((DataBaseScript)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).UploadStandingsFloat(newarr.ToBuiltin(typeof(float)) as float[]);
 		//Start worldspace stuff now
 		GameObject.Find("LoadScreen").SendMessage("BringDownScreen", UnityEngine.SendMessageOptions.DontRequireReceiver);
@@ -245,7 +245,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 	}
 
 	public virtual void SavePlacesOfInterest() {
-		if (!(((bool)(GameObject.Find("PlacesOfInterest") as Object)))) {
+		if (!(((bool)GameObject.Find("PlacesOfInterest")))) {
 			return;
 		}
 		Transform PlacesOfInt = GameObject.Find("PlacesOfInterest").transform;
@@ -312,7 +312,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 	}
 
 	public virtual void SaveDialogTree(Transform DialTrans) {
-		if (((bool)(UnityEngine.Object)DialTrans)) {
+		if (((bool)DialTrans)) {
 			int ID = default(int);
 			foreach (MonoBehaviour Script in DialTrans.GetComponentsInChildren(typeof(MonoBehaviour))) {
 				if (((bool)(SaveGameID)Script.transform.GetComponent(typeof(SaveGameID)))) {
@@ -334,7 +334,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 	public virtual void LoadAllDialog() {
 		Transform Dialogs = GameObject.Find("DialogManager").transform;
 		System.String[] StringName = ES2.LoadArray<string>((filename + "?tag=DialogString"));
-		if (((bool)(UnityEngine.Object)Dialogs)) {
+		if (((bool)Dialogs)) {
 			//Load individual dialogs
 			foreach (Transform DialTrans in Dialogs) {
 				if (((bool)(DialogTrigger)DialTrans.GetComponentInChildren(typeof(DialogTrigger))) == true) {
@@ -375,7 +375,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		ES2.Save(AllLoot.Length, (filename + "?tag=LootCount"));
 		for (int i = 0; i < AllLoot.Length; i++) {
 			if (((bool)AllLoot[i] && ((bool)(SaveGameID)AllLoot[i].GetComponent(typeof(SaveGameID))) && ((bool)(Loot)AllLoot[i].GetComponent(typeof(Loot))))) {
-				if (((bool)(AllLoot[i].transform.parent as Object))) {
+				if (((bool)AllLoot[i].transform.parent)) {
 					SaveLoot(AllLoot[i].transform, AllLoot[i].transform.parent.name);
 				}
 				else {
@@ -394,7 +394,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		ES2.Save(AllLoot.Length, (filename + "?tag=LootCount"));
 		for (int i = 0; i < AllLoot.Length; i++) {
 			if (((bool)AllLoot[i] && ((bool)(SaveGameID)AllLoot[i].GetComponent(typeof(SaveGameID))) && ((bool)(Loot)AllLoot[i].GetComponent(typeof(Loot))))) {
-				if (((bool)(AllLoot[i].transform.parent as Object))) {
+				if (((bool)AllLoot[i].transform.parent)) {
 					SaveLoot(AllLoot[i].transform, AllLoot[i].transform.parent.name);
 				}
 				else {

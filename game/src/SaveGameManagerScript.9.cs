@@ -49,7 +49,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 			}
 
 			foreach (MonoBehaviour scrpt in CClone.GetComponents(typeof(MonoBehaviour))) {
-				LoadScript(Numb, scrpt, ((CClone as Object).name + ":" + scrpt.GetType().Name + "Script"));
+				LoadScript(Numb, scrpt, (CClone.name + ":" + scrpt.GetType().Name + "Script"));
 			}
 			(CClone.GetComponent(typeof(CaptainForHire)) as CaptainForHire).CurrentlyHired = true;
 			if ((CClone.GetComponent(typeof(Captain)) as Captain)) {
@@ -142,9 +142,9 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 				} else {
 					LoadScript(Numb, (ModClone.GetComponent(typeof(ModuleBase)) as ModuleBase), "ModuleScript");
 				}
-				(ModClone as Object).name = AllPrefs.ReturnObj(ScriptName).name;
+				ModClone.name = AllPrefs.ReturnObj(ScriptName).name;
 
-				if((ModClone as Object).name == "Ship AI" && GameObject.Find("Ship AI")){
+				if(ModClone.name == "Ship AI" && GameObject.Find("Ship AI")){
 					(GameObject.Find("Ship AI").GetComponentInChildren(typeof(ShipAI)) as ShipAI).CheckIfIHaveAWrongParent();
 				}
 
@@ -304,7 +304,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		ES2.Save(PlayerShip.Name, filename + "?tag=ShipName");
 		ES2.Save(PlayerShip.TypeName, filename + "?tag=ShipType");
 		// The current solar map name is stored as the location.
-		ES2.Save(((GameObject.Find("Game").transform as Transform).GetComponent(typeof(GameSettings)) as GameSettings).SolarMapName, filename + "?tag=Location");
+		ES2.Save((GameObject.Find("Game").transform.GetComponent(typeof(GameSettings)) as GameSettings).SolarMapName, filename + "?tag=Location");
 	}
 
 	public virtual void SavePlayerPreferences() {
@@ -324,9 +324,9 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		}
 		InGameGUI PlayerGUIMenu = (GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI)) as InGameGUI);
 		AntialiasingAsPostEffect CombatCameraAntialiasing = (GameObject.Find("CombatCamera").GetComponent(typeof(AntialiasingAsPostEffect)) as AntialiasingAsPostEffect);
-		CameraNumpadMove CombatCameraNumpadMovement = ((GameObject.FindGameObjectWithTag("MainCamera") as GameObject).GetComponent(typeof(CameraNumpadMove)) as CameraNumpadMove);
-		MouseOrbit CombatCameraMouseOrbit = ((GameObject.FindGameObjectWithTag("MainCamera") as GameObject).GetComponent(typeof(MouseOrbit)) as MouseOrbit);
-		GameSettings GameSettingsS = ((GameObject.Find("Game").transform as Transform).GetComponent(typeof(GameSettings)) as GameSettings);
+		CameraNumpadMove CombatCameraNumpadMovement = (GameObject.FindGameObjectWithTag("MainCamera").GetComponent(typeof(CameraNumpadMove)) as CameraNumpadMove);
+		MouseOrbit CombatCameraMouseOrbit = (GameObject.FindGameObjectWithTag("MainCamera").GetComponent(typeof(MouseOrbit)) as MouseOrbit);
+		GameSettings GameSettingsS = (GameObject.Find("Game").transform.GetComponent(typeof(GameSettings)) as GameSettings);
 		NotifierScript Notifier = (GameObject.Find("Notifier").GetComponent(typeof(NotifierScript)) as NotifierScript);
 		if (!ES2.Exists(filename + "?tag=UseBoundingBoxes")) {
 		}

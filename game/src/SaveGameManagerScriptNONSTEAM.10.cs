@@ -84,7 +84,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                 int k = 0;
                 Component[] components2 = captain.GetComponents(typeof(MonoBehaviour));
                 for (int length3 = components2.Length; k < length3; k++) {
-                    SaveScript(id, captain.GetComponent((System.Type)((MonoBehaviour)components2[k]).GetType()), captain.name + ":" + ((MonoBehaviour)components2[k]).GetType().Name + "Script");
+                    SaveScript(id, captain.GetComponent(((MonoBehaviour)components2[k]).GetType()), captain.name + ":" + ((MonoBehaviour)components2[k]).GetType().Name + "Script");
                 } 
             }
 
@@ -98,7 +98,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 					Component[] components3 = item.GetComponents(typeof(MonoBehaviour));
 					for (int length4 = components3.Length; k2 < length4; k2++)
 					{
-						SaveScript(id, item.GetComponent((System.Type)((MonoBehaviour)components3[k2]).GetType()), item.name + ":" + ((MonoBehaviour)components3[k2]).GetType().Name + "Script");
+						SaveScript(id, item.GetComponent(((MonoBehaviour)components3[k2]).GetType()), item.name + ":" + ((MonoBehaviour)components3[k2]).GetType().Name + "Script");
 						// UnityRuntimeServices.Update writes the loop variable back into the
 						// enumerator; the same call follows each use of a loop variable below.
 						UnityRuntimeServices.Update(enumerator, item);
@@ -108,23 +108,23 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 		}
 		UnityScript.Lang.Array tradeNames = new UnityScript.Lang.Array();
 		string tradeName = string.Empty;
-		if ((bool)prefabToSave.transform.Find("CaptainsForHire") && (bool)((CaptainListToLoad)((Component)prefabToSave.transform.Find("CaptainsForHire")).GetComponent(typeof(CaptainListToLoad))))
+		if ((bool)prefabToSave.transform.Find("CaptainsForHire") && (bool)((CaptainListToLoad)prefabToSave.transform.Find("CaptainsForHire").GetComponent(typeof(CaptainListToLoad))))
 		{
 			// The selection flags are written before RemoveCaptains runs, so they reflect the list
 			// as it stood before removal.
-			bool[] resultsSelected = ((CaptainListToLoad)((Component)prefabToSave.transform.Find("CaptainsForHire")).GetComponent(typeof(CaptainListToLoad))).GetBool();
+			bool[] resultsSelected = ((CaptainListToLoad)prefabToSave.transform.Find("CaptainsForHire").GetComponent(typeof(CaptainListToLoad))).GetBool();
 			ES2.Save(resultsSelected, filename + "?tag=" + id + ":CaptainsForHire");
 		}
-		if ((bool)prefabToSave.transform.Find("CaptainsForHire") && (bool)((CaptainListToLoad)((Component)prefabToSave.transform.Find("CaptainsForHire")).GetComponent(typeof(CaptainListToLoad))))
+		if ((bool)prefabToSave.transform.Find("CaptainsForHire") && (bool)((CaptainListToLoad)prefabToSave.transform.Find("CaptainsForHire").GetComponent(typeof(CaptainListToLoad))))
 		{
-			((CaptainListToLoad)((Component)prefabToSave.transform.Find("CaptainsForHire")).GetComponent(typeof(CaptainListToLoad))).RemoveCaptains();
+			((CaptainListToLoad)prefabToSave.transform.Find("CaptainsForHire").GetComponent(typeof(CaptainListToLoad))).RemoveCaptains();
 			int count = 0;
 			// Sized by every child, but only children with a Captain component fill a slot, so
 			// trailing entries stay null when some children lack one.
 			string[] hireableCaptains = new string[prefabToSave.transform.Find("CaptainsForHire").childCount];
 			int arrayCount = 0;
 			print("All captains " + hireableCaptains.Length);
-			IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(((Component)prefabToSave.transform.Find("CaptainsForHire")).transform);
+			IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(prefabToSave.transform.Find("CaptainsForHire").transform);
 			while (enumerator2.MoveNext())
 			{
 				captain = (Transform)enumerator2.Current;
@@ -142,7 +142,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 						// Hireable captain scripts are keyed by that position (arrayCount), not by
 						// the ship id, so captains of different ships with the same position share
 						// keys.
-						SaveScript(arrayCount, captain.GetComponent((System.Type)((MonoBehaviour)components4[k3]).GetType()), captain.name + ":" + ((MonoBehaviour)components4[k3]).GetType().Name + "Script");
+						SaveScript(arrayCount, captain.GetComponent(((MonoBehaviour)components4[k3]).GetType()), captain.name + ":" + ((MonoBehaviour)components4[k3]).GetType().Name + "Script");
 						UnityRuntimeServices.Update(enumerator2, captain);
 					}
 					if ((bool)captain.Find("Perks"))
@@ -158,7 +158,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 							{
 								// Perks here are keyed by SavedCaptains rather than arrayCount, so
 								// they do not follow the per-captain keys used just above.
-								SaveScript(SavedCaptains, item2.GetComponent((System.Type)((MonoBehaviour)components5[k4]).GetType()), item2.name + ":" + ((MonoBehaviour)components5[k4]).GetType().Name + "Script");
+								SaveScript(SavedCaptains, item2.GetComponent(((MonoBehaviour)components5[k4]).GetType()), item2.name + ":" + ((MonoBehaviour)components5[k4]).GetType().Name + "Script");
 								UnityRuntimeServices.Update(enumerator3, item2);
 							}
 						}
@@ -189,7 +189,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 			if (tradeNames != null)
 			{
 				Debug.Log("Trade Module Length " + tradeNames.length);
-				ES2.Save((string[])(tradeNames.ToBuiltin(typeof(string)) as string[]), filename + "?tag=" + id + ":TradeModules");
+				ES2.Save(tradeNames.ToBuiltin(typeof(string)) as string[], filename + "?tag=" + id + ":TradeModules");
 			}
 		}
 		// A fresh array keeps trade module names from leaking into the trade ship list below.
@@ -223,7 +223,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 			if (tradeNames != null)
 			{
 				Debug.Log("Trade Ships Length " + tradeNames.length);
-				ES2.Save((string[])(tradeNames.ToBuiltin(typeof(string)) as string[]), filename + "?tag=" + id + ":TradeShips");
+				ES2.Save(tradeNames.ToBuiltin(typeof(string)) as string[], filename + "?tag=" + id + ":TradeShips");
 			}
 		}
 		// Non-player objects keep only ShipStats and waypoints; the full script and slot dump

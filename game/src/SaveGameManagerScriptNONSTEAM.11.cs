@@ -60,7 +60,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                 for (int i1 = 0; i1 < shipCaptain.GetComponents(typeof(MonoBehaviour)).Length; i1++)
 				{
 
-					SaveScript(RootID, shipCaptain.GetComponent((shipCaptain.GetComponents(typeof(MonoBehaviour))[i1]).GetType()), (string)shipCaptain.name + ":" + ((shipCaptain.GetComponents(typeof(MonoBehaviour))[i1] as MonoBehaviour)).GetType().Name + "Script");
+					SaveScript(RootID, shipCaptain.GetComponent((shipCaptain.GetComponents(typeof(MonoBehaviour))[i1]).GetType()), shipCaptain.name + ":" + ((shipCaptain.GetComponents(typeof(MonoBehaviour))[i1] as MonoBehaviour)).GetType().Name + "Script");
 
 				}
 				// Perks are stored only for the player's ship.
@@ -73,7 +73,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                             for (int i1 = 0; i1 < perk.GetComponents(typeof(MonoBehaviour)).Length; i1++)
                             {
 
-                                SaveScript(RootID, perk.GetComponent((perk.GetComponents(typeof(MonoBehaviour))[i1]).GetType()), (string)perk.name + ":" + ((MonoBehaviour)perk.GetComponents(typeof(MonoBehaviour))[i1]).GetType().Name + "Script");
+                                SaveScript(RootID, perk.GetComponent((perk.GetComponents(typeof(MonoBehaviour))[i1]).GetType()), perk.name + ":" + ((MonoBehaviour)perk.GetComponents(typeof(MonoBehaviour))[i1]).GetType().Name + "Script");
 
                             }
                         }

@@ -208,7 +208,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 					// The tag is the stored scene name plus "DoNotLoadList", e.g. "Mars" gives
 					// "?tag=MarsDoNotLoadList".
 					ear = ES2.LoadArray<int>(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(ebc.filename, "?tag="), ebc.Scenesave), "DoNotLoadList"));
-					eas = new UnityScript.Lang.Array((IEnumerable)ear);
+					eas = new UnityScript.Lang.Array(ear);
 					Debug.Log(RuntimeServices.op_Addition("DoNotLoad Length ", eas.length));
 					UnitManager.GetInstance().SetDoNotLoadList(eas);
 				}
@@ -347,12 +347,12 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 				storedDialogs.StoredDialogDate = loadedArray;
 				loadedArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(owner.filename, "?tag=StoredDialogString")));
 				storedDialogs.StoredDialogString = loadedArray;
-				loadedArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<int>(RuntimeServices.op_Addition(owner.filename, "?tag=StoreDialogId")));
+				loadedArray = new UnityScript.Lang.Array(ES2.LoadArray<int>(RuntimeServices.op_Addition(owner.filename, "?tag=StoreDialogId")));
 				storedDialogs.StoreDialogId = loadedArray;
 				loadedArray = new UnityScript.Lang.Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(owner.filename, "?tag=StoredMessages")));
 				((DataBaseScript)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).StoredMessages = loadedArray;
 				((DataBaseScript)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).InfoAvailable = ES2.LoadArray<bool>(RuntimeServices.op_Addition(owner.filename, "?tag=InfoAvailable"));
-				loadedArray = ((UnityScript.Lang.Array)(System.Array)ES2.LoadArray<float>(RuntimeServices.op_Addition(owner.filename, "?tag=FactionStandingsFloats")));
+				loadedArray = ((UnityScript.Lang.Array)ES2.LoadArray<float>(RuntimeServices.op_Addition(owner.filename, "?tag=FactionStandingsFloats")));
 				((DataBaseScript)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).UploadStandingsFloat(loadedArray.ToBuiltin(typeof(float)) as float[]);
 				// Formations and groups run as separate coroutines that each wait one second
 				// before reading, so they finish after this method returns.
@@ -411,13 +411,13 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 							// Tags Group1 to Group4 map to the children of the same name under
 							// Gui.
 							groupShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Group1"));
-							((Group)((UnityEngine.Component)groups.Find("Group1")).GetComponent(typeof(Group))).SetGroupShips(groupShips);
+							((Group)groups.Find("Group1").GetComponent(typeof(Group))).SetGroupShips(groupShips);
 							groupShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Group2"));
-							((Group)((UnityEngine.Component)groups.Find("Group2")).GetComponent(typeof(Group))).SetGroupShips(groupShips);
+							((Group)groups.Find("Group2").GetComponent(typeof(Group))).SetGroupShips(groupShips);
 							groupShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Group3"));
-							((Group)((UnityEngine.Component)groups.Find("Group3")).GetComponent(typeof(Group))).SetGroupShips(groupShips);
+							((Group)groups.Find("Group3").GetComponent(typeof(Group))).SetGroupShips(groupShips);
 							groupShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Group4"));
-							((Group)((UnityEngine.Component)groups.Find("Group4")).GetComponent(typeof(Group))).SetGroupShips(groupShips);
+							((Group)groups.Find("Group4").GetComponent(typeof(Group))).SetGroupShips(groupShips);
 							YieldDefault(1);
 						}
 						
@@ -471,21 +471,21 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 						// Only formations 5 to 8 are restored. The points are set before the ship
 						// IDs for each formation.
 						formationPoints = ES2.LoadArray<Vector3>(RuntimeServices.op_Addition(file, "?tag=Formation5Points"));
-						((DragFormation)((UnityEngine.Component)fleet.Find("Formation5")).GetComponent(typeof(DragFormation))).SetFormationPoints(formationPoints);
+						((DragFormation)fleet.Find("Formation5").GetComponent(typeof(DragFormation))).SetFormationPoints(formationPoints);
 						formationPoints = ES2.LoadArray<Vector3>(RuntimeServices.op_Addition(file, "?tag=Formation6Points"));
-						((DragFormation)((UnityEngine.Component)fleet.Find("Formation6")).GetComponent(typeof(DragFormation))).SetFormationPoints(formationPoints);
+						((DragFormation)fleet.Find("Formation6").GetComponent(typeof(DragFormation))).SetFormationPoints(formationPoints);
 						formationPoints = ES2.LoadArray<Vector3>(RuntimeServices.op_Addition(file, "?tag=Formation7Points"));
-						((DragFormation)((UnityEngine.Component)fleet.Find("Formation7")).GetComponent(typeof(DragFormation))).SetFormationPoints(formationPoints);
+						((DragFormation)fleet.Find("Formation7").GetComponent(typeof(DragFormation))).SetFormationPoints(formationPoints);
 						formationPoints = ES2.LoadArray<Vector3>(RuntimeServices.op_Addition(file, "?tag=Formation8Points"));
-						((DragFormation)((UnityEngine.Component)fleet.Find("Formation8")).GetComponent(typeof(DragFormation))).SetFormationPoints(formationPoints);
+						((DragFormation)fleet.Find("Formation8").GetComponent(typeof(DragFormation))).SetFormationPoints(formationPoints);
 						formationShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Formation5SGIDs"));
-						((DragFormation)((UnityEngine.Component)fleet.Find("Formation5")).GetComponent(typeof(DragFormation))).SetFormationShips(formationShips);
+						((DragFormation)fleet.Find("Formation5").GetComponent(typeof(DragFormation))).SetFormationShips(formationShips);
 						formationShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Formation6SGIDs"));
-						((DragFormation)((UnityEngine.Component)fleet.Find("Formation6")).GetComponent(typeof(DragFormation))).SetFormationShips(formationShips);
+						((DragFormation)fleet.Find("Formation6").GetComponent(typeof(DragFormation))).SetFormationShips(formationShips);
 						formationShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Formation7SGIDs"));
-						((DragFormation)((UnityEngine.Component)fleet.Find("Formation7")).GetComponent(typeof(DragFormation))).SetFormationShips(formationShips);
+						((DragFormation)fleet.Find("Formation7").GetComponent(typeof(DragFormation))).SetFormationShips(formationShips);
 						formationShips = ES2.LoadArray<int>(RuntimeServices.op_Addition(file, "?tag=Formation8SGIDs"));
-						((DragFormation)((UnityEngine.Component)fleet.Find("Formation8")).GetComponent(typeof(DragFormation))).SetFormationShips(formationShips);
+						((DragFormation)fleet.Find("Formation8").GetComponent(typeof(DragFormation))).SetFormationShips(formationShips);
 						YieldDefault(1);
 						return false;
 					}

@@ -134,7 +134,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 					// The tag joins the scene name and a suffix, so scene S reads tag
 					// "SDoNotLoadList".
 					eco = ES2.LoadArray<int>(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(ecz.filename, "?tag="), ecz.Scenesave), "DoNotLoadList"));
-					ecp = new Array((IEnumerable)eco);
+					ecp = new Array(eco);
 					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("DoNotLoad Length ", ecp.length));
 					UnitManager.GetInstance().SetDoNotLoadList(ecp);
 					// A save leaves timeScale at 0, so loading resumes at normal speed here. The
@@ -216,14 +216,14 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 					ecu.StoredDialogDate = ecv;
 					ecv = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoredDialogString")));
 					ecu.StoredDialogString = ecv;
-					ecv = new Array((IEnumerable)ES2.LoadArray<int>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoreDialogId")));
+					ecv = new Array(ES2.LoadArray<int>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoreDialogId")));
 					ecu.StoreDialogId = ecv;
 					global::UnityEngine.Debug.Log("Loading StoredMessages");
 					ecv = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoredMessages")));
 					((DataBaseScript)(object)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).StoredMessages = ecv;
 					global::UnityEngine.Debug.Log("Loading InfoAvailable");
 					((DataBaseScript)(object)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).InfoAvailable = ES2.LoadArray<bool>(RuntimeServices.op_Addition(ecz.filename, "?tag=InfoAvailable"));
-					ecv = (Array)(System.Array)ES2.LoadArray<float>(RuntimeServices.op_Addition(ecz.filename, "?tag=FactionStandingsFloats"));
+					ecv = (Array)ES2.LoadArray<float>(RuntimeServices.op_Addition(ecz.filename, "?tag=FactionStandingsFloats"));
 					((DataBaseScript)(object)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).UploadStandingsFloat(ecv.ToBuiltin(typeof(float)) as float[]);
 					// The load screen and camera input return only after all player data is in
 					// place.

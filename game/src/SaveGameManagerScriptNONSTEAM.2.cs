@@ -53,11 +53,11 @@ public virtual void SaveAll()
         UnityEngine.GameObject.Find("PlayerFleet").SendMessage("DisableShipsInReserves");
         // The player ship must carry a SaveGameID and have a Captain in its children. A missing
         // component yields null and the field access throws.
-        ES2.Save((object)((SaveGameID)(((UnityEngine.Component)_PlayerHandler.PlayerShip).GetComponent(typeof(SaveGameID)))).SaveGID, filename + "?tag=MainPlayerID");
-        ES2.Save((object)((Captain)(((UnityEngine.Component)_PlayerHandler.PlayerShip).GetComponentInChildren(typeof(Captain)))).Name, filename + "?tag=MainPlayerName");
-        ES2.Save((object)((Captain)(((UnityEngine.Component)_PlayerHandler.PlayerShip).GetComponentInChildren(typeof(Captain)))).level, filename + "?tag=MainPlayerLevel");
-        ES2.Save((object)((GameSettings)(((UnityEngine.Component)UnityEngine.GameObject.Find("Game").transform).GetComponent(typeof(GameSettings)))).AreaName, filename + "?tag=SceneAreaName");
-        ES2.Save((object)UnityEngine.Application.loadedLevel, (string)(filename + "?tag=SceneAreaNumber"));
+        ES2.Save((object)((SaveGameID)(_PlayerHandler.PlayerShip.GetComponent(typeof(SaveGameID)))).SaveGID, filename + "?tag=MainPlayerID");
+        ES2.Save((object)((Captain)(_PlayerHandler.PlayerShip.GetComponentInChildren(typeof(Captain)))).Name, filename + "?tag=MainPlayerName");
+        ES2.Save((object)((Captain)(_PlayerHandler.PlayerShip.GetComponentInChildren(typeof(Captain)))).level, filename + "?tag=MainPlayerLevel");
+        ES2.Save((object)((GameSettings)(GameObject.Find("Game").transform.GetComponent(typeof(GameSettings)))).AreaName, filename + "?tag=SceneAreaName");
+        ES2.Save((object)UnityEngine.Application.loadedLevel, filename + "?tag=SceneAreaNumber");
         // Without a GameControl object the Ceres and achievement tags are not written at all. When
         // GameControl exists, its child "GameControl/SteamStuff" must exist as well.
         if ((bool)UnityEngine.GameObject.Find("GameControl"))
@@ -132,7 +132,7 @@ public virtual void SaveAll()
         CurrentGameDate = ((TimeControl)(UnityEngine.GameObject.Find("Gui").GetComponent(typeof(TimeControl)))).CurrentTime;
         ES2.Save((object)CurrentGameDate, filename + "?tag=CurrentGameTime");
         AllAsteroids = (Array)UnityEngine.GameObject.FindGameObjectsWithTag("Minerable");
-        ((SpaceShips as UnityScript.Lang.Array)).Clear();
+        SpaceShips.Clear();
         SpaceShips = UnitManager.GetInstance().PirateUnitsList;
         SpaceShips = SpaceShips.concat(UnitManager.GetInstance().TerranAllianceUnitsList);
         SpaceShips = SpaceShips.concat(UnitManager.GetInstance().HydraUnitsList);
@@ -233,11 +233,11 @@ public virtual void SaveAll()
         UnityEngine.Debug.Log(filename);
         UnityEngine.Debug.Log("Saving Player Ships " + UnityEngine.Time.realtimeSinceStartup);
         SavePlayerSpaceShips();
-        ES2.Save((object)((SaveGameID)(((UnityEngine.Component)_PlayerHandler.PlayerShip).GetComponent(typeof(SaveGameID)))).SaveGID, filename + "?tag=MainPlayerID");
-        ES2.Save((object)((Captain)(((UnityEngine.Component)_PlayerHandler.PlayerShip).GetComponentInChildren(typeof(Captain)))).Name, filename + "?tag=MainPlayerName");
-        ES2.Save((object)((Captain)(((UnityEngine.Component)_PlayerHandler.PlayerShip).GetComponentInChildren(typeof(Captain)))).level, filename + "?tag=MainPlayerLevel");
-        ES2.Save((object)((GameSettings)(((UnityEngine.Component)UnityEngine.GameObject.Find("Game").transform).GetComponent(typeof(GameSettings)))).AreaName, filename + "?tag=SceneAreaName");
-        ES2.Save((object)UnityEngine.Application.loadedLevel, (string)(filename + "?tag=SceneAreaNumber"));
+        ES2.Save((object)((SaveGameID)(_PlayerHandler.PlayerShip.GetComponent(typeof(SaveGameID)))).SaveGID, filename + "?tag=MainPlayerID");
+        ES2.Save((object)((Captain)(_PlayerHandler.PlayerShip.GetComponentInChildren(typeof(Captain)))).Name, filename + "?tag=MainPlayerName");
+        ES2.Save((object)((Captain)(_PlayerHandler.PlayerShip.GetComponentInChildren(typeof(Captain)))).level, filename + "?tag=MainPlayerLevel");
+        ES2.Save((object)((GameSettings)(GameObject.Find("Game").transform.GetComponent(typeof(GameSettings)))).AreaName, filename + "?tag=SceneAreaName");
+        ES2.Save((object)UnityEngine.Application.loadedLevel, filename + "?tag=SceneAreaNumber");
         if ((bool)UnityEngine.GameObject.Find("GameControl"))
         {
         CeresData = ((CeresAIManager)(UnityEngine.GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager)))).GatherBoolData();

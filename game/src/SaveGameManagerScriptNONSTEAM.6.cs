@@ -366,19 +366,19 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 
     public virtual void SavePlaceOfInt(Transform prefabToSave, int numb)
     {
-        var savegame = ((SaveGameID) ((Component) prefabToSave).GetComponent(typeof(SaveGameID))).SaveGID;
-        if ((bool) (PlaceOfInterest) ((Component) prefabToSave).GetComponent(typeof(PlaceOfInterest)))
+        var savegame = ((SaveGameID)prefabToSave.GetComponent(typeof(SaveGameID))).SaveGID;
+        if ((bool) (PlaceOfInterest)prefabToSave.GetComponent(typeof(PlaceOfInterest)))
         {
             // Each entry has the form "ID:Discovered", for example "42:True".
             object arg = RuntimeServices.op_Addition(
                 RuntimeServices.op_Addition(savegame, ":"),
-                ((PlaceOfInterest) ((Component) prefabToSave).GetComponent(typeof(PlaceOfInterest))).Discovered.ToString());
+                ((PlaceOfInterest)prefabToSave.GetComponent(typeof(PlaceOfInterest))).Discovered.ToString());
 
             var gummy = (string) arg;
             POIStrings[numb] = gummy;
         }
 
-        Debug.Log(RuntimeServices.op_Addition("Saving POI: ", ((UnityEngine.Object) prefabToSave).name));
+        Debug.Log(RuntimeServices.op_Addition("Saving POI: ", prefabToSave.name));
     }
 
     /// <summary>
@@ -478,15 +478,15 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
             Component[] componentArray1 = MB;
             for (int count = componentArray1.Length; i < count; i++)
             {
-                if ((bool) ((SaveGameID) ((Component) componentArray1[i]).transform
+                if ((bool) ((SaveGameID)componentArray1[i].transform
                     .GetComponent(typeof(SaveGameID))))
                 {
-                    Debug.Log(RuntimeServices.op_Addition("Saving ", ((UnityEngine.Object) ((Component) componentArray1[i])
-                        .transform).name));
-                    SGID = ((SaveGameID) ((Component) componentArray1[i]).transform
+                    Debug.Log(RuntimeServices.op_Addition("Saving ", componentArray1[i]
+                        .transform.name));
+                    SGID = ((SaveGameID)componentArray1[i].transform
                         .GetComponent(typeof(SaveGameID))).SaveGID;
                     SaveScript(SGID,
-                        ((Component) componentArray1[i].transform.GetComponent(componentArray1[i].GetType()))
+                        componentArray1[i].transform.GetComponent(componentArray1[i].GetType())
                         , RuntimeServices.op_Addition(componentArray1[i].GetType().Name, "Script"));
                 }
             }
@@ -522,7 +522,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                 if ((bool) ((DialogTrigger) transform2.GetComponentInChildren(typeof(DialogTrigger))))
                 {
                     GID =
-                        ((SaveGameID) ((Component)transform2.transform).GetComponent(typeof(SaveGameID)))
+                        ((SaveGameID)transform2.transform.GetComponent(typeof(SaveGameID)))
                         .SaveGID;
                     UnityRuntimeServices.Update(enumerator, transform2);
                     Debug.Log(RuntimeServices.op_Addition("Loading ", transform2));
@@ -541,9 +541,9 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                     Component[] MB = transform2.GetComponentsInChildren(typeof(MonoBehaviour));
                     for (int count = MB.Length; i < count; i++)
                     {
-                        if (!(bool) ((Component) MB[i]).transform.GetComponent(typeof(SaveGameID)))
+                        if (!(bool)MB[i].transform.GetComponent(typeof(SaveGameID)))
                             continue;
-                        GID = ((SaveGameID) ((Component) ((Component) MB[i]).transform)
+                        GID = ((SaveGameID)MB[i].transform
                             .GetComponent(typeof(SaveGameID))).SaveGID;
                         Debug.Log(RuntimeServices.op_Addition("Loading ", MB[i]));
                         LoadScript(GID, MB[i].GetType(),
@@ -576,12 +576,12 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
         // Snapshot of the loot list. Destroyed entries remain in it and are skipped by the check
         // below.
         AllLoot = LootListArray.ToBuiltin(typeof(GameObject)) as GameObject[];
-        LootIds = new int[Extensions.get_length((System.Array) AllLoot)];
+        LootIds = new int[Extensions.get_length(AllLoot)];
         // LootCount is the length of the full list, including skipped entries. The loader reads
         // that many IDs, and an ID of 0 means there is nothing to load.
-        ES2.Save(Extensions.get_length((System.Array) AllLoot), RuntimeServices.op_Addition(filename, "?tag=LootCount"));
+        ES2.Save(Extensions.get_length(AllLoot), RuntimeServices.op_Addition(filename, "?tag=LootCount"));
 
-        int count = Extensions.get_length((System.Array) AllLoot);
+        int count = Extensions.get_length(AllLoot);
         for (int i = 0; i < count; i++)
         {
             if ((bool) AllLoot[i] && (bool) AllLoot[i].GetComponent(typeof(SaveGameID)) &&
@@ -600,7 +600,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
     {
         // Returns quietly when there is no save file for this scene, so a scene saved without loot
         // loads with none.
-        if (!(bool) ES2.Exists(filename)) return;
+        if (!ES2.Exists(filename)) return;
         Debug.Log("Loading All Loot");
         var numLoot = ES2.Load<int>(RuntimeServices.op_Addition(filename, "?tag=LootCount"));
         LootIds = new int[numLoot];

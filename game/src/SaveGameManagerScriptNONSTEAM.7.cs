@@ -162,8 +162,8 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 			ModuleBase lootmodule =(ModuleBase)LootToLoad.GetComponentInChildren(typeof(ModuleBase));
 
 			lootmodule.ModuleName=LootToLoad.name;
-			lootmodule.Structure=(int)ES2.Load<int>(filename+"?tag="+RootID+"LootStructure");
-			lootmodule.Armor=(int)ES2.Load<int>(filename+"?tag="+RootID+"LootArmor");
+			lootmodule.Structure= ES2.Load<int>(filename + "?tag=" + RootID + "LootStructure");
+			lootmodule.Armor= ES2.Load<int>(filename + "?tag=" + RootID + "LootArmor");
 		
 			// Marks the spawned object as a module carried inside the loot.
 			lootmodule.Module=true;

@@ -498,7 +498,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 				// SavedMissionHandlers is the write position in MissionHandlerIds and only
 				// increases, so the array needs one slot per handler that is set.
 				MissionHandlerIds[SavedMissionHandlers] = TID; //save IDs saving thei saveGID;
-				bool[] initVariables = (bool[])EntryObject(AllMissionHandlers[i]).GetComponent<MissionScript>().SaveMissionData();
+				bool[] initVariables = EntryObject(AllMissionHandlers[i]).GetComponent<MissionScript>().SaveMissionData();
 				
 				// The mission flags are stored under the bare id, for example tag "17". Another
 				// key that is just a number could collide with it.

@@ -149,7 +149,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
     {
         // Casting to UnityEngine.Object uses Unity's null check, so a destroyed instance also
         // counts as null and is looked up again.
-        if ((UnityEngine.Object)instance == (UnityEngine.Object)null) instance = (SaveGameManagerScript)FindObjectOfType(typeof(SaveGameManagerScript));
+        if (instance == null) instance = (SaveGameManagerScript)FindObjectOfType(typeof(SaveGameManagerScript));
         return instance;
     }
 
@@ -218,7 +218,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 
         if (ShowSaveGameWindow)
         {
-            if (!(bool)InputC && (bool)Camera.main) InputC = (CameraClickLookAt2)((Component)Camera.main).GetComponent(typeof(CameraClickLookAt2));
+            if (!(bool)InputC && (bool)Camera.main) InputC = (CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2));
             // Input.mousePosition has its origin at the bottom left and GUI rects at the top left,
             // so y is flipped. With a screen height of 1080, a mouse y of 100 becomes GUI y 980.
             if (SaveGameRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && (bool)InputC) InputC.MouseOver2dGUI();

@@ -92,23 +92,23 @@ public class ScanAreaCode : MonoBehaviour
 			return;
 		if (EncScript && !EncScript.MissionLink)
 			return;
-		if (!(MissionScript)((Component)EncScript.MissionLink).GetComponent(typeof(MissionScript)))
+		if (!(MissionScript)EncScript.MissionLink.GetComponent(typeof(MissionScript)))
 			return;
-		if (!((MissionScript)((Component)EncScript.MissionLink).GetComponent(typeof(MissionScript))).MissionActive)
+		if (!((MissionScript)EncScript.MissionLink.GetComponent(typeof(MissionScript))).MissionActive)
 		{
 			BeaconInFront = false;
 			return;
 		}
-		BeaconRect.x = Mathf.Floor(((SwitchCamera)((Component)CCam).GetComponent(typeof(SwitchCamera))).currentCam.WorldToScreenPoint(this.transform.position).x - BeaconRect.width / 2);
+		BeaconRect.x = Mathf.Floor(((SwitchCamera)CCam.GetComponent(typeof(SwitchCamera))).currentCam.WorldToScreenPoint(this.transform.position).x - BeaconRect.width / 2);
 		// GUI space has its origin at the top left, while screen points start at the bottom left,
 		// so y is flipped with Screen.height; the icon is centred on the point.
-		BeaconRect.y = Mathf.Floor(Screen.height - ((SwitchCamera)((Component)CCam).GetComponent(typeof(SwitchCamera))).currentCam.WorldToScreenPoint(this.transform.position).y - BeaconRect.height / 2);
-		GuiAreaRect.x = Mathf.Floor(((SwitchCamera)((Component)CCam).GetComponent(typeof(SwitchCamera))).currentCam.WorldToScreenPoint(this.transform.position).x + 10);
-		GuiAreaRect.y = Mathf.Floor(Screen.height - ((SwitchCamera)((Component)CCam).GetComponent(typeof(SwitchCamera))).currentCam.WorldToScreenPoint(this.transform.position).y - 13);
+		BeaconRect.y = Mathf.Floor(Screen.height - ((SwitchCamera)CCam.GetComponent(typeof(SwitchCamera))).currentCam.WorldToScreenPoint(this.transform.position).y - BeaconRect.height / 2);
+		GuiAreaRect.x = Mathf.Floor(((SwitchCamera)CCam.GetComponent(typeof(SwitchCamera))).currentCam.WorldToScreenPoint(this.transform.position).x + 10);
+		GuiAreaRect.y = Mathf.Floor(Screen.height - ((SwitchCamera)CCam.GetComponent(typeof(SwitchCamera))).currentCam.WorldToScreenPoint(this.transform.position).y - 13);
 		if (CCam.MainCamera.enabled)
 		{
-			forward = ((Component)((SwitchCamera)((Component)CCam).GetComponent(typeof(SwitchCamera))).currentCam).transform.TransformDirection(Vector3.forward);
-			toOther = this.transform.position - ((Component)((SwitchCamera)((Component)CCam).GetComponent(typeof(SwitchCamera))).currentCam).transform.position;
+			forward = ((SwitchCamera)CCam.GetComponent(typeof(SwitchCamera))).currentCam.transform.TransformDirection(Vector3.forward);
+			toOther = this.transform.position - ((SwitchCamera)CCam.GetComponent(typeof(SwitchCamera))).currentCam.transform.position;
 			// A negative dot product means the beacon is behind the camera, so it is hidden there,
 			// since WorldToScreenPoint would otherwise give a mirrored position.
 			if (!(Vector3.Dot(forward, toOther) >= 0))
@@ -163,7 +163,7 @@ public class ScanAreaCode : MonoBehaviour
 				EncScript.ShowCompEvGo = true;
 				EncScript.destnumb = destnumb;
 				ScanComplete = true;
-				((Component)this.transform).SendMessage("TriggerVal", TriggerValueToSend, SendMessageOptions.DontRequireReceiver);
+				transform.SendMessage("TriggerVal", TriggerValueToSend, SendMessageOptions.DontRequireReceiver);
 				AddPointToWaypointDataBase(vector, DestName);
 			}
 		}

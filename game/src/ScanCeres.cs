@@ -32,7 +32,7 @@ public string UhhOkay_ = "Uh... Okay?";
 public string Right_ = "Right..";
 public string Close_ = "Close";
 public bool triggerExpl;
-public Rect windowRect = new Rect(((float)200), ((float)200), ((float)300), ((float)300));
+public Rect windowRect = new Rect(200, 200, 300, 300);
 public bool ShowWindow;
 public bool ScanComplete;
 public bool Scanning;
@@ -342,7 +342,7 @@ public virtual void EventWindow(int windowID)
       CeresStep = TutorialE.second;
       StartCoroutine_Auto(TriggerExplosionTimer());
     }
-    if(!ScanComplete && WithinDistance && GUILayout.Button(Scan_, GUILayout.Width((float)120))) Scanning = true;
+    if(!ScanComplete && WithinDistance && GUILayout.Button(Scan_, GUILayout.Width(120))) Scanning = true;
     if(!WithinDistance)
     {
       GUILayout.Label(MinimumDistanaceforscanning_ + MinimumScanDistance);
@@ -351,7 +351,7 @@ public virtual void EventWindow(int windowID)
   }
   // Proceed does the same as the tail of TriggerExplosion and sets triggerExpl, so the pending
   // timer's TriggerExplosion call returns at once.
-  if(CeresStep == TutorialE.second && GUILayout.Button(Proceed_, GUILayout.Width((float)120)))
+  if(CeresStep == TutorialE.second && GUILayout.Button(Proceed_, GUILayout.Width(120)))
   {
     triggerExpl = true;
     CeresStep = TutorialE.third;
@@ -359,7 +359,7 @@ public virtual void EventWindow(int windowID)
     Wreck.SendMessage("Kill", SendMessageOptions.DontRequireReceiver);
     StartCoroutine_Auto(TargetPlayer());
   }
-  if(CeresStep == TutorialE.fifth && GUILayout.Button(CeresQ_, GUILayout.Width((float)120)))
+  if(CeresStep == TutorialE.fifth && GUILayout.Button(CeresQ_, GUILayout.Width(120)))
   {
     print("Installing AI To Player Ship");
     ((CeresAIManager)(GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager)))).AddCeres();
@@ -392,27 +392,27 @@ public virtual void EventWindow(int windowID)
     // Each step plays its own clip. PlayAudio replaces any clip still playing.
     PlayAudio(Audio6.clip);
   }
-  if(CeresStep == TutorialE.sixth && GUILayout.Button(WaitWhat_, GUILayout.Width((float)120)))
+  if(CeresStep == TutorialE.sixth && GUILayout.Button(WaitWhat_, GUILayout.Width(120)))
   {
     CeresStep = TutorialE.seventh;
     PlayAudio(Audio7.clip);
   }
-  if(CeresStep == TutorialE.seventh && GUILayout.Button(DiiConsentesWhat_, GUILayout.Width((float)200)))
+  if(CeresStep == TutorialE.seventh && GUILayout.Button(DiiConsentesWhat_, GUILayout.Width(200)))
   {
     CeresStep = TutorialE.eight;
     PlayAudio(Audio8.clip);
   }
-  if(CeresStep == TutorialE.eight && GUILayout.Button(Dstrength_, GUILayout.Width((float)120)))
+  if(CeresStep == TutorialE.eight && GUILayout.Button(Dstrength_, GUILayout.Width(120)))
   {
     CeresStep = TutorialE.ninth;
     PlayAudio(Audio9.clip);
   }
-  if(CeresStep == TutorialE.ninth && GUILayout.Button(UhhOkay_, GUILayout.Width((float)120)))
+  if(CeresStep == TutorialE.ninth && GUILayout.Button(UhhOkay_, GUILayout.Width(120)))
   {
     CeresStep = TutorialE.Tenth;
     PlayAudio(Audio10.clip);
   }
-  if(CeresStep == TutorialE.Tenth && GUILayout.Button(Right_, GUILayout.Width((float)120)))
+  if(CeresStep == TutorialE.Tenth && GUILayout.Button(Right_, GUILayout.Width(120)))
   {
     ShowWindow = false;
     ((DataBaseScript)(GameObject.Find("DataBaseManager").transform.GetComponent(typeof(DataBaseScript)))).ToggleCeres();
@@ -420,12 +420,12 @@ public virtual void EventWindow(int windowID)
   }
   GUILayout.EndScrollView();
   //Cancel On Window
-  if(CeresStep == TutorialE.first && GUILayout.Button(Close_, GUILayout.Width((float)120))) ShowWindow = false;
+  if(CeresStep == TutorialE.first && GUILayout.Button(Close_, GUILayout.Width(120))) ShowWindow = false;
 }
 
 public virtual IEnumerator TriggerExplosionTimer()
 {
-  yield return new WaitForSeconds((float)ExplosionDelay);
+  yield return new WaitForSeconds(ExplosionDelay);
   StartCoroutine_Auto(TriggerExplosion());
 }
 
@@ -434,7 +434,7 @@ public virtual IEnumerator DoStuffAfterConverstation()
   //enables the mission
   if(Mission) ((EncounterMap)(Mission.GetComponent(typeof(EncounterMap)))).TriggerEncounterCompletion();
   EventComplete = true;
-  yield return new WaitForSeconds((float)3);
+  yield return new WaitForSeconds(3);
   if(OcativiousByeBye) OcativiousByeBye.BroadcastMessage("Trigger", SendMessageOptions.DontRequireReceiver);
   Destroy(COEffect);
   Destroy(audioMessage);

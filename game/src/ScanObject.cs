@@ -129,7 +129,7 @@ public class ScanObject : MonoBehaviour
 		TextAsset[] txt2Load2 = new TextAsset[]{Resources.Load("TextFiles/Buttons & Labels", typeof(TextAsset)) as TextAsset,Resources.Load("TextFiles/Buttons & Labels" + "1", typeof(TextAsset)) as TextAsset,Resources.Load("TextFiles/Buttons & Labels" + "2", typeof(TextAsset)) as TextAsset};
 		// The language value indexes the three loaded files directly, so any value outside 0 to 2
 		// throws here.
-		string txt = ((TextAsset[])txt2Load2)[val].text;//this is the text file all of it
+		string txt = txt2Load2[val].text;//this is the text file all of it
 		Language = val;
 
 		//split destination file by lines

@@ -153,7 +153,7 @@ public class ShipAI : MonoBehaviour
 		AllGathered = false;
 		ShowAI = @bool;
 		ShipAIG.enabled = @bool;
-		((GUITest)GUITest.GetInstance()).HideObjectGui = ShowAI;
+		GUITest.GetInstance().HideObjectGui = ShowAI;
 		ShowToolTips = ((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips;
 		// When JupiterFound is set, AllGathered is raised, which shows the DiiConsentes button in
 		// MainWindow.
@@ -181,7 +181,7 @@ public class ShipAI : MonoBehaviour
 		ShipAIG.enabled = ShowAI;
 		ShowToolTips = ((ShipGUI2)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(ShipGUI2))).ShowToolTips;
 		print("Toggling AI " + ShowAI);
-		((GUITest)GUITest.GetInstance()).HideObjectGui = ShowAI;
+		GUITest.GetInstance().HideObjectGui = ShowAI;
 	}
 	
 	public virtual void GUIDATA()
@@ -217,7 +217,7 @@ public class ShipAI : MonoBehaviour
 			if (ShowDiiWindow) ShowDiiWindow = false; else {
 				ShowAI = false;
 				ShipAIG.enabled = ShowAI;
-				((GUITest)GUITest.GetInstance()).HideObjectGui = ShowAI;
+				GUITest.GetInstance().HideObjectGui = ShowAI;
 			}
 		}
 		// Any control that used the event triggers the click sound; PlayClickSound plays it only

@@ -1069,7 +1069,7 @@ public class ShipCargo : MonoBehaviour
         for (int i = 0; i < TradeStuff.TradeName.length; i++)
         {
             MaxValue--;
-            TradeAmount[i] = (int)UnityEngine.Random.Range(MinValue, MaxValue);
+            TradeAmount[i] = UnityEngine.Random.Range(MinValue, MaxValue);
         }
     }
 

@@ -55,7 +55,7 @@ public class ShipCrew :  MonoBehaviour
     public virtual void Start()
     {
         if (transform.Find("Ship Captain"))
-            Capt = ((GameObject) transform.Find("Ship Captain").gameObject).GetComponent(typeof (Captain)) as Captain;
+            Capt = transform.Find("Ship Captain").gameObject.GetComponent(typeof (Captain)) as Captain;
         if (transform.Find("Bridge"))
         {
             if (transform.Find("Bridge").childCount > 0)
@@ -67,7 +67,7 @@ public class ShipCrew :  MonoBehaviour
         CalculateBoardingDefense();
         CancelInvoke();
         // Performance changes outside the calls below, so the bonus is refreshed every 5 seconds.
-        InvokeRepeating("CalculateTotalBonus", (float)0, 5f);
+        InvokeRepeating("CalculateTotalBonus", 0, 5f);
     }
 
     public virtual void CalculateTotalBonus()
@@ -80,9 +80,9 @@ public class ShipCrew :  MonoBehaviour
         BridgeTrans = bridg;
         if (BridgeTrans.GetComponent(typeof (BridgeModule)))
         {
-            Bridgescript = ((GameObject) BridgeTrans.gameObject).GetComponent(typeof (BridgeModule)) as BridgeModule;
+            Bridgescript = BridgeTrans.gameObject.GetComponent(typeof (BridgeModule)) as BridgeModule;
             DamageResistance = Bridgescript.DamageResistance;
-            BaseM = ((GameObject) BridgeTrans.gameObject).GetComponent(typeof (ModuleBase)) as ModuleBase;
+            BaseM = BridgeTrans.gameObject.GetComponent(typeof (ModuleBase)) as ModuleBase;
             SkeletonCrew = BaseSkeletonCrew + Bridgescript.SkeletonCrewMod;
             MaxCrew = BaseMaxCrew + Bridgescript.MaxCrewMod;
             DamageResistance = Bridgescript.DamageResistance;
@@ -164,7 +164,7 @@ public class ShipCrew :  MonoBehaviour
         if (AverageCrewXP == 3)
             ModToXP = 1.2f;
         if (!(bool)Capt && transform.Find("Ship Captain"))
-            Capt = ((GameObject) transform.Find("Ship Captain").gameObject).GetComponent(typeof (Captain)) as Captain;
+            Capt = transform.Find("Ship Captain").gameObject.GetComponent(typeof (Captain)) as Captain;
         var leadership_calc = 1f;
         if ((bool)Capt && transform.tag == "Player")
             leadership_calc = Capt.Leadership*1f/50f;
@@ -269,7 +269,7 @@ public class ShipCrew :  MonoBehaviour
     {
         float calc = GetShipPerformance();
         if (!(bool)Capt && transform.Find("Ship Captain"))
-            Capt = ((GameObject) transform.Find("Ship Captain").gameObject).GetComponent(typeof (Captain)) as Captain;
+            Capt = transform.Find("Ship Captain").gameObject.GetComponent(typeof (Captain)) as Captain;
         // This 0.3 is always overwritten by one of the two branches below.
         var leadership_calc = 0.3f;
         if ((bool)Capt && transform.tag == "Player")
@@ -301,7 +301,7 @@ public class ShipCrew :  MonoBehaviour
         float Total = AverageCrewXP*1f*CurrentCrew*1f + numb*1f*NewCrewXP*1f;
         float NewTotal = numb*1f + CurrentCrew*1f;
         float calc = Total/NewTotal;
-        print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition((object) Total, " / "), (object) NewTotal), " = "), (object) calc));
+        print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Total, " / "), NewTotal), " = "), calc));
         // Rounding keeps AverageCrewXP on the whole levels that the XP lookups compare against.
         AverageCrewXP = Mathf.Round(calc);
         CurrentCrew += numb;

@@ -66,7 +66,7 @@ public class ShipDamageControl :  MonoBehaviour
 
     public virtual void Start()
     {
-        InvokeRepeating("Recover", (float)0, 1f);
+        InvokeRepeating("Recover", 0, 1f);
         StartCoroutine(TestCode());
     }
 
@@ -94,7 +94,7 @@ public class ShipDamageControl :  MonoBehaviour
         // perc is compared on a 0-100 scale; e.g. perc 100 times 0.05 gives a 5% chance.
         perc *= BaseChance;
         if (PrintPerc)
-            print(RuntimeServices.op_Addition("Critical Damage ", (object) perc));
+            print(RuntimeServices.op_Addition("Critical Damage ", perc));
         if (UnityEngine.Random.Range(0f, 100f) < perc)
             DamageSystem(UnityEngine.Random.Range(0, Systems.Length));
     }
@@ -156,7 +156,7 @@ public class ShipDamageControl :  MonoBehaviour
                         RuntimeServices.op_Addition(
                             RuntimeServices.op_Addition(
                                 RuntimeServices.op_Addition(Systems[DamagedSystems[i]], " "),
-                                (object) CurrentRecoveryTime[DamagedSystems[i]]), "s"),
+                                CurrentRecoveryTime[DamagedSystems[i]]), "s"),
                         GUI.skin.GetStyle("HostileLab"), Color.black);
         }
     }

@@ -233,7 +233,7 @@ public class ShipGUI : MonoBehaviour
 			// RepairModule is cleared every pass and set again from HasRepairM, so the repair
 			// button disappears in the same frame the module is lost.
 			RepairModule = false;
-			modules = (Array) ShipSt.ModulesBaseList;
+			modules = ShipSt.ModulesBaseList;
 			
 				
 			// Power settings reach the modules only while the energy window is open, and only for
@@ -569,7 +569,7 @@ public class ShipGUI : MonoBehaviour
 	{
 		scrollViewVectorCargo = GUILayout.BeginScrollView (scrollViewVectorCargo);
 		ShipCargo ShipC = (ShipCargo) transform.GetComponent(typeof(ShipCargo));
-		Array names = (Array) ShipC.TradeName;
+		Array names = ShipC.TradeName;
 		int[] amount = ShipC.TradeAmount;
 		
 		GUILayout.Label("Cargo Space :" + ShipC.TotalCargoSpace + " / " + ShipC.UsedCargoSpace);
@@ -625,7 +625,7 @@ public class ShipGUI : MonoBehaviour
 		GUILayout.Label("Minerals : "+amount[1]);
 		GUILayout.BeginHorizontal();
 		
-		GUILayout.Label(ShipSt.HitPoints + "/" + ShipSt.MaxHitpoints,GUILayout.Width((int) 50));
+		GUILayout.Label(ShipSt.HitPoints + "/" + ShipSt.MaxHitpoints,GUILayout.Width(50));
 		
 		if(GUILayout.Button("Repair Structure","Button1",GUILayout.Width(RepairButtonWidth)))
 		{
@@ -820,8 +820,8 @@ public class ShipGUI : MonoBehaviour
 		{
 			// Each priority slot cycles through the values 0 to 9 and wraps to 0 when it reaches
 			// 10. The stored int is then cast to Type for display.
-			SpaceS.PriorityTargets[0] = (int)SpaceS.PriorityTargets[0] + 1;
-			if((int)SpaceS.PriorityTargets[0] == 10)
+			SpaceS.PriorityTargets[0] = SpaceS.PriorityTargets[0] + 1;
+			if(SpaceS.PriorityTargets[0] == 10)
 				SpaceS.PriorityTargets[0] = 0;
 		}
 		Priorty1 = (Type)SpaceS.PriorityTargets[0];
@@ -831,8 +831,8 @@ public class ShipGUI : MonoBehaviour
 		GUILayout.BeginHorizontal();
 		if(GUILayout.Button("Second",GUILayout.Width(60)))
 		{
-			SpaceS.PriorityTargets[1] = (int)SpaceS.PriorityTargets[1] + 1;
-			if((int)SpaceS.PriorityTargets[1] == 10)
+			SpaceS.PriorityTargets[1] = SpaceS.PriorityTargets[1] + 1;
+			if(SpaceS.PriorityTargets[1] == 10)
 				SpaceS.PriorityTargets[1] = 0;
 		}
 		Priorty2 = (Type)SpaceS.PriorityTargets[1];
@@ -842,8 +842,8 @@ public class ShipGUI : MonoBehaviour
 		GUILayout.BeginHorizontal();
 		if(GUILayout.Button("Third",GUILayout.Width(60)))
 		{
-			SpaceS.PriorityTargets[2] = (int)SpaceS.PriorityTargets[2] + 1;
-			if((int)SpaceS.PriorityTargets[2] == 10)
+			SpaceS.PriorityTargets[2] = SpaceS.PriorityTargets[2] + 1;
+			if(SpaceS.PriorityTargets[2] == 10)
 				SpaceS.PriorityTargets[2] = 0;
 		}
 		Priorty3 = (Type)SpaceS.PriorityTargets[2];

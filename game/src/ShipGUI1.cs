@@ -1975,7 +1975,7 @@ public class ShipGUI1 : MonoBehaviour
 			SpaceS.SeekTargetDistance = parsedSeek;
 		GUILayout.EndHorizontal();
 		
-		IList priorityTargets = (IList)SpaceS.PriorityTargets;
+		IList priorityTargets = SpaceS.PriorityTargets;
 		GUILayout.Label("Priority Targets");
 		GUILayout.BeginHorizontal();
 		if(GUILayout.Button("First",GUILayout.Width(60)))

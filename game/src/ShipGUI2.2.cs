@@ -6,7 +6,7 @@ public partial class ShipGUI2 : MonoBehaviour
 {
 	public  virtual  void  NewRotate ()
 	{
-		if( !( ( ( UnityEngine.Object )SpaceS ) != null ) )
+		if( !(SpaceS != null ) )
 		{
 			return ;
 		}
@@ -41,7 +41,7 @@ public partial class ShipGUI2 : MonoBehaviour
 			// The new up vector is the world up turned by Angle around the ship's forward axis,
 			// which rolls the ship without changing where it points.
 			Quaternion quat = UnityEngine.Quaternion.AngleAxis( Angle,
-					( ( Component )ShipSelected ).transform.forward );
+					ShipSelected.transform.forward );
 			SpaceS.RotateUp = quat * Vector3.up;
 		}
 
@@ -56,20 +56,20 @@ public partial class ShipGUI2 : MonoBehaviour
 
 		// One rect is reused for all four side thrusters: it sits on the left edge of the panel,
 		// vertically centred, and each 90 degree turn about the centre moves it to the next side.
-		Rect tempRect = new Rect( pivotPoint.x, pivotPoint.y, ( float )15, ( float )32.2f );
+		Rect tempRect = new Rect( pivotPoint.x, pivotPoint.y, 15, ( float )32.2f );
 		tempRect.x = NewRotateRect.x;
 		tempRect.y = NewRotateRect.y + NewRotateRect.height / 2 - tempRect.height / 2;
 		// RepeatButton reports true every frame while held, so thrust is applied continuously
 		// rather than once per click.
 		if( UnityEngine.GUI.RepeatButton( tempRect, new UnityEngine.GUIContent( string.Empty, "Lateral thruster" ), ( ( GUIStyle )"SideThrust" ) ) )
 			UnitManager.GetInstance().SideTopThrust( Vector3.right );
-		UnityEngine.GUIUtility.RotateAroundPivot( ( float )90, pivotPoint );
+		UnityEngine.GUIUtility.RotateAroundPivot(90, pivotPoint );
 		if( UnityEngine.GUI.RepeatButton( tempRect, new UnityEngine.GUIContent( string.Empty, "Lateral thruster" ), ( ( GUIStyle )"SideThrust" ) ) )
-			UnitManager.GetInstance().SideTopThrust( Vector3.up * ( ( float )-1 ) );
-		UnityEngine.GUIUtility.RotateAroundPivot( ( float )90, pivotPoint );
+			UnitManager.GetInstance().SideTopThrust( Vector3.up * -1);
+		UnityEngine.GUIUtility.RotateAroundPivot(90, pivotPoint );
 		if( UnityEngine.GUI.RepeatButton( tempRect, new UnityEngine.GUIContent( string.Empty, "Lateral thruster" ), ( ( GUIStyle )"SideThrust" ) ) )
-			UnitManager.GetInstance().SideTopThrust( Vector3.right * ( ( float )-1 ) );
-		UnityEngine.GUIUtility.RotateAroundPivot( ( float )90, pivotPoint );
+			UnitManager.GetInstance().SideTopThrust( Vector3.right * -1);
+		UnityEngine.GUIUtility.RotateAroundPivot(90, pivotPoint );
 		if( UnityEngine.GUI.RepeatButton( tempRect, new UnityEngine.GUIContent( string.Empty, "Lateral thruster" ), ( ( GUIStyle )"SideThrust" ) ) )
 			UnitManager.GetInstance().SideTopThrust( Vector3.up );
 		UnityEngine.GUI.matrix = mat4;
@@ -88,7 +88,7 @@ public partial class ShipGUI2 : MonoBehaviour
 	/// </summary>
 	public  virtual  void  NewSetArmorLocationColors ()
 	{
-		if( !( ( ( UnityEngine.Object )ShipSt ) != null ) )
+		if( !(ShipSt != null ) )
 		{
 			return ;
 		}
@@ -98,7 +98,7 @@ public partial class ShipGUI2 : MonoBehaviour
 
 		// Hit points are converted to float before dividing so the ratio is not truncated by
 		// integer division; for example 30 of 120 gives 0.25.
-		UnityEngine.GUI.color = Color.Lerp( ColorZero, ColorMax, ShipSt.HitPoints * 1f / ( ( float )ShipSt.MaxHitpoints ) * 1f );
+		UnityEngine.GUI.color = Color.Lerp( ColorZero, ColorMax, ShipSt.HitPoints * 1f / ShipSt.MaxHitpoints * 1f );
 		UnityEngine.GUI.DrawTexture( newArmorLocRect, newArmStruct );
 
 
@@ -162,14 +162,14 @@ public partial class ShipGUI2 : MonoBehaviour
 	/// </summary>
 	public  virtual  void  NewSetArmorLocationColorsBig ()
 	{
-		if( !( ( ( UnityEngine.Object )ShipSt ) != null ) )
+		if( !(ShipSt != null ) )
 		{
 			return ;
 		}
 		Color col = UnityEngine.GUI.color;
 
 
-		UnityEngine.GUI.color = Color.Lerp( ColorZero, ColorMax, ShipSt.HitPoints * 1f / ( ( float )ShipSt.MaxHitpoints ) * 1f );
+		UnityEngine.GUI.color = Color.Lerp( ColorZero, ColorMax, ShipSt.HitPoints * 1f / ShipSt.MaxHitpoints * 1f );
 		UnityEngine.GUI.DrawTexture( newArmorLocRectBig, newArmStruct );
 
 
@@ -242,7 +242,7 @@ public partial class ShipGUI2 : MonoBehaviour
 		}
 		// RepairIconRect is reset to its default size at the origin every frame, replacing the
 		// placement made by ArmorRectCalc.
-		RepairIconRect = new UnityEngine.Rect( ( float )0, ( float )0, ( float )20, ( float )17 );
+		RepairIconRect = new UnityEngine.Rect(0, 0, 20, 17);
 		if( UnitManager.GetInstance().selectedPlayerUnitsList.length == 1 )
 		{
 			if( ShipSt.RepairStructureBool )
@@ -429,15 +429,15 @@ public partial class ShipGUI2 : MonoBehaviour
 	{
 		if( val == 0 )
 		{
-			TradeName = ( ( UnityScript.Lang.Array )TradeStuff.TradeName );
+			TradeName = TradeStuff.TradeName;
 		}
 		if( val == 1 )
 		{
-			TradeName = ( ( UnityScript.Lang.Array )TradeStuff.TradeName1 );
+			TradeName = TradeStuff.TradeName1;
 		}
 		if( val == 2 )
 		{
-			TradeName = ( ( UnityScript.Lang.Array )TradeStuff.TradeName2 );
+			TradeName = TradeStuff.TradeName2;
 		}
 		TooltipsFiles = new TextAsset[3];
 		TooltipsFiles[0] = ( ( TextAsset )UnityEngine.Resources.Load( "TextFiles/Buttons & Labels", typeof( TextAsset ) ) );
@@ -445,7 +445,7 @@ public partial class ShipGUI2 : MonoBehaviour
 		TooltipsFiles[2] = ( ( TextAsset )UnityEngine.Resources.Load( "TextFiles/Buttons & Labels2", typeof( TextAsset ) ) );
 		// The selected language file is indexed by val directly, so val must be 0, 1 or 2; any
 		// other value throws here after TradeName has been left unchanged.
-		string file = ( ( TextAsset )TooltipsFiles[val] ).text;
+		string file = TooltipsFiles[val].text;
 		Language = val;
 		// Each line of the language file is one entry, and the fixed indices below assume every
 		// language file keeps the same line order; inserting or removing a line shifts all of
@@ -504,7 +504,7 @@ public partial class ShipGUI2 : MonoBehaviour
 				}
 				// Guards against the English file being longer than the translated one, so a match
 				// near the end cannot index past ToolTipFile.
-				if( result > ( ( System.Array )ToolTipFile ).Length - 1 || result >= ToolTipEnglish.Length )
+				if( result > ToolTipFile.Length - 1 || result >= ToolTipEnglish.Length )
 				{
 					finalString = str;
 				}

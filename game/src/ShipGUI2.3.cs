@@ -175,7 +175,7 @@ public partial class ShipGUI2 : MonoBehaviour
 			// here that deselects.
 			if (UnitManager.GetInstance().GetSelectedPlayerUnitsCount() == 0)
 			{
-				SelectedShip((Transform)null);
+				SelectedShip(null);
 				ShowShipMenu = false;
 			}
 			else
@@ -538,7 +538,7 @@ public partial class ShipGUI2 : MonoBehaviour
 		GUILayout.BeginArea(Rect2);
 		GUILayout.Box(string.Empty);
 		EnergyGaugeWindow();
-		GUI.DrawTexture(EnergyOverlay, (Texture)progressBarTop);
+		GUI.DrawTexture(EnergyOverlay, progressBarTop);
 		WeaponModulesBottom();
 		ShipImageWindow();
 		NewSetArmorLocationColors();

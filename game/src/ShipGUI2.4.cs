@@ -18,10 +18,10 @@ public partial class ShipGUI2 : MonoBehaviour
 		if (ShowEnergyShipMenu)
 		{
 			// avg and count are reset here but are not used anywhere else in this method.
-			avg = (float)0;
-			count = (int)0;
+			avg = 0;
+			count = 0;
 			{
-				var i = (int)0;
+				var i = 0;
 				var moduleCount = modules.length;
 				while (i < moduleCount)
 				{
@@ -31,11 +31,11 @@ public partial class ShipGUI2 : MonoBehaviour
 						// player moves that slider again.
 						if ((TempWeaponPower != WeaponPower))
 						{
-							if (RuntimeServices.EqualityOperator((object)UnityRuntimeServices.Invoke(modules[i], "GetModuleType", new object[]
+							if (RuntimeServices.EqualityOperator(UnityRuntimeServices.Invoke(modules[i], "GetModuleType", new object[]
 								{
-								}, typeof(MonoBehaviour)), (object)"GunTurret")|| RuntimeServices.EqualityOperator((object)UnityRuntimeServices.Invoke(modules[i], "GetModuleType", new object[]
+								}, typeof(MonoBehaviour)), "GunTurret") || RuntimeServices.EqualityOperator(UnityRuntimeServices.Invoke(modules[i], "GetModuleType", new object[]
 								{
-								}, typeof(MonoBehaviour)), (object)"RayTurret"))
+								}, typeof(MonoBehaviour)), "RayTurret"))
 							{
 								// Modules that are switched off are skipped, so they keep their
 								// old percentage and do not pick up the new setting when they are
@@ -46,27 +46,27 @@ public partial class ShipGUI2 : MonoBehaviour
 								}
 							}
 						}
-						if (((TempEnginePower != EnginePower)&&RuntimeServices.EqualityOperator((object)UnityRuntimeServices.Invoke(modules[i], "GetModuleType", new object[]
+						if (((TempEnginePower != EnginePower)&&RuntimeServices.EqualityOperator(UnityRuntimeServices.Invoke(modules[i], "GetModuleType", new object[]
 							{
-							}, typeof(MonoBehaviour)), (object)"Engine")))
+							}, typeof(MonoBehaviour)), "Engine")))
 						{
 							if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(modules[i], "ModuleOn")))
 							{
 								RuntimeServices.SetProperty(modules[i], "PowerPercentage", EnginePower);
 							}
 						}
-						if (((TempRepairPower != RepairPower)&&RuntimeServices.EqualityOperator((object)UnityRuntimeServices.Invoke(modules[i], "GetModuleType", new object[]
+						if (((TempRepairPower != RepairPower)&&RuntimeServices.EqualityOperator(UnityRuntimeServices.Invoke(modules[i], "GetModuleType", new object[]
 							{
-							}, typeof(MonoBehaviour)), (object)"Repair")))
+							}, typeof(MonoBehaviour)), "Repair")))
 						{
 							if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(modules[i], "ModuleOn")))
 							{
 								RuntimeServices.SetProperty(modules[i], "PowerPercentage", RepairPower);
 							}
 						}
-						if (((TempRadarPower != RadarPower)&&RuntimeServices.EqualityOperator((object)UnityRuntimeServices.Invoke(modules[i], "GetModuleType", new object[]
+						if (((TempRadarPower != RadarPower)&&RuntimeServices.EqualityOperator(UnityRuntimeServices.Invoke(modules[i], "GetModuleType", new object[]
 							{
-							}, typeof(MonoBehaviour)), (object)"Radar")))
+							}, typeof(MonoBehaviour)), "Radar")))
 						{
 							if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(modules[i], "ModuleOn")))
 							{
@@ -79,10 +79,10 @@ public partial class ShipGUI2 : MonoBehaviour
 			}
 			// These copies must be taken after the loop. Taken before it, the comparisons would
 			// never see a change and no module would get the new power.
-			TempRadarPower = (float)(RadarPower);
-			TempRepairPower = (float)(RepairPower);
-			TempWeaponPower = (float)(WeaponPower);
-			TempEnginePower = (float)(EnginePower);
+			TempRadarPower = RadarPower;
+			TempRepairPower = RepairPower;
+			TempWeaponPower = WeaponPower;
+			TempEnginePower = EnginePower;
 		}
 		if ((ShipSt.HasRepairM))
 		{
@@ -90,31 +90,31 @@ public partial class ShipGUI2 : MonoBehaviour
 		}
 		if ((RepairAllArmor))
 		{
-			RepairAllArmorText = (string)"Repairing all Armor";
+			RepairAllArmorText = "Repairing all Armor";
 		}
 		else
 		{
-			RepairAllArmorText = (string)"Repair all Armor";
+			RepairAllArmorText = "Repair all Armor";
 		}
 		if ((RepairStructure))
 		{
-			RepairStructureText = (string)"Repairing Structure";
+			RepairStructureText = "Repairing Structure";
 		}
 		else
 		{
-			RepairStructureText = (string)"Repair Structure";
+			RepairStructureText = "Repair Structure";
 		}
 		// The ranges are cut to int for display, so a range of 12.9 shows as 12.
-		SpAttackRange = (int)(SpaceS.AttackRange);
-		SpSeekTargetDistance = (int)(SpaceS.SeekTargetDistance);
+		SpAttackRange = SpaceS.AttackRange;
+		SpSeekTargetDistance = SpaceS.SeekTargetDistance;
 	}
 
 	public virtual void SetupGui()
 	{
-		CrewColor = (Color)Color.white;
+		CrewColor = Color.white;
 		ShipMenuSkin = Resources.Load("GUI/ShipMenuSkin") as GUISkin;
 		OtherMenuSkin = Resources.Load("GUI/OtherMenuSkin") as GUISkin;
-		string BasePath = (string)"Textures/Symbols";
+		string BasePath = "Textures/Symbols";
 		ScuttleImage = Resources.Load((BasePath + "/glass")) as Texture;
 		backgroundImage = Resources.Load((BasePath + "/glass")) as Texture;
 		AreaImage = Resources.Load((BasePath + "/glass")) as Texture;
@@ -124,46 +124,46 @@ public partial class ShipGUI2 : MonoBehaviour
 	public virtual void ConstrQueueWindow(int windowID)
 	{
 		Construction constrScript;
-		constrScript = (Construction)((Component)ShipSelected).GetComponent(typeof(Construction));
+		constrScript = (Construction)ShipSelected.GetComponent(typeof(Construction));
 		// Both checks are needed. A queue can have entries while BuildObj is still unset, and then
 		// the label shows "Queue Empty".
 		if ((constrScript.BuildQueue.length > 0)&&constrScript.BuildObj)
 		{
 			float totalBTime;
-			totalBTime = (float)(constrScript.BuildTime);
+			totalBTime = constrScript.BuildTime;
 			float timeToWait;
-			timeToWait = (float)(constrScript.timetowait);
+			timeToWait = constrScript.timetowait;
 			// The ETA is BuildTime minus the time already waited, rounded to two places. For
 			// example, 30 - 12.345 = 17.655, and 1765.5 rounds to the even 1766, which shows as
 			// 17.66.
-			GUILayout.Label(("Building: " + ((Object)(constrScript.BuildObj)).name + " ETA: " + Mathf.Round(((totalBTime - timeToWait) * 100)) / 100), new GUILayoutOption[]
+			GUILayout.Label(("Building: " + constrScript.BuildObj.name + " ETA: " + Mathf.Round(((totalBTime - timeToWait) * 100)) / 100), new GUILayoutOption[]
 				{
 				});
 		}
 		else
 		{
-			GUILayout.Label((string)"Queue Empty", new GUILayoutOption[]
+			GUILayout.Label("Queue Empty", new GUILayoutOption[]
 				{
 				});
 		}
-		GUILayout.Space((float)10);
-		GUILayout.Label((string)"Build queue", new GUILayoutOption[]
+		GUILayout.Space(10);
+		GUILayout.Label("Build queue", new GUILayoutOption[]
 			{
 			});
-		scrollConstructQueue = (Vector2)(GUILayout.BeginScrollView(scrollConstructQueue, new GUILayoutOption[]
+		scrollConstructQueue = GUILayout.BeginScrollView(scrollConstructQueue, new GUILayoutOption[]
 			{
-			}));
+			});
 		{
 			// Index 0 is the item now being built and is already shown in the label above, so the
 			// list of waiting items starts at 1. A queue of one item lists nothing here.
-			var i = (int)1;
+			var i = 1;
 			var queueLength = constrScript.BuildQueue.length;
 			while (i < queueLength)
 			{
 				{
 					UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
 						{
-						RuntimeServices.InvokeBinaryOperator("op_Addition", (object)UnityRuntimeServices.GetProperty(constrScript.BuildQueue[i], "name"), (object)"")
+						RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(constrScript.BuildQueue[i], "name"), "")
 						}, typeof(MonoBehaviour));
 				}
 				++i;
@@ -176,11 +176,11 @@ public partial class ShipGUI2 : MonoBehaviour
 	public virtual void DoConstructionWindow(int windowID)
 	{
 		GameObject PlFleet;
-		PlFleet = (GameObject)(GameObject.Find("PlayerFleet"));
+		PlFleet = GameObject.Find("PlayerFleet");
 		GameObject[] factories;
-		factories = (GameObject[])(((FleetInventory)((FleetInventory)(PlFleet).GetComponent(typeof(FleetInventory)))).FactoryObject);
+		factories = ((FleetInventory)(PlFleet).GetComponent(typeof(FleetInventory))).FactoryObject;
 		Construction constrScript;
-		constrScript = (Construction)((Component)ShipSelected).GetComponent(typeof(Construction));
+		constrScript = (Construction)ShipSelected.GetComponent(typeof(Construction));
 		// This flag only tracks whether any build is queued. It is set each time the window is
 		// drawn.
 		if ((constrScript.BuildQueue.length > 0))
@@ -192,16 +192,16 @@ public partial class ShipGUI2 : MonoBehaviour
 			ConstructWinQueue = false;
 		}
 		Array resources;
-		resources = (Array)TradeStuff.TradeName;
-		GUILayout.Space((float)5);
-		scrollViewVectorSC = (Vector2)(GUILayout.BeginScrollView(scrollViewVectorSC, new GUILayoutOption[]
+		resources = TradeStuff.TradeName;
+		GUILayout.Space(5);
+		scrollViewVectorSC = GUILayout.BeginScrollView(scrollViewVectorSC, new GUILayoutOption[]
 			{
-			}));
+			});
 		GUILayout.BeginVertical(new GUILayoutOption[]
 			{
 			});
 		{
-			var f = (int)0;
+			var f = 0;
 			var factoryCount = factories.Length;
 			while (f < factoryCount)
 			{
@@ -211,13 +211,13 @@ public partial class ShipGUI2 : MonoBehaviour
 					if ((factories[f]))
 					{
 						GameObject fact;
-						fact = (GameObject)(factories[f]);
+						fact = factories[f];
 						GUILayout.BeginVertical(new GUILayoutOption[]
 							{
 							});
 						GUILayout.Label(((fact).name + ""), new GUILayoutOption[]
 							{
-							GUILayout.Width((float)(100))
+							GUILayout.Width(100)
 							});
 						GUILayout.BeginHorizontal(new GUILayoutOption[]
 							{
@@ -225,23 +225,23 @@ public partial class ShipGUI2 : MonoBehaviour
 						GUILayout.BeginVertical(new GUILayoutOption[]
 							{
 							});
-						GUILayout.Label((Texture)(((FactoryInfo)((FactoryInfo)(fact).GetComponent(typeof(FactoryInfo)))).image), new GUILayoutOption[]
+						GUILayout.Label(((FactoryInfo)(fact).GetComponent(typeof(FactoryInfo))).image, new GUILayoutOption[]
 							{
-							GUILayout.Width((float)(buttonHeight)),
-							GUILayout.Height((float)(buttonWidth))
+							GUILayout.Width(buttonHeight),
+							GUILayout.Height(buttonWidth)
 							});
-						GUILayout.Label(("time: " + ((FactoryInfo)((FactoryInfo)(fact).GetComponent(typeof(FactoryInfo)))).TimeToCreate), new GUILayoutOption[]
+						GUILayout.Label(("time: " + ((FactoryInfo)(fact).GetComponent(typeof(FactoryInfo))).TimeToCreate), new GUILayoutOption[]
 							{
-							GUILayout.Width((float)(60))
+							GUILayout.Width(60)
 							});
 						// The build button appears only when the selected ship can build this
 						// factory item. Otherwise an inert "Can't build" button takes its place so
 						// the row keeps its width.
-						if ((((Construction)((Construction)((Component)ShipSelected).GetComponent(typeof(Construction)))).CanConstruct(fact)))
+						if ((((Construction)ShipSelected.GetComponent(typeof(Construction))).CanConstruct(fact)))
 						{
-							if ((GUILayout.Button(("Construct: " + ((FactoryInfo)((FactoryInfo)(fact).GetComponent(typeof(FactoryInfo)))).AmountCreated), new GUILayoutOption[]
+							if ((GUILayout.Button(("Construct: " + ((FactoryInfo)(fact).GetComponent(typeof(FactoryInfo))).AmountCreated), new GUILayoutOption[]
 								{
-								GUILayout.Width((float)(80))
+								GUILayout.Width(80)
 								})))
 							{
 								SendConstructionOrder(fact);
@@ -249,9 +249,9 @@ public partial class ShipGUI2 : MonoBehaviour
 						}
 						else
 						{
-							GUILayout.Button((string)"Can't build: ", new GUILayoutOption[]
+							GUILayout.Button("Can't build: ", new GUILayoutOption[]
 								{
-								GUILayout.Width((float)(100))
+								GUILayout.Width(100)
 								});
 						}
 						GUILayout.EndVertical();
@@ -260,7 +260,7 @@ public partial class ShipGUI2 : MonoBehaviour
 							GUILayout.Height((float)((buttonHeight + 20)))
 							});
 						{
-							var r = (int)0;
+							var r = 0;
 							var resourceCount = resources.length;
 							// This walks the TradeName list by index, so AmountToCreate is
 							// expected to be at least as long as that list. Resources with a zero
@@ -275,7 +275,7 @@ public partial class ShipGUI2 : MonoBehaviour
 											});
 										UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[]
 											{
-											RuntimeServices.InvokeBinaryOperator("op_Addition", (object)resources[r], (object)":"), GUILayout.Width((float)(100))
+											RuntimeServices.InvokeBinaryOperator("op_Addition", resources[r], ":"), GUILayout.Width(100)
 											}, typeof(MonoBehaviour));
 										GUILayout.Label((((FactoryInfo)(fact).GetComponent(typeof(FactoryInfo))).AmountToCreate[r] + ""), new GUILayoutOption[]
 											{
@@ -296,9 +296,9 @@ public partial class ShipGUI2 : MonoBehaviour
 		}
 		GUILayout.EndVertical();
 		GUILayout.EndScrollView();
-		if ((GUILayout.Button((string)"Close", new GUILayoutOption[]
+		if ((GUILayout.Button("Close", new GUILayoutOption[]
 			{
-			GUILayout.Width((float)(50))
+			GUILayout.Width(50)
 			})))
 		{
 			ShowConstructionMenu = false;
@@ -312,7 +312,7 @@ public partial class ShipGUI2 : MonoBehaviour
 	/// </summary>
 	public virtual void SendConstructionOrder(GameObject obj)
 	{
-		((Component)ShipSelected).SendMessage("AddToBuildQueue", obj);
+		ShipSelected.SendMessage("AddToBuildQueue", obj);
 		return;
 	}
 
@@ -322,12 +322,12 @@ public partial class ShipGUI2 : MonoBehaviour
 		{
 			return;
 		}
-		GUILayout.BeginArea(ShipImageRect, (string)"");
-		if ((GUILayout.Button((GUIContent)(new GUIContent(ShipSt.ShipImage, "Fleet")), "ShipImageBtn", new GUILayoutOption[]
+		GUILayout.BeginArea(ShipImageRect, "");
+		if ((GUILayout.Button(new GUIContent(ShipSt.ShipImage, "Fleet"), "ShipImageBtn", new GUILayoutOption[]
 			{
 			})))
 		{
-			((FleetView)((FleetView)(GameObject.Find("PlayerFleet")).GetComponent(typeof(FleetView)))).ViewShip(ShipSelected);
+			((FleetView)(GameObject.Find("PlayerFleet")).GetComponent(typeof(FleetView))).ViewShip(ShipSelected);
 		}
 		// A power loss takes priority over the damage label, so when both are true only
 		// PowerFailure is drawn over the picture.
@@ -335,13 +335,13 @@ public partial class ShipGUI2 : MonoBehaviour
 		{
 			// GetLastRect returns the rect of the image button just drawn, so the warning is laid
 			// over the ship picture.
-			GUI.Label((Rect)(GUILayoutUtility.GetLastRect()), PowerFailure, "ShipImageBtn");
+			GUI.Label(GUILayoutUtility.GetLastRect(), PowerFailure, "ShipImageBtn");
 		}
 		else
 		{
-			if ((((ShipDamageControl)((Component)ShipSelected).GetComponent(typeof(ShipDamageControl)))&&((ShipDamageControl)((Component)ShipSelected).GetComponent(typeof(ShipDamageControl))).Damaged))
+			if ((((ShipDamageControl)ShipSelected.GetComponent(typeof(ShipDamageControl)))&&((ShipDamageControl)ShipSelected.GetComponent(typeof(ShipDamageControl))).Damaged))
 			{
-				GUI.Label((Rect)(GUILayoutUtility.GetLastRect()), CriticalDamage, "ShipImageBtn");
+				GUI.Label(GUILayoutUtility.GetLastRect(), CriticalDamage, "ShipImageBtn");
 			}
 		}
 		GUILayout.EndArea();
@@ -350,7 +350,7 @@ public partial class ShipGUI2 : MonoBehaviour
 
 	public virtual void nameTypeAttachedtoShip()
 	{
-		GUILayout.BeginArea(ShipInfoBottomRect, (string)"");
+		GUILayout.BeginArea(ShipInfoBottomRect, "");
 		// When the ship stats are gone, this closes the whole ship menu instead of drawing an
 		// empty area. The area is still ended below so Begin and End stay paired.
 		if ((!(ShipSt)))
@@ -366,7 +366,7 @@ public partial class ShipGUI2 : MonoBehaviour
 			// captain.
 			if ((DroneSc))
 			{
-				GUILayout.Label(("Ms: " + ((ShipStats)((ShipStats)(DroneSc.MotherShip).GetComponent(typeof(ShipStats)))).Name), (GUIStyle)"Label1", new GUILayoutOption[]
+				GUILayout.Label(("Ms: " + ((ShipStats)(DroneSc.MotherShip).GetComponent(typeof(ShipStats))).Name), (GUIStyle)"Label1", new GUILayoutOption[]
 					{
 					});
 				GUILayout.Label((DroneSc.Dtype + ""), new GUILayoutOption[]
@@ -378,19 +378,19 @@ public partial class ShipGUI2 : MonoBehaviour
 				GUILayout.Label((ShipSt.Name), (GUIStyle)"Label1", new GUILayoutOption[]
 					{
 					});
-				DrawOutline(GUILayoutUtility.GetLastRect(), ShipSt.Name, GUI.skin.GetStyle("Label1"), (Color)Color.black);
+				DrawOutline(GUILayoutUtility.GetLastRect(), ShipSt.Name, GUI.skin.GetStyle("Label1"), Color.black);
 				GUILayout.Label((ShipSt.TypeName), new GUILayoutOption[]
 					{
 					});
-				DrawOutline(GUILayoutUtility.GetLastRect(), ShipSt.TypeName, GUI.skin.GetStyle("Label"), (Color)Color.black);
+				DrawOutline(GUILayoutUtility.GetLastRect(), ShipSt.TypeName, GUI.skin.GetStyle("Label"), Color.black);
 				// The captain line appears only when a child named "Ship Captain" exists under the
 				// selected ship.
 				if ((ShipSelected.Find("Ship Captain")))
 				{
-					GUILayout.Label((Cpt_ + ": " + ((Captain)((Captain)(ShipSelected.Find("Ship Captain")).GetComponent(typeof(Captain)))).Name), new GUILayoutOption[]
+					GUILayout.Label((Cpt_ + ": " + ((Captain)(ShipSelected.Find("Ship Captain")).GetComponent(typeof(Captain))).Name), new GUILayoutOption[]
 						{
 						});
-					DrawOutline(GUILayoutUtility.GetLastRect(), Cpt_ + ": " + ((Captain)((Captain)(ShipSelected.Find("Ship Captain")).GetComponent(typeof(Captain)))).Name, GUI.skin.GetStyle("Label"), (Color)Color.black);
+					DrawOutline(GUILayoutUtility.GetLastRect(), Cpt_ + ": " + ((Captain)(ShipSelected.Find("Ship Captain")).GetComponent(typeof(Captain))).Name, GUI.skin.GetStyle("Label"), Color.black);
 				}
 			}
 			GUILayout.EndVertical();
@@ -405,27 +405,27 @@ public partial class ShipGUI2 : MonoBehaviour
 		{
 			return;
 		}
-		GUI.skin = (GUISkin)(ShipMenuSkin);
-		GUILayout.BeginArea(ShipStanceToggleRect, (string)"");
+		GUI.skin = ShipMenuSkin;
+		GUILayout.BeginArea(ShipStanceToggleRect, "");
 		GUILayout.BeginHorizontal(new GUILayoutOption[]
 			{
 			});
-		GUILayout.Space((float)(4));
+		GUILayout.Space(4);
 		// Exactly one stance branch runs. The button for the current stance is drawn in its "on"
 		// style and does nothing when clicked. The other two change the stance of all selected
 		// units, not only this ship.
 		if ((SpaceS.WeaponStance==WStance.Aggressive))
 		{
-			GUILayout.Button((GUIContent)(new GUIContent((string)"", "Aggressive stance")), "StanceAggBtn", new GUILayoutOption[]
+			GUILayout.Button(new GUIContent("", "Aggressive stance"), "StanceAggBtn", new GUILayoutOption[]
 				{
 				});
-			if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Neutral stance")), "StanceBalBtnOff", new GUILayoutOption[]
+			if ((GUILayout.Button(new GUIContent("", "Neutral stance"), "StanceBalBtnOff", new GUILayoutOption[]
 				{
 				})))
 			{
 				UnitManager.GetInstance().AllSelectedCicleStance(WStance.Neutral);
 			}
-			if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Defensive stance")), "StanceDefBtnOff", new GUILayoutOption[]
+			if ((GUILayout.Button(new GUIContent("", "Defensive stance"), "StanceDefBtnOff", new GUILayoutOption[]
 				{
 				})))
 			{
@@ -434,16 +434,16 @@ public partial class ShipGUI2 : MonoBehaviour
 		}
 		if ((SpaceS.WeaponStance==WStance.Neutral))
 		{
-			if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Aggressive stance")), "StanceAggBtnOff", new GUILayoutOption[]
+			if ((GUILayout.Button(new GUIContent("", "Aggressive stance"), "StanceAggBtnOff", new GUILayoutOption[]
 				{
 				})))
 			{
 				UnitManager.GetInstance().AllSelectedCicleStance(WStance.Aggressive);
 			}
-			GUILayout.Button((GUIContent)(new GUIContent((string)"", "Neutral stance")), "StanceBalBtn", new GUILayoutOption[]
+			GUILayout.Button(new GUIContent("", "Neutral stance"), "StanceBalBtn", new GUILayoutOption[]
 				{
 				});
-			if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Defensive stance")), "StanceDefBtnOff", new GUILayoutOption[]
+			if ((GUILayout.Button(new GUIContent("", "Defensive stance"), "StanceDefBtnOff", new GUILayoutOption[]
 				{
 				})))
 			{
@@ -452,19 +452,19 @@ public partial class ShipGUI2 : MonoBehaviour
 		}
 		if ((SpaceS.WeaponStance==WStance.Defensive))
 		{
-			if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Aggressive stance")), "StanceAggBtnOff", new GUILayoutOption[]
+			if ((GUILayout.Button(new GUIContent("", "Aggressive stance"), "StanceAggBtnOff", new GUILayoutOption[]
 				{
 				})))
 			{
 				UnitManager.GetInstance().AllSelectedCicleStance(WStance.Aggressive);
 			}
-			if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Neutral stance")), "StanceBalBtnOff", new GUILayoutOption[]
+			if ((GUILayout.Button(new GUIContent("", "Neutral stance"), "StanceBalBtnOff", new GUILayoutOption[]
 				{
 				})))
 			{
 				UnitManager.GetInstance().AllSelectedCicleStance(WStance.Neutral);
 			}
-			GUILayout.Button((GUIContent)(new GUIContent((string)"", "Defensive stance")), "StanceDefBtn", new GUILayoutOption[]
+			GUILayout.Button(new GUIContent("", "Defensive stance"), "StanceDefBtn", new GUILayoutOption[]
 				{
 				});
 		}
@@ -473,7 +473,7 @@ public partial class ShipGUI2 : MonoBehaviour
 		// drawing.
 		if ((Event.current.type==EventType.Repaint))
 		{
-			ToolTipTextSt = (string)(GUI.tooltip);
+			ToolTipTextSt = GUI.tooltip;
 		}
 		// An event marked Used means a control in this area consumed the input, and that is taken
 		// here as a click to sound.
@@ -491,18 +491,18 @@ public partial class ShipGUI2 : MonoBehaviour
 		{
 			return;
 		}
-		GUILayout.BeginArea(GatherButtonRect, (string)"");
+		GUILayout.BeginArea(GatherButtonRect, "");
 		GUILayout.BeginVertical(new GUILayoutOption[]
 			{
 			});
-		if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Gather Loot within range")), "GatherLootBtn", new GUILayoutOption[]
+		if ((GUILayout.Button(new GUIContent("", "Gather Loot within range"), "GatherLootBtn", new GUILayoutOption[]
 			{
 			})))
 		{
 			UnitManager.GetInstance().GatherLoot();
 		}
 		// Only slot 1 of TradeAmount is shown, labelled as ship minerals.
-		GUILayout.Label((GUIContent)(new GUIContent((Carg.TradeAmount[1] + ""), "Ship minerals")), (GUIStyle)"Label2", new GUILayoutOption[]
+		GUILayout.Label(new GUIContent((Carg.TradeAmount[1] + ""), "Ship minerals"), (GUIStyle)"Label2", new GUILayoutOption[]
 			{
 			});
 		DrawOutline(GUILayoutUtility.GetLastRect(), Carg.TradeAmount[1] + "", GUI.skin.GetStyle("Label2"), Color.black);
@@ -513,7 +513,7 @@ public partial class ShipGUI2 : MonoBehaviour
 
 	public virtual void ShipMenuBottom()
 	{
-		GUILayout.BeginArea(ShipMenuBottomRect, (string)"");
+		GUILayout.BeginArea(ShipMenuBottomRect, "");
 		if ((!(ShipSt)))
 		{
 			ShowShipMenu = false;
@@ -526,29 +526,29 @@ public partial class ShipGUI2 : MonoBehaviour
 			GUILayout.BeginHorizontal(new GUILayoutOption[]
 				{
 				});
-			if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Move Ship")), "MoveBtn", new GUILayoutOption[]
+			if ((GUILayout.Button(new GUIContent("", "Move Ship"), "MoveBtn", new GUILayoutOption[]
 				{
 				})))
 			{
 				GameObject.FindWithTag("MainCamera").SendMessage("SetMoveOrder", true);
 			}
-			if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Stop Ship")), "StopBtn", new GUILayoutOption[]
+			if ((GUILayout.Button(new GUIContent("", "Stop Ship"), "StopBtn", new GUILayoutOption[]
 				{
 				})))
 			{
 				GameObject.FindWithTag("MainCamera").SendMessage("SetStopOrder", true);
 			}
-			if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Look")), "LookBtn", new GUILayoutOption[]
+			if ((GUILayout.Button(new GUIContent("", "Look"), "LookBtn", new GUILayoutOption[]
 				{
 				})))
 			{
-				((Component)Camera.main).SendMessage("LookOrder");
+				Camera.main.SendMessage("LookOrder");
 			}
 			// The scan button shows the current scan state. Clicking it turns scanning on or off
 			// for the selected units through UnitManager.
 			if ((!(ShipSt.ActiveScan)))
 			{
-				if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Active Scan, doubles normal radar range")), "ScanOffBtn", new GUILayoutOption[]
+				if ((GUILayout.Button(new GUIContent("", "Active Scan, doubles normal radar range"), "ScanOffBtn", new GUILayoutOption[]
 					{
 					})))
 				{
@@ -557,7 +557,7 @@ public partial class ShipGUI2 : MonoBehaviour
 			}
 			else
 			{
-				if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Active Scan, doubles normal radar range")), "ScanOnBtn", new GUILayoutOption[]
+				if ((GUILayout.Button(new GUIContent("", "Active Scan, doubles normal radar range"), "ScanOnBtn", new GUILayoutOption[]
 					{
 					})))
 				{
@@ -567,30 +567,30 @@ public partial class ShipGUI2 : MonoBehaviour
 			GUILayout.EndHorizontal();
 			GUILayout.BeginHorizontal(new GUILayoutOption[]
 				{
-				GUILayout.Width((float)(spaceBetweenHorizontal))
+				GUILayout.Width(spaceBetweenHorizontal)
 				});
 			// Fire is enabled on this ship at once, and then the combat camera waits for a target
 			// to be picked.
-			if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Attack")), "AttackBtn", new GUILayoutOption[]
+			if ((GUILayout.Button(new GUIContent("", "Attack"), "AttackBtn", new GUILayoutOption[]
 				{
 				})))
 			{
-				((Component)ShipSelected).SendMessage("EnableFire");
+				ShipSelected.SendMessage("EnableFire");
 				GameObject.Find("CombatCamera").SendMessage("SetAttackOrder", true);
 			}
-			if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Hold Attack")), "HolDAttackBtn", new GUILayoutOption[]
+			if ((GUILayout.Button(new GUIContent("", "Hold Attack"), "HolDAttackBtn", new GUILayoutOption[]
 				{
 				})))
 			{
 				UnitManager.GetInstance().HoldFire();
 			}
-			if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Hack Target")), "HackBtn", new GUILayoutOption[]
+			if ((GUILayout.Button(new GUIContent("", "Hack Target"), "HackBtn", new GUILayoutOption[]
 				{
 				})))
 			{
 				GameObject.Find("CombatCamera").SendMessage("SetHackOrder", true);
 			}
-			if ((GUILayout.Button((GUIContent)(new GUIContent((string)"", "Target module")), "AttackModuleBtn", new GUILayoutOption[]
+			if ((GUILayout.Button(new GUIContent("", "Target module"), "AttackModuleBtn", new GUILayoutOption[]
 				{
 				})))
 			{
@@ -600,7 +600,7 @@ public partial class ShipGUI2 : MonoBehaviour
 			GUILayout.EndVertical();
 			if ((Event.current.type==EventType.Repaint))
 			{
-				ToolTipTextSt = (string)(GUI.tooltip);
+				ToolTipTextSt = GUI.tooltip;
 			}
 			if ((Event.current.type==EventType.Used))
 			{

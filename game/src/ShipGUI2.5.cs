@@ -213,7 +213,7 @@ public partial class ShipGUI2 : MonoBehaviour
 				// While the speed boost is active, the "on" image is drawn as a plain button and
 				// its click result is ignored, so a boost cannot be started again while one is
 				// running.
-				if (!((ShipStats)((Component)ShipSelected).GetComponent(typeof(ShipStats))).SpeedBoostBool)
+				if (!((ShipStats)ShipSelected.GetComponent(typeof(ShipStats))).SpeedBoostBool)
 				{
 					// An empty ticker gives the tooltip text without a colon. Either way a click
 					// calls SpeedBoostOn.
@@ -221,12 +221,12 @@ public partial class ShipGUI2 : MonoBehaviour
 					{
 						if (GUILayout.Button(new GUIContent(SpeedBoostButton, RuntimeServices.op_Addition("Temporary speed boost", SpeedDemonTicker)), "Button3", new GUILayoutOption[0]))
 						{
-							((ShipStats)((Component)ShipSelected).GetComponent(typeof(ShipStats))).SpeedBoostOn();
+							((ShipStats)ShipSelected.GetComponent(typeof(ShipStats))).SpeedBoostOn();
 						}
 					}
 					else if (GUILayout.Button(new GUIContent(SpeedBoostButton, RuntimeServices.op_Addition("Temporary speed boost:", SpeedDemonTicker)), "Button3", new GUILayoutOption[0]))
 					{
-						((ShipStats)((Component)ShipSelected).GetComponent(typeof(ShipStats))).SpeedBoostOn();
+						((ShipStats)ShipSelected.GetComponent(typeof(ShipStats))).SpeedBoostOn();
 					}
 				}
 				else
@@ -242,12 +242,12 @@ public partial class ShipGUI2 : MonoBehaviour
 				{
 					if (GUILayout.Button(new GUIContent(MissileBarrageOn, "Missile barrage on"), "Button3", new GUILayoutOption[0]))
 					{
-						((Component)ShipSelected).SendMessage("ToggleMissileBarrage", SendMessageOptions.DontRequireReceiver);
+						ShipSelected.SendMessage("ToggleMissileBarrage", SendMessageOptions.DontRequireReceiver);
 					}
 				}
 				else if (GUILayout.Button(new GUIContent(MissileBarrageOff, "Missile barrage off"), "Button3", new GUILayoutOption[0]))
 				{
-					((Component)ShipSelected).SendMessage("ToggleMissileBarrage", SendMessageOptions.DontRequireReceiver);
+					ShipSelected.SendMessage("ToggleMissileBarrage", SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			if (CannonFrenzy)
@@ -256,12 +256,12 @@ public partial class ShipGUI2 : MonoBehaviour
 				{
 					if (GUILayout.Button(new GUIContent(CannonFrenzyOn, "Cannon frenzy on"), "Button3", new GUILayoutOption[0]))
 					{
-						((Component)ShipSelected).SendMessage("ToggleCannonFrenzy", SendMessageOptions.DontRequireReceiver);
+						ShipSelected.SendMessage("ToggleCannonFrenzy", SendMessageOptions.DontRequireReceiver);
 					}
 				}
 				else if (GUILayout.Button(new GUIContent(CannonFrenzyOff, "Cannon frenzy off"), "Button3", new GUILayoutOption[0]))
 				{
-					((Component)ShipSelected).SendMessage("ToggleCannonFrenzy", SendMessageOptions.DontRequireReceiver);
+					ShipSelected.SendMessage("ToggleCannonFrenzy", SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			// The nuke order goes to the object tagged MainCamera, not to the ship. The camera
@@ -282,12 +282,12 @@ public partial class ShipGUI2 : MonoBehaviour
 				{
 					if (GUILayout.Button(new GUIContent(PowerLaser, "Laser boost on"), "Button3", new GUILayoutOption[0]))
 					{
-						((Component)ShipSelected).SendMessage("ToggleLaserBoost", SendMessageOptions.DontRequireReceiver);
+						ShipSelected.SendMessage("ToggleLaserBoost", SendMessageOptions.DontRequireReceiver);
 					}
 				}
 				else if (GUILayout.Button(new GUIContent(PowerLaserOff, "Laser boost off"), "Button3", new GUILayoutOption[0]))
 				{
-					((Component)ShipSelected).SendMessage("ToggleLaserBoost", SendMessageOptions.DontRequireReceiver);
+					ShipSelected.SendMessage("ToggleLaserBoost", SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			GUILayout.EndHorizontal();
@@ -340,28 +340,28 @@ public partial class ShipGUI2 : MonoBehaviour
 		}
 		GUILayout.BeginArea(CrewAndCaptainRect, string.Empty);
 		// A TemporaryTagChanger on the ship forces the static captain portrait with no button.
-		if ((bool)((TemporaryTagChanger)((Component)ShipSelected).GetComponent(typeof(TemporaryTagChanger))))
+		if ((bool)((TemporaryTagChanger)ShipSelected.GetComponent(typeof(TemporaryTagChanger))))
 		{
 			GUILayout.Label(new GUIContent(StaticCaptain, "Ship Captain"), "CaptainImage", new GUILayoutOption[0]);
 		}
 		else if ((bool)ShipSelected.Find("Ship Captain"))
 		{
-			GUILayout.Label(new GUIContent(((Captain)((Component)ShipSelected.Find("Ship Captain")).GetComponent(typeof(Captain))).BackgroundImage, "Ship Captain"), "CaptainImageBtn", new GUILayoutOption[0]);
+			GUILayout.Label(new GUIContent(((Captain)ShipSelected.Find("Ship Captain").GetComponent(typeof(Captain))).BackgroundImage, "Ship Captain"), "CaptainImageBtn", new GUILayoutOption[0]);
 			// The captain image button is drawn over the background label's rect. Opening the
 			// captain first hides the AI panel, so only one of the two panels is shown at a time.
-			if (GUI.Button(GUILayoutUtility.GetLastRect(), new GUIContent(((Captain)((Component)ShipSelected.Find("Ship Captain")).GetComponent(typeof(Captain))).Image, "Ship Captain"), "CaptainImage"))
+			if (GUI.Button(GUILayoutUtility.GetLastRect(), new GUIContent(((Captain)ShipSelected.Find("Ship Captain").GetComponent(typeof(Captain))).Image, "Ship Captain"), "CaptainImage"))
 			{
 				if ((bool)ShipSelected.Find("Ship AI"))
 				{
-					((ShipAI)((Component)ShipSelected.Find("Ship AI")).GetComponentInChildren(typeof(ShipAI))).ShowAIBool(false);
+					((ShipAI)ShipSelected.Find("Ship AI").GetComponentInChildren(typeof(ShipAI))).ShowAIBool(false);
 				}
 				if ((bool)ShipSelected.Find("Ship Captain"))
 				{
-					((Captain)((Component)ShipSelected.Find("Ship Captain")).GetComponent(typeof(Captain))).ToggleCaptain(!((Captain)((Component)ShipSelected.Find("Ship Captain")).GetComponent(typeof(Captain))).ShowCaptain);
+					((Captain)ShipSelected.Find("Ship Captain").GetComponent(typeof(Captain))).ToggleCaptain(!((Captain)ShipSelected.Find("Ship Captain").GetComponent(typeof(Captain))).ShowCaptain);
 					// Closing the captain panel also closes its perk list.
-					if (!((Captain)((Component)ShipSelected.Find("Ship Captain")).GetComponent(typeof(Captain))).ShowCaptain)
+					if (!((Captain)ShipSelected.Find("Ship Captain").GetComponent(typeof(Captain))).ShowCaptain)
 					{
-						((Component)ShipSelected.Find("Ship Captain")).SendMessage("PerkListOff", SendMessageOptions.DontRequireReceiver);
+						ShipSelected.Find("Ship Captain").SendMessage("PerkListOff", SendMessageOptions.DontRequireReceiver);
 					}
 				}
 			}
@@ -373,13 +373,13 @@ public partial class ShipGUI2 : MonoBehaviour
 			GUI.color = CrewColor;
 			// The AI button tints its image with CrewColor, and the colour is restored afterwards.
 			// Clicking it closes the captain panel before toggling the AI panel.
-			if ((bool)(ShipAI)((Component)ShipSelected.Find("Ship AI")).GetComponentInChildren(typeof(ShipAI)) && GUILayout.Button(new GUIContent(((ShipAI)((Component)ShipSelected.Find("Ship AI")).GetComponentInChildren(typeof(ShipAI))).Image, "Ship AI"), "CaptainAIBtn", new GUILayoutOption[0]))
+			if ((bool)(ShipAI)ShipSelected.Find("Ship AI").GetComponentInChildren(typeof(ShipAI)) && GUILayout.Button(new GUIContent(((ShipAI)ShipSelected.Find("Ship AI").GetComponentInChildren(typeof(ShipAI))).Image, "Ship AI"), "CaptainAIBtn", new GUILayoutOption[0]))
 			{
-				if ((bool)ShipSelected.Find("Ship Captain") && (bool)(Captain)((Component)ShipSelected.Find("Ship Captain")).GetComponent(typeof(Captain)))
+				if ((bool)ShipSelected.Find("Ship Captain") && (bool)(Captain)ShipSelected.Find("Ship Captain").GetComponent(typeof(Captain)))
 				{
-					((Captain)((Component)ShipSelected.Find("Ship Captain")).GetComponent(typeof(Captain))).ToggleCaptain(false);
+					((Captain)ShipSelected.Find("Ship Captain").GetComponent(typeof(Captain))).ToggleCaptain(false);
 				}
-				((ShipAI)((Component)ShipSelected.Find("Ship AI")).GetComponentInChildren(typeof(ShipAI))).ToggleShowAI();
+				((ShipAI)ShipSelected.Find("Ship AI").GetComponentInChildren(typeof(ShipAI))).ToggleShowAI();
 			}
 			GUI.color = oldCrewColor;
 		}

@@ -23,48 +23,48 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 	protected bool RepairModule;
 	protected bool OwnShip;
 	public UnityEngine.Rect BottomMenuSurroundRect = new UnityEngine.Rect(0,200,185,370);
-	public UnityEngine.Rect SMwindowRectExtra = new UnityEngine.Rect((float)0,(float)200,(float)185,(float)370);
-	public UnityEngine.Rect EnergyGaugeWindowRect = new UnityEngine.Rect((float)0,(float)200,(float)185,(float)370);
-	public UnityEngine.Rect ExtraMenuWindowRect = new UnityEngine.Rect((float)180,(float)240,(float)236,(float)220);
-	public UnityEngine.Rect RepairModuleRect = new UnityEngine.Rect((float)180,(float)240,(float)236,(float)220);
-	public UnityEngine.Rect RepairModuleRectInside = new UnityEngine.Rect((float)180,(float)240,(float)236,(float)220);
-	public UnityEngine.Rect GatherButtonRect = new UnityEngine.Rect((float)180,(float)240,(float)236,(float)220);
-	public UnityEngine.Rect ShipImageRect = new UnityEngine.Rect((float)180,(float)240,(float)236,(float)220);
-	public UnityEngine.Rect NewRotateRect = new UnityEngine.Rect((float)180,(float)240,(float)236,(float)220);
-	public UnityEngine.Rect HMwindowRect = new UnityEngine.Rect((float)400,(float)200,(float)200,(float)300);
-	public UnityEngine.Rect ConstwindowRect = new UnityEngine.Rect((float)200,(float)200,(float)600,(float)600);
-	public UnityEngine.Rect RotateWindowRect = new UnityEngine.Rect((float)400,(float)250,(float)200,(float)200);
-	public UnityEngine.Rect NewRotateWindowRect = new UnityEngine.Rect((float)400,(float)250,(float)200,(float)200);
-	public UnityEngine.Rect CParameterWindowRect = new UnityEngine.Rect((float)400,(float)250,(float)200,(float)220);
-	public UnityEngine.Rect AttackingRect = new UnityEngine.Rect((float)5,(float)5,(float)175,(float)300);
-	public UnityEngine.Rect AreaRect = new UnityEngine.Rect((float)0,(float)0,(float)165,(float)50);
-	public UnityEngine.Rect RotatioMenuBottomRect = new UnityEngine.Rect((float)0,(float)0,(float)100,(float)80);
-	public UnityEngine.Rect SpecialButtonssBottomRect = new UnityEngine.Rect((float)5,(float)5,(float)175,(float)80);
-	public UnityEngine.Rect WeaponModulesBottomRect = new UnityEngine.Rect((float)5,(float)5,(float)175,(float)80);
-	public UnityEngine.Rect ShipMenuBottomRect = new UnityEngine.Rect((float)5,(float)5,(float)175,(float)300);
-	public UnityEngine.Rect ShipInfoBottomRect = new UnityEngine.Rect((float)5,(float)5,(float)175,(float)300);
-	public UnityEngine.Rect constrQueueRect = new UnityEngine.Rect((float)200,(float)200,(float)200,(float)200);
-	public UnityEngine.Rect constructionListWindowRect = new UnityEngine.Rect((float)200,(float)200,(float)200,(float)200);
-	public UnityEngine.Rect ShipMenuBackG = new UnityEngine.Rect((float)5,(float)5,(float)175,(float)300);
-	public UnityEngine.Rect ThrottleRect = new UnityEngine.Rect((float)200,(float)200,(float)30,(float)200);
-	public UnityEngine.Rect ShipStanceToggleRect = new UnityEngine.Rect((float)200,(float)200,(float)30,(float)200);
-	public UnityEngine.Rect ShipArmorStrucRect = new UnityEngine.Rect((float)200,(float)200,(float)30,(float)200);
-	public UnityEngine.Rect CrewAndCaptainRect = new UnityEngine.Rect((float)200,(float)200,(float)30,(float)200);
-	public UnityEngine.Rect DataWindowRect = new UnityEngine.Rect((float)200,(float)200,(float)30,(float)200);
-	public UnityEngine.Rect ToolTipRect = new UnityEngine.Rect((float)40,(float)40,(float)200,(float)40);
-	public UnityEngine.Rect Rect1 = new UnityEngine.Rect((float)0,(float)40,(float)256,(float)175);
-	public UnityEngine.Rect Rect2 = new UnityEngine.Rect((float)256,(float)40,(float)256,(float)175);
-	public UnityEngine.Rect Rect3 = new UnityEngine.Rect((float)512,(float)40,(float)256,(float)175);
-	public UnityEngine.Rect Rect4 = new UnityEngine.Rect((float)768,(float)40,(float)256,(float)175);
+	public UnityEngine.Rect SMwindowRectExtra = new UnityEngine.Rect(0, 200, 185, 370);
+	public UnityEngine.Rect EnergyGaugeWindowRect = new UnityEngine.Rect(0, 200, 185, 370);
+	public UnityEngine.Rect ExtraMenuWindowRect = new UnityEngine.Rect(180, 240, 236, 220);
+	public UnityEngine.Rect RepairModuleRect = new UnityEngine.Rect(180, 240, 236, 220);
+	public UnityEngine.Rect RepairModuleRectInside = new UnityEngine.Rect(180, 240, 236, 220);
+	public UnityEngine.Rect GatherButtonRect = new UnityEngine.Rect(180, 240, 236, 220);
+	public UnityEngine.Rect ShipImageRect = new UnityEngine.Rect(180, 240, 236, 220);
+	public UnityEngine.Rect NewRotateRect = new UnityEngine.Rect(180, 240, 236, 220);
+	public UnityEngine.Rect HMwindowRect = new UnityEngine.Rect(400, 200, 200, 300);
+	public UnityEngine.Rect ConstwindowRect = new UnityEngine.Rect(200, 200, 600, 600);
+	public UnityEngine.Rect RotateWindowRect = new UnityEngine.Rect(400, 250, 200, 200);
+	public UnityEngine.Rect NewRotateWindowRect = new UnityEngine.Rect(400, 250, 200, 200);
+	public UnityEngine.Rect CParameterWindowRect = new UnityEngine.Rect(400, 250, 200, 220);
+	public UnityEngine.Rect AttackingRect = new UnityEngine.Rect(5, 5, 175, 300);
+	public UnityEngine.Rect AreaRect = new UnityEngine.Rect(0, 0, 165, 50);
+	public UnityEngine.Rect RotatioMenuBottomRect = new UnityEngine.Rect(0, 0, 100, 80);
+	public UnityEngine.Rect SpecialButtonssBottomRect = new UnityEngine.Rect(5, 5, 175, 80);
+	public UnityEngine.Rect WeaponModulesBottomRect = new UnityEngine.Rect(5, 5, 175, 80);
+	public UnityEngine.Rect ShipMenuBottomRect = new UnityEngine.Rect(5, 5, 175, 300);
+	public UnityEngine.Rect ShipInfoBottomRect = new UnityEngine.Rect(5, 5, 175, 300);
+	public UnityEngine.Rect constrQueueRect = new UnityEngine.Rect(200, 200, 200, 200);
+	public UnityEngine.Rect constructionListWindowRect = new UnityEngine.Rect(200, 200, 200, 200);
+	public UnityEngine.Rect ShipMenuBackG = new UnityEngine.Rect(5, 5, 175, 300);
+	public UnityEngine.Rect ThrottleRect = new UnityEngine.Rect(200, 200, 30, 200);
+	public UnityEngine.Rect ShipStanceToggleRect = new UnityEngine.Rect(200, 200, 30, 200);
+	public UnityEngine.Rect ShipArmorStrucRect = new UnityEngine.Rect(200, 200, 30, 200);
+	public UnityEngine.Rect CrewAndCaptainRect = new UnityEngine.Rect(200, 200, 30, 200);
+	public UnityEngine.Rect DataWindowRect = new UnityEngine.Rect(200, 200, 30, 200);
+	public UnityEngine.Rect ToolTipRect = new UnityEngine.Rect(40, 40, 200, 40);
+	public UnityEngine.Rect Rect1 = new UnityEngine.Rect(0, 40, 256, 175);
+	public UnityEngine.Rect Rect2 = new UnityEngine.Rect(256, 40, 256, 175);
+	public UnityEngine.Rect Rect3 = new UnityEngine.Rect(512, 40, 256, 175);
+	public UnityEngine.Rect Rect4 = new UnityEngine.Rect(768, 40, 256, 175);
 	public UnityEngine.Texture Rect1Texture;
 	public UnityEngine.Texture Rect2Texture;
 	public UnityEngine.Texture Rect3Texture;
 	public UnityEngine.Texture Rect4Texture;
 	public UnityEngine.Texture Rect5PTexture;
-	public UnityEngine.Rect Rect1Text = new UnityEngine.Rect((float)0,(float)40,(float)256,(float)175);
-	public UnityEngine.Rect Rect2Text = new UnityEngine.Rect((float)256,(float)40,(float)256,(float)175);
-	public UnityEngine.Rect Rect3Text = new UnityEngine.Rect((float)512,(float)40,(float)256,(float)175);
-	public UnityEngine.Rect Rect4Text = new UnityEngine.Rect((float)768,(float)40,(float)256,(float)175);
+	public UnityEngine.Rect Rect1Text = new UnityEngine.Rect(0, 40, 256, 175);
+	public UnityEngine.Rect Rect2Text = new UnityEngine.Rect(256, 40, 256, 175);
+	public UnityEngine.Rect Rect3Text = new UnityEngine.Rect(512, 40, 256, 175);
+	public UnityEngine.Rect Rect4Text = new UnityEngine.Rect(768, 40, 256, 175);
 	protected UnityEngine.Vector2 scrollViewVectorTM;
 	protected UnityEngine.Vector2 scrollViewVectorSAT;
 	protected UnityEngine.Vector2 scrollViewVectorHM;
@@ -87,15 +87,15 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 	public UnityEngine.Texture CriticalDamage;
 	public UnityEngine.Color ColorZero;
 	public UnityEngine.Color ColorMax;
-	public UnityEngine.Rect newArmorLocRect = new UnityEngine.Rect((float)30,(float)30,(float)30,(float)38);
-	public UnityEngine.Rect newArmorLocRectBig = new UnityEngine.Rect((float)30,(float)30,(float)93,(float)120);
-	public UnityEngine.Rect newArmorLocRectStruct = new UnityEngine.Rect((float)30,(float)30,(float)93,(float)120);
-	public UnityEngine.Rect newArmorLocRectBottom = new UnityEngine.Rect((float)30,(float)30,(float)93,(float)120);
-	public UnityEngine.Rect newArmorLocRectTop = new UnityEngine.Rect((float)30,(float)30,(float)93,(float)120);
-	public UnityEngine.Rect newArmorLocRectLeft = new UnityEngine.Rect((float)30,(float)30,(float)93,(float)120);
-	public UnityEngine.Rect newArmorLocRectRight = new UnityEngine.Rect((float)30,(float)30,(float)93,(float)120);
-	public UnityEngine.Rect newArmorLocRectFront = new UnityEngine.Rect((float)30,(float)30,(float)93,(float)120);
-	public UnityEngine.Rect newArmorLocRectBack = new UnityEngine.Rect((float)30,(float)30,(float)93,(float)120);
+	public UnityEngine.Rect newArmorLocRect = new UnityEngine.Rect(30, 30, 30, 38);
+	public UnityEngine.Rect newArmorLocRectBig = new UnityEngine.Rect(30, 30, 93, 120);
+	public UnityEngine.Rect newArmorLocRectStruct = new UnityEngine.Rect(30, 30, 93, 120);
+	public UnityEngine.Rect newArmorLocRectBottom = new UnityEngine.Rect(30, 30, 93, 120);
+	public UnityEngine.Rect newArmorLocRectTop = new UnityEngine.Rect(30, 30, 93, 120);
+	public UnityEngine.Rect newArmorLocRectLeft = new UnityEngine.Rect(30, 30, 93, 120);
+	public UnityEngine.Rect newArmorLocRectRight = new UnityEngine.Rect(30, 30, 93, 120);
+	public UnityEngine.Rect newArmorLocRectFront = new UnityEngine.Rect(30, 30, 93, 120);
+	public UnityEngine.Rect newArmorLocRectBack = new UnityEngine.Rect(30, 30, 93, 120);
 	public UnityEngine.Texture BackgroundArmor;
 	public UnityEngine.Texture newArmFront;
 	public UnityEngine.Texture newArmBack;
@@ -113,9 +113,9 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 	public UnityEngine.Rect RotationBackGrRect;
 	public UnityEngine.Rect RotationArrowRect;
 	protected float Angle;
-	public UnityEngine.Rect RepairStructIconRect = new UnityEngine.Rect((float)0,(float)0,(float)22,(float)22);
-	public UnityEngine.Rect[] RepairIconRectArr = new UnityEngine.Rect[] { new UnityEngine.Rect((float)0,(float)0,(float)20,(float)17), new UnityEngine.Rect((float)0,(float)0,(float)20,(float)17), new UnityEngine.Rect((float)0,(float)0,(float)20,(float)17), new UnityEngine.Rect((float)0,(float)0,(float)20,(float)17), new UnityEngine.Rect((float)0,(float)0,(float)20,(float)17), new UnityEngine.Rect((float)0,(float)0,(float)20,(float)17), new UnityEngine.Rect((float)0,(float)0,(float)20,(float)17), };
-	public UnityEngine.Rect RepairIconRect = new UnityEngine.Rect((float)0,(float)0,(float)22,(float)22);
+	public UnityEngine.Rect RepairStructIconRect = new UnityEngine.Rect(0, 0, 22, 22);
+	public UnityEngine.Rect[] RepairIconRectArr = new UnityEngine.Rect[] { new UnityEngine.Rect(0, 0, 20, 17), new UnityEngine.Rect(0, 0, 20, 17), new UnityEngine.Rect(0, 0, 20, 17), new UnityEngine.Rect(0, 0, 20, 17), new UnityEngine.Rect(0, 0, 20, 17), new UnityEngine.Rect(0, 0, 20, 17), new UnityEngine.Rect(0, 0, 20, 17), };
+	public UnityEngine.Rect RepairIconRect = new UnityEngine.Rect(0, 0, 22, 22);
 	public bool ShowToolTips = true;
 	public string ToolTipTextResult;
 	public UnityEngine.TextAsset[] TooltipsFiles;
@@ -140,10 +140,10 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 	protected UnityEngine.Vector2 ArmorLocOffset = UnityEngine.Vector2.zero;
 	protected bool MouseOverMe;
 	protected string ShipEnergy = string.Empty;
-	public UnityEngine.Vector2 SMoffset = new UnityEngine.Vector2((float)70,(float)-30);
-	protected UnityEngine.Vector2 ArmorRoffset = new UnityEngine.Vector2((float)180,(float)50);
-	protected UnityEngine.Vector2 Energyoffset = new UnityEngine.Vector2((float)180,(float)50);
-	public UnityEngine.Vector2 RotateOffset = new UnityEngine.Vector2((float)60,(float)60);
+	public UnityEngine.Vector2 SMoffset = new UnityEngine.Vector2(70, -30);
+	protected UnityEngine.Vector2 ArmorRoffset = new UnityEngine.Vector2(180, 50);
+	protected UnityEngine.Vector2 Energyoffset = new UnityEngine.Vector2(180, 50);
+	public UnityEngine.Vector2 RotateOffset = new UnityEngine.Vector2(60, 60);
 	public bool Constructor;
 	public bool HasTorpedoLauncher;
 	public bool HasCannon;
@@ -183,8 +183,8 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 	public bool WindowResizing;
 	public bool WindowMinimized = true;
 	public float tParam;
-	public UnityEngine.Rect MinimizedwindowRect = new UnityEngine.Rect((float)0,(float)0,(float)0,(float)0);
-	public UnityEngine.Rect MaxiMizedwindowRect = new UnityEngine.Rect((float)0,(float)0,(float)0,(float)0);
+	public UnityEngine.Rect MinimizedwindowRect = new UnityEngine.Rect(0, 0, 0, 0);
+	public UnityEngine.Rect MaxiMizedwindowRect = new UnityEngine.Rect(0, 0, 0, 0);
 	public float MinimizeSpeed = 1;
 	protected StoredDialogs StoredD;
 	protected NotifierScript NotifierS;
@@ -215,9 +215,9 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 	protected bool RenameShip;
 	protected bool ScanOrder;
 	protected bool TorpedoHoldBool;
-	protected int spaceBetween = (int)25;
+	protected int spaceBetween = 25;
 	protected int spaceBox;
-	protected int spaceBetweenHorizontal = (int)1;
+	protected int spaceBetweenHorizontal = 1;
 	public UnityEngine.Texture ConstructImg;
 	public UnityEngine.GUISkin ConstructGUI;
 	public UnityEngine.GUISkin ConstructQueueGUI;
@@ -243,7 +243,7 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 	public UnityEngine.Color CrewColor;
 	protected UnityEngine.Color oldCrewColor;
 	public UnityEngine.Texture StaticCaptain;
-	public UnityEngine.Rect EnergyOverlay = new UnityEngine.Rect((float)0,(float)0,(float)16,(float)104);
+	public UnityEngine.Rect EnergyOverlay = new UnityEngine.Rect(0, 0, 16, 104);
 	public UnityEngine.Color EnergyColorZero;
 	public UnityEngine.Color EnergyColorMax;
 	public float EnergyProgress;
@@ -264,17 +264,17 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 	public int UpClicked;
 	public int ModuleCMod = 7;
 	public float progress;
-	public UnityEngine.Vector2 pos = new UnityEngine.Vector2((float)20,(float)40);
-	public UnityEngine.Vector2 size = new UnityEngine.Vector2((float)60,(float)20);
+	public UnityEngine.Vector2 pos = new UnityEngine.Vector2(20, 40);
+	public UnityEngine.Vector2 size = new UnityEngine.Vector2(60, 20);
 	public UnityEngine.Texture2D progressBarEmpty;
 	public UnityEngine.Texture2D progressBarFull;
 	public UnityEngine.Texture2D progressBarTop;
-	public UnityEngine.Rect lastRect = new UnityEngine.Rect((float)0,(float)0,(float)0,(float)0);
-	public UnityEngine.Vector2 lastRectMod = new UnityEngine.Vector2((float)0,(float)7);
-	public UnityEngine.Vector2 lastRectMod2 = new UnityEngine.Vector2((float)0,(float)7);
+	public UnityEngine.Rect lastRect = new UnityEngine.Rect(0, 0, 0, 0);
+	public UnityEngine.Vector2 lastRectMod = new UnityEngine.Vector2(0, 7);
+	public UnityEngine.Vector2 lastRectMod2 = new UnityEngine.Vector2(0, 7);
 	public float SliderLengthEnergy = 60;
-	public UnityEngine.Vector2 sizeEnergy = new UnityEngine.Vector2((float)100,(float)15);
-	public UnityEngine.Vector2 sizeEnergy2 = new UnityEngine.Vector2((float)100,(float)15);
+	public UnityEngine.Vector2 sizeEnergy = new UnityEngine.Vector2(100, 15);
+	public UnityEngine.Vector2 sizeEnergy2 = new UnityEngine.Vector2(100, 15);
 	protected int SpAttackRange;
 	protected int SpSeekTargetDistance;
 	public Type Priorty1;
@@ -341,7 +341,7 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 		// Rect4's position but is fixed at 300 high, and the minimized state is Rect4 exactly as
 		// laid out.
 		MaxiMizedwindowRect = Rect4;
-		MaxiMizedwindowRect.height = (float)300;
+		MaxiMizedwindowRect.height = 300;
 		MinimizedwindowRect = Rect4;
 		// The special buttons are right-aligned to Rect2 and sit 1 pixel above its text area.
 		// Moving Rect2 therefore moves them too.
@@ -382,7 +382,7 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 		if (!WindowMinimized)
 		{
 			// Resets the resize interpolation so the next maximize starts from the beginning.
-			tParam = (float)0;
+			tParam = 0;
 			WindowResizing = false;
 			WindowMinimized = true;
 			// StoredD is optional, because Start assigns it only when DialogManagerGC exists.
@@ -421,9 +421,9 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 		InputC = (CameraClickLookAt2)UnityEngine.Camera.main.GetComponent(typeof(CameraClickLookAt2));
 		// Loopy starts after 1 second and then repeats every 0.1 seconds. CheckDialog runs
 		// immediately and then every 10 seconds.
-		InvokeRepeating("Loopy", (float)1, (float)0.1);
+		InvokeRepeating("Loopy", 1, (float)0.1);
 		DroneSkin = UnityEngine.Resources.Load("GUI/DroneSkin") as UnityEngine.GUISkin;
-		InvokeRepeating("CheckDialog", (float)0, (float)10);
+		InvokeRepeating("CheckDialog", 0, 10);
 		if (ShipSelected)
 		{
 			Carg = (ShipCargo)ShipSelected.GetComponent(typeof(ShipCargo));
@@ -446,8 +446,8 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 		float b;
 		float c;
 
-		a = (float)0;
-		b = (float)0;
+		a = 0;
+		b = 0;
 		c = BottomMenuSurroundRect.y;
 		// Screen.width / 2 is integer division before the float half-width is subtracted. Example:
 		// a 1920 screen and width 185 give 960 - 92.5 = 867.5.

@@ -93,7 +93,7 @@ public class ShipMaterials : MonoBehaviour
   /// </summary>
   public virtual Material[] GetWreckageMaterials(MeshC val)
   {
-    return val != MeshC.Pirates ? (val != MeshC.TAStation ? (val != MeshC.TerranAlliance ? (val != MeshC.TradeStation ? (val != MeshC.CeresShips ? (val != MeshC.WarpGate ? (val != MeshC.Weapons ? (val != MeshC.Cargo ? (val != MeshC.Drone ? (val != MeshC.Habitat ? (val != MeshC.Hydra ? (val != MeshC.Martian ? (val != MeshC.Mining ? (val != MeshC.Misc ? (val != MeshC.Monster ? (val != MeshC.MilitaryStation ? (Material[]) null : this.WMilitaryStation) : this.WMonster) : this.WMisc) : this.WMining) : this.WMartian) : this.WHydra) : this.WHabitat) : this.WDrone) : this.WCargo) : this.WWeapons) : this.WWarpGate) : this.WCeresShips) : this.WTradeStation) : this.WTerranAlliance) : this.WTAStation) : this.WPirates;
+    return val != MeshC.Pirates ? (val != MeshC.TAStation ? (val != MeshC.TerranAlliance ? (val != MeshC.TradeStation ? (val != MeshC.CeresShips ? (val != MeshC.WarpGate ? (val != MeshC.Weapons ? (val != MeshC.Cargo ? (val != MeshC.Drone ? (val != MeshC.Habitat ? (val != MeshC.Hydra ? (val != MeshC.Martian ? (val != MeshC.Mining ? (val != MeshC.Misc ? (val != MeshC.Monster ? (val != MeshC.MilitaryStation ? null : this.WMilitaryStation) : this.WMonster) : this.WMisc) : this.WMining) : this.WMartian) : this.WHydra) : this.WHabitat) : this.WDrone) : this.WCargo) : this.WWeapons) : this.WWarpGate) : this.WCeresShips) : this.WTradeStation) : this.WTerranAlliance) : this.WTAStation) : this.WPirates;
   }
 
   /// <summary>
@@ -101,7 +101,7 @@ public class ShipMaterials : MonoBehaviour
   /// </summary>
   public virtual Material[] GetMaterials(MeshC val)
   {
-    return val != MeshC.Pirates ? (val != MeshC.TAStation ? (val != MeshC.TerranAlliance ? (val != MeshC.TradeStation ? (val != MeshC.CeresShips ? (val != MeshC.WarpGate ? (val != MeshC.Weapons ? (val != MeshC.Cargo ? (val != MeshC.Drone ? (val != MeshC.Habitat ? (val != MeshC.Hydra ? (val != MeshC.Martian ? (val != MeshC.Mining ? (val != MeshC.Misc ? (val != MeshC.Monster ? (val != MeshC.MilitaryStation ? (Material[]) null : this.MilitaryStation) : this.Monster) : this.Misc) : this.Mining) : this.Martian) : this.Hydra) : this.Habitat) : this.Drone) : this.Cargo) : this.Weapons) : this.WarpGate) : this.CeresShips) : this.TradeStation) : this.TerranAlliance) : this.TAStation) : this.Pirates;
+    return val != MeshC.Pirates ? (val != MeshC.TAStation ? (val != MeshC.TerranAlliance ? (val != MeshC.TradeStation ? (val != MeshC.CeresShips ? (val != MeshC.WarpGate ? (val != MeshC.Weapons ? (val != MeshC.Cargo ? (val != MeshC.Drone ? (val != MeshC.Habitat ? (val != MeshC.Hydra ? (val != MeshC.Martian ? (val != MeshC.Mining ? (val != MeshC.Misc ? (val != MeshC.Monster ? (val != MeshC.MilitaryStation ? null : this.MilitaryStation) : this.Monster) : this.Misc) : this.Mining) : this.Martian) : this.Hydra) : this.Habitat) : this.Drone) : this.Cargo) : this.Weapons) : this.WarpGate) : this.CeresShips) : this.TradeStation) : this.TerranAlliance) : this.TAStation) : this.Pirates;
   }
 
   public virtual void Main()

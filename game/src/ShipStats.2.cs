@@ -40,7 +40,7 @@ public partial class ShipStats : MonoBehaviour
 			{
 				ArmorMod = ArmorMod * (System.Convert.ToSingle(CeresData.GetArmorData()) * 1f / 100f);
 			}
-			var enumerator = ArmorSlots.GetEnumerator() as IEnumerator;
+			var enumerator = ArmorSlots.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
 				Transform module = (Transform)enumerator.Current;
@@ -94,7 +94,7 @@ public partial class ShipStats : MonoBehaviour
 			{
 				ArmorMod = ArmorMod * (System.Convert.ToSingle(CeresData.GetArmorData()) * 1f / 100f);
 			}
-			var enumerator = ArmorSlots.GetEnumerator() as IEnumerator;
+			var enumerator = ArmorSlots.GetEnumerator();
 			while (enumerator.MoveNext())
 			{
 				Transform module = (Transform)enumerator.Current;
@@ -188,7 +188,7 @@ public partial class ShipStats : MonoBehaviour
 			DamageNotifier = (GameObject)Instantiate(DamageNotifierFab, transform.position, Quaternion.identity);
 			DamageNotifier.SendMessage("Display", Damage);
 		}
-		if (((UnityEngine.Component)transform).tag == "Player")
+		if (transform.tag == "Player")
 		{
 			Damage = (int)(Damage * GameSettings.GetInstance().GlobalDamageMod);
 		}
@@ -208,7 +208,7 @@ public partial class ShipStats : MonoBehaviour
 			DamageNotifier = (GameObject)Instantiate(DamageNotifierFab, transform.position, Quaternion.identity);
 			DamageNotifier.SendMessage("Display", dmg);
 		}
-		if (((UnityEngine.Component)transform).tag == "Player")
+		if (transform.tag == "Player")
 		{
 			dmg = (int)(dmg * GameSettings.GetInstance().GlobalDamageMod);
 		}
@@ -219,7 +219,7 @@ public partial class ShipStats : MonoBehaviour
 			int tmp = DamageArmor(i, dmg, 2);
 			if (tmp > 0)
 			{
-				if (HitPoints - tmp < 0 && ((UnityEngine.Component)transform).tag == "Player")
+				if (HitPoints - tmp < 0 && transform.tag == "Player")
 				{
 					if (GameObject.Find("SteamStuff") != null)
 					{
@@ -233,7 +233,7 @@ public partial class ShipStats : MonoBehaviour
 	
 	public virtual void ApplyCloudDamage(int dmg)
 	{
-		if (((UnityEngine.Component)transform).tag == "Player")
+		if (transform.tag == "Player")
 		{
 			dmg = (int)(dmg * GameSettings.GetInstance().GlobalDamageMod);
 		}
@@ -247,7 +247,7 @@ public partial class ShipStats : MonoBehaviour
 			int tmp = DamageArmor(i, dmg, 4);
 			if (tmp > 0)
 			{
-				if (HitPoints - tmp < 0 && ((UnityEngine.Component)transform).tag == "Player")
+				if (HitPoints - tmp < 0 && transform.tag == "Player")
 				{
 					if (GameObject.Find("SteamStuff") != null)
 					{
@@ -266,7 +266,7 @@ public partial class ShipStats : MonoBehaviour
 			DamageNotifier = (GameObject)Instantiate(DamageNotifierFab, transform.position, Quaternion.identity);
 			DamageNotifier.SendMessage("Display", dmg);
 		}
-		if (((UnityEngine.Component)transform).tag == "Player")
+		if (transform.tag == "Player")
 		{
 			dmg = (int)(dmg * GameSettings.GetInstance().GlobalDamageMod);
 		}
@@ -275,7 +275,7 @@ public partial class ShipStats : MonoBehaviour
 			int tmp = DamageArmor(i, dmg, 0);
 			if (tmp > 0)
 			{
-				if (HitPoints - tmp < 0 && ((UnityEngine.Component)transform).tag == "Player")
+				if (HitPoints - tmp < 0 && transform.tag == "Player")
 				{
 					if (GameObject.Find("SteamStuff") != null)
 					{
@@ -439,7 +439,7 @@ public partial class ShipStats : MonoBehaviour
 			print(transform.name + " DA: " + DamageArray);
 		}
 		int Damage = RuntimeServices.UnboxInt32(DamageArray[0]);
-		if (((UnityEngine.Component)transform).tag == "Player")
+		if (transform.tag == "Player")
 		{
 			Damage = (int)(Damage * GameSettings.GetInstance().GlobalDamageMod);
 			if (RuntimeServices.ToBool(DamageArray[1])
@@ -463,7 +463,7 @@ public partial class ShipStats : MonoBehaviour
 		}
 
 		if (RuntimeServices.ToBool(DamageArray[1])
-			&& !RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(DamageArray[1], "tag"), ((UnityEngine.Component)transform).tag))
+			&& !RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(DamageArray[1], "tag"), transform.tag))
 		{
 			UnderAttackFrom = (Transform)DamageArray[1];
 		}
@@ -568,42 +568,42 @@ public partial class ShipStats : MonoBehaviour
 		
 		if (UnderAttackFrom)
 		{
-			if (((UnityEngine.Component)UnderAttackFrom).tag == "Player")
+			if (UnderAttackFrom.tag == "Player")
 			{
 				DamageByFaction[0] += Damage;
-				Vector3 LineOfFire = (Vector3)(UnderAttackFrom.position - MyTransform.position);
+				Vector3 LineOfFire = UnderAttackFrom.position - MyTransform.position;
 				float magnitude = LineOfFire.magnitude;
 				Vector3 normalized = LineOfFire / magnitude;
-				StartCoroutine(((SpaceShip)((UnityEngine.Component)transform).GetComponent(typeof(SpaceShip))).BeingAttackedFromDirection(normalized));
+				StartCoroutine(((SpaceShip)transform.GetComponent(typeof(SpaceShip))).BeingAttackedFromDirection(normalized));
 			}
-			if (((UnityEngine.Component)UnderAttackFrom).tag == "Terran Alliance")
+			if (UnderAttackFrom.tag == "Terran Alliance")
 			{
 				DamageByFaction[1] += Damage;
 			}
-			if (((UnityEngine.Component)UnderAttackFrom).tag == "Pirates")
+			if (UnderAttackFrom.tag == "Pirates")
 			{
 				DamageByFaction[2] += Damage;
 			}
-			if (((UnityEngine.Component)UnderAttackFrom).tag == "New Mars")
+			if (UnderAttackFrom.tag == "New Mars")
 			{
 				DamageByFaction[3] += Damage;
 			}
-			if (((UnityEngine.Component)UnderAttackFrom).tag == "Hydra")
+			if (UnderAttackFrom.tag == "Hydra")
 			{
 				DamageByFaction[4] += Damage;
 			}
-			if (((UnityEngine.Component)UnderAttackFrom).tag == "Independent")
+			if (UnderAttackFrom.tag == "Independent")
 			{
 				DamageByFaction[5] += Damage;
 			}
-			if (((UnityEngine.Component)UnderAttackFrom).tag == "Civilian")
+			if (UnderAttackFrom.tag == "Civilian")
 			{
 				DamageByFaction[6] += Damage;
 			}
 			TotalRecievedDamage += Damage;
-			if ((bool)((SaveGameID)((UnityEngine.Component)UnderAttackFrom).GetComponent(typeof(SaveGameID))))
+			if ((bool)((SaveGameID)UnderAttackFrom.GetComponent(typeof(SaveGameID))))
 			{
-				int uid = ((SaveGameID)((UnityEngine.Component)UnderAttackFrom).GetComponent(typeof(SaveGameID))).SaveGID;
+				int uid = ((SaveGameID)UnderAttackFrom.GetComponent(typeof(SaveGameID))).SaveGID;
 				int i = 0;
 				// The attacker's row gets the damage; a new attacker takes the first empty row.
 				while (i < 100)
@@ -641,7 +641,7 @@ public partial class ShipStats : MonoBehaviour
 		{
 			// This is integer division, so e.g. 200 hull plus 40 armour against 60 damage gives
 			// 240 / 60 / 2 = 2.
-			DamageC.DamageAppliedToSystems((float)((HitPoints + TotalArmor[dir]) / Damage / 2));
+			DamageC.DamageAppliedToSystems((HitPoints + TotalArmor[dir]) / Damage / 2);
 		}
 		if (RuntimeServices.ToBool(DamageArray[3]))
 		{
@@ -704,7 +704,7 @@ public partial class ShipStats : MonoBehaviour
 				SetHitpoints(GetHitpoints() - Damage);
 				// The check subtracts damage a second time after hitpoints were set, so it fires
 				// when the remaining hull is below this hit's damage.
-				if (GetHitpoints() - Damage < 0 && ((UnityEngine.Component)MyTransform).tag == "Player"
+				if (GetHitpoints() - Damage < 0 && MyTransform.tag == "Player"
 					&& RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(DamageArray[1], "tag"), "Monster")
 					&& GameObject.Find("SteamStuff") != null)
 				{

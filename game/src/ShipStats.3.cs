@@ -20,7 +20,7 @@ public partial class ShipStats : MonoBehaviour
                 if (!RuntimeServices.EqualityOperator(StructureModules[a], null))
                 {
                     // List entries are untyped, so they are coerced to Transform before use.
-                    object b1 = (object)StructureModules[a]; if (!(b1 is Transform)) b1 = (object)Boo.Lang.Runtime.RuntimeServices.Coerce(b1, typeof(Transform)); Transform b = (Transform)b1;
+                    object b1 = StructureModules[a]; if (!(b1 is Transform)) b1 = Boo.Lang.Runtime.RuntimeServices.Coerce(b1, typeof(Transform)); Transform b = (Transform)b1;
 
                     int c = ((Structure)b.GetComponent(typeof(Structure))).StructureIncrease;
 
@@ -42,8 +42,8 @@ public partial class ShipStats : MonoBehaviour
                     {
                         // The module leaves the list and its object is destroyed in the same step,
                         // so later passes never meet it.
-                        StructureModules.Remove((object)b);
-                        UnityEngine.Object.Destroy((UnityEngine.Object)b.gameObject);
+                        StructureModules.Remove(b);
+                        UnityEngine.Object.Destroy(b.gameObject);
                         a--;
                     }
                 }
@@ -70,7 +70,7 @@ public partial class ShipStats : MonoBehaviour
             {
                 if (!RuntimeServices.EqualityOperator(StructureModules[a], null))
                 {
-                    object b1 = (object)StructureModules[a]; if (!(b1 is Transform)) b1 = (object)Boo.Lang.Runtime.RuntimeServices.Coerce(b1, typeof(Transform)); Transform b = (Transform)b1;
+                    object b1 = StructureModules[a]; if (!(b1 is Transform)) b1 = Boo.Lang.Runtime.RuntimeServices.Coerce(b1, typeof(Transform)); Transform b = (Transform)b1;
 
                     int c = ((Structure)b.GetComponent(typeof(Structure))).StructureIncrease;
 
@@ -137,7 +137,7 @@ public partial class ShipStats : MonoBehaviour
                     {
                         // The call goes by name through the UnityScript runtime, and its result is
                         // unboxed as the new remaining damage.
-                        Damage = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke((object)ArmorSlots.GetChild(0).GetChild(0).GetComponent("Armor"), "DamageArmor", new object[] { Damage, armor, damageType }, typeof(MonoBehaviour)));
+                        Damage = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke(ArmorSlots.GetChild(0).GetChild(0).GetComponent("Armor"), "DamageArmor", new object[] { Damage, armor, damageType }, typeof(MonoBehaviour)));
 
                         if (Damage == 0)
                         {
@@ -151,7 +151,7 @@ public partial class ShipStats : MonoBehaviour
 
                     if (numberOfArmorSlots > 1 && Damage > 0 && (bool)ArmorSlots.GetChild(1) && ArmorSlots.GetChild(1).childCount > 0)
                     {
-                        Damage = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke((object)ArmorSlots.GetChild(1).GetChild(0).GetComponent("Armor"), "DamageArmor", new object[] { Damage, armor, damageType }, typeof(MonoBehaviour)));
+                        Damage = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke(ArmorSlots.GetChild(1).GetChild(0).GetComponent("Armor"), "DamageArmor", new object[] { Damage, armor, damageType }, typeof(MonoBehaviour)));
 
                         if (Damage == 0)
                         {
@@ -165,7 +165,7 @@ public partial class ShipStats : MonoBehaviour
 
                     if (numberOfArmorSlots > 2 && Damage > 0 && (bool)ArmorSlots.GetChild(2) && ArmorSlots.GetChild(2).childCount > 0)
                     {
-                        Damage = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke((object)ArmorSlots.GetChild(2).GetChild(0).GetComponent("Armor"), "DamageArmor", new object[] { Damage, armor, damageType }, typeof(MonoBehaviour)));
+                        Damage = RuntimeServices.UnboxInt32(UnityRuntimeServices.Invoke(ArmorSlots.GetChild(2).GetChild(0).GetComponent("Armor"), "DamageArmor", new object[] { Damage, armor, damageType }, typeof(MonoBehaviour)));
 
                         if (Damage == 0)
                         {
@@ -288,7 +288,7 @@ public partial class ShipStats : MonoBehaviour
 
             while (b.MoveNext())
             {
-                object b1 = (object)b.Current; if (!(b1 is Transform)) b1 = (object)Boo.Lang.Runtime.RuntimeServices.Coerce(b1, typeof(Transform)); Transform c = (Transform)b1;
+                object b1 = b.Current; if (!(b1 is Transform)) b1 = Boo.Lang.Runtime.RuntimeServices.Coerce(b1, typeof(Transform)); Transform c = (Transform)b1;
 
                 ModMaxStructure += ((Structure)c.GetComponent(typeof(Structure))).MaxStructureIncrease;
                 UnityRuntimeServices.Update(b, c);
@@ -588,10 +588,10 @@ public partial class ShipStats : MonoBehaviour
         {
             object module = modules.Current;
 
-            UnityRuntimeServices.Invoke((object)UnityRuntimeServices.GetProperty(module, "gameObject"), "SetActive", new object[] { true }, typeof(MonoBehaviour));
+            UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(module, "gameObject"), "SetActive", new object[] { true }, typeof(MonoBehaviour));
             UnityRuntimeServices.Update(modules, module);
 
-            UnityRuntimeServices.Invoke((object)module, "SendMessage", new object[] { "Start" }, typeof(MonoBehaviour));
+            UnityRuntimeServices.Invoke(module, "SendMessage", new object[] { "Start" }, typeof(MonoBehaviour));
             UnityRuntimeServices.Update(modules, module);
         }
 
@@ -612,7 +612,7 @@ public partial class ShipStats : MonoBehaviour
         {
             object module = modules.Current;
 
-            UnityRuntimeServices.Invoke((object)UnityRuntimeServices.GetProperty(module, "gameObject"), "SetActive", new object[] { false }, typeof(MonoBehaviour));
+            UnityRuntimeServices.Invoke(UnityRuntimeServices.GetProperty(module, "gameObject"), "SetActive", new object[] { false }, typeof(MonoBehaviour));
             UnityRuntimeServices.Update(modules, module);
         }
 

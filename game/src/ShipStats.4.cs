@@ -167,7 +167,7 @@ public partial class ShipStats : MonoBehaviour {
 							// travel makes engines draw 2.5 times as much, for example -10 becomes
 							// -25.
 							if (Energy > 0) TotalEnergyProvidedPerInterval = TotalEnergyProvidedPerInterval + Energy;
-							else if (LongDistanceTravelBoost && ModuleB.ModuleType == ModuleTyp.Engine) TotalEnergyDemand = (int)((float)TotalEnergyDemand + ((float)Energy*2.5f));
+							else if (LongDistanceTravelBoost && ModuleB.ModuleType == ModuleTyp.Engine) TotalEnergyDemand = (int)(TotalEnergyDemand + (Energy * 2.5f));
 							else TotalEnergyDemand = TotalEnergyDemand + Energy;
 							
 							ActiveEnergyCost = ActiveEnergyCost + System.Convert.ToInt32(ModuleB.ModuleDataArray[(int)ModuleBase.ModuleInfo.ActiveEnergyCost]);
@@ -420,7 +420,7 @@ public partial class ShipStats : MonoBehaviour {
 			topVelocity = (((addedForce.magnitude / rigidbody.drag) - (Time.fixedDeltaTime * addedForce.magnitude)) / rigidbody.mass);
 
 			if (SpeedBoostBool) Speed = (int)(Speed*3f);
-			if (LongDistanceTravelBoost) Speed = (int)(Speed*5);
+			if (LongDistanceTravelBoost) Speed = Speed * 5;
 			
 
 			// Every ship has a base signature of 10 plus its modifier, and heavier ships also add

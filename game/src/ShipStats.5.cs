@@ -287,7 +287,7 @@ public partial class ShipStats : MonoBehaviour
 		}
 		// Damage is damageConstant times (speed + own mass / 10), truncated to int. For example,
 		// constant 2, speed 10 and mass 50 give 2 * (10 + 5) = 30.
-		num = (int)((float)this.damageConstant * (num2 + this.rigidbody.mass / 10f));
+		num = (int)(damageConstant * (num2 + this.rigidbody.mass / 10f));
 		ContactPoint contactPoint = col.contacts[0];
 		Vector3 point = contactPoint.point;
 		Vector3 normal = contactPoint.normal;
@@ -297,7 +297,7 @@ public partial class ShipStats : MonoBehaviour
 		if ((bool)this.Perks && this.Perks.MaterialExpertBool)
 		{
 			// The perk subtracts a flat amount, which can push damage to zero or below.
-			num = (int)((float)num - PerkHandler.PerkBonusString[0]);
+			num = (int)(num - PerkHandler.PerkBonusString[0]);
 		}
 		int num3 = 0;
 		int num4 = -1;
@@ -357,7 +357,7 @@ public partial class ShipStats : MonoBehaviour
 		// 5.
 		if ((bool)this.DamageC && num != 0 && num4 != -1)
 		{
-			this.DamageC.DamageAppliedToSystems((float)((this.HitPoints + this.TotalArmor[num4]) / num));
+			this.DamageC.DamageAppliedToSystems((this.HitPoints + this.TotalArmor[num4]) / num);
 		}
 		// Armor absorbs damage first. Only the remainder reaches modules, then structure modules,
 		// then the hull.

@@ -38,14 +38,14 @@ public partial class ShipStats : MonoBehaviour
                 this.evq = 100;
                 // The AI reference is resolved lazily from the "Ship AI" child because it may not
                 // exist when this component starts; it is cached once found.
-                if (!(UnityEngine.Object)this.evx.ShipA && (UnityEngine.Object)((Component)this.evx).transform.Find("Ship AI"))
-                    this.evx.ShipA = (ShipAI)((Component)((Component)this.evx).transform.Find("Ship AI")).GetComponentInChildren(typeof(ShipAI));
+                if (!evx.ShipA && evx.transform.Find("Ship AI"))
+                    this.evx.ShipA = (ShipAI)evx.transform.Find("Ship AI").GetComponentInChildren(typeof(ShipAI));
                 this.evs = 0;
                 // Auto-repair is taken from the global manager only for CeresAI ships; otherwise
                 // evr stays false and no repair is applied.
-                if ((UnityEngine.Object)this.evx.ShipA && this.evx.ShipA.CeresAI)
+                if (evx.ShipA && this.evx.ShipA.CeresAI)
                     this.evr = CeresAIManager.GetInstance().AutoArmorRepair;
-                if ((UnityEngine.Object)this.evx.ArmorSlots)
+                if (evx.ArmorSlots)
                 {
                     this.evv = UnityRuntimeServices.GetEnumerator(this.evx.ArmorSlots);
                     while (this.evv.MoveNext())
@@ -56,9 +56,9 @@ public partial class ShipStats : MonoBehaviour
                         this.evt = (Transform)current;
                         // Only the first child of each slot is read; a slot with no children or
                         // without an Armor component adds nothing to either total.
-                        if (this.evt.childCount > 0 && (UnityEngine.Object)((Component)this.evt.GetChild(0)).GetComponent("Armor"))
+                        if (this.evt.childCount > 0 && this.evt.GetChild(0).GetComponent("Armor"))
                         {
-                            this.evp = (Armor)((Component)this.evt.GetChild(0)).GetComponent("Armor");
+                            this.evp = (Armor)this.evt.GetChild(0).GetComponent("Armor");
                             UnityRuntimeServices.Update(this.evv, this.evt);
                             this.evu = 0;
                             for (; this.evu < 6; this.evu++)
@@ -82,13 +82,13 @@ public partial class ShipStats : MonoBehaviour
                 // Hit points are rebuilt from OriginalMaxHitpoints each pass so the skill
                 // multipliers do not compound. A skill of 120 and SkillValues[9] of 10 give 1000 *
                 // 120 / 100 * 1.1 = 1320.
-                if ((UnityEngine.Object)this.evx.Capt && (UnityEngine.Object)this.evx.ShipA)
+                if (evx.Capt && evx.ShipA)
                     this.evx.MaxHitpoints = (int)(this.evx.OriginalMaxHitpoints *
                                                   this.evx.Capt.GetSkill("StructuralEngineer") / 100 *
                                                   (1 + this.evx.ShipA.SkillValues[9] / 100));
                 // The perk bonus is applied after the skill scaling, so it multiplies the already
                 // boosted value.
-                if ((UnityEngine.Object)this.evx.Perks)
+                if (evx.Perks)
                     this.evx.MaxHitpoints =
                         (int)(this.evx.MaxHitpoints * (1f + PerkHandler.PerkBonusString[14]));
                 this.evx.perc = 0;
@@ -213,11 +213,11 @@ public partial class ShipStats : MonoBehaviour
                 this.count = this.modules.Length;
                 for (; this.index < this.count; this.index++)
                     if (((Transform)this.modules[this.index]).childCount > 0 &&
-                        (UnityEngine.Object)(ModuleBase)this.modules[this.index].gameObject
+                        (ModuleBase)this.modules[this.index].gameObject
                             .GetComponentInChildren(typeof(ModuleBase)))
                     {
-                        this.owner.moduleC = ((Component)this.modules[this.index]
-                            .gameObject.GetComponentInChildren(typeof(ModuleBase))).transform;
+                        this.owner.moduleC = this.modules[this.index]
+                            .gameObject.GetComponentInChildren(typeof(ModuleBase)).transform;
                         if (((ModuleBase)this.owner.moduleC
                             .GetComponent(typeof(ModuleBase))).ModuleType != ModuleTyp.Structure)
                         {
@@ -298,12 +298,12 @@ public partial class ShipStats : MonoBehaviour
                 if (Time.realtimeSinceStartup < this.startTime + 0.5f)
                     return this.YieldDefault(2);
 
-                if ((UnityEngine.Object)this.owner.MyTransform.Find("ExteriorModules"))
+                if (this.owner.MyTransform.Find("ExteriorModules"))
                     this.owner.ExteriorModulePL = this.owner.MyTransform.Find("ExteriorModules");
-                if ((UnityEngine.Object)this.owner.MyTransform.Find("InteriorModules"))
+                if (this.owner.MyTransform.Find("InteriorModules"))
                     this.owner.InteriorModulePL = this.owner.MyTransform.Find("InteriorModules");
                 this.childIndex = 0;
-                if ((UnityEngine.Object)this.owner.ExteriorModulePL)
+                if (owner.ExteriorModulePL)
                 {
                     this.owner.Exterior = new Component[this.owner.ExteriorModulePL.childCount];
                     this.childIndex = 0;
@@ -311,7 +311,7 @@ public partial class ShipStats : MonoBehaviour
                         this.owner.Exterior[this.childIndex] = this.owner.ExteriorModulePL.GetChild(this.childIndex);
                 }
 
-                if ((UnityEngine.Object)this.owner.InteriorModulePL)
+                if (owner.InteriorModulePL)
                 {
                     this.owner.Interior = new Component[this.owner.InteriorModulePL.childCount];
                     this.childIndex = 0;
@@ -321,8 +321,8 @@ public partial class ShipStats : MonoBehaviour
 
                 // Modules is rebuilt only when both containers exist; otherwise the previous
                 // Modules array is kept as is.
-                if ((UnityEngine.Object)this.owner.InteriorModulePL &&
-                    (UnityEngine.Object)this.owner.ExteriorModulePL)
+                if (owner.InteriorModulePL &&
+                    owner.ExteriorModulePL)
                     this.owner.Modules =
                         (Component[])RuntimeServices.AddArrays(typeof(Component), this.owner.Exterior,
                             this.owner.Interior);
@@ -338,13 +338,13 @@ public partial class ShipStats : MonoBehaviour
                     // reported and skipped without stopping the rest from being gathered.
                     try
                     {
-                        if ((UnityEngine.Object)(Transform)this.modules[this.index] &&
-                            (UnityEngine.Object)(ModuleBase)this.modules[this.index]
+                        if ((Transform)this.modules[this.index] &&
+                            (ModuleBase)this.modules[this.index]
                                 .gameObject.GetComponentInChildren(typeof(ModuleBase)))
                         {
                             this.owner.moduleC =
-                                ((Component)this.modules[this.index].gameObject
-                                    .GetComponentInChildren(typeof(ModuleBase))).transform;
+                                this.modules[this.index].gameObject
+                                    .GetComponentInChildren(typeof(ModuleBase)).transform;
                             if (((ModuleBase)this.owner.moduleC
                                 .GetComponent(typeof(ModuleBase))).ModuleType != ModuleTyp.Structure)
                             {

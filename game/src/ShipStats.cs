@@ -228,14 +228,14 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
         // ShipType values above 5 set the angular drag to the numeric type value itself, so type 8
         // gets an angular drag of 8.
         if (UnityScript.Lang.UnityBuiltins.parseInt(((int)(this.ShipType))) > 5) {
-            ((UnityEngine.Component)(this)).rigidbody.angularDrag = UnityScript.Lang.UnityBuiltins.parseInt(((int)(this.ShipType)));
+            this.rigidbody.angularDrag = UnityScript.Lang.UnityBuiltins.parseInt(((int)(this.ShipType)));
         }
-        this.MyTransform = ((UnityEngine.Component)(this)).transform;
-        this.ShipTypeString = ((System.Enum)(this.ShipType)).ToString();
+        this.MyTransform = this.transform;
+        this.ShipTypeString = this.ShipType.ToString();
         this.PowerAllDown = false;
         // Only ship types other than Fighter and Drone keep a ShipDamageControl reference.
-        if ((bool)(((ShipDamageControl)(((UnityEngine.Component)(((UnityEngine.Component)(((UnityEngine.Component)(this)).transform))).GetComponent(typeof(ShipDamageControl))))) && ((bool)(this.ShipType != Type.Fighter) && (bool)(this.ShipType != Type.Drone)))) {
-            this.DamageC = ((ShipDamageControl)(((UnityEngine.Component)(((UnityEngine.Component)(((UnityEngine.Component)(this)).transform))).GetComponent(typeof(ShipDamageControl)))));
+        if (((ShipDamageControl)this.transform.GetComponent(typeof(ShipDamageControl))) && (this.ShipType != Type.Fighter && this.ShipType != Type.Drone)) {
+            this.DamageC = ((ShipDamageControl)this.transform.GetComponent(typeof(ShipDamageControl)));
         }
         if ((bool)(this.MyTransform.Find("ExteriorModules"))) {
             this.ExteriorModulePL = this.MyTransform.Find("ExteriorModules");
@@ -243,9 +243,9 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
         if ((bool)(this.MyTransform.Find("InteriorModules"))) {
             this.InteriorModulePL = this.MyTransform.Find("InteriorModules");
         }
-        int n = (int)(0);
+        int n = 0;
         if ((bool)(this.ExteriorModulePL)) {
-            this.Exterior = ((UnityEngine.Component[])(new UnityEngine.Component[this.ExteriorModulePL.childCount]));
+            this.Exterior = (new UnityEngine.Component[this.ExteriorModulePL.childCount]);
             n = 0;
             while (n < this.ExteriorModulePL.childCount) {
                 this.Exterior[n] = this.ExteriorModulePL.GetChild(n);
@@ -253,7 +253,7 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
             }
         }
         if ((bool)(this.InteriorModulePL)) {
-            this.Interior = ((UnityEngine.Component[])(new UnityEngine.Component[this.InteriorModulePL.childCount]));
+            this.Interior = (new UnityEngine.Component[this.InteriorModulePL.childCount]);
             n = 0;
             while (n < this.InteriorModulePL.childCount) {
                 this.Interior[n] = this.InteriorModulePL.GetChild(n);
@@ -262,35 +262,35 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
         }
         // Modules is assigned only when both the exterior and interior parents exist. Exterior
         // children come first, then interior ones.
-        if ((bool)(((bool)(this.InteriorModulePL)) && (bool)(this.ExteriorModulePL))) {
+        if (((bool)(this.InteriorModulePL)) && (bool)(this.ExteriorModulePL)) {
             this.Modules = (((UnityEngine.Component[])(Boo.Lang.Runtime.RuntimeServices.AddArrays(typeof(UnityEngine.Component), this.Exterior, this.Interior))));
         }
         this.ArmorSlots = this.MyTransform.Find("ArmorSlots");
         if ((bool)(this.ArmorSlots)) {
             // The slot count is the number of direct children under ArmorSlots. It stays 0 when
             // that child is absent.
-            this.numberOfArmorSlots = ((int)(this.ArmorSlots.childCount));
+            this.numberOfArmorSlots = ArmorSlots.childCount;
         }
-        if ((bool)(((CargoHauler)(((UnityEngine.Component)(this.MyTransform)).GetComponent(typeof(CargoHauler)))))) {
-            this.CargoH = ((CargoHauler)(((UnityEngine.Component)(this.MyTransform)).GetComponent(typeof(CargoHauler))));
+        if ((bool)(((CargoHauler)(this.MyTransform.GetComponent(typeof(CargoHauler)))))) {
+            this.CargoH = ((CargoHauler)(this.MyTransform.GetComponent(typeof(CargoHauler))));
         }
-        if ((bool)(((ShipCargo)(((UnityEngine.Component)(this.MyTransform)).GetComponent(typeof(ShipCargo)))))) {
-            this.ShipC = ((ShipCargo)(((UnityEngine.Component)(this.MyTransform)).GetComponent(typeof(ShipCargo))));
+        if ((bool)(((ShipCargo)(this.MyTransform.GetComponent(typeof(ShipCargo)))))) {
+            this.ShipC = ((ShipCargo)(this.MyTransform.GetComponent(typeof(ShipCargo))));
         }
         if ((bool)(UnityEngine.GameObject.Find("UnitManager"))) {
             this.UnitM = ((UnitManager)(UnityEngine.GameObject.Find("UnitManager")).GetComponent(typeof(UnitManager)));
         }
-        if ((bool)(((bool)(this.MyTransform.Find("Bridge")) && (bool)(((BridgeModule)(((UnityEngine.Component)(this.MyTransform.Find("Bridge"))).GetComponentInChildren(typeof(BridgeModule)))))))) {
-            this.BridgeMod = ((BridgeModule)(((UnityEngine.Component)(this.MyTransform.Find("Bridge"))).GetComponentInChildren(typeof(BridgeModule)))).transform;
+        if (((bool)(this.MyTransform.Find("Bridge")) && (bool)(((BridgeModule)(this.MyTransform.Find("Bridge").GetComponentInChildren(typeof(BridgeModule))))))) {
+            this.BridgeMod = ((BridgeModule)(this.MyTransform.Find("Bridge").GetComponentInChildren(typeof(BridgeModule)))).transform;
         }
         // The base maximum must be captured before SetCaptain rescales MaxHitpoints, because every
         // later bonus and RemoveCaptain work from this stored value.
-        this.OriginalMaxHitpoints = ((int)(this.MaxHitpoints));
+        this.OriginalMaxHitpoints = this.MaxHitpoints;
         this.SetCaptain();
         this.StartPosition = MyTransform.position;
         this.OnehundredPercentEnergyDemand();
         this.DamageArea = MyTransform.Find("DamageAreas");
-        this.SetHitpoints(((int)(this.HitPoints)));
+        this.SetHitpoints(this.HitPoints);
         if ((bool)(this.GetComponent(typeof(CombatLayerChanger)))) {
             this.CombLayerCh = ((CombatLayerChanger)(this.GetComponent(typeof(CombatLayerChanger))));
         }
@@ -306,11 +306,11 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
         this.BaseArmor();
         this.CheckRigidbodyMass();
         this.StartCoroutine_Auto(this.CheckDamage());
-        this.SCrew = ((ShipCrew)(((UnityEngine.Component)(((UnityEngine.Component)(((UnityEngine.Component)(this)).transform))).GetComponent(typeof(ShipCrew)))));
+        this.SCrew = ((ShipCrew)this.transform.GetComponent(typeof(ShipCrew)));
         this.SetAI();
         // Ships with modules start GatherModules. The others start ManageArmor directly after
         // stopping any copy already running.
-        if (UnityScript.Lang.Extensions.get_length(((UnityEngine.Component[])(Modules))) > 0) {
+        if (UnityScript.Lang.Extensions.get_length(Modules) > 0) {
             this.StartCoroutine_Auto(this.GatherModules());
         }
         else {
@@ -334,20 +334,20 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
     /// </summary>
     public virtual System.Collections.IEnumerator CheckLanguage() {
         while (true) {
-            int Language = (int)(UnityEngine.PlayerPrefs.GetInt("Language"));
+            int Language = UnityEngine.PlayerPrefs.GetInt("Language");
             this.GetTranslatedSpecificShipName(Language);
             // The enum name is the default for any language value other than 1 or 2.
-            this.ShipTypeString = ((System.Enum)(this.ShipType)).ToString();
+            this.ShipTypeString = this.ShipType.ToString();
             if (Language == 0) {
-                this.ShipTypeString = ((System.Enum)(this.ShipType)).ToString();
+                this.ShipTypeString = this.ShipType.ToString();
             }
             if (Language == 1) {
                 // The German and Russian tables are indexed by the numeric ShipType. Their order
                 // must match the enum, and a type value of 12 or more throws.
-                this.ShipTypeString = ((string)(((string[])(ShipStats.German))[UnityScript.Lang.UnityBuiltins.parseInt(((int)(this.ShipType)))]));
+                this.ShipTypeString = ShipStats.German[UnityScript.Lang.UnityBuiltins.parseInt(((int)(this.ShipType)))];
             }
             if (Language == 2) {
-                this.ShipTypeString = ((string)(((string[])(ShipStats.russian))[UnityScript.Lang.UnityBuiltins.parseInt(((int)(this.ShipType)))]));
+                this.ShipTypeString = ShipStats.russian[UnityScript.Lang.UnityBuiltins.parseInt(((int)(this.ShipType)))];
             }
             yield return new UnityEngine.WaitForSeconds(3);
         }
@@ -356,32 +356,32 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
     /// This applies the same mapping as CheckLanguage a single time, with no loop.
     /// </summary>
     public virtual void CheckLanguageOnce() {
-        int Language = (int)(UnityEngine.PlayerPrefs.GetInt("Language"));
+        int Language = UnityEngine.PlayerPrefs.GetInt("Language");
         this.GetTranslatedSpecificShipName(Language);
-        this.ShipTypeString = ((System.Enum)(this.ShipType)).ToString();
+        this.ShipTypeString = this.ShipType.ToString();
         if (Language == 0) {
-            this.ShipTypeString = ((System.Enum)(this.ShipType)).ToString();
+            this.ShipTypeString = this.ShipType.ToString();
         }
         if (Language == 1) {
-            this.ShipTypeString = ((string)(((string[])(ShipStats.German))[UnityScript.Lang.UnityBuiltins.parseInt(((int)(this.ShipType)))]));
+            this.ShipTypeString = ShipStats.German[UnityScript.Lang.UnityBuiltins.parseInt(((int)(this.ShipType)))];
         }
         if (Language == 2) {
-            this.ShipTypeString = ((string)(((string[])(ShipStats.russian))[UnityScript.Lang.UnityBuiltins.parseInt(((int)(this.ShipType)))]));
+            this.ShipTypeString = ShipStats.russian[UnityScript.Lang.UnityBuiltins.parseInt(((int)(this.ShipType)))];
         }
     }
     /// <summary>
     /// Language 1 is treated like 0, so German uses the same ship names as the default.
     /// </summary>
     public virtual void GetTranslatedSpecificShipName(int val) {
-        if ((int)(val) == 1) {
+        if (val == 1) {
             val = 0;
         }
         UnityEngine.TextAsset DefaultAsset = null;
         UnityEngine.TextAsset SecondAsset = null;
         DefaultAsset = ((UnityEngine.TextAsset)(UnityEngine.Resources.Load("TextFiles/Ships&Stations NPC", typeof(UnityEngine.TextAsset))));
         SecondAsset = ((UnityEngine.TextAsset)(UnityEngine.Resources.Load("TextFiles/Ships&Stations NPC2", typeof(UnityEngine.TextAsset))));
-        string Script = ((string)(DefaultAsset.text));
-        string ScriptSecond = ((string)(SecondAsset.text));
+        string Script = DefaultAsset.text;
+        string ScriptSecond = SecondAsset.text;
         // The two text assets are read as parallel line lists: line i of one file is the
         // translation of line i of the other. Only '\n' splits the lines, so any '\r' stays on the
         // end of each entry.
@@ -392,21 +392,21 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
         int i = 0;
         // Mode 0 maps a name found in the second file back to the default file. The match is by
         // substring, and the last matching line wins.
-        if ((int)(val) == 0) {
+        if (val == 0) {
             i = 0;
             while (i < UnityScript.Lang.Extensions.get_length(SecondArray)) {
-                if ((bool)(((string)(SecondArray[i])).Contains(this.Name))) {
-                    this.Name = ((string)(DefaultArray[i]));
+                if (SecondArray[i].Contains(this.Name)) {
+                    this.Name = DefaultArray[i];
                 }
                 ++i;
             }
         }
         // Mode 2 maps the other way, from the default file to the second.
-        if ((int)(val) == 2) {
+        if (val == 2) {
             i = 0;
             while (i < UnityScript.Lang.Extensions.get_length(DefaultArray)) {
-                if ((bool)(((string)(DefaultArray[i])).Contains(this.Name))) {
-                    this.Name = ((string)(SecondArray[i]));
+                if (DefaultArray[i].Contains(this.Name)) {
+                    this.Name = SecondArray[i];
                 }
                 ++i;
             }
@@ -417,14 +417,14 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
     /// one as a named holder with the loaded prefab parented under it.
     /// </summary>
     public virtual void SetAI() {
-        if ((bool)((bool)(this.ShipType == Type.Drone) || (bool)(this.ShipType == Type.Fighter))) {
+        if (this.ShipType == Type.Drone || this.ShipType == Type.Fighter) {
             return;
         }
-        if (!((bool)(((UnityEngine.Component)(this)).transform.Find("Ship AI")))) {
-            UnityEngine.GameObject ShipAI = ((UnityEngine.GameObject)(new UnityEngine.GameObject("Ship AI")));
-            UnityEngine.GameObject aiobject = ((UnityEngine.GameObject)(UnityEngine.MonoBehaviour.Instantiate(UnityEngine.Resources.Load("Modules/Ship AI/Ship AI"), ((UnityEngine.Component)(this)).transform.position, ((UnityEngine.Component)(this)).transform.rotation)));
+        if (!((bool)(transform.Find("Ship AI")))) {
+            UnityEngine.GameObject ShipAI = new UnityEngine.GameObject("Ship AI");
+            UnityEngine.GameObject aiobject = ((UnityEngine.GameObject)(UnityEngine.MonoBehaviour.Instantiate(UnityEngine.Resources.Load("Modules/Ship AI/Ship AI"), transform.position, transform.rotation)));
             ShipAI.name = "Ship AI";
-            ShipAI.transform.parent = ((UnityEngine.Component)(this)).transform;
+            ShipAI.transform.parent = transform;
             aiobject.name = "Ship AI";
             aiobject.transform.parent = ShipAI.transform;
             // ShipA is looked up in the children of the instantiated prefab, not on the holder
@@ -432,7 +432,7 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
             this.ShipA = ((global::ShipAI)((aiobject).GetComponentInChildren(typeof(global::ShipAI))));
         }
         else {
-            this.ShipA = ((ShipAI)(((UnityEngine.Component)(((UnityEngine.Component)(((UnityEngine.Component)(this)).transform.Find("Ship AI"))))).GetComponentInChildren(typeof(ShipAI))));
+            this.ShipA = ((ShipAI)(((UnityEngine.Component)(this.transform.Find("Ship AI"))).GetComponentInChildren(typeof(ShipAI))));
         }
     }
     public virtual void RemoveCaptain() {
@@ -441,8 +441,8 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
         // This undoes the captain bonus and shifts current hit points by the same amount. With
         // Original 200, Max 300 and HitPoints 250, Total is -100, so the ship ends at Max 200 and
         // HitPoints 150.
-        int Total = (int)(this.OriginalMaxHitpoints - this.MaxHitpoints);
-        this.MaxHitpoints = ((int)(this.OriginalMaxHitpoints));
+        int Total = this.OriginalMaxHitpoints - this.MaxHitpoints;
+        this.MaxHitpoints = this.OriginalMaxHitpoints;
         this.HitPoints += Total;
         // SetCaptain runs again so the AI skill multiplier and any remaining captain child are
         // applied on top of the restored base.
@@ -450,10 +450,10 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
     }
     public virtual void SetCaptain() {
         this.SetAI();
-        if ((bool)(((UnityEngine.Component)(this)).transform.Find("Ship Captain"))) {
-            this.Capt = ((Captain)(((UnityEngine.Component)(((UnityEngine.Component)(((UnityEngine.Component)(this)).transform.Find("Ship Captain"))))).GetComponent(typeof(Captain))));
+        if ((bool)(transform.Find("Ship Captain"))) {
+            this.Capt = ((Captain)(((UnityEngine.Component)(this.transform.Find("Ship Captain"))).GetComponent(typeof(Captain))));
             if ((bool)(this.Capt)) {
-                int Total = (int)(this.OriginalMaxHitpoints - this.MaxHitpoints);
+                int Total = this.OriginalMaxHitpoints - this.MaxHitpoints;
                 // The captain's StructuralEngineer skill acts as a percentage of the current hit
                 // points. Total carries over any gap between the original and current maximum, so
                 // an earlier bonus is not lost.
@@ -463,9 +463,9 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
                 // 200 and skill 150 the new maximum is 200 * 150 / 100 = 300.
                 this.MaxHitpoints = ((int)(this.OriginalMaxHitpoints * this.Capt.GetSkill("StructuralEngineer") / 100));
             }
-            this.Perks = ((PerkHandler)(((UnityEngine.Component)(((UnityEngine.Component)(((UnityEngine.Component)(this)).transform.Find("Ship Captain"))))).GetComponent(typeof(PerkHandler))));
+            this.Perks = ((PerkHandler)(((UnityEngine.Component)(this.transform.Find("Ship Captain"))).GetComponent(typeof(PerkHandler))));
             if ((bool)(this.Perks)) {
-                ((UnityEngine.Component)(((PerkHandler)(this.Perks)))).BroadcastMessage("SetShipStats", this, UnityEngine.SendMessageOptions.DontRequireReceiver);
+                this.Perks.BroadcastMessage("SetShipStats", this, UnityEngine.SendMessageOptions.DontRequireReceiver);
             }
         }
         if ((bool)(this.ShipA)) {
@@ -475,20 +475,20 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
             this.MaxHitpoints *= 1 + this.ShipA.SkillValues[9] / 100;
         }
         // Bonuses can push hit points past the new maximum, so they are clamped here.
-        if ((int)(this.HitPoints) > (int)(this.MaxHitpoints)) {
-            this.HitPoints = ((int)(this.MaxHitpoints));
+        if (this.HitPoints > this.MaxHitpoints) {
+            this.HitPoints = this.MaxHitpoints;
         }
-        this.StartCoroutine_Auto(this.RecalucateArmor(((float)(0))));
+        this.StartCoroutine_Auto(this.RecalucateArmor(0));
     }
     /// <summary>
     /// The fire range is only ever raised. It becomes val - 20 when that exceeds the current
     /// MaxFireRange, so val 500 with a current range of 400 gives 480.
     /// </summary>
     public virtual void SetMaximumFireRange(float val) {
-        float range = (float)(((SpaceShip)(((UnityEngine.Component)(((UnityEngine.Component)(this.transform))).GetComponent(typeof(SpaceShip))))).MaxFireRange);
+        float range = ((SpaceShip)this.transform.GetComponent(typeof(SpaceShip))).MaxFireRange;
         if (!((float)(val - 20) <= range)) {
-            if ((bool)(((SpaceShip)(((UnityEngine.Component)(((UnityEngine.Component)(this.transform))).GetComponent(typeof(SpaceShip))))))) {
-                ((SpaceShip)(((UnityEngine.Component)(((UnityEngine.Component)(this.transform))).GetComponent(typeof(SpaceShip))))).MaxFireRange = ((int)(val - 20));
+            if ((bool)(((SpaceShip)this.transform.GetComponent(typeof(SpaceShip))))) {
+                ((SpaceShip)this.transform.GetComponent(typeof(SpaceShip))).MaxFireRange = ((int)(val - 20));
             }
         }
     }
@@ -498,10 +498,10 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
     /// val 200 gives 180.
     /// </summary>
     public virtual void SetMinimumFireRange(float val) {
-        float range = (float)(((SpaceShip)(((UnityEngine.Component)(((UnityEngine.Component)(this.transform))).GetComponent(typeof(SpaceShip))))).FireRange);
+        float range = ((SpaceShip)this.transform.GetComponent(typeof(SpaceShip))).FireRange;
         if (!((float)(val) >= range * 0.90F)) {
-            if ((bool)(((SpaceShip)(((UnityEngine.Component)(((UnityEngine.Component)(this.transform))).GetComponent(typeof(SpaceShip))))))) {
-                ((SpaceShip)(((UnityEngine.Component)(((UnityEngine.Component)(this.transform))).GetComponent(typeof(SpaceShip))))).FireRange = ((int)(val * 0.90F));
+            if ((bool)(((SpaceShip)this.transform.GetComponent(typeof(SpaceShip))))) {
+                ((SpaceShip)this.transform.GetComponent(typeof(SpaceShip))).FireRange = ((int)(val * 0.90F));
             }
         }
     }
@@ -511,13 +511,13 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
     /// so it stays at or below its prior value.
     /// </summary>
     public virtual void OnehundredPercentEnergyDemand() {
-        UnityEngine.Component[] items = ((UnityEngine.Component[])(this.Modules));
+        UnityEngine.Component[] items = this.Modules;
         int i = 0;
         int c1 = UnityScript.Lang.Extensions.get_length(items);
         while (i < c1) {
             UnityEngine.Component item = items[i];
-            if (((UnityEngine.Component)(((UnityEngine.Transform)(item)))).tag == "Module" && Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(((UnityEngine.Component)(((UnityEngine.Transform)(item)))).GetComponent("ModuleBase"), "ModuleOn"))) {
-                object Endulance = UnityScript.Lang.UnityRuntimeServices.GetProperty(((UnityEngine.Component)(((UnityEngine.Transform)(item)))).GetComponent("ModuleBase"), "EnergyPerInterval");
+            if (((UnityEngine.Transform)(item)).tag == "Module" && Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(((UnityEngine.Transform)(item)).GetComponent("ModuleBase"), "ModuleOn"))) {
+                object Endulance = UnityScript.Lang.UnityRuntimeServices.GetProperty(((UnityEngine.Transform)(item)).GetComponent("ModuleBase"), "EnergyPerInterval");
                 if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", Endulance, 0))) {
                     this.OneHundrPercEnergyDemand = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", this.OneHundrPercEnergyDemand, Endulance));
                 }
@@ -530,12 +530,12 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
     /// The six faces follow the ArmorLocation order: Forward, Rear, Left, Right, Above, Below.
     /// </summary>
     public virtual void BaseArmor() {
-        this.TotalArmor[0] = ((int)(this.Armor[0]));
-        this.TotalArmor[1] = ((int)(this.Armor[1]));
-        this.TotalArmor[2] = ((int)(this.Armor[2]));
-        this.TotalArmor[3] = ((int)(this.Armor[3]));
-        this.TotalArmor[4] = ((int)(this.Armor[4]));
-        this.TotalArmor[5] = ((int)(this.Armor[5]));
+        this.TotalArmor[0] = this.Armor[0];
+        this.TotalArmor[1] = this.Armor[1];
+        this.TotalArmor[2] = this.Armor[2];
+        this.TotalArmor[3] = this.Armor[3];
+        this.TotalArmor[4] = this.Armor[4];
+        this.TotalArmor[5] = this.Armor[5];
     }
     /// <summary>
     /// This checks every half second. Once Destroyed is set the loop ends, so destruction is
@@ -549,21 +549,21 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
             if ((bool)(this.Struct50percAudio)) {
                 // The warning sound plays while hit points are below a quarter of the maximum and
                 // stops once they rise back above it.
-                if (((float)(this.HitPoints)) < ((int)(this.MaxHitpoints) * 0.25F)) {
-                    if (!((bool)(((UnityEngine.AudioSource)(this.Struct50percAudio)).isPlaying))) {
+                if (this.HitPoints < (this.MaxHitpoints * 0.25F)) {
+                    if (!this.Struct50percAudio.isPlaying) {
                         this.Struct50percAudio.Play();
                     }
                 }
-                else if ((bool)(((UnityEngine.AudioSource)(this.Struct50percAudio)).isPlaying)) {
+                else if (this.Struct50percAudio.isPlaying) {
                     this.Struct50percAudio.Stop();
                 }
             }
             // A disabled component never triggers destruction here, even at zero hit points.
-            if ((bool)((bool)(this.HitPoints <= 0) && ((UnityEngine.Behaviour)(this)).enabled)) {
+            if (this.HitPoints <= 0 && this.enabled) {
                 if (this.Destroyed) {
                     yield break;
                 }
-                if (((UnityEngine.Component)(this.MyTransform)).tag == "Player") {
+                if (this.MyTransform.tag == "Player") {
                     UnityEngine.GameObject.Find("EventGManager").SendMessage("EventHappening", EventTyp.ShipDestroyed);
                 }
                 // The flag is set before any messages go out, so a re-entry during the broadcasts
@@ -574,12 +574,12 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
                 this.SendMessage("Destruction", -this.HitPoints);
                 // The unit that dealt the most recorded damage gets the kill. When no unit
                 // matches, the ship sends NotifyDestruction to itself.
-                UnityEngine.Transform highest = ((UnityEngine.Transform)(this.FindHighestDamageDealer()));
+                UnityEngine.Transform highest = this.FindHighestDamageDealer();
                 if ((bool)(highest)) {
-                    UnityEngine.MonoBehaviour.print(((object)("Highest Killer of " + this.transform.name + " " + highest.name)));
-                    ((UnityEngine.Component)(highest)).BroadcastMessage("EnemyDestroyed", UnityEngine.SendMessageOptions.DontRequireReceiver);
+                    UnityEngine.MonoBehaviour.print("Highest Killer of " + this.transform.name + " " + highest.name);
+                    highest.BroadcastMessage("EnemyDestroyed", UnityEngine.SendMessageOptions.DontRequireReceiver);
                     if ((bool)(highest.Find("Ship Captain"))) {
-                        ((UnityEngine.Component)(highest.Find("Ship Captain"))).SendMessage("AwardKill", UnityEngine.SendMessageOptions.DontRequireReceiver);
+                        highest.Find("Ship Captain").SendMessage("AwardKill", UnityEngine.SendMessageOptions.DontRequireReceiver);
                     }
                 }
                 else {
@@ -588,7 +588,7 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
             }
             // Every tick also clamps hit points to the current maximum.
             if (this.HitPoints > this.MaxHitpoints) {
-                this.HitPoints = ((int)(this.MaxHitpoints));
+                this.HitPoints = this.MaxHitpoints;
             }
             yield return new UnityEngine.WaitForSeconds(0.50F);
         }
@@ -599,20 +599,20 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
     /// </summary>
     public virtual UnityEngine.Transform FindHighestDamageDealer() {
         int SaveGID = 0;
-        int DamNumber = (int)(0);
+        int DamNumber = 0;
         UnityEngine.MonoBehaviour.print("Finding Highest");
         int p = 0;
         while (p < 100) {
             // The comparison is strict, so on a tie the earlier row keeps the lead. Rows with
             // SaveGID 0 are skipped.
-            if ((int)(this.DamageBy[p, 0]) != 0 && (int)(this.DamageBy[p, 1]) > DamNumber) {
-                DamNumber = ((int)(this.DamageBy[p, 1]));
-                SaveGID = ((int)(this.DamageBy[p, 0]));
-                UnityEngine.MonoBehaviour.print(((object)(((object)(SaveGID)) + "  " + DamNumber)));
+            if (this.DamageBy[p, 0] != 0 && this.DamageBy[p, 1] > DamNumber) {
+                DamNumber = this.DamageBy[p, 1];
+                SaveGID = this.DamageBy[p, 0];
+                UnityEngine.MonoBehaviour.print(SaveGID + "  " + DamNumber);
             }
             ++p;
         }
-        UnityScript.Lang.Array UnitList = ((UnityScript.Lang.Array)(UnitManager.GetInstance().allUnitsList));
+        UnityScript.Lang.Array UnitList = UnitManager.GetInstance().allUnitsList;
         p = 0;
         while (p < UnitList.length) {
             if (Boo.Lang.Runtime.RuntimeServices.ToBool(UnitList[p]) && Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.Invoke(UnitList[p], "GetComponent", new object[] { typeof(SaveGameID) }, typeof(UnityEngine.MonoBehaviour))) && Boo.Lang.Runtime.RuntimeServices.EqualityOperator(UnityScript.Lang.UnityRuntimeServices.GetProperty(UnityScript.Lang.UnityRuntimeServices.Invoke(UnitList[p], "GetComponent", new object[] { typeof(SaveGameID) }, typeof(UnityEngine.MonoBehaviour)), "SaveGID"), SaveGID)) {
@@ -630,7 +630,7 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
     /// The rigidbody mass is copied from ShipMass once, at start.
     /// </summary>
     public virtual void CheckRigidbodyMass() {
-        ((UnityEngine.Component)(this)).rigidbody.mass = this.ShipMass;
+        this.rigidbody.mass = this.ShipMass;
     }
     /// <summary>
     /// This toggles structure repair. Order voices play only on ships tagged "Player" that have an
@@ -638,13 +638,13 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void RepairStructure() {
         this.RepairStructureBool = !this.RepairStructureBool;
-        if ((bool)(this.RepairStructureBool)) {
-            if ((bool)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders")) && ((UnityEngine.Component)(this.MyTransform)).tag == "Player") {
-                ((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Start");
+        if (this.RepairStructureBool) {
+            if ((bool)(this.transform.Find("AudioForOrders")) && this.MyTransform.tag == "Player") {
+                ((ShipAudioHandler)(transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Start");
             }
         }
-        else if ((bool)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders")) && ((UnityEngine.Component)(this.MyTransform)).tag == "Player") {
-            ((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Stop");
+        else if ((bool)(this.transform.Find("AudioForOrders")) && this.MyTransform.tag == "Player") {
+            ((ShipAudioHandler)(transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Stop");
         }
     }
     /// <summary>
@@ -653,39 +653,39 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void RepairStructure(bool @bool) {
         if (!this.RepairStructureBool && @bool != false) {
-            if ((bool)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders")) && ((UnityEngine.Component)(this.MyTransform)).tag == "Player") {
+            if ((bool)(this.transform.Find("AudioForOrders")) && this.MyTransform.tag == "Player") {
                 if (@bool) {
-                    if (((bool)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders")))) {
-                        if ((bool)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders")) && (bool)(((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))))))
-                          ((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Start");
+                    if (((bool)(transform.Find("AudioForOrders")))) {
+                        if ((bool)(transform.Find("AudioForOrders")) && (bool)(((ShipAudioHandler)(transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))))))
+                          ((ShipAudioHandler)(transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Start");
                     }
                 }
             }
         }
-        else if ((bool)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders")) && ((UnityEngine.Component)(this.MyTransform)).tag == "Player" && (bool)(((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))))) {
-            ((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Stop");
+        else if ((bool)(this.transform.Find("AudioForOrders")) && this.MyTransform.tag == "Player" && (bool)(((ShipAudioHandler)(this.transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))))) {
+            ((ShipAudioHandler)(transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Stop");
         }
-        this.RepairStructureBool = ((bool)(@bool));
+        this.RepairStructureBool = @bool;
     }
     /// <summary>
     /// This sets the overall flag and all six per-face flags to the same value, then plays the
     /// matching voice.
     /// </summary>
     public virtual void RepairAllArmor(bool boo) {
-        this.RepairAllBool = ((bool)(boo));
-        for (int n = 0; n < 6; ((bool[])(this.RepairArmorBool))[n] = boo, ++n ) ;
-        if ((bool)(boo)) {
-            if ((bool)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders")) && ((UnityEngine.Component)(this.MyTransform)).tag == "Player") {
-                if ((bool)(boo)) {
-                    if (((bool)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders")))) {
-                        if ((bool)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders")) && (bool)(((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))))))
-                          ((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Start");
+        this.RepairAllBool = boo;
+        for (int n = 0; n < 6; this.RepairArmorBool[n] = boo, ++n ) ;
+        if (boo) {
+            if ((bool)(this.transform.Find("AudioForOrders")) && this.MyTransform.tag == "Player") {
+                if (boo) {
+                    if (((bool)(transform.Find("AudioForOrders")))) {
+                        if ((bool)(transform.Find("AudioForOrders")) && (bool)(((ShipAudioHandler)(transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))))))
+                          ((ShipAudioHandler)(transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Start");
                     }
                 }
             }
         }
-        else if ((bool)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders")) && ((UnityEngine.Component)(this.MyTransform)).tag == "Player" && (bool)(((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))))) {
-            ((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Stop");
+        else if ((bool)(this.transform.Find("AudioForOrders")) && this.MyTransform.tag == "Player" && (bool)(((ShipAudioHandler)(this.transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))))) {
+            ((ShipAudioHandler)(transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Stop");
         }
     }
     /// <summary>
@@ -693,26 +693,26 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
     /// range throws.
     /// </summary>
     public virtual void RepairArmorNumber(int i) {
-        bool repairOn = ((bool)(((bool[])(this.RepairArmorBool))[i] = !((bool[])(this.RepairArmorBool))[i]));
-        if ((bool)(repairOn)) {
-            if ((bool)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders")) && ((UnityEngine.Component)(this.MyTransform)).tag == "Player") {
-                ((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Start");
+        bool repairOn = this.RepairArmorBool[i] = !this.RepairArmorBool[i];
+        if (repairOn) {
+            if ((bool)(this.transform.Find("AudioForOrders")) && this.MyTransform.tag == "Player") {
+                ((ShipAudioHandler)(transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Start");
             }
         }
-        else if ((bool)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders")) && ((UnityEngine.Component)(this.MyTransform)).tag == "Player") {
-            ((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Stop");
+        else if ((bool)(this.transform.Find("AudioForOrders")) && this.MyTransform.tag == "Player") {
+            ((ShipAudioHandler)(transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Stop");
         }
     }
     public virtual void RepairArmorNumberTrue(int i) {
-        ((bool[])(this.RepairArmorBool))[i] = true;
-        if ((bool)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders")) && ((UnityEngine.Component)(this.MyTransform)).tag == "Player") {
-            ((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Start");
+        this.RepairArmorBool[i] = true;
+        if ((bool)(this.transform.Find("AudioForOrders")) && this.MyTransform.tag == "Player") {
+            ((ShipAudioHandler)(transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Start");
         }
     }
     public virtual void RepairArmorNumberFalse(int i) {
-        ((bool[])(this.RepairArmorBool))[i] = false;
-        if ((bool)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders")) && ((UnityEngine.Component)(this.MyTransform)).tag == "Player") {
-            ((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Stop");
+        this.RepairArmorBool[i] = false;
+        if ((bool)(this.transform.Find("AudioForOrders")) && this.MyTransform.tag == "Player") {
+            ((ShipAudioHandler)(transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Stop");
         }
     }
     /// <summary>
@@ -720,18 +720,18 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
     /// case.
     /// </summary>
     public virtual void RepairArmorNumberBool(int i, bool @bool) {
-        if (!((bool[])(this.RepairArmorBool))[i]) {
-            if ((bool)(@bool) && ((UnityEngine.Component)(this)).transform.Find("AudioForOrders")) {
-                if ((bool)(@bool) && ((UnityEngine.Component)(this.MyTransform)).tag == "Player") {
-                    if ((bool)@bool) {
-                        ((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Start");
+        if (!this.RepairArmorBool[i]) {
+            if (@bool && transform.Find("AudioForOrders")) {
+                if (@bool && this.MyTransform.tag == "Player") {
+                    if (@bool) {
+                        ((ShipAudioHandler)(transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Start");
                     }
                     else {
-                        ((ShipAudioHandler)(((UnityEngine.Component)(this)).transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Stop");
+                        ((ShipAudioHandler)(transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler)))).RepairOrders("Stop");
                     }
                 }
             }
         }
-        ((bool[])(this.RepairArmorBool))[i] = ((bool)(@bool));
+        this.RepairArmorBool[i] = @bool;
     }
 }

@@ -73,7 +73,7 @@ public class SolarCamera : MonoBehaviour
             UnityEngine.RaycastHit hit = new UnityEngine.RaycastHit();
             // Focus moves only if the ray hits a collider, the sun's SolarSystem allows data
             // display and the in-game menu is closed.
-            if (UnityEngine.Physics.Raycast(camera.ScreenPointToRay(UnityEngine.Input.mousePosition), out hit) && (bool)(UnityEngine.Object)hit.collider && ((SolarSystem)(UnityEngine.GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem)))).DataShowAllowed && !((InGameGUI)(UnityEngine.GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI)))).showGUI)
+            if (UnityEngine.Physics.Raycast(camera.ScreenPointToRay(UnityEngine.Input.mousePosition), out hit) && (bool)hit.collider && ((SolarSystem)(UnityEngine.GameObject.Find("0_SUN").GetComponent(typeof(SolarSystem)))).DataShowAllowed && !((InGameGUI)(UnityEngine.GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI)))).showGUI)
             {
                 SendMessage("SetCameraLookatPosition", hit.collider.gameObject);
                 BroadcastMessage("SetDistance", 150);

@@ -75,9 +75,9 @@ public class SolarSystemGui : MonoBehaviour
 	{
 		// Screen.width is halved with integer division before the cast. With width 1025 and a
 		// window 60 wide, x = 512 - 30 = 482.
-		MenuWindowRect.x = (float)(Screen.width / 2) - MenuWindowRect.width / 2f;
-		MenuWindowRect.y = (float)(Screen.height / 2) - MenuWindowRect.height / 2f;
-		ControlWindowRect.x = (float)(Screen.width / 2) - ControlWindowRect.width / 2f;
+		MenuWindowRect.x = Screen.width / 2 - MenuWindowRect.width / 2f;
+		MenuWindowRect.y = Screen.height / 2 - MenuWindowRect.height / 2f;
+		ControlWindowRect.x = Screen.width / 2 - ControlWindowRect.width / 2f;
 	}
 
 	public virtual void Update()
@@ -281,7 +281,7 @@ public class SolarSystemGui : MonoBehaviour
 						// Input.mousePosition has its origin at the bottom left and GUI at the top
 						// left, so y is flipped.
 						ToolTipRect.x = Input.mousePosition.x + 22f;
-						ToolTipRect.y = (float)Screen.height - Input.mousePosition.y - 10f;
+						ToolTipRect.y = Screen.height - Input.mousePosition.y - 10f;
 						ToolTipTextResult = GetToolTip(ToolTipTextResult);
 						DrawOutline(ToolTipRect, ToolTipTextResult, GUI.skin.GetStyle("Label"), Color.black);
 						// Both sources are cleared after drawing so a tooltip is not drawn again

@@ -44,7 +44,7 @@ public class SolarTimeControl : MonoBehaviour
 	public bool DoDown;
 	public SolarTimeControl()
 	{
-		Box = new Rect((float)5, (float)5, (float)200, (float)200);
+		Box = new Rect(5, 5, 200, 200);
 		TChange = 0.2f;
 		MaxTimeLevel = 5;
 		ShowPauseText = true;
@@ -62,7 +62,7 @@ public class SolarTimeControl : MonoBehaviour
 	{
 		// Pin the box to the right edge with a 5 px margin: on a 1920 px screen with the default
 		// width of 200, x is 1715. SetWindows repeats this for when the screen size changes.
-		Box.x = (float)(Screen.width) - Box.width - 5f;
+		Box.x = Screen.width - Box.width - 5f;
 		YearPassed = StartYear;
 		MonthsPassed = StartMonth;
 		DaysPassed = StartDay;
@@ -73,7 +73,7 @@ public class SolarTimeControl : MonoBehaviour
 
 	public virtual void SetWindows()
 	{
-		Box.x = (float)(Screen.width) - Box.width - 5f;
+		Box.x = Screen.width - Box.width - 5f;
 	}
 
 	public virtual void Update()
@@ -193,33 +193,33 @@ public class SolarTimeControl : MonoBehaviour
 			if (SecondsPassed >= 60)
 			{
 				// Integer division carries whole minutes: 125 s becomes 2 min and 5 s.
-				MinutesPassed += (int)Mathf.Floor((float)(SecondsPassed / 60));
+				MinutesPassed += (int)Mathf.Floor(SecondsPassed / 60);
 				SecondsPassed %= 60;
 			}
 			if (MinutesPassed >= 60)
 			{
-				HoursPassed += (int)Mathf.Floor((float)(MinutesPassed / 60));
-				MinutesPassed = (int)Mathf.Floor((float)(MinutesPassed % 60));
+				HoursPassed += (int)Mathf.Floor(MinutesPassed / 60);
+				MinutesPassed = (int)Mathf.Floor(MinutesPassed % 60);
 			}
 			if (HoursPassed >= 24)
 			{
-				DaysPassed += (int)Mathf.Floor((float)(HoursPassed / 24));
-				HoursPassed = (int)Mathf.Floor((float)(HoursPassed % 24));
+				DaysPassed += (int)Mathf.Floor(HoursPassed / 24);
+				HoursPassed = (int)Mathf.Floor(HoursPassed % 24);
 				// This counts carries rather than days, so a tick that carries 2 days adds 1.
 				TotalDaysPassed++;
 			}
 			// Every month counts as 31 days, so after a carry the day is in 0..30.
 			if (DaysPassed >= 31)
 			{
-				MonthsPassed += (int)Mathf.Floor((float)(DaysPassed / 31));
-				DaysPassed = (int)Mathf.Floor((float)(DaysPassed % 31));
+				MonthsPassed += (int)Mathf.Floor(DaysPassed / 31);
+				DaysPassed = (int)Mathf.Floor(DaysPassed % 31);
 				TotalMonthsPassed++;
 			}
 			// Months roll over at 13 rather than 12: month 13 becomes year + 1, month 1.
 			if (MonthsPassed >= 13)
 			{
-				YearPassed += (int)Mathf.Floor((float)(MonthsPassed / 12));
-				MonthsPassed = (int)Mathf.Floor((float)(MonthsPassed % 12));
+				YearPassed += (int)Mathf.Floor(MonthsPassed / 12);
+				MonthsPassed = (int)Mathf.Floor(MonthsPassed % 12);
 			}
 			LastTick = Time.time;
 		}
@@ -281,14 +281,14 @@ public class SolarTimeControl : MonoBehaviour
 					ResumeGame();
 				}
 			}
-			GUILayout.Space((float)5);
+			GUILayout.Space(5);
 			if (ShowButtons)
 			{
 				if (GUILayout.Button(string.Empty, "Plus"))
 				{
 					DoUp = true;
 				}
-				GUILayout.Space((float)5);
+				GUILayout.Space(5);
 				if (GUILayout.Button(string.Empty, "Minus"))
 				{
 					DoDown = true;

@@ -306,13 +306,13 @@ public class SpaceShip : MonoBehaviour
 		SetInertia();
 
 		// Attached Factory Module
-		if (((FactoryInfo) ((Transform) this.transform).GetComponent(typeof(FactoryInfo))))
+		if (((FactoryInfo)transform.GetComponent(typeof(FactoryInfo))))
 		{
-			(((FactoryInfo) ((Transform) this.transform).GetComponent(typeof(FactoryInfo)))).enabled = true;
+			(((FactoryInfo)transform.GetComponent(typeof(FactoryInfo)))).enabled = true;
 		}
 
 		// Player-owned and untagged ships do not pick targets on their own; every other tag does.
-		if (((Transform) this.transform).tag == "Player" || ((Transform) this.transform).tag == "Untagged")
+		if (transform.tag == "Player" || transform.tag == "Untagged")
 		{
 			AutomaticTargeting = false;
 		}
@@ -322,7 +322,7 @@ public class SpaceShip : MonoBehaviour
 		}
 
 		// Damage control is attached before the enabled check, so even a disabled ship has one.
-		if (!((ShipDamageControl) ((Transform) this.transform).GetComponent(typeof(ShipDamageControl))))
+		if (!((ShipDamageControl)transform.GetComponent(typeof(ShipDamageControl))))
 			DamageC = (ShipDamageControl) this.gameObject.AddComponent(typeof(ShipDamageControl));
 		else
 			DamageC = (ShipDamageControl) this.gameObject.GetComponent(typeof(ShipDamageControl));
@@ -332,7 +332,7 @@ public class SpaceShip : MonoBehaviour
 			return;
 		}
 
-		if (!((PickupLoot) ((Transform) this.transform).GetComponent(typeof(PickupLoot))))
+		if (!((PickupLoot)transform.GetComponent(typeof(PickupLoot))))
 		{
 			this.gameObject.AddComponent(typeof(PickupLoot));
 		}
@@ -341,12 +341,12 @@ public class SpaceShip : MonoBehaviour
 		MyTransform = this.transform;
 		Direction1 = MyTransform.Find("DirectionRay2/Direction");
 		Direction2 = MyTransform.Find("DirectionRay2");
-		moveDirection = ((Transform) this.transform).TransformDirection(Vector3.forward);
+		moveDirection = transform.TransformDirection(Vector3.forward);
 		DistanceRange = MoveRange;
 
 		// Get the ShipStats
-		ShipSt = (ShipStats) ((Transform) this.transform).GetComponent("ShipStats");
-		DirectionRay = ((Transform) this.transform).Find("DirectionRay");
+		ShipSt = (ShipStats)transform.GetComponent("ShipStats");
+		DirectionRay = transform.Find("DirectionRay");
 
 		if (ShipSt)
 		{
@@ -356,7 +356,7 @@ public class SpaceShip : MonoBehaviour
 
 		ExteriorModulePL = MyTransform.Find("ExteriorModules");
 
-		RigidB = ((Transform) this.transform).rigidbody;
+		RigidB = transform.rigidbody;
 	}
 
 	public virtual IEnumerator SetColltoCont()
@@ -370,23 +370,23 @@ public class SpaceShip : MonoBehaviour
 	{
 		// Check to see if there is a mesh directory, and if there is switch the material to what the SWITCH MATERIAL states,
 		// this is so the defenders can have custom paints on the ship
-		if (((Transform) this.transform.Find("Mesh")))
+		if (this.transform.Find("Mesh"))
 		{
-			if (((SwitchMaterial) ((Transform) this.transform.Find("Mesh")).GetComponentInChildren(typeof(SwitchMaterial))) && SelectedMaterial == - 1)
+			if (((SwitchMaterial)this.transform.Find("Mesh").GetComponentInChildren(typeof(SwitchMaterial))) && SelectedMaterial == - 1)
 			{
-				SelectedMaterial = ((SwitchMaterial) ((Transform) this.transform.Find("Mesh")).GetComponentInChildren(typeof(SwitchMaterial))).SelectedMaterial;
+				SelectedMaterial = ((SwitchMaterial)this.transform.Find("Mesh").GetComponentInChildren(typeof(SwitchMaterial))).SelectedMaterial;
 			}
 
 			if (SelectedMaterial > - 1)
 			{
-				((Transform) this.transform.Find("Mesh")).BroadcastMessage("SetCustomMaterial", (object) SelectedMaterial, SendMessageOptions.DontRequireReceiver);
+				this.transform.Find("Mesh").BroadcastMessage("SetCustomMaterial", SelectedMaterial, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 
 		this.CheckFireRange();
 
 		StartCoroutine(SetColltoCont());
-		yield return StartCoroutine((IEnumerator)this.AddToUnitManager());
+		yield return StartCoroutine(this.AddToUnitManager());
 		// The radar's target list and the drive's loop: nothing else starts them.
 		StartCoroutine(UpdateAllSeenTargetList());
 		StartCoroutine(otherstuff());
@@ -394,16 +394,16 @@ public class SpaceShip : MonoBehaviour
 
 	public virtual void SetMesh()
 	{
-		if (((Transform) this.transform.Find("Mesh")))
+		if (this.transform.Find("Mesh"))
 		{
-			if (((SwitchMaterial) ((Transform) this.transform.Find("Mesh")).GetComponentInChildren(typeof(SwitchMaterial))) && SelectedMaterial == -1)
+			if (((SwitchMaterial)this.transform.Find("Mesh").GetComponentInChildren(typeof(SwitchMaterial))) && SelectedMaterial == -1)
 			{
-				SelectedMaterial = ((SwitchMaterial) ((Transform) this.transform.Find("Mesh")).GetComponentInChildren(typeof(SwitchMaterial))).SelectedMaterial;
+				SelectedMaterial = ((SwitchMaterial)this.transform.Find("Mesh").GetComponentInChildren(typeof(SwitchMaterial))).SelectedMaterial;
 			}
 
 			if (SelectedMaterial > -1)
 			{
-				((Transform) this.transform.Find("Mesh")).BroadcastMessage("SetCustomMaterial", (object) SelectedMaterial, SendMessageOptions.DontRequireReceiver);
+				this.transform.Find("Mesh").BroadcastMessage("SetCustomMaterial", SelectedMaterial, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 	}
@@ -445,14 +445,14 @@ public class SpaceShip : MonoBehaviour
 		{
 			this.SendMessage("AddMovePlane", SendMessageOptions.DontRequireReceiver);
 			AutomaticTargeting = false;
-			if (((Transform) this.transform).tag == "Player" && ((ShipStats) ((Transform) this.transform).GetComponent(typeof(ShipStats))).ShipType != Type.Drone && WeaponStance == WStance.Aggressive)
+			if (transform.tag == "Player" && ((ShipStats)transform.GetComponent(typeof(ShipStats))).ShipType != Type.Drone && WeaponStance == WStance.Aggressive)
 			{
-				((Transform) this.transform.Find("ExteriorModules")).BroadcastMessage("SetAutomaticTargeting", (object) AutomaticTargeting, SendMessageOptions.DontRequireReceiver);
+				this.transform.Find("ExteriorModules").BroadcastMessage("SetAutomaticTargeting", AutomaticTargeting, SendMessageOptions.DontRequireReceiver);
 			}
 
 			if (ExteriorModulePL)
 			{
-				ExteriorModulePL.BroadcastMessage("SetAutomaticTargeting", (object) AutomaticTargeting, SendMessageOptions.DontRequireReceiver);
+				ExteriorModulePL.BroadcastMessage("SetAutomaticTargeting", AutomaticTargeting, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 		else
@@ -461,7 +461,7 @@ public class SpaceShip : MonoBehaviour
 			AutomaticTargeting = true;
 			if (ExteriorModulePL)
 			{
-				ExteriorModulePL.BroadcastMessage("SetAutomaticTargeting", (object) AutomaticTargeting, SendMessageOptions.DontRequireReceiver);
+				ExteriorModulePL.BroadcastMessage("SetAutomaticTargeting", AutomaticTargeting, SendMessageOptions.DontRequireReceiver);
 			}
 		}
 
@@ -471,13 +471,13 @@ public class SpaceShip : MonoBehaviour
 
 	public virtual void LoopThroughTargets()
 	{
-		print(((UnityEngine.Object) this.transform).name + " Start ");
+		print(transform.name + " Start ");
 		print("PrefTargets " + PrefTargets.length);
 		print("Target " + Target.length);
 		print("TargetsPingingMe " + TargetsPingingMe.length);
 		print("SeenTarget  " + SeenTarget.length);
 		print("SeenTargets  " + SeenTargets.length);
-		print(((UnityEngine.Object) this.transform).name + " End ");
+		print(transform.name + " End ");
 	}
 
 	public virtual void RemoveFromUnitManager()
@@ -497,7 +497,7 @@ public class SpaceShip : MonoBehaviour
 	{
 		// eulerAngles.z lies in 0..360, so after the subtraction and Abs the result is 360 minus
 		// the roll: z = 30 gives 330, and z = 0 gives 360.
-		this.ShipZAngle = Mathf.Round(((Transform) this.MyTransform).eulerAngles.z);
+		this.ShipZAngle = Mathf.Round(MyTransform.eulerAngles.z);
 		this.ShipZAngle -= 360;
 		if (!(this.ShipZAngle <= 360))
 		{
@@ -514,7 +514,7 @@ public class SpaceShip : MonoBehaviour
 			return;
 		}
 
-		if (((Transform) this.MyTransform).tag == "Player")
+		if (MyTransform.tag == "Player")
 		{
 			CalculateShipAngleForward();
 		}
@@ -589,8 +589,8 @@ public class SpaceShip : MonoBehaviour
 	{
 		// Each call spins the probe by a random roll plus 45 degrees. After 8 calls (8 * 45 = 360)
 		// the pitch is nudged by degreechange, so the probe sweeps a widening cone.
-		Direction2.transform.Rotate(Vector3.forward * (float)UnityEngine.Random.Range(0, 360), Space.Self);
-		Direction2.transform.Rotate(Vector3.forward * (float) 45, Space.Self);
+		Direction2.transform.Rotate(Vector3.forward * UnityEngine.Random.Range(0, 360), Space.Self);
+		Direction2.transform.Rotate(Vector3.forward * 45, Space.Self);
 
 		TotalRotate += 45;
 		if (!(TotalRotate < 360))
@@ -646,13 +646,13 @@ public class SpaceShip : MonoBehaviour
 			// HitTargetGameObject to stop short of it.
 			if (CurrentMovementState == MovementState.MoveToDestination && !DroneMySelf && Physics.SphereCast(DirectionRay.position, 20f, diffMC, out hit, DistanceRange + 50, ~CombinedMask))
 			{
-				if ((bool) hit.collider.attachedRigidbody && ((UnityEngine.Object) hit.collider.attachedRigidbody.gameObject) == ((UnityEngine.Object) TargetGameObject))
+				if ((bool) hit.collider.attachedRigidbody && hit.collider.attachedRigidbody.gameObject == TargetGameObject)
 				{
 					HitTargetGameObject = true;
 				}
 			}
 
-			if (Physics.Raycast(((Transform) DirectionRay.transform).position, forw, out this.CFOhit, newProxLength, ~CombinedMask) == true)
+			if (Physics.Raycast(DirectionRay.transform.position, forw, out this.CFOhit, newProxLength, ~CombinedMask) == true)
 			{
 				return this.CollResult(this.CFOhit, newProxLength);
 			}
@@ -669,10 +669,10 @@ public class SpaceShip : MonoBehaviour
 	{
 		if (printWhatsInFront)
 		{
-			print(((UnityEngine.Object)transform).name + " " + ((UnityEngine.Object)CFOhit.collider).name + "  ");
+			print(transform.name + " " + CFOhit.collider.name + "  ");
 			if (CFOhit.collider.attachedRigidbody) print(CFOhit.collider.attachedRigidbody);
 
-			print(((UnityEngine.Object) this.transform).name + " " + newProxLength);
+			print(transform.name + " " + newProxLength);
 		}
 
 		if ((bool) CFOhit.collider)
@@ -685,19 +685,19 @@ public class SpaceShip : MonoBehaviour
 				if ((bool) CFOhit.collider.attachedRigidbody)
 				{
 					//Is the object Hit the mother ship drone gets spawned from
-					if ((bool) ((Drone) MyTransform.GetComponent(typeof(Drone))) && (((UnityEngine.Object) CFOhit.collider.attachedRigidbody.gameObject) == ((UnityEngine.Object) ((Drone) MyTransform.GetComponent(typeof(Drone))).MotherShip)))
+					if ((bool) ((Drone) MyTransform.GetComponent(typeof(Drone))) && (CFOhit.collider.attachedRigidbody.gameObject == ((Drone)MyTransform.GetComponent(typeof(Drone))).MotherShip))
 					{
 						CollisionInFront = false;
 						return false;
 					}
 
-					if ((bool) ((DroneBoarding) MyTransform.GetComponent(typeof(DroneBoarding))) && (bool) ((DroneBoarding) MyTransform.GetComponent(typeof(DroneBoarding))).Target && (((UnityEngine.Object) CFOhit.collider.attachedRigidbody.gameObject) == ((UnityEngine.Object) ((DroneBoarding) MyTransform.GetComponent(typeof(DroneBoarding))).Target.gameObject)))
+					if ((bool) ((DroneBoarding) MyTransform.GetComponent(typeof(DroneBoarding))) && (bool) ((DroneBoarding) MyTransform.GetComponent(typeof(DroneBoarding))).Target && (CFOhit.collider.attachedRigidbody.gameObject == ((DroneBoarding)MyTransform.GetComponent(typeof(DroneBoarding))).Target.gameObject))
 					{
 						CollisionInFront = false;
 						return false;
 					}
 
-					if ((bool) ((EelScript) MyTransform.GetComponent(typeof(EelScript))) && (bool) ((EelScript) MyTransform.GetComponent(typeof(EelScript))).AttackTarget && (((UnityEngine.Object) CFOhit.collider.attachedRigidbody.gameObject) == ((UnityEngine.Object) ((EelScript) MyTransform.GetComponent(typeof(EelScript))).AttackTarget)))
+					if ((bool) ((EelScript) MyTransform.GetComponent(typeof(EelScript))) && (bool) ((EelScript) MyTransform.GetComponent(typeof(EelScript))).AttackTarget && (CFOhit.collider.attachedRigidbody.gameObject == ((EelScript)MyTransform.GetComponent(typeof(EelScript))).AttackTarget))
 					{
 						CollisionInFront = false;
 						return false;
@@ -705,7 +705,7 @@ public class SpaceShip : MonoBehaviour
 				}
 
 				//if miner hits Target its minging its going to ignore it 
-				if (CFOhit.collider.tag == "Minerable" && (bool) ((MiningScript) MyTransform.GetComponent(typeof(MiningScript))) && (((UnityEngine.Object) ((MiningScript) MyTransform.GetComponent(typeof(MiningScript))).Asteroid) == ((UnityEngine.Object) CFOhit.collider.gameObject)))
+				if (CFOhit.collider.tag == "Minerable" && (bool) ((MiningScript) MyTransform.GetComponent(typeof(MiningScript))) && (((MiningScript)MyTransform.GetComponent(typeof(MiningScript))).Asteroid == CFOhit.collider.gameObject))
 				{
 					CollisionInFront = false;
 					return false;
@@ -721,7 +721,7 @@ public class SpaceShip : MonoBehaviour
 			{
 				if ((bool) CFOhit.collider.attachedRigidbody)
 				{
-					if ((((UnityEngine.Object) CFOhit.collider.attachedRigidbody.gameObject) == ((UnityEngine.Object) TargetGameObject)) || (((UnityEngine.Object) CFOhit.collider.attachedRigidbody.gameObject) == ((UnityEngine.Object) this.gameObject)))
+					if ((CFOhit.collider.attachedRigidbody.gameObject == TargetGameObject) || (CFOhit.collider.attachedRigidbody.gameObject == gameObject))
 					{
 						CollisionInFront = false;
 						return false;
@@ -745,7 +745,7 @@ public class SpaceShip : MonoBehaviour
 	{
 		if (CheckForProximity)
 		{
-			a_colliders = Physics.OverlapSphere(((Transform) this.MyTransform).position, this.ProxSphereSize, ~CombinedMask);
+			a_colliders = Physics.OverlapSphere(MyTransform.position, this.ProxSphereSize, ~CombinedMask);
 		}
 	}
 
@@ -759,7 +759,7 @@ public class SpaceShip : MonoBehaviour
 
 			if (CheckForProximity)
 			{
-				a_colliders = Physics.OverlapSphere(((Transform) MyTransform).position, ProxSphereSize, 0);
+				a_colliders = Physics.OverlapSphere(MyTransform.position, ProxSphereSize, 0);
 
 				DirToGO = Vector3.zero;
 
@@ -769,7 +769,7 @@ public class SpaceShip : MonoBehaviour
 					if ((bool) col.attachedRigidbody)
 					{
 						//if the object is the ship, or a Loot ignore it.. 
-						if (((UnityEngine.Object) col.attachedRigidbody) != ((UnityEngine.Object) this.rigidbody) && col.transform.tag != "Loot" && !((Drone) col.attachedRigidbody.gameObject.GetComponent(typeof(Drone))) && !DroneMySelf)
+						if (col.attachedRigidbody != rigidbody && col.transform.tag != "Loot" && !((Drone) col.attachedRigidbody.gameObject.GetComponent(typeof(Drone))) && !DroneMySelf)
 						{
 							diff = col.transform.position - MyTransform.position;
 							diff = diff.normalized;
@@ -894,9 +894,9 @@ public class SpaceShip : MonoBehaviour
 				if (!(this.CurrentMovementState == MovementState.Attacking))
 				{
 					this.AggressiveOldstate = this.CurrentMovementState;
-					if ((bool) ((ShipOrbit) ((Transform) this.transform).GetComponent(typeof(ShipOrbit))))
+					if ((bool) ((ShipOrbit)transform.GetComponent(typeof(ShipOrbit))))
 					{
-						if (!(bool) (((ShipOrbit) ((Transform) this.transform).GetComponent(typeof(ShipOrbit))).Orbiter))
+						if (!(bool) (((ShipOrbit)transform.GetComponent(typeof(ShipOrbit))).Orbiter))
 						{
 							this.CurrentMovementState = MovementState.Attacking;
 						}
@@ -907,9 +907,9 @@ public class SpaceShip : MonoBehaviour
 					}
 				}
 
-				if ((bool) ((ShipOrbit) ((Transform) this.transform).GetComponent(typeof(ShipOrbit))))
+				if ((bool) ((ShipOrbit)transform.GetComponent(typeof(ShipOrbit))))
 				{
-					((ShipOrbit) ((Transform) this.transform).GetComponent(typeof(ShipOrbit))).StartOrbit(this.Enemy.transform);
+					((ShipOrbit)transform.GetComponent(typeof(ShipOrbit))).StartOrbit(this.Enemy.transform);
 				}
 			}
 
@@ -928,7 +928,7 @@ public class SpaceShip : MonoBehaviour
 		{
 			this.Move();
 			//if player doesnt do anything after the hit move order the ship acts neutral again
-			if (((Transform) this.MyTransform).tag != "Player")
+			if (MyTransform.tag != "Player")
 			{
 				this.NewNeutral();
 			}
@@ -936,7 +936,7 @@ public class SpaceShip : MonoBehaviour
 
 		if (this.AutomaticTargeting)
 		{
-			if (this.Enemy && !(UnitManager.GetInstance().IsTagHostile(((Transform) this.transform).tag, ((GameObject) this.Enemy).tag)))
+			if (this.Enemy && !(UnitManager.GetInstance().IsTagHostile(transform.tag, Enemy.tag)))
 			{
 				this.Enemy = null;
 			}
@@ -1032,7 +1032,7 @@ public class SpaceShip : MonoBehaviour
 
 	public virtual void AttackController()
 	{
-		if (((Transform) this.MyTransform).tag == "Player")
+		if (MyTransform.tag == "Player")
 		{
 			// Cacluate targets		
 			if (!(bool) this.Enemy && this.SelectedTargetList.length > 0)
@@ -1048,37 +1048,37 @@ public class SpaceShip : MonoBehaviour
 			// free target is potented object is null, i.e. has been destroyed
 			if ((bool) this.Enemy)
 			{
-				if (((GameObject) this.Enemy).tag == ((Transform) this.transform).tag)
+				if (Enemy.tag == transform.tag)
 				{
 					this.Enemy = null;
 					if (!(bool) this.ModuleTarget)
 					{
-						((Transform) this.MyTransform).BroadcastMessage("NoTarget", SendMessageOptions.DontRequireReceiver);
+						MyTransform.BroadcastMessage("NoTarget", SendMessageOptions.DontRequireReceiver);
 					}
 				}
 
 				//if target is not within hostile list, target is null
-				if ((bool) this.Enemy && !(UnitManager.GetInstance().IsTagHostile(((Transform) this.MyTransform).tag, ((GameObject) this.Enemy).tag)))
+				if ((bool) this.Enemy && !(UnitManager.GetInstance().IsTagHostile(MyTransform.tag, Enemy.tag)))
 				{
 					this.Enemy = null;
-					((Transform) this.MyTransform).BroadcastMessage("NoTarget", SendMessageOptions.DontRequireReceiver);
+					MyTransform.BroadcastMessage("NoTarget", SendMessageOptions.DontRequireReceiver);
 				}
 			}
 
 			//Order the ship to attack the enemy, broadcast -- not manual targeting
-			if ((bool) this.Enemy && this.TargetIsSeen(this.Enemy) && !(this.HoldFireOrder) && ((Transform) this.transform).tag != "player")
+			if ((bool) this.Enemy && this.TargetIsSeen(this.Enemy) && !(this.HoldFireOrder) && transform.tag != "player")
 			{
 				if (!((bool) this.ModuleTarget))
 				{
-					((Transform) this.MyTransform).BroadcastMessage("AttackTarget", (object) this.Enemy, SendMessageOptions.DontRequireReceiver);
+					MyTransform.BroadcastMessage("AttackTarget", Enemy, SendMessageOptions.DontRequireReceiver);
 				}
 				else
 				{
-					((Transform) this.MyTransform).BroadcastMessage("AttackTargetModule", (object) this.ModuleTarget, SendMessageOptions.DontRequireReceiver);
+					MyTransform.BroadcastMessage("AttackTargetModule", ModuleTarget, SendMessageOptions.DontRequireReceiver);
 				}
 			}
 			else
-			if (CurrentState == State.Aggressive && (bool) this.Enemy && ((Transform) this.MyTransform).tag != "Player")
+			if (CurrentState == State.Aggressive && (bool) this.Enemy && MyTransform.tag != "Player")
 			{
 				// Enemy not seen by radar, move to Location where enemy was seen last
 				this.LastknownEnemyPosition = this.Enemy.transform.position;
@@ -1111,7 +1111,7 @@ public class SpaceShip : MonoBehaviour
 		{
 			// A stopped non-player ship that is already under 1 unit/s skips the whole controller.
 			// Speed, rotation and flags then keep their last values.
-			if (!(((Rigidbody) this.rigidbody).velocity.magnitude >= 1.0f) && ((Transform) this.transform).tag != "Player")
+			if (!(rigidbody.velocity.magnitude >= 1.0f) && transform.tag != "Player")
 			{
 				return;
 			}
@@ -1261,7 +1261,7 @@ public class SpaceShip : MonoBehaviour
 
 				if (Physics.Raycast(DirectionRay.position, diffMC, out hit, DistanceRange, ~CombinedMask))
 				{
-					if ((bool) hit.collider.attachedRigidbody && (((UnityEngine.Object) hit.collider.attachedRigidbody.gameObject) == ((UnityEngine.Object) TargetGameObject)))
+					if ((bool) hit.collider.attachedRigidbody && (hit.collider.attachedRigidbody.gameObject == TargetGameObject))
 					{
 						// Speed 0 switches the step to the rotate-only branch below. The point 30
 						// ahead keeps the current heading instead of turning toward the target.
@@ -1328,7 +1328,7 @@ public class SpaceShip : MonoBehaviour
 				break;
 
 			case MovementState.FollowingWaypoints:
-				((Transform) this.MyTransform).SendMessage("DoFollowWaypointsCheck", SendMessageOptions.DontRequireReceiver);
+				MyTransform.SendMessage("DoFollowWaypointsCheck", SendMessageOptions.DontRequireReceiver);
 
 				Destination = MovePosition;
 				RotatetoMe = Destination;
@@ -1394,7 +1394,7 @@ public class SpaceShip : MonoBehaviour
 				{
 					if (Physics.Raycast(DirectionRay.position, diffMC, out hit, DistanceRange + 50, ~CombinedMask))
 					{
-						if ((bool) hit.collider.attachedRigidbody && (((UnityEngine.Object) hit.collider.attachedRigidbody.gameObject) == ((UnityEngine.Object) TargetGameObject)))
+						if ((bool) hit.collider.attachedRigidbody && (hit.collider.attachedRigidbody.gameObject == TargetGameObject))
 						{
 							if (PrecisionMovement) Speed = 0;
 							RotatetoMe = MyTransform.position + MyTransform.forward * 30;
@@ -1925,9 +1925,9 @@ public class SpaceShip : MonoBehaviour
 	{
 		this.SendMessage("DestroyOrbit", SendMessageOptions.DontRequireReceiver);
 		this.CurrentMovementState = MovementState.LookAt;
-		if ((bool) ((ShipAudioHandler) ((Transform) this.transform.Find("AudioForOrders")).GetComponent(typeof(ShipAudioHandler))))
+		if ((bool) ((ShipAudioHandler)this.transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))))
 		{
-			((ShipAudioHandler) ((Transform) this.transform.Find("AudioForOrders")).GetComponent(typeof(ShipAudioHandler))).LookOrder();
+			((ShipAudioHandler)this.transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).LookOrder();
 		}
 
 		this.MovePosition = Target;
@@ -1938,10 +1938,10 @@ public class SpaceShip : MonoBehaviour
 		Vector3 PN = LeadTarget.transform.position;
 		Vector3 VP = LeadTarget.transform.forward.normalized;
 
-		float VP2 = ((Transform) LeadTarget.transform.root).rigidbody.velocity.magnitude;
+		float VP2 = LeadTarget.transform.root.rigidbody.velocity.magnitude;
 		VP2 = 1;
 
-		float VT2 = ((Transform) MyTransform.root).rigidbody.velocity.magnitude;
+		float VT2 = MyTransform.root.rigidbody.velocity.magnitude;
 		VT2 = 1;
 
 		// The prediction is the position one unit ahead along the target's forward axis.
@@ -1985,7 +1985,7 @@ public class SpaceShip : MonoBehaviour
 		SelectedTargetList.length = 0;
 
 		// for a player we need to have him remove the target from the ingore list
-		if (((Transform) this.MyTransform).tag != "Player")
+		if (MyTransform.tag != "Player")
 		{
 			this.Enemy = Combatant;
 		}
@@ -2007,7 +2007,7 @@ public class SpaceShip : MonoBehaviour
 
 		if ((bool) ExteriorModulePL)
 		{
-			ExteriorModulePL.BroadcastMessage("AttackOrder", (object) Combatant, SendMessageOptions.DontRequireReceiver);
+			ExteriorModulePL.BroadcastMessage("AttackOrder", Combatant, SendMessageOptions.DontRequireReceiver);
 		}
 
 		Attacking = true;
@@ -2016,7 +2016,7 @@ public class SpaceShip : MonoBehaviour
 
 	public virtual void AttackAndTrackSelectedUnit(GameObject Combatant)
 	{
-		if (((Transform) this.transform).tag == "Player") { StartCoroutine(RemoveFromIgnoreTarget(Combatant)); }
+		if (transform.tag == "Player") { StartCoroutine(RemoveFromIgnoreTarget(Combatant)); }
 		SelectedTargetList.length = 0;
 
 		Enemy = Combatant;
@@ -2028,7 +2028,7 @@ public class SpaceShip : MonoBehaviour
 
 		if ((bool) ExteriorModulePL)
 		{
-			ExteriorModulePL.BroadcastMessage("AttackOrder", (object) Combatant, SendMessageOptions.DontRequireReceiver);
+			ExteriorModulePL.BroadcastMessage("AttackOrder", Combatant, SendMessageOptions.DontRequireReceiver);
 		}
 
 		Attacking = true;
@@ -2039,7 +2039,7 @@ public class SpaceShip : MonoBehaviour
 	{
 		if ((bool) ExteriorModulePL)
 		{
-			ExteriorModulePL.BroadcastMessage("AttackTarget", (object) Combatant, SendMessageOptions.DontRequireReceiver);
+			ExteriorModulePL.BroadcastMessage("AttackTarget", Combatant, SendMessageOptions.DontRequireReceiver);
 		}
 	}
 
@@ -2049,10 +2049,10 @@ public class SpaceShip : MonoBehaviour
 		ModuleTarget = module;
 		if ((bool) ExteriorModulePL)
 		{
-			ExteriorModulePL.BroadcastMessage("AttackTargetModule", (object) module, SendMessageOptions.DontRequireReceiver);
+			ExteriorModulePL.BroadcastMessage("AttackTargetModule", module, SendMessageOptions.DontRequireReceiver);
 		}
 
-		if (((Transform) this.MyTransform).tag != "Player") { this.Enemy = module; }
+		if (MyTransform.tag != "Player") { this.Enemy = module; }
 		TargetGameObject = module;
 
 		DistanceRange = AttackRange;
@@ -2074,13 +2074,13 @@ public class SpaceShip : MonoBehaviour
 			Enemy = FindClosestInTarget(Targets);
 
 			// If this.transform has a player tag, then we should take this target off the ignore list
-			if (((Transform) this.transform).tag == "Player") { StartCoroutine(RemoveFromIgnoreTarget(Enemy)); }
+			if (transform.tag == "Player") { StartCoroutine(RemoveFromIgnoreTarget(Enemy)); }
 
 			if ((bool) Enemy)
 			{
 				TargetGameObject = Enemy;
 
-				BroadcastMessage("AttackTarget", (object) Enemy, SendMessageOptions.DontRequireReceiver);
+				BroadcastMessage("AttackTarget", Enemy, SendMessageOptions.DontRequireReceiver);
 
 				// All in the fleet will move to attack
 				SetCombatDirection(Enemy);
@@ -2125,7 +2125,7 @@ public class SpaceShip : MonoBehaviour
 			StartCoroutine(UnitManag.CheckForHostilityWithinRange(Position, ProRocket.ExplosionRadius, gameObject.tag));
 		}
 
-		RobotInstance.tag = ((Transform) this.transform).tag;
+		RobotInstance.tag = transform.tag;
 
 		RobotInstance.name = "Nuke";
 
@@ -2144,13 +2144,13 @@ public class SpaceShip : MonoBehaviour
 
 	public virtual void GroupAttack(GameObject Combatant)
 	{
-		if (((Transform) this.transform).tag != "Player")
+		if (transform.tag != "Player")
 		{
 			this.Enemy = Combatant;
 		}
 
 		DistanceRange = AttackRange;
-		((Transform) this.transform).BroadcastMessage("AttackTarget", (object) Combatant, SendMessageOptions.DontRequireReceiver);
+		transform.BroadcastMessage("AttackTarget", Combatant, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void StopMoving()
@@ -2171,7 +2171,7 @@ public class SpaceShip : MonoBehaviour
 
 		this.SendMessage("DestroyOrbit", SendMessageOptions.DontRequireReceiver);
 		this.CurrentMovementState = MovementState.Stop;
-		this.SendMessage("LongDistanceTravelBoostToggle", (object)false, SendMessageOptions.DontRequireReceiver);
+		this.SendMessage("LongDistanceTravelBoostToggle", false, SendMessageOptions.DontRequireReceiver);
 		this.CurrentState = this.BehavioralState;
 
 		AggressiveOldstate = MovementState.Stop;
@@ -2180,7 +2180,7 @@ public class SpaceShip : MonoBehaviour
 
 		// moveOrder
 		OriginalDestination = MovePosition;
-		MyTransform.BroadcastMessage("SetFollowWaypoints", (object) false, SendMessageOptions.DontRequireReceiver);
+		MyTransform.BroadcastMessage("SetFollowWaypoints", false, SendMessageOptions.DontRequireReceiver);
 
 		HasReachedDestination = true;
 		TargetGameObject = null;
@@ -2191,7 +2191,7 @@ public class SpaceShip : MonoBehaviour
 	//this do not stop the gameobject from following a given move area
 	public virtual void StopMovingScriptOrder()
 	{
-		print(((UnityEngine.Object)transform).name + " StopMovingScriptOrder");
+		print(transform.name + " StopMovingScriptOrder");
 		MovePosition = MyTransform.position;
 		newDir = false;
 		Attacking = false;
@@ -2202,7 +2202,7 @@ public class SpaceShip : MonoBehaviour
 		AggressiveOldstate = MovementState.Stop;
 		NeutralOldstate = MovementState.Stop;
 		EvasiveOldstate = MovementState.Stop;
-		this.MyTransform.BroadcastMessage("SetFollowWaypoints", (object) false);
+		this.MyTransform.BroadcastMessage("SetFollowWaypoints", false);
 
 		CurrentState = BehavioralState;
 
@@ -2212,7 +2212,7 @@ public class SpaceShip : MonoBehaviour
 		HasReachedDestination = true;
 		TargetGameObject = null;
 
-		this.SendMessage("LongDistanceTravelBoostToggle", (object)false, SendMessageOptions.DontRequireReceiver);
+		this.SendMessage("LongDistanceTravelBoostToggle", false, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void StopAttack()
@@ -2228,8 +2228,8 @@ public class SpaceShip : MonoBehaviour
 	{
 		HoldFireOrder = true;
 		Enemy = null;
-		MyTransform.BroadcastMessage("AttackTarget", (object) HoldFireOrder, SendMessageOptions.DontRequireReceiver);
-		MyTransform.BroadcastMessage("AttackTargetModule", (object) HoldFireOrder, SendMessageOptions.DontRequireReceiver);
+		MyTransform.BroadcastMessage("AttackTarget", HoldFireOrder, SendMessageOptions.DontRequireReceiver);
+		MyTransform.BroadcastMessage("AttackTargetModule", HoldFireOrder, SendMessageOptions.DontRequireReceiver);
 	}
 
 	// In here to avoid copying and pasting
@@ -2242,8 +2242,8 @@ public class SpaceShip : MonoBehaviour
 	public virtual void EnableFire()
 	{
 		HoldFireOrder = false;
-		MyTransform.BroadcastMessage("AttackTarget", (object) HoldFireOrder, SendMessageOptions.DontRequireReceiver);
-		MyTransform.BroadcastMessage("AttackTargetModule", (object) HoldFireOrder, SendMessageOptions.DontRequireReceiver);
+		MyTransform.BroadcastMessage("AttackTarget", HoldFireOrder, SendMessageOptions.DontRequireReceiver);
+		MyTransform.BroadcastMessage("AttackTargetModule", HoldFireOrder, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual bool IsTargetWithinRange(GameObject Enemy)
@@ -2375,7 +2375,7 @@ public class SpaceShip : MonoBehaviour
 						foreach (GameObject dd in TargetsPingingMe)
 						{
 							// Found it, remove it
-							if (((UnityEngine.Object) dd) == ((UnityEngine.Object) pings))
+							if (dd == pings)
 							{
 								TargetsPingingMe.RemoveAt(i);
 							}
@@ -2405,7 +2405,7 @@ public class SpaceShip : MonoBehaviour
 		{
 			for (int i = 0; i < IgnoreTargets.Length; i++)
 			{
-				if (((UnityEngine.Object) obj) == ((UnityEngine.Object) IgnoreTargets[i]))
+				if (obj == IgnoreTargets[i])
 				{
 					IgnoreTargets[i] = null;
 				}
@@ -2510,7 +2510,7 @@ public class SpaceShip : MonoBehaviour
 				if (distance < ShipSt.RadarRange + TotalRadarDistance)
 				{
 					//we are scanning in forward Direction, it can be hidden from radar behind objects
-					if (Physics.Raycast(((Transform)this.transform).position + dir * ProxSphereSize, dir, out dirHit, ShipSt.RadarRange + TotalRadarDistance, ~CombinedMask))
+					if (Physics.Raycast(transform.position + dir * ProxSphereSize, dir, out dirHit, ShipSt.RadarRange + TotalRadarDistance, ~CombinedMask))
 					{
 						if ((bool)dirHit.collider.attachedRigidbody)
 						{
@@ -2684,7 +2684,7 @@ public class SpaceShip : MonoBehaviour
 		{
 			foreach (GameObject targ in NewTargets)
 			{
-				if (((UnityEngine.Object)targ))
+				if (targ)
 				{
 					Vector3 diff = MyTransform.position - targ.transform.position;
 
@@ -2777,7 +2777,7 @@ public class SpaceShip : MonoBehaviour
 		{
 			foreach (GameObject targ in ClosestTarget)
 			{
-				if (((UnityEngine.Object)targ) && !(Vector3.Distance(MyTransform.position, targ.transform.position) >= SeekTargetDistanceV2))
+				if (targ && !(Vector3.Distance(MyTransform.position, targ.transform.position) >= SeekTargetDistanceV2))
 				{
 					if (IgnoreTargets != null)
 					{
@@ -2785,7 +2785,7 @@ public class SpaceShip : MonoBehaviour
 						{
 							if ((bool) IgnoreTargets[i])
 							{
-								if (((UnityEngine.Object) targ) != ((UnityEngine.Object) IgnoreTargets[i]))
+								if (targ != IgnoreTargets[i])
 								{
 									closestGO = targ;
 									SeekTargetDistanceV2 = (int)Vector3.Distance(MyTransform.position, targ.transform.position);
@@ -2811,13 +2811,13 @@ public class SpaceShip : MonoBehaviour
 
 			foreach (GameObject targ in TargetsPingingMe)
 			{
-				if (((UnityEngine.Object) targ) && !(Vector3.Distance(MyTransform.position, targ.transform.position) >= SeekTargetDistanceV2))
+				if (targ && !(Vector3.Distance(MyTransform.position, targ.transform.position) >= SeekTargetDistanceV2))
 				{
 					if (IgnoreTargets != null)
 					{
 						foreach (GameObject ign in IgnoreTargets)
 						{
-							if (((UnityEngine.Object) targ) != ((UnityEngine.Object) ign))
+							if (targ != ign)
 							{
 								closestGO = targ;
 								SeekTargetDistanceV2 = (int)Vector3.Distance(MyTransform.position, targ.transform.position);
@@ -2885,12 +2885,12 @@ public class SpaceShip : MonoBehaviour
 		SetMoveState();
 
 		this.SendMessage("DroneMoveOrder", SendMessageOptions.DontRequireReceiver);
-		this.SendMessage("LongDistanceTravelBoostToggle", (object)false, SendMessageOptions.DontRequireReceiver);
+		this.SendMessage("LongDistanceTravelBoostToggle", false, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void SetTargetDirection(Vector3 TargetPositionFromPlayer)
 	{
-		if (((Transform) this.transform).tag == "Player") { PrecisionMovement = true; }
+		if (transform.tag == "Player") { PrecisionMovement = true; }
 		else { PrecisionMovement = false; }
 
 		Attacking = false;
@@ -2908,7 +2908,7 @@ public class SpaceShip : MonoBehaviour
 		SetMoveState();
 
 		this.SendMessage("DroneMoveOrder", SendMessageOptions.DontRequireReceiver);
-		this.SendMessage("LongDistanceTravelBoostToggle", (object)false, SendMessageOptions.DontRequireReceiver);
+		this.SendMessage("LongDistanceTravelBoostToggle", false, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void SetDirection(Vector3 TargetDirection)
@@ -2926,16 +2926,16 @@ public class SpaceShip : MonoBehaviour
 		//We told him to move to position on the map..
 		this.SendMessage("SetMoveState", SendMessageOptions.DontRequireReceiver);
 
-		if (((Transform) this.transform).tag == "Player")
+		if (transform.tag == "Player")
 		{
-			((Transform) this.transform.Find("AudioForOrders")).SendMessage("SetMoveState");
+			this.transform.Find("AudioForOrders").SendMessage("SetMoveState");
 		}
 
 		//Destroy orbit if we were calculating one
 		this.SendMessage("DestroyOrbit", SendMessageOptions.DontRequireReceiver);
-		if (((Transform) this.transform).tag == "Player")
+		if (transform.tag == "Player")
 		{
-			this.SendMessage("ShowTemporaryDirection", (object) MovePosition);
+			this.SendMessage("ShowTemporaryDirection", MovePosition);
 		}
 
 		CurrentMovementState = MovementState.FreeMove;
@@ -2946,7 +2946,7 @@ public class SpaceShip : MonoBehaviour
 		((tacticalMapScript) GetComponent(typeof(tacticalMapScript))).DrawLineMove = false;
 
 		// Formation flying is allowed to use overdrive
-		this.SendMessage("LongDistanceTravelBoostToggle", (object)false, SendMessageOptions.DontRequireReceiver);
+		this.SendMessage("LongDistanceTravelBoostToggle", false, SendMessageOptions.DontRequireReceiver);
 
 		this.SendMessage("DroneMoveOrder", SendMessageOptions.DontRequireReceiver);
 	}
@@ -2970,10 +2970,10 @@ public class SpaceShip : MonoBehaviour
 		CurrentMovementState = MovementState.MoveToDestinationGO;
 
 		// Formation flying is allowed to use overdrive
-		this.SendMessage("LongDistanceTravelBoostToggle", (object)false, SendMessageOptions.DontRequireReceiver);
+		this.SendMessage("LongDistanceTravelBoostToggle", false, SendMessageOptions.DontRequireReceiver);
 
 		// no Ready, set to inactive
-		((Transform) this.transform).SendMessage("LinerenderToFalse", SendMessageOptions.DontRequireReceiver);
+		transform.SendMessage("LinerenderToFalse", SendMessageOptions.DontRequireReceiver);
 
 		//If target is a drifting cargo or other none damagable object
 		if (TargetObj.collider)
@@ -3000,15 +3000,15 @@ public class SpaceShip : MonoBehaviour
 		// Test if it is a friendly fleet
 		// Also this will only happen for other drones
 		if (TargetGameObject != this.gameObject &&
-			TargetGameObject.tag == ((Transform) this.transform).tag)
+			TargetGameObject.tag == transform.tag)
 		{
-			if ((bool) ((Drone) ((Transform) this.transform).GetComponent(typeof(Drone))))
+			if ((bool) ((Drone)transform.GetComponent(typeof(Drone))))
 			{
-				if ((bool) ((Drone) ((Transform) this.transform).GetComponent(typeof(Drone))))
+				if ((bool) ((Drone)transform.GetComponent(typeof(Drone))))
 				{
-					if ((bool) ((Transform) this.transform).GetComponent("DroneController"))
+					if ((bool)transform.GetComponent("DroneController"))
 					{
-						if (Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(((Transform) this.transform).GetComponent("DroneController"), "Rearm")))
+						if (Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(transform.GetComponent("DroneController"), "Rearm")))
 						{
 							//Dont break away when rearm
 							DistanceRange = MoveRange;
@@ -3024,7 +3024,7 @@ public class SpaceShip : MonoBehaviour
 							if ((bool) TargetGameObject.transform.Find("DroneFollowPoints"))
 							{
 								int childs = TargetGameObject.transform.Find("DroneFollowPoints").childCount;
-								follow = ((Transform) TargetGameObject.transform.Find("DroneFollowPoints").transform).GetChild(UnityEngine.Random.Range(0, childs));
+								follow = TargetGameObject.transform.Find("DroneFollowPoints").transform.GetChild(UnityEngine.Random.Range(0, childs));
 							}
 							else
 							{
@@ -3037,7 +3037,7 @@ public class SpaceShip : MonoBehaviour
 					}
 					else
 					{
-						if ((bool) ((Drone) ((Transform) this.transform).GetComponent(typeof(Drone))).TargetLoot)
+						if ((bool) ((Drone)transform.GetComponent(typeof(Drone))).TargetLoot)
 						{
 							//Dont break away when rearm
 							DistanceRange = MoveRange;
@@ -3045,9 +3045,9 @@ public class SpaceShip : MonoBehaviour
 						else
 						{
 							//Repair drones should do the same
-							if ((bool) ((RepairDrone) ((Transform) this.transform).GetComponent(typeof(RepairDrone))))
+							if ((bool) ((RepairDrone)transform.GetComponent(typeof(RepairDrone))))
 							{
-								if ((bool) (((RepairDrone) ((Transform) this.transform).GetComponent(typeof(RepairDrone))).TargetToRepair))
+								if ((bool) (((RepairDrone)transform.GetComponent(typeof(RepairDrone))).TargetToRepair))
 								{
 									//Dont break away when rearm
 									DistanceRange = MoveRange;
@@ -3060,7 +3060,7 @@ public class SpaceShip : MonoBehaviour
 
 									int childs = TargetGameObject.transform.Find("DroneFollowPoints").childCount;
 
-									Transform follow = ((Transform) TargetGameObject.transform.Find("DroneFollowPoints").transform).GetChild(UnityEngine.Random.Range(0, childs));
+									Transform follow = TargetGameObject.transform.Find("DroneFollowPoints").transform.GetChild(UnityEngine.Random.Range(0, childs));
 
 									TargetGameObject = follow.gameObject;
 									MovePosition = follow.transform.position;
@@ -3075,7 +3075,7 @@ public class SpaceShip : MonoBehaviour
 								if ((bool) TargetGameObject.transform.Find("DroneFollowPoints"))
 								{
 									int childs = TargetGameObject.transform.Find("DroneFollowPoints").childCount;
-									follow = ((Transform) TargetGameObject.transform.Find("DroneFollowPoints").transform).GetChild(UnityEngine.Random.Range(0, childs));
+									follow = TargetGameObject.transform.Find("DroneFollowPoints").transform.GetChild(UnityEngine.Random.Range(0, childs));
 								}
 								else
 								{
@@ -3091,9 +3091,9 @@ public class SpaceShip : MonoBehaviour
 					print("Drone Follow");
 				}
 			}
-			else if ((bool) ((EelScript) ((Transform) this.transform).GetComponent(typeof(EelScript))))
+			else if ((bool) ((EelScript)transform.GetComponent(typeof(EelScript))))
 			{
-				if ((bool) ((EelScript) ((Transform) this.transform).GetComponent(typeof(EelScript))))
+				if ((bool) ((EelScript)transform.GetComponent(typeof(EelScript))))
 				{
 					DistanceRange = 0;
 					SetMoveState();
@@ -3119,7 +3119,7 @@ public class SpaceShip : MonoBehaviour
 		DistanceRange = 20;
 
 		// Formation flying is allowed to use overdrive
-		this.SendMessage("LongDistanceTravelBoostToggle", (object)false, SendMessageOptions.DontRequireReceiver);
+		this.SendMessage("LongDistanceTravelBoostToggle", false, SendMessageOptions.DontRequireReceiver);
 
 		MoveOrder = true;
 		newDir = false;
@@ -3132,9 +3132,9 @@ public class SpaceShip : MonoBehaviour
 		print("Formation Follow " + TargetGameObject.name);
 
 		// So the player gets the direction
-		if (((Transform) this.transform).tag == "Player")
+		if (transform.tag == "Player")
 		{
-			this.SendMessage("ShowTemporaryDirection", (object) MovePosition);
+			this.SendMessage("ShowTemporaryDirection", MovePosition);
 		}
 
 		this.SendMessage("DroneMoveOrder", SendMessageOptions.DontRequireReceiver);
@@ -3167,7 +3167,7 @@ public class SpaceShip : MonoBehaviour
 		DistanceRange = MoveRange;
 
 		// Formation flying is allowed to use overdrive
-		this.SendMessage("LongDistanceTravelBoostToggle", (object)false, SendMessageOptions.DontRequireReceiver);
+		this.SendMessage("LongDistanceTravelBoostToggle", false, SendMessageOptions.DontRequireReceiver);
 
 		OriginalDestination = MovePosition;
 
@@ -3195,12 +3195,12 @@ public class SpaceShip : MonoBehaviour
 		newDir = false;
 
 		//Notify the pilot of our following intentsions
-		if (((Transform) this.transform).tag == "Player")
+		if (transform.tag == "Player")
 		{
-			((Transform) this.transform.Find("AudioForOrders")).SendMessage("SetMoveState");
+			this.transform.Find("AudioForOrders").SendMessage("SetMoveState");
 		}
 
-		((Transform) this.transform).SendMessage("LinerenderToFalse", SendMessageOptions.DontRequireReceiver);
+		transform.SendMessage("LinerenderToFalse", SendMessageOptions.DontRequireReceiver);
 
 		//If target is a drifting cargo or other none damagable object
 		if (TargetObj.collider)
@@ -3230,7 +3230,7 @@ public class SpaceShip : MonoBehaviour
 		}
 
 		// Formation flying is allowed to use overdrive
-		this.SendMessage("LongDistanceTravelBoostToggle", (object)false, SendMessageOptions.DontRequireReceiver);
+		this.SendMessage("LongDistanceTravelBoostToggle", false, SendMessageOptions.DontRequireReceiver);
 
 		this.SendMessage("DroneMoveOrder", SendMessageOptions.DontRequireReceiver);
 	}
@@ -3244,15 +3244,15 @@ public class SpaceShip : MonoBehaviour
 		newDir = false;
 
 		//Notify the pilot of our following intentsions
-		if (((Transform) this.transform).tag == "Player")
+		if (transform.tag == "Player")
 		{
-			((Transform) this.transform.Find("AudioForOrders")).SendMessage("SetMoveState");
+			this.transform.Find("AudioForOrders").SendMessage("SetMoveState");
 		}
 
 		// Formation flying is allowed to use overdrive
-		this.SendMessage("LongDistanceTravelBoostToggle", (object)false, SendMessageOptions.DontRequireReceiver);
+		this.SendMessage("LongDistanceTravelBoostToggle", false, SendMessageOptions.DontRequireReceiver);
 
-		((Transform) this.transform).SendMessage("LinerenderToFalse", SendMessageOptions.DontRequireReceiver);
+		transform.SendMessage("LinerenderToFalse", SendMessageOptions.DontRequireReceiver);
 
 		//If target is a drifting cargo or other none damagable object
 		if (TargetObj.collider)
@@ -3286,7 +3286,7 @@ public class SpaceShip : MonoBehaviour
 			{
 				if ((bool) ExteriorModulePL)
 				{
-					ExteriorModulePL.BroadcastMessage("AttackOrder", (object) TargetGameObject, SendMessageOptions.DontRequireReceiver);
+					ExteriorModulePL.BroadcastMessage("AttackOrder", TargetGameObject, SendMessageOptions.DontRequireReceiver);
 				}
 
 				DistanceRange = FireRange;
@@ -3312,7 +3312,7 @@ public class SpaceShip : MonoBehaviour
 	public virtual void SetCombatDirection(Vector3 TargetPositionFromPlayer)
 	{
 		// Formation flying is allowed to use overdrive
-		this.SendMessage("LongDistanceTravelBoostToggle", (object)false, SendMessageOptions.DontRequireReceiver);
+		this.SendMessage("LongDistanceTravelBoostToggle", false, SendMessageOptions.DontRequireReceiver);
 
 		MovePosition = TargetPositionFromPlayer;
 		OriginalDestination = MovePosition;
@@ -3344,7 +3344,7 @@ public class SpaceShip : MonoBehaviour
 		Attacking = true;
 		HoldFireOrder = false;
 		// Formation flying is allowed to use overdrive
-		this.SendMessage("LongDistanceTravelBoostToggle", (object)false, SendMessageOptions.DontRequireReceiver);
+		this.SendMessage("LongDistanceTravelBoostToggle", false, SendMessageOptions.DontRequireReceiver);
 
 		this.SendMessage("DestroyOrbit", SendMessageOptions.DontRequireReceiver);
 		this.CurrentMovementState = MovementState.Attacking;
@@ -3361,7 +3361,7 @@ public class SpaceShip : MonoBehaviour
 		DistanceRange = AttackRange;
 		newDir = false;
 		// Formation flying is allowed to use overdrive
-		this.SendMessage("LongDistanceTravelBoostToggle", (object)false, SendMessageOptions.DontRequireReceiver);
+		this.SendMessage("LongDistanceTravelBoostToggle", false, SendMessageOptions.DontRequireReceiver);
 
 		this.SendMessage("DestroyOrbit", SendMessageOptions.DontRequireReceiver);
 		this.CurrentMovementState = MovementState.SeekTarget;
@@ -3371,7 +3371,7 @@ public class SpaceShip : MonoBehaviour
 	public virtual IEnumerator BeingAttackedFromDirection(Vector3 Dir)
 	{
 		//Send messages to all ally ships in range
-		if (!(this.Enemy) && ((Transform) this.transform).tag != "Player" && this.BehavioralState == State.Aggressive)
+		if (!(this.Enemy) && transform.tag != "Player" && this.BehavioralState == State.Aggressive)
 		{
 			SeekTargetPosition(Dir);
 		}
@@ -3388,7 +3388,7 @@ public class SpaceShip : MonoBehaviour
 				{
 					if (Allies[i] != this.gameObject)
 					{
-						Allies[i].SendMessage("FriendlyBeingAttackedFromDir", (object) Dir, SendMessageOptions.DontRequireReceiver);
+						Allies[i].SendMessage("FriendlyBeingAttackedFromDir", Dir, SendMessageOptions.DontRequireReceiver);
 					}
 				}
 			}
@@ -3419,7 +3419,7 @@ public class SpaceShip : MonoBehaviour
 
 		if (Moddable)
 			GUITest.GetInstance().ModdableSelected(ShipSelected);
-		if ((bool)((CargoHauler) ((Transform) this.transform).GetComponent(typeof(CargoHauler))))
+		if ((bool)((CargoHauler)transform.GetComponent(typeof(CargoHauler))))
 			GUITest.GetInstance().CargoHaulerSelected(ShipSelected);
 
 		if (UseBoundingBoxes)
@@ -3437,16 +3437,16 @@ public class SpaceShip : MonoBehaviour
 			}
 		}
 		// Play sound if player
-		if ((bool)this.transform.Find("AudioForOrders") && ((Transform) this.MyTransform).tag == "Player")
+		if ((bool)this.transform.Find("AudioForOrders") && MyTransform.tag == "Player")
 		{
-			if ((bool) ((ShipAudioHandler) ((Transform) this.transform.Find("AudioForOrders")).GetComponent(typeof(ShipAudioHandler))))
+			if ((bool) ((ShipAudioHandler)this.transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))))
 			{
-				((ShipAudioHandler) ((Transform) this.transform.Find("AudioForOrders")).GetComponent(typeof(ShipAudioHandler))).ShipSelectedFunc();
+				((ShipAudioHandler)this.transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).ShipSelectedFunc();
 			}
 
-			if ((bool)((DroneAudioHandler) ((Transform) this.transform.Find("AudioForOrders")).GetComponent(typeof(DroneAudioHandler))))
+			if ((bool)((DroneAudioHandler)this.transform.Find("AudioForOrders").GetComponent(typeof(DroneAudioHandler))))
 			{
-				((DroneAudioHandler) ((Transform) this.transform.Find("AudioForOrders")).GetComponent(typeof(DroneAudioHandler))).ShipSelectedFunc();
+				((DroneAudioHandler)this.transform.Find("AudioForOrders").GetComponent(typeof(DroneAudioHandler))).ShipSelectedFunc();
 			}
 		}
 
@@ -3455,7 +3455,7 @@ public class SpaceShip : MonoBehaviour
 			((tacticalMapScript) GetComponent(typeof(tacticalMapScript))).DrawLineMove = false;
 
 		//Show Identification
-		((CombatLayerChanger) ((Transform) this.transform).GetComponent(typeof(CombatLayerChanger))).ShowIndicatorbool = true;
+		((CombatLayerChanger)transform.GetComponent(typeof(CombatLayerChanger))).ShowIndicatorbool = true;
 	}
 
 	// Called when mouseOn is called on this object, do not delete
@@ -3465,18 +3465,18 @@ public class SpaceShip : MonoBehaviour
 		ShipSelected = false;
 
 		// Send it to everyone
-		UnityEngine.GameObject.Find("Group1").SendMessage("DeselectedShip", (object) this.transform);
+		UnityEngine.GameObject.Find("Group1").SendMessage("DeselectedShip", transform);
 		// Every group is told, since the ship may belong to any of them.
-		UnityEngine.GameObject.Find("Group2").SendMessage("DeselectedShip", (object) this.transform);
-		UnityEngine.GameObject.Find("Group3").SendMessage("DeselectedShip", (object) this.transform);
-		UnityEngine.GameObject.Find("Group4").SendMessage("DeselectedShip", (object) this.transform);
+		UnityEngine.GameObject.Find("Group2").SendMessage("DeselectedShip", transform);
+		UnityEngine.GameObject.Find("Group3").SendMessage("DeselectedShip", transform);
+		UnityEngine.GameObject.Find("Group4").SendMessage("DeselectedShip", transform);
 
 		if (ShipSt.HasFactory)
 			GUITest.GetInstance().ConstructorSelected(ShipSelected);
 
 		if (Moddable)
 			GUITest.GetInstance().ModdableSelected(ShipSelected);
-		if ((bool)((CargoHauler) ((Transform) this.transform).GetComponent(typeof(CargoHauler))))
+		if ((bool)((CargoHauler)transform.GetComponent(typeof(CargoHauler))))
 			GUITest.GetInstance().CargoHaulerSelected(ShipSelected);
 
 		if (UseBoundingBoxes)
@@ -3488,7 +3488,7 @@ public class SpaceShip : MonoBehaviour
 		}
 
 		//Show Identification
-		((CombatLayerChanger) ((Transform) this.transform).GetComponent(typeof(CombatLayerChanger))).ShowIndicatorbool = false;
+		((CombatLayerChanger)transform.GetComponent(typeof(CombatLayerChanger))).ShowIndicatorbool = false;
 
 		// Player
 		GUITest.GetInstance().ShipSelected(ShipSelected);
@@ -3643,14 +3643,14 @@ public class SpaceShip : MonoBehaviour
 		{
 			case WStance.Aggressive:
 				WeaponStance = WStance.Aggressive;
-				((Transform) this.transform.Find("ExteriorModules")).BroadcastMessage("TogglePointDefence", (object) false, SendMessageOptions.DontRequireReceiver);
-				((Transform) this.transform.Find("ExteriorModules")).BroadcastMessage("SetAutomaticTargeting", (object) true, SendMessageOptions.DontRequireReceiver);
+				this.transform.Find("ExteriorModules").BroadcastMessage("TogglePointDefence", false, SendMessageOptions.DontRequireReceiver);
+				this.transform.Find("ExteriorModules").BroadcastMessage("SetAutomaticTargeting", true, SendMessageOptions.DontRequireReceiver);
 
 				break;
 			case WStance.Neutral:
 				WeaponStance = WStance.Neutral;
 
-				((Transform) this.transform.Find("ExteriorModules")).BroadcastMessage("SetAutomaticTargeting", (object) false, SendMessageOptions.DontRequireReceiver);
+				this.transform.Find("ExteriorModules").BroadcastMessage("SetAutomaticTargeting", false, SendMessageOptions.DontRequireReceiver);
 
 				// Dedication of cruizer wpns to PD Modules
 				ToggleBySize();
@@ -3659,8 +3659,8 @@ public class SpaceShip : MonoBehaviour
 			case WStance.Defensive:
 				WeaponStance = WStance.Defensive;
 
-				((Transform) this.transform.Find("ExteriorModules")).BroadcastMessage("SetAutomaticTargeting", (object) false, SendMessageOptions.DontRequireReceiver);
-				((Transform) this.transform.Find("ExteriorModules")).BroadcastMessage("TogglePointDefence", (object) true, SendMessageOptions.DontRequireReceiver);
+				this.transform.Find("ExteriorModules").BroadcastMessage("SetAutomaticTargeting", false, SendMessageOptions.DontRequireReceiver);
+				this.transform.Find("ExteriorModules").BroadcastMessage("TogglePointDefence", true, SendMessageOptions.DontRequireReceiver);
 				break;
 		}
 	}
@@ -3681,7 +3681,7 @@ public class SpaceShip : MonoBehaviour
 		foreach (Transform tr in tmp)
 		{
 			if (tr.childCount > 0 && tr.GetChild(0) &&
-				((UnityEngine.Object)tr.GetChild(0).GetComponent(typeof(ModuleBase))) &&
+				tr.GetChild(0).GetComponent(typeof(ModuleBase)) &&
 				((ModuleBase) (tr.GetChild(0).GetComponent(typeof(ModuleBase)))).ModuleType == ModuleTyp.RayTurret &&
 				//There is a dedictaed plasma and torpedo turret on cruzier with BIG wpns
 				!(((RayTurret) (tr.GetChild(0).GetComponent(typeof(RayTurret)))).DedicatedPDTurret &&
@@ -3810,7 +3810,7 @@ public class SpaceShip : MonoBehaviour
 
 	public virtual void AddToIgnoreTargets(GameObject obj)
 	{
-		print(((UnityEngine.Object)this.transform).name + " Adding to Ignore list " + IgnoreTargets);
+		print(transform.name + " Adding to Ignore list " + IgnoreTargets);
 
 		if (IgnoreTargets == null)
 		{
@@ -3983,7 +3983,7 @@ public class SpaceShip : MonoBehaviour
 
 	public virtual void StartOrbitingTarget()
 	{
-		if (!((UnityEngine.Object) TargetGameObject)) return;
+		if (!TargetGameObject) return;
 
 		float distance = FireRange;
 

@@ -103,7 +103,7 @@ public class SpaceShipDestroyed : MonoBehaviour {
 					UnitManag.ClearUnitFromList(gameObject);
 					UnitManag.MarkAsNotToLoad(transform);
 				}
-				if ((bool)(transform.tag == "Enemy")) {
+				if (transform.tag == "Enemy") {
 					DynamicIsland = GameObject.Find("AI");
 					if (DynamicIsland)
 						DynamicIsland.SendMessage("ClearUnitFromList", gameObject);
@@ -121,7 +121,7 @@ public class SpaceShipDestroyed : MonoBehaviour {
 					yield return new WaitForSeconds(0.2f);
 				
 				bool Nuke = false;
-				if ((int)Bigexplosion.Length > 0) {
+				if (Bigexplosion.Length > 0) {
 					DynamicIsland = Bigexplosion[UnityEngine.Random.Range(0, Bigexplosion.Length)];
 					Instantiate(DynamicIsland, transform.position, transform.rotation);
 					
@@ -145,11 +145,11 @@ public class SpaceShipDestroyed : MonoBehaviour {
 				
 				yield return new WaitForSeconds(DestructionObjDelay);
 				GameObject NewWreck = null;
-				if ((int)Wreck.Length > 0) {
+				if (Wreck.Length > 0) {
 					// Range(0, 100) gives 0 to 99; with totalDestructchance 25, values 26 to 99
 					// leave a wreck, 74 percent of the time.
 					if (UnityEngine.Random.Range(0, 100) > totalDestructchance) {
-						DynamicIsland = ((Transform)Wreck[UnityEngine.Random.Range(0, Wreck.Length)]).gameObject;
+						DynamicIsland = Wreck[UnityEngine.Random.Range(0, Wreck.Length)].gameObject;
 						if (DynamicIsland) {
 							NewWreck = (GameObject)Instantiate(DynamicIsland, transform.position, transform.rotation);
 							NewWreck.name = DynamicIsland.name;
@@ -270,7 +270,7 @@ public class SpaceShipDestroyed : MonoBehaviour {
 			for (; Num < Length; ++Num) {
 				// Interior modules are only dropped when LootAble is set; exterior ones need no
 				// flag.
-				if (((ModuleBase)allModules[Num]) && ((bool)((ModuleBase)allModules[Num]).LootAble)) {
+				if (((ModuleBase)allModules[Num]) && ((ModuleBase)allModules[Num]).LootAble) {
 					if (((ModuleBase)allModules[Num]).StructurePerc <= 0.5f) {
 						if (UnityEngine.Random.Range(0f, 1f) < 0.35f) {
 							CreateModuleLootAndEject(((ModuleBase)allModules[Num]).transform);

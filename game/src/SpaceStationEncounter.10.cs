@@ -274,40 +274,40 @@ public partial class SpaceStationEncounter : MonoBehaviour
                         station.Language = PlayerPrefs.GetInt("Language", station.Language);
                         station.SetLanguage(station.Language);
                         station.NormalizeMercantileMaxMinNumber();
-                        station.ReleasePoint = ((Transform)station.transform).Find("ReleasePoint");
+                        station.ReleasePoint = station.transform.Find("ReleasePoint");
                         station.TradeImages = TradeStuff.GetInstance().TradeImage;
                         // Only the reference to the ShipCargo's TradeAmount is copied here. The
                         // ticker refreshes it every second.
-                        station.TradeResources = ((ShipCargo)((Transform)((Transform)station.transform)).GetComponent(typeof(ShipCargo))).TradeAmount;
+                        station.TradeResources = ((ShipCargo)station.transform.GetComponent(typeof(ShipCargo))).TradeAmount;
                         station.TradeVal = TradeStuff.TradeValue;
                         station.MyTransform = station.transform;
-                        station.Station = ((Component)station).gameObject;
+                        station.Station = station.gameObject;
                         station.Player = GameObject.FindGameObjectWithTag("PlayerFleet");
                         SpaceStationEncounter.FleetV = (FleetView)station.Player.GetComponent(typeof(FleetView));
                         SpaceStationEncounter.PlayerModules = GameObject.FindGameObjectWithTag("PlayerModules");
                         // Room for up to 300 ships in range.
                         station.ShipsInRange = new GameObject[300];
-                        station.transID = ((Object)station.transform).GetInstanceID();
+                        station.transID = station.transform.GetInstanceID();
                         // The background is found by name only when none is assigned. It is then
                         // unparented so it does not move with the station.
-                        if (!station.StationBackground && GameObject.Find("StationBackground")) { station.StationBackground = (Transform)GameObject.Find("StationBackground").transform; }
+                        if (!station.StationBackground && GameObject.Find("StationBackground")) { station.StationBackground = GameObject.Find("StationBackground").transform; }
                         if (station.StationBackground)
                         {
                             station.StationBackground.parent = null;
-                            ((Component)station.StationBackground).gameObject.layer = 0;
+                            station.StationBackground.gameObject.layer = 0;
                         }
                         station.GatherShipsForHire();
                         station.SetWindows();
-                        SpaceStationEncounter.CCam = (SwitchCamera)((GameObject)GameObject.FindGameObjectWithTag("GUI")).GetComponent(typeof(SwitchCamera));
-                        SpaceStationEncounter.InputC = (CameraClickLookAt2)((Component)GameObject.Find("CombatCamera").transform).GetComponent(typeof(CameraClickLookAt2));
+                        SpaceStationEncounter.CCam = (SwitchCamera)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(SwitchCamera));
+                        SpaceStationEncounter.InputC = (CameraClickLookAt2)GameObject.Find("CombatCamera").transform.GetComponent(typeof(CameraClickLookAt2));
                         station.DisableShipsAndModuleForSale();
                         if (!station.StationCaptain && station.transform.Find("Ship Captain"))
                         {
-                            station.StationCaptain = (Captain)((Component)station.transform.Find("Ship Captain")).GetComponent(typeof(Captain));
+                            station.StationCaptain = (Captain)station.transform.Find("Ship Captain").GetComponent(typeof(Captain));
                         }
                         // The 2 s wait gives other objects time to start before the first spawn
                         // below.
-                        this._current = (WaitForSeconds)new WaitForSeconds(2f);
+                        this._current = new WaitForSeconds(2f);
                         this._state = 3;
                         return true;
 
@@ -316,18 +316,18 @@ public partial class SpaceStationEncounter : MonoBehaviour
                         // station, so running setup again does not restock for free.
                         if (!station.FirstSpawn)
                         {
-                            MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("First Spawn ", (object)station.FirstSpawn));
-                            if (station.transform.Find("TradeModules")) { ((Transform)station.transform.Find("TradeModules")).SendMessage("SpawnStuff", SendMessageOptions.DontRequireReceiver); }
-                            if (station.transform.Find("TradeShips")) { ((Transform)station.transform.Find("TradeShips")).SendMessage("SpawnStuff", SendMessageOptions.DontRequireReceiver); }
+                            MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("First Spawn ", station.FirstSpawn));
+                            if (station.transform.Find("TradeModules")) { station.transform.Find("TradeModules").SendMessage("SpawnStuff", SendMessageOptions.DontRequireReceiver); }
+                            if (station.transform.Find("TradeShips")) { station.transform.Find("TradeShips").SendMessage("SpawnStuff", SendMessageOptions.DontRequireReceiver); }
                             station.ChangeAvailableMercantile();
                             station.FirstSpawn = true;
                         }
-                        else { MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("First Spawn ", (object)station.FirstSpawn)); }
+                        else { MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition("First Spawn ", station.FirstSpawn)); }
                         // These are stopped by name before the new copies start, so two copies are
                         // never meant to run.
                         station.StopCoroutine("TradeStuffTicker");
                         station.StopCoroutine("HandleShipDock");
-                        this._current = (WaitForSeconds)new WaitForSeconds(1f);
+                        this._current = new WaitForSeconds(1f);
                         this._state = 4;
                         return true;
 
@@ -343,7 +343,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
 
                     default:
                         station.StartCoroutine_Auto(station.Looper());
-                        this._current = (WaitForSeconds)new WaitForSeconds(3f);
+                        this._current = new WaitForSeconds(3f);
                         this._state = 2;
                         return true;
                 }
@@ -395,13 +395,13 @@ public partial class SpaceStationEncounter : MonoBehaviour
                 {
                     if (station.ShowStationMenu)
                     {
-                        this._current = (WaitForSeconds)new WaitForSeconds(10f);
+                        this._current = new WaitForSeconds(10f);
                         this._state = 2;
                         return true;
                     }
                     MonoBehaviour.print(Boo.Lang.Runtime.RuntimeServices.op_Addition(station.transform.name, " Respawning "));
-                    if (station.transform.Find("TradeModules")) { ((Transform)station.transform.Find("TradeModules")).SendMessage("RespawnObjects", SendMessageOptions.DontRequireReceiver); }
-                    if (station.transform.Find("TradeShips")) { ((Transform)station.transform.Find("TradeShips")).SendMessage("RespawnObjects", SendMessageOptions.DontRequireReceiver); }
+                    if (station.transform.Find("TradeModules")) { station.transform.Find("TradeModules").SendMessage("RespawnObjects", SendMessageOptions.DontRequireReceiver); }
+                    if (station.transform.Find("TradeShips")) { station.transform.Find("TradeShips").SendMessage("RespawnObjects", SendMessageOptions.DontRequireReceiver); }
                     // After a reset the tick below takes one off straight away, so the first value
                     // shown is RespawnEveryMin minus 1.
                     station.CurrentTimeLeft = (int)SpaceStationEncounter.RespawnEveryMin;
@@ -417,11 +417,11 @@ public partial class SpaceStationEncounter : MonoBehaviour
                 station.CurrentTimeLeft -= 1;
                 // The division is done on ints before the cast, so 125 s gives minutes 2 and
                 // seconds 5.
-                minutes = Mathf.FloorToInt((float)(station.CurrentTimeLeft / 60));
+                minutes = Mathf.FloorToInt(station.CurrentTimeLeft / 60);
                 seconds = Mathf.FloorToInt(station.CurrentTimeLeft - minutes * 60);
                 // The seconds have no leading zero, so 125 s shows as "2:5".
-                station.niceTime = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition((object)minutes, ":"), (object)seconds);
-                this._current = (WaitForSeconds)new WaitForSeconds(1f);
+                station.niceTime = Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(minutes, ":"), seconds);
+                this._current = new WaitForSeconds(1f);
                 this._state = 3;
                 return true;
             }
@@ -480,8 +480,8 @@ public partial class SpaceStationEncounter : MonoBehaviour
                         // The add-all stock shortcut works only in debug builds or the editor.
                         if (Input.GetKey(KeyCode.RightShift) && Input.GetKeyDown(KeyCode.O))
                         {
-                            ((Transform)station.transform.Find("TradeModules")).SendMessage("AddAllModules", SendMessageOptions.DontRequireReceiver);
-                            ((Transform)station.transform.Find("TradeShips")).SendMessage("AddAllShips", SendMessageOptions.DontRequireReceiver);
+                            station.transform.Find("TradeModules").SendMessage("AddAllModules", SendMessageOptions.DontRequireReceiver);
+                            station.transform.Find("TradeShips").SendMessage("AddAllShips", SendMessageOptions.DontRequireReceiver);
                         }
                     }
                     SpaceStationEncounter.InputC.MouseOver2dGUI();
@@ -494,11 +494,11 @@ public partial class SpaceStationEncounter : MonoBehaviour
                         GameObject.Find("CombatCamera").SendMessage("ToggleInput", true);
                         GameObject.Find("CombatCamera").SendMessage("ShopClosed");
                         station.setStationBackground(station.ShowStationMenu);
-                        ((Transform)station.transform).SendMessage("CloseAllInventory", SendMessageOptions.DontRequireReceiver);
+                        station.transform.SendMessage("CloseAllInventory", SendMessageOptions.DontRequireReceiver);
                         GameObject.Find("CombatCamera").SendMessage("ToggleInput", true);
-                        ((Transform)GameObject.Find("Gui").transform).SendMessage("EnableGUI");
+                        GameObject.Find("Gui").transform.SendMessage("EnableGUI");
                     }
-                    playerModules = (Transform)SpaceStationEncounter.PlayerModules.transform;
+                    playerModules = PlayerModules.transform;
                     if (playerModules)
                     {
                         // The lists are rebuilt every frame while the menu is open, so ships and
@@ -516,7 +516,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
                                 station.AllShipModules.push(unit);
                                 UnityScript.Lang.UnityRuntimeServices.Update(unitEnumerator, unit);
                                 index = 0;
-                                unitModules = (Component[])unit.GetComponentsInChildren(typeof(ModuleBase));
+                                unitModules = unit.GetComponentsInChildren(typeof(ModuleBase));
                                 moduleCount = unitModules.Length;
                                 for (; index < moduleCount; index++)
                                 {
@@ -527,12 +527,12 @@ public partial class SpaceStationEncounter : MonoBehaviour
                         // From here AllModules and AllShipModules are the same array, so the
                         // station and the player modules pushed next appear in both.
                         station.AllModules = station.AllShipModules;
-                        station.AllModules.push(((Component)station).gameObject);
+                        station.AllModules.push(station.gameObject);
                         moduleEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(playerModules);
                         while (moduleEnumerator.MoveNext())
                         {
                             moduleTransform = (Transform)moduleEnumerator.Current;
-                            station.AllModules.push(((Component)moduleTransform).gameObject);
+                            station.AllModules.push(moduleTransform.gameObject);
                             UnityScript.Lang.UnityRuntimeServices.Update(moduleEnumerator, moduleTransform);
                         }
                     }
@@ -602,10 +602,10 @@ public partial class SpaceStationEncounter : MonoBehaviour
                 if (station.StationActive)
                 {
                     if (station.PlayerWithinRangeBool) { station.ModdableShipsWithinRange(); }
-                    station.TradeResources = ((ShipCargo)((Transform)((Transform)station.transform)).GetComponent(typeof(ShipCargo))).TradeAmount;
+                    station.TradeResources = ((ShipCargo)station.transform.GetComponent(typeof(ShipCargo))).TradeAmount;
                 }
                 station.PlayerWithinRange();
-                this._current = (WaitForSeconds)new WaitForSeconds(1f);
+                this._current = new WaitForSeconds(1f);
                 this._state = 2;
                 return true;
             }

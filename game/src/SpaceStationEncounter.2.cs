@@ -132,7 +132,7 @@ public partial class SpaceStationEncounter : MonoBehaviour {
 		GameObject Obj;
 		foreach(GameObject tempObj in UnitManager.GetInstance().PlayerUnitsList)
 		{
-			Obj = (GameObject)tempObj;
+			Obj = tempObj;
 			if (Obj)
 			{
 				// A ship counts only if it is inside ModRange and its ShipType is 3 or higher. The
@@ -218,7 +218,7 @@ public partial class SpaceStationEncounter : MonoBehaviour {
 		
 		foreach(GameObject tempObj in UnitManager.GetInstance().PlayerUnitsList)
 		{
-			Obj = (GameObject)tempObj;
+			Obj = tempObj;
 			ArrList.Push(Obj);
 		}
 		
@@ -235,7 +235,7 @@ public partial class SpaceStationEncounter : MonoBehaviour {
 		
 		foreach(GameObject tempObj in ArrList)
 		{
-			Obj = (GameObject)tempObj;
+			Obj = tempObj;
 			if (Obj)
 			{
 				float dist = Vector3.Distance(Obj.transform.position,MyTransform.position);

@@ -18,7 +18,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
 		else if (!(ShipCrew)Closest.GetComponent(typeof(ShipCrew)))
 		{
 			// A nearby ship with no ShipCrew is logged, and the crew panel is skipped for it.
-			Debug.LogError("NO Crew for" + "" + ((UnityEngine.Object)Closest).name);
+			Debug.LogError("NO Crew for" + "" + Closest.name);
 			GUILayout.EndHorizontal();
 		}
 		else
@@ -31,7 +31,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
 				GameObject.FindGameObjectWithTag("PlayerFleet").SendMessage("ChangeMoney", -Mathf.Round(PriceMod * CrewCost));
 			}
 			GUILayout.EndHorizontal();
-			GUILayout.Space(((float)10));
+			GUILayout.Space(10);
 			if ((bool)Closest)
 			{
 				GUILayout.Label(((ShipStats)Closest.GetComponent(typeof(ShipStats))).Name, new GUILayoutOption[0]);
@@ -73,7 +73,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
 					if (GUILayout.Button(TrainCrew_, new GUILayoutOption[0]) && money > trainCost && !(((ShipCrew)Closest.GetComponent(typeof(ShipCrew))).AverageCrewXP >= 3) && (bool)Closest)
 					{
 						((ShipCrew)Closest.GetComponent(typeof(ShipCrew))).GainXP();
-						GameObject.FindGameObjectWithTag("PlayerFleet").SendMessage("ChangeMoney", -Mathf.Round((float)trainCost));
+						GameObject.FindGameObjectWithTag("PlayerFleet").SendMessage("ChangeMoney", -Mathf.Round(trainCost));
 					}
 					GUILayout.Label(Cost_ + " :" + trainCost, new GUILayoutOption[0]);
 				}
@@ -98,7 +98,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
 			// A ship qualifies only if it exists, is strictly closer than ModRange, and has a
 			// "Ship Captain" child with a CaptainForHire that is not CurrentlyHired and is
 			// OpenForHire.
-			if (ship && !(Vector3.Distance(ship.transform.position, transform.position) >= ModRange) && (bool)ship.transform.Find("Ship Captain") && (bool)(CaptainForHire)((UnityEngine.Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(CaptainForHire)) && !((CaptainForHire)((UnityEngine.Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(CaptainForHire))).CurrentlyHired && ((CaptainForHire)((UnityEngine.Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(CaptainForHire))).OpenForHire)
+			if (ship && !(Vector3.Distance(ship.transform.position, transform.position) >= ModRange) && (bool)ship.transform.Find("Ship Captain") && (bool)(CaptainForHire)ship.transform.Find("Ship Captain").GetComponent(typeof(CaptainForHire)) && !((CaptainForHire)ship.transform.Find("Ship Captain").GetComponent(typeof(CaptainForHire))).CurrentlyHired && ((CaptainForHire)ship.transform.Find("Ship Captain").GetComponent(typeof(CaptainForHire))).OpenForHire)
 			{
 				ShipsForHireArray.push(ship);
 				UnityRuntimeServices.Update(enumerator, ship);
@@ -125,26 +125,26 @@ public partial class SpaceStationEncounter : MonoBehaviour
 				ship = ((GameObject)current);
 				// The loop stops at the first ship whose captain has no CaptainForHire, so no
 				// ships after it are drawn this frame.
-				if (!(bool)(CaptainForHire)((UnityEngine.Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(CaptainForHire)))
+				if (!(bool)(CaptainForHire)ship.transform.Find("Ship Captain").GetComponent(typeof(CaptainForHire)))
 				{
 					break;
 				}
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-				if (GUILayout.Button(((Captain)((UnityEngine.Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(Captain))).Image, "Button1", GUILayout.Width(BoxWidth), GUILayout.Height(BoxHeight)))
+				if (GUILayout.Button(((Captain)ship.transform.Find("Ship Captain").GetComponent(typeof(Captain))).Image, "Button1", GUILayout.Width(BoxWidth), GUILayout.Height(BoxHeight)))
 				{
-					SelectedCapt = (Captain)((UnityEngine.Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(Captain));
+					SelectedCapt = (Captain)ship.transform.Find("Ship Captain").GetComponent(typeof(Captain));
 					UnityRuntimeServices.Update(enumerator, ship);
 				}
 				GUILayout.BeginVertical(new GUILayoutOption[0]);
-				GUILayout.Label(((Captain)((UnityEngine.Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(Captain))).Name, "Label5", new GUILayoutOption[0]);
+				GUILayout.Label(((Captain)ship.transform.Find("Ship Captain").GetComponent(typeof(Captain))).Name, "Label5", new GUILayoutOption[0]);
 				UnityRuntimeServices.Update(enumerator, ship);
-				GUILayout.Label(Level_ + " : " + ((Captain)((UnityEngine.Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(Captain))).level, new GUILayoutOption[0]);
+				GUILayout.Label(Level_ + " : " + ((Captain)ship.transform.Find("Ship Captain").GetComponent(typeof(Captain))).level, new GUILayoutOption[0]);
 				UnityRuntimeServices.Update(enumerator, ship);
-				GUILayout.Label(Cost_ + " : " + ((CaptainForHire)((UnityEngine.Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(CaptainForHire))).StartPrice, new GUILayoutOption[0]);
+				GUILayout.Label(Cost_ + " : " + ((CaptainForHire)ship.transform.Find("Ship Captain").GetComponent(typeof(CaptainForHire))).StartPrice, new GUILayoutOption[0]);
 				UnityRuntimeServices.Update(enumerator, ship);
-				if (GUILayout.Button(Hire_, GUILayout.Width(BoxWidth)) && money >= ((CaptainForHire)((UnityEngine.Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(CaptainForHire))).StartPrice)
+				if (GUILayout.Button(Hire_, GUILayout.Width(BoxWidth)) && money >= ((CaptainForHire)ship.transform.Find("Ship Captain").GetComponent(typeof(CaptainForHire))).StartPrice)
 				{
-					((CaptainForHire)((UnityEngine.Component)ship.transform.Find("Ship Captain")).GetComponent(typeof(CaptainForHire))).Hired();
+					((CaptainForHire)ship.transform.Find("Ship Captain").GetComponent(typeof(CaptainForHire))).Hired();
 					UnityRuntimeServices.Update(enumerator, ship);
 					// The hire path rebuilds ShipsForHireArray while its enumerator is still
 					// running; the ship now counts as CurrentlyHired, so it is left out of the new
@@ -162,9 +162,9 @@ public partial class SpaceStationEncounter : MonoBehaviour
 					UnityRuntimeServices.Update(enumerator, ship);
 					ship.SendMessage("SetAsPlayer");
 					UnityRuntimeServices.Update(enumerator, ship);
-					((UnityEngine.Component)ship.transform.Find("AudioForOrders")).SendMessage("Start", SendMessageOptions.DontRequireReceiver);
+					ship.transform.Find("AudioForOrders").SendMessage("Start", SendMessageOptions.DontRequireReceiver);
 					UnityRuntimeServices.Update(enumerator, ship);
-					((SpaceShip)ship.GetComponent(typeof(SpaceShip))).SetTargetDirectionObj(((UnityEngine.Component)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip).gameObject);
+					((SpaceShip)ship.GetComponent(typeof(SpaceShip))).SetTargetDirectionObj(((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.gameObject);
 					UnityRuntimeServices.Update(enumerator, ship);
 				}
 				GUILayout.EndVertical();
@@ -184,7 +184,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
 		if (!(bool)Obj.transform.Find("CaptainsForHire")) GUILayout.Label(NoCaptainsavailableforhire_, new GUILayoutOption[0]);
 		else
 		{
-			Transform captainsForHire = ((UnityEngine.Component)Obj.transform.Find("CaptainsForHire")).transform;
+			Transform captainsForHire = Obj.transform.Find("CaptainsForHire").transform;
 			int money = ((FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money;
 			int skillIndex = 0;
 			scrollViewVectorCaptains = GUILayout.BeginScrollView(scrollViewVectorCaptains, new GUILayoutOption[0]);
@@ -198,42 +198,42 @@ public partial class SpaceStationEncounter : MonoBehaviour
 				Transform captainTransform;
 				captainTransform = ((Transform)current);
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-				if (GUILayout.Button(((Captain)((UnityEngine.Component)captainTransform).GetComponent(typeof(Captain))).Image, "Button1", GUILayout.Width(BoxWidth), GUILayout.Height(BoxHeight)))
+				if (GUILayout.Button(((Captain)captainTransform.GetComponent(typeof(Captain))).Image, "Button1", GUILayout.Width(BoxWidth), GUILayout.Height(BoxHeight)))
 				{
-					SelectedCapt = (Captain)((UnityEngine.Component)captainTransform).GetComponent(typeof(Captain));
+					SelectedCapt = (Captain)captainTransform.GetComponent(typeof(Captain));
 					UnityRuntimeServices.Update(enumerator, captainTransform);
 				}
 				GUILayout.BeginVertical(new GUILayoutOption[0]);
-				GUILayout.Label(((Captain)((UnityEngine.Component)captainTransform).GetComponent(typeof(Captain))).Name, "CaptainForHireName", new GUILayoutOption[0]);
+				GUILayout.Label(((Captain)captainTransform.GetComponent(typeof(Captain))).Name, "CaptainForHireName", new GUILayoutOption[0]);
 				UnityRuntimeServices.Update(enumerator, captainTransform);
-				GUILayout.Label(Level_ + " : " + ((Captain)((UnityEngine.Component)captainTransform).GetComponent(typeof(Captain))).level, "CaptainForHireOther", new GUILayoutOption[0]);
+				GUILayout.Label(Level_ + " : " + ((Captain)captainTransform.GetComponent(typeof(Captain))).level, "CaptainForHireOther", new GUILayoutOption[0]);
 				UnityRuntimeServices.Update(enumerator, captainTransform);
-				GUILayout.Label(Cost_ + " : " + ((Captain)((UnityEngine.Component)captainTransform).GetComponent(typeof(Captain))).HireCost, "CaptainForHireOther", new GUILayoutOption[0]);
+				GUILayout.Label(Cost_ + " : " + ((Captain)captainTransform.GetComponent(typeof(Captain))).HireCost, "CaptainForHireOther", new GUILayoutOption[0]);
 				UnityRuntimeServices.Update(enumerator, captainTransform);
 				// The money check uses the value read once at the start of the frame, so buying
 				// two captains in the same frame both use the same balance.
-				if (GUILayout.Button(Hire_, GUILayout.Width(BoxWidth)) && money >= ((Captain)((UnityEngine.Component)captainTransform).GetComponent(typeof(Captain))).HireCost)
+				if (GUILayout.Button(Hire_, GUILayout.Width(BoxWidth)) && money >= ((Captain)captainTransform.GetComponent(typeof(Captain))).HireCost)
 				{
-					((FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = money - ((Captain)((UnityEngine.Component)captainTransform).GetComponent(typeof(Captain))).HireCost;
+					((FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = money - ((Captain)captainTransform.GetComponent(typeof(Captain))).HireCost;
 					UnityRuntimeServices.Update(enumerator, captainTransform);
 					// Moving a hired captain under the fleet's "Captains" transform takes it out
 					// of the captainsForHire list, which this loop is still walking.
-					captainTransform.parent = ((UnityEngine.Component)GameObject.FindGameObjectWithTag("PlayerFleet").transform.Find("Captains")).transform;
+					captainTransform.parent = GameObject.FindGameObjectWithTag("PlayerFleet").transform.Find("Captains").transform;
 					UnityRuntimeServices.Update(enumerator, captainTransform);
 					captainTransform.localPosition = Vector3.zero;
 					UnityRuntimeServices.Update(enumerator, captainTransform);
 					SelectedCapt = null;
 					// CaptainID is read after reparenting and passed to SetAsHired on the
 					// CaptainListToLoad of the station list.
-					int captainID = ((CaptainForHire)((UnityEngine.Component)((UnityEngine.Component)captainTransform).transform).GetComponent(typeof(CaptainForHire))).CaptainID;
+					int captainID = ((CaptainForHire)captainTransform.transform.GetComponent(typeof(CaptainForHire))).CaptainID;
 					UnityRuntimeServices.Update(enumerator, captainTransform);
-					((CaptainListToLoad)((UnityEngine.Component)captainsForHire).GetComponent(typeof(CaptainListToLoad))).SetAsHired(captainID);
+					((CaptainListToLoad)captainsForHire.GetComponent(typeof(CaptainListToLoad))).SetAsHired(captainID);
 				}
 				GUILayout.EndVertical();
 				GUILayout.EndHorizontal();
 			}
 			GUILayout.EndVertical();
-			GUILayout.Space(((float)10));
+			GUILayout.Space(10);
 			GUILayout.BeginVertical(new GUILayoutOption[0]);
 			skillIndex = 0;
 			if ((bool)SelectedCapt)
@@ -248,7 +248,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
 					{
 						GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 						GUILayout.Label(strings[i], "Label2", new GUILayoutOption[0]);
-						GUILayout.Label(((object)SelectedCapt.GetSkillValueArray()[skillIndex]) + "", "Label3", new GUILayoutOption[0]);
+						GUILayout.Label(SelectedCapt.GetSkillValueArray()[skillIndex] + "", "Label3", new GUILayoutOption[0]);
 						skillIndex++;
 						GUILayout.EndHorizontal();
 					}
@@ -268,7 +268,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
 		GUILayout.BeginArea(ModuleSListTwindowRect, string.Empty, "AreaBack");
 		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 		GUILayout.FlexibleSpace();
-		GUILayout.Space(((float)5));
+		GUILayout.Space(5);
 		GUILayout.FlexibleSpace();
 		toolbarInt = GUILayout.Toolbar(toolbarInt, toolbarStrings, "ToolBarBtn", new GUILayoutOption[0]);
 		GUILayout.FlexibleSpace();

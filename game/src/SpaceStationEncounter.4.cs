@@ -377,27 +377,27 @@ public partial class SpaceStationEncounter : MonoBehaviour
         GUILayout.BeginHorizontal();
         GUILayout.Label(Nukes_);
         GUILayout.FlexibleSpace();
-        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round((float)TradeStuff.MunitionsCost[0] * PriceMod * (float)AmountToBuy)), "TradeButton2"))
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round(TradeStuff.MunitionsCost[0] * PriceMod * AmountToBuy)), "TradeButton2"))
         {
-            float f = (float)money;
+            float f = money;
             float num = TradeStuff.MunitionsCost[0];
             // The affordability check uses money read at the top of the method. A trade made
             // earlier in the same frame is not reflected in it.
-            if (f >= num * PriceMod * (float)AmountToBuy)
+            if (f >= num * PriceMod * AmountToBuy)
             {
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).NukeAmmo = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).NukeAmmo + AmountToBuy;
-                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round((float)TradeStuff.MunitionsCost[0] * PriceMod * (float)AmountToBuy));
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round(TradeStuff.MunitionsCost[0] * PriceMod * AmountToBuy));
                 // The station's gain here is computed from its own fixed base of 300 per unit, not
                 // from the cost charged to the fleet. The two sides of this trade need not
                 // balance.
-                Money = (int)((float)Money + Mathf.Round(300f * PriceMod * (float)AmountToBuy));
+                Money = (int)(Money + Mathf.Round(300f * PriceMod * AmountToBuy));
             }
         }
         GUILayout.Space(10f);
         // The sell label is priced from AmountToBuy, but the payout uses realamount after capping.
         // For example, at cost 90, a PriceMod of 1 and 5 typed with 2 held, the label shows 150
         // and 60 is paid.
-        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), Mathf.Round((float)TradeStuff.MunitionsCost[0] * PriceMod * (float)AmountToBuy / 3f)), "TradeButton2"))
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), Mathf.Round(TradeStuff.MunitionsCost[0] * PriceMod * AmountToBuy / 3f)), "TradeButton2"))
         {
             int nukeAmmo = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).NukeAmmo;
             if (nukeAmmo > 0)
@@ -409,10 +409,10 @@ public partial class SpaceStationEncounter : MonoBehaviour
                     realamount = nukeAmmo;
                 }
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).NukeAmmo = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).NukeAmmo - realamount;
-                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round((float)TradeStuff.MunitionsCost[0] * PriceMod * (float)realamount / 3f));
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round(TradeStuff.MunitionsCost[0] * PriceMod * realamount / 3f));
                 // The station pays 100 per unit scaled by PriceMod, while the fleet receives a
                 // third of the munitions cost. The two amounts can differ.
-                Money = (int)((float)Money - Mathf.Round(100f * PriceMod * (float)realamount));
+                Money = (int)(Money - Mathf.Round(100f * PriceMod * realamount));
             }
         }
         GUILayout.Space(10f);
@@ -421,29 +421,29 @@ public partial class SpaceStationEncounter : MonoBehaviour
         GUILayout.BeginHorizontal();
         GUILayout.Label(Torpedoes_);
         GUILayout.FlexibleSpace();
-        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round((float)TradeStuff.MunitionsCost[1] * PriceMod * (float)AmountToBuy)), "TradeButton2"))
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round(TradeStuff.MunitionsCost[1] * PriceMod * AmountToBuy)), "TradeButton2"))
         {
-            float f2 = (float)money;
+            float f2 = money;
             float num2 = TradeStuff.MunitionsCost[1];
-            if (f2 >= Mathf.Round(num2 * PriceMod * (float)AmountToBuy))
+            if (f2 >= Mathf.Round(num2 * PriceMod * AmountToBuy))
             {
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes + realamount;
-                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round((float)TradeStuff.MunitionsCost[1] * PriceMod * (float)AmountToBuy));
-                Money = (int)((float)Money + Mathf.Round((float)TradeStuff.MunitionsCost[1] * PriceMod * (float)AmountToBuy));
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round(TradeStuff.MunitionsCost[1] * PriceMod * AmountToBuy));
+                Money = (int)(Money + Mathf.Round(TradeStuff.MunitionsCost[1] * PriceMod * AmountToBuy));
             }
         }
         GUILayout.Space(10f);
         // The label is left unrounded, while the credited amount is rounded. The button acts only
         // while at least one torpedo is held.
-        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), (float)TradeStuff.MunitionsCost[1] * PriceMod * (float)AmountToBuy / 2f), "TradeButton2") && ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes > 0)
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), TradeStuff.MunitionsCost[1] * PriceMod * AmountToBuy / 2f), "TradeButton2") && ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes > 0)
         {
             if (((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes <= realamount)
             {
                 realamount = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes;
             }
             ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes - realamount;
-            ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round((float)TradeStuff.MunitionsCost[1] * PriceMod * (float)realamount / 2f));
-            Money = (int)((float)Money - Mathf.Round((float)TradeStuff.MunitionsCost[1] * PriceMod * (float)realamount / 2f));
+            ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round(TradeStuff.MunitionsCost[1] * PriceMod * realamount / 2f));
+            Money = (int)(Money - Mathf.Round(TradeStuff.MunitionsCost[1] * PriceMod * realamount / 2f));
         }
         GUILayout.Space(10f);
         GUILayout.Label(RuntimeServices.op_Addition(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes, string.Empty), GUILayout.Width(45f));
@@ -451,19 +451,19 @@ public partial class SpaceStationEncounter : MonoBehaviour
         GUILayout.BeginHorizontal();
         GUILayout.Label(Missiles_);
         GUILayout.FlexibleSpace();
-        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round((float)TradeStuff.MunitionsCost[2] * PriceMod * (float)AmountToBuy)), "TradeButton2"))
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round(TradeStuff.MunitionsCost[2] * PriceMod * AmountToBuy)), "TradeButton2"))
         {
-            float f3 = (float)money;
+            float f3 = money;
             float num3 = TradeStuff.MunitionsCost[2];
-            if (f3 >= Mathf.Round(num3 * PriceMod * (float)AmountToBuy))
+            if (f3 >= Mathf.Round(num3 * PriceMod * AmountToBuy))
             {
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles + realamount;
-                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round((float)TradeStuff.MunitionsCost[2] * PriceMod * (float)AmountToBuy));
-                Money = (int)((float)Money + Mathf.Round((float)TradeStuff.MunitionsCost[2] * PriceMod * (float)AmountToBuy));
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round(TradeStuff.MunitionsCost[2] * PriceMod * AmountToBuy));
+                Money = (int)(Money + Mathf.Round(TradeStuff.MunitionsCost[2] * PriceMod * AmountToBuy));
             }
         }
         GUILayout.Space(10f);
-        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), Mathf.Round((float)TradeStuff.MunitionsCost[2] * PriceMod * (float)AmountToBuy / 2f)), "TradeButton2") && ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles > 0)
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), Mathf.Round(TradeStuff.MunitionsCost[2] * PriceMod * AmountToBuy / 2f)), "TradeButton2") && ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles > 0)
         {
             if (((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles <= realamount)
             {
@@ -476,8 +476,8 @@ public partial class SpaceStationEncounter : MonoBehaviour
             {
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles = 0;
             }
-            ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round((float)TradeStuff.MunitionsCost[2] * PriceMod * (float)realamount / 2f));
-            Money = (int)((float)Money - Mathf.Round((float)TradeStuff.MunitionsCost[2] * PriceMod * (float)realamount / 2f));
+            ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round(TradeStuff.MunitionsCost[2] * PriceMod * realamount / 2f));
+            Money = (int)(Money - Mathf.Round(TradeStuff.MunitionsCost[2] * PriceMod * realamount / 2f));
         }
         GUILayout.Space(10f);
         GUILayout.Label(RuntimeServices.op_Addition(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles, string.Empty), GUILayout.Width(45f));
@@ -485,19 +485,19 @@ public partial class SpaceStationEncounter : MonoBehaviour
         GUILayout.BeginHorizontal();
         GUILayout.Label(Slugs_);
         GUILayout.FlexibleSpace();
-        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round((float)TradeStuff.MunitionsCost[3] * PriceMod * (float)AmountToBuy)), "TradeButton2"))
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round(TradeStuff.MunitionsCost[3] * PriceMod * AmountToBuy)), "TradeButton2"))
         {
-            float f4 = (float)money;
+            float f4 = money;
             float num4 = TradeStuff.MunitionsCost[3];
-            if (f4 >= Mathf.Round(num4 * PriceMod * (float)AmountToBuy))
+            if (f4 >= Mathf.Round(num4 * PriceMod * AmountToBuy))
             {
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo + AmountToBuy;
-                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round((float)TradeStuff.MunitionsCost[3] * PriceMod * (float)AmountToBuy));
-                Money = (int)((float)Money + Mathf.Round((float)TradeStuff.MunitionsCost[3] * PriceMod * (float)AmountToBuy));
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round(TradeStuff.MunitionsCost[3] * PriceMod * AmountToBuy));
+                Money = (int)(Money + Mathf.Round(TradeStuff.MunitionsCost[3] * PriceMod * AmountToBuy));
             }
         }
         GUILayout.Space(10f);
-        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), Mathf.Round((float)TradeStuff.MunitionsCost[3] * PriceMod * (float)AmountToBuy / 2f)), "TradeButton2") && ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo > 0)
+        if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), Mathf.Round(TradeStuff.MunitionsCost[3] * PriceMod * AmountToBuy / 2f)), "TradeButton2") && ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo > 0)
         {
             if (((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo <= realamount)
             {
@@ -508,8 +508,8 @@ public partial class SpaceStationEncounter : MonoBehaviour
             {
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo = 0;
             }
-            ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round((float)TradeStuff.MunitionsCost[3] * PriceMod * (float)realamount / 2f));
-            Money = (int)((float)Money - Mathf.Round((float)TradeStuff.MunitionsCost[3] * PriceMod * (float)realamount / 2f));
+            ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round(TradeStuff.MunitionsCost[3] * PriceMod * realamount / 2f));
+            Money = (int)(Money - Mathf.Round(TradeStuff.MunitionsCost[3] * PriceMod * realamount / 2f));
         }
         GUILayout.Space(10f);
         GUILayout.Label(RuntimeServices.op_Addition(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo, string.Empty), GUILayout.Width(45f));
@@ -521,27 +521,27 @@ public partial class SpaceStationEncounter : MonoBehaviour
             GUILayout.BeginHorizontal();
             GUILayout.Label(droneTextList[i]);
             GUILayout.FlexibleSpace();
-            if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round((float)TradeStuff.DronePrice[i] * PriceMod * (float)AmountToBuy)), "TradeButton2"))
+            if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round(TradeStuff.DronePrice[i] * PriceMod * AmountToBuy)), "TradeButton2"))
             {
-                float f5 = (float)money;
+                float f5 = money;
                 float num5 = TradeStuff.DronePrice[i];
-                if (f5 >= Mathf.Round(num5 * PriceMod * (float)AmountToBuy))
+                if (f5 >= Mathf.Round(num5 * PriceMod * AmountToBuy))
                 {
                     ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).AddDrone(i, AmountToBuy);
-                    ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round((float)TradeStuff.DronePrice[i] * PriceMod * (float)AmountToBuy));
-                    Money = (int)((float)Money + Mathf.Round((float)TradeStuff.DronePrice[i] * PriceMod * (float)AmountToBuy));
+                    ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round(TradeStuff.DronePrice[i] * PriceMod * AmountToBuy));
+                    Money = (int)(Money + Mathf.Round(TradeStuff.DronePrice[i] * PriceMod * AmountToBuy));
                 }
             }
             GUILayout.Space(10f);
-            if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), Mathf.Round((float)TradeStuff.DronePrice[i] * PriceMod * (float)AmountToBuy * 0.5f)), "TradeButton2") && ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).DronesNumber[i] > 0)
+            if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Sell_, ": "), Mathf.Round(TradeStuff.DronePrice[i] * PriceMod * AmountToBuy * 0.5f)), "TradeButton2") && ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).DronesNumber[i] > 0)
             {
                 if (((FleetInventory)Player.GetComponent(typeof(FleetInventory))).DronesNumber[i] <= realamount)
                 {
                     realamount = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).DronesNumber[i];
                 }
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).RemoveDrone(i, realamount);
-                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round((float)TradeStuff.DronePrice[i] * PriceMod * (float)realamount * 0.5f));
-                Money = (int)((float)Money - Mathf.Round((float)TradeStuff.DronePrice[i] * PriceMod * (float)realamount * 0.5f));
+                ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money + Mathf.Round(TradeStuff.DronePrice[i] * PriceMod * realamount * 0.5f));
+                Money = (int)(Money - Mathf.Round(TradeStuff.DronePrice[i] * PriceMod * realamount * 0.5f));
             }
             GUILayout.Space(10f);
             GUILayout.Label(RuntimeServices.op_Addition(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).DronesNumber[i], string.Empty), GUILayout.Width(45f));

@@ -24,11 +24,11 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
         }
         UnityEngine.GUILayout.EndHorizontal();
         UnityEngine.GUILayout.BeginVertical(new UnityEngine.GUILayoutOption[0]);
-        UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width((float)HorizontalWidth) });
-        UnityEngine.GUILayout.Label(InStock_, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width((float)PrizeSize) });
-        UnityEngine.GUILayout.Label(Name_, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width((float)MineralSize) });
-        UnityEngine.GUILayout.Space((float)ButtonSize);
-        UnityEngine.GUILayout.Label(Solaris_, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width((float)PrizeSize) });
+        UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(HorizontalWidth) });
+        UnityEngine.GUILayout.Label(InStock_, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(PrizeSize) });
+        UnityEngine.GUILayout.Label(Name_, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(MineralSize) });
+        UnityEngine.GUILayout.Space(ButtonSize);
+        UnityEngine.GUILayout.Label(Solaris_, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(PrizeSize) });
         UnityEngine.GUILayout.EndHorizontal();
         scrollViewVectorMSST = UnityEngine.GUILayout.BeginScrollView(scrollViewVectorMSST, new UnityEngine.GUILayoutOption[0]);
         // The station side always walks 12 resource slots, so TradeResources, TradeImages,
@@ -39,10 +39,10 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
             int num = TradeResources[i];
             if (num > 0)
             {
-                UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width((float)HorizontalWidth) });
-                UnityEngine.GUILayout.Label(num + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width((float)PrizeSize) });
-                UnityEngine.GUILayout.Label((UnityEngine.Texture)TradeImages[i], (UnityEngine.GUIStyle)"TradeImage", new UnityEngine.GUILayoutOption[0]);
-                UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUILayout), "Label", new object[2] { TradeName[i] + string.Empty, UnityEngine.GUILayout.Width((float)MineralSize) }, typeof(UnityEngine.MonoBehaviour));
+                UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(HorizontalWidth) });
+                UnityEngine.GUILayout.Label(num + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(PrizeSize) });
+                UnityEngine.GUILayout.Label(TradeImages[i], (UnityEngine.GUIStyle)"TradeImage", new UnityEngine.GUILayoutOption[0]);
+                UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUILayout), "Label", new object[2] { TradeName[i] + string.Empty, UnityEngine.GUILayout.Width(MineralSize) }, typeof(UnityEngine.MonoBehaviour));
                 if (UnityEngine.GUILayout.Button(Buy_, (UnityEngine.GUIStyle)"TradeButton", new UnityEngine.GUILayoutOption[0]))
                 {
                     // The station sells at TradeVal × PriceMod × MercantileSellPrice per unit.
@@ -52,7 +52,7 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
                 // The price column rounds the unit price before multiplying by the amount, so it
                 // can differ from what Trade charges. For example, 12.4 × 3 is shown as 36 but
                 // charged as 37.
-                UnityEngine.GUILayout.Label(UnityEngine.Mathf.Round(System.Convert.ToSingle(TradeVal[i]) * PriceMod * MercantileSellPrice[i]) * AmountToBuy + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width((float)PrizeSize) });
+                UnityEngine.GUILayout.Label(UnityEngine.Mathf.Round(System.Convert.ToSingle(TradeVal[i]) * PriceMod * MercantileSellPrice[i]) * AmountToBuy + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(PrizeSize) });
                 UnityEngine.GUILayout.EndHorizontal();
             }
         }
@@ -80,12 +80,12 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
             if (ship && (int)((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType > 2)
             {
                 float distance = UnityEngine.Vector3.Distance(ship.transform.position, MyTransform.position);
-                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)ship);
+                UnityScript.Lang.UnityRuntimeServices.Update(enumerator, ship);
                 // Ships at or beyond ModRange from the station are left out of the list.
                 if (!(distance >= ModRange))
                 {
                     ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
-                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)ship);
+                    UnityScript.Lang.UnityRuntimeServices.Update(enumerator, ship);
                     UnityEngine.GUILayout.BeginVertical(new UnityEngine.GUILayoutOption[2] { UnityEngine.GUILayout.Width(150f), UnityEngine.GUILayout.Height(80f) });
                     UnityEngine.GUILayout.Label(stats.Name, (UnityEngine.GUIStyle)"Label4", new UnityEngine.GUILayoutOption[0]);
                     if (UnityEngine.GUILayout.Button(((FactoryInfo)ship.GetComponent(typeof(FactoryInfo))).image, (UnityEngine.GUIStyle)"ShipImage", new UnityEngine.GUILayoutOption[0]))
@@ -93,7 +93,7 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
                         // Clicking a ship's image makes it the trade partner used by the sell
                         // panel and by station purchases.
                         Closest = ship;
-                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)ship);
+                        UnityScript.Lang.UnityRuntimeServices.Update(enumerator, ship);
                     }
                     UnityEngine.GUILayout.Label(stats.ShipTypeString + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(120f) });
                     UnityEngine.GUILayout.Label(stats.TypeName + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(120f) });
@@ -137,11 +137,11 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
             }
             UnityEngine.GUILayout.EndHorizontal();
             UnityEngine.GUILayout.BeginVertical(new UnityEngine.GUILayoutOption[0]);
-            UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width((float)HorizontalWidth) });
-            UnityEngine.GUILayout.Label(Solaris_, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width((float)PrizeSize) });
-            UnityEngine.GUILayout.Space((float)ButtonSize);
-            UnityEngine.GUILayout.Label(Name_, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width((float)MineralSize) });
-            UnityEngine.GUILayout.Label(InStock_, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width((float)PrizeSize) });
+            UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(HorizontalWidth) });
+            UnityEngine.GUILayout.Label(Solaris_, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(PrizeSize) });
+            UnityEngine.GUILayout.Space(ButtonSize);
+            UnityEngine.GUILayout.Label(Name_, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(MineralSize) });
+            UnityEngine.GUILayout.Label(InStock_, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(PrizeSize) });
             UnityEngine.GUILayout.EndHorizontal();
             scrollViewVectorMPT = UnityEngine.GUILayout.BeginScrollView(scrollViewVectorMPT, new UnityEngine.GUILayoutOption[0]);
             for (int i = 0; i < TradeResources.Length; i++)
@@ -149,17 +149,17 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
                 int num = cargoAmounts[i];
                 if (num > 0)
                 {
-                    UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width((float)HorizontalWidth) });
-                    UnityEngine.GUILayout.Label(UnityEngine.Mathf.Round(System.Convert.ToSingle(TradeVal[i]) * PriceMod * MercantileBuyPrice[i]) * AmountToSell + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width((float)PrizeSize) });
+                    UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(HorizontalWidth) });
+                    UnityEngine.GUILayout.Label(UnityEngine.Mathf.Round(System.Convert.ToSingle(TradeVal[i]) * PriceMod * MercantileBuyPrice[i]) * AmountToSell + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(PrizeSize) });
                     if (UnityEngine.GUILayout.Button(Sell_, (UnityEngine.GUIStyle)"TradeButton", new UnityEngine.GUILayoutOption[0]))
                     {
                         // The player sells at TradeVal × PriceMod × MercantileBuyPrice per unit,
                         // with the station as the buyer.
                         this.StartCoroutine(Trade(Station, Closest, i, AmountToSell, System.Convert.ToSingle(TradeVal[i]) * PriceMod * MercantileBuyPrice[i], num));
                     }
-                    UnityEngine.GUILayout.Label((UnityEngine.Texture)TradeImages[i], (UnityEngine.GUIStyle)"TradeImage", new UnityEngine.GUILayoutOption[0]);
-                    UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUILayout), "Label", new object[2] { TradeName[i] + string.Empty, UnityEngine.GUILayout.Width((float)MineralSize) }, typeof(UnityEngine.MonoBehaviour));
-                    UnityEngine.GUILayout.Label(num + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width((float)PrizeSize) });
+                    UnityEngine.GUILayout.Label(TradeImages[i], (UnityEngine.GUIStyle)"TradeImage", new UnityEngine.GUILayoutOption[0]);
+                    UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUILayout), "Label", new object[2] { TradeName[i] + string.Empty, UnityEngine.GUILayout.Width(MineralSize) }, typeof(UnityEngine.MonoBehaviour));
+                    UnityEngine.GUILayout.Label(num + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(PrizeSize) });
                     UnityEngine.GUILayout.EndHorizontal();
                 }
             }
@@ -180,7 +180,7 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
         // An amount of zero or less returns 0.
         for (int i = 0; i < AmountToSell; i++)
         {
-            num = (int)(num + UnityEngine.Mathf.Round(((float)TradeVal * PriceMod) * MercantileBuyPrice));
+            num = (int)(num + UnityEngine.Mathf.Round((TradeVal * PriceMod) * MercantileBuyPrice));
         }
         return num;
     }
@@ -235,12 +235,12 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
             if (Seller == this.gameObject)
             {
                 ((FleetInventory)this.Player.GetComponent(typeof(FleetInventory))).ChangeMoney(-Prize);
-                this.gameObject.SendMessage("ChangeMoney", (object)Prize);
+                this.gameObject.SendMessage("ChangeMoney", Prize);
             }
             else
             {
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).ChangeMoney(Prize);
-                this.gameObject.SendMessage("ChangeMoney", (object)(-Prize));
+                this.gameObject.SendMessage("ChangeMoney", -Prize);
             }
         }
     }
@@ -301,22 +301,22 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
             if (Buyer == this.gameObject)
             {
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).ChangeMoney((int)UnityEngine.Mathf.Round(Prize));
-                Buyer.SendMessage("ChangeMoney", (object)UnityEngine.Mathf.Round(-Prize));
+                Buyer.SendMessage("ChangeMoney", UnityEngine.Mathf.Round(-Prize));
                 tradeArgs[1] = TradeItem;
                 tradeArgs[0] = Amount;
                 tradeArgs[0] = -Amount;
                 // ChangeAmount takes a two-slot array: slot 0 is the signed amount (negative to
                 // take from the seller) and slot 1 is the resource index.
-                Seller.SendMessage("ChangeAmount", (object)tradeArgs);
+                Seller.SendMessage("ChangeAmount", tradeArgs);
             }
             else
             {
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).ChangeMoney((int)UnityEngine.Mathf.Round(-Prize));
-                Seller.SendMessage("ChangeMoney", (object)UnityEngine.Mathf.Round(Prize));
+                Seller.SendMessage("ChangeMoney", UnityEngine.Mathf.Round(Prize));
                 tradeArgs[1] = TradeItem;
                 tradeArgs[0] = Amount;
                 tradeArgs[0] = -Amount;
-                Seller.SendMessage("ChangeAmount", (object)tradeArgs);
+                Seller.SendMessage("ChangeAmount", tradeArgs);
             }
             // The stock check waits half a second after the amount change is sent and before the
             // station's stock is read.
@@ -339,7 +339,7 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
                 // scene. Without it, selling out has no effect.
                 if ((bool)UnityEngine.GameObject.Find("SteamStuff"))
                 {
-                    UnityEngine.GameObject.Find("SteamStuff").SendMessage("CompleteAchievement", (object)1015);
+                    UnityEngine.GameObject.Find("SteamStuff").SendMessage("CompleteAchievement", 1015);
                 }
             }
         }

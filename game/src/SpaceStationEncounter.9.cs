@@ -10,7 +10,7 @@ public partial class SpaceStationEncounter : MonoBehaviour {
 		
 		// One button switches both the inventory tooltips and this window's help text.
 		if (GUI.Button( ToolTipRect, string.Empty, "ToolTipBtn")) {
-			if (((InventoryAndMod2)GetComponent<InventoryAndMod2>())) ((InventoryAndMod2)GetComponent<InventoryAndMod2>()).ShowToolTips =! ((InventoryAndMod2)GetComponent<InventoryAndMod2>()).ShowToolTips;
+			if (GetComponent<InventoryAndMod2>()) GetComponent<InventoryAndMod2>().ShowToolTips =!GetComponent<InventoryAndMod2>().ShowToolTips;
 			
 	 		
 			ShowWindowHelp =! ShowWindowHelp;
@@ -277,9 +277,9 @@ public partial class SpaceStationEncounter : MonoBehaviour {
 			 
 		Transform child;
 			// A child named "TradeShips" must exist, or Find returns null here.
-			foreach (Transform child_ in ((Transform)transform.Find("TradeShips")).transform)  
+			foreach (Transform child_ in transform.Find("TradeShips").transform)  
 			{	
-			child = (Transform)child_;
+			child = child_;
 				((ShipStats)child.GetComponent(typeof(ShipStats))).CheckLanguageOnce(); 
 		}
 		 
@@ -313,7 +313,7 @@ public partial class SpaceStationEncounter : MonoBehaviour {
 			if(Distance < ModRange) 
 			if (((ShipStats)Obj.GetComponent(typeof(ShipStats)))) {
 				int ShipType = UnityScript.Lang.UnityBuiltins.parseInt((int)((ShipStats)Obj.GetComponent(typeof(ShipStats))).ShipType);
-				if (ShipType > (int)1) //Fleet
+				if (ShipType > 1) //Fleet
 				if(Distance < CenterDistanceToPlayer) {
 					CenterDistanceToPlayer = Distance;
 					ClosestObjectByCenter = Obj;

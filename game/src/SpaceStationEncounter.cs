@@ -173,7 +173,7 @@ public partial class SpaceStationEncounter : MonoBehaviour {
 
         SetWindows();
 
-        CCam = ((SwitchCamera)((GameObject)GameObject.FindGameObjectWithTag("GUI")).GetComponent(typeof(SwitchCamera)));
+        CCam = ((SwitchCamera)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(SwitchCamera)));
 
 
         InputC = ((CameraClickLookAt2)GameObject.Find("CombatCamera").transform.GetComponent(typeof(CameraClickLookAt2)));

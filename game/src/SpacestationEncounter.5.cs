@@ -90,7 +90,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
                                 // The captain is moved to the fleet's Captains before SellShipFunc
                                 // destroys the ship. This keeps the captain from being destroyed
                                 // with it.
-                                so.parent = ((GameObject.FindGameObjectWithTag("PlayerFleet").transform.Find("Captains") as Component).transform);
+                                so.parent = (GameObject.FindGameObjectWithTag("PlayerFleet").transform.Find("Captains").transform);
                             }
                             SellShipFunc(BuyShip2, Price);
                         }
@@ -114,7 +114,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
         }
         else
         {
-            Transform tradeshipsTransform = (tp.transform.Find("TradeShips") as Transform);
+            Transform tradeshipsTransform = tp.transform.Find("TradeShips");
             Array list = new Array();
             foreach (Transform t in tradeshipsTransform)
             {
@@ -200,7 +200,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
                                     ((Player.GetComponent(typeof(FleetInventory)) as FleetInventory)).Money = ((Player.GetComponent(typeof(FleetInventory)) as FleetInventory)).Money - Price2;
                                     if (BuyShip3.transform.Find("Ship Captain"))
                                     {
-                                        Destroy((BuyShip3.transform.Find("Ship Captain") as Component).gameObject);
+                                        Destroy(BuyShip3.transform.Find("Ship Captain").gameObject);
                                     }
                                     BuyShipArray.Add(BuyShip3);
                                     // StartCoroutine runs HandleDepart up to its first yield
@@ -229,7 +229,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
                                     ((Player.GetComponent(typeof(FleetInventory)) as FleetInventory)).Money = ((Player.GetComponent(typeof(FleetInventory)) as FleetInventory)).Money - Price2;
                                     if (BuyShip3.transform.Find("Ship Captain"))
                                     {
-                                        Destroy((BuyShip3.transform.Find("Ship Captain") as Component).gameObject);
+                                        Destroy(BuyShip3.transform.Find("Ship Captain").gameObject);
                                     }
                                     // This is the same reserve transfer as SendToReserves, but
                                     // without its fleet-cap check.
@@ -238,7 +238,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
                                     // because Find("ShipReserves") is used by other code to locate
                                     // reserve ships.
                                     BuyShip3.tag = "Player";
-                                    BuyShip3.transform.parent = (GameObject.Find("ShipReserves") as GameObject).transform;
+                                    BuyShip3.transform.parent = GameObject.Find("ShipReserves").transform;
                                     BuyShip3.transform.localPosition = Vector3.zero;
                                     if (!(BuyShip3.GetComponent(typeof(SaveGameID)) as SaveGameID))
                                     {
@@ -310,11 +310,11 @@ public partial class SpaceStationEncounter : MonoBehaviour
     {
         if (ship.transform.Find("Ship Captain"))
         {
-            Destroy((ship.transform.Find("Ship Captain") as Component).gameObject);
+            Destroy(ship.transform.Find("Ship Captain").gameObject);
         }
         UnitManager.GetInstance().ClearUnitFromListALL(ship);
         ship.tag = "Player";
-        ship.transform.parent = (GameObject.Find("ShipReserves") as GameObject).transform;
+        ship.transform.parent = GameObject.Find("ShipReserves").transform;
         ship.transform.localPosition = Vector3.zero;
         if (!(ship.GetComponent(typeof(SaveGameID)) as SaveGameID))
         {
@@ -340,7 +340,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
         float orgSpeed = 1f;
         bool SpeedBool = false;
         HandleDepartBool = true;
-        (GameObject.Find("SaveGameManager") as GameObject).SendMessage("ToggleTempSaveBool", true);
+        GameObject.Find("SaveGameManager").SendMessage("ToggleTempSaveBool", true);
         while (true)
         {
             // The loop keeps running while ships are still queued or one is still being guided
@@ -435,7 +435,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
                     {
                         // If the ship was moved under ShipReserves while in flight, its speed,
                         // colliders and proximity trigger are restored before it is dropped.
-                        if (TheDeparted.transform.parent && (TheDeparted.transform.parent as Object).name == "ShipReserves")
+                        if (TheDeparted.transform.parent && TheDeparted.transform.parent.name == "ShipReserves")
                         {
                             (TheDeparted.GetComponent(typeof(ShipStats)) as ShipStats).SpeedModifer = orgSpeed;
                             SpeedBool = false;
@@ -468,7 +468,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
             }
             else
             {
-                (GameObject.Find("SaveGameManager") as GameObject).SendMessage("ToggleTempSaveBool", false);
+                GameObject.Find("SaveGameManager").SendMessage("ToggleTempSaveBool", false);
                 HandleDepartBool = false;
                 yield break;
             }
@@ -488,9 +488,9 @@ public partial class SpaceStationEncounter : MonoBehaviour
         Destroy((BuyShip.GetComponent(typeof(SaveGameID)) as SaveGameID));
         // A ship sold from the reserves is put under TradeShips as it is, instead of being rebuilt
         // from a prefab.
-        if ((BuyShip.transform.parent as Transform ) && ((BuyShip.transform.parent as Transform ) as Object).name == "ShipReserves")
+        if (BuyShip.transform.parent  && BuyShip.transform.parent .name == "ShipReserves")
         {
-            BuyShip.transform.parent = (transform.Find("TradeShips") as Transform);
+            BuyShip.transform.parent = transform.Find("TradeShips");
             StartCoroutine(DisableDockedShip(BuyShip));
             return;
         }
@@ -499,9 +499,9 @@ public partial class SpaceStationEncounter : MonoBehaviour
         // the station's module stock instead of being destroyed with the hull.
         foreach(ModuleBase module in BuyShip.transform.GetComponentsInChildren(typeof(ModuleBase),true))
         {
-            (module as ModuleBase).gameObject.SetActive(false);
-            module.transform.parent = (transform.Find("TradeModules") as Transform).transform;
-            module.transform.position = (transform.Find("TradeModules") as Transform).transform.position;
+            module.gameObject.SetActive(false);
+            module.transform.parent = transform.Find("TradeModules").transform;
+            module.transform.position = transform.Find("TradeModules").transform.position;
         }
 
         AllPrefabs TheHeadShotList = (GameObject.Find("HeadshotList").GetComponent(typeof(AllPrefabs)) as AllPrefabs);
@@ -542,7 +542,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
         // The copy is untagged, has no SaveGameID and is inactive, so it is not treated as a
         // player ship until it is bought.
         SpawnObject2.tag = "Untagged";
-        SpawnObject2.transform.parent = (transform.Find("TradeShips") as Transform);
+        SpawnObject2.transform.parent = transform.Find("TradeShips");
         if ((SpawnObject2.GetComponent(typeof(SaveGameID)) as SaveGameID))
         {
             Destroy((SpawnObject2.GetComponent(typeof(SaveGameID)) as SaveGameID));
@@ -556,18 +556,18 @@ public partial class SpaceStationEncounter : MonoBehaviour
     /// </summary>
     public virtual void  PrepShip ( GameObject obj2 )
     {
-        if ((obj2.transform.Find("ExteriorModules") as Transform))
+        if (obj2.transform.Find("ExteriorModules"))
         {
-            Destroy(((obj2.transform.Find("ExteriorModules") as Transform).GetComponent(typeof(ShipModules)) as ShipModules));
+            Destroy((obj2.transform.Find("ExteriorModules").GetComponent(typeof(ShipModules)) as ShipModules));
         }
-        if ((obj2.transform.Find("InteriorModules") as Transform))
+        if (obj2.transform.Find("InteriorModules"))
         {
-            Destroy(((obj2.transform.Find("InteriorModules") as Transform).GetComponent(typeof(ShipModules)) as ShipModules));
+            Destroy((obj2.transform.Find("InteriorModules").GetComponent(typeof(ShipModules)) as ShipModules));
         }
         (obj2.GetComponent(typeof(SpaceShip)) as SpaceShip).Sellable = true;
-        foreach(Transform pos in (obj2.transform.Find("InteriorModules") as Transform).transform)
+        foreach(Transform pos in obj2.transform.Find("InteriorModules").transform)
         {
-            if ((pos as Object).name.Contains("IntModPlace1"))
+            if (pos.name.Contains("IntModPlace1"))
             {
                 GameObject Object1;
                 Object1 = (Resources.Load("Modules/Internal/Engine/Engine mk1") as GameObject);
@@ -575,19 +575,19 @@ public partial class SpaceStationEncounter : MonoBehaviour
                 // The scale is restored after parenting, because parenting to a scaled slot
                 // changes localScale so that world scale stays the same.
                 Vector3 LocalScaleBackuparrgh = SpawnObject12.transform.localScale;
-                (SpawnObject12 as Object).name = (Object1 as Object).name;
+                SpawnObject12.name = Object1.name;
                 SpawnObject12.transform.position = pos.position;
                 SpawnObject12.transform.parent = pos;
                 SpawnObject12.transform.localRotation = Quaternion.identity;
                 SpawnObject12.transform.localScale = LocalScaleBackuparrgh;
             }
-            if ((pos as Object).name.Contains("IntModPlace2"))
+            if (pos.name.Contains("IntModPlace2"))
             {
                 GameObject Object2;
                 Object2 = (Resources.Load("Modules/Internal/Energy/Energy Plant mk1") as GameObject);
                 GameObject SpawnObject22 = (GameObject) Instantiate(Object2, pos.position, Quaternion.identity);
                 Vector3 LocalScaleBackuparrgh2 = SpawnObject22.transform.localScale;
-                (SpawnObject22 as Object).name = (Object2 as Object).name;
+                SpawnObject22.name = Object2.name;
                 SpawnObject22.transform.position = pos.position;
                 SpawnObject22.transform.parent = pos;
                 SpawnObject22.transform.localRotation = Quaternion.identity;

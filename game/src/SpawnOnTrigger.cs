@@ -30,7 +30,7 @@ public class SpawnOnTrigger : MonoBehaviour
 		{
 			int i = 0;
 			GameObject[] array = ObjectsToSpawn;
-			int count = ((Array)array).Length;
+			int count = array.Length;
 			while (i < count)
 			{
 				array[i].SetActive(false);
@@ -57,7 +57,7 @@ public class SpawnOnTrigger : MonoBehaviour
 		{
 			int b = 0;
 			GameObject[] c = ObjectsToSpawn;
-			int num = ((Array)c).Length;
+			int num = c.Length;
 			while (b < num)
 			{
 				c[b].SetActive(true);

@@ -64,7 +64,7 @@ public class StancesTutorial : MonoBehaviour
         Text6 = string.Empty;
         CameraEndText = string.Empty;
         TutorialTitle_ = "Energy";
-        windowRect = new Rect((float) 0, (float) 375, (float) 260, (float) 250);
+        windowRect = new Rect(0, 375, 260, 250);
         audioVolume = 0.2f;
         scrollViewVectorSM = Vector2.zero;
         BoxWidth = 50;
@@ -263,7 +263,7 @@ public class StancesTutorial : MonoBehaviour
     public virtual void EventWindow(int windowID)
     {
         GUILayout.BeginHorizontal();
-        GUILayout.BeginVertical(new GUILayoutOption[] {GUILayout.Height((float) 65)});
+        GUILayout.BeginVertical(new GUILayoutOption[] {GUILayout.Height(65) });
         // The counter shows the enum value plus one against MaxTutorialNumber.
         GUILayout.Label(UnityBuiltins.parseInt((int) TutorialStep) + 1 + " / " + MaxTutorialNumber, "TutNumber", new GUILayoutOption[0]);
         GUILayout.Label(From, "From", new GUILayoutOption[0]);
@@ -277,15 +277,15 @@ public class StancesTutorial : MonoBehaviour
         scrollViewVectorSM = GUILayout.BeginScrollView(scrollViewVectorSM, new GUILayoutOption[0]);
         GUILayout.Label(Text1, "MessageArea", new GUILayoutOption[0]);
         GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-        GUILayout.Label(AggressiveStance, new GUILayoutOption[] {GUILayout.Width((float) 32), GUILayout.Height((float) 32)});
+        GUILayout.Label(AggressiveStance, new GUILayoutOption[] {GUILayout.Width(32), GUILayout.Height(32) });
         GUILayout.Label(Text2, "MessageArea", new GUILayoutOption[0]);
         GUILayout.EndHorizontal();
         GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-        GUILayout.Label(NeutralStance, new GUILayoutOption[] {GUILayout.Width((float) 32), GUILayout.Height((float) 32)});
+        GUILayout.Label(NeutralStance, new GUILayoutOption[] {GUILayout.Width(32), GUILayout.Height(32) });
         GUILayout.Label(Text3, "MessageArea", new GUILayoutOption[0]);
         GUILayout.EndHorizontal();
         GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-        GUILayout.Label(DefensiveStance, new GUILayoutOption[] {GUILayout.Width((float) 32), GUILayout.Height((float) 32)});
+        GUILayout.Label(DefensiveStance, new GUILayoutOption[] {GUILayout.Width(32), GUILayout.Height(32) });
         GUILayout.Label(Text4, "MessageArea", new GUILayoutOption[0]);
         GUILayout.EndHorizontal();
         GUILayout.Label(Text5, "MessageArea", new GUILayoutOption[0]);

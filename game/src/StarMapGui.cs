@@ -337,7 +337,7 @@ public class StarMapGui : MonoBehaviour{
 			// Unity objects test false once destroyed, so rows for modules removed since the copy
 			// are skipped.
 			if((Transform)tempTrades[i]){
-				int price = (int)(((FactoryInfo)((Transform)tempTrades[i]).GetComponent(typeof(FactoryInfo))).BaseBuyCost);
+				int price = ((FactoryInfo)((Transform)tempTrades[i]).GetComponent(typeof(FactoryInfo))).BaseBuyCost;
 				GUILayout.BeginHorizontal(GUILayout.Width(300));
 				GUILayout.Label (((Transform)tempTrades[i]).name + string.Empty, GUILayout.Width(MineralSize));
 				if(GUILayout.Button("Buy", GUILayout.Width(ButtonSize))){
@@ -378,7 +378,7 @@ public class StarMapGui : MonoBehaviour{
 		GameObject deO = GameObject.Find("PlayerModules");
 		if(deO == null)
 			return;
-		Transform temp = deO.transform as Transform;
+		Transform temp = deO.transform;
 		Array tempTrades = new UnityScript.Lang.Array();
 		
 		foreach(Transform te in temp){
@@ -399,7 +399,7 @@ public class StarMapGui : MonoBehaviour{
 		GUILayout.EndHorizontal();
 		for(int i=0; i < tempTrades.length; i++){
 			if((Transform)tempTrades[i]){
-				int price = (int)(((FactoryInfo)((Transform)tempTrades[i]).GetComponent(typeof(FactoryInfo))).BaseBuyCost);
+				int price = ((FactoryInfo)((Transform)tempTrades[i]).GetComponent(typeof(FactoryInfo))).BaseBuyCost;
 				GUILayout.BeginHorizontal(GUILayout.Width(300));
 				GUILayout.Label (((Transform)tempTrades[i]).name + string.Empty, GUILayout.Width(MineralSize));
 				if(GUILayout.Button("Sell", GUILayout.Width(ButtonSize))){

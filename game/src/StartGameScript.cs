@@ -24,7 +24,7 @@ public class StartGameScript : MonoBehaviour {
 			PlayerHandler PlayerH = (PlayerHandler)(object)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
 			PlayerH.CheckPlayer = false;
 			PlayerH.GameStarted = false;
-			Object.Destroy(((Component)this).gameObject);
+			Object.Destroy(gameObject);
 			break;
 		}
 	}

@@ -117,37 +117,37 @@ public class StartLetoMissions : MonoBehaviour
         // exist.
         while (this.Mission1 == null || this.Mission2 == null || this.Mission3 == null)
         {
-            System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((object)GameObject.Find("MissionHandler").transform);
+            System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(GameObject.Find("MissionHandler").transform);
             while (enumerator.MoveNext())
             {
                 object item = enumerator.Current;
                 if (!(item is Transform))
                 {
-                    item = (object)RuntimeServices.Coerce(item, typeof(Transform));
+                    item = RuntimeServices.Coerce(item, typeof(Transform));
                 }
                 Transform m = (Transform)item;
-                if (((Component)m).GetComponent(typeof(MissionScript)) != null)
+                if (m.GetComponent(typeof(MissionScript)) != null)
                 {
-                    if (((MissionScript)((Component)m).GetComponent(typeof(MissionScript))).MissionID == 10)
+                    if (((MissionScript)m.GetComponent(typeof(MissionScript))).MissionID == 10)
                     {
                         this.Mission1 = m;
-                        UnityRuntimeServices.Update(enumerator, (object)m);
+                        UnityRuntimeServices.Update(enumerator, m);
                     }
-                    if (((MissionScript)((Component)m).GetComponent(typeof(MissionScript))).MissionID == 11)
+                    if (((MissionScript)m.GetComponent(typeof(MissionScript))).MissionID == 11)
                     {
                         this.Mission2 = m;
-                        UnityRuntimeServices.Update(enumerator, (object)m);
+                        UnityRuntimeServices.Update(enumerator, m);
                     }
-                    if (((MissionScript)((Component)m).GetComponent(typeof(MissionScript))).MissionID == 12)
+                    if (((MissionScript)m.GetComponent(typeof(MissionScript))).MissionID == 12)
                     {
                         this.Mission3 = m;
-                        UnityRuntimeServices.Update(enumerator, (object)m);
+                        UnityRuntimeServices.Update(enumerator, m);
                     }
                 }
             }
-            yield return (object)null;
+            yield return null;
         }
-        print((object)"All Leto missions found");
+        print("All Leto missions found");
         this.StartCoroutine(this.CheckDialogAvailability());
         this.StartCoroutine(this.Looper());
     }
@@ -161,8 +161,8 @@ public class StartLetoMissions : MonoBehaviour
         {
             yield break;
         }
-        ((DialogTreeScript)((Component)this.LetoDialogRoot).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(2, false);
-        ((DialogTreeScript)((Component)this.LetoDialogRoot).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(3, true);
+        ((DialogTreeScript)LetoDialogRoot.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(2, false);
+        ((DialogTreeScript)LetoDialogRoot.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(3, true);
     }
 
     public virtual void Update()
@@ -185,11 +185,11 @@ public class StartLetoMissions : MonoBehaviour
         if (val == this.ToTriggerMissionsStart)
         {
             this.MissionsStartedBool = true;
-            ((Component)this.Mission1).SendMessage("ActivateMission", (object)10);
-            ((Component)this.Mission2).SendMessage("ActivateMission", (object)11);
-            ((Component)this.Mission3).SendMessage("ActivateMission", (object)12);
-            ((DialogTreeScript)((Component)this.LetoDialogRoot).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(2, false);
-            ((DialogTreeScript)((Component)this.LetoDialogRoot).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(3, true);
+            Mission1.SendMessage("ActivateMission", 10);
+            Mission2.SendMessage("ActivateMission", 11);
+            Mission3.SendMessage("ActivateMission", 12);
+            ((DialogTreeScript)LetoDialogRoot.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(2, false);
+            ((DialogTreeScript)LetoDialogRoot.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(3, true);
             LandMarks landMarks = (LandMarks)GameObject.Find("PointsOfInterest").GetComponent(typeof(LandMarks));
             // LanguageSelected indexes PointName and must stay within 0 to 2.
             landMarks.AddPoint(this.MiningPoint1.position, RuntimeServices.op_Addition(this.PointName[this.LanguageSelected], " 1"));
@@ -199,11 +199,11 @@ public class StartLetoMissions : MonoBehaviour
         if (val == this.BuyApollo)
         {
             this.StartCoroutine(this.MoveApolloToPlayer());
-            ((DialogTreeScript)((Component)this.LetoDialogRoot).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(2, false);
+            ((DialogTreeScript)LetoDialogRoot.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(2, false);
         }
         if (val == this.DeliverMaterials)
         {
-            ((Component)((Component)this.MiningEncounter).transform).SendMessage("DeliverGoods");
+            MiningEncounter.transform.SendMessage("DeliverGoods");
         }
         // Declared outside the branches because the pirate and scanning checks share the loop
         // index.
@@ -225,9 +225,9 @@ public class StartLetoMissions : MonoBehaviour
             }
             if (allDead)
             {
-                ((DialogTreeScript)((Component)this.LetoDialogPirateResult).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
-                ((DialogTreeScript)((Component)this.LetoDialogPirateResult).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
-                ((DialogTreeScript)((Component)this.LetoDialogPirateResult).GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
+                ((DialogTreeScript)LetoDialogPirateResult.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
+                ((DialogTreeScript)LetoDialogPirateResult.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
+                ((DialogTreeScript)LetoDialogPirateResult.GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
             }
         }
         if (val == this.ScanningDone)
@@ -245,15 +245,15 @@ public class StartLetoMissions : MonoBehaviour
             }
             if (allScanned)
             {
-                ((DialogTreeScript)((Component)this.LetoDialogScanningResult).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
-                ((DialogTreeScript)((Component)this.LetoDialogScanningResult).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
-                ((DialogTreeScript)((Component)this.LetoDialogScanningResult).GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
+                ((DialogTreeScript)LetoDialogScanningResult.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
+                ((DialogTreeScript)LetoDialogScanningResult.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
+                ((DialogTreeScript)LetoDialogScanningResult.GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
             }
         }
         if (val == this.ReleaseApollo)
         {
-            ((DialogTreeScript)((Component)this.LetoDialogRoot).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(2, false);
-            ((DialogTreeScript)((Component)this.LetoDialogRoot).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(3, false);
+            ((DialogTreeScript)LetoDialogRoot.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(2, false);
+            ((DialogTreeScript)LetoDialogRoot.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(3, false);
             this.StartCoroutine(this.MoveApolloToPlayer());
         }
     }
@@ -266,9 +266,9 @@ public class StartLetoMissions : MonoBehaviour
             if (this.MiningEncounter.MineAllComplete && !this.MineComplete)
             {
                 this.MineComplete = true;
-                ((DialogTreeScript)((Component)this.LetoDialogMiningResult).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
-                ((DialogTreeScript)((Component)this.LetoDialogMiningResult).GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
-                ((DialogTreeScript)((Component)this.LetoDialogMiningResult).GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
+                ((DialogTreeScript)LetoDialogMiningResult.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, false);
+                ((DialogTreeScript)LetoDialogMiningResult.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, true);
+                ((DialogTreeScript)LetoDialogMiningResult.GetComponent(typeof(DialogTreeScript))).SetDialogNumber(1);
                 // The mining encounter may finish only after its result dialog has been switched.
                 this.MiningEncounter.AllowEventToEnd = true;
             }
@@ -311,10 +311,10 @@ public class StartLetoMissions : MonoBehaviour
             // after 5 seconds the fleet attack starts.
             if (this.PirateComplete && this.ScanComplete && this.MineComplete)
             {
-                ((DialogTreeScript)((Component)this.LetoDialogMission).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(0, false);
-                ((DialogTreeScript)((Component)this.LetoDialogMission).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(1, false);
-                ((DialogTreeScript)((Component)this.LetoDialogMission).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(2, false);
-                ((DialogTreeScript)((Component)this.LetoDialogMission).GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(3, true);
+                ((DialogTreeScript)LetoDialogMission.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(0, false);
+                ((DialogTreeScript)LetoDialogMission.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(1, false);
+                ((DialogTreeScript)LetoDialogMission.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(2, false);
+                ((DialogTreeScript)LetoDialogMission.GetComponent(typeof(DialogTreeScript))).toggleResponeOptionsAvailable(3, true);
                 yield return new WaitForSeconds(5f);
                 this.AllComplete = true;
                 if (this.Niobie != null)
@@ -324,7 +324,7 @@ public class StartLetoMissions : MonoBehaviour
                 // Ends the loop so the completion steps run only once.
                 yield break;
             }
-            yield return (object)null;
+            yield return null;
         }
     }
 
@@ -336,7 +336,7 @@ public class StartLetoMissions : MonoBehaviour
         }
         // Waits a random 5 to 14 whole seconds; the integer Range excludes its upper bound. The
         // flags are checked again afterwards because either can change during the wait.
-        yield return new WaitForSeconds((float)UnityEngine.Random.Range(5, 15));
+        yield return new WaitForSeconds(UnityEngine.Random.Range(5, 15));
         if (this.Niobie == null || this.NiobeTriggererd)
         {
             yield break;
@@ -348,21 +348,21 @@ public class StartLetoMissions : MonoBehaviour
         Vector3 playerPosition = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.position;
         // Picks a point on a sphere of SpawnDistanceFromPlayer around the player, e.g. 2000 units
         // away in a random direction.
-        Vector3 spawnPoint = UnityEngine.Random.onUnitSphere * (float)this.SpawnDistanceFromPlayer + playerPosition;
+        Vector3 spawnPoint = UnityEngine.Random.onUnitSphere * SpawnDistanceFromPlayer + playerPosition;
         int attempts = 0;
         bool failed = false;
         // Rerolls while any collider lies within FleetRadius (550) of the point, one try per
         // frame. After 501 rerolls it gives up rather than looping for ever.
-        while (Physics.CheckSphere(spawnPoint, (float)this.FleetRadius))
+        while (Physics.CheckSphere(spawnPoint, FleetRadius))
         {
-            spawnPoint = UnityEngine.Random.onUnitSphere * (float)this.SpawnDistanceFromPlayer + playerPosition;
+            spawnPoint = UnityEngine.Random.onUnitSphere * SpawnDistanceFromPlayer + playerPosition;
             attempts++;
             if (attempts > 500)
             {
                 failed = true;
                 break;
             }
-            yield return (object)null;
+            yield return null;
         }
         if (failed)
         {
@@ -374,7 +374,7 @@ public class StartLetoMissions : MonoBehaviour
         }
         this.NiobieTrans.position = spawnPoint;
         this.NiobieTrans.LookAt(((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip);
-        ((Component)this.NiobieTrans).gameObject.SetActiveRecursively(true);
+        NiobieTrans.gameObject.SetActiveRecursively(true);
         // Every child of NiobieTrans counts as a fleet ship, and that may include the flagship
         // itself.
         this.NiobieShips = new Transform[this.NiobieTrans.childCount];
@@ -383,7 +383,7 @@ public class StartLetoMissions : MonoBehaviour
         {
             this.NiobieShips[i] = this.NiobieTrans.GetChild(i);
         }
-        this.Niobie.SendMessage("AttackAndTrackSelectedUnit", (object)((Component)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip).gameObject);
+        this.Niobie.SendMessage("AttackAndTrackSelectedUnit", ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.gameObject);
         // Polls once per second until the flagship is damaged or destroyed.
         this.InvokeRepeating("CheckOnNiobe", 1f, 1f);
         Transform[] ships = this.NiobieShips;
@@ -392,16 +392,16 @@ public class StartLetoMissions : MonoBehaviour
             Transform ship = ships[j];
             // The flagship already targets the player ship; each escort instead picks a random
             // player unit, and this index fails if the player has no units.
-            if (((Component)ship).gameObject != this.Niobie)
+            if (ship.gameObject != this.Niobie)
             {
-                ((Component)ship).SendMessage("AttackAndTrackSelectedUnit", playerUnits[UnityEngine.Random.Range(0, playerUnits.length)]);
+                ship.SendMessage("AttackAndTrackSelectedUnit", playerUnits[UnityEngine.Random.Range(0, playerUnits.length)]);
             }
         }
     }
 
     public virtual void TryAgain()
     {
-        print((object)"Failed to get point, Trying again");
+        print("Failed to get point, Trying again");
         this.StartCoroutine(this.TriggerNiobeAttacks());
     }
 
@@ -409,14 +409,14 @@ public class StartLetoMissions : MonoBehaviour
     {
         if (this.Niobie != null)
         {
-            this.Niobie.SendMessage("AttackAndTrackSelectedUnit", (object)((Component)((PlayerHandler)((Behaviour)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)))).PlayerShip).gameObject);
+            this.Niobie.SendMessage("AttackAndTrackSelectedUnit", ((PlayerHandler)((Behaviour)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)))).PlayerShip.gameObject);
             ShipStats niobieStats = (ShipStats)this.Niobie.GetComponent(typeof(ShipStats));
             // First damage fires command 1563 once and stops the polling, so the broadcast never
             // repeats.
-            if ((double)niobieStats.HitPoints < (double)niobieStats.MaxHitpoints)
+            if (niobieStats.HitPoints < (double)niobieStats.MaxHitpoints)
             {
-                print((object)"Sending to Niobe TriggerOnCommand 1563");
-                ((Component)this.Niobie.transform.Find("Ship Captain")).BroadcastMessage("TriggerOnCommand", (object)1563, SendMessageOptions.DontRequireReceiver);
+                print("Sending to Niobe TriggerOnCommand 1563");
+                this.Niobie.transform.Find("Ship Captain").BroadcastMessage("TriggerOnCommand", 1563, SendMessageOptions.DontRequireReceiver);
                 this.CancelInvoke("CheckOnNiobe");
             }
         }
@@ -427,8 +427,8 @@ public class StartLetoMissions : MonoBehaviour
         // This overwrites the prefab reference with the spawned instance, so a later call clones
         // the live object. Once it is destroyed the field is null and Instantiate has nothing to
         // copy.
-        this.CeresObj = (GameObject)GameObject.Instantiate((UnityEngine.Object)this.CeresObj, this.LetoShip.position, Quaternion.identity);
-        ((CeresObjectScript)((Component)this.CeresObj.GetComponent(typeof(CeresObjectScript))).GetComponent(typeof(CeresObjectScript))).target = ((PlayerHandler)((Behaviour)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)))).PlayerShip;
+        this.CeresObj = (GameObject)GameObject.Instantiate(CeresObj, this.LetoShip.position, Quaternion.identity);
+        ((CeresObjectScript)this.CeresObj.GetComponent(typeof(CeresObjectScript)).GetComponent(typeof(CeresObjectScript))).target = ((PlayerHandler)((Behaviour)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)))).PlayerShip;
         while (true)
         {
             // Waits until the delivered object destroys itself on reaching the player before the
@@ -440,13 +440,13 @@ public class StartLetoMissions : MonoBehaviour
             yield return new WaitForSeconds(1f);
         }
         yield return new WaitForSeconds(2f);
-        GameObject.Find("DialogManager").BroadcastMessage("TriggerOnCommand", (object)6969, SendMessageOptions.DontRequireReceiver);
-        GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", (object)9);
+        GameObject.Find("DialogManager").BroadcastMessage("TriggerOnCommand", 6969, SendMessageOptions.DontRequireReceiver);
+        GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 9);
         // The 10 second pause separates the completion dialog from the activation of missions 15
         // and 14.
-        yield return new WaitForSeconds((float)10);
-        GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", (object)15);
-        GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", (object)14);
+        yield return new WaitForSeconds(10);
+        GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 15);
+        GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 14);
     }
 
     public virtual void Main()

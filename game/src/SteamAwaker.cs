@@ -15,7 +15,7 @@ public class SteamAwaker : MonoBehaviour
         // Inspector toggle that re-sends Awake to this object's scripts once, then clears itself.
         if (this.booly)
         {
-            ((Component)((Component)this).transform).SendMessage("Awake", SendMessageOptions.DontRequireReceiver);
+            transform.SendMessage("Awake", SendMessageOptions.DontRequireReceiver);
             this.booly = false;
         }
     }

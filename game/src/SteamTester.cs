@@ -18,7 +18,7 @@ public class SteamTester : MonoBehaviour
         yield return new WaitForSeconds(2f);
         if (GameObject.Find("SteamStuff") != null)
         {
-            GameObject.Find("SteamStuff").SendMessage("CompleteAchievement", (object)this.AchievementNumberToTest);
+            GameObject.Find("SteamStuff").SendMessage("CompleteAchievement", AchievementNumberToTest);
         }
     }
 

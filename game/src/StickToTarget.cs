@@ -61,7 +61,7 @@ public class StickToTarget : MonoBehaviour
 	{
 		// Sticks only when the collider's root object is the target, and clears OnColl so later
 		// contacts are ignored.
-		if (OnColl && ((bool)TargetGameObject && !((UnityEngine.Object)coll.collider.transform.root.gameObject != (UnityEngine.Object)TargetGameObject)))
+		if (OnColl && ((bool)TargetGameObject && !(coll.collider.transform.root.gameObject != TargetGameObject)))
 		{
 			// Parents to the hit transform, which may be a child of the target rather than its
 			// root.

@@ -88,24 +88,24 @@ public class SwitchCamera : MonoBehaviour
             // The three slots line up with CinematicC1..3 and CinematicTrans1..3 by index 0..2.
             this.CameraToggle = new bool[3];
             this.TimeCreated = new float[3];
-            this.cinematicImageRect = new Rect(179.3f, 78.6f, (float)150, (float)150);
-            this.cinematicImageRectBox = new Rect(179.3f, 78.6f, (float)150, (float)150);
+            this.cinematicImageRect = new Rect(179.3f, 78.6f, 150, 150);
+            this.cinematicImageRectBox = new Rect(179.3f, 78.6f, 150, 150);
         }
 
 	static SwitchCamera()
 	{
-            SwitchCamera.cinematicButtonsRect = new Rect((float)0, (float)5, (float)120, (float)30);
+            SwitchCamera.cinematicButtonsRect = new Rect(0, 5, 120, 30);
         }
 
 	public virtual void Start()
 	{
             // Looks the cameras up by scene name, so CombatCamera, CameraOver, Grid/GridView and
             // Cameras/CinematicCamera1..3 must exist, or Start throws.
-            this.MainCamera = (Camera)GameObject.Find("CombatCamera").camera;
-            this.MapCamera = (Camera)GameObject.Find("CameraOver").camera;
+            this.MainCamera = GameObject.Find("CombatCamera").camera;
+            this.MapCamera = GameObject.Find("CameraOver").camera;
             this.OverCam = false;
             this.InputC = (CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2));
-            this.currentCam =  (Camera)GameObject.Find("CombatCamera").camera;
+            this.currentCam = GameObject.Find("CombatCamera").camera;
             this.GridView = GameObject.Find("Grid").transform.Find("GridView").gameObject;
             this.GridView.active = false;
             this.SetWindows();
@@ -130,7 +130,7 @@ public class SwitchCamera : MonoBehaviour
             object buttonsX = RuntimeServices.InvokeBinaryOperator("op_Subtraction", RuntimeServices.InvokeBinaryOperator("op_Subtraction", timeBoxX, SwitchCamera.cinematicButtonsRect.width), 1);
             SwitchCamera.cinematicButtonsRect.x = RuntimeServices.UnboxSingle(buttonsX);
             this.cinematicImageRect.x = ((SwitchCamera.cinematicButtonsRect.x + SwitchCamera.cinematicButtonsRect.width) - this.cinematicImageRect.width);
-            this.cinematicImageRect.y = (float)40;
+            this.cinematicImageRect.y = 40;
             this.cinematicImageRectBox = this.cinematicImageRect;
             // The border rect is 1 px larger on every side. It is drawn first and then covered by
             // the image, leaving a 1 px frame.
@@ -197,7 +197,7 @@ public class SwitchCamera : MonoBehaviour
             {
                 // GUI space has y pointing down, so mouse y is flipped against Screen.height.
                 // Outside the strip, the inset closes unless a temporary show is running.
-                if (!SwitchCamera.cinematicButtonsRect.Contains(new Vector2(Input.mousePosition.x, ((float)Screen.height - Input.mousePosition.y))))
+                if (!SwitchCamera.cinematicButtonsRect.Contains(new Vector2(Input.mousePosition.x, (Screen.height - Input.mousePosition.y))))
                 {
                     this.LastCameraNumbActive = -1;
                     this.AllCinematicOff();

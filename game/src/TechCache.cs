@@ -19,7 +19,7 @@ public class TechCache : MonoBehaviour
 	public GUISkin SkinG;
 	public int MessageNumber = 30;
 	[System.NonSerialized]
-	public static Rect windowRect = new Rect((float)200, (float)200, (float)350, (float)200);
+	public static Rect windowRect = new Rect(200, 200, 350, 200);
 	
 	public virtual void  Start ()
 	{

@@ -17,23 +17,23 @@ public class TemporaryTagChanger : MonoBehaviour {
 	}
 
 	public virtual void ChangeTags (string TagToChangeTo, float Durat, bool ShowTime) {
-		OldTag = ((Transform)transform).tag;
+		OldTag = transform.tag;
 		NewTag = TagToChangeTo;
 		// This expects a UnitManager object and an AudioForOrders child; if either is missing, the
 		// calls below throw.
-		UnitM = (UnitManager)((GameObject)GameObject.Find("UnitManager")).GetComponent(typeof(UnitManager));
-		((Transform)transform).tag = NewTag;
+		UnitM = (UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
+		transform.tag = NewTag;
 		StartTime = Time.time;
 		Duration = Durat;
 		Controlled = true;
 		ShowTimer = ShowTime;
-		((UnitManager)((GameObject)GameObject.Find("UnitManager")).GetComponent(typeof(UnitManager))).ClearUnitFromListALL(gameObject);
-		((Transform)transform).SendMessage("SetTag", "Player");
-		((Transform)transform).SendMessage("NotSelected");
-		((Component)((Transform)transform).transform.Find("AudioForOrders")).SendMessage("Start");
-		((Transform)transform).SendMessage("AddToUnitManager", SendMessageOptions.DontRequireReceiver);
-		((Transform)transform).SendMessage("Attack", null, SendMessageOptions.DontRequireReceiver);
-		((Transform)transform).BroadcastMessage("AttackTarget", null, SendMessageOptions.DontRequireReceiver);
+		((UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager))).ClearUnitFromListALL(gameObject);
+		transform.SendMessage("SetTag", "Player");
+		transform.SendMessage("NotSelected");
+		transform.transform.Find("AudioForOrders").SendMessage("Start");
+		transform.SendMessage("AddToUnitManager", SendMessageOptions.DontRequireReceiver);
+		transform.SendMessage("Attack", null, SendMessageOptions.DontRequireReceiver);
+		transform.BroadcastMessage("AttackTarget", null, SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>
@@ -44,7 +44,7 @@ public class TemporaryTagChanger : MonoBehaviour {
 		Duration = TimeLeftf;
 		Controlled = true;
 		OldTag = OldTagS;
-		((Transform)transform).BroadcastMessage("SetCaptainAI", true, SendMessageOptions.DontRequireReceiver);
+		transform.BroadcastMessage("SetCaptainAI", true, SendMessageOptions.DontRequireReceiver);
 	}
 
 	public virtual void Update () {
@@ -58,24 +58,24 @@ public class TemporaryTagChanger : MonoBehaviour {
 	}
 
 	public virtual void SetToOld () {
-		((Transform)transform).tag = OldTag;
-		((UnitManager)((GameObject)GameObject.Find("UnitManager")).GetComponent(typeof(UnitManager))).ClearUnitFromListALL(gameObject);
-		((UnitManager)((GameObject)GameObject.Find("UnitManager")).GetComponent(typeof(UnitManager))).RemoveSelectedPlayerUnit(gameObject);
-		((Transform)transform).SendMessage("SetTag", OldTag);
-		((Transform)transform).SendMessage("NotSelected");
-		((Component)((Transform)transform).transform.Find("AudioForOrders")).SendMessage("Start");
-		((Transform)transform).SendMessage("AddToUnitManager", SendMessageOptions.DontRequireReceiver);
-		if ((SpaceShip)((Transform)transform).GetComponent(typeof(SpaceShip)))
-			((SpaceShip)((Transform)transform).GetComponent(typeof(SpaceShip))).EnableFire();
+		transform.tag = OldTag;
+		((UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager))).ClearUnitFromListALL(gameObject);
+		((UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager))).RemoveSelectedPlayerUnit(gameObject);
+		transform.SendMessage("SetTag", OldTag);
+		transform.SendMessage("NotSelected");
+		transform.transform.Find("AudioForOrders").SendMessage("Start");
+		transform.SendMessage("AddToUnitManager", SendMessageOptions.DontRequireReceiver);
+		if ((SpaceShip)transform.GetComponent(typeof(SpaceShip)))
+			((SpaceShip)transform.GetComponent(typeof(SpaceShip))).EnableFire();
 		// If this ship is still selected in the GUI, it is deselected so the player no longer
 		// gives it orders.
-		if (((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ShipSelected == ((UnityEngine.Object)transform))
-			((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).SelectedShip((Transform)null);
-		((Transform)transform).SendMessage("Attack", null, SendMessageOptions.DontRequireReceiver);
-		((Transform)transform).BroadcastMessage("AttackTarget", null, SendMessageOptions.DontRequireReceiver);
+		if (((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ShipSelected == transform)
+			((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).SelectedShip(null);
+		transform.SendMessage("Attack", null, SendMessageOptions.DontRequireReceiver);
+		transform.BroadcastMessage("AttackTarget", null, SendMessageOptions.DontRequireReceiver);
 		// Ships that go back to a non-player tag get their power toggled.
-		if (((Transform)transform).tag != "Player")
-			((Transform)transform).BroadcastMessage("TogglePower", SendMessageOptions.DontRequireReceiver);
+		if (transform.tag != "Player")
+			transform.BroadcastMessage("TogglePower", SendMessageOptions.DontRequireReceiver);
 		print("TempTag Removed");
 		// Only this component is removed; the ship stays.
 		Destroy(this);
@@ -84,7 +84,7 @@ public class TemporaryTagChanger : MonoBehaviour {
 	public virtual void AddToUnitManager () {
 		GameObject UManager = GameObject.Find("UnitManager");
 		if (UManager) {
-			if (((Transform)transform).tag == "Player")
+			if (transform.tag == "Player")
 				UManager.SendMessage("AddPlayerUnit", gameObject);
 			else
 				UManager.SendMessage("AddEnemyUnit", gameObject);

@@ -20,7 +20,7 @@ public class TheLostViking : MonoBehaviour
 	public bool TheLostVikingFollowing;
 	public bool MissionComplete;
 	public float MessageZoom = 250;
-	public Vector3 CamEuler = new Vector3((float)25, (float)25, (float)0);
+	public Vector3 CamEuler = new Vector3(25, 25, 0);
 	public Transform LastPoint;
 	public bool eelMountDestroyed;
 	public bool TestEnd;
@@ -113,7 +113,7 @@ public class TheLostViking : MonoBehaviour
 				{
 					if ((Vector3.Distance(arz.transform.position, ship.transform.position) < DistanceTrigger) == true)
 					{
-						((DialogTreeScript)VikingDialog).SendMessage("TriggerVal", 1123, SendMessageOptions.DontRequireReceiver);
+						VikingDialog.SendMessage("TriggerVal", 1123, SendMessageOptions.DontRequireReceiver);
 						((SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera))).AddNewView(arz.transform, MessageZoom, CamEuler);
 						GameObject.Find("MissionHandler").BroadcastMessage("ActivateMission", 27);
 						yield break;

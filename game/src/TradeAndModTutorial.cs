@@ -302,22 +302,22 @@ public class TradeAndModTutorial : UnityEngine.MonoBehaviour
 		this.SetLanguage(this.Language);
 		// Start runs as a coroutine. Everything before the first yield completes in the first
 		// frame, so these references exist before LateUpdate and OnGUI use them.
-		this.InputC = (UnityEngine.Camera.main.GetComponent<CameraClickLookAt2>() as CameraClickLookAt2);
+		this.InputC = UnityEngine.Camera.main.GetComponent<CameraClickLookAt2>();
 		// MessageFrom must have a child named "Ship Captain" carrying a Captain. Its name,
 		// portrait and background are what the window shows as the sender.
-		this.From = ((this.MessageFrom.transform.Find("Ship Captain").GetComponent<Captain>() as Captain).Name);
+		this.From = (this.MessageFrom.transform.Find("Ship Captain").GetComponent<Captain>().Name);
 		this.Notifier(this.MessageFrom.transform);
-		this.Image = ((this.MessageFrom.transform.Find("Ship Captain").GetComponent<Captain>() as Captain).Image);
-		this.BackgroundImage = ((this.MessageFrom.transform.Find("Ship Captain").GetComponent<Captain>() as Captain).BackgroundImage);
+		this.Image = (this.MessageFrom.transform.Find("Ship Captain").GetComponent<Captain>().Image);
+		this.BackgroundImage = (this.MessageFrom.transform.Find("Ship Captain").GetComponent<Captain>().BackgroundImage);
 		this.PlayerShip = UnityEngine.GameObject.FindGameObjectWithTag("Player");
-		this.unitM = (UnityEngine.GameObject.Find("UnitManager").GetComponent<UnitManager>() as UnitManager);
+		this.unitM = UnityEngine.GameObject.Find("UnitManager").GetComponent<UnitManager>();
 		this.TutorialStep = TutorialE.first;
 		this.CamC = UnityEngine.GameObject.Find("CombatCamera").transform;
-		this.InputC = (UnityEngine.Camera.main.GetComponent<CameraClickLookAt2>() as CameraClickLookAt2);
+		this.InputC = UnityEngine.Camera.main.GetComponent<CameraClickLookAt2>();
 		// This anchors the window 144 px above the bottom edge. For example, 1080 - 250 - 144
 		// gives y = 686.
-		this.windowRect.y = (float)UnityEngine.Screen.height - this.windowRect.height - 144f;
-		this.TrMod = (this.TradeShip.GetComponent<InventoryAndMod2>() as InventoryAndMod2);
+		this.windowRect.y = UnityEngine.Screen.height - this.windowRect.height - 144f;
+		this.TrMod = this.TradeShip.GetComponent<InventoryAndMod2>();
 		// The two-second wait gives the scene time to create "PlayerModules" before the modules
 		// are copied under it. If it still does not exist, nothing is added.
 		yield return new UnityEngine.WaitForSeconds(2f);
@@ -384,7 +384,7 @@ public class TradeAndModTutorial : UnityEngine.MonoBehaviour
 		// Input.mousePosition counts y from the bottom, while GUI rects count from the top, so y
 		// is flipped before the hit test. While the cursor is over the window, the camera is told
 		// so, which keeps clicks on the window from reaching the scene.
-		if (this.ShowWindow && this.windowRect.Contains(new UnityEngine.Vector2((float)UnityEngine.Input.mousePosition.x, (float)UnityEngine.Screen.height - (float)UnityEngine.Input.mousePosition.y)))
+		if (this.ShowWindow && this.windowRect.Contains(new UnityEngine.Vector2(UnityEngine.Input.mousePosition.x, UnityEngine.Screen.height - UnityEngine.Input.mousePosition.y)))
 		{
 			this.InputC.MouseOver2dGUI();
 			this.ContainedWithin = true;
@@ -395,24 +395,24 @@ public class TradeAndModTutorial : UnityEngine.MonoBehaviour
 		}
 		// Closing the station menu always sends the tutorial back to the first step, whatever step
 		// it had reached.
-		if (!(this.TradeShip.GetComponent<SpaceStationEncounter>() as SpaceStationEncounter).ShowStationMenu)
+		if (!this.TradeShip.GetComponent<SpaceStationEncounter>().ShowStationMenu)
 		{
 			this.TutorialStep = TutorialE.first;
 			this.MessageText = this.Text1;
 			return;
 		}
-		if (this.TutorialStep == TutorialE.first && (this.TradeShip.GetComponent<SpaceStationEncounter>() as SpaceStationEncounter).ShowStationMenu)
+		if (this.TutorialStep == TutorialE.first && this.TradeShip.GetComponent<SpaceStationEncounter>().ShowStationMenu)
 		{
 			this.TutorialStep = TutorialE.second;
 		}
 		// Opening mineral trade moves to the third step from either the second or the fourth step.
-		if ((this.TutorialStep == TutorialE.second || this.TutorialStep == TutorialE.fourth) && (this.TradeShip.GetComponent<SpaceStationEncounter>() as SpaceStationEncounter).TradeMinerals)
+		if ((this.TutorialStep == TutorialE.second || this.TutorialStep == TutorialE.fourth) && this.TradeShip.GetComponent<SpaceStationEncounter>().TradeMinerals)
 		{
 			this.TutorialStep = TutorialE.third;
 		}
 		// The ship modify screen forces the fourth step on every frame it is open, except while
 		// the refit walkthrough (fifth) is running.
-		if ((this.TradeShip.GetComponent<SpaceStationEncounter>() as SpaceStationEncounter).ShipModifyBool && this.TutorialStep != TutorialE.fifth)
+		if (this.TradeShip.GetComponent<SpaceStationEncounter>().ShipModifyBool && this.TutorialStep != TutorialE.fifth)
 		{
 			this.TutorialStep = TutorialE.fourth;
 			this.MessageText = this.RefitIntroText;
@@ -520,12 +520,12 @@ public class TradeAndModTutorial : UnityEngine.MonoBehaviour
 	{
 		// The ship counts as in range only when it is strictly closer than ModRange. Exactly at
 		// ModRange is out of range.
-		return ((UnityEngine.Vector3.Distance(this.PlayerShip.transform.position, this.TradeShip.transform.position) >= (this.TradeShip.GetComponent<SpaceStationEncounter>() as SpaceStationEncounter).ModRange) ? false : true);
+		return ((UnityEngine.Vector3.Distance(this.PlayerShip.transform.position, this.TradeShip.transform.position) >= this.TradeShip.GetComponent<SpaceStationEncounter>().ModRange) ? false : true);
 	}
 
 	public virtual bool IsCameraViewingMessageFrom()
 	{
-		return ((!((this.CamC.GetComponent<CameraNumpadMove>() as CameraNumpadMove).GetTarget() == this.MessageFrom)) ? false : true);
+		return ((!(this.CamC.GetComponent<CameraNumpadMove>().GetTarget() == this.MessageFrom)) ? false : true);
 	}
 
 	public virtual void Notifier(UnityEngine.Transform parent)
@@ -539,13 +539,13 @@ public class TradeAndModTutorial : UnityEngine.MonoBehaviour
 		this.NotifierGO = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(this.NotifierPrefab, parent.position + UnityEngine.Vector3.up * 5f, UnityEngine.Quaternion.identity);
 		this.NotifierGO.transform.parent = parent;
 		// Removing the timed destructor keeps the marker alive until StopDialog destroys it.
-		UnityEngine.Object.Destroy(this.NotifierGO.GetComponent<TimedObjectDestructor>() as TimedObjectDestructor);
+		UnityEngine.Object.Destroy(this.NotifierGO.GetComponent<TimedObjectDestructor>());
 	}
 
 	public virtual void OnGUI()
 	{
 		// The tutorial window is hidden while the in-game menu is showing.
-		if (UnityEngine.GameObject.Find("GUIInGameMenu") && (UnityEngine.GameObject.Find("GUIInGameMenu").GetComponent<InGameGUI>() as InGameGUI).showGUI)
+		if (UnityEngine.GameObject.Find("GUIInGameMenu") && UnityEngine.GameObject.Find("GUIInGameMenu").GetComponent<InGameGUI>().showGUI)
 		{
 			return;
 		}
@@ -631,7 +631,7 @@ public class TradeAndModTutorial : UnityEngine.MonoBehaviour
 		UnityEngine.GUILayout.EndHorizontal();
 		// Only the top DragSpace pixels drag the window. The 10000 width covers the whole window
 		// width, and buttons in the rest of the window stay clickable.
-		UnityEngine.GUI.DragWindow(new UnityEngine.Rect(0f, 0f, 10000f, (float)TradeAndModTutorial.DragSpace));
+		UnityEngine.GUI.DragWindow(new UnityEngine.Rect(0f, 0f, 10000f, DragSpace));
 	}
 
 	public virtual void Main()

@@ -285,7 +285,7 @@ public class TradeStuff : MonoBehaviour
 	/// </summary>
 	public static TradeStuff GetInstance()
 	{
-		if ((UnityEngine.Object)instance == (UnityEngine.Object)null)
+		if (instance == null)
 		{
 			instance = (TradeStuff)UnityEngine.Object.FindObjectOfType(typeof(TradeStuff));
 		}

@@ -35,7 +35,7 @@ public class TriggerAttackOnPlayer : MonoBehaviour
             return;
         }
         GameObject playerUnit;
-        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((object) UnitManager.GetInstance().PlayerUnitsList);
+        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
         while (enumerator.MoveNext())
         {
             object current = enumerator.Current;

@@ -188,7 +188,7 @@ public partial class UnitManager : MonoBehaviour
 			// field holds a new array afterwards; code keeping the old reference will not see the
 			// change.
 			UnityScript.Lang.Array hostileTags = new UnityScript.Lang.Array(HydraHostileTags);
-			hostileTags.Add((object)OtherTag);
+			hostileTags.Add(OtherTag);
 			HydraHostileTags = (string[])hostileTags.ToBuiltin(typeof(string));
 			// Friendly and neutral entries are blanked to an empty string rather than removed, so
 			// those arrays keep their length and may hold empty slots; readers must skip empty
@@ -218,7 +218,7 @@ public partial class UnitManager : MonoBehaviour
 				}
 			}
 			UnityScript.Lang.Array hostileTags = new UnityScript.Lang.Array(RogueHydraHostileTags);
-			hostileTags.Add((object)OtherTag);
+			hostileTags.Add(OtherTag);
 			RogueHydraHostileTags = (string[])hostileTags.ToBuiltin(typeof(string));
 			for (int i = 0; i < RogueHydraFriendlyTags.Length; i++)
 			{
@@ -245,7 +245,7 @@ public partial class UnitManager : MonoBehaviour
 				}
 			}
 			UnityScript.Lang.Array hostileTags = new UnityScript.Lang.Array(PlayerHostileTags);
-			hostileTags.Add((object)OtherTag);
+			hostileTags.Add(OtherTag);
 			PlayerHostileTags = (string[])hostileTags.ToBuiltin(typeof(string));
 			for (int i = 0; i < PlayerFriendlyTags.Length; i++)
 			{
@@ -279,7 +279,7 @@ public partial class UnitManager : MonoBehaviour
 				PirateTempAcive = false;
 			}
 			UnityScript.Lang.Array hostileTags = new UnityScript.Lang.Array(PirateHostileTags);
-			hostileTags.Add((object)OtherTag);
+			hostileTags.Add(OtherTag);
 			PirateHostileTags = (string[])hostileTags.ToBuiltin(typeof(string));
 			for (int i = 0; i < PirateFriendlyTags.Length; i++)
 			{
@@ -306,7 +306,7 @@ public partial class UnitManager : MonoBehaviour
 				}
 			}
 			UnityScript.Lang.Array hostileTags = new UnityScript.Lang.Array(TerranAllianceHostileTags);
-			hostileTags.Add((object)OtherTag);
+			hostileTags.Add(OtherTag);
 			TerranAllianceHostileTags = (string[])hostileTags.ToBuiltin(typeof(string));
 			for (int i = 0; i < TerranAllianceFriendlyTags.Length; i++)
 			{
@@ -333,7 +333,7 @@ public partial class UnitManager : MonoBehaviour
 				}
 			}
 			UnityScript.Lang.Array hostileTags = new UnityScript.Lang.Array(MarsNationHostileTags);
-			hostileTags.Add((object)OtherTag);
+			hostileTags.Add(OtherTag);
 			MarsNationHostileTags = (string[])hostileTags.ToBuiltin(typeof(string));
 			for (int i = 0; i < MarsNationFriendlyTags.Length; i++)
 			{
@@ -360,7 +360,7 @@ public partial class UnitManager : MonoBehaviour
 				}
 			}
 			UnityScript.Lang.Array hostileTags = new UnityScript.Lang.Array(DiiHostileTags);
-			hostileTags.Add((object)OtherTag);
+			hostileTags.Add(OtherTag);
 			DiiHostileTags = (string[])hostileTags.ToBuiltin(typeof(string));
 			for (int i = 0; i < DiiFriendlyTags.Length; i++)
 			{
@@ -387,7 +387,7 @@ public partial class UnitManager : MonoBehaviour
 				}
 			}
 			UnityScript.Lang.Array hostileTags = new UnityScript.Lang.Array(TartarusHostileTags);
-			hostileTags.Add((object)OtherTag);
+			hostileTags.Add(OtherTag);
 			TartarusHostileTags = (string[])hostileTags.ToBuiltin(typeof(string));
 			for (int i = 0; i < TartarusFriendlyTags.Length; i++)
 			{
@@ -414,7 +414,7 @@ public partial class UnitManager : MonoBehaviour
 				}
 			}
 			UnityScript.Lang.Array hostileTags = new UnityScript.Lang.Array(MonsterHostileTags);
-			hostileTags.Add((object)OtherTag);
+			hostileTags.Add(OtherTag);
 			MonsterHostileTags = (string[])hostileTags.ToBuiltin(typeof(string));
 			for (int i = 0; i < MonsterFriendlyTags.Length; i++)
 			{
@@ -441,7 +441,7 @@ public partial class UnitManager : MonoBehaviour
 				}
 			}
 			UnityScript.Lang.Array hostileTags = new UnityScript.Lang.Array(CivilianHostileTags);
-			hostileTags.Add((object)OtherTag);
+			hostileTags.Add(OtherTag);
 			CivilianHostileTags = (string[])hostileTags.ToBuiltin(typeof(string));
 			for (int i = 0; i < CivilianFriendlyTags.Length; i++)
 			{
@@ -468,7 +468,7 @@ public partial class UnitManager : MonoBehaviour
 				}
 			}
 			UnityScript.Lang.Array hostileTags = new UnityScript.Lang.Array(IndependentHostileTags);
-			hostileTags.Add((object)OtherTag);
+			hostileTags.Add(OtherTag);
 			IndependentHostileTags = (string[])hostileTags.ToBuiltin(typeof(string));
 			for (int i = 0; i < IndependentFriendlyTags.Length; i++)
 			{
@@ -505,7 +505,7 @@ public partial class UnitManager : MonoBehaviour
 			if (!IsTagHostile(Ttag, item.tag))
 			{
 				MonoBehaviour.print("Not Hostile");
-				arr.Remove((object)item);
+				arr.Remove(item);
 				MonoBehaviour.print("L:" + arr.length);
 			}
 			else
@@ -560,7 +560,7 @@ public partial class UnitManager : MonoBehaviour
 									}
 									if (!flag)
 									{
-										HostileUnitListInUse.Add((object)shipSeen);
+										HostileUnitListInUse.Add(shipSeen);
 									}
 								}
 							}
@@ -613,7 +613,7 @@ public partial class UnitManager : MonoBehaviour
 							}
 							if (!flag)
 							{
-								FriendlyUnitsList.Add((object)shipSeen);
+								FriendlyUnitsList.Add(shipSeen);
 							}
 						}
 					}
@@ -653,7 +653,7 @@ public partial class UnitManager : MonoBehaviour
 							}
 							if (!flag)
 							{
-								NeutralUnitsList.Add((object)shipSeen);
+								NeutralUnitsList.Add(shipSeen);
 							}
 						}
 					}
@@ -699,7 +699,7 @@ public partial class UnitManager : MonoBehaviour
 								if (!flag)
 								{
 									MonoBehaviour.print("Hacked Ship added " + shipSeen);
-									PlayerHostileUnitsList.Add((object)shipSeen);
+									PlayerHostileUnitsList.Add(shipSeen);
 								}
 							}
 						}

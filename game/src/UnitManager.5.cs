@@ -84,7 +84,7 @@ public partial class UnitManager : MonoBehaviour
 	
 		foreach (GameObject go in selectedPlayerUnitsList)
 		{
-			((ShipStats) go.GetComponent(typeof(ShipStats))).HitPoints =  (int) - 10;
+			((ShipStats) go.GetComponent(typeof(ShipStats))).HitPoints = -10;
 		}
 	}
 	

@@ -141,7 +141,7 @@ public partial class UnitManager : MonoBehaviour
         if (GameObject.Find("Gui") && ((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))) && ((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ShipSelected &&
             ((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).ShipSelected.gameObject == go)
         {
-            ((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).SelectedShip((Transform)null);
+            ((ShipGUI2)GameObject.Find("Gui").GetComponent(typeof(ShipGUI2))).SelectedShip(null);
         }
 
         int i = 0;
@@ -660,7 +660,7 @@ public partial class UnitManager : MonoBehaviour
 
         print("Adding Player Unit");
         // Entries are not checked for duplicates, so adding the same ship twice lists it twice.
-        PlayerUnitsList.Add((object)go);
+        PlayerUnitsList.Add(go);
 
 
     }

@@ -26,7 +26,7 @@ public partial class UnitManager : MonoBehaviour
 			{
 				if (RuntimeServices.EqualityOperator(PlayerHostileUnitsList[i], go))
 				{
-					((CollectionBase)PlayerHostileUnitsList).RemoveAt(i);
+					PlayerHostileUnitsList.RemoveAt(i);
 				}
 				i++;
 			}
@@ -38,7 +38,7 @@ public partial class UnitManager : MonoBehaviour
 			{
 				if (RuntimeServices.EqualityOperator(FriendlyUnitsList[i], go))
 				{
-					((CollectionBase)FriendlyUnitsList).RemoveAt(i);
+					FriendlyUnitsList.RemoveAt(i);
 				}
 				i++;
 			}
@@ -50,7 +50,7 @@ public partial class UnitManager : MonoBehaviour
 			{
 				if (RuntimeServices.EqualityOperator(NeutralUnitsList[i], go))
 				{
-					((CollectionBase)NeutralUnitsList).RemoveAt(i);
+					NeutralUnitsList.RemoveAt(i);
 				}
 				i++;
 			}
@@ -64,7 +64,7 @@ public partial class UnitManager : MonoBehaviour
 			{
 				if (RuntimeServices.EqualityOperator(PlayerUnitsList[i], go))
 				{
-					((CollectionBase)PlayerUnitsList).RemoveAt(i);
+					PlayerUnitsList.RemoveAt(i);
 				}
 				i++;
 			}
@@ -618,12 +618,12 @@ public partial class UnitManager : MonoBehaviour
 				tagUnits = GetUnitList(tags[i]);
 				if (tagUnits != null)
 				{
-					units = (UnityScript.Lang.Array)units.Concat(tagUnits, new object[0]);
+					units = units.Concat(tagUnits, new object[0]);
 				}
 				i++;
 			}
 			int j = 0;
-			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((UnityScript.Lang.Array)units.Concat(new UnityScript.Lang.Array(), new object[0]));
+			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(units.Concat(new UnityScript.Lang.Array(), new object[0]));
 			while (enumerator.MoveNext())
 			{
 				object current = enumerator.Current;
@@ -636,7 +636,7 @@ public partial class UnitManager : MonoBehaviour
 				// not list the player's own units as allies.
 				if (gameObject != null && gameObject.tag == "Player")
 				{
-					((CollectionBase)units).RemoveAt(j);
+					units.RemoveAt(j);
 					j--;
 				}
 				j++;
@@ -662,12 +662,12 @@ public partial class UnitManager : MonoBehaviour
 				tagUnits = GetUnitList(tags[i]);
 				if (tagUnits != null)
 				{
-					units = (UnityScript.Lang.Array)units.Concat(tagUnits, new object[0]);
+					units = units.Concat(tagUnits, new object[0]);
 				}
 				i++;
 			}
 			int j = 0;
-			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator((UnityScript.Lang.Array)units.Concat(new UnityScript.Lang.Array(), new object[0]));
+			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(units.Concat(new UnityScript.Lang.Array(), new object[0]));
 			while (enumerator.MoveNext())
 			{
 				object current = enumerator.Current;
@@ -678,7 +678,7 @@ public partial class UnitManager : MonoBehaviour
 				GameObject gameObject = (GameObject)current;
 				if (gameObject != null && gameObject.tag == "Player")
 				{
-					((CollectionBase)units).RemoveAt(j);
+					units.RemoveAt(j);
 					j--;
 				}
 				j++;
@@ -706,7 +706,7 @@ public partial class UnitManager : MonoBehaviour
 				tagUnits = GetUnitList(tags[i]);
 				if (tagUnits != null)
 				{
-					units = (UnityScript.Lang.Array)units.Concat(tagUnits, new object[0]);
+					units = units.Concat(tagUnits, new object[0]);
 				}
 				i++;
 			}
@@ -721,7 +721,7 @@ public partial class UnitManager : MonoBehaviour
 				tagUnits = GetUnitList(tags[i]);
 				if (tagUnits != null)
 				{
-					units = (UnityScript.Lang.Array)units.Concat(tagUnits, new object[0]);
+					units = units.Concat(tagUnits, new object[0]);
 				}
 				i++;
 			}
@@ -736,7 +736,7 @@ public partial class UnitManager : MonoBehaviour
 				tagUnits = GetUnitList(tags[i]);
 				if (tagUnits != null)
 				{
-					units = (UnityScript.Lang.Array)units.Concat(tagUnits, new object[0]);
+					units = units.Concat(tagUnits, new object[0]);
 				}
 				i++;
 			}
@@ -751,7 +751,7 @@ public partial class UnitManager : MonoBehaviour
 				tagUnits = GetUnitList(tags[i]);
 				if (tagUnits != null)
 				{
-					units = (UnityScript.Lang.Array)units.Concat(tagUnits, new object[0]);
+					units = units.Concat(tagUnits, new object[0]);
 				}
 				i++;
 			}
@@ -766,7 +766,7 @@ public partial class UnitManager : MonoBehaviour
 				tagUnits = GetUnitList(tags[i]);
 				if (tagUnits != null)
 				{
-					units = (UnityScript.Lang.Array)units.Concat(tagUnits, new object[0]);
+					units = units.Concat(tagUnits, new object[0]);
 				}
 				i++;
 			}
@@ -781,7 +781,7 @@ public partial class UnitManager : MonoBehaviour
 				tagUnits = GetUnitList(tags[i]);
 				if (tagUnits != null)
 				{
-					units = (UnityScript.Lang.Array)units.Concat(tagUnits, new object[0]);
+					units = units.Concat(tagUnits, new object[0]);
 				}
 				i++;
 			}
@@ -796,7 +796,7 @@ public partial class UnitManager : MonoBehaviour
 				tagUnits = GetUnitList(tags[i]);
 				if (tagUnits != null)
 				{
-					units = (UnityScript.Lang.Array)units.Concat(tagUnits, new object[0]);
+					units = units.Concat(tagUnits, new object[0]);
 				}
 				i++;
 			}
@@ -811,7 +811,7 @@ public partial class UnitManager : MonoBehaviour
 				tagUnits = GetUnitList(tags[i]);
 				if (tagUnits != null)
 				{
-					units = (UnityScript.Lang.Array)units.Concat(tagUnits, new object[0]);
+					units = units.Concat(tagUnits, new object[0]);
 				}
 				i++;
 			}
@@ -826,7 +826,7 @@ public partial class UnitManager : MonoBehaviour
 				tagUnits = GetUnitList(tags[i]);
 				if (tagUnits != null)
 				{
-					units = (UnityScript.Lang.Array)units.Concat(tagUnits, new object[0]);
+					units = units.Concat(tagUnits, new object[0]);
 				}
 				i++;
 			}
@@ -841,7 +841,7 @@ public partial class UnitManager : MonoBehaviour
 				tagUnits = GetUnitList(tags[i]);
 				if (tagUnits != null)
 				{
-					units = (UnityScript.Lang.Array)units.Concat(tagUnits, new object[0]);
+					units = units.Concat(tagUnits, new object[0]);
 				}
 				i++;
 			}
@@ -856,7 +856,7 @@ public partial class UnitManager : MonoBehaviour
 				tagUnits = GetUnitList(tags[i]);
 				if (tagUnits != null)
 				{
-					units = (UnityScript.Lang.Array)units.Concat(tagUnits, new object[0]);
+					units = units.Concat(tagUnits, new object[0]);
 				}
 				i++;
 			}
@@ -932,7 +932,7 @@ public partial class UnitManager : MonoBehaviour
 				tagMissiles = GetMissilesList(tags[i]);
 				if (tagMissiles != null)
 				{
-					missiles = (UnityScript.Lang.Array)missiles.Concat(tagMissiles, new object[0]);
+					missiles = missiles.Concat(tagMissiles, new object[0]);
 				}
 				i++;
 			}
@@ -947,7 +947,7 @@ public partial class UnitManager : MonoBehaviour
 				tagMissiles = GetMissilesList(tags[i]);
 				if (tagMissiles != null)
 				{
-					missiles = (UnityScript.Lang.Array)missiles.Concat(tagMissiles, new object[0]);
+					missiles = missiles.Concat(tagMissiles, new object[0]);
 				}
 				i++;
 			}
@@ -962,7 +962,7 @@ public partial class UnitManager : MonoBehaviour
 				tagMissiles = GetMissilesList(tags[i]);
 				if (tagMissiles != null)
 				{
-					missiles = (UnityScript.Lang.Array)missiles.Concat(tagMissiles, new object[0]);
+					missiles = missiles.Concat(tagMissiles, new object[0]);
 				}
 				i++;
 			}
@@ -977,7 +977,7 @@ public partial class UnitManager : MonoBehaviour
 				tagMissiles = GetMissilesList(tags[i]);
 				if (tagMissiles != null)
 				{
-					missiles = (UnityScript.Lang.Array)missiles.Concat(tagMissiles, new object[0]);
+					missiles = missiles.Concat(tagMissiles, new object[0]);
 				}
 				i++;
 			}
@@ -992,7 +992,7 @@ public partial class UnitManager : MonoBehaviour
 				tagMissiles = GetMissilesList(tags[i]);
 				if (tagMissiles != null)
 				{
-					missiles = (UnityScript.Lang.Array)missiles.Concat(tagMissiles, new object[0]);
+					missiles = missiles.Concat(tagMissiles, new object[0]);
 				}
 				i++;
 			}
@@ -1007,7 +1007,7 @@ public partial class UnitManager : MonoBehaviour
 				tagMissiles = GetMissilesList(tags[i]);
 				if (tagMissiles != null)
 				{
-					missiles = (UnityScript.Lang.Array)missiles.Concat(tagMissiles, new object[0]);
+					missiles = missiles.Concat(tagMissiles, new object[0]);
 				}
 				i++;
 			}
@@ -1022,7 +1022,7 @@ public partial class UnitManager : MonoBehaviour
 				tagMissiles = GetMissilesList(tags[i]);
 				if (tagMissiles != null)
 				{
-					missiles = (UnityScript.Lang.Array)missiles.Concat(tagMissiles, new object[0]);
+					missiles = missiles.Concat(tagMissiles, new object[0]);
 				}
 				i++;
 			}
@@ -1037,7 +1037,7 @@ public partial class UnitManager : MonoBehaviour
 				tagMissiles = GetMissilesList(tags[i]);
 				if (tagMissiles != null)
 				{
-					missiles = (UnityScript.Lang.Array)missiles.Concat(tagMissiles, new object[0]);
+					missiles = missiles.Concat(tagMissiles, new object[0]);
 				}
 				i++;
 			}
@@ -1052,7 +1052,7 @@ public partial class UnitManager : MonoBehaviour
 				tagMissiles = GetMissilesList(tags[i]);
 				if (tagMissiles != null)
 				{
-					missiles = (UnityScript.Lang.Array)missiles.Concat(tagMissiles, new object[0]);
+					missiles = missiles.Concat(tagMissiles, new object[0]);
 				}
 				i++;
 			}
@@ -1067,7 +1067,7 @@ public partial class UnitManager : MonoBehaviour
 				tagMissiles = GetMissilesList(tags[i]);
 				if (tagMissiles != null)
 				{
-					missiles = (UnityScript.Lang.Array)missiles.Concat(tagMissiles, new object[0]);
+					missiles = missiles.Concat(tagMissiles, new object[0]);
 				}
 				i++;
 			}
@@ -1082,7 +1082,7 @@ public partial class UnitManager : MonoBehaviour
 				tagMissiles = GetMissilesList(tags[i]);
 				if (tagMissiles != null)
 				{
-					missiles = (UnityScript.Lang.Array)missiles.Concat(tagMissiles, new object[0]);
+					missiles = missiles.Concat(tagMissiles, new object[0]);
 				}
 				i++;
 			}
@@ -1160,7 +1160,7 @@ public partial class UnitManager : MonoBehaviour
 				UnityRuntimeServices.Update(enumerator, gameObject);
 			}
 		}
-		((CollectionBase)selectedPlayerUnitsList).Clear();
+		selectedPlayerUnitsList.Clear();
 	}
 
 	/// <summary>
@@ -1185,6 +1185,6 @@ public partial class UnitManager : MonoBehaviour
 				UnityRuntimeServices.Update(enumerator, gameObject);
 			}
 		}
-		((CollectionBase)selectedEnemyUnitsList).Clear();
+		selectedEnemyUnitsList.Clear();
 	}
 }

@@ -15,7 +15,7 @@ public class VenusBoardingScript : MonoBehaviour
 	public string[] BtnText;
 	public string[] CloseBtnText;
 	public int Language;
-	public Rect windowRect = new Rect((float)200, (float)200, (float)300, (float)300);
+	public Rect windowRect = new Rect(200, 200, 300, 300);
 	public GUISkin skin;
 	
 	public virtual void  Start ()
@@ -131,7 +131,7 @@ public class VenusBoardingScript : MonoBehaviour
 			StartCoroutine_Auto(SendDroneFromPlayerShip());
 		}
 		GUILayout.FlexibleSpace();
-		if (GUILayout.Button((CloseBtnText[Language]), GUILayout.Width((float)120)))
+		if (GUILayout.Button((CloseBtnText[Language]), GUILayout.Width(120)))
 		{
 			ShowWindow = false;
 		}

@@ -56,11 +56,11 @@ public class VestaControlScript : UnityEngine.MonoBehaviour
 			}
 			UnityEngine.Transform ship = (UnityEngine.Transform)obj;
 			AttackFleet[i] = ship.gameObject;
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)ship);
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, ship);
 			// Ships stay inactive until DoActivateAttackFleet wakes them, so the fleet is hidden
 			// until the ambush fires.
 			ship.gameObject.SetActive(false);
-			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, (object)ship);
+			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, ship);
 			i++;
 		}
 		// Falls back to this object, which then must carry an EncounterMap or the GetComponent

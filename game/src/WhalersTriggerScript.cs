@@ -30,7 +30,7 @@ public class WhalersTriggerScript : MonoBehaviour
     public virtual void TriggerVal(int numb)
     {
         if (!((bool)EncounterScript))
-            Debug.LogWarning((object)"No Encounter Script!");
+            Debug.LogWarning("No Encounter Script!");
         // Only the matching trigger number acts, and only while the encounter is idle.
         if (numb != TriggerNumber || EncounterScript.eventStatus != EventStat.Running)
             return;
@@ -73,7 +73,7 @@ public class WhalersTriggerScript : MonoBehaviour
     public virtual void ChangeDialog()
     {
         dialogChanged = true;
-        MonoBehaviour.print((object)"Change dialog");
+        MonoBehaviour.print("Change dialog");
         WhalerDialog.toggleDialogStringAvailable(0, false);
         WhalerDialog.toggleDialogStringAvailable(1, true);
         WhalerDialog.toggleResponeOptionsAvailable(1, false);

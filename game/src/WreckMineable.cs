@@ -200,15 +200,15 @@ public class WreckMineable : MonoBehaviour
         // -1 marks that no unit is selected, so the distance line is omitted.
         if (SelectedDistance != -1)
         {
-            GUILayout.Label(RuntimeServices.op_Addition("Distance: ", (object) SelectedDistance));
-            DrawOutline(GUILayoutUtility.GetLastRect(), RuntimeServices.op_Addition("Distance: ", (object) SelectedDistance),
+            GUILayout.Label(RuntimeServices.op_Addition("Distance: ", SelectedDistance));
+            DrawOutline(GUILayoutUtility.GetLastRect(), RuntimeServices.op_Addition("Distance: ", SelectedDistance),
                 GUI.skin.GetStyle("Label"), Color.black);
         }
         GUILayout.Label(GuiText);
         DrawOutline(GUILayoutUtility.GetLastRect(), GuiText, GUI.skin.GetStyle("Label"), Color.black);
-        GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition((object) AsteroidContains, " : "), (object) MiningMaterial));
+        GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(AsteroidContains, " : "), MiningMaterial));
         DrawOutline(GUILayoutUtility.GetLastRect(),
-            RuntimeServices.op_Addition(RuntimeServices.op_Addition((object) AsteroidContains, " : "), (object) MiningMaterial),
+            RuntimeServices.op_Addition(RuntimeServices.op_Addition(AsteroidContains, " : "), MiningMaterial),
             GUI.skin.GetStyle("Label"), Color.black);
         GUILayout.EndVertical();
         GUILayout.EndArea();

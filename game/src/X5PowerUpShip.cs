@@ -88,7 +88,7 @@ public class X5PowerUpShip : MonoBehaviour
 		{
 			this.ChangeTriggered = true;
 			// The event message only shows if the area scan on this object has not completed.
-			bool flag2 = !((ScanAreaCode)((Component)this.transform).GetComponent(typeof(ScanAreaCode))).ScanComplete;
+			bool flag2 = !((ScanAreaCode)transform.GetComponent(typeof(ScanAreaCode))).ScanComplete;
 			if (flag2)
 			{
 				this.ShowGui = true;

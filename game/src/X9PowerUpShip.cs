@@ -106,7 +106,7 @@ public class X9PowerUpShip : MonoBehaviour
 
 	public virtual void TriggerChange()
 	{
-		bool flag = !((ScanAreaCode)((Component)this.transform).GetComponent(typeof(ScanAreaCode))).ScanComplete;
+		bool flag = !((ScanAreaCode)transform.GetComponent(typeof(ScanAreaCode))).ScanComplete;
 		if (flag)
 		{
 			this.ShowGui = true;

@@ -95,7 +95,7 @@ public partial class FleetView1 : MonoBehaviour {
                 // plain "Repair" button is shown, even for a module that is already at full
                 // health.
                 if ((sHPM.MaxArmor > sHPM.Armor || sHPM.Structure < sHPM.MaxStructure) &&
-                    ((Object)SelectedHPModule.parent).name == "PlayerModules") {
+                    SelectedHPModule.parent.name == "PlayerModules") {
                     if (GUILayout.Button("Repair: 20")) {
                         this.RepairModuleFleet(SelectedHPModule);
                     }

@@ -71,7 +71,7 @@ public class pirateDomeLauncher : MonoBehaviour
 			pirateDomeLauncher[] array = (pirateDomeLauncher[])UnityEngine.Object.FindObjectsOfType(typeof(pirateDomeLauncher));
 			for (i = 0; i < array.Length; i++)
 			{
-				if (!((UnityEngine.Object)array[i] == (UnityEngine.Object)null) && Vector3.Distance(array[i].transform.position, base.transform.position) < AnnouncementRange)
+				if (!(array[i] == null) && Vector3.Distance(array[i].transform.position, base.transform.position) < AnnouncementRange)
 				{
 					array[i].LaunchingAnnouncment(base.transform);
 				}
@@ -107,7 +107,7 @@ public class pirateDomeLauncher : MonoBehaviour
 	{
 		// Element 1 is the attacker. One sharing this base's tag is not recorded as the target,
 		// but the hit still triggers a launch.
-		if (RuntimeServices.ToBool(DamageArray[1]) && ((Component)(DamageArray[1] as Transform)).tag != ((Component)base.transform).tag)
+		if (RuntimeServices.ToBool(DamageArray[1]) && (DamageArray[1] as Transform).tag != transform.tag)
 		{
 			UnderAttackFrom = (Transform)RuntimeServices.Coerce(DamageArray[1], typeof(Transform));
 		}
@@ -140,7 +140,7 @@ public class pirateDomeLauncher : MonoBehaviour
 				while (enumerator.MoveNext())
 				{
 					GameObject ship = RuntimeServices.Coerce(enumerator.Current, typeof(GameObject)) as GameObject;
-					if (!((UnityEngine.Object)ship == (UnityEngine.Object)null) && Vector3.Distance(ship.transform.position, base.transform.position) < DetectionRange)
+					if (!(ship == null) && Vector3.Distance(ship.transform.position, base.transform.position) < DetectionRange)
 					{
 						if (UseLineOfSight)
 						{
@@ -150,7 +150,7 @@ public class pirateDomeLauncher : MonoBehaviour
 							// The ship counts as seen only if the first collider hit within
 							// DetectionRange + 30 belongs to its rigidbody; anything in between
 							// blocks sight.
-							if (Physics.Raycast(base.transform.position, direction, out hit, DetectionRange + 30, ~CombinedMask) && (UnityEngine.Object)hit.collider.attachedRigidbody != (UnityEngine.Object)null && (UnityEngine.Object)hit.collider.attachedRigidbody.gameObject == (UnityEngine.Object)ship)
+							if (Physics.Raycast(base.transform.position, direction, out hit, DetectionRange + 30, ~CombinedMask) && hit.collider.attachedRigidbody != null && hit.collider.attachedRigidbody.gameObject == ship)
 							{
 								HostileDetected = true;
 								break;

@@ -59,9 +59,9 @@ public class spawnEels : MonoBehaviour
 			// VelocityChange gives 100 units/s along SpawnPoint.forward, whatever the eel's mass.
 			Spawn.rigidbody.AddForce(SpawnPoint.forward * 100, ForceMode.VelocityChange);
 			((EelScript)Spawn.GetComponent(typeof(EelScript))).TagToIgnore = TagToIgnore;
-			if ((bool)(UnityEngine.Object)(SaveGameID)Spawn.GetComponent(typeof(SaveGameID)))
+			if ((bool)(SaveGameID)Spawn.GetComponent(typeof(SaveGameID)))
 			{
-				UnityEngine.Object.Destroy((UnityEngine.Object)(SaveGameID)Spawn.GetComponent(typeof(SaveGameID)));
+				UnityEngine.Object.Destroy((SaveGameID)Spawn.GetComponent(typeof(SaveGameID)));
 			}
 			SpawnedCount = SpawnedCount + 1;
 			yield return new WaitForSeconds(SpawnRate);
@@ -84,7 +84,7 @@ public class spawnEels : MonoBehaviour
 				up = array[i];
 				// The alert radius is a fixed 2000, not DetectionRange, and this spawner is
 				// skipped.
-				if (!((UnityEngine.Object)up == (UnityEngine.Object)this) && Vector3.Distance(up.transform.position, base.transform.position) < 2000f)
+				if (!(up == this) && Vector3.Distance(up.transform.position, base.transform.position) < 2000f)
 				{
 					up.SendMessage("Spawn");
 				}
@@ -122,14 +122,14 @@ public class spawnEels : MonoBehaviour
 					GameObject ship = RuntimeServices.Coerce(enumerator.Current, typeof(GameObject)) as GameObject;
 					// Ships tagged TagToIgnore are skipped here, and the same tag is handed to
 					// each spawned eel.
-					if (!((UnityEngine.Object)ship == (UnityEngine.Object)null) && !(ship.tag == TagToIgnore) && Vector3.Distance(ship.transform.position, base.transform.position) < DetectionRange)
+					if (!(ship == null) && !(ship.tag == TagToIgnore) && Vector3.Distance(ship.transform.position, base.transform.position) < DetectionRange)
 					{
 						direction = ship.transform.position - SpawnPoint.position;
 						UnityScript.Lang.UnityRuntimeServices.Update(enumerator, ship);
 						direction.Normalize();
 						// The target needs ShipStats with an EnergySignature of at least
 						// MinSignatureToDetect; the ray starts at SpawnPoint, not at the base.
-						if (!(((ShipStats)ship.GetComponent(typeof(ShipStats))).EnergySignature < MinSignatureToDetect) && Physics.Raycast(SpawnPoint.position, direction, out hit, DetectionRange + 30, ~CombinedMask) && (UnityEngine.Object)hit.collider.attachedRigidbody != (UnityEngine.Object)null && (UnityEngine.Object)hit.collider.attachedRigidbody.gameObject == (UnityEngine.Object)ship)
+						if (!(((ShipStats)ship.GetComponent(typeof(ShipStats))).EnergySignature < MinSignatureToDetect) && Physics.Raycast(SpawnPoint.position, direction, out hit, DetectionRange + 30, ~CombinedMask) && hit.collider.attachedRigidbody != null && hit.collider.attachedRigidbody.gameObject == ship)
 						{
 							HostileDetected = true;
 							break;
