@@ -22,8 +22,8 @@ public class DrawLineBetweenPoints : MonoBehaviour
 			return;
 		}
 		// Children are gathered in sibling order, which sets the order the path is drawn in.
-		Transform[] array = new Transform[transform.childCount];
-		int num = 0;
+		Transform[] children = new Transform[transform.childCount];
+		int i = 0;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
 		while(enumerator.MoveNext())
 		{
@@ -33,24 +33,24 @@ public class DrawLineBetweenPoints : MonoBehaviour
 				current = RuntimeServices.Coerce(current, typeof(Transform));
 			}
 			Transform child = ((Transform)current);
-			array[num] = child;
+			children[i] = child;
 			UnityRuntimeServices.Update(enumerator, child);
-			num++;
+			i++;
 		}
-		num = 0;
+		i = 0;
 		// Joins each child to the next. With fewer than two children no line is drawn.
-		while(num < array.Length - 1)
+		while(i < children.Length - 1)
 		{
 			Gizmos.color = LightColor;
-			Gizmos.DrawLine(array[num].position, array[num + 1].position);
-			Gizmos.DrawSphere(array[num].transform.position, SphereSize);
-			num++;
+			Gizmos.DrawLine(children[i].position, children[i + 1].position);
+			Gizmos.DrawSphere(children[i].transform.position, SphereSize);
+			i++;
 		}
 		// The loop marks every point but the last, so the last gets its sphere here. This is
 		// skipped when there are no children.
-		if(array.Length > 0)
+		if(children.Length > 0)
 		{
-			Gizmos.DrawSphere(array[array.Length - 1].transform.position, SphereSize);
+			Gizmos.DrawSphere(children[children.Length - 1].transform.position, SphereSize);
 		}
 	}
 
