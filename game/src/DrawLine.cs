@@ -54,22 +54,22 @@ public class DrawLine : MonoBehaviour
 			lineTex.SetPixel(0, 0, Color.white);
 			lineTex.Apply();
 		}
-		Color color2 = GUI.color;
+		Color oldColor = GUI.color;
 		GUI.color = color;
 		// Vector3.Angle is unsigned (0..180), so the sign is flipped for segments heading up the
 		// screen, where GUI y decreases.
-		float num = Vector3.Angle(pointB - pointA, Vector2.right);
+		float angle = Vector3.Angle(pointB - pointA, Vector2.right);
 		if(pointA.y > pointB.y)
 		{
-			num = -num;
+			angle = -angle;
 		}
 		GUIUtility.ScaleAroundPivot(new Vector2((pointB - pointA).magnitude, width), new Vector2(pointA.x, pointA.y + ((float)0.5)));
-		GUIUtility.RotateAroundPivot(num, pointA);
+		GUIUtility.RotateAroundPivot(angle, pointA);
 		GUI.DrawTexture(new Rect(pointA.x, pointA.y, 1, 1), lineTex);
 		// GUI.matrix and GUI.color are restored so later GUI calls are not scaled, rotated or
 		// tinted.
 		GUI.matrix = matrix;
-		GUI.color = color2;
+		GUI.color = oldColor;
 	}
 
 	public virtual void Main()
