@@ -66,8 +66,7 @@ public class messageWindow : MonoBehaviour
 
 	public virtual void ShowWindow(int val)
 	{
-		bool flag = val == this.MessageNumber;
-		if (flag)
+		if (val == this.MessageNumber)
 		{
 			this.ShowMessage = true;
 			this.Language = PlayerPrefs.GetInt("Language", this.Language);
@@ -77,8 +76,7 @@ public class messageWindow : MonoBehaviour
 
 	public virtual void TriggerVal(int val)
 	{
-		bool flag = val == this.MessageNumber;
-		if (flag)
+		if (val == this.MessageNumber)
 		{
 			this.ShowMessage = true;
 			this.Language = PlayerPrefs.GetInt("Language", this.Language);
@@ -95,17 +93,13 @@ public class messageWindow : MonoBehaviour
 		string file = "AllSceneFiles";
 		// Language 0 always uses the base file; languages 1 and 2 use a file with their number
 		// added and fall back to the base file if it is missing.
-		bool flag = this.Language == 0 && Resources.Load("TextFiles/" + file, typeof(TextAsset));
-		if (flag)
+		if (this.Language == 0 && Resources.Load("TextFiles/" + file, typeof(TextAsset)))
 		{
 			textAsset = (TextAsset)Resources.Load("TextFiles/" + file, typeof(TextAsset));
 		}
-		bool flag2 = this.Language == 1;
-		if (flag2)
+		if (this.Language == 1)
 		{
-			bool flag3 = Resources.Load("TextFiles/" + file + "1", typeof(TextAsset));
-			bool flag4 = flag3;
-			if (flag4)
+			if (Resources.Load("TextFiles/" + file + "1", typeof(TextAsset)))
 			{
 				textAsset = (TextAsset)Resources.Load("TextFiles/" + file + "1", typeof(TextAsset));
 			}
@@ -114,12 +108,9 @@ public class messageWindow : MonoBehaviour
 				textAsset = (TextAsset)Resources.Load("TextFiles/" + file, typeof(TextAsset));
 			}
 		}
-		bool flag5 = this.Language == 2;
-		if (flag5)
+		if (this.Language == 2)
 		{
-			bool flag6 = Resources.Load("TextFiles/" + file + "2", typeof(TextAsset));
-			bool flag7 = flag6;
-			if (flag7)
+			if (Resources.Load("TextFiles/" + file + "2", typeof(TextAsset)))
 			{
 				textAsset = (TextAsset)Resources.Load("TextFiles/" + file + "2", typeof(TextAsset));
 			}
@@ -156,8 +147,7 @@ public class messageWindow : MonoBehaviour
 
 	public virtual void CloseWindow(int val)
 	{
-		bool flag = val == this.MessageNumber;
-		if (flag)
+		if (val == this.MessageNumber)
 		{
 			this.ShowMessage = false;
 		}
@@ -165,8 +155,7 @@ public class messageWindow : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool showMessage = this.ShowMessage;
-		if (showMessage)
+		if (this.ShowMessage)
 		{
 			// The message is hidden while the in-game menu GUI is showing.
 			this.MenuOpen = !this.InGameG.showGUI;
@@ -176,8 +165,7 @@ public class messageWindow : MonoBehaviour
 	public virtual void OnGUI()
 	{
 		GUI.skin = this.SkinG;
-		bool flag = this.ShowMessage && this.MenuOpen;
-		if (flag)
+		if (this.ShowMessage && this.MenuOpen)
 		{
 			messageWindow.windowRect = GUI.Window(95359, messageWindow.windowRect, new GUI.WindowFunction(this.DoMyWindow), this.EventMessageText);
 			// Kept in front of other windows every frame while shown.
@@ -190,8 +178,7 @@ public class messageWindow : MonoBehaviour
 		GUILayout.BeginVertical(new GUILayoutOption[0]);
 		GUILayout.Label(this.Text, new GUILayoutOption[0]);
 		GUILayout.FlexibleSpace();
-		bool flag = GUILayout.Button(this.CloseText, new GUILayoutOption[0]);
-		if (flag)
+		if (GUILayout.Button(this.CloseText, new GUILayoutOption[0]))
 		{
 			this.ShowMessage = false;
 		}
