@@ -993,36 +993,36 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 		if (UnityScript.Lang.UnityBuiltins.parseInt((int)TempShipStats.ShipType) > 1)
 		{
 			UnityEngine.GUILayout.Label("Weapon Mounts", (UnityEngine.GUIStyle) "ModuleLabel");
-			UnityEngine.Transform child;
-			UnityEngine.Transform child2;
-			System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(TempShipStats.ExteriorModulePL);
-			System.Collections.IEnumerator iterator;
-			while (enumerator.MoveNext())
+			UnityEngine.Transform mount;
+			UnityEngine.Transform mountModule;
+			System.Collections.IEnumerator mountEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(TempShipStats.ExteriorModulePL);
+			System.Collections.IEnumerator moduleEnumerator;
+			while (mountEnumerator.MoveNext())
 			{
-				object temp = enumerator.Current;
-				if (!(temp is UnityEngine.Transform))
+				object currentMount = mountEnumerator.Current;
+				if (!(currentMount is UnityEngine.Transform))
 				{
-					temp = RuntimeServices.Coerce(temp, typeof(UnityEngine.Transform));
+					currentMount = RuntimeServices.Coerce(currentMount, typeof(UnityEngine.Transform));
 				}
-				child = (UnityEngine.Transform) temp;
-				if (child.childCount > 0)
+				mount = (UnityEngine.Transform) currentMount;
+				if (mount.childCount > 0)
 				{
-					if (child.childCount > 0)
+					if (mount.childCount > 0)
 					{
-						iterator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(child);
-						UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
-						while (iterator.MoveNext())
+						moduleEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(mount);
+						UnityScript.Lang.UnityRuntimeServices.Update(mountEnumerator, mount);
+						while (moduleEnumerator.MoveNext())
 						{
-							object temp2 = iterator.Current;
-							if (!(temp2 is UnityEngine.Transform))
+							object currentModule = moduleEnumerator.Current;
+							if (!(currentModule is UnityEngine.Transform))
 							{
-								temp2 = RuntimeServices.Coerce(temp2, typeof(UnityEngine.Transform));
+								currentModule = RuntimeServices.Coerce(currentModule, typeof(UnityEngine.Transform));
 							}
-							child2 = (UnityEngine.Transform) temp2;
-							if ((ModuleBase)child2.GetComponent(typeof(ModuleBase)))
+							mountModule = (UnityEngine.Transform) currentModule;
+							if ((ModuleBase)mountModule.GetComponent(typeof(ModuleBase)))
 							{
-								UnityEngine.GUILayout.Label(new UnityEngine.GUIContent(((ModuleBase) child2.GetComponent(typeof(ModuleBase))).ModuleName, ((ModuleBase) child2.GetComponent(typeof(ModuleBase))).ModuleDescription), (UnityEngine.GUIStyle) "ModuleLabel2");
-								UnityScript.Lang.UnityRuntimeServices.Update(iterator, child2);
+								UnityEngine.GUILayout.Label(new UnityEngine.GUIContent(((ModuleBase) mountModule.GetComponent(typeof(ModuleBase))).ModuleName, ((ModuleBase) mountModule.GetComponent(typeof(ModuleBase))).ModuleDescription), (UnityEngine.GUIStyle) "ModuleLabel2");
+								UnityScript.Lang.UnityRuntimeServices.Update(moduleEnumerator, mountModule);
 							}
 						}
 					}
@@ -1031,34 +1031,34 @@ public class CharacterSetupPav : UnityEngine.MonoBehaviour
 			UnityEngine.GUILayout.EndVertical();
 			UnityEngine.GUILayout.BeginVertical();
 			UnityEngine.GUILayout.Label("Internal modules", (UnityEngine.GUIStyle) "ModuleLabel");
-			UnityEngine.Transform child3;
-			UnityEngine.Transform child4;
-			System.Collections.IEnumerator iterator2;
-			System.Collections.IEnumerator iterator4 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(TempShipStats.InteriorModulePL);
-			while (iterator4.MoveNext())
+			UnityEngine.Transform interiorMount;
+			UnityEngine.Transform interiorModule;
+			System.Collections.IEnumerator interiorModuleEnumerator;
+			System.Collections.IEnumerator interiorMountEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(TempShipStats.InteriorModulePL);
+			while (interiorMountEnumerator.MoveNext())
 			{
-				object temp3 = iterator4.Current;
-				if (!(temp3 is UnityEngine.Transform))
+				object currentInteriorMount = interiorMountEnumerator.Current;
+				if (!(currentInteriorMount is UnityEngine.Transform))
 				{
-					temp3 = RuntimeServices.Coerce(temp3, typeof(UnityEngine.Transform));
+					currentInteriorMount = RuntimeServices.Coerce(currentInteriorMount, typeof(UnityEngine.Transform));
 				}
-				child3 = (UnityEngine.Transform) temp3;
-				if (child3.childCount > 0)
+				interiorMount = (UnityEngine.Transform) currentInteriorMount;
+				if (interiorMount.childCount > 0)
 				{
-					iterator2 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(child3);
-					UnityScript.Lang.UnityRuntimeServices.Update(iterator4, child3);
-					while (iterator2.MoveNext())
+					interiorModuleEnumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(interiorMount);
+					UnityScript.Lang.UnityRuntimeServices.Update(interiorMountEnumerator, interiorMount);
+					while (interiorModuleEnumerator.MoveNext())
 					{
-						object temp4 = iterator2.Current;
-						if (!(temp4 is UnityEngine.Transform))
+						object currentInteriorModule = interiorModuleEnumerator.Current;
+						if (!(currentInteriorModule is UnityEngine.Transform))
 						{
-							temp4 = RuntimeServices.Coerce(temp4, typeof(UnityEngine.Transform));
+							currentInteriorModule = RuntimeServices.Coerce(currentInteriorModule, typeof(UnityEngine.Transform));
 						}
-						child4 = (UnityEngine.Transform) temp4;
-						if ((ModuleBase)child4.GetComponent(typeof(ModuleBase)))
+						interiorModule = (UnityEngine.Transform) currentInteriorModule;
+						if ((ModuleBase)interiorModule.GetComponent(typeof(ModuleBase)))
 						{
-							UnityEngine.GUILayout.Label(new UnityEngine.GUIContent(((ModuleBase) child4.GetComponent(typeof(ModuleBase))).ModuleName, ((ModuleBase) child4.GetComponent(typeof(ModuleBase))).ModuleDescription), (UnityEngine.GUIStyle) "ModuleLabel2");
-							UnityScript.Lang.UnityRuntimeServices.Update(iterator2, child4);
+							UnityEngine.GUILayout.Label(new UnityEngine.GUIContent(((ModuleBase) interiorModule.GetComponent(typeof(ModuleBase))).ModuleName, ((ModuleBase) interiorModule.GetComponent(typeof(ModuleBase))).ModuleDescription), (UnityEngine.GUIStyle) "ModuleLabel2");
+							UnityScript.Lang.UnityRuntimeServices.Update(interiorModuleEnumerator, interiorModule);
 						}
 					}
 				}
