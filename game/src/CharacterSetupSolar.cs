@@ -1430,8 +1430,8 @@ public class CharacterSetupSolar : MonoBehaviour
 			CrewS.Start(); 
 		} 
 			
-		Component[] comps= CaptainsShip[CharSelected].GetComponentsInChildren(typeof(MonoBehaviour)); 
-		foreach (MonoBehaviour Tscript in comps)
+		Component[] scripts= CaptainsShip[CharSelected].GetComponentsInChildren(typeof(MonoBehaviour)); 
+		foreach (MonoBehaviour Tscript in scripts)
 		{ 	
 			// Scripts are switched off unless they are both named "Captain" and parented to
 			// "Perks". The ship then becomes a passive display in the solar view. Its rigidbody is
@@ -1440,8 +1440,8 @@ public class CharacterSetupSolar : MonoBehaviour
 			 Tscript.enabled= false;
 		} 
         CaptainsShip[CharSelected].rigidbody.isKinematic = true;
-		Component[] comps2= CaptainsShip[CharSelected].GetComponentsInChildren(typeof(Collider));
-		foreach (Collider TscriptC in comps2)
+		Component[] colliders= CaptainsShip[CharSelected].GetComponentsInChildren(typeof(Collider));
+		foreach (Collider TscriptC in colliders)
 		{ 
 			TscriptC.enabled= false;
 		}   
