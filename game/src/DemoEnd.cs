@@ -83,22 +83,22 @@ public class DemoEnd : MonoBehaviour
 	public virtual void SetLanguage(int val)
 	{
 		Language = val;
-		string timeSmall = "Various files";
+		string fileName = "Various files";
 		
-		TextAsset txtAsset1 = null;
+		TextAsset txtAsset = null;
 		if (Language == 0)
 		{
-			txtAsset1 = (TextAsset) Resources.Load("TextFiles/" + timeSmall, typeof (TextAsset));
+			txtAsset = (TextAsset) Resources.Load("TextFiles/" + fileName, typeof (TextAsset));
 		}
 		if (Language == 1)
 		{
-			txtAsset1 = (TextAsset) Resources.Load("TextFiles/" + timeSmall + 1, typeof (TextAsset));
+			txtAsset = (TextAsset) Resources.Load("TextFiles/" + fileName + 1, typeof (TextAsset));
 		}
 		if (Language == 2)
 		{
-			txtAsset1 = (TextAsset) Resources.Load("TextFiles/" + timeSmall + 2, typeof (TextAsset));
+			txtAsset = (TextAsset) Resources.Load("TextFiles/" + fileName + 2, typeof (TextAsset));
 		}
-		var demoText = txtAsset1.text;
+		var demoText = txtAsset.text;
 		string stringToStart = "*****DemoEnd.txt*****";
 		
 		// A marker at index 0 counts as not found. The text starts two characters after the
@@ -120,21 +120,21 @@ public class DemoEnd : MonoBehaviour
 		
 		if (Language == 0)
 		{
-			txtAsset1 = (TextAsset) Resources.Load("TextFiles/" + timeSmall, typeof (TextAsset));
+			txtAsset = (TextAsset) Resources.Load("TextFiles/" + fileName, typeof (TextAsset));
 		}
 		if (Language == 1)
 		{
-			txtAsset1 = (TextAsset) Resources.Load("TextFiles/" + timeSmall + 1, typeof (TextAsset));
+			txtAsset = (TextAsset) Resources.Load("TextFiles/" + fileName + 1, typeof (TextAsset));
 		}
 		if (Language == 2)
 		{
-			txtAsset1 = (TextAsset) Resources.Load("TextFiles/" + timeSmall + 2, typeof (TextAsset));
+			txtAsset = (TextAsset) Resources.Load("TextFiles/" + fileName + 2, typeof (TextAsset));
 		}
 		string[] linestemp = null;
 	
 		// Labels are fixed lines of the same file: the listed number minus 12 is the zero-based
 		// index, e.g. Quit is line 390.
-		linestemp = txtAsset1.text.Split(new char[]{"\n"[0]});
+		linestemp = txtAsset.text.Split(new char[]{"\n"[0]});
 	
 		//10022 Quit
 		Quit_ = linestemp[402 - 12];
