@@ -107,25 +107,25 @@ public class GameEnd : MonoBehaviour
     {
         Language = val;
         // Any other language value leaves textAsset null, and the .text read below throws.
-        string text = "Mission end text";
+        string missionEndFile = "Mission end text";
         TextAsset textAsset = null;
-        if (Language == 0) textAsset = (TextAsset)Resources.Load(String.Concat("TextFiles/", text), typeof(TextAsset));
-        if (Language == 1) textAsset = (TextAsset)Resources.Load(String.Concat(String.Concat("TextFiles/", text), 1), typeof(TextAsset));
-        if (Language == 2) textAsset = (TextAsset)Resources.Load(String.Concat(String.Concat("TextFiles/", text), 2), typeof(TextAsset));
+        if (Language == 0) textAsset = (TextAsset)Resources.Load(String.Concat("TextFiles/", missionEndFile), typeof(TextAsset));
+        if (Language == 1) textAsset = (TextAsset)Resources.Load(String.Concat(String.Concat("TextFiles/", missionEndFile), 1), typeof(TextAsset));
+        if (Language == 2) textAsset = (TextAsset)Resources.Load(String.Concat(String.Concat("TextFiles/", missionEndFile), 2), typeof(TextAsset));
         DemoEndText = textAsset.text; 
-        string text2 = "Buttons & Labels";
+        string labelsFile = "Buttons & Labels";
         // The same textAsset variable is reused, so a language outside 0 to 2 here would reuse the
         // mission end text asset.
-        if (Language == 0) textAsset = (TextAsset)Resources.Load(String.Concat("TextFiles/", text2), typeof(TextAsset));
-        if (Language == 1) textAsset = (TextAsset)Resources.Load(String.Concat(String.Concat("TextFiles/", text2), 1), typeof(TextAsset));
-        if (Language == 2) textAsset = (TextAsset)Resources.Load(String.Concat(String.Concat("TextFiles/", text2), 2), typeof(TextAsset));
-        string[] array = null;
+        if (Language == 0) textAsset = (TextAsset)Resources.Load(String.Concat("TextFiles/", labelsFile), typeof(TextAsset));
+        if (Language == 1) textAsset = (TextAsset)Resources.Load(String.Concat(String.Concat("TextFiles/", labelsFile), 1), typeof(TextAsset));
+        if (Language == 2) textAsset = (TextAsset)Resources.Load(String.Concat(String.Concat("TextFiles/", labelsFile), 2), typeof(TextAsset));
+        string[] lines = null;
         // Split on newline only, so a file saved with CRLF keeps a trailing carriage return on
         // each caption. The captions are fixed line indexes, so the file needs at least 636 lines.
-        array = textAsset.text.Split(new char[] { "\n"[0] });
-        Close_ = array[79];
-        ConGratz_ = array[635];
-        QuittoMenu_ = array[381];
+        lines = textAsset.text.Split(new char[] { "\n"[0] });
+        Close_ = lines[79];
+        ConGratz_ = lines[635];
+        QuittoMenu_ = lines[381];
     }
 
     public virtual void GWindow()
@@ -176,7 +176,7 @@ public class GameEnd : MonoBehaviour
     /// </summary>
     public static void DrawOutline(Rect position, string text, GUIStyle style, Color outColor)
     {
-        GUIStyle style2 = style;
+        GUIStyle originalStyle = style;
         Color normalTextColor = style.normal.textColor;
         style.normal.textColor = outColor;
         position.x--;
@@ -191,7 +191,7 @@ public class GameEnd : MonoBehaviour
         position.y--;
         style.normal.textColor = normalTextColor;
         GUI.Label(position, text, style);
-        style = style2;
+        style = originalStyle;
     }
 
     /// <summary>
@@ -200,7 +200,7 @@ public class GameEnd : MonoBehaviour
     /// </summary>
     public static void DrawOutline(Rect position, string text, GUIStyle style, Color outColor, Color inColor)
     {
-        GUIStyle style2 = style;
+        GUIStyle originalStyle = style;
         style.normal.textColor = outColor;
         position.x--;
         GUI.Label(position, text, style);
@@ -214,7 +214,7 @@ public class GameEnd : MonoBehaviour
         position.y--;
         style.normal.textColor = inColor;
         GUI.Label(position, text, style);
-        style = style2;
+        style = originalStyle;
     }
 
     public virtual void Main()
