@@ -345,7 +345,7 @@ public virtual void DisableFleetForSolar (GameObject ship)
 
 public virtual void SetBexierCurvesToSceneToLoadFromSolar () 
 {
-	GameObject[] go = GameObject.FindGameObjectsWithTag("Bexier");
+	GameObject[] curves = GameObject.FindGameObjectsWithTag("Bexier");
 	GameObject Fleet=GameObject.Find("SolarPlayerFleet");
 	Transform TargX=null;
 	// Without the target, both curve ends point at the fleet itself.
@@ -354,25 +354,25 @@ public virtual void SetBexierCurvesToSceneToLoadFromSolar ()
 	else
 	{
 		Debug.Log("SceneToLoad not found: "+SceneToLoadFromSolar);
-		foreach(GameObject go2 in go) {
+		foreach(GameObject curve in curves) {
 						
-			go2.transform.Find("1Start").SendMessage("SetNewTarget",Fleet.transform);
-			go2.transform.Find("4End").SendMessage("SetNewTarget",Fleet.transform);
-			go2.SendMessage("SetObj",Fleet);
+			curve.transform.Find("1Start").SendMessage("SetNewTarget",Fleet.transform);
+			curve.transform.Find("4End").SendMessage("SetNewTarget",Fleet.transform);
+			curve.SendMessage("SetObj",Fleet);
 		}
 		return;
 	}
 
-	foreach(GameObject go2 in go) {
+	foreach(GameObject curve in curves) {
 		// set target to go to
 		
-		go2.transform.Find("1Start").SendMessage("SetNewTarget",TargX);
+		curve.transform.Find("1Start").SendMessage("SetNewTarget",TargX);
 		
 		// set answer target
 		
-		go2.transform.Find("4End").SendMessage("SetNewTarget",Fleet.transform);
+		curve.transform.Find("4End").SendMessage("SetNewTarget",Fleet.transform);
 		
-		go2.SendMessage("SetObj",Fleet);
+		curve.SendMessage("SetObj",Fleet);
 		}
 }
 
