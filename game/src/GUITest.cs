@@ -860,16 +860,16 @@ public class GUITest : MonoBehaviour
 			else if (ShowSpecificHackListDisable)
 			{
 				GUILayout.Label(DisableSpecificmodule_);
-				IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(SelectedTargetModules);
-				while (enumerator2.MoveNext())
+				IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(SelectedTargetModules);
+				while (enumerator.MoveNext())
 				{
-					object current3 = enumerator2.Current;
-					if (!(current3 is Transform)) current3 = RuntimeServices.Coerce(current3, typeof(Transform));
-					Transform module2 = (Transform)current3;
-					if (RuntimeServices.op_Addition(((ModuleBase)module2.GetComponent(typeof(ModuleBase))).ModuleLocation, string.Empty) != "Armor" && GUILayout.Button(new GUIContent(module2.name, RuntimeServices.op_Addition(module2.GetInstanceID(), string.Empty))))
+					object current = enumerator.Current;
+					if (!(current is Transform)) current = RuntimeServices.Coerce(current, typeof(Transform));
+					Transform module = (Transform)current;
+					if (RuntimeServices.op_Addition(((ModuleBase)module.GetComponent(typeof(ModuleBase))).ModuleLocation, string.Empty) != "Armor" && GUILayout.Button(new GUIContent(module.name, RuntimeServices.op_Addition(module.GetInstanceID(), string.Empty))))
 					{
-						UnitManager.GetInstance().HackEnemyShipSpecific(SelectedTargetM, 0, module2);
-						UnityRuntimeServices.Update(enumerator2, module2);
+						UnitManager.GetInstance().HackEnemyShipSpecific(SelectedTargetM, 0, module);
+						UnityRuntimeServices.Update(enumerator, module);
 						ShowSpecificHackListDisable = false;
 					}
 					if (Event.current.type == EventType.Repaint && !RunningHigh)
@@ -1951,8 +1951,7 @@ public class GUITest : MonoBehaviour
 			{
 				// #AreaName# in the localised text is replaced with the area name read by
 				// TriggerExitGui.
-				string text = LeaveArea_.Replace("#AreaName#", AreaName);
-				GUILayout.Label(text, (GUIStyle)"LeaveText");
+				GUILayout.Label(LeaveArea_.Replace("#AreaName#", AreaName), (GUIStyle)"LeaveText");
 				GUILayout.Label(AllHired_, (GUIStyle)"LeaveText");
 				if (ExitAvailable)
 				{
