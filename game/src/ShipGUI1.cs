@@ -493,13 +493,13 @@ public class ShipGUI1 : MonoBehaviour
 			Transform interiorLoop = ShipSelected.transform.Find("InteriorModules");
 			// Any NanoFactory found in an interior slot makes the ship a constructor, which shows
 			// the factory button.
-			foreach(Transform a in interiorLoop)
+			foreach(Transform interiorSlot in interiorLoop)
 			{
-				if(a.childCount > 0)
+				if(interiorSlot.childCount > 0)
 				{
-					foreach(Transform s in a)
+					foreach(Transform interiorChild in interiorSlot)
 					{
-						if(s.GetComponent<NanoFactory>())
+						if(interiorChild.GetComponent<NanoFactory>())
 						{
 							Constructor=true;
 						}
@@ -557,21 +557,21 @@ public class ShipGUI1 : MonoBehaviour
 			}
 		
 			Transform exteriorLoop=ShipSelected.transform.Find("ExteriorModules");
-			foreach(Transform ey in exteriorLoop)
+			foreach(Transform slot in exteriorLoop)
 			{
-				if(ey.childCount > 0)
+				if(slot.childCount > 0)
 				{
-					foreach(Transform u in ey)
+					foreach(Transform slotChild in slot)
 					{
 						
 						// Any gun turret with a torpedo launcher, while Nuclear Codes is active,
 						// shows the nuke button for this pass.
-						if(u.GetComponent<GunTurret>())
-							if(u.GetComponent<GunTurret>().TorpedoLauncher&&nuclearCodesOn!=false)
+						if(slotChild.GetComponent<GunTurret>())
+							if(slotChild.GetComponent<GunTurret>().TorpedoLauncher&&nuclearCodesOn!=false)
 								HasTorpedoLauncher=true;
 						// Once a fixed-fire laser is found with Laser Overload active, the flag
 						// stays true for this pass.
-						if(u.GetComponent<RayTurret>()&&u.GetComponent<RayTurret>().FixedFire&&LaserOverloadBool)
+						if(slotChild.GetComponent<RayTurret>()&&slotChild.GetComponent<RayTurret>().FixedFire&&LaserOverloadBool)
 								HasFixedLaser=true;
 					}
 				}
@@ -819,18 +819,18 @@ public class ShipGUI1 : MonoBehaviour
 	//-------------------SHIP GUI MENU----------------//
 	public void ConstrQueueWindow(int windowID)
 	{
-		Construction f = ShipSelected.GetComponent<Construction>();
+		Construction construction = ShipSelected.GetComponent<Construction>();
 		// An ETA is shown only when something is queued and a build object is set; otherwise the
 		// window reads "Queue Empty".
-		if(f.BuildQueue.length > 0 && f.BuildObj)
+		if(construction.BuildQueue.length > 0 && construction.BuildObj)
 		{
-			float t = f.BuildTime;
-			float u = f.timetowait;
+			float buildTime = construction.BuildTime;
+			float elapsed = construction.timetowait;
 			// The remaining time is the build time minus the elapsed wait, rounded to two
 			// decimals. For example, 12.3456 shows as 12.35.
-			float d = t - u;
-			d = Mathf.Round(d*100)/100.0f;    
-			GUILayout.Label("Building: " + f.BuildObj.name + " ETA: " + d);
+			float eta = buildTime - elapsed;
+			eta = Mathf.Round(eta*100)/100.0f;    
+			GUILayout.Label("Building: " + construction.BuildObj.name + " ETA: " + eta);
 		}
 		else
 		GUILayout.Label("Queue Empty");
@@ -840,9 +840,9 @@ public class ShipGUI1 : MonoBehaviour
 		scrollConstructQueue = GUILayout.BeginScrollView(scrollConstructQueue);
 		// The loop starts at 1 because entry 0 is the item currently being built, which the ETA
 		// line above already shows.
-		for(int i = 1; i < f.BuildQueue.length; i++)
+		for(int i = 1; i < construction.BuildQueue.length; i++)
 		{
-			GUILayout.Label(((UnityEngine.Object)f.BuildQueue[i]).name + "");
+			GUILayout.Label(((UnityEngine.Object)construction.BuildQueue[i]).name + "");
 		}
 		GUILayout.EndScrollView();
 	}
@@ -851,12 +851,12 @@ public class ShipGUI1 : MonoBehaviour
 	{
 		GameObject factory = GameObject.Find("PlayerFleet");
 		FleetInventory FactorySc = factory.GetComponent<FleetInventory>();
-		GameObject[] ListN = FactorySc.FactoryObject;
-		Construction cc = ShipSelected.GetComponent<Construction>();
+		GameObject[] factoryObjects = FactorySc.FactoryObject;
+		Construction construction = ShipSelected.GetComponent<Construction>();
 
 		// The queue window is opened and closed from here, so it follows the queue contents only
 		// while the construction list is being drawn.
-		if(cc.BuildQueue.length > 0)
+		if(construction.BuildQueue.length > 0)
 			ConstructWinQueue = true;
 		else
 			ConstructWinQueue = false;
@@ -868,25 +868,25 @@ public class ShipGUI1 : MonoBehaviour
 		scrollViewVectorSC = GUILayout.BeginScrollView(scrollViewVectorSC);
 		GUILayout.BeginVertical();
    
-		for(int q = 0; q < ListN.Length; q++)
+		for(int q = 0; q < factoryObjects.Length; q++)
 		{
-			if(ListN[q])
+			if(factoryObjects[q])
 			{
-				GameObject current = ListN[q];
+				GameObject factoryObject = factoryObjects[q];
 				GUILayout.BeginVertical();
        
-				GUILayout.Label(current.name + "", GUILayout.Width(100));
+				GUILayout.Label(factoryObject.name + "", GUILayout.Width(100));
        
 				GUILayout.BeginHorizontal();
 				GUILayout.BeginVertical();
        
-				GUILayout.Label(current.GetComponent<FactoryInfo>().image, GUILayout.Width(buttonHeight), GUILayout.Height(buttonWidth));
-				GUILayout.Label("time: " + current.GetComponent<FactoryInfo>().TimeToCreate, GUILayout.Width(60));
-				if (ShipSelected.GetComponent<Construction>().CanConstruct(current))
+				GUILayout.Label(factoryObject.GetComponent<FactoryInfo>().image, GUILayout.Width(buttonHeight), GUILayout.Height(buttonWidth));
+				GUILayout.Label("time: " + factoryObject.GetComponent<FactoryInfo>().TimeToCreate, GUILayout.Width(60));
+				if (ShipSelected.GetComponent<Construction>().CanConstruct(factoryObject))
 				{
-					if(GUILayout.Button("Construct: "+current.GetComponent<FactoryInfo>().AmountCreated+"", GUILayout.Width(80)))
+					if(GUILayout.Button("Construct: "+factoryObject.GetComponent<FactoryInfo>().AmountCreated+"", GUILayout.Width(80)))
 					{
-						SendConstructionOrder(current);
+						SendConstructionOrder(factoryObject);
 					}
 				}
 				else
@@ -901,11 +901,11 @@ public class ShipGUI1 : MonoBehaviour
 				{
 					// AmountToCreate is indexed in step with the trade material names, and only
 					// nonzero costs are listed.
-					if(current.GetComponent<FactoryInfo>().AmountToCreate[c] > 0)
+					if(factoryObject.GetComponent<FactoryInfo>().AmountToCreate[c] > 0)
 					{
 						GUILayout.BeginHorizontal();
 						GUILayout.Label(MaterialsAvailable[c] + ":", GUILayout.Width(100));
-       					GUILayout.Label(current.GetComponent<FactoryInfo>().AmountToCreate[c]+"");
+       					GUILayout.Label(factoryObject.GetComponent<FactoryInfo>().AmountToCreate[c]+"");
 						GUILayout.EndHorizontal();
 					}
 				}
@@ -1708,34 +1708,34 @@ public class ShipGUI1 : MonoBehaviour
 	public void RepairModules()
 	{
 		ModuleBase mods = null;
-		int he=0;
-		bool ME=false;
+		int moduleIndex=0;
+		bool moduleFound=false;
 		GUILayout.Space(10);
 		
 		RepairModuleScroll = GUILayout.BeginScrollView(RepairModuleScroll);
 
-		foreach(Transform i in ShipSt.ExteriorModulePL)
+		foreach(Transform slot in ShipSt.ExteriorModulePL)
 		{
-			if(i.childCount > 0)
+			if(slot.childCount > 0)
 			{
-				if(i.childCount>0)
+				if(slot.childCount>0)
 				{
-					ME=false;
-					he=0;
-						// The variable he counts the children that come before the first
-						// ModuleBase, so GetChild(he) is that module's own transform for the
+					moduleFound=false;
+					moduleIndex=0;
+						// moduleIndex counts the children that come before the first
+						// ModuleBase, so GetChild(moduleIndex) is that module's own transform for the
 						// repair order.
-						foreach(Transform t in i)
+						foreach(Transform child in slot)
 						{
-							if(t.GetComponent<ModuleBase>())
+							if(child.GetComponent<ModuleBase>())
 							{
-								ME=true;
-								mods=t.GetComponent<ModuleBase>();
+								moduleFound=true;
+								mods=child.GetComponent<ModuleBase>();
 								break;
 							}
-							he++;
+							moduleIndex++;
 						}
-						if(ME)
+						if(moduleFound)
 						{
 							GUILayout.Label(mods.ModuleName);
 							GUILayout.BeginHorizontal();
@@ -1748,14 +1748,14 @@ public class ShipGUI1 : MonoBehaviour
 								{
 									if(GUILayout.Button(new GUIContent(RepairOn),"SideTexturesModules"))
 									{
-										RepairModuleOrd(i.GetChild(he));
+										RepairModuleOrd(slot.GetChild(moduleIndex));
 									}
 								}
 								else
 								{
 									if(GUILayout.Button(new GUIContent(RepairOff),"SideTexturesModules"))
 									{
-										RepairModuleOrd(i.GetChild(he));
+										RepairModuleOrd(slot.GetChild(moduleIndex));
 									}
 								}
 							}
@@ -1771,23 +1771,23 @@ public class ShipGUI1 : MonoBehaviour
 		}
 		
 		// Interior slots get the same first-module-per-slot treatment as exterior ones.
-		foreach(Transform iy in ShipSt.InteriorModulePL)
+		foreach(Transform interiorSlot in ShipSt.InteriorModulePL)
 		{
-			if(iy.childCount > 0)
+			if(interiorSlot.childCount > 0)
 			{
-				ME=false;
-				he=0;
-					foreach(Transform iu in iy)
+				moduleFound=false;
+				moduleIndex=0;
+					foreach(Transform interiorChild in interiorSlot)
 					{
-						if(iu.GetComponent<ModuleBase>())
+						if(interiorChild.GetComponent<ModuleBase>())
 						{
-							ME=true;
-							mods=iu.GetComponent<ModuleBase>();
+							moduleFound=true;
+							mods=interiorChild.GetComponent<ModuleBase>();
 							break;
 						}
-						he++;
+						moduleIndex++;
 					}
-					if(ME)
+					if(moduleFound)
 					{
 						GUILayout.Label(mods.ModuleName);
 						GUILayout.BeginHorizontal();
@@ -1798,14 +1798,14 @@ public class ShipGUI1 : MonoBehaviour
 							{
 								if(GUILayout.Button(new GUIContent(RepairOn),"SideTexturesModules"))
 								{
-									RepairModuleOrd(iy.GetChild(he));
+									RepairModuleOrd(interiorSlot.GetChild(moduleIndex));
 								}
 							}
 							else
 							{
 								if(GUILayout.Button(new GUIContent(RepairOff),"SideTexturesModules"))
 								{
-									RepairModuleOrd(iy.GetChild(he));
+									RepairModuleOrd(interiorSlot.GetChild(moduleIndex));
 								}
 							}
 						}
@@ -2037,29 +2037,29 @@ public class ShipGUI1 : MonoBehaviour
 			// The list is copied before iterating so that destroyed entries can be removed from
 			// the live list without breaking the enumerator. Only the standard drone list is
 			// pruned here; the other lists are iterated directly.
-			foreach(GameObject e in new ArrayList(DroneScript.StandardDrones))
+			foreach(GameObject drone in new ArrayList(DroneScript.StandardDrones))
 			{
-				if(!e)
+				if(!drone)
 				{
-					DroneScript.StandardDrones.Remove(e);
+					DroneScript.StandardDrones.Remove(drone);
 				}
 				else
-					e.SendMessage("ReturnToMotherShip");
+					drone.SendMessage("ReturnToMotherShip");
 			}
-			foreach(GameObject p in DroneScript.CannonDrones)
+			foreach(GameObject drone in DroneScript.CannonDrones)
 			{
-				if(p)
-					p.SendMessage("ReturnToMotherShip");
+				if(drone)
+					drone.SendMessage("ReturnToMotherShip");
 			}
-			foreach(GameObject t in DroneScript.LaserDrones)
+			foreach(GameObject drone in DroneScript.LaserDrones)
 			{
-				if(t)
-					t.SendMessage("ReturnToMotherShip");
+				if(drone)
+					drone.SendMessage("ReturnToMotherShip");
 			}
-			foreach(GameObject y in DroneScript.MissileDrones)
+			foreach(GameObject drone in DroneScript.MissileDrones)
 			{
-				if(y)
-					y.SendMessage("ReturnToMotherShip");
+				if(drone)
+					drone.SendMessage("ReturnToMotherShip");
 			}
 		}
 		GUILayout.EndHorizontal();
