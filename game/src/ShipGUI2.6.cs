@@ -120,87 +120,87 @@ public virtual void CargoMenu() {
 }
 
 public virtual void RepairModules () {
-		Array RepairI = new Array();
+		Array slots = new Array();
 		foreach (Transform Module_Child in ShipSt.InteriorModulePL) {
-			RepairI.Add (Module_Child);
+			slots.Add (Module_Child);
 		}
 		foreach (Transform Module_Child in ShipSt.ExteriorModulePL) {
-			RepairI.Add (Module_Child);
+			slots.Add (Module_Child);
 		}
 		
 		int totals = 0;
-		Rect Up = RepairModuleRect;
-		Up.width = 20;
-		Up.height = 20;
-		Up.x = ((RepairModuleRect.width/2) - (Up.width/2));
+		Rect arrowRect = RepairModuleRect;
+		arrowRect.width = 20;
+		arrowRect.height = 20;
+		arrowRect.x = ((RepairModuleRect.width/2) - (arrowRect.width/2));
 		GUI.Box(RepairModuleRect, string.Empty);
 		GUILayout.BeginArea(RepairModuleRect, string.Empty);
 		GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();
 		// The top arrow moves the list back one entry. UpClicked is the index of the first entry
 		// shown and never drops below 0.
-		if(GUI.Button(Up,string.Empty,"MiniArrow") && UpClicked > 0) {
+		if(GUI.Button(arrowRect,string.Empty,"MiniArrow") && UpClicked > 0) {
 					print("Down");
 					UpClicked = UpClicked - 1;
 				}	
 		GUILayout.FlexibleSpace();
 		GUILayout.EndHorizontal();
-		Rect RplaceMod = RepairModuleRect;
+		Rect listRect = RepairModuleRect;
 		// Shift the list 10 px down so it starts below the top arrow. x is 0 because the nested
 		// area is placed relative to the enclosing one.
-		RplaceMod.y = 10;
-		RplaceMod.height = RplaceMod.height - 10;
-		RplaceMod.x = 0;
-		GUILayout.BeginArea(RplaceMod,string.Empty);
+		listRect.y = 10;
+		listRect.height = listRect.height - 10;
+		listRect.x = 0;
+		GUILayout.BeginArea(listRect,string.Empty);
         GUILayout.BeginArea(RepairModuleRectInside,string.Empty);
 		
 		
-		ModuleBase Mod = null;
+		ModuleBase module = null;
 		int i = 0;
-		bool Foundmodule = false;
-		Color NormC = GUI.color;
+		bool moduleFound = false;
+		Color normalColor = GUI.color;
 		int count = 0;
-		foreach (Transform tee in RepairI) {
+		foreach (Transform slot in slots) {
 			// count goes up for every interior and exterior slot, even one without a module. So
 			// UpClicked counts slots, not visible rows.
-			if(count >= UpClicked && tee.childCount > 0 && tee.childCount > 0) {
-				Foundmodule = false;
+			if(count >= UpClicked && slot.childCount > 0 && slot.childCount > 0) {
+				moduleFound = false;
 				i = 0;
 				// i ends as the index of the first child that has a ModuleBase. The repair order
 				// is sent for that child, not for the slot itself.
-				foreach (Transform child in tee) {
+				foreach (Transform child in slot) {
 					if(child.GetComponent(typeof(ModuleBase))) {
-						Foundmodule = true;
-						Mod = (ModuleBase)child.GetComponent(typeof(ModuleBase));
+						moduleFound = true;
+						module = (ModuleBase)child.GetComponent(typeof(ModuleBase));
 						break;
 					}
 					i++;
 				} // enforeach	
-				if(Foundmodule){
+				if(moduleFound){
 					totals++;
 					GUILayout.BeginHorizontal ();               
 					// The repair toggle appears only for a damaged module. A module at full armor
 					// and structure shows just its name.
-					if(Mod.MaxArmor > Mod.Armor || Mod.Structure < Mod.MaxStructure){
-							if(Mod.Repairing) {
-								if(GUILayout.Button(new GUIContent(RepairOn),"RepairModules")) RepairModuleOrd(tee.GetChild(i));
+					if(module.MaxArmor > module.Armor || module.Structure < module.MaxStructure){
+							if(module.Repairing) {
+								if(GUILayout.Button(new GUIContent(RepairOn),"RepairModules")) RepairModuleOrd(slot.GetChild(i));
 							} else {
-								if(GUILayout.Button(new GUIContent(RepairOff),"RepairModules")) RepairModuleOrd(tee.GetChild(i));
+								if(GUILayout.Button(new GUIContent(RepairOff),"RepairModules")) RepairModuleOrd(slot.GetChild(i));
 							}							
 						}             
 					// Color.Lerp clamps its factor to 0..1, so the name tint stays between
 					// ColorZero and ColorMax.
-					GUI.color = Color.Lerp(ColorZero,ColorMax,(((Mod.Armor + Mod.Structure) *1.0f) / ((Mod.Armor + Mod.MaxStructure) *1.0f)));
-					GUILayout.Label(Mod.ModuleName,"RepairModulesText");
-					GUI.color = NormC;
+					GUI.color = Color.Lerp(ColorZero,ColorMax,(((module.Armor + module.Structure) *1.0f) / ((module.Armor + module.MaxStructure) *1.0f)));
+					GUILayout.Label(module.ModuleName,"RepairModulesText");
+					GUI.color = normalColor;
 					GUILayout.EndHorizontal();
-				} // Foundmodule
+				} // moduleFound
 			} // UpClicked
 			
 			count++;
 		}
 		
-				GUI.color = NormC;
+				GUI.color = normalColor;
 				// Sound when entering menu
 				if(Event.current.type == EventType.Used) PlayClickSound();
 		GUILayout.EndArea();
@@ -208,14 +208,14 @@ public virtual void RepairModules () {
         GUILayout.BeginHorizontal();
 		GUILayout.FlexibleSpace();		
 		
-          Up.y = RepairModuleRect.height - Up.height;
-          Vector2 pivot = new Vector2(Up.x + Up.width * 0.5f, Up.y + Up.height * 0.5f);
+          arrowRect.y = RepairModuleRect.height - arrowRect.height;
+          Vector2 pivot = new Vector2(arrowRect.x + arrowRect.width * 0.5f, arrowRect.y + arrowRect.height * 0.5f);
           Matrix4x4 oldMatrix = GUI.matrix;
           GUIUtility.RotateAroundPivot(180, pivot);
 	      // This arrow is drawn rotated 180 degrees about its own centre, so the same "MiniArrow"
-	      // style points down. It moves the list forward one entry, up to RepairI.length -
+	      // style points down. It moves the list forward one entry, up to slots.length -
 	      // ModuleCMod.
-	      if (GUI.Button(Up,string.Empty,"MiniArrow") && UpClicked < (RepairI.length - ModuleCMod)) {
+	      if (GUI.Button(arrowRect,string.Empty,"MiniArrow") && UpClicked < (slots.length - ModuleCMod)) {
 			      UpClicked = UpClicked + 1;
 			      print("Up");
 		      }	
