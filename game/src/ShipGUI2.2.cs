@@ -40,45 +40,45 @@ public partial class ShipGUI2 : MonoBehaviour
 			Angle = UnityEngine.Mathf.Round( ( ( float )Mathf.Atan2( thisAngleVector.x, thisAngleVector.y ) * ( float )57.29577951308232 ) );
 			// The new up vector is the world up turned by Angle around the ship's forward axis,
 			// which rolls the ship without changing where it points.
-			Quaternion quat = UnityEngine.Quaternion.AngleAxis( Angle,
+			Quaternion roll = UnityEngine.Quaternion.AngleAxis( Angle,
 					ShipSelected.transform.forward );
-			SpaceS.RotateUp = quat * Vector3.up;
+			SpaceS.RotateUp = roll * Vector3.up;
 		}
 
 		pivotPoint = new Vector2( NewRotateRect.x + NewRotateRect.width * 0.5f, NewRotateRect.y + NewRotateRect.height * 0.5f );
-		Matrix4x4 mat4;
+		Matrix4x4 savedMatrix;
 		// GUI.matrix is saved before each rotation and restored afterwards, otherwise later
 		// controls would be drawn rotated.
-		mat4 = UnityEngine.GUI.matrix;
+		savedMatrix = UnityEngine.GUI.matrix;
 		UnityEngine.GUIUtility.RotateAroundPivot( SpaceS.ShipZAngle, pivotPoint );
 		UnityEngine.GUI.DrawTexture( RotateInnerRect, RotationInner );
-		UnityEngine.GUI.matrix = mat4;
+		UnityEngine.GUI.matrix = savedMatrix;
 
 		// One rect is reused for all four side thrusters: it sits on the left edge of the panel,
 		// vertically centred, and each 90 degree turn about the centre moves it to the next side.
-		Rect tempRect = new Rect( pivotPoint.x, pivotPoint.y, 15, ( float )32.2f );
-		tempRect.x = NewRotateRect.x;
-		tempRect.y = NewRotateRect.y + NewRotateRect.height / 2 - tempRect.height / 2;
+		Rect thrusterRect = new Rect( pivotPoint.x, pivotPoint.y, 15, ( float )32.2f );
+		thrusterRect.x = NewRotateRect.x;
+		thrusterRect.y = NewRotateRect.y + NewRotateRect.height / 2 - thrusterRect.height / 2;
 		// RepeatButton reports true every frame while held, so thrust is applied continuously
 		// rather than once per click.
-		if( UnityEngine.GUI.RepeatButton( tempRect, new UnityEngine.GUIContent( string.Empty, "Lateral thruster" ), ( ( GUIStyle )"SideThrust" ) ) )
+		if( UnityEngine.GUI.RepeatButton( thrusterRect, new UnityEngine.GUIContent( string.Empty, "Lateral thruster" ), ( ( GUIStyle )"SideThrust" ) ) )
 			UnitManager.GetInstance().SideTopThrust( Vector3.right );
 		UnityEngine.GUIUtility.RotateAroundPivot(90, pivotPoint );
-		if( UnityEngine.GUI.RepeatButton( tempRect, new UnityEngine.GUIContent( string.Empty, "Lateral thruster" ), ( ( GUIStyle )"SideThrust" ) ) )
+		if( UnityEngine.GUI.RepeatButton( thrusterRect, new UnityEngine.GUIContent( string.Empty, "Lateral thruster" ), ( ( GUIStyle )"SideThrust" ) ) )
 			UnitManager.GetInstance().SideTopThrust( Vector3.up * -1);
 		UnityEngine.GUIUtility.RotateAroundPivot(90, pivotPoint );
-		if( UnityEngine.GUI.RepeatButton( tempRect, new UnityEngine.GUIContent( string.Empty, "Lateral thruster" ), ( ( GUIStyle )"SideThrust" ) ) )
+		if( UnityEngine.GUI.RepeatButton( thrusterRect, new UnityEngine.GUIContent( string.Empty, "Lateral thruster" ), ( ( GUIStyle )"SideThrust" ) ) )
 			UnitManager.GetInstance().SideTopThrust( Vector3.right * -1);
 		UnityEngine.GUIUtility.RotateAroundPivot(90, pivotPoint );
-		if( UnityEngine.GUI.RepeatButton( tempRect, new UnityEngine.GUIContent( string.Empty, "Lateral thruster" ), ( ( GUIStyle )"SideThrust" ) ) )
+		if( UnityEngine.GUI.RepeatButton( thrusterRect, new UnityEngine.GUIContent( string.Empty, "Lateral thruster" ), ( ( GUIStyle )"SideThrust" ) ) )
 			UnitManager.GetInstance().SideTopThrust( Vector3.up );
-		UnityEngine.GUI.matrix = mat4;
+		UnityEngine.GUI.matrix = savedMatrix;
 		pivotPoint = new Vector2( RotateOuterRect.x + RotateOuterRect.width * 0.5f, RotateOuterRect.y + RotateOuterRect.height * 0.5f );
-		mat4 = UnityEngine.GUI.matrix;
+		savedMatrix = UnityEngine.GUI.matrix;
 		// The arrow is turned by -Angle so it points toward where the dial was clicked.
 		UnityEngine.GUIUtility.RotateAroundPivot( -Angle, pivotPoint );
 		UnityEngine.GUI.DrawTexture( RotationArrowRect, RotationArrow );
-		UnityEngine.GUI.matrix = mat4;
+		UnityEngine.GUI.matrix = savedMatrix;
 	}
 
 	/// <summary>
