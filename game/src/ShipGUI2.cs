@@ -442,19 +442,19 @@ public partial class ShipGUI2 : UnityEngine.MonoBehaviour
 	/// </summary>
 	public virtual void SetWindows()
 	{
-		float a;
-		float b;
-		float c;
+		float surroundX;
+		float surroundDrop;
+		float oldSurroundY;
 
-		a = 0;
-		b = 0;
-		c = BottomMenuSurroundRect.y;
+		surroundX = 0;
+		surroundDrop = 0;
+		oldSurroundY = BottomMenuSurroundRect.y;
 		// Screen.width / 2 is integer division before the float half-width is subtracted. Example:
 		// a 1920 screen and width 185 give 960 - 92.5 = 867.5.
 		BottomMenuSurroundRect.x = UnityEngine.Screen.width / 2 - BottomMenuSurroundRect.width / 2;
 		BottomMenuSurroundRect.y = UnityEngine.Screen.height - BottomMenuSurroundRect.height;
-		a = BottomMenuSurroundRect.x;
-		b = BottomMenuSurroundRect.y - c;
+		surroundX = BottomMenuSurroundRect.x;
+		surroundDrop = BottomMenuSurroundRect.y - oldSurroundY;
 		// This must follow the surround placement, since the first two panels copy its x and y.
 		DoRectOder();
 		// The stance toggle sits 2 pixels above Rect1, so it must be placed after DoRectOder has
