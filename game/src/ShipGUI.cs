@@ -166,9 +166,9 @@ public class ShipGUI : MonoBehaviour
 	
 	private void HideCaptain()
 	{
-		Transform cap = transform.Find("Ship Captain");
-		if(cap)
-			((Captain)cap.GetComponent(typeof(Captain))).ShowCaptain = false;
+		Transform captain = transform.Find("Ship Captain");
+		if(captain)
+			((Captain)captain.GetComponent(typeof(Captain))).ShowCaptain = false;
 	}
 	
 	private static int ParseOr(string text, int fallback)
