@@ -865,33 +865,33 @@ public class InGameGUI : MonoBehaviour
 		GUILayout.BeginVertical();
 		GUILayout.BeginHorizontal();
 		
-		int x = 0;
-		int hor = 0;
+		int resolutionIndex = 0;
+		int buttonCount = 0;
 		foreach (Resolution res in Screen.resolutions)
 		{
-			// Only resolutions of at least 1024 x 768 are listed, but x counts every entry so that
+			// Only resolutions of at least 1024 x 768 are listed, but resolutionIndex counts every entry so that
 			// it stays a valid index into Screen.resolutions.
 			if((res.width >= 1024) && (res.height >= 768)){
-					if(PlayerPrefs.GetInt("_currentResolutionIndex") == x)
+					if(PlayerPrefs.GetInt("_currentResolutionIndex") == resolutionIndex)
 					{
-						if(GUILayout.Button(res.width + " x " + res.height,"SelectedButton2")){ResSelected = x;ScreenWidth = res.width;ScreenHeight=res.height;Screen.SetResolution(res.width,res.height,Screen.fullScreen); StartCoroutine(CallAllNewResolution());PlayerPrefs.SetInt("_currentResolutionIndex",x);}
+						if(GUILayout.Button(res.width + " x " + res.height,"SelectedButton2")){ResSelected = resolutionIndex;ScreenWidth = res.width;ScreenHeight=res.height;Screen.SetResolution(res.width,res.height,Screen.fullScreen); StartCoroutine(CallAllNewResolution());PlayerPrefs.SetInt("_currentResolutionIndex",resolutionIndex);}
 					}
 					else
 					{
-						if(GUILayout.Button(res.width + " x " + res.height)){ResSelected = x;ScreenWidth = res.width;ScreenHeight=res.height;Screen.SetResolution(res.width,res.height,Screen.fullScreen); StartCoroutine(CallAllNewResolution());PlayerPrefs.SetInt("_currentResolutionIndex",x);}
+						if(GUILayout.Button(res.width + " x " + res.height)){ResSelected = resolutionIndex;ScreenWidth = res.width;ScreenHeight=res.height;Screen.SetResolution(res.width,res.height,Screen.fullScreen); StartCoroutine(CallAllNewResolution());PlayerPrefs.SetInt("_currentResolutionIndex",resolutionIndex);}
 					}
 					
-					// The check runs before hor increments, so the first button sits alone on its
+					// The check runs before buttonCount increments, so the first button sits alone on its
 					// row and later rows hold three. For example, buttons 1, 2 to 4 and 5 to 7.
-					if(hor % 3 == 0)
+					if(buttonCount % 3 == 0)
 					{
 						GUILayout.EndHorizontal();
 						GUILayout.BeginHorizontal();
 					}
-					hor++;
+					buttonCount++;
 			}
 			
-			x++;
+			resolutionIndex++;
 		}
 		GUILayout.EndHorizontal();
 		GUILayout.EndVertical();
@@ -2277,12 +2277,12 @@ public class InGameGUI : MonoBehaviour
 		
 		// Only indices 0, 1 and 2 are loaded above, so any other value of val fails here before
 		// any label text is replaced.
-		string temp = LanguageFiles[val].text;
+		string fileText = LanguageFiles[val].text;
 		
 		Language = val;
 		// Each line of the language file becomes one entry, so every index used below is a line
 		// position in that file. All three language files must keep the same line order.
-		ToolTipFile = temp.Split("\n"[0]);
+		ToolTipFile = fileText.Split("\n"[0]);
 		Antialiasing_ = ToolTipFile[7];
 		AreYouSureyouwanttoquitthegame_ = ToolTipFile[8];
 		AreYouSureyouwanttoquittomenu_ = ToolTipFile[9];
