@@ -588,9 +588,9 @@ public class CharacterSetupSolar : MonoBehaviour
 							Name = CaptainName[0];
 							ShipName = ShipNames[0];
 						}
-					Rect htt = GUILayoutUtility.GetLastRect(); 
-				if (CharSelected ==0) GUI.Label(htt, string.Empty,"HeadShotOverlay");			
-				else GUI.Label(htt, string.Empty,"HeadShotOverlayOff"); 
+					Rect headShotRect = GUILayoutUtility.GetLastRect(); 
+				if (CharSelected ==0) GUI.Label(headShotRect, string.Empty,"HeadShotOverlay");			
+				else GUI.Label(headShotRect, string.Empty,"HeadShotOverlayOff"); 
 					GUILayout.BeginHorizontal(); 
 					// CrewXp and AILevel values are used as indices into CrewTextures and
 					// AITExtures, so they must stay within those arrays.
@@ -629,9 +629,9 @@ public class CharacterSetupSolar : MonoBehaviour
 							Name = CaptainName[1];
 							ShipName = ShipNames[1];
 						}	
-					htt = GUILayoutUtility.GetLastRect(); 
-				if (CharSelected ==1) GUI.Label(htt, string.Empty,"HeadShotOverlay");			
-				else GUI.Label(htt, string.Empty,"HeadShotOverlayOff"); 
+					headShotRect = GUILayoutUtility.GetLastRect(); 
+				if (CharSelected ==1) GUI.Label(headShotRect, string.Empty,"HeadShotOverlay");			
+				else GUI.Label(headShotRect, string.Empty,"HeadShotOverlayOff"); 
 					GUILayout.BeginHorizontal(); 
 					GUILayout.Label( CrewTextures[CrewXp[1]],"CrewBtn"); 
 					crewSocialRect = GUILayoutUtility.GetLastRect(); 
@@ -659,9 +659,9 @@ public class CharacterSetupSolar : MonoBehaviour
 							Name = CaptainName[2];
 							ShipName = ShipNames[2];
 						}	
-											htt = GUILayoutUtility.GetLastRect(); 
-					if (CharSelected ==2) GUI.Label(htt, string.Empty,"HeadShotOverlay");			
-					else GUI.Label(htt, string.Empty,"HeadShotOverlayOff"); 
+											headShotRect = GUILayoutUtility.GetLastRect(); 
+					if (CharSelected ==2) GUI.Label(headShotRect, string.Empty,"HeadShotOverlay");			
+					else GUI.Label(headShotRect, string.Empty,"HeadShotOverlayOff"); 
 					
 				GUILayout.BeginHorizontal(); 
 				GUILayout.Label( CrewTextures[CrewXp[2]],"CrewBtn"); 
@@ -814,9 +814,9 @@ public class CharacterSetupSolar : MonoBehaviour
 
 		// The bar is placed to the right of the previous layout control, the skill name label. It
 		// must be called right after that label, inside the same horizontal group.
-		Rect htt = GUILayoutUtility.GetLastRect();
-		pos.x =htt.x+htt.width + BarOffset.x;	 
-		pos.y= htt.y + BarOffset.y;  
+		Rect labelRect = GUILayoutUtility.GetLastRect();
+		pos.x =labelRect.x+labelRect.width + BarOffset.x;	 
+		pos.y= labelRect.y + BarOffset.y;  
 		GUI.DrawTexture(new Rect( pos.x + BlackOffset.x, pos.y + BlackOffset.y, Maxsize.x - BlackOffset.x, Maxsize.y - BlackOffset.y ), progressBarEmpty);
 		
 		// ColorFlux and tempC are computed but not used for drawing. The tint comes from
@@ -1396,11 +1396,11 @@ public class CharacterSetupSolar : MonoBehaviour
 			// the Captain uses in SetCaptainVoice. An unknown name leaves ChosenVoiceNmb
 			// unchanged.
 			String[] Voices = new String[11] {"Terran1M","Terran1F","Gen1F","Gen1M","Gen2F","Gen2M","Pirate1M","Pirate2M","Pirate1F","Mechanical1M","Mechanical1F"};
-			int Int = 0;
-			foreach(String v in Voices) 
+			int voiceIndex = 0;
+			foreach(String voice in Voices) 
 			{
-				if (v == CaptainVoiceName) captain.ChosenVoiceNmb = Int;
-				Int++;
+				if (voice == CaptainVoiceName) captain.ChosenVoiceNmb = voiceIndex;
+				voiceIndex++;
 			}
 			captain.VoiceIndex = captain.ChosenVoiceNmb;
 			captain.SetCaptainVoice();
