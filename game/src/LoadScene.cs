@@ -46,18 +46,18 @@ public virtual void Start ()
 public virtual void SetLanguage (int val) 
 {
 	Language=val;		
-	string s="TextFiles/Various files";	
+	string path="TextFiles/Various files";	
 	string FinalString = "";
 	if(Language==0)	
 		FinalString=((TextAsset)((Resources.Load("TextFiles/Various files",typeof(TextAsset))))).text;	
 	if(Language==1) 
-		FinalString=((TextAsset)((Resources.Load(s+'1',typeof(TextAsset))))).text;	
+		FinalString=((TextAsset)((Resources.Load(path+'1',typeof(TextAsset))))).text;	
 	if(Language==2) 
-		FinalString=((TextAsset)((Resources.Load(s+'2',typeof(TextAsset))))).text;
-	string code="*****LoadingText.txt*****";
-	code = "*****LoadingText.txt*****";
+		FinalString=((TextAsset)((Resources.Load(path+'2',typeof(TextAsset))))).text;
+	string marker="*****LoadingText.txt*****";
+	marker = "*****LoadingText.txt*****";
 	// Keeps the text after the LoadingText marker, up to the first "###EOF###".
-	LoadingText = FinalString.Substring(FinalString.IndexOf(code) + code.Length);
+	LoadingText = FinalString.Substring(FinalString.IndexOf(marker) + marker.Length);
 	LoadingText = LoadingText.Substring(0,LoadingText.IndexOf("###EOF###"));
 	if(OrgText.length>0)
 		OrgText[0]=LoadingText;
