@@ -24,9 +24,9 @@ public class PointerScript : MonoBehaviour
 		{
 			transform.LookAt(end);
 			transform.Translate(Vector3.forward * Time.deltaTime * speed);
-			var d = System.Math.Abs((float)Vector3.Distance(transform.position, end.position));
+			var distance = System.Math.Abs((float)Vector3.Distance(transform.position, end.position));
 			// Once within 10 units of end, jump back to start, so the marker loops forever.
-			if (d < 10)
+			if (distance < 10)
 			{
 				transform.position = start.position;
 			}
