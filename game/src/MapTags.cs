@@ -73,7 +73,7 @@ public class MapTags : MonoBehaviour {
 	/// </summary>
 	public static void DrawOutline(Rect position, string text, GUIStyle style, Color outColor){
 		GUIStyle backup = style;
-		Color t = style.normal.textColor;
+		Color normalTextColor = style.normal.textColor;
 		style.normal.textColor = outColor;
 		position.x --;
 		GUI.Label(position, text, style);
@@ -87,7 +87,7 @@ public class MapTags : MonoBehaviour {
 		position.y --;
 		// The style is shared, so its text colour is put back or every later label would keep the
 		// outline colour.
-		style.normal.textColor = t;
+		style.normal.textColor = normalTextColor;
 		GUI.Label(position, text, style);
 		style = backup;
 	}
