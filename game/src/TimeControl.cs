@@ -358,9 +358,9 @@ public class TimeControl: MonoBehaviour
 		TooltipsFiles[0] = (TextAsset) Resources.Load("TextFiles/Buttons & Labels", typeof(TextAsset));
 		TooltipsFiles[1] = (TextAsset) Resources.Load("TextFiles/Buttons & Labels1", typeof(TextAsset));
 		TooltipsFiles[2] = (TextAsset) Resources.Load("TextFiles/Buttons & Labels2", typeof(TextAsset));
-		string Str = TooltipsFiles[val].text;
+		string fileText = TooltipsFiles[val].text;
 		Language = val;
-		ToolTipFile = Str.Split('\n');
+		ToolTipFile = fileText.Split('\n');
 		Language = val;
 		if (val == 0) {
 			Paused_ = "Paused";
