@@ -406,11 +406,11 @@ public partial class ShipGUI2 : MonoBehaviour
 			}
 			lastRect.x += lastRect.width + lastRectMod.x;
 			lastRect.y += lastRectMod.y;
-			Vector2 val = new Vector2(lastRect.x, lastRect.y);
+			Vector2 pivot = new Vector2(lastRect.x, lastRect.y);
 			// The gauge is drawn rotated -90 degrees about its corner, so its width runs
 			// vertically. The matching +90 below undoes the rotation, and the two calls must stay
 			// paired.
-			GUIUtility.RotateAroundPivot(-90f, val);
+			GUIUtility.RotateAroundPivot(-90f, pivot);
 			GUI.DrawTexture(new Rect(lastRect.x, lastRect.y, sizeEnergy2.x, sizeEnergy2.y), progressBarEmpty);
 			Color color = GUI.color;
 			// The fill colour goes from EnergyColorZero to EnergyColorMax by the energy fraction.
@@ -419,7 +419,7 @@ public partial class ShipGUI2 : MonoBehaviour
 			GUI.color = Color.Lerp(EnergyColorZero, EnergyColorMax, ShipSt.CurrentEnergy * 1f / ShipSt.MaxEnergy * 1f);
 			GUI.DrawTexture(new Rect(lastRect.x, lastRect.y, EnergyProgress, sizeEnergy2.y), progressBarFull);
 			GUI.color = color;
-			GUIUtility.RotateAroundPivot(90f, val);
+			GUIUtility.RotateAroundPivot(90f, pivot);
 			GUILayout.EndHorizontal();
 			GUILayout.EndArea();
 		}
