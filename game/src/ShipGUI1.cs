@@ -2104,53 +2104,53 @@ public class ShipGUI1 : MonoBehaviour
 				{
 					// Copy-then-remove again: destroyed drones are dropped from the list, and live
 					// ones are told to return.
-					foreach(GameObject de in new ArrayList(DroneScript.StandardDrones))
+					foreach(GameObject drone in new ArrayList(DroneScript.StandardDrones))
 					{
-						if(!de)
+						if(!drone)
 						{
-							DroneScript.StandardDrones.Remove(de);
+							DroneScript.StandardDrones.Remove(drone);
 						}
 						else
-							de.SendMessage("ReturnToMotherShip");
+							drone.SendMessage("ReturnToMotherShip");
 					}
 				}
 				
 				if(i==2)
 				{
-					foreach(GameObject poo in new ArrayList(DroneScript.CannonDrones))
+					foreach(GameObject drone in new ArrayList(DroneScript.CannonDrones))
 					{
-						if(!poo)
+						if(!drone)
 						{
-							DroneScript.CannonDrones.Remove(poo);
+							DroneScript.CannonDrones.Remove(drone);
 						}
 						else
-							poo.SendMessage("ReturnToMotherShip");
+							drone.SendMessage("ReturnToMotherShip");
 					}
 				}
 			
 				if(i==3)
 				{
-					foreach(GameObject qw in new ArrayList(DroneScript.LaserDrones))
+					foreach(GameObject drone in new ArrayList(DroneScript.LaserDrones))
 					{
-						if(!qw)
+						if(!drone)
 						{
-							DroneScript.LaserDrones.Remove(qw);
+							DroneScript.LaserDrones.Remove(drone);
 						}
 						else
-							qw.SendMessage("ReturnToMotherShip");
+							drone.SendMessage("ReturnToMotherShip");
 					}
 				}
 			
 				if(i==4)
 				{
-					foreach(GameObject qwe in new ArrayList(DroneScript.MissileDrones))
+					foreach(GameObject drone in new ArrayList(DroneScript.MissileDrones))
 					{
-						if(!qwe)
+						if(!drone)
 						{
-							DroneScript.MissileDrones.Remove(qwe);
+							DroneScript.MissileDrones.Remove(drone);
 						}
 						else
-							qwe.SendMessage("ReturnToMotherShip");
+							drone.SendMessage("ReturnToMotherShip");
 					}
 				}
 			}
