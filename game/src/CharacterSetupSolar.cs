@@ -216,9 +216,9 @@ public class CharacterSetupSolar : MonoBehaviour
 			SolarMissionLabel script;
 			AllScripts = (SolarMissionLabel[])FindObjectsOfType(typeof(SolarMissionLabel));
 			script = null;
-				foreach(SolarMissionLabel n in AllScripts)
+				foreach(SolarMissionLabel label in AllScripts)
 				{
-					script = n;
+					script = label;
 					script.EnableInput();
 				}  
 				GameObject.Find("SolarPlayerFleet").SendMessage ("SetBexierZero");
@@ -519,12 +519,12 @@ public class CharacterSetupSolar : MonoBehaviour
 	 /// </summary>
 	 public virtual void ToggleOnMouseOver(bool bool_) 
 	 {   CombatLayerChanger enableshader;  
-	 GameObject[] Universe; 
-		Universe = GameObject.FindGameObjectsWithTag("Terran Alliance"); 
-	    foreach (GameObject Sel in Universe) 
+	 GameObject[] allianceObjects; 
+		allianceObjects = GameObject.FindGameObjectsWithTag("Terran Alliance"); 
+	    foreach (GameObject allianceObject in allianceObjects) 
 	    {
                enableshader = null;   
-               enableshader = (CombatLayerChanger)(Sel.GetComponent(typeof(CombatLayerChanger)));
+               enableshader = (CombatLayerChanger)(allianceObject.GetComponent(typeof(CombatLayerChanger)));
                if (enableshader) enableshader.enabled = bool_;
         }  
 	 }
@@ -1471,9 +1471,9 @@ public class CharacterSetupSolar : MonoBehaviour
 		SolarMissionLabel script;
 		AllScripts = (SolarMissionLabel[])FindObjectsOfType(typeof(SolarMissionLabel));
 		script = null;
-				foreach(SolarMissionLabel n in AllScripts)
+				foreach(SolarMissionLabel label in AllScripts)
 				{
-					script = n;
+					script = label;
 					script.EnableInput();
 				}  
 		GameStarted = true;	
