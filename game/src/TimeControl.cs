@@ -461,8 +461,8 @@ public class TimeControl: MonoBehaviour
 			return null;
 		}
 		int index = 0;
-		foreach (string eEStr in ToolTipEnglish) {
-			if (eEStr.Contains(str) && !eEStr.Contains("Pause on events")) {
+		foreach (string englishLine in ToolTipEnglish) {
+			if (englishLine.Contains(str) && !englishLine.Contains("Pause on events")) {
 				break;
 			}
 			index++;
