@@ -89,13 +89,13 @@ public class TextAppearSlowly : MonoBehaviour
 	/// </summary>
 	public virtual string IncrementText(string GuiText, string OrgText)
 	{
-		int b = (GuiText == null ? 0 : GuiText.Length) + 1;
-		string a = OrgText;
-		if (OrgText != null && b <= OrgText.Length)
+		int newLength = (GuiText == null ? 0 : GuiText.Length) + 1;
+		string result = OrgText;
+		if (OrgText != null && newLength <= OrgText.Length)
 		{
-			a = OrgText.Substring(0, b);
+			result = OrgText.Substring(0, newLength);
 		}
-		return a;
+		return result;
 	}
 
 	public virtual void Main()
