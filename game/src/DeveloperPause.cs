@@ -19,8 +19,8 @@ public class DeveloperPause: MonoBehaviour
 	{
 		SeenBool = !SeenBool;
 		CombatLayerChanger[] CombatLayerChangers = (CombatLayerChanger[]) FindObjectsOfType(typeof(CombatLayerChanger));
-		foreach (CombatLayerChanger CombatLayerChanger in CombatLayerChangers) {
-			CombatLayerChanger.AllwaysSeen(SeenBool);
+		foreach (CombatLayerChanger changer in CombatLayerChangers) {
+			changer.AllwaysSeen(SeenBool);
 		}
 	}
 
