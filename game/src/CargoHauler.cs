@@ -24,55 +24,55 @@ public class CargoHauler : MonoBehaviour
 	public new void ConnectToObj()
 	{
 		print("ConnecToObj");
-		GameObject[] array = GameObject.FindGameObjectsWithTag("CargoSection");
-		GameObject gameObject = null;
+		GameObject[] cargoSections = GameObject.FindGameObjectsWithTag("CargoSection");
+		GameObject nearestSection = null;
 		// Only sections within 100 units are considered. The nearest one that qualifies wins.
-		float num = 100;
+		float nearestDistance = 100;
 		Vector3 position = transform.position;
-		float num2 = default(float);
-		bool flag = default(bool);
-		int num3 = default(int);
-		if (array != null)
+		float distance = default(float);
+		bool canLink = default(bool);
+		int dirMod = default(int);
+		if (cargoSections != null)
 		{
-			int length = array.Length;
+			int length = cargoSections.Length;
 			int i = 0;
 			for (; i < length; i++)
 			{
-				if (!array[i])
+				if (!cargoSections[i])
 				{
 					continue;
 				}
-				num2 = Vector3.Distance(transform.position, array[i].transform.position);
-				if (num2 >= num)
+				distance = Vector3.Distance(transform.position, cargoSections[i].transform.position);
+				if (distance >= nearestDistance)
 				{
 					continue;
 				}
 				// A section that already has two FixedJoints is linked on both sides, so it cannot
 				// take another link and is skipped.
-				flag = array[i].GetComponents(typeof(FixedJoint)).Length != 2;
-				if (!flag)
+				canLink = cargoSections[i].GetComponents(typeof(FixedJoint)).Length != 2;
+				if (!canLink)
 				{
 					continue;
 				}
-				num3 = CheckForEmptySpace(array[i]);
-				if (num3 == 0)
+				dirMod = CheckForEmptySpace(cargoSections[i]);
+				if (dirMod == 0)
 				{
 					continue;
 				}
-				gameObject = array[i];
-				num = (float)num2;
+				nearestSection = cargoSections[i];
+				nearestDistance = (float)distance;
 			}
 		}
-		if ((bool)gameObject)
+		if ((bool)nearestSection)
 		{
-			Vector3 targetPos = gameObject.transform.position + gameObject.transform.forward * (float)10.2 * num3;
-			num2 = Vector3.Distance(transform.position, transform.Find("CargoConnectPoint").position);
+			Vector3 targetPos = nearestSection.transform.position + nearestSection.transform.forward * (float)10.2 * dirMod;
+			distance = Vector3.Distance(transform.position, transform.Find("CargoConnectPoint").position);
 			// The target is 10.2 units past the section's centre, plus the hauler's connect-point
 			// offset, plus 10 more, all along the chosen side. For example, an offset of 4 with
 			// dirMod 1 puts the target 24.2 units ahead of the section.
-			targetPos = targetPos + gameObject.transform.forward * (num2 + 10) * num3;
+			targetPos = targetPos + nearestSection.transform.forward * (distance + 10) * dirMod;
 			SendMessage("SetTargetDirection", targetPos);
-			StartCoroutine(CloseinToConnect(gameObject, targetPos, num3, num2));
+			StartCoroutine(CloseinToConnect(nearestSection, targetPos, dirMod, distance));
 		}
 	}
 
@@ -137,17 +137,17 @@ public class CargoHauler : MonoBehaviour
 			}
 			if (CargoStatus == CargoHaulerDocking.BackingUp)
 			{
-				float dist4 = default(float);
-				dist4 = Vector3.Distance(transform.position, obj.transform.position + obj.transform.forward * (float)10.2 * dirMod);
+				float attachDistance = default(float);
+				attachDistance = Vector3.Distance(transform.position, obj.transform.position + obj.transform.forward * (float)10.2 * dirMod);
 				Vector3 add = Vector3.zero - transform.forward;
-				ShipStats component = ((ShipStats)transform.GetComponent(typeof(ShipStats)));
+				ShipStats shipStats = ((ShipStats)transform.GetComponent(typeof(ShipStats)));
 				// This is integer division, so a Speed of 25 gives 4 and a Speed of 5 gives 0,
 				// which means no reverse thrust.
-				int Speed = component.Speed / 6;
+				int Speed = shipStats.Speed / 6;
 				rigidbody.AddForce(((add * Speed) * Time.deltaTime) * 100, ForceMode.Force);
 				// Docking completes when the hauler's centre is within 1 unit of its connect-point
 				// offset from the section's attach point.
-				if (dist4 - dist2 < 1)
+				if (attachDistance - dist2 < 1)
 				{
 					ObjectInTow = obj;
 					obj.SendMessage("AttachFixedPoint", transform.rigidbody);
@@ -232,9 +232,9 @@ public class CargoHauler : MonoBehaviour
 			}
 			first = components[0] as FixedJoint;
 			second = components[1] as FixedJoint;
-			float num = Vector3.Distance(first.transform.position, transform.position);
-			float num2 = Vector3.Distance(second.transform.position, transform.position);
-			if (!(num <= num2))
+			float firstDistance = Vector3.Distance(first.transform.position, transform.position);
+			float secondDistance = Vector3.Distance(second.transform.position, transform.position);
+			if (!(firstDistance <= secondDistance))
 			{
 				cargo = first.connectedBody.gameObject;
 				previous = cargo;
@@ -263,8 +263,8 @@ public class CargoHauler : MonoBehaviour
 		}
 		GameObject cargo = ((FixedJoint)this.gameObject.GetComponent(typeof(FixedJoint))).connectedBody.gameObject;
 		GameObject previous = this.gameObject;
-		int num = default(int);
-		num = 0;
+		int steps = default(int);
+		steps = 0;
 		MonoBehaviour.print("begin");
 		do
 		{
@@ -291,8 +291,8 @@ public class CargoHauler : MonoBehaviour
 					}
 					previous = cargo;
 					cargo = item.connectedBody.gameObject;
-					num++;
-					MonoBehaviour.print(num + "  " + cargo);
+					steps++;
+					MonoBehaviour.print(steps + "  " + cargo);
 					break;
 				}
 			}
@@ -308,7 +308,7 @@ public class CargoHauler : MonoBehaviour
 				}
 			}
 			// After 100 steps the walk gives up and returns null.
-			if (num >= 100)
+			if (steps >= 100)
 			{
 				return null;
 			}
