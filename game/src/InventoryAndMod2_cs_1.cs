@@ -15,7 +15,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 	{
 		RectPos = new UnityScript.Lang.Array();
 		PointPos = new UnityScript.Lang.Array();
-		Transform transform = default(Transform);
+		Transform slot = default(Transform);
 		Rect rect = default(Rect);
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(SelectedShip.transform.Find("ExteriorModules"));
 		while (enumerator.MoveNext())
@@ -25,16 +25,16 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			{
 				current = RuntimeServices.Coerce(current, typeof(Transform));
 			}
-			transform = (Transform)current;
+			slot = (Transform)current;
 			// The ModuleType check is made before the cast to RayTurret, so the PointDefence flag
 			// is read only from a module of that type.
-			if (transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModuleTyp.RayTurret && ((RayTurret)(object)transform.GetComponentInChildren(typeof(RayTurret))).PointDefence)
+			if (slot.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)slot.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModuleTyp.RayTurret && ((RayTurret)(object)slot.GetComponentInChildren(typeof(RayTurret))).PointDefence)
 			{
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-				if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
+				if (GUILayout.Button(GetImage(slot), "ModuleImg2", new GUILayoutOption[0]))
 				{
-					HPSelected = transform;
-					UnityRuntimeServices.Update(enumerator, transform);
+					HPSelected = slot;
+					UnityRuntimeServices.Update(enumerator, slot);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 				}
@@ -51,10 +51,10 @@ public partial class InventoryAndMod2 : MonoBehaviour
 					MonoBehaviour.print("Over droppoint");
 					// While dragging, only slots that CanDropHere accepts become DropPoint. A row
 					// that is hovered but refused leaves the earlier DropPoint in place.
-					if (CanDropHere(transform))
+					if (CanDropHere(slot))
 					{
-						DropPoint = transform;
-						UnityRuntimeServices.Update(enumerator, transform);
+						DropPoint = slot;
+						UnityRuntimeServices.Update(enumerator, slot);
 						DropPointRect = rect;
 					}
 				}
@@ -63,37 +63,37 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				// not clear the drag item.
 				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
 				{
-					HPSelected = transform;
-					UnityRuntimeServices.Update(enumerator, transform);
+					HPSelected = slot;
+					UnityRuntimeServices.Update(enumerator, slot);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 					MouseWithinBox = true;
-					if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)))
+					if ((bool)slot.GetComponentInChildren(typeof(ModuleBase)))
 					{
-						AddItemToDrag(((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
-						UnityRuntimeServices.Update(enumerator, transform);
+						AddItemToDrag(((ModuleBase)(object)slot.GetComponentInChildren(typeof(ModuleBase))).gameObject);
+						UnityRuntimeServices.Update(enumerator, slot);
 					}
 				}
 				else if (!MouseWithinBox)
 				{
 					AddItemToDrag(null);
 				}
-				GUILayout.Label(GetHPName(transform), "ModuleNameLeft", new GUILayoutOption[0]);
-				UnityRuntimeServices.Update(enumerator, transform);
+				GUILayout.Label(GetHPName(slot), "ModuleNameLeft", new GUILayoutOption[0]);
+				UnityRuntimeServices.Update(enumerator, slot);
 				GUILayout.EndHorizontal();
 				// After EndHorizontal, GetLastRect covers the whole row. RectPos and PointPos are
 				// pushed together, so DrawLinesDohickey can pair them by index.
 				RectPos.push(GUILayoutUtility.GetLastRect());
-				PointPos.push(transform);
-				UnityRuntimeServices.Update(enumerator, transform);
+				PointPos.push(slot);
+				UnityRuntimeServices.Update(enumerator, slot);
 			}
-			else if (transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModuleTyp.GunTurret && ((GunTurret)(object)transform.GetComponentInChildren(typeof(GunTurret))).PointDefence)
+			else if (slot.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)slot.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModuleTyp.GunTurret && ((GunTurret)(object)slot.GetComponentInChildren(typeof(GunTurret))).PointDefence)
 			{
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-				if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
+				if (GUILayout.Button(GetImage(slot), "ModuleImg2", new GUILayoutOption[0]))
 				{
-					HPSelected = transform;
-					UnityRuntimeServices.Update(enumerator, transform);
+					HPSelected = slot;
+					UnityRuntimeServices.Update(enumerator, slot);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 				}
@@ -103,36 +103,36 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
 				{
 					MonoBehaviour.print("Over droppoint");
-					if (CanDropHere(transform))
+					if (CanDropHere(slot))
 					{
-						DropPoint = transform;
-						UnityRuntimeServices.Update(enumerator, transform);
+						DropPoint = slot;
+						UnityRuntimeServices.Update(enumerator, slot);
 						DropPointRect = rect;
 					}
 				}
 				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
 				{
-					HPSelected = transform;
-					UnityRuntimeServices.Update(enumerator, transform);
+					HPSelected = slot;
+					UnityRuntimeServices.Update(enumerator, slot);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 					MouseWithinBox = true;
-					if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)))
+					if ((bool)slot.GetComponentInChildren(typeof(ModuleBase)))
 					{
-						AddItemToDrag(((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
-						UnityRuntimeServices.Update(enumerator, transform);
+						AddItemToDrag(((ModuleBase)(object)slot.GetComponentInChildren(typeof(ModuleBase))).gameObject);
+						UnityRuntimeServices.Update(enumerator, slot);
 					}
 				}
 				else if (!MouseWithinBox)
 				{
 					AddItemToDrag(null);
 				}
-				GUILayout.Label(GetHPName(transform), "ModuleNameLeft", new GUILayoutOption[0]);
-				UnityRuntimeServices.Update(enumerator, transform);
+				GUILayout.Label(GetHPName(slot), "ModuleNameLeft", new GUILayoutOption[0]);
+				UnityRuntimeServices.Update(enumerator, slot);
 				GUILayout.EndHorizontal();
 				RectPos.push(GUILayoutUtility.GetLastRect());
-				PointPos.push(transform);
-				UnityRuntimeServices.Update(enumerator, transform);
+				PointPos.push(slot);
+				UnityRuntimeServices.Update(enumerator, slot);
 			}
 		}
 	}
@@ -158,15 +158,15 @@ public partial class InventoryAndMod2 : MonoBehaviour
 	public virtual int GetCost(Transform Trans)
 	{
 		Component[] componentsInChildren = Trans.gameObject.GetComponentsInChildren(typeof(ModuleBase));
-		int num = 0;
+		int cost = 0;
 		int index = 0;
 		Component[] array = componentsInChildren;
 		for (int length = array.Length; index < length; index++)
 		{
 			ModuleBase moduleBase = (ModuleBase)(object)array[index];
-			num += moduleBase.GetDamageAmount();
+			cost += moduleBase.GetDamageAmount();
 		}
-		return num;
+		return cost;
 	}
 
 	/// <summary>
@@ -177,7 +177,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 	{
 		RectPos = new UnityScript.Lang.Array();
 		PointPos = new UnityScript.Lang.Array();
-		Transform transform = default(Transform);
+		Transform slot = default(Transform);
 		Rect rect = default(Rect);
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(SelectedShip.transform.Find("ExteriorModules"));
 		while (enumerator.MoveNext())
@@ -187,14 +187,14 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			{
 				current = RuntimeServices.Coerce(current, typeof(Transform));
 			}
-			transform = (Transform)current;
-			if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModType)
+			slot = (Transform)current;
+			if ((bool)slot.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)slot.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModType)
 			{
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-				if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
+				if (GUILayout.Button(GetImage(slot), "ModuleImg2", new GUILayoutOption[0]))
 				{
-					HPSelected = transform;
-					UnityRuntimeServices.Update(enumerator, transform);
+					HPSelected = slot;
+					UnityRuntimeServices.Update(enumerator, slot);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 				}
@@ -204,36 +204,36 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
 				{
 					MonoBehaviour.print("Over droppoint");
-					if (CanDropHere(transform))
+					if (CanDropHere(slot))
 					{
-						DropPoint = transform;
-						UnityRuntimeServices.Update(enumerator, transform);
+						DropPoint = slot;
+						UnityRuntimeServices.Update(enumerator, slot);
 						DropPointRect = rect;
 					}
 				}
 				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
 				{
-					HPSelected = transform;
-					UnityRuntimeServices.Update(enumerator, transform);
+					HPSelected = slot;
+					UnityRuntimeServices.Update(enumerator, slot);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 					MouseWithinBox = true;
-					if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)))
+					if ((bool)slot.GetComponentInChildren(typeof(ModuleBase)))
 					{
-						AddItemToDrag(((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
-						UnityRuntimeServices.Update(enumerator, transform);
+						AddItemToDrag(((ModuleBase)(object)slot.GetComponentInChildren(typeof(ModuleBase))).gameObject);
+						UnityRuntimeServices.Update(enumerator, slot);
 					}
 				}
 				else if (!MouseWithinBox)
 				{
 					AddItemToDrag(null);
 				}
-				GUILayout.Label(GetHPName(transform), "ModuleNameLeft", new GUILayoutOption[0]);
-				UnityRuntimeServices.Update(enumerator, transform);
+				GUILayout.Label(GetHPName(slot), "ModuleNameLeft", new GUILayoutOption[0]);
+				UnityRuntimeServices.Update(enumerator, slot);
 				GUILayout.EndHorizontal();
 				RectPos.push(GUILayoutUtility.GetLastRect());
-				PointPos.push(transform);
-				UnityRuntimeServices.Update(enumerator, transform);
+				PointPos.push(slot);
+				UnityRuntimeServices.Update(enumerator, slot);
 			}
 		}
 	}
@@ -245,7 +245,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 	{
 		RectPos = new UnityScript.Lang.Array();
 		PointPos = new UnityScript.Lang.Array();
-		Transform transform = default(Transform);
+		Transform slot = default(Transform);
 		Rect rect = default(Rect);
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(SelectedShip.transform.Find("InteriorModules"));
 		while (enumerator.MoveNext())
@@ -255,14 +255,14 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			{
 				current = RuntimeServices.Coerce(current, typeof(Transform));
 			}
-			transform = (Transform)current;
-			if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModType)
+			slot = (Transform)current;
+			if ((bool)slot.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)slot.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModType)
 			{
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-				if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
+				if (GUILayout.Button(GetImage(slot), "ModuleImg2", new GUILayoutOption[0]))
 				{
-					HPSelected = transform;
-					UnityRuntimeServices.Update(enumerator, transform);
+					HPSelected = slot;
+					UnityRuntimeServices.Update(enumerator, slot);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 				}
@@ -272,36 +272,36 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
 				{
 					MonoBehaviour.print("Over droppoint");
-					if (CanDropHere(transform))
+					if (CanDropHere(slot))
 					{
-						DropPoint = transform;
-						UnityRuntimeServices.Update(enumerator, transform);
+						DropPoint = slot;
+						UnityRuntimeServices.Update(enumerator, slot);
 						DropPointRect = rect;
 					}
 				}
 				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
 				{
-					HPSelected = transform;
-					UnityRuntimeServices.Update(enumerator, transform);
+					HPSelected = slot;
+					UnityRuntimeServices.Update(enumerator, slot);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 					MouseWithinBox = true;
-					if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)))
+					if ((bool)slot.GetComponentInChildren(typeof(ModuleBase)))
 					{
-						AddItemToDrag(((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
-						UnityRuntimeServices.Update(enumerator, transform);
+						AddItemToDrag(((ModuleBase)(object)slot.GetComponentInChildren(typeof(ModuleBase))).gameObject);
+						UnityRuntimeServices.Update(enumerator, slot);
 					}
 				}
 				else if (!MouseWithinBox)
 				{
 					AddItemToDrag(null);
 				}
-				GUILayout.Label(GetHPName(transform), "ModuleNameLeft", new GUILayoutOption[0]);
-				UnityRuntimeServices.Update(enumerator, transform);
+				GUILayout.Label(GetHPName(slot), "ModuleNameLeft", new GUILayoutOption[0]);
+				UnityRuntimeServices.Update(enumerator, slot);
 				GUILayout.EndHorizontal();
 				RectPos.push(GUILayoutUtility.GetLastRect());
-				PointPos.push(transform);
-				UnityRuntimeServices.Update(enumerator, transform);
+				PointPos.push(slot);
+				UnityRuntimeServices.Update(enumerator, slot);
 			}
 		}
 	}
@@ -312,13 +312,13 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		// each refers to the same slot.
 		for (int i = 0; i < RectPosRight.length; i++)
 		{
-			Vector3 vector = RenderCam.camera.WorldToScreenPoint((Vector3)UnityRuntimeServices.GetProperty(PointPosRight[i], "position"));
-			Vector2 vector2 = new Vector2((float)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(RectPosRight[i], "x"), CicleBoxRight.x)), (float)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(RectPosRight[i], "y"), CicleBoxRight.y), RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(RectPosRight[i], "height"), 2))));
-			Vector2 pos = new Vector2(vector.x, Screen.height - vector.y);
+			Vector3 screenPoint = RenderCam.camera.WorldToScreenPoint((Vector3)UnityRuntimeServices.GetProperty(PointPosRight[i], "position"));
+			Vector2 anchor = new Vector2((float)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(RectPosRight[i], "x"), CicleBoxRight.x)), (float)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(RectPosRight[i], "y"), CicleBoxRight.y), RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(RectPosRight[i], "height"), 2))));
+			Vector2 pos = new Vector2(screenPoint.x, Screen.height - screenPoint.y);
 			// Mirror of the left list: the right list is anchored at its left edge and its elbow
 			// sits 90 pixels further left. No scroll offset or clipping is applied here.
-			Vector2 end = new Vector2(vector2.x - 90f, vector2.y);
-			DrawLine(vector2, end);
+			Vector2 end = new Vector2(anchor.x - 90f, anchor.y);
+			DrawLine(anchor, end);
 			DrawLine(end, pos);
 		}
 	}
@@ -327,24 +327,24 @@ public partial class InventoryAndMod2 : MonoBehaviour
 	{
 		for (int i = 0; i < RectPos.length; i++)
 		{
-			Vector3 vector = RenderCam.camera.WorldToScreenPoint((Vector3)UnityRuntimeServices.GetProperty(PointPos[i], "position"));
+			Vector3 screenPoint = RenderCam.camera.WorldToScreenPoint((Vector3)UnityRuntimeServices.GetProperty(PointPos[i], "position"));
 			// Row anchor in screen space: the list entry's right edge (x + CicleBox.x + width) at
 			// its vertical middle (y + CicleBox.y + height / 2). For a row at y 40, height 30,
 			// with CicleBox.y 100, the anchor sits at y 155 before scrolling is subtracted.
-			Vector2 vector2 = new Vector2((float)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(RectPos[i], "x"), CicleBox.x), UnityRuntimeServices.GetProperty(RectPos[i], "width"))), (float)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(RectPos[i], "y"), CicleBox.y), RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(RectPos[i], "height"), 2))));
-			vector2.y -= CicleScrollVector.y;
+			Vector2 anchor = new Vector2((float)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(RectPos[i], "x"), CicleBox.x), UnityRuntimeServices.GetProperty(RectPos[i], "width"))), (float)RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", UnityRuntimeServices.GetProperty(RectPos[i], "y"), CicleBox.y), RuntimeServices.InvokeBinaryOperator("op_Division", UnityRuntimeServices.GetProperty(RectPos[i], "height"), 2))));
+			anchor.y -= CicleScrollVector.y;
 			// WorldToScreenPoint gives y counted up from the bottom, while GUI y counts down from
 			// the top. Flipping it with Screen.height puts both line ends in the same space.
-			Vector2 pos = new Vector2(vector.x, Screen.height - vector.y);
+			Vector2 pos = new Vector2(screenPoint.x, Screen.height - screenPoint.y);
 			// The line leaves the row horizontally for 90 pixels to the right and then bends
 			// toward the module's point on the ship.
-			Vector2 end = new Vector2(vector2.x + 90f, vector2.y);
+			Vector2 end = new Vector2(anchor.x + 90f, anchor.y);
 			// Lines are drawn only while the anchor lies strictly between the scrolled top and the
 			// bottom of CicleBox. Rows scrolled out of view get no line, so nothing points from
 			// outside the list area.
-			if (!(vector2.y >= CicleBox.height + CicleBox.y) && !(vector2.y <= CicleScrollVector.y + CicleBox.y))
+			if (!(anchor.y >= CicleBox.height + CicleBox.y) && !(anchor.y <= CicleScrollVector.y + CicleBox.y))
 			{
-				DrawLine(vector2, end);
+				DrawLine(anchor, end);
 				DrawLine(end, pos);
 			}
 		}
@@ -359,7 +359,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		GUILayout.BeginArea(CicleBox);
 		RectPos = new UnityScript.Lang.Array();
 		PointPos = new UnityScript.Lang.Array();
-		Transform transform = default(Transform);
+		Transform slot = default(Transform);
 		Rect rect = default(Rect);
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(SelectedShip.transform.Find("ExteriorModules"));
 		while (enumerator.MoveNext())
@@ -369,14 +369,14 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			{
 				current = RuntimeServices.Coerce(current, typeof(Transform));
 			}
-			transform = (Transform)current;
+			slot = (Transform)current;
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModType)
+			if ((bool)slot.GetComponentInChildren(typeof(ModuleBase)) && ((ModuleBase)(object)slot.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModType)
 			{
-				if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
+				if (GUILayout.Button(GetImage(slot), "ModuleImg2", new GUILayoutOption[0]))
 				{
-					HPSelected = transform;
-					UnityRuntimeServices.Update(enumerator, transform);
+					HPSelected = slot;
+					UnityRuntimeServices.Update(enumerator, slot);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 				}
@@ -386,36 +386,36 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
 				{
 					MonoBehaviour.print("Over droppoint");
-					if (CanDropHere(transform))
+					if (CanDropHere(slot))
 					{
-						DropPoint = transform;
-						UnityRuntimeServices.Update(enumerator, transform);
+						DropPoint = slot;
+						UnityRuntimeServices.Update(enumerator, slot);
 						DropPointRect = rect;
 					}
 				}
 				if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
 				{
-					HPSelected = transform;
-					UnityRuntimeServices.Update(enumerator, transform);
+					HPSelected = slot;
+					UnityRuntimeServices.Update(enumerator, slot);
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 					MouseWithinBox = true;
-					if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)))
+					if ((bool)slot.GetComponentInChildren(typeof(ModuleBase)))
 					{
-						AddItemToDrag(((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
-						UnityRuntimeServices.Update(enumerator, transform);
+						AddItemToDrag(((ModuleBase)(object)slot.GetComponentInChildren(typeof(ModuleBase))).gameObject);
+						UnityRuntimeServices.Update(enumerator, slot);
 					}
 				}
 				else if (!MouseWithinBox)
 				{
 					AddItemToDrag(null);
 				}
-				GUILayout.Label(GetHPName(transform), "ModuleNameLeft", new GUILayoutOption[0]);
-				UnityRuntimeServices.Update(enumerator, transform);
+				GUILayout.Label(GetHPName(slot), "ModuleNameLeft", new GUILayoutOption[0]);
+				UnityRuntimeServices.Update(enumerator, slot);
 				GUILayout.EndHorizontal();
 				RectPos.push(GUILayoutUtility.GetLastRect());
-				PointPos.push(transform);
-				UnityRuntimeServices.Update(enumerator, transform);
+				PointPos.push(slot);
+				UnityRuntimeServices.Update(enumerator, slot);
 			}
 			else
 			{
@@ -437,13 +437,13 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		RectPosRight = new UnityScript.Lang.Array();
 		PointPosRight = new UnityScript.Lang.Array();
 		int childCount = SelectedShip.transform.Find("InteriorModules").childCount;
-		Transform transform = null;
-		// The left column holds at most six interior slots. With 4 children, num is 4; with 9, num
-		// is 6 and slots 6 to 8 go in the right column.
-		int num = 6;
+		Transform slot = null;
+		// The left column holds at most six interior slots. With 4 children, leftCount is 4; with 9,
+		// leftCount is 6 and slots 6 to 8 go in the right column.
+		int leftCount = 6;
 		if (childCount < 6)
 		{
-			num = childCount;
+			leftCount = childCount;
 		}
 		GUILayout.BeginArea(CicleBox);
 		// Repair happens only when the button is clicked and the fleet's Money covers
@@ -469,19 +469,19 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			Rect rect = GUILayoutUtility.GetLastRect();
 			rect.x += CicleBox.x;
 			rect.y += CicleBox.y - CicleScrollVector.y;
-			Transform transform2 = SelectedShip.transform.Find("Bridge");
+			Transform bridge = SelectedShip.transform.Find("Bridge");
 			if (rect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 			{
 				if (DragingObject)
 				{
 					MonoBehaviour.print("Over droppoint");
-					if (CanDropHere(transform2))
+					if (CanDropHere(bridge))
 					{
-						DropPoint = transform2;
+						DropPoint = bridge;
 						DropPointRect = rect;
 					}
 				}
-				HPSelected = transform2;
+				HPSelected = bridge;
 				DoPlacementData(HPSelected);
 			}
 			if (!MouseWithinBox)
@@ -494,13 +494,13 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			PointPos.push(SelectedShip.transform.Find("Bridge"));
 		}
 		int i = 0;
-		while (i < num)
+		while (i < leftCount)
 		{
-			transform = SelectedShip.transform.Find("InteriorModules").GetChild(i);
+			slot = SelectedShip.transform.Find("InteriorModules").GetChild(i);
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
+			if (GUILayout.Button(GetImage(slot), "ModuleImg2", new GUILayoutOption[0]))
 			{
-				HPSelected = transform;
+				HPSelected = slot;
 				DoPlacementData(HPSelected);
 				ArmorLoc = false;
 			}
@@ -509,30 +509,30 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			rect2.y += CicleBox.y - CicleScrollVector.y;
 			// CanDropHere is checked in the same condition, so a slot that refuses the module
 			// never becomes DropPoint.
-			if (rect2.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject && CanDropHere(transform))
+			if (rect2.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject && CanDropHere(slot))
 			{
-				DropPoint = transform;
+				DropPoint = slot;
 				DropPointRect = rect2;
 			}
 			if (rect2.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
 			{
-				HPSelected = transform;
+				HPSelected = slot;
 				DoPlacementData(HPSelected);
 				ArmorLoc = false;
 				MouseWithinBox = true;
-				if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)))
+				if ((bool)slot.GetComponentInChildren(typeof(ModuleBase)))
 				{
-					AddItemToDrag(((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
+					AddItemToDrag(((ModuleBase)(object)slot.GetComponentInChildren(typeof(ModuleBase))).gameObject);
 				}
 			}
 			else if (!MouseWithinBox)
 			{
 				AddItemToDrag(null);
 			}
-			GUILayout.Label(GetHPName(transform), "ModuleNameLeft", new GUILayoutOption[0]);
+			GUILayout.Label(GetHPName(slot), "ModuleNameLeft", new GUILayoutOption[0]);
 			GUILayout.EndHorizontal();
 			RectPos.push(GUILayoutUtility.GetLastRect());
-			PointPos.push(transform);
+			PointPos.push(slot);
 			i++;
 		}
 		GUILayout.EndArea();
@@ -547,14 +547,14 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			i = 6;
 			while (i < childCount)
 			{
-				transform = SelectedShip.transform.Find("InteriorModules").GetChild(i);
+				slot = SelectedShip.transform.Find("InteriorModules").GetChild(i);
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 				// In the right column the label comes before the image, so the image sits next to
 				// the ship side and the line starts from it.
-				GUILayout.Label(GetHPName(transform), "ModuleNameRight", new GUILayoutOption[0]);
-				if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
+				GUILayout.Label(GetHPName(slot), "ModuleNameRight", new GUILayoutOption[0]);
+				if (GUILayout.Button(GetImage(slot), "ModuleImg2", new GUILayoutOption[0]))
 				{
-					HPSelected = transform;
+					HPSelected = slot;
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 				}
@@ -566,21 +566,21 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				{
 					MonoBehaviour.print("Over droppoint");
 					// As in the left column, only a slot that CanDropHere accepts becomes DropPoint.
-					if (CanDropHere(transform))
+					if (CanDropHere(slot))
 					{
-						DropPoint = transform;
+						DropPoint = slot;
 						DropPointRect = rect3;
 					}
 				}
 				if (rect3.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
 				{
 					MouseWithinBox = true;
-					HPSelected = transform;
+					HPSelected = slot;
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
-					if ((bool)transform.GetComponentInChildren(typeof(ModuleBase)))
+					if ((bool)slot.GetComponentInChildren(typeof(ModuleBase)))
 					{
-						AddItemToDrag(((ModuleBase)(object)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
+						AddItemToDrag(((ModuleBase)(object)slot.GetComponentInChildren(typeof(ModuleBase))).gameObject);
 					}
 				}
 				else if (!MouseWithinBox)
@@ -589,7 +589,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				}
 				GUILayout.EndHorizontal();
 				RectPosRight.push(GUILayoutUtility.GetLastRect());
-				PointPosRight.push(transform);
+				PointPosRight.push(slot);
 				i++;
 			}
 			GUILayout.EndArea();
