@@ -310,12 +310,12 @@ public class Loot : MonoBehaviour
 			if (!((MeshFilter)transform.Find("LootMesh").GetComponent(typeof(MeshFilter))).mesh)
 				StartCoroutine_Auto(RandomMesh());
 		}
-		int[] array = Drones;
-		for (int n = 0; n < array.Length; n++)
+		int[] droneCounts = Drones;
+		for (int n = 0; n < droneCounts.Length; n++)
 		{
 			// Negative drone counts are clamped to zero.
-			if (array[n] < 0)
-				array[n] = 0;
+			if (droneCounts[n] < 0)
+				droneCounts[n] = 0;
 		}
 		// A ModuleN found for a module overrides every label set above. The length check keeps
 		// very short names from replacing it.
@@ -433,17 +433,17 @@ public class Loot : MonoBehaviour
 	{
 		try
 		{
-			string text = ModuleFiles[ModulesNumber];
-			string text2 = text;
-			text2 = text.Substring(text.IndexOf("Resources") + 9);
-			text2 = text2.Substring(0, text2.LastIndexOf("."));
-			text2 = text2.Substring(1);
-			text2 = text2.Replace("\\", "/");
-			GameObject gameObject = (GameObject)Resources.Load(text2);
-			StartCoroutine_Auto(((FactoryInfo)gameObject.GetComponent(typeof(FactoryInfo))).SetLanguage(PlayerPrefs.GetInt("Language")));
-			ModuleN = ((FactoryInfo)gameObject.GetComponent(typeof(FactoryInfo))).Name;
+			string filePath = ModuleFiles[ModulesNumber];
+			string resourcePath = filePath;
+			resourcePath = filePath.Substring(filePath.IndexOf("Resources") + 9);
+			resourcePath = resourcePath.Substring(0, resourcePath.LastIndexOf("."));
+			resourcePath = resourcePath.Substring(1);
+			resourcePath = resourcePath.Replace("\\", "/");
+			GameObject prefab = (GameObject)Resources.Load(resourcePath);
+			StartCoroutine_Auto(((FactoryInfo)prefab.GetComponent(typeof(FactoryInfo))).SetLanguage(PlayerPrefs.GetInt("Language")));
+			ModuleN = ((FactoryInfo)prefab.GetComponent(typeof(FactoryInfo))).Name;
 			print(ModuleN);
-			return ((FactoryInfo)gameObject.GetComponent(typeof(FactoryInfo))).Name;
+			return ((FactoryInfo)prefab.GetComponent(typeof(FactoryInfo))).Name;
 		}
 		catch (Exception)
 		{
@@ -459,15 +459,15 @@ public class Loot : MonoBehaviour
 	{
 		try
 		{
-			string text = ModuleFiles[ModulesNumber];
-			string text2 = text;
-			text2 = text.Substring(text.IndexOf("Resources") + 9);
-			text2 = text2.Substring(0, text2.LastIndexOf("."));
-			text2 = text2.Substring(1);
-			text2 = text2.Replace("\\", "/");
-			GameObject gameObject = (GameObject)Resources.Load(text2);
-			ModuleN = ((FactoryInfo)gameObject.GetComponent(typeof(FactoryInfo))).Name;
-			return text2;
+			string filePath = ModuleFiles[ModulesNumber];
+			string resourcePath = filePath;
+			resourcePath = filePath.Substring(filePath.IndexOf("Resources") + 9);
+			resourcePath = resourcePath.Substring(0, resourcePath.LastIndexOf("."));
+			resourcePath = resourcePath.Substring(1);
+			resourcePath = resourcePath.Replace("\\", "/");
+			GameObject prefab = (GameObject)Resources.Load(resourcePath);
+			ModuleN = ((FactoryInfo)prefab.GetComponent(typeof(FactoryInfo))).Name;
+			return resourcePath;
 		}
 		catch (Exception)
 		{
@@ -481,14 +481,14 @@ public class Loot : MonoBehaviour
 		print(module);
 		if (!string.IsNullOrEmpty(module))
 		{
-			GameObject gameObject = (GameObject)Resources.Load(module);
-			if (!gameObject)
+			GameObject prefab = (GameObject)Resources.Load(module);
+			if (!prefab)
 			{
 				return null;
 			}
-			GameObject gameObject2 = (GameObject)Instantiate(gameObject, transform.position, Quaternion.identity);
-			gameObject2.name = ModuleN;
-			return gameObject2;
+			GameObject spawned = (GameObject)Instantiate(prefab, transform.position, Quaternion.identity);
+			spawned.name = ModuleN;
+			return spawned;
 		}
 		return null;
 	}
@@ -499,12 +499,12 @@ public class Loot : MonoBehaviour
 		{
 			// The first array element is the damage amount. It is boxed, so the subtraction goes
 			// through the Boo runtime operator, and the result is unboxed back to int.
-			object obj = DamageArray[0];
+			object damage = DamageArray[0];
 			DamageNotifier = (GameObject)Instantiate(DamageNotifierFab, transform.position, Quaternion.identity);
-			DamageNotifier.SendMessage("Display", obj);
+			DamageNotifier.SendMessage("Display", damage);
 			if (hitPoints > 0f)
 			{
-				hitPoints = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Subtraction", hitPoints, obj));
+				hitPoints = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Subtraction", hitPoints, damage));
 				if (hitPoints <= 0f)
 					Detonate();
 			}
@@ -518,19 +518,19 @@ public class Loot : MonoBehaviour
 			Destroy(transform.Find("LootMesh").gameObject);
 		GameObject[] LootMeshes = ((LootMeshList)GameObject.Find("HeadshotList").GetComponent(typeof(LootMeshList))).LootMeshes;
 		GameObject original = LootMeshes[UnityEngine.Random.Range(0, LootMeshes.Length)];
-		GameObject gameObject = (GameObject)Instantiate(original, transform.position, Quaternion.identity);
-		gameObject.name = "LootMesh";
-		gameObject.transform.parent = transform;
+		GameObject lootMesh = (GameObject)Instantiate(original, transform.position, Quaternion.identity);
+		lootMesh.name = "LootMesh";
+		lootMesh.transform.parent = transform;
 
-		Vector3 localEulerAngles = gameObject.transform.localEulerAngles;
+		Vector3 localEulerAngles = lootMesh.transform.localEulerAngles;
 		localEulerAngles.x = 270f;
-		gameObject.transform.localEulerAngles = localEulerAngles;
-		Vector3 localEulerAngles2 = gameObject.transform.localEulerAngles;
+		lootMesh.transform.localEulerAngles = localEulerAngles;
+		Vector3 localEulerAngles2 = lootMesh.transform.localEulerAngles;
 		localEulerAngles2.y = 0f;
-		gameObject.transform.localEulerAngles = localEulerAngles2;
-		Vector3 localEulerAngles3 = gameObject.transform.localEulerAngles;
+		lootMesh.transform.localEulerAngles = localEulerAngles2;
+		Vector3 localEulerAngles3 = lootMesh.transform.localEulerAngles;
 		localEulerAngles3.z = 0f;
-		gameObject.transform.localEulerAngles = localEulerAngles3;
+		lootMesh.transform.localEulerAngles = localEulerAngles3;
 	}
 
 	public virtual void CheckforTactical()
@@ -677,8 +677,7 @@ public class Loot : MonoBehaviour
 		// Every LineRenderer under this crate is forced back to layer 0 after each level of the
 		// walk.
 		Component[] componentsInChildren = GetComponentsInChildren(typeof(LineRenderer));
-		Component[] array = componentsInChildren;
-		foreach (LineRenderer component in array)
+		foreach (LineRenderer component in componentsInChildren)
 		{
 			component.gameObject.layer = 0;
 		}
