@@ -182,88 +182,88 @@ public class TradeAndModTutorial : UnityEngine.MonoBehaviour
 		string str = "ShipModAndTrade.txt*****";
 
 		// Load order matters: the base file is tried for language 0 and for any other value, but
-		// the button file lookup below indexes array[val], so only 0, 1 and 2 avoid an
+		// the button file lookup below indexes buttonFiles[val], so only 0, 1 and 2 avoid an
 		// IndexOutOfRangeException.
 		UnityEngine.TextAsset textAsset4 = UnityEngine.Resources.Load(RuntimeServices.op_Addition("TextFiles/", text), typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset;
-		string text2 = textAsset4.text;
+		string fileText = textAsset4.text;
 
 		// The section runs from the "ShipModAndTrade.txt*****" marker up to the first long
 		// asterisk line after it. If either is missing, IndexOf returns -1 and Substring throws,
 		// so the text file must keep both.
-		text = text2.Substring(text2.IndexOf(str));
+		text = fileText.Substring(fileText.IndexOf(str));
 		text = text.Substring(0, text.IndexOf("***********************"));
 		// Each entry is read the same way. Its text starts two characters after the next "#" found
 		// from index 1 and ends before the next "*". The cursor then moves two characters past the
 		// first "#". The fields must appear in the file in exactly the order they are assigned
 		// here, and inserting an entry shifts every later one.
-		string text3 = text;
+		string cursor = text;
 		// Because the search starts at index 1, a "#" sitting at position 0 of the cursor is
 		// skipped. The first entry read is therefore the one after the marker line, not the marker
 		// itself.
-		this.IntroText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		this.IntroText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.IntroText = this.IntroText.Substring(0, this.IntroText.IndexOf("*", 1));
 		// Text1 is the same string as IntroText. It is what LateUpdate shows while the station
 		// menu is closed.
 		this.Text1 = this.IntroText;
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.Text2 = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.Text2 = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.Text2 = this.Text2.Substring(0, this.Text2.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.Text3 = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.Text3 = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.Text3 = this.Text3.Substring(0, this.Text3.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.ShowExternalText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.ShowExternalText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.ShowExternalText = this.ShowExternalText.Substring(0, this.ShowExternalText.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.ShowInternalText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.ShowInternalText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.ShowInternalText = this.ShowInternalText.Substring(0, this.ShowInternalText.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.ShowPropulsionText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.ShowPropulsionText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.ShowPropulsionText = this.ShowPropulsionText.Substring(0, this.ShowPropulsionText.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.ShowBridgeText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.ShowBridgeText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.ShowBridgeText = this.ShowBridgeText.Substring(0, this.ShowBridgeText.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.ShowPowerText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.ShowPowerText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.ShowPowerText = this.ShowPowerText.Substring(0, this.ShowPowerText.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.ShowDronesText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.ShowDronesText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.ShowDronesText = this.ShowDronesText.Substring(0, this.ShowDronesText.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.ShowCargoText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.ShowCargoText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.ShowCargoText = this.ShowCargoText.Substring(0, this.ShowCargoText.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.ShowMiscText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.ShowMiscText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.ShowMiscText = this.ShowMiscText.Substring(0, this.ShowMiscText.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.ShowDefenceText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.ShowDefenceText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.ShowDefenceText = this.ShowDefenceText.Substring(0, this.ShowDefenceText.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.ShowCounterText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.ShowCounterText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.ShowCounterText = this.ShowCounterText.Substring(0, this.ShowCounterText.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.ShowOffensiveText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.ShowOffensiveText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.ShowOffensiveText = this.ShowOffensiveText.Substring(0, this.ShowOffensiveText.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.ShowStructArmorText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.ShowStructArmorText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.ShowStructArmorText = this.ShowStructArmorText.Substring(0, this.ShowStructArmorText.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.ShowSensorsText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.ShowSensorsText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.ShowSensorsText = this.ShowSensorsText.Substring(0, this.ShowSensorsText.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.RefitIntroText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.RefitIntroText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.RefitIntroText = this.RefitIntroText.Substring(0, this.RefitIntroText.IndexOf("*", 1));
-		text3 = text3.Substring(text3.IndexOf("#") + 2);
-		this.RefitTutorialText = text3.Substring(text3.IndexOf("#", 1) + 2);
+		cursor = cursor.Substring(cursor.IndexOf("#") + 2);
+		this.RefitTutorialText = cursor.Substring(cursor.IndexOf("#", 1) + 2);
 		this.RefitTutorialText = this.RefitTutorialText.Substring(0, this.RefitTutorialText.IndexOf("*", 1));
-		UnityEngine.TextAsset[] array = new UnityEngine.TextAsset[3];
-		string text4 = "TextFiles/Buttons & Labels";
-		array[0] = (UnityEngine.Resources.Load(text4, typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset);
-		array[1] = (UnityEngine.Resources.Load(RuntimeServices.op_Addition(text4, "1"), typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset);
-		array[2] = (UnityEngine.Resources.Load(RuntimeServices.op_Addition(text4, "2"), typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset);
+		UnityEngine.TextAsset[] buttonFiles = new UnityEngine.TextAsset[3];
+		string buttonsPath = "TextFiles/Buttons & Labels";
+		buttonFiles[0] = (UnityEngine.Resources.Load(buttonsPath, typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset);
+		buttonFiles[1] = (UnityEngine.Resources.Load(RuntimeServices.op_Addition(buttonsPath, "1"), typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset);
+		buttonFiles[2] = (UnityEngine.Resources.Load(RuntimeServices.op_Addition(buttonsPath, "2"), typeof(UnityEngine.TextAsset)) as UnityEngine.TextAsset);
 		// The button and label file is picked by val directly: 0 is the base file and 1 and 2 are
 		// the suffixed ones.
-		string text5 = array[val].text;
+		string buttonsText = buttonFiles[val].text;
 		this.Language = val;
 		char[] separator = new char[]
 		{
@@ -272,28 +272,28 @@ public class TradeAndModTutorial : UnityEngine.MonoBehaviour
 		// Splitting on '\n' alone leaves any '\r' at the end of each line in place. Every index
 		// below is a fixed line position, so adding or removing a line in any of the three files
 		// shifts all of these labels.
-		string[] array2 = text5.Split(separator);
-		this.Refittutorial_ = array2[571];
-		this.ExitRefittutorial_ = array2[572];
-		this.TradeText_ = array2[148];
+		string[] labelLines = buttonsText.Split(separator);
+		this.Refittutorial_ = labelLines[571];
+		this.ExitRefittutorial_ = labelLines[572];
+		this.TradeText_ = labelLines[148];
 		// TradeRefit_ and TutorialText read the same line, 710.
-		this.TradeRefit_ = array2[710];
-		this.Externals = array2[582];
-		this.Internals = array2[249];
-		this.Propulsion = array2[574];
-		this.Bridge = array2[575];
-		this.Power = array2[576];
-		this.Drones = array2[154];
-		this.Thrusters = array2[492];
-		this.Cargo = array2[577];
-		this.FleetCargo = array2[573];
-		this.Miscellaneous = array2[292];
-		this.Defense = array2[578];
-		this.Countermeasures = array2[100];
-		this.Offensive = array2[580];
-		this.StructureandArmor = array2[581];
-		this.Sensors = array2[711];
-		this.TutorialText = array2[710];
+		this.TradeRefit_ = labelLines[710];
+		this.Externals = labelLines[582];
+		this.Internals = labelLines[249];
+		this.Propulsion = labelLines[574];
+		this.Bridge = labelLines[575];
+		this.Power = labelLines[576];
+		this.Drones = labelLines[154];
+		this.Thrusters = labelLines[492];
+		this.Cargo = labelLines[577];
+		this.FleetCargo = labelLines[573];
+		this.Miscellaneous = labelLines[292];
+		this.Defense = labelLines[578];
+		this.Countermeasures = labelLines[100];
+		this.Offensive = labelLines[580];
+		this.StructureandArmor = labelLines[581];
+		this.Sensors = labelLines[711];
+		this.TutorialText = labelLines[710];
 	}
 
 	public virtual System.Collections.IEnumerator Start()
@@ -323,17 +323,17 @@ public class TradeAndModTutorial : UnityEngine.MonoBehaviour
 		yield return new UnityEngine.WaitForSeconds(2f);
 		if (UnityEngine.GameObject.Find("PlayerModules"))
 		{
-			int num = 0;
-			UnityEngine.GameObject[] array = this.ModulesToFleet;
-			int num2 = array.Length;
-			while (num < num2)
+			int i = 0;
+			UnityEngine.GameObject[] modules = this.ModulesToFleet;
+			int moduleCount = modules.Length;
+			while (i < moduleCount)
 			{
-				UnityEngine.GameObject gameObject = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(array[num], UnityEngine.GameObject.Find("PlayerModules").transform.position, UnityEngine.Quaternion.identity);
-				gameObject.transform.parent = UnityEngine.GameObject.Find("PlayerModules").transform;
+				UnityEngine.GameObject copy = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(modules[i], UnityEngine.GameObject.Find("PlayerModules").transform.position, UnityEngine.Quaternion.identity);
+				copy.transform.parent = UnityEngine.GameObject.Find("PlayerModules").transform;
 				// The copies are parented under PlayerModules and left inactive, so they appear
 				// only when other code enables them.
-				gameObject.SetActive(false);
-				num++;
+				copy.SetActive(false);
+				i++;
 			}
 		}
 		yield break;
