@@ -13,13 +13,13 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		RectPosRight = new UnityScript.Lang.Array();
 		PointPosRight = new UnityScript.Lang.Array();
 		int childCount = SelectedShip.transform.Find("ExteriorModules").childCount;
-		Transform transform = null;
+		Transform slot = null;
 		// At most six hardpoints go in the left column; children six and up are drawn in the right
 		// column below.
-		int num = 6;
+		int leftCount = 6;
 		if (childCount < 6)
 		{
-			num = childCount;
+			leftCount = childCount;
 		}
 		GUILayout.BeginArea(CicleBox);
 		// The cost is checked against money only after the button returns true, so a click with
@@ -31,13 +31,13 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			this.transform.SendMessage("ChangeMoney", TotalExternalCost, SendMessageOptions.DontRequireReceiver);
 			RepairAllExternal();
 		}
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < leftCount; i++)
 		{
-			transform = SelectedShip.transform.Find("ExteriorModules").GetChild(i);
+			slot = SelectedShip.transform.Find("ExteriorModules").GetChild(i);
 			GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-			if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
+			if (GUILayout.Button(GetImage(slot), "ModuleImg2", new GUILayoutOption[0]))
 			{
-				HPSelected = transform;
+				HPSelected = slot;
 				DoPlacementData(HPSelected);
 				ArmorLoc = false;
 			}
@@ -48,32 +48,32 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			lastRect.y = lastRect.y + (CicleBox.y - CicleScrollVector.y);
 			// Screen y is flipped because mouse input counts from the bottom while GUI rects count
 			// from the top.
-			if (lastRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - ((Vector2)Input.mousePosition).y)) && DragingObject && CanDropHere(transform))
+			if (lastRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - ((Vector2)Input.mousePosition).y)) && DragingObject && CanDropHere(slot))
 			{
-				DropPoint = transform;
+				DropPoint = slot;
 				DropPointRect = lastRect;
 			}
 			// Hovering while no drag is active both selects the hardpoint and offers its module
 			// for dragging, so hover alone changes the selection.
 			if (lastRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - ((Vector2)Input.mousePosition).y)) && !DragingObject)
 			{
-				HPSelected = transform;
+				HPSelected = slot;
 				DoPlacementData(HPSelected);
 				ArmorLoc = false;
 				MouseWithinBox = true;
-				if ((bool)(ModuleBase)transform.GetComponentInChildren(typeof(ModuleBase)))
+				if ((bool)(ModuleBase)slot.GetComponentInChildren(typeof(ModuleBase)))
 				{
-					AddItemToDrag(((ModuleBase)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
+					AddItemToDrag(((ModuleBase)slot.GetComponentInChildren(typeof(ModuleBase))).gameObject);
 				}
 			}
 			else if (!MouseWithinBox)
 			{
 				AddItemToDrag(null);
 			}
-			GUILayout.Label(GetHPName(transform), "ModuleNameLeft", new GUILayoutOption[0]);
+			GUILayout.Label(GetHPName(slot), "ModuleNameLeft", new GUILayoutOption[0]);
 			GUILayout.EndHorizontal();
 			RectPos.push(GUILayoutUtility.GetLastRect());
-			PointPos.push(transform);
+			PointPos.push(slot);
 		}
 		GUILayout.EndArea();
 		DrawLinesDohickey();
@@ -86,12 +86,12 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			PointPos = new UnityScript.Lang.Array();
 			for (int j = 6; j < childCount; j++)
 			{
-				transform = SelectedShip.transform.Find("ExteriorModules").GetChild(j);
+				slot = SelectedShip.transform.Find("ExteriorModules").GetChild(j);
 				GUILayout.BeginHorizontal(new GUILayoutOption[0]);
-				GUILayout.Label(GetHPName(transform), "ModuleNameRight", new GUILayoutOption[0]);
-				if (GUILayout.Button(GetImage(transform), "ModuleImg2", new GUILayoutOption[0]))
+				GUILayout.Label(GetHPName(slot), "ModuleNameRight", new GUILayoutOption[0]);
+				if (GUILayout.Button(GetImage(slot), "ModuleImg2", new GUILayoutOption[0]))
 				{
-					HPSelected = transform;
+					HPSelected = slot;
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
 				}
@@ -101,21 +101,21 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				if (lastRect2.Contains(new Vector2(Input.mousePosition.x, Screen.height - ((Vector2)Input.mousePosition).y)) && DragingObject)
 				{
 					MonoBehaviour.print("Over droppoint");
-					if (CanDropHere(transform))
+					if (CanDropHere(slot))
 					{
-						DropPoint = transform;
+						DropPoint = slot;
 						DropPointRect = lastRect2;
 					}
 				}
 				if (lastRect2.Contains(new Vector2(Input.mousePosition.x, Screen.height - ((Vector2)Input.mousePosition).y)) && !DragingObject)
 				{
 					MouseWithinBox = true;
-					HPSelected = transform;
+					HPSelected = slot;
 					DoPlacementData(HPSelected);
 					ArmorLoc = false;
-					if ((bool)(ModuleBase)transform.GetComponentInChildren(typeof(ModuleBase)))
+					if ((bool)(ModuleBase)slot.GetComponentInChildren(typeof(ModuleBase)))
 					{
-						AddItemToDrag(((ModuleBase)transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
+						AddItemToDrag(((ModuleBase)slot.GetComponentInChildren(typeof(ModuleBase))).gameObject);
 					}
 				}
 				else if (!MouseWithinBox)
@@ -124,7 +124,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				}
 				GUILayout.EndHorizontal();
 				RectPosRight.push(GUILayoutUtility.GetLastRect());
-				PointPosRight.push(transform);
+				PointPosRight.push(slot);
 			}
 			GUILayout.EndArea();
 			DrawLinesDohickeyRight();
@@ -155,65 +155,64 @@ public partial class InventoryAndMod2 : MonoBehaviour
 
 	public virtual string GetHPName(Transform pt)
 	{
-		string text;
+		string label;
 		if ((bool)(ModuleBase)pt.GetComponentInChildren(typeof(ModuleBase)))
 		{
 			// For names with "_", the one character after the first "_" is put in brackets before
 			// the module name. Example: "HP_3x" gives "(3)" plus the module name.
-			text = ((!pt.name.Contains("_"))?((ModuleBase)pt.GetComponentInChildren(typeof(ModuleBase))).ModuleName:RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("(", pt.name.Substring(pt.name.IndexOf("_")+1, 1)), ")"), ((ModuleBase)pt.GetComponentInChildren(typeof(ModuleBase))).ModuleName));
+			label = ((!pt.name.Contains("_"))?((ModuleBase)pt.GetComponentInChildren(typeof(ModuleBase))).ModuleName:RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("(", pt.name.Substring(pt.name.IndexOf("_")+1, 1)), ")"), ((ModuleBase)pt.GetComponentInChildren(typeof(ModuleBase))).ModuleName));
 		}
 		else
 		{
 			// The slot code defaults to the last two characters of the name. When "_" is not at
 			// index 0 — including when it is absent (-1) — it is replaced by everything after the
 			// first "_", so an unmarked name yields the whole name and lands in the default case.
-			string text2 = pt.name.Substring(pt.name.Length - 2);
+			string slotCode = pt.name.Substring(pt.name.Length - 2);
 			if (pt.name.IndexOf("_") != 0)
 			{
-				text2 = pt.name.Substring(pt.name.IndexOf("_") + 1);
+				slotCode = pt.name.Substring(pt.name.IndexOf("_") + 1);
 			}
-			string text3 = text2;
-			switch (text3)
+			switch (slotCode)
 			{
 			case "MT":
-				text = Mediumturretslot_;
+				label = Mediumturretslot_;
 				break;
 			case "LT":
-				text = Largeturretslot_;
+				label = Largeturretslot_;
 				break;
 			case "ST":
-				text = Smallturretslot_;
+				label = Smallturretslot_;
 				break;
 			case "HT":
-				text = Hugeturretslot_;
+				label = Hugeturretslot_;
 				break;
 			case "HF":
-				text = Hugefixedslot_;
+				label = Hugefixedslot_;
 				break;
 			case "LF":
-				text = Largefixedslot_;
+				label = Largefixedslot_;
 				break;
 			case "MF":
-				text = Mediumfixedslot_;
+				label = Mediumfixedslot_;
 				break;
 			case "SF":
-				text = Smallfixedslot_;
+				label = Smallfixedslot_;
 				break;
 			case "S":
-				text = SmallEmptySlot_;
+				label = SmallEmptySlot_;
 				break;
 			case "M":
-				text = MediumEmptySlot_;
+				label = MediumEmptySlot_;
 				break;
 			case "L":
-				text = LargeEmptySlot_;
+				label = LargeEmptySlot_;
 				break;
 			default:
-				text = EmptySlot_;
+				label = EmptySlot_;
 				break;
 			}
 		}
-		return text;
+		return label;
 	}
 
 	public virtual void ToggleModOff()
@@ -332,8 +331,8 @@ public partial class InventoryAndMod2 : MonoBehaviour
 				Component[] componentsInChildren = ship.transform.Find("Bridge").GetComponentsInChildren(typeof(Transform));
 				for (int i = 0; i < componentsInChildren.Length; i++)
 				{
-					Transform transform = (Transform)componentsInChildren[i];
-					transform.gameObject.layer = 11;
+					Transform part = (Transform)componentsInChildren[i];
+					part.gameObject.layer = 11;
 				}
 			}
 			if (!ship)
@@ -343,12 +342,11 @@ public partial class InventoryAndMod2 : MonoBehaviour
 			Transform Hardpoints = ship.transform.Find("InteriorModules");
 			foreach (Transform item in Hardpoints)
 			{
-				Transform point = item;
-				Component[] componentsInChildren2 = point.GetComponentsInChildren(typeof(Transform));
+				Component[] componentsInChildren2 = item.GetComponentsInChildren(typeof(Transform));
 				for (int j = 0; j < componentsInChildren2.Length; j++)
 				{
-					Transform transform2 = (Transform)componentsInChildren2[j];
-					transform2.gameObject.layer = 11;
+					Transform part = (Transform)componentsInChildren2[j];
+					part.gameObject.layer = 11;
 				}
 			}
 		}
@@ -651,8 +649,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		}
 		foreach (Transform item in SelShip)
 		{
-			Transform transform = item;
-			ChangeRecursive(transform, boo);
+			ChangeRecursive(item, boo);
 		}
 	}
 
@@ -668,8 +665,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		}
 		foreach (Transform item in root)
 		{
-			Transform root2 = item;
-			ChangeRecursive(root2, boo);
+			ChangeRecursive(item, boo);
 		}
 	}
 }
