@@ -9,11 +9,11 @@ public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
             UnityEngine.GUILayout.EndArea();
             return;
         }
-        UnityEngine.Transform transform = UnityEngine.GameObject.Find("PlayerModules").transform;
+        UnityEngine.Transform modulesRoot = UnityEngine.GameObject.Find("PlayerModules").transform;
         UnityScript.Lang.Array list = new UnityScript.Lang.Array();
         // The children of PlayerModules are copied into a list first. Each child's ModuleBase is
         // then read while drawing, so every child is expected to carry one.
-        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(transform);
+        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(modulesRoot);
         while (enumerator.MoveNext())
         {
             list.push((UnityEngine.Transform)enumerator.Current);
@@ -32,10 +32,10 @@ public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
             // Entries that test false, such as destroyed objects, are skipped before the cast.
             if (Boo.Lang.Runtime.RuntimeServices.ToBool(list[index]))
             {
-                UnityEngine.Transform transform2 = (UnityEngine.Transform)list[index];
+                UnityEngine.Transform module = (UnityEngine.Transform)list[index];
                 UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[0]);
-                if (UnityEngine.GUILayout.Button(((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleName, new UnityEngine.GUILayoutOption[0]))
-                    this.SelectModule(transform2);
+                if (UnityEngine.GUILayout.Button(((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleName, new UnityEngine.GUILayoutOption[0]))
+                    this.SelectModule(module);
                 UnityEngine.GUILayout.EndHorizontal();
             }
         }
@@ -51,9 +51,9 @@ public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
             UnityEngine.GUILayout.EndArea();
             return;
         }
-        UnityEngine.Transform transform = UnityEngine.GameObject.Find("PlayerModules").transform;
+        UnityEngine.Transform modulesRoot = UnityEngine.GameObject.Find("PlayerModules").transform;
         UnityScript.Lang.Array list = new UnityScript.Lang.Array();
-        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(transform);
+        System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(modulesRoot);
         while (enumerator.MoveNext())
         {
             list.push((UnityEngine.Transform)enumerator.Current);
@@ -64,7 +64,7 @@ public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
         {
             if (Boo.Lang.Runtime.RuntimeServices.ToBool(list[index]))
             {
-                UnityEngine.Transform transform2 = (UnityEngine.Transform)list[index];
+                UnityEngine.Transform module = (UnityEngine.Transform)list[index];
                 UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[0]);
                 // Category flags take priority over ShowExternal/ShowInternal, and those over
                 // ShowAllPlayerInventory. Within the category chain only the first true flag is
@@ -76,75 +76,75 @@ public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
                         bool ShowModule = false;
                         // A module counts as point defence if either turret type on it has
                         // PointDefence set. It must also sit at HPInterior to be drawn.
-                        if ((bool)transform2.GetComponent("GunTurret") && ((GunTurret)transform2.GetComponent("GunTurret")).PointDefence)
+                        if ((bool)module.GetComponent("GunTurret") && ((GunTurret)module.GetComponent("GunTurret")).PointDefence)
                             ShowModule = true;
-                        if ((bool)transform2.GetComponent("RayTurret") && ((RayTurret)transform2.GetComponent("RayTurret")).PointDefence)
+                        if ((bool)module.GetComponent("RayTurret") && ((RayTurret)module.GetComponent("RayTurret")).PointDefence)
                             ShowModule = true;
-                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior && ShowModule)
-                            this.ShowModuleData(transform2);
+                        if (((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior && ShowModule)
+                            this.ShowModuleData(module);
                     }
                     else if (this.ShowOffensive)
                     {
                         bool ShowModule = false;
-                        if ((bool)transform2.GetComponent("GunTurret") && !((GunTurret)transform2.GetComponent("GunTurret")).PointDefence)
+                        if ((bool)module.GetComponent("GunTurret") && !((GunTurret)module.GetComponent("GunTurret")).PointDefence)
                             ShowModule = true;
-                        if ((bool)transform2.GetComponent("RayTurret") && !((RayTurret)transform2.GetComponent("RayTurret")).PointDefence)
+                        if ((bool)module.GetComponent("RayTurret") && !((RayTurret)module.GetComponent("RayTurret")).PointDefence)
                             ShowModule = true;
-                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior && ShowModule)
-                            this.ShowModuleData(transform2);
+                        if (((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior && ShowModule)
+                            this.ShowModuleData(module);
                     }
                     else if (this.ShowStructArmor)
                     {
                         // Modules of the selected ModType at HPInterior are shown. Independently,
                         // structure modules at the fixed Interior location are always shown under
                         // this filter, whatever HPInterior is.
-                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == this.ModType)
+                        if (((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleType == this.ModType)
                         {
-                            if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
-                                this.ShowModuleData(transform2);
+                            if (((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                                this.ShowModuleData(module);
                         }
-                        else if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Structure && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == ModuleLoc.Interior)
-                            this.ShowModuleData(transform2);
+                        else if (((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Structure && ((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleLocation == ModuleLoc.Interior)
+                            this.ShowModuleData(module);
                     }
                     else if (this.ShowBridge)
                     {
                         // The bridge filter also lists AI modules, provided they sit at
                         // HPInterior.
-                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Bridge && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
-                            this.ShowModuleData(transform2);
-                        else if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.AI && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
-                            this.ShowModuleData(transform2);
+                        if (((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Bridge && ((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                            this.ShowModuleData(module);
+                        else if (((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.AI && ((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                            this.ShowModuleData(module);
                     }
                     else if (this.ShowPower)
                     {
-                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.EnergyPlant && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
-                            this.ShowModuleData(transform2);
+                        if (((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.EnergyPlant && ((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                            this.ShowModuleData(module);
                     }
                     else if (this.ShowDrones)
                     {
-                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Drone && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
-                            this.ShowModuleData(transform2);
+                        if (((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Drone && ((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                            this.ShowModuleData(module);
                     }
                     else if (this.ShowPropulsion)
                     {
-                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Engine && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
-                            this.ShowModuleData(transform2);
+                        if (((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Engine && ((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                            this.ShowModuleData(module);
                     }
                     else if (this.ShowCargo)
                     {
-                        if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Cargo && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
-                            this.ShowModuleData(transform2);
+                        if (((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Cargo && ((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                            this.ShowModuleData(module);
                     }
-                    else if (this.ShowSensors && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Radar && ((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
-                        this.ShowModuleData(transform2);
+                    else if (this.ShowSensors && ((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleType == ModuleTyp.Radar && ((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                        this.ShowModuleData(module);
                 }
                 else if (this.ShowExternal || this.ShowInternal)
                 {
-                    if (((ModuleBase)transform2.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
-                        this.ShowModuleData(transform2);
+                    if (((ModuleBase)module.GetComponent(typeof (ModuleBase))).ModuleLocation == this.HPInterior)
+                        this.ShowModuleData(module);
                 }
                 else if (this.ShowAllPlayerInventory)
-                    this.ShowModuleData(transform2);
+                    this.ShowModuleData(module);
                 // Every entry opens a horizontal row, even when no filter matches. Such rows are
                 // closed empty here, so the Begin/End count stays balanced.
                 UnityEngine.GUILayout.EndHorizontal();
@@ -308,17 +308,17 @@ public partial class InventoryAndMod2 : UnityEngine.MonoBehaviour {
                 UnityEngine.GUILayout.Label((object)this.Thrust_ + ": " + ((Engine)mod.GetComponent(typeof(Engine))).Thrust, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
             if ((bool) (Armor)mod.GetComponent(typeof(Armor)))
             {
-                int num1 = 0;
+                int armorSum = 0;
                 // Each MaxArmor element is cast to int before adding, so fractional parts are
                 // dropped per element before the sum.
                 for (int index = 0; index < ((Armor)mod.GetComponent(typeof(Armor))).MaxArmor.Length; ++index)
-                    num1 += ((Armor)mod.GetComponent(typeof(Armor))).MaxArmor[index];
+                    armorSum += ((Armor)mod.GetComponent(typeof(Armor))).MaxArmor[index];
                 // The sum of MaxArmor is always divided by six, not by the array length, so the
                 // figure is only an average when there are six entries. Example: entries
                 // 60,60,60,60,60,60 sum to 360 and show 60. Integer division truncates, so a sum
                 // of 365 also shows 60.
-                int num2 = num1 / 6;
-                UnityEngine.GUILayout.Label((object)this.Armoraverage_ + ": " + num2, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
+                int armorAverage = armorSum / 6;
+                UnityEngine.GUILayout.Label((object)this.Armoraverage_ + ": " + armorAverage, (UnityEngine.GUIStyle) "Moduletext", new UnityEngine.GUILayoutOption[0]);
             }
             // The drone count gets its own row. The current horizontal row is closed here and a
             // fresh one is opened, which the EndHorizontal below then closes.
