@@ -162,13 +162,13 @@ public partial class InventoryAndMod2 : MonoBehaviour
             // GetAllRepairStructArm returns a value of zero or less, so negating it gives the full
             // repair cost. For example, structure 80/100 and one armour location at 30/50 give
             // -40, so the cost is 40.
-            int num = GetAllRepairStructArm() * -1;
+            int repairCost = GetAllRepairStructArm() * -1;
             // The purchase only happens when the fleet's money covers the whole cost. There is no
             // partial repair here.
-            if (GUILayout.Button(RepairAll_ + " " + num, "Button2") && num <= ((FleetInventory) (UnityEngine.Object) GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money)
+            if (GUILayout.Button(RepairAll_ + " " + repairCost, "Button2") && repairCost <= ((FleetInventory) (UnityEngine.Object) GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money)
             {
-                ((FleetInventory) (UnityEngine.Object) GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = ((FleetInventory) (UnityEngine.Object) GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money - num;
-                transform.SendMessage("ChangeMoney", num, SendMessageOptions.DontRequireReceiver);
+                ((FleetInventory) (UnityEngine.Object) GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = ((FleetInventory) (UnityEngine.Object) GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money - repairCost;
+                transform.SendMessage("ChangeMoney", repairCost, SendMessageOptions.DontRequireReceiver);
                 SelectedShip.BroadcastMessage("FullyRepairArmor", SendMessageOptions.DontRequireReceiver);
                 // Sets base hit points only. Armour is restored through the FullyRepairArmor
                 // broadcast.
@@ -213,8 +213,8 @@ public partial class InventoryAndMod2 : MonoBehaviour
                 // Each click costs a flat 25 money, even when fewer than 25 points are missing.
                 if (CanRepair && SelectedShipStats.TotalArmor[c] < SelectedShipStats.MaxArmor[c] && GUILayout.Button(Repair_ + " 25", "Button1")) if (((FleetInventory) (UnityEngine.Object) GameObject.Find("PlayerFleet").GetComponent(typeof(FleetInventory))).Money >= 25)
                 {
-                    int num2 = SelectedShipStats.TotalArmor[c];
-                    if (num2 + 25 <= SelectedShipStats.MaxArmor[c])
+                    int currentArmor = SelectedShipStats.TotalArmor[c];
+                    if (currentArmor + 25 <= SelectedShipStats.MaxArmor[c])
                     {
                         // ChangeHitPoints with a location index is run as a coroutine, so the
                         // armour value may change over the next frames rather than at once.
@@ -235,7 +235,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
             GUILayout.BeginHorizontal();
             Rect lastRect;
             string str;
-            Transform transform1;
+            Transform armorSlot;
             // The armour slots are fixed children 0, 1 and 2 of ArmorSlots. numberOfArmorSlots
             // decides how many of them are drawn.
             if (SelectedShipStats.numberOfArmorSlots > 0)
@@ -256,7 +256,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
                 // Shows the last character of the slot's name as the size label. This requires a
                 // name of at least one character.
                 DrawOutline(lastRect, str.Substring(str.Length - 1), GUI.skin.GetStyle("ArmorSizeLabel"), Color.black);
-                transform1 = SelectedShipStats.ArmorSlots.transform.GetChild(0);
+                armorSlot = SelectedShipStats.ArmorSlots.transform.GetChild(0);
                 lastRect.x = lastRect.x + CicleBox.x;
                 lastRect.y = lastRect.y + CicleBox.y;
                 // Input.mousePosition counts y from the bottom and GUI rects count from the top,
@@ -265,9 +265,9 @@ public partial class InventoryAndMod2 : MonoBehaviour
                 if (lastRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
                 {
                     print("Over droppoint0");
-                    if (CanDropHere(transform1))
+                    if (CanDropHere(armorSlot))
                     {
-                        DropPoint = transform1;
+                        DropPoint = armorSlot;
                         DropPointRect = lastRect;
                     }
                 }
@@ -276,11 +276,11 @@ public partial class InventoryAndMod2 : MonoBehaviour
                 // hovered slot set.
                 if (lastRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
                 {
-                    HPSelected = transform1;
+                    HPSelected = armorSlot;
                     DoPlacementData(HPSelected);
                     ArmorLoc = true;
                     MouseWithinBox = true;
-                    if ((bool) (ModuleBase) (UnityEngine.Object) transform1.GetComponentInChildren(typeof(ModuleBase))) AddItemToDrag(((ModuleBase) (UnityEngine.Object) transform1.GetComponentInChildren(typeof(ModuleBase))).gameObject);
+                    if ((bool) (ModuleBase) (UnityEngine.Object) armorSlot.GetComponentInChildren(typeof(ModuleBase))) AddItemToDrag(((ModuleBase) (UnityEngine.Object) armorSlot.GetComponentInChildren(typeof(ModuleBase))).gameObject);
                 }
                 else if (!MouseWithinBox) AddItemToDrag(null);
             }
@@ -298,25 +298,25 @@ public partial class InventoryAndMod2 : MonoBehaviour
                 lastRect = GUILayoutUtility.GetLastRect();
                 str = (SelectedShipStats.ArmorSlots.transform.GetChild(1)).name;
                 DrawOutline(lastRect, str.Substring(str.Length - 1), GUI.skin.GetStyle("ArmorSizeLabel"), Color.black);
-                transform1 = SelectedShipStats.ArmorSlots.transform.GetChild(1);
+                armorSlot = SelectedShipStats.ArmorSlots.transform.GetChild(1);
                 lastRect.x = lastRect.x + CicleBox.x;
                 lastRect.y = lastRect.y + CicleBox.y;
                 if (lastRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
                 {
                     print("Over droppoint2");
-                    if (CanDropHere(transform1))
+                    if (CanDropHere(armorSlot))
                     {
-                        DropPoint = transform1;
+                        DropPoint = armorSlot;
                         DropPointRect = lastRect;
                     }
                 }
                 if (lastRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
                 {
-                    HPSelected = transform1;
+                    HPSelected = armorSlot;
                     DoPlacementData(HPSelected);
                     ArmorLoc = true;
                     MouseWithinBox = true;
-                    if ((bool) (ModuleBase) (UnityEngine.Object) transform1.GetComponentInChildren(typeof(ModuleBase))) AddItemToDrag(((ModuleBase) (UnityEngine.Object) transform1.GetComponentInChildren(typeof(ModuleBase))).gameObject);
+                    if ((bool) (ModuleBase) (UnityEngine.Object) armorSlot.GetComponentInChildren(typeof(ModuleBase))) AddItemToDrag(((ModuleBase) (UnityEngine.Object) armorSlot.GetComponentInChildren(typeof(ModuleBase))).gameObject);
                 }
                 else if (!MouseWithinBox) AddItemToDrag(null);
             }
@@ -334,25 +334,25 @@ public partial class InventoryAndMod2 : MonoBehaviour
                 lastRect = GUILayoutUtility.GetLastRect();
                 str = (SelectedShipStats.ArmorSlots.transform.GetChild(2)).name;
                 DrawOutline(lastRect, str.Substring(str.Length - 1), GUI.skin.GetStyle("ArmorSizeLabel"), Color.black);
-                transform1 = SelectedShipStats.ArmorSlots.transform.GetChild(2);
+                armorSlot = SelectedShipStats.ArmorSlots.transform.GetChild(2);
                 lastRect.x = lastRect.x + CicleBox.x;
                 lastRect.y = lastRect.y + CicleBox.y;
                 if (lastRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
                 {
                     print("Over droppoint3");
-                    if (CanDropHere(transform1))
+                    if (CanDropHere(armorSlot))
                     {
-                        DropPoint = transform1;
+                        DropPoint = armorSlot;
                         DropPointRect = lastRect;
                     }
                 }
                 if (lastRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
                 {
-                    HPSelected = transform1;
+                    HPSelected = armorSlot;
                     DoPlacementData(HPSelected);
                     ArmorLoc = true;
                     MouseWithinBox = true;
-                    if ((bool) (ModuleBase) (UnityEngine.Object) transform1.GetComponentInChildren(typeof(ModuleBase))) AddItemToDrag(((ModuleBase) (UnityEngine.Object) transform1.GetComponentInChildren(typeof(ModuleBase))).gameObject);
+                    if ((bool) (ModuleBase) (UnityEngine.Object) armorSlot.GetComponentInChildren(typeof(ModuleBase))) AddItemToDrag(((ModuleBase) (UnityEngine.Object) armorSlot.GetComponentInChildren(typeof(ModuleBase))).gameObject);
                 }
                 else if (!MouseWithinBox) AddItemToDrag(null);
             }
@@ -372,12 +372,12 @@ public partial class InventoryAndMod2 : MonoBehaviour
         if (!(bool)SelectedShip)
             return 0;
         // Only base hit points count here. Module structure is not part of the repair cost.
-        int num1 = SelectedShipStats.HitPoints - SelectedShipStats.MaxHitpoints;
-        int num2 = 0;
+        int missingStructure = SelectedShipStats.HitPoints - SelectedShipStats.MaxHitpoints;
+        int missingArmor = 0;
         for (int index = 0; SelectedShipStats.TotalArmor.Length > index; ++index)
             if (SelectedShipStats.TotalArmor[index] < SelectedShipStats.MaxArmor[index])
-                num2 += SelectedShipStats.TotalArmor[index] - SelectedShipStats.MaxArmor[index];
-        return num2 + num1;
+                missingArmor += SelectedShipStats.TotalArmor[index] - SelectedShipStats.MaxArmor[index];
+        return missingArmor + missingStructure;
     }
 
     /// <summary>
@@ -390,20 +390,20 @@ public partial class InventoryAndMod2 : MonoBehaviour
         PointPos = new Array();
         // Enumerating a Transform visits its direct children, so only the hardpoints directly
         // under ExteriorModules are listed.
-        foreach (Transform transform in SelectedShip.transform.Find("ExteriorModules"))
+        foreach (Transform slot in SelectedShip.transform.Find("ExteriorModules"))
         {
-            if ((bool) (ModuleBase) (UnityEngine.Object) transform.GetComponentInChildren(typeof(ModuleBase)))
+            if ((bool) (ModuleBase) (UnityEngine.Object) slot.GetComponentInChildren(typeof(ModuleBase)))
             {
-                if (((ModuleBase) (UnityEngine.Object) transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModuleTyp.RayTurret)
+                if (((ModuleBase) (UnityEngine.Object) slot.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModuleTyp.RayTurret)
                 {
                     // This assumes a RayTurret component sits under any module whose type is
                     // RayTurret. The same goes for GunTurret below.
-                    if (!((RayTurret) (UnityEngine.Object) transform.GetComponentInChildren(typeof(RayTurret))).PointDefence)
+                    if (!((RayTurret) (UnityEngine.Object) slot.GetComponentInChildren(typeof(RayTurret))).PointDefence)
                     {
                         GUILayout.BeginHorizontal();
-                        if (GUILayout.Button(GetImage(transform), "ModuleImg2"))
+                        if (GUILayout.Button(GetImage(slot), "ModuleImg2"))
                         {
-                            HPSelected = transform;
+                            HPSelected = slot;
                             DoPlacementData(HPSelected);
                             ArmorLoc = false;
                         }
@@ -415,36 +415,36 @@ public partial class InventoryAndMod2 : MonoBehaviour
                         if (last.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
                         {
                             print("Over droppoint");
-                            if (CanDropHere(transform))
+                            if (CanDropHere(slot))
                             {
-                                DropPoint = transform;
+                                DropPoint = slot;
                                 DropPointRect = last;
                             }
                         }
                         if (last.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
                         {
-                            HPSelected = transform;
+                            HPSelected = slot;
                             DoPlacementData(HPSelected);
                             ArmorLoc = false;
                             MouseWithinBox = true;
-                            if ((bool) (ModuleBase) (UnityEngine.Object) transform.GetComponentInChildren(typeof(ModuleBase)))
-                                AddItemToDrag(((ModuleBase) (UnityEngine.Object) transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
+                            if ((bool) (ModuleBase) (UnityEngine.Object) slot.GetComponentInChildren(typeof(ModuleBase)))
+                                AddItemToDrag(((ModuleBase) (UnityEngine.Object) slot.GetComponentInChildren(typeof(ModuleBase))).gameObject);
                         }
                         else if (!MouseWithinBox) AddItemToDrag(null);
-                        GUILayout.Label(GetHPName(transform), "ModuleNameLeft");
+                        GUILayout.Label(GetHPName(slot), "ModuleNameLeft");
                         GUILayout.EndHorizontal();
                         // RectPos and PointPos are filled in parallel. Entry k in each belongs to
                         // the same hardpoint, and the rect is the whole row, not the button.
                         RectPos.push(GUILayoutUtility.GetLastRect());
-                        PointPos.push(transform);
+                        PointPos.push(slot);
                     }
                 }
-                else if (((ModuleBase) (UnityEngine.Object) transform.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModuleTyp.GunTurret && !((GunTurret) (UnityEngine.Object) transform.GetComponentInChildren(typeof(GunTurret))).PointDefence)
+                else if (((ModuleBase) (UnityEngine.Object) slot.GetComponentInChildren(typeof(ModuleBase))).ModuleType == ModuleTyp.GunTurret && !((GunTurret) (UnityEngine.Object) slot.GetComponentInChildren(typeof(GunTurret))).PointDefence)
                 {
                     GUILayout.BeginHorizontal();
-                    if (GUILayout.Button(GetImage(transform), "ModuleImg2"))
+                    if (GUILayout.Button(GetImage(slot), "ModuleImg2"))
                     {
-                        HPSelected = transform;
+                        HPSelected = slot;
                         DoPlacementData(HPSelected);
                         ArmorLoc = false;
                     }
@@ -454,26 +454,26 @@ public partial class InventoryAndMod2 : MonoBehaviour
                     if (last.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && DragingObject)
                     {
                         print("Over droppoint");
-                        if (CanDropHere(transform))
+                        if (CanDropHere(slot))
                         {
-                            DropPoint = transform;
+                            DropPoint = slot;
                             DropPointRect = last;
                         }
                     }
                     if (last.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)) && !DragingObject)
                     {
-                        HPSelected = transform;
+                        HPSelected = slot;
                         DoPlacementData(HPSelected);
                         ArmorLoc = false;
                         MouseWithinBox = true;
-                        if ((bool) (ModuleBase) (UnityEngine.Object) transform.GetComponentInChildren(typeof(ModuleBase)))
-                            AddItemToDrag(((ModuleBase) (UnityEngine.Object) transform.GetComponentInChildren(typeof(ModuleBase))).gameObject);
+                        if ((bool) (ModuleBase) (UnityEngine.Object) slot.GetComponentInChildren(typeof(ModuleBase)))
+                            AddItemToDrag(((ModuleBase) (UnityEngine.Object) slot.GetComponentInChildren(typeof(ModuleBase))).gameObject);
                     }
                     else if (!MouseWithinBox) AddItemToDrag(null);
-                    GUILayout.Label(GetHPName(transform), "ModuleNameLeft");
+                    GUILayout.Label(GetHPName(slot), "ModuleNameLeft");
                     GUILayout.EndHorizontal();
                     RectPos.push(GUILayoutUtility.GetLastRect());
-                    PointPos.push(transform);
+                    PointPos.push(slot);
                 }
             }
         }
