@@ -924,7 +924,7 @@ public class ShipCargo : MonoBehaviour
     public virtual void DropAmmo(string Type, int amount)
     {
         GameObject loot = null;
-        var num = 0;
+        var offset = 0;
         Vector3 moveDirection = new Vector3();
         if (Type == "Torpedoes")
         {
@@ -949,8 +949,8 @@ public class ShipCargo : MonoBehaviour
             RuntimeServices.SetProperty(((MonoBehaviour)crate.GetComponent("Loot")), "TimerDesctruct", true);
             if (SpecificDropDirection == Vector3.zero)
             {
-                num = UnityEngine.Random.Range(-10, 10);
-                moveDirection = crate.rigidbody.transform.position - new Vector3(num, num, num);
+                offset = UnityEngine.Random.Range(-10, 10);
+                moveDirection = crate.rigidbody.transform.position - new Vector3(offset, offset, offset);
             }
             else
             {
@@ -983,8 +983,8 @@ public class ShipCargo : MonoBehaviour
             RuntimeServices.SetProperty(((MonoBehaviour)crate.GetComponent("Loot")), "TimerDesctruct", true);
             if (SpecificDropDirection == Vector3.zero)
             {
-                num = UnityEngine.Random.Range(-10, 10);
-                moveDirection = crate.rigidbody.transform.position - new Vector3(num, num, num);
+                offset = UnityEngine.Random.Range(-10, 10);
+                moveDirection = crate.rigidbody.transform.position - new Vector3(offset, offset, offset);
             }
             else
             {
@@ -1014,12 +1014,12 @@ public class ShipCargo : MonoBehaviour
 
             UnityRuntimeServices.Invoke(((MonoBehaviour)crate.GetComponent("Loot")), "ActivateColliders",
                 new object[] { 2f }, typeof(MonoBehaviour));
-            num = UnityEngine.Random.Range(-10, 10);
+            offset = UnityEngine.Random.Range(-10, 10);
             RuntimeServices.SetProperty(((MonoBehaviour)crate.GetComponent("Loot")), "TimerDesctruct", true);
             if (SpecificDropDirection == Vector3.zero)
             {
-                num = UnityEngine.Random.Range(-10, 10);
-                moveDirection = crate.rigidbody.transform.position - new Vector3(num, num, num);
+                offset = UnityEngine.Random.Range(-10, 10);
+                moveDirection = crate.rigidbody.transform.position - new Vector3(offset, offset, offset);
             }
             else
             {
@@ -1052,8 +1052,8 @@ public class ShipCargo : MonoBehaviour
             RuntimeServices.SetProperty(((MonoBehaviour)crate.GetComponent("Loot")), "TimerDesctruct", true);
             if (SpecificDropDirection == Vector3.zero)
             {
-                num = UnityEngine.Random.Range(-10, 10);
-                moveDirection = crate.rigidbody.transform.position - new Vector3(num, num, num);
+                offset = UnityEngine.Random.Range(-10, 10);
+                moveDirection = crate.rigidbody.transform.position - new Vector3(offset, offset, offset);
             }
             else
             {
