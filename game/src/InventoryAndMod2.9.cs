@@ -507,60 +507,60 @@ public partial class InventoryAndMod2 : MonoBehaviour
     public virtual void PlayInstallSound()
     {
         // The "Audio" child and its AudioSource are created on first use and reused afterwards.
-        Transform transform = gameObject.transform.Find("Audio");
-        if (!(bool) transform)
+        Transform audioChild = gameObject.transform.Find("Audio");
+        if (!(bool) audioChild)
         {
-            transform = new GameObject("Audio").transform;
-            transform.parent = gameObject.transform;
-            transform.localPosition = Vector3.zero;
-            transform.gameObject.AddComponent(typeof(AudioSource));
+            audioChild = new GameObject("Audio").transform;
+            audioChild.parent = gameObject.transform;
+            audioChild.localPosition = Vector3.zero;
+            audioChild.gameObject.AddComponent(typeof(AudioSource));
         }
-        AudioSource audioSource = transform.gameObject.audio;
+        AudioSource audioSource = audioChild.gameObject.audio;
         // Random.Range with int arguments excludes the upper bound, so every clip index is
         // reachable.
         object installSound = ModuleInstallSounds[Random.Range(0, ModuleInstallSounds.Length)];
         if (!(installSound is AudioClip)) installSound = RuntimeServices.Coerce(installSound, typeof(AudioClip));
         audioSource.clip = (AudioClip)installSound;
-        transform.gameObject.audio.loop = false;
-        transform.gameObject.audio.Play();
+        audioChild.gameObject.audio.loop = false;
+        audioChild.gameObject.audio.Play();
     }
 
     public virtual void PlayUnInstallSound()
     {
-        Transform transform = gameObject.transform.Find("Audio");
-        if (!(bool) transform)
+        Transform audioChild = gameObject.transform.Find("Audio");
+        if (!(bool) audioChild)
         {
-            transform = new GameObject("Audio").transform;
-            transform.parent = gameObject.transform;
-            transform.localPosition = Vector3.zero;
-            transform.gameObject.AddComponent(typeof(AudioSource));
+            audioChild = new GameObject("Audio").transform;
+            audioChild.parent = gameObject.transform;
+            audioChild.localPosition = Vector3.zero;
+            audioChild.gameObject.AddComponent(typeof(AudioSource));
         }
-        AudioSource audioSource = transform.gameObject.audio;
+        AudioSource audioSource = audioChild.gameObject.audio;
         object unInstallSound = ModuleUnInstallSounds[Random.Range(0, ModuleUnInstallSounds.Length)];
         if (!(unInstallSound is AudioClip)) unInstallSound = RuntimeServices.Coerce(unInstallSound, typeof(AudioClip));
         audioSource.clip = (AudioClip) unInstallSound;
-        transform.gameObject.audio.loop = false;
-        transform.gameObject.audio.Play();
+        audioChild.gameObject.audio.loop = false;
+        audioChild.gameObject.audio.Play();
     }
 
     public virtual void PlayErrorInstallSound()
     {
-        Transform transform = gameObject.transform.Find("Audio");
-        if (!(bool) transform)
+        Transform audioChild = gameObject.transform.Find("Audio");
+        if (!(bool) audioChild)
         {
-            transform = new GameObject("Audio").transform;
-            transform.parent = gameObject.transform;
-            transform.localPosition = Vector3.zero;
-            transform.gameObject.AddComponent(typeof(AudioSource));
+            audioChild = new GameObject("Audio").transform;
+            audioChild.parent = gameObject.transform;
+            audioChild.localPosition = Vector3.zero;
+            audioChild.gameObject.AddComponent(typeof(AudioSource));
         }
         // The error sound is skipped while any clip is still playing, so repeated refusals do not
         // restart it every frame.
-        if (transform.gameObject.audio.isPlaying) return;
-        AudioSource audioSource = transform.gameObject.audio;
+        if (audioChild.gameObject.audio.isPlaying) return;
+        AudioSource audioSource = audioChild.gameObject.audio;
         object errorSound = ModuleErrorSounds[Random.Range(0, ModuleErrorSounds.Length)];
         if (!(errorSound is AudioClip)) errorSound = RuntimeServices.Coerce(errorSound, typeof(AudioClip));
         audioSource.clip = (AudioClip) errorSound;
-        transform.gameObject.audio.Play();
+        audioChild.gameObject.audio.Play();
     }
 
     /// <summary>
