@@ -904,16 +904,16 @@ public class InventoryAndMod : MonoBehaviour
             // its place.
             if (HPS.childCount > 0)
             {
-                Transform current = null;
+                Transform oldModule = null;
                 foreach (Transform mod in HPS)
                 {
                     if ((ModuleBase)mod.GetComponent(typeof(ModuleBase)))
                     {
-                        current = mod;
+                        oldModule = mod;
                     }
                 }
-                if (current)
-                    RemoveModuleFromShip(current);
+                if (oldModule)
+                    RemoveModuleFromShip(oldModule);
             }
             module.position = HPS.position;
             module.parent = HPS;

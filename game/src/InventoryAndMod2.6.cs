@@ -10,7 +10,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		{
 			yield break;
 		}
-		Transform current = null;
+		Transform oldModule = null;
 		if (((ModuleBase)module.GetComponent(typeof(ModuleBase))).ModuleType == ModuleTyp.Bridge)
 		{
 			// Bridge and AI modules ignore the hardpoint passed in and always go to the ship's
@@ -33,15 +33,15 @@ public partial class InventoryAndMod2 : MonoBehaviour
 					Transform mod = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
 					if (mod.GetComponent(typeof(ModuleBase)))
 					{
-						current = mod;
+						oldModule = mod;
 						UnityRuntimeServices.Update(enumerator, mod);
 					}
 				}
 				// The old module is removed before the new one is parented, so the new one is
 				// never picked up by this scan.
-				if ((bool)current)
+				if ((bool)oldModule)
 				{
-					RemoveModuleFromShip(current);
+					RemoveModuleFromShip(oldModule);
 				}
 			}
 			module.position = HPS.position;
@@ -81,13 +81,13 @@ public partial class InventoryAndMod2 : MonoBehaviour
 						Transform mod = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
 						if (mod.GetComponent(typeof(ModuleBase)))
 						{
-							current = mod;
+							oldModule = mod;
 							UnityRuntimeServices.Update(enumerator, mod);
 						}
 					}
-					if ((bool)current)
+					if ((bool)oldModule)
 					{
-						RemoveModuleFromShip(current);
+						RemoveModuleFromShip(oldModule);
 					}
 				}
 				module.position = HPS.position;
