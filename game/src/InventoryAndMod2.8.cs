@@ -27,9 +27,9 @@ public partial class InventoryAndMod2 : MonoBehaviour
       this.DisplayModuleDataRect.y = Screen.height - this.DisplayModuleDataRect.height - 30f;
       GUILayout.BeginArea(this.DisplayModuleDataRect, string.Empty, "AreaBox");
       ModuleBase moduleBase1 = (ModuleBase) this.moduleShow.GetComponent(typeof (ModuleBase));
-      // flag records whether the shown module fits the selected hardpoint. It stays false when no
+      // fits records whether the shown module fits the selected hardpoint. It stays false when no
       // hardpoint is selected.
-      bool flag = false;
+      bool fits = false;
       if (HPSelected != null)
       {
         string name = this.HPSelected.name;
@@ -42,22 +42,22 @@ public partial class InventoryAndMod2 : MonoBehaviour
         if (moduleBase1.ModuleLocation == ModuleLoc.Armor && moduleBase1.ModuleLocation == ModuleLoc.Armor)
         {
           name = "Armor";
-          flag = this.HPSelectedSizeValue < (int) moduleBase1.Size ? false : true;
+          fits = this.HPSelectedSizeValue < (int) moduleBase1.Size ? false : true;
         }
         if (name.Contains("Bridge") && moduleBase1.ModuleType == ModuleTyp.Bridge)
-          flag = true;
+          fits = true;
         if (name.Contains("Ship AI") && moduleBase1.ModuleType == ModuleTyp.AI)
-          flag = true;
+          fits = true;
         // Interior slots need both enough size and an Interior module.
         if (name == "IntModPlace")
-          flag = this.HPSelectedSizeValue >= (int) moduleBase1.Size && moduleBase1.ModuleLocation == ModuleLoc.Interior ? true : false;
+          fits = this.HPSelectedSizeValue >= (int) moduleBase1.Size && moduleBase1.ModuleLocation == ModuleLoc.Interior ? true : false;
         // Exterior slots also need the hardpoint type to equal the module's FixedExternal value. A
-        // mismatch in any of the three tests leaves flag false.
+        // mismatch in any of the three tests leaves fits false.
         if (name == "ExtModPlace")
-          flag = this.HPSelectedSizeValue < (int) moduleBase1.Size || this.HPSelectedType != ((ModuleBase) this.moduleShow.GetComponent(typeof (ModuleBase))).FixedExternal || moduleBase1.ModuleLocation != ModuleLoc.Exterior ? false : true;
+          fits = this.HPSelectedSizeValue < (int) moduleBase1.Size || this.HPSelectedType != ((ModuleBase) this.moduleShow.GetComponent(typeof (ModuleBase))).FixedExternal || moduleBase1.ModuleLocation != ModuleLoc.Exterior ? false : true;
         // The module type is turned into text and compared with "Ceres", and the full hardpoint
         // name must also be "Ceres". The button is drawn only when every test passes.
-        if (flag && Boo.Lang.Runtime.RuntimeServices.op_Addition(moduleBase1.ModuleType, string.Empty) == "Ceres" && this.HPSelected.name == "Ceres" && GUILayout.Button("Install Ceres"))
+        if (fits && Boo.Lang.Runtime.RuntimeServices.op_Addition(moduleBase1.ModuleType, string.Empty) == "Ceres" && this.HPSelected.name == "Ceres" && GUILayout.Button("Install Ceres"))
         {
           // Placement runs as a coroutine. moduleShow is cleared right after, so the rest of this
           // pass sees null.
