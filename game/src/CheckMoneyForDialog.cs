@@ -27,12 +27,12 @@ public class CheckMoneyForDialog : UnityEngine.MonoBehaviour
 		{
 			// Money is read once here and the new value is written from this copy, so a change
 			// between the two lookups would be overwritten.
-			int num = ((FleetInventory)UnityEngine.GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money;
+			int money = ((FleetInventory)UnityEngine.GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money;
 			// Equality counts as affordable, so money can reach exactly zero but never go negative
 			// here.
-			if (num >= Amount)
+			if (money >= Amount)
 			{
-				((FleetInventory)UnityEngine.GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = num - Amount;
+				((FleetInventory)UnityEngine.GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = money - Amount;
 				((DialogTreeScript)Dialog.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(0, true);
 				((DialogTreeScript)Dialog.GetComponent(typeof(DialogTreeScript))).toggleDialogStringAvailable(1, false);
 				((DialogTreeScript)Dialog.GetComponent(typeof(DialogTreeScript))).SetDialogNumber(0);

@@ -27,14 +27,14 @@ public class DroppableMover : MonoBehaviour
 		// Velocity keeps growing downward while falling; a hit only zeroes gravity, so the stored
 		// velocity is kept for the next step.
 		velocity.y = velocity.y - gravity*Time.deltaTime;
-		var vector = velocity*Time.deltaTime;
-		float magnitude = vector.magnitude;
+		var step = velocity*Time.deltaTime;
+		float magnitude = step.magnitude;
 		// The ray starts at the stored position, not the drawn one, which sits 0.75 above it.
-		if (Physics.Raycast(position, vector, magnitude, collisionMask)) gravity = 0;
+		if (Physics.Raycast(position, step, magnitude, collisionMask)) gravity = 0;
 		else
 		{
 			gravity = 10f;
-			position = position + vector;
+			position = position + step;
 			transform.position = new Vector3(position.x, position.y + 0.75f, position.z);
 		}
 	}

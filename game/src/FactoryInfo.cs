@@ -277,8 +277,8 @@ public class FactoryInfo : MonoBehaviour
                             string ss = searchfor + ":";
                             // If the key is missing, IndexOf returns -1, so the text starts at
                             // ss.Length - 1 rather than at the key.
-                            int num = info.IndexOf(ss) + ss.Length;
-                            Description = info.Substring(num);
+                            int descriptionStart = info.IndexOf(ss) + ss.Length;
+                            Description = info.Substring(descriptionStart);
                             Description = Description.Substring(0, Description.IndexOf("#"));
                             Description = Description.Trim();
                             Description = Description.Replace("\t", string.Empty);

@@ -66,8 +66,8 @@ public class MiningLootCargo : UnityEngine.MonoBehaviour
 		}
 		
 		System.String MessageName = "Mining.txt*****";
-		System.String text = ((UnityEngine.TextAsset) UnityEngine.Resources.Load("TextFiles/" + lang, typeof(UnityEngine.TextAsset))).text;
-		lang = text.Substring(text.IndexOf(MessageName));
+		System.String fileText = ((UnityEngine.TextAsset) UnityEngine.Resources.Load("TextFiles/" + lang, typeof(UnityEngine.TextAsset))).text;
+		lang = fileText.Substring(fileText.IndexOf(MessageName));
 		lang = lang.Substring(0, lang.IndexOf("***********************"));
 		IntroText = lang.Substring(lang.IndexOf("#", 1) + 2);
 		IntroText = IntroText.Substring(0, IntroText.IndexOf("*", 1));
@@ -84,9 +84,9 @@ public class MiningLootCargo : UnityEngine.MonoBehaviour
 		this.Language = val;
 		// Label rows 721 and 583 must exist in every label file; a shorter file throws
 		// IndexOutOfRange.
-		System.String[] array = ts.Split(new System.Char[]{ "\n"[0] });
-		this.TutorialText = array[721];
-		this.CargoBay_ = array[583];
+		System.String[] labelLines = ts.Split(new System.Char[]{ "\n"[0] });
+		this.TutorialText = labelLines[721];
+		this.CargoBay_ = labelLines[583];
 	}
 	
 	public virtual void  Start()
