@@ -500,78 +500,78 @@ public partial class InventoryAndMod2 : MonoBehaviour
 		// page position: 0 structure/armor, 1 bridge, 2 propulsion, 3 power, 4 external, 5
 		// internal, 6 drones, 7 sensors, 8 cargo, 9 player inventory. Reordering the text resource
 		// shifts every page.
-		int num = 0;
+		int page = 0;
 		if (ShowStructArmor)
 		{
-			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[page], "InfoTitle", new GUILayoutOption[0]);
 			GUILayout.Space(5);
-			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseBody[page], "InfoContent", new GUILayoutOption[0]);
 		}
-		num++;
+		page++;
 		if (ShowBridge)
 		{
-			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[page], "InfoTitle", new GUILayoutOption[0]);
 			GUILayout.Space(5);
-			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseBody[page], "InfoContent", new GUILayoutOption[0]);
 		}
-		num++;
+		page++;
 		if (ShowPropulsion)
 		{
-			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[page], "InfoTitle", new GUILayoutOption[0]);
 			GUILayout.Space(5);
-			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseBody[page], "InfoContent", new GUILayoutOption[0]);
 		}
-		num++;
+		page++;
 		if (ShowPower)
 		{
-			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[page], "InfoTitle", new GUILayoutOption[0]);
 			GUILayout.Space(5);
-			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseBody[page], "InfoContent", new GUILayoutOption[0]);
 		}
-		num++;
+		page++;
 		if (ShowExternal)
 		{
-			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[page], "InfoTitle", new GUILayoutOption[0]);
 			GUILayout.Space(5);
-			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseBody[page], "InfoContent", new GUILayoutOption[0]);
 			// Setting this flag here also makes page 9 show under the external page on the same
 			// pass.
 			ShowAllPlayerInventory = true;
 		}
-		num++;
+		page++;
 		if (ShowInternal)
 		{
-			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[page], "InfoTitle", new GUILayoutOption[0]);
 			GUILayout.Space(5);
-			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseBody[page], "InfoContent", new GUILayoutOption[0]);
 		}
-		num++;
+		page++;
 		if (ShowDrones)
 		{
-			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[page], "InfoTitle", new GUILayoutOption[0]);
 			GUILayout.Space(5);
-			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseBody[page], "InfoContent", new GUILayoutOption[0]);
 		}
-		num++;
+		page++;
 		if (ShowSensors)
 		{
-			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[page], "InfoTitle", new GUILayoutOption[0]);
 			GUILayout.Space(5);
-			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseBody[page], "InfoContent", new GUILayoutOption[0]);
 		}
-		num++;
+		page++;
 		if (ShowCargo)
 		{
-			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[page], "InfoTitle", new GUILayoutOption[0]);
 			GUILayout.Space(5);
-			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseBody[page], "InfoContent", new GUILayoutOption[0]);
 		}
-		num++;
+		page++;
 		if (ShowAllPlayerInventory)
 		{
-			GUILayout.Label(DataBaseHeader[num], "InfoTitle", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseHeader[page], "InfoTitle", new GUILayoutOption[0]);
 			GUILayout.Space(5);
-			GUILayout.Label(DataBaseBody[num], "InfoContent", new GUILayoutOption[0]);
+			GUILayout.Label(DataBaseBody[page], "InfoContent", new GUILayoutOption[0]);
 		}
 		GUILayout.FlexibleSpace();
 		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
