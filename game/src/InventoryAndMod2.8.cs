@@ -14,7 +14,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
     public virtual void DisplayModuleData()
     {
       // Nothing is drawn unless the shown object carries a ModuleBase, because every later line
-      // reads moduleBase1.
+      // reads moduleBase.
       if (moduleShow == null || this.moduleShow.GetComponent(typeof (ModuleBase)) == null)
         return;
       // Ship AI modules list a row per skill further down, so they get the taller panel.
@@ -26,7 +26,7 @@ public partial class InventoryAndMod2 : MonoBehaviour
       // 1080-pixel screen a 300-high panel starts at y = 750.
       this.DisplayModuleDataRect.y = Screen.height - this.DisplayModuleDataRect.height - 30f;
       GUILayout.BeginArea(this.DisplayModuleDataRect, string.Empty, "AreaBox");
-      ModuleBase moduleBase1 = (ModuleBase) this.moduleShow.GetComponent(typeof (ModuleBase));
+      ModuleBase moduleBase = (ModuleBase) this.moduleShow.GetComponent(typeof (ModuleBase));
       // fits records whether the shown module fits the selected hardpoint. It stays false when no
       // hardpoint is selected.
       bool fits = false;
@@ -39,25 +39,25 @@ public partial class InventoryAndMod2 : MonoBehaviour
         // For armour modules the hardpoint name is replaced by "Armor", so none of the name tests
         // below can match. Only size then decides: the hardpoint size must be at least the module
         // size.
-        if (moduleBase1.ModuleLocation == ModuleLoc.Armor && moduleBase1.ModuleLocation == ModuleLoc.Armor)
+        if (moduleBase.ModuleLocation == ModuleLoc.Armor && moduleBase.ModuleLocation == ModuleLoc.Armor)
         {
           name = "Armor";
-          fits = this.HPSelectedSizeValue < (int) moduleBase1.Size ? false : true;
+          fits = this.HPSelectedSizeValue < (int) moduleBase.Size ? false : true;
         }
-        if (name.Contains("Bridge") && moduleBase1.ModuleType == ModuleTyp.Bridge)
+        if (name.Contains("Bridge") && moduleBase.ModuleType == ModuleTyp.Bridge)
           fits = true;
-        if (name.Contains("Ship AI") && moduleBase1.ModuleType == ModuleTyp.AI)
+        if (name.Contains("Ship AI") && moduleBase.ModuleType == ModuleTyp.AI)
           fits = true;
         // Interior slots need both enough size and an Interior module.
         if (name == "IntModPlace")
-          fits = this.HPSelectedSizeValue >= (int) moduleBase1.Size && moduleBase1.ModuleLocation == ModuleLoc.Interior ? true : false;
+          fits = this.HPSelectedSizeValue >= (int) moduleBase.Size && moduleBase.ModuleLocation == ModuleLoc.Interior ? true : false;
         // Exterior slots also need the hardpoint type to equal the module's FixedExternal value. A
         // mismatch in any of the three tests leaves fits false.
         if (name == "ExtModPlace")
-          fits = this.HPSelectedSizeValue < (int) moduleBase1.Size || this.HPSelectedType != ((ModuleBase) this.moduleShow.GetComponent(typeof (ModuleBase))).FixedExternal || moduleBase1.ModuleLocation != ModuleLoc.Exterior ? false : true;
+          fits = this.HPSelectedSizeValue < (int) moduleBase.Size || this.HPSelectedType != ((ModuleBase) this.moduleShow.GetComponent(typeof (ModuleBase))).FixedExternal || moduleBase.ModuleLocation != ModuleLoc.Exterior ? false : true;
         // The module type is turned into text and compared with "Ceres", and the full hardpoint
         // name must also be "Ceres". The button is drawn only when every test passes.
-        if (fits && Boo.Lang.Runtime.RuntimeServices.op_Addition(moduleBase1.ModuleType, string.Empty) == "Ceres" && this.HPSelected.name == "Ceres" && GUILayout.Button("Install Ceres"))
+        if (fits && Boo.Lang.Runtime.RuntimeServices.op_Addition(moduleBase.ModuleType, string.Empty) == "Ceres" && this.HPSelected.name == "Ceres" && GUILayout.Button("Install Ceres"))
         {
           // Placement runs as a coroutine. moduleShow is cleared right after, so the rest of this
           // pass sees null.
@@ -77,8 +77,8 @@ public partial class InventoryAndMod2 : MonoBehaviour
       }
       else
       {
-        GUILayout.Label(moduleBase1.ModuleName, "Label3");
-        if (moduleBase1.ModuleType != ModuleTyp.GunTurret && moduleBase1.ModuleType != ModuleTyp.RayTurret)
+        GUILayout.Label(moduleBase.ModuleName, "Label3");
+        if (moduleBase.ModuleType != ModuleTyp.GunTurret && moduleBase.ModuleType != ModuleTyp.RayTurret)
         {
           GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Type_, ": "), (object) ((ModuleBase) this.moduleShow.GetComponent(typeof (ModuleBase))).TypeString), "Label3");
         }
@@ -86,9 +86,9 @@ public partial class InventoryAndMod2 : MonoBehaviour
         {
           // For turrets, the label suffix says either Turret or Fixed, depending on FixedExternal.
           string message = this.Turret_;
-          if (((ModuleBase) moduleBase1.GetComponent(typeof (ModuleBase))).FixedExternal)
+          if (((ModuleBase) moduleBase.GetComponent(typeof (ModuleBase))).FixedExternal)
             message = this.Fixed_;
-          if (moduleBase1.GetComponent(typeof(RayTurret)) != null)
+          if (moduleBase.GetComponent(typeof(RayTurret)) != null)
             GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.TypeLaser_, (object) " - "), (object) message), "Label3");
           if (this.moduleShow.GetComponent(typeof(GunTurret)) != null)
           {
@@ -101,8 +101,8 @@ public partial class InventoryAndMod2 : MonoBehaviour
               GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.TypeTorpedo_, (object) " - "), (object) message), "Label3");
           }
         }
-        GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Location_, (object) ": "), moduleBase1.ModuleLocation), "Label3");
-        GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Size_, (object) ": "), (object) moduleBase1.SizeString), "Label3");
+        GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Location_, (object) ": "), moduleBase.ModuleLocation), "Label3");
+        GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Size_, (object) ": "), (object) moduleBase.SizeString), "Label3");
         if (this.moduleShow.GetComponent(typeof(Armor)) != null)
         {
           int index = 0;
@@ -134,16 +134,16 @@ public partial class InventoryAndMod2 : MonoBehaviour
           GUILayout.BeginHorizontal();
           // Modules without an Armor component show structure and armour, each with a paid repair
           // button.
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Structure_, (object) ": "), moduleBase1.Structure), (object) "/"), moduleBase1.MaxStructure), "Label3");
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Structure_, (object) ": "), moduleBase.Structure), (object) "/"), moduleBase.MaxStructure), "Label3");
           // The repair button appears only while Structure is below MaxStructure. Each click costs
           // 10 money and calls ChangeStructure(10).
-          if (moduleBase1.Structure < (double) moduleBase1.MaxStructure && GUILayout.Button(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Repair_, " 10"), "Button1"))
+          if (moduleBase.Structure < (double) moduleBase.MaxStructure && GUILayout.Button(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Repair_, " 10"), "Button1"))
           {
             // With less than 10 money, nothing is repaired or charged. A failure sound plays
             // instead.
             if (((FleetInventory) UnityEngine.GameObject.Find("PlayerFleet").GetComponent(typeof (FleetInventory))).Money >= 10)
             {
-              moduleBase1.ChangeStructure(10);
+              moduleBase.ChangeStructure(10);
               ((FleetInventory) UnityEngine.GameObject.Find("PlayerFleet").GetComponent(typeof (FleetInventory))).Money = ((FleetInventory) UnityEngine.GameObject.Find("PlayerFleet").GetComponent(typeof (FleetInventory))).Money - 10;
               this.transform.SendMessage("ChangeMoney", 10, SendMessageOptions.DontRequireReceiver);
             }
@@ -152,14 +152,14 @@ public partial class InventoryAndMod2 : MonoBehaviour
           }
           GUILayout.EndHorizontal();
           GUILayout.BeginHorizontal();
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Armor_, (object) ": "), moduleBase1.Armor), (object) "/"), moduleBase1.MaxArmor), "Label3");
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Armor_, (object) ": "), moduleBase.Armor), (object) "/"), moduleBase.MaxArmor), "Label3");
           // This is the same 10-for-10 rule as the structure repair, applied to armour through
           // ChangeArmor.
-          if (moduleBase1.Armor < (double) moduleBase1.MaxArmor && GUILayout.Button(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Repair_, " 10"), "Button1"))
+          if (moduleBase.Armor < (double) moduleBase.MaxArmor && GUILayout.Button(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Repair_, " 10"), "Button1"))
           {
             if (((FleetInventory) UnityEngine.GameObject.Find("PlayerFleet").GetComponent(typeof (FleetInventory))).Money >= 10)
             {
-              moduleBase1.ChangeArmor(10);
+              moduleBase.ChangeArmor(10);
               ((FleetInventory) UnityEngine.GameObject.Find("PlayerFleet").GetComponent(typeof (FleetInventory))).Money = ((FleetInventory) UnityEngine.GameObject.Find("PlayerFleet").GetComponent(typeof (FleetInventory))).Money - 10;
               this.transform.SendMessage("ChangeMoney", 10, SendMessageOptions.DontRequireReceiver);
             }
@@ -169,23 +169,23 @@ public partial class InventoryAndMod2 : MonoBehaviour
           GUILayout.EndHorizontal();
         }
         // Zero energy use is hidden. A negative value is shown as its magnitude, so -5 reads as 5.
-        if (moduleBase1.EnergyPerInterval != 0)
+        if (moduleBase.EnergyPerInterval != 0)
         {
-          if (moduleBase1.EnergyPerInterval < 0)
-            GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Energy_, (object) ": "), moduleBase1.EnergyPerInterval * -1), "Label3");
+          if (moduleBase.EnergyPerInterval < 0)
+            GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Energy_, (object) ": "), moduleBase.EnergyPerInterval * -1), "Label3");
           else
-            GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Energy_, (object) ": "), moduleBase1.EnergyPerInterval), "Label3");
+            GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Energy_, (object) ": "), moduleBase.EnergyPerInterval), "Label3");
         }
         // EnergyPlant and its Capacator property are looked up by name at runtime, so renaming
         // either member makes this lookup fail.
-        if (moduleBase1.GetComponent("EnergyPlant") != null)
+        if (moduleBase.GetComponent("EnergyPlant") != null)
           UnityRuntimeServices.Invoke(typeof (GUILayout), "Label", new object[2]
           {
-            Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Capacitors_, (object) ": "), UnityRuntimeServices.GetProperty( moduleBase1.GetComponent("EnergyPlant"), "Capacator")),
+            Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Capacitors_, (object) ": "), UnityRuntimeServices.GetProperty( moduleBase.GetComponent("EnergyPlant"), "Capacator")),
             "Label3"
           }, typeof (MonoBehaviour));
-        if (moduleBase1.PowerUpTime != 0)
-          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Poweruptime_, (object) ": "), moduleBase1.PowerUpTime), "Label3");
+        if (moduleBase.PowerUpTime != 0)
+          GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.Poweruptime_, (object) ": "), moduleBase.PowerUpTime), "Label3");
         if (this.moduleShow.GetComponent(typeof(Cargo)) != null)
           GUILayout.Label(Boo.Lang.Runtime.RuntimeServices.op_Addition(Boo.Lang.Runtime.RuntimeServices.op_Addition(this.CargoSpace_, (object) ": "), ((Cargo)moduleShow.GetComponent(typeof(Cargo))).CargoSpace), "Label3");
         if (this.moduleShow.GetComponent(typeof(ModuleRadar)) != null)
