@@ -36,8 +36,7 @@ public class CeresCombatMK2 : MonoBehaviour
         yield return new WaitForSeconds(2);
         // A destroyed Unity object tests false, so every such check skips the work once the ship
         // is gone.
-        bool flag = BigHydraShip;
-        if (flag)
+        if (BigHydraShip)
         {
             // The flagship holds fire at first and is added to every player ship's ignore list
             // below. Both are undone when the reinforcement call fires in
@@ -53,16 +52,15 @@ public class CeresCombatMK2 : MonoBehaviour
         StartCoroutine_Auto(ChangeRomulusDialogOptionsWhenCombatIsover());
         // The second wait gives PlayerUnitsList time to fill before the ignore entries are added.
         yield return new WaitForSeconds(2);
-        bool flag2 = BigHydraShip;
-        if (flag2)
+        if (BigHydraShip)
         {
             System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
             while (enumerator.MoveNext())
             {
-                object obj = enumerator.Current;
-                if (!(obj is GameObject))
-                    obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-                GameObject ship = (GameObject)obj;
+                object unit = enumerator.Current;
+                if (!(unit is GameObject))
+                    unit = RuntimeServices.Coerce(unit, typeof(GameObject));
+                GameObject ship = (GameObject)unit;
                 ((SpaceShip)ship.GetComponent(typeof(SpaceShip))).AddToIgnoreTargets(BigHydraShip);
                 UnityRuntimeServices.Update(enumerator, ship);
             }
@@ -72,25 +70,23 @@ public class CeresCombatMK2 : MonoBehaviour
     //=========================================
     public virtual void Doohickey()
     {
-        bool flag = DoTrigger;//Start Encounter
-        if (flag)
+        if (DoTrigger)//Start Encounter
         {
             StartCoroutine_Auto(Trigger());
             DoTrigger = false;
         }
-        bool flag2 = TriggerExtraFleets;
-        if (flag2)
+        if (TriggerExtraFleets)
         {
             StartCoroutine_Auto(CheckIfRomulusCruiserIsSeen());
             TriggerExtraFleets = false;
         }
-        bool flag3 = !BigHydraShip;
-        if (!flag3)
+        bool hydraShipGone = !BigHydraShip;
+        if (!hydraShipGone)
         {
-            bool flag4 =
+            bool ceresSighted =
                 CeresShip &&
                 ((CombatLayerChanger)CeresShip.GetComponent(typeof(CombatLayerChanger))).Seen;
-            if (flag4)
+            if (ceresSighted)
             {
                 // Trigger may already have run through DoTrigger; it then returns without
                 // activating the Ceres group again.
@@ -118,25 +114,24 @@ public class CeresCombatMK2 : MonoBehaviour
     //=========================================
     public virtual void StartCombat()
     {
-        int n = 0;
+        int playerIndex = 0;
         int length = UnitManager.GetInstance().PlayerUnitsList.length;
         GameObject ship = null;
-        int num = 0;
+        int i = 0;
         GameObject[] shipsAtCeres = HydraShipsAtCeres;
         // Targets go round-robin over the player units: 3 player units and 5 ships give units
         // 0,1,2,0,1. If PlayerUnitsList is empty, the lookup at index 0 fails.
-        for (int length2 = shipsAtCeres.Length; num < length2; num++)
+        for (int length2 = shipsAtCeres.Length; i < length2; i++)
         {
             // This activates ships that InvokeHydraFleetAtCeres has not reached yet, so those
             // ships can engage before they are damaged and detached.
-            shipsAtCeres[num].SetActiveRecursively(true);
-            ship = (GameObject)UnitManager.GetInstance().PlayerUnitsList[n];
-            shipsAtCeres[num].SendMessage("AttackAndTrackSelectedUnit", ship);
-            n++;
-            bool flag = Convert.ToBoolean(n == length);
-            if (flag)
+            shipsAtCeres[i].SetActiveRecursively(true);
+            ship = (GameObject)UnitManager.GetInstance().PlayerUnitsList[playerIndex];
+            shipsAtCeres[i].SendMessage("AttackAndTrackSelectedUnit", ship);
+            playerIndex++;
+            if (Convert.ToBoolean(playerIndex == length))
             {
-                n = 0;
+                playerIndex = 0;
             }
         }
         InvokeRepeating("CheckForHydraShipsAtCeres", 0, 4);
@@ -149,12 +144,11 @@ public class CeresCombatMK2 : MonoBehaviour
         // The count restarts at the full length on every poll and drops by one for each destroyed
         // entry.
         HydraCount = HydraShipsAtCeres.Length;
-        int num = 0;
+        int i = 0;
         GameObject[] shipsAtCeres = HydraShipsAtCeres;
-        for (int length = shipsAtCeres.Length; num < length; num++)
+        for (int length = shipsAtCeres.Length; i < length; i++)
         {
-            bool flag = !shipsAtCeres[num];
-            if (flag)
+            if (!shipsAtCeres[i])
             {
                 HydraCount--;
             }
@@ -162,8 +156,7 @@ public class CeresCombatMK2 : MonoBehaviour
             // through the count; that is when the count is already low enough or the big Hydra
             // ship has lost any armor. Example: with 14 ships and a threshold of 2, it takes 12
             // missing ships before the count alone triggers it.
-            bool flag2 = HydraCount <= HydraCountTriggerReinforcements || (BigHydraShip && CheckIfBigHydraTakesDamage());//invoke fleet
-            if (flag2)
+            if (HydraCount <= HydraCountTriggerReinforcements || (BigHydraShip && CheckIfBigHydraTakesDamage()))//invoke fleet
             {
                 print("InvokingFleet");
                 StartCoroutine_Auto(InvokeHydraFleet());
@@ -177,17 +170,16 @@ public class CeresCombatMK2 : MonoBehaviour
                 }
                 BigHydraPoweringupDialog.SendMessage("Trigger", null, SendMessageOptions.DontRequireReceiver);
                 StartCoroutine_Auto(ActivateTerranFleetDelay());
-                bool flag3 = BigHydraShip;
-                if (flag3)
+                if (BigHydraShip)
                 {
                     System.Collections.IEnumerator enumerator =
                         UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
                     while (enumerator.MoveNext())
                     {
-                        object obj = enumerator.Current;
-                        if (!(obj is GameObject))
-                            obj = RuntimeServices.Coerce(obj, typeof(GameObject));
-                        GameObject ship = (GameObject)obj;
+                        object unit = enumerator.Current;
+                        if (!(unit is GameObject))
+                            unit = RuntimeServices.Coerce(unit, typeof(GameObject));
+                        GameObject ship = (GameObject)unit;
                         StartCoroutine_Auto(
                             ((SpaceShip)ship.GetComponent(typeof(SpaceShip))).RemoveFromIgnoreTarget(BigHydraShip));
                         UnityRuntimeServices.Update(enumerator, ship);
@@ -213,8 +205,7 @@ public class CeresCombatMK2 : MonoBehaviour
         }
 
         yield return new WaitForSeconds(5);
-        bool flag = CeresShip;
-        if (flag)
+        if (CeresShip)
         {
             CeresShip.BroadcastMessage("TriggerExplosion", SendMessageOptions.DontRequireReceiver);
         }
@@ -224,25 +215,21 @@ public class CeresCombatMK2 : MonoBehaviour
     public virtual bool CheckIfBigHydraTakesDamage()
     {
         ShipStats shipStats = (ShipStats)BigHydraShip.GetComponent(typeof(ShipStats));
-        int num = 0;
-        bool result;
+        int armorLocation = 0;
         // The six armor locations 0 to 5 match the six DamageArmor slots used when the fleets
         // arrive. Any location below its maximum counts as damage.
-        while (num < 6)
+        while (armorLocation < 6)
         {
-            int hitLoc = num;
-            bool flag =
-                Convert.ToBoolean(shipStats.GetArmorpoints(num) < shipStats.GetMaxArmorpoints(hitLoc));
-            if (flag)
+            bool armorDamaged =
+                Convert.ToBoolean(shipStats.GetArmorpoints(armorLocation) < shipStats.GetMaxArmorpoints(armorLocation));
+            if (armorDamaged)
             {
                 print("Big Hydra Took damage");
-                result = true;
-                return result;
+                return true;
             }
-            num++;
+            armorLocation++;
         }
-        result = false;
-        return result;
+        return false;
     }
     
     //=========================================
@@ -250,12 +237,10 @@ public class CeresCombatMK2 : MonoBehaviour
     {
         while (true)
         {
-            bool flag0 = ((CombatLayerChanger)TheRealRomulus.GetComponent(typeof(CombatLayerChanger))).Seen;
-            if (flag0)
+            if (((CombatLayerChanger)TheRealRomulus.GetComponent(typeof(CombatLayerChanger))).Seen)
             {
                 print("Romulus Seen");
-                bool flag = RomulusDialogTrigger;
-                if (flag)
+                if (RomulusDialogTrigger)
                 {
                     // This only cancels an Invoke with that name. It does not stop this coroutine,
                     // and yield break ends it.
@@ -280,22 +265,19 @@ public class CeresCombatMK2 : MonoBehaviour
     public virtual void CheckForHydraAfterCeres()
     {
         HydraCount = HydraShipsAtCeres.Length;
-        int num = 0;
+        int i = 0;
         GameObject[] shipsAtCeres = HydraShipsAtCeres;
-        for (int length = shipsAtCeres.Length; num < length; num++)
+        for (int length = shipsAtCeres.Length; i < length; i++)
         {
-            bool flag0 = !shipsAtCeres[num];
-            if (flag0)
+            if (!shipsAtCeres[i])
             {
                 HydraCount--;
             }
             // Completion needs every Ceres ship destroyed and the big Hydra ship gone. The extra
             // fleet is not counted here.
-            bool flag = HydraCount <= 0 && !BigHydraShip;
-            if (flag)
+            if (HydraCount <= 0 && !BigHydraShip)
             {
-                bool flag2 = Mission;
-                if (flag2)
+                if (Mission)
                 {
                     ((EncounterMap)Mission.GetComponent(typeof(EncounterMap))).TriggerEncounterCompletion();
                 }
@@ -360,14 +342,13 @@ public class CeresCombatMK2 : MonoBehaviour
     //=========================================
     public virtual void HydraShipsFollowCruiser()
     {
-        int num = 0;
+        int i = 0;
         GameObject[] hydraExtraFleet = HydraExtraFleet;
-        for (int length = hydraExtraFleet.Length; num < length; num++)
+        for (int length = hydraExtraFleet.Length; i < length; i++)
         {
-            bool flag = hydraExtraFleet[num] != BigHydraShip;
-            if (flag)
+            if (hydraExtraFleet[i] != BigHydraShip)
             {
-                hydraExtraFleet[num].SendMessage("SetTargetDirectionObj", BigHydraShip);
+                hydraExtraFleet[i].SendMessage("SetTargetDirectionObj", BigHydraShip);
             }
         }
     }
@@ -375,19 +356,18 @@ public class CeresCombatMK2 : MonoBehaviour
     //=========================================
     public virtual void SendHydraToAttackTA()
     {
-        int num2 = TerranFleet.Length;
-        int num3 = 0;
+        int terranCount = TerranFleet.Length;
+        int i = 0;
         GameObject[] hydraExtraFleet = HydraExtraFleet;
-        for (int length = hydraExtraFleet.Length; num3 < length; num3++)
+        for (int length = hydraExtraFleet.Length; i < length; i++)
         {
             // The Hydra ship's target comes from TerranFleet with an exclusive upper bound, so any
             // index from 0 to length-1 can be picked, including destroyed ships. An empty
             // TerranFleet makes the index access throw.
-            bool flag = hydraExtraFleet[num3] && hydraExtraFleet[num3] != BigHydraShip;
-            if (flag)
+            if (hydraExtraFleet[i] && hydraExtraFleet[i] != BigHydraShip)
             {
-                hydraExtraFleet[num3].SendMessage("AttackAndTrackSelectedUnit",
-                    TerranFleet[UnityEngine.Random.Range(0, num2)]);
+                hydraExtraFleet[i].SendMessage("AttackAndTrackSelectedUnit",
+                    TerranFleet[UnityEngine.Random.Range(0, terranCount)]);
             }
         }
     }
@@ -402,10 +382,10 @@ public class CeresCombatMK2 : MonoBehaviour
         System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(HydraFleetAtCeres);
         while (enumerator.MoveNext())
         {
-            object current2 = enumerator.Current;
-            if (!(current2 is Transform))
-                current2 = RuntimeServices.Coerce(current2, typeof(Transform));
-            Transform ship = (Transform)current2;
+            object child = enumerator.Current;
+            if (!(child is Transform))
+                child = RuntimeServices.Coerce(child, typeof(Transform));
+            Transform ship = (Transform)child;
             HydraShipsAtCeres[idx] = ship.gameObject;
             UnityRuntimeServices.Update(enumerator, ship);
             // The ship starts inactive so it stays hidden until the encounter activates it.
@@ -419,10 +399,10 @@ public class CeresCombatMK2 : MonoBehaviour
         System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(HydraExtrafleetTrans);
         while (enumerator2.MoveNext())
         {
-            object current3 = enumerator2.Current;
-            if (!(current3 is Transform))
-                current3 = RuntimeServices.Coerce(current3, typeof(Transform));
-            Transform ship2 = (Transform)current3;
+            object child = enumerator2.Current;
+            if (!(child is Transform))
+                child = RuntimeServices.Coerce(child, typeof(Transform));
+            Transform ship2 = (Transform)child;
             HydraExtraFleet[idx] = ship2.gameObject;
             UnityRuntimeServices.Update(enumerator2, ship2);
             ship2.gameObject.SetActive(false);
@@ -435,10 +415,10 @@ public class CeresCombatMK2 : MonoBehaviour
         System.Collections.IEnumerator enumerator3 = UnityRuntimeServices.GetEnumerator(TerranfleetTrans);
         while (enumerator3.MoveNext())
         {
-            object current4 = enumerator3.Current;
-            if (!(current4 is Transform))
-                current4 = RuntimeServices.Coerce(current4, typeof(Transform));
-            Transform ship3 = (Transform)current4;
+            object child = enumerator3.Current;
+            if (!(child is Transform))
+                child = RuntimeServices.Coerce(child, typeof(Transform));
+            Transform ship3 = (Transform)child;
             TerranFleet[idx] = ship3.gameObject;
             UnityRuntimeServices.Update(enumerator3, ship3);
             ship3.gameObject.SetActive(false);
@@ -450,24 +430,24 @@ public class CeresCombatMK2 : MonoBehaviour
     //=========================================
     public virtual System.Collections.IEnumerator InvokeHydraFleetAtCeres()
     {
-        int num = 0;
+        int shipIndex = 0;
         GameObject[] shipsAtCeres = HydraShipsAtCeres;
         int length = shipsAtCeres.Length;
-        while (num < length)
+        while (shipIndex < length)
         {
-            shipsAtCeres[num].SetActive(true);
+            shipsAtCeres[shipIndex].SetActive(true);
             // The 0.1 s wait lets the activated object initialise before Start is broadcast
             // manually and damage is applied.
             yield return new WaitForSeconds((float)0.10);
-            shipsAtCeres[num].BroadcastMessage("Start");
+            shipsAtCeres[shipIndex].BroadcastMessage("Start");
             // Detaching from the fleet parent keeps later changes to the parent from affecting the
             // ship.
-            shipsAtCeres[num].transform.parent = null;
+            shipsAtCeres[shipIndex].transform.parent = null;
             // Each of the six armor slots takes random damage. Range(int,int) excludes the
             // maximum, so 50 to 99 here.
             for (int i = 0; i < 6; i++)
             {
-                ((Armor)shipsAtCeres[num].transform.Find("ArmorSlots")
+                ((Armor)shipsAtCeres[shipIndex].transform.Find("ArmorSlots")
                     .GetComponentInChildren(typeof(Armor))).DamageArmor(UnityEngine.Random.Range(50, 100), i,
                     0);
             }
@@ -475,12 +455,12 @@ public class CeresCombatMK2 : MonoBehaviour
             // The hit point and module damage lands 2 s after the armor damage, so each ship takes
             // about 2.1 s and the group comes in one ship at a time.
             yield return new WaitForSeconds(2);
-            ((ShipStats)shipsAtCeres[num].GetComponent(typeof(ShipStats)))
+            ((ShipStats)shipsAtCeres[shipIndex].GetComponent(typeof(ShipStats)))
                 .ChangeHitPoints(UnityEngine.Random.Range(25, 100));
-            shipsAtCeres[num].transform.Find("ExteriorModules").BroadcastMessage(
+            shipsAtCeres[shipIndex].transform.Find("ExteriorModules").BroadcastMessage(
                 "ApplyDamageToModuleStructure",
                 UnityEngine.Random.Range(10, 15));
-            num++;
+            shipIndex++;
         }
 
         yield break;
@@ -489,30 +469,30 @@ public class CeresCombatMK2 : MonoBehaviour
     //=========================================
     public virtual System.Collections.IEnumerator InvokeHydraFleet()
     {
-        int num = 0;
+        int shipIndex = 0;
         GameObject[] hydraExtraFleet = HydraExtraFleet;
         int length = hydraExtraFleet.Length;
-        while (num < length)
+        while (shipIndex < length)
         {
-            hydraExtraFleet[num].SetActive(true);
+            hydraExtraFleet[shipIndex].SetActive(true);
             // The extra fleet is not detached from its parent and takes heavier armor damage, 100
             // to 199 per slot.
             yield return new WaitForSeconds((float)0.10);
-            hydraExtraFleet[num].BroadcastMessage("Start");
+            hydraExtraFleet[shipIndex].BroadcastMessage("Start");
             for (int i = 0; i < 6; i++)
             {
-                ((Armor)hydraExtraFleet[num].transform.Find("ArmorSlots")
+                ((Armor)hydraExtraFleet[shipIndex].transform.Find("ArmorSlots")
                     .GetComponentInChildren(typeof(Armor))).DamageArmor(UnityEngine.Random.Range(100, 200), i,
                     0);
             }
 
             yield return new WaitForSeconds(2);
-            ((ShipStats)hydraExtraFleet[num].GetComponent(typeof(ShipStats)))
+            ((ShipStats)hydraExtraFleet[shipIndex].GetComponent(typeof(ShipStats)))
                 .ChangeHitPoints(UnityEngine.Random.Range(25, 100));
-            hydraExtraFleet[num].transform.Find("ExteriorModules").BroadcastMessage(
+            hydraExtraFleet[shipIndex].transform.Find("ExteriorModules").BroadcastMessage(
                 "ApplyDamageToModuleStructure",
                 UnityEngine.Random.Range(10, 50));
-            num++;
+            shipIndex++;
         }
 
         yield break;
@@ -521,15 +501,15 @@ public class CeresCombatMK2 : MonoBehaviour
     //=========================================
     public virtual System.Collections.IEnumerator InvokeTerranFleet()
     {
-        int num = 0;
+        int shipIndex = 0;
         GameObject[] terranFleet = TerranFleet;
         int length = terranFleet.Length;
-        while (num < length)
+        while (shipIndex < length)
         {
-            terranFleet[num].SetActive(true);
+            terranFleet[shipIndex].SetActive(true);
             yield return new WaitForSeconds((float)0.10);
-            terranFleet[num].BroadcastMessage("Start");
-            num++;
+            terranFleet[shipIndex].BroadcastMessage("Start");
+            shipIndex++;
         }
 
         // The pose is copied into a temporary object before the cruiser is destroyed, so Romulus
@@ -555,12 +535,12 @@ public class CeresCombatMK2 : MonoBehaviour
         TerranFleet[0] = TheRealRomulus.gameObject;
         yield return new WaitForSeconds((float)0.5);
         UnityScript.Lang.Array ShipsArray = new UnityScript.Lang.Array();
-        int num2 = 0;
+        int i = 0;
         GameObject[] terranFleet2 = TerranFleet;
         int length2 = terranFleet2.Length;
-        for (int length3 = length2; num2 < length3; num2++)
+        for (int length3 = length2; i < length3; i++)
         {
-            ShipsArray.Push(terranFleet2[num2]);
+            ShipsArray.Push(terranFleet2[i]);
         }
 
         UnitManager.GetInstance().SetMoveDirectionShips(TerranFleetDestination.position, false, ShipsArray);
@@ -578,8 +558,7 @@ public class CeresCombatMK2 : MonoBehaviour
         {
             TerranCruiserAttackHydra();
             yield return new WaitForSeconds(1);
-            bool flag = BigHydraShip;
-            if (!(flag))
+            if (!(BigHydraShip))
             {
                 break;
             }
