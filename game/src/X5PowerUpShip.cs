@@ -54,8 +54,7 @@ public class X5PowerUpShip : MonoBehaviour
 
 	public virtual void CheckIfAttacked()
 	{
-		bool flag = (!this.TargetShip ? false : (this.WreckOriginalStruct > ((ObjectStructure)this.TargetShip.GetComponent(typeof(ObjectStructure))).Structure));
-		if (flag)
+		if (!this.TargetShip ? false : (this.WreckOriginalStruct > ((ObjectStructure)this.TargetShip.GetComponent(typeof(ObjectStructure))).Structure))
 		{
 			this.StartCoroutine(this.TriggerChange());
 		}
@@ -66,12 +65,11 @@ public class X5PowerUpShip : MonoBehaviour
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
 		while (enumerator.MoveNext())
 		{
-			object obj = enumerator.Current;
-			GameObject gameObject = (GameObject)(obj as GameObject ?? RuntimeServices.Coerce(obj, typeof(GameObject)));
+			object entry = enumerator.Current;
+			GameObject playerUnit = (GameObject)(entry as GameObject ?? RuntimeServices.Coerce(entry, typeof(GameObject)));
 			// Triggers when any player unit is strictly closer than PowerUpDistance, e.g. 299
 			// units away with the default 300.
-			bool flag = (!gameObject || !this.TargetShip ? false : !(Vector3.Distance(gameObject.transform.position, this.TargetShip.transform.position) >= this.PowerUpDistance));
-			if (flag)
+			if (!playerUnit || !this.TargetShip ? false : !(Vector3.Distance(playerUnit.transform.position, this.TargetShip.transform.position) >= this.PowerUpDistance))
 			{
 				this.StartCoroutine(this.TriggerChange());
 				break;
@@ -83,21 +81,18 @@ public class X5PowerUpShip : MonoBehaviour
 	{
 		// ChangeTriggered makes the change run once, even though the polls and TriggerVal can each
 		// start this coroutine many times.
-		bool flag = this.ChangeTriggered;
-		if (!flag)
+		if (!this.ChangeTriggered)
 		{
 			this.ChangeTriggered = true;
 			// The event message only shows if the area scan on this object has not completed.
-			bool flag2 = !((ScanAreaCode)transform.GetComponent(typeof(ScanAreaCode))).ScanComplete;
-			if (flag2)
+			if (!((ScanAreaCode)transform.GetComponent(typeof(ScanAreaCode))).ScanComplete)
 			{
 				this.ShowGui = true;
 			}
 			// The 5 second wait runs before the wreck is swapped, so polls can still fire
 			// meanwhile; the flag above makes them return at once.
 			yield return new WaitForSeconds(5f);
-			bool flag3 = !this.TargetShip;
-			if (flag3)
+			if (!this.TargetShip)
 			{
 				this.TargetShip = GameObject.Find("PI-DD-A Rogue Wreck");
 			}
@@ -134,8 +129,7 @@ public class X5PowerUpShip : MonoBehaviour
 	{
 		// A ValueToTrigger of -1 or lower accepts any value; otherwise only an exact match
 		// triggers.
-		bool flag = this.ValueToTrigger <= -1 || this.ValueToTrigger == val;
-		if (flag)
+		if (this.ValueToTrigger <= -1 || this.ValueToTrigger == val)
 		{
 			this.StartCoroutine(this.TriggerChange());
 		}
@@ -148,8 +142,7 @@ public class X5PowerUpShip : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		bool showGui = this.ShowGui;
-		if (showGui)
+		if (this.ShowGui)
 		{
 			GUI.skin = this.SkinG;
 			// The window is drawn only while ShowGui is set; dragging it updates windowRect.
@@ -162,8 +155,7 @@ public class X5PowerUpShip : MonoBehaviour
 		GUILayout.BeginVertical(new GUILayoutOption[0]);
 		GUILayout.Label(this.Message, new GUILayoutOption[0]);
 		GUILayout.FlexibleSpace();
-		bool flag = GUILayout.Button("Close message", new GUILayoutOption[0]);
-		if (flag)
+		if (GUILayout.Button("Close message", new GUILayoutOption[0]))
 		{
 			this.ShowGui = false;
 		}
