@@ -65,8 +65,7 @@ public class X9PowerUpShip : MonoBehaviour
 		for (int i = 0; i < targetShipsLength; i++)
 		{
 			// A null entry is skipped, but CurrStruct still advances to keep the indexes matched.
-			bool flag = targetShips[i] && this.WreckOriginalStruct[CurrStruct] > ((ObjectStructure)targetShips[i].GetComponent(typeof(ObjectStructure))).Structure;
-			if (flag)
+			if (targetShips[i] && this.WreckOriginalStruct[CurrStruct] > ((ObjectStructure)targetShips[i].GetComponent(typeof(ObjectStructure))).Structure)
 			{
 				// Unlike the X5 version, there is no once-only guard here, so each call reruns the
 				// whole change.
@@ -81,10 +80,9 @@ public class X9PowerUpShip : MonoBehaviour
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
 		while (enumerator.MoveNext())
 		{
-			object obj = enumerator.Current;
-			GameObject gameObject = (GameObject)(obj as GameObject ?? RuntimeServices.Coerce(obj, typeof(GameObject)));
-			bool flag = gameObject;
-			if (flag)
+			object entry = enumerator.Current;
+			GameObject playerUnit = (GameObject)(entry as GameObject ?? RuntimeServices.Coerce(entry, typeof(GameObject)));
+			if (playerUnit)
 			{
 				int i = 0;
 				GameObject[] targetShips = this.TargetShip;
@@ -93,8 +91,7 @@ public class X9PowerUpShip : MonoBehaviour
 				{
 					// The first player unit within PowerUpDistance of any target triggers the
 					// change and ends the scan.
-					bool flag2 = targetShips[i] && !(Vector3.Distance(gameObject.transform.position, targetShips[i].transform.position) >= this.PowerUpDistance);
-					if (flag2)
+					if (targetShips[i] && !(Vector3.Distance(playerUnit.transform.position, targetShips[i].transform.position) >= this.PowerUpDistance))
 					{
 						this.TriggerChange();
 						return;
@@ -106,8 +103,7 @@ public class X9PowerUpShip : MonoBehaviour
 
 	public virtual void TriggerChange()
 	{
-		bool flag = !((ScanAreaCode)transform.GetComponent(typeof(ScanAreaCode))).ScanComplete;
-		if (flag)
+		if (!((ScanAreaCode)transform.GetComponent(typeof(ScanAreaCode))).ScanComplete)
 		{
 			this.ShowGui = true;
 		}
@@ -124,14 +120,14 @@ public class X9PowerUpShip : MonoBehaviour
 			{
 				continue;
 			}
-			int particleSystemsLength2 = 0;
+			int j = 0;
 			Component[] particleSystems = targetShips[i].GetComponentsInChildren(typeof(ParticleSystem));
-			for (particleSystemsLength = particleSystems.Length, particleSystemsLength2 = 0; particleSystemsLength2 < particleSystemsLength; particleSystemsLength2++)
+			for (particleSystemsLength = particleSystems.Length, j = 0; j < particleSystemsLength; j++)
 			{
-				((ParticleSystem)particleSystems[particleSystemsLength2]).transform.parent = null;
-				((ParticleSystem)particleSystems[particleSystemsLength2]).loop = false;
-				ParticleSystemDestroy PSD = (ParticleSystemDestroy)((ParticleSystem)particleSystems[particleSystemsLength2]).gameObject.AddComponent(typeof(ParticleSystemDestroy));
-				PSD.particleS = (ParticleSystem)particleSystems[particleSystemsLength2];
+				((ParticleSystem)particleSystems[j]).transform.parent = null;
+				((ParticleSystem)particleSystems[j]).loop = false;
+				ParticleSystemDestroy PSD = (ParticleSystemDestroy)((ParticleSystem)particleSystems[j]).gameObject.AddComponent(typeof(ParticleSystemDestroy));
+				PSD.particleS = (ParticleSystem)particleSystems[j];
 			}
 		}
 		this.TriggerHostility();
@@ -170,8 +166,7 @@ public class X9PowerUpShip : MonoBehaviour
 	public virtual void TriggerVal(int val)
 	{
 		// -1 or lower triggers on any value; otherwise only an exact match triggers.
-		bool flag = this.ValueToTrigger <= -1 || this.ValueToTrigger == val;
-		if (flag)
+		if (this.ValueToTrigger <= -1 || this.ValueToTrigger == val)
 		{
 			this.TriggerChange();
 		}
@@ -184,8 +179,7 @@ public class X9PowerUpShip : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		bool showGui = this.ShowGui;
-		if (showGui)
+		if (this.ShowGui)
 		{
 			GUI.skin = this.SkinG;
 			// Uses the same window id as X5PowerUpShip.
@@ -198,8 +192,7 @@ public class X9PowerUpShip : MonoBehaviour
 		GUILayout.BeginVertical(new GUILayoutOption[0]);
 		GUILayout.Label(this.Message, new GUILayoutOption[0]);
 		GUILayout.FlexibleSpace();
-		bool flag = GUILayout.Button("Close message", new GUILayoutOption[0]);
-		if (flag)
+		if (GUILayout.Button("Close message", new GUILayoutOption[0]))
 		{
 			this.ShowGui = false;
 		}
