@@ -117,10 +117,10 @@ public class CaptainAI : MonoBehaviour
 		// back on.
 		if(!DroneH) TriesToCaptureShips = false; else
 		{
-			int num;
+			int freeDrones;
 			// Free drone slots. Nothing is launched when every slot is in use.
-			num = DroneH.MaxDronesNumber - DroneH.GetTotalDronesInUse();
-			if(num == 0) return;
+			freeDrones = DroneH.MaxDronesNumber - DroneH.GetTotalDronesInUse();
+			if(freeDrones == 0) return;
 			if(PrimaryTargets.Length > 0)
 			{
 				if(PrimaryTargets[0]) DroneH.BoardTarget(PrimaryTargets[0]); else return;
@@ -137,10 +137,10 @@ public class CaptainAI : MonoBehaviour
 		}
 		else
 		{
-			int num;
-			num = DroneH.MaxDronesNumber - DroneH.GetTotalDronesInUse();
+			int freeDrones;
+			freeDrones = DroneH.MaxDronesNumber - DroneH.GetTotalDronesInUse();
 			if(ShipC == null) return;
-			if(num == 0) return;
+			if(freeDrones == 0) return;
 			if(PrimaryTargets.Length > 0)
 			{
 				try
@@ -223,44 +223,44 @@ public class CaptainAI : MonoBehaviour
 	{
 		int i;
 		int j;
-		float num;
+		float distance;
 		try
 		{
 			i = 0;
 			j = SpaceS.SeekTargetDistance;
-			num = SpaceS.SeekTargetDistance;
+			distance = SpaceS.SeekTargetDistance;
 			PrimaryTargets = new GameObject[0];
 			// Sized to the full Target list. Slots with no qualifying ship stay null, and later
 			// loops skip or check them.
 			PrimaryTargets = new GameObject[SpaceS.Target.length];
-			foreach(GameObject gameObject in SpaceS.Target)
+			foreach(GameObject target in SpaceS.Target)
 			{
-				if(gameObject)
+				if(target)
 				{
 					if(DisplayData)
 					{
-						MonoBehaviour.print("Ship threat " + gameObject + Vector3.Distance(gameObject.transform.position, transform.position) + " Dr:" + num);
+						MonoBehaviour.print("Ship threat " + target + Vector3.Distance(target.transform.position, transform.position) + " Dr:" + distance);
 					}
 					// Only ships closer than SeekTargetDistance count. A ship exactly at that
 					// distance is left out.
-					if(!(Vector3.Distance(gameObject.transform.position, transform.position) >= num))
+					if(!(Vector3.Distance(target.transform.position, transform.position) >= distance))
 					{
 						if(SpaceS.IgnoreTargets.Length > 0)
 						{
 							bool ignored = false;
 							foreach(GameObject b in SpaceS.IgnoreTargets)
 							{
-								if(b == gameObject) ignored = true;
+								if(b == target) ignored = true;
 							}
 							if(!ignored)
 							{
-								PrimaryTargets[i] = gameObject;
+								PrimaryTargets[i] = target;
 								i++;
 							}
 						}
 						else
 						{
-							PrimaryTargets[i] = gameObject;
+							PrimaryTargets[i] = target;
 							i++;
 						}
 					}
@@ -268,31 +268,31 @@ public class CaptainAI : MonoBehaviour
 			}
 			ThreatScore = new int[0];
 			ThreatScore = new int[PrimaryTargets.Length];
-			num = 10000;
+			distance = 10000;
 			i = 0;
 			Vector3 position;
 			position = transform.parent.position;
 			// Rebuilt empty every tick. This method never adds to it.
 			CaptIgnoreTargetList = new UnityScript.Lang.Array();
-			foreach(GameObject gameObject2 in SpaceS.Target)
+			foreach(GameObject target in SpaceS.Target)
 			{
-				if(gameObject2 && !(Vector3.Distance(gameObject2.transform.position, position) >= SpaceS.SeekTargetDistance))
+				if(target && !(Vector3.Distance(target.transform.position, position) >= SpaceS.SeekTargetDistance))
 				{
-					ThreatScore[i] = ((ShipStats) gameObject2.GetComponent(typeof(ShipStats))).TotalThreatScore;
+					ThreatScore[i] = ((ShipStats) target.GetComponent(typeof(ShipStats))).TotalThreatScore;
 					// A ship that our own boarding drones already target loses 2000 points, so the
 					// gun attack leans away from a ship being captured.
-					if(CheckIfShipIsTargetedByBoardingDrones(gameObject2)) ThreatScore[i] = ThreatScore[i] - 2000;
-					num = Vector3.Distance(gameObject2.transform.position, position);
+					if(CheckIfShipIsTargetedByBoardingDrones(target)) ThreatScore[i] = ThreatScore[i] - 2000;
+					distance = Vector3.Distance(target.transform.position, position);
 					// Distance steps are added together. At 1300 units the ship gets
 					// +50+150+200+250+400 = +1050. At 2500 units it gets +850, and at 200 units or
 					// less it gets nothing.
-					if(!(num <= 2000)) ThreatScore[i] = ThreatScore[i] + -150;
-					if(!(num <= 1500)) ThreatScore[i] = ThreatScore[i] + -50;
-					if(!(num <= 1200)) ThreatScore[i] = ThreatScore[i] + 50;
-					if(!(num <= 1000)) ThreatScore[i] = ThreatScore[i] + 150;
-					if(!(num <= 800)) ThreatScore[i] = ThreatScore[i] + 200;
-					if(!(num <= 400)) ThreatScore[i] = ThreatScore[i] + 250;
-					if(!(num <= 200)) ThreatScore[i] = ThreatScore[i] + 400;
+					if(!(distance <= 2000)) ThreatScore[i] = ThreatScore[i] + -150;
+					if(!(distance <= 1500)) ThreatScore[i] = ThreatScore[i] + -50;
+					if(!(distance <= 1200)) ThreatScore[i] = ThreatScore[i] + 50;
+					if(!(distance <= 1000)) ThreatScore[i] = ThreatScore[i] + 150;
+					if(!(distance <= 800)) ThreatScore[i] = ThreatScore[i] + 200;
+					if(!(distance <= 400)) ThreatScore[i] = ThreatScore[i] + 250;
+					if(!(distance <= 200)) ThreatScore[i] = ThreatScore[i] + 400;
 					i++;
 				}
 			}
@@ -341,37 +341,37 @@ public class CaptainAI : MonoBehaviour
 		}
 		else
 		{
-			float num;
-			num = default(float);
-			int i;
-			int num2;
+			float distance;
+			distance = default(float);
+			int groupScore;
+			int bestScore;
 			int j;
-			i = 0;
-			num2 = ThreatScore[0];
+			groupScore = 0;
+			bestScore = ThreatScore[0];
 			j = 0;
 			TotalNumberOfShipsInGroup = 0;
 			AttackTargets = new GameObject[0];
 			AttackTargets = new GameObject[TotalNumberOfShipsInGroup];
-			foreach(GameObject gameObject in PrimaryTargets)
+			foreach(GameObject target in PrimaryTargets)
 			{
-				if(gameObject)
+				if(target)
 				{
 					j = 1;
 					// The group score is this ship's TotalThreatScore plus that of every other
 					// primary target within RangeThreatbubble. For example, a 100-threat ship with
 					// neighbours of 50 and 30 inside 300 units scores 180. A ship without
 					// ShipStats resets the running score to 5.
-					if((ShipStats) gameObject.GetComponent(typeof(ShipStats))) i = ((ShipStats) gameObject.GetComponent(typeof(ShipStats))).TotalThreatScore;
-					else i = 5;
-					foreach(GameObject gameObject2 in PrimaryTargets)
+					if((ShipStats) target.GetComponent(typeof(ShipStats))) groupScore = ((ShipStats) target.GetComponent(typeof(ShipStats))).TotalThreatScore;
+					else groupScore = 5;
+					foreach(GameObject neighbour in PrimaryTargets)
 					{
-						if(gameObject2 != gameObject && gameObject && gameObject2)
+						if(neighbour != target && target && neighbour)
 						{
-							num = Vector3.Distance(gameObject2.transform.position, gameObject.transform.position);
-							if(!(num > RangeThreatbubble))
+							distance = Vector3.Distance(neighbour.transform.position, target.transform.position);
+							if(!(distance > RangeThreatbubble))
 							{
-								if((ShipStats) gameObject2.GetComponent(typeof(ShipStats))) i = i + ((ShipStats) gameObject2.GetComponent(typeof(ShipStats))).TotalThreatScore;
-								else i = 5;
+								if((ShipStats) neighbour.GetComponent(typeof(ShipStats))) groupScore = groupScore + ((ShipStats) neighbour.GetComponent(typeof(ShipStats))).TotalThreatScore;
+								else groupScore = 5;
 								// j counts the ship itself and its neighbours.
 								j++;
 							}
@@ -381,10 +381,10 @@ public class CaptainAI : MonoBehaviour
 				// A ship becomes CenterShip only if its group score is strictly above
 				// ThreatScore[0]. If none is, CenterShip keeps its value from the last tick, or
 				// stays null if it was never set.
-				if(i > num2)
+				if(groupScore > bestScore)
 				{
-					num2 = i;
-					CenterShip = gameObject;
+					bestScore = groupScore;
+					CenterShip = target;
 					TotalNumberOfShipsInGroup = j;
 				}
 			}
@@ -402,14 +402,14 @@ public class CaptainAI : MonoBehaviour
 					j = 1;
 					// Slot 0 holds the centre ship; its neighbours follow it.
 					AttackTargets[0] = CenterShip;
-					foreach(GameObject gameObject3 in PrimaryTargets)
+					foreach(GameObject neighbour in PrimaryTargets)
 					{
-						if(CenterShip != gameObject3)
+						if(CenterShip != neighbour)
 						{
-							num = Vector3.Distance(CenterShip.transform.position, gameObject3.transform.position);
-							if(!(num > RangeThreatbubble))
+							distance = Vector3.Distance(CenterShip.transform.position, neighbour.transform.position);
+							if(!(distance > RangeThreatbubble))
 							{
-								AttackTargets[j] = gameObject3;
+								AttackTargets[j] = neighbour;
 								j++;
 							}
 						}
@@ -430,9 +430,7 @@ public class CaptainAI : MonoBehaviour
 	
 	public virtual int ThreatDistance(Transform Ship)
 	{
-		int num;
-		num = (int) Vector3.Distance(Ship.position, transform.position);
-		return num;
+		return (int) Vector3.Distance(Ship.position, transform.position);
 	}
 
 	/// <summary>
@@ -442,9 +440,9 @@ public class CaptainAI : MonoBehaviour
 	{
 		UnityScript.Lang.Array unitList;
 		unitList = UnitManager.GetInstance().GetUnitList(ShipS.transform.tag);
-		foreach(GameObject gameObject in unitList)
+		foreach(GameObject unit in unitList)
 		{
-			if(gameObject && gameObject.GetComponent(typeof(DroneBoarding)) && ((DroneBoarding) gameObject.GetComponent(typeof(DroneBoarding))).Target && ((DroneBoarding) gameObject.GetComponent(typeof(DroneBoarding))).Target.gameObject == go)
+			if(unit && unit.GetComponent(typeof(DroneBoarding)) && ((DroneBoarding) unit.GetComponent(typeof(DroneBoarding))).Target && ((DroneBoarding) unit.GetComponent(typeof(DroneBoarding))).Target.gameObject == go)
 			{
 				return true;
 			}
@@ -540,15 +538,15 @@ public class CaptainAI : MonoBehaviour
 	
 	public virtual void RepairStructureControl()
 	{
-		int num;
-		num = ShipS.GetHitpoints();
-		int num2;
-		num2 = ShipS.GetMaxHitpoints();
-		float num3;
+		int hitpoints;
+		hitpoints = ShipS.GetHitpoints();
+		int maxHitpoints;
+		maxHitpoints = ShipS.GetMaxHitpoints();
+		float hullPercent;
 		// Hull percentage, for example 40 of 50 points gives 80. At the default mark of 80, repair
 		// starts at 80% or below.
-		num3 = (float) (num * 1f / num2 * 1f * 100);
-		if(!(num3 > RepairStructureMarkPerc)) ShipS.RepairStructure(true);
+		hullPercent = (float) (hitpoints * 1f / maxHitpoints * 1f * 100);
+		if(!(hullPercent > RepairStructureMarkPerc)) ShipS.RepairStructure(true);
 	}
 	
 	public virtual void RepairModules()
