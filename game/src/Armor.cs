@@ -155,7 +155,7 @@ public class Armor : MonoBehaviour
 	/// </summary>
 	public virtual void ShipModArmor(float[] ModArray, float mod)
 	{
-		int[] array = new int[6]
+		int[] missingDamage = new int[6]
 		{
 			MaxArmor[0] - cen[0],
 			MaxArmor[1] - cen[1],
@@ -166,29 +166,29 @@ public class Armor : MonoBehaviour
 		};
 		// Armor above its max would give negative missing damage; clamping to zero sets it to the
 		// new max instead.
-		if (array[0] < 0)
+		if (missingDamage[0] < 0)
 		{
-			array[0] = 0;
+			missingDamage[0] = 0;
 		}
-		if (array[1] < 0)
+		if (missingDamage[1] < 0)
 		{
-			array[1] = 0;
+			missingDamage[1] = 0;
 		}
-		if (array[2] < 0)
+		if (missingDamage[2] < 0)
 		{
-			array[2] = 0;
+			missingDamage[2] = 0;
 		}
-		if (array[3] < 0)
+		if (missingDamage[3] < 0)
 		{
-			array[3] = 0;
+			missingDamage[3] = 0;
 		}
-		if (array[4] < 0)
+		if (missingDamage[4] < 0)
 		{
-			array[4] = 0;
+			missingDamage[4] = 0;
 		}
-		if (array[5] < 0)
+		if (missingDamage[5] < 0)
 		{
-			array[5] = 0;
+			missingDamage[5] = 0;
 		}
 		// Scales from OrgMaxArmor, not the current max, so repeated calls never compound.
 		MaxArmor[0] = (int)(OrgMaxArmor[0] * mod * ModArray[0]);
@@ -197,12 +197,12 @@ public class Armor : MonoBehaviour
 		MaxArmor[3] = (int)(OrgMaxArmor[3] * mod * ModArray[3]);
 		MaxArmor[4] = (int)(OrgMaxArmor[4] * mod * ModArray[4]);
 		MaxArmor[5] = (int)(OrgMaxArmor[5] * mod * ModArray[5]);
-		cen[0] = MaxArmor[0] - array[0];
-		cen[1] = MaxArmor[1] - array[1];
-		cen[2] = MaxArmor[2] - array[2];
-		cen[3] = MaxArmor[3] - array[3];
-		cen[4] = MaxArmor[4] - array[4];
-		cen[5] = MaxArmor[5] - array[5];
+		cen[0] = MaxArmor[0] - missingDamage[0];
+		cen[1] = MaxArmor[1] - missingDamage[1];
+		cen[2] = MaxArmor[2] - missingDamage[2];
+		cen[3] = MaxArmor[3] - missingDamage[3];
+		cen[4] = MaxArmor[4] - missingDamage[4];
+		cen[5] = MaxArmor[5] - missingDamage[5];
 	}
 
 	/// <summary>
@@ -224,7 +224,7 @@ public class Armor : MonoBehaviour
 	/// </summary>
 	public virtual void RecalculateArmor(float mod)
 	{
-		int[] array = new int[6]
+		int[] missingDamage = new int[6]
 		{
 			MaxArmor[0] - cen[0],
 			MaxArmor[1] - cen[1],
@@ -239,38 +239,38 @@ public class Armor : MonoBehaviour
 		MaxArmor[3] = (int)(OrgMaxArmor[3] * mod);
 		MaxArmor[4] = (int)(OrgMaxArmor[4] * mod);
 		MaxArmor[5] = (int)(OrgMaxArmor[5] * mod);
-		if (array[0] < 0)
+		if (missingDamage[0] < 0)
 		{
-			array[0] = 0;
+			missingDamage[0] = 0;
 		}
-		if (array[1] < 0)
+		if (missingDamage[1] < 0)
 		{
-			array[1] = 0;
+			missingDamage[1] = 0;
 		}
-		if (array[2] < 0)
+		if (missingDamage[2] < 0)
 		{
-			array[2] = 0;
+			missingDamage[2] = 0;
 		}
-		if (array[3] < 0)
+		if (missingDamage[3] < 0)
 		{
-			array[3] = 0;
+			missingDamage[3] = 0;
 		}
-		if (array[4] < 0)
+		if (missingDamage[4] < 0)
 		{
-			array[4] = 0;
+			missingDamage[4] = 0;
 		}
-		if (array[5] < 0)
+		if (missingDamage[5] < 0)
 		{
-			array[5] = 0;
+			missingDamage[5] = 0;
 		}
 		// If the new max is below the missing damage, current goes negative; only the upper bound
 		// is clamped.
-		cen[0] = MaxArmor[0] - array[0];
-		cen[1] = MaxArmor[1] - array[1];
-		cen[2] = MaxArmor[2] - array[2];
-		cen[3] = MaxArmor[3] - array[3];
-		cen[4] = MaxArmor[4] - array[4];
-		cen[5] = MaxArmor[5] - array[5];
+		cen[0] = MaxArmor[0] - missingDamage[0];
+		cen[1] = MaxArmor[1] - missingDamage[1];
+		cen[2] = MaxArmor[2] - missingDamage[2];
+		cen[3] = MaxArmor[3] - missingDamage[3];
+		cen[4] = MaxArmor[4] - missingDamage[4];
+		cen[5] = MaxArmor[5] - missingDamage[5];
 		for (int i = 0; i < cen.Length; i++)
 		{
 			if (cen[i] > MaxArmor[i])
