@@ -160,27 +160,27 @@ public partial class ShipStats : MonoBehaviour
 			((ShipAudioHandler)base.transform.Find("AudioForOrders").GetComponent(typeof(ShipAudioHandler))).OutOfPowerFunc();
 		}
 		ModuleBase moduleBase = null;
-		int num = 0;
-		// ModulesList and ModulesBaseList are indexed in step through num, so both lists must keep
+		int moduleIndex = 0;
+		// ModulesList and ModulesBaseList are indexed in step through moduleIndex, so both lists must keep
 		// the same order and length. The counter still advances for destroyed entries to keep them
 		// aligned.
-		foreach (object current in this.ModulesList)
+		foreach (object entry in this.ModulesList)
 		{
-			Transform transform = (Transform)RuntimeServices.Coerce(current, typeof(Transform));
-			if (!transform)
+			Transform module = (Transform)RuntimeServices.Coerce(entry, typeof(Transform));
+			if (!module)
 			{
 				this.RemoveModuleFromList();
 			}
 			else
 			{
-				moduleBase = (ModuleBase)RuntimeServices.Coerce(this.ModulesBaseList[num], typeof(ModuleBase));
+				moduleBase = (ModuleBase)RuntimeServices.Coerce(this.ModulesBaseList[moduleIndex], typeof(ModuleBase));
 				// Energy plants stay on, so power can come back.
 				if (moduleBase.ModuleType != ModuleTyp.EnergyPlant)
 				{
 					moduleBase.PowerDown();
 				}
 			}
-			num++;
+			moduleIndex++;
 		}
 		// After the shutdown, the GUI power settings are reset.
 		if ((bool)((ShipGUI)base.transform.GetComponent(typeof(ShipGUI))))
@@ -196,24 +196,24 @@ public partial class ShipStats : MonoBehaviour
 	/// </summary>
 	public virtual void PowerdownLowestPriority()
 	{
-		int num = -1;
-		Transform transform = null;
+		int highestPriority = -1;
+		Transform chosen = null;
 		foreach (Component component in this.Modules)
 		{
 			Transform up = (Transform)component;
 			if (up.tag == "Module")
 			{
 				object priority = UnityRuntimeServices.GetProperty(up.GetComponent("ModuleBase"), "PriorityOrder");
-				if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(up.GetComponent("ModuleBase"), "ModuleOn")) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", priority, num)))
+				if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(up.GetComponent("ModuleBase"), "ModuleOn")) && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", priority, highestPriority)))
 				{
-					num = RuntimeServices.UnboxInt32(priority);
-					transform = up;
+					highestPriority = RuntimeServices.UnboxInt32(priority);
+					chosen = up;
 				}
 			}
 		}
-		if ((bool)transform)
+		if ((bool)chosen)
 		{
-			transform.SendMessage("PowerDown");
+			chosen.SendMessage("PowerDown");
 		}
 	}
 
@@ -274,99 +274,99 @@ public partial class ShipStats : MonoBehaviour
 				GameObject.Find("SteamStuff").SendMessage("CompleteAchievement", 1013);
 			}
 		}
-		int num = 0;
+		int damage = 0;
 		// Impacts at or below DamageMangnitude relative speed do no damage.
 		if (col.relativeVelocity.magnitude <= this.DamageMangnitude)
 		{
 			return;
 		}
-		float num2 = col.relativeVelocity.magnitude;
-		if (num2 <= 0f)
+		float speed = col.relativeVelocity.magnitude;
+		if (speed <= 0f)
 		{
-			num2 = 1f;
+			speed = 1f;
 		}
 		// Damage is damageConstant times (speed + own mass / 10), truncated to int. For example,
 		// constant 2, speed 10 and mass 50 give 2 * (10 + 5) = 30.
-		num = (int)(damageConstant * (num2 + this.rigidbody.mass / 10f));
+		damage = (int)(damageConstant * (speed + this.rigidbody.mass / 10f));
 		ContactPoint contactPoint = col.contacts[0];
 		Vector3 point = contactPoint.point;
 		Vector3 normal = contactPoint.normal;
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Sounds/AudioPrefabs/ShipCollision"), point, Quaternion.identity);
+		GameObject collisionSound = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("Sounds/AudioPrefabs/ShipCollision"), point, Quaternion.identity);
 		// The collision sound is scaled by damage before the perk reduction.
-		gameObject.SendMessage("SetAudioFromDamage", num, SendMessageOptions.DontRequireReceiver);
+		collisionSound.SendMessage("SetAudioFromDamage", damage, SendMessageOptions.DontRequireReceiver);
 		if ((bool)this.Perks && this.Perks.MaterialExpertBool)
 		{
 			// The perk subtracts a flat amount, which can push damage to zero or below.
-			num = (int)(num - PerkHandler.PerkBonusString[0]);
+			damage = (int)(damage - PerkHandler.PerkBonusString[0]);
 		}
-		int num3 = 0;
-		int num4 = -1;
+		int damageType = 0;
+		int hitFace = -1;
 		// The ray starts 25 units out along the contact normal and casts back toward the ship for
 		// 40 units. This finds which face of the hull was struck.
-		Vector3 vector = point + normal * 25f;
+		Vector3 rayStart = point + normal * 25f;
 		RaycastHit raycastHit = default(RaycastHit);
-		// The mask ~num5 hits every layer except the single bit set in num5.
-		int num5 = 65536;
+		// The mask ~ignoredLayer hits every layer except the single bit set in ignoredLayer.
+		int ignoredLayer = 65536;
 		// Only a heavier collider pushes this ship away.
 		if (col.collider.attachedRigidbody.mass > this.rigidbody.mass)
 		{
 			this.rigidbody.AddForce(normal * (-1f) * this.ForceMagnitude, ForceMode.VelocityChange);
 		}
-		if (Physics.Raycast(vector, normal * (-1f), out raycastHit, 40f, ~num5))
+		if (Physics.Raycast(rayStart, normal * (-1f), out raycastHit, 40f, ~ignoredLayer))
 		{
-			Vector3 normal2 = raycastHit.normal;
-			normal2 = this.MyTransform.InverseTransformDirection(normal2);
-			normal2 = this.simpleVector3(normal2);
+			Vector3 hitNormal = raycastHit.normal;
+			hitNormal = this.MyTransform.InverseTransformDirection(hitNormal);
+			hitNormal = this.simpleVector3(hitNormal);
 			// Face indices used by the armor arrays: 0 forward, 1 back, 2 left, 3 right, 4 up, 5
 			// down. They come from the hit normal in local space after simpleVector3.
-			if (normal2 == Vector3.up)
+			if (hitNormal == Vector3.up)
 			{
-				num4 = 4;
+				hitFace = 4;
 			}
-			if (normal2 == -Vector3.up)
+			if (hitNormal == -Vector3.up)
 			{
-				num4 = 5;
+				hitFace = 5;
 			}
-			if (normal2 == Vector3.right)
+			if (hitNormal == Vector3.right)
 			{
-				num4 = 3;
+				hitFace = 3;
 			}
-			if (normal2 == -Vector3.right)
+			if (hitNormal == -Vector3.right)
 			{
-				num4 = 2;
+				hitFace = 2;
 			}
-			if (normal2 == Vector3.forward)
+			if (hitNormal == Vector3.forward)
 			{
-				num4 = 0;
+				hitFace = 0;
 			}
-			if (normal2 == -Vector3.forward)
+			if (hitNormal == -Vector3.forward)
 			{
-				num4 = 1;
+				hitFace = 1;
 			}
 			// A normal that matches no axis aborts the collision with no damage applied.
-			if (num4 == -1)
+			if (hitFace == -1)
 			{
 				Debug.LogWarning(((((base.transform.name + " coll :") + col.collider.attachedRigidbody.name))));
-				Debug.DrawLine(vector, vector + normal * -100f, Color.red, 3f);
-				Debug.LogWarning((((((((((("Area hit error! simple norm " + normal2.x) + " ") + normal2.y) + " ") + normal2.z) + " compl: ") + this.MyTransform.InverseTransformDirection(raycastHit.normal))))));
+				Debug.DrawLine(rayStart, rayStart + normal * -100f, Color.red, 3f);
+				Debug.LogWarning((((((((((("Area hit error! simple norm " + hitNormal.x) + " ") + hitNormal.y) + " ") + hitNormal.z) + " compl: ") + this.MyTransform.InverseTransformDirection(raycastHit.normal))))));
 				return;
 			}
 		}
 		// The value passed is (HitPoints + armor on the hit face) / damage. The division is
 		// integer division before the float cast, so 100 hit points, 50 armor and 30 damage give
 		// 5.
-		if ((bool)this.DamageC && num != 0 && num4 != -1)
+		if ((bool)this.DamageC && damage != 0 && hitFace != -1)
 		{
-			this.DamageC.DamageAppliedToSystems((this.HitPoints + this.TotalArmor[num4]) / num);
+			this.DamageC.DamageAppliedToSystems((this.HitPoints + this.TotalArmor[hitFace]) / damage);
 		}
 		// Armor absorbs damage first. Only the remainder reaches modules, then structure modules,
 		// then the hull.
-		num = DamageArmor(num4, num, num3);
-		if (num > 0)
+		damage = DamageArmor(hitFace, damage, damageType);
+		if (damage > 0)
 		{
-			DamageModules(num, point);
-			num = DamageStructureModules(num);
-			SetHitpoints(GetHitpoints() - num);
+			DamageModules(damage, point);
+			damage = DamageStructureModules(damage);
+			SetHitpoints(GetHitpoints() - damage);
 		}
 	}
 
