@@ -3677,7 +3677,7 @@ public class SpaceShip : MonoBehaviour
 		Array largeSizes = new Array();
 		Array veryLargeSizes = new Array();
 
-		int num = 0;
+		int turretCount = 0;
 		foreach (Transform tr in tmp)
 		{
 			if (tr.childCount > 0 && tr.GetChild(0) &&
@@ -3687,7 +3687,7 @@ public class SpaceShip : MonoBehaviour
 				!(((RayTurret) (tr.GetChild(0).GetComponent(typeof(RayTurret)))).DedicatedPDTurret &&
 				  ((RayTurret) (tr.GetChild(0).GetComponent(typeof(RayTurret)))).RayType == RayTyp.Plasma))
 			{
-				num++;
+				turretCount++;
 
 				if (((ModuleBase) (tr.GetChild(0).GetComponent(typeof(ModuleBase)))).Size == ModuleSize.Small) { smallSizes.Push(tr.GetChild(0)); }
 				if (((ModuleBase) (tr.GetChild(0).GetComponent(typeof(ModuleBase)))).Size == ModuleSize.Medium) { medSizes.Push(tr.GetChild(0)); }
@@ -3697,30 +3697,30 @@ public class SpaceShip : MonoBehaviour
 		}
 
 		// I have no turrets
-		if (num == 0) { return; }
+		if (turretCount == 0) { return; }
 		// Integer halving: 5 eligible turrets gives 2 for point defence. Smaller sizes are used up
 		// first.
-		num = num / 2;
+		turretCount = turretCount / 2;
 
 		//start with small turrets and divide turrets by 2
 		foreach (Transform sm in smallSizes)
 		{
-			if (num > 0)
+			if (turretCount > 0)
 			{
 				sm.SendMessage("TogglePointDefence", true);
-				num--;
+				turretCount--;
 			}
 		}
 
 		//if half is still not matched up start toggling meduiums, until pdwpns are full
-		if (num > 0)
+		if (turretCount > 0)
 		{
 			foreach (Transform md in medSizes)
 			{
-				if (num > 0)
+				if (turretCount > 0)
 				{
 					md.SendMessage("TogglePointDefence", true);
-					num--;
+					turretCount--;
 				}
 			}
 		}
@@ -3730,14 +3730,14 @@ public class SpaceShip : MonoBehaviour
 		}
 
 		//if not stil, use large
-		if (num > 0)
+		if (turretCount > 0)
 		{
 			foreach (Transform ld in largeSizes)
 			{
-				if (num > 0)
+				if (turretCount > 0)
 				{
 					ld.SendMessage("TogglePointDefence", true);
-					num--;
+					turretCount--;
 				}
 			}
 		}
@@ -3747,14 +3747,14 @@ public class SpaceShip : MonoBehaviour
 		}
 
 		//use very large
-		if (num > 0)
+		if (turretCount > 0)
 		{
 			foreach (Transform vld in veryLargeSizes)
 			{
-				if (num > 0)
+				if (turretCount > 0)
 				{
 					vld.SendMessage("TogglePointDefence", true);
-					num--;
+					turretCount--;
 				}
 			}
 		}
