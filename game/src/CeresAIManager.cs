@@ -182,14 +182,14 @@ public class CeresAIManager : MonoBehaviour
 		// 5 is the Ceres slot in CeresGUI, so a language change reopens the Ceres page.
 		SelectedDii = 5;
 		TextAsset textAsset = null;
-		string text = "TextFiles/Buttons & Labels";
+		string labelsPath = "TextFiles/Buttons & Labels";
 		DataBaseText = (TextAsset)Resources.Load("TextFiles/Various files", typeof(TextAsset));
 		// Only languages 0, 1 and 2 load a labels file. Any other value leaves textAsset null
 		// before its text is read.
 		if (Language == 0)
 		{
 			DataBaseText = (TextAsset)Resources.Load("TextFiles/Various files", typeof(TextAsset));
-			textAsset = (TextAsset)Resources.Load(text, typeof(TextAsset));
+			textAsset = (TextAsset)Resources.Load(labelsPath, typeof(TextAsset));
 		}
 		if (Language == 1)
 		{
@@ -199,7 +199,7 @@ public class CeresAIManager : MonoBehaviour
 			{
 				DataBaseText = (TextAsset)Resources.Load("TextFiles/Various files1", typeof(TextAsset));
 			}
-			textAsset = (TextAsset)Resources.Load(RuntimeServices.op_Addition(text, "1"), typeof(TextAsset));
+			textAsset = (TextAsset)Resources.Load(RuntimeServices.op_Addition(labelsPath, "1"), typeof(TextAsset));
 		}
 		if (Language == 2)
 		{
@@ -207,26 +207,26 @@ public class CeresAIManager : MonoBehaviour
 			{
 				DataBaseText = (TextAsset)Resources.Load("TextFiles/Various files2", typeof(TextAsset));
 			}
-			textAsset = (TextAsset)Resources.Load(RuntimeServices.op_Addition(text, "2"), typeof(TextAsset));
+			textAsset = (TextAsset)Resources.Load(RuntimeServices.op_Addition(labelsPath, "2"), typeof(TextAsset));
 		}
-		string text2 = textAsset.text;
-		string[] array = null;
-		int num = 0;
-		array = text2.Split("\n"[0]);
+		string labelsText = textAsset.text;
+		string[] labelLines = null;
+		int labelCount = 0;
+		labelLines = labelsText.Split("\n"[0]);
 		// These indices are line numbers in the labels file. The translated files must keep the
 		// same line order.
-		Upgrades_ = array[522];
-		num++;
-		StructureRepair_ = array[477];
-		num++;
-		ModuleRepair_ = array[310];
-		num++;
-		ArmorRepair_ = array[16];
-		num++;
-		Reinforced_ = array[394];
-		num++;
-		Factoryonline_ = array[188];
-		num++;
+		Upgrades_ = labelLines[522];
+		labelCount++;
+		StructureRepair_ = labelLines[477];
+		labelCount++;
+		ModuleRepair_ = labelLines[310];
+		labelCount++;
+		ArmorRepair_ = labelLines[16];
+		labelCount++;
+		Reinforced_ = labelLines[394];
+		labelCount++;
+		Factoryonline_ = labelLines[188];
+		labelCount++;
 		// Reparses names and stories for the newly chosen database.
 		StartCoroutine(ExtractData());
 	}
