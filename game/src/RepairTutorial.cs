@@ -123,20 +123,20 @@ public class RepairTutorial : MonoBehaviour
 		
 		string LabelsPath = "TextFiles/Buttons & Labels";
 		
-		TextAsset[] array = new TextAsset[3];
-		array[0] = (TextAsset)Resources.Load(LabelsPath, typeof(TextAsset));
-		array[1] = (TextAsset)Resources.Load(LabelsPath + "1", typeof(TextAsset));
-		array[2] = (TextAsset)Resources.Load(LabelsPath + "2", typeof(TextAsset));
+		TextAsset[] labelFiles = new TextAsset[3];
+		labelFiles[0] = (TextAsset)Resources.Load(LabelsPath, typeof(TextAsset));
+		labelFiles[1] = (TextAsset)Resources.Load(LabelsPath + "1", typeof(TextAsset));
+		labelFiles[2] = (TextAsset)Resources.Load(LabelsPath + "2", typeof(TextAsset));
 		
 		// val indexes the three loaded label files, so only 0, 1 and 2 are valid; any other
 		// language value throws here.
-		string ButtonsText = array[val].text;
+		string ButtonsText = labelFiles[val].text;
 		Language = val;
 		
 		// Splits on '\n' only, so lines from a file with CRLF endings keep a trailing '\r'. The
 		// window title is taken from line 399, which must exist.
-		string[] array1 = ButtonsText.Split("\n"[0]);
-		Repair_ = array1[399];
+		string[] labelLines = ButtonsText.Split("\n"[0]);
+		Repair_ = labelLines[399];
 	}
 	
 	
@@ -217,28 +217,28 @@ public class RepairTutorial : MonoBehaviour
 	public virtual void  RemoveTagsFromTerrans()
 	{
 		int i = 0;
-		GameObject[] array = GameObject.FindGameObjectsWithTag("Terran Alliance");
+		GameObject[] terranObjects = GameObject.FindGameObjectsWithTag("Terran Alliance");
 		
 		// i is declared outside the loop and j holds the length, so the array is read once per
 		// call.
-		for (int j = array.Length; i < j; i++)
+		for (int j = terranObjects.Length; i < j; i++)
 		{
-			GameObject gameObject = array[i];
+			GameObject terran = terranObjects[i];
 			// Tags are swapped for "TempTag" so EnableTerransTag can later find and restore
 			// exactly these objects.
-			gameObject.tag = "TempTag";
+			terran.tag = "TempTag";
 		}
 	}
 	
 	public virtual void  EnableTerransTag()
 	{
 		int i = 0;
-		GameObject[] array = GameObject.FindGameObjectsWithTag("TempTag");
+		GameObject[] tempTaggedObjects = GameObject.FindGameObjectsWithTag("TempTag");
 		
-		for (int j = array.Length; i < j; i++)
+		for (int j = tempTaggedObjects.Length; i < j; i++)
 		{
-			GameObject gameObject = array[i];
-			gameObject.tag = "Terran Alliance";
+			GameObject terran = tempTaggedObjects[i];
+			terran.tag = "Terran Alliance";
 		}
 	}
 	
@@ -327,12 +327,12 @@ public class RepairTutorial : MonoBehaviour
 		if (((ShipStats)PlayerShip.GetComponent(typeof(ShipStats))).RepairStructureBool)
 			return true;
 		
-		bool[] array = ((ShipStats)PlayerShip.GetComponent(typeof(ShipStats))).RepairArmorBool;
+		bool[] armorRepairFlags = ((ShipStats)PlayerShip.GetComponent(typeof(ShipStats))).RepairArmorBool;
 		
 		// Any armor side with a repair flag set counts as repairing.
-		foreach (bool flag1 in array)
+		foreach (bool armorRepairOn in armorRepairFlags)
 		{
-			if(flag1 == flag)
+			if(armorRepairOn == flag)
 				return true;
 		}
 		return false;
