@@ -388,9 +388,9 @@ public class ShipAI : MonoBehaviour
 	public virtual void SetLanguage(int val)
 	{
 		Language = val;
-		TextAsset text = null;
+		TextAsset labelsFile = null;
 		string str = "Buttons & Labels";
-		text = (TextAsset)Resources.Load("TextFiles/" + str, typeof(TextAsset));
+		labelsFile = (TextAsset)Resources.Load("TextFiles/" + str, typeof(TextAsset));
 		string[] textLines = null;
 		// Language 0 keeps the base file loaded above; languages 1 and 2 fall back to it when
 		// their own file is missing.
@@ -398,15 +398,15 @@ public class ShipAI : MonoBehaviour
 			// SkillArray is static, so switching the language here changes the skill names for
 			// every ShipAI.
 			SkillArray = TradeStuff.Skills;
-			text = (TextAsset)Resources.Load("TextFiles/" + str, typeof(TextAsset));
+			labelsFile = (TextAsset)Resources.Load("TextFiles/" + str, typeof(TextAsset));
 		}
 		if (Language == 1) {
 			SkillArray = TradeStuff.Skills1;
-			if (((TextAsset)Resources.Load("TextFiles/" + str + Language, typeof(TextAsset)))) text = (TextAsset)Resources.Load("TextFiles/" + str + Language, typeof(TextAsset));
+			if (((TextAsset)Resources.Load("TextFiles/" + str + Language, typeof(TextAsset)))) labelsFile = (TextAsset)Resources.Load("TextFiles/" + str + Language, typeof(TextAsset));
 		}
 		if (Language == 2) {
 			SkillArray = TradeStuff.Skills2;
-			if (((TextAsset)Resources.Load("TextFiles/" + str + Language, typeof(TextAsset)))) text = (TextAsset)Resources.Load("TextFiles/" + str + Language, typeof(TextAsset));
+			if (((TextAsset)Resources.Load("TextFiles/" + str + Language, typeof(TextAsset)))) labelsFile = (TextAsset)Resources.Load("TextFiles/" + str + Language, typeof(TextAsset));
 		}
 		TooltipsFiles = new TextAsset[3];
 		TooltipsFiles[0] = (TextAsset)Resources.Load("TextFiles/Buttons & Labels", typeof(TextAsset));
@@ -416,7 +416,7 @@ public class ShipAI : MonoBehaviour
 		// finds a tooltip's index in this list and reads the translation at the same index.
 		ToolTipEnglish = ((TextAsset)Resources.Load("TextFiles/Buttons & Labels English", typeof(TextAsset))).text.Split(new[] { "\n"[0] });
 		int TextLinesC = 0;
-		string textlines = text.text;
+		string textlines = labelsFile.text;
 		// Splitting on '\n' alone leaves any '\r' at the end of each entry, so exact comparisons
 		// against these lines need the file to use '\n' endings.
 		textLines = textlines.Split(new[] { "\n"[0] });
