@@ -59,11 +59,11 @@ public class RepairSystems : UnityEngine.MonoBehaviour {
 				if (this.ArmorToggle[slot] && this.RepairArmorAmountAllowed > 0) {
 					System.Collections.IEnumerator armors = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(ArmorSlotsInUse);
 					while (armors.MoveNext()) {
-						object current = armors.Current;
-						if (!(current is Armor)) {
-							current = Boo.Lang.Runtime.RuntimeServices.Coerce(current, typeof(Armor));
+						object entry = armors.Current;
+						if (!(entry is Armor)) {
+							entry = Boo.Lang.Runtime.RuntimeServices.Coerce(entry, typeof(Armor));
 						}
-						Armor module = (Armor)(current);
+						Armor module = (Armor)(entry);
 						// Each selected slot raises every armor module in use by one point per
 						// tick, each time spending one point of the shared budget.
 						this.ArmorAtLoc = module.cen[slot];
@@ -157,16 +157,15 @@ public class RepairSystems : UnityEngine.MonoBehaviour {
 		this.ArmorToggle = toggle;
 	}
 	public virtual void RepairAllArmor (bool boo) {
-		int num = 0;
-		while (num < ArmorToggle.Length) {
-			this.ArmorToggle[num] = boo;
-			num++;
+		int i = 0;
+		while (i < ArmorToggle.Length) {
+			this.ArmorToggle[i] = boo;
+			i++;
 		}
 	}
 	public virtual void RepairArmorNumber (int i) {
 		// i must be within 0 to 5 for the default six sections, or the array access throws.
-		bool flag = !this.ArmorToggle[i];
-		this.ArmorToggle[i] = flag;
+		this.ArmorToggle[i] = !this.ArmorToggle[i];
 	}
 	public virtual void ToggleRepairOn (int i) {
 		this.ArmorToggle[i] = true;
