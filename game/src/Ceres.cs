@@ -90,19 +90,19 @@ public class Ceres : MonoBehaviour
 	public virtual bool[] GatherBoolData()
 	{
 		// Slot order is the save format and must match UploadBoolData.
-		bool[] array = new bool[11];
-		array[0] = JunoFound;
-		array[1] = VestaFound;
-		array[2] = DianaFound;
-		array[3] = VenusFound;
-		array[4] = MinervaFound;
-		array[5] = MarsFound;
-		array[6] = MercuryFound;
-		array[7] = JupiterFound;
-		array[8] = VulvanFound;
-		array[9] = MarsFound;
-		array[10] = ApolloFound;
-		return array;
+		bool[] foundFlags = new bool[11];
+		foundFlags[0] = JunoFound;
+		foundFlags[1] = VestaFound;
+		foundFlags[2] = DianaFound;
+		foundFlags[3] = VenusFound;
+		foundFlags[4] = MinervaFound;
+		foundFlags[5] = MarsFound;
+		foundFlags[6] = MercuryFound;
+		foundFlags[7] = JupiterFound;
+		foundFlags[8] = VulvanFound;
+		foundFlags[9] = MarsFound;
+		foundFlags[10] = ApolloFound;
+		return foundFlags;
 	}
 
 	public virtual void UploadBoolData(bool[] booldata)
