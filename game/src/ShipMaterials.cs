@@ -58,14 +58,14 @@ public class ShipMaterials : MonoBehaviour
   /// </summary>
   public virtual Texture CycleFactionIcons(Texture CurrentIcon)
   {
-    int num = 0;
+    int currentIndex = 0;
     foreach (Texture playerFactionIcon in this.PlayerFactionIcons)
     {
       if (playerFactionIcon == CurrentIcon)
         break;
-      ++num;
+      ++currentIndex;
     }
-    int index = num + 1;
+    int index = currentIndex + 1;
     if (index >= this.PlayerFactionIcons.Length)
       index = 0;
     return this.PlayerFactionIcons[index];
@@ -77,14 +77,14 @@ public class ShipMaterials : MonoBehaviour
   /// </summary>
   public virtual int GetFactionNumber(Texture CurrentIcon)
   {
-    int num = 0;
+    int factionNumber = 0;
     foreach (Texture playerFactionIcon in this.PlayerFactionIcons)
     {
       if (playerFactionIcon == CurrentIcon)
         break;
-      ++num;
+      ++factionNumber;
     }
-    return num;
+    return factionNumber;
   }
 
   /// <summary>
