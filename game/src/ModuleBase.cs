@@ -108,13 +108,13 @@ public class ModuleBase : MonoBehaviour
           if( ((Collider)this.transform.GetComponent(typeof(Collider))) != null )
              ((Collider)this.transform.GetComponent(typeof(Collider))).enabled = false;
           this.gameObject.layer = 21;
-          foreach( Transform component  in this.transform.GetComponentsInChildren(typeof(Transform)) )
-             component.gameObject.layer = 21;
+          foreach( Transform child  in this.transform.GetComponentsInChildren(typeof(Transform)) )
+             child.gameObject.layer = 21;
        }
        if( GameObject.Find("GUIInGameMenu")!=null )
        {
-          foreach( AudioSource component  in this.gameObject.GetComponentsInChildren(typeof(AudioSource)) )
-             component.volume = ((InGameGUI)GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI))).EffectVolume;
+          foreach( AudioSource audioSource  in this.gameObject.GetComponentsInChildren(typeof(AudioSource)) )
+             audioSource.volume = ((InGameGUI)GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI))).EffectVolume;
        }
        ShipStatsScript = (ShipStats)(this.transform.GetComponentInParent(typeof(ShipStats)));
        // A module that draws no energy is flagged once here. Later rescaling never clears the
@@ -187,18 +187,18 @@ public class ModuleBase : MonoBehaviour
        // Each mesh gets a SwitchMaterial with three slots: 0 is its own material, 1 is the flicker
        // hologram and 2 is a cyan transparent copy of its texture. An existing SwitchMaterial is
        // reused, not duplicated.
-       foreach( MeshRenderer component  in targ.GetComponentsInChildren(typeof(MeshRenderer)) )
+       foreach( MeshRenderer meshRenderer  in targ.GetComponentsInChildren(typeof(MeshRenderer)) )
        {
           SwitchMaterial holoScr = null;
-          if( !(((SwitchMaterial)component.gameObject.GetComponent(typeof(SwitchMaterial))) != null) )
-             holoScr = (SwitchMaterial)component.gameObject.AddComponent(typeof(SwitchMaterial));
+          if( !(((SwitchMaterial)meshRenderer.gameObject.GetComponent(typeof(SwitchMaterial))) != null) )
+             holoScr = (SwitchMaterial)meshRenderer.gameObject.AddComponent(typeof(SwitchMaterial));
           else
-             holoScr = (SwitchMaterial)component.gameObject.GetComponent(typeof(SwitchMaterial));
+             holoScr = (SwitchMaterial)meshRenderer.gameObject.GetComponent(typeof(SwitchMaterial));
           holoScr.ChangeSpaceShipScriptValue = false;
-          holoScr.Mymaterials[0] = component.material;
+          holoScr.Mymaterials[0] = meshRenderer.material;
           holoScr.Mymaterials[1] = (Material)Resources.Load("Materials/HologramFlicker");
           Material mat = new Material(Shader.Find("Transparent/Diffuse"));
-          mat.mainTexture = component.material.mainTexture;
+          mat.mainTexture = meshRenderer.material.mainTexture;
           mat.color = new Color32(0,213,255,255);
           holoScr.Mymaterials[2] = mat;
        }
