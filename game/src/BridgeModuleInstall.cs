@@ -19,22 +19,22 @@ public class BridgeModuleInstall : MonoBehaviour
 	/// </summary>
 	public virtual void Start()
 	{
-		GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Module, transform.position, Quaternion.identity);
-		gameObject.name = Module.name;
-		gameObject.transform.position = transform.position;
-		gameObject.transform.parent = transform;
-		gameObject.transform.localRotation = Quaternion.identity;
+		GameObject module = (GameObject)UnityEngine.Object.Instantiate(Module, transform.position, Quaternion.identity);
+		module.name = Module.name;
+		module.transform.position = transform.position;
+		module.transform.parent = transform;
+		module.transform.localRotation = Quaternion.identity;
 		// Modules on non-player ships go to layer 11, where their renderers are hidden.
 		if (transform.parent.tag != "Player")
 		{
-			ChangeLayerRecursive(gameObject.transform, 11);
+			ChangeLayerRecursive(module.transform, 11);
 		}
 		// Only a mount named exactly "Bridge" gets hologram material variants.
 		if (transform.name == "Bridge")
 		{
-			AddHoloScriptstoExternalMeshes(gameObject);
+			AddHoloScriptstoExternalMeshes(module);
 		}
-		transform.parent.SendMessage("SetBridge", gameObject.transform, SendMessageOptions.DontRequireReceiver);
+		transform.parent.SendMessage("SetBridge", module.transform, SendMessageOptions.DontRequireReceiver);
 		UnityEngine.Object.Destroy(this);
 	}
 
@@ -89,14 +89,14 @@ public class BridgeModuleInstall : MonoBehaviour
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(root);
 		while (enumerator.MoveNext())
 		{
-			object current = enumerator.Current;
-			if (!(current is Transform))
+			object entry = enumerator.Current;
+			if (!(entry is Transform))
 			{
-				current = RuntimeServices.Coerce(current, typeof(Transform));
+				entry = RuntimeServices.Coerce(entry, typeof(Transform));
 			}
-			Transform root2 = (Transform)current;
-			ChangeLayerRecursive(root2, newLayer);
-			UnityRuntimeServices.Update(enumerator, root2);
+			Transform child = (Transform)entry;
+			ChangeLayerRecursive(child, newLayer);
+			UnityRuntimeServices.Update(enumerator, child);
 		}
 		// Line renderers under this installer are forced back to layer 0 after every recursive
 		// call, not just once at the top.
