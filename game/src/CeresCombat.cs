@@ -98,21 +98,21 @@ public class CeresCombat : MonoBehaviour
     public virtual void StartCombat()
     {
         BigHydraShip.SendMessage("EnableFire");
-        var i = 0;
+        var playerIndex = 0;
         // An empty player list makes the index read fail on the first escort.
-        var num = UnitManager.GetInstance().PlayerUnitsList.length;
+        var playerCount = UnitManager.GetInstance().PlayerUnitsList.length;
         GameObject playerShip = null;
         GameObject[] enumerable = HydraShips;
-        for (var i1 = 0; i1 < enumerable.Length; i1++)
+        for (var i = 0; i < enumerable.Length; i++)
         {
-            GameObject hydraShip = enumerable[i1];
+            GameObject hydraShip = enumerable[i];
             hydraShip.SetActiveRecursively(true);
             // Targets go round the player list in turn; with 3 players, escorts 0..4 attack
             // players 0,1,2,0,1.
-            playerShip = (GameObject) (UnitManager.GetInstance().PlayerUnitsList[i]);
+            playerShip = (GameObject) (UnitManager.GetInstance().PlayerUnitsList[playerIndex]);
             hydraShip.SendMessage("Attack", playerShip);
-            i++;
-            if (i == num) i = 0;
+            playerIndex++;
+            if (playerIndex == playerCount) playerIndex = 0;
         }
 
         InvokeRepeating("CheckForHydraShips", 0, 4);
