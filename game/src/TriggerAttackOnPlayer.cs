@@ -38,14 +38,14 @@ public class TriggerAttackOnPlayer : MonoBehaviour
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
         while (enumerator.MoveNext())
         {
-            object current = enumerator.Current;
-            if (!(current is GameObject))
+            object entry = enumerator.Current;
+            if (!(entry is GameObject))
             {
                 // Each entry of PlayerUnitsList is coerced to GameObject, so the list may hold
                 // untyped objects.
-                current = RuntimeServices.Coerce(current, typeof (GameObject));
+                entry = RuntimeServices.Coerce(entry, typeof (GameObject));
             }
-            playerUnit = (GameObject) current;
+            playerUnit = (GameObject) entry;
             // Destroyed units compare false and are skipped. Each unit needs a ShipStats
             // component. The range is 500 world units from this trigger.
             if (playerUnit && ((ShipStats) playerUnit.GetComponent(typeof (ShipStats))).ActiveScan && Vector3.Distance(playerUnit.transform.position, transform.position) < 500)
