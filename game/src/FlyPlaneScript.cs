@@ -51,8 +51,7 @@ public class FlyPlaneScript : MonoBehaviour
 
 	public virtual void Update()
 	{
-		bool flag = true;
-		if(slapped == flag)
+		if(slapped == true)
 		{
 			rigidbody.AddRelativeForce(slappedDirection * 1000);
 			slapped = false;
