@@ -216,17 +216,17 @@ public partial class ShipStats : MonoBehaviour
 		// tick can hit the hull up to six times.
 		for (int i = 0; i != 6; i++)
 		{
-			int tmp = DamageArmor(i, dmg, 2);
-			if (tmp > 0)
+			int overflow = DamageArmor(i, dmg, 2);
+			if (overflow > 0)
 			{
-				if (HitPoints - tmp < 0 && transform.tag == "Player")
+				if (HitPoints - overflow < 0 && transform.tag == "Player")
 				{
 					if (GameObject.Find("SteamStuff") != null)
 					{
 						GameObject.Find("SteamStuff").SendMessage("CompleteAchievement", 1009);
 					}
 				}
-				ApplyDamage(tmp);
+				ApplyDamage(overflow);
 			}
 		}
 	}
@@ -244,17 +244,17 @@ public partial class ShipStats : MonoBehaviour
 		}
 		for (int i = 0; i != 6; i++)
 		{
-			int tmp = DamageArmor(i, dmg, 4);
-			if (tmp > 0)
+			int overflow = DamageArmor(i, dmg, 4);
+			if (overflow > 0)
 			{
-				if (HitPoints - tmp < 0 && transform.tag == "Player")
+				if (HitPoints - overflow < 0 && transform.tag == "Player")
 				{
 					if (GameObject.Find("SteamStuff") != null)
 					{
 						GameObject.Find("SteamStuff").SendMessage("CompleteAchievement", 1010);
 					}
 				}
-				ApplyDamage(tmp);
+				ApplyDamage(overflow);
 			}
 		}
 	}
@@ -272,17 +272,17 @@ public partial class ShipStats : MonoBehaviour
 		}
 		for (int i = 0; i != 6; i++)
 		{
-			int tmp = DamageArmor(i, dmg, 0);
-			if (tmp > 0)
+			int overflow = DamageArmor(i, dmg, 0);
+			if (overflow > 0)
 			{
-				if (HitPoints - tmp < 0 && transform.tag == "Player")
+				if (HitPoints - overflow < 0 && transform.tag == "Player")
 				{
 					if (GameObject.Find("SteamStuff") != null)
 					{
 						GameObject.Find("SteamStuff").SendMessage("CompleteAchievement", 1008);
 					}
 				}
-				ApplyDamage(tmp);
+				ApplyDamage(overflow);
 			}
 		}
 	}
