@@ -378,60 +378,60 @@ public class CeresAIManager : MonoBehaviour
 	public virtual void AddToCeres(string AIName)
 	{
 		print(RuntimeServices.op_Addition("Adding ", AIName));
-		GameObject gameObject = null;
+		GameObject aiPrefab = null;
 		if (AIName == "Juno")
 		{
-			gameObject = JunoIGo;
+			aiPrefab = JunoIGo;
 			JunoFound = true;
 		}
 		if (AIName == "Vesta")
 		{
-			gameObject = VestaIGo;
+			aiPrefab = VestaIGo;
 			VestaFound = true;
 		}
 		if (AIName == "Diana")
 		{
-			gameObject = DianaIGo;
+			aiPrefab = DianaIGo;
 			DianaFound = true;
 		}
 		if (AIName == "Venus")
 		{
-			gameObject = VenusIGo;
+			aiPrefab = VenusIGo;
 			VenusFound = true;
 		}
 		if (AIName == "Minerva")
 		{
-			gameObject = MinervaIGo;
+			aiPrefab = MinervaIGo;
 			MinervaFound = true;
 		}
 		if (AIName == "Mars")
 		{
-			gameObject = MarsIGo;
+			aiPrefab = MarsIGo;
 			MarsFound = true;
 		}
 		if (AIName == "Mercury")
 		{
-			gameObject = MercuryIGo;
+			aiPrefab = MercuryIGo;
 			MercuryFound = true;
 		}
 		if (AIName == "Jupiter")
 		{
-			gameObject = JupiterIGo;
+			aiPrefab = JupiterIGo;
 			JupiterFound = true;
 		}
 		if (AIName == "Neptune")
 		{
-			gameObject = NeptuneIGo;
+			aiPrefab = NeptuneIGo;
 			NeptuneFound = true;
 		}
 		if (AIName == "Vulcan")
 		{
-			gameObject = VulvanIGo;
+			aiPrefab = VulvanIGo;
 			VulcanFound = true;
 		}
 		if (AIName == "Apollo")
 		{
-			gameObject = ApolloIGo;
+			aiPrefab = ApolloIGo;
 			ApolloFound = true;
 		}
 		if (AIName == "Ceres")
@@ -440,14 +440,14 @@ public class CeresAIManager : MonoBehaviour
 		}
 		else
 		{
-			if (!gameObject)
+			if (!aiPrefab)
 			{
 				return;
 			}
-			GameObject gameObject2 = (GameObject)Instantiate(gameObject, transform.position, Quaternion.identity);
+			GameObject aiCopy = (GameObject)Instantiate(aiPrefab, transform.position, Quaternion.identity);
 			Transform playerShip = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
 			CeresAI = (ShipAI)playerShip.Find("Ship AI").GetComponentInChildren(typeof(ShipAI));
-			ShipAI shipAI = (ShipAI)gameObject2.GetComponentInChildren(typeof(ShipAI));
+			ShipAI shipAI = (ShipAI)aiCopy.GetComponentInChildren(typeof(ShipAI));
 			// The loop runs to the length of the joined AI's SkillValues. The main AI's array must
 			// be at least that long.
 			for (int i = 0; i < Extensions.get_length(shipAI.SkillValues); i++)
@@ -459,7 +459,7 @@ public class CeresAIManager : MonoBehaviour
 			CeresAI.CyberDefense = CeresAI.CyberDefense + shipAI.CyberDefense;
 			CeresAI.CeresAI = true;
 			// The copy exists only to read its skill values.
-			Destroy(gameObject2);
+			Destroy(aiCopy);
 			CountCeres();
 		}
 	}
@@ -601,37 +601,37 @@ public class CeresAIManager : MonoBehaviour
 	{
 		Transform playerShip = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
 		print("Adding CERES");
-		GameObject gameObject;
+		GameObject ceres;
 		// CeresTrans is reused, so Ceres is instantiated only once.
 		if (!CeresTrans)
 		{
-			gameObject = (GameObject)Instantiate(CeresIGo, transform.position, Quaternion.identity);
-			CeresTrans = gameObject.transform;
+			ceres = (GameObject)Instantiate(CeresIGo, transform.position, Quaternion.identity);
+			CeresTrans = ceres.transform;
 		}
 		else
 		{
-			gameObject = CeresTrans.gameObject;
+			ceres = CeresTrans.gameObject;
 		}
-		if (gameObject.transform.parent != playerShip)
+		if (ceres.transform.parent != playerShip)
 		{
 			if ((bool)playerShip.Find("Ship AI"))
 			{
 				// The current AI is parked inactive under PlayerModules, not destroyed.
-				Transform transform = ((ShipAI)playerShip.Find("Ship AI").GetComponentInChildren(typeof(ShipAI))).transform;
-				transform.parent = GameObject.Find("PlayerModules").transform;
-				transform.localPosition = Vector3.zero;
-				transform.gameObject.SetActive(false);
-				gameObject.transform.name = "Ship AI";
-				gameObject.transform.parent = playerShip.Find("Ship AI");
-				gameObject.transform.localPosition = Vector3.zero;
-				gameObject.gameObject.SetActive(true);
+				Transform oldAI = ((ShipAI)playerShip.Find("Ship AI").GetComponentInChildren(typeof(ShipAI))).transform;
+				oldAI.parent = GameObject.Find("PlayerModules").transform;
+				oldAI.localPosition = Vector3.zero;
+				oldAI.gameObject.SetActive(false);
+				ceres.transform.name = "Ship AI";
+				ceres.transform.parent = playerShip.Find("Ship AI");
+				ceres.transform.localPosition = Vector3.zero;
+				ceres.gameObject.SetActive(true);
 			}
 			else
 			{
-				gameObject.transform.name = "Ship AI";
-				gameObject.transform.parent = playerShip;
-				gameObject.transform.localPosition = Vector3.zero;
-				gameObject.gameObject.SetActive(true);
+				ceres.transform.name = "Ship AI";
+				ceres.transform.parent = playerShip;
+				ceres.transform.localPosition = Vector3.zero;
+				ceres.gameObject.SetActive(true);
 			}
 		}
 		playerShip.SendMessage("SetAI");
@@ -646,33 +646,33 @@ public class CeresAIManager : MonoBehaviour
 	public virtual void AddCeres2()
 	{
 		Transform playerShip = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
-		GameObject gameObject;
+		GameObject ceres;
 		if (!CeresTrans)
 		{
-			gameObject = (GameObject)Instantiate(CeresIGo, transform.position, Quaternion.identity);
-			CeresTrans = gameObject.transform;
+			ceres = (GameObject)Instantiate(CeresIGo, transform.position, Quaternion.identity);
+			CeresTrans = ceres.transform;
 		}
 		else
 		{
-			gameObject = CeresTrans.gameObject;
+			ceres = CeresTrans.gameObject;
 		}
-		if (gameObject.transform.parent != playerShip)
+		if (ceres.transform.parent != playerShip)
 		{
 			if ((bool)playerShip.Find("Ship AI"))
 			{
-				Transform transform = playerShip.Find("Ship AI").transform;
+				Transform oldAI = playerShip.Find("Ship AI").transform;
 				// Unity delays Destroy until the end of the frame. The 0.1 s waits in
 				// UploadBoolData let the old "Ship AI" go before AddToCeres looks it up by name.
-				Destroy(transform.gameObject);
-				gameObject.transform.name = "Ship AI";
-				gameObject.transform.parent = playerShip;
-				gameObject.transform.localPosition = Vector3.zero;
+				Destroy(oldAI.gameObject);
+				ceres.transform.name = "Ship AI";
+				ceres.transform.parent = playerShip;
+				ceres.transform.localPosition = Vector3.zero;
 			}
 			else
 			{
-				gameObject.transform.name = "Ship AI";
-				gameObject.transform.parent = playerShip;
-				gameObject.transform.localPosition = Vector3.zero;
+				ceres.transform.name = "Ship AI";
+				ceres.transform.parent = playerShip;
+				ceres.transform.localPosition = Vector3.zero;
 			}
 		}
 		playerShip.SendMessage("SetAI");
