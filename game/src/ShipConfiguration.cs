@@ -39,10 +39,10 @@ public class ShipConfiguration : MonoBehaviour
         ExtMod = Ship.transform.Find("ExteriorModules");
         // Both arrays are read by name from the ShipModules component on the ExteriorModules
         // child, so Ship must have that child.
-        object tmp0 = UnityRuntimeServices.GetProperty(ExtMod.GetComponent("ShipModules"), "Mods");
-        Mods = tmp0 is Array ? (Array)tmp0 : (Array)RuntimeServices.Coerce(tmp0, typeof(Array));
-        object tmp1 = UnityRuntimeServices.GetProperty(ExtMod.GetComponent("ShipModules"), "ModPresent");
-        ModPresent = tmp1 is Array ? (Array)tmp1 : (Array)RuntimeServices.Coerce(tmp1, typeof(Array));
+        object modsValue = UnityRuntimeServices.GetProperty(ExtMod.GetComponent("ShipModules"), "Mods");
+        Mods = modsValue is Array ? (Array)modsValue : (Array)RuntimeServices.Coerce(modsValue, typeof(Array));
+        object modPresentValue = UnityRuntimeServices.GetProperty(ExtMod.GetComponent("ShipModules"), "ModPresent");
+        ModPresent = modPresentValue is Array ? (Array)modPresentValue : (Array)RuntimeServices.Coerce(modPresentValue, typeof(Array));
     }
 
     public virtual void Update()
