@@ -20,7 +20,7 @@ public partial class ShipStats : MonoBehaviour
                 if (!RuntimeServices.EqualityOperator(StructureModules[a], null))
                 {
                     // List entries are untyped, so they are coerced to Transform before use.
-                    object b1 = StructureModules[a]; if (!(b1 is Transform)) b1 = Boo.Lang.Runtime.RuntimeServices.Coerce(b1, typeof(Transform)); Transform b = (Transform)b1;
+                    object entry = StructureModules[a]; if (!(entry is Transform)) entry = Boo.Lang.Runtime.RuntimeServices.Coerce(entry, typeof(Transform)); Transform b = (Transform)entry;
 
                     int c = ((Structure)b.GetComponent(typeof(Structure))).StructureIncrease;
 
@@ -70,7 +70,7 @@ public partial class ShipStats : MonoBehaviour
             {
                 if (!RuntimeServices.EqualityOperator(StructureModules[a], null))
                 {
-                    object b1 = StructureModules[a]; if (!(b1 is Transform)) b1 = Boo.Lang.Runtime.RuntimeServices.Coerce(b1, typeof(Transform)); Transform b = (Transform)b1;
+                    object entry = StructureModules[a]; if (!(entry is Transform)) entry = Boo.Lang.Runtime.RuntimeServices.Coerce(entry, typeof(Transform)); Transform b = (Transform)entry;
 
                     int c = ((Structure)b.GetComponent(typeof(Structure))).StructureIncrease;
 
@@ -288,7 +288,7 @@ public partial class ShipStats : MonoBehaviour
 
             while (b.MoveNext())
             {
-                object b1 = b.Current; if (!(b1 is Transform)) b1 = Boo.Lang.Runtime.RuntimeServices.Coerce(b1, typeof(Transform)); Transform c = (Transform)b1;
+                object entry = b.Current; if (!(entry is Transform)) entry = Boo.Lang.Runtime.RuntimeServices.Coerce(entry, typeof(Transform)); Transform c = (Transform)entry;
 
                 ModMaxStructure += ((Structure)c.GetComponent(typeof(Structure))).MaxStructureIncrease;
                 UnityRuntimeServices.Update(b, c);

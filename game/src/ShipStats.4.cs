@@ -653,31 +653,31 @@ public partial class ShipStats : MonoBehaviour {
 	{
 		// The module with the lowest PriorityOrder that is off wins. Values of 1000 or more are
 		// never picked.
-		int highester = 1000;
-		Transform highestest = null;
+		int lowestPriority = 1000;
+		Transform chosen = null;
 		
 		foreach(Transform up in Modules)
 		{
 			if (up.childCount > 0 && up.GetChild(0).tag == "Module") 
 			{
-				var up1 = (up.GetChild(0).GetComponent("ModuleBase") as ModuleBase).PriorityOrder;
-				if((up.GetChild(0).GetComponent("ModuleBase") as ModuleBase).ModuleOn == false && up1 < highester)
+				var priority = (up.GetChild(0).GetComponent("ModuleBase") as ModuleBase).PriorityOrder;
+				if((up.GetChild(0).GetComponent("ModuleBase") as ModuleBase).ModuleOn == false && priority < lowestPriority)
 				{
-					highester = up1;
-					highestest = up.GetChild(0);
+					lowestPriority = priority;
+					chosen = up.GetChild(0);
 				}
 			}
 		}
 		
-		if (highestest)
+		if (chosen)
 		{
-			var highester1 = (highestest.GetComponent("ModuleBase") as ModuleBase).EnergyPerInterval;
+			var energyCost = (chosen.GetComponent("ModuleBase") as ModuleBase).EnergyPerInterval;
 
 			// The cost is compared by its magnitude, because demand values are negative. The
 			// module powers up only if the current energy covers that cost.
-			if(highester1 < 0) highester1 = highester1 * -1;
+			if(energyCost < 0) energyCost = energyCost * -1;
 			
-			if (highestest && highester1 <= CurrentEnergy) highestest.SendMessage("PowerUp", SendMessageOptions.DontRequireReceiver);
+			if (chosen && energyCost <= CurrentEnergy) chosen.SendMessage("PowerUp", SendMessageOptions.DontRequireReceiver);
 		}
 
 	}

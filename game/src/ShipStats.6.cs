@@ -50,10 +50,10 @@ public partial class ShipStats : MonoBehaviour
                     this.evv = UnityRuntimeServices.GetEnumerator(this.evx.ArmorSlots);
                     while (this.evv.MoveNext())
                     {
-                        object current = this.evv.Current;
-                        if (!(current is Transform))
-                            current = RuntimeServices.Coerce(current, typeof(Transform));
-                        this.evt = (Transform)current;
+                        object entry = this.evv.Current;
+                        if (!(entry is Transform))
+                            entry = RuntimeServices.Coerce(entry, typeof(Transform));
+                        this.evt = (Transform)entry;
                         // Only the first child of each slot is read; a slot with no children or
                         // without an Armor component adds nothing to either total.
                         if (this.evt.childCount > 0 && this.evt.GetChild(0).GetComponent("Armor"))

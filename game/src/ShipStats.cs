@@ -513,13 +513,13 @@ public partial class ShipStats: UnityEngine.MonoBehaviour
     public virtual void OnehundredPercentEnergyDemand() {
         UnityEngine.Component[] items = this.Modules;
         int i = 0;
-        int c1 = UnityScript.Lang.Extensions.get_length(items);
-        while (i < c1) {
+        int moduleCount = UnityScript.Lang.Extensions.get_length(items);
+        while (i < moduleCount) {
             UnityEngine.Component item = items[i];
             if (((UnityEngine.Transform)(item)).tag == "Module" && Boo.Lang.Runtime.RuntimeServices.ToBool(UnityScript.Lang.UnityRuntimeServices.GetProperty(((UnityEngine.Transform)(item)).GetComponent("ModuleBase"), "ModuleOn"))) {
-                object Endulance = UnityScript.Lang.UnityRuntimeServices.GetProperty(((UnityEngine.Transform)(item)).GetComponent("ModuleBase"), "EnergyPerInterval");
-                if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", Endulance, 0))) {
-                    this.OneHundrPercEnergyDemand = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", this.OneHundrPercEnergyDemand, Endulance));
+                object energyUse = UnityScript.Lang.UnityRuntimeServices.GetProperty(((UnityEngine.Transform)(item)).GetComponent("ModuleBase"), "EnergyPerInterval");
+                if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_LessThan", energyUse, 0))) {
+                    this.OneHundrPercEnergyDemand = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", this.OneHundrPercEnergyDemand, energyUse));
                 }
             }
             ++i;
