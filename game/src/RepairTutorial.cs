@@ -83,13 +83,13 @@ public class RepairTutorial : MonoBehaviour
 		if (Language == 2)
 			TextFileName += "2";
 		
-		string str1 = "Repairs.txt*****";
-		string str2 = ((TextAsset)Resources.Load("TextFiles/" + TextFileName, typeof(TextAsset))).text;
+		string sectionMarker = "Repairs.txt*****";
+		string fileText = ((TextAsset)Resources.Load("TextFiles/" + TextFileName, typeof(TextAsset))).text;
 		
 		// The text file must contain the "Repairs.txt*****" marker and a later run of 23
 		// asterisks; if either is missing IndexOf returns -1 and Substring throws, so no text
 		// field gets set.
-		TextFileName = str2.Substring(str2.IndexOf(str1));
+		TextFileName = fileText.Substring(fileText.IndexOf(sectionMarker));
 		TextFileName = TextFileName.Substring(0, TextFileName.IndexOf("***********************"));
 
 		// Each entry is read as the text two characters past a "#" up to the next "*"; searching
