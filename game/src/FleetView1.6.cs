@@ -12,7 +12,7 @@ public partial class FleetView1 : MonoBehaviour
     /// </summary>
     public virtual void MoreInfoFunc()
     {
-        int num;
+        int i;
         ModuleBase moduleBase = null;
         if (this.MoreInfo)
         {
@@ -74,15 +74,15 @@ public partial class FleetView1 : MonoBehaviour
                 // Each skill line mixes captain and ship AI skill at the same index, weighting the
                 // captain twice as heavily; a captain skill of 50 and AI skill of 20 shows
                 // 50*2/100 + 20/100 = 1.2.
-                for (num = 0; num < this.SkillNames.Length; num++)
+                for (i = 0; i < this.SkillNames.Length; i++)
                 {
                     // The "Other Weapons" entry is hidden only when it sits at index 7; the same
                     // name at any other index is still listed.
-                    if (this.SkillNames[num] != "Other Weapons" || num != 7)
+                    if (this.SkillNames[i] != "Other Weapons" || i != 7)
                     {
                         // Both Find lookups run for every skill on every GUI pass; the captain
                         // must exist or the line throws, a ship without an AI counts it as 0.
-                        GUILayout.Label(this.SkillNames[num] + ": (" + ((this.SelectedShip.transform.Find("Ship Captain").GetComponent(typeof(Captain)) as Captain).GetSkill(num) * 2f / 100f + (this.SelectedShip.transform.Find("Ship AI") ? (this.SelectedShip.transform.Find("Ship AI").GetComponentInChildren(typeof(ShipAI)) as ShipAI).GetSkillArray(num) * 1f / 100f : 0f)) + ")", "ShipDetailLabel", new GUILayoutOption[0]);
+                        GUILayout.Label(this.SkillNames[i] + ": (" + ((this.SelectedShip.transform.Find("Ship Captain").GetComponent(typeof(Captain)) as Captain).GetSkill(i) * 2f / 100f + (this.SelectedShip.transform.Find("Ship AI") ? (this.SelectedShip.transform.Find("Ship AI").GetComponentInChildren(typeof(ShipAI)) as ShipAI).GetSkillArray(i) * 1f / 100f : 0f)) + ")", "ShipDetailLabel", new GUILayoutOption[0]);
                     }
                 }
             }
@@ -114,11 +114,11 @@ public partial class FleetView1 : MonoBehaviour
             {
                 // ArmorLocation, TotalArmor, MaxArmor and ArmorModLoc are read at the same index,
                 // so all four must hold at least ArmorLocation.length entries.
-                for (num = 0; num < this.SelectedShipStats.ArmorLocation.length; num++)
+                for (i = 0; i < this.SelectedShipStats.ArmorLocation.length; i++)
                 {
                     // The label is built through late-bound "+" so each value is joined using its
                     // runtime type, giving e.g. "Front:120/200. Ship Mod:1.1".
-                    UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[] { RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", this.SelectedShipStats.ArmorLocation[num], ":"), this.SelectedShipStats.TotalArmor[num]), "/"), this.SelectedShipStats.MaxArmor[num]), ". Ship Mod:"), this.SelectedShipStats.ArmorModLoc[num]) }, typeof(MonoBehaviour));
+                    UnityRuntimeServices.Invoke(typeof(GUILayout), "Label", new object[] { RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", this.SelectedShipStats.ArmorLocation[i], ":"), this.SelectedShipStats.TotalArmor[i]), "/"), this.SelectedShipStats.MaxArmor[i]), ". Ship Mod:"), this.SelectedShipStats.ArmorModLoc[i]) }, typeof(MonoBehaviour));
                 }
             }
             // ShipType is parsed as an integer; types of 1 or below take the plain weapon list at
@@ -170,12 +170,12 @@ public partial class FleetView1 : MonoBehaviour
                         }
                     }
                 }
-                bool flag;
+                bool foundModule;
                 if (this.ShowExternal)
                 {
                     moduleBase = null;
-                    num = 0;
-                    flag = false;
+                    i = 0;
+                    foundModule = false;
                     IEnumerator enumerator2 = this.SelectedShipStats.ExteriorModulePL.GetEnumerator();
                     while (enumerator2.MoveNext())
                     {
@@ -186,17 +186,17 @@ public partial class FleetView1 : MonoBehaviour
                         }
                         Transform transform1 = (Transform)obj1;
                         // Only the first child of each exterior hardpoint that carries a
-                        // ModuleBase becomes the button, and num records its child index so
-                        // GetChild(num) later returns that same transform.
+                        // ModuleBase becomes the button, and i records its child index so
+                        // GetChild(i) later returns that same transform.
                         if (transform1.childCount > 0)
                         {
                             if (transform1.childCount > 0)
                             {
-                                // flag and num are reset per hardpoint so a slot without any
+                                // foundModule and i are reset per hardpoint so a slot without any
                                 // ModuleBase child draws no button and cannot reuse the previous
                                 // slot's index.
-                                flag = false;
-                                num = 0;
+                                foundModule = false;
+                                i = 0;
                                 IEnumerator enumerator3 = transform1.GetEnumerator();
                                 UnityRuntimeServices.Update(enumerator2, transform1);
                                 while (enumerator3.MoveNext())
@@ -209,31 +209,31 @@ public partial class FleetView1 : MonoBehaviour
                                     Transform transforms1 = (Transform)current1;
                                     if (transforms1.GetComponent(typeof(ModuleBase)) as ModuleBase)
                                     {
-                                        flag = true;
+                                        foundModule = true;
                                         moduleBase = transforms1.GetComponent(typeof(ModuleBase)) as ModuleBase;
                                         UnityRuntimeServices.Update(enumerator3, transforms1);
                                         break;
                                     }
-                                    num = num + 1;
+                                    i = i + 1;
                                 }
-                                if (flag)
+                                if (foundModule)
                                 {
                                     if (GUILayout.Button(moduleBase.ModuleName, "ModuleButton", new GUILayoutOption[0]))
                                     {
-                                        if (this.SelectedHPModule == transform1.GetChild(num))
+                                        if (this.SelectedHPModule == transform1.GetChild(i))
                                         {
                                             this.SelectedHPModule = null;
                                         }
                                         else
                                         {
-                                            this.SelectedHPModule = transform1.GetChild(num);
+                                            this.SelectedHPModule = transform1.GetChild(i);
                                             UnityRuntimeServices.Update(enumerator2, transform1);
                                         }
                                     }
                                     // Info is drawn every frame while this hardpoint's module is
                                     // selected, not only on the click, so the details stay open
                                     // under the button.
-                                    if (this.SelectedHPModule == transform1.GetChild(num))
+                                    if (this.SelectedHPModule == transform1.GetChild(i))
                                     {
                                         // SelectedScript runs before DisplayModuleInfo so
                                         // HPSelectedScript matches the module being shown.
@@ -260,8 +260,8 @@ public partial class FleetView1 : MonoBehaviour
                         Transform transform3 = (Transform)current2;
                         if (transform3.childCount > 0)
                         {
-                            flag = false;
-                            num = 0;
+                            foundModule = false;
+                            i = 0;
                             enumerator4 = transform3.GetEnumerator();
                             UnityRuntimeServices.Update(enumerator5, transform3);
                             while (enumerator4.MoveNext())
@@ -274,24 +274,24 @@ public partial class FleetView1 : MonoBehaviour
                                 transform2 = (Transform)current3;
                                 if (transform2.GetComponent(typeof(ModuleBase)) as ModuleBase)
                                 {
-                                    flag = true;
+                                    foundModule = true;
                                     moduleBase = transform2.GetComponent(typeof(ModuleBase)) as ModuleBase;
                                     UnityRuntimeServices.Update(enumerator4, transform2);
                                     break;
                                 }
-                                num = num + 1;
+                                i = i + 1;
                             }
-                            if (flag)
+                            if (foundModule)
                             {
                                 if (GUILayout.Button(moduleBase.ModuleName, new GUILayoutOption[0]))
                                 {
-                                    if (this.SelectedHPModule == transform3.GetChild(num))
+                                    if (this.SelectedHPModule == transform3.GetChild(i))
                                     {
                                         this.SelectedHPModule = null;
                                     }
                                     else
                                     {
-                                        this.SelectedHPModule = transform3.GetChild(num);
+                                        this.SelectedHPModule = transform3.GetChild(i);
                                         UnityRuntimeServices.Update(enumerator5, transform3);
                                     }
                                     // On the click frame the info is drawn here and again below,
@@ -305,7 +305,7 @@ public partial class FleetView1 : MonoBehaviour
                                 // Interior modules redraw their info without calling
                                 // SelectedScript again, relying on the value set when the button
                                 // was clicked.
-                                if (this.SelectedHPModule == transform3.GetChild(num))
+                                if (this.SelectedHPModule == transform3.GetChild(i))
                                 {
                                     this.DisplayModuleInfo();
                                 }
@@ -318,9 +318,9 @@ public partial class FleetView1 : MonoBehaviour
             {
                 // For small ships the loop index picks the hardpoint, and each hardpoint lists its
                 // first child, so every hardpoint needs at least one child.
-                for (num = 0; num < this.SelectedShipStats.ExteriorModulePL.childCount; num++)
+                for (i = 0; i < this.SelectedShipStats.ExteriorModulePL.childCount; i++)
                 {
-                    GUILayout.Label("Weapon : " + this.SelectedShipStats.ExteriorModulePL.GetChild(num).GetChild(0).transform.name, "ShipDetailLabel", new GUILayoutOption[0]);
+                    GUILayout.Label("Weapon : " + this.SelectedShipStats.ExteriorModulePL.GetChild(i).GetChild(0).transform.name, "ShipDetailLabel", new GUILayoutOption[0]);
                 }
             }
             GUILayout.EndVertical();
