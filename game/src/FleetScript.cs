@@ -137,7 +137,7 @@ public class FleetScript : MonoBehaviour
 
 	public virtual void RemoveFromParent()
 	{
-		int num = base.transform.childCount;
+		int childCount = base.transform.childCount;
 		// Always takes child 0, because detaching a child renumbers the rest, so indexing upward
 		// would skip children.
 		while (base.transform.childCount > 0)
@@ -158,8 +158,8 @@ public class FleetScript : MonoBehaviour
 
 	public virtual void SetPlayerFleetFormationStart()
 	{
-		int num = GameObject.FindGameObjectWithTag("PlayerFleet").transform.childCount;
-		if (num < 4)
+		int childCount = GameObject.FindGameObjectWithTag("PlayerFleet").transform.childCount;
+		if (childCount < 4)
 		{
 			SetPlayerFleetFormationLine(10);
 		}
@@ -269,22 +269,22 @@ public class FleetScript : MonoBehaviour
 	public virtual void SetPlayerFleetFormationColumn()
 	{
 		print("Column");
-		int num = GameObject.FindGameObjectWithTag("PlayerFleet").transform.childCount;
-		int num2 = Mathf.RoundToInt(Mathf.Sqrt(num - 1));
+		int childCount = GameObject.FindGameObjectWithTag("PlayerFleet").transform.childCount;
+		int squareSide = Mathf.RoundToInt(Mathf.Sqrt(childCount - 1));
 		GameObject playerFleet = GameObject.FindGameObjectWithTag("PlayerFleet");
-		int num3 = 10;
+		int spacing = 10;
 		// Same centring as the line layout, along z with 10 units between ships. For 3 children
 		// the start is -15 (integer division of -30 by 2).
-		int num4 = -num3 * num / 2;
-		int num5 = 0;
+		int startZ = -spacing * childCount / 2;
+		int shipIndex = 0;
 		IEnumerator enumerator = playerFleet.transform.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
 			Transform ship = (Transform)enumerator.Current;
 			if ((bool)ship.GetComponent(typeof(SpaceShip)))
 			{
-				ship.localPosition = new Vector3(0, 0, num4 + num5 * num3);
-				num5++;
+				ship.localPosition = new Vector3(0, 0, startZ + shipIndex * spacing);
+				shipIndex++;
 			}
 		}
 	}
@@ -292,22 +292,22 @@ public class FleetScript : MonoBehaviour
 	public virtual void SetPlayerFleetFormationLine(int intervalx)
 	{
 		print("line");
-		int num = GameObject.FindGameObjectWithTag("PlayerFleet").transform.childCount;
-		int num2 = Mathf.RoundToInt(Mathf.Sqrt(num - 1));
-		GameObject gameObject = GameObject.FindGameObjectWithTag("PlayerFleet");
+		int childCount = GameObject.FindGameObjectWithTag("PlayerFleet").transform.childCount;
+		int squareSide = Mathf.RoundToInt(Mathf.Sqrt(childCount - 1));
+		GameObject playerFleet = GameObject.FindGameObjectWithTag("PlayerFleet");
 		// Starts at minus half the total width so the line is roughly centred. The count includes
 		// non-ship children, so the centre shifts when such children exist. For 4 children at 25
 		// apart, ships sit at -50, -25, 0, 25.
-		int num3 = -intervalx * num / 2;
-		int num4 = 0;
-		IEnumerator enumerator = gameObject.transform.GetEnumerator();
+		int startX = -intervalx * childCount / 2;
+		int shipIndex = 0;
+		IEnumerator enumerator = playerFleet.transform.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
 			Transform ship = (Transform)enumerator.Current;
 			if ((bool)ship.GetComponent(typeof(SpaceShip)))
 			{
-				ship.localPosition = new Vector3(num3 + num4 * intervalx, 0, 0);
-				num4++;
+				ship.localPosition = new Vector3(startX + shipIndex * intervalx, 0, 0);
+				shipIndex++;
 			}
 		}
 	}
@@ -315,24 +315,24 @@ public class FleetScript : MonoBehaviour
 	public virtual void SetPlayerFleetFormationSquare()
 	{
 		print("Square");
-		int num = GameObject.FindGameObjectWithTag("PlayerFleet").transform.childCount;
-		int num2 = Mathf.RoundToInt(Mathf.Sqrt(num - 1));
+		int childCount = GameObject.FindGameObjectWithTag("PlayerFleet").transform.childCount;
+		int squareSide = Mathf.RoundToInt(Mathf.Sqrt(childCount - 1));
 		GameObject playerFleet = GameObject.FindGameObjectWithTag("PlayerFleet");
-		int num3 = 6;
-		int num4 = (-num3) * num / 2;
-		int num5 = 0;
+		int spacing = 6;
+		int startX = (-spacing) * childCount / 2;
+		int column = 0;
 		// Each row of the square is spaced 16 units apart on z.
-		int num6 = 16;
+		int rowSpacing = 16;
 		// Rows start at z = side squared, so 9 children start at z = 4 and 10 children also start
 		// at z = 9.
-		int num7 = num2 * num2;
+		int startZ = squareSide * squareSide;
 		// Column offset is recomputed from the square side, replacing the earlier count-based
-		// value. Integer division happens first: with 9 children num2 is 2, so -2/2*6 gives -6.
-		num4 = -num2 / 2 * num3;
-		int num8 = 0;
+		// value. Integer division happens first: with 9 children squareSide is 2, so -2/2*6 gives -6.
+		startX = -squareSide / 2 * spacing;
+		int row = 0;
 		// Fewer than 4 children leaves every position unchanged. SetPlayerFleetFormationStart
 		// sends those fleets to the line layout instead.
-		if (num >= 4)
+		if (childCount >= 4)
 		{
 			IEnumerator enumerator = playerFleet.transform.GetEnumerator();
 			while (enumerator.MoveNext())
@@ -340,14 +340,14 @@ public class FleetScript : MonoBehaviour
 				Transform ship = (Transform)enumerator.Current;
 				if ((bool)ship.GetComponent(typeof(SpaceShip)))
 				{
-					ship.localPosition = new Vector3(num4 + num5 * num3, 0, num7 + num8 * num6);
-					num5++;
-					// A row closes only after num5 passes num2, so each row holds num2 + 1 ships.
+					ship.localPosition = new Vector3(startX + column * spacing, 0, startZ + row * rowSpacing);
+					column++;
+					// A row closes only after column passes squareSide, so each row holds squareSide + 1 ships.
 					// For side 2 the x values are -6, 0 and 6.
-					if (num5 > num2)
+					if (column > squareSide)
 					{
-						num5 = 0;
-						num8++;
+						column = 0;
+						row++;
 					}
 				}
 			}
@@ -357,7 +357,7 @@ public class FleetScript : MonoBehaviour
 
 	public virtual void AddToParent()
 	{
-		int num = 0;
+		int shipIndex = 0;
 		IEnumerator enumerator = Ships.GetEnumerator();
 		while (enumerator.MoveNext())
 		{
@@ -368,11 +368,11 @@ public class FleetScript : MonoBehaviour
 				// Stored lists are read by the same index as Ships, so they stay aligned only
 				// while all four lists are filled together, as Start does. The index still
 				// advances past destroyed ships so later ships keep their own slot.
-				ship.transform.localScale = (Vector3)RuntimeServices.GetSlice(ShipChildScale, "Item", new object[1] { num });
-				ship.transform.localPosition = (Vector3)RuntimeServices.GetSlice(ShipPosition, "Item", new object[1] { num });
-				ship.transform.localRotation = (Quaternion)RuntimeServices.GetSlice(ShipRotation, "Item", new object[1] { num });
+				ship.transform.localScale = (Vector3)RuntimeServices.GetSlice(ShipChildScale, "Item", new object[1] { shipIndex });
+				ship.transform.localPosition = (Vector3)RuntimeServices.GetSlice(ShipPosition, "Item", new object[1] { shipIndex });
+				ship.transform.localRotation = (Quaternion)RuntimeServices.GetSlice(ShipRotation, "Item", new object[1] { shipIndex });
 			}
-			num++;
+			shipIndex++;
 		}
 	}
 
