@@ -20,15 +20,13 @@ public class DragDrop : MonoBehaviour
 
 	public virtual void CaptureMouse()
 	{
-		bool flag = Input.GetMouseButtonDown(0);
-		if (flag)
+		if (Input.GetMouseButtonDown(0))
 		{
 			this.mouseDown = true;
 		}
-		bool flag2 = Input.GetMouseButtonUp(0);
+		bool mouseReleased = Input.GetMouseButtonUp(0);
 		// The tool is only deselected on a release that follows a press this component saw.
-		bool flag3 = flag2 && this.mouseDown;
-		if (flag3)
+		if (mouseReleased && this.mouseDown)
 		{
 			this.mouseDown = false;
 			DragDrop.toolSelected = false;
@@ -42,8 +40,7 @@ public class DragDrop : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		bool flag = DragDrop.toolSelected && this.mouseDown;
-		if (flag)
+		if (DragDrop.toolSelected && this.mouseDown)
 		{
 			GUI.depth = 10;
 			Vector3 mousePos = Input.mousePosition;
