@@ -11,16 +11,16 @@ public class SolarSystemLayerChanger : MonoBehaviour
 		// GetComponentsInChildren also returns this object's own transform.
 		gameObject.layer = newLayer;
 		Component[] componentsInChildren = transform.GetComponentsInChildren(typeof(Transform));
-		int num = 0;
-		int i = componentsInChildren.Length;
-		for (; num < i; num++)
+		int i = 0;
+		int length = componentsInChildren.Length;
+		for (; i < length; i++)
 		{
-			Transform transform = (Transform)componentsInChildren[num];
+			Transform child = (Transform)componentsInChildren[i];
 			// The energy signal is skipped so it stays on layer 0 and remains visible whatever
 			// layer the ship uses.
-			if (transform.name != "ShipEnergySignal")
+			if (child.name != "ShipEnergySignal")
 			{
-				transform.gameObject.layer = newLayer;
+				child.gameObject.layer = newLayer;
 			}
 		}
 	}
