@@ -414,40 +414,40 @@ public partial class UnitManager : MonoBehaviour
         }
         if (!hostileToPlayer && !playerHostileToThem)
         {
-            int num = 0;
+            int hostileTagIndex = 0;
             string[] playerHostileTags = PlayerHostileTags;
             int playerHostileCount = playerHostileTags.Length;
-            while (num < playerHostileCount)
+            while (hostileTagIndex < playerHostileCount)
             {
-                if (playerHostileTags[num] == "Civilian")
+                if (playerHostileTags[hostileTagIndex] == "Civilian")
                 {
                     // Tags are blanked rather than removed, so the array keeps its length and
                     // every slot is cleared that matches.
-                    PlayerHostileTags[num] = string.Empty;
+                    PlayerHostileTags[hostileTagIndex] = string.Empty;
                 }
-                num++;
+                hostileTagIndex++;
             }
-            int num2 = 0;
+            int civilianTagIndex = 0;
             string[] civilianHostileTags = CivilianHostileTags;
             int civilianHostileCount = civilianHostileTags.Length;
-            while (num2 < civilianHostileCount)
+            while (civilianTagIndex < civilianHostileCount)
             {
-                if (civilianHostileTags[num2] == "Player")
+                if (civilianHostileTags[civilianTagIndex] == "Player")
                 {
-                    CivilianHostileTags[num2] = string.Empty;
+                    CivilianHostileTags[civilianTagIndex] = string.Empty;
                 }
-                num2++;
+                civilianTagIndex++;
             }
-            int num3 = 0;
+            int neutralTagIndex = 0;
             string[] playerNeutralTags = PlayerNeutralTags;
             int playerNeutralCount = playerNeutralTags.Length;
-            while (num3 < playerNeutralCount)
+            while (neutralTagIndex < playerNeutralCount)
             {
-                if (playerNeutralTags[num3] == "Civilian")
+                if (playerNeutralTags[neutralTagIndex] == "Civilian")
                 {
                     alreadyNeutral = true;
                 }
-                num3++;
+                neutralTagIndex++;
             }
             if (!alreadyNeutral)
             {
@@ -491,38 +491,38 @@ public partial class UnitManager : MonoBehaviour
         alreadyNeutral = false;
         if (!hostileToPlayer && !playerHostileToThem)
         {
-            int num4 = 0;
+            int hostileTagIndex = 0;
             string[] playerHostileTags2 = PlayerHostileTags;
             int playerHostileCount2 = playerHostileTags2.Length;
-            while (num4 < playerHostileCount2)
+            while (hostileTagIndex < playerHostileCount2)
             {
-                if (playerHostileTags2[num4] == "Independent")
+                if (playerHostileTags2[hostileTagIndex] == "Independent")
                 {
-                    PlayerHostileTags[num4] = string.Empty;
+                    PlayerHostileTags[hostileTagIndex] = string.Empty;
                 }
-                num4++;
+                hostileTagIndex++;
             }
-            int num5 = 0;
+            int independentTagIndex = 0;
             string[] independentHostileTags = IndependentHostileTags;
             int independentHostileCount = independentHostileTags.Length;
-            while (num5 < independentHostileCount)
+            while (independentTagIndex < independentHostileCount)
             {
-                if (independentHostileTags[num5] == "Player")
+                if (independentHostileTags[independentTagIndex] == "Player")
                 {
-                    IndependentHostileTags[num5] = string.Empty;
+                    IndependentHostileTags[independentTagIndex] = string.Empty;
                 }
-                num5++;
+                independentTagIndex++;
             }
-            int num6 = 0;
+            int neutralTagIndex = 0;
             string[] playerNeutralTags2 = PlayerNeutralTags;
             int playerNeutralCount2 = playerNeutralTags2.Length;
-            while (num6 < playerNeutralCount2)
+            while (neutralTagIndex < playerNeutralCount2)
             {
-                if (playerNeutralTags2[num6] == "Independent")
+                if (playerNeutralTags2[neutralTagIndex] == "Independent")
                 {
                     alreadyNeutral = true;
                 }
-                num6++;
+                neutralTagIndex++;
             }
             if (!alreadyNeutral)
             {
@@ -616,23 +616,23 @@ public partial class UnitManager : MonoBehaviour
                 }
                 // Ships without ShipStats are skipped. The comparison is RadarRange > distance, so
                 // an object exactly at radar range counts as unseen.
-                for (int num = 0; num < ListofItems.Length; num++)
+                for (int i = 0; i < ListofItems.Length; i++)
                 {
                     if (ship && ship.GetComponent("ShipStats"))
                     {
-                        checkedFlags[num] = true;
-                        if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(ship.GetComponent("ShipStats"), "RadarRange"), Vector3.Distance(ship.transform.position, ListofItems[num].transform.position))))
+                        checkedFlags[i] = true;
+                        if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(ship.GetComponent("ShipStats"), "RadarRange"), Vector3.Distance(ship.transform.position, ListofItems[i].transform.position))))
                         {
-                            seenFlags[num] = true;
+                            seenFlags[i] = true;
                         }
                     }
                 }
             }
-            for (int num = 0; num < ListofItems.Length; num++)
+            for (int i = 0; i < ListofItems.Length; i++)
             {
-                if (checkedFlags[num])
+                if (checkedFlags[i])
                 {
-                    ListofItems[num].SendMessage("IsSeen", seenFlags[num], SendMessageOptions.DontRequireReceiver);
+                    ListofItems[i].SendMessage("IsSeen", seenFlags[i], SendMessageOptions.DontRequireReceiver);
                 }
             }
             yield return new WaitForSeconds(3f);
@@ -669,10 +669,10 @@ public partial class UnitManager : MonoBehaviour
     public virtual GameObject[] CombineGameObjectArrays(GameObject[] array1, GameObject[] array2)
     {
         // Example: arrays of 2 and 3 give 5 slots, with array2 copied starting at index 2.
-        GameObject[] array3 = new GameObject[array1.Length + array2.Length];
-        System.Array.Copy(array1, array3, array1.Length);
-        System.Array.Copy(array2, 0, array3, array1.Length, array2.Length);
-        return array3;
+        GameObject[] combined = new GameObject[array1.Length + array2.Length];
+        System.Array.Copy(array1, combined, array1.Length);
+        System.Array.Copy(array2, 0, combined, array1.Length, array2.Length);
+        return combined;
     }
     public virtual void Build(string Type)
     {
