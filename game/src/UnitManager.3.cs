@@ -531,7 +531,7 @@ public partial class UnitManager : MonoBehaviour
 			HostileUnitListInUse = HostileUnitListInU;
 			HostileUnitListInUse.length = 0;
 			enemyUnitList = GetEnemyUnitList(TaginUse);
-			bool flag = false;
+			bool alreadyListed = false;
 			if (UnitListInUse.length > 0)
 			{
 				foreach (GameObject ship in UnitListInUse)
@@ -546,7 +546,7 @@ public partial class UnitManager : MonoBehaviour
 							{
 								if ((bool)shipSeen)
 								{
-									flag = false;
+									alreadyListed = false;
 									// Linear duplicate check, so a ship seen by several units is
 									// added once; the cost grows with the square of the number of
 									// ships seen.
@@ -554,11 +554,11 @@ public partial class UnitManager : MonoBehaviour
 									{
 										if ((bool)shipInList && shipSeen == shipInList)
 										{
-											flag = true;
+											alreadyListed = true;
 											break;
 										}
 									}
-									if (!flag)
+									if (!alreadyListed)
 									{
 										HostileUnitListInUse.Add(shipSeen);
 									}
@@ -585,7 +585,7 @@ public partial class UnitManager : MonoBehaviour
 	public virtual IEnumerator ShipInSightDoerHackedFriendly(string TaginUs, UnityScript.Lang.Array UnitListInU, bool notify)
 	{
 		TaginUse = TaginUs;
-		bool flag = false;
+		bool alreadyListed = false;
 		UnityScript.Lang.Array friendlyUnitsFromShip = new UnityScript.Lang.Array();
 		if (UnitListInU.length > 0)
 		{
@@ -602,16 +602,16 @@ public partial class UnitManager : MonoBehaviour
 						// ShipInSightDoer2, so destroyed objects can be compared and added.
 						foreach (GameObject shipSeen in friendlyUnitsFromShip)
 						{
-							flag = false;
+							alreadyListed = false;
 							foreach (GameObject shipInList in FriendlyUnitsList)
 							{
 								if (shipSeen == shipInList)
 								{
-									flag = true;
+									alreadyListed = true;
 									break;
 								}
 							}
-							if (!flag)
+							if (!alreadyListed)
 							{
 								FriendlyUnitsList.Add(shipSeen);
 							}
@@ -630,7 +630,7 @@ public partial class UnitManager : MonoBehaviour
 	public virtual IEnumerator ShipInSightDoerHackedNeutral(string TaginUs, UnityScript.Lang.Array UnitListInU, bool notify)
 	{
 		TaginUse = TaginUs;
-		bool flag = false;
+		bool alreadyListed = false;
 		if (UnitListInU.length > 0)
 		{
 			foreach (GameObject ship in UnitListInU)
@@ -642,16 +642,16 @@ public partial class UnitManager : MonoBehaviour
 					{
 						foreach (GameObject shipSeen in NeutralShipListfromList)
 						{
-							flag = false;
+							alreadyListed = false;
 							foreach (GameObject shipInList in NeutralUnitsList)
 							{
 								if (shipSeen == shipInList)
 								{
-									flag = true;
+									alreadyListed = true;
 									break;
 								}
 							}
-							if (!flag)
+							if (!alreadyListed)
 							{
 								NeutralUnitsList.Add(shipSeen);
 							}
@@ -674,7 +674,7 @@ public partial class UnitManager : MonoBehaviour
 			TaginUse = TaginUs;
 			UnitListInUse = UnitListInU;
 			UnityScript.Lang.Array enemyUnitList = GetEnemyUnitList(TaginUse);
-			bool flag = false;
+			bool alreadyListed = false;
 			if (UnitListInUse.length > 0)
 			{
 				foreach (GameObject ship in UnitListInUse)
@@ -687,16 +687,16 @@ public partial class UnitManager : MonoBehaviour
 							foreach (GameObject shipSeen in ShipListfromList)
 							{
 								MonoBehaviour.print("Hacked Ship Seen " + shipSeen);
-								flag = false;
+								alreadyListed = false;
 								foreach (GameObject shipInList in PlayerHostileUnitsList)
 								{
 									if (shipSeen == shipInList)
 									{
-										flag = true;
+										alreadyListed = true;
 										break;
 									}
 								}
-								if (!flag)
+								if (!alreadyListed)
 								{
 									MonoBehaviour.print("Hacked Ship added " + shipSeen);
 									PlayerHostileUnitsList.Add(shipSeen);
