@@ -49,43 +49,43 @@ public partial class FleetView : MonoBehaviour
                     {
                         // Defaults to the turret wording and switches to the fixed wording when
                         // the weapon has FixedFire set.
-                        string text = Turret_;
+                        string mountText = Turret_;
                         if ((bool)(RayTurret)DisplayModuleBoxTrans.GetComponent(typeof(RayTurret)))
                         {
                             if (((RayTurret)DisplayModuleBoxTrans.GetComponent(typeof(RayTurret))).FixedFire)
                             {
-                                text = Fixed_;
+                                mountText = Fixed_;
                             }
                             RayTyp rayType = ((RayTurret)DisplayModuleBoxTrans.GetComponent(typeof(RayTurret))).RayType;
                             if (rayType == RayTyp.Laser)
                             {
-                                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(TypeLaser_, "-"), text), "ShipDetailLabel");
+                                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(TypeLaser_, "-"), mountText), "ShipDetailLabel");
                             }
                             if (rayType == RayTyp.Plasma)
                             {
-                                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(TypePlasma_, "-"), text), "ShipDetailLabel");
+                                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(TypePlasma_, "-"), mountText), "ShipDetailLabel");
                             }
                         }
                         if ((bool)(GunTurret)DisplayModuleBoxTrans.GetComponent(typeof(GunTurret)))
                         {
                             if (((GunTurret)DisplayModuleBoxTrans.GetComponent(typeof(GunTurret))).FixedFire)
                             {
-                                text = Fixed_;
+                                mountText = Fixed_;
                             }
                             GTType turretType = ((GunTurret)DisplayModuleBoxTrans.GetComponent(typeof(GunTurret))).TurretType;
                             if (turretType == GTType.CannonT)
                             {
                                 // Unlike the ray turret labels, gun turret labels use the default
                                 // style, not ShipDetailLabel.
-                                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(TypeCannon_, "-"), text));
+                                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(TypeCannon_, "-"), mountText));
                             }
                             if (turretType == GTType.Missile)
                             {
-                                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(TypeMissile_, "-"), text));
+                                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(TypeMissile_, "-"), mountText));
                             }
                             if (turretType == GTType.Torpedo)
                             {
-                                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(TypeTorpedo_, "-"), text));
+                                GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(TypeTorpedo_, "-"), mountText));
                             }
                         }
                     }
@@ -270,13 +270,13 @@ public partial class FleetView : MonoBehaviour
             ((Light)array5[m]).enabled = false;
         }
         Component[] componentsInChildren6 = ship.transform.Find("ExteriorModules").GetComponentsInChildren(typeof(Transform));
-        int num = 0;
-        for (int length6 = componentsInChildren6.Length; num < length6; num++)
+        int transformIndex = 0;
+        for (int length6 = componentsInChildren6.Length; transformIndex < length6; transformIndex++)
         {
             // Matched by exact name; a muzzle flash named any other way stays visible.
-            if (((Transform)componentsInChildren6[num]).name == "MuzzleFlash")
+            if (((Transform)componentsInChildren6[transformIndex]).name == "MuzzleFlash")
             {
-                ((Transform)componentsInChildren6[num]).renderer.enabled = false;
+                ((Transform)componentsInChildren6[transformIndex]).renderer.enabled = false;
             }
         }
         // Deactivation comes last, because the component searches above it do not see inactive
@@ -385,7 +385,7 @@ public partial class FleetView : MonoBehaviour
     {
         // Starts from the hull price scaled by the ship's hitpoint fraction; e.g. a BaseBuyCost of
         // 1000 at 0.75 gives 750. The cast to int truncates, so 999.9 becomes 999.
-        int num = (int)(((FactoryInfo)Ship.GetComponent(typeof(FactoryInfo))).BaseBuyCost * ((ShipStats)Ship.GetComponent(typeof(ShipStats))).GetPercentHitpoints());
+        int totalValue = (int)(((FactoryInfo)Ship.GetComponent(typeof(FactoryInfo))).BaseBuyCost * ((ShipStats)Ship.GetComponent(typeof(ShipStats))).GetPercentHitpoints());
         // Passing true also collects FactoryInfo on inactive children, so modules on a ship parked
         // in reserve, which DisableShip deactivates, are still counted.
         Component[] componentsInChildren = Ship.GetComponentsInChildren(typeof(FactoryInfo), true);
@@ -400,9 +400,9 @@ public partial class FleetView : MonoBehaviour
             {
                 // Each module is truncated on its own before summing; e.g. 150 at 0.5 adds 75, and
                 // 99 at 0.5 adds 49.
-                num += (int)(((FactoryInfo)array[i]).BaseBuyCost * ((ModuleBase)((FactoryInfo)array[i]).GetComponent(typeof(ModuleBase))).GetStructurePerc());
+                totalValue += (int)(((FactoryInfo)array[i]).BaseBuyCost * ((ModuleBase)((FactoryInfo)array[i]).GetComponent(typeof(ModuleBase))).GetStructurePerc());
             }
         }
-        return num;
+        return totalValue;
     }
 }
