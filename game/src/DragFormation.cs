@@ -518,31 +518,31 @@ public class DragFormation : MonoBehaviour
     public virtual Transform ExtractRenderMeshes(Transform go, Vector3 pos)
 	{
 		if(!go.gameObject.activeSelf) return null;
-        var obj = new GameObject(go.name);
-        obj.transform.position = pos;
-        obj.transform.parent = transform;
-        print(obj.transform.parent);
+        var shipCopy = new GameObject(go.name);
+        shipCopy.transform.position = pos;
+        shipCopy.transform.parent = transform;
+        print(shipCopy.transform.parent);
         // Add model
         GameObject mesh;
         mesh = (GameObject)Instantiate(go.Find("Mesh").gameObject, pos, Quaternion.identity);
         mesh.name = "Mesh";
-        mesh.transform.parent = obj.transform;
+        mesh.transform.parent = shipCopy.transform;
         mesh.transform.localPosition = Vector3.zero;
 
         GameObject exteriorMesh;
         exteriorMesh = (GameObject)Instantiate(go.Find("ExteriorModules").gameObject, pos, Quaternion.identity);
         var exteriorPos = go.Find("ExteriorModules").transform.localPosition;
         exteriorMesh.name = "ExteriorModules";
-        exteriorMesh.transform.parent = obj.transform;
+        exteriorMesh.transform.parent = shipCopy.transform;
         exteriorMesh.transform.localPosition = exteriorPos;
         
         // Behaviours are stripped so the marker copy runs none of the ship's logic.
-        Component[] monos = obj.GetComponentsInChildren(typeof(MonoBehaviour),true);
+        Component[] monos = shipCopy.GetComponentsInChildren(typeof(MonoBehaviour),true);
 		foreach(MonoBehaviour b in monos)
         	Destroy(b);
 
         // Only the Mesh and ExteriorModules copies stay as direct children of the marker.
-        foreach(Transform ts in obj.transform)
+        foreach(Transform ts in shipCopy.transform)
         {
             if(ts.name != "Mesh" && ts.name != "ExteriorModules")
             {
@@ -550,77 +550,77 @@ public class DragFormation : MonoBehaviour
             }
         }
 
-        foreach(Transform t in obj.GetComponentsInChildren(typeof(Transform)))
+        foreach(Transform t in shipCopy.GetComponentsInChildren(typeof(Transform)))
             if(t.name == "Ray" || t.name == "LaserStart" || t.name == "LaserHit2")
     	        Destroy(t.gameObject);
 
-        foreach(AudioSource aud in obj.GetComponentsInChildren(typeof(AudioSource), true))
+        foreach(AudioSource aud in shipCopy.GetComponentsInChildren(typeof(AudioSource), true))
             Destroy(aud);
 
         // Copied colliders are removed so the BoxCollider added below is the only one the pick
         // raycast can hit.
-        foreach(Collider col in obj.GetComponentsInChildren(typeof(Collider), true))
+        foreach(Collider col in shipCopy.GetComponentsInChildren(typeof(Collider), true))
             Destroy(col);
 
-        foreach(ParticleEmitter pa in obj.GetComponentsInChildren(typeof(ParticleEmitter), true))
+        foreach(ParticleEmitter pa in shipCopy.GetComponentsInChildren(typeof(ParticleEmitter), true))
             Destroy(pa);
 
-        foreach(ParticleSystem pa in obj.GetComponentsInChildren(typeof(ParticleSystem), true))
+        foreach(ParticleSystem pa in shipCopy.GetComponentsInChildren(typeof(ParticleSystem), true))
             Destroy(pa);
 
-        foreach(Transform ts in obj.transform.Find("ExteriorModules").GetComponentsInChildren(typeof(Transform), true))
+        foreach(Transform ts in shipCopy.transform.Find("ExteriorModules").GetComponentsInChildren(typeof(Transform), true))
             if(ts.name == "MuzzleFlash")
                 Destroy(ts.gameObject);
 
 
-        Component[] allTransf = obj.GetComponentsInChildren(typeof(Transform), true);
+        Component[] allTransf = shipCopy.GetComponentsInChildren(typeof(Transform), true);
         foreach(Transform t in allTransf)
             t.gameObject.layer = 23;
             
-        obj.AddComponent<DrawLineToPlane>();
+        shipCopy.AddComponent<DrawLineToPlane>();
         
-        BoxCollider coll = obj.AddComponent<BoxCollider>();
+        BoxCollider coll = shipCopy.AddComponent<BoxCollider>();
 
         // The bounds start at the marker's pivot with zero size, so the box always contains the
         // pivot even if the renderers sit off to one side.
-        var bounds = new Bounds(obj.transform.position, Vector3.zero);
-        foreach (Renderer r in obj.transform.Find("Mesh").GetComponentsInChildren(typeof(Renderer)))
+        var bounds = new Bounds(shipCopy.transform.position, Vector3.zero);
+        foreach (Renderer r in shipCopy.transform.Find("Mesh").GetComponentsInChildren(typeof(Renderer)))
         {
             bounds.Encapsulate(r.bounds.min);
             bounds.Encapsulate(r.bounds.max);
         }
         
-        if(obj.GetComponent(typeof(FixedJoint)))
-            Destroy(obj.GetComponent(typeof(FixedJoint)));
+        if(shipCopy.GetComponent(typeof(FixedJoint)))
+            Destroy(shipCopy.GetComponent(typeof(FixedJoint)));
         
-        if(obj.GetComponent(typeof(Rigidbody)))
-            Destroy(obj.GetComponent(typeof(Rigidbody)));
+        if(shipCopy.GetComponent(typeof(Rigidbody)))
+            Destroy(shipCopy.GetComponent(typeof(Rigidbody)));
             
-		obj.tag = "Untagged";
+		shipCopy.tag = "Untagged";
         coll.center = Vector3.zero;
         
         coll.size = bounds.size;
         
-        if(!obj.GetComponent(typeof(LineRenderer)))
-            obj.AddComponent<LineRenderer>();
+        if(!shipCopy.GetComponent(typeof(LineRenderer)))
+            shipCopy.AddComponent<LineRenderer>();
         
-        obj.GetComponent<DrawLineToPlane>().plane = PlaneMoveSelector;
-        obj.name = go.name + " Mesh";
+        shipCopy.GetComponent<DrawLineToPlane>().plane = PlaneMoveSelector;
+        shipCopy.name = go.name + " Mesh";
         
-		obj.SetActive(true);
+		shipCopy.SetActive(true);
         // This runs after every child is added, so every child of the marker is on layer 23.
-        SetLayerRecursively(obj, 23);
+        SetLayerRecursively(shipCopy, 23);
         
         // Used for lobby...
         if(transform.parent)
         {
             if(transform.parent.name == "FleetFormations")
-                obj.transform.localScale = Vector3.one * FleetWindowScale;
+                shipCopy.transform.localScale = Vector3.one * FleetWindowScale;
         }
         else
-			obj.transform.localScale = Vector3.one * PointScale;
+			shipCopy.transform.localScale = Vector3.one * PointScale;
         
-        return obj.transform;
+        return shipCopy.transform;
     }
 
     public virtual void SetLayerRecursively (GameObject obj, int newLayer)
