@@ -269,12 +269,12 @@ public class Carrier : MonoBehaviour
 				FormationArray = FormationArrayCorvette;
 			break;
 		}
-		GameObject obj = AddShipToLine(ship.gameObject);
+		GameObject linePos = AddShipToLine(ship.gameObject);
 		ShipScript = ship.GetComponent("SpaceShip");
 		if ((Component)ShipScript == null)
 				ShipScript = ship.GetComponent("Fighter");
 		ship.SendMessage("MoveMent2");
-		return 							obj;
+		return 							linePos;
 	}
 	
 	public virtual 
