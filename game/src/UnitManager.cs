@@ -333,27 +333,27 @@ public partial class UnitManager : MonoBehaviour
     /// Loops run from the end so RemoveAt never shifts an entry that has not been visited yet.
     /// </summary>
     public virtual IEnumerator CheckArrays (){
-        GameObject obj = null;
+        GameObject unit = null;
         print("Checking Arrays");
         // Player entries whose tag has changed away from "Player" are dropped here, before the
         // null pass below.
         for (int i = PlayerUnitsList.length - 1; i >= 0; i--) {
-            obj = PlayerUnitsList[i] as GameObject;
-            if (obj != null && obj.tag != "Player"){
+            unit = PlayerUnitsList[i] as GameObject;
+            if (unit != null && unit.tag != "Player"){
                 PlayerUnitsList.RemoveAt(i);
             }
         }
         // Entries for destroyed objects compare equal to null through Unity's overloaded operator,
         // which is how dead units are found.
         for (int i = allUnitsList.length - 1; i >= 0; i--) {
-            obj = allUnitsList[i] as GameObject;
-            if (obj == null){
+            unit = allUnitsList[i] as GameObject;
+            if (unit == null){
                 allUnitsList.RemoveAt(i);
             }
         }
         for (int i = PlayerUnitsList.length - 1; i >= 0; i--) {
-            obj = PlayerUnitsList[i] as GameObject;
-            if (obj == null){
+            unit = PlayerUnitsList[i] as GameObject;
+            if (unit == null){
                 PlayerUnitsList.RemoveAt(i);
             }
         }
@@ -361,79 +361,79 @@ public partial class UnitManager : MonoBehaviour
         // frames instead of one spike.
         yield return null;
         for (int i = PirateUnitsList.length - 1; i >= 0; i--) {
-            obj = PirateUnitsList[i] as GameObject;
-            if (obj == null){
+            unit = PirateUnitsList[i] as GameObject;
+            if (unit == null){
                 PirateUnitsList.RemoveAt(i);
             }
         }
         yield return null;
         for (int i = TerranAllianceUnitsList.length - 1; i >= 0; i--) {
-            obj = TerranAllianceUnitsList[i] as GameObject;
-            if (obj == null){
+            unit = TerranAllianceUnitsList[i] as GameObject;
+            if (unit == null){
                 TerranAllianceUnitsList.RemoveAt(i);
             }
         }
         yield return null;
         for (int i = HydraUnitsList.length - 1; i >= 0; i--) {
-            obj = HydraUnitsList[i] as GameObject;
-            if (obj == null){
+            unit = HydraUnitsList[i] as GameObject;
+            if (unit == null){
                 HydraUnitsList.RemoveAt(i);
             }
         }
         yield return null;
         for (int i = RogueHydraUnitsList.length - 1; i >= 0; i--) {
-            obj = RogueHydraUnitsList[i] as GameObject;
-            if (obj == null){
+            unit = RogueHydraUnitsList[i] as GameObject;
+            if (unit == null){
                 RogueHydraUnitsList.RemoveAt(i);
             }
         }
         yield return null;
         for (int i = CivilianUnitsList.length - 1; i >= 0; i--) {
-            obj = CivilianUnitsList[i] as GameObject;
-            if (obj == null){
+            unit = CivilianUnitsList[i] as GameObject;
+            if (unit == null){
                 CivilianUnitsList.RemoveAt(i);
             }
         }
         yield return null;
         for (int i = IndependentUnitsList.length - 1; i >= 0; i--) {
-            obj = IndependentUnitsList[i] as GameObject;
-            if (obj == null){
+            unit = IndependentUnitsList[i] as GameObject;
+            if (unit == null){
                 IndependentUnitsList.RemoveAt(i);
             }
         }
         yield return null;
         for (int i = MarsNationUnitsList.length - 1; i >= 0; i--) {
-            obj = MarsNationUnitsList[i] as GameObject;
-            if (obj == null){
+            unit = MarsNationUnitsList[i] as GameObject;
+            if (unit == null){
                 MarsNationUnitsList.RemoveAt(i);
             }
         }
         yield return null;
         for (int i = DiiUnitsList.length - 1; i >= 0; i--) {
-            obj = DiiUnitsList[i] as GameObject;
-            if (obj == null){
+            unit = DiiUnitsList[i] as GameObject;
+            if (unit == null){
                 DiiUnitsList.RemoveAt(i);
             }
         }
         yield return null;
         for (int i = TartarusUnitsList.length - 1; i >= 0; i--) {
-            obj = TartarusUnitsList[i] as GameObject;
-            if (obj == null){
+            unit = TartarusUnitsList[i] as GameObject;
+            if (unit == null){
                 TartarusUnitsList.RemoveAt(i);
             }
         }
         yield return null;
         for (int i = MonsterUnitsList.length - 1; i >= 0; i--) {
-            obj = MonsterUnitsList[i] as GameObject;
-            if (obj == null){
+            unit = MonsterUnitsList[i] as GameObject;
+            if (unit == null){
                 MonsterUnitsList.RemoveAt(i);
             }
         }
         yield return null;
         // Hacked-radar entries are purged of destroyed units too; HackedTemp is not touched here.
         for (int i = RadarHackedUnitList.length - 1; i >= 0; i--) {
-            obj = RadarHackedUnitList[i] as GameObject;
-            if (obj == null){
+            unit = RadarHackedUnitList[i] as GameObject;
+            if (unit == null){
                 RadarHackedUnitList.RemoveAt(i);
             }
         }
