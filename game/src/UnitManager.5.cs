@@ -336,21 +336,21 @@ Debug.Log("Here");
 			foreach( GameObject go in selectedPlayerUnitsList){
 					if(go)
 					{
-						GameObject obj1;
+						GameObject marker;
 						// A marker is made once per slot and stored in the group's local space. It
 						// then turns with the group on later LookAt calls and keeps the formation
 						// shape.
 						if(!Group.transform.Find("Go" + I))
 						{
-							obj1 = new GameObject("Go" + I);
-							obj1.transform.parent = Group.transform;
-							obj1.transform.localPosition = Group.transform.InverseTransformPoint(go.transform.position);
+							marker = new GameObject("Go" + I);
+							marker.transform.parent = Group.transform;
+							marker.transform.localPosition = Group.transform.InverseTransformPoint(go.transform.position);
 						}
-						obj1 = Group.transform.Find("Go" + I).gameObject;
+						marker = Group.transform.Find("Go" + I).gameObject;
 						// The target is the marker's world position pushed forward by the
 						// centre-to-destination distance, so the formation slides toward the point
 						// as a block.
-						orbitpoint = Group.transform.forward *currDistance + obj1.transform.position;
+						orbitpoint = Group.transform.forward *currDistance + marker.transform.position;
 				if(!Lookat)
 				{
 							go.SendMessage("MoveDestinationTexture" , orbitpoint , SendMessageOptions.DontRequireReceiver);
@@ -395,8 +395,8 @@ Debug.Log("Here");
 			foreach( GameObject go in selectedPlayerUnitsList){
 					if(go)
 					{
-						GameObject obj1 = Group.transform.Find("Go" + I).gameObject;
-						orbitpoint = Group.transform.forward *currDistance + obj1.transform.position;
+						GameObject marker = Group.transform.Find("Go" + I).gameObject;
+						orbitpoint = Group.transform.forward *currDistance + marker.transform.position;
 							// The move state is set before the move type and target are sent.
 							// SendMessage without DontRequireReceiver logs an error when a ship
 							// lacks the receiver.
@@ -407,7 +407,7 @@ Debug.Log("Here");
 							
 					// The marker is removed after use, so the next destination preview builds
 					// fresh markers from the current ship positions.
-					Destroy(obj1);
+					Destroy(marker);
 					}
 			}
 			}
