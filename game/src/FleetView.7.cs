@@ -9,36 +9,36 @@ public partial class FleetView : MonoBehaviour
 		GUILayout.BeginHorizontal(GUILayout.Width(ModuleInfoWidth));
 		GUILayout.BeginVertical();
 		if (this.SelectedHPModule) {
-			ModuleBase component = (ModuleBase)this.SelectedHPModule.GetComponent(typeof(ModuleBase));
-			if (component) {
+			ModuleBase moduleBase = (ModuleBase)this.SelectedHPModule.GetComponent(typeof(ModuleBase));
+			if (moduleBase) {
 				// Power controls appear only when the module is ON or Off; any other state hides
 				// both the slider and the toggle button, and armor never shows them.
-				if (component.PowerState == PowerSt.ON || component.PowerState == PowerSt.Off) {
-					if (component.ModuleType != ModuleTyp.Armor) {
+				if (moduleBase.PowerState == PowerSt.ON || moduleBase.PowerState == PowerSt.Off) {
+					if (moduleBase.ModuleType != ModuleTyp.Armor) {
 						GUILayout.BeginHorizontal(GUILayout.Width(200));
 						GUILayout.Label(this.EnergyLevel_, "ShipDetailLabelEnergyLevel", null);
 						// The slider runs 0..20 on a tenth of the stored value, so PowerPercentage
 						// spans 0..200; e.g. slider at 12.5 stores 125, shown as "125%".
-						component.PowerPercentage = GUILayout.HorizontalSlider(component.PowerPercentage / 10, 0, 20f, GUILayout.Width(120)) * 10;
-						GUILayout.Label(RuntimeServices.op_Addition(component.PowerPercentage.ToString("0"), "%"), "ShipDetailLabel", null);
+						moduleBase.PowerPercentage = GUILayout.HorizontalSlider(moduleBase.PowerPercentage / 10, 0, 20f, GUILayout.Width(120)) * 10;
+						GUILayout.Label(RuntimeServices.op_Addition(moduleBase.PowerPercentage.ToString("0"), "%"), "ShipDetailLabel", null);
 						GUILayout.EndHorizontal();
-						if (component.PowerState == PowerSt.ON) {
+						if (moduleBase.PowerState == PowerSt.ON) {
 							if (GUILayout.Button(this.Turnoff_, "ModuleButton", null)) {
-								component.TogglePower();
+								moduleBase.TogglePower();
 							}
-						} else if (component.PowerState == PowerSt.Off) {
+						} else if (moduleBase.PowerState == PowerSt.Off) {
 							if (GUILayout.Button(this.Turnon_, "ModuleButton", null)) {
-								component.TogglePower();
+								moduleBase.TogglePower();
 							}
 						}
 					}
 				}
-				GUILayout.Label(component.ModuleName, "ModuleDesc", null);
+				GUILayout.Label(moduleBase.ModuleName, "ModuleDesc", null);
 				if (GUILayout.Button(string.Empty, "Question", null)) {
 					this.ShowDescription = !this.ShowDescription;
 				}
-				if (component.ModuleType != ModuleTyp.GunTurret && component.ModuleType != ModuleTyp.RayTurret) {
-					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Type_, ": "), component.TypeString), "ShipDetailLabel", null);
+				if (moduleBase.ModuleType != ModuleTyp.GunTurret && moduleBase.ModuleType != ModuleTyp.RayTurret) {
+					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Type_, ": "), moduleBase.TypeString), "ShipDetailLabel", null);
 				} else {
 					// Turrets show their own type label instead of TypeString; a gun turret whose
 					// TurretType is none of the three listed gets no type line.
@@ -61,24 +61,24 @@ public partial class FleetView : MonoBehaviour
 				// The description replaces the location, size, energy and power-up lines while it
 				// is toggled on, rather than adding to them.
 				if (this.ShowDescription) {
-					GUILayout.Label(component.ModuleDescription, "ModuleDescription", new GUILayoutOption[] {
+					GUILayout.Label(moduleBase.ModuleDescription, "ModuleDescription", new GUILayoutOption[] {
 						GUILayout.Height(DescriptionHeight),
 						GUILayout.Width(DescriptionSize)
 					});
 				} else {
-					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Location_, ": "), component.ModuleLocationString), "ShipDetailLabel", null);
-					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Size_, ": "), component.SizeString), "ShipDetailLabel", null);
+					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Location_, ": "), moduleBase.ModuleLocationString), "ShipDetailLabel", null);
+					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Size_, ": "), moduleBase.SizeString), "ShipDetailLabel", null);
 					// A negative value is a cost and is shown as a positive number, so -5 reads as
 					// cost 5; a zero value shows no energy line.
-					if (component.EnergyPerInterval != 0) {
-						if (component.EnergyPerInterval < 0) {
-							GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Energycost_, ": "), (component.EnergyPerInterval * -1)), "ShipDetailLabel", null);
+					if (moduleBase.EnergyPerInterval != 0) {
+						if (moduleBase.EnergyPerInterval < 0) {
+							GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Energycost_, ": "), (moduleBase.EnergyPerInterval * -1)), "ShipDetailLabel", null);
 						} else {
-							GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.EnergyProvided_, ": "), (component.EnergyPerInterval * 1)), "ShipDetailLabel", null);
+							GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.EnergyProvided_, ": "), (moduleBase.EnergyPerInterval * 1)), "ShipDetailLabel", null);
 						}
 					}
-					if (component.PowerUpTime != 0) {
-						GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Poweruptime_, ": "), component.PowerUpTime), "ShipDetailLabel", null);
+					if (moduleBase.PowerUpTime != 0) {
+						GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Poweruptime_, ": "), moduleBase.PowerUpTime), "ShipDetailLabel", null);
 					}
 				}
 				if (this.SelectedHPModule.GetComponent(typeof(Armor))) {
@@ -93,27 +93,27 @@ public partial class FleetView : MonoBehaviour
 						GUILayout.EndHorizontal();
 					}
 					GUILayout.Label(this.Resistances_, "ShipDetailLabel", null);
-					int num = 0;
+					int resistanceBonus = 0;
 					// With the material perk, the first perk bonus value, cast to int, is added to
 					// all four resistances alike; without it the raw values show.
 					if (this.SelectedShipStats.Perks.MaterialExpertBool) {
-						num = (int)PerkHandler.PerkBonusString[0];
+						resistanceBonus = (int)PerkHandler.PerkBonusString[0];
 					}
-					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Kinetic_, "    : "), (((Armor)this.SelectedHPModule.GetComponent(typeof(Armor))).KineticResistance + num)), "ShipDetailLabel", null);
-					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Explosive_, " : "), (((Armor)this.SelectedHPModule.GetComponent(typeof(Armor))).ExplosiveResistance + num)), "ShipDetailLabel", null);
-					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Energy_, "    : "), (((Armor)this.SelectedHPModule.GetComponent(typeof(Armor))).EnergyResistance + num)), "ShipDetailLabel", null);
-					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Corrosive_, " : "), (((Armor)this.SelectedHPModule.GetComponent(typeof(Armor))).CorrosiveResistance + num)), "ShipDetailLabel", null);
-				} else if (component) {
+					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Kinetic_, "    : "), (((Armor)this.SelectedHPModule.GetComponent(typeof(Armor))).KineticResistance + resistanceBonus)), "ShipDetailLabel", null);
+					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Explosive_, " : "), (((Armor)this.SelectedHPModule.GetComponent(typeof(Armor))).ExplosiveResistance + resistanceBonus)), "ShipDetailLabel", null);
+					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Energy_, "    : "), (((Armor)this.SelectedHPModule.GetComponent(typeof(Armor))).EnergyResistance + resistanceBonus)), "ShipDetailLabel", null);
+					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Corrosive_, " : "), (((Armor)this.SelectedHPModule.GetComponent(typeof(Armor))).CorrosiveResistance + resistanceBonus)), "ShipDetailLabel", null);
+				} else if (moduleBase) {
 					GUILayout.BeginHorizontal();
-					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Structure_, " : "), component.Structure), "/"), component.MaxStructure), "ShipDetailLabel", null);
+					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Structure_, " : "), moduleBase.Structure), "/"), moduleBase.MaxStructure), "ShipDetailLabel", null);
 					GUILayout.EndHorizontal();
 					GUILayout.BeginHorizontal();
-					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Armor_, " : "), component.Armor), "/"), component.MaxArmor), "ShipDetailLabel", null);
+					GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Armor_, " : "), moduleBase.Armor), "/"), moduleBase.MaxArmor), "ShipDetailLabel", null);
 					GUILayout.EndHorizontal();
 					// The fleet repair button only appears for a damaged module whose parent is
 					// named "PlayerModules"; any other module, damaged or not, gets the plain
 					// repair button instead.
-					if ((component.MaxArmor > component.Armor || component.Structure < component.MaxStructure) && this.SelectedHPModule.parent.name == "PlayerModules") {
+					if ((moduleBase.MaxArmor > moduleBase.Armor || moduleBase.Structure < moduleBase.MaxStructure) && this.SelectedHPModule.parent.name == "PlayerModules") {
 						if (GUILayout.Button(this.Repair20_)) {
 							this.RepairModuleFleet(this.SelectedHPModule);
 						}
