@@ -1153,11 +1153,11 @@ public class CombatLayerChanger : MonoBehaviour
 	/// </summary>
 	public virtual bool AmIHostile()
 	{
-		string text = transform.tag;
+		string ownTag = transform.tag;
 		string[] playerHostileTags = Unitm.PlayerHostileTags;
-		foreach (string text2 in playerHostileTags)
+		foreach (string hostileTag in playerHostileTags)
 		{
-			if (text2 == text)
+			if (hostileTag == ownTag)
 			{
 				return true;
 			}
