@@ -258,18 +258,18 @@ public class SwitchCamera : MonoBehaviour
                         // is reused, so the oldest view is replaced. This relies on Time.time
                         // staying under 500000, or no slot is picked and slot 0 is used. Because
                         // the test uses <=, ties go to the higher index.
-                        float num = 500000f;
-                        int numb = default(int);
+                        float oldestTime = 500000f;
+                        int oldestSlot = default(int);
                         for (int i = 0; i < this.TimeCreated.Length; i++)
                         {
-                            if (!(num < this.TimeCreated[i]))
+                            if (!(oldestTime < this.TimeCreated[i]))
                             {
-                                numb = i;
-                                num = this.TimeCreated[i];
+                                oldestSlot = i;
+                                oldestTime = this.TimeCreated[i];
                             }
                         }
-                        this.SetCinematicCamera(numb, CameraLookAt, CamEuler, MessageZoom);
-                        this.StartCoroutine_Auto(this.TemporaryShowCinematic(numb));
+                        this.SetCinematicCamera(oldestSlot, CameraLookAt, CamEuler, MessageZoom);
+                        this.StartCoroutine_Auto(this.TemporaryShowCinematic(oldestSlot));
                     }
                 }
             }
