@@ -25,7 +25,7 @@ public class GivePlayerControl : MonoBehaviour
         if (numb != TriggerNumber) return;
         int index = 0;
         GameObject[] array = Targets;
-        for (int i = array.Length; index < i; index++)
+        for (int length = array.Length; index < length; index++)
         {
             ((UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager))).ClearUnitFromList(array[index]);
             // SetTag and NotSelected require a receiver, so a target without these handlers raises
