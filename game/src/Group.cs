@@ -725,18 +725,18 @@ public class Group : MonoBehaviour
 	
 	public virtual GameObject FindClosestGameObject(Array arr, Transform position) 
 	{ 
-		GameObject go = null;
+		GameObject nearest = null;
         // Start bound of 100000. Ships farther than that are never picked, and distances are
         // truncated to int.
         int distance = 100000; 
         if(arr != null)
         {
-            foreach(GameObject go1 in arr)
+            foreach(GameObject candidate in arr)
             {
-               if(go1 && Vector3.Distance(position.position, go1.transform.position) < distance)
+               if(candidate && Vector3.Distance(position.position, candidate.transform.position) < distance)
                {
-                  go = go1;
-                  distance = (int)Vector3.Distance(position.position, go1.transform.position);
+                  nearest = candidate;
+                  distance = (int)Vector3.Distance(position.position, candidate.transform.position);
                }
             }
         }
@@ -744,7 +744,7 @@ public class Group : MonoBehaviour
         {
             return null;
         }
-        return go; 
+        return nearest; 
 	}
 	
 	public virtual IEnumerator MoveGroupUnitsToDir(Vector3 destinationPoint)
@@ -950,19 +950,19 @@ public class Group : MonoBehaviour
 	
 	public virtual GameObject FindClosestInTarget()
 	{
-		GameObject go = null;
+		GameObject nearest = null;
         int distance = 100000000; 
 		if(Target != null)
 		{		
 			for(int count = 0; count < Target.length; count++)
             {
-               GameObject go1 = (GameObject)Target[count];
-               if(go1)
+               GameObject candidate = (GameObject)Target[count];
+               if(candidate)
                {
-   					Vector3 diff = transform.position - go1.transform.position; 
+   					Vector3 diff = transform.position - candidate.transform.position; 
                   if(diff.magnitude < distance)
                   {
-                  go = go1;
+                  nearest = candidate;
                   distance = (int)diff.magnitude;
                   }
                }else
@@ -978,6 +978,6 @@ public class Group : MonoBehaviour
 		{
 			return null;	
 		}
-		return go; 
+		return nearest; 
 	}
 }
