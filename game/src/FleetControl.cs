@@ -82,12 +82,12 @@ public class FleetControl : MonoBehaviour
 			neww+="2";
 		var py="Fleet control.txt****";
          // Languages 1 and 2 load "tutorial1" and "tutorial2"; every other value loads "tutorial".
-         var tt = ((TextAsset)Resources.Load ("TextFiles/"+neww,typeof(TextAsset))).text;
+         var tutorialText = ((TextAsset)Resources.Load ("TextFiles/"+neww,typeof(TextAsset))).text;
         
          // Each section runs from the "Fleet control.txt****" marker up to the next run of 23
          // asterisks; if the marker or the run is missing, IndexOf returns -1 and Substring
          // throws.
-         neww=tt.Substring(tt.IndexOf(py));
+         neww=tutorialText.Substring(tutorialText.IndexOf(py));
          neww=neww.Substring(0,neww.IndexOf("***********************"));
         var first="";
         // The text sits two characters after a '#' (past the '#' and one more character) and ends
@@ -118,13 +118,13 @@ public class FleetControl : MonoBehaviour
         labelFiles[2] =         ((TextAsset)Resources.Load(py+"2",typeof(TextAsset)));
         // val indexes the three label files directly, so any value outside 0..2 throws; the
         // tutorial file above falls back to the base file for any other value instead.
-        var s = labelFiles[val].text;
+        var labelText = labelFiles[val].text;
         
         Language=val;
-        var sl = s.Split("\n"[0]);
+        var lines = labelText.Split("\n"[0]);
         // The title is read from a fixed line, index 725, of the labels file, so adding or
         // removing lines above it shifts the title.
-        TutorialTitle_= sl[725];
+        TutorialTitle_= lines[725];
 }
 	public virtual void  Start (){
         Language = PlayerPrefs.GetInt("Language");
