@@ -77,22 +77,22 @@ public class FleetTutorial : MonoBehaviour
            string line = "Fleet.txt*****";
            // Reads the whole tutorial text file for the language; a missing resource makes the
            // cast result null and the .text access throws.
-           string s1 = ((TextAsset)Resources.Load("TextFiles/" + language, typeof(TextAsset))).text;
+           string tutorialText = ((TextAsset)Resources.Load("TextFiles/" + language, typeof(TextAsset))).text;
            // Cuts from the "Fleet.txt*****" header on; if the header is absent, IndexOf returns -1
            // and Substring throws.
-           language = s1.Substring(s1.IndexOf(line));		
+           language = tutorialText.Substring(tutorialText.IndexOf(line));		
            // Ends the fleet section at the next run of asterisks, so the eight hints below are
            // taken only from this section.
            language = language.Substring(0, language.IndexOf("***********************")); 
           
           
-          string s = null;
+          string firstHint = null;
           // Each hint starts two characters after the next "#" (skipping the marker and one
           // separator) and ends before the next "*"; searching from index 1 skips a "#" at
           // position 0.
-          s = language.Substring(language.IndexOf("#", 1) + 2);
-          s = s.Substring(0, s.IndexOf("*", 1));
-          FirstText = s; 
+          firstHint = language.Substring(language.IndexOf("#", 1) + 2);
+          firstHint = firstHint.Substring(0, firstHint.IndexOf("*", 1));
+          FirstText = firstHint; 
           // Advances past the current "#" so the next IndexOf("#", 1) finds the following hint;
           // the hints must appear in this exact order in the file.
           language = language.Substring(language.IndexOf("#") + 2);
@@ -126,12 +126,12 @@ public class FleetTutorial : MonoBehaviour
                                                 (TextAsset)Resources.Load(file + "1",                                                                         typeof(TextAsset)), 
                                                 (TextAsset)Resources.Load(file + "2",                                                                         typeof(TextAsset))
                                                 };
-          string s2 = files[val].text;
+          string labelText = files[val].text;
           Language = val; 
 
           // Labels are picked by fixed line positions, so inserting or removing a line in any
           // language file shifts every title below it.
-          string[] allLines = s2.Split("\n"[0]);
+          string[] allLines = labelText.Split("\n"[0]);
           TutorialTitle_  = allLines[195];
           Formations_ = allLines[201];
           Ships_ = allLines[449];
