@@ -66,8 +66,8 @@ public class ViewControl : MonoBehaviour
 		if(Language == 2) r += "2";
 
 		string needle = "MouseControl.txt*****";
-		string file_path = ((TextAsset)Resources.Load("TextFiles/"+r,typeof(TextAsset))).text;
-		r = file_path.Substring(file_path.IndexOf(needle));
+		string tutorialText = ((TextAsset)Resources.Load("TextFiles/"+r,typeof(TextAsset))).text;
+		r = tutorialText.Substring(tutorialText.IndexOf(needle));
 		r = r.Substring(0,r.IndexOf("***********************"));
 
 		// Offsets here are +1, unlike the +2 in UnitDisplayTutorial. The expected text file format
@@ -79,17 +79,17 @@ public class ViewControl : MonoBehaviour
 		CameraEndText = CameraEndText.Substring(0,CameraEndText.IndexOf("*",1));
 		
 		// set language for buttons and labels
-		string tutFile = "TextFiles/Buttons & Labels";
+		string labelPath = "TextFiles/Buttons & Labels";
 		// Find the path of the correct text file
-        TextAsset[] tutFile1 = new TextAsset[3];
-        tutFile1[0] = (TextAsset)Resources.Load(tutFile,typeof(TextAsset));
-        tutFile1[1] = (TextAsset)Resources.Load(tutFile+"1",typeof(TextAsset));
-        tutFile1[2] = (TextAsset)Resources.Load(tutFile+"2",typeof(TextAsset));
-		string lab_file = tutFile1[val].text;
+        TextAsset[] labelFiles = new TextAsset[3];
+        labelFiles[0] = (TextAsset)Resources.Load(labelPath,typeof(TextAsset));
+        labelFiles[1] = (TextAsset)Resources.Load(labelPath+"1",typeof(TextAsset));
+        labelFiles[2] = (TextAsset)Resources.Load(labelPath+"2",typeof(TextAsset));
+		string labelText = labelFiles[val].text;
 		Language = val;
 
 		// split file into lines
-		string[] labels = lab_file.Split(new char[] {'\n'}); 
+		string[] labels = labelText.Split(new char[] {'\n'}); 
 		MouseControl_ = labels[566];
 	}
 	
