@@ -34,20 +34,20 @@ public partial class FleetView : MonoBehaviour
 		}
 		// The three resource files share a base path. Language 0 uses the bare name, and languages
 		// 1 and 2 append "1" and "2", for example "TextFiles/Buttons & Labels1".
-		string text = "TextFiles/Buttons & Labels";
-		LanguageFiles[0] = (TextAsset)Resources.Load(text, typeof(TextAsset));
-		LanguageFiles[1] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(text, "1"), typeof(TextAsset));
-		LanguageFiles[2] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(text, "2"), typeof(TextAsset));
+		string labelPath = "TextFiles/Buttons & Labels";
+		LanguageFiles[0] = (TextAsset)Resources.Load(labelPath, typeof(TextAsset));
+		LanguageFiles[1] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(labelPath, "1"), typeof(TextAsset));
+		LanguageFiles[2] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(labelPath, "2"), typeof(TextAsset));
 		// Throws if the resource for this language is missing, because Resources.Load then returns
 		// null.
-		string text2 = LanguageFiles[val].text;
+		string labelText = LanguageFiles[val].text;
 		Language = val;
 		string[] array2 = null;
 		// The file splits into one entry per line, and each label below reads a fixed line index.
 		// The file needs at least 750 lines (the highest index read is 749), and inserting or
 		// removing a line shifts every later label. With CRLF line endings each entry keeps a
 		// trailing '\r'.
-		array2 = text2.Split('\n');
+		array2 = labelText.Split('\n');
 		// Each of these groups sets fields only for 0, 1 or 2, so any other Language leaves the
 		// earlier texts in place.
 		if (Language == 0)
