@@ -156,10 +156,10 @@ public class Group : MonoBehaviour
         DestroyPositions();
 		ShipArray = Ships;
 		
-		int numb = ShipArray.length;
-		// Integer division: 5 ships give numb/2 = 2, so slots start at -2 * 30 = -60 and step by
+		int shipCount = ShipArray.length;
+		// Integer division: 5 ships give shipCount/2 = 2, so slots start at -2 * 30 = -60 and step by
 		// 30 to +60. With 4 ships they run -60 to +30, so even groups sit off centre.
-		float center = -(numb/2) * DistanceBetweenShipsLine;
+		float center = -(shipCount/2) * DistanceBetweenShipsLine;
 		GameObject GameO = new GameObject("Center");		
 		
 		
@@ -228,7 +228,7 @@ public class Group : MonoBehaviour
 			
 			// Resets the offset and clears the slots so the next frame starts from an empty set.
 			// Without this, slots would pile up every frame.
-			center = -(numb/2) * DistanceBetweenShipsLine;
+			center = -(shipCount/2) * DistanceBetweenShipsLine;
 			
 			FormationArray.clear();
 			DestroyPositions();
@@ -792,19 +792,19 @@ public class Group : MonoBehaviour
 		float range = 60000;
 		
 		print("MoveFormationDirDoubleClick");
-		int numb;
+		int i;
 		Transform closestTransform = null;
 		// Finds the ship nearest the formation's pivot. If ShipsInGroup has no live ship,
 		// closestTransform stays null and the next line throws.
-		for(numb = 0; numb < ShipsInGroup.Length; numb++)
+		for(i = 0; i < ShipsInGroup.Length; i++)
 		{
-			if(ShipsInGroup[numb])
+			if(ShipsInGroup[i])
 			{
-				if(Vector3.Distance(FormationTrans.position, ShipsInGroup[numb].position) < range)
+				if(Vector3.Distance(FormationTrans.position, ShipsInGroup[i].position) < range)
 				{
-					range = Vector3.Distance(FormationTrans.position, ShipsInGroup[numb].position);
-					closestTransform = ShipsInGroup[numb];
-					closest = numb;
+					range = Vector3.Distance(FormationTrans.position, ShipsInGroup[i].position);
+					closestTransform = ShipsInGroup[i];
+					closest = i;
 				}
 			}
 		}
@@ -925,7 +925,7 @@ public class Group : MonoBehaviour
 	public virtual void Attack(Array Targets)
 	{
 		Target = Targets;
-		int numb = Target.length;
+		int targetCount = Target.length;
 		Enemy = FindClosestInTarget();
 		if(Enemy == null) return;
 		foreach(GameObject go in GroupList)
