@@ -355,23 +355,23 @@ public partial class FleetView : MonoBehaviour
 		// Here ship2 is the incoming ship and ship1 is the outgoing one.
 		print("replacing ship " + ship1 + " " + ship2 );
 		// location of the old ship
-		Vector3 a = ship1.transform.position ;
+		Vector3 oldPosition = ship1.transform.position ;
 		// get old captain..
-		Transform c = ship1.transform.Find( "Ship Captain" ) ;
+		Transform captain = ship1.transform.Find( "Ship Captain" ) ;
 		// The captain moves to ship2 before ship1 is deactivated. Otherwise it would be disabled
 		// along with ship1.
-		if(c)
+		if(captain)
 		{	// set the new petrson to go to the new ship
 			// If this captain is the player character, PlayerShip is pointed at ship2 so player
 			// control follows the swap.
-			c.parent = ship2.transform ;
+			captain.parent = ship2.transform ;
 			// screw it :P
-			c.localPosition = Vector3.zero ;
+			captain.localPosition = Vector3.zero ;
 			// reset the sound thing for orders
 			if( ship2.transform.Find( "AudioForOrders" ) )
 			( ship2.transform.Find( "AudioForOrders") ).SendMessage( "SetAudio" , SendMessageOptions.DontRequireReceiver ) ;
 			// If it's the player character, move him directly to the new ship!
-			if( c.gameObject == ( GameObject.Find( "PlayerManager" ).GetComponent( "PlayerHandler" ) as PlayerHandler ).PlayerCharacter.gameObject )
+			if( captain.gameObject == ( GameObject.Find( "PlayerManager" ).GetComponent( "PlayerHandler" ) as PlayerHandler ).PlayerCharacter.gameObject )
 				( GameObject.Find( "PlayerManager" ).GetComponent( "PlayerHandler" ) as PlayerHandler ).PlayerShip = ship2.transform ;
 		}
 		// Set the camera if it's focusing on the ship being swapped
@@ -389,7 +389,7 @@ public partial class FleetView : MonoBehaviour
 		// Add it to the array, so it can be reinserted through the fleet command
 		ShipsInReserve.Add( ship1 );
 		// Put the new ship in the fleet...
-		StartCoroutine( EnableShip( ship2 , a )) ;
+		StartCoroutine( EnableShip( ship2 , oldPosition )) ;
 		
 	}
 	// A function to display the images of the ammount of various resources a ship has... in a quick n dirty manner :)
