@@ -102,16 +102,16 @@ public class FleetInventory : MonoBehaviour {
 					Destroy(go);
 					
 				}else{
-					string s = ((Loot)go.GetComponent( typeof(Loot) )).ModuleN;
-					if( !string .IsNullOrEmpty( s ))
-						created = ((AllPrefabs) GameObject.Find("HeadshotList").GetComponent( typeof(AllPrefabs) ) ).ReturnObjByName( s );
+					string moduleName = ((Loot)go.GetComponent( typeof(Loot) )).ModuleN;
+					if( !string .IsNullOrEmpty( moduleName ))
+						created = ((AllPrefabs) GameObject.Find("HeadshotList").GetComponent( typeof(AllPrefabs) ) ).ReturnObjByName( moduleName );
 					
 					if( created)
 					{
 						created = (GameObject)Instantiate( created , transform.position , Quaternion.identity);
 						// The copy is renamed to the bare prefab name so later lookups by name
 						// match it.
-						created .name = s;
+						created .name = moduleName;
 
 						created .transform.parent = GameObject.Find("PlayerModules").transform;
 						created .transform.position = GameObject.Find("PlayerModules").transform.position;
