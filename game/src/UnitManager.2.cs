@@ -385,221 +385,221 @@ public partial class UnitManager : MonoBehaviour {
     /// list to its neutral list. Tags not listed here change nothing.
     /// </summary>
     public virtual void SetToNeutralToPlayer(string TargetTag) {
-        var length = default(UnityScript.Lang.Array);
-        var length2 = default(UnityScript.Lang.Array);
+        var hostileTags = default(UnityScript.Lang.Array);
+        var neutralTags = default(UnityScript.Lang.Array);
         var i = default(int);
         if (TargetTag == "Terran Alliance") {
             // Each list is copied into a UnityScript Array, edited, and converted back to a new
             // string[] assigned to the field. Code still holding the old array reference keeps
             // seeing the old contents.
-            length = new UnityScript.Lang.Array(PlayerHostileTags);
+            hostileTags = new UnityScript.Lang.Array(PlayerHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], TargetTag)) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], TargetTag)) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            PlayerHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(PlayerNeutralTags);
+            PlayerHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(PlayerNeutralTags);
             // Push appends without checking for an existing entry, so each call for the same
             // faction adds one more copy to the neutral list.
-            length2.Push(TargetTag);
-            PlayerNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
-            length = new UnityScript.Lang.Array(TerranAllianceHostileTags);
+            neutralTags.Push(TargetTag);
+            PlayerNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
+            hostileTags = new UnityScript.Lang.Array(TerranAllianceHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], "Player")) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], "Player")) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            TerranAllianceHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(TerranAllianceNeutralTags);
-            length2.Push("Player");
-            TerranAllianceNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
+            TerranAllianceHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(TerranAllianceNeutralTags);
+            neutralTags.Push("Player");
+            TerranAllianceNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
         }
         if (TargetTag == "Mars Nation") {
-            length = new UnityScript.Lang.Array(PlayerHostileTags);
+            hostileTags = new UnityScript.Lang.Array(PlayerHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], TargetTag)) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], TargetTag)) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            PlayerHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(PlayerNeutralTags);
-            length2.Push(TargetTag);
-            PlayerNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
-            length = new UnityScript.Lang.Array(MarsNationHostileTags);
+            PlayerHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(PlayerNeutralTags);
+            neutralTags.Push(TargetTag);
+            PlayerNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
+            hostileTags = new UnityScript.Lang.Array(MarsNationHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], "Player")) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], "Player")) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            MarsNationHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(MarsNationNeutralTags);
-            length2.Push("Player");
-            MarsNationNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
+            MarsNationHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(MarsNationNeutralTags);
+            neutralTags.Push("Player");
+            MarsNationNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
         }
         if (TargetTag == "Dii") {
-            length = new UnityScript.Lang.Array(PlayerHostileTags);
+            hostileTags = new UnityScript.Lang.Array(PlayerHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], TargetTag)) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], TargetTag)) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            PlayerHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(PlayerNeutralTags);
-            length2.Push(TargetTag);
-            PlayerNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
-            length = new UnityScript.Lang.Array(DiiHostileTags);
+            PlayerHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(PlayerNeutralTags);
+            neutralTags.Push(TargetTag);
+            PlayerNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
+            hostileTags = new UnityScript.Lang.Array(DiiHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], "Player")) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], "Player")) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            DiiHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(DiiNeutralTags);
-            length2.Push("Player");
-            DiiNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
+            DiiHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(DiiNeutralTags);
+            neutralTags.Push("Player");
+            DiiNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
         }
         if (TargetTag == "Tartarus") {
-            length = new UnityScript.Lang.Array(PlayerHostileTags);
+            hostileTags = new UnityScript.Lang.Array(PlayerHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], TargetTag)) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], TargetTag)) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            PlayerHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(PlayerNeutralTags);
-            length2.Push(TargetTag);
-            PlayerNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
-            length = new UnityScript.Lang.Array(TartarusHostileTags);
+            PlayerHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(PlayerNeutralTags);
+            neutralTags.Push(TargetTag);
+            PlayerNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
+            hostileTags = new UnityScript.Lang.Array(TartarusHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], "Player")) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], "Player")) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            TartarusHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(TartarusNeutralTags);
-            length2.Push("Player");
-            TartarusNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
+            TartarusHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(TartarusNeutralTags);
+            neutralTags.Push("Player");
+            TartarusNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
         }
         if (TargetTag == "Monster") {
-            length = new UnityScript.Lang.Array(PlayerHostileTags);
+            hostileTags = new UnityScript.Lang.Array(PlayerHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], TargetTag)) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], TargetTag)) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            PlayerHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(PlayerNeutralTags);
-            length2.Push(TargetTag);
-            PlayerNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
-            length = new UnityScript.Lang.Array(MonsterHostileTags);
+            PlayerHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(PlayerNeutralTags);
+            neutralTags.Push(TargetTag);
+            PlayerNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
+            hostileTags = new UnityScript.Lang.Array(MonsterHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], "Player")) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], "Player")) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            MonsterHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(MonsterNeutralTags);
-            length2.Push("Player");
-            MonsterNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
+            MonsterHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(MonsterNeutralTags);
+            neutralTags.Push("Player");
+            MonsterNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
         }
         if (TargetTag == "Independent") {
-            length = new UnityScript.Lang.Array(PlayerHostileTags);
+            hostileTags = new UnityScript.Lang.Array(PlayerHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], TargetTag)) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], TargetTag)) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            PlayerHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(PlayerNeutralTags);
-            length2.Push(TargetTag);
-            PlayerNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
-            length = new UnityScript.Lang.Array(IndependentHostileTags);
+            PlayerHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(PlayerNeutralTags);
+            neutralTags.Push(TargetTag);
+            PlayerNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
+            hostileTags = new UnityScript.Lang.Array(IndependentHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], "Player")) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], "Player")) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            IndependentHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(IndependentNeutralTags);
-            length2.Push("Player");
-            IndependentNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
+            IndependentHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(IndependentNeutralTags);
+            neutralTags.Push("Player");
+            IndependentNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
         }
         if (TargetTag == "Civilian") {
-            length = new UnityScript.Lang.Array(PlayerHostileTags);
+            hostileTags = new UnityScript.Lang.Array(PlayerHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], TargetTag)) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], TargetTag)) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            PlayerHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(PlayerNeutralTags);
-            length2.Push(TargetTag);
-            PlayerNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
-            length = new UnityScript.Lang.Array(CivilianHostileTags);
+            PlayerHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(PlayerNeutralTags);
+            neutralTags.Push(TargetTag);
+            PlayerNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
+            hostileTags = new UnityScript.Lang.Array(CivilianHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], "Player")) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], "Player")) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            CivilianHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(CivilianNeutralTags);
-            length2.Push("Player");
-            CivilianNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
+            CivilianHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(CivilianNeutralTags);
+            neutralTags.Push("Player");
+            CivilianNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
         }
         if (TargetTag == "Pirates") {
-            length = new UnityScript.Lang.Array(PlayerHostileTags);
+            hostileTags = new UnityScript.Lang.Array(PlayerHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], TargetTag)) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], TargetTag)) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            PlayerHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(PlayerNeutralTags);
-            length2.Push(TargetTag);
-            PlayerNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
-            length = new UnityScript.Lang.Array(PirateHostileTags);
+            PlayerHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(PlayerNeutralTags);
+            neutralTags.Push(TargetTag);
+            PlayerNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
+            hostileTags = new UnityScript.Lang.Array(PirateHostileTags);
             i = 0;
-            while (i < length.length) {
-                if (object.Equals(length[i], "Player")) {
-                    length.RemoveAt(i);
+            while (i < hostileTags.length) {
+                if (object.Equals(hostileTags[i], "Player")) {
+                    hostileTags.RemoveAt(i);
                 }
                 i++;
             }
-            PirateHostileTags = length.ToBuiltin(typeof(string)) as string[];
-            length2 = new UnityScript.Lang.Array(PirateNeutralTags);
-            length2.Push("Player");
-            PirateNeutralTags = length2.ToBuiltin(typeof(string)) as string[];
+            PirateHostileTags = hostileTags.ToBuiltin(typeof(string)) as string[];
+            neutralTags = new UnityScript.Lang.Array(PirateNeutralTags);
+            neutralTags.Push("Player");
+            PirateNeutralTags = neutralTags.ToBuiltin(typeof(string)) as string[];
         }
         return;
     }
