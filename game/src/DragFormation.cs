@@ -116,12 +116,12 @@ public class DragFormation : MonoBehaviour
     /// </summary>
     public virtual Vector3[] GatherFormationPoints()
     {
-        Vector3[] tempVec3 = new Vector3[FormationPoints.Length];
-        for(var i=0; i<tempVec3.Length; i++)
+        Vector3[] points = new Vector3[FormationPoints.Length];
+        for(var i=0; i<points.Length; i++)
             if(FormationPoints[i])
-                tempVec3[i] = FormationPoints[i].localPosition;
+                points[i] = FormationPoints[i].localPosition;
 
-        return tempVec3;
+        return points;
     }
     
     /// <summary>
@@ -129,12 +129,12 @@ public class DragFormation : MonoBehaviour
     /// </summary>
     public virtual int[] GatherFormationShips()
     {
-        int[] tempVec3 = new int[FormationShip.Length];
-        for(var i=0; i<tempVec3.Length; i++)
+        int[] shipIds = new int[FormationShip.Length];
+        for(var i=0; i<shipIds.Length; i++)
             if(FormationShip[i] && FormationShip[i].GetComponent<SaveGameID>())
-                tempVec3[i] = FormationShip[i].GetComponent<SaveGameID>().SaveGID;
+                shipIds[i] = FormationShip[i].GetComponent<SaveGameID>().SaveGID;
 
-        return tempVec3;
+        return shipIds;
     }
     
     // Used to setup squad window...
