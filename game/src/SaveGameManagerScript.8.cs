@@ -6,33 +6,32 @@ public partial class SaveGameManagerScript : MonoBehaviour
 {
 	public virtual void SaveLoot(Transform prefabToSave, string prefabPath)
 	{
-		string text = prefabToSave.name;
+		string prefabName = prefabToSave.name;
 		// Every key for this object starts with SaveGID, for example id 42 gives "42Prefab" and
 		// "42Transform", so two objects with the same SaveGID overwrite each other's entries.
-		int num = ((SaveGameID)prefabToSave.GetComponent(typeof(SaveGameID))).SaveGID;
-		ES2.Save(text, filename + "?tag=" + num + "Prefab");
-		ES2.Save(prefabToSave, filename + "?tag=" + num + "Transform");
+		int id = ((SaveGameID)prefabToSave.GetComponent(typeof(SaveGameID))).SaveGID;
+		ES2.Save(prefabName, filename + "?tag=" + id + "Prefab");
+		ES2.Save(prefabToSave, filename + "?tag=" + id + "Transform");
 		// LootIds is indexed by SavedLoot, so the caller must size LootIds and reset SavedLoot
 		// before the first call or this overflows or leaves gaps.
-		LootIds[SavedLoot] = num;
+		LootIds[SavedLoot] = id;
 		// Velocities are written only for non-kinematic bodies, and the load side reads them back
 		// under the same check.
 		if (prefabToSave.rigidbody && !prefabToSave.rigidbody.isKinematic)
 		{
-			ES2.Save(prefabToSave.rigidbody.velocity, filename + "?tag=" + num + "RigidVelocity");
-			ES2.Save(prefabToSave.rigidbody.angularVelocity, filename + "?tag=" + num + "RigidAngVelocity");
+			ES2.Save(prefabToSave.rigidbody.velocity, filename + "?tag=" + id + "RigidVelocity");
+			ES2.Save(prefabToSave.rigidbody.angularVelocity, filename + "?tag=" + id + "RigidAngVelocity");
 		}
 		// Each script is stored under the key "<SaveGID><TypeName>Script", so two components of
 		// the same type on one object share a key and only the first found is saved.
-		Component[] array = prefabToSave.GetComponents(typeof(MonoBehaviour));
-		foreach (Component component in array)
+		foreach (Component component in prefabToSave.GetComponents(typeof(MonoBehaviour)))
 		{
 			// This condition holds for every component, because a name cannot equal both strings,
 			// and it tests the GameObject's name rather than the script type, so every
 			// MonoBehaviour on the loot is saved.
 			if (component.name != "RandomRotate" || component.name != "SaveGameID")
 			{
-				SaveScript(num, prefabToSave.GetComponent(component.GetType()), component.GetType().Name + "Script");
+				SaveScript(id, prefabToSave.GetComponent(component.GetType()), component.GetType().Name + "Script");
 			}
 		}
 		// Module loot also stores the module's prefab name, structure and armor, and LoadLoot then
@@ -40,18 +39,18 @@ public partial class SaveGameManagerScript : MonoBehaviour
 		if (prefabToSave.GetComponentInChildren(typeof(ModuleBase)))
 		{
 			ModuleBase moduleBase = (ModuleBase)prefabToSave.GetComponentInChildren(typeof(ModuleBase));
-			ES2.Save(AllPrefs.FindMe(moduleBase.gameObject), filename + "?tag=" + num + "LootName");
-			ES2.Save(moduleBase.Structure, filename + "?tag=" + num + "LootStructure");
-			ES2.Save(moduleBase.Armor, filename + "?tag=" + num + "LootArmor");
+			ES2.Save(AllPrefs.FindMe(moduleBase.gameObject), filename + "?tag=" + id + "LootName");
+			ES2.Save(moduleBase.Structure, filename + "?tag=" + id + "LootStructure");
+			ES2.Save(moduleBase.Armor, filename + "?tag=" + id + "LootArmor");
 		}
 		SavedLoot++;
 	}
 
 	public virtual void LoadLoot(int RootID)
 	{
-		GameObject gameObject = null;
+		GameObject lootObject = null;
 		string prefabName = null;
-		bool flag = false;
+		bool existsInScene = false;
 		// Without a saved prefab name there is nothing to restore, so the id is skipped.
 		if (!ES2.Exists(filename + "?tag=" + RootID + "Prefab"))
 		{
@@ -65,14 +64,14 @@ public partial class SaveGameManagerScript : MonoBehaviour
 			if (loot && loot.GetComponent(typeof(SaveGameID)) && ((SaveGameID)loot.GetComponent(typeof(SaveGameID))).SaveGID == RootID)
 			{
 				print("Loot exists " + ((SaveGameID)loot.GetComponent(typeof(SaveGameID))).SaveGID);
-				flag = true;
-				gameObject = loot;
+				existsInScene = true;
+				lootObject = loot;
 				break;
 			}
 		}
-		if (flag)
+		if (existsInScene)
 		{
-			ES2.Load<Transform>(filename + "?tag=" + RootID + "Transform", gameObject.transform);
+			ES2.Load<Transform>(filename + "?tag=" + RootID + "Transform", lootObject.transform);
 		}
 		else
 		{
@@ -80,8 +79,8 @@ public partial class SaveGameManagerScript : MonoBehaviour
 			// other names are looked up first as debris, then as a general prefab.
 			if (prefabName.Contains("Loot"))
 			{
-				gameObject = (GameObject)Instantiate(AllPrefs.LootPrefab);
-				gameObject.name = AllPrefs.LootPrefab.name;
+				lootObject = (GameObject)Instantiate(AllPrefs.LootPrefab);
+				lootObject.name = AllPrefs.LootPrefab.name;
 			}
 			else
 			{
@@ -95,37 +94,36 @@ public partial class SaveGameManagerScript : MonoBehaviour
 					Debug.Log("No prefab for this found: " + RootID);
 					return;
 				}
-				gameObject = (GameObject)Instantiate(debris);
-				gameObject.name = debris.name;
+				lootObject = (GameObject)Instantiate(debris);
+				lootObject.name = debris.name;
 			}
-			ES2.Load<Transform>(filename + "?tag=" + RootID + "Transform", gameObject.transform);
+			ES2.Load<Transform>(filename + "?tag=" + RootID + "Transform", lootObject.transform);
 		}
-		if (gameObject.rigidbody && !gameObject.rigidbody.isKinematic)
+		if (lootObject.rigidbody && !lootObject.rigidbody.isKinematic)
 		{
-			gameObject.rigidbody.velocity = ES2.Load<Vector3>(filename + "?tag=" + RootID + "RigidVelocity");
-			gameObject.rigidbody.angularVelocity = ES2.Load<Vector3>(filename + "?tag=" + RootID + "RigidAngVelocity");
+			lootObject.rigidbody.velocity = ES2.Load<Vector3>(filename + "?tag=" + RootID + "RigidVelocity");
+			lootObject.rigidbody.angularVelocity = ES2.Load<Vector3>(filename + "?tag=" + RootID + "RigidAngVelocity");
 		}
-		Component[] array = gameObject.GetComponents(typeof(MonoBehaviour));
-		foreach (Component component in array)
+		foreach (Component component in lootObject.GetComponents(typeof(MonoBehaviour)))
 		{
-			LoadScript(RootID, gameObject.GetComponent(component.GetType()), component.GetType().Name + "Script");
+			LoadScript(RootID, lootObject.GetComponent(component.GetType()), component.GetType().Name + "Script");
 		}
 		// DoNotStart keeps Loot from running its own start-up over the state that has just been
 		// loaded.
-		if (gameObject.GetComponent(typeof(Loot)))
+		if (lootObject.GetComponent(typeof(Loot)))
 		{
-			((Loot)gameObject.GetComponent(typeof(Loot))).DoNotStart = true;
+			((Loot)lootObject.GetComponent(typeof(Loot))).DoNotStart = true;
 		}
 		if (ES2.Exists(filename + "?tag=" + RootID + "LootName"))
 		{
 			GameObject original = AllPrefs.ReturnObj(ES2.Load<string>(filename + "?tag=" + RootID + "LootName"));
-			GameObject gameObject3 = (GameObject)Instantiate(original, gameObject.transform.position, Quaternion.identity);
-			ModuleBase componentInChildren = (ModuleBase)gameObject3.GetComponentInChildren(typeof(ModuleBase));
-			RuntimeServices.SetProperty(componentInChildren, "ModuleName", gameObject3.name);
+			GameObject moduleObject = (GameObject)Instantiate(original, lootObject.transform.position, Quaternion.identity);
+			ModuleBase module = (ModuleBase)moduleObject.GetComponentInChildren(typeof(ModuleBase));
+			RuntimeServices.SetProperty(module, "ModuleName", moduleObject.name);
 			// Structure and armor are read back as the ints they were saved as.
-			componentInChildren.Structure = ES2.Load<int>(filename + "?tag=" + RootID + "LootStructure");
-			componentInChildren.Armor = ES2.Load<int>(filename + "?tag=" + RootID + "LootArmor");
-			RuntimeServices.SetProperty(componentInChildren, "Module", true);
+			module.Structure = ES2.Load<int>(filename + "?tag=" + RootID + "LootStructure");
+			module.Armor = ES2.Load<int>(filename + "?tag=" + RootID + "LootArmor");
+			RuntimeServices.SetProperty(module, "Module", true);
 		}
 	}
 
@@ -156,28 +154,28 @@ public partial class SaveGameManagerScript : MonoBehaviour
 
 	public virtual void SaveWreck(Transform prefabToSave, string prefabPath)
 	{
-		string text = prefabToSave.name;
+		string prefabName = prefabToSave.name;
 		if (!prefabToSave.GetComponent(typeof(SaveGameID)))
 		{
 			Debug.Log("Wreck :" + prefabToSave.name + " hads no SaveGameID");
 			return;
 		}
-		int num = ((SaveGameID)prefabToSave.GetComponent(typeof(SaveGameID))).SaveGID;
-		ES2.Save(text, filename + "?tag=" + num + "Prefab");
-		ES2.Save(prefabToSave, filename + "?tag=" + num + "Transform");
-		WrecksIds[SavedWrecks] = num;
+		int id = ((SaveGameID)prefabToSave.GetComponent(typeof(SaveGameID))).SaveGID;
+		ES2.Save(prefabName, filename + "?tag=" + id + "Prefab");
+		ES2.Save(prefabToSave, filename + "?tag=" + id + "Transform");
+		WrecksIds[SavedWrecks] = id;
 		if (prefabToSave.rigidbody && !prefabToSave.rigidbody.isKinematic)
 		{
-			ES2.Save(prefabToSave.rigidbody.velocity, filename + "?tag=" + num + "RigidVelocity");
-			ES2.Save(prefabToSave.rigidbody.angularVelocity, filename + "?tag=" + num + "RigidAngVelocity");
+			ES2.Save(prefabToSave.rigidbody.velocity, filename + "?tag=" + id + "RigidVelocity");
+			ES2.Save(prefabToSave.rigidbody.angularVelocity, filename + "?tag=" + id + "RigidAngVelocity");
 		}
 		if (prefabToSave.GetComponent(typeof(WreckMineable)))
 		{
-			SaveScript(num, prefabToSave.GetComponent(typeof(WreckMineable)), "WreckMineableScript");
+			SaveScript(id, prefabToSave.GetComponent(typeof(WreckMineable)), "WreckMineableScript");
 		}
 		if (prefabToSave.GetComponent(typeof(ObjectStructure)))
 		{
-			SaveScript(num, prefabToSave.GetComponent(typeof(ObjectStructure)), "ObjectStructureScript");
+			SaveScript(id, prefabToSave.GetComponent(typeof(ObjectStructure)), "ObjectStructureScript");
 		}
 		// Any exception from BreakApart.SaveLocations is discarded, so that wreck's "Positions"
 		// key may be missing on load.
@@ -185,7 +183,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 		{
 			if (prefabToSave.GetComponent(typeof(BreakApart)))
 			{
-				ES2.Save(((BreakApart)prefabToSave.GetComponent(typeof(BreakApart))).SaveLocations(), filename + "?tag=" + num + "Positions");
+				ES2.Save(((BreakApart)prefabToSave.GetComponent(typeof(BreakApart))).SaveLocations(), filename + "?tag=" + id + "Positions");
 			}
 		}
 		catch (Exception)
@@ -198,7 +196,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 	{
 		AsterExistsInSceneW = false;
 		Debug.Log("Loading Wreck: " + RootID);
-		string text = ES2.Load<string>(filename + "?tag=" + RootID + "Prefab");
+		string prefabName = ES2.Load<string>(filename + "?tag=" + RootID + "Prefab");
 		foreach (GameObject wreck in AllWrecks)
 		{
 			if (wreck && wreck.GetComponent(typeof(SaveGameID)) && ((SaveGameID)wreck.GetComponent(typeof(SaveGameID))).SaveGID == RootID)
@@ -216,7 +214,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 		}
 		else
 		{
-			GameObject original = AllPrefs.GetWreck(text);
+			GameObject original = AllPrefs.GetWreck(prefabName);
 			if (!original)
 			{
 				return;
@@ -236,55 +234,54 @@ public partial class SaveGameManagerScript : MonoBehaviour
 			prefabW.rigidbody.velocity = ES2.Load<Vector3>(filename + "?tag=" + RootID + "RigidVelocity");
 			prefabW.rigidbody.angularVelocity = ES2.Load<Vector3>(filename + "?tag=" + RootID + "RigidAngVelocity");
 		}
-		Component[] array = prefabW.GetComponents(typeof(MonoBehaviour));
-		foreach (Component component in array)
+		foreach (Component component in prefabW.GetComponents(typeof(MonoBehaviour)))
 		{
 			LoadScript(RootID, prefabW.GetComponent(component.GetType()), component.GetType().Name + "Script");
 		}
 		if (prefabW.GetComponent(typeof(BreakApart)))
 		{
 			// This reads "Positions" whenever BreakApart exists, even if saving it failed earlier.
-			Vector3[] value = ES2.LoadArray<Vector3>(filename + "?tag=" + RootID + "Positions");
-			((BreakApart)prefabW.GetComponent(typeof(BreakApart))).LoadLocations(value);
+			Vector3[] positions = ES2.LoadArray<Vector3>(filename + "?tag=" + RootID + "Positions");
+			((BreakApart)prefabW.GetComponent(typeof(BreakApart))).LoadLocations(positions);
 		}
 	}
 
 	public virtual void SavePlayerFleetObjects()
 	{
-		Transform transform = GameObject.FindGameObjectWithTag("PlayerFleet").transform;
-		FleetInventory fleetInventory = (FleetInventory)transform.GetComponent(typeof(FleetInventory));
-		string[] array = new string[fleetInventory.FactoryObject.Length];
-		UnityScript.Lang.Array array2 = new UnityScript.Lang.Array();
+		Transform fleetTransform = GameObject.FindGameObjectWithTag("PlayerFleet").transform;
+		FleetInventory fleetInventory = (FleetInventory)fleetTransform.GetComponent(typeof(FleetInventory));
+		string[] factoryNames = new string[fleetInventory.FactoryObject.Length];
+		UnityScript.Lang.Array factoryNameList = new UnityScript.Lang.Array();
 		print("Saving Player fleet Objects " + fleetInventory.FactoryObject.Length);
 		for (int i = 0; i < fleetInventory.FactoryObject.Length; i++)
 		{
 			if (fleetInventory.FactoryObject[i])
 			{
-				array2.Add(fleetInventory.FactoryObject[i].name);
+				factoryNameList.Add(fleetInventory.FactoryObject[i].name);
 			}
 		}
 		// Empty factory slots are dropped, so the loaded array can be shorter than the saved
 		// FactoryObject array, and its indices can shift.
-		array = array2.ToBuiltin(typeof(string)) as string[];
-		ES2.Save(array, filename + "?tag=ConstructObjecs");
+		factoryNames = factoryNameList.ToBuiltin(typeof(string)) as string[];
+		ES2.Save(factoryNames, filename + "?tag=ConstructObjecs");
 	}
 
 	public virtual void LoadPlayerFleetObjects()
 	{
-		Transform transform = GameObject.FindGameObjectWithTag("PlayerFleet").transform;
+		Transform fleetTransform = GameObject.FindGameObjectWithTag("PlayerFleet").transform;
 		if (!ES2.Exists(filename + "?tag=ConstructObjecs"))
 		{
 			return;
 		}
-		string[] array = null;
-		array = ES2.LoadArray<string>(filename + "?tag=ConstructObjecs");
-		GameObject[] array2 = new GameObject[array.Length];
+		string[] factoryNames = null;
+		factoryNames = ES2.LoadArray<string>(filename + "?tag=ConstructObjecs");
+		GameObject[] factoryObjects = new GameObject[factoryNames.Length];
 		print("Loading Factory Objects");
-		for (int i = 0; i < array.Length; i++)
+		for (int i = 0; i < factoryNames.Length; i++)
 		{
-			array2[i] = AllPrefs.ReturnObjByName(array[i]);
+			factoryObjects[i] = AllPrefs.ReturnObjByName(factoryNames[i]);
 		}
-		((FleetInventory)transform.GetComponent(typeof(FleetInventory))).FactoryObject = array2;
+		((FleetInventory)fleetTransform.GetComponent(typeof(FleetInventory))).FactoryObject = factoryObjects;
 		// Captains are loaded only after the factory objects, and only when the "ConstructObjecs"
 		// key exists.
 		LoadPlayerCaptains();
@@ -293,13 +290,12 @@ public partial class SaveGameManagerScript : MonoBehaviour
 	public virtual void SavePlayerFleet()
 	{
 		Debug.Log("Saving FLeet SCripts.");
-		Transform transform = GameObject.FindGameObjectWithTag("PlayerFleet").transform;
-		Component[] array = transform.GetComponents(typeof(MonoBehaviour));
-		foreach (Component component in array)
+		Transform fleetTransform = GameObject.FindGameObjectWithTag("PlayerFleet").transform;
+		foreach (Component component in fleetTransform.GetComponents(typeof(MonoBehaviour)))
 		{
 			// The fleet's scripts use id 0 as their key prefix, which overlaps any loot or wreck
 			// whose SaveGID is also 0.
-			SaveScript(0, transform.GetComponent(component.GetType()), component.GetType().Name + "Script");
+			SaveScript(0, fleetTransform.GetComponent(component.GetType()), component.GetType().Name + "Script");
 		}
 		SavePlayerFleetObjects();
 	}
@@ -307,9 +303,8 @@ public partial class SaveGameManagerScript : MonoBehaviour
 	public virtual void LoadPlayerFleet()
 	{
 		Debug.Log("Loading fleet data");
-		Transform transform = GameObject.FindGameObjectWithTag("PlayerFleet").transform;
-		Component[] array = transform.GetComponents(typeof(MonoBehaviour));
-		foreach (Component component in array)
+		Transform fleetTransform = GameObject.FindGameObjectWithTag("PlayerFleet").transform;
+		foreach (Component component in fleetTransform.GetComponents(typeof(MonoBehaviour)))
 		{
 			LoadScript(0, component, component.GetType().Name + "Script");
 		}
@@ -320,34 +315,32 @@ public partial class SaveGameManagerScript : MonoBehaviour
 	{
 		SavedCaptains = 0;
 		AllCaptains = new string[GameObject.FindGameObjectWithTag("PlayerFleet").transform.Find("Captains").childCount];
-		int num = 0;
+		int captainIndex = 0;
 		print("All captains " + AllCaptains.Length);
 		foreach (Transform captain in GameObject.FindGameObjectWithTag("PlayerFleet").transform.Find("Captains").transform)
 		{
 			// AllCaptains stores only the index as text, for example "0" and "1". The data itself
 			// is keyed by captain name and script type.
-			AllCaptains[num] = SavedCaptains + string.Empty;
+			AllCaptains[captainIndex] = SavedCaptains + string.Empty;
 			print("Saving Capt: " + ((Captain)captain.GetComponent(typeof(Captain))).Name);
-			Component[] array = captain.GetComponents(typeof(MonoBehaviour));
-			foreach (Component component in array)
+			foreach (Component component in captain.GetComponents(typeof(MonoBehaviour)))
 			{
-				// Captain scripts are keyed by num, while perk scripts are keyed by SavedCaptains.
+				// Captain scripts are keyed by captainIndex, while perk scripts are keyed by SavedCaptains.
 				// The two counters rise together, so the values match.
-				SaveScript(num, captain.GetComponent(component.GetType()), captain.name + ":" + component.GetType().Name + "Script");
+				SaveScript(captainIndex, captain.GetComponent(component.GetType()), captain.name + ":" + component.GetType().Name + "Script");
 			}
 			if (captain.Find("Perks"))
 			{
 				foreach (Transform perk in captain.Find("Perks"))
 				{
-					Component[] array2 = perk.GetComponents(typeof(MonoBehaviour));
-					foreach (Component component2 in array2)
+					foreach (Component component2 in perk.GetComponents(typeof(MonoBehaviour)))
 					{
 						SaveScript(SavedCaptains, perk.GetComponent(component2.GetType()), perk.name + ":" + component2.GetType().Name + "Script");
 					}
 				}
 			}
 			SavedCaptains++;
-			num++;
+			captainIndex++;
 		}
 		print("All captains saved" + AllCaptains.Length + " " + AllCaptains);
 		ES2.Save(AllCaptains, filename + "?tag=StoredPlayerCaptains");
