@@ -16,11 +16,11 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				continue;
 			}
 			System.Collections.IEnumerator enumerator;
-			int num = RuntimeServices.UnboxInt32(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(AllMissionHandlers[i], "GetComponent", new object[] { typeof(SaveGameID) }, typeof(UnityEngine.MonoBehaviour)), "SaveGID"));
+			int id = RuntimeServices.UnboxInt32(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(AllMissionHandlers[i], "GetComponent", new object[] { typeof(SaveGameID) }, typeof(UnityEngine.MonoBehaviour)), "SaveGID"));
 			// Entries go in at SavedMissionHandlers, not i, so null handlers leave no gap; the
 			// counter runs on across calls and is never reset here, and the array has to be big
 			// enough for every handler saved.
-			MissionHandlerIds[SavedMissionHandlers] = num;
+			MissionHandlerIds[SavedMissionHandlers] = id;
 			object missionData = UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(AllMissionHandlers[i], "GetComponent", new object[] { typeof(MissionScript) }, typeof(UnityEngine.MonoBehaviour)), "SaveMissionData", new object[0], typeof(UnityEngine.MonoBehaviour));
 			if (!(missionData is bool[]))
 			{
@@ -29,7 +29,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 			bool[] mss = (bool[])missionData;
 			// Each handler's mission flags are stored under its own SaveGID as the tag, so two
 			// handlers that share an ID overwrite each other.
-			ES2.Save(mss, filename + "?tag=" + num);
+			ES2.Save(mss, filename + "?tag=" + id);
 			SavedMissionHandlers++;
 			enumerator = UnityRuntimeServices.GetEnumerator(UnityRuntimeServices.Invoke(AllMissionHandlers[i], "GetComponents", new object[] { typeof(UnityEngine.MonoBehaviour) }, typeof(UnityEngine.MonoBehaviour)));
 			while (enumerator.MoveNext())
@@ -40,7 +40,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				// SaveScript under the same ID.
 				if (!RuntimeServices.EqualityOperator(scri, typeof(MissionScript)))
 				{
-					SaveScript(num, UnityRuntimeServices.Invoke(AllMissionHandlers[i], "GetComponent", new object[] { scri.GetType() }, typeof(UnityEngine.MonoBehaviour)), scri.GetType().Name + "Script");
+					SaveScript(id, UnityRuntimeServices.Invoke(AllMissionHandlers[i], "GetComponent", new object[] { scri.GetType() }, typeof(UnityEngine.MonoBehaviour)), scri.GetType().Name + "Script");
 					UnityRuntimeServices.Update(enumerator, scri);
 				}
 			}
@@ -52,12 +52,12 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
 	public virtual void SaveMissionHandler(UnityEngine.Transform prefabToSave)
 	{
-		int num = ((SaveGameID)prefabToSave.GetComponent(typeof(SaveGameID))).SaveGID;
-		UnityEngine.Debug.Log("Saving " + prefabToSave.name + " RottId: " + num);
-		MissionHandlerIds[SavedMissionHandlers] = num;
+		int id = ((SaveGameID)prefabToSave.GetComponent(typeof(SaveGameID))).SaveGID;
+		UnityEngine.Debug.Log("Saving " + prefabToSave.name + " RottId: " + id);
+		MissionHandlerIds[SavedMissionHandlers] = id;
 		if ((bool)(MissionScript)prefabToSave.GetComponent(typeof(MissionScript)))
 		{
-			SaveScript(num, (MissionScript)prefabToSave.GetComponent(typeof(MissionScript)), ((MissionScript)prefabToSave.GetComponent(typeof(MissionScript))).GetType().Name + "Script");
+			SaveScript(id, (MissionScript)prefabToSave.GetComponent(typeof(MissionScript)), ((MissionScript)prefabToSave.GetComponent(typeof(MissionScript))).GetType().Name + "Script");
 		}
 		UnityEngine.Debug.Log("Saving mission handlers" + prefabToSave.name);
 		SavedMissionHandlers++;
@@ -65,11 +65,11 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
 	public virtual void SaveMissionStatus(UnityEngine.Transform prefabToSave, string prefabPath)
 	{
-		int num = ((SaveGameID)prefabToSave.GetComponent(typeof(SaveGameID))).SaveGID;
-		MissionIds[SavedMissions] = num;
+		int id = ((SaveGameID)prefabToSave.GetComponent(typeof(SaveGameID))).SaveGID;
+		MissionIds[SavedMissions] = id;
 		if ((bool)(EncounterMap)prefabToSave.GetComponent(typeof(EncounterMap)))
 		{
-			SaveScript(num, (EncounterMap)prefabToSave.GetComponent(typeof(EncounterMap)), ((EncounterMap)prefabToSave.GetComponent(typeof(EncounterMap))).GetType().Name + "Script");
+			SaveScript(id, (EncounterMap)prefabToSave.GetComponent(typeof(EncounterMap)), ((EncounterMap)prefabToSave.GetComponent(typeof(EncounterMap))).GetType().Name + "Script");
 		}
 		SavedMissions++;
 	}
@@ -173,9 +173,9 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				AllMissions.Add(encounter);
 				UnityRuntimeServices.Update(enumerator, encounter);
 			}
-			int num = ES2.Load<int>(filename + "?tag=AllMissionsCount");
+			int missionCount = ES2.Load<int>(filename + "?tag=AllMissionsCount");
 			MissionIds = ES2.LoadArray<int>(filename + "?tag=MissionIds");
-			for (int i = 0; i < num; i++)
+			for (int i = 0; i < missionCount; i++)
 			{
 				// A zero ID marks a slot that was never filled and is skipped.
 				if (MissionIds[i] != 0)
@@ -198,9 +198,9 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 			AllMissionHandlers.Add(child);
 			UnityRuntimeServices.Update(enumerator, child);
 		}
-		int num = ES2.Load<int>(filename + "?tag=AllMissionHandlersCount");
+		int handlerCount = ES2.Load<int>(filename + "?tag=AllMissionHandlersCount");
 		MissionHandlerIds = ES2.LoadArray<int>(filename + "?tag=MissionHandlerIds");
-		for (int i = 0; i < num; i++)
+		for (int i = 0; i < handlerCount; i++)
 		{
 			if (MissionHandlerIds[i] == 0)
 			{
@@ -208,7 +208,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 			}
 			// Each flag array is loaded from the tag that equals the handler's ID, the same one
 			// SaveAllMissionHandlers wrote.
-			bool[] array = ES2.LoadArray<bool>(filename + "?tag=" + MissionHandlerIds[i]);
+			bool[] missionFlags = ES2.LoadArray<bool>(filename + "?tag=" + MissionHandlerIds[i]);
 			System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(UnityEngine.GameObject.Find("MissionHandler").transform);
 			while (enumerator2.MoveNext())
 			{
@@ -216,7 +216,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 				if (((SaveGameID)handler.GetComponent(typeof(SaveGameID))).SaveGID == MissionHandlerIds[i])
 				{
 					// The data goes to the matched child, whatever the order of AllMissionHandlers.
-					UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(handler, "GetComponent", new object[] { typeof(MissionScript) }, typeof(UnityEngine.MonoBehaviour)), "LoadMissionData", new object[] { array }, typeof(UnityEngine.MonoBehaviour));
+					UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(handler, "GetComponent", new object[] { typeof(MissionScript) }, typeof(UnityEngine.MonoBehaviour)), "LoadMissionData", new object[] { missionFlags }, typeof(UnityEngine.MonoBehaviour));
 					for (int j = 0; j < handler.GetComponents(typeof(UnityEngine.MonoBehaviour)).Length; j++)
 					{
 						UnityEngine.MonoBehaviour behaviour = (UnityEngine.MonoBehaviour)handler.GetComponents(typeof(UnityEngine.MonoBehaviour))[j];
@@ -255,16 +255,16 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
 	public virtual void SavePlayerSpaceShips()
 	{
-		UnityEngine.Transform transform = UnityEngine.GameObject.Find("ShipReserves").transform;
+		UnityEngine.Transform shipReserves = UnityEngine.GameObject.Find("ShipReserves").transform;
 		// Player ships get fresh save IDs counting up from 20000, given out in list order on each
 		// save; 3 eligible ships get 20000, 20001 and 20002.
-		int num = 20000;
+		int nextSaveGID = 20000;
 		// Outside the "Solar System" scene the ships come from the unit manager's list; inside it
 		// they come from the solar fleet, and each branch saves the same count and ID tags.
 		if (UnityEngine.Application.loadedLevelName != "Solar System")
 		{
-			UnityScript.Lang.Array array = new UnityScript.Lang.Array(UnitManager.GetInstance().PlayerUnitsList);
-			System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
+			UnityScript.Lang.Array playerShips = new UnityScript.Lang.Array(UnitManager.GetInstance().PlayerUnitsList);
+			System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(shipReserves);
 			while (enumerator.MoveNext())
 			{
 				UnityEngine.Transform reserve = (UnityEngine.Transform)enumerator.Current;
@@ -274,49 +274,49 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 					UnityRuntimeServices.Update(enumerator, reserve);
 					// Reserve ships are pushed onto a copy of the player unit list, not onto the
 					// live list.
-					array.Push(reserve.gameObject);
+					playerShips.Push(reserve.gameObject);
 					UnityRuntimeServices.Update(enumerator, reserve);
 				}
 			}
-			UnityEngine.Debug.Log(array.length);
-			ES2.Save((object)array.length, filename + "?tag=PlayerprefabCount");
+			UnityEngine.Debug.Log(playerShips.length);
+			ES2.Save((object)playerShips.length, filename + "?tag=PlayerprefabCount");
 			// PlayerObjIds is sized to the full list, so any slots the save calls never fill stay
 			// zero.
-			PlayerObjIds = new int[array.length];
-			for (int i = 0; i < array.length; i++)
+			PlayerObjIds = new int[playerShips.length];
+			for (int i = 0; i < playerShips.length; i++)
 			{
-				if (!RuntimeServices.ToBool(array[i]))
+				if (!RuntimeServices.ToBool(playerShips[i]))
 				{
 					continue;
 				}
-				UnityEngine.Debug.Log(UnityRuntimeServices.GetProperty(array[i], "name"));
+				UnityEngine.Debug.Log(UnityRuntimeServices.GetProperty(playerShips[i], "name"));
 				// Ships whose ShipType is 2 or lower are skipped, which leaves their PlayerObjIds
 				// slots at zero; the loaders pass over zero IDs.
-				if (!RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(array[i], "GetComponent", new object[] { typeof(ShipStats) }, typeof(UnityEngine.MonoBehaviour)), "ShipType"), 2)))
+				if (!RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(playerShips[i], "GetComponent", new object[] { typeof(ShipStats) }, typeof(UnityEngine.MonoBehaviour)), "ShipType"), 2)))
 				{
 					continue;
 				}
 				// A ship under temporary control keeps its old SaveGID and gets no new number, but
 				// it is still saved.
-				if (!RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(array[i], "GetComponent", new object[] { typeof(SpaceShip) }, typeof(UnityEngine.MonoBehaviour)), "TemporaryControlOverShip")))
+				if (!RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(playerShips[i], "GetComponent", new object[] { typeof(SpaceShip) }, typeof(UnityEngine.MonoBehaviour)), "TemporaryControlOverShip")))
 				{
-					RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array[i], "GetComponent", new object[] { typeof(SaveGameID) }, typeof(UnityEngine.MonoBehaviour)), "Added", true);
-					RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(array[i], "GetComponent", new object[] { typeof(SaveGameID) }, typeof(UnityEngine.MonoBehaviour)), "SaveGID", num);
-					num++;
+					RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(playerShips[i], "GetComponent", new object[] { typeof(SaveGameID) }, typeof(UnityEngine.MonoBehaviour)), "Added", true);
+					RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(playerShips[i], "GetComponent", new object[] { typeof(SaveGameID) }, typeof(UnityEngine.MonoBehaviour)), "SaveGID", nextSaveGID);
+					nextSaveGID++;
 				}
-				if (RuntimeServices.ToBool(array[i]))
+				if (RuntimeServices.ToBool(playerShips[i]))
 				{
-					UnityEngine.Debug.Log(RuntimeServices.InvokeBinaryOperator("op_Addition", "Saving ", UnityRuntimeServices.GetProperty(array[i], "name")));
-					if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(array[i], "transform"), "parent")))
+					UnityEngine.Debug.Log(RuntimeServices.InvokeBinaryOperator("op_Addition", "Saving ", UnityRuntimeServices.GetProperty(playerShips[i], "name")));
+					if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(playerShips[i], "transform"), "parent")))
 					{
 						SaveGameManagerScript manager = this;
-						object shipObject = UnityRuntimeServices.GetProperty(array[i], "transform");
+						object shipObject = UnityRuntimeServices.GetProperty(playerShips[i], "transform");
 						if (!(shipObject is UnityEngine.Transform))
 						{
 							shipObject = RuntimeServices.Coerce(shipObject, typeof(UnityEngine.Transform));
 						}
 						UnityEngine.Transform shipTransform = (UnityEngine.Transform)shipObject;
-						object parentName = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(array[i], "transform"), "parent"), "name");
+						object parentName = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(playerShips[i], "transform"), "parent"), "name");
 						if (!(parentName is string))
 						{
 							parentName = RuntimeServices.Coerce(parentName, typeof(string));
@@ -326,7 +326,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 					else
 					{
 						SaveGameManagerScript manager = this;
-						object shipObject = UnityRuntimeServices.GetProperty(array[i], "transform");
+						object shipObject = UnityRuntimeServices.GetProperty(playerShips[i], "transform");
 						if (!(shipObject is UnityEngine.Transform))
 						{
 							shipObject = RuntimeServices.Coerce(shipObject, typeof(UnityEngine.Transform));
@@ -339,7 +339,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 			return;
 		}
 		UnityScript.Lang.Array playerUnitsList = new UnityScript.Lang.Array(((SolarFleet)UnityEngine.GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ShipsInFleet);
-		System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(transform);
+		System.Collections.IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(shipReserves);
 		while (enumerator2.MoveNext())
 		{
 			UnityEngine.Transform reserveShip = (UnityEngine.Transform)enumerator2.Current;
@@ -366,8 +366,8 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 			if (RuntimeServices.ToBool(playerUnitsList[j]))
 			{
 				RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(playerUnitsList[j], "GetComponent", new object[] { typeof(SaveGameID) }, typeof(UnityEngine.MonoBehaviour)), "Added", true);
-				RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(playerUnitsList[j], "GetComponent", new object[] { typeof(SaveGameID) }, typeof(UnityEngine.MonoBehaviour)), "SaveGID", num);
-				num++;
+				RuntimeServices.SetProperty(UnityRuntimeServices.Invoke(playerUnitsList[j], "GetComponent", new object[] { typeof(SaveGameID) }, typeof(UnityEngine.MonoBehaviour)), "SaveGID", nextSaveGID);
+				nextSaveGID++;
 				if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(playerUnitsList[j], "parent")))
 				{
 					SaveGameManagerScript fleetManager = this;
