@@ -730,106 +730,106 @@ public class AllPrefabs : MonoBehaviour
 			{
 				// A code without '#' makes Substring throw, which the catch below turns into null.
 				var Ref = Str.Substring(0, Str.IndexOf("#"));
-				var num = int.Parse(Str.Substring(Str.IndexOf("#") + 1));
+				var index = int.Parse(Str.Substring(Str.IndexOf("#") + 1));
 				if (Ref == "BridgeIM")
 				{
-					return this.BridgeModules[(num)];
+					return this.BridgeModules[(index)];
 				}
 				else
 				{
 					if (Ref == "ShipAIIM")
 					{
-						return this.ShipAIModules[(num)];
+						return this.ShipAIModules[(index)];
 					}
 					else
 					{
 						if (Ref == "DGTM")
 						{
-							return this.DoubleGunTurretModules[(num)];
+							return this.DoubleGunTurretModules[(index)];
 						}
 						else
 						{
 							if (Ref == "GTM")
 							{
-								return this.GunTurretModules[(num)];
+								return this.GunTurretModules[(index)];
 							}
 							else
 							{
 								if (Ref == "LTM")
 								{
-									return this.LaserTurretModules[(num)];
+									return this.LaserTurretModules[(index)];
 								}
 								else
 								{
 									if (Ref == "MTM")
 									{
-										return this.MissileTurretModules[(num)];
+										return this.MissileTurretModules[(index)];
 									}
 									else
 									{
 										if (Ref == "PTM")
 										{
-											return this.PlasmaTurretModules[(num)];
+											return this.PlasmaTurretModules[(index)];
 										}
 										else
 										{
 											if (Ref == "PDTM")
 											{
-												return this.PointDefenceModules[(num)];
+												return this.PointDefenceModules[(index)];
 											}
 											else
 											{
 												if (Ref == "RTM")
 												{
-													return this.RadarModules[(num)];
+													return this.RadarModules[(index)];
 												}
 												else
 												{
 													if (Ref == "CargIM")
 													{
-														return this.CargoModules[(num)];
+														return this.CargoModules[(index)];
 													}
 													else
 													{
 														if (Ref == "DronIM")
 														{
-															return this.DroneModules[(num)];
+															return this.DroneModules[(index)];
 														}
 														else
 														{
 															if (Ref == "EnergIM")
 															{
-																return this.EnergyModules[(num)];
+																return this.EnergyModules[(index)];
 															}
 															else
 															{
 																if (Ref == "EngIM")
 																{
-																	return this.EngineModules[(num)];
+																	return this.EngineModules[(index)];
 																}
 																else
 																{
 																	if (Ref == "FactIM")
 																	{
-																		return this.FactoriesModules[(num)];
+																		return this.FactoriesModules[(index)];
 																	}
 																	else
 																	{
 																		if (Ref == "RepairIM")
 																		{
-																			return this.RepairModules[(num)];
+																			return this.RepairModules[(index)];
 																		}
 																		else
 																		{
 																			if (Ref == "StructIM")
 																			{
-																				return this.StructureModules[(num)];
+																				return this.StructureModules[(index)];
 																			}
 																			else
 																			{
 																				if (Ref == "ArmM")
 																				{
-																					return this.ArmorModules[(num)];
+																					return this.ArmorModules[(index)];
 																				}
 																				else
 																				{
