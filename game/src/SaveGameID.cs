@@ -169,7 +169,7 @@ public class SaveGameID : MonoBehaviour
 
             string load = string.Empty;
             string[] SavedItems = null;
-            int num2 = 0;
+            int i = 0;
             bool TransferData = false;
 
             foreach (string Data in TempArray)
@@ -192,7 +192,7 @@ public class SaveGameID : MonoBehaviour
                     object Original = FieldType.GetValue(Script);
                     string StringType = Original.GetType().Name;
                     StringType.Trim();
-                    num2 = 0;
+                    i = 0;
 
                     switch (StringType)
                     {
@@ -274,9 +274,9 @@ public class SaveGameID : MonoBehaviour
                             SetableValue = new string[ArrayLength];
                             if (ArrayLength > 0)
                             {
-                                for (; num2 < ArrayLength; num2++)
+                                for (; i < ArrayLength; i++)
                                 {
-                                    ((string[])SetableValue)[num2] = SavedItems[num2];
+                                    ((string[])SetableValue)[i] = SavedItems[i];
                                 }
                                 TransferData = true;
                             }
@@ -297,9 +297,9 @@ public class SaveGameID : MonoBehaviour
                                 TransferData = true;
                             }
                             SetableValue = new string[ArrayLength];
-                            for (; num2 < ArrayLength; num2++)
+                            for (; i < ArrayLength; i++)
                             {
-                                ((string[])SetableValue)[num2] = SavedItems[num2].ToString();
+                                ((string[])SetableValue)[i] = SavedItems[i].ToString();
                             }
                             TransferData = true;
                             break;
@@ -313,9 +313,9 @@ public class SaveGameID : MonoBehaviour
                                 TransferData = true;
                             }
                             SetableValue = new int[ArrayLength];
-                            for (; num2 < ArrayLength; num2++)
+                            for (; i < ArrayLength; i++)
                             {
-                                ((int[])SetableValue)[num2] = int.Parse(SavedItems[num2].ToString());
+                                ((int[])SetableValue)[i] = int.Parse(SavedItems[i].ToString());
                             }
 
                             break;
@@ -328,9 +328,9 @@ public class SaveGameID : MonoBehaviour
                                 TransferData = true;
                             }
                             SetableValue = new float[ArrayLength];
-                            for (; num2 < ArrayLength; num2++)
+                            for (; i < ArrayLength; i++)
                             {
-                                ((float[])SetableValue)[num2] = float.Parse(SavedItems[num2].ToString());
+                                ((float[])SetableValue)[i] = float.Parse(SavedItems[i].ToString());
                             }
                             TransferData = true;
                             break;
@@ -340,15 +340,15 @@ public class SaveGameID : MonoBehaviour
                             ArrayLength = SavedItems.Length - 1;
                             // Any item other than the exact text "True" becomes false.
                             SetableValue = new bool[ArrayLength];
-                            for (; num2 < ArrayLength; num2++)
+                            for (; i < ArrayLength; i++)
                             {
-                                if (SavedItems[num2] == "True")
+                                if (SavedItems[i] == "True")
                                 {
-                                    ((bool[])SetableValue)[num2] = true;
+                                    ((bool[])SetableValue)[i] = true;
                                 }
                                 else
                                 {
-                                    ((bool[])SetableValue)[num2] = false;
+                                    ((bool[])SetableValue)[i] = false;
                                 }
                             }
                             TransferData = true;
