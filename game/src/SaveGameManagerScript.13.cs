@@ -14,18 +14,18 @@ public partial class SaveGameManagerScript : MonoBehaviour
 		GameObject G = null;
 		// "Prefab" is the prefab name to spawn when no live unit matches; "PrefabTag" is the tag
 		// to reapply, and "Player" selects the player branch further down.
-		string n = ES2.Load<string>((filename + "?tag=" + RootID) + "Prefab");
-		string s = ES2.Load<string>((filename + "?tag=" + RootID) + "PrefabTag");
+		string prefabName = ES2.Load<string>((filename + "?tag=" + RootID) + "Prefab");
+		string prefabTag = ES2.Load<string>((filename + "?tag=" + RootID) + "PrefabTag");
 		string searchName = null;
-		// b is set when an existing unit was reused; bb is set when the ship came from
-		// CharacterShips, and the stats lookup later uses it to pick the same source.
-		bool b = false;
-		bool bb = false;
+		// foundInScene is set when an existing unit was reused; foundInCharacterShips is set when
+		// the ship came from CharacterShips, and the stats lookup later uses it to pick the same source.
+		bool foundInScene = false;
+		bool foundInCharacterShips = false;
 		foreach (GameObject g in UnitManager.GetInstance().allUnitsList)
 			{
 			if(g && (g.GetComponent(typeof(SaveGameID)) as SaveGameID) && (g.GetComponent(typeof(SaveGameID)) as SaveGameID).SaveGID == RootID)
 				{
-					b = true;
+					foundInScene = true;
 					G = g;
 					if(g.tag == "Player")
 						return;
@@ -33,37 +33,37 @@ public partial class SaveGameManagerScript : MonoBehaviour
 				break;
 				}
 			}
-	  if(s == "Player")
+	  if(prefabTag == "Player")
 	  {
-		  print("Loading Player Prefab " + RootID + "  " + n);
+		  print("Loading Player Prefab " + RootID + "  " + prefabName);
 	  }
-	if(b)
+	if(foundInScene)
 	{
 		ES2.Load<Transform>((filename + "?tag=" + RootID) + "Transform", G.transform);
 	}
 else
 {
-	searchName = n;
+	searchName = prefabName;
 	// CharacterShips is searched before ShipPrefabs, so when both hold the same name the
 	// CharacterShips entry wins.
 	foreach (GameObject g in AllPrefs.CharacterShips)
 	{
-		if(g && g.name == n)
+		if(g && g.name == prefabName)
 		{
 			Debug.Log("Ship Found " + g.name);
 			G = (GameObject)Instantiate(g);
 			G.name = g.name;
 			ES2.Load<Transform>((filename + "?tag=" + RootID) + "Transform", G.transform);
 			(G.GetComponent(typeof(SaveGameID)) as SaveGameID).SaveGID = RootID;
-			bb = true;
+			foundInCharacterShips = true;
 			break;
 		}
 	}
-	if(!bb)
+	if(!foundInCharacterShips)
 	{
 		foreach (GameObject g in AllPrefs.ShipPrefabs)
 		{
-			if(g && g.name == n)
+			if(g && g.name == prefabName)
 			{
 				Debug.Log("Ship Found in prefabs " + g.name);
 				G = (GameObject)Instantiate(g);
@@ -79,7 +79,7 @@ else
 					Debug.LogError(r);
 					// With no saved transform, a player ship is placed 50 units along +X from the
 					// current player ship, so it does not spawn inside it.
-					if(s == "Player")
+					if(prefabTag == "Player")
 						G.transform.position = (GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)) as PlayerHandler).PlayerShip.transform.position + new Vector3(1, 0, 0) * 50;
 				}
 				(G.GetComponent(typeof(SaveGameID)) as SaveGameID).SaveGID = RootID;
@@ -90,7 +90,7 @@ else
 }
 // When no prefab name matched, nothing further is restored for this RootID.
 if(!G){
-	Debug.Log("Ship Not Found! " + n);
+	Debug.Log("Ship Not Found! " + prefabName);
 	return;
 }
 int mesh;
@@ -121,7 +121,7 @@ if (ES2.Exists((filename + "?tag=" + RootID) + "TimeLeftfTemporaryTagChanger"))
 	}
 else
 {
-	(G.transform.GetComponent(typeof(SpaceShip)) as SpaceShip).SetTag(s);
+	(G.transform.GetComponent(typeof(SpaceShip)) as SpaceShip).SetTag(prefabTag);
 	StartCoroutine((G.transform.GetComponent(typeof(SpaceShip)) as SpaceShip).AddToUnitManager());
 }
 if(G.name == "Ching Yuan"){
@@ -130,7 +130,7 @@ if(G.name == "Ching Yuan"){
 	// Player ships take the full path after this block. Every other ship loads stats, waypoints,
 	// hireable captains, station and trade data and armour, then returns at the end of this
 	// branch.
-	if(s == "Player")
+	if(prefabTag == "Player")
 	{
 		G.SendMessage("SetAsPlayer");
 	}
@@ -230,13 +230,13 @@ if(G.name == "Ching Yuan"){
 			}
 				if(G.transform.Find("TradeShips") && ES2.Exists((filename + "?tag=" + RootID) + ":TradeShips"))
 			{
-				string[] a2;
+				string[] tradeShipNames;
 				string[] trade = ES2.LoadArray<string>((filename + "?tag=" + RootID) + ":TradeShips");
 				if(ES2.Exists((filename + "?tag=" + RootID) + ":TradeShipNames"))
-				a2 = ES2.LoadArray<string>((filename + "?tag=" + RootID) + ":TradeShipNames");
+				tradeShipNames = ES2.LoadArray<string>((filename + "?tag=" + RootID) + ":TradeShipNames");
 				else
-				a2 = null;
-				(G.transform.Find("TradeShips").GetComponent("TradeModules") as TradeModules).LoadTradeShips(trade, a2);
+				tradeShipNames = null;
+				(G.transform.Find("TradeShips").GetComponent("TradeModules") as TradeModules).LoadTradeShips(trade, tradeShipNames);
 			}
 			Transform armorSlots = G.transform.Find("ArmorSlots");
 			string[] Slot = null;
@@ -280,12 +280,12 @@ if(G.name == "Ching Yuan"){
 									Destroy((TransformModuleLoc.GetComponentInChildren(typeof(ModuleBase)) as ModuleBase).gameObject);
 								// Lookup by path is tried first, then by name; when both fail the
 								// slot is left empty.
-								GameObject obj = AllPrefs.ReturnObj(Pat);
-									if(!obj)
-									obj = AllPrefs.ReturnObjByName(Nam);
-								if(obj)
+								GameObject armorPrefab = AllPrefs.ReturnObj(Pat);
+									if(!armorPrefab)
+									armorPrefab = AllPrefs.ReturnObjByName(Nam);
+								if(armorPrefab)
 								{					
-									GameObject newItem = (GameObject)Instantiate(obj);
+									GameObject newItem = (GameObject)Instantiate(armorPrefab);
 									newItem.name = Nam;
 									newItem.transform.position = TransformModuleLoc.transform.position;
 									newItem.transform.rotation = TransformModuleLoc.transform.rotation;
@@ -307,8 +307,8 @@ if(G.name == "Ching Yuan"){
 		string[] intModules = null;
 		Transform brid = G.transform.Find("Bridge");
 		Transform SAi = G.transform.Find("Ship AI");
-		string st = null;
-		string s2t = null;
+		string bridgeEntry = null;
+		string shipAIEntry = null;
 		string loc = null;
 		string nam = null;
 		string pat = null;
@@ -348,7 +348,7 @@ if(G.name == "Ching Yuan"){
 				if((g2) && g2.name == searchName)
 					g2Stats = g2.GetComponent(typeof(ShipStats)) as ShipStats;
 			}
-			if(!bb)
+			if(!foundInCharacterShips)
 			{
 				foreach (GameObject g2 in AllPrefs.ShipPrefabs)
 				{
@@ -489,12 +489,12 @@ if(G.name == "Ching Yuan"){
 						{
 							if((trans.GetComponentInChildren(typeof(ModuleBase)) as ModuleBase))
 								Destroy((trans.GetComponentInChildren(typeof(ModuleBase)) as ModuleBase).gameObject);
-							GameObject obj2 = AllPrefs.ReturnObj(pat);
-							if(!obj2)
-								obj2 = AllPrefs.ReturnObjByName(nam);
-							if(obj2)
+							GameObject armorPrefab = AllPrefs.ReturnObj(pat);
+							if(!armorPrefab)
+								armorPrefab = AllPrefs.ReturnObjByName(nam);
+							if(armorPrefab)
 							{					
-								newItem2 = (GameObject)Instantiate(obj2);
+								newItem2 = (GameObject)Instantiate(armorPrefab);
 								newItem2.name = nam;
 								newItem2.transform.position = trans.transform.position;
 								newItem2.transform.rotation = trans.transform.rotation;
@@ -524,7 +524,7 @@ if(G.name == "Ching Yuan"){
 					nam = nam.Trim(":"[0]);
 					// An entry with an empty module name is skipped.
 					if(nam.Length > 0){
-						GameObject obj3;
+						GameObject exteriorPrefab;
 						if(expL.Find(loc))
 						{
 							if(expL.Find(loc).Find(nam)){
@@ -535,10 +535,10 @@ if(G.name == "Ching Yuan"){
 								if((expL.Find(loc).GetComponentInChildren(typeof(ModuleBase)) as ModuleBase))
 									Destroy((expL.Find(loc).GetComponentInChildren(typeof(ModuleBase)) as ModuleBase).gameObject);
 								
-								obj3 = AllPrefs.ReturnObj(pat);
-								if(!obj3)
-									obj3 = AllPrefs.ReturnObjByName(nam);						
-								newItem2  = (GameObject)Instantiate(obj3);
+								exteriorPrefab = AllPrefs.ReturnObj(pat);
+								if(!exteriorPrefab)
+									exteriorPrefab = AllPrefs.ReturnObjByName(nam);						
+								newItem2  = (GameObject)Instantiate(exteriorPrefab);
 								newItem2.name = nam;
 								newItem2.transform.position = expL.Find(loc).transform.position;
 								newItem2.transform.rotation = expL.Find(loc).transform.rotation;
@@ -551,10 +551,10 @@ if(G.name == "Ching Yuan"){
 							if((expL.Find(loc).GetComponentInChildren(typeof(ModuleBase)) as ModuleBase))
 								Destroy((expL.Find(loc).GetComponentInChildren(typeof(ModuleBase)) as ModuleBase).gameObject);
 							
-							obj3 = AllPrefs.ReturnObj(pat);
-							if(!obj3)
-								obj3 = AllPrefs.ReturnObjByName(nam);						
-							newItem2  = (GameObject)Instantiate(obj3);
+							exteriorPrefab = AllPrefs.ReturnObj(pat);
+							if(!exteriorPrefab)
+								exteriorPrefab = AllPrefs.ReturnObjByName(nam);						
+							newItem2  = (GameObject)Instantiate(exteriorPrefab);
 							newItem2.name = nam;
 							newItem2.transform.position = expL.Find(loc).transform.position;
 							newItem2.transform.rotation = expL.Find(loc).transform.rotation;
@@ -596,12 +596,12 @@ if(G.name == "Ching Yuan"){
 								{
 									Destroy((t.GetComponentInChildren(typeof(ModuleBase)) as ModuleBase).gameObject);
 								}
-								GameObject obj4 = AllPrefs.ReturnObj(pat);
-								if(!obj4)
-									obj4 = AllPrefs.ReturnObjByName(nam);
-								if(obj4)
+								GameObject interiorPrefab = AllPrefs.ReturnObj(pat);
+								if(!interiorPrefab)
+									interiorPrefab = AllPrefs.ReturnObjByName(nam);
+								if(interiorPrefab)
 								{					
-									newItem2  = (GameObject)Instantiate(obj4);
+									newItem2  = (GameObject)Instantiate(interiorPrefab);
 									newItem2.name = nam;
 									newItem2.transform.position = t.position;
 									newItem2.transform.rotation = t.rotation;
@@ -620,14 +620,14 @@ if(G.name == "Ching Yuan"){
 					
 		}
 		if(ES2.Exists((filename + "?tag=" + RootID) + ":Bridge"))
-			st = ES2.Load<string>((filename + "?tag=" + RootID) + ":Bridge");
+			bridgeEntry = ES2.Load<string>((filename + "?tag=" + RootID) + ":Bridge");
 		// The bridge and Ship AI modules are only restored when a Bridge transform exists and a
 		// bridge string was saved.
-		if(brid && !String.IsNullOrEmpty(st))
+		if(brid && !String.IsNullOrEmpty(bridgeEntry))
 		{
-			loc = st.Substring(0, st.IndexOf(":"));
-			nam = st.Substring(st.IndexOf(":") + 1, st.LastIndexOf(":") + 1 - (st.IndexOf(":") + 2));
-			pat = st.Substring(st.LastIndexOf(":") + 1);
+			loc = bridgeEntry.Substring(0, bridgeEntry.IndexOf(":"));
+			nam = bridgeEntry.Substring(bridgeEntry.IndexOf(":") + 1, bridgeEntry.LastIndexOf(":") + 1 - (bridgeEntry.IndexOf(":") + 2));
+			pat = bridgeEntry.Substring(bridgeEntry.LastIndexOf(":") + 1);
 			if(pat.Length > 0){
 				// The bridge location is looked up from the ship root, not from the Bridge
 				// transform, so loc must be a direct child name of G.
@@ -654,13 +654,13 @@ if(G.name == "Ching Yuan"){
 				}
 			}
 			if(ES2.Exists((filename + "?tag=" + RootID) + ":ShipAI"))
-				s2t = ES2.Load<string>((filename + "?tag=" + RootID) + ":ShipAI");
-			if(SAi && !String.IsNullOrEmpty(s2t))
+				shipAIEntry = ES2.Load<string>((filename + "?tag=" + RootID) + ":ShipAI");
+			if(SAi && !String.IsNullOrEmpty(shipAIEntry))
 			{
-				Debug.Log("Loading ShipAI " + s2t + " Do I need to change this? Is this working?");
-				loc = s2t.Substring(0, s2t.IndexOf(":"));
-				nam = s2t.Substring(s2t.IndexOf(":") + 1, s2t.LastIndexOf(":") + 1  - (s2t.IndexOf(":") + 2));
-				pat = s2t.Substring(s2t.LastIndexOf(":") + 1);
+				Debug.Log("Loading ShipAI " + shipAIEntry + " Do I need to change this? Is this working?");
+				loc = shipAIEntry.Substring(0, shipAIEntry.IndexOf(":"));
+				nam = shipAIEntry.Substring(shipAIEntry.IndexOf(":") + 1, shipAIEntry.LastIndexOf(":") + 1  - (shipAIEntry.IndexOf(":") + 2));
+				pat = shipAIEntry.Substring(shipAIEntry.LastIndexOf(":") + 1);
 
 				if(SAi.transform.Find(nam))
 				{
