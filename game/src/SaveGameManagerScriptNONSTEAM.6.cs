@@ -17,28 +17,28 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
         var enumerator = UnityRuntimeServices.GetEnumerator(GameObject.Find("ShipReserves").transform);
         while (enumerator.MoveNext())
         {
-            object obj1;
-            if (!((obj1 = enumerator.Current) is Transform))
-                obj1 = RuntimeServices.Coerce(obj1, typeof(Transform));
-            var obj = (Transform) obj1;
-            if ((bool) obj)
+            object current;
+            if (!((current = enumerator.Current) is Transform))
+                current = RuntimeServices.Coerce(current, typeof(Transform));
+            var reserve = (Transform) current;
+            if ((bool) reserve)
             {
-                UnityEngine.Object.Destroy(obj.gameObject);
-                UnityRuntimeServices.Update(enumerator, obj);
+                UnityEngine.Object.Destroy(reserve.gameObject);
+                UnityRuntimeServices.Update(enumerator, reserve);
             }
         }
 
         var enumerator2 = UnityRuntimeServices.GetEnumerator(GameObject.Find("PlayerModules").transform);
         while (enumerator2.MoveNext())
         {
-            object obj2;
-            if (!((obj2 = enumerator2.Current) is Transform))
-                obj2 = RuntimeServices.Coerce(obj2, typeof(Transform));
-            var obj = (Transform) obj2;
-            if ((bool) obj)
+            object current;
+            if (!((current = enumerator2.Current) is Transform))
+                current = RuntimeServices.Coerce(current, typeof(Transform));
+            var module = (Transform) current;
+            if ((bool) module)
             {
-                UnityEngine.Object.Destroy(obj.gameObject);
-                UnityRuntimeServices.Update(enumerator2, obj);
+                UnityEngine.Object.Destroy(module.gameObject);
+                UnityRuntimeServices.Update(enumerator2, module);
             }
         }
 
@@ -340,22 +340,22 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
         if (!GameObject.Find("PlacesOfInterest"))
             return;
 
-        var transform = GameObject.Find("PlacesOfInterest").transform;
+        var placesOfInterest = GameObject.Find("PlacesOfInterest").transform;
 
         // Holds one slot per child in child order. A child without a PlaceOfInterest component
         // leaves its slot null.
-        POIStrings = new string[transform.childCount];
+        POIStrings = new string[placesOfInterest.childCount];
         var i = 0;
-        Transform transform2;
-        var enumerator = UnityRuntimeServices.GetEnumerator(transform);
+        Transform place;
+        var enumerator = UnityRuntimeServices.GetEnumerator(placesOfInterest);
         while (enumerator.MoveNext())
         {
             object obj;
             if (!((obj = enumerator.Current) is Transform))
                 obj = RuntimeServices.Coerce(obj, typeof(Transform));
-            transform2 = (Transform) obj;
-            SavePlaceOfInt(transform2, i);
-            UnityRuntimeServices.Update(enumerator, transform2);
+            place = (Transform) obj;
+            SavePlaceOfInt(place, i);
+            UnityRuntimeServices.Update(enumerator, place);
             Debug.Log(POIStrings[i]);
             i++;
         }
@@ -366,16 +366,15 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 
     public virtual void SavePlaceOfInt(Transform prefabToSave, int numb)
     {
-        var savegame = ((SaveGameID)prefabToSave.GetComponent(typeof(SaveGameID))).SaveGID;
+        var id = ((SaveGameID)prefabToSave.GetComponent(typeof(SaveGameID))).SaveGID;
         if ((bool) (PlaceOfInterest)prefabToSave.GetComponent(typeof(PlaceOfInterest)))
         {
             // Each entry has the form "ID:Discovered", for example "42:True".
             object arg = RuntimeServices.op_Addition(
-                RuntimeServices.op_Addition(savegame, ":"),
+                RuntimeServices.op_Addition(id, ":"),
                 ((PlaceOfInterest)prefabToSave.GetComponent(typeof(PlaceOfInterest))).Discovered.ToString());
 
-            var gummy = (string) arg;
-            POIStrings[numb] = gummy;
+            POIStrings[numb] = (string) arg;
         }
 
         Debug.Log(RuntimeServices.op_Addition("Saving POI: ", prefabToSave.name));
@@ -403,7 +402,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
             var IDNum = int.Parse(
                 poILoadedStrings[i].Substring(0, poILoadedStrings[i].IndexOf(":")));
 
-            Transform transform;
+            Transform place;
             var enumerator =
                 UnityRuntimeServices.GetEnumerator(GameObject.Find("PlacesOfInterest").transform);
             while (enumerator.MoveNext())
@@ -411,18 +410,18 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                 object obj;
                 if (!((obj = enumerator.Current) is Transform))
                     obj = RuntimeServices.Coerce(obj, typeof(Transform));
-                transform = (Transform) obj;
+                place = (Transform) obj;
                 // Every child is compared against every entry, so all children sharing an ID get
                 // the same value. The cost grows as entries times children.
-                if (IDNum == ((SaveGameID) transform.GetComponent(typeof(SaveGameID))).SaveGID)
+                if (IDNum == ((SaveGameID) place.GetComponent(typeof(SaveGameID))).SaveGID)
                 {
                     var Loaded = false;
                     // Only the exact text "True" marks a place as discovered. Any other text
                     // clears the flag.
                     if (poILoadedStrings[i].Substring(poILoadedStrings[i].IndexOf(":") + 1) == "True")
                         Loaded = true;
-                    ((PlaceOfInterest) transform.GetComponent(typeof(PlaceOfInterest))).Discovered = Loaded;
-                    UnityRuntimeServices.Update(enumerator, transform);
+                    ((PlaceOfInterest) place.GetComponent(typeof(PlaceOfInterest))).Discovered = Loaded;
+                    UnityRuntimeServices.Update(enumerator, place);
                 }
             }
 
@@ -437,31 +436,31 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
     /// </summary>
     public virtual void SaveAllDialogs()
     {
-        var transform = GameObject.Find("DialogManager").transform;
+        var dialogManager = GameObject.Find("DialogManager").transform;
         Debug.Log("NEED to save all dialogs too");
 
-        Transform transform2;
-        var enumerator = UnityRuntimeServices.GetEnumerator(transform);
+        Transform dialog;
+        var enumerator = UnityRuntimeServices.GetEnumerator(dialogManager);
         while (enumerator.MoveNext())
         {
             object obj;
             if (!((obj = enumerator.Current) is Transform))
                 obj = RuntimeServices.Coerce(obj, typeof(Transform));
-            transform2 = (Transform) obj;
-            if ((bool) ((DialogTrigger) transform2.GetComponentInChildren(typeof(DialogTrigger))))
+            dialog = (Transform) obj;
+            if ((bool) ((DialogTrigger) dialog.GetComponentInChildren(typeof(DialogTrigger))))
             {
-                Debug.Log(RuntimeServices.op_Addition("Saving ", transform2));
-                UnityRuntimeServices.Update(enumerator, transform2);
-                SaveDialog(transform2);
-                UnityRuntimeServices.Update(enumerator, transform2);
+                Debug.Log(RuntimeServices.op_Addition("Saving ", dialog));
+                UnityRuntimeServices.Update(enumerator, dialog);
+                SaveDialog(dialog);
+                UnityRuntimeServices.Update(enumerator, dialog);
             }
 
-            if ((bool) ((DialogTreeScript) transform2.GetComponent(typeof(DialogTreeScript))))
+            if ((bool) ((DialogTreeScript) dialog.GetComponent(typeof(DialogTreeScript))))
             {
-                SaveDialogTree(transform2);
-                UnityRuntimeServices.Update(enumerator, transform2);
-                Debug.Log(RuntimeServices.op_Addition("Saving root ", transform2));
-                UnityRuntimeServices.Update(enumerator, transform2);
+                SaveDialogTree(dialog);
+                UnityRuntimeServices.Update(enumerator, dialog);
+                Debug.Log(RuntimeServices.op_Addition("Saving root ", dialog));
+                UnityRuntimeServices.Update(enumerator, dialog);
             }
         }
     }
@@ -503,42 +502,42 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 
     public virtual void LoadAllDialog()
     {
-        var transform = GameObject.Find("DialogManager").transform;
+        var dialogManager = GameObject.Find("DialogManager").transform;
         string[] storesDialogPlacess = ES2.LoadArray<string>(RuntimeServices.op_Addition(filename, "?tag=DialogString"));
 
-        Transform transform2;
+        Transform dialog;
         int GID;
         // In the tree branch below, MonoBehaviours whose object has no SaveGameID are skipped, and
         // the DialogTrigger is only closed when one exists below the tree.
-        if (transform)
+        if (dialogManager)
         {
-            var enumerator = UnityRuntimeServices.GetEnumerator(transform);
+            var enumerator = UnityRuntimeServices.GetEnumerator(dialogManager);
             while (enumerator.MoveNext())
             {
                 object obj;
                 if (!((obj = enumerator.Current) is Transform))
                     obj = RuntimeServices.Coerce(obj, typeof(Transform));
-                transform2 = (Transform) obj;
-                if ((bool) ((DialogTrigger) transform2.GetComponentInChildren(typeof(DialogTrigger))))
+                dialog = (Transform) obj;
+                if ((bool) ((DialogTrigger) dialog.GetComponentInChildren(typeof(DialogTrigger))))
                 {
                     GID =
-                        ((SaveGameID)transform2.transform.GetComponent(typeof(SaveGameID)))
+                        ((SaveGameID)dialog.transform.GetComponent(typeof(SaveGameID)))
                         .SaveGID;
-                    UnityRuntimeServices.Update(enumerator, transform2);
-                    Debug.Log(RuntimeServices.op_Addition("Loading ", transform2));
-                    UnityRuntimeServices.Update(enumerator, transform2);
+                    UnityRuntimeServices.Update(enumerator, dialog);
+                    Debug.Log(RuntimeServices.op_Addition("Loading ", dialog));
+                    UnityRuntimeServices.Update(enumerator, dialog);
                     // Dialog windows are forced closed after loading so a restored dialog does not
                     // open on its own.
-                    LoadScript(GID, transform2.GetType(),
-                        RuntimeServices.op_Addition(transform2.GetType().Name, "Script"));
-                    UnityRuntimeServices.Update(enumerator, transform2);
-                    ((DialogTrigger) transform2.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow = false;
-                    UnityRuntimeServices.Update(enumerator, transform2);
+                    LoadScript(GID, dialog.GetType(),
+                        RuntimeServices.op_Addition(dialog.GetType().Name, "Script"));
+                    UnityRuntimeServices.Update(enumerator, dialog);
+                    ((DialogTrigger) dialog.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow = false;
+                    UnityRuntimeServices.Update(enumerator, dialog);
                 }
-                if ((bool)((DialogTreeScript)transform2.GetComponent(typeof(DialogTreeScript))))
+                if ((bool)((DialogTreeScript)dialog.GetComponent(typeof(DialogTreeScript))))
                 {
                     int i = 0;
-                    Component[] MB = transform2.GetComponentsInChildren(typeof(MonoBehaviour));
+                    Component[] MB = dialog.GetComponentsInChildren(typeof(MonoBehaviour));
                     for (int count = MB.Length; i < count; i++)
                     {
                         if (!(bool)MB[i].transform.GetComponent(typeof(SaveGameID)))
@@ -548,10 +547,10 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                         Debug.Log(RuntimeServices.op_Addition("Loading ", MB[i]));
                         LoadScript(GID, MB[i].GetType(),
                             RuntimeServices.op_Addition(MB[i].GetType().Name, "Script"));
-                        if ((bool) ((DialogTrigger) transform2.GetComponentInChildren(typeof(DialogTrigger))))
-                            ((DialogTrigger) transform2.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow =
+                        if ((bool) ((DialogTrigger) dialog.GetComponentInChildren(typeof(DialogTrigger))))
+                            ((DialogTrigger) dialog.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow =
                                 false;
-                        UnityRuntimeServices.Update(enumerator, transform2);
+                        UnityRuntimeServices.Update(enumerator, dialog);
                     }
                 }
             }
