@@ -28,12 +28,12 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 					ech = UnityRuntimeServices.GetEnumerator(GameObject.Find("ShipReserves").transform);
 					while (ech.MoveNext())
 					{
-						object obj = ech.Current;
-						if (!(obj is Transform))
+						object current = ech.Current;
+						if (!(current is Transform))
 						{
-							obj = RuntimeServices.Coerce(obj, typeof(Transform));
+							current = RuntimeServices.Coerce(current, typeof(Transform));
 						}
-						ecg = (Transform)obj;
+						ecg = (Transform)current;
 						if (ecg)
 						{
 							UnityEngine.Object.Destroy(ecg.gameObject);
@@ -43,12 +43,12 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 					ecj = UnityRuntimeServices.GetEnumerator(GameObject.Find("PlayerModules").transform);
 					while (ecj.MoveNext())
 					{
-						object obj2 = ecj.Current;
-						if (!(obj2 is Transform))
+						object current = ecj.Current;
+						if (!(current is Transform))
 						{
-							obj2 = RuntimeServices.Coerce(obj2, typeof(Transform));
+							current = RuntimeServices.Coerce(current, typeof(Transform));
 						}
-						eci = (Transform)obj2;
+						eci = (Transform)current;
 						if (eci)
 						{
 							UnityEngine.Object.Destroy(eci.gameObject);
@@ -448,34 +448,34 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 				}
 				if (i < self.AllAsteroids.length)
 				{
-					object obj = self.AllAsteroids[i];
-					if (RuntimeServices.ToBool(obj))
+					object asteroid = self.AllAsteroids[i];
+					if (RuntimeServices.ToBool(asteroid))
 					{
 						// Members are reached through runtime property lookup because AllAsteroids
 						// is an untyped Array.
-						object obj2 = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(self.AllAsteroids[i], "transform"), "parent");
-						if (RuntimeServices.ToBool(obj2))
+						object parent = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(self.AllAsteroids[i], "transform"), "parent");
+						if (RuntimeServices.ToBool(parent))
 						{
-							object obj3 = UnityRuntimeServices.GetProperty(self.AllAsteroids[i], "transform");
-							if (!(obj3 is Transform))
+							object asteroidTransform = UnityRuntimeServices.GetProperty(self.AllAsteroids[i], "transform");
+							if (!(asteroidTransform is Transform))
 							{
-								obj3 = RuntimeServices.Coerce(obj3, typeof(Transform));
+								asteroidTransform = RuntimeServices.Coerce(asteroidTransform, typeof(Transform));
 							}
-							object obj4 = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(self.AllAsteroids[i], "transform"), "parent"), "name");
-							if (!(obj4 is string))
+							object parentName = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(self.AllAsteroids[i], "transform"), "parent"), "name");
+							if (!(parentName is string))
 							{
-								obj4 = RuntimeServices.Coerce(obj4, typeof(string));
+								parentName = RuntimeServices.Coerce(parentName, typeof(string));
 							}
-							self.SaveMineralAsteroid((Transform)obj3, (string)obj4);
+							self.SaveMineralAsteroid((Transform)asteroidTransform, (string)parentName);
 						}
 						else
 						{
-							object obj5 = UnityRuntimeServices.GetProperty(self.AllAsteroids[i], "transform");
-							if (!(obj5 is Transform))
+							object asteroidTransform = UnityRuntimeServices.GetProperty(self.AllAsteroids[i], "transform");
+							if (!(asteroidTransform is Transform))
 							{
-								obj5 = RuntimeServices.Coerce(obj5, typeof(Transform));
+								asteroidTransform = RuntimeServices.Coerce(asteroidTransform, typeof(Transform));
 							}
-							self.SaveMineralAsteroid((Transform)obj5, "Root");
+							self.SaveMineralAsteroid((Transform)asteroidTransform, "Root");
 						}
 					}
 					return YieldDefault(2);
