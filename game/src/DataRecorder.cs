@@ -77,26 +77,26 @@ public class DataRecorder : MonoBehaviour
         Language = val;
         string TextLang = null;
         string variousTextLines = null;
-        string text = ("TextFiles/Buttons & Labels");
+        string labelsFile = ("TextFiles/Buttons & Labels");
         if (Language == 0)
         {
             // The other languages fall back to the file for language 0 when their own file is
             // missing. The Buttons & Labels file has no fallback, and any Language other than 0–2
             // leaves TextLang null, so the split below throws.
             if ((TextAsset) Resources.Load("TextFiles/Various files", typeof(TextAsset))) variousTextLines = ((TextAsset)Resources.Load("TextFiles/Various files", typeof(TextAsset))).text;
-            TextLang = ((TextAsset)Resources.Load(text, typeof(TextAsset))).text;
+            TextLang = ((TextAsset)Resources.Load(labelsFile, typeof(TextAsset))).text;
         }
         if (Language == 1)
         {
             if ((TextAsset) Resources.Load("TextFiles/Various files1", typeof(TextAsset))) variousTextLines = ((TextAsset)Resources.Load("TextFiles/Various files1", typeof(TextAsset))).text;
             else variousTextLines = ((TextAsset)Resources.Load("TextFiles/Various files", typeof(TextAsset))).text;
-            TextLang = ((TextAsset)Resources.Load((text) + ("1"), typeof(TextAsset))).text;
+            TextLang = ((TextAsset)Resources.Load((labelsFile) + ("1"), typeof(TextAsset))).text;
         }
         if (Language == 2)
         {
             if ((TextAsset) Resources.Load("TextFiles/Various files2", typeof(TextAsset))) variousTextLines = ((TextAsset) Resources.Load("TextFiles/Various files2", typeof(TextAsset))).text;
             else variousTextLines = ((TextAsset) Resources.Load("TextFiles/Various files", typeof(TextAsset))).text;
-            TextLang = ((TextAsset)Resources.Load((text) + ("2"), typeof(TextAsset))).text;
+            TextLang = ((TextAsset)Resources.Load((labelsFile) + ("2"), typeof(TextAsset))).text;
         }
         var delimiter = "\n";
         string[] Lines = null;
