@@ -42,11 +42,11 @@ public class RespawnScript : UnityEngine.MonoBehaviour {
 			 // then loops through them.
 			 IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(WapointList.transform) ;
 			while (enumerator.MoveNext()) {
-				object r = enumerator.Current;
-				     if ( !( r is UnityEngine.Transform ) ) r = RuntimeServices.Coerce( r, typeof( UnityEngine.Transform )) ;
-				 UnityEngine.Transform t = (UnityEngine.Transform) r;
-				UnityRuntimeServices.Invoke(go.GetComponent("WaypointScript"), "AddWaypoint", new object[] {t.transform}, typeof(UnityEngine.MonoBehaviour));
-				UnityRuntimeServices.Update( enumerator,  t) ;
+				object current = enumerator.Current;
+				     if ( !( current is UnityEngine.Transform ) ) current = RuntimeServices.Coerce( current, typeof( UnityEngine.Transform )) ;
+				 UnityEngine.Transform waypoint = (UnityEngine.Transform) current;
+				UnityRuntimeServices.Invoke(go.GetComponent("WaypointScript"), "AddWaypoint", new object[] {waypoint.transform}, typeof(UnityEngine.MonoBehaviour));
+				UnityRuntimeServices.Update( enumerator,  waypoint) ;
 				c++;
 			}
 			// Start is broadcast by hand so the new ship's components set up before the waypoint
@@ -60,8 +60,7 @@ public class RespawnScript : UnityEngine.MonoBehaviour {
 			UnityEngine.GameObject.Find("MoveRing").SetActive(false);
 			if (UnityEngine.Application.loadedLevelName == "StartMenu") {
 				int j = 0;
-				     UnityEngine.GameObject[] gameObjectsWithTag = UnityEngine.GameObject.FindGameObjectsWithTag("Player") ;
-				UnityEngine.GameObject[] objects = gameObjectsWithTag;
+				UnityEngine.GameObject[] objects = UnityEngine.GameObject.FindGameObjectsWithTag("Player");
 				for (int len2 = objects.Length; j < len2; j++) {
 					objects[j].SendMessage("AddToTargetList", go, UnityEngine.SendMessageOptions.DontRequireReceiver);
 				}
@@ -92,9 +91,9 @@ public class RespawnScript : UnityEngine.MonoBehaviour {
 		// checked until the next pass.
 		for (int i = 0; i < UnityScript.Lang.Extensions.get_length(ShipList); i++) {
 			if (!ShipList[i]) {
-				 UnityScript.Lang.Array array = new UnityScript.Lang.Array(ShipList) ;
-				array.RemoveAt(i);
-				ShipList = (UnityEngine.GameObject[]) array.ToBuiltin(typeof(UnityEngine.GameObject));
+				 UnityScript.Lang.Array ships = new UnityScript.Lang.Array(ShipList) ;
+				ships.RemoveAt(i);
+				ShipList = (UnityEngine.GameObject[]) ships.ToBuiltin(typeof(UnityEngine.GameObject));
 			}
 		}
 	}
