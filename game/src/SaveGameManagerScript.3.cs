@@ -139,11 +139,11 @@ public partial class SaveGameManagerScript : MonoBehaviour
 			UnityEngine.Debug.Log("Starting To Save " + Time.realtimeSinceStartup);
 			Scenesave = Application.loadedLevelName.ToString();
 			ES2.Save(Scenesave, filename + "?tag=CurrentSceneSaved");
-			UnityScript.Lang.Array array = UnitManager.GetInstance().DoNotLoadList;
-			int[] value = ((int[])RuntimeServices.Coerce(array.ToBuiltin(typeof(int)),typeof(int[])));
+			UnityScript.Lang.Array doNotLoadList = UnitManager.GetInstance().DoNotLoadList;
+			int[] doNotLoadIds = ((int[])RuntimeServices.Coerce(doNotLoadList.ToBuiltin(typeof(int)),typeof(int[])));
 			// The tag is scene-specific. For a scene named "Mars" the tag becomes
 			// "MarsDoNotLoadList".
-			ES2.Save(value, filename + "?tag=" + Scenesave + "DoNotLoadList");
+			ES2.Save(doNotLoadIds, filename + "?tag=" + Scenesave + "DoNotLoadList");
 			PlayerHandler playerHandler = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)));
 			UnityEngine.Debug.Log("Saving PlayerHandler " + Time.realtimeSinceStartup);
 			SaveScript(0, playerHandler, "playerHandler");

@@ -186,8 +186,8 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
         System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(AllSavedIDTags);
         while (enumerator.MoveNext())
         {
-            int num = RuntimeServices.UnboxInt32(enumerator.Current);
-            if (num == ID) return true;
+            int tag = RuntimeServices.UnboxInt32(enumerator.Current);
+            if (tag == ID) return true;
         }
 
         return false;
