@@ -335,8 +335,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		System.IO.Directory.CreateDirectory(crntFilePath + "/" + crntFilename);
 		fileTT = fileTT.Substring(fileTT.LastIndexOf(("/")) + 1);
 		UnityEngine.MonoBehaviour.print(crntFilePath + "/" + fileTT);
-		var perFilePath = (new System.IO.DirectoryInfo(crntFilePath + "/" + fileTT));
-		var perfileInfo = (perFilePath.GetFiles());
+		var perfileInfo = ((new System.IO.DirectoryInfo(crntFilePath + "/" + fileTT)).GetFiles());
 		System.IO.FileInfo perFile;
 		System.String tempPath;
 		foreach (System.IO.FileInfo perFile_loopVariable in perfileInfo)
@@ -532,8 +531,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		}
 		// Files go from the new save into CurrentGameSession, then the whole session folder is
 		// copied back. Session files that this save did not write are therefore carried into it.
-		var perFilePath = (newSaveGameFolder.GetFiles());
-		var perfileInfo = perFilePath;
+		var perfileInfo = (newSaveGameFolder.GetFiles());
 		System.String tempPath;
 		int l = perfileInfo.Length;
 		int k = 0;
@@ -605,8 +603,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		{
 			newSaveGameFoldercrnt = System.IO.Directory.CreateDirectory(crntFilePath + "/" + crntcrntFilename);
 		}
-		var perFilePath = (newSaveGameFolder.GetFiles());
-		var perfileInfo = perFilePath;
+		var perfileInfo = (newSaveGameFolder.GetFiles());
 		System.String tempPath;
 		int l = perfileInfo.Length;
 		int k = 0;
