@@ -315,131 +315,131 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour {
 		
 		
 		if (ArmorSlots && ArmorCustomize != null) {
-			string l8;
-			string a2;
-			foreach (string s2 in ArmorCustomize) {
-				if (s2.Length > 0) {
-					a2 = s2.Substring(0, s2.IndexOf(":"));
+			string armorName;
+			string armorSlotName;
+			foreach (string armorEntry in ArmorCustomize) {
+				if (armorEntry.Length > 0) {
+					armorSlotName = armorEntry.Substring(0, armorEntry.IndexOf(":"));
 					// The middle field sits between the first and last colons. For
 					// "Slot1:Laser:Path" the first colon is at 5 and the last at 11, so the length
 					// is 11 + 1 - 7 = 5 and the result is "Laser". A string with a single colon
 					// gives a length of -1 here.
-					l8 = s2.Substring(s2.IndexOf(":") + 1, s2.LastIndexOf(":") + 1 - (s2.IndexOf(":") + 2));
-					string n2 = s2.Substring(s2.LastIndexOf(":") + 1);
-					Transform A = null;
+					armorName = armorEntry.Substring(armorEntry.IndexOf(":") + 1, armorEntry.LastIndexOf(":") + 1 - (armorEntry.IndexOf(":") + 2));
+					string armorPath = armorEntry.Substring(armorEntry.LastIndexOf(":") + 1);
+					Transform armorSlot = null;
 					foreach (Transform ct in ArmorSlots) {
 						// A child whose name equals the slot text is used at once. Otherwise the
 						// last child whose name contains the slot text is used.
-						if (ct.name == a2) { A = ct; break; }
-						if (ct.name.Contains(a2)) A = ct;
+						if (ct.name == armorSlotName) { armorSlot = ct; break; }
+						if (ct.name.Contains(armorSlotName)) armorSlot = ct;
 					}
-					if (A) {
-						if (A.Find(l8)) LoadScript(RootID, A.Find(l8).GetComponent<Armor>(), a2 + ":" + l8 + ":ArmorScript");
+					if (armorSlot) {
+						if (armorSlot.Find(armorName)) LoadScript(RootID, armorSlot.Find(armorName).GetComponent<Armor>(), armorSlotName + ":" + armorName + ":ArmorScript");
 						else {
 							// The previous module in the slot is removed before the saved one is
 							// spawned, so a slot never keeps both.
-							if (A.GetComponentInChildren<ModuleBase>()) Destroy(A.GetComponentInChildren<ModuleBase>().gameObject);
-							GameObject origMod10 = AllPrefs.ReturnObj(n2);
+							if (armorSlot.GetComponentInChildren<ModuleBase>()) Destroy(armorSlot.GetComponentInChildren<ModuleBase>().gameObject);
+							GameObject origMod10 = AllPrefs.ReturnObj(armorPath);
 							// Lookup is by the stored path first, then by the module name as a
 							// fallback.
-							if (!origMod10) origMod10 = AllPrefs.ReturnObjByName(l8);
+							if (!origMod10) origMod10 = AllPrefs.ReturnObjByName(armorName);
 							if (origMod10)
 							{
 								GameObject newM10 = (GameObject)GameObject.Instantiate(origMod10);
-								newM10.name = l8;
-								newM10.transform.position = A.transform.position;
-								newM10.transform.rotation = A.transform.rotation;
-								newM10.transform.parent = A.transform;
-								LoadScript(RootID, newM10.GetComponent<Armor>(), a2 + ":" + l8 + ":ArmorScript");
+								newM10.name = armorName;
+								newM10.transform.position = armorSlot.transform.position;
+								newM10.transform.rotation = armorSlot.transform.rotation;
+								newM10.transform.parent = armorSlot.transform;
+								LoadScript(RootID, newM10.GetComponent<Armor>(), armorSlotName + ":" + armorName + ":ArmorScript");
 							}
 						}
 					}
 				}
 			}
 		}
-		string a = null;
-		string l = null;
+		string slotName = null;
+		string moduleName = null;
 		if (Exterior != null && ExteriorModules) {
-			foreach (string s in Exterior) {
-				if (s.Length > 0) {
-					string n = null;
+			foreach (string exteriorEntry in Exterior) {
+				if (exteriorEntry.Length > 0) {
+					string exteriorPath = null;
 					try {
-						a = s.Substring(0, s.IndexOf(":"));
+						slotName = exteriorEntry.Substring(0, exteriorEntry.IndexOf(":"));
 						// This is the same middle-field slice as the armour entries. The Replace
 						// and Trim calls below strip any colons that are left over.
-						l = s.Substring(s.IndexOf(":") + 1, s.LastIndexOf(":") + 1 - (s.IndexOf(":") + 2));
-						l = l.Replace(":", "");
+						moduleName = exteriorEntry.Substring(exteriorEntry.IndexOf(":") + 1, exteriorEntry.LastIndexOf(":") + 1 - (exteriorEntry.IndexOf(":") + 2));
+						moduleName = moduleName.Replace(":", "");
 						char[] c = { ':' };
-						n = s.Substring(s.LastIndexOf(":") + 1);
-						n = n.Replace(":", "");
-						n = n.Trim(c);
-						l = l.Trim(c);
+						exteriorPath = exteriorEntry.Substring(exteriorEntry.LastIndexOf(":") + 1);
+						exteriorPath = exteriorPath.Replace(":", "");
+						exteriorPath = exteriorPath.Trim(c);
+						moduleName = moduleName.Trim(c);
 						
 						// An entry with an empty module name is skipped and leaves the slot as it
 						// was.
-						if (l.Length > 0)
-							if (ExteriorModules.Find(a)) {
-								if (ExteriorModules.Find(a).Find(l)) LoadScript(RootID, ExteriorModules.Find(a).Find(l).GetComponent<ModuleBase>(), a + ":" + l + ":ModuleBaseScript");
+						if (moduleName.Length > 0)
+							if (ExteriorModules.Find(slotName)) {
+								if (ExteriorModules.Find(slotName).Find(moduleName)) LoadScript(RootID, ExteriorModules.Find(slotName).Find(moduleName).GetComponent<ModuleBase>(), slotName + ":" + moduleName + ":ModuleBaseScript");
 								else {
-									if (ExteriorModules.Find(a).GetComponentInChildren<ModuleBase>())
-										Destroy(ExteriorModules.Find(a).GetComponentInChildren<ModuleBase>().gameObject);
+									if (ExteriorModules.Find(slotName).GetComponentInChildren<ModuleBase>())
+										Destroy(ExteriorModules.Find(slotName).GetComponentInChildren<ModuleBase>().gameObject);
 									
-									GameObject origMod = AllPrefs.ReturnObj(n);
-									if (!origMod) origMod = AllPrefs.ReturnObjByName(l);
+									GameObject origMod = AllPrefs.ReturnObj(exteriorPath);
+									if (!origMod) origMod = AllPrefs.ReturnObjByName(moduleName);
 									GameObject newM = (GameObject)GameObject.Instantiate(origMod);
-									newM.name = l;
-									newM.transform.position = ExteriorModules.Find(a).transform.position;
-									newM.transform.rotation = ExteriorModules.Find(a).transform.rotation;
-									newM.transform.parent = ExteriorModules.Find(a).transform;
-									LoadScript(RootID, newM.GetComponent<ModuleBase>(), a + ":" + l + ":ModuleBaseScript");
+									newM.name = moduleName;
+									newM.transform.position = ExteriorModules.Find(slotName).transform.position;
+									newM.transform.rotation = ExteriorModules.Find(slotName).transform.rotation;
+									newM.transform.parent = ExteriorModules.Find(slotName).transform;
+									LoadScript(RootID, newM.GetComponent<ModuleBase>(), slotName + ":" + moduleName + ":ModuleBaseScript");
 								}
 							}
 							else {
-								if (ExteriorModules.Find(a).GetComponentInChildren<ModuleBase>()) Destroy(ExteriorModules.Find(a).GetComponentInChildren<ModuleBase>().gameObject);
+								if (ExteriorModules.Find(slotName).GetComponentInChildren<ModuleBase>()) Destroy(ExteriorModules.Find(slotName).GetComponentInChildren<ModuleBase>().gameObject);
 								
-								GameObject origMod2 = AllPrefs.ReturnObj(n);
-								if (!origMod2) origMod2 = AllPrefs.ReturnObjByName(l);
+								GameObject origMod2 = AllPrefs.ReturnObj(exteriorPath);
+								if (!origMod2) origMod2 = AllPrefs.ReturnObjByName(moduleName);
 								GameObject newM2 = (GameObject)GameObject.Instantiate(origMod2);
-								newM2.name = l;
-								newM2.transform.position = ExteriorModules.Find(a).transform.position;
-								newM2.transform.rotation = ExteriorModules.Find(a).transform.rotation;
-								newM2.transform.parent = ExteriorModules.Find(a).transform;
-								LoadScript(RootID, newM2.GetComponent<ModuleBase>(), a + ":" + l + ":ModuleBaseScript");
+								newM2.name = moduleName;
+								newM2.transform.position = ExteriorModules.Find(slotName).transform.position;
+								newM2.transform.rotation = ExteriorModules.Find(slotName).transform.rotation;
+								newM2.transform.parent = ExteriorModules.Find(slotName).transform;
+								LoadScript(RootID, newM2.GetComponent<ModuleBase>(), slotName + ":" + moduleName + ":ModuleBaseScript");
 							}
 					}
 					catch (Exception end) {
-						Debug.LogError(end + " :PL: " + a + " :PA: " + n + " :Mod: " + l);
+						Debug.LogError(end + " :PL: " + slotName + " :PA: " + exteriorPath + " :Mod: " + moduleName);
 					}
 				}
 			}
 		}
 		
 		if (Interior != null && InteriorModules) {
-			string a1;
-			string l1;
-			foreach (string s1 in Interior) {
-				if (s1.Length > 0) {
-					a1 = s1.Substring(0, s1.IndexOf(":"));
-					l1 = s1.Substring(s1.IndexOf(":") + 1, s1.LastIndexOf(":") + 1 - (s1.IndexOf(":") + 2));
+			string interiorSlotName;
+			string interiorName;
+			foreach (string interiorEntry in Interior) {
+				if (interiorEntry.Length > 0) {
+					interiorSlotName = interiorEntry.Substring(0, interiorEntry.IndexOf(":"));
+					interiorName = interiorEntry.Substring(interiorEntry.IndexOf(":") + 1, interiorEntry.LastIndexOf(":") + 1 - (interiorEntry.IndexOf(":") + 2));
 					
-					string n1 = s1.Substring(s1.LastIndexOf(":") + 1);
-					foreach (Transform b2 in InteriorModules) {
-						if (b2.name.Contains(a1)) {
-							if (b2.Find(l1)) LoadScript(RootID, b2.Find(l1).GetComponent<ModuleBase>(), a1 + ":" + l1 + ":ModuleBaseScript");
+					string interiorPath = interiorEntry.Substring(interiorEntry.LastIndexOf(":") + 1);
+					foreach (Transform interiorSlot in InteriorModules) {
+						if (interiorSlot.name.Contains(interiorSlotName)) {
+							if (interiorSlot.Find(interiorName)) LoadScript(RootID, interiorSlot.Find(interiorName).GetComponent<ModuleBase>(), interiorSlotName + ":" + interiorName + ":ModuleBaseScript");
 							else
 							{
-								if (b2.GetComponentInChildren<ModuleBase>()) Destroy(b2.GetComponentInChildren<ModuleBase>().gameObject);
-								GameObject origMod4 = AllPrefs.ReturnObj(n1);
-								if (!origMod4) origMod4 = AllPrefs.ReturnObjByName(l1);
+								if (interiorSlot.GetComponentInChildren<ModuleBase>()) Destroy(interiorSlot.GetComponentInChildren<ModuleBase>().gameObject);
+								GameObject origMod4 = AllPrefs.ReturnObj(interiorPath);
+								if (!origMod4) origMod4 = AllPrefs.ReturnObjByName(interiorName);
 								if (origMod4) {
 									GameObject newM4 = (GameObject)GameObject.Instantiate(origMod4);
-									newM4.name = l1;
-									newM4.transform.position = b2.position;
-									newM4.transform.rotation = b2.rotation;
-									newM4.transform.parent = b2.transform;
-									LoadScript(RootID, newM4.GetComponent<ModuleBase>(), a1 + ":" + l1 + ":ModuleBaseScript");
+									newM4.name = interiorName;
+									newM4.transform.position = interiorSlot.position;
+									newM4.transform.rotation = interiorSlot.rotation;
+									newM4.transform.parent = interiorSlot.transform;
+									LoadScript(RootID, newM4.GetComponent<ModuleBase>(), interiorSlotName + ":" + interiorName + ":ModuleBaseScript");
 								}
-								else Debug.Log("Can't find " + l1 + " Path:" + n1);
+								else Debug.Log("Can't find " + interiorName + " Path:" + interiorPath);
 							}
 							// Only the first interior slot whose name contains the stored slot
 							// text is filled.
@@ -451,28 +451,28 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour {
 		}
 		if (ES2.Exists(filename + "?tag=" + RootID + ":Bridge")) BridgeCustomize = ES2.Load<string>(filename + "?tag=" + RootID + ":Bridge");
 		if (Bridge && !String.IsNullOrEmpty(BridgeCustomize)) {
-			a = BridgeCustomize.Substring(0, BridgeCustomize.IndexOf(":"));
-			l = BridgeCustomize.Substring(BridgeCustomize.IndexOf(":") + 1, BridgeCustomize.LastIndexOf(":") + 1 - (BridgeCustomize.IndexOf(":") + 2));
-			string n3 = BridgeCustomize.Substring(BridgeCustomize.LastIndexOf(":") + 1);
+			slotName = BridgeCustomize.Substring(0, BridgeCustomize.IndexOf(":"));
+			moduleName = BridgeCustomize.Substring(BridgeCustomize.IndexOf(":") + 1, BridgeCustomize.LastIndexOf(":") + 1 - (BridgeCustomize.IndexOf(":") + 2));
+			string bridgePath = BridgeCustomize.Substring(BridgeCustomize.LastIndexOf(":") + 1);
 			
 			// The else below binds to the inner if, so it runs when the path field is not empty
 			// but the bridge module is not present under that slot.
-			if (n3.Length > 0)
-				if (shipToSpawn.transform.Find(a).Find(l)) {
-					LoadScript(RootID, shipToSpawn.transform.Find(a).Find(l).GetComponent<ModuleBase>(), a + ":" + l + ":BridgeModuleBaseScript");
+			if (bridgePath.Length > 0)
+				if (shipToSpawn.transform.Find(slotName).Find(moduleName)) {
+					LoadScript(RootID, shipToSpawn.transform.Find(slotName).Find(moduleName).GetComponent<ModuleBase>(), slotName + ":" + moduleName + ":BridgeModuleBaseScript");
 				}
 			else
 			{
-				Debug.Log("Can't find " + l + " Path:" + n3 + " Place: " + a);
-				GameObject origMod5 = AllPrefs.ReturnObj(n3);
+				Debug.Log("Can't find " + moduleName + " Path:" + bridgePath + " Place: " + slotName);
+				GameObject origMod5 = AllPrefs.ReturnObj(bridgePath);
 				if (origMod5) {
-				if (shipToSpawn.transform.Find(a).GetComponentInChildren<ModuleBase>()) Destroy(shipToSpawn.transform.Find(a).GetComponentInChildren<ModuleBase>().gameObject);
+				if (shipToSpawn.transform.Find(slotName).GetComponentInChildren<ModuleBase>()) Destroy(shipToSpawn.transform.Find(slotName).GetComponentInChildren<ModuleBase>().gameObject);
 				GameObject newM3 = (GameObject)GameObject.Instantiate(origMod5);
-				newM3.name = l;
-				newM3.transform.position = shipToSpawn.transform.Find(a).transform.position;
-				newM3.transform.rotation = shipToSpawn.transform.Find(a).transform.rotation;
-				newM3.transform.parent = shipToSpawn.transform.Find(a).transform;
-				LoadScript(RootID, newM3.GetComponent<ModuleBase>(), a + ":" + l + ":BridgeModuleBaseScript");
+				newM3.name = moduleName;
+				newM3.transform.position = shipToSpawn.transform.Find(slotName).transform.position;
+				newM3.transform.rotation = shipToSpawn.transform.Find(slotName).transform.rotation;
+				newM3.transform.parent = shipToSpawn.transform.Find(slotName).transform;
+				LoadScript(RootID, newM3.GetComponent<ModuleBase>(), slotName + ":" + moduleName + ":BridgeModuleBaseScript");
 				Debug.Log(newM3 + " " + newM3.transform.parent);
 				}
 			}
@@ -481,32 +481,32 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour {
 			if (ES2.Exists(filename + "?tag=" + RootID + ":ShipAI")) ShipAICustomize = ES2.Load<string>(filename + "?tag=" + RootID + ":ShipAI");
 			if (ship_ai && !String.IsNullOrEmpty(ShipAICustomize)) {
 				print("Loading ShipAI " + ShipAICustomize + " Do I need to change this? Is this working?");
-				a = ShipAICustomize.Substring(0, ShipAICustomize.IndexOf(":"));
-				l = ShipAICustomize.Substring(ShipAICustomize.IndexOf(":") + 1, ShipAICustomize.LastIndexOf(":") + 1 - (ShipAICustomize.IndexOf(":") + 2));
-				string n4 = ShipAICustomize.Substring(ShipAICustomize.LastIndexOf(":") + 1);
+				slotName = ShipAICustomize.Substring(0, ShipAICustomize.IndexOf(":"));
+				moduleName = ShipAICustomize.Substring(ShipAICustomize.IndexOf(":") + 1, ShipAICustomize.LastIndexOf(":") + 1 - (ShipAICustomize.IndexOf(":") + 2));
+				string shipAIPath = ShipAICustomize.Substring(ShipAICustomize.LastIndexOf(":") + 1);
 				// When the saved AI is already a child, only its values are loaded. Otherwise
 				// every script under "Ship AI" is removed and the saved prefab is added in its
 				// place.
-				if (ship_ai.transform.Find(l)) {   //If  Default Ship AI
-					print("Ship AI name : " + l);
-					LoadScript(RootID, ship_ai.transform.Find(l).GetComponent<ModuleBase>(), a + ":" + l + ":ShipAIModuleBaseScript");
+				if (ship_ai.transform.Find(moduleName)) {   //If  Default Ship AI
+					print("Ship AI name : " + moduleName);
+					LoadScript(RootID, ship_ai.transform.Find(moduleName).GetComponent<ModuleBase>(), slotName + ":" + moduleName + ":ShipAIModuleBaseScript");
 				}
 				else  	//load it and change, new AI
 				{
-					GameObject origMod6 = AllPrefs.ReturnObj(n4);
-					if (!origMod6) origMod6 = AllPrefs.ReturnObjByName(l);
+					GameObject origMod6 = AllPrefs.ReturnObj(shipAIPath);
+					if (!origMod6) origMod6 = AllPrefs.ReturnObjByName(moduleName);
 					if (origMod6) {
 						
-						Debug.Log("Can't find AI " + l + " Path:" + n4);
+						Debug.Log("Can't find AI " + moduleName + " Path:" + shipAIPath);
 						if (ship_ai.transform.GetComponentInChildren<ModuleBase>())
 							foreach (MonoBehaviour t4 in ship_ai.transform.GetComponentsInChildren<MonoBehaviour>()) Destroy(t4);
 						print("Setting up ship ai " + ship_ai);
 						GameObject newM6 = (GameObject)GameObject.Instantiate(origMod6);
-						newM6.name = l;
+						newM6.name = moduleName;
 						newM6.transform.position = ship_ai.position;
 						newM6.transform.rotation = ship_ai.rotation;
 						newM6.transform.parent = ship_ai;
-						LoadScript(RootID, newM6.GetComponent<ModuleBase>(), a + ":" + l + ":ShipAIModuleBaseScript");
+						LoadScript(RootID, newM6.GetComponent<ModuleBase>(), slotName + ":" + moduleName + ":ShipAIModuleBaseScript");
 						print("SHIP AI Loading Done");
 					}
 					
