@@ -17,14 +17,14 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour {
 
 		// A live unit with the same SaveGID is reused rather than spawning a duplicate; only its
 		// transform is restored from the save.
-		foreach (GameObject y in UnitManager.GetInstance().allUnitsList) {
-			if (y && y.GetComponent<SaveGameID>() && y.GetComponent<SaveGameID>().SaveGID == RootID) {
+		foreach (GameObject unit in UnitManager.GetInstance().allUnitsList) {
+			if (unit && unit.GetComponent<SaveGameID>() && unit.GetComponent<SaveGameID>().SaveGID == RootID) {
 				
 				foundShip = true;
-				shipToSpawn = y;
+				shipToSpawn = unit;
 				// A Player ship that is already registered is left exactly as it is, so no
 				// transform, scripts or modules are loaded onto it from the save.
-				if (y.tag == "Player") return;
+				if (unit.tag == "Player") return;
 				break;
 			}
 		}
@@ -38,13 +38,13 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour {
 			
 			// CharacterShips is searched before ShipPrefabs, so a name found in both lists always
 			// spawns the character version.
-			foreach (GameObject t in AllPrefs.CharacterShips)
+			foreach (GameObject characterShip in AllPrefs.CharacterShips)
 			{
-				if (t && t.name == PrefabToSpawn) {    //We know this is in the assets of AllPrefs and thus available to be loaded as prefab
+				if (characterShip && characterShip.name == PrefabToSpawn) {    //We know this is in the assets of AllPrefs and thus available to be loaded as prefab
 					
-					Debug.Log("Ship Found " + t.name);
-					shipToSpawn = (GameObject)GameObject.Instantiate(t);
-					shipToSpawn.name = t.name;
+					Debug.Log("Ship Found " + characterShip.name);
+					shipToSpawn = (GameObject)GameObject.Instantiate(characterShip);
+					shipToSpawn.name = characterShip.name;
 					
 					
 					ES2.Load<Transform>(filename + "?tag=" + RootID + "Transform", shipToSpawn.transform);
@@ -59,13 +59,13 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour {
 			if (!foundShipInPool)
 			{                      //look for it in prefabs
 
-				foreach (GameObject z in AllPrefs.ShipPrefabs)
+				foreach (GameObject shipPrefab in AllPrefs.ShipPrefabs)
 				{
-					if (z && z.name == PrefabToSpawn) {    //We know this is in the assets of AllPrefs and thus available to be loaded as prefab
+					if (shipPrefab && shipPrefab.name == PrefabToSpawn) {    //We know this is in the assets of AllPrefs and thus available to be loaded as prefab
 						
-						Debug.Log("Ship Found in prefabs " + z.name);
-						shipToSpawn = (GameObject)GameObject.Instantiate(z);
-						shipToSpawn.name = z.name;
+						Debug.Log("Ship Found in prefabs " + shipPrefab.name);
+						shipToSpawn = (GameObject)GameObject.Instantiate(shipPrefab);
+						shipToSpawn.name = shipPrefab.name;
 						ES2.Load<Transform>(filename + "?tag=" + RootID + "Transform", shipToSpawn.transform);   //Load position
 						shipToSpawn.GetComponent<SaveGameID>().SaveGID = RootID;
 						break;
@@ -110,24 +110,24 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour {
 				
 				if (ES2.Exists(filename + "?tag=" + RootID + ":StoredHireAbleCaptains")) {
 					
-					string[] T = ES2.LoadArray<string>(filename + "?tag=" + RootID + ":StoredHireAbleCaptains");
+					string[] captainIds = ES2.LoadArray<string>(filename + "?tag=" + RootID + ":StoredHireAbleCaptains");
 					GameObject cap2;
 					int id = 0;
 					string NameOfFace = null;
 					// Existing hireable captains are destroyed first so the saved list replaces
 					// them instead of adding to them. Destroy takes effect at frame end, so the
 					// old children still exist while the new ones are added.
-					foreach (Transform i in shipToSpawn.transform.Find("CaptainsForHire").transform) {
-						print("Destroying " + i.gameObject);
-						Destroy(i.gameObject);   //Destroy Old
+					foreach (Transform oldCaptain in shipToSpawn.transform.Find("CaptainsForHire").transform) {
+						print("Destroying " + oldCaptain.gameObject);
+						Destroy(oldCaptain.gameObject);   //Destroy Old
 					}
-					print("Loading HiredCaptains " + T);
-					foreach (string s in T) {
+					print("Loading HiredCaptains " + captainIds);
+					foreach (string entry in captainIds) {
 						
-						print(s);
+						print(entry);
 						// Each entry is the save ID of a captain. A non-numeric entry makes
 						// int.Parse throw and stops the rest of this load.
-						id = int.Parse(s);
+						id = int.Parse(entry);
 						cap2 = (GameObject)GameObject.Instantiate(AllPrefs.CaptainPrefab);
 						cap2.transform.parent = shipToSpawn.transform.Find("CaptainsForHire").transform;
 						cap2.transform.position = Vector3.zero;
@@ -221,17 +221,17 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour {
 			shipToSpawn.GetComponent<SpaceShip>().Target = new UnityScript.Lang.Array();
 			// With no break, the last matching entry in the list wins. ShipPrefabs is only
 			// consulted when the ship did not come from CharacterShips.
-			foreach (GameObject t2 in AllPrefs.CharacterShips)
+			foreach (GameObject characterShip in AllPrefs.CharacterShips)
 			{
-				if (t2 && t2.name == PrefabToSpawn) {    //We know this is in the assets of AllPrefs and thus available to be loaded as prefab
-					origCharModStats = t2.GetComponent<ShipStats>();
+				if (characterShip && characterShip.name == PrefabToSpawn) {    //We know this is in the assets of AllPrefs and thus available to be loaded as prefab
+					origCharModStats = characterShip.GetComponent<ShipStats>();
 				}
 			}
 			if (!foundShipInPool) {
-				foreach (GameObject t3 in AllPrefs.ShipPrefabs)
+				foreach (GameObject shipPrefab in AllPrefs.ShipPrefabs)
 				{
-					if (t3.name == PrefabToSpawn) {    //We know this is in the assets of AllPrefs and thus available to be loaded as prefab
-						origCharModStats = t3.GetComponent<ShipStats>();
+					if (shipPrefab.name == PrefabToSpawn) {    //We know this is in the assets of AllPrefs and thus available to be loaded as prefab
+						origCharModStats = shipPrefab.GetComponent<ShipStats>();
 					}
 				}
 			}
