@@ -76,10 +76,10 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
             // Only the first encounter whose MissionID matches is marked as started; any later
             // ones with the same id are left as they are.
             if (prefab.GetComponent<MissionScript>().MissionActive && GameObject.Find("Encounters"))
-                foreach (Transform p in GameObject.Find("Encounters").transform)
-                    if (p.GetComponent<EncounterMap>() && p.GetComponent<EncounterMap>().MissionID == prefab.GetComponent<MissionScript>().MissionID)
+                foreach (Transform encounter in GameObject.Find("Encounters").transform)
+                    if (encounter.GetComponent<EncounterMap>() && encounter.GetComponent<EncounterMap>().MissionID == prefab.GetComponent<MissionScript>().MissionID)
                     {
-                        p.GetComponent<EncounterMap>().MissionStarted = true;
+                        encounter.GetComponent<EncounterMap>().MissionStarted = true;
                         break;
                     }
         }
@@ -95,8 +95,8 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
             Debug.Log("Loading All Missions");
             // AllMissions is appended to, not replaced, so calling this twice leaves every
             // encounter listed twice.
-            foreach (Transform p in GameObject.Find("Encounters").transform)
-                AllMissions.Add(p);
+            foreach (Transform encounter in GameObject.Find("Encounters").transform)
+                AllMissions.Add(encounter);
 
             // The saved count bounds the loop rather than the array length; it must not exceed the
             // number of stored ids.
@@ -111,8 +111,8 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
     {
         Debug.Log("Loading Mission Handler");
 
-        foreach (Transform p in GameObject.Find("MissionHandler").transform)
-            AllMissionHandlers.Add(p);
+        foreach (Transform handler in GameObject.Find("MissionHandler").transform)
+            AllMissionHandlers.Add(handler);
 
         int count = ES2.Load<int>(filename + "?tag=AllMissionHandlersCount");
 
@@ -124,9 +124,9 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                 // Each handler's data is stored under a tag equal to its numeric id.
                 missionData = ES2.LoadArray<bool>(filename + "?tag=" + MissionHandlerIds[i]);
 
-                foreach (Transform j in GameObject.Find("MissionHandler").transform)
-                    if (j.GetComponent<SaveGameID>().SaveGID == MissionHandlerIds[i])
-                        j.GetComponent<MissionScript>().LoadMissionData(missionData);
+                foreach (Transform handler in GameObject.Find("MissionHandler").transform)
+                    if (handler.GetComponent<SaveGameID>().SaveGID == MissionHandlerIds[i])
+                        handler.GetComponent<MissionScript>().LoadMissionData(missionData);
             }
     }
 
