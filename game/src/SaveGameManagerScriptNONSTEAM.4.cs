@@ -242,11 +242,11 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour{
 
             if (ES2.Load<string>(filename + "?tag=ObjectNextTo") != "None")
             {
-                GameObject x = GameObject.Find(ES2.Load<string>(filename + "?tag=ObjectNextTo"));
-                GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().ObjectNextTo = x;
+                GameObject objectNextTo = GameObject.Find(ES2.Load<string>(filename + "?tag=ObjectNextTo"));
+                GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().ObjectNextTo = objectNextTo;
                 // The fleet copies the neighbour's scale, and cachedScale and cachedSpeed are
                 // refreshed from the new state.
-                if (x) GameObject.Find("SolarPlayerFleet").transform.localScale = x.transform.localScale;
+                if (objectNextTo) GameObject.Find("SolarPlayerFleet").transform.localScale = objectNextTo.transform.localScale;
                 GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().cachedScale = GameObject.Find("SolarPlayerFleet").transform.localScale;
                 GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().cachedSpeed = GameObject.Find("SolarPlayerFleet").GetComponent<SolarFleet>().FleetSpeed;
                 // Places the fleet 100 units from the neighbour on both x and z. If no object with
