@@ -53,35 +53,35 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 			UnitManager.GetInstance().DiiHostileTags  = ES2.LoadArray<string>(filename+"?tag=MarsNationHostileTags");
 			UnitManager.GetInstance().DiiFriendlyTags  = ES2.LoadArray<string>(filename+"?tag=MarsNationFriendlyTags");
 			UnitManager.GetInstance().DiiNeutralTags  = ES2.LoadArray<string>(filename+"?tag=MarsNationNeutralTags");
-			var a = ES2.LoadArray<string>(filename+"?tag=PlayerHostileTags");
+			var playerHostileTags = ES2.LoadArray<string>(filename+"?tag=PlayerHostileTags");
 		} catch (System.Exception) {
 		}
 	}
 	public virtual void SaveGroups() {
 		if (GameObject.Find("Gui")) {
-			var g = GameObject.Find("Gui").transform;
-			ES2.Save(((Group)g.Find("Group1").GetComponent(typeof(Group))).GatherGroupShips(),filename+"?tag="+"Group1");
-			ES2.Save(((Group)g.Find("Group2").GetComponent(typeof(Group))).GatherGroupShips(),filename+"?tag="+"Group2");
-			ES2.Save(((Group)g.Find("Group3").GetComponent(typeof(Group))).GatherGroupShips(),filename+"?tag="+"Group3");
-			ES2.Save(((Group)g.Find("Group4").GetComponent(typeof(Group))).GatherGroupShips(),filename+"?tag="+"Group4");
+			var gui = GameObject.Find("Gui").transform;
+			ES2.Save(((Group)gui.Find("Group1").GetComponent(typeof(Group))).GatherGroupShips(),filename+"?tag="+"Group1");
+			ES2.Save(((Group)gui.Find("Group2").GetComponent(typeof(Group))).GatherGroupShips(),filename+"?tag="+"Group2");
+			ES2.Save(((Group)gui.Find("Group3").GetComponent(typeof(Group))).GatherGroupShips(),filename+"?tag="+"Group3");
+			ES2.Save(((Group)gui.Find("Group4").GetComponent(typeof(Group))).GatherGroupShips(),filename+"?tag="+"Group4");
 		}
 	}
 	
 	public virtual void SaveFormationFleet() {
 		if (GameObject.Find("PlayerFleet").transform.Find("FleetFormations")) {
-			var f = GameObject.Find("PlayerFleet").transform.Find("FleetFormations").transform;
+			var formations = GameObject.Find("PlayerFleet").transform.Find("FleetFormations").transform;
 			
-			ES2.Save(((DragFormation)f.Find("Formation5").GetComponent(typeof(DragFormation))).GatherFormationPoints(),filename+"?tag="+"Formation5Points");
-			ES2.Save(((DragFormation)f.Find("Formation5").GetComponent(typeof(DragFormation))).GatherFormationShips(),filename+"?tag="+"Formation5SGIDs");
+			ES2.Save(((DragFormation)formations.Find("Formation5").GetComponent(typeof(DragFormation))).GatherFormationPoints(),filename+"?tag="+"Formation5Points");
+			ES2.Save(((DragFormation)formations.Find("Formation5").GetComponent(typeof(DragFormation))).GatherFormationShips(),filename+"?tag="+"Formation5SGIDs");
 			
-			ES2.Save(((DragFormation)f.Find("Formation6").GetComponent(typeof(DragFormation))).GatherFormationPoints(),filename+"?tag="+"Formation6Points");
-			ES2.Save(((DragFormation)f.Find("Formation6").GetComponent(typeof(DragFormation))).GatherFormationShips(),filename+"?tag="+"Formation6SGIDs");
+			ES2.Save(((DragFormation)formations.Find("Formation6").GetComponent(typeof(DragFormation))).GatherFormationPoints(),filename+"?tag="+"Formation6Points");
+			ES2.Save(((DragFormation)formations.Find("Formation6").GetComponent(typeof(DragFormation))).GatherFormationShips(),filename+"?tag="+"Formation6SGIDs");
 			
-			ES2.Save(((DragFormation)f.Find("Formation7").GetComponent(typeof(DragFormation))).GatherFormationPoints(),filename+"?tag="+"Formation7Points");
-			ES2.Save(((DragFormation)f.Find("Formation7").GetComponent(typeof(DragFormation))).GatherFormationShips(),filename+"?tag="+"Formation7SGIDs");
+			ES2.Save(((DragFormation)formations.Find("Formation7").GetComponent(typeof(DragFormation))).GatherFormationPoints(),filename+"?tag="+"Formation7Points");
+			ES2.Save(((DragFormation)formations.Find("Formation7").GetComponent(typeof(DragFormation))).GatherFormationShips(),filename+"?tag="+"Formation7SGIDs");
 			
-			ES2.Save(((DragFormation)f.Find("Formation8").GetComponent(typeof(DragFormation))).GatherFormationPoints(),filename+"?tag="+"Formation8Points");
-			ES2.Save(((DragFormation)f.Find("Formation8").GetComponent(typeof(DragFormation))).GatherFormationShips(),filename+"?tag="+"Formation8SGIDs");
+			ES2.Save(((DragFormation)formations.Find("Formation8").GetComponent(typeof(DragFormation))).GatherFormationPoints(),filename+"?tag="+"Formation8Points");
+			ES2.Save(((DragFormation)formations.Find("Formation8").GetComponent(typeof(DragFormation))).GatherFormationShips(),filename+"?tag="+"Formation8SGIDs");
 		}
 	}
 	public virtual void SaveSolarSystem() {
@@ -123,17 +123,17 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		// The game is reset first, then a short wait gives the reset objects a frame or more to
 		// settle before saved state is applied over them.
 		UnitManager.GetInstance().ResetAndReLoadGame();
-		string s = filename;
+		string saveFile = filename;
 		yield return new WaitForSeconds(.125f);
-		if (!ES2.Exists(s)) { 
+		if (!ES2.Exists(saveFile)) { 
 			yield break;
 		}
 		
 		// SolarCount is read back but never used; the loop below is bounded by the length of the
 		// SolarIds array instead.
-		int count = ES2.Load<int>(s+"?tag="+"SolarCount");
+		int count = ES2.Load<int>(saveFile+"?tag="+"SolarCount");
 		yield return new WaitForSeconds(1f);
-		SolarSaveGameIDs = ES2.LoadArray<int>(s+"?tag="+"SolarIds");
+		SolarSaveGameIDs = ES2.LoadArray<int>(saveFile+"?tag="+"SolarIds");
 		SaveGameIDsMisc = (SaveGameID[])FindObjectsOfType(typeof(SaveGameID));
 		
 		yield return new WaitForSeconds(.3f);
@@ -141,23 +141,23 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		// frames.
 		for (int i=0;i<SolarSaveGameIDs.Length;i++) {
 			if (SolarSaveGameIDs[i] > 0) {
-				LoadMiscellaneous(SolarSaveGameIDs[i],s);
+				LoadMiscellaneous(SolarSaveGameIDs[i],saveFile);
 				yield return new WaitForFixedUpdate();
 			}
 		}
 		Transform fleetToSpawn = ((PrefabHolder)GameObject.Find("PersistantObjects").GetComponent(typeof(PrefabHolder))).SolarPlayerFleetPrefab;
-		GameObject g = GameObject.Find("SolarPlayerFleet");
-		if (!g) g = (GameObject)Instantiate(fleetToSpawn.gameObject,ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.position,ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.rotation);
-        g.transform.position = ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.position;
-		g.transform.rotation = ES2.Load<Transform>(s+"?tag=SolarFleetTransform").transform.rotation;
-		g.name="SolarPlayerFleet";
-		string toLookAt = ES2.Load<string>(s+"?tag=ObjectNextTo").ToString();
+		GameObject solarFleet = GameObject.Find("SolarPlayerFleet");
+		if (!solarFleet) solarFleet = (GameObject)Instantiate(fleetToSpawn.gameObject,ES2.Load<Transform>(saveFile+"?tag=SolarFleetTransform").transform.position,ES2.Load<Transform>(saveFile+"?tag=SolarFleetTransform").transform.rotation);
+        solarFleet.transform.position = ES2.Load<Transform>(saveFile+"?tag=SolarFleetTransform").transform.position;
+		solarFleet.transform.rotation = ES2.Load<Transform>(saveFile+"?tag=SolarFleetTransform").transform.rotation;
+		solarFleet.name="SolarPlayerFleet";
+		string toLookAt = ES2.Load<string>(saveFile+"?tag=ObjectNextTo").ToString();
 		// The stored value is an object name, so GameObject.Find here returns the first object
 		// with that name if several share it.
 		if (toLookAt != "None") {
 			GameObject ObjectToLookAt = GameObject.Find(toLookAt);
-			if (ObjectToLookAt) g.transform.LookAt(ObjectToLookAt.transform.position);
-			((SolarFleet)g.GetComponent(typeof(SolarFleet))).ObjectNextTo = ObjectToLookAt;
+			if (ObjectToLookAt) solarFleet.transform.LookAt(ObjectToLookAt.transform.position);
+			((SolarFleet)solarFleet.GetComponent(typeof(SolarFleet))).ObjectNextTo = ObjectToLookAt;
 		}
 	}
 	public virtual void SaveSolarMiscellaneous(Transform prefabToSave,string prefabPath) {
@@ -211,7 +211,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		if(!ES2.Exists(filename)) { 
 			return;
 		}
-		string s = filename;
+		string saveFile = filename;
 		MiscIds = ES2.LoadArray<int>(filename+"?tag="+"MiscellaneousIds");
 		Debug.Log("Loading All Miscs "+MiscIds.Length.ToString());
 		if (GameObject.Find("Manager")) {
@@ -228,7 +228,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 		for (int i=0;i<MiscIds.Length;i++) {
 			// An id of 0 marks an unused slot and is skipped.
 			if (MiscIds[i] != 0) {
-				LoadMiscellaneous(MiscIds[i],s);
+				LoadMiscellaneous(MiscIds[i],saveFile);
 			}
 		}
 	}
