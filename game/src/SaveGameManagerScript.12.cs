@@ -395,18 +395,18 @@ public partial class SaveGameManagerScript : MonoBehaviour {
         UnityScript.Lang.Array fieldArray = null;
         string builtArrayString = string.Empty;
 
-        foreach (System.Reflection.MemberInfo s3 in info)
+        foreach (System.Reflection.MemberInfo member in info)
         {
-            if (s3.MemberType.ToString() == "Field")
+            if (member.MemberType.ToString() == "Field")
             {
 
 
                 try
                 {
-                    if (s3.Name != "TradeName" && s3.Name != "DifficultyLevel" && s3.Name != "MaxAttackRange")
+                    if (member.Name != "TradeName" && member.Name != "DifficultyLevel" && member.Name != "MaxAttackRange")
                     {
 
-                        field = type.GetField(s3.Name);
+                        field = type.GetField(member.Name);
 
                         // the type of field the object stored is
 
@@ -469,18 +469,18 @@ public partial class SaveGameManagerScript : MonoBehaviour {
                         // "continue" leaves that field out of the saved array entirely.
                         if (Script.ToString().Contains("ShipStats"))
                         {
-                            if (s3.Name.Contains("German")) continue;
-                            if (s3.Name.Contains("russian")) continue;
-                            if (s3.Name.Contains("ArmorPercF")) continue;
-                            if (s3.Name.Contains("ArmorPerc")) continue;
+                            if (member.Name.Contains("German")) continue;
+                            if (member.Name.Contains("russian")) continue;
+                            if (member.Name.Contains("ArmorPercF")) continue;
+                            if (member.Name.Contains("ArmorPerc")) continue;
                         }
                         // Perk scripts of type BasePerkScript contribute no fields at all, so
                         // their saved array is empty.
                         if (Script.ToString().Contains("BasePerkScript")) continue;
                         if (Script.ToString().Contains("Loot"))
                         {
-                            if (s3.Name.Contains("ModuleFiles")) continue;
-                            if (s3.Name.Contains("TradeName")) continue;
+                            if (member.Name.Contains("ModuleFiles")) continue;
+                            if (member.Name.Contains("TradeName")) continue;
                         }
 
                         if (Script.ToString().Contains("DialogTreeScript")) continue;
@@ -522,7 +522,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
                         // Values are stored as text with ":" as the separator. A loader that
                         // splits on the first ":" gets the field name, and the rest is the value,
                         // including any array separators.
-                        names.Add(s3.Name + ":" + valueOfField.ToString());
+                        names.Add(member.Name + ":" + valueOfField.ToString());
                         addtoarray++;
 
                     }
