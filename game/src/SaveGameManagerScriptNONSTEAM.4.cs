@@ -275,8 +275,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour{
         }
         yield return 1;
         // Once loading ends, every SaveGameID restarts its GetId coroutine.
-        SaveGameID[] data1 = (SaveGameID[])GameObject.FindObjectsOfType(typeof(SaveGameID));
-        foreach (SaveGameID data in data1)
+        foreach (SaveGameID data in (SaveGameID[])GameObject.FindObjectsOfType(typeof(SaveGameID)))
         {
             StartCoroutine(data.GetId());
         }
@@ -508,10 +507,9 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour{
     /// </summary>
     public virtual void ResetSaveGameIDs() 
     {
-        SaveGameID[] items = (SaveGameID[])GameObject.FindObjectsOfType(typeof(SaveGameID));
-        foreach (SaveGameID xz in items)
+        foreach (SaveGameID saveId in (SaveGameID[])GameObject.FindObjectsOfType(typeof(SaveGameID)))
         {
-            StartCoroutine(xz.GetId());
+            StartCoroutine(saveId.GetId());
         }
     }
     #endregion
