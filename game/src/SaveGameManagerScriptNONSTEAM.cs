@@ -186,8 +186,8 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
         System.Collections.IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(AllSavedIDTags);
         while (enumerator.MoveNext())
         {
-            int tag = RuntimeServices.UnboxInt32(enumerator.Current);
-            if (tag == ID) return true;
+            int savedId = RuntimeServices.UnboxInt32(enumerator.Current);
+            if (savedId == ID) return true;
         }
 
         return false;
