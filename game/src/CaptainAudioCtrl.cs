@@ -91,219 +91,219 @@ public class CaptainAudioCtrl : MonoBehaviour
 	{
 		// VoiceIndex must be in 0..10; any other value throws IndexOutOfRangeException before any
 		// array is replaced, so the previous voice's clips stay loaded.
-		string text = VoiceChoices[VoiceIndex];
+		string voiceName = VoiceChoices[VoiceIndex];
 		// Resources.LoadAll returns an empty array for a missing folder, so a voice lacking a
 		// category gets an empty array rather than null, and callers must check Length before
 		// picking a clip.
-		UnityEngine.Object[] array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/MoveOrders", typeof(AudioClip));
-		int num = 0;
+		UnityEngine.Object[] loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/MoveOrders", typeof(AudioClip));
+		int i = 0;
 		// Each category array is rebuilt at the loaded size, so switching voices drops any clips
 		// assigned in the Inspector; an array with 6 clips is replaced by one sized to the new
 		// folder's count, for example 4.
-		MoveOrders = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj in array)
+		MoveOrders = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
 			// The cast always succeeds because LoadAll was filtered by typeof(AudioClip).
-			MoveOrders[num] = (AudioClip)obj;
-			num++;
+			MoveOrders[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/Negative", typeof(AudioClip));
-		num = 0;
-		Negative = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj2 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/Negative", typeof(AudioClip));
+		i = 0;
+		Negative = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			Negative[num] = (AudioClip)obj2;
-			num++;
+			Negative[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/GatherLootOrders", typeof(AudioClip));
-		num = 0;
-		LootOrders = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj3 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/GatherLootOrders", typeof(AudioClip));
+		i = 0;
+		LootOrders = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			LootOrders[num] = (AudioClip)obj3;
-			num++;
+			LootOrders[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/AttackOrders", typeof(AudioClip));
-		num = 0;
-		AttackOrders = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj4 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/AttackOrders", typeof(AudioClip));
+		i = 0;
+		AttackOrders = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			AttackOrders[num] = (AudioClip)obj4;
-			num++;
+			AttackOrders[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/StopOrders", typeof(AudioClip));
-		num = 0;
-		StopOrders = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj5 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/StopOrders", typeof(AudioClip));
+		i = 0;
+		StopOrders = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			StopOrders[num] = (AudioClip)obj5;
-			num++;
+			StopOrders[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/LookOrders", typeof(AudioClip));
-		num = 0;
-		LookOrders = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj6 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/LookOrders", typeof(AudioClip));
+		i = 0;
+		LookOrders = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			LookOrders[num] = (AudioClip)obj6;
-			num++;
+			LookOrders[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/MineOrders", typeof(AudioClip));
-		num = 0;
-		MineOrders = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj7 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/MineOrders", typeof(AudioClip));
+		i = 0;
+		MineOrders = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			MineOrders[num] = (AudioClip)obj7;
-			num++;
+			MineOrders[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/EnemySpotted", typeof(AudioClip));
-		num = 0;
-		EnemySpotted = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj8 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/EnemySpotted", typeof(AudioClip));
+		i = 0;
+		EnemySpotted = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			EnemySpotted[num] = (AudioClip)obj8;
-			num++;
+			EnemySpotted[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/EnemyDestroyed", typeof(AudioClip));
-		num = 0;
-		EnemyDestroyObj = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj9 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/EnemyDestroyed", typeof(AudioClip));
+		i = 0;
+		EnemyDestroyObj = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			EnemyDestroyObj[num] = (AudioClip)obj9;
-			num++;
+			EnemyDestroyObj[i] = (AudioClip)asset;
+			i++;
 		}
 		// The folder name contains a space and must match the asset folder exactly; Resources
 		// paths are not fuzzy-matched.
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/Ship Selected", typeof(AudioClip));
-		num = 0;
-		ShipSelected = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj10 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/Ship Selected", typeof(AudioClip));
+		i = 0;
+		ShipSelected = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			ShipSelected[num] = (AudioClip)obj10;
-			num++;
+			ShipSelected[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/Damage/Armor", typeof(AudioClip));
-		num = 0;
-		ArmorDamage = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj11 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/Damage/Armor", typeof(AudioClip));
+		i = 0;
+		ArmorDamage = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			ArmorDamage[num] = (AudioClip)obj11;
-			num++;
+			ArmorDamage[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/Damage/Structure", typeof(AudioClip));
-		num = 0;
-		StructureDamage = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj12 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/Damage/Structure", typeof(AudioClip));
+		i = 0;
+		StructureDamage = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			StructureDamage[num] = (AudioClip)obj12;
-			num++;
+			StructureDamage[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/Damage/Structure50", typeof(AudioClip));
-		num = 0;
-		StructureDamage50 = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj13 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/Damage/Structure50", typeof(AudioClip));
+		i = 0;
+		StructureDamage50 = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			StructureDamage50[num] = (AudioClip)obj13;
-			num++;
+			StructureDamage50[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/Damage/Structure25", typeof(AudioClip));
-		num = 0;
-		StructureDamage25 = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj14 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/Damage/Structure25", typeof(AudioClip));
+		i = 0;
+		StructureDamage25 = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			StructureDamage25[num] = (AudioClip)obj14;
-			num++;
+			StructureDamage25[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/Damage/General", typeof(AudioClip));
-		num = 0;
-		GeneralDamage = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj15 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/Damage/General", typeof(AudioClip));
+		i = 0;
+		GeneralDamage = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			GeneralDamage[num] = (AudioClip)obj15;
-			num++;
+			GeneralDamage[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/RepairOrders/Structure", typeof(AudioClip));
-		num = 0;
-		RepairStructure = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj16 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/RepairOrders/Structure", typeof(AudioClip));
+		i = 0;
+		RepairStructure = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			RepairStructure[num] = (AudioClip)obj16;
-			num++;
+			RepairStructure[i] = (AudioClip)asset;
+			i++;
 		}
 		// This path sits beside the category folders, not under RepairOrders like the structure
 		// and general repair lines, so only clips in the voice's top-level Armor folder land here.
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/Armor", typeof(AudioClip));
-		num = 0;
-		RepairArmor = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj17 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/Armor", typeof(AudioClip));
+		i = 0;
+		RepairArmor = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			RepairArmor[num] = (AudioClip)obj17;
-			num++;
+			RepairArmor[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/RepairOrders/General/Starting", typeof(AudioClip));
-		num = 0;
-		RepairGeneral = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj18 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/RepairOrders/General/Starting", typeof(AudioClip));
+		i = 0;
+		RepairGeneral = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			RepairGeneral[num] = (AudioClip)obj18;
-			num++;
+			RepairGeneral[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/RepairOrders/General/Stopping", typeof(AudioClip));
-		num = 0;
-		RepairStop = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj19 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/RepairOrders/General/Stopping", typeof(AudioClip));
+		i = 0;
+		RepairStop = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			RepairStop[num] = (AudioClip)obj19;
-			num++;
+			RepairStop[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/OutOfRange", typeof(AudioClip));
-		num = 0;
-		OutOfRange = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj20 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/OutOfRange", typeof(AudioClip));
+		i = 0;
+		OutOfRange = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			OutOfRange[num] = (AudioClip)obj20;
-			num++;
+			OutOfRange[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/OutOfPower", typeof(AudioClip));
-		num = 0;
-		OutOfPower = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj21 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/OutOfPower", typeof(AudioClip));
+		i = 0;
+		OutOfPower = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			OutOfPower[num] = (AudioClip)obj21;
-			num++;
+			OutOfPower[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/Damage/Destruction", typeof(AudioClip));
-		num = 0;
-		ShipDestroyed = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj22 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/Damage/Destruction", typeof(AudioClip));
+		i = 0;
+		ShipDestroyed = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			ShipDestroyed[num] = (AudioClip)obj22;
-			num++;
+			ShipDestroyed[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/Radar/Scanning", typeof(AudioClip));
-		num = 0;
-		ScanOrders = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj23 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/Radar/Scanning", typeof(AudioClip));
+		i = 0;
+		ScanOrders = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			ScanOrders[num] = (AudioClip)obj23;
-			num++;
+			ScanOrders[i] = (AudioClip)asset;
+			i++;
 		}
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text + "/Cargo/Full", typeof(AudioClip));
-		num = 0;
-		OutOfCargoSpace = new AudioClip[array.Length];
-		foreach (UnityEngine.Object obj24 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName + "/Cargo/Full", typeof(AudioClip));
+		i = 0;
+		OutOfCargoSpace = new AudioClip[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			OutOfCargoSpace[num] = (AudioClip)obj24;
-			num++;
+			OutOfCargoSpace[i] = (AudioClip)asset;
+			i++;
 		}
 		// Loads every TextAsset directly under the voice folder and its subfolders, so text files
 		// from all categories end up in one array with no link to a particular clip.
-		array = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + text, typeof(TextAsset));
-		num = 0;
-		TextForAudio = new TextAsset[array.Length];
-		foreach (UnityEngine.Object obj25 in array)
+		loaded = Resources.LoadAll("Sounds/VoiceRecordings/Captains/" + voiceName, typeof(TextAsset));
+		i = 0;
+		TextForAudio = new TextAsset[loaded.Length];
+		foreach (UnityEngine.Object asset in loaded)
 		{
-			TextForAudio[num] = (TextAsset)obj25;
-			num++;
+			TextForAudio[i] = (TextAsset)asset;
+			i++;
 		}
 	}
 
