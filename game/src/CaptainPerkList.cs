@@ -124,41 +124,41 @@ public class CaptainPerkList : MonoBehaviour
 	{
 		// This aliases arrNotActive, so the swaps reorder it in place; the final assignment
 		// changes nothing.
-		Array array = arrNotActive;
-		Array array2 = new Array();
-		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(array);
+		Array perks = arrNotActive;
+		Array levels = new Array();
+		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(perks);
 		while (enumerator.MoveNext())
 		{
 			object current = enumerator.Current;
 			Transform perk = ((Transform)RuntimeServices.Coerce(current, typeof(Transform)));
-			array2.Push(((BasePerkScript)(perk.GetComponent(typeof(BasePerkScript)))).PerkLevelAvailability);
+			levels.Push(((BasePerkScript)(perk.GetComponent(typeof(BasePerkScript)))).PerkLevelAvailability);
 			UnityRuntimeServices.Update(enumerator, perk);
 		}
-		bool flag = default(bool);
-		Transform transform = null;
-		int num2 = default(int);
-		flag = true;
+		bool swapped = default(bool);
+		Transform movedPerk = null;
+		int movedLevel = default(int);
+		swapped = true;
 		// Repeats full passes until one makes no swap; equal levels never swap, so their child
 		// order is kept.
-		while (flag)
+		while (swapped)
 		{
-			flag = false;
-			for (int i = 0; i < (array2.length - 1); i++)
+			swapped = false;
+			for (int i = 0; i < (levels.length - 1); i++)
 			{
-				if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", array2[i], array2[i + 1])))
+				if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", levels[i], levels[i + 1])))
 				{
-					object obj = array[i + 1];
-					transform = ((Transform)RuntimeServices.Coerce(obj, typeof(Transform)));
-					num2 = RuntimeServices.UnboxInt32(array2[i + 1]);
-					array[i + 1] = array[i];
-					array2[i + 1] = array2[i];
-					array[i] = transform;
-					array2[i] = num2;
-					flag = true;
+					object obj = perks[i + 1];
+					movedPerk = ((Transform)RuntimeServices.Coerce(obj, typeof(Transform)));
+					movedLevel = RuntimeServices.UnboxInt32(levels[i + 1]);
+					perks[i + 1] = perks[i];
+					levels[i + 1] = levels[i];
+					perks[i] = movedPerk;
+					levels[i] = movedLevel;
+					swapped = true;
 				}
 			}
 		}
-		arrNotActive = array;
+		arrNotActive = perks;
 	}
 
 	/// <summary>
@@ -172,72 +172,72 @@ public class CaptainPerkList : MonoBehaviour
 		GUILayout.BeginHorizontal(new GUILayoutOption[0]);
 		GUILayout.BeginVertical(new GUILayoutOption[]{GUILayout.Width(180) });
 		PerkScroll = GUILayout.BeginScrollView(PerkScroll, new GUILayoutOption[0]);
-		Transform transform;
+		Transform takenPerk;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(arrActive);
 		while (enumerator.MoveNext())
 		{
 			object current = enumerator.Current;
-			transform = ((Transform)RuntimeServices.Coerce(current, typeof(Transform)));
-			if (PerkSelected == transform)
+			takenPerk = ((Transform)RuntimeServices.Coerce(current, typeof(Transform)));
+			if (PerkSelected == takenPerk)
 			{
-				if (GUILayout.Button(((BasePerkScript)(transform.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkTakenSelected", new GUILayoutOption[0]))
+				if (GUILayout.Button(((BasePerkScript)(takenPerk.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkTakenSelected", new GUILayoutOption[0]))
 				{
-					PerkSelected = transform;
-					UnityRuntimeServices.Update(enumerator, transform);
+					PerkSelected = takenPerk;
+					UnityRuntimeServices.Update(enumerator, takenPerk);
 				}
 			}
 			else
 			{
-				if (GUILayout.Button(((BasePerkScript)(transform.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkTaken", new GUILayoutOption[0]))
+				if (GUILayout.Button(((BasePerkScript)(takenPerk.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkTaken", new GUILayoutOption[0]))
 				{
-					PerkSelected = transform;
-					UnityRuntimeServices.Update(enumerator, transform);
+					PerkSelected = takenPerk;
+					UnityRuntimeServices.Update(enumerator, takenPerk);
 				}
 			}
 		}
-		Transform transform2;
+		Transform notTakenPerk;
 		IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(arrNotActive);
 		while (enumerator2.MoveNext())
 		{
 			object current2 = enumerator2.Current;
-			transform2 = ((Transform)RuntimeServices.Coerce(current2, typeof(Transform)));
+			notTakenPerk = ((Transform)RuntimeServices.Coerce(current2, typeof(Transform)));
 			// A not-taken perk is only offered when the captain's level reaches its required
 			// level; others get the not-available style but can still be selected to read.
-			if (Capt.level >= ((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript)))).PerkLevelAvailability)
+			if (Capt.level >= ((BasePerkScript)(notTakenPerk.GetComponent(typeof(BasePerkScript)))).PerkLevelAvailability)
 			{
-				if (PerkSelected == transform2)
+				if (PerkSelected == notTakenPerk)
 				{
-					if (GUILayout.Button(((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkNotTakenSelected", new GUILayoutOption[0]))
+					if (GUILayout.Button(((BasePerkScript)(notTakenPerk.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkNotTakenSelected", new GUILayoutOption[0]))
 					{
-						PerkSelected = transform2;
-						UnityRuntimeServices.Update(enumerator2, transform2);
+						PerkSelected = notTakenPerk;
+						UnityRuntimeServices.Update(enumerator2, notTakenPerk);
 					}
 				}
 				else
 				{
-					if (GUILayout.Button(((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkNotTaken", new GUILayoutOption[0]))
+					if (GUILayout.Button(((BasePerkScript)(notTakenPerk.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkNotTaken", new GUILayoutOption[0]))
 					{
-						PerkSelected = transform2;
-						UnityRuntimeServices.Update(enumerator2, transform2);
+						PerkSelected = notTakenPerk;
+						UnityRuntimeServices.Update(enumerator2, notTakenPerk);
 					}
 				}
 			}
 			else
 			{
-				if (PerkSelected == transform2)
+				if (PerkSelected == notTakenPerk)
 				{
-					if (GUILayout.Button(((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkNotAvailableSelected", new GUILayoutOption[0]))
+					if (GUILayout.Button(((BasePerkScript)(notTakenPerk.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkNotAvailableSelected", new GUILayoutOption[0]))
 					{
-						PerkSelected = transform2;
-						UnityRuntimeServices.Update(enumerator2, transform2);
+						PerkSelected = notTakenPerk;
+						UnityRuntimeServices.Update(enumerator2, notTakenPerk);
 					}
 				}
 				else
 				{
-					if (GUILayout.Button(((BasePerkScript)(transform2.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkNotAvailable", new GUILayoutOption[0]))
+					if (GUILayout.Button(((BasePerkScript)(notTakenPerk.GetComponent(typeof(BasePerkScript)))).PerkName, "PerkNotAvailable", new GUILayoutOption[0]))
 					{
-						PerkSelected = transform2;
-						UnityRuntimeServices.Update(enumerator2, transform2);
+						PerkSelected = notTakenPerk;
+						UnityRuntimeServices.Update(enumerator2, notTakenPerk);
 					}
 				}
 			}
