@@ -129,28 +129,28 @@ public class MissionHandler : MonoBehaviour
             }
             Missiontoggles = grown;
         }
-        int num = 0;
+        int missionIndex = 0;
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(MissionList);
         while (enumerator.MoveNext())
         {
             object item = enumerator.Current;
             if (!(item is Transform)) item = RuntimeServices.Coerce(item, typeof(Transform));
-            Transform transform = (Transform)item;
-            MissionScript missionScript = (MissionScript)transform.GetComponent(typeof(MissionScript));
-            UnityRuntimeServices.Update(enumerator, transform);
+            Transform mission = (Transform)item;
+            MissionScript missionScript = (MissionScript)mission.GetComponent(typeof(MissionScript));
+            UnityRuntimeServices.Update(enumerator, mission);
             if (missionScript.MissionAcceptedByPlayer)
             {
                 if (missionScript.MissionActive)
                 {
-                    Missiontoggles[num, 1] = true;
+                    Missiontoggles[missionIndex, 1] = true;
                 }
                 else
                 {
-                    Missiontoggles[num, 1] = false;
+                    Missiontoggles[missionIndex, 1] = false;
                 }
             }
             // Counts every entry, accepted or not, so a row always matches the list index.
-            num++;
+            missionIndex++;
         }
     }
 
@@ -213,16 +213,16 @@ public class MissionHandler : MonoBehaviour
         GUILayout.BeginHorizontal();
         GUILayout.BeginVertical();
         scrollViewVector = GUILayout.BeginScrollView(scrollViewVector, GUILayout.Width(ScrollViewSize));
-        int num = 0;
+        int missionIndex = 0;
         GUILayout.Label(MainMissions_);
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(MainMissionList);
         while (enumerator.MoveNext())
         {
             object item = enumerator.Current;
             if (!(item is Transform)) item = RuntimeServices.Coerce(item, typeof(Transform));
-            Transform transform = (Transform)item;
-            MissionScript missionScript = (MissionScript)transform.GetComponent(typeof(MissionScript));
-            UnityRuntimeServices.Update(enumerator, transform);
+            Transform mission = (Transform)item;
+            MissionScript missionScript = (MissionScript)mission.GetComponent(typeof(MissionScript));
+            UnityRuntimeServices.Update(enumerator, mission);
             if (missionScript.MissionAcceptedByPlayer)
             {
                 if (SelectedMission == missionScript)
@@ -235,19 +235,19 @@ public class MissionHandler : MonoBehaviour
                 else if (GUILayout.Button(missionScript.MissionName))
                     SelectedMission = missionScript;
             }
-            num++;
+            missionIndex++;
         }
         GUILayout.Space(20);
-        num = 0;
+        missionIndex = 0;
         GUILayout.Label(SecondaryMissions_);
         IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(MissionList);
         while (enumerator2.MoveNext())
         {
             object item = enumerator2.Current;
             if (!(item is Transform)) item = RuntimeServices.Coerce(item, typeof(Transform));
-            Transform transform2 = (Transform)item;
-            MissionScript missionScript = (MissionScript)transform2.GetComponent(typeof(MissionScript));
-            UnityRuntimeServices.Update(enumerator2, transform2);
+            Transform mission = (Transform)item;
+            MissionScript missionScript = (MissionScript)mission.GetComponent(typeof(MissionScript));
+            UnityRuntimeServices.Update(enumerator2, mission);
             if (missionScript.MissionAcceptedByPlayer)
             {
                 if (SelectedMission == missionScript)
@@ -258,19 +258,19 @@ public class MissionHandler : MonoBehaviour
                 else if (GUILayout.Button(missionScript.MissionName))
                     SelectedMission = missionScript;
             }
-            num++;
+            missionIndex++;
         }
         GUILayout.Space(20);
         GUILayout.Label(CompletedMissions_);
-        num = 0;
+        missionIndex = 0;
         IEnumerator enumerator3 = UnityRuntimeServices.GetEnumerator(CompletedMissionList);
         while (enumerator3.MoveNext())
         {
             object item = enumerator3.Current;
             if (!(item is Transform)) item = RuntimeServices.Coerce(item, typeof(Transform));
-            Transform transform3 = (Transform)item;
-            MissionScript missionScript = (MissionScript)transform3.GetComponent(typeof(MissionScript));
-            UnityRuntimeServices.Update(enumerator3, transform3);
+            Transform mission = (Transform)item;
+            MissionScript missionScript = (MissionScript)mission.GetComponent(typeof(MissionScript));
+            UnityRuntimeServices.Update(enumerator3, mission);
             // Completed missions are listed whether or not they were accepted.
             if (SelectedMission == missionScript)
             {
@@ -279,7 +279,7 @@ public class MissionHandler : MonoBehaviour
             }
             else if (GUILayout.Button(missionScript.MissionName))
                 SelectedMission = missionScript;
-            num++;
+            missionIndex++;
         }
 
         GUILayout.EndScrollView();
