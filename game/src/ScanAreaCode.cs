@@ -119,43 +119,43 @@ public class ScanAreaCode : MonoBehaviour
 		else
 			BeaconInFront = true;
 		object playerUnitsList = UnitManager.GetInstance().PlayerUnitsList;
-		Vector3 vector = this.transform.position;
-		GameObject gameObject = null;
+		Vector3 beaconPosition = this.transform.position;
+		GameObject nearestShip = null;
 		// Start value for the nearest search; ships 50000 or more away are ignored, and with none
 		// left the method returns before the scan check.
-		int num = 50000;
+		int nearestDistance = 50000;
 		if (playerUnitsList != null && !ScanComplete)
 		{
 			foreach (object item in (System.Collections.IEnumerable)playerUnitsList)
 			{
-				GameObject gameObject2 = (GameObject)item;
-				if ((bool)gameObject2 && (bool)(ShipStats)gameObject2.GetComponent(typeof(ShipStats)))
+				GameObject ship = (GameObject)item;
+				if ((bool)ship && (bool)(ShipStats)ship.GetComponent(typeof(ShipStats)))
 				{
-					int shipType = (int)((ShipStats)gameObject2.GetComponent(typeof(ShipStats))).ShipType;
+					int shipType = (int)((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType;
 					// Only ships whose radar reaches RequiredRadarRange and whose ShipType is
 					// above 1 count toward the distance.
-					if (!(((ShipStats)gameObject2.GetComponent(typeof(ShipStats))).RadarRange < RequiredRadarRange) && shipType > 1)
+					if (!(((ShipStats)ship.GetComponent(typeof(ShipStats))).RadarRange < RequiredRadarRange) && shipType > 1)
 					{
-						float num2 = Vector3.Distance(vector, gameObject2.transform.position);
-						if (!(num2 >= num))
+						float distance = Vector3.Distance(beaconPosition, ship.transform.position);
+						if (!(distance >= nearestDistance))
 						{
-							gameObject = gameObject2;
+							nearestShip = ship;
 							// The distance is cut to whole units, so a ship at 120.7 shows as 120.
-							num = (int)num2;
+							nearestDistance = (int)distance;
 						}
 					}
 				}
 			}
 		}
-		if (!gameObject)
+		if (!nearestShip)
 			return;
-		distanceToEvent = (int)Mathf.Round(num);
+		distanceToEvent = (int)Mathf.Round(nearestDistance);
 		foreach (object item2 in (System.Collections.IEnumerable)playerUnitsList)
 		{
-			GameObject gameObject3 = (GameObject)item2;
+			GameObject ship = (GameObject)item2;
 			// Any ship within range that has ActiveScan on advances the shared timer; CountDown is
 			// called only when both earlier checks pass.
-			if ((bool)gameObject3 && !(Vector3.Distance(vector, gameObject3.transform.position) >= RequiredDistanceToScan) && (bool)(ShipStats)gameObject3.GetComponent(typeof(ShipStats)) && ((ShipStats)gameObject3.GetComponent(typeof(ShipStats))).ActiveScan && CountDown(ScanTime))
+			if ((bool)ship && !(Vector3.Distance(beaconPosition, ship.transform.position) >= RequiredDistanceToScan) && (bool)(ShipStats)ship.GetComponent(typeof(ShipStats)) && ((ShipStats)ship.GetComponent(typeof(ShipStats))).ActiveScan && CountDown(ScanTime))
 			{
 				ShowData = false;
 				EncScript.EventGO[destnumb - 1].SendMessage("EventCompleted", SendMessageOptions.DontRequireReceiver);
@@ -164,7 +164,7 @@ public class ScanAreaCode : MonoBehaviour
 				EncScript.destnumb = destnumb;
 				ScanComplete = true;
 				transform.SendMessage("TriggerVal", TriggerValueToSend, SendMessageOptions.DontRequireReceiver);
-				AddPointToWaypointDataBase(vector, DestName);
+				AddPointToWaypointDataBase(beaconPosition, DestName);
 			}
 		}
 	}
