@@ -72,17 +72,17 @@ public class HackingTutorial : UnityEngine.MonoBehaviour
 		// The section header must occur in the tutorial file; if it is absent IndexOf returns -1
 		// and Substring throws.
 		System.String MessageName = "Hacking.txt****";
-		System.String text = ((UnityEngine.TextAsset) UnityEngine.Resources.Load("TextFiles/" + lang, typeof(UnityEngine.TextAsset))).text;
-		lang = text.Substring(text.IndexOf(MessageName));
+		System.String fileText = ((UnityEngine.TextAsset) UnityEngine.Resources.Load("TextFiles/" + lang, typeof(UnityEngine.TextAsset))).text;
+		lang = fileText.Substring(fileText.IndexOf(MessageName));
 		// Cuts the section off at the first row of asterisks, so the later "#" searches cannot run
 		// into the next tutorial's section.
 		lang = lang.Substring(0, lang.IndexOf("***********************"));
-		System.String text2 = null;
+		System.String message = null;
 		// Each message starts two characters after a "#" (the marker plus one separator) and ends
 		// at the next "*". Searching from index 1 skips a "#" at position 0.
-		text2 = lang.Substring(lang.IndexOf("#", 1) + 2);
-		text2 = text2.Substring(0, text2.IndexOf("*", 1));
-		FirstText = text2;
+		message = lang.Substring(lang.IndexOf("#", 1) + 2);
+		message = message.Substring(0, message.IndexOf("*", 1));
+		FirstText = message;
 		// Drops everything up to the first "#" plus two characters, so the next search finds the
 		// following marker. The order FirstText, TryHackTargetText, MethodsText must match the
 		// order in the file.
@@ -99,13 +99,13 @@ public class HackingTutorial : UnityEngine.MonoBehaviour
 		LabelFiles[2] = (UnityEngine.TextAsset) UnityEngine.Resources.Load(FileName + "2", typeof(UnityEngine.TextAsset));
 		System.String ts = LabelFiles[val].text;
 		this.Language = val;
-		System.String[] array = null;
+		System.String[] labels = null;
 		// Splits on "\n" only, so with CRLF files every label keeps a trailing '\r'. The fixed row
 		// indices below must stay in step with the label file.
-		array = ts.Split(new System.Char[]{ "\n"[0] });
-		this.Hackingmethods_ = array[653];
-		this.Hackingtarget_ = array[654];
-		this.TutorialText = array[226];
+		labels = ts.Split(new System.Char[]{ "\n"[0] });
+		this.Hackingmethods_ = labels[653];
+		this.Hackingtarget_ = labels[654];
+		this.TutorialText = labels[226];
 	}
 	
 	public virtual void  Start()
