@@ -1319,15 +1319,15 @@ public       class DroneHandler : MonoBehaviour
         if (AddingToQueue)
             return;
         AddingToQueue = true;
-        var num = ShipC.Drones [type];
+        var dronesInStock = ShipC.Drones [type];
         // For combat launches (type 3) the stock is checked in the combat slot index, e.g. type 3
         // with CombatType 2 checks ShipC.Drones[2], not ShipC.Drones[3].
         if (type == 3)
-            num = ShipC.Drones [CombatType];
-        print (num);
+            dronesInStock = ShipC.Drones [CombatType];
+        print (dronesInStock);
         // Only the player's ship is refused an empty-stock request here; other ships may queue
         // anyway and the launch is skipped later when LaunchHandler finds no stock.
-        if (num < 1 && transform.tag == "Player") {
+        if (dronesInStock < 1 && transform.tag == "Player") {
             AddingToQueue = false;
             return;
         }
