@@ -54,13 +54,13 @@ public class Construction : MonoBehaviour
 
     public virtual bool CanConstruct(GameObject obj)
     {
-        var array = ((UnityScript.Lang.Array) ((FactoryInfo) obj.GetComponent(typeof(FactoryInfo))).AmountToCreate);
-        for (int i = 0; i < array.length; i++)
+        var amountsNeeded = ((UnityScript.Lang.Array) ((FactoryInfo) obj.GetComponent(typeof(FactoryInfo))).AmountToCreate);
+        for (int i = 0; i < amountsNeeded.length; i++)
         {
             // Only entries above zero count, so an item listing 0 for a mineral builds even with
             // none of it in cargo.
-            if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", array[i], 0))
-                && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", ShipC.TradeAmount[i], array[i])))
+            if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", amountsNeeded[i], 0))
+                && RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_LessThan", ShipC.TradeAmount[i], amountsNeeded[i])))
             {
                 return false;
             }
