@@ -105,11 +105,11 @@ public class CaptainForHire : MonoBehaviour
 			// The ID is registered before the stations regather, so they regather with this hire
 			// already recorded.
 			CaptainHireManager.GetInstance().AddToDataBase(CaptainID);
-			SpaceStationEncounter[] array = (SpaceStationEncounter[])UnityEngine.Object.FindObjectsOfType(typeof(SpaceStationEncounter));
+			SpaceStationEncounter[] stations = (SpaceStationEncounter[])UnityEngine.Object.FindObjectsOfType(typeof(SpaceStationEncounter));
 			int index = 0;
-			for (int length = array.Length; index < length; index++)
+			for (int length = stations.Length; index < length; index++)
 			{
-				array[index].GatherShipsForHire();
+				stations[index].GatherShipsForHire();
 			}
 			// The first wage is charged 3600 seconds after hiring and again every 3600 seconds
 			// after that, in scaled game time.
@@ -168,16 +168,16 @@ public class CaptainForHire : MonoBehaviour
 			while (enumerator.MoveNext())
 			{
 				object current = enumerator.Current;
-				GameObject gameObject = default(GameObject);
+				GameObject unit = default(GameObject);
 				if (!(current is GameObject))
 				{
-					gameObject = (GameObject)RuntimeServices.Coerce(current, typeof(GameObject));
+					unit = (GameObject)RuntimeServices.Coerce(current, typeof(GameObject));
 				}
 				else
 				{
-					gameObject = (GameObject)current;
+					unit = (GameObject)current;
 				}
-				GameObject ship = gameObject;
+				GameObject ship = unit;
 				if ((bool)ship && (bool)ship.transform.Find("Ship Captain") && ((bool)((CaptainForHire)ship.transform.Find("Ship Captain").GetComponent(typeof(CaptainForHire)))) && ((CaptainForHire)ship.transform.Find("Ship Captain").GetComponent(typeof(CaptainForHire))).CaptainID == CaptainID)
 				{
 					string name3 = transform.transform.parent.name;
@@ -363,9 +363,9 @@ public class CaptainForHire : MonoBehaviour
 		// The dismiss dialog is created once, kept as a child and reused on later calls.
 		if (!DismissDialog)
 		{
-			GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("CaptainsPrefs/DismissDialog"), transform.position, Quaternion.identity);
-			gameObject.name = "DissmissDialog";
-			DismissDialog = gameObject.transform;
+			GameObject dialog = (GameObject)UnityEngine.Object.Instantiate(Resources.Load("CaptainsPrefs/DismissDialog"), transform.position, Quaternion.identity);
+			dialog.name = "DissmissDialog";
+			DismissDialog = dialog.transform;
 			DismissDialog.transform.parent = transform;
 		}
 		((DialogTreeScript)DismissDialog.GetComponent(typeof(DialogTreeScript))).SetImage((Texture2D)((Captain)transform.GetComponent(typeof(Captain))).Image);
@@ -391,15 +391,15 @@ public class CaptainForHire : MonoBehaviour
 		float Dist = 99900000f;
 		GameObject Closest = null;
 		Vector3 point = ((SpaceShip)transform.GetComponentInParent(typeof(SpaceShip))).transform.position;
-		SpaceStationEncounter[] array = (SpaceStationEncounter[])UnityEngine.Object.FindObjectsOfType(typeof(SpaceStationEncounter));
+		SpaceStationEncounter[] stations = (SpaceStationEncounter[])UnityEngine.Object.FindObjectsOfType(typeof(SpaceStationEncounter));
 		int index = 0;
-		for (int length = array.Length; index < length; index++)
+		for (int length = stations.Length; index < length; index++)
 		{
 			// A strict less-than, so on equal distances the station found first is kept.
-			if (!(Vector3.Distance(array[index].gameObject.transform.position, point) >= Dist))
+			if (!(Vector3.Distance(stations[index].gameObject.transform.position, point) >= Dist))
 			{
-				Closest = array[index].gameObject;
-				Dist = Vector3.Distance(array[index].gameObject.transform.position, point);
+				Closest = stations[index].gameObject;
+				Dist = Vector3.Distance(stations[index].gameObject.transform.position, point);
 			}
 		}
 		MonoBehaviour.print(Dist);
