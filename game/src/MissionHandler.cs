@@ -394,10 +394,10 @@ public class MissionHandler : MonoBehaviour
     public virtual void MissionFailed(string MissionName)
     {
         // Tries "Gui" first, then "GUI"; if neither exists, the lookup throws.
-        Transform transform;
-        if ((bool)GameObject.Find("Gui")) transform = GameObject.Find("Gui").transform.Find("NotifierQ2"); else
-            transform = GameObject.Find("GUI").transform.Find("NotifierQ2");
-        ((NotifierQueuer)transform.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(RuntimeServices.op_Addition(MissionFailed_, "..."), MissionName);
+        Transform notifier;
+        if ((bool)GameObject.Find("Gui")) notifier = GameObject.Find("Gui").transform.Find("NotifierQ2"); else
+            notifier = GameObject.Find("GUI").transform.Find("NotifierQ2");
+        ((NotifierQueuer)notifier.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(RuntimeServices.op_Addition(MissionFailed_, "..."), MissionName);
         // Re-sorts the lists before the GUI is told, so the log already shows the new state.
         GetMissionList();
         if ((bool)GameObject.FindGameObjectWithTag("GUI")) GameObject.FindGameObjectWithTag("GUI").SendMessage("MissionNotify", SendMessageOptions.DontRequireReceiver);
@@ -405,11 +405,11 @@ public class MissionHandler : MonoBehaviour
 
     public virtual void MissionCompleted(string MissionName)
     {
-        Transform transform;
+        Transform notifier;
         // Tries "Gui" first, then "GUI"; if neither exists, the lookup throws.
-        if ((bool)GameObject.Find("Gui")) transform = GameObject.Find("Gui").transform.Find("NotifierQ2"); else
-            transform = GameObject.Find("GUI").transform.Find("NotifierQ2");
-        ((NotifierQueuer)transform.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(RuntimeServices.op_Addition(MissionCompleted_, ":"), MissionName);
+        if ((bool)GameObject.Find("Gui")) notifier = GameObject.Find("Gui").transform.Find("NotifierQ2"); else
+            notifier = GameObject.Find("GUI").transform.Find("NotifierQ2");
+        ((NotifierQueuer)notifier.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(RuntimeServices.op_Addition(MissionCompleted_, ":"), MissionName);
         GetMissionList();
         if ((bool)GameObject.FindGameObjectWithTag("GUI")) GameObject.FindGameObjectWithTag("GUI").SendMessage("MissionNotify", SendMessageOptions.DontRequireReceiver);
     }
@@ -418,10 +418,10 @@ public class MissionHandler : MonoBehaviour
     {
         // Lists are rebuilt first here, unlike the completed and failed handlers.
         GetMissionList();
-        Transform transform;
-        if ((bool)GameObject.Find("Gui")) transform = GameObject.Find("Gui").transform.Find("NotifierQ2"); else
-            transform = GameObject.Find("GUI").transform.Find("NotifierQ2");
-        ((NotifierQueuer)transform.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(RuntimeServices.op_Addition(MissionReceived_, ":"), MissionName);
+        Transform notifier;
+        if ((bool)GameObject.Find("Gui")) notifier = GameObject.Find("Gui").transform.Find("NotifierQ2"); else
+            notifier = GameObject.Find("GUI").transform.Find("NotifierQ2");
+        ((NotifierQueuer)notifier.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(RuntimeServices.op_Addition(MissionReceived_, ":"), MissionName);
     }
 
     public virtual void SetLanguage(int val)
