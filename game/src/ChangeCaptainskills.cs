@@ -30,19 +30,19 @@ public class ChangeCaptainskills : MonoBehaviour
 	/// </summary>
 	public virtual void ChangeAll()
 	{
-		Transform transform;
+		Transform child;
 		Captain capt;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.transform);
 		while (enumerator.MoveNext())
 		{
 			object current = enumerator.Current;
-			transform = ((Transform)RuntimeServices.Coerce(current, typeof(Transform)));
-			if (transform.Find("Ship Captain"))
+			child = ((Transform)RuntimeServices.Coerce(current, typeof(Transform)));
+			if (child.Find("Ship Captain"))
 			{
 				// Assumes a Captain component on the Ship Captain object; without it the cast
 				// yields null and the assignments throw.
-				capt = ((Captain)(transform.Find("Ship Captain").GetComponent(typeof(Captain))));
-				UnityRuntimeServices.Update(enumerator, transform);
+				capt = ((Captain)(child.Find("Ship Captain").GetComponent(typeof(Captain))));
+				UnityRuntimeServices.Update(enumerator, child);
 				capt.Leadership = SetAllSkillsToValue;
 				capt.Powermanagement = SetAllSkillsToValue;
 				capt.Sensors = SetAllSkillsToValue;
