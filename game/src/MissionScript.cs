@@ -531,10 +531,10 @@ public class MissionScript : MonoBehaviour
 	
 	public virtual void AddAwardItemToInventory(GameObject obj)
 	{
-		Transform transform = GameObject.Find("PlayerModules").transform;
-		GameObject NewObj = (GameObject)Instantiate(obj, transform.position, Quaternion.identity);
+		Transform playerModules = GameObject.Find("PlayerModules").transform;
+		GameObject NewObj = (GameObject)Instantiate(obj, playerModules.position, Quaternion.identity);
 		NewObj.name = obj.name;
-		NewObj.transform.parent = transform;
+		NewObj.transform.parent = playerModules;
 		NewObj.transform.localPosition = Vector3.zero;
 		if ((bool)NewObj.GetComponent(typeof(ModuleBase)))
 		{
