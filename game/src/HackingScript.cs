@@ -216,9 +216,9 @@ public class HackingScript : MonoBehaviour
 	{
 		if (!((bool) this.AI)) this.AI = (ShipAI) this.transform.GetComponentInChildren(typeof(ShipAI));
 		if (!((bool) this.AI)) return;
-		GameObject val = null;
-		try {val = (GameObject) arr[0]; } catch { val = (GameObject) RuntimeServices.Coerce(arr[0], typeof(GameObject)); }
-		this.Target = val;
+		GameObject targetObject = null;
+		try {targetObject = (GameObject) arr[0]; } catch { targetObject = (GameObject) RuntimeServices.Coerce(arr[0], typeof(GameObject)); }
+		this.Target = targetObject;
 		this.targetShipStats = (ShipStats) this.Target.GetComponent(typeof(ShipStats));
 		this.EnemyAI = (ShipAI) this.Target.GetComponentInChildren(typeof(ShipAI));
 		this.Capt = (Captain) this.transform.GetComponentInChildren(typeof(Captain));
