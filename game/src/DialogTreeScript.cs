@@ -314,11 +314,11 @@ public class DialogTreeScript : MonoBehaviour
 		// GetComponentsInChildren includes this transform and lists nodes depth first. The
 		// "###EOF"-separated blocks in the file must follow that same order, one block per node
 		// that holds a DialogTreeScript.
-		Component[] componentsInChildren = transform.GetComponentsInChildren(typeof(Transform));
-		int length = componentsInChildren.Length;
+		Component[] nodes = transform.GetComponentsInChildren(typeof(Transform));
+		int length = nodes.Length;
 		while (i < length)
 		{
-			if ((bool)componentsInChildren[i].GetComponent(typeof(DialogTreeScript)))
+			if ((bool)nodes[i].GetComponent(typeof(DialogTreeScript)))
 			{
 				// When blocks run out, the remaining nodes keep their inspector strings.
 				if (Data.IndexOf("###EOF") == -1)
@@ -365,7 +365,7 @@ public class DialogTreeScript : MonoBehaviour
 				catch (Exception)
 				{
 				}
-				((DialogTreeScript)componentsInChildren[i].GetComponent(typeof(DialogTreeScript))).BackToRoot = TempBackToRoot;
+				((DialogTreeScript)nodes[i].GetComponent(typeof(DialogTreeScript))).BackToRoot = TempBackToRoot;
 				ResponseData = ResponseData.Trim();
 				DialogData = DialogData.Trim();
 				// Both sections are split on "*". Each piece is "label:text", and only the text
@@ -375,7 +375,7 @@ public class DialogTreeScript : MonoBehaviour
 				string[] Strings2 = DialogData.Split("*"[0]);
 				StringIndex = 0;
 				int j = 0;
-				string[] DS = ((DialogTreeScript)componentsInChildren[i].GetComponent(typeof(DialogTreeScript))).DialogString;
+				string[] DS = ((DialogTreeScript)nodes[i].GetComponent(typeof(DialogTreeScript))).DialogString;
 				int length3 = DS.Length;
 				// The loop runs over the node's existing array length, so the file must hold at
 				// least that many pieces. Extra pieces are ignored.
@@ -390,7 +390,7 @@ public class DialogTreeScript : MonoBehaviour
 				}
 				StringIndex = 0;
 				int l = 0;
-				string[] RO = ((DialogTreeScript)componentsInChildren[i].GetComponent(typeof(DialogTreeScript))).ResponeOptions;
+				string[] RO = ((DialogTreeScript)nodes[i].GetComponent(typeof(DialogTreeScript))).ResponeOptions;
 				int length4 = RO.Length;
 				while (l < length4)
 				{
