@@ -139,33 +139,33 @@ public class BasePerkScript : MonoBehaviour
 	public virtual void SetLanguage(int val)
 	{
 		Language = val;
-		string text = null;
+		string perkText = null;
 		// Only languages 0, 1 and 2 have a file; any other value leaves text null and the
 		// Substring calls below throw.
 		if (Language == 0)
 		{
-			text = ((TextAsset)Resources.Load("TextFiles/Perks", typeof(TextAsset))).text;
+			perkText = ((TextAsset)Resources.Load("TextFiles/Perks", typeof(TextAsset))).text;
 		}
 		if (Language == 1)
 		{
-			text = ((TextAsset)Resources.Load("TextFiles/Perks1", typeof(TextAsset))).text;
+			perkText = ((TextAsset)Resources.Load("TextFiles/Perks1", typeof(TextAsset))).text;
 		}
 		if (Language == 2)
 		{
-			text = ((TextAsset)Resources.Load("TextFiles/Perks2", typeof(TextAsset))).text;
+			perkText = ((TextAsset)Resources.Load("TextFiles/Perks2", typeof(TextAsset))).text;
 		}
 		// Each perk's entry is found by the marker "##Perk-" plus this object's name plus "##", so
 		// renaming the object breaks the lookup.
-		string value = RuntimeServices.op_Addition(RuntimeServices.op_Addition("##Perk-", transform.name), "##");
+		string marker = RuntimeServices.op_Addition(RuntimeServices.op_Addition("##Perk-", transform.name), "##");
 		// The extra 1 skips the single character after the marker, so the name line must start
 		// right after it.
-		text = text.Substring(text.IndexOf(value) + value.Length + 1);
-		text = text.Substring(0, text.IndexOf("###END###"));
+		perkText = perkText.Substring(perkText.IndexOf(marker) + marker.Length + 1);
+		perkText = perkText.Substring(0, perkText.IndexOf("###END###"));
 		// Entries hold "label:value" parts split on '*': the first part is the name, the second
 		// the description, each taken after its first colon.
-		string[] array = text.Split("*"[0]);
-		PerkName = array[0].Substring(array[0].IndexOf(":") + 1);
-		Description = array[1].Substring(array[1].IndexOf(":") + 1);
+		string[] parts = perkText.Split("*"[0]);
+		PerkName = parts[0].Substring(parts[0].IndexOf(":") + 1);
+		Description = parts[1].Substring(parts[1].IndexOf(":") + 1);
 	}
 
 	/// <summary>
