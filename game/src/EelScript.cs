@@ -195,7 +195,7 @@ public class EelScript : MonoBehaviour
                 // This ten-slot array has the same layout as the one built in
                 // ApplyCollisionDamage, and ApplyDamage receivers read values by their position.
                 // Keep the order of the slots.
-                UnityScript.Lang.Array array = new UnityScript.Lang.Array(new object[10]
+                UnityScript.Lang.Array damageData = new UnityScript.Lang.Array(new object[10]
                 {
                     UnityEngine.Random.Range(KineticDamagePerTick.x, KineticDamagePerTick.y),
                     transform,
@@ -208,7 +208,7 @@ public class EelScript : MonoBehaviour
                     transform.forward,
                     "Collision"
                 });
-                ((ShipStats)AttackTarget.transform.GetComponent(typeof(ShipStats))).SendMessage("ApplyDamage", array, SendMessageOptions.DontRequireReceiver);
+                ((ShipStats)AttackTarget.transform.GetComponent(typeof(ShipStats))).SendMessage("ApplyDamage", damageData, SendMessageOptions.DontRequireReceiver);
             }
             yield return new WaitForSeconds(DamageTick);
         }
@@ -446,7 +446,7 @@ public class EelScript : MonoBehaviour
         CollisionDamage = UnityEngine.Random.Range(20, 50);
         ContactPoint contactPoint = coll.contacts[0];
         norm = contactPoint.normal;
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array(new object[10]
+        UnityScript.Lang.Array damageData = new UnityScript.Lang.Array(new object[10]
         {
             CollisionDamage,
             transform,
@@ -461,6 +461,6 @@ public class EelScript : MonoBehaviour
         });
         // The message is sent upwards, so the ShipStats on a parent of the struck collider
         // receives it.
-        coll.collider.SendMessageUpwards("ApplyDamage", array, SendMessageOptions.DontRequireReceiver);
+        coll.collider.SendMessageUpwards("ApplyDamage", damageData, SendMessageOptions.DontRequireReceiver);
     }
 }
