@@ -140,14 +140,14 @@ public class LevelNotifierScript : MonoBehaviour {
 				// null.
 				var Language = 0;
 				Language = PlayerPrefs.GetInt("Language",Language);
-				string text =  null;
+				string message =  null;
 				if (Language == 0)
-					text = "A Captain has gained a level!";
+					message = "A Captain has gained a level!";
 				if (Language == 1)
-					text = "Ein Captain ist im Level aufgestiegen!";
+					message = "Ein Captain ist im Level aufgestiegen!";
 				if (Language == 2)
-					text = "Капитан повышает уровень!";
-				((NotifierQueuer)(MissionTextC.transform).GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(text, string.Empty);
+					message = "Капитан повышает уровень!";
+				((NotifierQueuer)(MissionTextC.transform).GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(message, string.Empty);
 				// The indicator turns on half a second after the message is queued.
 				yield return new WaitForSeconds(0.5f);
 				((GUITest)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(GUITest))).ShowLevelUp(true);
