@@ -50,7 +50,7 @@ public class NeededsacrificeRewardText : MonoBehaviour
     {
         // Rewards are removed only once the mission is completed.
 
-        // Language 0 is English, 1 German and 2 Russian. Any other value leaves str1 null, so only
+        // Language 0 is English, 1 German and 2 Russian. Any other value leaves localizedText null, so only
         // the original text and any status line are shown.
         Language = PlayerPrefs.GetInt("Language");
         MonoBehaviour.print("Doing Stuff");
@@ -61,56 +61,56 @@ public class NeededsacrificeRewardText : MonoBehaviour
             MissionS.ObjectAward[1] = null;
         if (MissionS.MissionCompleted && RewardNumb < 1)
             MissionS.ObjectAward[0] = null;
-        string str1 = null;
-        string str2 = null;
-        string str3 = "\n\nHorizon passengers on board : " + NumberOnBoardHorizon
+        string localizedText = null;
+        string dropOffText = null;
+        string english = "\n\nHorizon passengers on board : " + NumberOnBoardHorizon
             + " \nHorizon passengers rescued : " + NumberRescued;
-        string str4 = "\n\nHorizon-Passagier an Bord : " + NumberOnBoardHorizon
+        string german = "\n\nHorizon-Passagier an Bord : " + NumberOnBoardHorizon
             + " \nHorizon-Passagiere gerettet : " + NumberRescued;
-        string str5 = "Пассажиров «Горизонта» на борту: " + NumberOnBoardHorizon
+        string russian = "Пассажиров «Горизонта» на борту: " + NumberOnBoardHorizon
             + "Спасено пассажиров «Горизонта» :" + NumberRescued;
         if (Language == 0)
-            str1 = str3;
+            localizedText = english;
         if (Language == 1)
-            str1 = str4;
+            localizedText = german;
         if (Language == 2)
-            str1 = str5;
+            localizedText = russian;
 
         // A MissionStatus of 1 or more adds the drop-off line. The same English text is used for
         // all three languages.
         if (MissionStatus >= 1)
         {
-            str3 = "\n\nDrop off the passengers at the Sleepy Rabbit";
-            str4 = "\n\nDrop off the passengers at the Sleepy Rabbit";
-            str5 = "\n\nDrop off the passengers at the Sleepy Rabbit";
+            english = "\n\nDrop off the passengers at the Sleepy Rabbit";
+            german = "\n\nDrop off the passengers at the Sleepy Rabbit";
+            russian = "\n\nDrop off the passengers at the Sleepy Rabbit";
             if (Language == 0)
-                str2 = str3;
+                dropOffText = english;
             if (Language == 1)
-                str2 = str4;
+                dropOffText = german;
             if (Language == 2)
-                str2 = str5;
+                dropOffText = russian;
         }
 
         // Rebuilt from MissionTextOrg each time, so repeated calls do not stack text.
-        MissionS.MissionText = MissionS.MissionTextOrg + str1 + str2;
+        MissionS.MissionText = MissionS.MissionTextOrg + localizedText + dropOffText;
         if (MissionStatus != 2)
             return;
 
         // The total of 25 passengers is fixed in the result text.
-        string str6 = "You've managed to save " + NumberRescued + " of the 25 passengers aboard the Horizon.";
-        string str7 = "Sie konnten " + NumberRescued + " der 25 Passagiere an Bord der Horizon retten.";
-        string str8 = "Вам удалось спасти " + NumberRescued + " из 25 пассажиров «Горизонта».";
+        string englishResult = "You've managed to save " + NumberRescued + " of the 25 passengers aboard the Horizon.";
+        string germanResult = "Sie konnten " + NumberRescued + " der 25 Passagiere an Bord der Horizon retten.";
+        string russianResult = "Вам удалось спасти " + NumberRescued + " из 25 пассажиров «Горизонта».";
         if (Language == 0)
-            str1 = str6;
+            localizedText = englishResult;
         if (Language == 1)
-            str1 = str7;
+            localizedText = germanResult;
         if (Language == 2)
-            str1 = str8;
+            localizedText = russianResult;
         if (!MissionS.MissionCompleted)
             return;
 
-        MissionS.MissionCompletedText = str1;
-        MissionS.MissionResultText = str1;
+        MissionS.MissionCompletedText = localizedText;
+        MissionS.MissionResultText = localizedText;
     }
 
     public virtual void Main()
