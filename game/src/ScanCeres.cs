@@ -204,23 +204,23 @@ public virtual void SetLanguage(int val)
   // value throws here.
   TextData = TAsset[val].text;
   Language = val;
-  string[] lines1 = new string[]{};
+  string[] labels = new string[]{};
   // Lines split on '\n' only, so a file saved with CRLF endings leaves a trailing '\r' on every
   // label.
-  lines1 = TextData.Split(new[] {"\n"[0]});
+  labels = TextData.Split(new[] {"\n"[0]});
   // Fixed line positions: the label file must keep these entries at lines 591 to 601 and 79
   // (0-based), in every language.
-  Scan_ = lines1[591];
-  Proceed_ = lines1[595];
-  MinimumDistanaceforscanning_ = lines1[592];
-  YourDistance_ = lines1[593];
-  CeresQ_ = lines1[596];
-  WaitWhat_ = lines1[597];
-  DiiConsentesWhat_ = lines1[598];
-  Dstrength_ = lines1[599];
-  UhhOkay_ = lines1[600];
-  Right_ = lines1[601];
-  Close_ = lines1[79];
+  Scan_ = labels[591];
+  Proceed_ = labels[595];
+  MinimumDistanaceforscanning_ = labels[592];
+  YourDistance_ = labels[593];
+  CeresQ_ = labels[596];
+  WaitWhat_ = labels[597];
+  DiiConsentesWhat_ = labels[598];
+  Dstrength_ = labels[599];
+  UhhOkay_ = labels[600];
+  Right_ = labels[601];
+  Close_ = labels[79];
   //Languages
   Datasource = "TextFiles/CeresIntro";
   TAsset[0] = (TextAsset)Resources.Load(Datasource, typeof(TextAsset));
