@@ -58,12 +58,12 @@ public class HackHandler : MonoBehaviour
 			IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(ShStats.ModulesList);
 			while (enumerator.MoveNext()) {
 				object mod = enumerator.Current;
-				Transform mod2 = null;
-				try {mod2 = (Transform) mod; } catch { mod2 = (Transform) RuntimeServices.Coerce(mod, typeof(Transform)); }
+				Transform module = null;
+				try {module = (Transform) mod; } catch { module = (Transform) RuntimeServices.Coerce(mod, typeof(Transform)); }
 				// Every module gets the HackTarget message, not only hacking ones; modules without
 				// a receiver method make SendMessage log an error.
-				mod2.SendMessage("HackTarget", arr);
-				UnityRuntimeServices.Update(enumerator, mod2);
+				module.SendMessage("HackTarget", arr);
+				UnityRuntimeServices.Update(enumerator, module);
 			}
 		}
 	}
