@@ -531,12 +531,12 @@ public       class DroneHandler : MonoBehaviour
     /// </summary>
     public virtual int CheckForEmptySpace (GameObject go)
     {
-        var pos1 = go.transform.position;
+        var origin = go.transform.position;
         var delta = go.transform.forward * 25;
-        var gg2 = Physics.CheckSphere (pos1 + delta, 5);
-        if (!gg2)
+        var aheadOccupied = Physics.CheckSphere (origin + delta, 5);
+        if (!aheadOccupied)
             return 1;
-        return Physics.CheckSphere (pos1 - delta, 5) ? 0 : -1;
+        return Physics.CheckSphere (origin - delta, 5) ? 0 : -1;
     }
 
     /// <summary>
