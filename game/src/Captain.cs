@@ -625,10 +625,10 @@ public class Captain : MonoBehaviour
 			var l = array.Length;
 			while (j < l)
 			{
-				GameObject gm2 = (GameObject) UnityEngine.Object.Instantiate((GameObject)array[j], this.transform.position, Quaternion.identity);
-				gm2.name = ((GameObject)array[j]).name;
-				gm2.transform.parent = PerkHolder.transform;
-				gm2.transform.localPosition = Vector3.zero;
+				GameObject perk = (GameObject) UnityEngine.Object.Instantiate((GameObject)array[j], this.transform.position, Quaternion.identity);
+				perk.name = ((GameObject)array[j]).name;
+				perk.transform.parent = PerkHolder.transform;
+				perk.transform.localPosition = Vector3.zero;
 				j++;
 			}
 
