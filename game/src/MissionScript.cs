@@ -650,15 +650,15 @@ public class MissionScript : MonoBehaviour
 		if (!(transform.tag == "Player"))
 		{
 			int unitcounter = 0;
-			GameObject myEnumeratorItem;
+			GameObject unit;
 			System.Collections.IEnumerator myEnumerator = UnityRuntimeServices.GetEnumerator(((UnitManager)UnitManager.GetInstance().GetComponent(typeof(UnitManager))).PlayerUnitsList);
 			while (myEnumerator.MoveNext())
 			{
-				myEnumeratorItem = (GameObject)RuntimeServices.Coerce(myEnumerator.Current, typeof(GameObject));
+				unit = (GameObject)RuntimeServices.Coerce(myEnumerator.Current, typeof(GameObject));
 				// Only ships whose ShipType converts to a value above 3 count toward the split and
 				// receive XP. The same test is repeated in the second loop so the divisor matches
 				// the receivers.
-				if ((bool)myEnumeratorItem && UnityBuiltins.parseInt((int)((ShipStats)myEnumeratorItem.GetComponent(typeof(ShipStats))).ShipType) > 3)
+				if ((bool)unit && UnityBuiltins.parseInt((int)((ShipStats)unit.GetComponent(typeof(ShipStats))).ShipType) > 3)
 				{
 					unitcounter++;
 				}
@@ -667,15 +667,15 @@ public class MissionScript : MonoBehaviour
 			// 200 XP over 3 ships gives 66 each. With no ship counted the float division is by
 			// zero, and the cast of that result to int does not give a usable share.
 			int awardsplit = (int)(ExperienceAward * 1f / unitcounter * 1f);
-			GameObject myEnumeratorItem2;
+			GameObject recipient;
 			System.Collections.IEnumerator myEnumerator2 = UnityRuntimeServices.GetEnumerator(((UnitManager)UnitManager.GetInstance().GetComponent(typeof(UnitManager))).PlayerUnitsList);
 			while (myEnumerator2.MoveNext())
 			{
-				myEnumeratorItem2 = (GameObject)RuntimeServices.Coerce(myEnumerator2.Current, typeof(GameObject));
-				if ((bool)myEnumeratorItem2 && UnityBuiltins.parseInt((int)((ShipStats)myEnumeratorItem2.GetComponent(typeof(ShipStats))).ShipType) > 3)
+				recipient = (GameObject)RuntimeServices.Coerce(myEnumerator2.Current, typeof(GameObject));
+				if ((bool)recipient && UnityBuiltins.parseInt((int)((ShipStats)recipient.GetComponent(typeof(ShipStats))).ShipType) > 3)
 				{
-					myEnumeratorItem2.BroadcastMessage("AddXP", awardsplit, SendMessageOptions.DontRequireReceiver);
-					UnityRuntimeServices.Update(myEnumerator2, myEnumeratorItem2);
+					recipient.BroadcastMessage("AddXP", awardsplit, SendMessageOptions.DontRequireReceiver);
+					UnityRuntimeServices.Update(myEnumerator2, recipient);
 				}
 			}
 		}
