@@ -168,12 +168,12 @@ public class DialogTrigger : MonoBehaviour {
 			int endpos=txtall.IndexOf("Title :")-startpos-1;
 			message=txtall.Substring(startpos,endpos);
 			message=message.Replace("*",string.Empty);
-			string txt2=txtall.Substring(txtall.IndexOf("Title :"));
-			startpos=txt2.IndexOf("Title :")+"Title :".Length;
+			string titlePart=txtall.Substring(txtall.IndexOf("Title :"));
+			startpos=titlePart.IndexOf("Title :")+"Title :".Length;
 			// The title ends at the first "*" after "Title :", so the entry needs a "*" after the
 			// title or the length goes negative.
-			endpos=txt2.IndexOf("*")-startpos;
-			title=txt2.Substring(startpos,endpos);
+			endpos=titlePart.IndexOf("*")-startpos;
+			title=titlePart.Substring(startpos,endpos);
 			MessageTitle=title;
 			MessageText=message;
 		}
