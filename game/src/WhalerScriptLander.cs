@@ -120,7 +120,7 @@ public class WhalerScriptLander : MonoBehaviour
 		{
 			return false;
 		}
-		float result = Vector3.Distance(transform.position, SpaceS.TargetGameObject.transform.position);
-		return result < dockRange;
+		float distance = Vector3.Distance(transform.position, SpaceS.TargetGameObject.transform.position);
+		return distance < dockRange;
 	}
 }
