@@ -114,11 +114,11 @@ public class DialogTreeScript : MonoBehaviour
 			Debug.LogWarning(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Dialog setting Error! ", transform.name), " setting all to true"));
 			DialogStringAvailable = new bool[DialogString.Length];
 			int i = 0;
-			bool[] array = DialogStringAvailable;
-			int length = array.Length;
+			bool[] dialogAvailable = DialogStringAvailable;
+			int length = dialogAvailable.Length;
 			while (i < length)
 			{
-				array[i] = true;
+				dialogAvailable[i] = true;
 				i++;
 			}
 		}
@@ -127,11 +127,11 @@ public class DialogTreeScript : MonoBehaviour
 			Debug.LogWarning(RuntimeServices.op_Addition(RuntimeServices.op_Addition("ResponeOptions setting Error! ", transform.name), " setting all to true"));
 			ResponeOptionsAvailable = new bool[ResponeOptions.Length];
 			int j = 0;
-			bool[] array2 = ResponeOptionsAvailable;
-			int length2 = array2.Length;
+			bool[] responseAvailable = ResponeOptionsAvailable;
+			int length2 = responseAvailable.Length;
 			while (j < length2)
 			{
-				array2[j] = true;
+				responseAvailable[j] = true;
 				j++;
 			}
 		}
@@ -505,177 +505,177 @@ public class DialogTreeScript : MonoBehaviour
 	{
 		print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Resizing ", DialogNumber), " "), ResponseNumber));
 		int i = 0;
-		UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+		UnityScript.Lang.Array oldEntries = new UnityScript.Lang.Array();
 		try
 		{
-			array = new UnityScript.Lang.Array(ResponeOptions);
+			oldEntries = new UnityScript.Lang.Array(ResponeOptions);
 			ResponeOptions = new string[ResponseNumber];
 			for (i = 0; i < ResponseNumber; i++)
 			{
-				if (i < array.length)
+				if (i < oldEntries.length)
 				{
-					ResponeOptions[i] = (string)RuntimeServices.Coerce(array[i], typeof(string));
+					ResponeOptions[i] = (string)RuntimeServices.Coerce(oldEntries[i], typeof(string));
 				}
 			}
 			// index is recreated with one entry per response option.
 			index = new int[ResponeOptions.Length];
-			array = new UnityScript.Lang.Array(DialogString);
+			oldEntries = new UnityScript.Lang.Array(DialogString);
 			DialogString = new string[DialogNumber];
 			for (i = 0; i < DialogNumber; i++)
 			{
-				if (i < array.length)
+				if (i < oldEntries.length)
 				{
-					DialogString[i] = (string)RuntimeServices.Coerce(array[i], typeof(string));
+					DialogString[i] = (string)RuntimeServices.Coerce(oldEntries[i], typeof(string));
 				}
 			}
 			// DialogStringAvailable is carried over only when AmountMoneyCheck is non-empty.
 			// Otherwise every dialog becomes unavailable (false).
-			array = ((AmountMoneyCheck.Length <= 0) ? new UnityScript.Lang.Array() : new UnityScript.Lang.Array(DialogStringAvailable));
+			oldEntries = ((AmountMoneyCheck.Length <= 0) ? new UnityScript.Lang.Array() : new UnityScript.Lang.Array(DialogStringAvailable));
 			DialogStringAvailable = new bool[DialogString.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					DialogStringAvailable[i] = RuntimeServices.UnboxBoolean(array[i]);
+					DialogStringAvailable[i] = RuntimeServices.UnboxBoolean(oldEntries[i]);
 				}
 			}
-			array = new UnityScript.Lang.Array(ResponeOptionsAvailable);
+			oldEntries = new UnityScript.Lang.Array(ResponeOptionsAvailable);
 			ResponeOptionsAvailable = new bool[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					ResponeOptionsAvailable[i] = RuntimeServices.UnboxBoolean(array[i]);
+					ResponeOptionsAvailable[i] = RuntimeServices.UnboxBoolean(oldEntries[i]);
 				}
 			}
-			array = new UnityScript.Lang.Array(responseLink);
+			oldEntries = new UnityScript.Lang.Array(responseLink);
 			responseLink = new Transform[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					responseLink[i] = (Transform)RuntimeServices.Coerce(array[i], typeof(Transform));
+					responseLink[i] = (Transform)RuntimeServices.Coerce(oldEntries[i], typeof(Transform));
 				}
 			}
-			array = new UnityScript.Lang.Array(ResponseTriggerLink);
+			oldEntries = new UnityScript.Lang.Array(ResponseTriggerLink);
 			ResponseTriggerLink = new Transform[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					ResponseTriggerLink[i] = (Transform)RuntimeServices.Coerce(array[i], typeof(Transform));
+					ResponseTriggerLink[i] = (Transform)RuntimeServices.Coerce(oldEntries[i], typeof(Transform));
 				}
 			}
-			array = new UnityScript.Lang.Array(ResponseTriggerNumber);
+			oldEntries = new UnityScript.Lang.Array(ResponseTriggerNumber);
 			ResponseTriggerNumber = new int[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					ResponseTriggerNumber[i] = RuntimeServices.UnboxInt32(array[i]);
+					ResponseTriggerNumber[i] = RuntimeServices.UnboxInt32(oldEntries[i]);
 				}
 			}
-			array = new UnityScript.Lang.Array(SkillBasedResponse);
+			oldEntries = new UnityScript.Lang.Array(SkillBasedResponse);
 			SkillBasedResponse = new string[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					SkillBasedResponse[i] = (string)RuntimeServices.Coerce(array[i], typeof(string));
+					SkillBasedResponse[i] = (string)RuntimeServices.Coerce(oldEntries[i], typeof(string));
 				}
 			}
-			array = new UnityScript.Lang.Array(SkillBasedPercentage);
+			oldEntries = new UnityScript.Lang.Array(SkillBasedPercentage);
 			SkillBasedPercentage = new int[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					SkillBasedPercentage[i] = RuntimeServices.UnboxInt32(array[i]);
+					SkillBasedPercentage[i] = RuntimeServices.UnboxInt32(oldEntries[i]);
 				}
 			}
-			array = new UnityScript.Lang.Array(SkillSuccessLink);
+			oldEntries = new UnityScript.Lang.Array(SkillSuccessLink);
 			SkillSuccessLink = new Transform[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					SkillSuccessLink[i] = (Transform)RuntimeServices.Coerce(array[i], typeof(Transform));
+					SkillSuccessLink[i] = (Transform)RuntimeServices.Coerce(oldEntries[i], typeof(Transform));
 				}
 			}
-			array = new UnityScript.Lang.Array(SkillFailureLink);
+			oldEntries = new UnityScript.Lang.Array(SkillFailureLink);
 			SkillFailureLink = new Transform[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					SkillFailureLink[i] = (Transform)RuntimeServices.Coerce(array[i], typeof(Transform));
+					SkillFailureLink[i] = (Transform)RuntimeServices.Coerce(oldEntries[i], typeof(Transform));
 				}
 			}
-			array = new UnityScript.Lang.Array(SkillSuccessTriggerLink);
+			oldEntries = new UnityScript.Lang.Array(SkillSuccessTriggerLink);
 			SkillSuccessTriggerLink = new Transform[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					SkillSuccessTriggerLink[i] = (Transform)RuntimeServices.Coerce(array[i], typeof(Transform));
+					SkillSuccessTriggerLink[i] = (Transform)RuntimeServices.Coerce(oldEntries[i], typeof(Transform));
 				}
 			}
-			array = new UnityScript.Lang.Array(SkillFailureTriggerLink);
+			oldEntries = new UnityScript.Lang.Array(SkillFailureTriggerLink);
 			SkillFailureTriggerLink = new Transform[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					SkillFailureTriggerLink[i] = (Transform)RuntimeServices.Coerce(array[i], typeof(Transform));
+					SkillFailureTriggerLink[i] = (Transform)RuntimeServices.Coerce(oldEntries[i], typeof(Transform));
 				}
 			}
-			array = new UnityScript.Lang.Array(SkillTriggerNumber);
+			oldEntries = new UnityScript.Lang.Array(SkillTriggerNumber);
 			SkillTriggerNumber = new int[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					SkillTriggerNumber[i] = RuntimeServices.UnboxInt32(array[i]);
+					SkillTriggerNumber[i] = RuntimeServices.UnboxInt32(oldEntries[i]);
 				}
 			}
 			// These three arrays start with one element. An empty array resets them to zeros
 			// rather than being copied.
-			array = ((SkillTriggerFailureNumber.Length <= 0) ? new UnityScript.Lang.Array() : new UnityScript.Lang.Array(SkillTriggerFailureNumber));
+			oldEntries = ((SkillTriggerFailureNumber.Length <= 0) ? new UnityScript.Lang.Array() : new UnityScript.Lang.Array(SkillTriggerFailureNumber));
 			SkillTriggerFailureNumber = new int[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					SkillTriggerFailureNumber[i] = RuntimeServices.UnboxInt32(array[i]);
+					SkillTriggerFailureNumber[i] = RuntimeServices.UnboxInt32(oldEntries[i]);
 				}
 			}
-			array = ((AmountMoneyCheck.Length <= 0) ? new UnityScript.Lang.Array() : new UnityScript.Lang.Array(AmountMoneyCheck));
+			oldEntries = ((AmountMoneyCheck.Length <= 0) ? new UnityScript.Lang.Array() : new UnityScript.Lang.Array(AmountMoneyCheck));
 			AmountMoneyCheck = new int[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					AmountMoneyCheck[i] = RuntimeServices.UnboxInt32(array[i]);
+					AmountMoneyCheck[i] = RuntimeServices.UnboxInt32(oldEntries[i]);
 				}
 			}
 			// HasMoney and HasNotMoney may be null, for example when never assigned, and then
 			// start fresh.
-			array = ((HasMoney == null) ? new UnityScript.Lang.Array() : ((HasMoney.Length <= 0) ? new UnityScript.Lang.Array() : new UnityScript.Lang.Array(HasMoney)));
+			oldEntries = ((HasMoney == null) ? new UnityScript.Lang.Array() : ((HasMoney.Length <= 0) ? new UnityScript.Lang.Array() : new UnityScript.Lang.Array(HasMoney)));
 			HasMoney = new Transform[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					HasMoney[i] = (Transform)RuntimeServices.Coerce(array[i], typeof(Transform));
+					HasMoney[i] = (Transform)RuntimeServices.Coerce(oldEntries[i], typeof(Transform));
 				}
 			}
-			array = ((HasNotMoney == null) ? new UnityScript.Lang.Array() : ((HasNotMoney.Length <= 0) ? new UnityScript.Lang.Array() : new UnityScript.Lang.Array(HasNotMoney)));
+			oldEntries = ((HasNotMoney == null) ? new UnityScript.Lang.Array() : ((HasNotMoney.Length <= 0) ? new UnityScript.Lang.Array() : new UnityScript.Lang.Array(HasNotMoney)));
 			HasNotMoney = new Transform[ResponeOptions.Length];
-			for (i = 0; i < array.length; i++)
+			for (i = 0; i < oldEntries.length; i++)
 			{
-				if (i <= array.length)
+				if (i <= oldEntries.length)
 				{
-					HasNotMoney[i] = (Transform)RuntimeServices.Coerce(array[i], typeof(Transform));
+					HasNotMoney[i] = (Transform)RuntimeServices.Coerce(oldEntries[i], typeof(Transform));
 				}
 			}
 		}
