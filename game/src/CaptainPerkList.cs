@@ -313,23 +313,23 @@ public class CaptainPerkList : MonoBehaviour
 	{
 		Language = val;
 		LanguageFiles = new TextAsset[3];
-		string text = "TextFiles/Buttons & Labels";
-		LanguageFiles[0] = (TextAsset)Resources.Load(text, typeof(TextAsset));
-		LanguageFiles[1] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(text, "1"), typeof(TextAsset));
-		LanguageFiles[2] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(text, "2"), typeof(TextAsset));
-		string text2 = LanguageFiles[val].text;
+		string path = "TextFiles/Buttons & Labels";
+		LanguageFiles[0] = (TextAsset)Resources.Load(path, typeof(TextAsset));
+		LanguageFiles[1] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(path, "1"), typeof(TextAsset));
+		LanguageFiles[2] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(path, "2"), typeof(TextAsset));
+		string contents = LanguageFiles[val].text;
 		Language = val;
-		string[] array = null;
+		string[] lines = null;
 		// Splits on newline only, so files with CRLF endings keep a trailing carriage return on
 		// each label.
-		array = text2.Split(new char[]{"\n"[0]});
+		lines = contents.Split(new char[]{"\n"[0]});
 		// Labels are found by fixed line position, so every language file must keep the same line
 		// order and reach at least line 482.
-		PerkpointsAvailable_ = array[362];
-		Requiredlevel_ = array[411];
-		Level_ = array[271];
-		Levelup_ = array[272];
-		TakePerk_ = array[481];
+		PerkpointsAvailable_ = lines[362];
+		Requiredlevel_ = lines[411];
+		Level_ = lines[271];
+		Levelup_ = lines[272];
+		TakePerk_ = lines[481];
 	}
 
 	public virtual void Main()
