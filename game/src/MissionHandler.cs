@@ -430,35 +430,35 @@ public class MissionHandler : MonoBehaviour
         // Loads all three language files each call, though only the chosen one is read.
         LanguageFiles = new TextAsset[3];
 
-        string text = "TextFiles/Buttons & Labels";
-        LanguageFiles[0] = (TextAsset)Resources.Load(text, typeof(TextAsset));
-        LanguageFiles[1] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(text, "1"), typeof(TextAsset));
-        LanguageFiles[2] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(text, "2"), typeof(TextAsset));
+        string path = "TextFiles/Buttons & Labels";
+        LanguageFiles[0] = (TextAsset)Resources.Load(path, typeof(TextAsset));
+        LanguageFiles[1] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(path, "1"), typeof(TextAsset));
+        LanguageFiles[2] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(path, "2"), typeof(TextAsset));
 
         // val must be 0, 1 or 2; any other value is out of the array's range, and a missing
         // resource makes .text throw.
-        string text2 = LanguageFiles[val].text;
+        string contents = LanguageFiles[val].text;
 
         Language = val;
-        string[] array = null;
+        string[] lines = null;
         // Captions come from fixed line numbers of the same shared file GameEnd reads, which
         // therefore needs at least 715 lines. Reordering that file shifts every caption.
-        array = text2.Split(new char[] { "\n"[0] });
-        Close_ = array[79];
-        CompletedMissions_ = array[84];
-        Completed_ = array[83];
-        CurrentMissions_ = array[116];
-        Failed_ = array[189];
-        Location_ = array[275];
-        MissionCompleted_ = array[298];
-        MissionFailed_ = array[299];
-        Missioniconsdisabled_ = array[300];
-        Missioniconsenabled_ = array[301];
-        MissionReceived_ = array[305];
-        Missions_ = array[306];
-        MainMissions_ = array[586];
-        SecondaryMissions_ = array[587];
-        Difficultylevel_ = array[714];
+        lines = contents.Split(new char[] { "\n"[0] });
+        Close_ = lines[79];
+        CompletedMissions_ = lines[84];
+        Completed_ = lines[83];
+        CurrentMissions_ = lines[116];
+        Failed_ = lines[189];
+        Location_ = lines[275];
+        MissionCompleted_ = lines[298];
+        MissionFailed_ = lines[299];
+        Missioniconsdisabled_ = lines[300];
+        Missioniconsenabled_ = lines[301];
+        MissionReceived_ = lines[305];
+        Missions_ = lines[306];
+        MainMissions_ = lines[586];
+        SecondaryMissions_ = lines[587];
+        Difficultylevel_ = lines[714];
     }
 
     public virtual void Main()
