@@ -531,12 +531,12 @@ public       class DroneHandler : MonoBehaviour
     /// </summary>
     public virtual int CheckForEmptySpace (GameObject go)
     {
-        var pos1 = go.transform.position;
+        var origin = go.transform.position;
         var delta = go.transform.forward * 25;
-        var gg2 = Physics.CheckSphere (pos1 + delta, 5);
-        if (!gg2)
+        var aheadOccupied = Physics.CheckSphere (origin + delta, 5);
+        if (!aheadOccupied)
             return 1;
-        return Physics.CheckSphere (pos1 - delta, 5) ? 0 : -1;
+        return Physics.CheckSphere (origin - delta, 5) ? 0 : -1;
     }
 
     /// <summary>
@@ -1319,15 +1319,15 @@ public       class DroneHandler : MonoBehaviour
         if (AddingToQueue)
             return;
         AddingToQueue = true;
-        var num = ShipC.Drones [type];
+        var dronesInStock = ShipC.Drones [type];
         // For combat launches (type 3) the stock is checked in the combat slot index, e.g. type 3
         // with CombatType 2 checks ShipC.Drones[2], not ShipC.Drones[3].
         if (type == 3)
-            num = ShipC.Drones [CombatType];
-        print (num);
+            dronesInStock = ShipC.Drones [CombatType];
+        print (dronesInStock);
         // Only the player's ship is refused an empty-stock request here; other ships may queue
         // anyway and the launch is skipped later when LaunchHandler finds no stock.
-        if (num < 1 && transform.tag == "Player") {
+        if (dronesInStock < 1 && transform.tag == "Player") {
             AddingToQueue = false;
             return;
         }

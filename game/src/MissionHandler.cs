@@ -129,28 +129,28 @@ public class MissionHandler : MonoBehaviour
             }
             Missiontoggles = grown;
         }
-        int num = 0;
+        int missionIndex = 0;
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(MissionList);
         while (enumerator.MoveNext())
         {
             object item = enumerator.Current;
             if (!(item is Transform)) item = RuntimeServices.Coerce(item, typeof(Transform));
-            Transform transform = (Transform)item;
-            MissionScript missionScript = (MissionScript)transform.GetComponent(typeof(MissionScript));
-            UnityRuntimeServices.Update(enumerator, transform);
+            Transform mission = (Transform)item;
+            MissionScript missionScript = (MissionScript)mission.GetComponent(typeof(MissionScript));
+            UnityRuntimeServices.Update(enumerator, mission);
             if (missionScript.MissionAcceptedByPlayer)
             {
                 if (missionScript.MissionActive)
                 {
-                    Missiontoggles[num, 1] = true;
+                    Missiontoggles[missionIndex, 1] = true;
                 }
                 else
                 {
-                    Missiontoggles[num, 1] = false;
+                    Missiontoggles[missionIndex, 1] = false;
                 }
             }
             // Counts every entry, accepted or not, so a row always matches the list index.
-            num++;
+            missionIndex++;
         }
     }
 
@@ -213,16 +213,16 @@ public class MissionHandler : MonoBehaviour
         GUILayout.BeginHorizontal();
         GUILayout.BeginVertical();
         scrollViewVector = GUILayout.BeginScrollView(scrollViewVector, GUILayout.Width(ScrollViewSize));
-        int num = 0;
+        int missionIndex = 0;
         GUILayout.Label(MainMissions_);
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(MainMissionList);
         while (enumerator.MoveNext())
         {
             object item = enumerator.Current;
             if (!(item is Transform)) item = RuntimeServices.Coerce(item, typeof(Transform));
-            Transform transform = (Transform)item;
-            MissionScript missionScript = (MissionScript)transform.GetComponent(typeof(MissionScript));
-            UnityRuntimeServices.Update(enumerator, transform);
+            Transform mission = (Transform)item;
+            MissionScript missionScript = (MissionScript)mission.GetComponent(typeof(MissionScript));
+            UnityRuntimeServices.Update(enumerator, mission);
             if (missionScript.MissionAcceptedByPlayer)
             {
                 if (SelectedMission == missionScript)
@@ -235,19 +235,19 @@ public class MissionHandler : MonoBehaviour
                 else if (GUILayout.Button(missionScript.MissionName))
                     SelectedMission = missionScript;
             }
-            num++;
+            missionIndex++;
         }
         GUILayout.Space(20);
-        num = 0;
+        missionIndex = 0;
         GUILayout.Label(SecondaryMissions_);
         IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(MissionList);
         while (enumerator2.MoveNext())
         {
             object item = enumerator2.Current;
             if (!(item is Transform)) item = RuntimeServices.Coerce(item, typeof(Transform));
-            Transform transform2 = (Transform)item;
-            MissionScript missionScript = (MissionScript)transform2.GetComponent(typeof(MissionScript));
-            UnityRuntimeServices.Update(enumerator2, transform2);
+            Transform mission = (Transform)item;
+            MissionScript missionScript = (MissionScript)mission.GetComponent(typeof(MissionScript));
+            UnityRuntimeServices.Update(enumerator2, mission);
             if (missionScript.MissionAcceptedByPlayer)
             {
                 if (SelectedMission == missionScript)
@@ -258,19 +258,19 @@ public class MissionHandler : MonoBehaviour
                 else if (GUILayout.Button(missionScript.MissionName))
                     SelectedMission = missionScript;
             }
-            num++;
+            missionIndex++;
         }
         GUILayout.Space(20);
         GUILayout.Label(CompletedMissions_);
-        num = 0;
+        missionIndex = 0;
         IEnumerator enumerator3 = UnityRuntimeServices.GetEnumerator(CompletedMissionList);
         while (enumerator3.MoveNext())
         {
             object item = enumerator3.Current;
             if (!(item is Transform)) item = RuntimeServices.Coerce(item, typeof(Transform));
-            Transform transform3 = (Transform)item;
-            MissionScript missionScript = (MissionScript)transform3.GetComponent(typeof(MissionScript));
-            UnityRuntimeServices.Update(enumerator3, transform3);
+            Transform mission = (Transform)item;
+            MissionScript missionScript = (MissionScript)mission.GetComponent(typeof(MissionScript));
+            UnityRuntimeServices.Update(enumerator3, mission);
             // Completed missions are listed whether or not they were accepted.
             if (SelectedMission == missionScript)
             {
@@ -279,7 +279,7 @@ public class MissionHandler : MonoBehaviour
             }
             else if (GUILayout.Button(missionScript.MissionName))
                 SelectedMission = missionScript;
-            num++;
+            missionIndex++;
         }
 
         GUILayout.EndScrollView();
@@ -394,10 +394,10 @@ public class MissionHandler : MonoBehaviour
     public virtual void MissionFailed(string MissionName)
     {
         // Tries "Gui" first, then "GUI"; if neither exists, the lookup throws.
-        Transform transform;
-        if ((bool)GameObject.Find("Gui")) transform = GameObject.Find("Gui").transform.Find("NotifierQ2"); else
-            transform = GameObject.Find("GUI").transform.Find("NotifierQ2");
-        ((NotifierQueuer)transform.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(RuntimeServices.op_Addition(MissionFailed_, "..."), MissionName);
+        Transform notifier;
+        if ((bool)GameObject.Find("Gui")) notifier = GameObject.Find("Gui").transform.Find("NotifierQ2"); else
+            notifier = GameObject.Find("GUI").transform.Find("NotifierQ2");
+        ((NotifierQueuer)notifier.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(RuntimeServices.op_Addition(MissionFailed_, "..."), MissionName);
         // Re-sorts the lists before the GUI is told, so the log already shows the new state.
         GetMissionList();
         if ((bool)GameObject.FindGameObjectWithTag("GUI")) GameObject.FindGameObjectWithTag("GUI").SendMessage("MissionNotify", SendMessageOptions.DontRequireReceiver);
@@ -405,11 +405,11 @@ public class MissionHandler : MonoBehaviour
 
     public virtual void MissionCompleted(string MissionName)
     {
-        Transform transform;
+        Transform notifier;
         // Tries "Gui" first, then "GUI"; if neither exists, the lookup throws.
-        if ((bool)GameObject.Find("Gui")) transform = GameObject.Find("Gui").transform.Find("NotifierQ2"); else
-            transform = GameObject.Find("GUI").transform.Find("NotifierQ2");
-        ((NotifierQueuer)transform.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(RuntimeServices.op_Addition(MissionCompleted_, ":"), MissionName);
+        if ((bool)GameObject.Find("Gui")) notifier = GameObject.Find("Gui").transform.Find("NotifierQ2"); else
+            notifier = GameObject.Find("GUI").transform.Find("NotifierQ2");
+        ((NotifierQueuer)notifier.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(RuntimeServices.op_Addition(MissionCompleted_, ":"), MissionName);
         GetMissionList();
         if ((bool)GameObject.FindGameObjectWithTag("GUI")) GameObject.FindGameObjectWithTag("GUI").SendMessage("MissionNotify", SendMessageOptions.DontRequireReceiver);
     }
@@ -418,10 +418,10 @@ public class MissionHandler : MonoBehaviour
     {
         // Lists are rebuilt first here, unlike the completed and failed handlers.
         GetMissionList();
-        Transform transform;
-        if ((bool)GameObject.Find("Gui")) transform = GameObject.Find("Gui").transform.Find("NotifierQ2"); else
-            transform = GameObject.Find("GUI").transform.Find("NotifierQ2");
-        ((NotifierQueuer)transform.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(RuntimeServices.op_Addition(MissionReceived_, ":"), MissionName);
+        Transform notifier;
+        if ((bool)GameObject.Find("Gui")) notifier = GameObject.Find("Gui").transform.Find("NotifierQ2"); else
+            notifier = GameObject.Find("GUI").transform.Find("NotifierQ2");
+        ((NotifierQueuer)notifier.GetComponent(typeof(NotifierQueuer))).AddMessageToQueue(RuntimeServices.op_Addition(MissionReceived_, ":"), MissionName);
     }
 
     public virtual void SetLanguage(int val)
@@ -430,35 +430,35 @@ public class MissionHandler : MonoBehaviour
         // Loads all three language files each call, though only the chosen one is read.
         LanguageFiles = new TextAsset[3];
 
-        string text = "TextFiles/Buttons & Labels";
-        LanguageFiles[0] = (TextAsset)Resources.Load(text, typeof(TextAsset));
-        LanguageFiles[1] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(text, "1"), typeof(TextAsset));
-        LanguageFiles[2] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(text, "2"), typeof(TextAsset));
+        string path = "TextFiles/Buttons & Labels";
+        LanguageFiles[0] = (TextAsset)Resources.Load(path, typeof(TextAsset));
+        LanguageFiles[1] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(path, "1"), typeof(TextAsset));
+        LanguageFiles[2] = (TextAsset)Resources.Load(RuntimeServices.op_Addition(path, "2"), typeof(TextAsset));
 
         // val must be 0, 1 or 2; any other value is out of the array's range, and a missing
         // resource makes .text throw.
-        string text2 = LanguageFiles[val].text;
+        string contents = LanguageFiles[val].text;
 
         Language = val;
-        string[] array = null;
+        string[] lines = null;
         // Captions come from fixed line numbers of the same shared file GameEnd reads, which
         // therefore needs at least 715 lines. Reordering that file shifts every caption.
-        array = text2.Split(new char[] { "\n"[0] });
-        Close_ = array[79];
-        CompletedMissions_ = array[84];
-        Completed_ = array[83];
-        CurrentMissions_ = array[116];
-        Failed_ = array[189];
-        Location_ = array[275];
-        MissionCompleted_ = array[298];
-        MissionFailed_ = array[299];
-        Missioniconsdisabled_ = array[300];
-        Missioniconsenabled_ = array[301];
-        MissionReceived_ = array[305];
-        Missions_ = array[306];
-        MainMissions_ = array[586];
-        SecondaryMissions_ = array[587];
-        Difficultylevel_ = array[714];
+        lines = contents.Split(new char[] { "\n"[0] });
+        Close_ = lines[79];
+        CompletedMissions_ = lines[84];
+        Completed_ = lines[83];
+        CurrentMissions_ = lines[116];
+        Failed_ = lines[189];
+        Location_ = lines[275];
+        MissionCompleted_ = lines[298];
+        MissionFailed_ = lines[299];
+        Missioniconsdisabled_ = lines[300];
+        Missioniconsenabled_ = lines[301];
+        MissionReceived_ = lines[305];
+        Missions_ = lines[306];
+        MainMissions_ = lines[586];
+        SecondaryMissions_ = lines[587];
+        Difficultylevel_ = lines[714];
     }
 
     public virtual void Main()
