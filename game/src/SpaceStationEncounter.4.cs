@@ -12,19 +12,19 @@ public partial class SpaceStationEncounter : MonoBehaviour
     public virtual void ModulesSpaceStationTrade()
     {
         GUILayout.BeginArea(ModuleSTwindowRect, string.Empty, "AreaBack");
-        GameObject gameObject = Station;
+        GameObject station = Station;
         // Without a "TradeModules" child the station has nothing to list. The area still has to be
         // closed so that GUILayout begin and end calls stay balanced.
-        if (!(bool)gameObject.transform.Find("TradeModules"))
+        if (!(bool)station.transform.Find("TradeModules"))
         {
             GUILayout.EndArea();
             return;
         }
-        Transform transform = gameObject.transform.Find("TradeModules").transform;
-        UnityScript.Lang.Array array = new UnityScript.Lang.Array();
+        Transform tradeModules = station.transform.Find("TradeModules").transform;
+        UnityScript.Lang.Array stationModules = new UnityScript.Lang.Array();
         // The children are copied into a list first, so the rows below are drawn from a snapshot
         // of the station's modules at this frame.
-        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(transform);
+        IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(tradeModules);
         while (enumerator.MoveNext())
         {
             object current = enumerator.Current;
@@ -32,9 +32,9 @@ public partial class SpaceStationEncounter : MonoBehaviour
             {
                 current = RuntimeServices.Coerce(current, typeof(Transform));
             }
-            Transform transform2 = (Transform)current;
-            array.push(transform2.gameObject);
-            UnityRuntimeServices.Update(enumerator, transform2);
+            Transform child = (Transform)current;
+            stationModules.push(child.gameObject);
+            UnityRuntimeServices.Update(enumerator, child);
         }
         GUILayout.BeginHorizontal();
         GUILayout.Label(Name_, GUILayout.Width(ModuleNameSize));
@@ -42,140 +42,140 @@ public partial class SpaceStationEncounter : MonoBehaviour
         GUILayout.EndHorizontal();
         scrollViewVectorMSST2 = GUILayout.BeginScrollView(scrollViewVectorMSST2);
         GUILayout.BeginVertical();
-        for (int i = 0; i < array.length; i++)
+        for (int i = 0; i < stationModules.length; i++)
         {
             // Entries that have become null or destroyed are skipped.
-            if (!RuntimeServices.ToBool(array[i]))
+            if (!RuntimeServices.ToBool(stationModules[i]))
             {
                 continue;
             }
-            object obj = array[i];
+            object obj = stationModules[i];
             if (!(obj is GameObject))
             {
                 obj = RuntimeServices.Coerce(obj, typeof(GameObject));
             }
-            GameObject gameObject2 = (GameObject)obj;
-            ModuleBase moduleBase = (ModuleBase)gameObject2.GetComponent(typeof(ModuleBase));
-            int num = (int)moduleBase.Size;
+            GameObject module = (GameObject)obj;
+            ModuleBase moduleBase = (ModuleBase)module.GetComponent(typeof(ModuleBase));
+            int size = (int)moduleBase.Size;
             // Modules filtered out by DisplayModule or by the size filter get no row.
-            if (!DisplayModule(moduleBase, gameObject2) || !CheckSize(UnityBuiltins.parseInt(num)))
+            if (!DisplayModule(moduleBase, module) || !CheckSize(UnityBuiltins.parseInt(size)))
             {
                 continue;
             }
-            string text = string.Empty;
-            string text2 = string.Empty;
-            string text3 = string.Empty;
-            // A RayTurret result overwrites a GunTurret result when both exist. text3, text and
-            // text2 are filled here but never drawn in the row.
-            if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(array[i], "GetComponent", new object[1] { "GunTurret" }, typeof(MonoBehaviour))))
+            string sizeText = string.Empty;
+            string typeText = string.Empty;
+            string turretFireText = string.Empty;
+            // A RayTurret result overwrites a GunTurret result when both exist. turretFireText, sizeText and
+            // typeText are filled here but never drawn in the row.
+            if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(stationModules[i], "GetComponent", new object[1] { "GunTurret" }, typeof(MonoBehaviour))))
             {
-                text3 = ((!RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(array[i], "GetComponent", new object[1] { "GunTurret" }, typeof(MonoBehaviour)), "FixedFire"))) ? "T" : "F");
+                turretFireText = ((!RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(stationModules[i], "GetComponent", new object[1] { "GunTurret" }, typeof(MonoBehaviour)), "FixedFire"))) ? "T" : "F");
             }
-            if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(array[i], "GetComponent", new object[1] { "RayTurret" }, typeof(MonoBehaviour))))
+            if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(stationModules[i], "GetComponent", new object[1] { "RayTurret" }, typeof(MonoBehaviour))))
             {
-                text3 = ((!RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(array[i], "GetComponent", new object[1] { "RayTurret" }, typeof(MonoBehaviour)), "FixedFire"))) ? "T" : "F");
+                turretFireText = ((!RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(stationModules[i], "GetComponent", new object[1] { "RayTurret" }, typeof(MonoBehaviour)), "FixedFire"))) ? "T" : "F");
             }
-            int num2 = UnityBuiltins.parseInt(num);
-            if (num2 == 0)
+            int parsedSize = UnityBuiltins.parseInt(size);
+            if (parsedSize == 0)
             {
-                text = "S";
+                sizeText = "S";
             }
-            else if (num2 == 1)
+            else if (parsedSize == 1)
             {
-                text = "M";
+                sizeText = "M";
             }
-            else if (num2 == 2)
+            else if (parsedSize == 2)
             {
-                text = "L";
+                sizeText = "L";
             }
-            else if (num2 == 3)
+            else if (parsedSize == 3)
             {
-                text = "VL";
+                sizeText = "VL";
             }
-            int num3 = UnityBuiltins.parseInt((int)moduleBase.ModuleType);
-            if (num3 == 0)
+            int moduleType = UnityBuiltins.parseInt((int)moduleBase.ModuleType);
+            if (moduleType == 0)
             {
-                text2 = "Ga";
+                typeText = "Ga";
             }
-            else if (num3 == 1)
+            else if (moduleType == 1)
             {
-                text2 = "En";
+                typeText = "En";
             }
-            else if (num3 == 2)
+            else if (moduleType == 2)
             {
-                text2 = "Ra";
+                typeText = "Ra";
             }
-            else if (num3 == 3)
+            else if (moduleType == 3)
             {
-                text2 = "Po";
+                typeText = "Po";
             }
-            else if (num3 == 5)
+            else if (moduleType == 5)
             {
-                text2 = "Ar";
+                typeText = "Ar";
             }
-            else if (num3 == 6)
+            else if (moduleType == 6)
             {
-                text2 = "Ca";
+                typeText = "Ca";
             }
-            else if (num3 == 7)
+            else if (moduleType == 7)
             {
-                text2 = "St";
+                typeText = "St";
             }
-            else if (num3 == 8)
+            else if (moduleType == 8)
             {
-                text2 = "Re";
+                typeText = "Re";
             }
-            else if (num3 == 9)
+            else if (moduleType == 9)
             {
-                text2 = "Dr";
+                typeText = "Dr";
             }
-            else if (num3 == 10)
+            else if (moduleType == 10)
             {
-                text2 = "Fa";
+                typeText = "Fa";
             }
-            else if (num3 == 11)
+            else if (moduleType == 11)
             {
-                text2 = "Ha";
+                typeText = "Ha";
             }
-            else if (num3 == 12)
+            else if (moduleType == 12)
             {
-                text2 = "RT";
+                typeText = "RT";
             }
-            else if (num3 == 13)
+            else if (moduleType == 13)
             {
-                text2 = "La";
+                typeText = "La";
             }
-            else if (num3 == 14)
+            else if (moduleType == 14)
             {
-                text2 = "Br";
+                typeText = "Br";
             }
-            else if (num3 == 15)
+            else if (moduleType == 15)
             {
-                text2 = "AI";
+                typeText = "AI";
             }
             // The station's sell price is base cost times PriceMod times ModuleAndShipPriceModSell
             // times the structure fraction, then rounded. For example, 1000 × 1.2 × 1 × 0.5 = 600.
-            float num4 = Mathf.Round(((FactoryInfo)gameObject2.GetComponent(typeof(FactoryInfo))).BaseBuyCost * PriceMod * ModuleAndShipPriceModSell * ((ModuleBase)gameObject2.GetComponent(typeof(ModuleBase))).GetStructurePerc());
+            float price = Mathf.Round(((FactoryInfo)module.GetComponent(typeof(FactoryInfo))).BaseBuyCost * PriceMod * ModuleAndShipPriceModSell * ((ModuleBase)module.GetComponent(typeof(ModuleBase))).GetStructurePerc());
             GUILayout.BeginHorizontal();
-            GUILayout.Label(((ModuleBase)gameObject2.GetComponent(typeof(ModuleBase))).ModuleName, GUILayout.Width(ModuleNameSize));
-            GUILayout.Label(RuntimeServices.op_Addition(num4, string.Empty), GUILayout.Width(PrizeSize));
+            GUILayout.Label(((ModuleBase)module.GetComponent(typeof(ModuleBase))).ModuleName, GUILayout.Width(ModuleNameSize));
+            GUILayout.Label(RuntimeServices.op_Addition(price, string.Empty), GUILayout.Width(PrizeSize));
             if (GUILayout.Button(Info_, "TradeButton"))
             {
                 // Pressing Info a second time on the same module hides its details.
-                if (moduleShow == gameObject2)
+                if (moduleShow == module)
                 {
                     moduleShow = null;
                 }
                 else
                 {
                     moduleBase.SetLanguage(Language);
-                    moduleShow = gameObject2;
+                    moduleShow = module;
                 }
             }
             if (GUILayout.Button(Buy_, "TradeButton"))
             {
                 // The rounded price shown in the row, cast to int, is the one the trade pays.
-                TradeModule(Player, Station, gameObject2, 1, (int)num4, 1);
+                TradeModule(Player, Station, module, 1, (int)price, 1);
             }
             GUILayout.EndHorizontal();
         }
@@ -214,131 +214,131 @@ public partial class SpaceStationEncounter : MonoBehaviour
             {
                 obj = RuntimeServices.Coerce(obj, typeof(GameObject));
             }
-            GameObject gameObject = (GameObject)obj;
+            GameObject module = (GameObject)obj;
             // This component's own object stands in for the fleet in AllModules. It is shown as a
             // heading, not as a tradeable row.
-            if (gameObject == base.gameObject)
+            if (module == base.gameObject)
             {
                 GUILayout.Label(Fleet_, "ModuleShipName");
                 continue;
             }
             // Ships in the list act as group headings for the modules that follow them. They
             // cannot be sold here.
-            if ((bool)(ShipStats)gameObject.GetComponent(typeof(ShipStats)))
+            if ((bool)(ShipStats)module.GetComponent(typeof(ShipStats)))
             {
-                GUILayout.Label(((ShipStats)gameObject.GetComponent(typeof(ShipStats))).Name, "ModuleShipName");
+                GUILayout.Label(((ShipStats)module.GetComponent(typeof(ShipStats))).Name, "ModuleShipName");
                 continue;
             }
-            ModuleBase moduleBase = (ModuleBase)gameObject.GetComponent(typeof(ModuleBase));
-            int num = (int)moduleBase.Size;
-            if (!DisplayModule(moduleBase, gameObject) || !CheckSize((int)moduleBase.Size))
+            ModuleBase moduleBase = (ModuleBase)module.GetComponent(typeof(ModuleBase));
+            int size = (int)moduleBase.Size;
+            if (!DisplayModule(moduleBase, module) || !CheckSize((int)moduleBase.Size))
             {
                 continue;
             }
-            string text = string.Empty;
-            string text2 = string.Empty;
-            int num2 = UnityBuiltins.parseInt(num);
-            if (num2 == 0)
+            string sizeText = string.Empty;
+            string typeText = string.Empty;
+            int parsedSize = UnityBuiltins.parseInt(size);
+            if (parsedSize == 0)
             {
-                text = "S";
+                sizeText = "S";
             }
-            else if (num2 == 1)
+            else if (parsedSize == 1)
             {
-                text = "M";
+                sizeText = "M";
             }
-            else if (num2 == 2)
+            else if (parsedSize == 2)
             {
-                text = "L";
+                sizeText = "L";
             }
-            else if (num2 == 3)
+            else if (parsedSize == 3)
             {
-                text = "VL";
+                sizeText = "VL";
             }
-            int num3 = UnityBuiltins.parseInt((int)moduleBase.ModuleType);
-            if (num3 == 0)
+            int moduleType = UnityBuiltins.parseInt((int)moduleBase.ModuleType);
+            if (moduleType == 0)
             {
-                text2 = "Ga";
+                typeText = "Ga";
             }
-            else if (num3 == 1)
+            else if (moduleType == 1)
             {
-                text2 = "En";
+                typeText = "En";
             }
-            else if (num3 == 2)
+            else if (moduleType == 2)
             {
-                text2 = "Ra";
+                typeText = "Ra";
             }
-            else if (num3 == 3)
+            else if (moduleType == 3)
             {
-                text2 = "Po";
+                typeText = "Po";
             }
-            else if (num3 == 5)
+            else if (moduleType == 5)
             {
-                text2 = "Ar";
+                typeText = "Ar";
             }
-            else if (num3 == 6)
+            else if (moduleType == 6)
             {
-                text2 = "Ca";
+                typeText = "Ca";
             }
-            else if (num3 == 7)
+            else if (moduleType == 7)
             {
-                text2 = "St";
+                typeText = "St";
             }
-            else if (num3 == 8)
+            else if (moduleType == 8)
             {
-                text2 = "Re";
+                typeText = "Re";
             }
-            else if (num3 == 9)
+            else if (moduleType == 9)
             {
-                text2 = "Dr";
+                typeText = "Dr";
             }
-            else if (num3 == 10)
+            else if (moduleType == 10)
             {
-                text2 = "Fa";
+                typeText = "Fa";
             }
-            else if (num3 == 11)
+            else if (moduleType == 11)
             {
-                text2 = "Ha";
+                typeText = "Ha";
             }
-            else if (num3 == 12)
+            else if (moduleType == 12)
             {
-                text2 = "RT";
+                typeText = "RT";
             }
-            else if (num3 == 13)
+            else if (moduleType == 13)
             {
-                text2 = "La";
+                typeText = "La";
             }
-            else if (num3 == 14)
+            else if (moduleType == 14)
             {
-                text2 = "Br";
+                typeText = "Br";
             }
-            else if (num3 == 15)
+            else if (moduleType == 15)
             {
-                text2 = "AI";
+                typeText = "AI";
             }
             // The buy price factor applies here, mirroring line 152. Damaged modules sell for
             // proportionally less.
-            float num4 = Mathf.Round(((FactoryInfo)gameObject.GetComponent(typeof(FactoryInfo))).BaseBuyCost * PriceMod * ModuleAndShipPriceModBuy * ((ModuleBase)gameObject.GetComponent(typeof(ModuleBase))).GetStructurePerc());
+            float price = Mathf.Round(((FactoryInfo)module.GetComponent(typeof(FactoryInfo))).BaseBuyCost * PriceMod * ModuleAndShipPriceModBuy * ((ModuleBase)module.GetComponent(typeof(ModuleBase))).GetStructurePerc());
             GUILayout.BeginHorizontal();
-            GUILayout.Label(((ModuleBase)gameObject.GetComponent(typeof(ModuleBase))).ModuleName, GUILayout.Width(ModuleNameSize));
-            GUILayout.Label(RuntimeServices.op_Addition(num4, string.Empty), GUILayout.Width(PrizeSize));
+            GUILayout.Label(((ModuleBase)module.GetComponent(typeof(ModuleBase))).ModuleName, GUILayout.Width(ModuleNameSize));
+            GUILayout.Label(RuntimeServices.op_Addition(price, string.Empty), GUILayout.Width(PrizeSize));
             if (GUILayout.Button(Info_, "TradeButton"))
             {
-                if (moduleShow2 == gameObject)
+                if (moduleShow2 == module)
                 {
                     moduleShow2 = null;
                 }
                 else
                 {
-                    moduleShow2 = gameObject;
+                    moduleShow2 = module;
                 }
             }
             // Only modules whose parent is named "PlayerModules" can be sold. Others are listed
             // with Info only.
-            if (gameObject.transform.parent.name == "PlayerModules")
+            if (module.transform.parent.name == "PlayerModules")
             {
                 if (GUILayout.Button(Sell_, "TradeButton"))
                 {
-                    TradeModule(Station, Player, gameObject, 1, (int)num4, 1);
+                    TradeModule(Station, Player, module, 1, (int)price, 1);
                 }
             }
             GUILayout.EndHorizontal();
@@ -354,7 +354,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
         GameObject station = Station;
         int[] dronesNumber = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).DronesNumber;
         int money = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money;
-        UnityScript.Lang.Array array = UnitManager.GetInstance().GetAllSelected();
+        UnityScript.Lang.Array selectedShips = UnitManager.GetInstance().GetAllSelected();
         GUILayout.BeginHorizontal();
         GUILayout.Space(10f);
         GUILayout.Label(RuntimeServices.op_Addition(Tradeamount_, ":"));
@@ -379,11 +379,11 @@ public partial class SpaceStationEncounter : MonoBehaviour
         GUILayout.FlexibleSpace();
         if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round(TradeStuff.MunitionsCost[0] * PriceMod * AmountToBuy)), "TradeButton2"))
         {
-            float f = money;
-            float num = TradeStuff.MunitionsCost[0];
+            float funds = money;
+            float unitCost = TradeStuff.MunitionsCost[0];
             // The affordability check uses money read at the top of the method. A trade made
             // earlier in the same frame is not reflected in it.
-            if (f >= num * PriceMod * AmountToBuy)
+            if (funds >= unitCost * PriceMod * AmountToBuy)
             {
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).NukeAmmo = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).NukeAmmo + AmountToBuy;
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round(TradeStuff.MunitionsCost[0] * PriceMod * AmountToBuy));
@@ -423,9 +423,9 @@ public partial class SpaceStationEncounter : MonoBehaviour
         GUILayout.FlexibleSpace();
         if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round(TradeStuff.MunitionsCost[1] * PriceMod * AmountToBuy)), "TradeButton2"))
         {
-            float f2 = money;
-            float num2 = TradeStuff.MunitionsCost[1];
-            if (f2 >= Mathf.Round(num2 * PriceMod * AmountToBuy))
+            float funds = money;
+            float unitCost = TradeStuff.MunitionsCost[1];
+            if (funds >= Mathf.Round(unitCost * PriceMod * AmountToBuy))
             {
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Torpedoes + realamount;
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round(TradeStuff.MunitionsCost[1] * PriceMod * AmountToBuy));
@@ -453,9 +453,9 @@ public partial class SpaceStationEncounter : MonoBehaviour
         GUILayout.FlexibleSpace();
         if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round(TradeStuff.MunitionsCost[2] * PriceMod * AmountToBuy)), "TradeButton2"))
         {
-            float f3 = money;
-            float num3 = TradeStuff.MunitionsCost[2];
-            if (f3 >= Mathf.Round(num3 * PriceMod * AmountToBuy))
+            float funds = money;
+            float unitCost = TradeStuff.MunitionsCost[2];
+            if (funds >= Mathf.Round(unitCost * PriceMod * AmountToBuy))
             {
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Missiles + realamount;
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round(TradeStuff.MunitionsCost[2] * PriceMod * AmountToBuy));
@@ -487,9 +487,9 @@ public partial class SpaceStationEncounter : MonoBehaviour
         GUILayout.FlexibleSpace();
         if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round(TradeStuff.MunitionsCost[3] * PriceMod * AmountToBuy)), "TradeButton2"))
         {
-            float f4 = money;
-            float num4 = TradeStuff.MunitionsCost[3];
-            if (f4 >= Mathf.Round(num4 * PriceMod * AmountToBuy))
+            float funds = money;
+            float unitCost = TradeStuff.MunitionsCost[3];
+            if (funds >= Mathf.Round(unitCost * PriceMod * AmountToBuy))
             {
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo = ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).CannonAmmo + AmountToBuy;
                 ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round(TradeStuff.MunitionsCost[3] * PriceMod * AmountToBuy));
@@ -523,9 +523,9 @@ public partial class SpaceStationEncounter : MonoBehaviour
             GUILayout.FlexibleSpace();
             if (GUILayout.Button(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Buy_, ": "), Mathf.Round(TradeStuff.DronePrice[i] * PriceMod * AmountToBuy)), "TradeButton2"))
             {
-                float f5 = money;
-                float num5 = TradeStuff.DronePrice[i];
-                if (f5 >= Mathf.Round(num5 * PriceMod * AmountToBuy))
+                float funds = money;
+                float unitCost = TradeStuff.DronePrice[i];
+                if (funds >= Mathf.Round(unitCost * PriceMod * AmountToBuy))
                 {
                     ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).AddDrone(i, AmountToBuy);
                     ((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money = (int)(((FleetInventory)Player.GetComponent(typeof(FleetInventory))).Money - Mathf.Round(TradeStuff.DronePrice[i] * PriceMod * AmountToBuy));
