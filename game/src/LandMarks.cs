@@ -92,47 +92,47 @@ public class LandMarks : MonoBehaviour
 		this.ShowGui = false;
 		this.InputC = (CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2));
 		this.CCam = (SwitchCamera)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(SwitchCamera));
-		int num = 0;
+		int pointCount = 0;
 		Transform[] prePlace = this.PrePlace;
-		foreach (Transform transform in prePlace)
+		foreach (Transform point in prePlace)
 		{
-			// Null entries are skipped without advancing num, so num counts only added points;
+			// Null entries are skipped without advancing pointCount, so pointCount counts only added points;
 			// PrePlaceName is still read by that count, so a null before a named entry moves its
 			// label onto the next point.
-			if (transform)
+			if (point)
 			{
-				if (transform.GetComponent(typeof(ShipStats)))
+				if (point.GetComponent(typeof(ShipStats)))
 				{
-					this.PlaceName.Add(((ShipStats)transform.GetComponent(typeof(ShipStats))).Name);
+					this.PlaceName.Add(((ShipStats)point.GetComponent(typeof(ShipStats))).Name);
 				}
 				else if (this.PrePlaceName.Length == this.PrePlace.Length)
 				{
-					if (this.PrePlaceName[num].Length > 0)
+					if (this.PrePlaceName[pointCount].Length > 0)
 					{
-						this.PlaceName.Add(this.PrePlaceName[num]);
+						this.PlaceName.Add(this.PrePlaceName[pointCount]);
 					}
 					else
 					{
-						this.PlaceName.Add(transform.name);
+						this.PlaceName.Add(point.name);
 					}
 				}
 				else
 				{
-					this.PlaceName.Add(transform.name);
+					this.PlaceName.Add(point.name);
 				}
-				this.Place.Add(transform.position);
+				this.Place.Add(point.position);
 				this.PlaceActive.Add(false);
-				if (transform.GetComponent(typeof(SaveGameID)))
+				if (point.GetComponent(typeof(SaveGameID)))
 				{
-					this.PlaceSaveGameID.push(((SaveGameID)transform.GetComponent(typeof(SaveGameID))).SaveGID);
+					this.PlaceSaveGameID.push(((SaveGameID)point.GetComponent(typeof(SaveGameID))).SaveGID);
 				}
 				else
 				{
 					this.PlaceSaveGameID.push(-100);
 				}
-				this.CreateLongDistanceCapable(transform.position, num);
-				this.PlaceTans.Push(transform);
-				num++;
+				this.CreateLongDistanceCapable(point.position, pointCount);
+				this.PlaceTans.Push(point);
+				pointCount++;
 			}
 		}
 		// The saved language index is read before the labels are loaded; SetLanguage indexes a
@@ -180,17 +180,17 @@ public class LandMarks : MonoBehaviour
 	{
 		this.Language = val;
 		string message = "TextFiles/Buttons & Labels";
-		TextAsset[] array = new TextAsset[3]
+		TextAsset[] labelFiles = new TextAsset[3]
 			{
 				(TextAsset)Resources.Load(message, typeof(TextAsset)),
 				(TextAsset)Resources.Load(RuntimeServices.op_Addition(message, "1"), typeof(TextAsset)),
 				(TextAsset)Resources.Load(RuntimeServices.op_Addition(message, "2"), typeof(TextAsset))
 			};
-		string text = array[val].text;
+		string fileText = labelFiles[val].text;
 		this.Language = val;
 		// Splitting on '\n' alone leaves a trailing '\r' on each line if the file uses CRLF
 		// endings.
-		this.ToolTipFile = text.Split("\n"[0]);
+		this.ToolTipFile = fileText.Split("\n"[0]);
 		this.Navigationcomputer_ = this.ToolTipFile[589];
 		this.Distance_ = this.ToolTipFile[145];
 		this.Waypoint_ = this.ToolTipFile[604];
@@ -215,9 +215,9 @@ public class LandMarks : MonoBehaviour
 	/// </summary>
 	public virtual void CalculateBeaconDatat(int numb, Array Arr)
 	{
-		Vector3 vector = this.CCam.currentCam.transform.TransformDirection(Vector3.forward);
-		object obj = RuntimeServices.InvokeBinaryOperator("op_Subtraction", Arr[numb], this.CCam.currentCam.transform.position);
-		if (Vector3.Dot(vector, (Vector3)obj) >= 0)
+		Vector3 camForward = this.CCam.currentCam.transform.TransformDirection(Vector3.forward);
+		object toPoint = RuntimeServices.InvokeBinaryOperator("op_Subtraction", Arr[numb], this.CCam.currentCam.transform.position);
+		if (Vector3.Dot(camForward, (Vector3)toPoint) >= 0)
 		{
 			this.BeaconInFront = true;
 		}
@@ -281,7 +281,7 @@ public class LandMarks : MonoBehaviour
 
 	/// <summary>
 	/// Maps an English tooltip to the current language by line position in the English file.
-	/// Strings shorter than 4 characters are returned as they are; a string not found makes num
+	/// Strings shorter than 4 characters are returned as they are; a string not found makes lineIndex
 	/// equal the English line count, and if that passes the end of the localized file the English
 	/// text is returned.
 	/// </summary>
@@ -299,21 +299,21 @@ public class LandMarks : MonoBehaviour
 		{
 			return str;
 		}
-		int num = 0;
+		int lineIndex = 0;
 		string[] toolTipEnglish = this.ToolTipEnglish;
-		foreach (string str2 in toolTipEnglish)
+		foreach (string englishLine in toolTipEnglish)
 		{
-			if (str2.Equals(str))
+			if (englishLine.Equals(str))
 			{
 				break;
 			}
-			num++;
+			lineIndex++;
 		}
-		if (num > this.ToolTipFile.Length - 1)
+		if (lineIndex > this.ToolTipFile.Length - 1)
 		{
 			return str;
 		}
-		return this.ToolTipFile[num];
+		return this.ToolTipFile[lineIndex];
 	}
 	
 	/// <summary>
@@ -343,13 +343,13 @@ public class LandMarks : MonoBehaviour
 	public virtual void CalculateDistanceToDest(Vector3 BeaconP)
 	{
 		this.distanceToEvent = -1f;
-		float num;
-		num = default(float);
+		float distance;
+		distance = default(float);
 		GameObject selected = UnitManager.GetInstance().GetSelected();
 		if ((bool)selected && (bool)((ShipStats)selected.GetComponent(typeof(ShipStats))))
 		{
-			num = Vector3.Distance(BeaconP, selected.transform.position);
-			this.distanceToEvent = Mathf.Round(num);
+			distance = Vector3.Distance(BeaconP, selected.transform.position);
+			this.distanceToEvent = Mathf.Round(distance);
 		}
 	}
 
@@ -449,11 +449,11 @@ public class LandMarks : MonoBehaviour
 		this.PlaceName.Push(name);
 		this.PlaceActive.push(false);
 		this.PlaceSaveGameID.push(-100);
-		Transform transform = new GameObject(name).transform;
-		print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" point Creating ", pos), " "), name), " "), transform));
-		transform.position = pos;
-		this.PlaceTans.Push(transform);
-		this.CreateLongDistanceCapable(transform, 0);
+		Transform point = new GameObject(name).transform;
+		print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" point Creating ", pos), " "), name), " "), point));
+		point.position = pos;
+		this.PlaceTans.Push(point);
+		this.CreateLongDistanceCapable(point, 0);
 	}
 
 	/// <summary>
@@ -480,36 +480,36 @@ public class LandMarks : MonoBehaviour
 		{
 			name = this.Waypoint_;
 		}
-		Transform transform = null;
-		Transform transform2 = null;
-		SaveGameID[] array = (SaveGameID[])UnityEngine.Object.FindObjectsOfType(typeof(SaveGameID));
-		for (int num = 0; num < array.Length; num++)
+		Transform found = null;
+		Transform created = null;
+		SaveGameID[] saveIds = (SaveGameID[])UnityEngine.Object.FindObjectsOfType(typeof(SaveGameID));
+		for (int i = 0; i < saveIds.Length; i++)
 		{
-			if (array[num].SaveGID != SaveID)
+			if (saveIds[i].SaveGID != SaveID)
 			{
 				continue;
 			}
-			transform = array[num].transform;
+			found = saveIds[i].transform;
 			break;
 		}
-		this.Place.Push(transform ? transform.position : pos);
+		this.Place.Push(found ? found.position : pos);
 		this.PlaceName.Push(name);
 		this.PlaceActive.push(false);
 		this.PlaceSaveGameID.push(SaveID);
-		if (!transform)
+		if (!found)
 		{
-			transform2 = new GameObject(name).transform;
-			print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" point Creating ", pos), " "), name), " "), transform2));
-			transform2.position = pos;
-			this.PlaceTans.Push(transform2);
+			created = new GameObject(name).transform;
+			print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(" point Creating ", pos), " "), name), " "), created));
+			created.position = pos;
+			this.PlaceTans.Push(created);
 		}
 		else
 		{
-			this.PlaceTans.Push(transform);
+			this.PlaceTans.Push(found);
 		}
 		// Only the newly made object is passed; for a found transform this is null and the
 		// overload returns at once, leaving any existing component untouched.
-		this.CreateLongDistanceCapable(transform2, 0, false);
+		this.CreateLongDistanceCapable(created, 0, false);
 	}
 
 	/// <summary>
@@ -522,7 +522,7 @@ public class LandMarks : MonoBehaviour
 		{
 			return;
 		}
-		int num = 0;
+		int missionIndex = 0;
 		Transform final;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.MissionPlaceTans);
 		while (enumerator.MoveNext())
@@ -536,23 +536,23 @@ public class LandMarks : MonoBehaviour
 			if ((bool)final && (bool)trans && trans.gameObject == final.gameObject)
 			{
 				Debug.LogWarning("Mission point already exists");
-				this.MissionPlace[num] = trans.position;
-				this.MissionPlaceName[num] = name;
-				this.MissionPlaceActive[num] = false;
-				this.MissionPlaceTans[num] = trans;
-				this.MissionNumberPlace[num] = MissionNumber;
+				this.MissionPlace[missionIndex] = trans.position;
+				this.MissionPlaceName[missionIndex] = name;
+				this.MissionPlaceActive[missionIndex] = false;
+				this.MissionPlaceTans[missionIndex] = trans;
+				this.MissionNumberPlace[missionIndex] = MissionNumber;
 				if (trans.GetComponent(typeof(SaveGameID)))
 				{
-					this.MissionSaveGameID[num] = ((SaveGameID)trans.GetComponent(typeof(SaveGameID))).SaveGID;
+					this.MissionSaveGameID[missionIndex] = ((SaveGameID)trans.GetComponent(typeof(SaveGameID))).SaveGID;
 				}
 				else
 				{
-					this.MissionSaveGameID[num] = -100;
+					this.MissionSaveGameID[missionIndex] = -100;
 				}
 				this.CreateLongDistanceCapable(trans, 0);
 				return;
 			}
-			num++;
+			missionIndex++;
 		}
 		// A new mission point is not added while its jump object is inactive.
 		if ((bool)trans.GetComponent(typeof(LongDistanceCapable)) && !((LongDistanceCapable)trans.GetComponent(typeof(LongDistanceCapable))).gameObject.active)
@@ -581,17 +581,17 @@ public class LandMarks : MonoBehaviour
 	
 	public virtual void CheckForTransForGameID()
 	{
-		SaveGameID[] array = (SaveGameID[])UnityEngine.Object.FindObjectsOfType(typeof(SaveGameID));
-		bool flag = false;
-		int num = 0;
-		Transform transform = null;
+		SaveGameID[] saveIds = (SaveGameID[])UnityEngine.Object.FindObjectsOfType(typeof(SaveGameID));
+		bool found = false;
+		int index = 0;
+		Transform standIn = null;
 		// Trailing save IDs beyond the name count are dropped first, so the index walk below never
 		// reads PlaceName or Place past their end.
 		while (this.PlaceSaveGameID.length > this.PlaceName.length)
 		{
 			this.PlaceSaveGameID.RemoveAt(this.PlaceSaveGameID.length - 1);
 		}
-		// Same trimming for the mission lists, so MissionPlaceName[num] and MissionPlace[num]
+		// Same trimming for the mission lists, so MissionPlaceName[index] and MissionPlace[index]
 		// exist for every mission save ID walked below.
 		while (this.MissionSaveGameID.length > this.MissionPlaceName.length)
 		{
@@ -601,86 +601,86 @@ public class LandMarks : MonoBehaviour
 		// PlaceName; slots are filled below by index, never pushed.
 		this.PlaceTans = (Array)new Vector3[this.PlaceSaveGameID.length];
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.PlaceSaveGameID);
-		int num2;
+		int saveId;
 		while (enumerator.MoveNext())
 		{
-			num2 = RuntimeServices.UnboxInt32(enumerator.Current);
-			flag = false;
-			for (int num3 = 0; num3 < array.Length; num3++)
+			saveId = RuntimeServices.UnboxInt32(enumerator.Current);
+			found = false;
+			for (int i = 0; i < saveIds.Length; i++)
 			{
-				if (array[num3].SaveGID != num2)
+				if (saveIds[i].SaveGID != saveId)
 				{
 					continue;
 				}
-				this.PlaceTans[num] = array[num3].transform;
-				flag = true;
+				this.PlaceTans[index] = saveIds[i].transform;
+				found = true;
 				break;
 			}
 			// No live object carries this save ID, so a bare GameObject is placed at the stored
 			// position to stand in as the transform for this entry.
-			if (!flag)
+			if (!found)
 			{
-				object placeName = this.PlaceName[num];
+				object placeName = this.PlaceName[index];
 				if (!(placeName is string))
 				{
 					placeName = RuntimeServices.Coerce(placeName, typeof(string));
 				}
-				transform = new GameObject((string)placeName).transform;
-				transform.position = (Vector3)this.Place[num];
-				this.PlaceTans[num] = transform;
+				standIn = new GameObject((string)placeName).transform;
+				standIn.position = (Vector3)this.Place[index];
+				this.PlaceTans[index] = standIn;
 				// A failure while attaching the jump component is logged and skipped so the
 				// remaining entries still get their transforms.
 				try
 				{
-					this.CreateLongDistanceCapable(transform, 0, false);
+					this.CreateLongDistanceCapable(standIn, 0, false);
 				}
 				catch (Exception exception)
 				{
 					Debug.LogError(exception);
 				}
 			}
-			num++;
+			index++;
 		}
 		// Unlike the custom list, mission transforms are appended with Push, so MissionPlaceTans
 		// is expected to be empty here or it ends up longer than the other mission lists.
-		num = 0;
+		index = 0;
 		IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(this.MissionSaveGameID);
 		while (enumerator2.MoveNext())
 		{
-			num2 = RuntimeServices.UnboxInt32(enumerator2.Current);
-			for (int num4 = 0; num4 < array.Length; num4++)
+			saveId = RuntimeServices.UnboxInt32(enumerator2.Current);
+			for (int i = 0; i < saveIds.Length; i++)
 			{
-				// flag is reset on every candidate rather than once per save ID; when no candidate
+				// found is reset on every candidate rather than once per save ID; when no candidate
 				// matches, or the array is empty, it keeps its value from the previous entry.
-				flag = false;
-				if (array[num4].SaveGID == num2)
+				found = false;
+				if (saveIds[i].SaveGID == saveId)
 				{
-					this.MissionPlaceTans.Push(array[num4].transform);
-					flag = true;
+					this.MissionPlaceTans.Push(saveIds[i].transform);
+					found = true;
 					break;
 				}
 			}
-			if (!flag)
+			if (!found)
 			{
 				try
 				{
-					object missionName = this.MissionPlaceName[num];
+					object missionName = this.MissionPlaceName[index];
 					if (!(missionName is string))
 					{
 						missionName = RuntimeServices.Coerce(missionName, typeof(string));
 					}
-					transform = new GameObject((string)missionName).transform;
-					transform.position = (Vector3)this.MissionPlace[num];
-					this.MissionPlaceTans.Push(transform);
-					this.CreateLongDistanceCapable(transform, 0, true);
-					print(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", "Missionplace point Creating ", this.MissionPlace[num]), " "), this.MissionPlaceName[num]), " "), transform));
+					standIn = new GameObject((string)missionName).transform;
+					standIn.position = (Vector3)this.MissionPlace[index];
+					this.MissionPlaceTans.Push(standIn);
+					this.CreateLongDistanceCapable(standIn, 0, true);
+					print(RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.InvokeBinaryOperator("op_Addition", "Missionplace point Creating ", this.MissionPlace[index]), " "), this.MissionPlaceName[index]), " "), standIn));
 				}
 				catch (Exception exception2)
 				{
 					Debug.LogError(exception2);
 				}
 			}
-			num++;
+			index++;
 		}
 	}
 
@@ -699,12 +699,12 @@ public class LandMarks : MonoBehaviour
 		}
 		if (this.ShowBeacon && this.ShowBeacon2)
 		{
-			int num = 0;
-			while (num < this.PlaceName.length)
+			int i = 0;
+			while (i < this.PlaceName.length)
 			{
-				if (RuntimeServices.ToBool(this.PlaceActive[num]))
+				if (RuntimeServices.ToBool(this.PlaceActive[i]))
 				{
-					this.CalculateBeaconDatat(num, this.Place);
+					this.CalculateBeaconDatat(i, this.Place);
 					if (this.BeaconInFront)
 					{
 						GUI.DrawTexture(this.BeaconRect, this.BeaconTexture);
@@ -713,37 +713,37 @@ public class LandMarks : MonoBehaviour
 							// x and y were set by the CalculateBeaconDatat call just above, so the
 							// labels follow this beacon's screen position.
 							GUILayout.BeginArea(new Rect(this.x, this.y, xx, yy));
-							GUILayout.Label(this.PlaceName[num] as string, new GUILayoutOption[0]);
-							DrawOutline(GUILayoutUtility.GetLastRect(), this.PlaceName[num] as string, GUI.skin.GetStyle("Label"), Color.black);
+							GUILayout.Label(this.PlaceName[i] as string, new GUILayoutOption[0]);
+							DrawOutline(GUILayoutUtility.GetLastRect(), this.PlaceName[i] as string, GUI.skin.GetStyle("Label"), Color.black);
 							GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Distance_, ":"), distanceToEvent), new GUILayoutOption[0]);
 							DrawOutline(GUILayoutUtility.GetLastRect(), RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Distance_, ":"), distanceToEvent), GUI.skin.GetStyle("Label"), Color.black);
 							GUILayout.EndArea();
 						}
 					}
 				}
-				num++;
+				i++;
 			}
-			num = 0;
-			while (num < this.MissionPlaceName.length)
+			i = 0;
+			while (i < this.MissionPlaceName.length)
 			{
-				if (RuntimeServices.ToBool(this.MissionPlaceActive[num]))
+				if (RuntimeServices.ToBool(this.MissionPlaceActive[i]))
 				{
-					this.CalculateBeaconDatat(num, this.MissionPlace);
+					this.CalculateBeaconDatat(i, this.MissionPlace);
 					if (this.BeaconInFront)
 					{
 						GUI.DrawTexture(this.BeaconRect, this.BeaconTexture);
 						if (this.distanceToEvent != -1f)
 						{
 							GUILayout.BeginArea(new Rect(this.x, this.y, xx, yy));
-							GUILayout.Label(this.MissionPlaceName[num] as string, new GUILayoutOption[0]);
-							DrawOutline(GUILayoutUtility.GetLastRect(), this.MissionPlaceName[num] as string, GUI.skin.GetStyle("Label"), Color.black);
+							GUILayout.Label(this.MissionPlaceName[i] as string, new GUILayoutOption[0]);
+							DrawOutline(GUILayoutUtility.GetLastRect(), this.MissionPlaceName[i] as string, GUI.skin.GetStyle("Label"), Color.black);
 							GUILayout.Label(RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Distance_, ":"), distanceToEvent), new GUILayoutOption[0]);
 							DrawOutline(GUILayoutUtility.GetLastRect(), RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Distance_, ":"), distanceToEvent), GUI.skin.GetStyle("Label"), Color.black);
 							GUILayout.EndArea();
 						}
 					}
 				}
-				num++;
+				i++;
 			}
 		}
 		if (this.ShowGui)
@@ -819,13 +819,13 @@ public class LandMarks : MonoBehaviour
 					}
 				}
 				Array placeName = this.PlaceName;
-				int num = Count;
-				object obj = this.PlaceName[Count];
-				if (!(obj is string))
+				int row = Count;
+				object oldName = this.PlaceName[Count];
+				if (!(oldName is string))
 				{
-					obj = RuntimeServices.Coerce(obj, typeof(string));
+					oldName = RuntimeServices.Coerce(oldName, typeof(string));
 				}
-				placeName[num] = GUILayout.TextField((string)obj, new GUILayoutOption[0]);
+				placeName[row] = GUILayout.TextField((string)oldName, new GUILayoutOption[0]);
 				if (GUILayout.Button(
 							new GUIContent(
 								string.Empty, this.Delete_), (GUIStyle)"DeleteBtn", new GUILayoutOption[0]))
@@ -904,13 +904,13 @@ public class LandMarks : MonoBehaviour
 					}
 				}
 				Array missionPlaceName = this.MissionPlaceName;
-				int num = Count;
-				object obj = this.MissionPlaceName[Count];
-				if (!(obj is string))
+				int row = Count;
+				object oldName = this.MissionPlaceName[Count];
+				if (!(oldName is string))
 				{
-					obj = RuntimeServices.Coerce(obj, typeof(string));
+					oldName = RuntimeServices.Coerce(oldName, typeof(string));
 				}
-				missionPlaceName[num] = GUILayout.TextField((string)obj, new GUILayoutOption[0]);
+				missionPlaceName[row] = GUILayout.TextField((string)oldName, new GUILayoutOption[0]);
 				if (GUILayout.Button(string.Empty, (GUIStyle)"DeleteBtn", new GUILayoutOption[0]))
 				{
 					this.RemovePoint(Count, true);
@@ -1085,9 +1085,9 @@ public class LandMarks : MonoBehaviour
 	/// </summary>
 	public virtual void CreateLongDistanceCapable(Vector3 pos, int numb, bool @bool)
 	{
-		GameObject gameObject = new GameObject(RuntimeServices.op_Addition("WaypointLongDistanceCapable", numb));
-		gameObject.transform.position = pos;
-		LongDistanceCapable longDistanceCapable = (LongDistanceCapable)gameObject.AddComponent(typeof(LongDistanceCapable));
+		GameObject waypoint = new GameObject(RuntimeServices.op_Addition("WaypointLongDistanceCapable", numb));
+		waypoint.transform.position = pos;
+		LongDistanceCapable longDistanceCapable = (LongDistanceCapable)waypoint.AddComponent(typeof(LongDistanceCapable));
 		longDistanceCapable.GuiSkin = (Resources.Load("GUI/Communications") as GUISkin);
 		longDistanceCapable.ShowAllGui = false;
 		longDistanceCapable.LongDistanceActive = false;
@@ -1097,9 +1097,9 @@ public class LandMarks : MonoBehaviour
 
 	public virtual void CreateLongDistanceCapable(Vector3 pos, int numb)
 	{
-		GameObject gameObject = new GameObject(RuntimeServices.op_Addition("WaypointLongDistanceCapable", numb));
-		gameObject.transform.position = pos;
-		LongDistanceCapable longDistanceCapable = (LongDistanceCapable)gameObject.AddComponent(typeof(LongDistanceCapable));
+		GameObject waypoint = new GameObject(RuntimeServices.op_Addition("WaypointLongDistanceCapable", numb));
+		waypoint.transform.position = pos;
+		LongDistanceCapable longDistanceCapable = (LongDistanceCapable)waypoint.AddComponent(typeof(LongDistanceCapable));
 		longDistanceCapable.GuiSkin = (Resources.Load("GUI/Communications") as GUISkin);
 		longDistanceCapable.ShowAllGui = false;
 		longDistanceCapable.Description = RuntimeServices.op_Addition(RuntimeServices.op_Addition(this.Waypoint_, " "), numb);
