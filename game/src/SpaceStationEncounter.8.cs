@@ -36,18 +36,18 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
         // Resources the station has none of are not shown.
         for (int i = 0; i < 12; i++)
         {
-            int num = TradeResources[i];
-            if (num > 0)
+            int inStock = TradeResources[i];
+            if (inStock > 0)
             {
                 UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(HorizontalWidth) });
-                UnityEngine.GUILayout.Label(num + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(PrizeSize) });
+                UnityEngine.GUILayout.Label(inStock + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(PrizeSize) });
                 UnityEngine.GUILayout.Label(TradeImages[i], (UnityEngine.GUIStyle)"TradeImage", new UnityEngine.GUILayoutOption[0]);
                 UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUILayout), "Label", new object[2] { TradeName[i] + string.Empty, UnityEngine.GUILayout.Width(MineralSize) }, typeof(UnityEngine.MonoBehaviour));
                 if (UnityEngine.GUILayout.Button(Buy_, (UnityEngine.GUIStyle)"TradeButton", new UnityEngine.GUILayoutOption[0]))
                 {
                     // The station sells at TradeVal × PriceMod × MercantileSellPrice per unit.
                     // Trade rounds only after multiplying by the amount.
-                    this.StartCoroutine(Trade(Closest, Station, i, AmountToBuy, System.Convert.ToSingle(TradeVal[i]) * PriceMod * MercantileSellPrice[i], num));
+                    this.StartCoroutine(Trade(Closest, Station, i, AmountToBuy, System.Convert.ToSingle(TradeVal[i]) * PriceMod * MercantileSellPrice[i], inStock));
                 }
                 // The price column rounds the unit price before multiplying by the amount, so it
                 // can differ from what Trade charges. For example, 12.4 × 3 is shown as 36 but
@@ -146,8 +146,8 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
             scrollViewVectorMPT = UnityEngine.GUILayout.BeginScrollView(scrollViewVectorMPT, new UnityEngine.GUILayoutOption[0]);
             for (int i = 0; i < TradeResources.Length; i++)
             {
-                int num = cargoAmounts[i];
-                if (num > 0)
+                int inStock = cargoAmounts[i];
+                if (inStock > 0)
                 {
                     UnityEngine.GUILayout.BeginHorizontal(new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(HorizontalWidth) });
                     UnityEngine.GUILayout.Label(UnityEngine.Mathf.Round(System.Convert.ToSingle(TradeVal[i]) * PriceMod * MercantileBuyPrice[i]) * AmountToSell + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(PrizeSize) });
@@ -155,11 +155,11 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
                     {
                         // The player sells at TradeVal × PriceMod × MercantileBuyPrice per unit,
                         // with the station as the buyer.
-                        this.StartCoroutine(Trade(Station, Closest, i, AmountToSell, System.Convert.ToSingle(TradeVal[i]) * PriceMod * MercantileBuyPrice[i], num));
+                        this.StartCoroutine(Trade(Station, Closest, i, AmountToSell, System.Convert.ToSingle(TradeVal[i]) * PriceMod * MercantileBuyPrice[i], inStock));
                     }
                     UnityEngine.GUILayout.Label(TradeImages[i], (UnityEngine.GUIStyle)"TradeImage", new UnityEngine.GUILayoutOption[0]);
                     UnityScript.Lang.UnityRuntimeServices.Invoke(typeof(UnityEngine.GUILayout), "Label", new object[2] { TradeName[i] + string.Empty, UnityEngine.GUILayout.Width(MineralSize) }, typeof(UnityEngine.MonoBehaviour));
-                    UnityEngine.GUILayout.Label(num + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(PrizeSize) });
+                    UnityEngine.GUILayout.Label(inStock + string.Empty, new UnityEngine.GUILayoutOption[1] { UnityEngine.GUILayout.Width(PrizeSize) });
                     UnityEngine.GUILayout.EndHorizontal();
                 }
             }
@@ -176,13 +176,13 @@ public partial class SpaceStationEncounter : UnityEngine.MonoBehaviour
     /// </summary>
     public virtual int GetPrize(int TradeVal, float PriceMod, int MercantileBuyPrice, int AmountToSell)
     {
-        int num = 0;
+        int prize = 0;
         // An amount of zero or less returns 0.
         for (int i = 0; i < AmountToSell; i++)
         {
-            num = (int)(num + UnityEngine.Mathf.Round((TradeVal * PriceMod) * MercantileBuyPrice));
+            prize = (int)(prize + UnityEngine.Mathf.Round((TradeVal * PriceMod) * MercantileBuyPrice));
         }
-        return num;
+        return prize;
     }
 
     public virtual void ExitTrade()
