@@ -146,14 +146,14 @@ public class SafeAreaCode : UnityEngine.MonoBehaviour
 		if (PlayerAttacking == true)
 		{
 			print("PLAYER ATTACKING ");
-			foreach (GameObject go2 in GraveYardDefenses)
+			foreach (GameObject defender in GraveYardDefenses)
 			{
-				if (go2)
+				if (defender)
 				{
-					(go2.GetComponent(typeof(SpaceShip)) as SpaceShip).Target = UnitManager.GetInstance().PlayerUnitsList;
-					UnitManager.GetInstance().CheckForHostility("Player", go2.tag);
-					print("Ship Under Attack " + go2);
-					SetShipToViolent(go2);
+					(defender.GetComponent(typeof(SpaceShip)) as SpaceShip).Target = UnitManager.GetInstance().PlayerUnitsList;
+					UnitManager.GetInstance().CheckForHostility("Player", defender.tag);
+					print("Ship Under Attack " + defender);
+					SetShipToViolent(defender);
 				}
 			}
 			SetAllShipsToAttack();
@@ -164,10 +164,10 @@ public class SafeAreaCode : UnityEngine.MonoBehaviour
 	{
 		print("Setting all ships to attack");
 		AllShipsToAttack = true;
-		foreach (GameObject go2 in GraveYardDefenses)
+		foreach (GameObject defender in GraveYardDefenses)
 		{
-			if ((go2.GetComponent(typeof(SpaceShip)) as SpaceShip))
-				(go2.GetComponent(typeof(SpaceShip)) as SpaceShip).EnableFire();
+			if ((defender.GetComponent(typeof(SpaceShip)) as SpaceShip))
+				(defender.GetComponent(typeof(SpaceShip)) as SpaceShip).EnableFire();
 		}
 	}
 
@@ -188,14 +188,14 @@ public class SafeAreaCode : UnityEngine.MonoBehaviour
 		}
 		if (PlayerAttacking == true)
 		{
-			foreach (GameObject go2 in GraveYardDefenses)
+			foreach (GameObject defender in GraveYardDefenses)
 			{
-				if (go2)
+				if (defender)
 				{
-					(go2.GetComponent(typeof(SpaceShip)) as SpaceShip).Target = UnitManager.GetInstance().PlayerUnitsList;
-					UnitManager.GetInstance().CheckForHostility("Player", go2.tag);
-					print("Ship to violence" + go2);
-					SetShipToViolent(go2);
+					(defender.GetComponent(typeof(SpaceShip)) as SpaceShip).Target = UnitManager.GetInstance().PlayerUnitsList;
+					UnitManager.GetInstance().CheckForHostility("Player", defender.tag);
+					print("Ship to violence" + defender);
+					SetShipToViolent(defender);
 				}
 			}
 		}
