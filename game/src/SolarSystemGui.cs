@@ -127,11 +127,11 @@ public class SolarSystemGui : MonoBehaviour
 		TooltipsFiles[0] = (TextAsset)Resources.Load(text, typeof(TextAsset));
 		TooltipsFiles[1] = (TextAsset)Resources.Load(text + System.Convert.ToString(1), typeof(TextAsset));
 		TooltipsFiles[2] = (TextAsset)Resources.Load(text + System.Convert.ToString(2), typeof(TextAsset));
-		string text2 = TooltipsFiles[val].text;
+		string fileText = TooltipsFiles[val].text;
 		Language = val;
 		// The localized lines must stay aligned with the English ones: line i of each file is the
 		// same entry.
-		ToolTipFile = text2.Split("\n"[0]);
+		ToolTipFile = fileText.Split("\n"[0]);
 		ToolTipFileEnglish = ((TextAsset)Resources.Load(text, typeof(TextAsset))).text.Split("\n"[0]);
 	}
 
@@ -141,34 +141,34 @@ public class SolarSystemGui : MonoBehaviour
 		{
 			return null;
 		}
-		int num = 0;
-		int num2 = 0;
-		string[] array = ToolTipFileEnglish;
-		// When str is not found, num ends at the array length. The indexing below then throws and
+		int lineIndex = 0;
+		int i = 0;
+		string[] englishLines = ToolTipFileEnglish;
+		// When str is not found, lineIndex ends at the array length. The indexing below then throws and
 		// the catch returns str unchanged.
-		for (int i = array.Length; num2 < i; num2++)
+		for (int lineCount = englishLines.Length; i < lineCount; i++)
 		{
-			if (array[num2].Equals(str))
+			if (englishLines[i].Equals(str))
 			{
 				break;
 			}
-			num++;
+			lineIndex++;
 		}
 		string result;
 		try
 		{
 			// GetShortCutKey returns null when nothing matches. Concatenating null gives just the
 			// text, so no key prefix appears.
-			string text = GetShortCutKey(ToolTipFileEnglish[num]);
+			string shortcut = GetShortCutKey(ToolTipFileEnglish[lineIndex]);
 			// An empty localized line falls back to the English key, so untranslated entries still
 			// show.
-			if (!String.IsNullOrEmpty(ToolTipFile[num]))
+			if (!String.IsNullOrEmpty(ToolTipFile[lineIndex]))
 			{
-				result = text + ToolTipFile[num];
+				result = shortcut + ToolTipFile[lineIndex];
 			}
 			else
 			{
-				result = text + str;
+				result = shortcut + str;
 			}
 		}
 		catch (Exception)
