@@ -18,22 +18,22 @@ public class ScaleChildren : MonoBehaviour
     {
         foreach (Transform t in transform)
         {
-            float f = t.localScale.x * scaleV;
-            Vector3 v = t.localScale;
-            v.x = f ;
-            t.localScale = v ;
+            float scaled = t.localScale.x * scaleV;
+            Vector3 scale = t.localScale;
+            scale.x = scaled ;
+            t.localScale = scale ;
 
 
-            f = t.localScale.y * scaleV;
-            v = t.localScale;
-            v.y = f ;
-            t.localScale = v ;
+            scaled = t.localScale.y * scaleV;
+            scale = t.localScale;
+            scale.y = scaled ;
+            t.localScale = scale ;
 
 
-            f = t.localScale.z* scaleV;
-            v = t.localScale;
-            v.z = f ;
-            t.localScale = v ;
+            scaled = t.localScale.z* scaleV;
+            scale = t.localScale;
+            scale.z = scaled ;
+            t.localScale = scale ;
 
         }
     }
