@@ -35,8 +35,8 @@ public class MissionJumper : MonoBehaviour
 
 	public virtual void JumpToWrecks()
 	{
-		int num = 30;
-		int num2 = 0;
+		int spacing = 30;
+		int slot = 0;
 		IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
 		while (enumerator.MoveNext())
 		{
@@ -48,9 +48,9 @@ public class MissionJumper : MonoBehaviour
 			GameObject item = (GameObject)current;
 			// Ships line up along +X from the wreck position, 30 units apart: the first lands on
 			// it, the fourth at +90.
-			item.transform.position = Wrecks.transform.position + Vector3.right * num * num2;
+			item.transform.position = Wrecks.transform.position + Vector3.right * spacing * slot;
 			UnityRuntimeServices.Update(enumerator, item);
-			num2++;
+			slot++;
 		}
 		// The encounter destination is set even when no player ships exist.
 		Encount.destnumb = 2;
