@@ -514,11 +514,11 @@ public partial class SpaceStationEncounter : MonoBehaviour
         GameObject SpawnObject2 = null;
         // Character ships are searched first, and the generic ship prefabs only when no character
         // ship has a matching name.
-        foreach (GameObject v in TheHeadShotList.CharacterShips)
+        foreach (GameObject characterShip in TheHeadShotList.CharacterShips)
         {
-            if (v && v.name == objectname)
+            if (characterShip && characterShip.name == objectname)
             {
-                SearchObject2 = v;
+                SearchObject2 = characterShip;
                 break;
             }
         }
