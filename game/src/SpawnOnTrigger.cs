@@ -29,11 +29,11 @@ public class SpawnOnTrigger : MonoBehaviour
 		else
 		{
 			int i = 0;
-			GameObject[] array = ObjectsToSpawn;
-			int count = array.Length;
+			GameObject[] objects = ObjectsToSpawn;
+			int count = objects.Length;
 			while (i < count)
 			{
-				array[i].SetActive(false);
+				objects[i].SetActive(false);
 				i++;
 			}
 		}
@@ -55,13 +55,13 @@ public class SpawnOnTrigger : MonoBehaviour
 		}
 		else
 		{
-			int b = 0;
-			GameObject[] c = ObjectsToSpawn;
-			int num = c.Length;
-			while (b < num)
+			int i = 0;
+			GameObject[] objects = ObjectsToSpawn;
+			int count = objects.Length;
+			while (i < count)
 			{
-				c[b].SetActive(true);
-				b++;
+				objects[i].SetActive(true);
+				i++;
 			}
 		}
 		UnityEngine.Object.Destroy(this);
