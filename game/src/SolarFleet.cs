@@ -259,12 +259,12 @@ public class SolarFleet : MonoBehaviour
 				}
 			}
 		}
-		foreach (Transform obj in GameObject.Find("ShipReserves").transform)
+		foreach (Transform reserveShip in GameObject.Find("ShipReserves").transform)
 		{
-			if (obj)
+			if (reserveShip)
 			{
-				UnitManager.GetInstance().ClearUnitFromListALL(obj.gameObject);
-				obj.gameObject.SetActive(false);
+				UnitManager.GetInstance().ClearUnitFromListALL(reserveShip.gameObject);
+				reserveShip.gameObject.SetActive(false);
 			}
 		}
 		GameObject LightB = transform.Find("LightBeacon").gameObject;
