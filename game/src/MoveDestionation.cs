@@ -65,11 +65,11 @@ public class MoveDestionation : MonoBehaviour
 		{
 			// Counts targets still alive; a destroyed Unity object compares false, so an empty
 			// array reaches zero on the first pass.
-			int num = TargetDestoyed.Length;
+			int aliveCount = TargetDestoyed.Length;
 			foreach (var item in TargetDestoyed)
 				if (!item)
-					num--;
-			if (num == 0)
+					aliveCount--;
+			if (aliveCount == 0)
 			{
 				GameObject.Find("MissionHandler").BroadcastMessage("AddTextOn2ID", 3);
 				StartCoroutine_Auto(StartDelay());
