@@ -157,8 +157,8 @@ public class GameControlSolarM : MonoBehaviour
 		{
 			object child = iterator.Current;
 			global::System.Type systemType = typeof(Transform);
-			object obj = ((child as Transform) != null) ? child : global::Boo.Lang.Runtime.RuntimeServices.Coerce(child, systemType);
-			Transform ship = ((Transform)(obj));
+			object coerced = ((child as Transform) != null) ? child : global::Boo.Lang.Runtime.RuntimeServices.Coerce(child, systemType);
+			Transform ship = ((Transform)(coerced));
 			if (ship.GetComponent("SpaceShip"))
 			{
 				PlayerShips[i] = ship.gameObject;
@@ -325,8 +325,8 @@ public class GameControlSolarM : MonoBehaviour
 		{
 			object childObj = iterator.Current;
 			global::System.Type systemType = typeof(Transform);
-			object obj = ((childObj as Transform) != null) ? childObj : global::Boo.Lang.Runtime.RuntimeServices.Coerce(childObj, systemType);
-			Transform child = ((Transform)(obj));
+			object coerced = ((childObj as Transform) != null) ? childObj : global::Boo.Lang.Runtime.RuntimeServices.Coerce(childObj, systemType);
+			Transform child = ((Transform)(coerced));
 			if ((bool)(SpaceShip)child.GetComponent(typeof(SpaceShip)))
 			{
 				((SpaceShip)child.GetComponent(typeof(SpaceShip))).Moddable = true;
@@ -407,28 +407,28 @@ public class GameControlSolarM : MonoBehaviour
 	{
 		GameObject[] allRange = AllObj;
 		int length = allRange.Length;
-		for (int num = 0; (num < length); num++)
+		for (int index = 0; (index < length); index++)
 		{
-			if (!(bool)allRange[num])
+			if (!(bool)allRange[index])
 			{
 				continue;
 			}
-			if ((bool)allRange[num].GetComponent("StarShipSolarSystem"))
+			if ((bool)allRange[index].GetComponent("StarShipSolarSystem"))
 			{
-				global::Boo.Lang.Runtime.RuntimeServices.SetProperty(allRange[num].GetComponent("StarShipSolarSystem"), "enabled", true);
+				global::Boo.Lang.Runtime.RuntimeServices.SetProperty(allRange[index].GetComponent("StarShipSolarSystem"), "enabled", true);
 			}
-			if ((bool)allRange[num].GetComponent("ShipRadarSolarSystem"))
+			if ((bool)allRange[index].GetComponent("ShipRadarSolarSystem"))
 			{
-				global::Boo.Lang.Runtime.RuntimeServices.SetProperty(allRange[num].GetComponent("ShipRadarSolarSystem"), "enabled", true);
-				allRange[num].GetComponent("ShipRadarSolarSystem").SendMessage("Start");
+				global::Boo.Lang.Runtime.RuntimeServices.SetProperty(allRange[index].GetComponent("ShipRadarSolarSystem"), "enabled", true);
+				allRange[index].GetComponent("ShipRadarSolarSystem").SendMessage("Start");
 			}
-			IEnumerator iterator = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(allRange[num].transform);
+			IEnumerator iterator = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(allRange[index].transform);
 			while (iterator.MoveNext())
 			{
 				object child = iterator.Current;
 				global::System.Type systemType = typeof(Transform);
-				object obj = ((child as Transform) != null) ? child : global::Boo.Lang.Runtime.RuntimeServices.Coerce(child, systemType);
-				Transform child2 = ((Transform)(obj));
+				object coerced = ((child as Transform) != null) ? child : global::Boo.Lang.Runtime.RuntimeServices.Coerce(child, systemType);
+				Transform child2 = ((Transform)(coerced));
 				if ((bool)child2.rigidbody)
 				{
 					child2.rigidbody.isKinematic = true;
@@ -615,9 +615,9 @@ public class GameControlSolarM : MonoBehaviour
 				Component[] allBehaviours = battleship.GetComponentsInChildren(typeof(MonoBehaviour));
 				Component[] array = allBehaviours;
 				int length = array.Length;
-				for (int num = 0; (num < length); num++)
+				for (int i = 0; (i < length); i++)
 				{
-					((MonoBehaviour)array[num]).enabled = true;
+					((MonoBehaviour)array[i]).enabled = true;
 				}
 				Component[] allColls = battleship.GetComponentsInChildren(typeof(Collider));
 				Component[] array2 = allColls;
@@ -637,9 +637,9 @@ public class GameControlSolarM : MonoBehaviour
 		// Enemy-tagged objects are registered even if they are not in either list.
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		int length1 = enemies.Length;
-		for (int num2 = 0; (num2 < length1); num2++)
+		for (int i = 0; (i < length1); i++)
 		{
-			enemies[num2].SendMessage("AddToUnitManager");
+			enemies[i].SendMessage("AddToUnitManager");
 		}
 		// Anybodyleft only acts when the scene is named CombatScene, and each call here starts
 		// another instance of it.
@@ -704,8 +704,8 @@ public class GameControlSolarM : MonoBehaviour
 		{
 			object battleship = iterator.Current;
 			global::System.Type systemType = typeof(Transform);
-			object obj = ((battleship as Transform) != null) ? battleship : global::Boo.Lang.Runtime.RuntimeServices.Coerce(battleship, systemType);
-			Transform battleshipTransform = ((Transform)(obj));
+			object coerced = ((battleship as Transform) != null) ? battleship : global::Boo.Lang.Runtime.RuntimeServices.Coerce(battleship, systemType);
+			Transform battleshipTransform = ((Transform)(coerced));
 			if ((bool)battleshipTransform.Find("InteriorModules/Ceres/Ceres"))
 			{
 				return battleshipTransform.gameObject;
@@ -730,8 +730,8 @@ public class GameControlSolarM : MonoBehaviour
 		{
 			object child = iterator.Current;
 			global::System.Type systemType = typeof(Transform);
-			object obj = ((child as Transform) != null) ? child : global::Boo.Lang.Runtime.RuntimeServices.Coerce(child, systemType);
-			Transform battleshipTransform = ((Transform)(obj));
+			object coerced = ((child as Transform) != null) ? child : global::Boo.Lang.Runtime.RuntimeServices.Coerce(child, systemType);
+			Transform battleshipTransform = ((Transform)(coerced));
 			battleshipTransform.rotation = GameObject.Find("PlayerStartPosition").transform.rotation;
 			global::UnityScript.Lang.UnityRuntimeServices.Update(iterator, battleshipTransform);
 			if ((bool)(Rigidbody)battleshipTransform.GetComponent(typeof(Rigidbody)))
@@ -757,9 +757,9 @@ public class GameControlSolarM : MonoBehaviour
 				global::UnityScript.Lang.UnityRuntimeServices.Update(iterator, battleshipTransform);
 				Component[] array = allBehaviours;
 				int length = array.Length;
-				for (int num = 0; (num < length); num++)
+				for (int i = 0; (i < length); i++)
 				{
-					((MonoBehaviour)array[num]).enabled = true;
+					((MonoBehaviour)array[i]).enabled = true;
 				}
 				Component[] allColls = battleshipTransform.GetComponentsInChildren(typeof(Collider));
 				global::UnityScript.Lang.UnityRuntimeServices.Update(iterator, battleshipTransform);
@@ -786,9 +786,9 @@ public class GameControlSolarM : MonoBehaviour
 		}
 		GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 		int length1 = enemies.Length;
-		for (int num2 = 0; (num2 < length1); num2++)
+		for (int i = 0; (i < length1); i++)
 		{
-			enemies[num2].SendMessage("AddToUnitManager");
+			enemies[i].SendMessage("AddToUnitManager");
 		}
 		// The fleet is detached and activated only after all its ships are set up.
 		CombatAttackFleet.SendMessage("RemoveFromParent");
@@ -1034,8 +1034,8 @@ public class GameControlSolarM : MonoBehaviour
 			{
 				Data
 			}, typeof(MonoBehaviour));
-		object obj = global::UnityScript.Lang.UnityRuntimeServices.Invoke(recon, "GetPlayerPos", new object[0], typeof(MonoBehaviour));
-		CombatAttackFleet.transform.position = (Vector3)obj;
+		object playerPos = global::UnityScript.Lang.UnityRuntimeServices.Invoke(recon, "GetPlayerPos", new object[0], typeof(MonoBehaviour));
+		CombatAttackFleet.transform.position = (Vector3)playerPos;
 		Component starshipsolar = CombatAttackFleet.GetComponent("StarShipSolarSystem");
 		global::Boo.Lang.Runtime.RuntimeServices.SetProperty(starshipsolar, "enabled", false);
 		StartEncounter();
@@ -1060,15 +1060,15 @@ public class GameControlSolarM : MonoBehaviour
 			CombatDefendFleet.SetActive(true);
 		}
 		EnableForSolarSystem(AllObj);
-		int num = 0;
+		int index = 0;
 		GameObject[] allGo = AllObj;
 		int length = allGo.Length;
-		for (; (num < length); num++)
+		for (; (index < length); index++)
 		{
-			if ((bool)allGo[num])
+			if ((bool)allGo[index])
 			{
-				allGo[num].SendMessage("AddToParent", SendMessageOptions.DontRequireReceiver);
-				((Collider)allGo[num].GetComponent(typeof(Collider))).collider.enabled = true;
+				allGo[index].SendMessage("AddToParent", SendMessageOptions.DontRequireReceiver);
+				((Collider)allGo[index].GetComponent(typeof(Collider))).collider.enabled = true;
 			}
 		}
 		IEnumerator iterator = global::UnityScript.Lang.UnityRuntimeServices.GetEnumerator(GameObject.FindGameObjectWithTag("SolarSystem").transform);
