@@ -211,13 +211,13 @@ public class StarMapGui : MonoBehaviour{
 	
 	public virtual void DoMyWindow(int windowID) {
 
-		Array temp = ((MissionHandler)GameObject.Find ("MissionHandler").GetComponent (typeof(MissionHandler))).MissionList;
-		Array temp2 = ((MissionHandler)GameObject.Find ("MissionHandler").GetComponent (typeof(MissionHandler))).CompletedMissionList;
+		Array missions = ((MissionHandler)GameObject.Find ("MissionHandler").GetComponent (typeof(MissionHandler))).MissionList;
+		Array completedMissions = ((MissionHandler)GameObject.Find ("MissionHandler").GetComponent (typeof(MissionHandler))).CompletedMissionList;
 		
 		GUILayout.BeginVertical ();
 		GUILayout.Label ("Current Missions");
 		int index = 0;
-		foreach (Transform T in temp) {
+		foreach (Transform T in missions) {
 			Component cT = T.GetComponent ("Mission");
 			Missiontoggles[index,0] = GUILayout.Toggle (Missiontoggles[index,0], (string)GetProp(cT, "MissionName"));
 			if (Missiontoggles[index,0])
@@ -228,7 +228,7 @@ public class StarMapGui : MonoBehaviour{
 		GUILayout.Space (20);
 		GUILayout.Label ("Completed Missions");
 		index = 0;
-		foreach (Transform T in temp2) {
+		foreach (Transform T in completedMissions) {
 			Component cT = T.GetComponent ("Mission");
 			CompletedMissiontoggles[index,0] = GUILayout.Toggle (CompletedMissiontoggles[index,0],
                                                      (string)GetProp(cT, "MissionName"));
@@ -312,12 +312,12 @@ public class StarMapGui : MonoBehaviour{
 		// taken from the station's own child of that name.
 		if(GameObject.Find("TradeModules") == null)
 			return;
-		Transform temp = SpaceStation.transform.Find("TradeModules").transform;
+		Transform tradeModules = SpaceStation.transform.Find("TradeModules").transform;
 		Array tempTrades = new UnityScript.Lang.Array();
 		
 		// The children are copied out first because a Buy click reparents a module mid-loop, and
 		// that would change the hierarchy being enumerated.
-		foreach(Transform te in temp){
+		foreach(Transform te in tradeModules){
 			tempTrades.push(te);
 		}	
 		
@@ -378,10 +378,10 @@ public class StarMapGui : MonoBehaviour{
 		GameObject deO = GameObject.Find("PlayerModules");
 		if(deO == null)
 			return;
-		Transform temp = deO.transform;
+		Transform playerModules = deO.transform;
 		Array tempTrades = new UnityScript.Lang.Array();
 		
-		foreach(Transform te in temp){
+		foreach(Transform te in playerModules){
 			tempTrades.push(te);
 		}	
 		Array TradeAmount= (Array)GetProp(Station.GetComponent("SpaceStationScript"), "TradeNeed");
