@@ -437,8 +437,7 @@ public partial class SpaceStationEncounter : MonoBehaviour {
 					
 					i++;
 				}
-				UnityScript.Lang.Array returnArray = new UnityScript.Lang.Array(new object[]{Name,Description});
-				return returnArray;
+				return new UnityScript.Lang.Array(new object[]{Name,Description});
 			}
 			i++;
 		}
