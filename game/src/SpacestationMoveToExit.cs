@@ -144,8 +144,7 @@ public class SpacestationMoveToExit : MonoBehaviour
 			pos = transform.Find("ExitPos").position;
 		}
 		// Each axis is uniform across the zone's full box size, centred on the zone transform.
-		Vector3 v = new Vector3(UnityEngine.Random.Range(pos.x - stationVectX / 2.0f, pos.x + stationVectX / 2.0f), UnityEngine.Random.Range(pos.y - stationVectY / 2.0f, pos.y + stationVectY / 2.0f), UnityEngine.Random.Range(pos.z - stationVectZ / 2.0f, pos.z + stationVectZ / 2.0f));
-		return v;
+		return new Vector3(UnityEngine.Random.Range(pos.x - stationVectX / 2.0f, pos.x + stationVectX / 2.0f), UnityEngine.Random.Range(pos.y - stationVectY / 2.0f, pos.y + stationVectY / 2.0f), UnityEngine.Random.Range(pos.z - stationVectZ / 2.0f, pos.z + stationVectZ / 2.0f));
 	}
 
 	public virtual IEnumerator MonitorShips()
