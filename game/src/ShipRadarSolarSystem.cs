@@ -30,25 +30,25 @@ public class ShipRadarSolarSystem : MonoBehaviour {
 				GameObject Target = GameObject.FindGameObjectWithTag("Fleets");
 				Vector3 pos = transform.position;
 				
-				if (Target) foreach (Transform go in Target.transform) {
-						if (go.gameObject != gameObject) {
-							float DistanceToGo = Vector3.Distance(pos, go.position);
+				if (Target) foreach (Transform fleet in Target.transform) {
+						if (fleet.gameObject != gameObject) {
+							float DistanceToFleet = Vector3.Distance(pos, fleet.position);
 
-							if (DistanceToGo <= this.RadarRange && DistanceToGo > this.RadarRange/2) {
-								go.SendMessage("LightUp",SendMessageOptions.DontRequireReceiver);
+							if (DistanceToFleet <= this.RadarRange && DistanceToFleet > this.RadarRange/2) {
+								fleet.SendMessage("LightUp",SendMessageOptions.DontRequireReceiver);
 							}
 							
 							// At exactly half the range a fleet is in the inner band, not
 							// highlighted, because the outer check requires a distance above half.
-							if (DistanceToGo <= this.RadarRange/2) {
-								go.SendMessage("ChangeLayer",0,SendMessageOptions.DontRequireReceiver);
-								go.SendMessage("LightDown",SendMessageOptions.DontRequireReceiver);
+							if (DistanceToFleet <= this.RadarRange/2) {
+								fleet.SendMessage("ChangeLayer",0,SendMessageOptions.DontRequireReceiver);
+								fleet.SendMessage("LightDown",SendMessageOptions.DontRequireReceiver);
 							}
 							else {
-								go.SendMessage("ChangeLayer",11,SendMessageOptions.DontRequireReceiver);
+								fleet.SendMessage("ChangeLayer",11,SendMessageOptions.DontRequireReceiver);
 							}
-							if (DistanceToGo > this.RadarRange) {
-								go.SendMessage("LightDown",SendMessageOptions.DontRequireReceiver);
+							if (DistanceToFleet > this.RadarRange) {
+								fleet.SendMessage("LightDown",SendMessageOptions.DontRequireReceiver);
 							}
 
 						}
