@@ -44,9 +44,8 @@ public class LongDistanceCapable : UnityEngine.MonoBehaviour
 
 	public virtual void Start()
 	{
-		var gameobject = GameObject.FindGameObjectWithTag("GUI");
-		var component = gameobject.GetComponent<SwitchCamera>();
-		CCam = component;
+		var gui = GameObject.FindGameObjectWithTag("GUI");
+		CCam = gui.GetComponent<SwitchCamera>();
 		CheckIfThisPointHasAMissionLinkedToIt();
 		LandM = GameObject.Find("PointsOfInterest").transform.GetComponent<LandMarks>();
 		StartCoroutine_Auto(Constant());
