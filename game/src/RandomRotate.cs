@@ -54,10 +54,10 @@ public class RandomRotate : UnityEngine.MonoBehaviour {
 	}
 	
 	public virtual void RandomScale() {
-		float n = UnityEngine.Random.Range(MinScale, MaxScale);
+		float scaleFactor = UnityEngine.Random.Range(MinScale, MaxScale);
 		// This multiplies the existing scale, so the authored scale is kept as the base. With the
 		// default Min and Max both 1.0 the scale stays as it is.
-		transform.localScale = transform.localScale * n;
+		transform.localScale = transform.localScale * scaleFactor;
 	}
 	
 	public virtual void RotaterHandler() {
