@@ -78,14 +78,14 @@ public partial class SpaceStationEncounter : MonoBehaviour
 	/// </summary>
 	public virtual IEnumerator DisableDockedShip(GameObject go)
 	{
-		GameObject gog = go;
-		gog.transform.parent = transform.Find("TradeShips");
+		GameObject dockedShip = go;
+		dockedShip.transform.parent = transform.Find("TradeShips");
 		go.tag = "Untagged";
 		yield return new WaitForSeconds(4f);
-		gog.transform.position = transform.Find("SpawnPoint").position;
-		gog.transform.localRotation = transform.Find("SpawnPoint").localRotation;
-		gog.SetActive(false);
-		gog = null;
+		dockedShip.transform.position = transform.Find("SpawnPoint").position;
+		dockedShip.transform.localRotation = transform.Find("SpawnPoint").localRotation;
+		dockedShip.SetActive(false);
+		dockedShip = null;
 		// These assignments set class-level fields, not the locals of the same name inside
 		// HandleShipDock, so they do not reset that loop's progress.
 		Step1 = false;
