@@ -44,13 +44,13 @@ public class TriggerByDestruction: MonoBehaviour
 		if (ShowMessage) {
 			return ;
 		}
-		int numON = numb;
-		foreach (GameObject gameObject in Objects) {
-			if (!gameObject) {
-				numON--;
+		int aliveCount = numb;
+		foreach (GameObject watchedObject in Objects) {
+			if (!watchedObject) {
+				aliveCount--;
 			}
 		}
-		if (numON == 0) {
+		if (aliveCount == 0) {
 			ShowMessage = true;
 			if (AwardAmount != 0) {
 				this.GiveAward();
