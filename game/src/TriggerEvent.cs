@@ -128,18 +128,18 @@ StartCoroutine( Begin ());
 		if(Target!=null)
 		{
 
-			foreach ( GameObject cc in Target)
+			foreach ( GameObject ship in Target)
 			{
-				if(cc && cc.GetComponent("ShipStats"))
+				if(ship && ship.GetComponent("ShipStats"))
 				{
-					int aa = UnityScript.Lang.UnityBuiltins.parseInt((int)((ShipStats)cc.GetComponent(typeof(ShipStats))).ShipType);
+					int shipType = UnityScript.Lang.UnityBuiltins.parseInt((int)((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType);
 					// Only ship types whose integer value is above 1 can set off the trigger.
-					if(aa>1)
+					if(shipType>1)
 					{
-						if(Vector3.Distance(transform.position,cc.transform.position)<DistanceToTrigger){
+						if(Vector3.Distance(transform.position,ship.transform.position)<DistanceToTrigger){
 							// The first ship found in range during one check becomes
 							// TriggerObj.
-							ActivateTrigger(cc);
+							ActivateTrigger(ship);
 							return;
 							}
 					}
