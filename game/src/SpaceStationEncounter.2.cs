@@ -178,9 +178,9 @@ public partial class SpaceStationEncounter : MonoBehaviour {
 				
 				// The ship's type name is switched to the current language through its
 				// LocalizationID.
-				Array tempString = SetLanguageForShips(LocalizationID);
+				Array nameAndDescription = SetLanguageForShips(LocalizationID);
 				
-				((ShipStats)Obj.transform.GetComponent(typeof(ShipStats))).TypeName = (string)tempString[0];
+				((ShipStats)Obj.transform.GetComponent(typeof(ShipStats))).TypeName = (string)nameAndDescription[0];
 			}
 		}
 		
