@@ -7,32 +7,32 @@ public partial class SpaceStationEncounter : MonoBehaviour
     public virtual void  ShipPlayerTrade ()
     {
         GUILayout.BeginArea(TradeShipPwindowRect, string.Empty, "AreaBack");
-        GameObject tp = Station;
+        GameObject station = Station;
         int inventoryMoney = ((FleetInventory) Player.GetComponent(typeof(FleetInventory))).Money;
         Array list = new Array();
         System.Array.ForEach(ShipsInRange, delegate(GameObject o) { list.push(o); });
-        foreach ( Transform t in GameObject.Find("ShipReserves").transform)
+        foreach ( Transform reserveShip in GameObject.Find("ShipReserves").transform)
         {
-            list.push(t.gameObject);
+            list.push(reserveShip.gameObject);
         }
         scrollViewVectorSpaceShipSSPT = GUILayout.BeginScrollView(scrollViewVectorSpaceShipSSPT);
         GUILayout.BeginVertical();
-        for(int tr = 0; tr < list.length; tr++)
+        for(int i = 0; i < list.length; i++)
         {
            // Entries that were destroyed since being listed are skipped.
-           if (Boo.Lang.Runtime.RuntimeServices.ToBool(list[tr]))
+           if (Boo.Lang.Runtime.RuntimeServices.ToBool(list[i]))
            {
             GUILayout.BeginHorizontal();
-            GameObject o = (list[tr] as GameObject);
+            GameObject ship = (list[i] as GameObject);
             GUILayout.BeginVertical();
-            GUILayout.Label(((ShipStats) o.transform.GetComponent(typeof(ShipStats))).Name, "Label1");
-            GUILayout.Label(((ShipStats) o.transform.GetComponent(typeof(ShipStats))).ShipTypeString + string.Empty);
-            GUILayout.Label(((ShipStats) o.transform.GetComponent(typeof(ShipStats))).TypeName);
+            GUILayout.Label(((ShipStats) ship.transform.GetComponent(typeof(ShipStats))).Name, "Label1");
+            GUILayout.Label(((ShipStats) ship.transform.GetComponent(typeof(ShipStats))).ShipTypeString + string.Empty);
+            GUILayout.Label(((ShipStats) ship.transform.GetComponent(typeof(ShipStats))).TypeName);
             GUILayout.EndVertical();
             GUILayout.BeginVertical();
             if (GUILayout.Button(Info_ ))
             {
-                if (SelectedTradeShipStats == (o.GetComponent(typeof(ShipStats)) as ShipStats))
+                if (SelectedTradeShipStats == (ship.GetComponent(typeof(ShipStats)) as ShipStats))
                 {
                     // Clicking Info on the ship already selected toggles the detail view and
                     // clears the selection.
@@ -43,23 +43,23 @@ public partial class SpaceStationEncounter : MonoBehaviour
                 }
                 else
                 {
-                    SelectedTradeShipStats = ((o.transform.GetComponent(typeof(ShipStats)) as ShipStats));
-                    SelectedTradeShipCargo = ((o.transform.GetComponent(typeof(ShipCargo)) as ShipCargo));
+                    SelectedTradeShipStats = ((ship.transform.GetComponent(typeof(ShipStats)) as ShipStats));
+                    SelectedTradeShipCargo = ((ship.transform.GetComponent(typeof(ShipCargo)) as ShipCargo));
                     ShowStationShipDetail = true;
-                    SelectedShipImage = (o.transform.GetComponent(typeof(FactoryInfo)) as FactoryInfo).image;
+                    SelectedShipImage = (ship.transform.GetComponent(typeof(FactoryInfo)) as FactoryInfo).image;
                 }
             }
             int Price = 0;
-            if (((o.GetComponent(typeof(SpaceShip)) as SpaceShip).Sellable))
+            if (((ship.GetComponent(typeof(SpaceShip)) as SpaceShip).Sellable))
             {
                 // The resale value scales each part by its condition, and the result is truncated
                 // to int at each step. Example: a hull with BaseBuyCost 1000 at 50% hitpoints
                 // gives 500. A module with cost 200 at 25% structure adds 50, giving 550. That
                 // total is then multiplied by PriceMod and ModuleAndShipPriceModBuy.
-                Price = (int) ((o.GetComponent(typeof(FactoryInfo)) as FactoryInfo).BaseBuyCost * (o.GetComponent(typeof(ShipStats)) as ShipStats).GetPercentHitpoints());
+                Price = (int) ((ship.GetComponent(typeof(FactoryInfo)) as FactoryInfo).BaseBuyCost * (ship.GetComponent(typeof(ShipStats)) as ShipStats).GetPercentHitpoints());
                 // GetComponentsInChildren also returns components on the ship itself. Only
                 // FactoryInfo objects that also carry a ModuleBase add to the price.
-                foreach(FactoryInfo module in o.GetComponentsInChildren(typeof(FactoryInfo ),true))
+                foreach(FactoryInfo module in ship.GetComponentsInChildren(typeof(FactoryInfo ),true))
                 {
                     if (module.GetComponent(typeof(ModuleBase)))
                     {
@@ -76,21 +76,21 @@ public partial class SpaceStationEncounter : MonoBehaviour
             GUILayout.EndVertical();
             // The ship the player is currently flying can never be sold, even when it is marked
             // Sellable.
-            if (((o.GetComponent(typeof(SpaceShip)) as SpaceShip).Sellable) && o != (GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)) as PlayerHandler).PlayerShip.gameObject)
+            if (((ship.GetComponent(typeof(SpaceShip)) as SpaceShip).Sellable) && ship != (GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler)) as PlayerHandler).PlayerShip.gameObject)
             {
                     if (GUILayout.Button(Sell_))
                     {
-                        GameObject BuyShip2 = list[tr] as GameObject;
+                        GameObject BuyShip2 = list[i] as GameObject;
                         // A sale only goes through if the station's own Money covers the price.
                         if (Money >= Price)
                         {
                             if (BuyShip2.transform.Find("Ship Captain"))
                             {
-                                Transform so = BuyShip2.transform.Find("Ship Captain");
+                                Transform captain = BuyShip2.transform.Find("Ship Captain");
                                 // The captain is moved to the fleet's Captains before SellShipFunc
                                 // destroys the ship. This keeps the captain from being destroyed
                                 // with it.
-                                so.parent = (GameObject.FindGameObjectWithTag("PlayerFleet").transform.Find("Captains").transform);
+                                captain.parent = (GameObject.FindGameObjectWithTag("PlayerFleet").transform.Find("Captains").transform);
                             }
                             SellShipFunc(BuyShip2, Price);
                         }
@@ -107,43 +107,43 @@ public partial class SpaceStationEncounter : MonoBehaviour
     public virtual void  SpaceShipSpaceStationTrade ()
     {
         GUILayout.BeginArea(TradeShipSwindowRect, string.Empty, "AreaBack");;
-        GameObject tp = Station;
-        if (!tp.transform.Find("TradeShips"))
+        GameObject station = Station;
+        if (!station.transform.Find("TradeShips"))
         {
             GUILayout.Label(Noshipsforsale_ );
         }
         else
         {
-            Transform tradeshipsTransform = tp.transform.Find("TradeShips");
+            Transform tradeshipsTransform = station.transform.Find("TradeShips");
             Array list = new Array();
-            foreach (Transform t in tradeshipsTransform)
+            foreach (Transform tradeShip in tradeshipsTransform)
             {
-                list.push(t.gameObject);
+                list.push(tradeShip.gameObject);
             }
             scrollViewVectorSpaceShipSST = GUILayout.BeginScrollView(scrollViewVectorSpaceShipSST);
             GUILayout.BeginVertical();
-            for(int ag = 0; ag < list.length; ag++)
+            for(int i = 0; i < list.length; i++)
             {
-                if (Boo.Lang.Runtime.RuntimeServices.ToBool(list[ag]))
+                if (Boo.Lang.Runtime.RuntimeServices.ToBool(list[i]))
                 {
                     GUILayout.BeginHorizontal();
-                    GameObject o = (list[ag] as GameObject);
+                    GameObject ship = (list[i] as GameObject);
                     GUILayout.BeginVertical();
-                    GUILayout.Label(((ShipStats) o.GetComponent(typeof(ShipStats))).Name, "Label1");
-                    GUILayout.Label(((ShipStats) o.GetComponent(typeof(ShipStats))).ShipTypeString + string.Empty);
-                    GUILayout.Label(((ShipStats) o.GetComponent(typeof(ShipStats))).TypeName);
+                    GUILayout.Label(((ShipStats) ship.GetComponent(typeof(ShipStats))).Name, "Label1");
+                    GUILayout.Label(((ShipStats) ship.GetComponent(typeof(ShipStats))).ShipTypeString + string.Empty);
+                    GUILayout.Label(((ShipStats) ship.GetComponent(typeof(ShipStats))).TypeName);
                     GUILayout.EndVertical();
                     GUILayout.BeginVertical();
                     if (GUILayout.Button(Info_ ))
                     {
                         // The ship's name and description are refreshed for the current language
                         // before the details are shown.
-                        object LocalizationIDunity = UnityRuntimeServices.GetProperty(o.transform.GetComponent("FactoryInfo"), "LocalizationID");
+                        object LocalizationIDunity = UnityRuntimeServices.GetProperty(ship.transform.GetComponent("FactoryInfo"), "LocalizationID");
                         var LocalizationID = Boo.Lang.Runtime.RuntimeServices.UnboxInt32(LocalizationIDunity);
                         Array LanguageStrings = SetLanguageForShips( LocalizationID);
-                        (o.transform.GetComponent(typeof(FactoryInfo)) as FactoryInfo).Name = LanguageStrings[0] as string;
-                        (o.transform.GetComponent(typeof(FactoryInfo)) as FactoryInfo).Description = LanguageStrings[1] as string;
-                        if (SelectedTradeShipStats == (o.GetComponent(typeof(ShipStats)) as ShipStats))
+                        (ship.transform.GetComponent(typeof(FactoryInfo)) as FactoryInfo).Name = LanguageStrings[0] as string;
+                        (ship.transform.GetComponent(typeof(FactoryInfo)) as FactoryInfo).Description = LanguageStrings[1] as string;
+                        if (SelectedTradeShipStats == (ship.GetComponent(typeof(ShipStats)) as ShipStats))
                         {
                             ShowStationShipDetail = ShowStationShipDetail == false;
                             SelectedTradeShipStats = null;
@@ -152,22 +152,22 @@ public partial class SpaceStationEncounter : MonoBehaviour
                         }
                         else
                         {
-                            SelectedTradeShipStats = (o.GetComponent(typeof(ShipStats)) as ShipStats);
-                            SelectedTradeShipCargo = (o.GetComponent(typeof(ShipCargo)) as ShipCargo);
+                            SelectedTradeShipStats = (ship.GetComponent(typeof(ShipStats)) as ShipStats);
+                            SelectedTradeShipCargo = (ship.GetComponent(typeof(ShipCargo)) as ShipCargo);
                             ShowStationShipDetail = true;
-                            SelectedShipImage = (o.GetComponent(typeof(FactoryInfo)) as FactoryInfo).image;
+                            SelectedShipImage = (ship.GetComponent(typeof(FactoryInfo)) as FactoryInfo).image;
                         }
                     }
                     int Price2 = 0;
                     
-                    if (((o.GetComponent(typeof(SpaceShip)) as SpaceShip).Sellable))
+                    if (((ship.GetComponent(typeof(SpaceShip)) as SpaceShip).Sellable))
                     {
                         // Station ships are priced at full cost with no condition factor. Example:
                         // a hull costing 1000 with one module costing 200 gives 1200 before the
                         // modifiers, or more if the ship's own FactoryInfo is among the children
                         // found.
-                        Price2 = (o.GetComponent(typeof(FactoryInfo)) as FactoryInfo).BaseBuyCost;
-                        foreach(FactoryInfo module2 in o.GetComponentsInChildren(typeof(FactoryInfo ),true))
+                        Price2 = (ship.GetComponent(typeof(FactoryInfo)) as FactoryInfo).BaseBuyCost;
+                        foreach(FactoryInfo module2 in ship.GetComponentsInChildren(typeof(FactoryInfo ),true))
                         Price2 = Price2 + module2.BaseBuyCost;
                          
                         Price2 = (int) (  Price2 * ( PriceMod * ModuleAndShipPriceModBuy ) );
@@ -189,7 +189,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
                         {
                             if (GUILayout.Button(Buy_ ))
                             {
-                                BuyShip3 = list[ag] as GameObject;
+                                BuyShip3 = list[i] as GameObject;
                                 // Money is checked again at click time. The earlier check only
                                 // decides which button is drawn.
                                 if (((Player.GetComponent(typeof(FleetInventory)) as FleetInventory)).Money >= Price2)
@@ -222,7 +222,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
                         {
                             if (GUILayout.Button(Buytoreserves_))
                             {
-                                BuyShip3 = list[ag] as GameObject;
+                                BuyShip3 = list[i] as GameObject;
                                 if (((Player.GetComponent(typeof(FleetInventory)) as FleetInventory)).Money >= Price2)
                                 {
                                     Money += Price2;
@@ -524,11 +524,11 @@ public partial class SpaceStationEncounter : MonoBehaviour
         }
         if (!(SearchObject2))
         {
-            foreach (GameObject o in TheHeadShotList.ShipPrefabs)
+            foreach (GameObject shipPrefab in TheHeadShotList.ShipPrefabs)
             {
-                if (o && o.name == objectname)
+                if (shipPrefab && shipPrefab.name == objectname)
                 {
-                    SearchObject2 = o;
+                    SearchObject2 = shipPrefab;
                     break;
                 }
             }
