@@ -290,8 +290,8 @@ public class NeptuneRandomShipGen : MonoBehaviour {
 		
 		
 		
-		foreach(Transform i in root){
-			ChangeLayerRecursive(i, newLayer);
+		foreach(Transform child in root){
+			ChangeLayerRecursive(child, newLayer);
 		}
 		
 	}
