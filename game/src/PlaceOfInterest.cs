@@ -303,16 +303,16 @@ public class PlaceOfInterest : MonoBehaviour
 		{
 			if(newLayer == 0){root.gameObject.renderer.enabled = (true);}
 			if(newLayer == 11){root.gameObject.renderer.enabled = (false);}}
-			foreach (Transform R in root)
+			foreach (Transform child in root)
             {
-                ChangeLayerRecursive(R, newLayer);
+                ChangeLayerRecursive(child, newLayer);
             }
 		if(newLayer == 0){//a bit like a reset.
 			// LineRenderers are looked up under this component's object, not under root. This also
 			// runs once per recursion level.
-			foreach(LineRenderer l in GetComponentsInChildren(typeof(LineRenderer))){l.gameObject.layer = 0;}
+			foreach(LineRenderer line in GetComponentsInChildren(typeof(LineRenderer))){line.gameObject.layer = 0;}
 		}else{
-			foreach(LineRenderer l in GetComponentsInChildren(typeof(LineRenderer))){l.gameObject.layer = 11;}
+			foreach(LineRenderer line in GetComponentsInChildren(typeof(LineRenderer))){line.gameObject.layer = 11;}
 		}
     }
 	
