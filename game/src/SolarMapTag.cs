@@ -140,10 +140,10 @@ public class SolarMapTag : MonoBehaviour
 		
 		// While any other mission label has a window open, hover and click handling is skipped for
 		// this label.
-		foreach(SolarMissionLabel s in (IEnumerable)AllSolar){
-			if(s != (SolarMissionLabel)transform.GetComponent(typeof(SolarMissionLabel)))
+		foreach(SolarMissionLabel label in (IEnumerable)AllSolar){
+			if(label != (SolarMissionLabel)transform.GetComponent(typeof(SolarMissionLabel)))
 			{
-				if(s.ShowEnterEncounter || s.ShowDestionationWindow || s.ShowInfoWindow || s.ShowLoadingProgress)
+				if(label.ShowEnterEncounter || label.ShowDestionationWindow || label.ShowInfoWindow || label.ShowLoadingProgress)
 					return; 
 			}
 		}
