@@ -26,11 +26,11 @@ public class TriggerEvent : MonoBehaviour
 		
 		if(DisableGameOOnStart)
 		{
-			foreach ( GameObject aa in GameO)
+			foreach ( GameObject triggeredObject in GameO)
 			{
-				if(aa)
+				if(triggeredObject)
 				{
-					aa.SetActive(false);
+					triggeredObject.SetActive(false);
 				}
 			}
 		}
@@ -51,22 +51,22 @@ StartCoroutine( Begin ());
 	public virtual void  EnableGameObjects ()
 	{
 
-		foreach ( GameObject aa in GameO)
+		foreach ( GameObject triggeredObject in GameO)
 		{
 
-			if(aa)
+			if(triggeredObject)
 			{
 				//If Ship
-				if(aa.GetComponent(typeof (SpaceShip)))
+				if(triggeredObject.GetComponent(typeof (SpaceShip)))
 				{
 
 					// A ship is only shown when the unit manager accepts it; otherwise it stays
 					// inactive.
-					if(UnitManager.GetInstance().LoadShip(aa))
+					if(UnitManager.GetInstance().LoadShip(triggeredObject))
 					{
 
-						aa.SetActive(true);
-						aa.SendMessage("Start");
+						triggeredObject.SetActive(true);
+						triggeredObject.SendMessage("Start");
 					
 					}
 
@@ -75,8 +75,8 @@ StartCoroutine( Begin ());
 				else
 				{
 					
-					aa.SetActive(true);
-					aa.SendMessage("Start");
+					triggeredObject.SetActive(true);
+					triggeredObject.SendMessage("Start");
 					
 					
 				}
@@ -97,11 +97,11 @@ StartCoroutine( Begin ());
 
 		yield return new WaitForSeconds(1);
 
-		foreach ( GameObject aa in GameO)
+		foreach ( GameObject triggeredObject in GameO)
 		{
-			if(aa&&otherDest)
+			if(triggeredObject&&otherDest)
 			{
-				aa.SendMessage("TrackAndFollow",otherDest.gameObject,SendMessageOptions.DontRequireReceiver);
+				triggeredObject.SendMessage("TrackAndFollow",otherDest.gameObject,SendMessageOptions.DontRequireReceiver);
 			}
 		}
 
