@@ -315,7 +315,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
             {
                 typeText = "AI";
             }
-            // The buy price factor applies here, mirroring line 152. Damaged modules sell for
+            // The buy price factor applies here, mirroring the station's sell price above. Damaged modules sell for
             // proportionally less.
             float price = Mathf.Round(((FactoryInfo)module.GetComponent(typeof(FactoryInfo))).BaseBuyCost * PriceMod * ModuleAndShipPriceModBuy * ((ModuleBase)module.GetComponent(typeof(ModuleBase))).GetStructurePerc());
             GUILayout.BeginHorizontal();
