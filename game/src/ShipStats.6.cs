@@ -382,22 +382,22 @@ public partial class ShipStats : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed partial class aii : GenericGenerator<WaitForSeconds>
+    internal sealed partial class ManageAllGenerator : GenericGenerator<WaitForSeconds>
     {
         internal ShipStats ewx;
 
-        public aii(ShipStats self_)
+        public ManageAllGenerator(ShipStats self_)
         {
             this.ewx = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new ShipStats.aii.aij(this.ewx);
+            return new ShipStats.ManageAllGenerator.ManageAllEnumerator(this.ewx);
         }
 
         [Serializable]
-        internal sealed partial class aij : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed partial class ManageAllEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal int ewy;
 
@@ -437,7 +437,7 @@ public partial class ShipStats : MonoBehaviour
 
             internal ShipStats exq;
 
-            public aij(ShipStats self_)
+            public ManageAllEnumerator(ShipStats self_)
             {
                 this.exq = self_;
             }

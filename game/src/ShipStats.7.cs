@@ -9,9 +9,9 @@ using Random = UnityEngine.Random;
 
 public partial class ShipStats : MonoBehaviour
 {
-    internal sealed partial class aii : GenericGenerator<WaitForSeconds>
+    internal sealed partial class ManageAllGenerator : GenericGenerator<WaitForSeconds>
     {
-        internal sealed partial class aij : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+        internal sealed partial class ManageAllEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
         {
             /// <summary>
             /// The state value picks the resume point. 1 means the routine has finished, because
