@@ -618,7 +618,7 @@ public partial class ShipStats : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed partial class aik : GenericGenerator<object>
+    internal sealed partial class ChangeHitPointsGenerator : GenericGenerator<object>
     {
         internal int exr;
 
@@ -626,7 +626,7 @@ public partial class ShipStats : MonoBehaviour
 
         internal ShipStats ext;
 
-        public aik(int changeHP, int Spesloc, ShipStats self_)
+        public ChangeHitPointsGenerator(int changeHP, int Spesloc, ShipStats self_)
         {
             // This keeps the arguments so that each enumeration starts a fresh enumerator with the
             // same values.
@@ -637,11 +637,11 @@ public partial class ShipStats : MonoBehaviour
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new ail(exr, exs, ext);
+            return new ChangeHitPointsEnumerator(exr, exs, ext);
         }
 
         [Serializable]
-        internal sealed partial class ail : GenericGeneratorEnumerator<object>, IEnumerator
+        internal sealed partial class ChangeHitPointsEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
         {
             internal Transform exu;
 
@@ -673,7 +673,7 @@ public partial class ShipStats : MonoBehaviour
 
             internal ShipStats eyi;
 
-            public ail(int changeHP, int Spesloc, ShipStats self_)
+            public ChangeHitPointsEnumerator(int changeHP, int Spesloc, ShipStats self_)
             {
                 eyg = changeHP;
                 eyh = Spesloc;

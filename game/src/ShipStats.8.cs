@@ -4,9 +4,9 @@ using System.Collections;
 
 public partial class ShipStats : MonoBehaviour
 {
-	internal sealed partial class aik : Boo.Lang.GenericGenerator<object>
+	internal sealed partial class ChangeHitPointsGenerator : Boo.Lang.GenericGenerator<object>
 	{
-		internal sealed partial class ail : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+		internal sealed partial class ChangeHitPointsEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
 		{
 			/// <summary>
 			/// Generator step: eyg is the repair points for this step and eyh is the chosen armour
