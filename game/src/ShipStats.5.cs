@@ -853,11 +853,11 @@ public partial class ShipStats : MonoBehaviour
 
 			internal int evw;
 
-			internal ShipStats evx;
+			internal ShipStats owner;
 
 			public ArmorUpdateEnumerator(ShipStats self_)
 			{
-				this.evx = self_;
+				this.owner = self_;
 			}
 		}
 	}

@@ -23,31 +23,31 @@ public partial class ShipStats : MonoBehaviour
 
                 // Totals are rebuilt from zero every pass, so they always reflect the current
                 // armour pieces rather than accumulating.
-                this.evx.MaxArmor[0] = 0;
-                this.evx.MaxArmor[1] = 0;
-                this.evx.MaxArmor[2] = 0;
-                this.evx.MaxArmor[3] = 0;
-                this.evx.MaxArmor[4] = 0;
-                this.evx.MaxArmor[5] = 0;
-                this.evx.TotalArmor[0] = 0;
-                this.evx.TotalArmor[1] = 0;
-                this.evx.TotalArmor[2] = 0;
-                this.evx.TotalArmor[3] = 0;
-                this.evx.TotalArmor[4] = 0;
-                this.evx.TotalArmor[5] = 0;
+                this.owner.MaxArmor[0] = 0;
+                this.owner.MaxArmor[1] = 0;
+                this.owner.MaxArmor[2] = 0;
+                this.owner.MaxArmor[3] = 0;
+                this.owner.MaxArmor[4] = 0;
+                this.owner.MaxArmor[5] = 0;
+                this.owner.TotalArmor[0] = 0;
+                this.owner.TotalArmor[1] = 0;
+                this.owner.TotalArmor[2] = 0;
+                this.owner.TotalArmor[3] = 0;
+                this.owner.TotalArmor[4] = 0;
+                this.owner.TotalArmor[5] = 0;
                 this.evq = 100;
                 // The AI reference is resolved lazily from the "Ship AI" child because it may not
                 // exist when this component starts; it is cached once found.
-                if (!evx.ShipA && evx.transform.Find("Ship AI"))
-                    this.evx.ShipA = (ShipAI)evx.transform.Find("Ship AI").GetComponentInChildren(typeof(ShipAI));
+                if (!owner.ShipA && owner.transform.Find("Ship AI"))
+                    this.owner.ShipA = (ShipAI)owner.transform.Find("Ship AI").GetComponentInChildren(typeof(ShipAI));
                 this.evs = 0;
                 // Auto-repair is taken from the global manager only for CeresAI ships; otherwise
                 // evr stays false and no repair is applied.
-                if (evx.ShipA && this.evx.ShipA.CeresAI)
+                if (owner.ShipA && this.owner.ShipA.CeresAI)
                     this.evr = CeresAIManager.GetInstance().AutoArmorRepair;
-                if (evx.ArmorSlots)
+                if (owner.ArmorSlots)
                 {
-                    this.evv = UnityRuntimeServices.GetEnumerator(this.evx.ArmorSlots);
+                    this.evv = UnityRuntimeServices.GetEnumerator(this.owner.ArmorSlots);
                     while (this.evv.MoveNext())
                     {
                         object entry = this.evv.Current;
@@ -64,94 +64,94 @@ public partial class ShipStats : MonoBehaviour
                             for (; this.evu < 6; this.evu++)
                                 if (this.evr && !(this.evp.cen[this.evu] >= this.evp.MaxArmor[this.evu] * 0.25f))
                                     this.evp.cen[this.evu] = this.evp.cen[this.evu] + 1;
-                            this.evx.TotalArmor[0] = this.evx.TotalArmor[0] + this.evp.cen[0];
-                            this.evx.TotalArmor[1] = this.evx.TotalArmor[1] + this.evp.cen[1];
-                            this.evx.TotalArmor[2] = this.evx.TotalArmor[2] + this.evp.cen[2];
-                            this.evx.TotalArmor[3] = this.evx.TotalArmor[3] + this.evp.cen[3];
-                            this.evx.TotalArmor[4] = this.evx.TotalArmor[4] + this.evp.cen[4];
-                            this.evx.TotalArmor[5] = this.evx.TotalArmor[5] + this.evp.cen[5];
-                            this.evx.MaxArmor[0] = this.evx.MaxArmor[0] + this.evp.MaxArmor[0];
-                            this.evx.MaxArmor[1] = this.evx.MaxArmor[1] + this.evp.MaxArmor[1];
-                            this.evx.MaxArmor[2] = this.evx.MaxArmor[2] + this.evp.MaxArmor[2];
-                            this.evx.MaxArmor[3] = this.evx.MaxArmor[3] + this.evp.MaxArmor[3];
-                            this.evx.MaxArmor[4] = this.evx.MaxArmor[4] + this.evp.MaxArmor[4];
-                            this.evx.MaxArmor[5] = this.evx.MaxArmor[5] + this.evp.MaxArmor[5];
+                            this.owner.TotalArmor[0] = this.owner.TotalArmor[0] + this.evp.cen[0];
+                            this.owner.TotalArmor[1] = this.owner.TotalArmor[1] + this.evp.cen[1];
+                            this.owner.TotalArmor[2] = this.owner.TotalArmor[2] + this.evp.cen[2];
+                            this.owner.TotalArmor[3] = this.owner.TotalArmor[3] + this.evp.cen[3];
+                            this.owner.TotalArmor[4] = this.owner.TotalArmor[4] + this.evp.cen[4];
+                            this.owner.TotalArmor[5] = this.owner.TotalArmor[5] + this.evp.cen[5];
+                            this.owner.MaxArmor[0] = this.owner.MaxArmor[0] + this.evp.MaxArmor[0];
+                            this.owner.MaxArmor[1] = this.owner.MaxArmor[1] + this.evp.MaxArmor[1];
+                            this.owner.MaxArmor[2] = this.owner.MaxArmor[2] + this.evp.MaxArmor[2];
+                            this.owner.MaxArmor[3] = this.owner.MaxArmor[3] + this.evp.MaxArmor[3];
+                            this.owner.MaxArmor[4] = this.owner.MaxArmor[4] + this.evp.MaxArmor[4];
+                            this.owner.MaxArmor[5] = this.owner.MaxArmor[5] + this.evp.MaxArmor[5];
                         }
                     }
                 }
                 // Hit points are rebuilt from OriginalMaxHitpoints each pass so the skill
                 // multipliers do not compound. A skill of 120 and SkillValues[9] of 10 give 1000 *
                 // 120 / 100 * 1.1 = 1320.
-                if (evx.Capt && evx.ShipA)
-                    this.evx.MaxHitpoints = (int)(this.evx.OriginalMaxHitpoints *
-                                                  this.evx.Capt.GetSkill("StructuralEngineer") / 100 *
-                                                  (1 + this.evx.ShipA.SkillValues[9] / 100));
+                if (owner.Capt && owner.ShipA)
+                    this.owner.MaxHitpoints = (int)(this.owner.OriginalMaxHitpoints *
+                                                  this.owner.Capt.GetSkill("StructuralEngineer") / 100 *
+                                                  (1 + this.owner.ShipA.SkillValues[9] / 100));
                 // The perk bonus is applied after the skill scaling, so it multiplies the already
                 // boosted value.
-                if (evx.Perks)
-                    this.evx.MaxHitpoints =
-                        (int)(this.evx.MaxHitpoints * (1f + PerkHandler.PerkBonusString[14]));
-                this.evx.perc = 0;
+                if (owner.Perks)
+                    this.owner.MaxHitpoints =
+                        (int)(this.owner.MaxHitpoints * (1f + PerkHandler.PerkBonusString[14]));
+                this.owner.perc = 0;
                 this.evw = 0;
-                for (; this.evw < UnityScript.Lang.Extensions.get_length(this.evx.TotalArmor); this.evw++)
-                    if (this.evx.MaxArmor[this.evw] > 0)
-                        this.evx.perc = this.evx.perc + Mathf.Round(this.evx.TotalArmor[this.evw] * 1f /
-                                                                    this.evx.MaxArmor[this.evw] * 100f);
+                for (; this.evw < UnityScript.Lang.Extensions.get_length(this.owner.TotalArmor); this.evw++)
+                    if (this.owner.MaxArmor[this.evw] > 0)
+                        this.owner.perc = this.owner.perc + Mathf.Round(this.owner.TotalArmor[this.evw] * 1f /
+                                                                    this.owner.MaxArmor[this.evw] * 100f);
                 // perc is the mean of six per-facing percentages, each already rounded, so 33.4,
                 // 33.4 and four 100s average to 66.5 and round to 66 or 67 depending on
                 // Mathf.Round's handling of halves.
-                this.evx.perc = Mathf.Round(this.evx.perc / 6);
+                this.owner.perc = Mathf.Round(this.owner.perc / 6);
                 // Struct is hit points as a percentage rounded down to two decimals: a
                 // GetPercentHitpoints of 0.87654 gives 87654 after the multiply, floors to 87654,
                 // then divides to 87.65.
-                this.evx.Struct = Mathf.Floor(this.evx.GetPercentHitpoints() * 10000) / 100;
-                this.evx.TotalArmorPerc = 0;
+                this.owner.Struct = Mathf.Floor(this.owner.GetPercentHitpoints() * 10000) / 100;
+                this.owner.TotalArmorPerc = 0;
                 this.evw = 0;
-                for (; this.evw < UnityScript.Lang.Extensions.get_length(this.evx.TotalArmor); this.evw++)
-                    if (this.evx.MaxArmor[this.evw] > 0)
+                for (; this.evw < UnityScript.Lang.Extensions.get_length(this.owner.TotalArmor); this.evw++)
+                    if (this.owner.MaxArmor[this.evw] > 0)
                     {
-                        this.evx.ArmorPerc[this.evw] =
+                        this.owner.ArmorPerc[this.evw] =
                             RuntimeServices.op_Addition(
-                                Mathf.Floor(this.evx.TotalArmor[this.evw] * 1f / this.evx.MaxArmor[this.evw] * 100),
+                                Mathf.Floor(this.owner.TotalArmor[this.evw] * 1f / this.owner.MaxArmor[this.evw] * 100),
                                 string.Empty);
                         // ArmorPercF is a 0 to 1 fraction floored to one decimal: 47 of 100 gives
                         // 4.7, floors to 4, then 0.4. Because of the floor, only a facing at full
                         // armour reaches 1.
-                        this.evx.ArmorPercF[this.evw] =
-                            Mathf.Floor(this.evx.TotalArmor[this.evw] * 1f / this.evx.MaxArmor[this.evw] * 10f) / 10;
-                        this.evx.TotalArmorPerc =
-                            this.evx.TotalArmorPerc + this.evx.ArmorPercF[this.evw];
+                        this.owner.ArmorPercF[this.evw] =
+                            Mathf.Floor(this.owner.TotalArmor[this.evw] * 1f / this.owner.MaxArmor[this.evw] * 10f) / 10;
+                        this.owner.TotalArmorPerc =
+                            this.owner.TotalArmorPerc + this.owner.ArmorPercF[this.evw];
                     }
                     else
                     {
-                        this.evx.ArmorPerc[this.evw] = RuntimeServices.op_Addition(0, string.Empty);
-                        this.evx.ArmorPercF[this.evw] = 0;
+                        this.owner.ArmorPerc[this.evw] = RuntimeServices.op_Addition(0, string.Empty);
+                        this.owner.ArmorPercF[this.evw] = 0;
                     }
 
                 // Dividing by a fixed 6 counts facings with no armour as 0, so a ship with any
                 // empty facing can never reach 1 and never clears ArmorStage back to 0.
-                this.evx.TotalArmorPerc = this.evx.TotalArmorPerc / 6;
+                this.owner.TotalArmorPerc = this.owner.TotalArmorPerc / 6;
                 // Armour events are raised only for ship types above 2 and only while this
                 // component is enabled.
-                if (UnityBuiltins.parseInt((int)this.evx.ShipType) > 2 && this.evx.enabled)
+                if (UnityBuiltins.parseInt((int)this.owner.ShipType) > 2 && this.owner.enabled)
                 {
-                    if (this.evx.TotalArmorPerc == 1)
-                        this.evx.ArmorStage = 0;
+                    if (this.owner.TotalArmorPerc == 1)
+                        this.owner.ArmorStage = 0;
                     // The 50% event fires only while the average is strictly between 0.25 and 0.5,
                     // and only on the transition into stage 1, so it is raised once per drop
                     // rather than every second.
-                    if (!(this.evx.TotalArmorPerc >= 0.5f) && !(this.evx.TotalArmorPerc <= 0.25f) &&
-                        this.evx.ArmorStage != 1)
+                    if (!(this.owner.TotalArmorPerc >= 0.5f) && !(this.owner.TotalArmorPerc <= 0.25f) &&
+                        this.owner.ArmorStage != 1)
                     {
-                        this.evx.ArmorStage = 1;
+                        this.owner.ArmorStage = 1;
                         GameObject.Find("EventGManager").SendMessage("EventHappening", EventTyp.Armor50Perc);
                     }
 
                     // Failure needs the floored average to be exactly 0, which happens only when
                     // every facing is below 10% of its maximum.
-                    if (this.evx.TotalArmorPerc == 0 && this.evx.ArmorStage != 2)
+                    if (this.owner.TotalArmorPerc == 0 && this.owner.ArmorStage != 2)
                     {
-                        this.evx.ArmorStage = 2;
+                        this.owner.ArmorStage = 2;
                         GameObject.Find("EventGManager").SendMessage("EventHappening", EventTyp.ArmorFailed);
                     }
                 }
@@ -384,16 +384,16 @@ public partial class ShipStats : MonoBehaviour
     [Serializable]
     internal sealed partial class ManageAllGenerator : GenericGenerator<WaitForSeconds>
     {
-        internal ShipStats ewx;
+        internal ShipStats owner;
 
         public ManageAllGenerator(ShipStats self_)
         {
-            this.ewx = self_;
+            this.owner = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new ShipStats.ManageAllGenerator.ManageAllEnumerator(this.ewx);
+            return new ShipStats.ManageAllGenerator.ManageAllEnumerator(this.owner);
         }
 
         [Serializable]
@@ -435,11 +435,11 @@ public partial class ShipStats : MonoBehaviour
 
             internal Vector3 exp;
 
-            internal ShipStats exq;
+            internal ShipStats owner;
 
             public ManageAllEnumerator(ShipStats self_)
             {
-                this.exq = self_;
+                this.owner = self_;
             }
         }
     }

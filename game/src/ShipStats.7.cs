@@ -41,117 +41,117 @@ public partial class ShipStats : MonoBehaviour
                         // This flag makes the first pass fill the energy store to MaxEnergy, so a
                         // new ship does not start empty and power down at once.
                         exi = true;
-                        exq.StopCoroutine("ManageArmor");
-                        exq.StartCoroutine_Auto(exq.ManageArmor());
+                        owner.StopCoroutine("ManageArmor");
+                        owner.StartCoroutine_Auto(owner.ManageArmor());
                         // Seeding from the instance ID gives each ship its own start delay. Ships
                         // spawned together then spread their recalculations over up to three
                         // seconds instead of all running on the same frame.
-                        Random.seed = exq.GetInstanceID();
+                        Random.seed = owner.GetInstanceID();
                         return Yield(2, new WaitForSeconds(Random.Range(0.01f, 3f)));
                 }
 
                 // The player's ship is refreshed ten times a second and other ships every two
                 // seconds. This interval also scales the energy gained or lost each pass.
-                if (exq.MyTransform.tag == "Player")
+                if (owner.MyTransform.tag == "Player")
                 {
-                    exq.LoopTimeManageAll = 0.1f;
+                    owner.LoopTimeManageAll = 0.1f;
                 }
                 else
                 {
-                    exq.LoopTimeManageAll = 2f;
+                    owner.LoopTimeManageAll = 2f;
                 }
-                exq.Speed = 0;
-                exq.RotateSpeed = 0;
-                exq.EnergySignature = 0;
+                owner.Speed = 0;
+                owner.RotateSpeed = 0;
+                owner.EnergySignature = 0;
                 // Totals are rebuilt from zero on every pass, so anything not restored here would
                 // add up again each time round. Threat starts from the hull's own score, and the
                 // turrets add to it.
-                exq.TotalThreatScore = exq.ShipThreatScore;
-                exq.TotalEnergyProvidedPerInterval = 0;
-                exq.TotalEnergyDemand = 0;
-                exq.ActiveEnergyCost = 0;
-                exq.MaxEnergy = 0;
-                exq.ExtraRadar = 0;
-                exq.CeresHasReinforced = false;
-                exq.HasFactory = false;
-                exq.HasRepairTurret = false;
-                exq.HasRepairM = false;
-                exq.HasHackingM = false;
-                exq.HasRadar = false;
+                owner.TotalThreatScore = owner.ShipThreatScore;
+                owner.TotalEnergyProvidedPerInterval = 0;
+                owner.TotalEnergyDemand = 0;
+                owner.ActiveEnergyCost = 0;
+                owner.MaxEnergy = 0;
+                owner.ExtraRadar = 0;
+                owner.CeresHasReinforced = false;
+                owner.HasFactory = false;
+                owner.HasRepairTurret = false;
+                owner.HasRepairM = false;
+                owner.HasHackingM = false;
+                owner.HasRadar = false;
                 exd = 0f;
                 exe = 0f;
                 exf = 0f;
                 exg = 0f;
-                exq.HasLaser = false;
-                exq.HasCannon = false;
-                exq.HasMissile = false;
-                exq.HasPlasma = false;
-                exq.HasTorpedo = false;
+                owner.HasLaser = false;
+                owner.HasCannon = false;
+                owner.HasMissile = false;
+                owner.HasPlasma = false;
+                owner.HasTorpedo = false;
                 exj = null;
                 // Ship types with an ordinal below 3 get a base of 100 in each weapon modifier.
                 // Types above 2 start at 0, which is why the captainless branch below adds a small
                 // amount instead.
-                if (UnityBuiltins.parseInt((int)exq.ShipType) < 3)
+                if (UnityBuiltins.parseInt((int)owner.ShipType) < 3)
                 {
                     exd = 100f;
                     exe = 100f;
                     exf = 100f;
                     exg = 100f;
                 }
-                if (!exq.DamageC)
+                if (!owner.DamageC)
                 {
                     // The new component is assigned first. A larger ship may then swap it for the
                     // first ShipDamageControl that GetComponent returns.
-                    exq.DamageC = (ShipDamageControl)exq.gameObject.AddComponent(typeof(ShipDamageControl));
-                    if ((bool)exq.transform.GetComponent(typeof(ShipDamageControl)) && exq.ShipType != Type.Fighter && exq.ShipType != Type.Drone)
+                    owner.DamageC = (ShipDamageControl)owner.gameObject.AddComponent(typeof(ShipDamageControl));
+                    if ((bool)owner.transform.GetComponent(typeof(ShipDamageControl)) && owner.ShipType != Type.Fighter && owner.ShipType != Type.Drone)
                     {
-                        exq.DamageC = (ShipDamageControl)exq.transform.GetComponent(typeof(ShipDamageControl));
+                        owner.DamageC = (ShipDamageControl)owner.transform.GetComponent(typeof(ShipDamageControl));
                     }
                 }
-                if (!exq.Capt)
+                if (!owner.Capt)
                 {
-                    exq.SetCaptain();
+                    owner.SetCaptain();
                 }
-                if (!exq.Perks && (bool)exq.transform.Find("Ship Captain"))
+                if (!owner.Perks && (bool)owner.transform.Find("Ship Captain"))
                 {
-                    exq.Perks = (PerkHandler)exq.transform.Find("Ship Captain").GetComponent(typeof(PerkHandler));
+                    owner.Perks = (PerkHandler)owner.transform.Find("Ship Captain").GetComponent(typeof(PerkHandler));
                 }
-                if ((bool)exq.ShipA && exq.ShipA.CeresAI)
+                if ((bool)owner.ShipA && owner.ShipA.CeresAI)
                 {
                     exh = CeresAIManager.GetInstance().AutoStructureRepair;
-                    exq.CeresHasReinforced = CeresAIManager.GetInstance().Reinforced;
+                    owner.CeresHasReinforced = CeresAIManager.GetInstance().Reinforced;
                 }
-                exq.RadarRange = exq.BaseShipRadarRange * GameSettings.GetInstance().GlobalRadarRangeMod;
+                owner.RadarRange = owner.BaseShipRadarRange * GameSettings.GetInstance().GlobalRadarRangeMod;
                 exb = 0;
                 // A fault in any single module is only printed. The totals gathered up to that
                 // point are kept and the rest of the pass still runs.
                 try
                 {
-                    if ((bool)exq.Capt)
+                    if ((bool)owner.Capt)
                     {
-                        exd += exq.Capt.GetSkill("KineticWeapons");
-                        exe += exq.Capt.GetSkill("BeamWeapons");
-                        exf += exq.Capt.GetSkill("GuidedWeapons");
-                        exg += exq.Capt.GetSkill("OtherWeapons");
+                        exd += owner.Capt.GetSkill("KineticWeapons");
+                        exe += owner.Capt.GetSkill("BeamWeapons");
+                        exf += owner.Capt.GetSkill("GuidedWeapons");
+                        exg += owner.Capt.GetSkill("OtherWeapons");
                     }
-                    else if (UnityBuiltins.parseInt((int)exq.ShipType) > 2)
+                    else if (UnityBuiltins.parseInt((int)owner.ShipType) > 2)
                     {
                         exd += 0.001f;
                         exe += 0.001f;
                         exf += 0.001f;
                         exg += 0.001f;
                     }
-                    if ((bool)exq.ShipA && !exq.DamageC.SystemDamaged[7])
+                    if ((bool)owner.ShipA && !owner.DamageC.SystemDamaged[7])
                     {
-                        exd += exq.ShipA.SkillValues[5];
-                        exe += exq.ShipA.SkillValues[4];
-                        exf += exq.ShipA.SkillValues[6];
-                        exg += exq.ShipA.SkillValues[7];
+                        exd += owner.ShipA.SkillValues[5];
+                        exe += owner.ShipA.SkillValues[4];
+                        exf += owner.ShipA.SkillValues[6];
+                        exg += owner.ShipA.SkillValues[7];
                     }
                     // ModulesList and ModulesBaseList are walked in step through the counter exb,
                     // so both lists must keep the same order and length. The counter is advanced
                     // even for a destroyed entry so that the indexes stay aligned.
-                    exm = UnityRuntimeServices.GetEnumerator(exq.ModulesList);
+                    exm = UnityRuntimeServices.GetEnumerator(owner.ModulesList);
                     while (exm.MoveNext())
                     {
                         exk = exm.Current;
@@ -164,7 +164,7 @@ public partial class ShipStats : MonoBehaviour
                         }
                         else
                         {
-                            object module = exq.ModulesBaseList[exb];
+                            object module = owner.ModulesBaseList[exb];
                             if (!(module is ModuleBase))
                             {
                                 module = RuntimeServices.Coerce(module, typeof(ModuleBase));
@@ -173,7 +173,7 @@ public partial class ShipStats : MonoBehaviour
                             if (exa.ModuleOn)
                             {
                                 ewy = exa.EnergyPerInterval;
-                                exq.EnergySignature += exa.EnergySignature;
+                                owner.EnergySignature += exa.EnergySignature;
                                 // With automatic structure repair, a module below a quarter of its
                                 // structure gains 0.1 per pass.
                                 if (exh && exa.Structure < exa.MaxStructure * 0.25f)
@@ -185,74 +185,74 @@ public partial class ShipStats : MonoBehaviour
                                 // when energy is applied below.
                                 if (ewy > 0)
                                 {
-                                    exq.TotalEnergyProvidedPerInterval += ewy;
+                                    owner.TotalEnergyProvidedPerInterval += ewy;
                                 }
-                                else if (exq.LongDistanceTravelBoost && exa.ModuleType == ModuleTyp.Engine)
+                                else if (owner.LongDistanceTravelBoost && exa.ModuleType == ModuleTyp.Engine)
                                 {
                                     // While long-distance travel is on, engines draw 2.5 times as
                                     // much. For example, a demand of -8 becomes -20.
-                                    exq.TotalEnergyDemand = (int)(exq.TotalEnergyDemand + ewy * 2.5f);
+                                    owner.TotalEnergyDemand = (int)(owner.TotalEnergyDemand + ewy * 2.5f);
                                 }
                                 else
                                 {
-                                    exq.TotalEnergyDemand += ewy;
+                                    owner.TotalEnergyDemand += ewy;
                                 }
-                                exq.ActiveEnergyCost = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.ActiveEnergyCost, exa.ModuleDataArray[13]));
+                                owner.ActiveEnergyCost = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.ActiveEnergyCost, exa.ModuleDataArray[13]));
                                 if (RuntimeServices.EqualityOperator(exa.ModuleDataArray[7], true))
                                 {
-                                    exq.HasRepairTurret = true;
+                                    owner.HasRepairTurret = true;
                                 }
                                 if (RuntimeServices.EqualityOperator(exa.ModuleDataArray[8], true))
                                 {
-                                    exq.HasRepairM = true;
+                                    owner.HasRepairM = true;
                                 }
                                 if (RuntimeServices.EqualityOperator(exa.ModuleDataArray[9], true))
                                 {
-                                    exq.HasHackingM = true;
+                                    owner.HasHackingM = true;
                                 }
                                 if (exa.ModuleType == ModuleTyp.EnergyPlant)
                                 {
-                                    exq.MaxEnergy = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.MaxEnergy, exa.ModuleDataArray[2]));
+                                    owner.MaxEnergy = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.MaxEnergy, exa.ModuleDataArray[2]));
                                 }
                                 if (exa.ModuleType == ModuleTyp.Engine)
                                 {
-                                    exq.Speed = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.Speed, exa.ModuleDataArray[3]));
-                                    exq.RotateSpeed = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.RotateSpeed, exa.ModuleDataArray[4]));
+                                    owner.Speed = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.Speed, exa.ModuleDataArray[3]));
+                                    owner.RotateSpeed = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.RotateSpeed, exa.ModuleDataArray[4]));
                                     // Engines add to the energy store as well as to speed and
                                     // turning.
-                                    exq.MaxEnergy = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.MaxEnergy, exa.ModuleDataArray[2]));
+                                    owner.MaxEnergy = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.MaxEnergy, exa.ModuleDataArray[2]));
                                 }
-                                if (exa.ModuleType == ModuleTyp.Repair && exq.DamageC.SystemDamaged[12])
+                                if (exa.ModuleType == ModuleTyp.Repair && owner.DamageC.SystemDamaged[12])
                                 {
                                     exa.SendMessage("ErrorOn");
                                 }
                                 if (exa.ModuleType == ModuleTyp.Radar)
                                 {
-                                    exq.HasRadar = true;
-                                    exq.ExtraRadar = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.ExtraRadar, exa.ModuleDataArray[6]));
+                                    owner.HasRadar = true;
+                                    owner.ExtraRadar = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.ExtraRadar, exa.ModuleDataArray[6]));
                                     if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(ModuleRadar) }, typeof(MonoBehaviour)), "FriendOrFoe")))
                                     {
-                                        exq.FriendOrFoe = true;
+                                        owner.FriendOrFoe = true;
                                     }
                                     else
                                     {
-                                        exq.FriendOrFoe = false;
+                                        owner.FriendOrFoe = false;
                                     }
                                 }
-                                else if (!exq.HasRadar)
+                                else if (!owner.HasRadar)
                                 {
-                                    exq.FriendOrFoe = false;
+                                    owner.FriendOrFoe = false;
                                 }
                                 if (exa.ModuleType == ModuleTyp.Factory)
                                 {
-                                    exq.HasFactory = true;
+                                    owner.HasFactory = true;
                                 }
                                 if (exa.ModuleType == ModuleTyp.RayTurret || exa.ModuleType == ModuleTyp.GunTurret)
                                 {
                                     // This adds the turret's threat value. Line 280 adds the same
                                     // value again for the same turret, so each turret counts
                                     // twice.
-                                    exq.TotalThreatScore = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.TotalThreatScore, exa.ModuleDataArray[12]));
+                                    owner.TotalThreatScore = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.TotalThreatScore, exa.ModuleDataArray[12]));
                                     if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
                                     {
                                         if ((UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour)) as RayTurret).RayType == RayTyp.Plasma)
@@ -261,12 +261,12 @@ public partial class ShipStats : MonoBehaviour
                                             // gravity guns take the kinetic one, and missiles,
                                             // cluster missiles and torpedoes take the guided one.
                                             exa.CaptainMod = exe;
-                                            exq.HasPlasma = true;
+                                            owner.HasPlasma = true;
                                         }
                                         else
                                         {
                                             exa.CaptainMod = exe;
-                                            exq.HasLaser = true;
+                                            owner.HasLaser = true;
                                         }
                                     }
                                     if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
@@ -280,22 +280,22 @@ public partial class ShipStats : MonoBehaviour
                                         UnityRuntimeServices.Update(exm, exk);
                                         if (exl.TurretType == GTType.CannonT || exl.TurretType == GTType.Gravity)
                                         {
-                                            exq.HasCannon = true;
+                                            owner.HasCannon = true;
                                             exa.CaptainMod = exd;
                                         }
                                         if (exl.TurretType == GTType.Missile || exl.TurretType == GTType.ClusterMissile || exl.TurretType == GTType.Torpedo)
                                         {
                                             if (exl.TurretType == GTType.Missile)
                                             {
-                                                exq.HasMissile = true;
+                                                owner.HasMissile = true;
                                             }
                                             if (exl.TurretType == GTType.ClusterMissile)
                                             {
-                                                exq.HasMissile = true;
+                                                owner.HasMissile = true;
                                             }
                                             if (exl.TurretType == GTType.Torpedo)
                                             {
-                                                exq.HasTorpedo = true;
+                                                owner.HasTorpedo = true;
                                             }
                                             exa.CaptainMod = exf;
                                         }
@@ -303,34 +303,34 @@ public partial class ShipStats : MonoBehaviour
                                 }
                                 if (exa.ModuleType == ModuleTyp.RayTurret || exa.ModuleType == ModuleTyp.GunTurret)
                                 {
-                                    if ((bool)exq.DamageC)
+                                    if ((bool)owner.DamageC)
                                     {
-                                        if (exq.DamageC.SystemDamaged[9])
+                                        if (owner.DamageC.SystemDamaged[9])
                                         {
                                             UnityRuntimeServices.Invoke(exk, "SendMessage", new object[1] { "CoolantLeakOn" }, typeof(MonoBehaviour));
                                             UnityRuntimeServices.Update(exm, exk);
                                         }
-                                        if (exq.DamageC.SystemDamaged[14])
+                                        if (owner.DamageC.SystemDamaged[14])
                                         {
                                             UnityRuntimeServices.Invoke(exk, "SendMessage", new object[1] { "NoRotate" }, typeof(MonoBehaviour));
                                             UnityRuntimeServices.Update(exm, exk);
                                         }
                                     }
-                                    exq.TotalThreatScore = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.TotalThreatScore, exa.ModuleDataArray[12]));
-                                    if ((bool)exq.DamageC)
+                                    owner.TotalThreatScore = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.TotalThreatScore, exa.ModuleDataArray[12]));
+                                    if ((bool)owner.DamageC)
                                     {
-                                        if (exq.DamageC.SystemDamaged[10] && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
+                                        if (owner.DamageC.SystemDamaged[10] && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
                                         {
                                             UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour)), "HalfRange", new object[0], typeof(MonoBehaviour));
                                             UnityRuntimeServices.Update(exm, exk);
                                         }
-                                        if (exq.DamageC.SystemDamaged[11] && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
+                                        if (owner.DamageC.SystemDamaged[11] && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
                                         {
                                             UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour)), "NoFire", new object[0], typeof(MonoBehaviour));
                                             UnityRuntimeServices.Update(exm, exk);
                                         }
                                     }
-                                    if ((bool)exq.SCrew)
+                                    if ((bool)owner.SCrew)
                                     {
                                         if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
                                         {
@@ -338,7 +338,7 @@ public partial class ShipStats : MonoBehaviour
                                             // set above, so this has to run after that step. A
                                             // GunTurret that matches none of the types below keeps
                                             // its value unscaled.
-                                            exa.CaptainMod *= exq.SCrew.TotalBonus;
+                                            exa.CaptainMod *= owner.SCrew.TotalBonus;
                                         }
                                         if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
                                         {
@@ -351,15 +351,15 @@ public partial class ShipStats : MonoBehaviour
                                             UnityRuntimeServices.Update(exm, exk);
                                             if (exl.TurretType == GTType.CannonT || exl.TurretType == GTType.Gravity)
                                             {
-                                                exa.CaptainMod *= exq.SCrew.TotalBonus;
+                                                exa.CaptainMod *= owner.SCrew.TotalBonus;
                                             }
                                             if (exl.TurretType == GTType.Missile || exl.TurretType == GTType.Torpedo)
                                             {
-                                                exa.CaptainMod *= exq.SCrew.TotalBonus;
+                                                exa.CaptainMod *= owner.SCrew.TotalBonus;
                                             }
                                             if (exl.TurretType == GTType.Plasma)
                                             {
-                                                exa.CaptainMod *= exq.SCrew.TotalBonus;
+                                                exa.CaptainMod *= owner.SCrew.TotalBonus;
                                             }
                                         }
                                     }
@@ -375,242 +375,242 @@ public partial class ShipStats : MonoBehaviour
                 }
                 // A negative supply is clamped to 0 here. The values before any multipliers are
                 // then kept as a floor for the half-value rule further down.
-                if (exq.TotalEnergyProvidedPerInterval < 0)
+                if (owner.TotalEnergyProvidedPerInterval < 0)
                 {
-                    exq.TotalEnergyProvidedPerInterval = 0;
+                    owner.TotalEnergyProvidedPerInterval = 0;
                 }
-                exn = exq.TotalEnergyProvidedPerInterval;
-                exo = exq.Speed;
-                exq.RadarRange += exq.ExtraRadar;
-                if ((bool)exq.SCrew)
+                exn = owner.TotalEnergyProvidedPerInterval;
+                exo = owner.Speed;
+                owner.RadarRange += owner.ExtraRadar;
+                if ((bool)owner.SCrew)
                 {
                     // Bonuses stack by multiplication: crew, then the captain's skill divided by
                     // 100, then the AI. A ship above type 2 with no captain runs at 0.2 of its
                     // figures.
-                    exq.TotalEnergyProvidedPerInterval = (int)(exq.TotalEnergyProvidedPerInterval * exq.SCrew.TotalBonus);
-                    exq.RadarRange *= exq.SCrew.TotalBonus;
-                    exq.Speed = (int)(exq.Speed * exq.SCrew.TotalBonus);
-                    exq.RotateSpeed *= exq.SCrew.TotalBonus;
+                    owner.TotalEnergyProvidedPerInterval = (int)(owner.TotalEnergyProvidedPerInterval * owner.SCrew.TotalBonus);
+                    owner.RadarRange *= owner.SCrew.TotalBonus;
+                    owner.Speed = (int)(owner.Speed * owner.SCrew.TotalBonus);
+                    owner.RotateSpeed *= owner.SCrew.TotalBonus;
                 }
-                if ((bool)exq.Capt)
+                if ((bool)owner.Capt)
                 {
-                    exq.TotalEnergyProvidedPerInterval = (int)(exq.TotalEnergyProvidedPerInterval * (exq.Capt.GetSkill("Powermanagement") / 100f));
-                    exq.RadarRange *= exq.Capt.GetSkill("Sensors") / 100f;
-                    exq.Speed = (int)(exq.Speed * (exq.Capt.GetSkill("PropulsionEngineer") / 100f));
-                    exq.RotateSpeed *= exq.Capt.GetSkill("PropulsionEngineer") / 100f;
+                    owner.TotalEnergyProvidedPerInterval = (int)(owner.TotalEnergyProvidedPerInterval * (owner.Capt.GetSkill("Powermanagement") / 100f));
+                    owner.RadarRange *= owner.Capt.GetSkill("Sensors") / 100f;
+                    owner.Speed = (int)(owner.Speed * (owner.Capt.GetSkill("PropulsionEngineer") / 100f));
+                    owner.RotateSpeed *= owner.Capt.GetSkill("PropulsionEngineer") / 100f;
                 }
-                else if (UnityBuiltins.parseInt((int)exq.ShipType) > 2)
+                else if (UnityBuiltins.parseInt((int)owner.ShipType) > 2)
                 {
-                    exq.TotalEnergyProvidedPerInterval = (int)(exq.TotalEnergyProvidedPerInterval * 0.2f);
-                    exq.RadarRange *= 0.2f;
-                    exq.Speed = (int)(exq.Speed * 0.2f);
-                    exq.RotateSpeed *= 0.2f;
+                    owner.TotalEnergyProvidedPerInterval = (int)(owner.TotalEnergyProvidedPerInterval * 0.2f);
+                    owner.RadarRange *= 0.2f;
+                    owner.Speed = (int)(owner.Speed * 0.2f);
+                    owner.RotateSpeed *= 0.2f;
                 }
-                if ((bool)exq.ShipA)
+                if ((bool)owner.ShipA)
                 {
                     // The AI skill values are divided by 100 to give a percentage bonus. The
                     // result of that division depends on the element type of SkillValues.
-                    exq.TotalEnergyProvidedPerInterval = exq.TotalEnergyProvidedPerInterval * (1 + exq.ShipA.SkillValues[1] / 100);
-                    exq.RadarRange *= 1 + exq.ShipA.SkillValues[2] / 100;
-                    exq.Speed = exq.Speed * (1 + exq.ShipA.SkillValues[8] / 100);
-                    exq.RotateSpeed *= 1 + exq.ShipA.SkillValues[8] / 100;
-                    if (exq.ShipA.CeresAI)
+                    owner.TotalEnergyProvidedPerInterval = owner.TotalEnergyProvidedPerInterval * (1 + owner.ShipA.SkillValues[1] / 100);
+                    owner.RadarRange *= 1 + owner.ShipA.SkillValues[2] / 100;
+                    owner.Speed = owner.Speed * (1 + owner.ShipA.SkillValues[8] / 100);
+                    owner.RotateSpeed *= 1 + owner.ShipA.SkillValues[8] / 100;
+                    if (owner.ShipA.CeresAI)
                     {
-                        if (!exq.HasFactory)
+                        if (!owner.HasFactory)
                         {
-                            exq.HasFactory = CeresAIManager.GetInstance().FactoryAvailable;
+                            owner.HasFactory = CeresAIManager.GetInstance().FactoryAvailable;
                         }
-                        if (CeresAIManager.GetInstance().AutoStructureRepair && exq.HitPoints < exq.MaxHitpoints * 0.25f)
+                        if (CeresAIManager.GetInstance().AutoStructureRepair && owner.HitPoints < owner.MaxHitpoints * 0.25f)
                         {
                             // The hull is repaired in tenths. It takes ten passes below a quarter
                             // of max hitpoints to restore one hitpoint.
-                            exq.StructureRepairFloat += 0.1f;
-                            if (exq.StructureRepairFloat >= 1f)
+                            owner.StructureRepairFloat += 0.1f;
+                            if (owner.StructureRepairFloat >= 1f)
                             {
-                                exq.HitPoints++;
-                                exq.StructureRepairFloat = 0f;
+                                owner.HitPoints++;
+                                owner.StructureRepairFloat = 0f;
                             }
                         }
                     }
                     // The AI floors radar range at the hull's base range times the global
                     // modifier, whatever penalties applied before.
-                    if (exq.RadarRange < exq.BaseShipRadarRange * 1f * GameSettings.GetInstance().GlobalRadarRangeMod)
+                    if (owner.RadarRange < owner.BaseShipRadarRange * 1f * GameSettings.GetInstance().GlobalRadarRangeMod)
                     {
-                        exq.RadarRange = exq.BaseShipRadarRange * 1f * GameSettings.GetInstance().GlobalRadarRangeMod;
+                        owner.RadarRange = owner.BaseShipRadarRange * 1f * GameSettings.GetInstance().GlobalRadarRangeMod;
                     }
                     // Supply and speed never fall below half their values before any multipliers.
                     // For example, a raw supply of 40 that the multipliers cut to 8 is raised back
                     // to 20.
-                    if (exn * 0.5f > exq.TotalEnergyProvidedPerInterval)
+                    if (exn * 0.5f > owner.TotalEnergyProvidedPerInterval)
                     {
-                        exq.TotalEnergyProvidedPerInterval = (int)(exn * 0.5f);
+                        owner.TotalEnergyProvidedPerInterval = (int)(exn * 0.5f);
                     }
-                    if (exo * 0.5f > exq.Speed)
+                    if (exo * 0.5f > owner.Speed)
                     {
-                        exq.Speed = (int)(exo * 0.5f);
+                        owner.Speed = (int)(exo * 0.5f);
                     }
                     // Damage penalties come after the half-value floor, so they can still push the
                     // figures lower. This whole block only runs for ships that have ShipA.
-                    if ((bool)exq.DamageC)
+                    if ((bool)owner.DamageC)
                     {
-                        if (exq.DamageC.SystemDamaged[0])
+                        if (owner.DamageC.SystemDamaged[0])
                         {
                             // Multiplying by 0 stops the ship completely.
-                            exq.Speed *= 0;
+                            owner.Speed *= 0;
                         }
-                        if (exq.DamageC.SystemDamaged[1])
+                        if (owner.DamageC.SystemDamaged[1])
                         {
-                            exq.TotalEnergyProvidedPerInterval = 0;
+                            owner.TotalEnergyProvidedPerInterval = 0;
                         }
-                        if (exq.DamageC.SystemDamaged[2])
+                        if (owner.DamageC.SystemDamaged[2])
                         {
-                            exq.Speed = (int)(exq.Speed * 0.25f);
+                            owner.Speed = (int)(owner.Speed * 0.25f);
                         }
-                        if (exq.DamageC.SystemDamaged[3])
+                        if (owner.DamageC.SystemDamaged[3])
                         {
-                            exq.TotalEnergyDemand = (int)(exq.TotalEnergyDemand * 1.25f);
+                            owner.TotalEnergyDemand = (int)(owner.TotalEnergyDemand * 1.25f);
                         }
-                        if (exq.DamageC.SystemDamaged[4])
+                        if (owner.DamageC.SystemDamaged[4])
                         {
-                            exq.RadarRange *= 0.25f;
+                            owner.RadarRange *= 0.25f;
                         }
-                        if (exq.DamageC.SystemDamaged[6])
+                        if (owner.DamageC.SystemDamaged[6])
                         {
-                            exq.RotateSpeed *= 0.25f;
+                            owner.RotateSpeed *= 0.25f;
                         }
-                        if (exq.DamageC.SystemDamaged[5])
+                        if (owner.DamageC.SystemDamaged[5])
                         {
-                            exq.RandomTorque();
+                            owner.RandomTorque();
                         }
-                        if (exq.DamageC.SystemDamaged[8])
+                        if (owner.DamageC.SystemDamaged[8])
                         {
-                            exq.LeakAmmo();
+                            owner.LeakAmmo();
                         }
                     }
-                    exq.RotateSpeed *= exq.RotationModifer;
+                    owner.RotateSpeed *= owner.RotationModifer;
                 }
                 // Turning speed never goes below 0.01. This applies to every ship, not only those
                 // with ShipA.
-                if (exq.RotateSpeed < 0.01f)
+                if (owner.RotateSpeed < 0.01f)
                 {
-                    exq.RotateSpeed = 0.01f;
+                    owner.RotateSpeed = 0.01f;
                 }
-                exq.Speed = (int)(exq.Speed * exq.SpeedModifer);
-                exp = Vector3.forward * exq.Speed * 200f;
+                owner.Speed = (int)(owner.Speed * owner.SpeedModifer);
+                exp = Vector3.forward * owner.Speed * 200f;
                 // Top velocity comes from the force before the boosts, so speed boost and
                 // long-distance travel do not change it. For example, Speed 10 gives a force of
                 // 2000, and with drag 2, fixedDeltaTime 0.02 and mass 100 the result is (1000 -
                 // 40) / 100 = 9.6.
-                exq.topVelocity = (exp.magnitude / exq.rigidbody.drag - Time.fixedDeltaTime * exp.magnitude) / exq.rigidbody.mass;
-                if (exq.SpeedBoostBool)
+                owner.topVelocity = (exp.magnitude / owner.rigidbody.drag - Time.fixedDeltaTime * exp.magnitude) / owner.rigidbody.mass;
+                if (owner.SpeedBoostBool)
                 {
-                    exq.Speed = (int)(exq.Speed * 3f);
+                    owner.Speed = (int)(owner.Speed * 3f);
                 }
-                if (exq.LongDistanceTravelBoost)
+                if (owner.LongDistanceTravelBoost)
                 {
-                    exq.Speed = (int)(exq.Speed * 5f);
+                    owner.Speed = (int)(owner.Speed * 5f);
                 }
                 // Every ship has a base signature of 10 plus its own modifier, and one more point
                 // for each 60 units of mass.
-                exq.EnergySignature += exq.EnergySignatureMod + 10;
-                exq.EnergySignature += exq.rigidbody.mass / 60;
-                if ((bool)exq.Perks)
+                owner.EnergySignature += owner.EnergySignatureMod + 10;
+                owner.EnergySignature += owner.rigidbody.mass / 60;
+                if ((bool)owner.Perks)
                 {
-                    exq.EnergySignature *= 1f - PerkHandler.PerkBonusString[21];
+                    owner.EnergySignature *= 1f - PerkHandler.PerkBonusString[21];
                 }
-                exq.RadarRange *= exq.RadarMod;
-                exq.RadarRange *= 1f + PerkHandler.PerkBonusString[13];
-                if (exq.ActiveScan)
+                owner.RadarRange *= owner.RadarMod;
+                owner.RadarRange *= 1f + PerkHandler.PerkBonusString[13];
+                if (owner.ActiveScan)
                 {
-                    exq.RadarRange *= 2f;
-                    if ((bool)exq.MyTransform.Find("RadarEffect"))
+                    owner.RadarRange *= 2f;
+                    if ((bool)owner.MyTransform.Find("RadarEffect"))
                     {
-                        exq.MyTransform.Find("RadarEffect").SendMessage("SetArmLength", exq.RadarRange / 2f, SendMessageOptions.DontRequireReceiver);
-                        exq.MyTransform.Find("RadarEffect").BroadcastMessage("SetMaxScale", exq.RadarRange, SendMessageOptions.DontRequireReceiver);
+                        owner.MyTransform.Find("RadarEffect").SendMessage("SetArmLength", owner.RadarRange / 2f, SendMessageOptions.DontRequireReceiver);
+                        owner.MyTransform.Find("RadarEffect").BroadcastMessage("SetMaxScale", owner.RadarRange, SendMessageOptions.DontRequireReceiver);
                         // The active scan cost is taken away from demand, which is zero or
                         // negative. The effect is to raise the draw. If the ship has no
                         // RadarEffect child, the scan is turned off.
-                        exq.TotalEnergyDemand -= exq.RadarOnEnergyCost;
+                        owner.TotalEnergyDemand -= owner.RadarOnEnergyCost;
                     }
                     else
                     {
-                        exq.ActiveScan = false;
+                        owner.ActiveScan = false;
                     }
                 }
-                if (!exq.PowerAllDown)
+                if (!owner.PowerAllDown)
                 {
                     // Demand is zero or negative, so the change is the net of supply and demand
                     // times the loop time. For example, supply 30 and demand -20 every 0.1 seconds
                     // gives +1. While powered down, a flat 10 per second comes in instead.
-                    exq.CurrentEnergy = (int)(exq.CurrentEnergy + (exq.TotalEnergyProvidedPerInterval + exq.TotalEnergyDemand) * exq.LoopTimeManageAll);
+                    owner.CurrentEnergy = (int)(owner.CurrentEnergy + (owner.TotalEnergyProvidedPerInterval + owner.TotalEnergyDemand) * owner.LoopTimeManageAll);
                 }
                 else
                 {
-                    exq.CurrentEnergy = (int)(exq.CurrentEnergy + 10f * exq.LoopTimeManageAll);
+                    owner.CurrentEnergy = (int)(owner.CurrentEnergy + 10f * owner.LoopTimeManageAll);
                 }
                 if (exi)
                 {
-                    exq.CurrentEnergy = exq.MaxEnergy;
+                    owner.CurrentEnergy = owner.MaxEnergy;
                     exi = false;
                 }
-                if (exq.CurrentEnergy == exq.MaxEnergy)
+                if (owner.CurrentEnergy == owner.MaxEnergy)
                 {
-                    exq.PowerStage = 0;
+                    owner.PowerStage = 0;
                 }
-                if (exq.CurrentEnergy > exq.MaxEnergy)
+                if (owner.CurrentEnergy > owner.MaxEnergy)
                 {
-                    exq.PowerStage = 0;
-                    exq.CurrentEnergy = exq.MaxEnergy;
+                    owner.PowerStage = 0;
+                    owner.CurrentEnergy = owner.MaxEnergy;
                 }
                 // The stages are 1 between a quarter and half of MaxEnergy, and 2 below a quarter.
                 // For example, with 1000 the stages are 251 to 499 and below 250. Each stage
                 // raises its event only once, until the ship returns to full and the stage is
                 // reset to 0.
-                if (exq.CurrentEnergy < exq.MaxEnergy / 2 && exq.CurrentEnergy > exq.MaxEnergy / 4 && exq.enabled && exq.PowerStage != 1)
+                if (owner.CurrentEnergy < owner.MaxEnergy / 2 && owner.CurrentEnergy > owner.MaxEnergy / 4 && owner.enabled && owner.PowerStage != 1)
                 {
-                    exq.PowerStage = 1;
+                    owner.PowerStage = 1;
                     GameObject.Find("EventGManager").SendMessage("EventHappening", EventTyp.Power50Perc);
                 }
-                if (exq.CurrentEnergy < exq.MaxEnergy / 4 && exq.enabled && exq.PowerStage != 2)
+                if (owner.CurrentEnergy < owner.MaxEnergy / 4 && owner.enabled && owner.PowerStage != 2)
                 {
-                    exq.PowerStage = 2;
+                    owner.PowerStage = 2;
                     GameObject.Find("EventGManager").SendMessage("EventHappening", EventTyp.Power25Perc);
                 }
                 // Power-down sets the store to -100. Power comes back only above 50, so this gap
                 // keeps the ship from switching on and off every pass.
-                if (exq.CurrentEnergy <= 0 && !exq.PowerAllDown)
+                if (owner.CurrentEnergy <= 0 && !owner.PowerAllDown)
                 {
-                    exq.CurrentEnergy = -100;
-                    exq.PowerDownAllModules();
-                    exq.PowerAllDown = true;
-                    MonoBehaviour.print("Powering Down, energy low " + exq.transform.name + "  " + exq.Name);
+                    owner.CurrentEnergy = -100;
+                    owner.PowerDownAllModules();
+                    owner.PowerAllDown = true;
+                    MonoBehaviour.print("Powering Down, energy low " + owner.transform.name + "  " + owner.Name);
                 }
-                if (exq.CurrentEnergy > 50 && exq.PowerAllDown)
+                if (owner.CurrentEnergy > 50 && owner.PowerAllDown)
                 {
-                    exq.PowerUpAllModules();
-                    exq.PowerAllDown = false;
+                    owner.PowerUpAllModules();
+                    owner.PowerAllDown = false;
                 }
-                if (exq.CurrentEnergy < -100)
+                if (owner.CurrentEnergy < -100)
                 {
-                    exq.CurrentEnergy = -100;
+                    owner.CurrentEnergy = -100;
                 }
                 // StopPowerUp is called whenever supply is not greater than the draw.
-                if (exq.TotalEnergyProvidedPerInterval <= -exq.TotalEnergyDemand)
+                if (owner.TotalEnergyProvidedPerInterval <= -owner.TotalEnergyDemand)
                 {
-                    exq.StopPowerUp();
+                    owner.StopPowerUp();
                 }
                 // Repair is started again as a new coroutine on every pass.
-                exq.StartCoroutine_Auto(exq.HandleRepair());
+                owner.StartCoroutine_Auto(owner.HandleRepair());
                 // Only larger ships loop. Fighters and Drones run a single pass, and after that
                 // only ManageArmor and whatever else restarts the routine keep running.
-                if (exq.ShipType != Type.Fighter && exq.ShipType != Type.Drone)
+                if (owner.ShipType != Type.Fighter && owner.ShipType != Type.Drone)
                 {
                     if (exc)
                     {
                         exc = false;
-                        exq.RemoveModuleFromList();
+                        owner.RemoveModuleFromList();
                     }
-                    return Yield(3, new WaitForSeconds(exq.LoopTimeManageAll));
+                    return Yield(3, new WaitForSeconds(owner.LoopTimeManageAll));
                 }
                 return YieldDefault(1);
             }
@@ -624,7 +624,7 @@ public partial class ShipStats : MonoBehaviour
 
         internal int exs;
 
-        internal ShipStats ext;
+        internal ShipStats owner;
 
         public ChangeHitPointsGenerator(int changeHP, int Spesloc, ShipStats self_)
         {
@@ -632,12 +632,12 @@ public partial class ShipStats : MonoBehaviour
             // same values.
             exr = changeHP;
             exs = Spesloc;
-            ext = self_;
+            owner = self_;
         }
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new ChangeHitPointsEnumerator(exr, exs, ext);
+            return new ChangeHitPointsEnumerator(exr, exs, owner);
         }
 
         [Serializable]
@@ -671,13 +671,13 @@ public partial class ShipStats : MonoBehaviour
 
             internal int eyh;
 
-            internal ShipStats eyi;
+            internal ShipStats owner;
 
             public ChangeHitPointsEnumerator(int changeHP, int Spesloc, ShipStats self_)
             {
                 eyg = changeHP;
                 eyh = Spesloc;
-                eyi = self_;
+                owner = self_;
             }
         }
     }

@@ -25,25 +25,25 @@ public partial class ShipStats : MonoBehaviour
                 {
                     // Hull and structure come before armour only when no facing was chosen (eyh ==
                     // -1).
-                    if (eyi.HitPoints + eyi.ModStructure < eyi.MaxHitpoints + eyi.ModMaxStructure && eyh == -1)
+                    if (owner.HitPoints + owner.ModStructure < owner.MaxHitpoints + owner.ModMaxStructure && eyh == -1)
                     {
-                        if (eyi.HitPoints < eyi.MaxHitpoints)
+                        if (owner.HitPoints < owner.MaxHitpoints)
                         {
                             // Clamps to the hull maximum; for example, 90 of 100 hitpoints with
                             // eyg = 25 repairs only 10.
-                            if (eyi.HitPoints + eyg > eyi.MaxHitpoints) eyg = eyi.MaxHitpoints - eyi.HitPoints;
-                            eyi.HitPoints = eyi.HitPoints + eyg;
+                            if (owner.HitPoints + eyg > owner.MaxHitpoints) eyg = owner.MaxHitpoints - owner.HitPoints;
+                            owner.HitPoints = owner.HitPoints + eyg;
                         }
-                        else if (eyi.ModStructure < eyi.ModMaxStructure) eyi.RepairStructureModules(eyg);
-                        else eyi.RepairMostDamagedModule(eyg);
+                        else if (owner.ModStructure < owner.ModMaxStructure) owner.RepairStructureModules(eyg);
+                        else owner.RepairMostDamagedModule(eyg);
                         // Any hull or module repair ends the step, so armour gets nothing in the
                         // same call.
                         YieldDefault(1);
                         return false;
                     }
-                    else if (eyi.DamagedModule())
+                    else if (owner.DamagedModule())
                     {
-                        eyi.RepairMostDamagedModule(eyg);
+                        owner.RepairMostDamagedModule(eyg);
                         return false;
                     }
                     // Resets the search for the largest armour deficit so that an earlier step's
@@ -60,7 +60,7 @@ public partial class ShipStats : MonoBehaviour
                 }
                 if (eyg > 0)
                 {
-                    eyf = UnityRuntimeServices.GetEnumerator(eyi.ArmorSlots);
+                    eyf = UnityRuntimeServices.GetEnumerator(owner.ArmorSlots);
                     while (eyf.MoveNext())
                     {
                         eyd = ((Transform)eyf.Current);
