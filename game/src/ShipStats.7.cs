@@ -620,9 +620,9 @@ public partial class ShipStats : MonoBehaviour
     [Serializable]
     internal sealed partial class ChangeHitPointsGenerator : GenericGenerator<object>
     {
-        internal int exr;
+        internal int repairPoints;
 
-        internal int exs;
+        internal int requestedFacing;
 
         internal ShipStats owner;
 
@@ -630,53 +630,53 @@ public partial class ShipStats : MonoBehaviour
         {
             // This keeps the arguments so that each enumeration starts a fresh enumerator with the
             // same values.
-            exr = changeHP;
-            exs = Spesloc;
+            repairPoints = changeHP;
+            requestedFacing = Spesloc;
             owner = self_;
         }
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new ChangeHitPointsEnumerator(exr, exs, owner);
+            return new ChangeHitPointsEnumerator(repairPoints, requestedFacing, owner);
         }
 
         [Serializable]
         internal sealed partial class ChangeHitPointsEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
         {
-            internal Transform exu;
+            internal Transform bestPiece;
 
-            internal int exv;
+            internal int bestGap;
 
-            internal int exw;
+            internal int bestFacing;
 
-            internal int exx;
+            internal int bestArmor;
 
-            internal int exy;
+            internal int armorAtFacing;
 
-            internal int exz;
+            internal int maxArmorAtFacing;
 
-            internal int eya;
+            internal int gap;
 
-            internal Transform eyb;
+            internal Transform piece;
 
-            internal Armor eyc;
+            internal Armor armor;
 
-            internal Transform eyd;
+            internal Transform slot;
 
-            internal int eye;
+            internal int i;
 
-            internal IEnumerator eyf;
+            internal IEnumerator slotEnumerator;
 
-            internal int eyg;
+            internal int repairPoints;
 
-            internal int eyh;
+            internal int requestedFacing;
 
             internal ShipStats owner;
 
             public ChangeHitPointsEnumerator(int changeHP, int Spesloc, ShipStats self_)
             {
-                eyg = changeHP;
-                eyh = Spesloc;
+                repairPoints = changeHP;
+                requestedFacing = Spesloc;
                 owner = self_;
             }
         }

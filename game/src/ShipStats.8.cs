@@ -9,7 +9,7 @@ public partial class ShipStats : MonoBehaviour
 		internal sealed partial class ChangeHitPointsEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
 		{
 			/// <summary>
-			/// Generator step: eyg is the repair points for this step and eyh is the chosen armour
+			/// Generator step: repairPoints is the repair points for this step and requestedFacing is the chosen armour
 			/// facing, with -1 meaning any facing.
 			/// </summary>
 			public override bool MoveNext()
@@ -20,22 +20,22 @@ public partial class ShipStats : MonoBehaviour
                     return false;
                 }
                 // State 2 resumes after a yield in the armour phase and skips the hull and module
-                // checks, keeping the remaining eyg.
+                // checks, keeping the remaining repairPoints.
                 if (_state != 2)
                 {
-                    // Hull and structure come before armour only when no facing was chosen (eyh ==
+                    // Hull and structure come before armour only when no facing was chosen (requestedFacing ==
                     // -1).
-                    if (owner.HitPoints + owner.ModStructure < owner.MaxHitpoints + owner.ModMaxStructure && eyh == -1)
+                    if (owner.HitPoints + owner.ModStructure < owner.MaxHitpoints + owner.ModMaxStructure && requestedFacing == -1)
                     {
                         if (owner.HitPoints < owner.MaxHitpoints)
                         {
                             // Clamps to the hull maximum; for example, 90 of 100 hitpoints with
-                            // eyg = 25 repairs only 10.
-                            if (owner.HitPoints + eyg > owner.MaxHitpoints) eyg = owner.MaxHitpoints - owner.HitPoints;
-                            owner.HitPoints = owner.HitPoints + eyg;
+                            // repairPoints = 25 repairs only 10.
+                            if (owner.HitPoints + repairPoints > owner.MaxHitpoints) repairPoints = owner.MaxHitpoints - owner.HitPoints;
+                            owner.HitPoints = owner.HitPoints + repairPoints;
                         }
-                        else if (owner.ModStructure < owner.ModMaxStructure) owner.RepairStructureModules(eyg);
-                        else owner.RepairMostDamagedModule(eyg);
+                        else if (owner.ModStructure < owner.ModMaxStructure) owner.RepairStructureModules(repairPoints);
+                        else owner.RepairMostDamagedModule(repairPoints);
                         // Any hull or module repair ends the step, so armour gets nothing in the
                         // same call.
                         YieldDefault(1);
@@ -43,106 +43,106 @@ public partial class ShipStats : MonoBehaviour
                     }
                     else if (owner.DamagedModule())
                     {
-                        owner.RepairMostDamagedModule(eyg);
+                        owner.RepairMostDamagedModule(repairPoints);
                         return false;
                     }
                     // Resets the search for the largest armour deficit so that an earlier step's
                     // result cannot be reused.
-                    exu = null;
-                    exv = 0;
-                    exw = 0;
-                    exx = 0;
-                    exy = 0;
-                    exz = 0;
-                    eya = 0;
-                    eyb = null;
-                    eyc = null;
+                    bestPiece = null;
+                    bestGap = 0;
+                    bestFacing = 0;
+                    bestArmor = 0;
+                    armorAtFacing = 0;
+                    maxArmorAtFacing = 0;
+                    gap = 0;
+                    piece = null;
+                    armor = null;
                 }
-                if (eyg > 0)
+                if (repairPoints > 0)
                 {
-                    eyf = UnityRuntimeServices.GetEnumerator(owner.ArmorSlots);
-                    while (eyf.MoveNext())
+                    slotEnumerator = UnityRuntimeServices.GetEnumerator(owner.ArmorSlots);
+                    while (slotEnumerator.MoveNext())
                     {
-                        eyd = ((Transform)eyf.Current);
+                        slot = ((Transform)slotEnumerator.Current);
                         // Only the first child of an occupied slot is treated as the armour piece.
-                        if (eyd.childCount > 0)
+                        if (slot.childCount > 0)
                         {
-                            eyb = eyd.GetChild(0);
-                            UnityRuntimeServices.Update(eyf, eyd);
-                            eyc = (Armor)eyb.GetComponent("Armor");
-                            if (eyc)
-                                if (eyh != -1)
+                            piece = slot.GetChild(0);
+                            UnityRuntimeServices.Update(slotEnumerator, slot);
+                            armor = (Armor)piece.GetComponent("Armor");
+                            if (armor)
+                                if (requestedFacing != -1)
                                 {
-                                    exw = eyh;
-                                    exy = eyc.cen[eyh];
-                                    exz = eyc.MaxArmor[eyh];
+                                    bestFacing = requestedFacing;
+                                    armorAtFacing = armor.cen[requestedFacing];
+                                    maxArmorAtFacing = armor.MaxArmor[requestedFacing];
                                     // The gap is MaxArmor minus cen at that facing, and only a
                                     // strictly larger gap replaces the current best, so the first
                                     // equal gap is kept.
-                                    eya = exz - exy;
-                                    if (eya > exv)
+                                    gap = maxArmorAtFacing - armorAtFacing;
+                                    if (gap > bestGap)
                                     {
-                                        exv = eya;
-                                        exu = eyb;
-                                        exw = eyh;
-                                        exx = exy;
+                                        bestGap = gap;
+                                        bestPiece = piece;
+                                        bestFacing = requestedFacing;
+                                        bestArmor = armorAtFacing;
                                     }
                                 }
                                 else
                                 {
                                     // Six facings are checked on every armour piece.
-                                    for (eye = 0; eye < 6; eye++)
+                                    for (i = 0; i < 6; i++)
                                     {
-                                        exy = eyc.cen[eye];
-                                        exz = eyc.MaxArmor[eye];
-                                        eya = exz - exy;
-                                        if (eya > exv)
+                                        armorAtFacing = armor.cen[i];
+                                        maxArmorAtFacing = armor.MaxArmor[i];
+                                        gap = maxArmorAtFacing - armorAtFacing;
+                                        if (gap > bestGap)
                                         {
-                                            exv = eya;
-                                            exu = eyb;
-                                            exw = eye;
-                                            exx = exy;
+                                            bestGap = gap;
+                                            bestPiece = piece;
+                                            bestFacing = i;
+                                            bestArmor = armorAtFacing;
                                         }
                                     }
                                 }
                         }
                     }
-                    if (exu)
+                    if (bestPiece)
                     {
                         // When the points would overshoot the facing's maximum, the facing is set
-                        // to MaxArmor and eyg becomes the gap exz - exx; otherwise all of eyg is
-                        // spent and eyg becomes 0.
-                        if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.GetSlice(exu.GetComponent("Armor"), "Armor", new object[] {
-                            exw})
-                            , eyg), Boo.Lang.Runtime.RuntimeServices.GetSlice(exu.GetComponent("Armor"), "MaxArmor", new object[] {
-                            exw}))))
+                        // to MaxArmor and repairPoints becomes the gap maxArmorAtFacing - bestArmor; otherwise all of repairPoints is
+                        // spent and repairPoints becomes 0.
+                        if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "Armor", new object[] {
+                            bestFacing})
+                            , repairPoints), Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "MaxArmor", new object[] {
+                            bestFacing}))))
                         {
-                            Boo.Lang.Runtime.RuntimeServices.SetSlice(exu.GetComponent("Armor"), "Armor", new object[] {
-                            exw, Boo.Lang.Runtime.RuntimeServices.GetSlice(exu.GetComponent("Armor"), "MaxArmor", new object[] {
-                            exw})
+                            Boo.Lang.Runtime.RuntimeServices.SetSlice(bestPiece.GetComponent("Armor"), "Armor", new object[] {
+                            bestFacing, Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "MaxArmor", new object[] {
+                            bestFacing})
                             });
-                            // exz and exx hold the last examined facing and the chosen facing's
+                            // maxArmorAtFacing and bestArmor hold the last examined facing and the chosen facing's
                             // value, and they can differ when the best gap was not the last one
                             // checked.
-                            eyg = exz - exx;
+                            repairPoints = maxArmorAtFacing - bestArmor;
                         }
                         else
                         {
-                            Boo.Lang.Runtime.RuntimeServices.SetSlice(exu.GetComponent("Armor"), "Armor", new object[] {
-                            exw, Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.GetSlice(exu.GetComponent("Armor"), "Armor", new object[] {
-                            exw}), eyg)});
-                            eyg = 0;
+                            Boo.Lang.Runtime.RuntimeServices.SetSlice(bestPiece.GetComponent("Armor"), "Armor", new object[] {
+                            bestFacing, Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "Armor", new object[] {
+                            bestFacing}), repairPoints)});
+                            repairPoints = 0;
                         }
                         // A facing that ends at its maximum stops the generator; otherwise the
                         // search resets and resumes in state 2 on the next step.
-                        if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(Boo.Lang.Runtime.RuntimeServices.GetSlice(exu.GetComponent("Armor"), "Armor", new object[] {
-                            exw}), Boo.Lang.Runtime.RuntimeServices.GetSlice(exu.GetComponent("Armor"), "MaxArmor", new object[] {
-                            exw})))
+                        if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "Armor", new object[] {
+                            bestFacing}), Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "MaxArmor", new object[] {
+                            bestFacing})))
                         {
                             return false;
                         }
-                        exu = null;
-                        exv = 0;
+                        bestPiece = null;
+                        bestGap = 0;
                         return YieldDefault(2);
                     }
                     return false;
