@@ -399,41 +399,41 @@ public partial class ShipStats : MonoBehaviour
         [Serializable]
         internal sealed partial class ManageAllEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
-            internal int ewy;
+            internal int energy;
 
-            internal Armor ewz;
+            internal Armor armor;
 
-            internal ModuleBase exa;
+            internal ModuleBase moduleBase;
 
-            internal int exb;
+            internal int i;
 
-            internal bool exc;
+            internal bool checkModules;
 
-            internal float exd;
+            internal float kineticMod;
 
-            internal float exe;
+            internal float beamMod;
 
-            internal float exf;
+            internal float guidedMod;
 
-            internal float exg;
+            internal float otherMod;
 
-            internal bool exh;
+            internal bool ceresHasAutoModuleRepair;
 
-            internal bool exi;
+            internal bool firstRun;
 
-            internal RayTurret exj;
+            internal RayTurret rayTurret;
 
-            internal object exk;
+            internal object moduleEntry;
 
-            internal GunTurret exl;
+            internal GunTurret gunTurret;
 
-            internal System.Collections.IEnumerator exm;
+            internal System.Collections.IEnumerator moduleEnumerator;
 
-            internal int exn;
+            internal int tempEnergy;
 
-            internal int exo;
+            internal int tempSpeed;
 
-            internal Vector3 exp;
+            internal Vector3 addedForce;
 
             internal ShipStats owner;
 

@@ -28,19 +28,19 @@ public partial class ShipStats : MonoBehaviour
                     case 3:
                         break;
                     default:
-                        ewy = 0;
-                        ewz = null;
-                        exa = null;
-                        exb = 0;
-                        exc = false;
-                        exd = 0f;
-                        exe = 0f;
-                        exf = 0f;
-                        exg = 0f;
-                        exh = false;
+                        energy = 0;
+                        armor = null;
+                        moduleBase = null;
+                        i = 0;
+                        checkModules = false;
+                        kineticMod = 0f;
+                        beamMod = 0f;
+                        guidedMod = 0f;
+                        otherMod = 0f;
+                        ceresHasAutoModuleRepair = false;
                         // This flag makes the first pass fill the energy store to MaxEnergy, so a
                         // new ship does not start empty and power down at once.
-                        exi = true;
+                        firstRun = true;
                         owner.StopCoroutine("ManageArmor");
                         owner.StartCoroutine_Auto(owner.ManageArmor());
                         // Seeding from the instance ID gives each ship its own start delay. Ships
@@ -78,25 +78,25 @@ public partial class ShipStats : MonoBehaviour
                 owner.HasRepairM = false;
                 owner.HasHackingM = false;
                 owner.HasRadar = false;
-                exd = 0f;
-                exe = 0f;
-                exf = 0f;
-                exg = 0f;
+                kineticMod = 0f;
+                beamMod = 0f;
+                guidedMod = 0f;
+                otherMod = 0f;
                 owner.HasLaser = false;
                 owner.HasCannon = false;
                 owner.HasMissile = false;
                 owner.HasPlasma = false;
                 owner.HasTorpedo = false;
-                exj = null;
+                rayTurret = null;
                 // Ship types with an ordinal below 3 get a base of 100 in each weapon modifier.
                 // Types above 2 start at 0, which is why the captainless branch below adds a small
                 // amount instead.
                 if (UnityBuiltins.parseInt((int)owner.ShipType) < 3)
                 {
-                    exd = 100f;
-                    exe = 100f;
-                    exf = 100f;
-                    exg = 100f;
+                    kineticMod = 100f;
+                    beamMod = 100f;
+                    guidedMod = 100f;
+                    otherMod = 100f;
                 }
                 if (!owner.DamageC)
                 {
@@ -118,119 +118,119 @@ public partial class ShipStats : MonoBehaviour
                 }
                 if ((bool)owner.ShipA && owner.ShipA.CeresAI)
                 {
-                    exh = CeresAIManager.GetInstance().AutoStructureRepair;
+                    ceresHasAutoModuleRepair = CeresAIManager.GetInstance().AutoStructureRepair;
                     owner.CeresHasReinforced = CeresAIManager.GetInstance().Reinforced;
                 }
                 owner.RadarRange = owner.BaseShipRadarRange * GameSettings.GetInstance().GlobalRadarRangeMod;
-                exb = 0;
+                i = 0;
                 // A fault in any single module is only printed. The totals gathered up to that
                 // point are kept and the rest of the pass still runs.
                 try
                 {
                     if ((bool)owner.Capt)
                     {
-                        exd += owner.Capt.GetSkill("KineticWeapons");
-                        exe += owner.Capt.GetSkill("BeamWeapons");
-                        exf += owner.Capt.GetSkill("GuidedWeapons");
-                        exg += owner.Capt.GetSkill("OtherWeapons");
+                        kineticMod += owner.Capt.GetSkill("KineticWeapons");
+                        beamMod += owner.Capt.GetSkill("BeamWeapons");
+                        guidedMod += owner.Capt.GetSkill("GuidedWeapons");
+                        otherMod += owner.Capt.GetSkill("OtherWeapons");
                     }
                     else if (UnityBuiltins.parseInt((int)owner.ShipType) > 2)
                     {
-                        exd += 0.001f;
-                        exe += 0.001f;
-                        exf += 0.001f;
-                        exg += 0.001f;
+                        kineticMod += 0.001f;
+                        beamMod += 0.001f;
+                        guidedMod += 0.001f;
+                        otherMod += 0.001f;
                     }
                     if ((bool)owner.ShipA && !owner.DamageC.SystemDamaged[7])
                     {
-                        exd += owner.ShipA.SkillValues[5];
-                        exe += owner.ShipA.SkillValues[4];
-                        exf += owner.ShipA.SkillValues[6];
-                        exg += owner.ShipA.SkillValues[7];
+                        kineticMod += owner.ShipA.SkillValues[5];
+                        beamMod += owner.ShipA.SkillValues[4];
+                        guidedMod += owner.ShipA.SkillValues[6];
+                        otherMod += owner.ShipA.SkillValues[7];
                     }
-                    // ModulesList and ModulesBaseList are walked in step through the counter exb,
+                    // ModulesList and ModulesBaseList are walked in step through the counter i,
                     // so both lists must keep the same order and length. The counter is advanced
                     // even for a destroyed entry so that the indexes stay aligned.
-                    exm = UnityRuntimeServices.GetEnumerator(owner.ModulesList);
-                    while (exm.MoveNext())
+                    moduleEnumerator = UnityRuntimeServices.GetEnumerator(owner.ModulesList);
+                    while (moduleEnumerator.MoveNext())
                     {
-                        exk = exm.Current;
-                        if (!RuntimeServices.ToBool(exk))
+                        moduleEntry = moduleEnumerator.Current;
+                        if (!RuntimeServices.ToBool(moduleEntry))
                         {
                             // A destroyed module is only marked here. It is removed after the
                             // loop, because removing it now would change the list while it is
                             // being walked.
-                            exc = true;
+                            checkModules = true;
                         }
                         else
                         {
-                            object module = owner.ModulesBaseList[exb];
+                            object module = owner.ModulesBaseList[i];
                             if (!(module is ModuleBase))
                             {
                                 module = RuntimeServices.Coerce(module, typeof(ModuleBase));
                             }
-                            exa = (ModuleBase)module;
-                            if (exa.ModuleOn)
+                            moduleBase = (ModuleBase)module;
+                            if (moduleBase.ModuleOn)
                             {
-                                ewy = exa.EnergyPerInterval;
-                                owner.EnergySignature += exa.EnergySignature;
+                                energy = moduleBase.EnergyPerInterval;
+                                owner.EnergySignature += moduleBase.EnergySignature;
                                 // With automatic structure repair, a module below a quarter of its
                                 // structure gains 0.1 per pass.
-                                if (exh && exa.Structure < exa.MaxStructure * 0.25f)
+                                if (ceresHasAutoModuleRepair && moduleBase.Structure < moduleBase.MaxStructure * 0.25f)
                                 {
-                                    exa.ChangeStructureFloat(0.1f);
+                                    moduleBase.ChangeStructureFloat(0.1f);
                                 }
                                 // A positive figure is supply and anything else counts as demand.
                                 // Demand is therefore zero or negative, and it is added to supply
                                 // when energy is applied below.
-                                if (ewy > 0)
+                                if (energy > 0)
                                 {
-                                    owner.TotalEnergyProvidedPerInterval += ewy;
+                                    owner.TotalEnergyProvidedPerInterval += energy;
                                 }
-                                else if (owner.LongDistanceTravelBoost && exa.ModuleType == ModuleTyp.Engine)
+                                else if (owner.LongDistanceTravelBoost && moduleBase.ModuleType == ModuleTyp.Engine)
                                 {
                                     // While long-distance travel is on, engines draw 2.5 times as
                                     // much. For example, a demand of -8 becomes -20.
-                                    owner.TotalEnergyDemand = (int)(owner.TotalEnergyDemand + ewy * 2.5f);
+                                    owner.TotalEnergyDemand = (int)(owner.TotalEnergyDemand + energy * 2.5f);
                                 }
                                 else
                                 {
-                                    owner.TotalEnergyDemand += ewy;
+                                    owner.TotalEnergyDemand += energy;
                                 }
-                                owner.ActiveEnergyCost = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.ActiveEnergyCost, exa.ModuleDataArray[13]));
-                                if (RuntimeServices.EqualityOperator(exa.ModuleDataArray[7], true))
+                                owner.ActiveEnergyCost = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.ActiveEnergyCost, moduleBase.ModuleDataArray[13]));
+                                if (RuntimeServices.EqualityOperator(moduleBase.ModuleDataArray[7], true))
                                 {
                                     owner.HasRepairTurret = true;
                                 }
-                                if (RuntimeServices.EqualityOperator(exa.ModuleDataArray[8], true))
+                                if (RuntimeServices.EqualityOperator(moduleBase.ModuleDataArray[8], true))
                                 {
                                     owner.HasRepairM = true;
                                 }
-                                if (RuntimeServices.EqualityOperator(exa.ModuleDataArray[9], true))
+                                if (RuntimeServices.EqualityOperator(moduleBase.ModuleDataArray[9], true))
                                 {
                                     owner.HasHackingM = true;
                                 }
-                                if (exa.ModuleType == ModuleTyp.EnergyPlant)
+                                if (moduleBase.ModuleType == ModuleTyp.EnergyPlant)
                                 {
-                                    owner.MaxEnergy = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.MaxEnergy, exa.ModuleDataArray[2]));
+                                    owner.MaxEnergy = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.MaxEnergy, moduleBase.ModuleDataArray[2]));
                                 }
-                                if (exa.ModuleType == ModuleTyp.Engine)
+                                if (moduleBase.ModuleType == ModuleTyp.Engine)
                                 {
-                                    owner.Speed = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.Speed, exa.ModuleDataArray[3]));
-                                    owner.RotateSpeed = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.RotateSpeed, exa.ModuleDataArray[4]));
+                                    owner.Speed = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.Speed, moduleBase.ModuleDataArray[3]));
+                                    owner.RotateSpeed = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.RotateSpeed, moduleBase.ModuleDataArray[4]));
                                     // Engines add to the energy store as well as to speed and
                                     // turning.
-                                    owner.MaxEnergy = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.MaxEnergy, exa.ModuleDataArray[2]));
+                                    owner.MaxEnergy = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.MaxEnergy, moduleBase.ModuleDataArray[2]));
                                 }
-                                if (exa.ModuleType == ModuleTyp.Repair && owner.DamageC.SystemDamaged[12])
+                                if (moduleBase.ModuleType == ModuleTyp.Repair && owner.DamageC.SystemDamaged[12])
                                 {
-                                    exa.SendMessage("ErrorOn");
+                                    moduleBase.SendMessage("ErrorOn");
                                 }
-                                if (exa.ModuleType == ModuleTyp.Radar)
+                                if (moduleBase.ModuleType == ModuleTyp.Radar)
                                 {
                                     owner.HasRadar = true;
-                                    owner.ExtraRadar = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.ExtraRadar, exa.ModuleDataArray[6]));
-                                    if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(ModuleRadar) }, typeof(MonoBehaviour)), "FriendOrFoe")))
+                                    owner.ExtraRadar = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.ExtraRadar, moduleBase.ModuleDataArray[6]));
+                                    if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(ModuleRadar) }, typeof(MonoBehaviour)), "FriendOrFoe")))
                                     {
                                         owner.FriendOrFoe = true;
                                     }
@@ -243,130 +243,130 @@ public partial class ShipStats : MonoBehaviour
                                 {
                                     owner.FriendOrFoe = false;
                                 }
-                                if (exa.ModuleType == ModuleTyp.Factory)
+                                if (moduleBase.ModuleType == ModuleTyp.Factory)
                                 {
                                     owner.HasFactory = true;
                                 }
-                                if (exa.ModuleType == ModuleTyp.RayTurret || exa.ModuleType == ModuleTyp.GunTurret)
+                                if (moduleBase.ModuleType == ModuleTyp.RayTurret || moduleBase.ModuleType == ModuleTyp.GunTurret)
                                 {
                                     // This adds the turret's threat value. Line 280 adds the same
                                     // value again for the same turret, so each turret counts
                                     // twice.
-                                    owner.TotalThreatScore = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.TotalThreatScore, exa.ModuleDataArray[12]));
-                                    if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
+                                    owner.TotalThreatScore = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.TotalThreatScore, moduleBase.ModuleDataArray[12]));
+                                    if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
                                     {
-                                        if ((UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour)) as RayTurret).RayType == RayTyp.Plasma)
+                                        if ((UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour)) as RayTurret).RayType == RayTyp.Plasma)
                                         {
                                             // Beam turrets take the beam modifier, cannons and
                                             // gravity guns take the kinetic one, and missiles,
                                             // cluster missiles and torpedoes take the guided one.
-                                            exa.CaptainMod = exe;
+                                            moduleBase.CaptainMod = beamMod;
                                             owner.HasPlasma = true;
                                         }
                                         else
                                         {
-                                            exa.CaptainMod = exe;
+                                            moduleBase.CaptainMod = beamMod;
                                             owner.HasLaser = true;
                                         }
                                     }
-                                    if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
+                                    if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
                                     {
-                                        object gun = UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour));
+                                        object gun = UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour));
                                         if (!(gun is GunTurret))
                                         {
                                             gun = RuntimeServices.Coerce(gun, typeof(GunTurret));
                                         }
-                                        exl = (GunTurret)gun;
-                                        UnityRuntimeServices.Update(exm, exk);
-                                        if (exl.TurretType == GTType.CannonT || exl.TurretType == GTType.Gravity)
+                                        gunTurret = (GunTurret)gun;
+                                        UnityRuntimeServices.Update(moduleEnumerator, moduleEntry);
+                                        if (gunTurret.TurretType == GTType.CannonT || gunTurret.TurretType == GTType.Gravity)
                                         {
                                             owner.HasCannon = true;
-                                            exa.CaptainMod = exd;
+                                            moduleBase.CaptainMod = kineticMod;
                                         }
-                                        if (exl.TurretType == GTType.Missile || exl.TurretType == GTType.ClusterMissile || exl.TurretType == GTType.Torpedo)
+                                        if (gunTurret.TurretType == GTType.Missile || gunTurret.TurretType == GTType.ClusterMissile || gunTurret.TurretType == GTType.Torpedo)
                                         {
-                                            if (exl.TurretType == GTType.Missile)
+                                            if (gunTurret.TurretType == GTType.Missile)
                                             {
                                                 owner.HasMissile = true;
                                             }
-                                            if (exl.TurretType == GTType.ClusterMissile)
+                                            if (gunTurret.TurretType == GTType.ClusterMissile)
                                             {
                                                 owner.HasMissile = true;
                                             }
-                                            if (exl.TurretType == GTType.Torpedo)
+                                            if (gunTurret.TurretType == GTType.Torpedo)
                                             {
                                                 owner.HasTorpedo = true;
                                             }
-                                            exa.CaptainMod = exf;
+                                            moduleBase.CaptainMod = guidedMod;
                                         }
                                     }
                                 }
-                                if (exa.ModuleType == ModuleTyp.RayTurret || exa.ModuleType == ModuleTyp.GunTurret)
+                                if (moduleBase.ModuleType == ModuleTyp.RayTurret || moduleBase.ModuleType == ModuleTyp.GunTurret)
                                 {
                                     if ((bool)owner.DamageC)
                                     {
                                         if (owner.DamageC.SystemDamaged[9])
                                         {
-                                            UnityRuntimeServices.Invoke(exk, "SendMessage", new object[1] { "CoolantLeakOn" }, typeof(MonoBehaviour));
-                                            UnityRuntimeServices.Update(exm, exk);
+                                            UnityRuntimeServices.Invoke(moduleEntry, "SendMessage", new object[1] { "CoolantLeakOn" }, typeof(MonoBehaviour));
+                                            UnityRuntimeServices.Update(moduleEnumerator, moduleEntry);
                                         }
                                         if (owner.DamageC.SystemDamaged[14])
                                         {
-                                            UnityRuntimeServices.Invoke(exk, "SendMessage", new object[1] { "NoRotate" }, typeof(MonoBehaviour));
-                                            UnityRuntimeServices.Update(exm, exk);
+                                            UnityRuntimeServices.Invoke(moduleEntry, "SendMessage", new object[1] { "NoRotate" }, typeof(MonoBehaviour));
+                                            UnityRuntimeServices.Update(moduleEnumerator, moduleEntry);
                                         }
                                     }
-                                    owner.TotalThreatScore = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.TotalThreatScore, exa.ModuleDataArray[12]));
+                                    owner.TotalThreatScore = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.TotalThreatScore, moduleBase.ModuleDataArray[12]));
                                     if ((bool)owner.DamageC)
                                     {
-                                        if (owner.DamageC.SystemDamaged[10] && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
+                                        if (owner.DamageC.SystemDamaged[10] && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
                                         {
-                                            UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour)), "HalfRange", new object[0], typeof(MonoBehaviour));
-                                            UnityRuntimeServices.Update(exm, exk);
+                                            UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour)), "HalfRange", new object[0], typeof(MonoBehaviour));
+                                            UnityRuntimeServices.Update(moduleEnumerator, moduleEntry);
                                         }
-                                        if (owner.DamageC.SystemDamaged[11] && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
+                                        if (owner.DamageC.SystemDamaged[11] && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
                                         {
-                                            UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour)), "NoFire", new object[0], typeof(MonoBehaviour));
-                                            UnityRuntimeServices.Update(exm, exk);
+                                            UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour)), "NoFire", new object[0], typeof(MonoBehaviour));
+                                            UnityRuntimeServices.Update(moduleEnumerator, moduleEntry);
                                         }
                                     }
                                     if ((bool)owner.SCrew)
                                     {
-                                        if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
+                                        if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
                                         {
                                             // The crew bonus multiplies the CaptainMod that was
                                             // set above, so this has to run after that step. A
                                             // GunTurret that matches none of the types below keeps
                                             // its value unscaled.
-                                            exa.CaptainMod *= owner.SCrew.TotalBonus;
+                                            moduleBase.CaptainMod *= owner.SCrew.TotalBonus;
                                         }
-                                        if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
+                                        if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
                                         {
-                                            object gun = UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour));
+                                            object gun = UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour));
                                             if (!(gun is GunTurret))
                                             {
                                                 gun = RuntimeServices.Coerce(gun, typeof(GunTurret));
                                             }
-                                            exl = (GunTurret)gun;
-                                            UnityRuntimeServices.Update(exm, exk);
-                                            if (exl.TurretType == GTType.CannonT || exl.TurretType == GTType.Gravity)
+                                            gunTurret = (GunTurret)gun;
+                                            UnityRuntimeServices.Update(moduleEnumerator, moduleEntry);
+                                            if (gunTurret.TurretType == GTType.CannonT || gunTurret.TurretType == GTType.Gravity)
                                             {
-                                                exa.CaptainMod *= owner.SCrew.TotalBonus;
+                                                moduleBase.CaptainMod *= owner.SCrew.TotalBonus;
                                             }
-                                            if (exl.TurretType == GTType.Missile || exl.TurretType == GTType.Torpedo)
+                                            if (gunTurret.TurretType == GTType.Missile || gunTurret.TurretType == GTType.Torpedo)
                                             {
-                                                exa.CaptainMod *= owner.SCrew.TotalBonus;
+                                                moduleBase.CaptainMod *= owner.SCrew.TotalBonus;
                                             }
-                                            if (exl.TurretType == GTType.Plasma)
+                                            if (gunTurret.TurretType == GTType.Plasma)
                                             {
-                                                exa.CaptainMod *= owner.SCrew.TotalBonus;
+                                                moduleBase.CaptainMod *= owner.SCrew.TotalBonus;
                                             }
                                         }
                                     }
                                 }
                             }
                         }
-                        exb++;
+                        i++;
                     }
                 }
                 catch (Exception ex)
@@ -379,8 +379,8 @@ public partial class ShipStats : MonoBehaviour
                 {
                     owner.TotalEnergyProvidedPerInterval = 0;
                 }
-                exn = owner.TotalEnergyProvidedPerInterval;
-                exo = owner.Speed;
+                tempEnergy = owner.TotalEnergyProvidedPerInterval;
+                tempSpeed = owner.Speed;
                 owner.RadarRange += owner.ExtraRadar;
                 if ((bool)owner.SCrew)
                 {
@@ -441,13 +441,13 @@ public partial class ShipStats : MonoBehaviour
                     // Supply and speed never fall below half their values before any multipliers.
                     // For example, a raw supply of 40 that the multipliers cut to 8 is raised back
                     // to 20.
-                    if (exn * 0.5f > owner.TotalEnergyProvidedPerInterval)
+                    if (tempEnergy * 0.5f > owner.TotalEnergyProvidedPerInterval)
                     {
-                        owner.TotalEnergyProvidedPerInterval = (int)(exn * 0.5f);
+                        owner.TotalEnergyProvidedPerInterval = (int)(tempEnergy * 0.5f);
                     }
-                    if (exo * 0.5f > owner.Speed)
+                    if (tempSpeed * 0.5f > owner.Speed)
                     {
-                        owner.Speed = (int)(exo * 0.5f);
+                        owner.Speed = (int)(tempSpeed * 0.5f);
                     }
                     // Damage penalties come after the half-value floor, so they can still push the
                     // figures lower. This whole block only runs for ships that have ShipA.
@@ -496,12 +496,12 @@ public partial class ShipStats : MonoBehaviour
                     owner.RotateSpeed = 0.01f;
                 }
                 owner.Speed = (int)(owner.Speed * owner.SpeedModifer);
-                exp = Vector3.forward * owner.Speed * 200f;
+                addedForce = Vector3.forward * owner.Speed * 200f;
                 // Top velocity comes from the force before the boosts, so speed boost and
                 // long-distance travel do not change it. For example, Speed 10 gives a force of
                 // 2000, and with drag 2, fixedDeltaTime 0.02 and mass 100 the result is (1000 -
                 // 40) / 100 = 9.6.
-                owner.topVelocity = (exp.magnitude / owner.rigidbody.drag - Time.fixedDeltaTime * exp.magnitude) / owner.rigidbody.mass;
+                owner.topVelocity = (addedForce.magnitude / owner.rigidbody.drag - Time.fixedDeltaTime * addedForce.magnitude) / owner.rigidbody.mass;
                 if (owner.SpeedBoostBool)
                 {
                     owner.Speed = (int)(owner.Speed * 3f);
@@ -548,10 +548,10 @@ public partial class ShipStats : MonoBehaviour
                 {
                     owner.CurrentEnergy = (int)(owner.CurrentEnergy + 10f * owner.LoopTimeManageAll);
                 }
-                if (exi)
+                if (firstRun)
                 {
                     owner.CurrentEnergy = owner.MaxEnergy;
-                    exi = false;
+                    firstRun = false;
                 }
                 if (owner.CurrentEnergy == owner.MaxEnergy)
                 {
@@ -605,9 +605,9 @@ public partial class ShipStats : MonoBehaviour
                 // only ManageArmor and whatever else restarts the routine keep running.
                 if (owner.ShipType != Type.Fighter && owner.ShipType != Type.Drone)
                 {
-                    if (exc)
+                    if (checkModules)
                     {
-                        exc = false;
+                        checkModules = false;
                         owner.RemoveModuleFromList();
                     }
                     return Yield(3, new WaitForSeconds(owner.LoopTimeManageAll));
