@@ -837,7 +837,7 @@ public partial class ShipStats : MonoBehaviour
 		[Serializable]
 		internal sealed partial class ArmorUpdateEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
-			internal Armor evp;
+			internal Armor armor;
 
 			internal float evq;
 
@@ -845,11 +845,11 @@ public partial class ShipStats : MonoBehaviour
 
 			internal int evs;
 
-			internal Transform evt;
+			internal Transform slot;
 
 			internal int evu;
 
-			internal IEnumerator evv;
+			internal IEnumerator slotEnumerator;
 
 			internal int evw;
 

@@ -16,7 +16,7 @@ public partial class ShipStats : MonoBehaviour
                     return false;
                 if (this._state != 2)
                 {
-                    this.evp = null;
+                    this.armor = null;
                     this.evq = 100;
                     this.evr = false;
                 }
@@ -47,35 +47,35 @@ public partial class ShipStats : MonoBehaviour
                     this.evr = CeresAIManager.GetInstance().AutoArmorRepair;
                 if (owner.ArmorSlots)
                 {
-                    this.evv = UnityRuntimeServices.GetEnumerator(this.owner.ArmorSlots);
-                    while (this.evv.MoveNext())
+                    this.slotEnumerator = UnityRuntimeServices.GetEnumerator(this.owner.ArmorSlots);
+                    while (this.slotEnumerator.MoveNext())
                     {
-                        object entry = this.evv.Current;
+                        object entry = this.slotEnumerator.Current;
                         if (!(entry is Transform))
                             entry = RuntimeServices.Coerce(entry, typeof(Transform));
-                        this.evt = (Transform)entry;
+                        this.slot = (Transform)entry;
                         // Only the first child of each slot is read; a slot with no children or
                         // without an Armor component adds nothing to either total.
-                        if (this.evt.childCount > 0 && this.evt.GetChild(0).GetComponent("Armor"))
+                        if (this.slot.childCount > 0 && this.slot.GetChild(0).GetComponent("Armor"))
                         {
-                            this.evp = (Armor)this.evt.GetChild(0).GetComponent("Armor");
-                            UnityRuntimeServices.Update(this.evv, this.evt);
+                            this.armor = (Armor)this.slot.GetChild(0).GetComponent("Armor");
+                            UnityRuntimeServices.Update(this.slotEnumerator, this.slot);
                             this.evu = 0;
                             for (; this.evu < 6; this.evu++)
-                                if (this.evr && !(this.evp.cen[this.evu] >= this.evp.MaxArmor[this.evu] * 0.25f))
-                                    this.evp.cen[this.evu] = this.evp.cen[this.evu] + 1;
-                            this.owner.TotalArmor[0] = this.owner.TotalArmor[0] + this.evp.cen[0];
-                            this.owner.TotalArmor[1] = this.owner.TotalArmor[1] + this.evp.cen[1];
-                            this.owner.TotalArmor[2] = this.owner.TotalArmor[2] + this.evp.cen[2];
-                            this.owner.TotalArmor[3] = this.owner.TotalArmor[3] + this.evp.cen[3];
-                            this.owner.TotalArmor[4] = this.owner.TotalArmor[4] + this.evp.cen[4];
-                            this.owner.TotalArmor[5] = this.owner.TotalArmor[5] + this.evp.cen[5];
-                            this.owner.MaxArmor[0] = this.owner.MaxArmor[0] + this.evp.MaxArmor[0];
-                            this.owner.MaxArmor[1] = this.owner.MaxArmor[1] + this.evp.MaxArmor[1];
-                            this.owner.MaxArmor[2] = this.owner.MaxArmor[2] + this.evp.MaxArmor[2];
-                            this.owner.MaxArmor[3] = this.owner.MaxArmor[3] + this.evp.MaxArmor[3];
-                            this.owner.MaxArmor[4] = this.owner.MaxArmor[4] + this.evp.MaxArmor[4];
-                            this.owner.MaxArmor[5] = this.owner.MaxArmor[5] + this.evp.MaxArmor[5];
+                                if (this.evr && !(this.armor.cen[this.evu] >= this.armor.MaxArmor[this.evu] * 0.25f))
+                                    this.armor.cen[this.evu] = this.armor.cen[this.evu] + 1;
+                            this.owner.TotalArmor[0] = this.owner.TotalArmor[0] + this.armor.cen[0];
+                            this.owner.TotalArmor[1] = this.owner.TotalArmor[1] + this.armor.cen[1];
+                            this.owner.TotalArmor[2] = this.owner.TotalArmor[2] + this.armor.cen[2];
+                            this.owner.TotalArmor[3] = this.owner.TotalArmor[3] + this.armor.cen[3];
+                            this.owner.TotalArmor[4] = this.owner.TotalArmor[4] + this.armor.cen[4];
+                            this.owner.TotalArmor[5] = this.owner.TotalArmor[5] + this.armor.cen[5];
+                            this.owner.MaxArmor[0] = this.owner.MaxArmor[0] + this.armor.MaxArmor[0];
+                            this.owner.MaxArmor[1] = this.owner.MaxArmor[1] + this.armor.MaxArmor[1];
+                            this.owner.MaxArmor[2] = this.owner.MaxArmor[2] + this.armor.MaxArmor[2];
+                            this.owner.MaxArmor[3] = this.owner.MaxArmor[3] + this.armor.MaxArmor[3];
+                            this.owner.MaxArmor[4] = this.owner.MaxArmor[4] + this.armor.MaxArmor[4];
+                            this.owner.MaxArmor[5] = this.owner.MaxArmor[5] + this.armor.MaxArmor[5];
                         }
                     }
                 }
