@@ -9,9 +9,9 @@ using Random = UnityEngine.Random;
 
 public partial class ShipStats : MonoBehaviour
 {
-    internal sealed partial class aii : GenericGenerator<WaitForSeconds>
+    internal sealed partial class ManageAllGenerator : GenericGenerator<WaitForSeconds>
     {
-        internal sealed partial class aij : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+        internal sealed partial class ManageAllEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
         {
             /// <summary>
             /// The state value picks the resume point. 1 means the routine has finished, because
@@ -28,345 +28,345 @@ public partial class ShipStats : MonoBehaviour
                     case 3:
                         break;
                     default:
-                        ewy = 0;
-                        ewz = null;
-                        exa = null;
-                        exb = 0;
-                        exc = false;
-                        exd = 0f;
-                        exe = 0f;
-                        exf = 0f;
-                        exg = 0f;
-                        exh = false;
+                        energy = 0;
+                        armor = null;
+                        moduleBase = null;
+                        i = 0;
+                        checkModules = false;
+                        kineticMod = 0f;
+                        beamMod = 0f;
+                        guidedMod = 0f;
+                        otherMod = 0f;
+                        ceresHasAutoModuleRepair = false;
                         // This flag makes the first pass fill the energy store to MaxEnergy, so a
                         // new ship does not start empty and power down at once.
-                        exi = true;
-                        exq.StopCoroutine("ManageArmor");
-                        exq.StartCoroutine_Auto(exq.ManageArmor());
+                        firstRun = true;
+                        owner.StopCoroutine("ManageArmor");
+                        owner.StartCoroutine_Auto(owner.ManageArmor());
                         // Seeding from the instance ID gives each ship its own start delay. Ships
                         // spawned together then spread their recalculations over up to three
                         // seconds instead of all running on the same frame.
-                        Random.seed = exq.GetInstanceID();
+                        Random.seed = owner.GetInstanceID();
                         return Yield(2, new WaitForSeconds(Random.Range(0.01f, 3f)));
                 }
 
                 // The player's ship is refreshed ten times a second and other ships every two
                 // seconds. This interval also scales the energy gained or lost each pass.
-                if (exq.MyTransform.tag == "Player")
+                if (owner.MyTransform.tag == "Player")
                 {
-                    exq.LoopTimeManageAll = 0.1f;
+                    owner.LoopTimeManageAll = 0.1f;
                 }
                 else
                 {
-                    exq.LoopTimeManageAll = 2f;
+                    owner.LoopTimeManageAll = 2f;
                 }
-                exq.Speed = 0;
-                exq.RotateSpeed = 0;
-                exq.EnergySignature = 0;
+                owner.Speed = 0;
+                owner.RotateSpeed = 0;
+                owner.EnergySignature = 0;
                 // Totals are rebuilt from zero on every pass, so anything not restored here would
                 // add up again each time round. Threat starts from the hull's own score, and the
                 // turrets add to it.
-                exq.TotalThreatScore = exq.ShipThreatScore;
-                exq.TotalEnergyProvidedPerInterval = 0;
-                exq.TotalEnergyDemand = 0;
-                exq.ActiveEnergyCost = 0;
-                exq.MaxEnergy = 0;
-                exq.ExtraRadar = 0;
-                exq.CeresHasReinforced = false;
-                exq.HasFactory = false;
-                exq.HasRepairTurret = false;
-                exq.HasRepairM = false;
-                exq.HasHackingM = false;
-                exq.HasRadar = false;
-                exd = 0f;
-                exe = 0f;
-                exf = 0f;
-                exg = 0f;
-                exq.HasLaser = false;
-                exq.HasCannon = false;
-                exq.HasMissile = false;
-                exq.HasPlasma = false;
-                exq.HasTorpedo = false;
-                exj = null;
+                owner.TotalThreatScore = owner.ShipThreatScore;
+                owner.TotalEnergyProvidedPerInterval = 0;
+                owner.TotalEnergyDemand = 0;
+                owner.ActiveEnergyCost = 0;
+                owner.MaxEnergy = 0;
+                owner.ExtraRadar = 0;
+                owner.CeresHasReinforced = false;
+                owner.HasFactory = false;
+                owner.HasRepairTurret = false;
+                owner.HasRepairM = false;
+                owner.HasHackingM = false;
+                owner.HasRadar = false;
+                kineticMod = 0f;
+                beamMod = 0f;
+                guidedMod = 0f;
+                otherMod = 0f;
+                owner.HasLaser = false;
+                owner.HasCannon = false;
+                owner.HasMissile = false;
+                owner.HasPlasma = false;
+                owner.HasTorpedo = false;
+                rayTurret = null;
                 // Ship types with an ordinal below 3 get a base of 100 in each weapon modifier.
                 // Types above 2 start at 0, which is why the captainless branch below adds a small
                 // amount instead.
-                if (UnityBuiltins.parseInt((int)exq.ShipType) < 3)
+                if (UnityBuiltins.parseInt((int)owner.ShipType) < 3)
                 {
-                    exd = 100f;
-                    exe = 100f;
-                    exf = 100f;
-                    exg = 100f;
+                    kineticMod = 100f;
+                    beamMod = 100f;
+                    guidedMod = 100f;
+                    otherMod = 100f;
                 }
-                if (!exq.DamageC)
+                if (!owner.DamageC)
                 {
                     // The new component is assigned first. A larger ship may then swap it for the
                     // first ShipDamageControl that GetComponent returns.
-                    exq.DamageC = (ShipDamageControl)exq.gameObject.AddComponent(typeof(ShipDamageControl));
-                    if ((bool)exq.transform.GetComponent(typeof(ShipDamageControl)) && exq.ShipType != Type.Fighter && exq.ShipType != Type.Drone)
+                    owner.DamageC = (ShipDamageControl)owner.gameObject.AddComponent(typeof(ShipDamageControl));
+                    if ((bool)owner.transform.GetComponent(typeof(ShipDamageControl)) && owner.ShipType != Type.Fighter && owner.ShipType != Type.Drone)
                     {
-                        exq.DamageC = (ShipDamageControl)exq.transform.GetComponent(typeof(ShipDamageControl));
+                        owner.DamageC = (ShipDamageControl)owner.transform.GetComponent(typeof(ShipDamageControl));
                     }
                 }
-                if (!exq.Capt)
+                if (!owner.Capt)
                 {
-                    exq.SetCaptain();
+                    owner.SetCaptain();
                 }
-                if (!exq.Perks && (bool)exq.transform.Find("Ship Captain"))
+                if (!owner.Perks && (bool)owner.transform.Find("Ship Captain"))
                 {
-                    exq.Perks = (PerkHandler)exq.transform.Find("Ship Captain").GetComponent(typeof(PerkHandler));
+                    owner.Perks = (PerkHandler)owner.transform.Find("Ship Captain").GetComponent(typeof(PerkHandler));
                 }
-                if ((bool)exq.ShipA && exq.ShipA.CeresAI)
+                if ((bool)owner.ShipA && owner.ShipA.CeresAI)
                 {
-                    exh = CeresAIManager.GetInstance().AutoStructureRepair;
-                    exq.CeresHasReinforced = CeresAIManager.GetInstance().Reinforced;
+                    ceresHasAutoModuleRepair = CeresAIManager.GetInstance().AutoStructureRepair;
+                    owner.CeresHasReinforced = CeresAIManager.GetInstance().Reinforced;
                 }
-                exq.RadarRange = exq.BaseShipRadarRange * GameSettings.GetInstance().GlobalRadarRangeMod;
-                exb = 0;
+                owner.RadarRange = owner.BaseShipRadarRange * GameSettings.GetInstance().GlobalRadarRangeMod;
+                i = 0;
                 // A fault in any single module is only printed. The totals gathered up to that
                 // point are kept and the rest of the pass still runs.
                 try
                 {
-                    if ((bool)exq.Capt)
+                    if ((bool)owner.Capt)
                     {
-                        exd += exq.Capt.GetSkill("KineticWeapons");
-                        exe += exq.Capt.GetSkill("BeamWeapons");
-                        exf += exq.Capt.GetSkill("GuidedWeapons");
-                        exg += exq.Capt.GetSkill("OtherWeapons");
+                        kineticMod += owner.Capt.GetSkill("KineticWeapons");
+                        beamMod += owner.Capt.GetSkill("BeamWeapons");
+                        guidedMod += owner.Capt.GetSkill("GuidedWeapons");
+                        otherMod += owner.Capt.GetSkill("OtherWeapons");
                     }
-                    else if (UnityBuiltins.parseInt((int)exq.ShipType) > 2)
+                    else if (UnityBuiltins.parseInt((int)owner.ShipType) > 2)
                     {
-                        exd += 0.001f;
-                        exe += 0.001f;
-                        exf += 0.001f;
-                        exg += 0.001f;
+                        kineticMod += 0.001f;
+                        beamMod += 0.001f;
+                        guidedMod += 0.001f;
+                        otherMod += 0.001f;
                     }
-                    if ((bool)exq.ShipA && !exq.DamageC.SystemDamaged[7])
+                    if ((bool)owner.ShipA && !owner.DamageC.SystemDamaged[7])
                     {
-                        exd += exq.ShipA.SkillValues[5];
-                        exe += exq.ShipA.SkillValues[4];
-                        exf += exq.ShipA.SkillValues[6];
-                        exg += exq.ShipA.SkillValues[7];
+                        kineticMod += owner.ShipA.SkillValues[5];
+                        beamMod += owner.ShipA.SkillValues[4];
+                        guidedMod += owner.ShipA.SkillValues[6];
+                        otherMod += owner.ShipA.SkillValues[7];
                     }
-                    // ModulesList and ModulesBaseList are walked in step through the counter exb,
+                    // ModulesList and ModulesBaseList are walked in step through the counter i,
                     // so both lists must keep the same order and length. The counter is advanced
                     // even for a destroyed entry so that the indexes stay aligned.
-                    exm = UnityRuntimeServices.GetEnumerator(exq.ModulesList);
-                    while (exm.MoveNext())
+                    moduleEnumerator = UnityRuntimeServices.GetEnumerator(owner.ModulesList);
+                    while (moduleEnumerator.MoveNext())
                     {
-                        exk = exm.Current;
-                        if (!RuntimeServices.ToBool(exk))
+                        moduleEntry = moduleEnumerator.Current;
+                        if (!RuntimeServices.ToBool(moduleEntry))
                         {
                             // A destroyed module is only marked here. It is removed after the
                             // loop, because removing it now would change the list while it is
                             // being walked.
-                            exc = true;
+                            checkModules = true;
                         }
                         else
                         {
-                            object module = exq.ModulesBaseList[exb];
+                            object module = owner.ModulesBaseList[i];
                             if (!(module is ModuleBase))
                             {
                                 module = RuntimeServices.Coerce(module, typeof(ModuleBase));
                             }
-                            exa = (ModuleBase)module;
-                            if (exa.ModuleOn)
+                            moduleBase = (ModuleBase)module;
+                            if (moduleBase.ModuleOn)
                             {
-                                ewy = exa.EnergyPerInterval;
-                                exq.EnergySignature += exa.EnergySignature;
+                                energy = moduleBase.EnergyPerInterval;
+                                owner.EnergySignature += moduleBase.EnergySignature;
                                 // With automatic structure repair, a module below a quarter of its
                                 // structure gains 0.1 per pass.
-                                if (exh && exa.Structure < exa.MaxStructure * 0.25f)
+                                if (ceresHasAutoModuleRepair && moduleBase.Structure < moduleBase.MaxStructure * 0.25f)
                                 {
-                                    exa.ChangeStructureFloat(0.1f);
+                                    moduleBase.ChangeStructureFloat(0.1f);
                                 }
                                 // A positive figure is supply and anything else counts as demand.
                                 // Demand is therefore zero or negative, and it is added to supply
                                 // when energy is applied below.
-                                if (ewy > 0)
+                                if (energy > 0)
                                 {
-                                    exq.TotalEnergyProvidedPerInterval += ewy;
+                                    owner.TotalEnergyProvidedPerInterval += energy;
                                 }
-                                else if (exq.LongDistanceTravelBoost && exa.ModuleType == ModuleTyp.Engine)
+                                else if (owner.LongDistanceTravelBoost && moduleBase.ModuleType == ModuleTyp.Engine)
                                 {
                                     // While long-distance travel is on, engines draw 2.5 times as
                                     // much. For example, a demand of -8 becomes -20.
-                                    exq.TotalEnergyDemand = (int)(exq.TotalEnergyDemand + ewy * 2.5f);
+                                    owner.TotalEnergyDemand = (int)(owner.TotalEnergyDemand + energy * 2.5f);
                                 }
                                 else
                                 {
-                                    exq.TotalEnergyDemand += ewy;
+                                    owner.TotalEnergyDemand += energy;
                                 }
-                                exq.ActiveEnergyCost = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.ActiveEnergyCost, exa.ModuleDataArray[13]));
-                                if (RuntimeServices.EqualityOperator(exa.ModuleDataArray[7], true))
+                                owner.ActiveEnergyCost = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.ActiveEnergyCost, moduleBase.ModuleDataArray[13]));
+                                if (RuntimeServices.EqualityOperator(moduleBase.ModuleDataArray[7], true))
                                 {
-                                    exq.HasRepairTurret = true;
+                                    owner.HasRepairTurret = true;
                                 }
-                                if (RuntimeServices.EqualityOperator(exa.ModuleDataArray[8], true))
+                                if (RuntimeServices.EqualityOperator(moduleBase.ModuleDataArray[8], true))
                                 {
-                                    exq.HasRepairM = true;
+                                    owner.HasRepairM = true;
                                 }
-                                if (RuntimeServices.EqualityOperator(exa.ModuleDataArray[9], true))
+                                if (RuntimeServices.EqualityOperator(moduleBase.ModuleDataArray[9], true))
                                 {
-                                    exq.HasHackingM = true;
+                                    owner.HasHackingM = true;
                                 }
-                                if (exa.ModuleType == ModuleTyp.EnergyPlant)
+                                if (moduleBase.ModuleType == ModuleTyp.EnergyPlant)
                                 {
-                                    exq.MaxEnergy = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.MaxEnergy, exa.ModuleDataArray[2]));
+                                    owner.MaxEnergy = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.MaxEnergy, moduleBase.ModuleDataArray[2]));
                                 }
-                                if (exa.ModuleType == ModuleTyp.Engine)
+                                if (moduleBase.ModuleType == ModuleTyp.Engine)
                                 {
-                                    exq.Speed = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.Speed, exa.ModuleDataArray[3]));
-                                    exq.RotateSpeed = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.RotateSpeed, exa.ModuleDataArray[4]));
+                                    owner.Speed = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.Speed, moduleBase.ModuleDataArray[3]));
+                                    owner.RotateSpeed = RuntimeServices.UnboxSingle(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.RotateSpeed, moduleBase.ModuleDataArray[4]));
                                     // Engines add to the energy store as well as to speed and
                                     // turning.
-                                    exq.MaxEnergy = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.MaxEnergy, exa.ModuleDataArray[2]));
+                                    owner.MaxEnergy = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.MaxEnergy, moduleBase.ModuleDataArray[2]));
                                 }
-                                if (exa.ModuleType == ModuleTyp.Repair && exq.DamageC.SystemDamaged[12])
+                                if (moduleBase.ModuleType == ModuleTyp.Repair && owner.DamageC.SystemDamaged[12])
                                 {
-                                    exa.SendMessage("ErrorOn");
+                                    moduleBase.SendMessage("ErrorOn");
                                 }
-                                if (exa.ModuleType == ModuleTyp.Radar)
+                                if (moduleBase.ModuleType == ModuleTyp.Radar)
                                 {
-                                    exq.HasRadar = true;
-                                    exq.ExtraRadar = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.ExtraRadar, exa.ModuleDataArray[6]));
-                                    if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(ModuleRadar) }, typeof(MonoBehaviour)), "FriendOrFoe")))
+                                    owner.HasRadar = true;
+                                    owner.ExtraRadar = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.ExtraRadar, moduleBase.ModuleDataArray[6]));
+                                    if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(ModuleRadar) }, typeof(MonoBehaviour)), "FriendOrFoe")))
                                     {
-                                        exq.FriendOrFoe = true;
+                                        owner.FriendOrFoe = true;
                                     }
                                     else
                                     {
-                                        exq.FriendOrFoe = false;
+                                        owner.FriendOrFoe = false;
                                     }
                                 }
-                                else if (!exq.HasRadar)
+                                else if (!owner.HasRadar)
                                 {
-                                    exq.FriendOrFoe = false;
+                                    owner.FriendOrFoe = false;
                                 }
-                                if (exa.ModuleType == ModuleTyp.Factory)
+                                if (moduleBase.ModuleType == ModuleTyp.Factory)
                                 {
-                                    exq.HasFactory = true;
+                                    owner.HasFactory = true;
                                 }
-                                if (exa.ModuleType == ModuleTyp.RayTurret || exa.ModuleType == ModuleTyp.GunTurret)
+                                if (moduleBase.ModuleType == ModuleTyp.RayTurret || moduleBase.ModuleType == ModuleTyp.GunTurret)
                                 {
                                     // This adds the turret's threat value. Line 280 adds the same
                                     // value again for the same turret, so each turret counts
                                     // twice.
-                                    exq.TotalThreatScore = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.TotalThreatScore, exa.ModuleDataArray[12]));
-                                    if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
+                                    owner.TotalThreatScore = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.TotalThreatScore, moduleBase.ModuleDataArray[12]));
+                                    if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
                                     {
-                                        if ((UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour)) as RayTurret).RayType == RayTyp.Plasma)
+                                        if ((UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour)) as RayTurret).RayType == RayTyp.Plasma)
                                         {
                                             // Beam turrets take the beam modifier, cannons and
                                             // gravity guns take the kinetic one, and missiles,
                                             // cluster missiles and torpedoes take the guided one.
-                                            exa.CaptainMod = exe;
-                                            exq.HasPlasma = true;
+                                            moduleBase.CaptainMod = beamMod;
+                                            owner.HasPlasma = true;
                                         }
                                         else
                                         {
-                                            exa.CaptainMod = exe;
-                                            exq.HasLaser = true;
+                                            moduleBase.CaptainMod = beamMod;
+                                            owner.HasLaser = true;
                                         }
                                     }
-                                    if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
+                                    if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
                                     {
-                                        object gun = UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour));
+                                        object gun = UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour));
                                         if (!(gun is GunTurret))
                                         {
                                             gun = RuntimeServices.Coerce(gun, typeof(GunTurret));
                                         }
-                                        exl = (GunTurret)gun;
-                                        UnityRuntimeServices.Update(exm, exk);
-                                        if (exl.TurretType == GTType.CannonT || exl.TurretType == GTType.Gravity)
+                                        gunTurret = (GunTurret)gun;
+                                        UnityRuntimeServices.Update(moduleEnumerator, moduleEntry);
+                                        if (gunTurret.TurretType == GTType.CannonT || gunTurret.TurretType == GTType.Gravity)
                                         {
-                                            exq.HasCannon = true;
-                                            exa.CaptainMod = exd;
+                                            owner.HasCannon = true;
+                                            moduleBase.CaptainMod = kineticMod;
                                         }
-                                        if (exl.TurretType == GTType.Missile || exl.TurretType == GTType.ClusterMissile || exl.TurretType == GTType.Torpedo)
+                                        if (gunTurret.TurretType == GTType.Missile || gunTurret.TurretType == GTType.ClusterMissile || gunTurret.TurretType == GTType.Torpedo)
                                         {
-                                            if (exl.TurretType == GTType.Missile)
+                                            if (gunTurret.TurretType == GTType.Missile)
                                             {
-                                                exq.HasMissile = true;
+                                                owner.HasMissile = true;
                                             }
-                                            if (exl.TurretType == GTType.ClusterMissile)
+                                            if (gunTurret.TurretType == GTType.ClusterMissile)
                                             {
-                                                exq.HasMissile = true;
+                                                owner.HasMissile = true;
                                             }
-                                            if (exl.TurretType == GTType.Torpedo)
+                                            if (gunTurret.TurretType == GTType.Torpedo)
                                             {
-                                                exq.HasTorpedo = true;
+                                                owner.HasTorpedo = true;
                                             }
-                                            exa.CaptainMod = exf;
+                                            moduleBase.CaptainMod = guidedMod;
                                         }
                                     }
                                 }
-                                if (exa.ModuleType == ModuleTyp.RayTurret || exa.ModuleType == ModuleTyp.GunTurret)
+                                if (moduleBase.ModuleType == ModuleTyp.RayTurret || moduleBase.ModuleType == ModuleTyp.GunTurret)
                                 {
-                                    if ((bool)exq.DamageC)
+                                    if ((bool)owner.DamageC)
                                     {
-                                        if (exq.DamageC.SystemDamaged[9])
+                                        if (owner.DamageC.SystemDamaged[9])
                                         {
-                                            UnityRuntimeServices.Invoke(exk, "SendMessage", new object[1] { "CoolantLeakOn" }, typeof(MonoBehaviour));
-                                            UnityRuntimeServices.Update(exm, exk);
+                                            UnityRuntimeServices.Invoke(moduleEntry, "SendMessage", new object[1] { "CoolantLeakOn" }, typeof(MonoBehaviour));
+                                            UnityRuntimeServices.Update(moduleEnumerator, moduleEntry);
                                         }
-                                        if (exq.DamageC.SystemDamaged[14])
+                                        if (owner.DamageC.SystemDamaged[14])
                                         {
-                                            UnityRuntimeServices.Invoke(exk, "SendMessage", new object[1] { "NoRotate" }, typeof(MonoBehaviour));
-                                            UnityRuntimeServices.Update(exm, exk);
+                                            UnityRuntimeServices.Invoke(moduleEntry, "SendMessage", new object[1] { "NoRotate" }, typeof(MonoBehaviour));
+                                            UnityRuntimeServices.Update(moduleEnumerator, moduleEntry);
                                         }
                                     }
-                                    exq.TotalThreatScore = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", exq.TotalThreatScore, exa.ModuleDataArray[12]));
-                                    if ((bool)exq.DamageC)
+                                    owner.TotalThreatScore = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.TotalThreatScore, moduleBase.ModuleDataArray[12]));
+                                    if ((bool)owner.DamageC)
                                     {
-                                        if (exq.DamageC.SystemDamaged[10] && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
+                                        if (owner.DamageC.SystemDamaged[10] && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
                                         {
-                                            UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour)), "HalfRange", new object[0], typeof(MonoBehaviour));
-                                            UnityRuntimeServices.Update(exm, exk);
+                                            UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour)), "HalfRange", new object[0], typeof(MonoBehaviour));
+                                            UnityRuntimeServices.Update(moduleEnumerator, moduleEntry);
                                         }
-                                        if (exq.DamageC.SystemDamaged[11] && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
+                                        if (owner.DamageC.SystemDamaged[11] && RuntimeServices.ToBool(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
                                         {
-                                            UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour)), "NoFire", new object[0], typeof(MonoBehaviour));
-                                            UnityRuntimeServices.Update(exm, exk);
+                                            UnityRuntimeServices.Invoke(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour)), "NoFire", new object[0], typeof(MonoBehaviour));
+                                            UnityRuntimeServices.Update(moduleEnumerator, moduleEntry);
                                         }
                                     }
-                                    if ((bool)exq.SCrew)
+                                    if ((bool)owner.SCrew)
                                     {
-                                        if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
+                                        if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(RayTurret) }, typeof(MonoBehaviour))))
                                         {
                                             // The crew bonus multiplies the CaptainMod that was
                                             // set above, so this has to run after that step. A
                                             // GunTurret that matches none of the types below keeps
                                             // its value unscaled.
-                                            exa.CaptainMod *= exq.SCrew.TotalBonus;
+                                            moduleBase.CaptainMod *= owner.SCrew.TotalBonus;
                                         }
-                                        if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
+                                        if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour))))
                                         {
-                                            object gun = UnityRuntimeServices.Invoke(exk, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour));
+                                            object gun = UnityRuntimeServices.Invoke(moduleEntry, "GetComponent", new object[1] { typeof(GunTurret) }, typeof(MonoBehaviour));
                                             if (!(gun is GunTurret))
                                             {
                                                 gun = RuntimeServices.Coerce(gun, typeof(GunTurret));
                                             }
-                                            exl = (GunTurret)gun;
-                                            UnityRuntimeServices.Update(exm, exk);
-                                            if (exl.TurretType == GTType.CannonT || exl.TurretType == GTType.Gravity)
+                                            gunTurret = (GunTurret)gun;
+                                            UnityRuntimeServices.Update(moduleEnumerator, moduleEntry);
+                                            if (gunTurret.TurretType == GTType.CannonT || gunTurret.TurretType == GTType.Gravity)
                                             {
-                                                exa.CaptainMod *= exq.SCrew.TotalBonus;
+                                                moduleBase.CaptainMod *= owner.SCrew.TotalBonus;
                                             }
-                                            if (exl.TurretType == GTType.Missile || exl.TurretType == GTType.Torpedo)
+                                            if (gunTurret.TurretType == GTType.Missile || gunTurret.TurretType == GTType.Torpedo)
                                             {
-                                                exa.CaptainMod *= exq.SCrew.TotalBonus;
+                                                moduleBase.CaptainMod *= owner.SCrew.TotalBonus;
                                             }
-                                            if (exl.TurretType == GTType.Plasma)
+                                            if (gunTurret.TurretType == GTType.Plasma)
                                             {
-                                                exa.CaptainMod *= exq.SCrew.TotalBonus;
+                                                moduleBase.CaptainMod *= owner.SCrew.TotalBonus;
                                             }
                                         }
                                     }
                                 }
                             }
                         }
-                        exb++;
+                        i++;
                     }
                 }
                 catch (Exception ex)
@@ -375,242 +375,242 @@ public partial class ShipStats : MonoBehaviour
                 }
                 // A negative supply is clamped to 0 here. The values before any multipliers are
                 // then kept as a floor for the half-value rule further down.
-                if (exq.TotalEnergyProvidedPerInterval < 0)
+                if (owner.TotalEnergyProvidedPerInterval < 0)
                 {
-                    exq.TotalEnergyProvidedPerInterval = 0;
+                    owner.TotalEnergyProvidedPerInterval = 0;
                 }
-                exn = exq.TotalEnergyProvidedPerInterval;
-                exo = exq.Speed;
-                exq.RadarRange += exq.ExtraRadar;
-                if ((bool)exq.SCrew)
+                tempEnergy = owner.TotalEnergyProvidedPerInterval;
+                tempSpeed = owner.Speed;
+                owner.RadarRange += owner.ExtraRadar;
+                if ((bool)owner.SCrew)
                 {
                     // Bonuses stack by multiplication: crew, then the captain's skill divided by
                     // 100, then the AI. A ship above type 2 with no captain runs at 0.2 of its
                     // figures.
-                    exq.TotalEnergyProvidedPerInterval = (int)(exq.TotalEnergyProvidedPerInterval * exq.SCrew.TotalBonus);
-                    exq.RadarRange *= exq.SCrew.TotalBonus;
-                    exq.Speed = (int)(exq.Speed * exq.SCrew.TotalBonus);
-                    exq.RotateSpeed *= exq.SCrew.TotalBonus;
+                    owner.TotalEnergyProvidedPerInterval = (int)(owner.TotalEnergyProvidedPerInterval * owner.SCrew.TotalBonus);
+                    owner.RadarRange *= owner.SCrew.TotalBonus;
+                    owner.Speed = (int)(owner.Speed * owner.SCrew.TotalBonus);
+                    owner.RotateSpeed *= owner.SCrew.TotalBonus;
                 }
-                if ((bool)exq.Capt)
+                if ((bool)owner.Capt)
                 {
-                    exq.TotalEnergyProvidedPerInterval = (int)(exq.TotalEnergyProvidedPerInterval * (exq.Capt.GetSkill("Powermanagement") / 100f));
-                    exq.RadarRange *= exq.Capt.GetSkill("Sensors") / 100f;
-                    exq.Speed = (int)(exq.Speed * (exq.Capt.GetSkill("PropulsionEngineer") / 100f));
-                    exq.RotateSpeed *= exq.Capt.GetSkill("PropulsionEngineer") / 100f;
+                    owner.TotalEnergyProvidedPerInterval = (int)(owner.TotalEnergyProvidedPerInterval * (owner.Capt.GetSkill("Powermanagement") / 100f));
+                    owner.RadarRange *= owner.Capt.GetSkill("Sensors") / 100f;
+                    owner.Speed = (int)(owner.Speed * (owner.Capt.GetSkill("PropulsionEngineer") / 100f));
+                    owner.RotateSpeed *= owner.Capt.GetSkill("PropulsionEngineer") / 100f;
                 }
-                else if (UnityBuiltins.parseInt((int)exq.ShipType) > 2)
+                else if (UnityBuiltins.parseInt((int)owner.ShipType) > 2)
                 {
-                    exq.TotalEnergyProvidedPerInterval = (int)(exq.TotalEnergyProvidedPerInterval * 0.2f);
-                    exq.RadarRange *= 0.2f;
-                    exq.Speed = (int)(exq.Speed * 0.2f);
-                    exq.RotateSpeed *= 0.2f;
+                    owner.TotalEnergyProvidedPerInterval = (int)(owner.TotalEnergyProvidedPerInterval * 0.2f);
+                    owner.RadarRange *= 0.2f;
+                    owner.Speed = (int)(owner.Speed * 0.2f);
+                    owner.RotateSpeed *= 0.2f;
                 }
-                if ((bool)exq.ShipA)
+                if ((bool)owner.ShipA)
                 {
                     // The AI skill values are divided by 100 to give a percentage bonus. The
                     // result of that division depends on the element type of SkillValues.
-                    exq.TotalEnergyProvidedPerInterval = exq.TotalEnergyProvidedPerInterval * (1 + exq.ShipA.SkillValues[1] / 100);
-                    exq.RadarRange *= 1 + exq.ShipA.SkillValues[2] / 100;
-                    exq.Speed = exq.Speed * (1 + exq.ShipA.SkillValues[8] / 100);
-                    exq.RotateSpeed *= 1 + exq.ShipA.SkillValues[8] / 100;
-                    if (exq.ShipA.CeresAI)
+                    owner.TotalEnergyProvidedPerInterval = owner.TotalEnergyProvidedPerInterval * (1 + owner.ShipA.SkillValues[1] / 100);
+                    owner.RadarRange *= 1 + owner.ShipA.SkillValues[2] / 100;
+                    owner.Speed = owner.Speed * (1 + owner.ShipA.SkillValues[8] / 100);
+                    owner.RotateSpeed *= 1 + owner.ShipA.SkillValues[8] / 100;
+                    if (owner.ShipA.CeresAI)
                     {
-                        if (!exq.HasFactory)
+                        if (!owner.HasFactory)
                         {
-                            exq.HasFactory = CeresAIManager.GetInstance().FactoryAvailable;
+                            owner.HasFactory = CeresAIManager.GetInstance().FactoryAvailable;
                         }
-                        if (CeresAIManager.GetInstance().AutoStructureRepair && exq.HitPoints < exq.MaxHitpoints * 0.25f)
+                        if (CeresAIManager.GetInstance().AutoStructureRepair && owner.HitPoints < owner.MaxHitpoints * 0.25f)
                         {
                             // The hull is repaired in tenths. It takes ten passes below a quarter
                             // of max hitpoints to restore one hitpoint.
-                            exq.StructureRepairFloat += 0.1f;
-                            if (exq.StructureRepairFloat >= 1f)
+                            owner.StructureRepairFloat += 0.1f;
+                            if (owner.StructureRepairFloat >= 1f)
                             {
-                                exq.HitPoints++;
-                                exq.StructureRepairFloat = 0f;
+                                owner.HitPoints++;
+                                owner.StructureRepairFloat = 0f;
                             }
                         }
                     }
                     // The AI floors radar range at the hull's base range times the global
                     // modifier, whatever penalties applied before.
-                    if (exq.RadarRange < exq.BaseShipRadarRange * 1f * GameSettings.GetInstance().GlobalRadarRangeMod)
+                    if (owner.RadarRange < owner.BaseShipRadarRange * 1f * GameSettings.GetInstance().GlobalRadarRangeMod)
                     {
-                        exq.RadarRange = exq.BaseShipRadarRange * 1f * GameSettings.GetInstance().GlobalRadarRangeMod;
+                        owner.RadarRange = owner.BaseShipRadarRange * 1f * GameSettings.GetInstance().GlobalRadarRangeMod;
                     }
                     // Supply and speed never fall below half their values before any multipliers.
                     // For example, a raw supply of 40 that the multipliers cut to 8 is raised back
                     // to 20.
-                    if (exn * 0.5f > exq.TotalEnergyProvidedPerInterval)
+                    if (tempEnergy * 0.5f > owner.TotalEnergyProvidedPerInterval)
                     {
-                        exq.TotalEnergyProvidedPerInterval = (int)(exn * 0.5f);
+                        owner.TotalEnergyProvidedPerInterval = (int)(tempEnergy * 0.5f);
                     }
-                    if (exo * 0.5f > exq.Speed)
+                    if (tempSpeed * 0.5f > owner.Speed)
                     {
-                        exq.Speed = (int)(exo * 0.5f);
+                        owner.Speed = (int)(tempSpeed * 0.5f);
                     }
                     // Damage penalties come after the half-value floor, so they can still push the
                     // figures lower. This whole block only runs for ships that have ShipA.
-                    if ((bool)exq.DamageC)
+                    if ((bool)owner.DamageC)
                     {
-                        if (exq.DamageC.SystemDamaged[0])
+                        if (owner.DamageC.SystemDamaged[0])
                         {
                             // Multiplying by 0 stops the ship completely.
-                            exq.Speed *= 0;
+                            owner.Speed *= 0;
                         }
-                        if (exq.DamageC.SystemDamaged[1])
+                        if (owner.DamageC.SystemDamaged[1])
                         {
-                            exq.TotalEnergyProvidedPerInterval = 0;
+                            owner.TotalEnergyProvidedPerInterval = 0;
                         }
-                        if (exq.DamageC.SystemDamaged[2])
+                        if (owner.DamageC.SystemDamaged[2])
                         {
-                            exq.Speed = (int)(exq.Speed * 0.25f);
+                            owner.Speed = (int)(owner.Speed * 0.25f);
                         }
-                        if (exq.DamageC.SystemDamaged[3])
+                        if (owner.DamageC.SystemDamaged[3])
                         {
-                            exq.TotalEnergyDemand = (int)(exq.TotalEnergyDemand * 1.25f);
+                            owner.TotalEnergyDemand = (int)(owner.TotalEnergyDemand * 1.25f);
                         }
-                        if (exq.DamageC.SystemDamaged[4])
+                        if (owner.DamageC.SystemDamaged[4])
                         {
-                            exq.RadarRange *= 0.25f;
+                            owner.RadarRange *= 0.25f;
                         }
-                        if (exq.DamageC.SystemDamaged[6])
+                        if (owner.DamageC.SystemDamaged[6])
                         {
-                            exq.RotateSpeed *= 0.25f;
+                            owner.RotateSpeed *= 0.25f;
                         }
-                        if (exq.DamageC.SystemDamaged[5])
+                        if (owner.DamageC.SystemDamaged[5])
                         {
-                            exq.RandomTorque();
+                            owner.RandomTorque();
                         }
-                        if (exq.DamageC.SystemDamaged[8])
+                        if (owner.DamageC.SystemDamaged[8])
                         {
-                            exq.LeakAmmo();
+                            owner.LeakAmmo();
                         }
                     }
-                    exq.RotateSpeed *= exq.RotationModifer;
+                    owner.RotateSpeed *= owner.RotationModifer;
                 }
                 // Turning speed never goes below 0.01. This applies to every ship, not only those
                 // with ShipA.
-                if (exq.RotateSpeed < 0.01f)
+                if (owner.RotateSpeed < 0.01f)
                 {
-                    exq.RotateSpeed = 0.01f;
+                    owner.RotateSpeed = 0.01f;
                 }
-                exq.Speed = (int)(exq.Speed * exq.SpeedModifer);
-                exp = Vector3.forward * exq.Speed * 200f;
+                owner.Speed = (int)(owner.Speed * owner.SpeedModifer);
+                addedForce = Vector3.forward * owner.Speed * 200f;
                 // Top velocity comes from the force before the boosts, so speed boost and
                 // long-distance travel do not change it. For example, Speed 10 gives a force of
                 // 2000, and with drag 2, fixedDeltaTime 0.02 and mass 100 the result is (1000 -
                 // 40) / 100 = 9.6.
-                exq.topVelocity = (exp.magnitude / exq.rigidbody.drag - Time.fixedDeltaTime * exp.magnitude) / exq.rigidbody.mass;
-                if (exq.SpeedBoostBool)
+                owner.topVelocity = (addedForce.magnitude / owner.rigidbody.drag - Time.fixedDeltaTime * addedForce.magnitude) / owner.rigidbody.mass;
+                if (owner.SpeedBoostBool)
                 {
-                    exq.Speed = (int)(exq.Speed * 3f);
+                    owner.Speed = (int)(owner.Speed * 3f);
                 }
-                if (exq.LongDistanceTravelBoost)
+                if (owner.LongDistanceTravelBoost)
                 {
-                    exq.Speed = (int)(exq.Speed * 5f);
+                    owner.Speed = (int)(owner.Speed * 5f);
                 }
                 // Every ship has a base signature of 10 plus its own modifier, and one more point
                 // for each 60 units of mass.
-                exq.EnergySignature += exq.EnergySignatureMod + 10;
-                exq.EnergySignature += exq.rigidbody.mass / 60;
-                if ((bool)exq.Perks)
+                owner.EnergySignature += owner.EnergySignatureMod + 10;
+                owner.EnergySignature += owner.rigidbody.mass / 60;
+                if ((bool)owner.Perks)
                 {
-                    exq.EnergySignature *= 1f - PerkHandler.PerkBonusString[21];
+                    owner.EnergySignature *= 1f - PerkHandler.PerkBonusString[21];
                 }
-                exq.RadarRange *= exq.RadarMod;
-                exq.RadarRange *= 1f + PerkHandler.PerkBonusString[13];
-                if (exq.ActiveScan)
+                owner.RadarRange *= owner.RadarMod;
+                owner.RadarRange *= 1f + PerkHandler.PerkBonusString[13];
+                if (owner.ActiveScan)
                 {
-                    exq.RadarRange *= 2f;
-                    if ((bool)exq.MyTransform.Find("RadarEffect"))
+                    owner.RadarRange *= 2f;
+                    if ((bool)owner.MyTransform.Find("RadarEffect"))
                     {
-                        exq.MyTransform.Find("RadarEffect").SendMessage("SetArmLength", exq.RadarRange / 2f, SendMessageOptions.DontRequireReceiver);
-                        exq.MyTransform.Find("RadarEffect").BroadcastMessage("SetMaxScale", exq.RadarRange, SendMessageOptions.DontRequireReceiver);
+                        owner.MyTransform.Find("RadarEffect").SendMessage("SetArmLength", owner.RadarRange / 2f, SendMessageOptions.DontRequireReceiver);
+                        owner.MyTransform.Find("RadarEffect").BroadcastMessage("SetMaxScale", owner.RadarRange, SendMessageOptions.DontRequireReceiver);
                         // The active scan cost is taken away from demand, which is zero or
                         // negative. The effect is to raise the draw. If the ship has no
                         // RadarEffect child, the scan is turned off.
-                        exq.TotalEnergyDemand -= exq.RadarOnEnergyCost;
+                        owner.TotalEnergyDemand -= owner.RadarOnEnergyCost;
                     }
                     else
                     {
-                        exq.ActiveScan = false;
+                        owner.ActiveScan = false;
                     }
                 }
-                if (!exq.PowerAllDown)
+                if (!owner.PowerAllDown)
                 {
                     // Demand is zero or negative, so the change is the net of supply and demand
                     // times the loop time. For example, supply 30 and demand -20 every 0.1 seconds
                     // gives +1. While powered down, a flat 10 per second comes in instead.
-                    exq.CurrentEnergy = (int)(exq.CurrentEnergy + (exq.TotalEnergyProvidedPerInterval + exq.TotalEnergyDemand) * exq.LoopTimeManageAll);
+                    owner.CurrentEnergy = (int)(owner.CurrentEnergy + (owner.TotalEnergyProvidedPerInterval + owner.TotalEnergyDemand) * owner.LoopTimeManageAll);
                 }
                 else
                 {
-                    exq.CurrentEnergy = (int)(exq.CurrentEnergy + 10f * exq.LoopTimeManageAll);
+                    owner.CurrentEnergy = (int)(owner.CurrentEnergy + 10f * owner.LoopTimeManageAll);
                 }
-                if (exi)
+                if (firstRun)
                 {
-                    exq.CurrentEnergy = exq.MaxEnergy;
-                    exi = false;
+                    owner.CurrentEnergy = owner.MaxEnergy;
+                    firstRun = false;
                 }
-                if (exq.CurrentEnergy == exq.MaxEnergy)
+                if (owner.CurrentEnergy == owner.MaxEnergy)
                 {
-                    exq.PowerStage = 0;
+                    owner.PowerStage = 0;
                 }
-                if (exq.CurrentEnergy > exq.MaxEnergy)
+                if (owner.CurrentEnergy > owner.MaxEnergy)
                 {
-                    exq.PowerStage = 0;
-                    exq.CurrentEnergy = exq.MaxEnergy;
+                    owner.PowerStage = 0;
+                    owner.CurrentEnergy = owner.MaxEnergy;
                 }
                 // The stages are 1 between a quarter and half of MaxEnergy, and 2 below a quarter.
                 // For example, with 1000 the stages are 251 to 499 and below 250. Each stage
                 // raises its event only once, until the ship returns to full and the stage is
                 // reset to 0.
-                if (exq.CurrentEnergy < exq.MaxEnergy / 2 && exq.CurrentEnergy > exq.MaxEnergy / 4 && exq.enabled && exq.PowerStage != 1)
+                if (owner.CurrentEnergy < owner.MaxEnergy / 2 && owner.CurrentEnergy > owner.MaxEnergy / 4 && owner.enabled && owner.PowerStage != 1)
                 {
-                    exq.PowerStage = 1;
+                    owner.PowerStage = 1;
                     GameObject.Find("EventGManager").SendMessage("EventHappening", EventTyp.Power50Perc);
                 }
-                if (exq.CurrentEnergy < exq.MaxEnergy / 4 && exq.enabled && exq.PowerStage != 2)
+                if (owner.CurrentEnergy < owner.MaxEnergy / 4 && owner.enabled && owner.PowerStage != 2)
                 {
-                    exq.PowerStage = 2;
+                    owner.PowerStage = 2;
                     GameObject.Find("EventGManager").SendMessage("EventHappening", EventTyp.Power25Perc);
                 }
                 // Power-down sets the store to -100. Power comes back only above 50, so this gap
                 // keeps the ship from switching on and off every pass.
-                if (exq.CurrentEnergy <= 0 && !exq.PowerAllDown)
+                if (owner.CurrentEnergy <= 0 && !owner.PowerAllDown)
                 {
-                    exq.CurrentEnergy = -100;
-                    exq.PowerDownAllModules();
-                    exq.PowerAllDown = true;
-                    MonoBehaviour.print("Powering Down, energy low " + exq.transform.name + "  " + exq.Name);
+                    owner.CurrentEnergy = -100;
+                    owner.PowerDownAllModules();
+                    owner.PowerAllDown = true;
+                    MonoBehaviour.print("Powering Down, energy low " + owner.transform.name + "  " + owner.Name);
                 }
-                if (exq.CurrentEnergy > 50 && exq.PowerAllDown)
+                if (owner.CurrentEnergy > 50 && owner.PowerAllDown)
                 {
-                    exq.PowerUpAllModules();
-                    exq.PowerAllDown = false;
+                    owner.PowerUpAllModules();
+                    owner.PowerAllDown = false;
                 }
-                if (exq.CurrentEnergy < -100)
+                if (owner.CurrentEnergy < -100)
                 {
-                    exq.CurrentEnergy = -100;
+                    owner.CurrentEnergy = -100;
                 }
                 // StopPowerUp is called whenever supply is not greater than the draw.
-                if (exq.TotalEnergyProvidedPerInterval <= -exq.TotalEnergyDemand)
+                if (owner.TotalEnergyProvidedPerInterval <= -owner.TotalEnergyDemand)
                 {
-                    exq.StopPowerUp();
+                    owner.StopPowerUp();
                 }
                 // Repair is started again as a new coroutine on every pass.
-                exq.StartCoroutine_Auto(exq.HandleRepair());
+                owner.StartCoroutine_Auto(owner.HandleRepair());
                 // Only larger ships loop. Fighters and Drones run a single pass, and after that
                 // only ManageArmor and whatever else restarts the routine keep running.
-                if (exq.ShipType != Type.Fighter && exq.ShipType != Type.Drone)
+                if (owner.ShipType != Type.Fighter && owner.ShipType != Type.Drone)
                 {
-                    if (exc)
+                    if (checkModules)
                     {
-                        exc = false;
-                        exq.RemoveModuleFromList();
+                        checkModules = false;
+                        owner.RemoveModuleFromList();
                     }
-                    return Yield(3, new WaitForSeconds(exq.LoopTimeManageAll));
+                    return Yield(3, new WaitForSeconds(owner.LoopTimeManageAll));
                 }
                 return YieldDefault(1);
             }
@@ -618,66 +618,66 @@ public partial class ShipStats : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed partial class aik : GenericGenerator<object>
+    internal sealed partial class ChangeHitPointsGenerator : GenericGenerator<object>
     {
-        internal int exr;
+        internal int repairPoints;
 
-        internal int exs;
+        internal int requestedFacing;
 
-        internal ShipStats ext;
+        internal ShipStats owner;
 
-        public aik(int changeHP, int Spesloc, ShipStats self_)
+        public ChangeHitPointsGenerator(int changeHP, int Spesloc, ShipStats self_)
         {
             // This keeps the arguments so that each enumeration starts a fresh enumerator with the
             // same values.
-            exr = changeHP;
-            exs = Spesloc;
-            ext = self_;
+            repairPoints = changeHP;
+            requestedFacing = Spesloc;
+            owner = self_;
         }
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new ail(exr, exs, ext);
+            return new ChangeHitPointsEnumerator(repairPoints, requestedFacing, owner);
         }
 
         [Serializable]
-        internal sealed partial class ail : GenericGeneratorEnumerator<object>, IEnumerator
+        internal sealed partial class ChangeHitPointsEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
         {
-            internal Transform exu;
+            internal Transform bestPiece;
 
-            internal int exv;
+            internal int bestGap;
 
-            internal int exw;
+            internal int bestFacing;
 
-            internal int exx;
+            internal int bestArmor;
 
-            internal int exy;
+            internal int armorAtFacing;
 
-            internal int exz;
+            internal int maxArmorAtFacing;
 
-            internal int eya;
+            internal int gap;
 
-            internal Transform eyb;
+            internal Transform piece;
 
-            internal Armor eyc;
+            internal Armor armor;
 
-            internal Transform eyd;
+            internal Transform slot;
 
-            internal int eye;
+            internal int i;
 
-            internal IEnumerator eyf;
+            internal IEnumerator slotEnumerator;
 
-            internal int eyg;
+            internal int repairPoints;
 
-            internal int eyh;
+            internal int requestedFacing;
 
-            internal ShipStats eyi;
+            internal ShipStats owner;
 
-            public ail(int changeHP, int Spesloc, ShipStats self_)
+            public ChangeHitPointsEnumerator(int changeHP, int Spesloc, ShipStats self_)
             {
-                eyg = changeHP;
-                eyh = Spesloc;
-                eyi = self_;
+                repairPoints = changeHP;
+                requestedFacing = Spesloc;
+                owner = self_;
             }
         }
     }
