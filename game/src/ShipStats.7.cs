@@ -249,7 +249,7 @@ public partial class ShipStats : MonoBehaviour
                                 }
                                 if (moduleBase.ModuleType == ModuleTyp.RayTurret || moduleBase.ModuleType == ModuleTyp.GunTurret)
                                 {
-                                    // This adds the turret's threat value. Line 280 adds the same
+                                    // This adds the turret's threat value. The addition below adds the same
                                     // value again for the same turret, so each turret counts
                                     // twice.
                                     owner.TotalThreatScore = RuntimeServices.UnboxInt32(RuntimeServices.InvokeBinaryOperator("op_Addition", owner.TotalThreatScore, moduleBase.ModuleDataArray[12]));
