@@ -91,30 +91,30 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
             // The candidate spot lies on a sphere of radius GenerateShipBubble around the group
             // centre, so every ship in one wave is the same distance from pos.
             global::UnityEngine.Vector3 vPos = (global::UnityEngine.Random.onUnitSphere * GenerateShipBubble) + pos;
-            int num = 0;
-            bool flag = false;
+            int tries = 0;
+            bool skipped = false;
             // Keeps re-rolling the spot while any collider overlaps a sphere of ObjectRadius
             // there. The yield spreads the retries over frames, one per re-roll, so a crowded area
             // delays spawning instead of stalling a single frame.
             while (global::UnityEngine.Physics.CheckSphere(vPos, ObjectRadius))
             {
                 vPos = (global::UnityEngine.Random.onUnitSphere * GenerateShipBubble) + pos;
-                num++;
+                tries++;
                 // After more than MaxTries re-rolls (MaxTries + 1 when MaxTries is 10) this ship
                 // is skipped and not counted in generated.
-                if (num > MaxTries)
+                if (tries > MaxTries)
                 {
-                    flag = true;
+                    skipped = true;
                     break;
                 }
 
                 yield return null;
             }
 
-            if (!flag)
+            if (!skipped)
             {
-                int num2 = global::UnityEngine.Random.Range(0, Ships.Length);
-                global::UnityEngine.GameObject ship = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(Ships[num2], vPos, global::UnityEngine.Quaternion.identity);
+                int shipIndex = global::UnityEngine.Random.Range(0, Ships.Length);
+                global::UnityEngine.GameObject ship = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(Ships[shipIndex], vPos, global::UnityEngine.Quaternion.identity);
                 float captainLevel = global::UnityEngine.Random.Range(CaptainMinFloat, CaptainMaxFloat);
                 if ((bool)ship.transform.Find("Ship Captain"))
                 {
@@ -137,7 +137,7 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
                 // the "Monster" check. The hostility lookup below uses this new tag.
                 ship.tag = TagToShip;
                 if ((bool)FactionIconToShip) ((CombatLayerChanger)ship.GetComponent(typeof(CombatLayerChanger))).FactionImage = FactionIconToShip;
-                ship.name = Ships[num2].name;
+                ship.name = Ships[shipIndex].name;
                 if ((bool)ship.GetComponent(typeof(SaveGameID)))
                 {
                     // Removing SaveGameID keeps the spawned ship from being treated as a saved
@@ -175,86 +175,86 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
 
     public virtual global::UnityEngine.GameObject ClosestTo(global::UnityEngine.Transform Trans)
     {
-        global::UnityEngine.GameObject gameObject = null;
+        global::UnityEngine.GameObject closest = null;
         var playerUnitsList = UnitManager.GetInstance().PlayerUnitsList;
-        float num = 100000f;
+        float closestDistance = 100000f;
         if (playerUnitsList != null)
         {
             var ie = playerUnitsList.GetEnumerator();
             while (ie.MoveNext())
             {
-                var gameObject2 = (global::UnityEngine.GameObject)ie.Current;
+                var unit = (global::UnityEngine.GameObject)ie.Current;
                 // Only player units with ShipStats and a ShipType value above 1 count as targets.
                 // The search starts at 100000, so units farther away than that are never picked.
-                if ((bool)gameObject2 && (bool)gameObject2.GetComponent(typeof(ShipStats)) && global::UnityScript.Lang.UnityBuiltins.parseInt((int)((ShipStats)gameObject2.GetComponent(typeof(ShipStats))).ShipType) > 1)
+                if ((bool)unit && (bool)unit.GetComponent(typeof(ShipStats)) && global::UnityScript.Lang.UnityBuiltins.parseInt((int)((ShipStats)unit.GetComponent(typeof(ShipStats))).ShipType) > 1)
                 {
-                    global::UnityEngine.Vector3 vector = Trans.position - gameObject2.transform.position;
-                    if (!(vector.magnitude >= num))
+                    global::UnityEngine.Vector3 offset = Trans.position - unit.transform.position;
+                    if (!(offset.magnitude >= closestDistance))
                     {
-                        gameObject = gameObject2;
-                        num = vector.magnitude;
+                        closest = unit;
+                        closestDistance = offset.magnitude;
                     }
                 }
             }
         }
 
-        return gameObject;
+        return closest;
     }
 
     public virtual void AddModulesToArray()
     {
         AllPrefabs allPrefabs = (AllPrefabs)global::UnityEngine.GameObject.Find("HeadshotList").GetComponent(typeof(AllPrefabs));
         global::UnityScript.Lang.Array array = new global::UnityScript.Lang.Array();
-        int num = 4000;
+        int priceCap = 4000;
         // Uses the player captain's level, or 1 when there is no captain. Level 11 to 15 raises
         // the price cap to 6000, and above 15 to 300000.
-        int num2 = ((!((PlayerHandler)UnityEngine.GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerCapt) ? 1 : ((PlayerHandler)global::UnityEngine.GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerCapt.level);
-        if (num2 > 10)
+        int captainLevel = ((!((PlayerHandler)UnityEngine.GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerCapt) ? 1 : ((PlayerHandler)global::UnityEngine.GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerCapt.level);
+        if (captainLevel > 10)
         {
-            num = 6000;
+            priceCap = 6000;
         }
 
-        if (num2 > 15)
+        if (captainLevel > 15)
         {
-            num = 300000;
+            priceCap = 300000;
         }
 
-        AddTo(allPrefabs.GunTurretModules, 0, num, false);
-        AddTo(allPrefabs.LaserTurretModules, 0, num, false);
-        AddTo(allPrefabs.MissileTurretModules, 0, num, false);
-        AddTo(allPrefabs.PlasmaTurretModules, 0, num, false);
+        AddTo(allPrefabs.GunTurretModules, 0, priceCap, false);
+        AddTo(allPrefabs.LaserTurretModules, 0, priceCap, false);
+        AddTo(allPrefabs.MissileTurretModules, 0, priceCap, false);
+        AddTo(allPrefabs.PlasmaTurretModules, 0, priceCap, false);
         // TempArray gathers the results of the AddTo calls and is reset after each size and
         // fire-mode group, so each group array holds only its own matches.
         ExternalModulesSmall = (global::UnityEngine.GameObject[])TempArray.ToBuiltin(typeof(global::UnityEngine.GameObject));
         TempArray = new global::UnityScript.Lang.Array();
-        AddTo(allPrefabs.GunTurretModules, 1, num, false);
-        AddTo(allPrefabs.LaserTurretModules, 1, num, false);
-        AddTo(allPrefabs.MissileTurretModules, 1, num, false);
-        AddTo(allPrefabs.PlasmaTurretModules, 1, num, false);
+        AddTo(allPrefabs.GunTurretModules, 1, priceCap, false);
+        AddTo(allPrefabs.LaserTurretModules, 1, priceCap, false);
+        AddTo(allPrefabs.MissileTurretModules, 1, priceCap, false);
+        AddTo(allPrefabs.PlasmaTurretModules, 1, priceCap, false);
         ExternalModulesMedium = (global::UnityEngine.GameObject[])TempArray.ToBuiltin(typeof(global::UnityEngine.GameObject));
         TempArray = new global::UnityScript.Lang.Array();
-        AddTo(allPrefabs.GunTurretModules, 2, num, false);
-        AddTo(allPrefabs.LaserTurretModules, 2, num, false);
-        AddTo(allPrefabs.MissileTurretModules, 2, num, false);
-        AddTo(allPrefabs.PlasmaTurretModules, 2, num, false);
+        AddTo(allPrefabs.GunTurretModules, 2, priceCap, false);
+        AddTo(allPrefabs.LaserTurretModules, 2, priceCap, false);
+        AddTo(allPrefabs.MissileTurretModules, 2, priceCap, false);
+        AddTo(allPrefabs.PlasmaTurretModules, 2, priceCap, false);
         ExternalModulesLarge = (global::UnityEngine.GameObject[])TempArray.ToBuiltin(typeof(global::UnityEngine.GameObject));
         TempArray = new global::UnityScript.Lang.Array();
-        AddTo(allPrefabs.GunTurretModules, 0, num, true);
-        AddTo(allPrefabs.LaserTurretModules, 0, num, true);
-        AddTo(allPrefabs.MissileTurretModules, 0, num, true);
-        AddTo(allPrefabs.PlasmaTurretModules, 0, num, true);
+        AddTo(allPrefabs.GunTurretModules, 0, priceCap, true);
+        AddTo(allPrefabs.LaserTurretModules, 0, priceCap, true);
+        AddTo(allPrefabs.MissileTurretModules, 0, priceCap, true);
+        AddTo(allPrefabs.PlasmaTurretModules, 0, priceCap, true);
         ExternalModulesSmallFixed = (global::UnityEngine.GameObject[])TempArray.ToBuiltin(typeof(global::UnityEngine.GameObject));
         TempArray = new global::UnityScript.Lang.Array();
-        AddTo(allPrefabs.GunTurretModules, 1, num, true);
-        AddTo(allPrefabs.LaserTurretModules, 1, num, true);
-        AddTo(allPrefabs.MissileTurretModules, 1, num, true);
-        AddTo(allPrefabs.PlasmaTurretModules, 1, num, true);
+        AddTo(allPrefabs.GunTurretModules, 1, priceCap, true);
+        AddTo(allPrefabs.LaserTurretModules, 1, priceCap, true);
+        AddTo(allPrefabs.MissileTurretModules, 1, priceCap, true);
+        AddTo(allPrefabs.PlasmaTurretModules, 1, priceCap, true);
         ExternalModulesMediumFixed = (global::UnityEngine.GameObject[])TempArray.ToBuiltin(typeof(global::UnityEngine.GameObject));
         TempArray = new global::UnityScript.Lang.Array();
-        AddTo(allPrefabs.GunTurretModules, 2, num, true);
-        AddTo(allPrefabs.LaserTurretModules, 2, num, true);
-        AddTo(allPrefabs.MissileTurretModules, 2, num, true);
-        AddTo(allPrefabs.PlasmaTurretModules, 2, num, true);
+        AddTo(allPrefabs.GunTurretModules, 2, priceCap, true);
+        AddTo(allPrefabs.LaserTurretModules, 2, priceCap, true);
+        AddTo(allPrefabs.MissileTurretModules, 2, priceCap, true);
+        AddTo(allPrefabs.PlasmaTurretModules, 2, priceCap, true);
         ExternalModulesLargeFixed = (global::UnityEngine.GameObject[])TempArray.ToBuiltin(typeof(global::UnityEngine.GameObject));
         TempArray = new global::UnityScript.Lang.Array();
     }
@@ -265,84 +265,84 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
     /// </summary>
     public virtual void AddTo(global::UnityScript.Lang.Array AllPArray, int Size, int Prize, bool Fixed)
     {
-        global::UnityScript.Lang.Array array = new global::UnityScript.Lang.Array();
+        global::UnityScript.Lang.Array matches = new global::UnityScript.Lang.Array();
         var ie = AllPArray.GetEnumerator();
         while (ie.MoveNext())
         {
-            var val = (global::UnityEngine.GameObject)ie.Current;
+            var prefab = (global::UnityEngine.GameObject)ie.Current;
             // A module is kept when its ModuleBase size matches, it is flagged for random sale, it
             // costs less than 75% of Prize, and it has a GunTurret or RayTurret whose FixedFire
             // equals Fixed. With Prize 4000 the cost must be below 3000. A prefab with ModuleBase
             // but no FactoryInfo would throw here.
-            if ((bool)val && (bool)val.GetComponent(typeof(ModuleBase)) && (int)((ModuleBase)val.GetComponent(typeof(ModuleBase))).Size == Size && ((FactoryInfo)val.GetComponent(typeof(FactoryInfo))).AvailableforRandomSale && !(((FactoryInfo)val.GetComponent(typeof(FactoryInfo))).BaseBuyCost >= Prize * 0.75f) && ((bool)val.GetComponent(typeof(GunTurret)) ? (((GunTurret)val.GetComponent(typeof(GunTurret))).FixedFire == Fixed ? true : false) : ((bool)val.GetComponent(typeof(RayTurret)) && ((RayTurret)val.GetComponent(typeof(RayTurret))).FixedFire == Fixed)))
+            if ((bool)prefab && (bool)prefab.GetComponent(typeof(ModuleBase)) && (int)((ModuleBase)prefab.GetComponent(typeof(ModuleBase))).Size == Size && ((FactoryInfo)prefab.GetComponent(typeof(FactoryInfo))).AvailableforRandomSale && !(((FactoryInfo)prefab.GetComponent(typeof(FactoryInfo))).BaseBuyCost >= Prize * 0.75f) && ((bool)prefab.GetComponent(typeof(GunTurret)) ? (((GunTurret)prefab.GetComponent(typeof(GunTurret))).FixedFire == Fixed ? true : false) : ((bool)prefab.GetComponent(typeof(RayTurret)) && ((RayTurret)prefab.GetComponent(typeof(RayTurret))).FixedFire == Fixed)))
             {
-                array.Add(val);
+                matches.Add(prefab);
             }
         }
 
-        TempArray = TempArray.concat(array);
+        TempArray = TempArray.concat(matches);
     }
 
     public virtual global::UnityEngine.Vector3 GetGenerationPosition()
     {
         global::UnityEngine.Vector3 zero = default(global::UnityEngine.Vector3);
         var playerUnitsList = UnitManager.GetInstance().PlayerUnitsList;
-        global::UnityScript.Lang.Array array = new global::UnityScript.Lang.Array();
+        global::UnityScript.Lang.Array nearbyShips = new global::UnityScript.Lang.Array();
         var ie = playerUnitsList.GetEnumerator();
         while (ie.MoveNext())
         {
-            var gameObject = (global::UnityEngine.GameObject)ie.Current;
-            if ((bool)gameObject && !(global::UnityEngine.Vector3.Distance(gameObject.transform.position, transform.position) >= ShipGenerationSphere))
+            var unit = (global::UnityEngine.GameObject)ie.Current;
+            if ((bool)unit && !(global::UnityEngine.Vector3.Distance(unit.transform.position, transform.position) >= ShipGenerationSphere))
             {
-                array.Push(gameObject.transform);
+                nearbyShips.Push(unit.transform);
             }
         }
 
-        var vector = default(global::UnityEngine.Vector3);
-        int num = 0;
+        var candidate = default(global::UnityEngine.Vector3);
+        int tries = 0;
         // Each pass picks a point on the radar-range sphere of each nearby player ship and accepts
         // it once it lies outside the radar range of some player ship in the list and inside
         // ShipGenerationSphere of this spawner. After numberOfAllowedTries + 1 passes with no
         // match, the zero vector is returned.
-        while (num <= numberOfAllowedTries)
+        while (tries <= numberOfAllowedTries)
         {
-            var ie2 = array.GetEnumerator();
+            var ie2 = nearbyShips.GetEnumerator();
             while (ie2.MoveNext())
             {
-                var val = (global::UnityEngine.Transform)ie2.Current;
-                // Every transform in the array must carry ShipStats, because RadarRange is read
+                var source = (global::UnityEngine.Transform)ie2.Current;
+                // Every transform in nearbyShips must carry ShipStats, because RadarRange is read
                 // without a null check.
-                vector = ((global::UnityEngine.Random.onUnitSphere * ((ShipStats)val.GetComponent(typeof(ShipStats))).RadarRange) + val.position);
-                var ie3 = array.GetEnumerator();
+                candidate = ((global::UnityEngine.Random.onUnitSphere * ((ShipStats)source.GetComponent(typeof(ShipStats))).RadarRange) + source.position);
+                var ie3 = nearbyShips.GetEnumerator();
                 while (ie3.MoveNext())
                 {
-                    var val2 = (global::UnityEngine.Transform)ie3.Current;
+                    var other = (global::UnityEngine.Transform)ie3.Current;
                     // The first candidate is tested against its own source ship too, where its
                     // distance equals RadarRange, so that ship never satisfies the strict
                     // "outside" test; a match needs some other ship in the list whose radar the
                     // point lies outside.
-                    if (!(global::UnityEngine.Vector3.Distance(vector, val2.position) <= ((ShipStats)val2.GetComponent(typeof(ShipStats))).RadarRange) && !(global::UnityEngine.Vector3.Distance(vector, transform.position) >= ShipGenerationSphere))
+                    if (!(global::UnityEngine.Vector3.Distance(candidate, other.position) <= ((ShipStats)other.GetComponent(typeof(ShipStats))).RadarRange) && !(global::UnityEngine.Vector3.Distance(candidate, transform.position) >= ShipGenerationSphere))
                     {
-                        return vector;
+                        return candidate;
                     }
                 }
             }
 
-            num++;
+            tries++;
         }
 
         return zero;
     }
     public virtual void AddExternalModules(global::UnityEngine.GameObject ship)
     {
-        global::UnityEngine.Transform transform = ship.transform.Find("ExteriorModules").transform;
-        ShipModules component = (ShipModules)transform.GetComponent(typeof(ShipModules));
-        global::UnityEngine.GameObject gameObject = null;
-        global::UnityEngine.MonoBehaviour.print("Random Generate for " + ship.name + "ShipM " + component);
-        if (!component)
+        global::UnityEngine.Transform exteriorModules = ship.transform.Find("ExteriorModules").transform;
+        ShipModules shipModules = (ShipModules)exteriorModules.GetComponent(typeof(ShipModules));
+        global::UnityEngine.GameObject module = null;
+        global::UnityEngine.MonoBehaviour.print("Random Generate for " + ship.name + "ShipM " + shipModules);
+        if (!shipModules)
         {
-            component = (ShipModules)transform.gameObject.AddComponent(typeof(ShipModules));
-            var ie = transform.GetEnumerator();
+            shipModules = (ShipModules)exteriorModules.gameObject.AddComponent(typeof(ShipModules));
+            var ie = exteriorModules.GetEnumerator();
             while (ie.MoveNext())
             {
                 var t = (global::UnityEngine.Transform)ie.Current;
@@ -353,16 +353,16 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
             }
         }
 
-        // This branch is always reached when component was found or just added, so the ShipModules
+        // This branch is always reached when shipModules was found or just added, so the ShipModules
         // component never survives this method.
-        if ((bool)component)
+        if ((bool)shipModules)
         {
-            global::UnityEngine.Object.Destroy(component);
+            global::UnityEngine.Object.Destroy(shipModules);
         }
 
         // Clears any module already mounted under each hardpoint before new ones are placed, so no
         // hardpoint ends up with two modules.
-        var ie4 = transform.GetEnumerator();
+        var ie4 = exteriorModules.GetEnumerator();
         while (ie4.MoveNext())
         {
             var t = (global::UnityEngine.Transform)ie4.Current;
@@ -372,76 +372,76 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
             }
         }
 
-        var ie9 = transform.GetEnumerator();
+        var ie9 = exteriorModules.GetEnumerator();
         while (ie9.MoveNext())
         {
-            var val = (global::UnityEngine.Transform)ie9.Current;
-            int num = 0;
-            gameObject = null;
+            var hardpoint = (global::UnityEngine.Transform)ie9.Current;
+            int moduleIndex = 0;
+            module = null;
             // Hardpoint names choose the pool: "_ST", "_MT" and "_LT" draw from the turret pools,
             // and other "_S", "_M" and "_L" names draw from the Fixed pools. A name holding
-            // several markers gets several modules, and only the last one is kept in gameObject.
-            if (val.name.Contains("_S"))
+            // several markers gets several modules, and only the last one is kept in module.
+            if (hardpoint.name.Contains("_S"))
             {
-                if (val.name.Contains("_ST"))
+                if (hardpoint.name.Contains("_ST"))
                 {
                     // Int Random.Range excludes its max, and the max here is Length, so every
                     // entry of each pool can be chosen. An empty pool throws.
-                    num = global::UnityEngine.Random.Range(0, ExternalModulesSmall.Length);
-                    gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesSmall[num], val.position, global::UnityEngine.Quaternion.identity);
-                    gameObject.name = ExternalModulesSmall[num].name;
+                    moduleIndex = global::UnityEngine.Random.Range(0, ExternalModulesSmall.Length);
+                    module = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesSmall[moduleIndex], hardpoint.position, global::UnityEngine.Quaternion.identity);
+                    module.name = ExternalModulesSmall[moduleIndex].name;
                 }
                 else
                 {
-                    num = global::UnityEngine.Random.Range(0, ExternalModulesSmallFixed.Length);
-                    gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesSmallFixed[num], val.position, global::UnityEngine.Quaternion.identity);
-                    gameObject.name = ExternalModulesSmallFixed[num].name;
+                    moduleIndex = global::UnityEngine.Random.Range(0, ExternalModulesSmallFixed.Length);
+                    module = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesSmallFixed[moduleIndex], hardpoint.position, global::UnityEngine.Quaternion.identity);
+                    module.name = ExternalModulesSmallFixed[moduleIndex].name;
                 }
             }
 
-            if (val.name.Contains("_M"))
+            if (hardpoint.name.Contains("_M"))
             {
-                if (val.name.Contains("_MT"))
+                if (hardpoint.name.Contains("_MT"))
                 {
-                    num = global::UnityEngine.Random.Range(0, ExternalModulesMedium.Length);
-                    gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesMedium[num], val.position, global::UnityEngine.Quaternion.identity);
-                    gameObject.name = ExternalModulesMedium[num].name;
+                    moduleIndex = global::UnityEngine.Random.Range(0, ExternalModulesMedium.Length);
+                    module = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesMedium[moduleIndex], hardpoint.position, global::UnityEngine.Quaternion.identity);
+                    module.name = ExternalModulesMedium[moduleIndex].name;
                 }
                 else
                 {
-                    num = global::UnityEngine.Random.Range(0, ExternalModulesMediumFixed.Length);
-                    gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesMediumFixed[num], val.position, global::UnityEngine.Quaternion.identity);
-                    gameObject.name = ExternalModulesMediumFixed[num].name;
+                    moduleIndex = global::UnityEngine.Random.Range(0, ExternalModulesMediumFixed.Length);
+                    module = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesMediumFixed[moduleIndex], hardpoint.position, global::UnityEngine.Quaternion.identity);
+                    module.name = ExternalModulesMediumFixed[moduleIndex].name;
                 }
             }
 
-            if (val.name.Contains("_L"))
+            if (hardpoint.name.Contains("_L"))
             {
-                if (val.name.Contains("_LT"))
+                if (hardpoint.name.Contains("_LT"))
                 {
-                    num = global::UnityEngine.Random.Range(0, ExternalModulesLarge.Length);
-                    gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesLarge[num], val.position, global::UnityEngine.Quaternion.identity);
-                    gameObject.name = ExternalModulesLarge[num].name;
+                    moduleIndex = global::UnityEngine.Random.Range(0, ExternalModulesLarge.Length);
+                    module = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesLarge[moduleIndex], hardpoint.position, global::UnityEngine.Quaternion.identity);
+                    module.name = ExternalModulesLarge[moduleIndex].name;
                 }
                 else
                 {
-                    num = global::UnityEngine.Random.Range(0, ExternalModulesLargeFixed.Length);
-                    gameObject = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesLargeFixed[num], val.position, global::UnityEngine.Quaternion.identity);
-                    gameObject.name = ExternalModulesLargeFixed[num].name;
+                    moduleIndex = global::UnityEngine.Random.Range(0, ExternalModulesLargeFixed.Length);
+                    module = (global::UnityEngine.GameObject)global::UnityEngine.Object.Instantiate(ExternalModulesLargeFixed[moduleIndex], hardpoint.position, global::UnityEngine.Quaternion.identity);
+                    module.name = ExternalModulesLargeFixed[moduleIndex].name;
                 }
             }
 
-            // gameObject is reset for each hardpoint, so a hardpoint with no size marker
+            // module is reset for each hardpoint, so a hardpoint with no size marker
             // receives no module.
-            if ((bool)gameObject)
+            if ((bool)module)
             {
-                gameObject.transform.position = val.position;
-                gameObject.transform.parent = val;
-                gameObject.transform.localRotation = global::UnityEngine.Quaternion.identity;
+                module.transform.position = hardpoint.position;
+                module.transform.parent = hardpoint;
+                module.transform.localRotation = global::UnityEngine.Quaternion.identity;
                 // Layer 11 also turns its renderers off, except any named "MuzzleFlash".
-                ChangeLayerRecursive(gameObject.transform, 11);
+                ChangeLayerRecursive(module.transform, 11);
                 if (this.transform.name == "ExteriorModules")
-                    AddHoloScriptstoExternalMeshes(gameObject);
+                    AddHoloScriptstoExternalMeshes(module);
             }
         }
     }
@@ -493,8 +493,8 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
         var ie = root.GetEnumerator();
         while (ie.MoveNext())
         {
-            var obj = (global::UnityEngine.Transform)ie.Current;
-            ChangeLayerRecursive(obj, newLayer);
+            var child = (global::UnityEngine.Transform)ie.Current;
+            ChangeLayerRecursive(child, newLayer);
         }
     }
     public virtual global::System.Collections.IEnumerator DestroyShipsChecker()
@@ -510,8 +510,7 @@ public class RandomShipEncounter : global::UnityEngine.MonoBehaviour
             // slot i, is not skipped.
             while (i < GeneratedHostileShips.length)
             {
-                object val = GeneratedHostileShips[i];
-                ship = (global::UnityEngine.GameObject)val;
+                ship = (global::UnityEngine.GameObject)GeneratedHostileShips[i];
                 if ((bool)ship)
                 {
                     // A ship with neither Enemy nor TargetGameObject is treated as out of combat.
