@@ -121,13 +121,13 @@ public class DiiConsentesScript : MonoBehaviour
         Language = PlayerPrefs.GetInt("Language", Language);
         SetLanguage(Language);
         int index = 0;
-        MissionScript[] array = (MissionScript[])UnityEngine.Object.FindObjectsOfType(typeof(MissionScript));
-        int num = array.Length;
-        while (index < num)
+        MissionScript[] missions = (MissionScript[])UnityEngine.Object.FindObjectsOfType(typeof(MissionScript));
+        int missionCount = missions.Length;
+        while (index < missionCount)
         {
-            if (array[index].MissionID == 17)
+            if (missions[index].MissionID == 17)
             {
-                DiiConentesMission = array[index];
+                DiiConentesMission = missions[index];
             }
             index++;
         }
@@ -288,16 +288,16 @@ public class DiiConsentesScript : MonoBehaviour
     {
         if (!DiiConentesMission)
         {
-            int num = 0;
-            MissionScript[] array = (MissionScript[])UnityEngine.Object.FindObjectsOfType(typeof(MissionScript));
-            int num2 = array.Length;
-            while (num < num2)
+            int i = 0;
+            MissionScript[] missions = (MissionScript[])UnityEngine.Object.FindObjectsOfType(typeof(MissionScript));
+            int missionCount = missions.Length;
+            while (i < missionCount)
             {
-                if (array[num].MissionID == 17)
+                if (missions[i].MissionID == 17)
                 {
-                    DiiConentesMission = array[num];
+                    DiiConentesMission = missions[i];
                 }
-                num++;
+                i++;
             }
         }
         // Any of accepted, active or available counts as started. In that case the "no mission"
@@ -350,27 +350,27 @@ public class DiiConsentesScript : MonoBehaviour
         Language = val;
         TextAsset textAsset = null;
         string loadedLevelName = Application.loadedLevelName;
-        string text = "Various Files";
+        string fileName = "Various Files";
         // 0 loads the base file, and 1 or 2 load the same file name with that digit appended. Any
         // other value leaves textAsset null, and reading .text then throws.
         if (Language == 0)
         {
-            textAsset = (TextAsset)Resources.Load(RuntimeServices.op_Addition("TextFiles/", text), typeof(TextAsset));
+            textAsset = (TextAsset)Resources.Load(RuntimeServices.op_Addition("TextFiles/", fileName), typeof(TextAsset));
         }
         if (Language == 1)
         {
-            textAsset = (TextAsset)Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("TextFiles/", text), 1), typeof(TextAsset));
+            textAsset = (TextAsset)Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("TextFiles/", fileName), 1), typeof(TextAsset));
         }
         if (Language == 2)
         {
-            textAsset = (TextAsset)Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("TextFiles/", text), 2), typeof(TextAsset));
+            textAsset = (TextAsset)Resources.Load(RuntimeServices.op_Addition(RuntimeServices.op_Addition("TextFiles/", fileName), 2), typeof(TextAsset));
         }
-        string text2 = textAsset.text;
+        string fileText = textAsset.text;
         // Lines are split on '\n' only. The file must have at least 671 lines, because lines 669
         // and 670 hold the Jupiter name and the destroyed message.
-        string[] array = text2.Split("\n"[0]);
-        JupiterString = array[669];
-        JupiterDestroyedString = array[670];
+        string[] lines = fileText.Split("\n"[0]);
+        JupiterString = lines[669];
+        JupiterDestroyedString = lines[670];
     }
 
     public virtual IEnumerator CheckOnJupiter()
@@ -495,21 +495,21 @@ public class DiiConsentesScript : MonoBehaviour
     public virtual void ReplacePlayerAI()
     {
         Transform playerShip = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
-        GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(NewPlayerAI, transform.position, Quaternion.identity);
+        GameObject newAI = (GameObject)UnityEngine.Object.Instantiate(NewPlayerAI, transform.position, Quaternion.identity);
         // Any existing "Ship AI" child is destroyed before the new AI is parented, and the new
         // object takes the prefab's name. In both cases SetAI makes the ship pick up the new AI.
         if ((bool)playerShip.Find("Ship AI"))
         {
-            Transform transform = playerShip.Find("Ship AI").transform;
-            UnityEngine.Object.Destroy(transform.gameObject);
-            gameObject.transform.name = NewPlayerAI.name;
-            gameObject.transform.parent = playerShip;
-            gameObject.transform.localPosition = Vector3.zero;
+            Transform oldAI = playerShip.Find("Ship AI").transform;
+            UnityEngine.Object.Destroy(oldAI.gameObject);
+            newAI.transform.name = NewPlayerAI.name;
+            newAI.transform.parent = playerShip;
+            newAI.transform.localPosition = Vector3.zero;
         }
         else
         {
-            gameObject.transform.parent = playerShip;
-            gameObject.transform.localPosition = Vector3.zero;
+            newAI.transform.parent = playerShip;
+            newAI.transform.localPosition = Vector3.zero;
         }
         playerShip.SendMessage("SetAI");
     }
@@ -519,9 +519,9 @@ public class DiiConsentesScript : MonoBehaviour
         Transform PlayerShip = ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip;
         // The spawned object flies from the player ship to Jupiter. CollisionAddToShip is false so
         // that it does not rejoin the player on contact.
-        GameObject obj = (GameObject)UnityEngine.Object.Instantiate(CeresObj, PlayerShip.position, PlayerShip.rotation);
-        ((CeresObjectScript)obj.GetComponent(typeof(CeresObjectScript))).target = Jupiter.transform;
-        ((CeresObjectScript)obj.GetComponent(typeof(CeresObjectScript))).CollisionAddToShip = false;
+        GameObject ceresObject = (GameObject)UnityEngine.Object.Instantiate(CeresObj, PlayerShip.position, PlayerShip.rotation);
+        ((CeresObjectScript)ceresObject.GetComponent(typeof(CeresObjectScript))).target = Jupiter.transform;
+        ((CeresObjectScript)ceresObject.GetComponent(typeof(CeresObjectScript))).CollisionAddToShip = false;
         ((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerHasCeres = false;
         GameObject.Find("GameControl").SendMessage("ClearCeres");
         ((CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).CeresHasJoinedNeptune = true;
@@ -529,7 +529,7 @@ public class DiiConsentesScript : MonoBehaviour
         {
             // The object is treated as arrived once it is destroyed. After that, a 5-second pause
             // runs before the Dii dialog and the DiiInJupiter flag.
-            if (!obj)
+            if (!ceresObject)
             {
                 yield return new WaitForSeconds(5f);
                 DiiConsentiisDialog.SendMessage("TriggerVal", 30);
@@ -580,13 +580,13 @@ public class DiiConsentesScript : MonoBehaviour
             bool[] CeresBoolData = CeresAIManager.GetInstance().GatherBoolData();
             MovingDiiToGateBool = true;
             int count = 0;
-            int num = 0;
-            bool[] array = CeresBoolData;
-            int num2 = array.Length;
+            int index = 0;
+            bool[] boolData = CeresBoolData;
+            int length = boolData.Length;
             // The loop only counts the elements, so count ends up equal to CeresBoolData.Length.
-            while (num < num2)
+            while (index < length)
             {
-                num++;
+                index++;
                 count++;
             }
             UnityScript.Lang.Array ceresobjs = new UnityScript.Lang.Array();
@@ -599,12 +599,12 @@ public class DiiConsentesScript : MonoBehaviour
             // apart.
             while (i < 12)
             {
-                GameObject obj = (GameObject)UnityEngine.Object.Instantiate(DiiConsentiisObject, Jupiter.transform.position, Quaternion.EulerAngles(UnityEngine.Random.Range(0, 120), UnityEngine.Random.Range(0, 120), 0f));
-                obj.name = DiiConsentiisObject.name;
-                ((CeresObjectScript)obj.GetComponent(typeof(CeresObjectScript))).target = DiiTargets[i];
-                ((CeresObjectScript)obj.GetComponent(typeof(CeresObjectScript))).MainDiiTarget = WarpGate;
-                ((CeresObjectScript)obj.GetComponent(typeof(CeresObjectScript))).CollisionAddToShip = false;
-                ceresobjs.push(obj);
+                GameObject dii = (GameObject)UnityEngine.Object.Instantiate(DiiConsentiisObject, Jupiter.transform.position, Quaternion.EulerAngles(UnityEngine.Random.Range(0, 120), UnityEngine.Random.Range(0, 120), 0f));
+                dii.name = DiiConsentiisObject.name;
+                ((CeresObjectScript)dii.GetComponent(typeof(CeresObjectScript))).target = DiiTargets[i];
+                ((CeresObjectScript)dii.GetComponent(typeof(CeresObjectScript))).MainDiiTarget = WarpGate;
+                ((CeresObjectScript)dii.GetComponent(typeof(CeresObjectScript))).CollisionAddToShip = false;
+                ceresobjs.push(dii);
                 yield return new WaitForSeconds(UnityEngine.Random.Range(0f, 0.5f));
                 i++;
             }
@@ -616,8 +616,8 @@ public class DiiConsentesScript : MonoBehaviour
                 IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(ceresobjs);
                 while (enumerator.MoveNext())
                 {
-                    GameObject obj2 = (GameObject)RuntimeServices.Coerce(enumerator.Current, typeof(GameObject));
-                    if ((bool)obj2)
+                    GameObject dii = (GameObject)RuntimeServices.Coerce(enumerator.Current, typeof(GameObject));
+                    if ((bool)dii)
                     {
                         AllGone = false;
                     }
