@@ -18,8 +18,8 @@ public class GateRotateTo : MonoBehaviour
 		targetRotation = Quaternion.LookRotation(transform.position - RotateTo.position);
 		transform.rotation = Quaternion.Slerp(transform.rotation, targetRotation, Time.deltaTime * RotateSpeed);
 		Vector3 fwd = transform.position - RotateTo.position;
-		Vector3 fwd2 = transform.forward;
-		float angle = Vector3.Angle(fwd, fwd2);
+		Vector3 forward = transform.forward;
+		float angle = Vector3.Angle(fwd, forward);
 		// Within 1 degree of alignment, the rotation resets to identity, spinning at 10 on Z is
 		// handed to SimpleRotate, and this component disables itself so it never fights the spin.
 		if (!(angle >= 1.0f))
