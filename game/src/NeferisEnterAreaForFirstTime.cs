@@ -67,11 +67,11 @@ public class NeferisEnterAreaForFirstTime : MonoBehaviour
 		// If there are several, the last match wins.
 		while (!MissionFindingJuno)
 		{
-			foreach (MissionScript component in GameObject.Find("MissionHandler").transform.GetComponentsInChildren(typeof(MissionScript)))
+			foreach (MissionScript mission in GameObject.Find("MissionHandler").transform.GetComponentsInChildren(typeof(MissionScript)))
 			{
-				if (component.MissionID == 7)
+				if (mission.MissionID == 7)
 				{
-					MissionFindingJuno = component;
+					MissionFindingJuno = mission;
 				}
 			}
 			yield return null;
