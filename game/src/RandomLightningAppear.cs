@@ -41,9 +41,9 @@ public class RandomLightningAppear : MonoBehaviour {
 	}
 
 	public virtual GameObject PlayerShipWithinRange () {
-		Array array = UnitManager.GetInstance().PlayerUnitsList;
+		Array playerUnits = UnitManager.GetInstance().PlayerUnitsList;
 		Array list = new Array();
-		foreach(object item in array){
+		foreach(object item in playerUnits){
 			GameObject unit = (GameObject)item;
 			// Counts only units whose ShipType value is above 1 and that are within Range;
 			// destroyed units fail the first test.
