@@ -85,10 +85,10 @@ public partial class SleepingBeautyCtrl : MonoBehaviour
 				IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
 				while (enumerator.MoveNext())
 				{
-					object obj2 = enumerator.Current;
-					if (!(obj2 is GameObject))
-						obj2 = RuntimeServices.Coerce(obj2, typeof (GameObject));
-					GameObject ship = (GameObject) obj2;
+					object item = enumerator.Current;
+					if (!(item is GameObject))
+						item = RuntimeServices.Coerce(item, typeof (GameObject));
+					GameObject ship = (GameObject) item;
 					// Null entries in the player list are skipped.
 					if (ship && !(Vector3.Distance(ship.transform.position, MessageOrigin.position) >= MessageRange))
 					{
@@ -131,13 +131,13 @@ public partial class SleepingBeautyCtrl : MonoBehaviour
 			if (CryoTubeLanched && !Cryotube)
 			{
 				int i = 0;
-				SaveGameID[] array = (SaveGameID[]) UnityEngine.Object.FindObjectsOfType(typeof (SaveGameID));
-				int length = array.Length;
+				SaveGameID[] saveIds = (SaveGameID[]) UnityEngine.Object.FindObjectsOfType(typeof (SaveGameID));
+				int length = saveIds.Length;
 				while (i < length)
 				{
-					if (array[i].SaveGID == CryoID)
+					if (saveIds[i].SaveGID == CryoID)
 					{
-						Cryotube = array[i].gameObject;
+						Cryotube = saveIds[i].gameObject;
 						break;
 					}
 					i++;
