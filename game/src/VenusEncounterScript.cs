@@ -318,15 +318,15 @@ public class VenusEncounterScript : MonoBehaviour
     		var P = pirates[i];
     		if(P)
     		{
-    			var ship2 = (P).gameObject;
-    			ship2.SetActive(true);
+    			var pirate = (P).gameObject;
+    			pirate.SetActive(true);
     			
-    			ship2.gameObject.BroadcastMessage("Start");
+    			pirate.gameObject.BroadcastMessage("Start");
     			// Half a second lets the pirate's restarted scripts initialise before it is given
     			// a target.
     			yield return new WaitForSeconds(0.5f);
     		
-    			ship2.SendMessage("AttackAndTrackSelectedUnit",	ClosestTo(P), SendMessageOptions.DontRequireReceiver);
+    			pirate.SendMessage("AttackAndTrackSelectedUnit",	ClosestTo(P), SendMessageOptions.DontRequireReceiver);
     			
     			// Each released pirate counts toward NumberToStopPyskaiGoingToDest.
     			NumberShipsActive ++;
