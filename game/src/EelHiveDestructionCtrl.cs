@@ -32,12 +32,12 @@ public class EelHiveDestructionCtrl : MonoBehaviour
             if (((MissionScript)Enc.MissionLink.GetComponent(typeof(MissionScript))).MissionAcceptedByPlayer)
             {
                 var AllDead = true;
-                int num = 0;
+                int i = 0;
                 GameObject[] objs = this.EelHives;
-                for (int length = objs.Length; num < length; ++num)
+                for (int length = objs.Length; i < length; ++i)
                 {
                     // One surviving hive is enough to keep waiting, so the scan stops there.
-                    if (objs[num])
+                    if (objs[i])
                     {
                         AllDead = false;
                         break;
