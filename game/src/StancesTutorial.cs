@@ -86,12 +86,12 @@ public class StancesTutorial : MonoBehaviour
         if (Language == 2)
             str = str + "2";
         
-        string str2 = "Stances.txt*****";
+        string marker = "Stances.txt*****";
         // Throws if the tutorial file is missing, if the "Stances.txt*****" marker is absent, or
         // if the section has no closing row of asterisks. A failed IndexOf returns -1, which
         // Substring rejects.
         string text = ((TextAsset) Resources.Load("TextFiles/" + str, typeof (TextAsset))).text;
-        str = text.Substring(text.IndexOf(str2));
+        str = text.Substring(text.IndexOf(marker));
         str = str.Substring(0, str.IndexOf("***********************"));
         // Each entry starts one character past a "#" and runs up to the next "*". The +2 skips the
         // "#" and the character after it. IndexOf from 1 passes over a marker that sits at index
@@ -116,7 +116,7 @@ public class StancesTutorial : MonoBehaviour
         Text5 = str.Substring(str.IndexOf("#", 1) + 2);
         Text5 = Text5.Substring(0, Text5.IndexOf("*", 1));
         string path = "TextFiles/Buttons & Labels";
-        TextAsset[] array = new TextAsset[3]
+        TextAsset[] labelFiles = new TextAsset[3]
                                 {
                                     (TextAsset) Resources.Load(path, typeof (TextAsset)),
                                     (TextAsset) Resources.Load(path + "1", typeof (TextAsset)),
@@ -124,14 +124,14 @@ public class StancesTutorial : MonoBehaviour
                                 };
         // val indexes a three-element array, so only 0, 1 and 2 work. Any other value throws here,
         // even though the tutorial file above quietly falls back to "tutorial".
-        string text2 = array[val].text;
+        string labelsText = labelFiles[val].text;
         Language = val;
         // The file is split on '\n' only. A file saved with CRLF endings would leave a trailing
         // '\r' on each line, including the title.
-        string[] strArray = text2.Split("\n"[0]);
+        string[] labelLines = labelsText.Split("\n"[0]);
         // The title is taken by fixed position. Adding or removing a line above line 722 in any
         // language file changes the title shown.
-        TutorialTitle_ = strArray[722];
+        TutorialTitle_ = labelLines[722];
     }
     
     public virtual void Start()
