@@ -49,12 +49,12 @@ public class VestaControlScript : UnityEngine.MonoBehaviour
 		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(VestaAttackFleetTrans);
 		while (enumerator.MoveNext())
 		{
-			object obj = enumerator.Current;
-			if (!(obj is UnityEngine.Transform))
+			object item = enumerator.Current;
+			if (!(item is UnityEngine.Transform))
 			{
-				obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(UnityEngine.Transform));
+				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(UnityEngine.Transform));
 			}
-			UnityEngine.Transform ship = (UnityEngine.Transform)obj;
+			UnityEngine.Transform ship = (UnityEngine.Transform)item;
 			AttackFleet[i] = ship.gameObject;
 			UnityScript.Lang.UnityRuntimeServices.Update(enumerator, ship);
 			// Ships stay inactive until DoActivateAttackFleet wakes them, so the fleet is hidden
@@ -151,12 +151,12 @@ public class VestaControlScript : UnityEngine.MonoBehaviour
 		System.Collections.IEnumerator enumerator = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
 		while (enumerator.MoveNext())
 		{
-			object obj = enumerator.Current;
-			if (!(obj is UnityEngine.GameObject))
+			object item = enumerator.Current;
+			if (!(item is UnityEngine.GameObject))
 			{
-				obj = Boo.Lang.Runtime.RuntimeServices.Coerce(obj, typeof(UnityEngine.GameObject));
+				item = Boo.Lang.Runtime.RuntimeServices.Coerce(item, typeof(UnityEngine.GameObject));
 			}
-			UnityEngine.GameObject ship = (UnityEngine.GameObject)obj;
+			UnityEngine.GameObject ship = (UnityEngine.GameObject)item;
 			if ((bool)InvokeFleetCenter && !(UnityEngine.Vector3.Distance(ship.transform.position, InvokeFleetCenter.position) >= 4000f))
 			{
 				// CancelInvoke does not end this loop, so it is left after the first unit in range
