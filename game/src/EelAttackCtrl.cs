@@ -40,16 +40,16 @@ public class EelAttackCtrl : MonoBehaviour
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.Eels1.transform);
         while (enumerator.MoveNext())
         {
-            var transform1 = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
-            this.AllEels.Add(transform1);
-            UnityRuntimeServices.Update(enumerator, transform1);
+            var eel = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
+            this.AllEels.Add(eel);
+            UnityRuntimeServices.Update(enumerator, eel);
         }
         IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(this.Eels2.transform);
         while (enumerator2.MoveNext())
         {
-            var transform2 = (Transform) RuntimeServices.Coerce(enumerator2.Current, typeof(Transform));
-            this.AllEels.Add(transform2);
-            UnityRuntimeServices.Update(enumerator2, transform2);
+            var eel = (Transform) RuntimeServices.Coerce(enumerator2.Current, typeof(Transform));
+            this.AllEels.Add(eel);
+            UnityRuntimeServices.Update(enumerator2, eel);
         }
         this.Eels1.SetActive(false);
         this.Eels2.SetActive(false);
@@ -62,11 +62,11 @@ public class EelAttackCtrl : MonoBehaviour
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(GameObject.Find("MissionHandler").transform);
         while (enumerator.MoveNext())
         {
-            var transform = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
-            if (((MissionScript)transform.GetComponent(typeof(MissionScript))).MissionID == 23)
+            var child = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
+            if (((MissionScript)child.GetComponent(typeof(MissionScript))).MissionID == 23)
             {
-                this.MissionSc = (MissionScript)transform.GetComponent(typeof(MissionScript));
-                UnityRuntimeServices.Update(enumerator, transform);
+                this.MissionSc = (MissionScript)child.GetComponent(typeof(MissionScript));
+                UnityRuntimeServices.Update(enumerator, child);
             }
         }
         // A mission already completed or failed starts neither watcher; if no child has ID 23 this
@@ -127,10 +127,10 @@ public class EelAttackCtrl : MonoBehaviour
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.Eels2.transform);
         while (enumerator.MoveNext())
         {
-            var transform =
+            var eel =
                 (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
-            transform.SendMessage("SetTargetDirectionObj", Zotiak.gameObject);
-            UnityRuntimeServices.Update(enumerator, transform);
+            eel.SendMessage("SetTargetDirectionObj", Zotiak.gameObject);
+            UnityRuntimeServices.Update(enumerator, eel);
         }
     }
 
@@ -152,9 +152,9 @@ public class EelAttackCtrl : MonoBehaviour
             IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(this.AllEels);
             while (enumerator.MoveNext())
             {
-                var transform = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
+                var eel = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
                 // A destroyed eel compares as false, so only a living eel keeps the loop going.
-                if (transform)
+                if (eel)
                 {
                     AllDestroyed = false;
                 }
