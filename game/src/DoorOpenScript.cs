@@ -51,64 +51,64 @@ public class DoorOpenScript : MonoBehaviour
         else if (Open)
         {
             MonoBehaviour.print("Open");
-            int num = 0;
+            int i = 0;
             Animation[] animations = this.DoorAnimation;
-            for (int length = animations.Length; num < length; ++num)
+            for (int length = animations.Length; i < length; ++i)
             {
                 // ClampForever holds the last frame, which keeps an opened door open after the
                 // clip ends.
-                animations[num].wrapMode = WrapMode.ClampForever;
-                if (!animations[num].isPlaying)
+                animations[i].wrapMode = WrapMode.ClampForever;
+                if (!animations[i].isPlaying)
                 {
                     // A door at rest or already moving plays the open clip forward at the
                     // open speed.
-                    animations[num].animation["Open Door"].speed = this.SpeedOpen;
-                    animations[num].animation.Play("Open Door");
+                    animations[i].animation["Open Door"].speed = this.SpeedOpen;
+                    animations[i].animation.Play("Open Door");
                 }
                 else
                 {
-                    animations[num].animation["Open Door"].speed = this.SpeedOpen;
-                    animations[num].animation.Play("Open Door");
+                    animations[i].animation["Open Door"].speed = this.SpeedOpen;
+                    animations[i].animation.Play("Open Door");
                 }
             }
         }
         else
         {
             MonoBehaviour.print("Close");
-            int num2 = 0;
-            Animation[] animations2 = this.DoorAnimation;
-            for (int length2 = animations2.Length; num2 < length2; ++num2)
+            int i = 0;
+            Animation[] animations = this.DoorAnimation;
+            for (int length = animations.Length; i < length; ++i)
             {
-                animations2[num2].wrapMode = WrapMode.ClampForever;
-                if (!animations2[num2].isPlaying)
+                animations[i].wrapMode = WrapMode.ClampForever;
+                if (!animations[i].isPlaying)
                 {
                     // A door without its own "Close Door" clip plays "Open Door" backwards from
                     // its end instead.
-                    if (animations2[num2].animation["Close Door"])
+                    if (animations[i].animation["Close Door"])
                     {
-                        animations2[num2].animation["Close Door"].speed = this.SpeedClose;
-                        animations2[num2].animation.Play("Close Door");
+                        animations[i].animation["Close Door"].speed = this.SpeedClose;
+                        animations[i].animation.Play("Close Door");
                     }
                     else
                     {
-                        animations2[num2].animation["Open Door"].speed = -this.SpeedOpen;
+                        animations[i].animation["Open Door"].speed = -this.SpeedOpen;
                         // With negative speed the clip must start at its full length, or it would
                         // sit at frame zero and not move.
-                        animations2[num2].animation["Open Door"].time = animations2[num2].animation["Open Door"].length;
-                        animations2[num2].animation.Play("Open Door");
+                        animations[i].animation["Open Door"].time = animations[i].animation["Open Door"].length;
+                        animations[i].animation.Play("Open Door");
                     }
                 }
                 else
                 {
-                    if (animations2[num2].animation["Close Door"])
+                    if (animations[i].animation["Close Door"])
                     {
-                        animations2[num2].animation.Play("Close Door");
+                        animations[i].animation.Play("Close Door");
                     }
                     else
                     {
-                        animations2[num2].animation["Open Door"].speed = -this.SpeedOpen;
-                        animations2[num2].animation["Open Door"].time = Mathf.Min(animations2[num2].animation["Open Door"].time, animations2[num2].animation["Open Door"].length);
-                        animations2[num2].animation.Play("Open Door");
+                        animations[i].animation["Open Door"].speed = -this.SpeedOpen;
+                        animations[i].animation["Open Door"].time = Mathf.Min(animations[i].animation["Open Door"].time, animations[i].animation["Open Door"].length);
+                        animations[i].animation.Play("Open Door");
                     }
                 }
             }
