@@ -70,9 +70,9 @@ public class MissionAvailability : MonoBehaviour
 	/// </summary>
 	public virtual void TriggerVal(int val)
 	{
-		bool num = TriggerOn == val;
+		bool isTrigger = TriggerOn == val;
 		bool value = default(bool);
-		if (num)
+		if (isTrigger)
 		{
 			value = true;
 		}
