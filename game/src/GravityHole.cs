@@ -37,25 +37,25 @@ public class GravityHole : MonoBehaviour
             IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(allObjects);
             while (enumerator.MoveNext())
             {
-                Rigidbody child = (Rigidbody)enumerator.Current;
-                if (child)
+                Rigidbody body = (Rigidbody)enumerator.Current;
+                if (body)
                 {
-                    dist = (transform.position - child.transform.position).magnitude;
-                    UnityRuntimeServices.Update(enumerator, child);
+                    dist = (transform.position - body.transform.position).magnitude;
+                    UnityRuntimeServices.Update(enumerator, body);
                     // A body is pulled only when closer than Range, and damaged only when also
                     // closer than DamageRange.
                     if (!(dist >= Range))
                     {
-                        found.Add(child);
-                        UnityRuntimeServices.Update(enumerator, child);
+                        found.Add(body);
+                        UnityRuntimeServices.Update(enumerator, body);
                         if (!(dist >= DamageRange))
                         {
                             // Damage grows as the body gets closer: with DamageRange 400 and
                             // DamageMod 1, a body at 100 takes 4, one at 200 takes 2.
-                            child.SendMessage("ApplyPressureDamage", Mathf.RoundToInt(DamageRange / dist * DamageMod), SendMessageOptions.DontRequireReceiver);
-                            UnityRuntimeServices.Update(enumerator, child);
-                            Debug.DrawLine(transform.position, child.transform.position, Color.red, 1);
-                            UnityRuntimeServices.Update(enumerator, child);
+                            body.SendMessage("ApplyPressureDamage", Mathf.RoundToInt(DamageRange / dist * DamageMod), SendMessageOptions.DontRequireReceiver);
+                            UnityRuntimeServices.Update(enumerator, body);
+                            Debug.DrawLine(transform.position, body.transform.position, Color.red, 1);
+                            UnityRuntimeServices.Update(enumerator, body);
                         }
                     }
                 }
@@ -75,22 +75,22 @@ public class GravityHole : MonoBehaviour
     {
         float distance = default(float);
         Vector3 direction = default(Vector3);
-        Rigidbody current;
+        Rigidbody body;
         IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(Rigids);
         while (enumerator.MoveNext())
         {
-            current = (Rigidbody)enumerator.Current;
-            if (current)
+            body = (Rigidbody)enumerator.Current;
+            if (body)
             {
-                if (!current.isKinematic)
+                if (!body.isKinematic)
                 {
-                    direction = transform.position - current.transform.position;
-                    UnityRuntimeServices.Update(enumerator, current);
+                    direction = transform.position - body.transform.position;
+                    UnityRuntimeServices.Update(enumerator, body);
                     distance = direction.magnitude;
                     // Force falls with distance: with Force 400, a body at 100 gets 400/100*100 =
                     // 400, at 200 gets 200, along the unit direction.
-                    current.AddForce(direction / distance * Force / distance * 100);
-                    UnityRuntimeServices.Update(enumerator, current);
+                    body.AddForce(direction / distance * Force / distance * 100);
+                    UnityRuntimeServices.Update(enumerator, body);
                 }
             }
         }
