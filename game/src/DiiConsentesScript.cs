@@ -148,13 +148,13 @@ public class DiiConsentesScript : MonoBehaviour
                 StartCoroutine_Auto(DisplayCeresDialog());
                 FirstEntry = true;
             }
-            int index2 = 0;
+            int cloudIndex = 0;
             GameObject[] clouds = Clouds;
-            int i = clouds.Length;
-            while (index2 < i)
+            int cloudCount = clouds.Length;
+            while (cloudIndex < cloudCount)
             {
-                clouds[index2].SetActive(true);
-                index2++;
+                clouds[cloudIndex].SetActive(true);
+                cloudIndex++;
             }
             // GateRecovered was already handled by the branch above, so this test cannot pass
             // here; it only matters if the flag changes in the meantime.
@@ -169,9 +169,9 @@ public class DiiConsentesScript : MonoBehaviour
             IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(WarpGateNodeParent);
             while (enumerator.MoveNext())
             {
-                Transform item = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
-                nodes.push(item.gameObject);
-                UnityRuntimeServices.Update(enumerator, item);
+                Transform node = (Transform)RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
+                nodes.push(node.gameObject);
+                UnityRuntimeServices.Update(enumerator, node);
             }
             HydraNodes = (GameObject[])nodes.ToBuiltin(typeof(GameObject));
             nodes = new UnityScript.Lang.Array();
@@ -180,9 +180,9 @@ public class DiiConsentesScript : MonoBehaviour
             IEnumerator enumerator2 = UnityRuntimeServices.GetEnumerator(DiiNodeParent);
             while (enumerator2.MoveNext())
             {
-                Transform item2 = (Transform)RuntimeServices.Coerce(enumerator2.Current, typeof(Transform));
-                nodes.push(item2);
-                UnityRuntimeServices.Update(enumerator2, item2);
+                Transform target = (Transform)RuntimeServices.Coerce(enumerator2.Current, typeof(Transform));
+                nodes.push(target);
+                UnityRuntimeServices.Update(enumerator2, target);
             }
             DiiTargets = (Transform[])nodes.ToBuiltin(typeof(Transform));
             print("DiiConestes Invoking");
@@ -248,9 +248,9 @@ public class DiiConsentesScript : MonoBehaviour
             {
                 Enc.EventGO[0] = Jupiter.gameObject;
                 Enc.EventNames[0] = ((ShipStats)Jupiter.GetComponent(typeof(ShipStats))).Name;
-                foreach (object playerUnits in UnitManager.GetInstance().PlayerUnitsList)
+                foreach (object unit in UnitManager.GetInstance().PlayerUnitsList)
                 {
-                    GameObject Ship = (GameObject)RuntimeServices.Coerce(playerUnits, typeof(GameObject));
+                    GameObject Ship = (GameObject)RuntimeServices.Coerce(unit, typeof(GameObject));
                     // Only ship types above 2 count, and they must be within 800 units of Jupiter.
                     // Exactly 800 does not count.
                     if (UnityBuiltins.parseInt((int)((ShipStats)Ship.GetComponent(typeof(ShipStats))).ShipType) > 2 && !(Vector3.Distance(Ship.transform.position, Jupiter.transform.position) >= 800f))
