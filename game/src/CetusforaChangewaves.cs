@@ -159,25 +159,25 @@ public class CetusforaChangewaves : MonoBehaviour
 	public virtual void DisableTheShips()
 	{
 		GameObject target = null;
-		foreach (GameObject item in Wave1Ships)
+		foreach (GameObject ship in Wave1Ships)
 		{
-			target = item;
+			target = ship;
 			if ((bool)target)
 			{
 				target.SetActive(value: false);
 			}
 		}
-		foreach (GameObject item2 in Wave2Ships)
+		foreach (GameObject ship in Wave2Ships)
 		{
-			target = item2;
+			target = ship;
 			if ((bool)target)
 			{
 				target.SetActive(value: false);
 			}
 		}
-		foreach (GameObject item3 in Wave3Ships)
+		foreach (GameObject ship in Wave3Ships)
 		{
-			target = item3;
+			target = ship;
 			if ((bool)target)
 			{
 				target.SetActive(value: false);
@@ -195,30 +195,30 @@ public class CetusforaChangewaves : MonoBehaviour
 	{
 		// Target is shared by the activation pass and the retargeting loop.
 		GameObject Target = null;
-		foreach (GameObject item in arr)
+		foreach (GameObject ship in arr)
 		{
 			// A ship is only activated if it exists, carries a SpaceShip component and UnitManager
 			// accepts it through LoadShip.
-			if ((bool)item && (bool)item.GetComponent(typeof(SpaceShip)) && UnitManager.GetInstance().LoadShip(item))
+			if ((bool)ship && (bool)ship.GetComponent(typeof(SpaceShip)) && UnitManager.GetInstance().LoadShip(ship))
 			{
-				item.SetActive(value: true);
+				ship.SetActive(value: true);
 				// Start is invoked again by message after reactivation.
-				item.SendMessage("Start");
+				ship.SendMessage("Start");
 				// Ships appear one second apart, so a wave of five takes about five seconds to
 				// arrive.
 				yield return new WaitForSeconds(1f);
 				Target = RandomlyAttackPlayerShip();
-				item.SendMessage("AttackAndTrackSelectedUnit", Target);
+				ship.SendMessage("AttackAndTrackSelectedUnit", Target);
 				// Hostility is registered in both directions between the ship's tag and the
 				// target's tag.
-				UnitManager.GetInstance().CheckForHostility(Target.tag, item.tag);
-				UnitManager.GetInstance().CheckForHostility(item.tag, Target.tag);
+				UnitManager.GetInstance().CheckForHostility(Target.tag, ship.tag);
+				UnitManager.GetInstance().CheckForHostility(ship.tag, Target.tag);
 			}
 		}
 		bool AllDead = true;
-		foreach (GameObject item2 in arr)
+		foreach (GameObject ship in arr)
 		{
-			if ((bool)item2)
+			if ((bool)ship)
 			{
 				AllDead = false;
 			}
@@ -230,17 +230,17 @@ public class CetusforaChangewaves : MonoBehaviour
 		}
 		while (true)
 		{
-            foreach (GameObject item3 in arr)
+            foreach (GameObject ship in arr)
 			{
 				// A failure on one ship is swallowed so the remaining ships are still retargeted.
 				try
 				{
-					if ((bool)item3 && (bool)item3.GetComponent(typeof(SpaceShip)))
+					if ((bool)ship && (bool)ship.GetComponent(typeof(SpaceShip)))
 					{
 						Target = RandomlyAttackPlayerShip();
-						item3.SendMessage("AttackAndTrackSelectedUnit", Target);
-						UnitManager.GetInstance().CheckForHostility(Target.tag, item3.tag);
-						UnitManager.GetInstance().CheckForHostility(item3.tag, Target.tag);
+						ship.SendMessage("AttackAndTrackSelectedUnit", Target);
+						UnitManager.GetInstance().CheckForHostility(Target.tag, ship.tag);
+						UnitManager.GetInstance().CheckForHostility(ship.tag, Target.tag);
 					}
 				}
 				catch
