@@ -51,13 +51,13 @@ public class EnterAreaApolloForFirstTime : MonoBehaviour
             IEnumerator enumerator = UnityRuntimeServices.GetEnumerator(GameObject.Find("MissionHandler").transform);
             while (enumerator.MoveNext())
             {
-                var transform = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
-                if ((MissionScript)transform.GetComponent(typeof(MissionScript)))
+                var child = (Transform) RuntimeServices.Coerce(enumerator.Current, typeof(Transform));
+                if ((MissionScript)child.GetComponent(typeof(MissionScript)))
                 {
-                    if (((MissionScript)transform.GetComponent(typeof(MissionScript))).MissionID == 9)
+                    if (((MissionScript)child.GetComponent(typeof(MissionScript))).MissionID == 9)
                     {
-                        this.ApolloMission = (MissionScript)transform.GetComponent(typeof(MissionScript));
-                        UnityRuntimeServices.Update(enumerator, transform);
+                        this.ApolloMission = (MissionScript)child.GetComponent(typeof(MissionScript));
+                        UnityRuntimeServices.Update(enumerator, child);
                         break;
                     }
                 }
