@@ -35,7 +35,7 @@ public class MiningMaterialTracker : MonoBehaviour
 	/// </summary>
 	public virtual void DeliverGoods()
 	{
-		GameObject gameObject;
+		GameObject ship;
 		int cargoWater;
 		int cargoMinerals;
 		int cargoRareMinerals;
@@ -63,28 +63,28 @@ public class MiningMaterialTracker : MonoBehaviour
 		// Ships are handled in list order, so an earlier ship pays first and a later ship only
 		// covers what is still owed. Example: a demand of 10 water with ships holding 4 and 9
 		// leaves 0 and 3 in cargo and 0 owed.
-		foreach (GameObject playerUnits in UnitManager.GetInstance().PlayerUnitsList)
+		foreach (GameObject unit in UnitManager.GetInstance().PlayerUnitsList)
 		{
-			gameObject = playerUnits;
+			ship = unit;
 			// Units without a ShipCargo component are skipped, and their demand stays untouched.
-			if (!(bool)((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))))
+			if (!(bool)((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))))
 			{
 				continue;
 			}
 			// TradeAmount must have at least 12 entries. Index 10 is combust and 11 is biotech,
 			// which differs from the order in which the demands are processed below.
-			cargoWater = ((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[0];
-			cargoMinerals = ((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[1];
-			cargoRareMinerals = ((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[2];
-			cargoFission = ((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[3];
-			cargoFood = ((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[4];
-			cargoRobotics = ((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[5];
-			cargoLuxuries = ((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[6];
-			cargoSlaves = ((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[7];
-			cargoNarcotics = ((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[8];
-			cargoComputerparts = ((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[9];
-			cargoCombust = ((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[10];
-			cargoBioTech = ((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[11];
+			cargoWater = ((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[0];
+			cargoMinerals = ((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[1];
+			cargoRareMinerals = ((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[2];
+			cargoFission = ((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[3];
+			cargoFood = ((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[4];
+			cargoRobotics = ((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[5];
+			cargoLuxuries = ((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[6];
+			cargoSlaves = ((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[7];
+			cargoNarcotics = ((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[8];
+			cargoComputerparts = ((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[9];
+			cargoCombust = ((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[10];
+			cargoBioTech = ((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[11];
 			// The demand is re-read from Enc on every pass, so each ship sees what the previous
 			// ships left unpaid.
 			mineWater = Enc.MineWater;
@@ -257,18 +257,18 @@ public class MiningMaterialTracker : MonoBehaviour
 					cargoBioTech = 0;
 				}
 			}
-			((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[0] = cargoWater;
-			((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[1] = cargoMinerals;
-			((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[2] = cargoRareMinerals;
-			((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[3] = cargoFission;
-			((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[4] = cargoFood;
-			((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[5] = cargoRobotics;
-			((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[6] = cargoLuxuries;
-			((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[7] = cargoSlaves;
-			((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[8] = cargoNarcotics;
-			((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[9] = cargoComputerparts;
-			((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[10] = cargoCombust;
-			((ShipCargo)(object)gameObject.GetComponent(typeof(ShipCargo))).TradeAmount[11] = cargoBioTech;
+			((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[0] = cargoWater;
+			((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[1] = cargoMinerals;
+			((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[2] = cargoRareMinerals;
+			((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[3] = cargoFission;
+			((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[4] = cargoFood;
+			((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[5] = cargoRobotics;
+			((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[6] = cargoLuxuries;
+			((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[7] = cargoSlaves;
+			((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[8] = cargoNarcotics;
+			((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[9] = cargoComputerparts;
+			((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[10] = cargoCombust;
+			((ShipCargo)(object)ship.GetComponent(typeof(ShipCargo))).TradeAmount[11] = cargoBioTech;
 			// Writing the demand back inside the loop is what carries the remainder to the next
 			// ship. Moving this after the loop would charge every ship the full demand.
 			Enc.MineWater = mineWater;
