@@ -19,9 +19,9 @@ public class InstantiatePlayer : MonoBehaviour {
 		var position = GameObject.Find("CameraLookAt").transform.position;
 		// The new ship spawns at the camera's look-at point and is renamed to match its prefab,
 		// without the "(Clone)" suffix.
-		var gameObject = (GameObject)Instantiate(ShipToInstantiate, position, Quaternion.identity);
-		gameObject.name = ShipToInstantiate.name;
-		gameObject.tag = "Player";
-		GameObject.Find("PlayerManager").SendMessage("SetPlayerShip", gameObject.transform);
+		var playerShip = (GameObject)Instantiate(ShipToInstantiate, position, Quaternion.identity);
+		playerShip.name = ShipToInstantiate.name;
+		playerShip.tag = "Player";
+		GameObject.Find("PlayerManager").SendMessage("SetPlayerShip", playerShip.transform);
 	}
 }
