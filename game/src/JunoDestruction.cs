@@ -77,9 +77,9 @@ public class JunoDestruction : MonoBehaviour {
 	}
 
 	public virtual void StartNextMissions() {
-		var transform = GameObject.Find("MissionHandler").transform;
-		transform.BroadcastMessage("ActivateMission", 16);
-		transform.BroadcastMessage("ActivateMission", 14);
+		var missionHandler = GameObject.Find("MissionHandler").transform;
+		missionHandler.BroadcastMessage("ActivateMission", 16);
+		missionHandler.BroadcastMessage("ActivateMission", 14);
 	}
 
 	public virtual IEnumerator TargetPlayer() {
