@@ -64,16 +64,16 @@ public partial class CaptureVestaScript : MonoBehaviour
             yield break;
         }
         print("Vesta not launched");
-        int _keyCount11 = 0;
-        Transform[] _keys11 = LightningRod;
-        int _len11 = _keys11.Length;
-        for(; _keyCount11 < _len11; _keyCount11++)
+        int i = 0;
+        Transform[] rods = LightningRod;
+        int rodCount = rods.Length;
+        for(; i < rodCount; i++)
         {
             // Destroyed rods compare false as Unity objects, so only surviving rods are told to
             // keep aiming at live targets.
-            if (_keys11[_keyCount11])
+            if (rods[i])
             {
-                _keys11[_keyCount11].BroadcastMessage("SetIfNoTargetUseEndPos", false);
+                rods[i].BroadcastMessage("SetIfNoTargetUseEndPos", false);
             }
         }
         StartCoroutine_Auto(LooperLightning());
@@ -107,12 +107,12 @@ public partial class CaptureVestaScript : MonoBehaviour
         while (true)
         {
             bool alldead = true;
-            int _keyCount12 = 0;
-            Transform[] _keys12 = LightningRod;
-            int _len12 = _keys12.Length;
-            for(; _keyCount12 < _len12; _keyCount12++)
+            int i = 0;
+            Transform[] rods = LightningRod;
+            int rodCount = rods.Length;
+            for(; i < rodCount; i++)
             {
-                if (_keys12[_keyCount12])
+                if (rods[i])
                 {
                     alldead = false;
                 }
@@ -148,30 +148,30 @@ public partial class CaptureVestaScript : MonoBehaviour
 
         // Only ships whose ShipStats type is DRONE are collected. A ship without ShipStats would
         // fail on the cast access.
-        System.Collections.IEnumerator _items13 = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
-        while (_items13.MoveNext())
+        System.Collections.IEnumerator units = UnityRuntimeServices.GetEnumerator(UnitManager.GetInstance().PlayerUnitsList);
+        while (units.MoveNext())
         {
-            GameObject ship = (GameObject)_items13.Current;
+            GameObject ship = (GameObject)units.Current;
             if (RuntimeServices.EqualityOperator(((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType, Type.Drone))
             {
                 Drones.push(ship);
-                UnityRuntimeServices.Update(_items13, ship);
+                UnityRuntimeServices.Update(units, ship);
             }
         }
         GameObject closest = null;
         // Drones 10000 or more units from VestaObj are never chosen, which leads to the
         // eject-and-retry branch.
         float dist = 10000f;
-        System.Collections.IEnumerator _items14 = UnityRuntimeServices.GetEnumerator(Drones);
-        while (_items14.MoveNext())
+        System.Collections.IEnumerator drones = UnityRuntimeServices.GetEnumerator(Drones);
+        while (drones.MoveNext())
         {
-            GameObject dr = (GameObject)_items14.Current;
+            GameObject dr = (GameObject)drones.Current;
             if (Vector3.Distance(dr.transform.position, VestaObj.transform.position) < dist)
             {
                 closest = dr;
-                UnityRuntimeServices.Update(_items14, dr);
+                UnityRuntimeServices.Update(drones, dr);
                 dist = Vector3.Distance(dr.transform.position, VestaObj.transform.position);
-                UnityRuntimeServices.Update(_items14, dr);
+                UnityRuntimeServices.Update(drones, dr);
             }
         }
         // With no drone in range, one is ejected from the player ship. After two seconds the
@@ -203,52 +203,52 @@ public partial class CaptureVestaScript : MonoBehaviour
 
         // Children are copied out first because unparenting them while enumerating the mesh would
         // change the collection being walked.
-        System.Collections.IEnumerator _items15 = UnityRuntimeServices.GetEnumerator(Vesta.Find("Mesh/vESTA"));
-        while (_items15.MoveNext())
+        System.Collections.IEnumerator children = UnityRuntimeServices.GetEnumerator(Vesta.Find("Mesh/vESTA"));
+        while (children.MoveNext())
         {
-            Transform child = (Transform)_items15.Current;
+            Transform child = (Transform)children.Current;
             parts.Push(child);
-            UnityRuntimeServices.Update(_items15, child);
+            UnityRuntimeServices.Update(children, child);
         }
-        System.Collections.IEnumerator _items16 = UnityRuntimeServices.GetEnumerator(parts);
-        while (_items16.MoveNext())
+        System.Collections.IEnumerator fragments = UnityRuntimeServices.GetEnumerator(parts);
+        while (fragments.MoveNext())
         {
-            Transform trans = (Transform)_items16.Current;
+            Transform trans = (Transform)fragments.Current;
             trans.parent = null;
-            UnityRuntimeServices.Update(_items16, trans);
+            UnityRuntimeServices.Update(fragments, trans);
             Rigidbody trb = (Rigidbody)trans.gameObject.AddComponent(typeof(Rigidbody));
-            UnityRuntimeServices.Update(_items16, trans);
+            UnityRuntimeServices.Update(fragments, trans);
             trb.mass = 200f;
             trb.useGravity = false;
             // Each fragment is pushed straight away from the sphere centre. For example, a part 3
             // units along +x with Force 100 gets an impulse of (100,0,0).
             dir = (trans.position - Vesta.position);
-            UnityRuntimeServices.Update(_items16, trans);
+            UnityRuntimeServices.Update(fragments, trans);
             dir = dir.normalized;
             print("Adding Force " + (dir * Force) + " to " + trans.name);
-            UnityRuntimeServices.Update(_items16, trans);
+            UnityRuntimeServices.Update(fragments, trans);
             trans.rigidbody.AddForce(dir * Force, ForceMode.Impulse);
-            UnityRuntimeServices.Update(_items16, trans);
+            UnityRuntimeServices.Update(fragments, trans);
             print((Vector3.one * UnityEngine.Random.Range(-100f, 100f)) + string.Empty);
             trans.rigidbody.AddTorque(Vector3.one * UnityEngine.Random.Range(-100f, 100f), ForceMode.Impulse);
-            UnityRuntimeServices.Update(_items16, trans);
+            UnityRuntimeServices.Update(fragments, trans);
             // Every fragment must carry RandomExplodeTimer. It detonates at a random moment
             // between 5 and 20 seconds.
             StartCoroutine_Auto(((RandomExplodeTimer)trans.GetComponent(typeof(RandomExplodeTimer))).RandomExplode(5f, 20f));
-            UnityRuntimeServices.Update(_items16, trans);
+            UnityRuntimeServices.Update(fragments, trans);
         }
         Core1.Stop();
         Core2.Stop();
         Core2.light.enabled = false;
-        int _keyCount17 = 0;
-        Transform[] _keys17 = LightningRod;
-        int _len17 = _keys17.Length;
-        for(; _keyCount17 < _len17; _keyCount17++)
+        int i = 0;
+        Transform[] rods = LightningRod;
+        int rodCount = rods.Length;
+        for(; i < rodCount; i++)
         {
-            if (_keys17[_keyCount17])
+            if (rods[i])
             {
                 // Once the sphere is gone, rods fall back to their end positions.
-                _keys17[_keyCount17].BroadcastMessage("SetIfNoTargetUseEndPos", true);
+                rods[i].BroadcastMessage("SetIfNoTargetUseEndPos", true);
             }
         }
     }
