@@ -122,8 +122,8 @@ public class LoadScreen : MonoBehaviour
         string End = "###EOF###";
         fileContents = fileContents.Substring(fileContents.IndexOf(Start) + (Start.Length + 1));
         fileContents = fileContents.Substring(0, fileContents.IndexOf(End));
-        int hadas = fileContents.Split(new char[]{'*'}).Length - 1;
-        Hints = new string[hadas];
+        int hintCount = fileContents.Split(new char[]{'*'}).Length - 1;
+        Hints = new string[hintCount];
         int i = 0;
         string Str = null;
         while(true)
