@@ -60,8 +60,7 @@ public class MissionAvailability : MonoBehaviour
 				EnableMission();
 				break;
 			}
-			WaitForSeconds waitForSeconds = new WaitForSeconds(2f);
-			yield return waitForSeconds;
+			yield return new WaitForSeconds(2f);
 		}
 	}
 

@@ -29,8 +29,7 @@ public class WanderingRoguesCtrl : UnityEngine.MonoBehaviour
 			int i = 0;
 			while (true)
 			{
-				bool result = i < Hostiles.Length;
-				if (!result)
+				if (!(i < Hostiles.Length))
 				{
 					break;
 				}

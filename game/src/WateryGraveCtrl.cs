@@ -31,8 +31,7 @@ public class WateryGraveCtrl : UnityEngine.MonoBehaviour
 			int i = 0;
 			while (true)
 			{
-				bool result = i < WaterWorks.Length;
-				if (!result)
+				if (!(i < WaterWorks.Length))
 				{
 					break;
 				}
