@@ -552,13 +552,13 @@ public class DiiConsentesScript : MonoBehaviour
         while (true)
         {
             int index = 0;
-            GameObject[] clouds = HostilesAtGate;
-            int i = clouds.Length;
-            while (index < i)
+            GameObject[] hostiles = HostilesAtGate;
+            int hostileCount = hostiles.Length;
+            while (index < hostileCount)
             {
                 // A hostile counts as seen when it still exists and its layer is 0. The check runs
                 // every frame until that happens.
-                if ((bool)clouds[index] && clouds[index].layer == 0)
+                if ((bool)hostiles[index] && hostiles[index].layer == 0)
                 {
                     DiiArrivalDialog.SendMessage("TriggerVal", 301111);
                     HostilesAtGateSeen = true;
@@ -711,8 +711,8 @@ public class DiiConsentesScript : MonoBehaviour
         UnityEngine.Object.Destroy(GameObject.Find("RandomEncounters").gameObject);
         int index = 0;
         Transform[] lightningC = LightningC;
-        int i = lightningC.Length;
-        while (index < i)
+        int lightningCount = lightningC.Length;
+        while (index < lightningCount)
         {
             lightningC[index].gameObject.SetActive(false);
             index++;
@@ -740,8 +740,8 @@ public class DiiConsentesScript : MonoBehaviour
             AllNodesDestroyed = true;
             int index = 0;
             GameObject[] HydraNodes = this.HydraNodes;
-            int i = HydraNodes.Length;
-            while (index < i)
+            int nodeCount = HydraNodes.Length;
+            while (index < nodeCount)
             {
                 if ((bool)HydraNodes[index])
                 {
