@@ -205,9 +205,9 @@ public class HorizonCtrl : UnityEngine.MonoBehaviour
             msg = c;
         }
 
-        var MNS = ((MissionS).gameObject);
-        MNS.SendMessage("NumberRescuedSet", NumberRescued);
-        MNS.SendMessage("NumberOnBoardHorizonSet", NumberOnBoardHorizon);
+        var missionObject = ((MissionS).gameObject);
+        missionObject.SendMessage("NumberRescuedSet", NumberRescued);
+        missionObject.SendMessage("NumberOnBoardHorizonSet", NumberOnBoardHorizon);
         // Reward tier: 2 when 20 or more are rescued, 1 for 10 to 19, and 0 below 10. These
         // thresholds must match the ObjectAward removals at completion.
         var RewardNumb = 2;
@@ -219,7 +219,7 @@ public class HorizonCtrl : UnityEngine.MonoBehaviour
             RewardNumb--;
         }
 
-        MNS.SendMessage("SetRewardNumb", RewardNumb);
+        missionObject.SendMessage("SetRewardNumb", RewardNumb);
         // The drop-off line is added only after evacuation. It is the same for all languages.
         if (ShipEvacuated)
         {
@@ -382,8 +382,8 @@ public class HorizonCtrl : UnityEngine.MonoBehaviour
             ShipEvacuated = true;
             Enc.destnumb = 1;
             ((SaveGameManagerScript)UnityEngine.GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).AllowedToSave = true;
-            var NeedeS = ((MissionS).gameObject);
-            NeedeS.SendMessage("SetMissionStatus", 1);
+            var missionObject = ((MissionS).gameObject);
+            missionObject.SendMessage("SetMissionStatus", 1);
             StartCoroutine_Auto(CheckIfPlayerIsWithinRangeOfStation());
         }
 
@@ -429,8 +429,8 @@ public class HorizonCtrl : UnityEngine.MonoBehaviour
 
         yield return new UnityEngine.WaitForSeconds(2);
         UnityEngine.GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 34);
-        var NeedeS = ((MissionS).gameObject);
-        NeedeS.SendMessage("SetMissionStatus", 2);
+        var missionObject = ((MissionS).gameObject);
+        missionObject.SendMessage("SetMissionStatus", 2);
         // Passenger components are removed from player ships once the mission completes.
         foreach (UnityEngine.GameObject ship in UnitManager.GetInstance().PlayerUnitsList) 
         {
@@ -509,10 +509,10 @@ public class HorizonCtrl : UnityEngine.MonoBehaviour
                 var RewardNumb = 2;
                 if ((bool)MissionS)
                 {
-                    var NeedeS = ((MissionS).gameObject);
-                    NeedeS.SendMessage("NumberRescuedSet", NumberRescued);
-                    NeedeS.SendMessage("NumberOnBoardHorizonSet", NumberOnBoardHorizon);
-                    NeedeS.SendMessage("SetMissionStatus", 2);
+                    var missionObject = ((MissionS).gameObject);
+                    missionObject.SendMessage("NumberRescuedSet", NumberRescued);
+                    missionObject.SendMessage("NumberOnBoardHorizonSet", NumberOnBoardHorizon);
+                    missionObject.SendMessage("SetMissionStatus", 2);
                     // Removing award slots here uses the same 20 and 10 thresholds as RewardNumb.
                     if (NumberRescued < 20)
                     {
@@ -532,7 +532,7 @@ public class HorizonCtrl : UnityEngine.MonoBehaviour
                     // reward of 1000 becomes 600. The float multiply keeps the integer division from rounding
                     // the factor to 0.
                     MissionS.MoneyReward = (int)(MissionS.MoneyReward * (NumberRescued * 1f / NumberneededToRescue * 1f));
-                    NeedeS.SendMessage("SetRewardNumb", RewardNumb);
+                    missionObject.SendMessage("SetRewardNumb", RewardNumb);
                     UnityEngine.GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 34);
                     // Short wait so the mission object processes the status and reward messages
                     // before the text is rebuilt.
@@ -625,7 +625,7 @@ public class HorizonCtrl : UnityEngine.MonoBehaviour
     public virtual UnityEngine.GameObject RandomlyAttackPlayerShip()
     {
         UnityEngine.GameObject thisShip = null;
-        var UA = new UnityScript.Lang.Array();
+        var targets = new UnityScript.Lang.Array();
         var ShipNumb = 0;
         UnityEngine.GameObject ship;
         foreach (UnityEngine.GameObject candidate in UnitManager.GetInstance().PlayerUnitsList) 
@@ -634,7 +634,7 @@ public class HorizonCtrl : UnityEngine.MonoBehaviour
             // Player units with ShipType 0 or 1 are left out of the target pool.
             if (!((bool)ship && ((int)((ShipStats)ship.GetComponent(typeof(ShipStats))).ShipType<=1)))
             {
-                UA.Add(ship);
+                targets.Add(ship);
             }
 
             ShipNumb++;
@@ -642,7 +642,7 @@ public class HorizonCtrl : UnityEngine.MonoBehaviour
 
         // Random.Range with int arguments excludes the upper bound, so any remaining index can be
         // picked.
-        thisShip = (UnityEngine.GameObject)UA[UnityEngine.Random.Range(0, UA.length)];
+        thisShip = (UnityEngine.GameObject)targets[UnityEngine.Random.Range(0, targets.length)];
         return thisShip;
     }
 
