@@ -60,8 +60,7 @@ public class MissionAvailability : MonoBehaviour
 				EnableMission();
 				break;
 			}
-			WaitForSeconds waitForSeconds = new WaitForSeconds(2f);
-			yield return waitForSeconds;
+			yield return new WaitForSeconds(2f);
 		}
 	}
 
@@ -70,9 +69,9 @@ public class MissionAvailability : MonoBehaviour
 	/// </summary>
 	public virtual void TriggerVal(int val)
 	{
-		bool num = TriggerOn == val;
+		bool isTrigger = TriggerOn == val;
 		bool value = default(bool);
-		if (num)
+		if (isTrigger)
 		{
 			value = true;
 		}
