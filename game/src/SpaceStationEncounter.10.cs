@@ -235,26 +235,26 @@ public partial class SpaceStationEncounter : MonoBehaviour
     /// the timers and ends.
     /// </summary>
     [System.Serializable]
-    internal sealed class rz : GenericGenerator<WaitForSeconds>
+    internal sealed class StartGenerator : GenericGenerator<WaitForSeconds>
     {
         internal SpaceStationEncounter station;
 
-        public rz(SpaceStationEncounter _self_)
+        public StartGenerator(SpaceStationEncounter _self_)
         {
             station = _self_;
         }
 
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new sa(station);
+            return new StartEnumerator(station);
         }
 
         [System.Serializable]
-        internal sealed class sa : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class StartEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal SpaceStationEncounter station;
 
-            public sa(SpaceStationEncounter _self_)
+            public StartEnumerator(SpaceStationEncounter _self_)
             {
                 station = _self_;
             }
