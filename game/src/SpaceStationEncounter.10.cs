@@ -356,28 +356,28 @@ public partial class SpaceStationEncounter : MonoBehaviour
     /// respawns its wares and modules, resets the timer and may refill its money.
     /// </summary>
     [System.Serializable]
-    internal sealed class sb : GenericGenerator<WaitForSeconds>
+    internal sealed class TradeStuffTickerGenerator : GenericGenerator<WaitForSeconds>
     {
         internal SpaceStationEncounter station;
 
-        public sb(SpaceStationEncounter _self_)
+        public TradeStuffTickerGenerator(SpaceStationEncounter _self_)
         {
             station = _self_;
         }
 
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new sc(station);
+            return new TradeStuffTickerEnumerator(station);
         }
 
         [System.Serializable]
-        internal sealed class sc : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class TradeStuffTickerEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal int minutes;
             internal int seconds;
             internal SpaceStationEncounter station;
 
-            public sc(SpaceStationEncounter _self_)
+            public TradeStuffTickerEnumerator(SpaceStationEncounter _self_)
             {
                 station = _self_;
             }
