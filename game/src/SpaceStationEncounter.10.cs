@@ -434,22 +434,22 @@ public partial class SpaceStationEncounter : MonoBehaviour
     /// the price factor.
     /// </summary>
     [System.Serializable]
-    internal sealed class sd : GenericGenerator<object>
+    internal sealed class LooperGenerator : GenericGenerator<object>
     {
         internal SpaceStationEncounter station;
 
-        public sd(SpaceStationEncounter _self_)
+        public LooperGenerator(SpaceStationEncounter _self_)
         {
             station = _self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new se(station);
+            return new LooperEnumerator(station);
         }
 
         [System.Serializable]
-        internal sealed class se : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class LooperEnumerator : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal Transform playerModules;
             internal GameObject unit;
@@ -462,7 +462,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
             internal int moduleCount;
             internal SpaceStationEncounter station;
 
-            public se(SpaceStationEncounter _self_)
+            public LooperEnumerator(SpaceStationEncounter _self_)
             {
                 station = _self_;
             }
