@@ -569,26 +569,26 @@ public partial class SpaceStationEncounter : MonoBehaviour
     /// station is active. It checks the player's range every tick.
     /// </summary>
     [System.Serializable]
-    internal sealed class sf : GenericGenerator<WaitForSeconds>
+    internal sealed class TickTockGenerator : GenericGenerator<WaitForSeconds>
     {
         internal SpaceStationEncounter station;
 
-        public sf(SpaceStationEncounter _self_)
+        public TickTockGenerator(SpaceStationEncounter _self_)
         {
             station = _self_;
         }
 
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new sg(station);
+            return new TickTockEnumerator(station);
         }
 
         [System.Serializable]
-        internal sealed class sg : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class TickTockEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal SpaceStationEncounter station;
 
-            public sg(SpaceStationEncounter _self_)
+            public TickTockEnumerator(SpaceStationEncounter _self_)
             {
                 station = _self_;
             }
