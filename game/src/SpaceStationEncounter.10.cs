@@ -617,22 +617,22 @@ public partial class SpaceStationEncounter : MonoBehaviour
     /// BuyShipArray or on its way out, and it handles one ship at a time.
     /// </summary>
     [System.Serializable]
-    internal sealed class sh : GenericGenerator<object>
+    internal sealed class HandleDepartGenerator : GenericGenerator<object>
     {
         internal SpaceStationEncounter station;
 
-        public sh(SpaceStationEncounter _self_)
+        public HandleDepartGenerator(SpaceStationEncounter _self_)
         {
             station = _self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new si(station);
+            return new HandleDepartEnumerator(station);
         }
 
         [System.Serializable]
-        internal sealed class si : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class HandleDepartEnumerator : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal float originalSpeedModifier;
             internal bool speedStored;
@@ -641,7 +641,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
             internal Vector3 departureTarget;
             internal SpaceStationEncounter station;
 
-            public si(SpaceStationEncounter _self_)
+            public HandleDepartEnumerator(SpaceStationEncounter _self_)
             {
                 station = _self_;
             }
