@@ -798,28 +798,28 @@ public partial class SpaceStationEncounter : MonoBehaviour
     }
 
     [System.Serializable]
-    internal sealed partial class sj : GenericGenerator<object>
+    internal sealed partial class HandleShipDockGenerator : GenericGenerator<object>
     {
         internal SpaceStationEncounter dcq;
 
-        public sj(SpaceStationEncounter _self_)
+        public HandleShipDockGenerator(SpaceStationEncounter _self_)
         {
             dcq = _self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new sk(dcq);
+            return new HandleShipDockEnumerator(dcq);
         }
 
         [System.Serializable]
-        internal sealed partial class sk : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed partial class HandleShipDockEnumerator : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal bool dcr;
             internal bool dcs;
             internal SpaceStationEncounter dct;
 
-            public sk(SpaceStationEncounter _self_)
+            public HandleShipDockEnumerator(SpaceStationEncounter _self_)
             {
                 dct = _self_;
             }

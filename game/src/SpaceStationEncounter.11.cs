@@ -8,9 +8,9 @@ using Array = UnityScript.Lang.Array;
 
 public partial class SpaceStationEncounter : MonoBehaviour
 {
-	internal sealed partial class sj : Boo.Lang.GenericGenerator<object>
+	internal sealed partial class HandleShipDockGenerator : Boo.Lang.GenericGenerator<object>
 	{
-		internal sealed partial class sk : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+		internal sealed partial class HandleShipDockEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
 		{
 			public override bool MoveNext()
 			{
