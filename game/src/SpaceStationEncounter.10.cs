@@ -800,16 +800,16 @@ public partial class SpaceStationEncounter : MonoBehaviour
     [System.Serializable]
     internal sealed partial class HandleShipDockGenerator : GenericGenerator<object>
     {
-        internal SpaceStationEncounter dcq;
+        internal SpaceStationEncounter station;
 
         public HandleShipDockGenerator(SpaceStationEncounter _self_)
         {
-            dcq = _self_;
+            station = _self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new HandleShipDockEnumerator(dcq);
+            return new HandleShipDockEnumerator(station);
         }
 
         [System.Serializable]
@@ -817,11 +817,11 @@ public partial class SpaceStationEncounter : MonoBehaviour
         {
             internal bool dcr;
             internal bool dcs;
-            internal SpaceStationEncounter dct;
+            internal SpaceStationEncounter station;
 
             public HandleShipDockEnumerator(SpaceStationEncounter _self_)
             {
-                dct = _self_;
+                station = _self_;
             }
         }
     }

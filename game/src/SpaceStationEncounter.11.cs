@@ -29,47 +29,47 @@ public partial class SpaceStationEncounter : MonoBehaviour
 				}
 				// The loop runs while ships are queued or one is still mid-docking; each pass
 				// handles only the current DockShip, so ships dock one at a time.
-				if (dct.DockingShips.length > 0 || dct.DockShip)
+				if (station.DockingShips.length > 0 || station.DockShip)
 				{
-					if (!dct.DockShip)
+					if (!station.DockShip)
 					{
 						// Pop takes the most recently queued ship first, and both phase flags are
 						// reset so the new ship starts at the release point.
-						dct.DockShip = dct.DockingShips.Pop() as GameObject;
+						station.DockShip = station.DockingShips.Pop() as GameObject;
 						dcr = false;
 						dcs = false;
 					}
-					if (dct.DockShip)
+					if (station.DockShip)
 					{
 						// First leg: steer toward ReleasePoint until within 5 units, and only
 						// while the ship has not yet been sent inward.
-						if (Vector3.Distance(dct.DockShip.transform.position, dct.ReleasePoint.position) > 5 && !dcr && !dcs)
+						if (Vector3.Distance(station.DockShip.transform.position, station.ReleasePoint.position) > 5 && !dcr && !dcs)
 						{
-							dct.DockShip.SendMessage("SetTargetDirectionObj", dct.ReleasePoint.gameObject);
+							station.DockShip.SendMessage("SetTargetDirectionObj", station.ReleasePoint.gameObject);
 						}
-						else if (((SpaceShip)dct.DockShip.GetComponent(typeof(SpaceShip))).GetTargetGameObject() != dct.transform.Find("SpawnPoint").gameObject && !dcr)
+						else if (((SpaceShip)station.DockShip.GetComponent(typeof(SpaceShip))).GetTargetGameObject() != station.transform.Find("SpawnPoint").gameObject && !dcr)
 						{
 							// dcr marks the inward leg as started, so the door, collider and
 							// target changes below happen once per ship.
 							dcr = true;
-							dct.DockShip.SendMessage("SetTargetDirectionObj", dct.transform.Find("SpawnPoint").gameObject);
-							((SpaceShip)dct.DockShip.GetComponent(typeof(SpaceShip))).CheckForProximityTrigger(false);
-							dct.DockShip.SendMessage("ToggleColliders", false);
-							dct.OpenDoorFunc2(true);
+							station.DockShip.SendMessage("SetTargetDirectionObj", station.transform.Find("SpawnPoint").gameObject);
+							((SpaceShip)station.DockShip.GetComponent(typeof(SpaceShip))).CheckForProximityTrigger(false);
+							station.DockShip.SendMessage("ToggleColliders", false);
+							station.OpenDoorFunc2(true);
 						}
 						// Once the inward ship is within 12 units of SpawnPoint the door closes
 						// behind it, before the 5-unit hand-off below.
-						if (Vector3.Distance(dct.DockShip.transform.position, dct.transform.Find("SpawnPoint").position) < 12 && dcr)
+						if (Vector3.Distance(station.DockShip.transform.position, station.transform.Find("SpawnPoint").position) < 12 && dcr)
 						{
-							dct.OpenDoorFunc2(false);
+							station.OpenDoorFunc2(false);
 						}
-						if (Vector3.Distance(dct.DockShip.transform.position, dct.transform.Find("SpawnPoint").position) < 5)
+						if (Vector3.Distance(station.DockShip.transform.position, station.transform.Find("SpawnPoint").position) < 5)
 						{
 							// Within 5 units the ship counts as docked: it is parented under
 							// TradeShips and cleared so the next queued ship can be taken.
-							dct.DockShip.transform.parent = dct.transform.Find("TradeShips");
-							dct.StartCoroutine_Auto(dct.DisableDockedShip(dct.DockShip));
-							dct.DockShip = null;
+							station.DockShip.transform.parent = station.transform.Find("TradeShips");
+							station.StartCoroutine_Auto(station.DisableDockedShip(station.DockShip));
+							station.DockShip = null;
 						}
 					}
 					else
@@ -77,7 +77,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
 						dcr = false;
 						dcs = false;
 						// With no ship to handle, the door is kept shut on every pass.
-						dct.OpenDoorFunc2(false);
+						station.OpenDoorFunc2(false);
 					}
 				}
 				// Every pass yields, so the loop is rechecked each frame.
