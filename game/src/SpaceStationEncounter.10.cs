@@ -815,8 +815,8 @@ public partial class SpaceStationEncounter : MonoBehaviour
         [System.Serializable]
         internal sealed partial class HandleShipDockEnumerator : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
-            internal bool dcr;
-            internal bool dcs;
+            internal bool step1;
+            internal bool step2;
             internal SpaceStationEncounter station;
 
             public HandleShipDockEnumerator(SpaceStationEncounter _self_)

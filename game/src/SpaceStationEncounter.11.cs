@@ -22,8 +22,8 @@ public partial class SpaceStationEncounter : MonoBehaviour
 					}
 					case 0:
 					{
-						dcr = false;
-						dcs = false;
+						step1 = false;
+						step2 = false;
 						break;
 					}
 				}
@@ -36,22 +36,22 @@ public partial class SpaceStationEncounter : MonoBehaviour
 						// Pop takes the most recently queued ship first, and both phase flags are
 						// reset so the new ship starts at the release point.
 						station.DockShip = station.DockingShips.Pop() as GameObject;
-						dcr = false;
-						dcs = false;
+						step1 = false;
+						step2 = false;
 					}
 					if (station.DockShip)
 					{
 						// First leg: steer toward ReleasePoint until within 5 units, and only
 						// while the ship has not yet been sent inward.
-						if (Vector3.Distance(station.DockShip.transform.position, station.ReleasePoint.position) > 5 && !dcr && !dcs)
+						if (Vector3.Distance(station.DockShip.transform.position, station.ReleasePoint.position) > 5 && !step1 && !step2)
 						{
 							station.DockShip.SendMessage("SetTargetDirectionObj", station.ReleasePoint.gameObject);
 						}
-						else if (((SpaceShip)station.DockShip.GetComponent(typeof(SpaceShip))).GetTargetGameObject() != station.transform.Find("SpawnPoint").gameObject && !dcr)
+						else if (((SpaceShip)station.DockShip.GetComponent(typeof(SpaceShip))).GetTargetGameObject() != station.transform.Find("SpawnPoint").gameObject && !step1)
 						{
-							// dcr marks the inward leg as started, so the door, collider and
+							// step1 marks the inward leg as started, so the door, collider and
 							// target changes below happen once per ship.
-							dcr = true;
+							step1 = true;
 							station.DockShip.SendMessage("SetTargetDirectionObj", station.transform.Find("SpawnPoint").gameObject);
 							((SpaceShip)station.DockShip.GetComponent(typeof(SpaceShip))).CheckForProximityTrigger(false);
 							station.DockShip.SendMessage("ToggleColliders", false);
@@ -59,7 +59,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
 						}
 						// Once the inward ship is within 12 units of SpawnPoint the door closes
 						// behind it, before the 5-unit hand-off below.
-						if (Vector3.Distance(station.DockShip.transform.position, station.transform.Find("SpawnPoint").position) < 12 && dcr)
+						if (Vector3.Distance(station.DockShip.transform.position, station.transform.Find("SpawnPoint").position) < 12 && step1)
 						{
 							station.OpenDoorFunc2(false);
 						}
@@ -74,8 +74,8 @@ public partial class SpaceStationEncounter : MonoBehaviour
 					}
 					else
 					{
-						dcr = false;
-						dcs = false;
+						step1 = false;
+						step2 = false;
 						// With no ship to handle, the door is kept shut on every pass.
 						station.OpenDoorFunc2(false);
 					}
