@@ -235,26 +235,26 @@ public partial class SpaceStationEncounter : MonoBehaviour
     /// the timers and ends.
     /// </summary>
     [System.Serializable]
-    internal sealed class rz : GenericGenerator<WaitForSeconds>
+    internal sealed class StartGenerator : GenericGenerator<WaitForSeconds>
     {
         internal SpaceStationEncounter station;
 
-        public rz(SpaceStationEncounter _self_)
+        public StartGenerator(SpaceStationEncounter _self_)
         {
             station = _self_;
         }
 
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new sa(station);
+            return new StartEnumerator(station);
         }
 
         [System.Serializable]
-        internal sealed class sa : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class StartEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal SpaceStationEncounter station;
 
-            public sa(SpaceStationEncounter _self_)
+            public StartEnumerator(SpaceStationEncounter _self_)
             {
                 station = _self_;
             }
@@ -356,28 +356,28 @@ public partial class SpaceStationEncounter : MonoBehaviour
     /// respawns its wares and modules, resets the timer and may refill its money.
     /// </summary>
     [System.Serializable]
-    internal sealed class sb : GenericGenerator<WaitForSeconds>
+    internal sealed class TradeStuffTickerGenerator : GenericGenerator<WaitForSeconds>
     {
         internal SpaceStationEncounter station;
 
-        public sb(SpaceStationEncounter _self_)
+        public TradeStuffTickerGenerator(SpaceStationEncounter _self_)
         {
             station = _self_;
         }
 
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new sc(station);
+            return new TradeStuffTickerEnumerator(station);
         }
 
         [System.Serializable]
-        internal sealed class sc : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class TradeStuffTickerEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal int minutes;
             internal int seconds;
             internal SpaceStationEncounter station;
 
-            public sc(SpaceStationEncounter _self_)
+            public TradeStuffTickerEnumerator(SpaceStationEncounter _self_)
             {
                 station = _self_;
             }
@@ -434,22 +434,22 @@ public partial class SpaceStationEncounter : MonoBehaviour
     /// the price factor.
     /// </summary>
     [System.Serializable]
-    internal sealed class sd : GenericGenerator<object>
+    internal sealed class LooperGenerator : GenericGenerator<object>
     {
         internal SpaceStationEncounter station;
 
-        public sd(SpaceStationEncounter _self_)
+        public LooperGenerator(SpaceStationEncounter _self_)
         {
             station = _self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new se(station);
+            return new LooperEnumerator(station);
         }
 
         [System.Serializable]
-        internal sealed class se : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class LooperEnumerator : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal Transform playerModules;
             internal GameObject unit;
@@ -462,7 +462,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
             internal int moduleCount;
             internal SpaceStationEncounter station;
 
-            public se(SpaceStationEncounter _self_)
+            public LooperEnumerator(SpaceStationEncounter _self_)
             {
                 station = _self_;
             }
@@ -569,26 +569,26 @@ public partial class SpaceStationEncounter : MonoBehaviour
     /// station is active. It checks the player's range every tick.
     /// </summary>
     [System.Serializable]
-    internal sealed class sf : GenericGenerator<WaitForSeconds>
+    internal sealed class TickTockGenerator : GenericGenerator<WaitForSeconds>
     {
         internal SpaceStationEncounter station;
 
-        public sf(SpaceStationEncounter _self_)
+        public TickTockGenerator(SpaceStationEncounter _self_)
         {
             station = _self_;
         }
 
         public override System.Collections.Generic.IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new sg(station);
+            return new TickTockEnumerator(station);
         }
 
         [System.Serializable]
-        internal sealed class sg : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+        internal sealed class TickTockEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
         {
             internal SpaceStationEncounter station;
 
-            public sg(SpaceStationEncounter _self_)
+            public TickTockEnumerator(SpaceStationEncounter _self_)
             {
                 station = _self_;
             }
@@ -617,22 +617,22 @@ public partial class SpaceStationEncounter : MonoBehaviour
     /// BuyShipArray or on its way out, and it handles one ship at a time.
     /// </summary>
     [System.Serializable]
-    internal sealed class sh : GenericGenerator<object>
+    internal sealed class HandleDepartGenerator : GenericGenerator<object>
     {
         internal SpaceStationEncounter station;
 
-        public sh(SpaceStationEncounter _self_)
+        public HandleDepartGenerator(SpaceStationEncounter _self_)
         {
             station = _self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new si(station);
+            return new HandleDepartEnumerator(station);
         }
 
         [System.Serializable]
-        internal sealed class si : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class HandleDepartEnumerator : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal float originalSpeedModifier;
             internal bool speedStored;
@@ -641,7 +641,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
             internal Vector3 departureTarget;
             internal SpaceStationEncounter station;
 
-            public si(SpaceStationEncounter _self_)
+            public HandleDepartEnumerator(SpaceStationEncounter _self_)
             {
                 station = _self_;
             }
@@ -798,30 +798,30 @@ public partial class SpaceStationEncounter : MonoBehaviour
     }
 
     [System.Serializable]
-    internal sealed partial class sj : GenericGenerator<object>
+    internal sealed partial class HandleShipDockGenerator : GenericGenerator<object>
     {
-        internal SpaceStationEncounter dcq;
+        internal SpaceStationEncounter station;
 
-        public sj(SpaceStationEncounter _self_)
+        public HandleShipDockGenerator(SpaceStationEncounter _self_)
         {
-            dcq = _self_;
+            station = _self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new sk(dcq);
+            return new HandleShipDockEnumerator(station);
         }
 
         [System.Serializable]
-        internal sealed partial class sk : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed partial class HandleShipDockEnumerator : GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
-            internal bool dcr;
-            internal bool dcs;
-            internal SpaceStationEncounter dct;
+            internal bool step1;
+            internal bool step2;
+            internal SpaceStationEncounter station;
 
-            public sk(SpaceStationEncounter _self_)
+            public HandleShipDockEnumerator(SpaceStationEncounter _self_)
             {
-                dct = _self_;
+                station = _self_;
             }
         }
     }

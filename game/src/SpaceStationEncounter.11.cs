@@ -8,9 +8,9 @@ using Array = UnityScript.Lang.Array;
 
 public partial class SpaceStationEncounter : MonoBehaviour
 {
-	internal sealed partial class sj : Boo.Lang.GenericGenerator<object>
+	internal sealed partial class HandleShipDockGenerator : Boo.Lang.GenericGenerator<object>
 	{
-		internal sealed partial class sk : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+		internal sealed partial class HandleShipDockEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
 		{
 			public override bool MoveNext()
 			{
@@ -22,62 +22,62 @@ public partial class SpaceStationEncounter : MonoBehaviour
 					}
 					case 0:
 					{
-						dcr = false;
-						dcs = false;
+						step1 = false;
+						step2 = false;
 						break;
 					}
 				}
 				// The loop runs while ships are queued or one is still mid-docking; each pass
 				// handles only the current DockShip, so ships dock one at a time.
-				if (dct.DockingShips.length > 0 || dct.DockShip)
+				if (station.DockingShips.length > 0 || station.DockShip)
 				{
-					if (!dct.DockShip)
+					if (!station.DockShip)
 					{
 						// Pop takes the most recently queued ship first, and both phase flags are
 						// reset so the new ship starts at the release point.
-						dct.DockShip = dct.DockingShips.Pop() as GameObject;
-						dcr = false;
-						dcs = false;
+						station.DockShip = station.DockingShips.Pop() as GameObject;
+						step1 = false;
+						step2 = false;
 					}
-					if (dct.DockShip)
+					if (station.DockShip)
 					{
 						// First leg: steer toward ReleasePoint until within 5 units, and only
 						// while the ship has not yet been sent inward.
-						if (Vector3.Distance(dct.DockShip.transform.position, dct.ReleasePoint.position) > 5 && !dcr && !dcs)
+						if (Vector3.Distance(station.DockShip.transform.position, station.ReleasePoint.position) > 5 && !step1 && !step2)
 						{
-							dct.DockShip.SendMessage("SetTargetDirectionObj", dct.ReleasePoint.gameObject);
+							station.DockShip.SendMessage("SetTargetDirectionObj", station.ReleasePoint.gameObject);
 						}
-						else if (((SpaceShip)dct.DockShip.GetComponent(typeof(SpaceShip))).GetTargetGameObject() != dct.transform.Find("SpawnPoint").gameObject && !dcr)
+						else if (((SpaceShip)station.DockShip.GetComponent(typeof(SpaceShip))).GetTargetGameObject() != station.transform.Find("SpawnPoint").gameObject && !step1)
 						{
-							// dcr marks the inward leg as started, so the door, collider and
+							// step1 marks the inward leg as started, so the door, collider and
 							// target changes below happen once per ship.
-							dcr = true;
-							dct.DockShip.SendMessage("SetTargetDirectionObj", dct.transform.Find("SpawnPoint").gameObject);
-							((SpaceShip)dct.DockShip.GetComponent(typeof(SpaceShip))).CheckForProximityTrigger(false);
-							dct.DockShip.SendMessage("ToggleColliders", false);
-							dct.OpenDoorFunc2(true);
+							step1 = true;
+							station.DockShip.SendMessage("SetTargetDirectionObj", station.transform.Find("SpawnPoint").gameObject);
+							((SpaceShip)station.DockShip.GetComponent(typeof(SpaceShip))).CheckForProximityTrigger(false);
+							station.DockShip.SendMessage("ToggleColliders", false);
+							station.OpenDoorFunc2(true);
 						}
 						// Once the inward ship is within 12 units of SpawnPoint the door closes
 						// behind it, before the 5-unit hand-off below.
-						if (Vector3.Distance(dct.DockShip.transform.position, dct.transform.Find("SpawnPoint").position) < 12 && dcr)
+						if (Vector3.Distance(station.DockShip.transform.position, station.transform.Find("SpawnPoint").position) < 12 && step1)
 						{
-							dct.OpenDoorFunc2(false);
+							station.OpenDoorFunc2(false);
 						}
-						if (Vector3.Distance(dct.DockShip.transform.position, dct.transform.Find("SpawnPoint").position) < 5)
+						if (Vector3.Distance(station.DockShip.transform.position, station.transform.Find("SpawnPoint").position) < 5)
 						{
 							// Within 5 units the ship counts as docked: it is parented under
 							// TradeShips and cleared so the next queued ship can be taken.
-							dct.DockShip.transform.parent = dct.transform.Find("TradeShips");
-							dct.StartCoroutine_Auto(dct.DisableDockedShip(dct.DockShip));
-							dct.DockShip = null;
+							station.DockShip.transform.parent = station.transform.Find("TradeShips");
+							station.StartCoroutine_Auto(station.DisableDockedShip(station.DockShip));
+							station.DockShip = null;
 						}
 					}
 					else
 					{
-						dcr = false;
-						dcs = false;
+						step1 = false;
+						step2 = false;
 						// With no ship to handle, the door is kept shut on every pass.
-						dct.OpenDoorFunc2(false);
+						station.OpenDoorFunc2(false);
 					}
 				}
 				// Every pass yields, so the loop is rechecked each frame.
