@@ -332,8 +332,8 @@ public partial class SpaceStationEncounter : MonoBehaviour
                         return true;
 
                     case 4:
-                        // TickTock runs the restock countdown, TradeStuffTicker the 1 s range
-                        // check, and HandleShipDock the ship departure.
+                        // TickTock runs the 1 s range check, TradeStuffTicker the restock
+                        // countdown, and HandleShipDock the ships' docking.
                         station.StartCoroutine_Auto(station.TickTock());
                         station.StartCoroutine_Auto(station.TradeStuffTicker());
                         station.StartCoroutine_Auto(station.HandleShipDock());
