@@ -11,21 +11,21 @@ public partial class SaveGameManagerScript : MonoBehaviour
 {
     public virtual IEnumerator CheckSaveGameIDsAuto()
     {
-        return new xw(this).GetEnumerator();
+        return new CheckSaveGameIDsAutoGenerator(this).GetEnumerator();
     }
 
-    internal sealed partial class xw : GenericGenerator<object>
+    internal sealed partial class CheckSaveGameIDsAutoGenerator : GenericGenerator<object>
     {
         internal SaveGameManagerScript self;
 
-        public xw(SaveGameManagerScript self_)
+        public CheckSaveGameIDsAutoGenerator(SaveGameManagerScript self_)
         {
             self = self_;
         }
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new xy(self);
+            return new CheckSaveGameIDsAutoEnumerator(self);
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
         /// handles one SaveGameID per step, and writes the id list when the scan ends.
         /// </summary>
         [Serializable]
-        internal sealed class xy : GenericGeneratorEnumerator<object>, IEnumerator
+        internal sealed class CheckSaveGameIDsAutoEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
         {
             internal SaveGameID[] allIds;
 
@@ -53,7 +53,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 
             internal SaveGameManagerScript manager;
 
-            public xy(SaveGameManagerScript self_)
+            public CheckSaveGameIDsAutoEnumerator(SaveGameManagerScript self_)
             {
                 this.manager = self_;
             }
