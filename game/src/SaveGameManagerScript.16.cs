@@ -141,18 +141,18 @@ public partial class SaveGameManagerScript : MonoBehaviour
     /// Generator for reloading the solar-system map from the session file.
     /// </summary>
     [Serializable]
-    internal sealed class xz : GenericGenerator<WaitForSeconds>
+    internal sealed class LoadSolarSystemGenerator : GenericGenerator<WaitForSeconds>
     {
         internal SaveGameManagerScript manager;
 
-        public xz(SaveGameManagerScript self_)
+        public LoadSolarSystemGenerator(SaveGameManagerScript self_)
         {
             this.manager = self_;
         }
 
         public override IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new SaveGameManagerScript.xz.LoadSolarSystemEnumerator(manager);
+            return new SaveGameManagerScript.LoadSolarSystemGenerator.LoadSolarSystemEnumerator(manager);
         }
 
         [Serializable]
