@@ -237,7 +237,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
     /// stages.
     /// </summary>
     [Serializable]
-    internal sealed class yb : GenericGenerator<WaitForSeconds>
+    internal sealed class LoadSceneGenerator : GenericGenerator<WaitForSeconds>
     {
         internal string sceneToLoad;
 
@@ -245,7 +245,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 
         internal SaveGameManagerScript manager;
 
-        public yb(string SceneToLoad, string LastLevel, SaveGameManagerScript self_)
+        public LoadSceneGenerator(string SceneToLoad, string LastLevel, SaveGameManagerScript self_)
         {
             this.sceneToLoad = SceneToLoad;
             this.lastLevel = LastLevel;
@@ -254,7 +254,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 
         public override IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new SaveGameManagerScript.yb.LoadSceneEnumerator(sceneToLoad, lastLevel, manager);
+            return new SaveGameManagerScript.LoadSceneGenerator.LoadSceneEnumerator(sceneToLoad, lastLevel, manager);
         }
 
         [Serializable]
