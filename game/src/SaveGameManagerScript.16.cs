@@ -502,18 +502,18 @@ public partial class SaveGameManagerScript : MonoBehaviour
     /// groups) from the PlayerData file.
     /// </summary>
     [Serializable]
-    internal sealed class yd : GenericGenerator<WaitForSeconds>
+    internal sealed class LoadPlayerDataGenerator : GenericGenerator<WaitForSeconds>
     {
         internal SaveGameManagerScript manager;
 
-        public yd(SaveGameManagerScript self_)
+        public LoadPlayerDataGenerator(SaveGameManagerScript self_)
         {
             this.manager = self_;
         }
 
         public override IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new SaveGameManagerScript.yd.LoadPlayerDataEnumerator(manager);
+            return new SaveGameManagerScript.LoadPlayerDataGenerator.LoadPlayerDataEnumerator(manager);
         }
 
         [Serializable]
