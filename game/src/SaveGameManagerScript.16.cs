@@ -651,18 +651,18 @@ public partial class SaveGameManagerScript : MonoBehaviour
     /// Generator that restores the four ship groups from the given file after a one-second delay.
     /// </summary>
     [Serializable]
-    internal sealed class yf : GenericGenerator<WaitForSeconds>
+    internal sealed class LoadGroupsGenerator : GenericGenerator<WaitForSeconds>
     {
         internal string fileName;
 
-        public yf(string @file)
+        public LoadGroupsGenerator(string @file)
         {
             this.fileName = @file;
         }
 
         public override IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new SaveGameManagerScript.yf.LoadGroupsEnumerator(fileName);
+            return new SaveGameManagerScript.LoadGroupsGenerator.LoadGroupsEnumerator(fileName);
         }
 
         [Serializable]
