@@ -718,18 +718,18 @@ public partial class SaveGameManagerScript : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed partial class yh : GenericGenerator<WaitForSeconds>
+    internal sealed partial class LoadFormationsFleetGenerator : GenericGenerator<WaitForSeconds>
     {
         internal string fileName;
 
-        public yh(string @file)
+        public LoadFormationsFleetGenerator(string @file)
         {
             this.fileName = @file;
         }
 
         public override IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new SaveGameManagerScript.yh.yi(fileName);
+            return new SaveGameManagerScript.LoadFormationsFleetGenerator.LoadFormationsFleetEnumerator(fileName);
         }
     }
 }

@@ -9,16 +9,16 @@ using UnityScript.Lang;
 
 public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 {
-	internal sealed partial class yh : GenericGenerator<WaitForSeconds>
+	internal sealed partial class LoadFormationsFleetGenerator : GenericGenerator<WaitForSeconds>
 	{
 		[Serializable]
-		internal sealed class yi : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+		internal sealed class LoadFormationsFleetEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
 		{
 			internal Transform formations;
 			internal Vector3[] formationPoints;
 			internal int[] formationShips;
 			internal string fileName;
-			public yi(string @file)
+			public LoadFormationsFleetEnumerator(string @file)
 			{
 				fileName = @file;
 			}
