@@ -65,21 +65,21 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
 	public virtual System.Collections.IEnumerator ExtractAllSaveGameNames()
 	{
-		return new yj(this).GetEnumerator();
+		return new ExtractAllSaveGameNamesGenerator(this).GetEnumerator();
 	}
 
 	[Serializable]
-	internal sealed class yj : GenericGenerator<object>
+	internal sealed class ExtractAllSaveGameNamesGenerator : GenericGenerator<object>
 	{
 		internal SaveGameManagerScript manager;
-		public yj(SaveGameManagerScript self_)
+		public ExtractAllSaveGameNamesGenerator(SaveGameManagerScript self_)
 		{
 			manager = self_;
 		}
 
 		public override IEnumerator<object> GetEnumerator()
 		{
-			return new SaveGameManagerScript.yj.SaveNameListEnumerator(manager);
+			return new SaveGameManagerScript.ExtractAllSaveGameNamesGenerator.SaveNameListEnumerator(manager);
 		}
 
 		[Serializable]
