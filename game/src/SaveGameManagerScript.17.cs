@@ -133,17 +133,17 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed class ym : GenericGenerator<WaitForSeconds>
+	internal sealed class LoadAllGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal SaveGameManagerScript manager;
-		public ym(SaveGameManagerScript self_)
+		public LoadAllGenerator(SaveGameManagerScript self_)
 		{
 			manager = self_;
 		}
 
 		public override IEnumerator<WaitForSeconds> GetEnumerator()
 		{
-			return new SaveGameManagerScript.ym.LoadAllEnumerator(manager);
+			return new SaveGameManagerScript.LoadAllGenerator.LoadAllEnumerator(manager);
 		}
 
 		[Serializable]
