@@ -441,17 +441,17 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed class yo : GenericGenerator<object>
+	internal sealed class LoadAllLootGenerator : GenericGenerator<object>
 	{
 		internal SaveGameManagerScript manager;
-		public yo(SaveGameManagerScript self_)
+		public LoadAllLootGenerator(SaveGameManagerScript self_)
 		{
 			manager = self_;
 		}
 
 		public override IEnumerator<object> GetEnumerator()
 		{
-			return new SaveGameManagerScript.yo.LootEnumerator(manager);
+			return new SaveGameManagerScript.LoadAllLootGenerator.LootEnumerator(manager);
 		}
 
 		[Serializable]
