@@ -522,21 +522,21 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
 	public virtual System.Collections.IEnumerator SaveAllWrecksAuto()
 	{
-		return new yq(this).GetEnumerator();
+		return new SaveAllWrecksAutoGenerator(this).GetEnumerator();
 	}
 
 	[Serializable]
-	internal sealed class yq : GenericGenerator<object>
+	internal sealed class SaveAllWrecksAutoGenerator : GenericGenerator<object>
 	{
 		internal SaveGameManagerScript manager;
-		public yq(SaveGameManagerScript self_)
+		public SaveAllWrecksAutoGenerator(SaveGameManagerScript self_)
 		{
 			manager = self_;
 		}
 
 		public override IEnumerator<object> GetEnumerator()
 		{
-			return new SaveGameManagerScript.yq.WreckSaveEnumerator(manager);
+			return new SaveGameManagerScript.SaveAllWrecksAutoGenerator.WreckSaveEnumerator(manager);
 		}
 
 		[Serializable]
