@@ -596,25 +596,25 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed partial class ys : GenericGenerator<object>
+	internal sealed partial class LoadAllWrecksGenerator : GenericGenerator<object>
 	{
 		internal SaveGameManagerScript manager;
-		public ys(SaveGameManagerScript self_)
+		public LoadAllWrecksGenerator(SaveGameManagerScript self_)
 		{
 			manager = self_;
 		}
 
 		public override IEnumerator<object> GetEnumerator()
 		{
-			return new SaveGameManagerScript.ys.yt(manager);
+			return new SaveGameManagerScript.LoadAllWrecksGenerator.LoadAllWrecksEnumerator(manager);
 		}
 
 		[Serializable]
-		internal sealed partial class yt : GenericGeneratorEnumerator<object>, IEnumerator
+		internal sealed partial class LoadAllWrecksEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
 		{
 			internal int dyi;
 			internal SaveGameManagerScript dyj;
-			public yt(SaveGameManagerScript self_)
+			public LoadAllWrecksEnumerator(SaveGameManagerScript self_)
 			{
 				dyj = self_;
 			}

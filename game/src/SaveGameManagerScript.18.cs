@@ -7,12 +7,12 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 {
     public virtual System.Collections.IEnumerator LoadAllWrecks()
     {
-        return new ys(this).GetEnumerator();
+        return new LoadAllWrecksGenerator(this).GetEnumerator();
     }
 
-    internal sealed partial class ys : Boo.Lang.GenericGenerator<object>
+    internal sealed partial class LoadAllWrecksGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal sealed partial class yt : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed partial class LoadAllWrecksEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             public override bool MoveNext()
             {
