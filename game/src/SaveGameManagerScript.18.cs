@@ -62,22 +62,22 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class yu : Boo.Lang.GenericGenerator<object>
+    internal sealed class LoadPlayerModulesGenerator : Boo.Lang.GenericGenerator<object>
     {
         internal SaveGameManagerScript self;
 
-        public yu(SaveGameManagerScript self_)
+        public LoadPlayerModulesGenerator(SaveGameManagerScript self_)
         {
             self = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.yu.yv(self);
+            return new SaveGameManagerScript.LoadPlayerModulesGenerator.LoadPlayerModulesEnumerator(self);
         }
 
         [Serializable]
-        internal sealed class yv : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class LoadPlayerModulesEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal UnityEngine.GameObject module;
             internal int moduleId;
@@ -93,7 +93,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
             internal int count;
             internal SaveGameManagerScript self;
 
-            public yv(SaveGameManagerScript self_)
+            public LoadPlayerModulesEnumerator(SaveGameManagerScript self_)
             {
                 self = self_;
             }
