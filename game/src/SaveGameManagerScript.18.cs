@@ -196,27 +196,27 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class yw : Boo.Lang.GenericGenerator<object>
+    internal sealed class SaveAllMineralAsteroidsAutoGenerator : Boo.Lang.GenericGenerator<object>
     {
         internal SaveGameManagerScript self;
 
-        public yw(SaveGameManagerScript self_)
+        public SaveAllMineralAsteroidsAutoGenerator(SaveGameManagerScript self_)
         {
             self = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.yw.yx(self);
+            return new SaveGameManagerScript.SaveAllMineralAsteroidsAutoGenerator.SaveAllMineralAsteroidsAutoEnumerator(self);
         }
 
         [Serializable]
-        internal sealed class yx : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class SaveAllMineralAsteroidsAutoEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal int index;
             internal SaveGameManagerScript self;
 
-            public yx(SaveGameManagerScript self_)
+            public SaveAllMineralAsteroidsAutoEnumerator(SaveGameManagerScript self_)
             {
                 self = self_;
             }
