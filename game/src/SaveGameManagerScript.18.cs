@@ -282,32 +282,32 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
     public virtual System.Collections.IEnumerator LoadAllShips()
     {
-        return new yz(this).GetEnumerator();
+        return new LoadAllShipsGenerator(this).GetEnumerator();
     }
 
     [Serializable]
-    internal sealed class yz : Boo.Lang.GenericGenerator<object>
+    internal sealed class LoadAllShipsGenerator : Boo.Lang.GenericGenerator<object>
     {
         internal SaveGameManagerScript self;
 
-        public yz(SaveGameManagerScript self_)
+        public LoadAllShipsGenerator(SaveGameManagerScript self_)
         {
             self = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.yz.za(self);
+            return new SaveGameManagerScript.LoadAllShipsGenerator.LoadAllShipsEnumerator(self);
         }
 
         [Serializable]
-        internal sealed class za : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class LoadAllShipsEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal int count;
             internal int index;
             internal SaveGameManagerScript self;
 
-            public za(SaveGameManagerScript self_)
+            public LoadAllShipsEnumerator(SaveGameManagerScript self_)
             {
                 self = self_;
             }
