@@ -354,27 +354,27 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class zb : Boo.Lang.GenericGenerator<object>
+    internal sealed class StartSaveGenerator : Boo.Lang.GenericGenerator<object>
     {
         internal SaveGameManagerScript self;
 
-        public zb(SaveGameManagerScript self_)
+        public StartSaveGenerator(SaveGameManagerScript self_)
         {
             self = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.zb.zc(self);
+            return new SaveGameManagerScript.StartSaveGenerator.StartSaveEnumerator(self);
         }
 
         [Serializable]
-        internal sealed class zc : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class StartSaveEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal float startTime;
             internal SaveGameManagerScript self;
 
-            public zc(SaveGameManagerScript self_)
+            public StartSaveEnumerator(SaveGameManagerScript self_)
             {
                 self = self_;
             }
