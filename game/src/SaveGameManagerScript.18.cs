@@ -413,27 +413,27 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class zd : Boo.Lang.GenericGenerator<object>
+    internal sealed class StartSaveOverwriteGenerator : Boo.Lang.GenericGenerator<object>
     {
         internal SaveGameManagerScript self;
 
-        public zd(SaveGameManagerScript self_)
+        public StartSaveOverwriteGenerator(SaveGameManagerScript self_)
         {
             self = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.zd.ze(self);
+            return new SaveGameManagerScript.StartSaveOverwriteGenerator.StartSaveOverwriteEnumerator(self);
         }
 
         [Serializable]
-        internal sealed class ze : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class StartSaveOverwriteEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal float startTime;
             internal SaveGameManagerScript self;
 
-            public ze(SaveGameManagerScript self_)
+            public StartSaveOverwriteEnumerator(SaveGameManagerScript self_)
             {
                 self = self_;
             }
