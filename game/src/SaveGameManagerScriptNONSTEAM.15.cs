@@ -11,13 +11,13 @@ using Boo.Lang.Runtime;
 public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 {
 	//LoadAllSceneLoaded
-	internal sealed partial class zn : GenericGenerator<WaitForSeconds>
+	internal sealed partial class LoadAllSceneLoadedGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal string SceneToLoad;
 		internal string LastLevel;
 		internal SaveGameManagerScriptNONSTEAM self;
 
-		public zn(string SceneToLoad_, string LastLevel_, SaveGameManagerScriptNONSTEAM self_)
+		public LoadAllSceneLoadedGenerator(string SceneToLoad_, string LastLevel_, SaveGameManagerScriptNONSTEAM self_)
 		{
 			SceneToLoad = SceneToLoad_;
 			LastLevel = LastLevel_;
@@ -26,10 +26,10 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 
 		public override IEnumerator<WaitForSeconds> GetEnumerator()
 		{
-			return new zo(SceneToLoad, LastLevel, self);
+			return new LoadAllSceneLoadedEnumerator(SceneToLoad, LastLevel, self);
 		}
 
-		internal sealed partial class zo : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		internal sealed partial class LoadAllSceneLoadedEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
 			internal PlayerHandler eaq;
 			internal int[] ear;
@@ -44,7 +44,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 			internal string ebb;
 			internal SaveGameManagerScriptNONSTEAM ebc;
 
-			public zo(string SceneToLoad, string LastLevel, SaveGameManagerScriptNONSTEAM self_)
+			public LoadAllSceneLoadedEnumerator(string SceneToLoad, string LastLevel, SaveGameManagerScriptNONSTEAM self_)
 			{
 				eba = SceneToLoad;
 				ebb = LastLevel;
