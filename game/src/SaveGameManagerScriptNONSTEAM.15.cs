@@ -239,15 +239,15 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 	/// formations, groups and unit manager state.
 	/// </summary>
 	[Serializable]
-	internal sealed class zp : GenericGenerator<WaitForSeconds>
+	internal sealed class LoadSolarSystem2Generator : GenericGenerator<WaitForSeconds>
 	{
 		internal SaveGameManagerScriptNONSTEAM owner;
 		
-		public zp(SaveGameManagerScriptNONSTEAM self_)			{ owner = self_; }
-		public override IEnumerator<WaitForSeconds> GetEnumerator() { return new zq(owner);  }
+		public LoadSolarSystem2Generator(SaveGameManagerScriptNONSTEAM self_)			{ owner = self_; }
+		public override IEnumerator<WaitForSeconds> GetEnumerator() { return new LoadSolarSystem2Enumerator(owner);  }
 
 		[Serializable]
-		internal sealed class zq : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		internal sealed class LoadSolarSystem2Enumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
 			internal int playerID;
 
@@ -271,7 +271,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 
 			internal SaveGameManagerScriptNONSTEAM owner;
 
-			public zq(SaveGameManagerScriptNONSTEAM self_)			{ owner = self_; }
+			public LoadSolarSystem2Enumerator(SaveGameManagerScriptNONSTEAM self_)			{ owner = self_; }
 			public override bool MoveNext()
 			{
 				switch ( _state )
