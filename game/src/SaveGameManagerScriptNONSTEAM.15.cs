@@ -374,15 +374,15 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 	
 	//LoadGroups
 	[Serializable]
-	internal sealed class zr : GenericGenerator<WaitForSeconds>
+	internal sealed class LoadGroupsGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal string file;
 		
-		public zr(string _file)			{ file = _file; }
-		public override IEnumerator<WaitForSeconds> GetEnumerator() { return new zs(file);  }
+		public LoadGroupsGenerator(string _file)			{ file = _file; }
+		public override IEnumerator<WaitForSeconds> GetEnumerator() { return new LoadGroupsEnumerator(file);  }
 
 		[Serializable]
-		internal sealed class zs : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		internal sealed class LoadGroupsEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
 			internal string file;
 
@@ -390,7 +390,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 
 			internal int[] groupShips;
 
-			public zs(string _file)			{ file = _file; }
+			public LoadGroupsEnumerator(string _file)			{ file = _file; }
 			public override bool MoveNext()
 			{
 				switch ( _state )
