@@ -436,15 +436,15 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 	
 	//LoadFormationsFleet
 	[Serializable]
-	internal sealed class zt : GenericGenerator<WaitForSeconds>
+	internal sealed class LoadFormationsFleetGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal string file;
 
-		public zt(string _file)			{ file = _file; }
-		public override IEnumerator<WaitForSeconds> GetEnumerator() { return new zu(file);  }
+		public LoadFormationsFleetGenerator(string _file)			{ file = _file; }
+		public override IEnumerator<WaitForSeconds> GetEnumerator() { return new LoadFormationsFleetEnumerator(file);  }
 
 		[Serializable]
-		internal sealed class zu : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		internal sealed class LoadFormationsFleetEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
 			internal string file;
 
@@ -454,7 +454,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 
 			internal int[] formationShips;
 
-			public zu(string _file)			{ file = _file; }
+			public LoadFormationsFleetEnumerator(string _file)			{ file = _file; }
 			public override bool MoveNext()
 			{
 				switch ( _state )
