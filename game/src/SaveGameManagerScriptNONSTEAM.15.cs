@@ -502,22 +502,22 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 	
 	public virtual IEnumerator ExtractAllSaveGameNames()
 	{
-		return new zv(this).GetEnumerator();
+		return new ExtractAllSaveGameNamesGenerator(this).GetEnumerator();
 	}
 
 	/// <summary>
 	/// Fills SaveGameNameList from owner.fileInfo, one entry per file.
 	/// </summary>
 	[Serializable]
-	internal sealed class zv : GenericGenerator<object>
+	internal sealed class ExtractAllSaveGameNamesGenerator : GenericGenerator<object>
 	{
 		internal SaveGameManagerScriptNONSTEAM owner;
 		
-		public zv(SaveGameManagerScriptNONSTEAM self_)			{ owner = self_; }
-		public override IEnumerator<object> GetEnumerator() { return new zw(owner);  }
+		public ExtractAllSaveGameNamesGenerator(SaveGameManagerScriptNONSTEAM self_)			{ owner = self_; }
+		public override IEnumerator<object> GetEnumerator() { return new ExtractAllSaveGameNamesEnumerator(owner);  }
 
 		[Serializable]
-		internal sealed class zw : GenericGeneratorEnumerator<object>, IEnumerator
+		internal sealed class ExtractAllSaveGameNamesEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
 		{
 			internal int nameIndex;
 			
@@ -531,7 +531,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 			
 			internal SaveGameManagerScriptNONSTEAM owner;
 			
-			public zw(SaveGameManagerScriptNONSTEAM self_)			{ owner = self_; }
+			public ExtractAllSaveGameNamesEnumerator(SaveGameManagerScriptNONSTEAM self_)			{ owner = self_; }
 			public override bool MoveNext()
 			{
 				switch ( _state )
