@@ -581,15 +581,15 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 	}
 	
 	[Serializable]
-	internal sealed partial class zx : GenericGenerator<WaitForSeconds>
+	internal sealed partial class LoadAllGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal SaveGameManagerScriptNONSTEAM ecf;
 		
-		public zx(SaveGameManagerScriptNONSTEAM self_)			{ ecf = self_; }
-		public override IEnumerator<WaitForSeconds> GetEnumerator() { return new zy(ecf);  }
+		public LoadAllGenerator(SaveGameManagerScriptNONSTEAM self_)			{ ecf = self_; }
+		public override IEnumerator<WaitForSeconds> GetEnumerator() { return new LoadAllEnumerator(ecf);  }
 		
 		[Serializable]
-		internal sealed partial class zy : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
+		internal sealed partial class LoadAllEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
 			internal Transform ecg;
 			
@@ -631,7 +631,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 
 			internal SaveGameManagerScriptNONSTEAM ecz;
 
-			public zy(SaveGameManagerScriptNONSTEAM self_)			{ ecz = self_; }
+			public LoadAllEnumerator(SaveGameManagerScriptNONSTEAM self_)			{ ecz = self_; }
 		}
 	}
 }

@@ -5,9 +5,9 @@ using System.Collections;
 
 public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 {
-	internal sealed partial class zx
+	internal sealed partial class LoadAllGenerator
 	{
-		internal sealed partial class zy
+		internal sealed partial class LoadAllEnumerator
 		{
 			/// <summary>
 			/// Load steps run across frames. State 0 clears the old player objects. State 2 reads
