@@ -612,11 +612,11 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 		[Serializable]
 		internal sealed partial class LoadAllWrecksEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
 		{
-			internal int dyi;
-			internal SaveGameManagerScript dyj;
+			internal int index;
+			internal SaveGameManagerScript manager;
 			public LoadAllWrecksEnumerator(SaveGameManagerScript self_)
 			{
-				dyj = self_;
+				manager = self_;
 			}
 		}
 	}

@@ -24,33 +24,33 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                         // Runs on the resume after the previous wreck's yield, so the loaded flag
                         // is set only once the last id has had its frame. Example: with 3 ids it
                         // turns true when index 2 resumes, one frame after the third LoadWreck.
-                        if (dyi == dyj.WrecksIds.Length - 1)
-                            dyj.BoolWrecksLoaded = true;
-                        dyi++;
+                        if (index == manager.WrecksIds.Length - 1)
+                            manager.BoolWrecksLoaded = true;
+                        index++;
                         break;
                     default:
-                        dyj.BoolWrecksLoaded = false;
+                        manager.BoolWrecksLoaded = false;
                         // With no save file the flag stays false and the routine ends at once
                         // without yielding.
-                        if (!ES2.Exists(dyj.filename))
+                        if (!ES2.Exists(manager.filename))
                             return false;
                         UnityEngine.Debug.Log("Loading All Wrecks");
-                        dyj.WrecksIds = ES2.LoadArray<int>(dyj.filename + "?tag=WrecksIds");
+                        manager.WrecksIds = ES2.LoadArray<int>(manager.filename + "?tag=WrecksIds");
                         // An empty id list never reaches the resume branch, so the flag has to be
                         // set here or it would stay false.
-                        if (dyj.WrecksIds.Length == 0)
-                            dyj.BoolWrecksLoaded = true;
-                        dyj.AllWrecks = UnityEngine.GameObject.FindGameObjectsWithTag("Wreck");
-                        dyi = 0;
+                        if (manager.WrecksIds.Length == 0)
+                            manager.BoolWrecksLoaded = true;
+                        manager.AllWrecks = UnityEngine.GameObject.FindGameObjectsWithTag("Wreck");
+                        index = 0;
                         break;
                 }
 
                 // One wreck is loaded per frame; ids of 0 are skipped, yet they still use a frame
                 // and still count toward setting the flag.
-                if (dyi < dyj.WrecksIds.Length)
+                if (index < manager.WrecksIds.Length)
                 {
-                    if (dyj.WrecksIds[dyi] != 0)
-                        dyj.LoadWreck(dyj.WrecksIds[dyi]);
+                    if (manager.WrecksIds[index] != 0)
+                        manager.LoadWreck(manager.WrecksIds[index]);
                     return YieldDefault(2);
                 }
 
