@@ -31,24 +31,24 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 
 		internal sealed partial class LoadAllSceneLoadedEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
-			internal PlayerHandler eaq;
-			internal int[] ear;
-			internal UnityScript.Lang.Array eas;
-			internal int eat;
-			internal bool[] eav;
-			internal int[] eaw;
-			internal int eax;
-			internal GameObject[] eay;
-			internal int eaz;
-			internal string eba;
-			internal string ebb;
-			internal SaveGameManagerScriptNONSTEAM ebc;
+			internal PlayerHandler playerHandler;
+			internal int[] doNotLoadIds;
+			internal UnityScript.Lang.Array doNotLoadList;
+			internal int mainPlayerId;
+			internal bool[] ceresBoolData;
+			internal int[] achievementsData;
+			internal int playerIndex;
+			internal GameObject[] players;
+			internal int playerCount;
+			internal string sceneToLoad;
+			internal string lastLevel;
+			internal SaveGameManagerScriptNONSTEAM owner;
 
 			public LoadAllSceneLoadedEnumerator(string SceneToLoad, string LastLevel, SaveGameManagerScriptNONSTEAM self_)
 			{
-				eba = SceneToLoad;
-				ebb = LastLevel;
-				ebc = self_;
+				sceneToLoad = SceneToLoad;
+				lastLevel = LastLevel;
+				owner = self_;
 			}
 
 			/// <summary>
@@ -73,65 +73,65 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 					{
 						Debug.Log("Loading all ships");
 						Debug.Log(RuntimeServices.op_Addition("Starting Load Ships ", Time.realtimeSinceStartup));
-						ebc.LoadAllShips();
+						owner.LoadAllShips();
 						Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllLoot ", Time.realtimeSinceStartup));
-						ebc.LoadAllLoot();
+						owner.LoadAllLoot();
 						Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllMissions ", Time.realtimeSinceStartup));
-						ebc.LoadAllMissions();
+						owner.LoadAllMissions();
 						Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllWrecks ", Time.realtimeSinceStartup));
-						ebc.LoadAllWrecks();
+						owner.LoadAllWrecks();
 						Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllMineralAsteroids ", Time.realtimeSinceStartup));
-						ebc.LoadAllMineralAsteroids();
+						owner.LoadAllMineralAsteroids();
 						Debug.Log(RuntimeServices.op_Addition("Starting Load LoadLandMarkData ", Time.realtimeSinceStartup));
-						ebc.LoadLandMarkData();
+						owner.LoadLandMarkData();
 						Debug.Log(RuntimeServices.op_Addition("Starting Load LoadAllPlacesOfInterest ", Time.realtimeSinceStartup));
-						ebc.LoadAllPlacesOfInterest();
+						owner.LoadAllPlacesOfInterest();
 						// Replaces the scene segment with the shared player file, e.g.
 						// ".../CurrentGameSession/Mars" becomes
 						// ".../CurrentGameSession/PlayerData". Everything loaded after this point
 						// reads the player file, not the scene file.
-						ebc.filename = ebc.filename.Substring(0, ebc.filename.LastIndexOf("/"));
-						ebc.filename = RuntimeServices.op_Addition(ebc.filename, "/PlayerData");
-						Debug.Log(ebc.filename);
+						owner.filename = owner.filename.Substring(0, owner.filename.LastIndexOf("/"));
+						owner.filename = RuntimeServices.op_Addition(owner.filename, "/PlayerData");
+						Debug.Log(owner.filename);
 						Debug.Log("Loading player ships");
 						Debug.Log(RuntimeServices.op_Addition("Starting Load Player Ships ", Time.realtimeSinceStartup));
 						// When the previous level was the Solar System, the player ships, modules
 						// and fleet are not reloaded here.
-						if (ebb != "Solar System")
+						if (lastLevel != "Solar System")
 						{
-							ebc.LoadAllPlayerShips();
-							ebc.LoadPlayerModules();
-							ebc.LoadPlayerFleet();
+							owner.LoadAllPlayerShips();
+							owner.LoadPlayerModules();
+							owner.LoadPlayerFleet();
 						}
 						
-						eat = ES2.Load<int>(RuntimeServices.op_Addition(ebc.filename, "?tag=MainPlayerID"));
-						eax = 0;
-						eay = GameObject.FindGameObjectsWithTag("Player");
-						eaz = eay.Length;
-						while (eax < eaz)
+						mainPlayerId = ES2.Load<int>(RuntimeServices.op_Addition(owner.filename, "?tag=MainPlayerID"));
+						playerIndex = 0;
+						players = GameObject.FindGameObjectsWithTag("Player");
+						playerCount = players.Length;
+						while (playerIndex < playerCount)
 						{
 							// The main ship is the Player-tagged object with no Collider whose
 							// SaveGID equals MainPlayerID. The loop does not stop at a match, so
 							// every matching object is processed.
-							if (!(bool)((UnityEngine.Collider)eay[eax].GetComponent(typeof(Collider)))
-							    && ((SaveGameID)eay[eax].GetComponent(typeof(SaveGameID))).SaveGID == eat)
+							if (!(bool)((UnityEngine.Collider)players[playerIndex].GetComponent(typeof(Collider)))
+							    && ((SaveGameID)players[playerIndex].GetComponent(typeof(SaveGameID))).SaveGID == mainPlayerId)
 							{
 								// Takes the player ship off the do-not-load list that was set
 								// before the two-second wait.
-								UnitManager.GetInstance().RemoveFromDoNotLoadList(eay[eax]);
-								ebc.LoadScript(0, eaq, "playerHandler");
-								eaq.SetPlayerShip(eay[eax].transform);
-								ebc.gameObject.transform.BroadcastMessage("EnableAudio", SendMessageOptions.DontRequireReceiver);
-								if (ES2.Exists(RuntimeServices.op_Addition(ebc.filename, "?tag=CeresBoolData")))
+								UnitManager.GetInstance().RemoveFromDoNotLoadList(players[playerIndex]);
+								owner.LoadScript(0, playerHandler, "playerHandler");
+								playerHandler.SetPlayerShip(players[playerIndex].transform);
+								owner.gameObject.transform.BroadcastMessage("EnableAudio", SendMessageOptions.DontRequireReceiver);
+								if (ES2.Exists(RuntimeServices.op_Addition(owner.filename, "?tag=CeresBoolData")))
 								{
-									eav = ES2.LoadArray<bool>(RuntimeServices.op_Addition(ebc.filename, "?tag=CeresBoolData"));
-									ebc.StartCoroutine(((CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(eav));
+									ceresBoolData = ES2.LoadArray<bool>(RuntimeServices.op_Addition(owner.filename, "?tag=CeresBoolData"));
+									owner.StartCoroutine(((CeresAIManager)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(ceresBoolData));
 									// Achievements are read only when Ceres data exists. A missing
 									// Ceres tag skips both.
-									if (ES2.Exists(RuntimeServices.op_Addition(ebc.filename, "?tag=AchievementsData")))
+									if (ES2.Exists(RuntimeServices.op_Addition(owner.filename, "?tag=AchievementsData")))
 									{
-										eaw = ES2.LoadArray<int>(RuntimeServices.op_Addition(ebc.filename, "?tag=AchievementsData"));
-										((Achievements)GameObject.Find("GameControl/SteamStuff").GetComponent(typeof(Achievements))).LoadValues(eaw);
+										achievementsData = ES2.LoadArray<int>(RuntimeServices.op_Addition(owner.filename, "?tag=AchievementsData"));
+										((Achievements)GameObject.Find("GameControl/SteamStuff").GetComponent(typeof(Achievements))).LoadValues(achievementsData);
 									}
 									
 								}
@@ -141,19 +141,19 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 								}
 							}
 							
-							eax++;
+							playerIndex++;
 						}
 						
 						((MouseOrbit)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = true;
 						((CameraNumpadMove)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
 						((CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2))).inputEnabled = true;
 						// The camera centres on the ship set by SetPlayerShip above.
-						Camera.main.SendMessage("SetCameraLookatPosition", eaq.PlayerShip.gameObject, SendMessageOptions.DontRequireReceiver);
+						Camera.main.SendMessage("SetCameraLookatPosition", playerHandler.PlayerShip.gameObject, SendMessageOptions.DontRequireReceiver);
 						Camera.main.BroadcastMessage("SetDistance", 120);
 						((GUITest)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(GUITest))).AllGUIBool(true);
 						// Turns player checking back on; it stays off from before the wait until
 						// loading has finished.
-						eaq.CheckPlayer = true;
+						playerHandler.CheckPlayer = true;
 						Debug.Log(RuntimeServices.op_Addition("Loading done ", Time.realtimeSinceStartup));
 						YieldDefault(1);
 						return false;
@@ -161,56 +161,56 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 					
 					default:
 					{
-						Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Starting to load ", eba), "  LoadAllSceneLoaded"), "Last Level "), ebb));
-						ebc.Scenesave = eba;
+						Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Starting to load ", sceneToLoad), "  LoadAllSceneLoaded"), "Last Level "), lastLevel));
+						owner.Scenesave = sceneToLoad;
 						// Scene file path, e.g. persistentDataPath + "/CurrentGameSession/" +
 						// scene name.
-						ebc.filename = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath, "/"), "CurrentGameSession"), "/"), ebc.Scenesave);
+						owner.filename = RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath, "/"), "CurrentGameSession"), "/"), owner.Scenesave);
 						break;
 					}
 				}
 				
 				// Polls until the requested scene is the active level; state 2 re-enters here each
 				// frame through YieldDefault, which yields null.
-				if (Application.loadedLevelName != ebc.Scenesave)
+				if (Application.loadedLevelName != owner.Scenesave)
 				{
 					return YieldDefault(2);
 				}
 				
-				Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Current Scene ", Application.loadedLevelName), " "), ebc.Scenesave));
+				Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition("Current Scene ", Application.loadedLevelName), " "), owner.Scenesave));
 				// Without a scene file nothing is restored, and the input disabled by other code
 				// stays as it is.
-				if (!ES2.Exists(ebc.filename))
+				if (!ES2.Exists(owner.filename))
 				{
-					Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("file ", ebc.filename), " does not exist"));
+					Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition("file ", owner.filename), " does not exist"));
 					return false;
 				}
 				
 				// From here Scenesave holds the name stored inside the file, not the requested
 				// one. The DoNotLoadList tag below is built from this stored value.
-				ebc.Scenesave = ES2.Load<string>(RuntimeServices.op_Addition(ebc.filename, "?tag=CurrentSceneSaved"));
-				Debug.Log(RuntimeServices.op_Addition("Data Path ", ebc.filename));
+				owner.Scenesave = ES2.Load<string>(RuntimeServices.op_Addition(owner.filename, "?tag=CurrentSceneSaved"));
+				Debug.Log(RuntimeServices.op_Addition("Data Path ", owner.filename));
 				// The Solar System has its own loader coroutine. Only two camera inputs are
 				// re-enabled here, and the rest of this method is skipped.
 				if (Application.loadedLevelName == "Solar System")
 				{
-					ebc.StartCoroutine(ebc.LoadSolarSystem());
+					owner.StartCoroutine(owner.LoadSolarSystem());
 					((MouseOrbit)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = true;
 					((CameraNumpadMove)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
 					return false;
 				}
 				
-				eaq = (PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
-				eaq.CheckPlayer = false;
-				ebc.AllPrefs = (AllPrefabs)GameObject.Find("HeadshotList").GetComponent(typeof(AllPrefabs));
-				if (ES2.Exists(ebc.filename))
+				playerHandler = (PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
+				playerHandler.CheckPlayer = false;
+				owner.AllPrefs = (AllPrefabs)GameObject.Find("HeadshotList").GetComponent(typeof(AllPrefabs));
+				if (ES2.Exists(owner.filename))
 				{
 					// The tag is the stored scene name plus "DoNotLoadList", e.g. "Mars" gives
 					// "?tag=MarsDoNotLoadList".
-					ear = ES2.LoadArray<int>(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(ebc.filename, "?tag="), ebc.Scenesave), "DoNotLoadList"));
-					eas = new UnityScript.Lang.Array(ear);
-					Debug.Log(RuntimeServices.op_Addition("DoNotLoad Length ", eas.length));
-					UnitManager.GetInstance().SetDoNotLoadList(eas);
+					doNotLoadIds = ES2.LoadArray<int>(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(owner.filename, "?tag="), owner.Scenesave), "DoNotLoadList"));
+					doNotLoadList = new UnityScript.Lang.Array(doNotLoadIds);
+					Debug.Log(RuntimeServices.op_Addition("DoNotLoad Length ", doNotLoadList.length));
+					UnitManager.GetInstance().SetDoNotLoadList(doNotLoadList);
 				}
 				else
 				{
@@ -220,12 +220,12 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 				// WaitForSeconds counts scaled time, so a paused timeScale of 0 would stall the
 				// two-second wait below forever; this resets it first.
 				Time.timeScale = 1f;
-				Debug.Log(RuntimeServices.op_Addition(ebc.Scenesave, " Loaded"));
+				Debug.Log(RuntimeServices.op_Addition(owner.Scenesave, " Loaded"));
 				((MouseOrbit)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = false;
 				((CameraNumpadMove)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = false;
 				((CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2))).inputEnabled = false;
-				ebc.ShowSaveGameWindow = false;
-				ebc.ShowSaveGameDoneWindow = false;
+				owner.ShowSaveGameWindow = false;
+				owner.ShowSaveGameDoneWindow = false;
 				((InGameGUI)GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI))).showGUI = false;
 				// Waits two seconds, with camera input and menus hidden, before the bulk load in
 				// state 3.
