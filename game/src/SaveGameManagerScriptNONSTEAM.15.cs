@@ -583,55 +583,55 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 	[Serializable]
 	internal sealed partial class LoadAllGenerator : GenericGenerator<WaitForSeconds>
 	{
-		internal SaveGameManagerScriptNONSTEAM ecf;
+		internal SaveGameManagerScriptNONSTEAM owner;
 		
-		public LoadAllGenerator(SaveGameManagerScriptNONSTEAM self_)			{ ecf = self_; }
-		public override IEnumerator<WaitForSeconds> GetEnumerator() { return new LoadAllEnumerator(ecf);  }
+		public LoadAllGenerator(SaveGameManagerScriptNONSTEAM self_)			{ owner = self_; }
+		public override IEnumerator<WaitForSeconds> GetEnumerator() { return new LoadAllEnumerator(owner);  }
 		
 		[Serializable]
 		internal sealed partial class LoadAllEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
 		{
-			internal Transform ecg;
+			internal Transform reserveChild;
 			
-			internal IEnumerator ech;
+			internal IEnumerator reserveChildren;
 
-			internal Transform eci;
+			internal Transform moduleChild;
 
-			internal IEnumerator ecj;
+			internal IEnumerator moduleChildren;
 
-			internal string eck;
+			internal string savedGameTime;
 
-			internal string ecl;
+			internal string saveFolderPath;
 
-			internal string ecm;
+			internal string sceneDataPath;
 
-			internal PlayerHandler ecn;
+			internal PlayerHandler playerHandler;
 
-			internal int[] eco;
+			internal int[] doNotLoadIds;
 
-			internal UnityScript.Lang.Array ecp;
+			internal UnityScript.Lang.Array doNotLoadList;
 
-			internal int ecq;
+			internal int mainPlayerId;
 
 			internal GameObject ecr;
 
-			internal bool[] ecs;
+			internal bool[] ceresBoolData;
 
-			internal int[] ect;
+			internal int[] achievementsData;
 
-			internal StoredDialogs ecu;
+			internal StoredDialogs storedDialogs;
 
-			internal UnityScript.Lang.Array ecv;
+			internal UnityScript.Lang.Array loadedArray;
 
-			internal int ecw;
+			internal int playerIndex;
 
-			internal GameObject[] ecx;
+			internal GameObject[] players;
 
-			internal int ecy;
+			internal int playerCount;
 
-			internal SaveGameManagerScriptNONSTEAM ecz;
+			internal SaveGameManagerScriptNONSTEAM owner;
 
-			public LoadAllEnumerator(SaveGameManagerScriptNONSTEAM self_)			{ ecz = self_; }
+			public LoadAllEnumerator(SaveGameManagerScriptNONSTEAM self_)			{ owner = self_; }
 		}
 	}
 }

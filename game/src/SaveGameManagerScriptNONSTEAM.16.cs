@@ -25,34 +25,34 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 					GameObject.Find("LoadScreen").SendMessage("BringUpScreen", SendMessageOptions.DontRequireReceiver);
 					// Destroy is deferred to the end of the frame, so removing children while
 					// walking this transform does not disturb the enumeration.
-					ech = UnityRuntimeServices.GetEnumerator(GameObject.Find("ShipReserves").transform);
-					while (ech.MoveNext())
+					reserveChildren = UnityRuntimeServices.GetEnumerator(GameObject.Find("ShipReserves").transform);
+					while (reserveChildren.MoveNext())
 					{
-						object current = ech.Current;
+						object current = reserveChildren.Current;
 						if (!(current is Transform))
 						{
 							current = RuntimeServices.Coerce(current, typeof(Transform));
 						}
-						ecg = (Transform)current;
-						if (ecg)
+						reserveChild = (Transform)current;
+						if (reserveChild)
 						{
-							UnityEngine.Object.Destroy(ecg.gameObject);
-							UnityRuntimeServices.Update(ech, ecg);
+							UnityEngine.Object.Destroy(reserveChild.gameObject);
+							UnityRuntimeServices.Update(reserveChildren, reserveChild);
 						}
 					}
-					ecj = UnityRuntimeServices.GetEnumerator(GameObject.Find("PlayerModules").transform);
-					while (ecj.MoveNext())
+					moduleChildren = UnityRuntimeServices.GetEnumerator(GameObject.Find("PlayerModules").transform);
+					while (moduleChildren.MoveNext())
 					{
-						object current = ecj.Current;
+						object current = moduleChildren.Current;
 						if (!(current is Transform))
 						{
 							current = RuntimeServices.Coerce(current, typeof(Transform));
 						}
-						eci = (Transform)current;
-						if (eci)
+						moduleChild = (Transform)current;
+						if (moduleChild)
 						{
-							UnityEngine.Object.Destroy(eci.gameObject);
-							UnityRuntimeServices.Update(ecj, eci);
+							UnityEngine.Object.Destroy(moduleChild.gameObject);
+							UnityRuntimeServices.Update(moduleChildren, moduleChild);
 						}
 					}
 					// The 0.6 s wait lets those destroys complete before ClearAllData runs. It uses
@@ -62,26 +62,26 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 				}
 				if (_state == 2)
 				{
-					ecz.ClearAllData();
-					eck = null;
+					owner.ClearAllData();
+					savedGameTime = null;
 					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load All ", Time.realtimeSinceStartup));
 					// The first file only points elsewhere: it gives the scene tag and the save
 					// folder.
-					ecz.Scenesave = ES2.Load<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=ScenePlayerIn"));
-					ecz.filename = ES2.Load<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=FolderPath"));
-					ecl = RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath, "/"), ecz.filename);
-					ecz.filename = ecz.filename.Substring(0, ecz.filename.IndexOf("-Data"));
+					owner.Scenesave = ES2.Load<string>(RuntimeServices.op_Addition(owner.filename, "?tag=ScenePlayerIn"));
+					owner.filename = ES2.Load<string>(RuntimeServices.op_Addition(owner.filename, "?tag=FolderPath"));
+					saveFolderPath = RuntimeServices.op_Addition(RuntimeServices.op_Addition(Application.persistentDataPath, "/"), owner.filename);
+					owner.filename = owner.filename.Substring(0, owner.filename.IndexOf("-Data"));
 					// For folder F and scene S, filename becomes <persistentDataPath>/F/S, the
 					// per-scene file.
-					ecz.filename = RuntimeServices.op_Addition(RuntimeServices.op_Addition(ecl, "/"), ecz.Scenesave);
-					// ecm keeps the per-scene path so it can be restored after each switch to
+					owner.filename = RuntimeServices.op_Addition(RuntimeServices.op_Addition(saveFolderPath, "/"), owner.Scenesave);
+					// sceneDataPath keeps the per-scene path so it can be restored after each switch to
 					// PlayerData.
-					ecm = ecz.filename;
-					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Data Path ", ecz.filename));
+					sceneDataPath = owner.filename;
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Data Path ", owner.filename));
 					// This read replaces Scenesave, so the value from the per-scene file is the
 					// level loaded in state 3.
-					ecz.Scenesave = ES2.Load<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=CurrentSceneSaved"));
-					eck = ES2.Load<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=CurrentGameTime"));
+					owner.Scenesave = ES2.Load<string>(RuntimeServices.op_Addition(owner.filename, "?tag=CurrentSceneSaved"));
+					savedGameTime = ES2.Load<string>(RuntimeServices.op_Addition(owner.filename, "?tag=CurrentGameTime"));
 					// LoadLevel finishes on a later frame, so state 3 polls loadedLevelName once
 					// per frame.
 					Application.LoadLevel("LoadLevelScreen");
@@ -96,59 +96,59 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 					// Drops the last path segment, so <persistentDataPath>/F/S becomes
 					// <persistentDataPath>/F/PlayerData. Mission handlers come from that shared
 					// file.
-					ecz.filename = ecz.filename.Substring(0, ecz.filename.LastIndexOf("/"));
-					ecz.filename = RuntimeServices.op_Addition(ecz.filename, "/PlayerData");
-					ecz.LoadAllMissionHandlers();
-					ecz.filename = ecm;
-					Application.LoadLevel(ecz.Scenesave);
+					owner.filename = owner.filename.Substring(0, owner.filename.LastIndexOf("/"));
+					owner.filename = RuntimeServices.op_Addition(owner.filename, "/PlayerData");
+					owner.LoadAllMissionHandlers();
+					owner.filename = sceneDataPath;
+					Application.LoadLevel(owner.Scenesave);
 					_state = 4;
 				}
 				if (_state == 4)
 				{
-					if (global::UnityEngine.Application.loadedLevelName != ecz.Scenesave)
+					if (global::UnityEngine.Application.loadedLevelName != owner.Scenesave)
 					{
 						return YieldDefault(4);
 					}
-					ecn = (PlayerHandler)(object)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
+					playerHandler = (PlayerHandler)(object)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler));
 					// Player checks stay off until SetPlayerShip below has a ship, and are turned
 					// back on near the end of state 5.
-					ecn.CheckPlayer = false;
-					ecz.AllPrefs = (AllPrefabs)(object)GameObject.Find("HeadshotList").GetComponent(typeof(AllPrefabs));
+					playerHandler.CheckPlayer = false;
+					owner.AllPrefs = (AllPrefabs)(object)GameObject.Find("HeadshotList").GetComponent(typeof(AllPrefabs));
 					// The solar system is handed to its own coroutines and this one ends here, so
 					// nothing after this branch runs for that scene.
 					if (global::UnityEngine.Application.loadedLevelName == "Solar System")
 					{
 						global::UnityEngine.Debug.Log("Loading Solar System");
-						if (ES2.Exists(RuntimeServices.op_Addition(ecz.filename, "?tag=CurrentGameTime")))
+						if (ES2.Exists(RuntimeServices.op_Addition(owner.filename, "?tag=CurrentGameTime")))
 						{
-							((SolarTimeControl)(object)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl))).SetTimeFromString(eck);
+							((SolarTimeControl)(object)GameObject.Find("GUI").GetComponent(typeof(SolarTimeControl))).SetTimeFromString(savedGameTime);
 						}
-						ecz.StartCoroutine_Auto(ecz.LoadSolarSystem());
-						ecz.StartCoroutine_Auto(ecz.LoadSolarSystem2());
+						owner.StartCoroutine_Auto(owner.LoadSolarSystem());
+						owner.StartCoroutine_Auto(owner.LoadSolarSystem2());
 						return false;
 					}
-					if (ES2.Exists(RuntimeServices.op_Addition(ecz.filename, "?tag=CurrentGameTime")))
+					if (ES2.Exists(RuntimeServices.op_Addition(owner.filename, "?tag=CurrentGameTime")))
 					{
-						((TimeControl)(object)GameObject.Find("Gui").GetComponent(typeof(TimeControl))).SetTimeFromString(eck);
+						((TimeControl)(object)GameObject.Find("Gui").GetComponent(typeof(TimeControl))).SetTimeFromString(savedGameTime);
 					}
 					// The tag joins the scene name and a suffix, so scene S reads tag
 					// "SDoNotLoadList".
-					eco = ES2.LoadArray<int>(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(ecz.filename, "?tag="), ecz.Scenesave), "DoNotLoadList"));
-					ecp = new Array(eco);
-					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("DoNotLoad Length ", ecp.length));
-					UnitManager.GetInstance().SetDoNotLoadList(ecp);
+					doNotLoadIds = ES2.LoadArray<int>(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(owner.filename, "?tag="), owner.Scenesave), "DoNotLoadList"));
+					doNotLoadList = new Array(doNotLoadIds);
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("DoNotLoad Length ", doNotLoadList.length));
+					UnitManager.GetInstance().SetDoNotLoadList(doNotLoadList);
 					// A save leaves timeScale at 0, so loading resumes at normal speed here. The
 					// WaitForSeconds calls below use scaled time and would never finish at 0.
 					Time.timeScale = 1f;
-					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(ecz.Scenesave, " Loaded "), Time.realtimeSinceStartup));
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition(RuntimeServices.op_Addition(owner.Scenesave, " Loaded "), Time.realtimeSinceStartup));
 					((MouseOrbit)(object)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = false;
 					((CameraNumpadMove)(object)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = false;
 					((CameraClickLookAt2)(object)Camera.main.GetComponent(typeof(CameraClickLookAt2))).inputEnabled = false;
-					ecz.ShowSaveGameWindow = false;
-					ecz.ShowSaveGameDoneWindow = false;
+					owner.ShowSaveGameWindow = false;
+					owner.ShowSaveGameDoneWindow = false;
 					((InGameGUI)(object)GameObject.Find("GUIInGameMenu").GetComponent(typeof(InGameGUI))).showGUI = false;
 					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load Missions ", Time.realtimeSinceStartup));
-					ecz.LoadAllMissions();
+					owner.LoadAllMissions();
 					// Ships and everything after them load only after this 2 s wait following the
 					// missions.
 					return Yield(5, new WaitForSeconds(2f));
@@ -156,94 +156,94 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 				if (_state == 5)
 				{
 					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Loading all ships ", Time.realtimeSinceStartup));
-					ecz.LoadAllShips();
+					owner.LoadAllShips();
 					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load Mineral Asteroids ", Time.realtimeSinceStartup));
-					ecz.LoadAllMineralAsteroids();
+					owner.LoadAllMineralAsteroids();
 					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load Places of interest ", Time.realtimeSinceStartup));
-					ecz.LoadAllPlacesOfInterest();
-					ecz.LoadLandMarkData();
+					owner.LoadAllPlacesOfInterest();
+					owner.LoadLandMarkData();
 					// Player ships, modules, fleet, formations and groups come from the shared
 					// PlayerData file, using the same truncation as in state 3.
-					ecz.filename = ecz.filename.Substring(0, ecz.filename.LastIndexOf("/"));
-					ecz.filename = RuntimeServices.op_Addition(ecz.filename, "/PlayerData");
-					global::UnityEngine.Debug.Log(ecz.filename);
+					owner.filename = owner.filename.Substring(0, owner.filename.LastIndexOf("/"));
+					owner.filename = RuntimeServices.op_Addition(owner.filename, "/PlayerData");
+					global::UnityEngine.Debug.Log(owner.filename);
 					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Loading player data ", Time.realtimeSinceStartup));
-					ecz.LoadAllPlayerShips();
-					ecz.LoadPlayerModules();
-					ecz.LoadPlayerFleet();
+					owner.LoadAllPlayerShips();
+					owner.LoadPlayerModules();
+					owner.LoadPlayerFleet();
 					// The path string is passed as an argument, so these coroutines keep the
 					// PlayerData path after filename is reset below.
-					ecz.StartCoroutine_Auto(ecz.LoadFormationsFleet(ecz.filename));
-					ecz.StartCoroutine_Auto(ecz.LoadGroups(ecz.filename));
-					ecz.LoadUnitManager();
-					ecq = ES2.Load<int>(RuntimeServices.op_Addition(ecz.filename, "?tag=MainPlayerID"));
-					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Loaded player ID ", ecq));
-					ecw = 0;
+					owner.StartCoroutine_Auto(owner.LoadFormationsFleet(owner.filename));
+					owner.StartCoroutine_Auto(owner.LoadGroups(owner.filename));
+					owner.LoadUnitManager();
+					mainPlayerId = ES2.Load<int>(RuntimeServices.op_Addition(owner.filename, "?tag=MainPlayerID"));
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Loaded player ID ", mainPlayerId));
+					playerIndex = 0;
 					// The main ship is a Player-tagged object without a Collider whose SaveGameID
 					// matches MainPlayerID. If several match, the last one in this array becomes
 					// the player ship.
-					ecx = GameObject.FindGameObjectsWithTag("Player");
-					ecy = ecx.Length;
-					while (ecw < ecy)
+					players = GameObject.FindGameObjectsWithTag("Player");
+					playerCount = players.Length;
+					while (playerIndex < playerCount)
 					{
-						if (!ecx[ecw].GetComponent(typeof(Collider)) && ecx[ecw].GetComponent(typeof(SaveGameID)) && ((SaveGameID)(object)ecx[ecw].GetComponent(typeof(SaveGameID))).SaveGID == ecq)
+						if (!players[playerIndex].GetComponent(typeof(Collider)) && players[playerIndex].GetComponent(typeof(SaveGameID)) && ((SaveGameID)(object)players[playerIndex].GetComponent(typeof(SaveGameID))).SaveGID == mainPlayerId)
 						{
-							ecz.LoadScript(0, ecn, "playerHandler");
-							ecn.SetPlayerShip(ecx[ecw].transform);
+							owner.LoadScript(0, playerHandler, "playerHandler");
+							playerHandler.SetPlayerShip(players[playerIndex].transform);
 							// Achievements are read only when CeresBoolData is also present.
-							if (ES2.Exists(RuntimeServices.op_Addition(ecz.filename, "?tag=CeresBoolData")))
+							if (ES2.Exists(RuntimeServices.op_Addition(owner.filename, "?tag=CeresBoolData")))
 							{
-								ecs = ES2.LoadArray<bool>(RuntimeServices.op_Addition(ecz.filename, "?tag=CeresBoolData"));
-								ecz.StartCoroutine_Auto(((CeresAIManager)(object)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(ecs));
-								if (ES2.Exists(RuntimeServices.op_Addition(ecz.filename, "?tag=AchievementsData")))
+								ceresBoolData = ES2.LoadArray<bool>(RuntimeServices.op_Addition(owner.filename, "?tag=CeresBoolData"));
+								owner.StartCoroutine_Auto(((CeresAIManager)(object)GameObject.Find("GameControl").GetComponent(typeof(CeresAIManager))).UploadBoolData(ceresBoolData));
+								if (ES2.Exists(RuntimeServices.op_Addition(owner.filename, "?tag=AchievementsData")))
 								{
-									ect = ES2.LoadArray<int>(RuntimeServices.op_Addition(ecz.filename, "?tag=AchievementsData"));
-									((Achievements)(object)GameObject.Find("GameControl/SteamStuff").GetComponent(typeof(Achievements))).LoadValues(ect);
+									achievementsData = ES2.LoadArray<int>(RuntimeServices.op_Addition(owner.filename, "?tag=AchievementsData"));
+									((Achievements)(object)GameObject.Find("GameControl/SteamStuff").GetComponent(typeof(Achievements))).LoadValues(achievementsData);
 								}
 							}
 						}
-						ecw++;
+						playerIndex++;
 					}
 					global::UnityEngine.Debug.Log("Loading Stored Dialogs");
-					ecu = (StoredDialogs)(object)GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs));
-					ecv = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoredDialogName")));
-					ecu.StoredDialogName = ecv;
-					ecv = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoredDialogPlace")));
-					ecu.StoredDialogPlace = ecv;
-					ecv = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoredDialogDate")));
-					ecu.StoredDialogDate = ecv;
-					ecv = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoredDialogDate")));
-					ecu.StoredDialogDate = ecv;
-					ecv = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoredDialogString")));
-					ecu.StoredDialogString = ecv;
-					ecv = new Array(ES2.LoadArray<int>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoreDialogId")));
-					ecu.StoreDialogId = ecv;
+					storedDialogs = (StoredDialogs)(object)GameObject.Find("DialogManagerGC").GetComponent(typeof(StoredDialogs));
+					loadedArray = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(owner.filename, "?tag=StoredDialogName")));
+					storedDialogs.StoredDialogName = loadedArray;
+					loadedArray = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(owner.filename, "?tag=StoredDialogPlace")));
+					storedDialogs.StoredDialogPlace = loadedArray;
+					loadedArray = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(owner.filename, "?tag=StoredDialogDate")));
+					storedDialogs.StoredDialogDate = loadedArray;
+					loadedArray = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(owner.filename, "?tag=StoredDialogDate")));
+					storedDialogs.StoredDialogDate = loadedArray;
+					loadedArray = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(owner.filename, "?tag=StoredDialogString")));
+					storedDialogs.StoredDialogString = loadedArray;
+					loadedArray = new Array(ES2.LoadArray<int>(RuntimeServices.op_Addition(owner.filename, "?tag=StoreDialogId")));
+					storedDialogs.StoreDialogId = loadedArray;
 					global::UnityEngine.Debug.Log("Loading StoredMessages");
-					ecv = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(ecz.filename, "?tag=StoredMessages")));
-					((DataBaseScript)(object)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).StoredMessages = ecv;
+					loadedArray = new Array((IEnumerable)ES2.LoadArray<string>(RuntimeServices.op_Addition(owner.filename, "?tag=StoredMessages")));
+					((DataBaseScript)(object)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).StoredMessages = loadedArray;
 					global::UnityEngine.Debug.Log("Loading InfoAvailable");
-					((DataBaseScript)(object)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).InfoAvailable = ES2.LoadArray<bool>(RuntimeServices.op_Addition(ecz.filename, "?tag=InfoAvailable"));
-					ecv = (Array)ES2.LoadArray<float>(RuntimeServices.op_Addition(ecz.filename, "?tag=FactionStandingsFloats"));
-					((DataBaseScript)(object)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).UploadStandingsFloat(ecv.ToBuiltin(typeof(float)) as float[]);
+					((DataBaseScript)(object)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).InfoAvailable = ES2.LoadArray<bool>(RuntimeServices.op_Addition(owner.filename, "?tag=InfoAvailable"));
+					loadedArray = (Array)ES2.LoadArray<float>(RuntimeServices.op_Addition(owner.filename, "?tag=FactionStandingsFloats"));
+					((DataBaseScript)(object)GameObject.Find("DataBaseManager").GetComponent(typeof(DataBaseScript))).UploadStandingsFloat(loadedArray.ToBuiltin(typeof(float)) as float[]);
 					// The load screen and camera input return only after all player data is in
 					// place.
 					GameObject.Find("LoadScreen").SendMessage("BringDownScreen", SendMessageOptions.DontRequireReceiver);
 					((MouseOrbit)(object)Camera.main.GetComponent(typeof(MouseOrbit))).inputEnabled = true;
 					((CameraNumpadMove)(object)Camera.main.GetComponent(typeof(CameraNumpadMove))).inputEnabled = true;
 					((CameraClickLookAt2)(object)Camera.main.GetComponent(typeof(CameraClickLookAt2))).inputEnabled = true;
-					Camera.main.SendMessage("SetCameraLookatPosition", ecn.PlayerShip.gameObject, SendMessageOptions.DontRequireReceiver);
+					Camera.main.SendMessage("SetCameraLookatPosition", playerHandler.PlayerShip.gameObject, SendMessageOptions.DontRequireReceiver);
 					Camera.main.BroadcastMessage("SetDistance", 120);
 					((GUITest)(object)GameObject.FindGameObjectWithTag("GUI").GetComponent(typeof(GUITest))).AllGUIBool(true);
-					ecn.CheckPlayer = true;
+					playerHandler.CheckPlayer = true;
 					GameObject.Find("GameControl").transform.position = Vector3.one * 30000f;
-					// Loot and wrecks are per-scene, so the per-scene path held in ecm is restored
+					// Loot and wrecks are per-scene, so the per-scene path held in sceneDataPath is restored
 					// first.
-					ecz.filename = ecm;
-					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Data Path for wrecks ", ecz.filename));
+					owner.filename = sceneDataPath;
+					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Data Path for wrecks ", owner.filename));
 					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load Loot ", Time.realtimeSinceStartup));
-					ecz.LoadAllLoot();
+					owner.LoadAllLoot();
 					global::UnityEngine.Debug.Log(RuntimeServices.op_Addition("Starting Load Wrecks ", Time.realtimeSinceStartup));
-					ecz.LoadAllWrecks();
+					owner.LoadAllWrecks();
 					return Yield(6, new WaitForSeconds(0.2f));
 				}
 				if (_state == 6)
