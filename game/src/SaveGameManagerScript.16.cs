@@ -16,16 +16,16 @@ public partial class SaveGameManagerScript : MonoBehaviour
 
     internal sealed partial class CheckSaveGameIDsAutoGenerator : GenericGenerator<object>
     {
-        internal SaveGameManagerScript self;
+        internal SaveGameManagerScript manager;
 
         public CheckSaveGameIDsAutoGenerator(SaveGameManagerScript self_)
         {
-            self = self_;
+            manager = self_;
         }
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new CheckSaveGameIDsAutoEnumerator(self);
+            return new CheckSaveGameIDsAutoEnumerator(manager);
         }
 
         /// <summary>

@@ -64,16 +64,16 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     [Serializable]
     internal sealed class LoadPlayerModulesGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal SaveGameManagerScript self;
+        internal SaveGameManagerScript manager;
 
         public LoadPlayerModulesGenerator(SaveGameManagerScript self_)
         {
-            self = self_;
+            manager = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.LoadPlayerModulesGenerator.LoadPlayerModulesEnumerator(self);
+            return new SaveGameManagerScript.LoadPlayerModulesGenerator.LoadPlayerModulesEnumerator(manager);
         }
 
         [Serializable]
@@ -91,11 +91,11 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
             internal int index;
             internal string[] entries;
             internal int count;
-            internal SaveGameManagerScript self;
+            internal SaveGameManagerScript manager;
 
             public LoadPlayerModulesEnumerator(SaveGameManagerScript self_)
             {
-                self = self_;
+                manager = self_;
             }
 
             /// <summary>
@@ -112,7 +112,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                         index++;
                         break;
                     default:
-                        self.AllPlayerModules = ES2.LoadArray<string>(self.filename + "?tag=StoredPlayerModules");
+                        manager.AllPlayerModules = ES2.LoadArray<string>(manager.filename + "?tag=StoredPlayerModules");
                         module = null;
                         moduleId = 0;
                         prefabName = null;
@@ -144,7 +144,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
                         prefab = null;
                         index = 0;
-                        entries = self.AllPlayerModules;
+                        entries = manager.AllPlayerModules;
                         count = entries.Length;
                         break;
                 }
@@ -156,23 +156,23 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                     // IndexOf return -1, so Substring throws.
                     moduleId = int.Parse(entries[index].Substring(0, entries[index].IndexOf(":")));
                     prefabName = entries[index].Substring(entries[index].IndexOf(":") + 1);
-                    prefab = self.AllPrefs.ReturnObj(prefabName);
+                    prefab = manager.AllPrefs.ReturnObj(prefabName);
                     // A prefab name that is not found is skipped, but it still uses up its frame.
                     if ((bool)prefab)
                     {
-                        module = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(self.AllPrefs.ReturnObj(prefabName));
+                        module = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(manager.AllPrefs.ReturnObj(prefabName));
                         module.transform.parent = playerModules;
                         module.transform.position = UnityEngine.Vector3.zero;
                         // Armor modules read their data under the "ArmorScript" key and all others
                         // under "ModuleScript"; a module has its data loaded as one or the other,
                         // never both.
                         if ((bool)module.GetComponent(typeof(Armor)))
-                            self.LoadScript(moduleId, module.GetComponent(typeof(Armor)) as Armor, "ArmorScript");
+                            manager.LoadScript(moduleId, module.GetComponent(typeof(Armor)) as Armor, "ArmorScript");
                         else
-                            self.LoadScript(moduleId, module.GetComponent(typeof(ModuleBase)) as ModuleBase, "ModuleScript");
+                            manager.LoadScript(moduleId, module.GetComponent(typeof(ModuleBase)) as ModuleBase, "ModuleScript");
                         // Clears the "(Clone)" suffix Instantiate adds, so name checks such as
                         // "Ship AI" below can match.
-                        module.name = self.AllPrefs.ReturnObj(prefabName).name;
+                        module.name = manager.AllPrefs.ReturnObj(prefabName).name;
                         // Find picks the first active object with this name, which may not be the
                         // module just made; that module is active at this point, so it can be
                         // found.
@@ -181,7 +181,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                         if ((bool)module.GetComponent(typeof(ModuleBase)))
                             ((ModuleBase)module.GetComponent(typeof(ModuleBase))).SetLanguage(UnityEngine.PlayerPrefs.GetInt("Language"));
                         else if ((bool)module.GetComponent(typeof(FactoryInfo)))
-                            self.StartCoroutine_Auto(((FactoryInfo)module.GetComponent(typeof(FactoryInfo))).SetLanguage(UnityEngine.PlayerPrefs.GetInt("Language")));
+                            manager.StartCoroutine_Auto(((FactoryInfo)module.GetComponent(typeof(FactoryInfo))).SetLanguage(UnityEngine.PlayerPrefs.GetInt("Language")));
                         // Restored modules start inactive.
                         module.SetActive(false);
                     }
@@ -198,27 +198,27 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     [Serializable]
     internal sealed class SaveAllMineralAsteroidsAutoGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal SaveGameManagerScript self;
+        internal SaveGameManagerScript manager;
 
         public SaveAllMineralAsteroidsAutoGenerator(SaveGameManagerScript self_)
         {
-            self = self_;
+            manager = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.SaveAllMineralAsteroidsAutoGenerator.SaveAllMineralAsteroidsAutoEnumerator(self);
+            return new SaveGameManagerScript.SaveAllMineralAsteroidsAutoGenerator.SaveAllMineralAsteroidsAutoEnumerator(manager);
         }
 
         [Serializable]
         internal sealed class SaveAllMineralAsteroidsAutoEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal int index;
-            internal SaveGameManagerScript self;
+            internal SaveGameManagerScript manager;
 
             public SaveAllMineralAsteroidsAutoEnumerator(SaveGameManagerScript self_)
             {
-                self = self_;
+                manager = self_;
             }
 
             /// <summary>
@@ -237,34 +237,34 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                     default:
                         // The count includes destroyed entries that are skipped below, so it can
                         // be larger than the number of asteroids actually saved.
-                        ES2.Save((object)self.AllAsteroids.length, self.filename + "?tag=AllAsteroidsCount");
+                        ES2.Save((object)manager.AllAsteroids.length, manager.filename + "?tag=AllAsteroidsCount");
                         index = 0;
                         break;
                 }
 
-                if (index < self.AllAsteroids.length)
+                if (index < manager.AllAsteroids.length)
                 {
                     // Entries that are destroyed or null are skipped but still use a frame.
-                    if (RuntimeServices.ToBool(self.AllAsteroids[index]))
+                    if (RuntimeServices.ToBool(manager.AllAsteroids[index]))
                     {
                         // An asteroid with a parent is saved under the parent's name; one with no
                         // parent is saved under "Root".
-                        if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(self.AllAsteroids[index], "transform"), "parent")))
+                        if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(manager.AllAsteroids[index], "transform"), "parent")))
                         {
-                            object asteroidTransform = UnityRuntimeServices.GetProperty(self.AllAsteroids[index], "transform");
+                            object asteroidTransform = UnityRuntimeServices.GetProperty(manager.AllAsteroids[index], "transform");
                             if (!(asteroidTransform is UnityEngine.Transform))
                                 asteroidTransform = RuntimeServices.Coerce(asteroidTransform, typeof(UnityEngine.Transform));
-                            object parentName = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(self.AllAsteroids[index], "transform"), "parent"), "name");
+                            object parentName = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(manager.AllAsteroids[index], "transform"), "parent"), "name");
                             if (!(parentName is string))
                                 parentName = RuntimeServices.Coerce(parentName, typeof(string));
-                            self.SaveMineralAsteroid((UnityEngine.Transform)asteroidTransform, (string)parentName);
+                            manager.SaveMineralAsteroid((UnityEngine.Transform)asteroidTransform, (string)parentName);
                         }
                         else
                         {
-                            object asteroidTransform = UnityRuntimeServices.GetProperty(self.AllAsteroids[index], "transform");
+                            object asteroidTransform = UnityRuntimeServices.GetProperty(manager.AllAsteroids[index], "transform");
                             if (!(asteroidTransform is UnityEngine.Transform))
                                 asteroidTransform = RuntimeServices.Coerce(asteroidTransform, typeof(UnityEngine.Transform));
-                            self.SaveMineralAsteroid((UnityEngine.Transform)asteroidTransform, "Root");
+                            manager.SaveMineralAsteroid((UnityEngine.Transform)asteroidTransform, "Root");
                         }
                     }
 
@@ -273,7 +273,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
                 // AsteroidIds is written after every SaveMineralAsteroid call, so it includes
                 // whatever those calls added to it.
-                ES2.Save((System.Array)self.AsteroidIds, self.filename + "?tag=AsteroidIds");
+                ES2.Save((System.Array)manager.AsteroidIds, manager.filename + "?tag=AsteroidIds");
                 YieldDefault(1);
                 return false;
             }
@@ -288,16 +288,16 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     [Serializable]
     internal sealed class LoadAllShipsGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal SaveGameManagerScript self;
+        internal SaveGameManagerScript manager;
 
         public LoadAllShipsGenerator(SaveGameManagerScript self_)
         {
-            self = self_;
+            manager = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.LoadAllShipsGenerator.LoadAllShipsEnumerator(self);
+            return new SaveGameManagerScript.LoadAllShipsGenerator.LoadAllShipsEnumerator(manager);
         }
 
         [Serializable]
@@ -305,11 +305,11 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
         {
             internal int count;
             internal int index;
-            internal SaveGameManagerScript self;
+            internal SaveGameManagerScript manager;
 
             public LoadAllShipsEnumerator(SaveGameManagerScript self_)
             {
-                self = self_;
+                manager = self_;
             }
 
             public override bool MoveNext()
@@ -322,19 +322,19 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                         // Same per-frame pattern as the wreck loader: BoolShipsLoaded becomes true
                         // only when the last index resumes.
                         if (index == count - 1)
-                            self.BoolShipsLoaded = true;
+                            manager.BoolShipsLoaded = true;
                         index++;
                         break;
                     default:
-                        self.BoolShipsLoaded = false;
-                        if (!ES2.Exists(self.filename))
+                        manager.BoolShipsLoaded = false;
+                        if (!ES2.Exists(manager.filename))
                             return false;
-                        self.ObjIds = ES2.LoadArray<int>(self.filename + "?tag=SpaceShipIds");
-                        count = self.ObjIds.Length;
+                        manager.ObjIds = ES2.LoadArray<int>(manager.filename + "?tag=SpaceShipIds");
+                        count = manager.ObjIds.Length;
                         // As in the wreck loader, an empty id list never reaches the resume branch.
                         if (count == 0)
-                            self.BoolShipsLoaded = true;
-                        UnityEngine.Debug.Log("Loading " + self.ObjIds.Length + " ships");
+                            manager.BoolShipsLoaded = true;
+                        UnityEngine.Debug.Log("Loading " + manager.ObjIds.Length + " ships");
                         index = 0;
                         break;
                 }
@@ -342,8 +342,8 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                 if (index < count)
                 {
                     // Id 0 entries are skipped but still take a frame.
-                    if (self.ObjIds[index] != 0)
-                        self.LoadPrefab(self.ObjIds[index]);
+                    if (manager.ObjIds[index] != 0)
+                        manager.LoadPrefab(manager.ObjIds[index]);
                     return YieldDefault(2);
                 }
 
@@ -356,27 +356,27 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     [Serializable]
     internal sealed class StartSaveGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal SaveGameManagerScript self;
+        internal SaveGameManagerScript manager;
 
         public StartSaveGenerator(SaveGameManagerScript self_)
         {
-            self = self_;
+            manager = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.StartSaveGenerator.StartSaveEnumerator(self);
+            return new SaveGameManagerScript.StartSaveGenerator.StartSaveEnumerator(manager);
         }
 
         [Serializable]
         internal sealed class StartSaveEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal float startTime;
-            internal SaveGameManagerScript self;
+            internal SaveGameManagerScript manager;
 
             public StartSaveEnumerator(SaveGameManagerScript self_)
             {
-                self = self_;
+                manager = self_;
             }
 
             public override bool MoveNext()
@@ -405,7 +405,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                 // The time scale is left at 0 when this ends, so the game stays paused after
                 // saving until something else restores it.
                 UnityEngine.Time.timeScale = 0.0f;
-                self.NewSaveGame(self.SaveGameNameStr, false);
+                manager.NewSaveGame(manager.SaveGameNameStr, false);
                 YieldDefault(1);
                 return false;
             }
@@ -415,27 +415,27 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     [Serializable]
     internal sealed class StartSaveOverwriteGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal SaveGameManagerScript self;
+        internal SaveGameManagerScript manager;
 
         public StartSaveOverwriteGenerator(SaveGameManagerScript self_)
         {
-            self = self_;
+            manager = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.StartSaveOverwriteGenerator.StartSaveOverwriteEnumerator(self);
+            return new SaveGameManagerScript.StartSaveOverwriteGenerator.StartSaveOverwriteEnumerator(manager);
         }
 
         [Serializable]
         internal sealed class StartSaveOverwriteEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal float startTime;
-            internal SaveGameManagerScript self;
+            internal SaveGameManagerScript manager;
 
             public StartSaveOverwriteEnumerator(SaveGameManagerScript self_)
             {
-                self = self_;
+                manager = self_;
             }
 
             public override bool MoveNext()
@@ -458,7 +458,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                     return YieldDefault(2);
 
                 UnityEngine.Time.timeScale = 0.0f;
-                self.NewSaveGame(self.SaveGameFileNameStringOverWrite, false);
+                manager.NewSaveGame(manager.SaveGameFileNameStringOverWrite, false);
                 YieldDefault(1);
                 return false;
             }
