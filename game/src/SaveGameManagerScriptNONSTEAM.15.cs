@@ -15,18 +15,18 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 	{
 		internal string SceneToLoad;
 		internal string LastLevel;
-		internal SaveGameManagerScriptNONSTEAM self;
+		internal SaveGameManagerScriptNONSTEAM owner;
 
 		public LoadAllSceneLoadedGenerator(string SceneToLoad_, string LastLevel_, SaveGameManagerScriptNONSTEAM self_)
 		{
 			SceneToLoad = SceneToLoad_;
 			LastLevel = LastLevel_;
-			self = self_;
+			owner = self_;
 		}
 
 		public override IEnumerator<WaitForSeconds> GetEnumerator()
 		{
-			return new LoadAllSceneLoadedEnumerator(SceneToLoad, LastLevel, self);
+			return new LoadAllSceneLoadedEnumerator(SceneToLoad, LastLevel, owner);
 		}
 
 		internal sealed partial class LoadAllSceneLoadedEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, IEnumerator
