@@ -11,21 +11,21 @@ public partial class SaveGameManagerScript : MonoBehaviour
 {
     public virtual IEnumerator CheckSaveGameIDsAuto()
     {
-        return new xw(this).GetEnumerator();
+        return new CheckSaveGameIDsAutoGenerator(this).GetEnumerator();
     }
 
-    internal sealed partial class xw : GenericGenerator<object>
+    internal sealed partial class CheckSaveGameIDsAutoGenerator : GenericGenerator<object>
     {
-        internal SaveGameManagerScript self;
+        internal SaveGameManagerScript manager;
 
-        public xw(SaveGameManagerScript self_)
+        public CheckSaveGameIDsAutoGenerator(SaveGameManagerScript self_)
         {
-            self = self_;
+            manager = self_;
         }
 
         public override IEnumerator<object> GetEnumerator()
         {
-            return new xy(self);
+            return new CheckSaveGameIDsAutoEnumerator(manager);
         }
 
         /// <summary>
@@ -33,7 +33,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
         /// handles one SaveGameID per step, and writes the id list when the scan ends.
         /// </summary>
         [Serializable]
-        internal sealed class xy : GenericGeneratorEnumerator<object>, IEnumerator
+        internal sealed class CheckSaveGameIDsAutoEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
         {
             internal SaveGameID[] allIds;
 
@@ -53,7 +53,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 
             internal SaveGameManagerScript manager;
 
-            public xy(SaveGameManagerScript self_)
+            public CheckSaveGameIDsAutoEnumerator(SaveGameManagerScript self_)
             {
                 this.manager = self_;
             }
@@ -141,18 +141,18 @@ public partial class SaveGameManagerScript : MonoBehaviour
     /// Generator for reloading the solar-system map from the session file.
     /// </summary>
     [Serializable]
-    internal sealed class xz : GenericGenerator<WaitForSeconds>
+    internal sealed class LoadSolarSystemGenerator : GenericGenerator<WaitForSeconds>
     {
         internal SaveGameManagerScript manager;
 
-        public xz(SaveGameManagerScript self_)
+        public LoadSolarSystemGenerator(SaveGameManagerScript self_)
         {
             this.manager = self_;
         }
 
         public override IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new SaveGameManagerScript.xz.LoadSolarSystemEnumerator(manager);
+            return new SaveGameManagerScript.LoadSolarSystemGenerator.LoadSolarSystemEnumerator(manager);
         }
 
         [Serializable]
@@ -237,7 +237,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
     /// stages.
     /// </summary>
     [Serializable]
-    internal sealed class yb : GenericGenerator<WaitForSeconds>
+    internal sealed class LoadSceneGenerator : GenericGenerator<WaitForSeconds>
     {
         internal string sceneToLoad;
 
@@ -245,7 +245,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 
         internal SaveGameManagerScript manager;
 
-        public yb(string SceneToLoad, string LastLevel, SaveGameManagerScript self_)
+        public LoadSceneGenerator(string SceneToLoad, string LastLevel, SaveGameManagerScript self_)
         {
             this.sceneToLoad = SceneToLoad;
             this.lastLevel = LastLevel;
@@ -254,7 +254,7 @@ public partial class SaveGameManagerScript : MonoBehaviour
 
         public override IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new SaveGameManagerScript.yb.LoadSceneEnumerator(sceneToLoad, lastLevel, manager);
+            return new SaveGameManagerScript.LoadSceneGenerator.LoadSceneEnumerator(sceneToLoad, lastLevel, manager);
         }
 
         [Serializable]
@@ -502,18 +502,18 @@ public partial class SaveGameManagerScript : MonoBehaviour
     /// groups) from the PlayerData file.
     /// </summary>
     [Serializable]
-    internal sealed class yd : GenericGenerator<WaitForSeconds>
+    internal sealed class LoadPlayerDataGenerator : GenericGenerator<WaitForSeconds>
     {
         internal SaveGameManagerScript manager;
 
-        public yd(SaveGameManagerScript self_)
+        public LoadPlayerDataGenerator(SaveGameManagerScript self_)
         {
             this.manager = self_;
         }
 
         public override IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new SaveGameManagerScript.yd.LoadPlayerDataEnumerator(manager);
+            return new SaveGameManagerScript.LoadPlayerDataGenerator.LoadPlayerDataEnumerator(manager);
         }
 
         [Serializable]
@@ -651,18 +651,18 @@ public partial class SaveGameManagerScript : MonoBehaviour
     /// Generator that restores the four ship groups from the given file after a one-second delay.
     /// </summary>
     [Serializable]
-    internal sealed class yf : GenericGenerator<WaitForSeconds>
+    internal sealed class LoadGroupsGenerator : GenericGenerator<WaitForSeconds>
     {
         internal string fileName;
 
-        public yf(string @file)
+        public LoadGroupsGenerator(string @file)
         {
             this.fileName = @file;
         }
 
         public override IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new SaveGameManagerScript.yf.LoadGroupsEnumerator(fileName);
+            return new SaveGameManagerScript.LoadGroupsGenerator.LoadGroupsEnumerator(fileName);
         }
 
         [Serializable]
@@ -718,18 +718,18 @@ public partial class SaveGameManagerScript : MonoBehaviour
     }
 
     [Serializable]
-    internal sealed partial class yh : GenericGenerator<WaitForSeconds>
+    internal sealed partial class LoadFormationsFleetGenerator : GenericGenerator<WaitForSeconds>
     {
         internal string fileName;
 
-        public yh(string @file)
+        public LoadFormationsFleetGenerator(string @file)
         {
             this.fileName = @file;
         }
 
         public override IEnumerator<WaitForSeconds> GetEnumerator()
         {
-            return new SaveGameManagerScript.yh.yi(fileName);
+            return new SaveGameManagerScript.LoadFormationsFleetGenerator.LoadFormationsFleetEnumerator(fileName);
         }
     }
 }

@@ -9,16 +9,16 @@ using UnityScript.Lang;
 
 public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 {
-	internal sealed partial class yh : GenericGenerator<WaitForSeconds>
+	internal sealed partial class LoadFormationsFleetGenerator : GenericGenerator<WaitForSeconds>
 	{
 		[Serializable]
-		internal sealed class yi : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
+		internal sealed class LoadFormationsFleetEnumerator : GenericGeneratorEnumerator<WaitForSeconds>, System.Collections.IEnumerator
 		{
 			internal Transform formations;
 			internal Vector3[] formationPoints;
 			internal int[] formationShips;
 			internal string fileName;
-			public yi(string @file)
+			public LoadFormationsFleetEnumerator(string @file)
 			{
 				fileName = @file;
 			}
@@ -65,21 +65,21 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
 	public virtual System.Collections.IEnumerator ExtractAllSaveGameNames()
 	{
-		return new yj(this).GetEnumerator();
+		return new ExtractAllSaveGameNamesGenerator(this).GetEnumerator();
 	}
 
 	[Serializable]
-	internal sealed class yj : GenericGenerator<object>
+	internal sealed class ExtractAllSaveGameNamesGenerator : GenericGenerator<object>
 	{
 		internal SaveGameManagerScript manager;
-		public yj(SaveGameManagerScript self_)
+		public ExtractAllSaveGameNamesGenerator(SaveGameManagerScript self_)
 		{
 			manager = self_;
 		}
 
 		public override IEnumerator<object> GetEnumerator()
 		{
-			return new SaveGameManagerScript.yj.SaveNameListEnumerator(manager);
+			return new SaveGameManagerScript.ExtractAllSaveGameNamesGenerator.SaveNameListEnumerator(manager);
 		}
 
 		[Serializable]
@@ -133,17 +133,17 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed class ym : GenericGenerator<WaitForSeconds>
+	internal sealed class LoadAllGenerator : GenericGenerator<WaitForSeconds>
 	{
 		internal SaveGameManagerScript manager;
-		public ym(SaveGameManagerScript self_)
+		public LoadAllGenerator(SaveGameManagerScript self_)
 		{
 			manager = self_;
 		}
 
 		public override IEnumerator<WaitForSeconds> GetEnumerator()
 		{
-			return new SaveGameManagerScript.ym.LoadAllEnumerator(manager);
+			return new SaveGameManagerScript.LoadAllGenerator.LoadAllEnumerator(manager);
 		}
 
 		[Serializable]
@@ -441,17 +441,17 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed class yo : GenericGenerator<object>
+	internal sealed class LoadAllLootGenerator : GenericGenerator<object>
 	{
 		internal SaveGameManagerScript manager;
-		public yo(SaveGameManagerScript self_)
+		public LoadAllLootGenerator(SaveGameManagerScript self_)
 		{
 			manager = self_;
 		}
 
 		public override IEnumerator<object> GetEnumerator()
 		{
-			return new SaveGameManagerScript.yo.LootEnumerator(manager);
+			return new SaveGameManagerScript.LoadAllLootGenerator.LootEnumerator(manager);
 		}
 
 		[Serializable]
@@ -522,21 +522,21 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
 	public virtual System.Collections.IEnumerator SaveAllWrecksAuto()
 	{
-		return new yq(this).GetEnumerator();
+		return new SaveAllWrecksAutoGenerator(this).GetEnumerator();
 	}
 
 	[Serializable]
-	internal sealed class yq : GenericGenerator<object>
+	internal sealed class SaveAllWrecksAutoGenerator : GenericGenerator<object>
 	{
 		internal SaveGameManagerScript manager;
-		public yq(SaveGameManagerScript self_)
+		public SaveAllWrecksAutoGenerator(SaveGameManagerScript self_)
 		{
 			manager = self_;
 		}
 
 		public override IEnumerator<object> GetEnumerator()
 		{
-			return new SaveGameManagerScript.yq.WreckSaveEnumerator(manager);
+			return new SaveGameManagerScript.SaveAllWrecksAutoGenerator.WreckSaveEnumerator(manager);
 		}
 
 		[Serializable]
@@ -596,27 +596,27 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 	}
 
 	[Serializable]
-	internal sealed partial class ys : GenericGenerator<object>
+	internal sealed partial class LoadAllWrecksGenerator : GenericGenerator<object>
 	{
 		internal SaveGameManagerScript manager;
-		public ys(SaveGameManagerScript self_)
+		public LoadAllWrecksGenerator(SaveGameManagerScript self_)
 		{
 			manager = self_;
 		}
 
 		public override IEnumerator<object> GetEnumerator()
 		{
-			return new SaveGameManagerScript.ys.yt(manager);
+			return new SaveGameManagerScript.LoadAllWrecksGenerator.LoadAllWrecksEnumerator(manager);
 		}
 
 		[Serializable]
-		internal sealed partial class yt : GenericGeneratorEnumerator<object>, IEnumerator
+		internal sealed partial class LoadAllWrecksEnumerator : GenericGeneratorEnumerator<object>, IEnumerator
 		{
-			internal int dyi;
-			internal SaveGameManagerScript dyj;
-			public yt(SaveGameManagerScript self_)
+			internal int index;
+			internal SaveGameManagerScript manager;
+			public LoadAllWrecksEnumerator(SaveGameManagerScript self_)
 			{
-				dyj = self_;
+				manager = self_;
 			}
 		}
 	}

@@ -7,12 +7,12 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 {
     public virtual System.Collections.IEnumerator LoadAllWrecks()
     {
-        return new ys(this).GetEnumerator();
+        return new LoadAllWrecksGenerator(this).GetEnumerator();
     }
 
-    internal sealed partial class ys : Boo.Lang.GenericGenerator<object>
+    internal sealed partial class LoadAllWrecksGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal sealed partial class yt : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed partial class LoadAllWrecksEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             public override bool MoveNext()
             {
@@ -24,33 +24,33 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                         // Runs on the resume after the previous wreck's yield, so the loaded flag
                         // is set only once the last id has had its frame. Example: with 3 ids it
                         // turns true when index 2 resumes, one frame after the third LoadWreck.
-                        if (dyi == dyj.WrecksIds.Length - 1)
-                            dyj.BoolWrecksLoaded = true;
-                        dyi++;
+                        if (index == manager.WrecksIds.Length - 1)
+                            manager.BoolWrecksLoaded = true;
+                        index++;
                         break;
                     default:
-                        dyj.BoolWrecksLoaded = false;
+                        manager.BoolWrecksLoaded = false;
                         // With no save file the flag stays false and the routine ends at once
                         // without yielding.
-                        if (!ES2.Exists(dyj.filename))
+                        if (!ES2.Exists(manager.filename))
                             return false;
                         UnityEngine.Debug.Log("Loading All Wrecks");
-                        dyj.WrecksIds = ES2.LoadArray<int>(dyj.filename + "?tag=WrecksIds");
+                        manager.WrecksIds = ES2.LoadArray<int>(manager.filename + "?tag=WrecksIds");
                         // An empty id list never reaches the resume branch, so the flag has to be
                         // set here or it would stay false.
-                        if (dyj.WrecksIds.Length == 0)
-                            dyj.BoolWrecksLoaded = true;
-                        dyj.AllWrecks = UnityEngine.GameObject.FindGameObjectsWithTag("Wreck");
-                        dyi = 0;
+                        if (manager.WrecksIds.Length == 0)
+                            manager.BoolWrecksLoaded = true;
+                        manager.AllWrecks = UnityEngine.GameObject.FindGameObjectsWithTag("Wreck");
+                        index = 0;
                         break;
                 }
 
                 // One wreck is loaded per frame; ids of 0 are skipped, yet they still use a frame
                 // and still count toward setting the flag.
-                if (dyi < dyj.WrecksIds.Length)
+                if (index < manager.WrecksIds.Length)
                 {
-                    if (dyj.WrecksIds[dyi] != 0)
-                        dyj.LoadWreck(dyj.WrecksIds[dyi]);
+                    if (manager.WrecksIds[index] != 0)
+                        manager.LoadWreck(manager.WrecksIds[index]);
                     return YieldDefault(2);
                 }
 
@@ -62,22 +62,22 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class yu : Boo.Lang.GenericGenerator<object>
+    internal sealed class LoadPlayerModulesGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal SaveGameManagerScript self;
+        internal SaveGameManagerScript manager;
 
-        public yu(SaveGameManagerScript self_)
+        public LoadPlayerModulesGenerator(SaveGameManagerScript self_)
         {
-            self = self_;
+            manager = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.yu.yv(self);
+            return new SaveGameManagerScript.LoadPlayerModulesGenerator.LoadPlayerModulesEnumerator(manager);
         }
 
         [Serializable]
-        internal sealed class yv : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class LoadPlayerModulesEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal UnityEngine.GameObject module;
             internal int moduleId;
@@ -91,11 +91,11 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
             internal int index;
             internal string[] entries;
             internal int count;
-            internal SaveGameManagerScript self;
+            internal SaveGameManagerScript manager;
 
-            public yv(SaveGameManagerScript self_)
+            public LoadPlayerModulesEnumerator(SaveGameManagerScript self_)
             {
-                self = self_;
+                manager = self_;
             }
 
             /// <summary>
@@ -112,7 +112,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                         index++;
                         break;
                     default:
-                        self.AllPlayerModules = ES2.LoadArray<string>(self.filename + "?tag=StoredPlayerModules");
+                        manager.AllPlayerModules = ES2.LoadArray<string>(manager.filename + "?tag=StoredPlayerModules");
                         module = null;
                         moduleId = 0;
                         prefabName = null;
@@ -144,7 +144,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
                         prefab = null;
                         index = 0;
-                        entries = self.AllPlayerModules;
+                        entries = manager.AllPlayerModules;
                         count = entries.Length;
                         break;
                 }
@@ -156,23 +156,23 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                     // IndexOf return -1, so Substring throws.
                     moduleId = int.Parse(entries[index].Substring(0, entries[index].IndexOf(":")));
                     prefabName = entries[index].Substring(entries[index].IndexOf(":") + 1);
-                    prefab = self.AllPrefs.ReturnObj(prefabName);
+                    prefab = manager.AllPrefs.ReturnObj(prefabName);
                     // A prefab name that is not found is skipped, but it still uses up its frame.
                     if ((bool)prefab)
                     {
-                        module = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(self.AllPrefs.ReturnObj(prefabName));
+                        module = (UnityEngine.GameObject)UnityEngine.Object.Instantiate(manager.AllPrefs.ReturnObj(prefabName));
                         module.transform.parent = playerModules;
                         module.transform.position = UnityEngine.Vector3.zero;
                         // Armor modules read their data under the "ArmorScript" key and all others
                         // under "ModuleScript"; a module has its data loaded as one or the other,
                         // never both.
                         if ((bool)module.GetComponent(typeof(Armor)))
-                            self.LoadScript(moduleId, module.GetComponent(typeof(Armor)) as Armor, "ArmorScript");
+                            manager.LoadScript(moduleId, module.GetComponent(typeof(Armor)) as Armor, "ArmorScript");
                         else
-                            self.LoadScript(moduleId, module.GetComponent(typeof(ModuleBase)) as ModuleBase, "ModuleScript");
+                            manager.LoadScript(moduleId, module.GetComponent(typeof(ModuleBase)) as ModuleBase, "ModuleScript");
                         // Clears the "(Clone)" suffix Instantiate adds, so name checks such as
                         // "Ship AI" below can match.
-                        module.name = self.AllPrefs.ReturnObj(prefabName).name;
+                        module.name = manager.AllPrefs.ReturnObj(prefabName).name;
                         // Find picks the first active object with this name, which may not be the
                         // module just made; that module is active at this point, so it can be
                         // found.
@@ -181,7 +181,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                         if ((bool)module.GetComponent(typeof(ModuleBase)))
                             ((ModuleBase)module.GetComponent(typeof(ModuleBase))).SetLanguage(UnityEngine.PlayerPrefs.GetInt("Language"));
                         else if ((bool)module.GetComponent(typeof(FactoryInfo)))
-                            self.StartCoroutine_Auto(((FactoryInfo)module.GetComponent(typeof(FactoryInfo))).SetLanguage(UnityEngine.PlayerPrefs.GetInt("Language")));
+                            manager.StartCoroutine_Auto(((FactoryInfo)module.GetComponent(typeof(FactoryInfo))).SetLanguage(UnityEngine.PlayerPrefs.GetInt("Language")));
                         // Restored modules start inactive.
                         module.SetActive(false);
                     }
@@ -196,29 +196,29 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class yw : Boo.Lang.GenericGenerator<object>
+    internal sealed class SaveAllMineralAsteroidsAutoGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal SaveGameManagerScript self;
+        internal SaveGameManagerScript manager;
 
-        public yw(SaveGameManagerScript self_)
+        public SaveAllMineralAsteroidsAutoGenerator(SaveGameManagerScript self_)
         {
-            self = self_;
+            manager = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.yw.yx(self);
+            return new SaveGameManagerScript.SaveAllMineralAsteroidsAutoGenerator.SaveAllMineralAsteroidsAutoEnumerator(manager);
         }
 
         [Serializable]
-        internal sealed class yx : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class SaveAllMineralAsteroidsAutoEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal int index;
-            internal SaveGameManagerScript self;
+            internal SaveGameManagerScript manager;
 
-            public yx(SaveGameManagerScript self_)
+            public SaveAllMineralAsteroidsAutoEnumerator(SaveGameManagerScript self_)
             {
-                self = self_;
+                manager = self_;
             }
 
             /// <summary>
@@ -237,34 +237,34 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                     default:
                         // The count includes destroyed entries that are skipped below, so it can
                         // be larger than the number of asteroids actually saved.
-                        ES2.Save((object)self.AllAsteroids.length, self.filename + "?tag=AllAsteroidsCount");
+                        ES2.Save((object)manager.AllAsteroids.length, manager.filename + "?tag=AllAsteroidsCount");
                         index = 0;
                         break;
                 }
 
-                if (index < self.AllAsteroids.length)
+                if (index < manager.AllAsteroids.length)
                 {
                     // Entries that are destroyed or null are skipped but still use a frame.
-                    if (RuntimeServices.ToBool(self.AllAsteroids[index]))
+                    if (RuntimeServices.ToBool(manager.AllAsteroids[index]))
                     {
                         // An asteroid with a parent is saved under the parent's name; one with no
                         // parent is saved under "Root".
-                        if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(self.AllAsteroids[index], "transform"), "parent")))
+                        if (RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(manager.AllAsteroids[index], "transform"), "parent")))
                         {
-                            object asteroidTransform = UnityRuntimeServices.GetProperty(self.AllAsteroids[index], "transform");
+                            object asteroidTransform = UnityRuntimeServices.GetProperty(manager.AllAsteroids[index], "transform");
                             if (!(asteroidTransform is UnityEngine.Transform))
                                 asteroidTransform = RuntimeServices.Coerce(asteroidTransform, typeof(UnityEngine.Transform));
-                            object parentName = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(self.AllAsteroids[index], "transform"), "parent"), "name");
+                            object parentName = UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(UnityRuntimeServices.GetProperty(manager.AllAsteroids[index], "transform"), "parent"), "name");
                             if (!(parentName is string))
                                 parentName = RuntimeServices.Coerce(parentName, typeof(string));
-                            self.SaveMineralAsteroid((UnityEngine.Transform)asteroidTransform, (string)parentName);
+                            manager.SaveMineralAsteroid((UnityEngine.Transform)asteroidTransform, (string)parentName);
                         }
                         else
                         {
-                            object asteroidTransform = UnityRuntimeServices.GetProperty(self.AllAsteroids[index], "transform");
+                            object asteroidTransform = UnityRuntimeServices.GetProperty(manager.AllAsteroids[index], "transform");
                             if (!(asteroidTransform is UnityEngine.Transform))
                                 asteroidTransform = RuntimeServices.Coerce(asteroidTransform, typeof(UnityEngine.Transform));
-                            self.SaveMineralAsteroid((UnityEngine.Transform)asteroidTransform, "Root");
+                            manager.SaveMineralAsteroid((UnityEngine.Transform)asteroidTransform, "Root");
                         }
                     }
 
@@ -273,7 +273,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
                 // AsteroidIds is written after every SaveMineralAsteroid call, so it includes
                 // whatever those calls added to it.
-                ES2.Save((System.Array)self.AsteroidIds, self.filename + "?tag=AsteroidIds");
+                ES2.Save((System.Array)manager.AsteroidIds, manager.filename + "?tag=AsteroidIds");
                 YieldDefault(1);
                 return false;
             }
@@ -282,34 +282,34 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
 
     public virtual System.Collections.IEnumerator LoadAllShips()
     {
-        return new yz(this).GetEnumerator();
+        return new LoadAllShipsGenerator(this).GetEnumerator();
     }
 
     [Serializable]
-    internal sealed class yz : Boo.Lang.GenericGenerator<object>
+    internal sealed class LoadAllShipsGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal SaveGameManagerScript self;
+        internal SaveGameManagerScript manager;
 
-        public yz(SaveGameManagerScript self_)
+        public LoadAllShipsGenerator(SaveGameManagerScript self_)
         {
-            self = self_;
+            manager = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.yz.za(self);
+            return new SaveGameManagerScript.LoadAllShipsGenerator.LoadAllShipsEnumerator(manager);
         }
 
         [Serializable]
-        internal sealed class za : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class LoadAllShipsEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal int count;
             internal int index;
-            internal SaveGameManagerScript self;
+            internal SaveGameManagerScript manager;
 
-            public za(SaveGameManagerScript self_)
+            public LoadAllShipsEnumerator(SaveGameManagerScript self_)
             {
-                self = self_;
+                manager = self_;
             }
 
             public override bool MoveNext()
@@ -322,19 +322,19 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                         // Same per-frame pattern as the wreck loader: BoolShipsLoaded becomes true
                         // only when the last index resumes.
                         if (index == count - 1)
-                            self.BoolShipsLoaded = true;
+                            manager.BoolShipsLoaded = true;
                         index++;
                         break;
                     default:
-                        self.BoolShipsLoaded = false;
-                        if (!ES2.Exists(self.filename))
+                        manager.BoolShipsLoaded = false;
+                        if (!ES2.Exists(manager.filename))
                             return false;
-                        self.ObjIds = ES2.LoadArray<int>(self.filename + "?tag=SpaceShipIds");
-                        count = self.ObjIds.Length;
+                        manager.ObjIds = ES2.LoadArray<int>(manager.filename + "?tag=SpaceShipIds");
+                        count = manager.ObjIds.Length;
                         // As in the wreck loader, an empty id list never reaches the resume branch.
                         if (count == 0)
-                            self.BoolShipsLoaded = true;
-                        UnityEngine.Debug.Log("Loading " + self.ObjIds.Length + " ships");
+                            manager.BoolShipsLoaded = true;
+                        UnityEngine.Debug.Log("Loading " + manager.ObjIds.Length + " ships");
                         index = 0;
                         break;
                 }
@@ -342,8 +342,8 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                 if (index < count)
                 {
                     // Id 0 entries are skipped but still take a frame.
-                    if (self.ObjIds[index] != 0)
-                        self.LoadPrefab(self.ObjIds[index]);
+                    if (manager.ObjIds[index] != 0)
+                        manager.LoadPrefab(manager.ObjIds[index]);
                     return YieldDefault(2);
                 }
 
@@ -354,29 +354,29 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class zb : Boo.Lang.GenericGenerator<object>
+    internal sealed class StartSaveGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal SaveGameManagerScript self;
+        internal SaveGameManagerScript manager;
 
-        public zb(SaveGameManagerScript self_)
+        public StartSaveGenerator(SaveGameManagerScript self_)
         {
-            self = self_;
+            manager = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.zb.zc(self);
+            return new SaveGameManagerScript.StartSaveGenerator.StartSaveEnumerator(manager);
         }
 
         [Serializable]
-        internal sealed class zc : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class StartSaveEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal float startTime;
-            internal SaveGameManagerScript self;
+            internal SaveGameManagerScript manager;
 
-            public zc(SaveGameManagerScript self_)
+            public StartSaveEnumerator(SaveGameManagerScript self_)
             {
-                self = self_;
+                manager = self_;
             }
 
             public override bool MoveNext()
@@ -405,7 +405,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                 // The time scale is left at 0 when this ends, so the game stays paused after
                 // saving until something else restores it.
                 UnityEngine.Time.timeScale = 0.0f;
-                self.NewSaveGame(self.SaveGameNameStr, false);
+                manager.NewSaveGame(manager.SaveGameNameStr, false);
                 YieldDefault(1);
                 return false;
             }
@@ -413,29 +413,29 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
     }
 
     [Serializable]
-    internal sealed class zd : Boo.Lang.GenericGenerator<object>
+    internal sealed class StartSaveOverwriteGenerator : Boo.Lang.GenericGenerator<object>
     {
-        internal SaveGameManagerScript self;
+        internal SaveGameManagerScript manager;
 
-        public zd(SaveGameManagerScript self_)
+        public StartSaveOverwriteGenerator(SaveGameManagerScript self_)
         {
-            self = self_;
+            manager = self_;
         }
 
         public override System.Collections.Generic.IEnumerator<object> GetEnumerator()
         {
-            return new SaveGameManagerScript.zd.ze(self);
+            return new SaveGameManagerScript.StartSaveOverwriteGenerator.StartSaveOverwriteEnumerator(manager);
         }
 
         [Serializable]
-        internal sealed class ze : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
+        internal sealed class StartSaveOverwriteEnumerator : Boo.Lang.GenericGeneratorEnumerator<object>, System.Collections.IEnumerator
         {
             internal float startTime;
-            internal SaveGameManagerScript self;
+            internal SaveGameManagerScript manager;
 
-            public ze(SaveGameManagerScript self_)
+            public StartSaveOverwriteEnumerator(SaveGameManagerScript self_)
             {
-                self = self_;
+                manager = self_;
             }
 
             public override bool MoveNext()
@@ -458,7 +458,7 @@ public partial class SaveGameManagerScript : UnityEngine.MonoBehaviour
                     return YieldDefault(2);
 
                 UnityEngine.Time.timeScale = 0.0f;
-                self.NewSaveGame(self.SaveGameFileNameStringOverWrite, false);
+                manager.NewSaveGame(manager.SaveGameFileNameStringOverWrite, false);
                 YieldDefault(1);
                 return false;
             }
