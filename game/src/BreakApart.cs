@@ -61,37 +61,39 @@ public class BreakApart : UnityEngine.MonoBehaviour
 	}
 
 	/// <summary>
-	/// Live pieces are packed to the front; slots for destroyed pieces stay at the end as zero
+	/// Each live piece's position goes in its own slot; slots for destroyed pieces stay zero
 	/// vectors.
 	/// </summary>
 	public virtual UnityEngine.Vector3[] SaveLocations()
 	{
 		UnityEngine.Vector3[] SaveLocs = new UnityEngine.Vector3[UnityScript.Lang.Extensions.get_length(Rigid)];
-		int Numb = 0;
 		for (int i = 0; i < Rigid.Length; i++)
 		{
 			UnityEngine.Rigidbody r = Rigid[i];
 			if ((bool)r)
 			{
-				SaveLocs[Numb] = r.transform.localPosition;
-				Numb++;
+				SaveLocs[i] = r.transform.localPosition;
 			}
 		}
 		return SaveLocs;
 	}
 
 	/// <summary>
-	/// Assigns positions in array order and marks the wreck as already burst.
+	/// Puts each piece at its own slot's position, destroys the pieces whose slot is zero (gone
+	/// when saved) and marks the wreck as already burst.
 	/// </summary>
 	public virtual void LoadLocations(UnityEngine.Vector3[] Loc)
 	{
 		this.Done = true;
-		int Numb = 0;
 		for (int i = 0; i < this.Rigid.Length; i++)
 		{
 			UnityEngine.Rigidbody r = this.Rigid[i];
-			r.transform.localPosition = Loc[Numb];
-			Numb++;
+			if (Loc[i] == UnityEngine.Vector3.zero)
+			{
+				UnityEngine.Object.Destroy(r.gameObject);
+				continue;
+			}
+			r.transform.localPosition = Loc[i];
 		}
 	}
 
