@@ -123,6 +123,37 @@ public class SaveLoadTests
 		Assert.Equal(new Vector3(0, 0, 4), relay.GetComponent<Rigidbody>().velocity);
 	}
 
+	// A station's captains for hire, the first with Cannon Frenzy taken, the second without: each captain's perk is
+	// saved under the id that the list of hireable captains holds for him, the one the load reads his perks by
+	// (LoadPrefab), so the first keeps his perk and the second does not get it.
+	[Fact]
+	public void EachHireableCaptainKeepsHisOwnPerks()
+	{
+		Begin();
+		SaveGameManagerScript saves = (SaveGameManagerScript)Make("SaveGameManager", "", typeof(SaveGameManagerScript)).GetComponent(typeof(SaveGameManagerScript));
+		saves.filename = Application.persistentDataPath + "/perks-test/StationTrade";
+		saves.ObjIds = new int[1];
+		GameObject station = Make("Station", "Independent", typeof(SaveGameID));
+		station.GetComponent<SaveGameID>().SaveGID = 40;
+		GameObject hire = Child(station, "CaptainsForHire");
+		((CaptainListToLoad)hire.AddComponent(typeof(CaptainListToLoad))).Hired = new bool[2];
+		foreach (bool taken in new bool[] { true, false })
+		{
+			GameObject captain = Child(hire, "Captain");
+			captain.AddComponent(typeof(Captain));
+			((CannonFrenzy)Child(Child(captain, "Perks"), "Cannon Frenzy").AddComponent(typeof(CannonFrenzy))).PerkActive = taken;
+		}
+		saves.SaveSpaceShip(station.transform, "");
+		string[] ids = ES2.LoadArray<string>(saves.filename + "?tag=40:StoredHireAbleCaptains");
+		Assert.Equal(2, ids.Length);
+		for (int i = 0; i < ids.Length; i++)
+		{
+			CannonFrenzy perk = (CannonFrenzy)new GameObject("Cannon Frenzy").AddComponent(typeof(CannonFrenzy));
+			saves.LoadScript(int.Parse(ids[i]), perk, "Cannon Frenzy:CannonFrenzyScript");
+			Assert.Equal(i == 0, perk.PerkActive);
+		}
+	}
+
 	// Autosave (SaveSceneState): the old autosave is deleted with its folder, a new one is written, other saves stay.
 	[Fact]
 	public void AnAutosaveReplacesTheLastAutosaveOnly()

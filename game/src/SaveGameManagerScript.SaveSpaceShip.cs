@@ -114,9 +114,9 @@ public partial class SaveGameManagerScript : MonoBehaviour
                         {
                             foreach (MonoBehaviour perkScript in perk.GetComponents<MonoBehaviour>())
                             {
-                                // Perks are keyed by SavedCaptains and the perk's name, not by
-                                // captainIndex.
-                                SaveScript(SavedCaptains, perk.GetComponent(perkScript.GetType()), perk.name + ":" + perkScript.GetType().Name + "Script");
+                                // Perks are keyed by captainIndex and the perk's name, the id the
+                                // loader reads from StoredHireAbleCaptains.
+                                SaveScript(captainIndex, perk.GetComponent(perkScript.GetType()), perk.name + ":" + perkScript.GetType().Name + "Script");
                             }
                         }
                     }

@@ -156,9 +156,9 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 							Component[] components5 = item2.GetComponents(typeof(MonoBehaviour));
 							for (int length6 = components5.Length; k4 < length6; k4++)
 							{
-								// Perks here are keyed by SavedCaptains rather than arrayCount, so
-								// they do not follow the per-captain keys used just above.
-								SaveScript(SavedCaptains, item2.GetComponent(((MonoBehaviour)components5[k4]).GetType()), item2.name + ":" + ((MonoBehaviour)components5[k4]).GetType().Name + "Script");
+								// Perks are keyed by arrayCount like the captain's scripts above,
+								// the id the loader reads from StoredHireAbleCaptains.
+								SaveScript(arrayCount, item2.GetComponent(((MonoBehaviour)components5[k4]).GetType()), item2.name + ":" + ((MonoBehaviour)components5[k4]).GetType().Name + "Script");
 								UnityRuntimeServices.Update(enumerator3, item2);
 							}
 						}

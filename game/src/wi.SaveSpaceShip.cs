@@ -139,12 +139,12 @@ public partial class wi : MonoBehaviour
                         SaveScript(tempCount, t1.GetComponent(componentsInChildren[i].GetType()),RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(t1.name, ":"), componentsInChildren[i].GetType().Name), "Script"));
                     //Save Perks 
                     if ((bool)t1.Find ("Perks")){
-                    // Unlike the captain scripts above, perks of captains for hire are keyed by
-                    // SavedCaptains rather than tempCount.
+                    // Like the captain scripts above, perks of captains for hire are keyed by
+                    // tempCount, the id the loader reads from StoredHireAbleCaptains.
                     foreach (Transform p in t1.Find ("Perks")) {
                                 var aperkscomponents = p.GetComponents (typeof(MonoBehaviour));
                                 for (int i = 0; i < aperkscomponents.Length; i++)
-                                        SaveScript (SavedCaptains, p.GetComponent (aperkscomponents [i].GetType ()), RuntimeServices.op_Addition (RuntimeServices.op_Addition (RuntimeServices.op_Addition (p.name, ":"), aperkscomponents [i].GetType ().Name), "Script"));
+                                        SaveScript (tempCount, p.GetComponent (aperkscomponents [i].GetType ()), RuntimeServices.op_Addition (RuntimeServices.op_Addition (RuntimeServices.op_Addition (p.name, ":"), aperkscomponents [i].GetType ().Name), "Script"));
 							
                             }
                         }
