@@ -91,6 +91,22 @@ public class PlayerShipsTests : LoggedScene
 		NoErrors("Repair", "ShipDamageControl", "ShipGUI2", "ModuleBase");
 	}
 
+	// A module whose structure is gone (the ship not disabled on destruction, the module not destroyable) is powered down
+	// for a while by its next once-a-second tick and kept at 1 structure.
+	[Fact]
+	public void AModuleWithNoStructureLeftIsPoweredDownAndKeptAtOne()
+	{
+		ModuleBase engine = null;
+		Run(IntoCeres, (Action)(() =>
+		{
+			engine = (ModuleBase)Player().transform.Find("InteriorModules/IntModPlace1_M").GetComponentInChildren(typeof(ModuleBase));
+			engine.Structure = 0;
+		}), "frames 120\n");
+		Assert.Equal(1, engine.Structure);
+		Assert.NotEqual(PowerSt.ON, engine.PowerState);
+		NoErrors("ModuleBase");
+	}
+
 	// Sent ahead with the Move button and a click on the move plane, the ship comes to a stop at its point (its drag).
 	[Fact]
 	public void AMovedShipStopsAtItsPoint()

@@ -456,7 +456,7 @@ public class ModuleBase : MonoBehaviour
           if( StructurePerc > 0.5f )
              Below50 = false;
           if( Structure <= 0 && (((SpaceShipDestroyed)ShipStatsScript.gameObject.GetComponent(typeof(SpaceShipDestroyed))) !=null) )
-             if( RuntimeServices.ToBool(UnityRuntimeServices.GetProperty(ShipStatsScript.gameObject, "DisabledOnDestruction")) )
+             if( ((SpaceShipDestroyed)ShipStatsScript.gameObject.GetComponent(typeof(SpaceShipDestroyed))).DisabledOnDestruction )
                 StartCoroutine_Auto(PowerDown(((SpaceShipDestroyed)ShipStatsScript.gameObject.GetComponent(typeof(SpaceShipDestroyed))).TimeDisabled));
              else if( Destroyable )
              {
