@@ -107,6 +107,31 @@ public class PlayerShipsTests : LoggedScene
 		NoErrors("ModuleBase");
 	}
 
+	// A hit weaker than the armour's resistance to it does no damage: the plates keep what they had.
+	[Fact]
+	public void AHitWeakerThanTheArmoursResistanceLeavesTheArmourAsItWas()
+	{
+		Component[] plates = null;
+		int[][] armour = null;
+		Run(IntoCeres, (Action)(() =>
+		{
+			plates = Player().GetComponentsInChildren(typeof(Armor));
+			foreach (Armor plate in plates)
+			{
+				plate.KineticResistance = 50;
+			}
+			armour = plates.Select(p => (int[])((Armor)p).cen.Clone()).ToArray();
+			Vector3 at = Player().transform.position;
+			Vector3 side = Player().transform.forward;
+			Player().SendMessage("ApplyDamage", new UnityScript.Lang.Array(new object[] { 20, null, -side, null, null, 0, null, at + side * 20f, -side, "Bullet" }));
+		}), "frames 60\n");
+		for (int i = 0; i < plates.Length; i++)
+		{
+			Assert.Equal(armour[i], ((Armor)plates[i]).cen);
+		}
+		NoErrors("ShipStats", "Armor");
+	}
+
 	// Sent ahead with the Move button and a click on the move plane, the ship comes to a stop at its point (its drag).
 	[Fact]
 	public void AMovedShipStopsAtItsPoint()

@@ -123,8 +123,12 @@ public class Armor : MonoBehaviour
 				{
 					damage -= CorrosiveResistance;
 				}
-				// Example: armor 10, damage 15 after resistance leaves armor 0 and returns 5. High
-				// resistance can make damage negative, which adds armor here.
+				// A hit no stronger than the resistance does no damage.
+				if (damage < 0)
+				{
+					damage = 0;
+				}
+				// Example: armor 10, damage 15 after resistance leaves armor 0 and returns 5.
 				if (cen[location] - damage <= 0)
 				{
 					damage -= cen[location];
