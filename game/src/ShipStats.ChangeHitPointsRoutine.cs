@@ -110,7 +110,7 @@ public partial class ShipStats : MonoBehaviour
                     if (bestPiece)
                     {
                         // When the points would overshoot the facing's maximum, the facing is set
-                        // to MaxArmor and repairPoints becomes the gap maxArmorAtFacing - bestArmor; otherwise all of repairPoints is
+                        // to MaxArmor and the gap bestGap is taken from repairPoints; otherwise all of repairPoints is
                         // spent and repairPoints becomes 0.
                         if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "Armor", new object[] {
                             bestFacing})
@@ -121,10 +121,7 @@ public partial class ShipStats : MonoBehaviour
                             bestFacing, Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "MaxArmor", new object[] {
                             bestFacing})
                             });
-                            // maxArmorAtFacing and bestArmor hold the last examined facing and the chosen facing's
-                            // value, and they can differ when the best gap was not the last one
-                            // checked.
-                            repairPoints = maxArmorAtFacing - bestArmor;
+                            repairPoints -= bestGap;
                         }
                         else
                         {

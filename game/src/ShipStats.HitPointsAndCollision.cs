@@ -115,7 +115,7 @@ public partial class ShipStats : MonoBehaviour
 					if (RuntimeServices.ToBool(RuntimeServices.InvokeBinaryOperator("op_GreaterThan", RuntimeServices.InvokeBinaryOperator("op_Addition", RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "cen", new object[1] { loc }), changeHP), RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "MaxArmor", new object[1] { loc }))))
 					{
 						RuntimeServices.SetSlice(Lowest.GetComponent("Armor"), "cen", new object[2] { loc, RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "MaxArmor", new object[1] { loc }) });
-						changeHP = MaxArmorAtLoc - CurrentArmorAtloc;
+						changeHP -= LowestDiff;
 					}
 					else
 					{
