@@ -112,12 +112,12 @@ public partial class ShipStats : MonoBehaviour
                         // When the points would overshoot the facing's maximum, the facing is set
                         // to MaxArmor and the gap bestGap is taken from repairPoints; otherwise all of repairPoints is
                         // spent and repairPoints becomes 0.
-                        if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "Armor", new object[] {
+                        if (Boo.Lang.Runtime.RuntimeServices.ToBool(Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_GreaterThan", Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "cen", new object[] {
                             bestFacing})
                             , repairPoints), Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "MaxArmor", new object[] {
                             bestFacing}))))
                         {
-                            Boo.Lang.Runtime.RuntimeServices.SetSlice(bestPiece.GetComponent("Armor"), "Armor", new object[] {
+                            Boo.Lang.Runtime.RuntimeServices.SetSlice(bestPiece.GetComponent("Armor"), "cen", new object[] {
                             bestFacing, Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "MaxArmor", new object[] {
                             bestFacing})
                             });
@@ -125,14 +125,14 @@ public partial class ShipStats : MonoBehaviour
                         }
                         else
                         {
-                            Boo.Lang.Runtime.RuntimeServices.SetSlice(bestPiece.GetComponent("Armor"), "Armor", new object[] {
-                            bestFacing, Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "Armor", new object[] {
+                            Boo.Lang.Runtime.RuntimeServices.SetSlice(bestPiece.GetComponent("Armor"), "cen", new object[] {
+                            bestFacing, Boo.Lang.Runtime.RuntimeServices.InvokeBinaryOperator("op_Addition", Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "cen", new object[] {
                             bestFacing}), repairPoints)});
                             repairPoints = 0;
                         }
                         // A facing that ends at its maximum stops the generator; otherwise the
                         // search resets and resumes in state 2 on the next step.
-                        if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "Armor", new object[] {
+                        if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "cen", new object[] {
                             bestFacing}), Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "MaxArmor", new object[] {
                             bestFacing})))
                         {
