@@ -170,6 +170,28 @@ public class FleetViewTests
 		Assert.DoesNotContain("at FleetView.", log.ToString());
 	}
 
+	// In Ceres' area with two utility drones out, the top bar's fleet view lists the ships but leaves the drones among the
+	// player's units.
+	[Fact]
+	public void TheFleetViewLeavesTheDronesAmongThePlayersUnits()
+	{
+		Scene.Play(new StringWriter(), "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
+			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\nkey LeftAlt\nclick DronesBtn\nclick UtilityDroneLaunch\nclick UtilityDroneLaunch\nframes 240\n" +
+			"click FleetBtn\nframes 5", (Action)(() =>
+			{
+				int drones = 0;
+				foreach (GameObject unit in UnitManager.GetInstance().PlayerUnitsList)
+				{
+					if (unit && ((ShipStats)unit.GetComponent(typeof(ShipStats))).ShipType == Type.Drone)
+					{
+						drones++;
+					}
+				}
+				Assert.Equal(2, drones);
+			}));
+	}
+
 	// Opened and closed in quick turns in Ceres' area, the fleet view closes each time, its close walking the player's ships a
 	// frame each while the radar pass, once a second, writes each ship back into the same list.
 	[Fact]

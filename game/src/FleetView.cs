@@ -376,9 +376,9 @@ public partial class FleetView : MonoBehaviour
         {
             if(ShowFleet)
             {
-                // PlayerShips is the unit manager's list itself, so drones and destroyed ships are
-                // removed from that shared list. This runs every frame while the panel is open.
-                PlayerShips = UnitManager.GetInstance().PlayerUnitsList;
+                // PlayerShips is a copy of the unit manager's list, so drones and destroyed ships are
+                // dropped from the panel's list only. This runs every frame while the panel is open.
+                PlayerShips = new Array(UnitManager.GetInstance().PlayerUnitsList);
 
                 int i = PlayerShips.length - 1;
                 while(i >= 0)

@@ -218,9 +218,9 @@ public partial class FleetView1 : MonoBehaviour
 			UnitManag = (UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
 			InputC = (CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2));
 
-			// PlayerShips holds the same Array object as the manager's list, so removing drones
-			// here also removes them from PlayerUnitsList.
-			PlayerShips = UnitManager.GetInstance().PlayerUnitsList;
+			// PlayerShips is a copy of the manager's list, so removing drones here leaves them in
+			// PlayerUnitsList.
+			PlayerShips = new Array(UnitManager.GetInstance().PlayerUnitsList);
 
 			var numTurpDrone = 0;
 			// Drones are removed from the list in place, so the index only moves forward when
