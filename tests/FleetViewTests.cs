@@ -192,6 +192,31 @@ public class FleetViewTests
 			}));
 	}
 
+	// In Ceres' area, with Ceres aboard the player's ship, the fleet view hides her while it is open; Escape closes it and
+	// shows her again.
+	[Fact]
+	public void EscapeClosesTheFleetViewAndShowsCeresAboard()
+	{
+		MeshRenderer model = null;
+		Scene.Play(new StringWriter(), "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
+			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300", (Action)(() =>
+			{
+				GameObject ceres = new GameObject("Ceres");
+				ceres.AddComponent(typeof(Ceres));
+				model = (MeshRenderer)ceres.AddComponent(typeof(MeshRenderer));
+				((ShipStats)GameObject.FindWithTag("Player").GetComponent(typeof(ShipStats))).CeresOnBoard = ceres;
+			}), "click FleetBtn\nframes 5\nclick Close\nframes 5\nclick FleetBtn\nframes 5", (Action)(() =>
+			{
+				Assert.True(((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).ShowFleet);
+				Assert.False(model.enabled);
+			}), "key Escape\nframes 5", (Action)(() =>
+			{
+				Assert.False(((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).ShowFleet);
+				Assert.True(model.enabled);
+			}));
+	}
+
 	// Opened and closed in quick turns in Ceres' area, the fleet view closes each time, its close walking the player's ships a
 	// frame each while the radar pass, once a second, writes each ship back into the same list.
 	[Fact]

@@ -209,14 +209,14 @@ public partial class FleetView : MonoBehaviour
         SelectedShipStats = null;
         SelectedShipSpace = null;
 
-        // Ceres indicators on carried ships are hidden whenever the view toggles. They are shown
-        // again only by CloseAll or by Escape.
+        // Ceres indicators on carried ships are hidden while the view is open and shown again as it
+        // closes (Escape closes it here too: InGameGUI's ToggleAllFalse runs first).
         // UnityScript's for-in: PlayerShips is null until the view has been open a frame.
         for (IEnumerator ships = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(PlayerShips); ships.MoveNext();)
         {
             GameObject Ship = (GameObject)ships.Current;
             if (Ship && ((ShipStats)Ship.GetComponent(typeof(ShipStats))).CeresOnBoard)
-                ((Ceres)((ShipStats)Ship.GetComponent(typeof(ShipStats))).CeresOnBoard.GetComponent(typeof(Ceres))).ShowCeres = false;
+                ((Ceres)((ShipStats)Ship.GetComponent(typeof(ShipStats))).CeresOnBoard.GetComponent(typeof(Ceres))).ShowCeres = !_bool;
         }
 
     }

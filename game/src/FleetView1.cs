@@ -253,6 +253,10 @@ public partial class FleetView1 : MonoBehaviour
 			if (Input.GetKeyUp(KeyCode.Escape))
 			{
 				ToggleView(false);
+				// Ceres aboard a ship is shown again once the fleet window closes, as Close does.
+				foreach (GameObject pShip in PlayerShips)
+					if (pShip && ((ShipStats)pShip.GetComponent(typeof(ShipStats))).CeresOnBoard)
+						((Ceres)((ShipStats)pShip.GetComponent(typeof(ShipStats))).CeresOnBoard.GetComponent(typeof(Ceres))).ShowCeres = true;
 			}
 			DragingFunc();
 		}
