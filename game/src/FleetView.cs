@@ -443,7 +443,8 @@ public partial class FleetView : MonoBehaviour
         DescriptionSize = (int)(FleetReserveBox.x - MoreInfoBox.x - 130);
         MoreInfoBox.width = FleetReserveBox.x - MoreInfoBox.x;
 
-        FleetBackground.gameObject.layer = 0;
+        if((bool)FleetBackground)
+            FleetBackground.gameObject.layer = 0;
 
     }
     public virtual IEnumerator TestReplace()

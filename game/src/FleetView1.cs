@@ -146,7 +146,10 @@ public partial class FleetView1 : MonoBehaviour
 		MoreInfoBox.width = FleetReserveBox.x - MoreInfoBox.x;
 		//-------------------------------------------.
 		//Temp section End
-		FleetBackground.gameObject.layer = 0;
+		if (FleetBackground)
+		{
+			FleetBackground.gameObject.layer = 0;
+		}
 
 		// Formations are hidden in the Solar System scene and shown in every other scene.
 		if (Application.loadedLevelName == "Solar System")
