@@ -285,7 +285,7 @@ public partial class FleetView : MonoBehaviour
 						
 							// Only ships that came from the fleet can be stored. A ship dragged
 							// out of the reserves and dropped back there does nothing.
-							if( FleetReserveBox.Contains( new Vector2( Input.mousePosition.x - FleetBox.x, Screen.height - (Input.mousePosition.y) ) ) )
+							if( FleetReserveBox.Contains( new Vector2( Input.mousePosition.x - FleetBox.x, Screen.height - (Input.mousePosition.y) - FleetBox.y ) ) )
 									if( DragOrigin != "Reserves" )
 							{	UnitManager.GetInstance().ClearUnitFromListALL(DragObject);
 								ShipsInReserve.Add(DragObject);

@@ -36,8 +36,8 @@ public partial class FleetView1 : MonoBehaviour
                 else if (EmptySlot) //if there is an empty slot that you are releasing in
                     EnableShip(DragObject, (Vector3)GetPos());
 
-            // Only x is shifted by FleetBox here, so this test uses box-relative x but screen y.
-            if (FleetReserveBox.Contains(new Vector2(Input.mousePosition.x - FleetBox.x, Screen.height - Input.mousePosition.y)) && DragOrigin != "Reserves")
+            // The mouse is shifted by FleetBox in x and y, as the reserve box is placed inside the window.
+            if (FleetReserveBox.Contains(new Vector2(Input.mousePosition.x - FleetBox.x, Screen.height - Input.mousePosition.y - FleetBox.y)) && DragOrigin != "Reserves")
             {
                 UnitManager.GetInstance().ClearUnitFromListALL(DragObject);
                 ShipsInReserve.Add(DragObject);
