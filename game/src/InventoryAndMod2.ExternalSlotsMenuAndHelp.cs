@@ -634,18 +634,18 @@ public partial class InventoryAndMod2 : MonoBehaviour
 
 	public virtual void ToggleShip(Transform SelShip, bool boo)
 	{
-		if (!(RuntimeServices.EqualityOperator(Application.loadedLevel, "FleetControl")))
+		if (!(RuntimeServices.EqualityOperator(Application.loadedLevelName, "FleetControl")))
 		{
 			return;
 		}
 		// Returns early when the SetActive call's result converts to true.
-		if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(SelShip, "SetActive", new object[1] { boo }, typeof(MonoBehaviour))))
+		if (RuntimeServices.ToBool(UnityRuntimeServices.Invoke(SelShip.gameObject, "SetActive", new object[1] { boo }, typeof(MonoBehaviour))))
 		{
 			return;
 		}
 		if (!((SpaceShip)transform.GetComponent(typeof(SpaceShip))))
 		{
-			UnityRuntimeServices.Invoke(SelShip, "SetActive", new object[1] { boo }, typeof(MonoBehaviour));
+			UnityRuntimeServices.Invoke(SelShip.gameObject, "SetActive", new object[1] { boo }, typeof(MonoBehaviour));
 		}
 		foreach (Transform item in SelShip)
 		{
