@@ -146,7 +146,10 @@ public partial class FleetView1 : MonoBehaviour
 		MoreInfoBox.width = FleetReserveBox.x - MoreInfoBox.x;
 		//-------------------------------------------.
 		//Temp section End
-		FleetBackground.gameObject.layer = 0;
+		if (FleetBackground)
+		{
+			FleetBackground.gameObject.layer = 0;
+		}
 
 		// Formations are hidden in the Solar System scene and shown in every other scene.
 		if (Application.loadedLevelName == "Solar System")
@@ -218,9 +221,9 @@ public partial class FleetView1 : MonoBehaviour
 			UnitManag = (UnitManager)GameObject.Find("UnitManager").GetComponent(typeof(UnitManager));
 			InputC = (CameraClickLookAt2)Camera.main.GetComponent(typeof(CameraClickLookAt2));
 
-			// PlayerShips holds the same Array object as the manager's list, so removing drones
-			// here also removes them from PlayerUnitsList.
-			PlayerShips = UnitManager.GetInstance().PlayerUnitsList;
+			// PlayerShips is a copy of the manager's list, so removing drones here leaves them in
+			// PlayerUnitsList.
+			PlayerShips = new Array(UnitManager.GetInstance().PlayerUnitsList);
 
 			var numTurpDrone = 0;
 			// Drones are removed from the list in place, so the index only moves forward when
@@ -253,6 +256,10 @@ public partial class FleetView1 : MonoBehaviour
 			if (Input.GetKeyUp(KeyCode.Escape))
 			{
 				ToggleView(false);
+				// Ceres aboard a ship is shown again once the fleet window closes, as Close does.
+				foreach (GameObject pShip in PlayerShips)
+					if (pShip && ((ShipStats)pShip.GetComponent(typeof(ShipStats))).CeresOnBoard)
+						((Ceres)((ShipStats)pShip.GetComponent(typeof(ShipStats))).CeresOnBoard.GetComponent(typeof(Ceres))).ShowCeres = true;
 			}
 			DragingFunc();
 		}
