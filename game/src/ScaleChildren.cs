@@ -10,12 +10,14 @@ public class ScaleChildren : MonoBehaviour
 
     protected float scaleV = 0.8f;
 
+    protected bool childrenScaled;
+
     /// <summary>
-    /// Runs every frame, in the editor too, multiplying each child's scale by 0.8 each time, so
-    /// children keep shrinking toward zero.
+    /// Multiplies each child's scale by 0.8 once, in play only, so the scene's own scales are kept.
     /// </summary>
     public virtual void Update()
     {
+        if (!Application.isPlaying || childrenScaled) return;
         foreach (Transform t in transform)
         {
             float scaled = t.localScale.x * scaleV;
@@ -36,5 +38,6 @@ public class ScaleChildren : MonoBehaviour
             t.localScale = scale ;
 
         }
+        childrenScaled = true;
     }
 }

@@ -43,6 +43,11 @@ namespace UnityEngine
 			get { return false; }
 		}
 
+		public static bool isPlaying
+		{
+			get { return true; }
+		}
+
 		public static string persistentDataPath
 		{
 			get { return DataFolder(); }
