@@ -143,15 +143,17 @@ public partial class SpaceStationEncounter : MonoBehaviour
 	{
 		Transform Door = transform.Find("Bottom/Door");
 		float StartRot = Door.localEulerAngles.y;
+		// The angle turned is counted here, as localEulerAngles.y wraps within 0 to 360 and would
+		// never reach a target below 0 or from 360 up.
+		float Rot = StartRot;
 		for (; ; )
 		{
 			Door.Rotate(Vector3.up * dir * Time.deltaTime * 20);
+			Rot += dir * Time.deltaTime * 20;
 			print(RuntimeServices.op_Addition(RuntimeServices.op_Addition(RuntimeServices.op_Addition(Door.localEulerAngles.y, "  "), dir), " "));
 			if (dir == 1)
 			{
-				// localEulerAngles.y stays within 0 to 360, so a target outside that range is
-				// never reached and the loop keeps turning.
-				if (Door.localEulerAngles.y >= StartRot + ToAngle)
+				if (Rot >= StartRot + ToAngle)
 				{
 					Vector3 angles = Door.localEulerAngles;
 					angles.y = StartRot + ToAngle;
@@ -161,7 +163,7 @@ public partial class SpaceStationEncounter : MonoBehaviour
 			}
 			if (dir == -1)
 			{
-				if (Door.localEulerAngles.y <= StartRot + ToAngle)
+				if (Rot <= StartRot + ToAngle)
 				{
 					Vector3 angles = Door.localEulerAngles;
 					angles.y = StartRot + ToAngle;
