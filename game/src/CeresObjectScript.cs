@@ -33,8 +33,9 @@ public class CeresObjectScript : MonoBehaviour {
 		dir.Normalize();
 		transform.LookAt(target);
 		transform.Translate(Vector3.forward * Time.deltaTime * speed);
-		// Within 2 units of the target counts as arrival, the same as a collision.
-		if(Vector3.Distance(target.transform.position , transform.position) < 2){
+		// Within 2 units of the target counts as arrival, the same as a collision; not again after a
+		// collision this frame (Destroy takes effect only at the end of the frame).
+		if(!Impact && Vector3.Distance(target.transform.position , transform.position) < 2){
 
 			Impact = true;
 			COEffect = (GameObject)Instantiate(CeresImpacteffect, target.transform.position , Quaternion.identity);
