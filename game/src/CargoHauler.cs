@@ -65,6 +65,8 @@ public class CargoHauler : MonoBehaviour
 		}
 		if ((bool)nearestSection)
 		{
+			// The chosen section's side again: a nearer section looked at after it, with no free space, left dirMod at 0.
+			dirMod = CheckForEmptySpace(nearestSection);
 			Vector3 targetPos = nearestSection.transform.position + nearestSection.transform.forward * (float)10.2 * dirMod;
 			distance = Vector3.Distance(transform.position, transform.Find("CargoConnectPoint").position);
 			// The target is 10.2 units past the section's centre, plus the hauler's connect-point
