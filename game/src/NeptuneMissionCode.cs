@@ -705,12 +705,13 @@ public class NeptuneMissionCode : MonoBehaviour
 		//IF mission was already done, do not run
 		if(MissionEnded)
 			yield break;
+		// Set before the wait, so a second caller within these three seconds does not run
+		MissionEnded = true;
 		//Do Tag line
 		CeresAllHydraDestroyedDialog.SendMessage("TriggerOnCommand", CeresAllHydraDestroyedNumber);
 		//wait a few seconds
 		yield return new WaitForSeconds(3);
 		//Say that the Mission is done
-		MissionEnded = true;
 		GameObject.Find("MissionHandler").BroadcastMessage("EventCompleted", 15);
 	}
 }
