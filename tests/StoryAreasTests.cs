@@ -344,6 +344,8 @@ public class StoryAreasTests : LoggedScene
 		}
 		MissionScript mission = Mission("The Fleeing god");
 		Until(() => mission.MissionCompleted, 60);
+		// Ceres's closing line is sent once, though the end checker and the power-down loop may both find the Hydra gone.
+		Assert.Equal(2, log.ToString().Split("Dialog trigger recieved, numb : " + code.CeresAllHydraDestroyedNumber + " ").Length);
 		Assert.True(code.NeptuneSelfDestructed);
 		Assert.True(CeresAIManager.GetInstance().NeptuneFound);
 		Assert.True(mission.MissionCompleted);
