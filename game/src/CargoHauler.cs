@@ -234,8 +234,9 @@ public class CargoHauler : MonoBehaviour
 			}
 			first = components[0] as FixedJoint;
 			second = components[1] as FixedJoint;
-			float firstDistance = Vector3.Distance(first.transform.position, transform.position);
-			float secondDistance = Vector3.Distance(second.transform.position, transform.position);
+			// The walk goes on to the neighbour farther from the hauler (both joints sit on this section).
+			float firstDistance = Vector3.Distance(first.connectedBody.transform.position, transform.position);
+			float secondDistance = Vector3.Distance(second.connectedBody.transform.position, transform.position);
 			if (!(firstDistance <= secondDistance))
 			{
 				cargo = first.connectedBody.gameObject;
