@@ -65,6 +65,8 @@ public class CargoHauler : MonoBehaviour
 		}
 		if ((bool)nearestSection)
 		{
+			// The chosen section's side again: a nearer section looked at after it, with no free space, left dirMod at 0.
+			dirMod = CheckForEmptySpace(nearestSection);
 			Vector3 targetPos = nearestSection.transform.position + nearestSection.transform.forward * (float)10.2 * dirMod;
 			distance = Vector3.Distance(transform.position, transform.Find("CargoConnectPoint").position);
 			// The target is 10.2 units past the section's centre, plus the hauler's connect-point
@@ -232,8 +234,9 @@ public class CargoHauler : MonoBehaviour
 			}
 			first = components[0] as FixedJoint;
 			second = components[1] as FixedJoint;
-			float firstDistance = Vector3.Distance(first.transform.position, transform.position);
-			float secondDistance = Vector3.Distance(second.transform.position, transform.position);
+			// The walk goes on to the neighbour farther from the hauler (both joints sit on this section).
+			float firstDistance = Vector3.Distance(first.connectedBody.transform.position, transform.position);
+			float secondDistance = Vector3.Distance(second.connectedBody.transform.position, transform.position);
 			if (!(firstDistance <= secondDistance))
 			{
 				cargo = first.connectedBody.gameObject;
