@@ -151,6 +151,20 @@ public partial class AreasTests : LoggedScene
 		NoErrors("CaptainAI", "HostileAIMovement", "XPAward", "SpaceShipDestroyed", "Captain");
 	}
 
+	// Gaius's start perk, Bounty Hunter: its damage bonus (the perks' shared slot 1) holds in Pirate Space after a
+	// pirate that comes in later (made with the ship builder) has had its captain's perk pass, a second after it starts.
+	[Fact]
+	public void ThePlayersPerkBonusHoldsAfterAPiratesCaptainStarts()
+	{
+		Play("Gaius", "Pirate Space", "frames 1", (Action)(() =>
+		{
+			GameObject ship = (GameObject)UnitManager.GetInstance().PlayerUnitsList[0];
+			Assert.True(((PerkHandler)ship.transform.Find("Ship Captain").GetComponent(typeof(PerkHandler))).BountyHunterBool);
+			Assert.True(PerkHandler.PerkBonusString[1] > 0f);
+			Scenes.BuildShip("Pirate", global::Type.Frigate, "Pirates", new string[0]).transform.position = ship.transform.position + new Vector3(0f, 0f, 2000f);
+		}), "frames 120", (Action)(() => Assert.True(PerkHandler.PerkBonusString[1] > 0f)));
+	}
+
 	// The ore hauler's dialog: it opens as the player's ship comes near; the first answer leads to the cargo page, whose
 	// Back returns to the first; the dialog log keeps the lines and the answer. The hauler pushes its asteroid.
 	[Fact]

@@ -167,8 +167,11 @@ public class PerkHandler : MonoBehaviour {
 		CannonFrenzy = false;
 		MonsterHunterBool = false;
 		
-		// The shared totals are zeroed first so the sum below holds only perks active right now.
-		// Without this, totals would keep growing with each call.
+		// The shared totals are the player's ship's perks: only its handler writes them, other ships'
+		// handlers set their own flags only. They are zeroed first so the sum below holds only perks
+		// active right now. Without this, totals would keep growing with each call.
+		bool playersShip = transform.parent && transform.parent.tag == "Player";
+		if (playersShip)
 		for(var i = 0; i < PerkBonusString.Length; i++)
 			PerkBonusString[i] = 0;
 		
@@ -181,7 +184,7 @@ public class PerkHandler : MonoBehaviour {
         {
             bps = (BasePerkScript)perk.GetComponent(typeof(BasePerkScript));
 			// Only active perks with a BasePerkScript add to the totals.
-			if (bps && bps.PerkActive) {
+			if (bps && bps.PerkActive && playersShip) {
 				for (var j = 0; j < PerkBonusString.Length; j++) {
 					try{
 						// A perk whose own PerkBonusString is shorter than this array throws for
@@ -246,19 +249,19 @@ public class PerkHandler : MonoBehaviour {
 				// This replaces slot 1 rather than adding to the sum built above. For example,
 				// DamageBonus 0.05 at PerkLevel 3 gives 0.15, whatever active perks contributed
 				// before.
-				PerkBonusString[1] = ((BountyHunter)perk.GetComponent(typeof(BountyHunter))).DamageBonus * ((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkLevel;
+				if (playersShip) PerkBonusString[1] = ((BountyHunter)perk.GetComponent(typeof(BountyHunter))).DamageBonus * ((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkLevel;
 			}
 			if(perk.GetComponent(typeof(AIExpert)) && ((AIExpert)perk.GetComponent(typeof(AIExpert))).PerkActive) {
 				AIExpertBool = true;
 				// Replaces slot 3 with DamageBonus times PerkLevel and drops the earlier summed
 				// value.
-				PerkBonusString[3] = ((AIExpert)perk.GetComponent(typeof(AIExpert))).DamageBonus * ((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkLevel;
+				if (playersShip) PerkBonusString[3] = ((AIExpert)perk.GetComponent(typeof(AIExpert))).DamageBonus * ((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkLevel;
 			}
 			if(perk.GetComponent(typeof(Raider)) && ((Raider)perk.GetComponent(typeof(Raider))).PerkActive) {
 				RaiderBool = true;
 				// Replaces slot 2 with DamageBonus times PerkLevel and drops the earlier summed
 				// value.
-				PerkBonusString[2] = ((Raider)perk.GetComponent(typeof(Raider))).DamageBonus * ((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkLevel;
+				if (playersShip) PerkBonusString[2] = ((Raider)perk.GetComponent(typeof(Raider))).DamageBonus * ((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkLevel;
 			}
 			if(perk.GetComponent(typeof(Trader)) && ((Trader)perk.GetComponent(typeof(Trader))).PerkActive)
 				TraderBool = true;
@@ -267,7 +270,7 @@ public class PerkHandler : MonoBehaviour {
 			if(perk.GetComponent(typeof(MaterialExpert)) && ((MaterialExpert)perk.GetComponent(typeof(MaterialExpert))).PerkActive){
 				MaterialExpertBool = true;
 				// Replaces slot 0 using the static MaterialResistance times this perk's PerkLevel.
-				PerkBonusString[0] = MaterialExpert.MaterialResistance * ((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkLevel;
+				if (playersShip) PerkBonusString[0] = MaterialExpert.MaterialResistance * ((BasePerkScript)perk.GetComponent(typeof(BasePerkScript))).PerkLevel;
 			}
 		}
 	}
@@ -357,14 +360,14 @@ public class PerkHandler : MonoBehaviour {
 		}
 		if(!perklist)
 			print("NO PERKLIST for " + transform.parent.name);
-		// Recomputing here rebuilds the shared bonus array from the states just written.
+		// Recomputing here rebuilds the shared bonus array (on the player's ship) from the states just written.
 		CheckForSpecialPerks();
 	}
 
 	public float[] GetPerkBonuses()
 	{
 		// Returns the shared static array itself. Callers see later resets and changes made
-		// through any handler.
+		// through the player's ship's handler.
 		return PerkBonusString;
 	}
 
