@@ -125,6 +125,29 @@ public class PlayerShipsTests : LoggedScene
 		NoErrors("DroneHandler", "Drone", "RepairDrone", "GUITest", "ShipStats", "InGameGUI");
 	}
 
+	// The repair drone that the ship's "Repair target" launches, given its order again while it is still on its way (the
+	// order a selected drone takes from the attack menu's Repair target): it tracks its target anew and mends the hull.
+	[Fact]
+	public void ARepairDroneOrderedAgainOnItsWayStillMendsTheHull()
+	{
+		RepairDrone drone = null;
+		Run(IntoCeres + "click DronesBtn\nframes 2\nclick UtilityDroneLaunch\nframes 120\n", (Action)(() => Player().HitPoints -= 20),
+			"clickat right Leaf on the Wind/ExteriorModules/ExtModPlace1_M\nframes 2\nclick RepairTargetTexture\nframes 2\n", (Action)(() =>
+			{
+				DroneHandler bay = (DroneHandler)Player().GetComponent(typeof(DroneHandler));
+				Until(() => bay.StandardDrones.length > 1, 5);
+				drone = (RepairDrone)((GameObject)bay.StandardDrones[1]).GetComponent(typeof(RepairDrone));
+				for (int i = 0; i < 300 && drone.DroneStatus != DroneRepairStatus.Tracking; i++)
+				{
+					Frames(1);
+				}
+				Assert.Equal(DroneRepairStatus.Tracking, drone.DroneStatus);
+				drone.RepairTargetGo(Player().gameObject);
+			}), "frames 1800\n");
+		Assert.Equal(Player().MaxHitpoints, Player().HitPoints);
+		NoErrors("DroneHandler", "Drone", "RepairDrone", "ShipStats");
+	}
+
 	// The repair panel's buttons without text, named by their style: Repair All Armor (RepairAllOn) sets the repair
 	// module on every armour face, which it mends from the hold's minerals; the structure toggle (the skin's "button",
 	// the first drawn) turns the structure repair on and off.

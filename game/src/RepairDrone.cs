@@ -68,8 +68,8 @@ public class RepairDrone : MonoBehaviour
     public virtual IEnumerator Looper()
     {
         MonoBehaviour.print("Starting Looper");
-        // Stops a second tracker from running. The status stays Tracking until DoRepair changes
-        // it.
+        // Stops a second tracker from running. The status stays Tracking until DoRepair or
+        // RepairTargetGo changes it.
         if (this.DroneStatus == DroneRepairStatus.Tracking)
         {
             yield break;
@@ -300,6 +300,8 @@ public class RepairDrone : MonoBehaviour
     {
         this.StartCoroutine_Auto(this.HoldOnOrders());
         StopAllCoroutines();
+        // The stopped tracker or repair loop left its status; cleared so the new Looper runs.
+        this.DroneStatus = DroneRepairStatus.Idle;
         this.TargetToRepair = Go;
         base.transform.SendMessage("SetTargetDirectionObj",
             this.TargetToRepair);
