@@ -148,6 +148,29 @@ public class PlayerShipsTests : LoggedScene
 		NoErrors("DroneHandler", "Drone", "RepairDrone", "ShipStats");
 	}
 
+	// The launched utility drone ordered to repair a second ship of the fleet (made with the ship builder, 400 units off,
+	// the order a selected drone takes from the attack menu's Repair target), then told to stop droning on its way (as a
+	// move or stop order tells a selected drone): it drops its target.
+	[Fact]
+	public void ARepairDroneOnItsWayDropsItsTargetWhenToldToStop()
+	{
+		RepairDrone drone = null;
+		Run(IntoCeres + "click DronesBtn\nframes 2\nclick UtilityDroneLaunch\nframes 120\n", (Action)(() =>
+		{
+			GameObject wingman = Scenes.BuildShip("Wingman", global::Type.Corvette, "Player", new string[0]);
+			wingman.transform.position = Player().transform.position + new Vector3(0f, 0f, 400f);
+			DroneHandler bay = (DroneHandler)Player().GetComponent(typeof(DroneHandler));
+			drone = (RepairDrone)((GameObject)bay.StandardDrones[0]).GetComponent(typeof(RepairDrone));
+			drone.RepairTargetGo(wingman);
+		}), "frames 60\n", (Action)(() =>
+		{
+			Assert.Equal(DroneRepairStatus.Tracking, drone.DroneStatus);
+			drone.SendMessage("StopDroning");
+		}), "frames 2\n");
+		Assert.Null(drone.TargetToRepair);
+		NoErrors("DroneHandler", "Drone", "RepairDrone", "ShipStats");
+	}
+
 	// The repair panel's buttons without text, named by their style: Repair All Armor (RepairAllOn) sets the repair
 	// module on every armour face, which it mends from the hold's minerals; the structure toggle (the skin's "button",
 	// the first drawn) turns the structure repair on and off.

@@ -298,8 +298,9 @@ public class RepairDrone : MonoBehaviour
 
     public virtual void RepairTargetGo(GameObject Go)
     {
-        this.StartCoroutine_Auto(this.HoldOnOrders());
         StopAllCoroutines();
+        // Started after the stop, so stop requests are accepted again 0.1 s on.
+        this.StartCoroutine_Auto(this.HoldOnOrders());
         // The stopped tracker or repair loop left its status; cleared so the new Looper runs.
         this.DroneStatus = DroneRepairStatus.Idle;
         this.TargetToRepair = Go;
