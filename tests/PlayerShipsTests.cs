@@ -171,6 +171,31 @@ public class PlayerShipsTests : LoggedScene
 		NoErrors("DroneHandler", "Drone", "RepairDrone", "ShipStats");
 	}
 
+	// The repair drone mending the hull when a body without a rigidbody (a derelict's box) comes into its ray: as for
+	// any other body that blocks it, it goes back to tracking the ship (its repair loop threw on the body's missing
+	// rigidbody and ended).
+	[Fact]
+	public void ARepairDroneWhoseRayABodyWithoutARigidbodyBlocksTracksAnew()
+	{
+		RepairDrone drone = null;
+		int logged = 0;
+		Run(IntoCeres + "click DronesBtn\nframes 2\nclick UtilityDroneLaunch\nframes 120\n", (Action)(() =>
+		{
+			Player().HitPoints -= 20;
+			DroneHandler bay = (DroneHandler)Player().GetComponent(typeof(DroneHandler));
+			drone = (RepairDrone)((GameObject)bay.StandardDrones[0]).GetComponent(typeof(RepairDrone));
+			drone.RepairTargetGo(Player().gameObject);
+			Until(() => drone.DroneStatus == DroneRepairStatus.Repairing, 10);
+			Assert.Equal(DroneRepairStatus.Repairing, drone.DroneStatus);
+			logged = log.ToString().Length;
+			GameObject box = new GameObject("Derelict box");
+			box.AddComponent(typeof(BoxCollider));
+			box.transform.position = drone.RepairRay.position + drone.RepairRay.forward * 3f;
+		}), "frames 60\n");
+		Assert.Contains("Starting Looper", log.ToString().Substring(logged));
+		NoErrors("DroneHandler", "Drone", "RepairDrone", "ShipStats");
+	}
+
 	// The repair panel's buttons without text, named by their style: Repair All Armor (RepairAllOn) sets the repair
 	// module on every armour face, which it mends from the hold's minerals; the structure toggle (the skin's "button",
 	// the first drawn) turns the structure repair on and off.

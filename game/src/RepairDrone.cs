@@ -150,7 +150,7 @@ public class RepairDrone : MonoBehaviour
                     this.DistanceToRepair,
                     ~this.CombinedMask))
             {
-                if (
+                if (this.hit.collider.attachedRigidbody &&
                     this.hit.collider.attachedRigidbody.gameObject ==
                     this.TargetToRepair)
                 {
