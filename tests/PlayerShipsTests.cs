@@ -166,6 +166,77 @@ public class PlayerShipsTests : LoggedScene
 		NoErrors("DroneHandler", "Drone", "RepairDrone", "GUITest", "ShipStats", "InGameGUI");
 	}
 
+	// The repair drone that the ship's "Repair target" launches, given its order again while it is still on its way (the
+	// order a selected drone takes from the attack menu's Repair target): it tracks its target anew and mends the hull.
+	[Fact]
+	public void ARepairDroneOrderedAgainOnItsWayStillMendsTheHull()
+	{
+		RepairDrone drone = null;
+		Run(IntoCeres + "click DronesBtn\nframes 2\nclick UtilityDroneLaunch\nframes 120\n", (Action)(() => Player().HitPoints -= 20),
+			"clickat right Leaf on the Wind/ExteriorModules/ExtModPlace1_M\nframes 2\nclick RepairTargetTexture\nframes 2\n", (Action)(() =>
+			{
+				DroneHandler bay = (DroneHandler)Player().GetComponent(typeof(DroneHandler));
+				Until(() => bay.StandardDrones.length > 1, 5);
+				drone = (RepairDrone)((GameObject)bay.StandardDrones[1]).GetComponent(typeof(RepairDrone));
+				for (int i = 0; i < 300 && drone.DroneStatus != DroneRepairStatus.Tracking; i++)
+				{
+					Frames(1);
+				}
+				Assert.Equal(DroneRepairStatus.Tracking, drone.DroneStatus);
+				drone.RepairTargetGo(Player().gameObject);
+			}), "frames 1800\n");
+		Assert.Equal(Player().MaxHitpoints, Player().HitPoints);
+		NoErrors("DroneHandler", "Drone", "RepairDrone", "ShipStats");
+	}
+
+	// The launched utility drone ordered to repair a second ship of the fleet (made with the ship builder, 400 units off,
+	// the order a selected drone takes from the attack menu's Repair target), then told to stop droning on its way (as a
+	// move or stop order tells a selected drone): it drops its target.
+	[Fact]
+	public void ARepairDroneOnItsWayDropsItsTargetWhenToldToStop()
+	{
+		RepairDrone drone = null;
+		Run(IntoCeres + "click DronesBtn\nframes 2\nclick UtilityDroneLaunch\nframes 120\n", (Action)(() =>
+		{
+			GameObject wingman = Scenes.BuildShip("Wingman", global::Type.Corvette, "Player", new string[0]);
+			wingman.transform.position = Player().transform.position + new Vector3(0f, 0f, 400f);
+			DroneHandler bay = (DroneHandler)Player().GetComponent(typeof(DroneHandler));
+			drone = (RepairDrone)((GameObject)bay.StandardDrones[0]).GetComponent(typeof(RepairDrone));
+			drone.RepairTargetGo(wingman);
+		}), "frames 60\n", (Action)(() =>
+		{
+			Assert.Equal(DroneRepairStatus.Tracking, drone.DroneStatus);
+			drone.SendMessage("StopDroning");
+		}), "frames 2\n");
+		Assert.Null(drone.TargetToRepair);
+		NoErrors("DroneHandler", "Drone", "RepairDrone", "ShipStats");
+	}
+
+	// The repair drone mending the hull when a body without a rigidbody (a derelict's box) comes into its ray: as for
+	// any other body that blocks it, it goes back to tracking the ship (its repair loop threw on the body's missing
+	// rigidbody and ended).
+	[Fact]
+	public void ARepairDroneWhoseRayABodyWithoutARigidbodyBlocksTracksAnew()
+	{
+		RepairDrone drone = null;
+		int logged = 0;
+		Run(IntoCeres + "click DronesBtn\nframes 2\nclick UtilityDroneLaunch\nframes 120\n", (Action)(() =>
+		{
+			Player().HitPoints -= 20;
+			DroneHandler bay = (DroneHandler)Player().GetComponent(typeof(DroneHandler));
+			drone = (RepairDrone)((GameObject)bay.StandardDrones[0]).GetComponent(typeof(RepairDrone));
+			drone.RepairTargetGo(Player().gameObject);
+			Until(() => drone.DroneStatus == DroneRepairStatus.Repairing, 10);
+			Assert.Equal(DroneRepairStatus.Repairing, drone.DroneStatus);
+			logged = log.ToString().Length;
+			GameObject box = new GameObject("Derelict box");
+			box.AddComponent(typeof(BoxCollider));
+			box.transform.position = drone.RepairRay.position + drone.RepairRay.forward * 3f;
+		}), "frames 60\n");
+		Assert.Contains("Starting Looper", log.ToString().Substring(logged));
+		NoErrors("DroneHandler", "Drone", "RepairDrone", "ShipStats");
+	}
+
 	// The repair panel's buttons without text, named by their style: Repair All Armor (RepairAllOn) sets the repair
 	// module on every armour face, which it mends from the hold's minerals; the structure toggle (the skin's "button",
 	// the first drawn) turns the structure repair on and off.

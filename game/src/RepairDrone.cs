@@ -68,8 +68,8 @@ public class RepairDrone : MonoBehaviour
     public virtual IEnumerator Looper()
     {
         MonoBehaviour.print("Starting Looper");
-        // Stops a second tracker from running. The status stays Tracking until DoRepair changes
-        // it.
+        // Stops a second tracker from running. The status stays Tracking until DoRepair or
+        // RepairTargetGo changes it.
         if (this.DroneStatus == DroneRepairStatus.Tracking)
         {
             yield break;
@@ -150,7 +150,7 @@ public class RepairDrone : MonoBehaviour
                     this.DistanceToRepair,
                     ~this.CombinedMask))
             {
-                if (
+                if (this.hit.collider.attachedRigidbody &&
                     this.hit.collider.attachedRigidbody.gameObject ==
                     this.TargetToRepair)
                 {
@@ -298,8 +298,11 @@ public class RepairDrone : MonoBehaviour
 
     public virtual void RepairTargetGo(GameObject Go)
     {
-        this.StartCoroutine_Auto(this.HoldOnOrders());
         StopAllCoroutines();
+        // Started after the stop, so stop requests are accepted again 0.1 s on.
+        this.StartCoroutine_Auto(this.HoldOnOrders());
+        // The stopped tracker or repair loop left its status; cleared so the new Looper runs.
+        this.DroneStatus = DroneRepairStatus.Idle;
         this.TargetToRepair = Go;
         base.transform.SendMessage("SetTargetDirectionObj",
             this.TargetToRepair);
