@@ -54,19 +54,18 @@ public class CargoHauler : MonoBehaviour
 				{
 					continue;
 				}
-				dirMod = CheckForEmptySpace(cargoSections[i]);
-				if (dirMod == 0)
+				int side = CheckForEmptySpace(cargoSections[i]);
+				if (side == 0)
 				{
 					continue;
 				}
+				dirMod = side;
 				nearestSection = cargoSections[i];
 				nearestDistance = (float)distance;
 			}
 		}
 		if ((bool)nearestSection)
 		{
-			// The chosen section's side again: a nearer section looked at after it, with no free space, left dirMod at 0.
-			dirMod = CheckForEmptySpace(nearestSection);
 			Vector3 targetPos = nearestSection.transform.position + nearestSection.transform.forward * (float)10.2 * dirMod;
 			distance = Vector3.Distance(transform.position, transform.Find("CargoConnectPoint").position);
 			// The target is 10.2 units past the section's centre, plus the hauler's connect-point
