@@ -234,9 +234,8 @@ public partial class wi : MonoBehaviour
 		// inside it, from the SolarFleet on "SolarPlayerFleet".
 		if (Application.loadedLevelName != "Solar System")
 		{
-			// Reserve ships are pushed onto this list itself, so the manager's list grows by the
-			// reserves on every save.
-			array = UnitManager.GetInstance().PlayerUnitsList;
+			// Reserve ships are pushed onto a copy of the manager's list, not onto the live list.
+			array = new Array(UnitManager.GetInstance().PlayerUnitsList);
 			foreach (Transform transform2 in transform)
 			{
 				if ((bool)transform2)
@@ -294,7 +293,7 @@ public partial class wi : MonoBehaviour
 		{
 			// Here reserves are pushed as Transforms, not GameObjects, so each entry is read
 			// through late-bound "gameObject" and "transform" properties.
-			array = ((SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ShipsInFleet;
+			array = new Array(((SolarFleet)GameObject.Find("SolarPlayerFleet").GetComponent(typeof(SolarFleet))).ShipsInFleet);
 			foreach (Transform transform3 in transform)
 			{
 				if ((bool)transform3)
