@@ -328,7 +328,8 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 
 	public virtual void SaveDialog(Transform DialTrans) {
 		int ID = ((SaveGameID)DialTrans.transform.GetComponent(typeof(SaveGameID))).SaveGID;
-		SaveScript(ID, DialTrans.transform.GetComponent(DialTrans.GetType()), (DialTrans.GetType().Name + "Script"));
+		// The dialog's DialogTrigger (on the child or below it) is what is saved.
+		SaveScript(ID, DialTrans.GetComponentInChildren(typeof(DialogTrigger)), "DialogTriggerScript");
 	}
 
 	public virtual void LoadAllDialog() {
@@ -340,7 +341,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 				if (((bool)(DialogTrigger)DialTrans.GetComponentInChildren(typeof(DialogTrigger))) == true) {
 					int ID = ((SaveGameID)DialTrans.transform.GetComponent(typeof(SaveGameID))).SaveGID;
 					Debug.Log(("Loading " + DialTrans));
-					LoadScript(ID, DialTrans.GetType(), (DialTrans.GetType().Name + "Script"));
+					LoadScript(ID, DialTrans.GetComponentInChildren(typeof(DialogTrigger)), "DialogTriggerScript");
 					//Hide all dialogs broughut up by script setting.
 					((DialogTrigger)DialTrans.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow = false;
 				}

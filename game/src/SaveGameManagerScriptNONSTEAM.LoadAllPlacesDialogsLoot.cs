@@ -496,8 +496,8 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
     {
         // Throws if the child has no SaveGameID.
         var SGID = ((SaveGameID) DialTrans.transform.GetComponent(typeof(SaveGameID))).SaveGID;
-        SaveScript(SGID, DialTrans.transform.GetComponent(DialTrans.GetType()),
-            RuntimeServices.op_Addition(DialTrans.GetType().Name, "Script"));
+        // The dialog's DialogTrigger (on the child or below it) is what is saved.
+        SaveScript(SGID, DialTrans.GetComponentInChildren(typeof(DialogTrigger)), "DialogTriggerScript");
     }
 
     public virtual void LoadAllDialog()
@@ -528,8 +528,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                     UnityRuntimeServices.Update(enumerator, dialog);
                     // Dialog windows are forced closed after loading so a restored dialog does not
                     // open on its own.
-                    LoadScript(GID, dialog.GetType(),
-                        RuntimeServices.op_Addition(dialog.GetType().Name, "Script"));
+                    LoadScript(GID, dialog.GetComponentInChildren(typeof(DialogTrigger)), "DialogTriggerScript");
                     UnityRuntimeServices.Update(enumerator, dialog);
                     ((DialogTrigger) dialog.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow = false;
                     UnityRuntimeServices.Update(enumerator, dialog);

@@ -368,7 +368,8 @@ public partial class wi : UnityEngine.MonoBehaviour {
 
 	public virtual void SaveDialog (UnityEngine.Transform DialTrans) {
 		int sGID = ((SaveGameID)(object)DialTrans.transform.GetComponent(typeof(SaveGameID))).SaveGID;
-		SaveScript(sGID, ((UnityEngine.Component)DialTrans.transform).GetComponent(((object)DialTrans).GetType()), Boo.Lang.Runtime.RuntimeServices.op_Addition(((object)DialTrans).GetType().Name, (object)"Script"));
+		// The dialog's DialogTrigger (on the child or below it) is what is saved.
+		SaveScript(sGID, DialTrans.GetComponentInChildren(typeof(DialogTrigger)), "DialogTriggerScript");
 	}
 
 	/// <summary>
@@ -392,7 +393,7 @@ public partial class wi : UnityEngine.MonoBehaviour {
 					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, transform2);
 					UnityEngine.Debug.Log((object)("Loading " + transform2));
 					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, transform2);
-					LoadScript(sGID, ((object)transform2).GetType(), Boo.Lang.Runtime.RuntimeServices.op_Addition(((object)transform2).GetType().Name, (object)"Script"));
+					LoadScript(sGID, transform2.GetComponentInChildren(typeof(DialogTrigger)), "DialogTriggerScript");
 					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, transform2);
 					((DialogTrigger)(object)transform2.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow = false;
 					UnityScript.Lang.UnityRuntimeServices.Update(enumerator, transform2);
