@@ -352,7 +352,7 @@ public partial class SaveGameManagerScript : MonoBehaviour {
 						if (((bool)(SaveGameID)Script.transform.GetComponent(typeof(SaveGameID)))) {
 							int ID = ((SaveGameID)Script.transform.GetComponent(typeof(SaveGameID))).SaveGID;
 							Debug.Log(("Loading " + Script));
-							LoadScript(ID, Script.GetType(), (Script.GetType().Name + "Script"));
+							LoadScript(ID, Script, (Script.GetType().Name + "Script"));
 						}
 						//"Hide all dialogs broughut up by script setting."
 						if (((bool)(DialogTrigger)DialTrans.GetComponentInChildren(typeof(DialogTrigger)))) {

@@ -544,7 +544,7 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
                         GID = ((SaveGameID)MB[i].transform
                             .GetComponent(typeof(SaveGameID))).SaveGID;
                         Debug.Log(RuntimeServices.op_Addition("Loading ", MB[i]));
-                        LoadScript(GID, MB[i].GetType(),
+                        LoadScript(GID, MB[i],
                             RuntimeServices.op_Addition(MB[i].GetType().Name, "Script"));
                         if ((bool) ((DialogTrigger) dialog.GetComponentInChildren(typeof(DialogTrigger))))
                             ((DialogTrigger) dialog.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow =

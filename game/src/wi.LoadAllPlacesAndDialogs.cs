@@ -411,7 +411,7 @@ public partial class wi : UnityEngine.MonoBehaviour {
 
 						int sGID2 = ((SaveGameID)(object)((UnityEngine.MonoBehaviour)componentsInChildren[i]).transform.GetComponent(typeof(SaveGameID))).SaveGID;
 						UnityEngine.Debug.Log((object)("Loading " + componentsInChildren[i]));
-						LoadScript(sGID2, ((object)componentsInChildren[i]).GetType(), Boo.Lang.Runtime.RuntimeServices.op_Addition(((object)componentsInChildren[i]).GetType().Name, (object)"Script"));
+						LoadScript(sGID2, componentsInChildren[i], Boo.Lang.Runtime.RuntimeServices.op_Addition(((object)componentsInChildren[i]).GetType().Name, (object)"Script"));
 						if ((bool)(DialogTrigger)(object)transform2.GetComponentInChildren(typeof(DialogTrigger))) {
 							((DialogTrigger)(object)transform2.GetComponentInChildren(typeof(DialogTrigger))).ShowWindow = false;
 						}
