@@ -235,6 +235,26 @@ public class SaveLoadTests
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
+	// A save made docked at the trade station, its menu closed: the station's list of the player's ships and modules and
+	// its own (SpaceStationEncounter.AllModules, game objects) is written with each object as its save id, as a
+	// GameObject field is (the station's own id among them), not as the objects' names.
+	[Fact]
+	public void ADockedSaveWritesTheStationsModuleListAsSaveIds()
+	{
+		Play(DockedAtTheStation + "key Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\n");
+		SpaceStationEncounter station = (SpaceStationEncounter)UnityEngine.Object.FindObjectOfType(typeof(SpaceStationEncounter));
+		int id = ((SaveGameID)station.GetComponent(typeof(SaveGameID))).SaveGID;
+		string tag = Application.persistentDataPath + "/CurrentGameSession/StationTrade?tag=" + id + "SpaceStationEncounterScript";
+		string modules = "AllModules:";
+		for (int i = 0; i < 10 && modules == "AllModules:"; i++)
+		{
+			Frames(60);
+			modules = Array.Find(ES2.LoadArray<string>(tag), field => field.StartsWith("AllModules:"));
+		}
+		Assert.Contains(":" + id + ":", modules);
+		Assert.DoesNotContain("UnityEngine.GameObject", modules);
+	}
+
 	// A ship as the player's fleet holds it: its captain and its AI slot with an AI, scripts off (no frame runs them).
 	static Transform Flagship(string name, bool ceresAI)
 	{

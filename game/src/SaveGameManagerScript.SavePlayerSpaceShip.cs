@@ -507,13 +507,17 @@ public partial class SaveGameManagerScript : MonoBehaviour {
                             foreach (object obj in fieldArray)
                             {
 
-                                if (obj.ToString().Contains("UnityEngine.GameObject")) valueOfField = fieldObj.GetComponent<SaveGameID>().SaveGID;
-                                else valueOfField = -1;
+                                // A GameObject item is written as its SaveGameID number (-1 when it
+                                // is gone or has none), as a GameObject field is; other items as
+                                // they are.
+                                if (obj.ToString().Contains("UnityEngine.GameObject"))
+                                {
+                                    fieldObj = (GameObject)obj;
+                                    valueOfField = (fieldObj && fieldObj.GetComponent(typeof(SaveGameID))) ? fieldObj.GetComponent<SaveGameID>().SaveGID : -1;
+                                }
+                                else valueOfField = obj;
 
-                                // The item itself is what gets appended; the valueOfField set just
-                                // above is overwritten after the loop. A GameObject item therefore
-                                // ends up as its ToString text, not its id.
-                                builtArrayString = builtArrayString + obj + ":";
+                                builtArrayString = builtArrayString + valueOfField + ":";
 
                             }
                             valueOfField = builtArrayString;

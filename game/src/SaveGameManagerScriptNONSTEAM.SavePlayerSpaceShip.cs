@@ -375,17 +375,20 @@ public partial class SaveGameManagerScriptNONSTEAM : MonoBehaviour
 
 								IEnumerable tempArray = VariableVal as IEnumerable;
 
-								// Only the joined text of the elements is kept, each followed by
-								// ':'; e.g. an Int32[] of {3, 7} becomes "3:7:". The ID lookup
-								// inside the loop is overwritten by this join.
+								// The elements are joined, each followed by ':'; e.g. an Int32[] of
+								// {3, 7} becomes "3:7:". A game object element is written as its
+								// SaveGID (-1 when it is gone or has none), as a GameObject field is.
 								foreach (var tempKey in tempArray)
 								{
                                     if (tempKey.ToString().Contains("UnityEngine.GameObject"))
-                                        VariableVal = (go.GetComponent(typeof(SaveGameID)) as SaveGameID).SaveGID;
+                                    {
+                                        go = (GameObject)tempKey;
+                                        VariableVal = (go && go.GetComponent(typeof(SaveGameID)) as SaveGameID) ? (go.GetComponent(typeof(SaveGameID)) as SaveGameID).SaveGID : -1;
+                                    }
                                     else
-                                        VariableVal = -1;
+                                        VariableVal = tempKey;
 
-                                    arrayOfKeys += tempKey + ":";
+                                    arrayOfKeys += VariableVal + ":";
 								}
 
 								VariableVal = arrayOfKeys;

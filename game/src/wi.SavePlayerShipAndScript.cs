@@ -403,14 +403,17 @@ public virtual void SaveScript (int RootID, object Script, string SaveTo)
 						    CurrentValueOfType == "Boolean[]" || CurrentValueOfType == "String[]" || CurrentValueOfType == "Single[]" ){
 							TempString = "";
 							var CVArray = (IEnumerable)CurrentValue;
+							// A game object item is written as its SaveGID (-1 when it is gone or has
+							// none), as a GameObject field is; other items as they are.
 							foreach (var CVItem in CVArray){
 								if (CVItem.ToString().Contains("UnityEngine.GameObject")) {
-									CurrentValue = ((SaveGameID)instance.GetComponent(typeof(SaveGameID))).SaveGID;
+									instance = (GameObject)CVItem;
+									CurrentValue = (instance && instance.GetComponent(typeof(SaveGameID))) ? ((SaveGameID)instance.GetComponent(typeof(SaveGameID))).SaveGID : -1;
 								}
 								else {
-									CurrentValue = -1;
+									CurrentValue = CVItem;
 								}
-								TempString = (TempString + (CVItem + ":"));
+								TempString = (TempString + (CurrentValue + ":"));
 							}
 							CurrentValue = TempString;  
 
