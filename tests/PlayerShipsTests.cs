@@ -1,8 +1,10 @@
 // The player's ships and fleet as their prefabs carry them, played from the start through the host: the fleet view's
 // tabs, hits on armour and hull, damage control and the repair module, a move order that stops at its point.
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 using static Scene;
@@ -337,6 +339,32 @@ public class PlayerShipsTests : LoggedScene
 			}), "frames 1500\n");
 		HackingScript hack = (HackingScript)Player().GetComponent(typeof(HackingScript));
 		Assert.Equal("Target disabled", hack.HackingResultString);
+		NoErrors("HackingScript", "GUITest", "UnitManager");
+	}
+
+	// A raider 400 units off (in the player's radar, out of its guns' reach) overloaded twice ("Damage module" in its
+	// hacking menu, a chance above 100%), the second once the first has recharged: each shows the base damage (10) plus
+	// its own margin over the roll it logs, not the damage before it added.
+	[Fact]
+	public void EachOverloadHackDealsTheBaseDamagePlusItsOwnMargin()
+	{
+		Run(IntoCeres, (Action)(() =>
+		{
+			GameObject raider = Scenes.BuildShip("Raider", global::Type.Frigate, "Pirates", new string[0]);
+			raider.transform.position = Player().transform.position + new Vector3(0f, 0f, 400f);
+		}), "frames 300\nclickat left Raider\nframes 2\nclick HackTarget\nframes 2\n", (Action)(() =>
+		{
+			HackingScript hack = (HackingScript)Player().GetComponent(typeof(HackingScript));
+			for (int i = 0; i < 2; i++)
+			{
+				Until(() => hack.HackStatus == hackingStat.InActive, 30);
+				Click(GUI.LastFrameText.First(t => t.StartsWith("Damage module ")));
+				Until(() => hack.HackStatus == hackingStat.Recharging, 10);
+				Match roll = Regex.Matches(log.ToString(), @"FinalHackingChance (\S+) result (\S+)").Last();
+				float margin = float.Parse(roll.Groups[1].Value, CultureInfo.InvariantCulture) - float.Parse(roll.Groups[2].Value, CultureInfo.InvariantCulture);
+				Assert.EndsWith(" Damaged " + (int)(10 + margin * 100), hack.HackingResultString);
+			}
+		}));
 		NoErrors("HackingScript", "GUITest", "UnitManager");
 	}
 

@@ -268,12 +268,11 @@ public class HackingModule : MonoBehaviour
 		int RandomModuleNumber = Random.Range(0,ModulesList.length);
 		Module = (Transform)ModulesList[RandomModuleNumber];
 		int MaxModuleStructure = ((ModuleBase)Module.GetComponent(typeof(ModuleBase))).MaxStructure;
-		// This adds to the field, not a local, so damage keeps growing across successive
-		// overloads.
-		ModulesDamage += (int)((diff)*100);
+		// Each overload deals the base ModulesDamage plus its own margin.
+		int damage = ModulesDamage + (int)((diff)*100);
 
-		print(Module.name +" Damaged by : "+ ModulesDamage);
-		((ModuleBase)Module.GetComponent(typeof(ModuleBase))).ApplyDamageToModule(ModulesDamage); 
+		print(Module.name +" Damaged by : "+ damage);
+		((ModuleBase)Module.GetComponent(typeof(ModuleBase))).ApplyDamageToModule(damage); 
 	}
 
 

@@ -458,13 +458,12 @@ public class HackingScript : MonoBehaviour
 		}
 		this.SpecificModule = null;
 		int MaxStructure = ((ModuleBase) rndMod.GetComponent(typeof(ModuleBase))).MaxStructure;
-		// ModulesDamage keeps growing, because each overload adds the new margin to the damage
-		// stored from earlier hacks. Example: 10 base plus a 0.3 margin gives 40 on the first
-		// overload.
-		this.ModulesDamage = (int) (this.ModulesDamage + diff * 100);
-		print((rndMod.name + " Damaged by : " + this.ModulesDamage));
-		((ModuleBase) rndMod.GetComponent(typeof(ModuleBase))).ApplyDamageToModule(this.ModulesDamage);
-		this.HackingResultString = ((ModuleBase) rndMod.GetComponent(typeof(ModuleBase))).ModuleName + " " + this.damaged_ + " " + this.ModulesDamage;
+		// Each overload deals the base ModulesDamage plus its own margin. Example: 10 base plus a
+		// 0.3 margin gives 40.
+		int damage = (int) (this.ModulesDamage + diff * 100);
+		print((rndMod.name + " Damaged by : " + damage));
+		((ModuleBase) rndMod.GetComponent(typeof(ModuleBase))).ApplyDamageToModule(damage);
+		this.HackingResultString = ((ModuleBase) rndMod.GetComponent(typeof(ModuleBase))).ModuleName + " " + this.damaged_ + " " + damage;
 	}
 
 	public virtual void DisableShipFunc ()
