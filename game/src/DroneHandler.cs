@@ -540,7 +540,8 @@ public       class DroneHandler : MonoBehaviour
     }
 
     /// <summary>
-    /// Removes the container and its drone slot at the same index so the two lists stay aligned.
+    /// Removes the container and its drone slot at the same index so the two lists stay aligned;
+    /// an empty slot goes on at the end, so the slot list keeps the length Start gave it.
     /// </summary>
     public virtual void RemoveFromCargoHuge (GameObject go)
     {
@@ -548,6 +549,7 @@ public       class DroneHandler : MonoBehaviour
             if (go == CargoHuge [i]) {
                 CargoHuge.RemoveAt (i);
                 HugeCargoDrones.RemoveAt (i);
+                HugeCargoDrones.Add (null);
             }
         }
     }
