@@ -167,6 +167,12 @@ public class HackingModule : MonoBehaviour
 		if (HackStatus == hackingStat.InActive) {
 			return;
 		}
+		// A target destroyed during the hack ends it, and recharge starts as after a roll.
+		if (!Target) {
+			StartTimeRecharge = Time.time;
+			HackStatus = hackingStat.Recharging;
+			return;
+		}
 		
 		//reduce to within range
 		DistanceToTarget = Vector3.Distance (transform.position, Target.transform.position);
@@ -235,7 +241,7 @@ public class HackingModule : MonoBehaviour
 		for(int i = 0; i < ModulesList.length ;i++){
 			Module = (Transform)ModulesList[i];
 			// ModuleType is compared through its string form, so the names must match exactly.
-			if(((ModuleBase)Module.GetComponent(typeof(ModuleBase))).ModuleType+""== "Armor"||((ModuleBase)Module.GetComponent(typeof(ModuleBase))).ModuleType+""=="Struture"){
+			if(((ModuleBase)Module.GetComponent(typeof(ModuleBase))).ModuleType+""== "Armor"||((ModuleBase)Module.GetComponent(typeof(ModuleBase))).ModuleType+""=="Structure"){
 				ModulesList.RemoveAt(i);
 				i--;
 			}
@@ -258,7 +264,7 @@ public class HackingModule : MonoBehaviour
 		//Have to remove Internal armor and structure from list of getting hit
 		for(int i = 0; i < ModulesList.length ;i++){
 			Module = (Transform)ModulesList[i];
-			if(((ModuleBase)Module.GetComponent(typeof(ModuleBase))).ModuleType+""== "Armor"||((ModuleBase)Module.GetComponent(typeof(ModuleBase))).ModuleType+""=="Struture"){
+			if(((ModuleBase)Module.GetComponent(typeof(ModuleBase))).ModuleType+""== "Armor"||((ModuleBase)Module.GetComponent(typeof(ModuleBase))).ModuleType+""=="Structure"){
 				ModulesList.RemoveAt(i);
 				i--;
 			}
@@ -285,7 +291,7 @@ public class HackingModule : MonoBehaviour
 		//Have to remove Internal armor and structure from list of getting hit
 		for(int i = 0; i < ModulesList.length ;i++){
 			Module = (Transform)ModulesList[i];
-			if(((ModuleBase)Module.GetComponent(typeof(ModuleBase))).ModuleType+""== "Armor"||((ModuleBase)Module.GetComponent(typeof(ModuleBase))).ModuleType+""=="Struture"){
+			if(((ModuleBase)Module.GetComponent(typeof(ModuleBase))).ModuleType+""== "Armor"||((ModuleBase)Module.GetComponent(typeof(ModuleBase))).ModuleType+""=="Structure"){
 				ModulesList.RemoveAt(i);
 				i--;
 			}
