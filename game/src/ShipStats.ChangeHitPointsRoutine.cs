@@ -130,9 +130,9 @@ public partial class ShipStats : MonoBehaviour
                             bestFacing}), repairPoints)});
                             repairPoints = 0;
                         }
-                        // A facing that ends at its maximum stops the generator; otherwise the
-                        // search resets and resumes in state 2 on the next step.
-                        if (Boo.Lang.Runtime.RuntimeServices.EqualityOperator(Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "cen", new object[] {
+                        // A facing left short of its maximum (the points spent) stops the generator;
+                        // a filled one resets the search and resumes in state 2 on the next step.
+                        if (!Boo.Lang.Runtime.RuntimeServices.EqualityOperator(Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "cen", new object[] {
                             bestFacing}), Boo.Lang.Runtime.RuntimeServices.GetSlice(bestPiece.GetComponent("Armor"), "MaxArmor", new object[] {
                             bestFacing})))
                         {

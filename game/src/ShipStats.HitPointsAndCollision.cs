@@ -123,8 +123,9 @@ public partial class ShipStats : MonoBehaviour
 						changeHP = 0;
 					}
 
-					// The routine stops as soon as the chosen face reaches its maximum.
-					if (RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "cen", new object[1] { loc }), RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "MaxArmor", new object[1] { loc })))
+					// The routine stops once the points are spent short of the chosen face's maximum; a
+					// face filled with points left over lets the next pass take the next largest gap.
+					if (!RuntimeServices.EqualityOperator(RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "cen", new object[1] { loc }), RuntimeServices.GetSlice(Lowest.GetComponent("Armor"), "MaxArmor", new object[1] { loc })))
 					{
 						yield break;
 					}
