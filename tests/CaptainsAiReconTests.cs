@@ -116,4 +116,29 @@ public class CaptainsAiReconTests : LoggedScene
 		Assert.Contains(perk.transform, window.arrActive.ToBuiltin(typeof(Transform)) as Transform[]);
 		NoErrors("CaptainPerkList", "BasePerkScript", "Captain");
 	}
+
+	// A captain two levels short of the last, given the XP of one level (as a mission's award adds it), gains that one
+	// level and its skill points; his window on the map shows it, and the last level is left to reach.
+	[Fact]
+	public void ACaptainTwoLevelsShortOfTheLastGainsOneLevel()
+	{
+		Captain captain = null;
+		int points = 0;
+		Scene.Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Domitianus\n" +
+			"frames 1\nclick Select\nframes 1\nclick Start\nframes 300", (Action)(() =>
+			{
+				captain = (Captain)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.Find("Ship Captain").GetComponent(typeof(Captain));
+				captain.level = Captain.MaxLevel - 2;
+				captain.Experience = captain.xpsForEachLevel[captain.level];
+				captain.NextLevel = captain.xpsForEachLevel[captain.level + 1];
+				points = captain.AvailableSkillPoints;
+				captain.transform.parent.BroadcastMessage("AddXP", captain.NextLevel - captain.Experience);
+				Until(() => captain.level != Captain.MaxLevel - 2, 5);
+			}), "click Fleet\nframes 2\nclick Captains\nframes 2\nclick Details\nframes 30");
+		Assert.Equal(Captain.MaxLevel - 1, captain.level);
+		Assert.False(captain.LevelMaxed);
+		Assert.Equal(points + captain.skillpointsPerLevel, captain.AvailableSkillPoints);
+		Assert.Contains(captain.Level_ + ": " + (Captain.MaxLevel - 1), GUI.LastFrameText);
+		NoErrors("Captain", "CaptainGui");
+	}
 }

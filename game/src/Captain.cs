@@ -468,16 +468,17 @@ public class Captain : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Builds the XP table with one entry per level up to MaxLevel: 20 * (2i + 5) * i^1.25,
+	/// Builds the XP table with one entry per level up to MaxLevel + 1: 20 * (2i + 5) * i^1.25,
 	/// truncated to int. Entries from i = 10 on are multiplied by 1.5, and entries from i = 17 on
 	/// by a further 1.5. Example: i = 1 gives 20 * 7 * 1 = 140, and i = 2 gives 20 * 9 * 2.378 =
-	/// 428. The table is rebuilt on every call, so any preset values from the constructor or the
-	/// inspector are discarded.
+	/// 428. A captain at a level reads its next threshold at index level + 1, so the last one,
+	/// from MaxLevel - 1 to MaxLevel, is at index MaxLevel. The table is rebuilt on every call, so
+	/// any preset values from the constructor or the inspector are discarded.
 	/// </summary>
 	public virtual void CalcXPlevels()
 	{
-		this.xpsForEachLevel = new int[MaxLevel];
-		for (int i = 1; i <= MaxLevel; i++)
+		this.xpsForEachLevel = new int[MaxLevel + 1];
+		for (int i = 1; i <= MaxLevel + 1; i++)
 		{
 			xpsForEachLevel[i - 1] = (int)(20 * (2 * i + 5) * Mathf.Pow(i, 1.25f));
 			// The check is on the zero-based index, so "> 8" starts at level i = 10.
