@@ -269,7 +269,9 @@ public class Carrier : MonoBehaviour
 				FormationArray = FormationArrayCorvette;
 			break;
 		}
-		GameObject linePos = AddShipToLine(ship.gameObject);
+		// A cruiser's line has no slots (Start gives them to the corvette and miner lines only), so a
+		// cruiser takes a place of its own along it, as AddShip spaces cruisers.
+		GameObject linePos = ship.transform.name == "Cruiser" ? AddShip(ship) : AddShipToLine(ship.gameObject);
 		ShipScript = ship.GetComponent("SpaceShip");
 		if ((Component)ShipScript == null)
 				ShipScript = ship.GetComponent("Fighter");
@@ -410,10 +412,10 @@ public class Carrier : MonoBehaviour
 	
 	public virtual 
 	GameObject      AddShipToLine (GameObject go) {
-		// The line and the slot array are looked up by ship name. Only CorvetteLine and MinerLine
-		// have slot arrays.
-		Transform Line      = transform.Find(go.name + "Line");
-		object lineway2      = GetArrayForLine(go.name + "Line");
+		// The line is the one JoinCruiser chose for the ship's class, and the slot array is looked
+		// up by its name. Only CorvetteLine and MinerLine have slot arrays.
+		Transform Line      = this.Line;
+		object lineway2      = GetArrayForLine(Line.name);
 		print (go.name);
 		int FreeLine    = ArrayLineCheck((Array)(System.Array)lineway2);
 		if (FreeLine == -1)
