@@ -462,9 +462,7 @@ using System.Collections;
 	public virtual void Attack()
 	{
 		if (!((NotifierScript)GameObject.Find("Notifier").GetComponent(typeof(NotifierScript))).CheckIfMessageShouldBeLogged("AttackOrder")) return;
-		// This method does not check the parent tag, so it also runs for a handler whose parent is
-		// not tagged "Player".
-		if (!AudioAllowed||AttackOrders.Length==0) return;
+		if (!AudioAllowed||transform.parent.tag!="Player"||AttackOrders==null||AttackOrders.Length==0) return;
 		if (!MainCam) MainCam = GameObject.FindGameObjectWithTag("MainCamera");
 		if (!MainCam) return;
 		
