@@ -50,6 +50,35 @@ public class CaptainsAiReconTests : LoggedScene
 		Assert.Equal(State.Evasive, ship.BehavioralState);
 	}
 
+	// An AI captain whose enemies are all destroyed, hurt past its retreat mark afterwards: the ship goes evasive with
+	// only the wrecks' old entries in its target list, and keeps to a true course (no enemy left to flee from).
+	[Fact]
+	public void AnAiCaptainHurtAfterItsEnemiesAreDestroyedKeepsATrueCourse()
+	{
+		Battle();
+		ShipStats pirate = Ship("Pirate", "Pirates", Vector3.zero, 100);
+		ShipStats lone = Ship("Lone", "Terran Alliance", new Vector3(150, 0, 0), 100);
+		GameObject captain = new GameObject("Captain");
+		captain.transform.parent = pirate.transform;
+		CaptainAI ai = (CaptainAI)captain.AddComponent(typeof(CaptainAI));
+		ai.WillRetreat = true;
+		ai.UsesDrones = false;
+		SpaceShip ship = (SpaceShip)pirate.GetComponent(typeof(SpaceShip));
+		ship.SeekTargetDistance = 1000;
+		ship.IgnoreTargets = new GameObject[0];
+		ship.AddToTargets = new GameObject[] { lone.gameObject };
+		pirate.gameObject.SetActive(true);
+		lone.gameObject.SetActive(true);
+		Until(() => ship.TargetGameObject == lone.gameObject, 5);
+		UnityEngine.Object.Destroy(lone.gameObject);
+		pirate.HitPoints = 20;
+		Until(() => ship.BehavioralState == State.Evasive, 10);
+		Frames(60);
+		Assert.Equal(State.Evasive, ship.BehavioralState);
+		Assert.False(float.IsNaN(ship.MovePosition.x));
+		Assert.False(float.IsNaN(pirate.transform.position.x));
+	}
+
 	// A captain's voice: the voice pack named by its index loads that voice's clips for each kind of line, and the
 	// player's ship takes its lines from the pack named by its captain's voice.
 	[Fact]

@@ -842,6 +842,8 @@ public class SpaceShip : MonoBehaviour
 						}
 					}
 
+					// With no live ship among the targets there is nothing to evade.
+					if (numTargets == 0) return;
 					tag = tag / numTargets;
 
 					MovePosition = tag;
