@@ -50,6 +50,35 @@ public class CaptainsAiReconTests : LoggedScene
 		Assert.Equal(State.Evasive, ship.BehavioralState);
 	}
 
+	// An AI captain whose enemies are all destroyed, hurt past its retreat mark afterwards: the ship goes evasive with
+	// only the wrecks' old entries in its target list, and keeps to a true course (no enemy left to flee from).
+	[Fact]
+	public void AnAiCaptainHurtAfterItsEnemiesAreDestroyedKeepsATrueCourse()
+	{
+		Battle();
+		ShipStats pirate = Ship("Pirate", "Pirates", Vector3.zero, 100);
+		ShipStats lone = Ship("Lone", "Terran Alliance", new Vector3(150, 0, 0), 100);
+		GameObject captain = new GameObject("Captain");
+		captain.transform.parent = pirate.transform;
+		CaptainAI ai = (CaptainAI)captain.AddComponent(typeof(CaptainAI));
+		ai.WillRetreat = true;
+		ai.UsesDrones = false;
+		SpaceShip ship = (SpaceShip)pirate.GetComponent(typeof(SpaceShip));
+		ship.SeekTargetDistance = 1000;
+		ship.IgnoreTargets = new GameObject[0];
+		ship.AddToTargets = new GameObject[] { lone.gameObject };
+		pirate.gameObject.SetActive(true);
+		lone.gameObject.SetActive(true);
+		Until(() => ship.TargetGameObject == lone.gameObject, 5);
+		UnityEngine.Object.Destroy(lone.gameObject);
+		pirate.HitPoints = 20;
+		Until(() => ship.BehavioralState == State.Evasive, 10);
+		Frames(60);
+		Assert.Equal(State.Evasive, ship.BehavioralState);
+		Assert.False(float.IsNaN(ship.MovePosition.x));
+		Assert.False(float.IsNaN(pirate.transform.position.x));
+	}
+
 	// A captain's voice: the voice pack named by its index loads that voice's clips for each kind of line, and the
 	// player's ship takes its lines from the pack named by its captain's voice.
 	[Fact]
@@ -115,5 +144,30 @@ public class CaptainsAiReconTests : LoggedScene
 		Assert.Equal(0, captain.Perkpoints);
 		Assert.Contains(perk.transform, window.arrActive.ToBuiltin(typeof(Transform)) as Transform[]);
 		NoErrors("CaptainPerkList", "BasePerkScript", "Captain");
+	}
+
+	// A captain two levels short of the last, given the XP of one level (as a mission's award adds it), gains that one
+	// level and its skill points; his window on the map shows it, and the last level is left to reach.
+	[Fact]
+	public void ACaptainTwoLevelsShortOfTheLastGainsOneLevel()
+	{
+		Captain captain = null;
+		int points = 0;
+		Scene.Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Domitianus\n" +
+			"frames 1\nclick Select\nframes 1\nclick Start\nframes 300", (Action)(() =>
+			{
+				captain = (Captain)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.Find("Ship Captain").GetComponent(typeof(Captain));
+				captain.level = Captain.MaxLevel - 2;
+				captain.Experience = captain.xpsForEachLevel[captain.level];
+				captain.NextLevel = captain.xpsForEachLevel[captain.level + 1];
+				points = captain.AvailableSkillPoints;
+				captain.transform.parent.BroadcastMessage("AddXP", captain.NextLevel - captain.Experience);
+				Until(() => captain.level != Captain.MaxLevel - 2, 5);
+			}), "click Fleet\nframes 2\nclick Captains\nframes 2\nclick Details\nframes 30");
+		Assert.Equal(Captain.MaxLevel - 1, captain.level);
+		Assert.False(captain.LevelMaxed);
+		Assert.Equal(points + captain.skillpointsPerLevel, captain.AvailableSkillPoints);
+		Assert.Contains(captain.Level_ + ": " + (Captain.MaxLevel - 1), GUI.LastFrameText);
+		NoErrors("Captain", "CaptainGui");
 	}
 }
