@@ -83,7 +83,7 @@ public partial class AreasTests : LoggedScene
 	}
 
 	// The ship market: the station sells a copy of each of the host's ships at its price (the sum of the cards aboard: its
-	// own twice, its modules', its AI's 10; halved by Domitianus's trade skill); with the new game's 1000 Solaris
+	// own, its modules', its AI's 10; halved by Domitianus's trade skill); with the new game's 1000 Solaris
 	// none is affordable and its button refuses; with enough, the first affordable is bought, its price paid, and it
 	// leaves the dock into the fleet (the fleet view counts it).
 	[Fact]
@@ -94,12 +94,12 @@ public partial class AreasTests : LoggedScene
 			{
 				Assert.Equal(1000, Money());
 				Assert.Equal(1, UnitManager.GetInstance().GetPlayerShipsnumber());
-				((FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = 7000;
+				((FleetInventory)GameObject.FindGameObjectWithTag("PlayerFleet").GetComponent(typeof(FleetInventory))).Money = 5000;
 			}), "frames 2\nscreen\nclick Buy\nframes 600\nclick Close\nframes 2\nclick FleetBtn\nframes 2\nscreen");
-		Assert.Contains("Frigate\nFrigate\nInfo\nCost: 8405\nCan't afford\n", screen);
-		Assert.Contains("Freighter\nFreighter\nInfo\nCost: 7005\nCan't afford\n", screen);
-		Assert.Contains("Corvette\nCorvette\nInfo\nCost: 6255\nBuy\n", screen);
-		Assert.Equal(7000 - 6255, Money());
+		Assert.Contains("Frigate\nFrigate\nInfo\nCost: 5405\nCan't afford\n", screen);
+		Assert.Contains("Freighter\nFreighter\nInfo\nCost: 4505\nBuy\n", screen);
+		Assert.Contains("Corvette\nCorvette\nInfo\nCost: 4255\nBuy\n", screen);
+		Assert.Equal(5000 - 4255, Money());
 		Assert.Contains("Ships 2 / 10", screen);
 		NoErrors("SpaceStationEncounter", "TradeModules", "ShipStats", "SpaceShip", "FleetView");
 	}

@@ -321,6 +321,28 @@ public class StationsTradeTests
 		Assert.DoesNotContain("Exception", log.ToString());
 	}
 
+	// Each ship for sale at the trade station is priced as its parts, each once: its hull and its modules, at the station's
+	// buying rates (the Ship market's "Cost:" under its name).
+	[Fact]
+	public void StationShipsArePricedAsTheirHullAndModulesEachOnce()
+	{
+		StringWriter log = new StringWriter();
+		string screen = Play(log, DockedAtTheStation + "click Ship market\nframes 5\nscreen\n");
+		SpaceStationEncounter dock = (SpaceStationEncounter)GameObject.Find("Station").GetComponent(typeof(SpaceStationEncounter));
+		Assert.Equal(3, dock.transform.Find("TradeShips").childCount);
+		foreach (Transform ship in dock.transform.Find("TradeShips"))
+		{
+			int parts = 0;
+			foreach (FactoryInfo part in ship.GetComponentsInChildren(typeof(FactoryInfo), true))
+			{
+				parts += part.BaseBuyCost;
+			}
+			ShipStats stats = (ShipStats)ship.GetComponent(typeof(ShipStats));
+			Assert.Contains(stats.Name + "\n" + stats.ShipTypeString + "\n" + stats.TypeName + "\nInfo\nCost: " + (int)(parts * (dock.PriceMod * dock.ModuleAndShipPriceModBuy)) + "\n", screen);
+		}
+		Assert.DoesNotContain("Exception", log.ToString());
+	}
+
 	// Mercury's area, entered from the map: the Neptune mission's spawner, told to Generate (as NeptuneMissionCode
 	// tells it), makes its ships on the sphere around it, tagged with its faction, named, and sent at whichever of the
 	// player's ship and Neptune is nearer.

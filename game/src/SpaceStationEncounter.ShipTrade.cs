@@ -164,10 +164,11 @@ public partial class SpaceStationEncounter : MonoBehaviour
                     {
                         // Station ships are priced at full cost with no condition factor. Example:
                         // a hull costing 1000 with one module costing 200 gives 1200 before the
-                        // modifiers, or more if the ship's own FactoryInfo is among the children
-                        // found.
+                        // modifiers. GetComponentsInChildren also returns the ship's own
+                        // FactoryInfo, which is skipped so the hull is counted once.
                         Price2 = (ship.GetComponent(typeof(FactoryInfo)) as FactoryInfo).BaseBuyCost;
                         foreach(FactoryInfo module2 in ship.GetComponentsInChildren(typeof(FactoryInfo ),true))
+                        if (module2.gameObject != ship)
                         Price2 = Price2 + module2.BaseBuyCost;
                          
                         Price2 = (int) (  Price2 * ( PriceMod * ModuleAndShipPriceModBuy ) );
