@@ -112,12 +112,18 @@ public partial class UnitManager : MonoBehaviour {
                         TagArray.Add(child.tag);
                         UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
                     }
+                    // A tag is added once, when none of those collected matches it, not on each
+                    // collected tag that differs from it.
+                    var found = false;
                     var enumerator2 = UnityScript.Lang.UnityRuntimeServices.GetEnumerator(TagArray);
                     while (enumerator2.MoveNext()) {
                         var tag = (string)enumerator2.Current;
                         if (tag == child.tag) {
+                            found = true;
                             break;
                         }
+                    }
+                    if (!found) {
                         TagArray.Add(child.tag);
                         UnityScript.Lang.UnityRuntimeServices.Update(enumerator, child);
                         yield return null;
