@@ -246,11 +246,10 @@ public partial class InventoryAndMod2 : MonoBehaviour {
 						{
 							((MouseOrbitInv)owner.RenderCam.GetComponent(typeof(MouseOrbitInv))).inputEnabled = !owner.Over;
 						}
-						// Both tests here mirror x as well as y, unlike the panel tests above, so
-						// they check a rect measured from the right edge of the screen.
-						if (owner.ShipImageRect.Contains(new Vector2(Screen.width - Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
+						// Both tests here flip y only, as the panel tests above.
+						if (owner.ShipImageRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 						{
-							if (owner.PlayerModulesRect.Contains(new Vector2(Screen.width - Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
+							if (owner.PlayerModulesRect.Contains(new Vector2(Input.mousePosition.x, Screen.height - Input.mousePosition.y)))
 							{
 								mousePoint = Input.mousePosition;
 								mousePoint.y = Screen.height - mousePoint.y;

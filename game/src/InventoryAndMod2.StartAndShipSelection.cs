@@ -502,11 +502,9 @@ public partial class InventoryAndMod2 : MonoBehaviour
 					if( RenderCam ){ ((MouseOrbitInv)RenderCam.GetComponent(typeof(MouseOrbitInv))).inputEnabled = !(Over); }
 					
 					
-					// The ship-preview and module-panel tests mirror the mouse horizontally
-					// (Screen.width - x), unlike the plain hit tests above, so they match a
-					// different region than those panels cover on screen.
-					if( ShipImageRect.Contains( new Vector2( Screen.width - Input.mousePosition.x, Screen.height - Input.mousePosition.y) ) ){
-						if( PlayerModulesRect.Contains( new Vector2( Screen.width - Input.mousePosition.x, Screen.height - Input.mousePosition.y) ) ){
+					// The ship-preview and module-panel tests flip y only, as the hit tests above.
+					if( ShipImageRect.Contains( new Vector2( Input.mousePosition.x, Screen.height - Input.mousePosition.y) ) ){
+						if( PlayerModulesRect.Contains( new Vector2( Input.mousePosition.x, Screen.height - Input.mousePosition.y) ) ){
 							
 							Vector2 GuiMouse = Input.mousePosition;
 							GuiMouse.y = Screen.height - GuiMouse.y;
