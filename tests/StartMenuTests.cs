@@ -142,6 +142,29 @@ public class StartMenuTests
 		}
 	}
 
+	// A resolution and full screen chosen in the screen options, then No in the save prompt: the screen goes back to the
+	// size and the windowed mode it had when the menu opened, and the resolution marked as the current one with them.
+	[Fact]
+	public void NoPutsBackTheResolutionAndTheWindowedMode()
+	{
+		try
+		{
+			int index = -1;
+			StringWriter log = new StringWriter();
+			Scene.Play(log, Open + "click Game Controls\nframes 1", (Action)(() => index = PlayerPrefs.GetInt("_currentResolutionIndex")),
+				"click 1024 x 768\nframes 1\nclick Full screen\nframes 1\nclick Close\nframes 1\nclick No\nframes 2\n");
+			Assert.Equal(new[] { 1280, 720 }, new[] { Screen.width, Screen.height });
+			Assert.False(Screen.fullScreen);
+			Assert.Equal(index, PlayerPrefs.GetInt("_currentResolutionIndex"));
+			Assert.False(Menu().showGUI);
+			Assert.DoesNotContain("Exception", log.ToString());
+		}
+		finally
+		{
+			Screen.SetResolution(1280, 720, false);
+		}
+	}
+
 	[Fact]
 	public void NoClosesWithoutSaving()
 	{

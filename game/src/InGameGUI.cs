@@ -723,14 +723,14 @@ public class InGameGUI : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Records the display mode and desktop size as they were when the menu opened, so that closing
-	/// can put them back.
+	/// Records the resolution index, display mode and screen size as they were when the menu opened,
+	/// so that No in the save prompt can put them back.
 	/// </summary>
 	public virtual void GetFirstResolutionSettings()
 	{
 		print("getting first resolution settings.");
 		OriginalSelection = PlayerPrefs.GetInt("_currentResolutionIndex"); 
-		if(PlayerPrefs.HasKey("PlaDisplayMode")){OriginalDisplay = PlayerPrefs.GetInt("PlaDisplayMode");}
+		if(Screen.fullScreen){OriginalDisplay = 1;}else{OriginalDisplay = 3;}
 		
 		// A stored mode above 3 is replaced by 1 or 3 from the current fullscreen state, and
 		// written under the other key.
@@ -739,8 +739,8 @@ public class InGameGUI : MonoBehaviour
 			if(Screen.fullScreen){OriginalDisplay = 1;}else{OriginalDisplay = 3;}PlayerPrefs.SetInt("_currentDisplayMode",OriginalDisplay);
 		}
 		
-		Originalwidth = Screen.currentResolution.width;
-		Originalheight = Screen.currentResolution.height;
+		Originalwidth = Screen.width;
+		Originalheight = Screen.height;
 		
 	}
 	
@@ -940,6 +940,8 @@ public class InGameGUI : MonoBehaviour
 		if(GUILayout.Button(No_,"SaveBtn"))
 		{
 			ShowSaveSettins = false;
+			PlayerPrefs.SetInt("_currentResolutionIndex",OriginalSelection);
+			Screen.SetResolution(Originalwidth,Originalheight,OriginalDisplay == 1);
 			StartCoroutine(SetFirstResolutionSettings());
 			StartCoroutine(CloseInGameGui());
 		}
