@@ -82,6 +82,23 @@ public class StoryEncounterAreasTests : LoggedScene
 		NoErrors("JunoCode", "JunoDestruction", "ScanAreaCode", "CeresObjectScript", "NeferisEnterAreaForFirstTime", "LandMarks", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
+	// Finding Juno's second text, added by Ceres's first answer, is saved with the mission (ShowText2); a save made in the
+	// area and loaded back from the start menu shows the mission's text as it was, the second text once.
+	[Fact]
+	public void FindingJunosSecondTextShowsOnceAfterALoad()
+	{
+		Reach("Juno", 700, "Domitianus", 7);
+		Line("click Where do we look?\nframes 2\nclick Back\nframes 300\nkey Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60");
+		string text = Mission("Finding Juno").MissionText;
+		Assert.EndsWith("\n\n" + Mission("Finding Juno").MissionText2, text);
+		string name = ((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).SaveGameNameStr;
+		Scene.Play("frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 900\n", log);
+		Assert.Equal("Juno", Application.loadedLevelName);
+		Assert.True(Mission("Finding Juno").ShowText2);
+		Assert.Equal(text, Mission("Finding Juno").MissionText);
+		NoErrors("MissionScript", "MissionHandler");
+	}
+
 	// Cetus, reached from the map: the player's ship near the lead whaler opens Ceres's dialog and the hunt, whose first
 	// wave comes some thirty seconds later while the whalers mine; the lead whaler lost fails the mission.
 	[Fact]

@@ -134,8 +134,12 @@ public class MissionScript : MonoBehaviour
 		// Waits one second before adding the extra texts and re-sending the failure, presumably so
 		// the rest of the scene has finished its own Start.
 		yield return new WaitForSeconds(1f);
-		// SetLanguage has already appended these texts when ShowText2 or ShowText3 was set.
-		// Appending them again here puts them in twice.
+		// SetLanguage has already appended these texts when ShowText2 or ShowText3 was set, so
+		// the text is rebuilt from MissionTextOrg first and each is put in once.
+		if (ShowText2 || ShowText3)
+		{
+			MissionText = MissionTextOrg;
+		}
 		if (ShowText2)
 		{
 			AddText2();
