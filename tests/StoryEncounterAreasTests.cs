@@ -250,6 +250,54 @@ public class StoryEncounterAreasTests : LoggedScene
 		NoErrors("HorizonCtrl", "DroneBoarding", "EvacuateFromTarget", "DroneHandler", "Drone", "Passengers", "UnitManager", "GUITest", "InventoryAndMod2", "LandMarks", "EncounterMap", "MissionScript");
 	}
 
+	// Horizon as above, up to her captain's answer that sets her out, with three boarding drones in the ship's bay.
+	void HorizonSetOut()
+	{
+		Scene.Play(Scene.DockedAtTheStation + "click Goods market\nframes 5\nclick Drones ammo\nframes 5\ntype 3\nframes 2\nclick Buy: 375\nframes 5\n" +
+			"click Refit ship\nframes 30\nclick Drones\nframes 5\nclick + after Boarding Drone: 0 / 3\nframes 30\nclick + after Boarding Drone: 1 / 2\nframes 30\n" +
+			"click + after Boarding Drone: 2 / 1\nframes 30\nclick Close\nframes 5\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 2\n" +
+			"click Horizon\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 60\n", log);
+		MissionScript mission = Mission("The Horizon");
+		Until(() => mission.MissionActive, 60);
+		Line("clickat left Leaf on the Wind\nframes 5\nkey M\nframes 2\nclickat left 0 0 600\nframes 1200\nclick Set out; our drones will take your passengers off on the way.\nframes 120");
+	}
+
+	// A round of the three boarding drones at the Horizon, the ship first flown after her in hops north; frames until
+	// they are back in the bay or the condition holds.
+	void HorizonRound(Func<bool> done)
+	{
+		Transform ship = PlayerShip();
+		Transform liner = GameObject.Find("Horizon Liner").transform;
+		ShipCargo bay = (ShipCargo)ship.GetComponent(typeof(ShipCargo));
+		for (int hop = 0; hop < 10 && liner.position.z - ship.position.z > 300f; hop++)
+		{
+			Line("key M\nframes 2\nclickat left 0 0 " + (int)Mathf.Min(ship.position.z + 400f, liner.position.z - 100f) + "\nframes 600");
+		}
+		Line("clickat left Horizon Liner\nframes 3\nclick DroneAttackText\nframes 2\nclick LaunchBoardingDr\nframes 20\nclick LaunchBoardingDr\nframes 20\nclick LaunchBoardingDr\nframes 20");
+		for (int i = 0; i < 1080 && !done() && (bay.Drones[7] < 3 || UnityEngine.Object.FindObjectsOfType(typeof(DroneBoarding)).Length > 0); i++)
+		{
+			Frames(10);
+		}
+	}
+
+	// The Horizon emptied by the boarding drones: one of her two windows (30, 31) tells how many are off her; closed, no
+	// window of hers comes again (the boarding checks that ran during its 3 s wait each showed one).
+	[Fact]
+	public void TheHorizonEmptiedShowsHerPassengersWindowOnce()
+	{
+		HorizonSetOut();
+		Component[] windows = GameObject.Find("Horizon Distress").GetComponents(typeof(messageWindow));
+		messageWindow off = (messageWindow)windows[2], some = (messageWindow)windows[3];
+		for (int round = 0; round < 5 && !off.ShowMessage && !some.ShowMessage; round++)
+		{
+			HorizonRound(() => off.ShowMessage || some.ShowMessage);
+		}
+		Assert.True(off.ShowMessage ^ some.ShowMessage);
+		Line("click Close after " + (off.ShowMessage ? off.Text : some.Text) + "\nframes 300");
+		Assert.False(off.ShowMessage || some.ShowMessage);
+		NoErrors("HorizonCtrl", "messageWindow", "DroneBoarding", "EvacuateFromTarget", "Passengers", "MissionScript");
+	}
+
 	// Leto, reached from the map: Ceres speaks of Apollo on arrival (EnterAreaApolloForFirstTime) and opens Leto's answer
 	// about him; Leto speaks when the player's ship comes near, that answer (22) opens her three missions and her tasks'
 	// page. The ore mined by the ship's drone at her first mining place and handed over by her ore page's answer (25)

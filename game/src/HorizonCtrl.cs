@@ -365,11 +365,17 @@ public class HorizonCtrl : UnityEngine.MonoBehaviour
         }
 
         // The Horizon is emptied once its passenger count reaches 0. The ShipEvacuated flag makes
-        // this block run only once. After a 3 second delay, window 31 is shown if more than 5 are
-        // still missing, else window 30. For example, 25 - 18 = 7 shows 31.
+        // this block run only once: checks started during the 3 second delay also enter it, so
+        // after the delay only the first to wake goes on. Then window 31 is shown if more than 5
+        // are still missing, else window 30. For example, 25 - 18 = 7 shows 31.
         if (((NumberOnBoardHorizon == 0 && !ShipEvacuated)))
         {
             yield return new UnityEngine.WaitForSeconds(3);
+            if (ShipEvacuated)
+            {
+                yield break;
+            }
+
             if (((NumberneededToRescue - NumberRescued) > 5))
             {
                 SendMessage("ShowWindow", 31);
