@@ -298,6 +298,25 @@ public class StoryEncounterAreasTests : LoggedScene
 		NoErrors("HorizonCtrl", "messageWindow", "DroneBoarding", "EvacuateFromTarget", "Passengers", "MissionScript");
 	}
 
+	// The Horizon lost after a round of the drones brought some of her passengers aboard: the mission goes on to the
+	// Sleepy Rabbit (her boarding checks stop), and its text in the mission log says to drop them off there.
+	[Fact]
+	public void TheHorizonLostAfterSomeAreRescuedLeavesTheDropOffAtTheSleepyRabbit()
+	{
+		HorizonSetOut();
+		HorizonCtrl ctrl = (HorizonCtrl)GameObject.Find("Horizon Distress").GetComponent(typeof(HorizonCtrl));
+		HorizonRound(() => false);
+		Assert.True(ctrl.NumberRescued > 0);
+		Assert.True(ctrl.NumberOnBoardHorizon > 0);
+		// (Fired on, she loses passengers to the hits; lost here with passengers still aboard.)
+		UnityEngine.Object.Destroy(GameObject.Find("Horizon Liner"));
+		Until(() => ctrl.ShipEvacuated, 5);
+		Assert.True(ctrl.ShipEvacuated);
+		Assert.Contains("Drop off the passengers at the Sleepy Rabbit", Line("key K\nframes 2\nclick The Horizon\nframes 2\nscreen"));
+		Assert.False(Mission("The Horizon").MissionFailed);
+		NoErrors("HorizonCtrl", "DroneBoarding", "EvacuateFromTarget", "Passengers", "MissionScript");
+	}
+
 	// Leto, reached from the map: Ceres speaks of Apollo on arrival (EnterAreaApolloForFirstTime) and opens Leto's answer
 	// about him; Leto speaks when the player's ship comes near, that answer (22) opens her three missions and her tasks'
 	// page. The ore mined by the ship's drone at her first mining place and handed over by her ore page's answer (25)

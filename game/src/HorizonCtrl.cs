@@ -291,6 +291,7 @@ public class HorizonCtrl : UnityEngine.MonoBehaviour
             }
 
             if (NumberRescued > 0) {
+                ShipEvacuated = true;
                 StartCoroutine_Auto(CheckIfPlayerIsWithinRangeOfStation());
                 MissionS.gameObject.SendMessage("SetMissionStatus", 1);
                 Enc.destnumb = 1;
