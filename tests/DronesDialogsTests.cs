@@ -106,4 +106,40 @@ public class DronesDialogsTests
 		Assert.Equal("Marcus", (string)log.StoredDialogName[0]);
 		Assert.Contains("Marcus:\nMayday, our reactor is failing.", (string)log.StoredDialogString[0]);
 	}
+
+	// Two message triggers on the same sender, the nearer one listing the farther in its MultiMessage: the farther fires
+	// as the player's ship comes near, and once it has, the nearer one stays silent when the ship comes nearer still.
+	[Fact]
+	public void AMessageTriggerStaysSilentOnceOneOnItsMultiMessageListHasFired()
+	{
+		DialogScene();
+		DialogTriggerHndlScript handler = (DialogTriggerHndlScript)new GameObject("DialogTriggerHandler").AddComponent(typeof(DialogTriggerHndlScript));
+		GameObject sender = new GameObject("Freighter");
+		sender.transform.position = new Vector3(0, 0, 600);
+		Child(sender, "ExteriorModules");
+		Child(sender, "InteriorModules");
+		((Behaviour)sender.AddComponent(typeof(ShipStats))).enabled = false;
+		((Captain)Child(sender, "Ship Captain").AddComponent(typeof(Captain))).Name = "Marcus";
+		GameObject player = new GameObject("Vanguard");
+		DialogTrigger[] triggers = new DialogTrigger[2];
+		for (int i = 0; i < 2; i++)
+		{
+			triggers[i] = (DialogTrigger)new GameObject("Distress Call").AddComponent(typeof(DialogTrigger));
+			triggers[i].MessageOrigin = sender.transform;
+			triggers[i].TriggerObj = new GameObject[] { player };
+			triggers[i].MultiMessage = i == 0 ? new Transform[0] : new Transform[] { triggers[0].transform };
+			triggers[i].TriggerObjects = new GameObject[0];
+			triggers[i].DistanceTrigger = 250 - 150 * i;
+		}
+		Frames(60 * 6);
+		player.transform.position = new Vector3(0, 0, 400);
+		Frames(60 * 3);
+		Assert.True(handler.ShowWindow);
+		Click("Close");
+		Frames(120);
+		player.transform.position = new Vector3(0, 0, 550);
+		Frames(60 * 3);
+		Assert.Equal(TriggerOn.EventTrigged, triggers[1].@event);
+		Assert.False(handler.ShowWindow);
+	}
 }

@@ -209,12 +209,12 @@ public class DialogTrigger : MonoBehaviour {
 				Image=Capt.Image;
 				From=Capt.Name;
 			}
-			// The loop stops at the first triggered entry but changes nothing, so MultiMessage has
-			// no effect here.
+			// A trigger on the MultiMessage list already fired stops this one here: it stays fired
+			// without its message or its triggers.
 			if (MultiMessage.Length > 0)
 				foreach (Transform p in MultiMessage) {
 					if (((DialogTrigger)p.GetComponent(typeof(DialogTrigger))).@event == TriggerOn.EventTrigged) {
-						break;
+						return;
 					}
 				}
 			if (SendTrigger) TriggerObjectsFunc();
