@@ -82,6 +82,23 @@ public class StoryEncounterAreasTests : LoggedScene
 		NoErrors("JunoCode", "JunoDestruction", "ScanAreaCode", "CeresObjectScript", "NeferisEnterAreaForFirstTime", "LandMarks", "MissionScript", "MissionHandler", "EncounterMap", "DialogTree");
 	}
 
+	// Finding Juno's second text, added by Ceres's first answer, is saved with the mission (ShowText2); a save made in the
+	// area and loaded back from the start menu shows the mission's text as it was, the second text once.
+	[Fact]
+	public void FindingJunosSecondTextShowsOnceAfterALoad()
+	{
+		Reach("Juno", 700, "Domitianus", 7);
+		Line("click Where do we look?\nframes 2\nclick Back\nframes 300\nkey Escape\nframes 30\nclick Save Game\nframes 5\nclick New Save\nframes 2\nclick Save game\nframes 60");
+		string text = Mission("Finding Juno").MissionText;
+		Assert.EndsWith("\n\n" + Mission("Finding Juno").MissionText2, text);
+		string name = ((SaveGameManagerScript)GameObject.Find("SaveGameManager").GetComponent(typeof(SaveGameManagerScript))).SaveGameNameStr;
+		Scene.Play("frames 3\nclick Start\nclick Load Game\nframes 3\nclick " + name + "\nframes 1\nclick Load\nframes 900\n", log);
+		Assert.Equal("Juno", Application.loadedLevelName);
+		Assert.True(Mission("Finding Juno").ShowText2);
+		Assert.Equal(text, Mission("Finding Juno").MissionText);
+		NoErrors("MissionScript", "MissionHandler");
+	}
+
 	// Cetus, reached from the map: the player's ship near the lead whaler opens Ceres's dialog and the hunt, whose first
 	// wave comes some thirty seconds later while the whalers mine; the lead whaler lost fails the mission.
 	[Fact]
@@ -231,6 +248,73 @@ public class StoryEncounterAreasTests : LoggedScene
 		// Paid once, by the share rescued (the window's updates on the way scaled it again each time, to 0 at the start).
 		Assert.Equal(money + (int)(1000 * (ctrl.NumberRescued / 25f)), fleet.Money);
 		NoErrors("HorizonCtrl", "DroneBoarding", "EvacuateFromTarget", "DroneHandler", "Drone", "Passengers", "UnitManager", "GUITest", "InventoryAndMod2", "LandMarks", "EncounterMap", "MissionScript");
+	}
+
+	// Horizon as above, up to her captain's answer that sets her out, with three boarding drones in the ship's bay.
+	void HorizonSetOut()
+	{
+		Scene.Play(Scene.DockedAtTheStation + "click Goods market\nframes 5\nclick Drones ammo\nframes 5\ntype 3\nframes 2\nclick Buy: 375\nframes 5\n" +
+			"click Refit ship\nframes 30\nclick Drones\nframes 5\nclick + after Boarding Drone: 0 / 3\nframes 30\nclick + after Boarding Drone: 1 / 2\nframes 30\n" +
+			"click + after Boarding Drone: 2 / 1\nframes 30\nclick Close\nframes 5\nclick StarSystemBtn\nframes 2\nclick Yes\nframes 400\nclick Plus\nframes 2\n" +
+			"click Horizon\nframes 1\nclick Set course\nframes 900\nclick Enter\nframes 60\n", log);
+		MissionScript mission = Mission("The Horizon");
+		Until(() => mission.MissionActive, 60);
+		Line("clickat left Leaf on the Wind\nframes 5\nkey M\nframes 2\nclickat left 0 0 600\nframes 1200\nclick Set out; our drones will take your passengers off on the way.\nframes 120");
+	}
+
+	// A round of the three boarding drones at the Horizon, the ship first flown after her in hops north; frames until
+	// they are back in the bay or the condition holds.
+	void HorizonRound(Func<bool> done)
+	{
+		Transform ship = PlayerShip();
+		Transform liner = GameObject.Find("Horizon Liner").transform;
+		ShipCargo bay = (ShipCargo)ship.GetComponent(typeof(ShipCargo));
+		for (int hop = 0; hop < 10 && liner.position.z - ship.position.z > 300f; hop++)
+		{
+			Line("key M\nframes 2\nclickat left 0 0 " + (int)Mathf.Min(ship.position.z + 400f, liner.position.z - 100f) + "\nframes 600");
+		}
+		Line("clickat left Horizon Liner\nframes 3\nclick DroneAttackText\nframes 2\nclick LaunchBoardingDr\nframes 20\nclick LaunchBoardingDr\nframes 20\nclick LaunchBoardingDr\nframes 20");
+		for (int i = 0; i < 1080 && !done() && (bay.Drones[7] < 3 || UnityEngine.Object.FindObjectsOfType(typeof(DroneBoarding)).Length > 0); i++)
+		{
+			Frames(10);
+		}
+	}
+
+	// The Horizon emptied by the boarding drones: one of her two windows (30, 31) tells how many are off her; closed, no
+	// window of hers comes again (the boarding checks that ran during its 3 s wait each showed one).
+	[Fact]
+	public void TheHorizonEmptiedShowsHerPassengersWindowOnce()
+	{
+		HorizonSetOut();
+		Component[] windows = GameObject.Find("Horizon Distress").GetComponents(typeof(messageWindow));
+		messageWindow off = (messageWindow)windows[2], some = (messageWindow)windows[3];
+		for (int round = 0; round < 5 && !off.ShowMessage && !some.ShowMessage; round++)
+		{
+			HorizonRound(() => off.ShowMessage || some.ShowMessage);
+		}
+		Assert.True(off.ShowMessage ^ some.ShowMessage);
+		Line("click Close after " + (off.ShowMessage ? off.Text : some.Text) + "\nframes 300");
+		Assert.False(off.ShowMessage || some.ShowMessage);
+		NoErrors("HorizonCtrl", "messageWindow", "DroneBoarding", "EvacuateFromTarget", "Passengers", "MissionScript");
+	}
+
+	// The Horizon lost after a round of the drones brought some of her passengers aboard: the mission goes on to the
+	// Sleepy Rabbit (her boarding checks stop), and its text in the mission log says to drop them off there.
+	[Fact]
+	public void TheHorizonLostAfterSomeAreRescuedLeavesTheDropOffAtTheSleepyRabbit()
+	{
+		HorizonSetOut();
+		HorizonCtrl ctrl = (HorizonCtrl)GameObject.Find("Horizon Distress").GetComponent(typeof(HorizonCtrl));
+		HorizonRound(() => false);
+		Assert.True(ctrl.NumberRescued > 0);
+		Assert.True(ctrl.NumberOnBoardHorizon > 0);
+		// (Fired on, she loses passengers to the hits; lost here with passengers still aboard.)
+		UnityEngine.Object.Destroy(GameObject.Find("Horizon Liner"));
+		Until(() => ctrl.ShipEvacuated, 5);
+		Assert.True(ctrl.ShipEvacuated);
+		Assert.Contains("Drop off the passengers at the Sleepy Rabbit", Line("key K\nframes 2\nclick The Horizon\nframes 2\nscreen"));
+		Assert.False(Mission("The Horizon").MissionFailed);
+		NoErrors("HorizonCtrl", "DroneBoarding", "EvacuateFromTarget", "Passengers", "MissionScript");
 	}
 
 	// Leto, reached from the map: Ceres speaks of Apollo on arrival (EnterAreaApolloForFirstTime) and opens Leto's answer
