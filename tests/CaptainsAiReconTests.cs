@@ -14,6 +14,21 @@ public class CaptainsAiReconTests : LoggedScene
 		return stats;
 	}
 
+	// An AI captain that retreats when hurt and launches no drones, aboard the ship, which seeks the given enemies.
+	static CaptainAI Captained(ShipStats ship, params ShipStats[] enemies)
+	{
+		GameObject captain = new GameObject("Captain");
+		captain.transform.parent = ship.transform;
+		CaptainAI ai = (CaptainAI)captain.AddComponent(typeof(CaptainAI));
+		ai.WillRetreat = true;
+		ai.UsesDrones = false;
+		SpaceShip spaceShip = (SpaceShip)ship.GetComponent(typeof(SpaceShip));
+		spaceShip.SeekTargetDistance = 1000;
+		spaceShip.IgnoreTargets = new GameObject[0];
+		spaceShip.AddToTargets = Array.ConvertAll(enemies, e => e.gameObject);
+		return ai;
+	}
+
 	// An AI captain's pass: of the enemies in reach it attacks the centre of the strongest group, and a hull
 	// fallen below its retreat mark sends the ship evading.
 	[Fact]
@@ -24,15 +39,8 @@ public class CaptainsAiReconTests : LoggedScene
 		ShipStats lone = Ship("Lone", "Terran Alliance", new Vector3(150, 0, 0), 100);
 		ShipStats lead = Ship("Lead", "Terran Alliance", new Vector3(0, 0, 600), 80);
 		ShipStats wing = Ship("Wing", "Terran Alliance", new Vector3(50, 0, 600), 60);
-		GameObject captain = new GameObject("Captain");
-		captain.transform.parent = pirate.transform;
-		CaptainAI ai = (CaptainAI)captain.AddComponent(typeof(CaptainAI));
-		ai.WillRetreat = true;
-		ai.UsesDrones = false;
+		CaptainAI ai = Captained(pirate, lone, lead, wing);
 		SpaceShip ship = (SpaceShip)pirate.GetComponent(typeof(SpaceShip));
-		ship.SeekTargetDistance = 1000;
-		ship.IgnoreTargets = new GameObject[0];
-		ship.AddToTargets = new GameObject[] { lone.gameObject, lead.gameObject, wing.gameObject };
 		foreach (ShipStats s in new ShipStats[] { pirate, lone, lead, wing })
 		{
 			s.gameObject.SetActive(true);
@@ -58,15 +66,8 @@ public class CaptainsAiReconTests : LoggedScene
 		Battle();
 		ShipStats pirate = Ship("Pirate", "Pirates", Vector3.zero, 100);
 		ShipStats lone = Ship("Lone", "Terran Alliance", new Vector3(150, 0, 0), 100);
-		GameObject captain = new GameObject("Captain");
-		captain.transform.parent = pirate.transform;
-		CaptainAI ai = (CaptainAI)captain.AddComponent(typeof(CaptainAI));
-		ai.WillRetreat = true;
-		ai.UsesDrones = false;
+		Captained(pirate, lone);
 		SpaceShip ship = (SpaceShip)pirate.GetComponent(typeof(SpaceShip));
-		ship.SeekTargetDistance = 1000;
-		ship.IgnoreTargets = new GameObject[0];
-		ship.AddToTargets = new GameObject[] { lone.gameObject };
 		pirate.gameObject.SetActive(true);
 		lone.gameObject.SetActive(true);
 		Until(() => ship.TargetGameObject == lone.gameObject, 5);
