@@ -10,6 +10,11 @@ using static Scene;
 
 public class FleetViewTests
 {
+	// From the start as Domitianus into Ceres' area, her first talk answered.
+	const string IntoCeresArea = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+		"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
+		"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300";
+
 	// A player ship as the formation editor copies it: its model ("Mesh") and fitted modules ("ExteriorModules").
 	static GameObject Ship(string name, Type type, Vector3 position)
 	{
@@ -136,9 +141,7 @@ public class FleetViewTests
 	public void TheFleetViewShowsOneFormationAtATime()
 	{
 		FleetView view = null;
-		Scene.Play(new StringWriter(), "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
-			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
-			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\nclick FleetBtn\nframes 2\nclick Formations\nframes 2", (Action)(() =>
+		Scene.Play(new StringWriter(), IntoCeresArea + "\nclick FleetBtn\nframes 2\nclick Formations\nframes 2", (Action)(() =>
 			{
 				view = (FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView));
 				Assert.Equal(new bool[] { true, false, false, false }, view.FormToggle);
@@ -161,9 +164,7 @@ public class FleetViewTests
 	public void TheFleetViewOpensWithDronesOut()
 	{
 		StringWriter log = new StringWriter();
-		string screen = Scene.Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
-			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
-			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\nkey LeftAlt\nclick DronesBtn\nclick UtilityDroneLaunch\nclick UtilityDroneLaunch\nframes 240", (Action)(() =>
+		string screen = Scene.Play(log, IntoCeresArea + "\nkey LeftAlt\nclick DronesBtn\nclick UtilityDroneLaunch\nclick UtilityDroneLaunch\nframes 240", (Action)(() =>
 				Assert.Equal(2, ((DroneHandler)((PlayerHandler)GameObject.Find("PlayerManager").GetComponent(typeof(PlayerHandler))).PlayerShip.GetComponent(typeof(DroneHandler))).StandardDrones.length)),
 			"click FleetBtn\nframes 5\nscreen");
 		Assert.Contains("Leaf on the Wind", screen);
@@ -175,9 +176,7 @@ public class FleetViewTests
 	[Fact]
 	public void TheFleetViewLeavesTheDronesAmongThePlayersUnits()
 	{
-		Scene.Play(new StringWriter(), "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
-			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
-			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\nkey LeftAlt\nclick DronesBtn\nclick UtilityDroneLaunch\nclick UtilityDroneLaunch\nframes 240\n" +
+		Scene.Play(new StringWriter(), IntoCeresArea + "\nkey LeftAlt\nclick DronesBtn\nclick UtilityDroneLaunch\nclick UtilityDroneLaunch\nframes 240\n" +
 			"click FleetBtn\nframes 5", (Action)(() =>
 			{
 				int drones = 0;
@@ -198,9 +197,7 @@ public class FleetViewTests
 	public void EscapeClosesTheFleetViewAndShowsCeresAboard()
 	{
 		MeshRenderer model = null;
-		Scene.Play(new StringWriter(), "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
-			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
-			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300", (Action)(() =>
+		Scene.Play(new StringWriter(), IntoCeresArea, (Action)(() =>
 			{
 				GameObject ceres = new GameObject("Ceres");
 				ceres.AddComponent(typeof(Ceres));
@@ -223,9 +220,7 @@ public class FleetViewTests
 	public void TheFleetViewClosesWhileTheRadarPasses()
 	{
 		StringWriter log = new StringWriter();
-		Scene.Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
-			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
-			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\n" + new System.Text.StringBuilder().Insert(0, "click FleetBtn\nframes 2\nclick Close\nframes 1\n", 40),
+		Scene.Play(log, IntoCeresArea + "\n" + new System.Text.StringBuilder().Insert(0, "click FleetBtn\nframes 2\nclick Close\nframes 1\n", 40),
 			(Action)(() => Assert.False(((FleetView)GameObject.Find("PlayerFleet").GetComponent(typeof(FleetView))).ShowFleet)));
 		Assert.DoesNotContain("at FleetView.", log.ToString());
 	}
@@ -308,9 +303,7 @@ public class FleetViewTests
 	{
 		SwitchCamera cameras = null;
 		Transform ship = null;
-		Scene.Play(new StringWriter(), "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
-			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
-			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300\nclick WorldBtn\nframes 1", (Action)(() =>
+		Scene.Play(new StringWriter(), IntoCeresArea + "\nclick WorldBtn\nframes 1", (Action)(() =>
 			{
 				cameras = (SwitchCamera)GameObject.Find("Gui").GetComponent(typeof(SwitchCamera));
 				Assert.False(cameras.MainCamera.enabled);
@@ -352,9 +345,7 @@ public class FleetViewTests
 		CameraNumpadMove move = null;
 		GameObject ship = null;
 		Transform look = null;
-		Scene.Play(new StringWriter(), "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
-			"click Domitianus\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Ceres\nframes 1\nclick Set course\nframes 420\n" +
-			"click Enter\nframes 900\nclick Thank you. I am ready.\nframes 300", (Action)(() =>
+		Scene.Play(new StringWriter(), IntoCeresArea, (Action)(() =>
 			{
 				move = (CameraNumpadMove)GameObject.Find("CombatCamera").GetComponent(typeof(CameraNumpadMove));
 				ship = GameObject.FindWithTag("Player");
