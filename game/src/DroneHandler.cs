@@ -71,7 +71,7 @@ public       class DroneHandler : MonoBehaviour
             DroneSpawnPosition = this.transform.Find ("DroneSpawnPosition");
         SetupDrones ();
         MotherShip = this.gameObject;
-        StartCoroutine (GetDroneModuleData ());
+        StartCoroutine ("GetDroneModuleData");
         StartCoroutine (GatherDroneData ());
         // Pre-sizes the slot list so HugeCargoDrones[i] can be assigned by the CargoHuge index;
         // indexes of 30 and above are out of this range.
@@ -826,13 +826,14 @@ public       class DroneHandler : MonoBehaviour
 
     /// <summary>
     /// Docks a returning drone: adds passengers it evacuated, returns it to stock, unloads mined
-    /// cargo, removes it from its deployed list and destroys it. Restarting GetDroneModuleData here
-    /// adds another endless loop on every dock.
+    /// cargo, removes it from its deployed list and destroys it. GetDroneModuleData is restarted
+    /// here to refresh the module list; the running loop is stopped first, so only one runs.
     /// </summary>
     public virtual void AddDrone (GameObject go)
     {
 
-        StartCoroutine (GetDroneModuleData ());
+        StopCoroutine ("GetDroneModuleData");
+        StartCoroutine ("GetDroneModuleData");
 
         var Dnumub = -1;
 
