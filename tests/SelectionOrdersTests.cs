@@ -1,6 +1,7 @@
 // The combat camera's box selection, played through the host, and a ship's combat layer as the radar reaches it.
 using System;
 using System.IO;
+using System.Linq;
 using Array = UnityScript.Lang.Array;
 using System.Collections;
 using UnityEngine;
@@ -35,6 +36,35 @@ public class SelectionOrdersTests
 			}), "frames 2");
 		Assert.True(UnitManager.GetInstance().IsSelecteded(ship));
 		Assert.DoesNotContain("at CameraClickLookAt2.", log.ToString());
+	}
+
+	// In Pirate Space (Gaius's Dominator, stopped where its entry course ends) the arrow keys bring the ship into the
+	// view's upper part, clear of the ship panel; its Attack button and a box dragged from it over both pirates give it
+	// the two as its selected targets. One destroyed, the ship drops it from the list (UpdateSelectedTargetList, as it
+	// looks for its next enemy there) and keeps the other, without an exception ending its state loop.
+	[Fact]
+	public void ABoxAttackOrderOutlastsTheEndOfOneOfItsTargets()
+	{
+		StringWriter log = new StringWriter();
+		SpaceShip ship = null;
+		GameObject survivor = null;
+		Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Gaius\n" +
+			"frames 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Pirate Space\nframes 1\nclick Set course\nframes 500\nclick Enter\n" +
+			"frames 900\nkey LeftAlt\nframes 360\n" + string.Concat(Enumerable.Repeat("key DownArrow\n", 26)) +
+			"click AttackBtn\nframes 2\ndragat CombatCamera Dominator > 200 0 40", (Action)(() =>
+			{
+				ship = (SpaceShip)GameObject.Find("Dominator").GetComponent(typeof(SpaceShip));
+				Assert.Equal(2, ship.SelectedTargetList.length);
+				// The fight's length follows the shots' rolls: five minutes at most.
+				for (int i = 0; i < 1800 && GameObject.Find("Raider") && GameObject.Find("Marauder"); i++)
+				{
+					Frames(10);
+				}
+				survivor = GameObject.Find("Raider") ? GameObject.Find("Raider") : GameObject.Find("Marauder");
+			}), "frames 60");
+		Assert.Equal(1, ship.SelectedTargetList.length);
+		Assert.Same(survivor, ship.SelectedTargetList[0]);
+		Assert.DoesNotContain("at SpaceShip.", log.ToString());
 	}
 
 	// A foreign ship stays hidden on layer 11 until a player ship's radar reaches it; then it shows on layer 0 with

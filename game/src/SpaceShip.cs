@@ -2294,14 +2294,13 @@ public class SpaceShip : MonoBehaviour
 	public virtual void UpdatePrefTargetList()
 	{
 		int i = 0;
-		foreach (GameObject targ in PrefTargets)
+		foreach (GameObject targ in new Array(PrefTargets))
 		{
 			if (!(bool) targ)
 			{
 				PrefTargets.RemoveAt(i);
 			}
-
-			i++;
+			else i++;
 		}
 	}
 
@@ -2311,10 +2310,10 @@ public class SpaceShip : MonoBehaviour
 	{
 		yield return StartCoroutine(TargetIgnoreFunc());
 		int i = 0;
-		foreach (GameObject targ in Target)
+		foreach (GameObject targ in new Array(Target))
 		{
 			if (!(bool) targ) Target.RemoveAt(i);
-			i++;
+			else i++;
 		}
 	}
 
@@ -2322,14 +2321,13 @@ public class SpaceShip : MonoBehaviour
 	public virtual void UpdateSelectedTargetList()
 	{
 		int i = 0;
-		foreach (GameObject targ in SelectedTargetList)
+		foreach (GameObject targ in new Array(SelectedTargetList))
 		{
 			if (!(bool) targ)
 			{
 				SelectedTargetList.RemoveAt(i);
 			}
-
-			i++;
+			else i++;
 		}
 	}
 
