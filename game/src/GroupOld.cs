@@ -44,9 +44,9 @@ public class GroupOld : MonoBehaviour
         if (this.IsAttacking)
         {
             this.UpdateTargetPosition();
-            // This runs after UpdateTargetPosition, because SetTargetDirection resets
-            // DistanceRange to MoveRange. The attack range has to overwrite it afterwards or units
-            // would close in to melee distance.
+            // SetTargetDirection already takes the attack range as the stop radius while
+            // attacking, so members are ordered only while the enemy is beyond weapon reach. This
+            // sets the same value again.
             this.DistanceRange = this.GetAverageAttackRange();
         }
         // The group object is moved to the members' centre every frame before the stop check, so
@@ -466,10 +466,10 @@ public class GroupOld : MonoBehaviour
     public virtual void SetTargetDirection(Vector3 TargetPositionFromPlayer)
 {
         this.transform.LookAt(TargetPositionFromPlayer);
-        // MovePosition becomes the new goal and the stop radius is reset to MoveRange. Callers
-        // that attack overwrite the radius afterwards.
+        // MovePosition becomes the new goal. The stop radius is the average attack range while
+        // attacking, so the move orders below stop at weapon reach, and MoveRange otherwise.
         this.MovePosition = TargetPositionFromPlayer;
-        this.DistanceRange = this.MoveRange;
+        this.DistanceRange = this.IsAttacking ? this.GetAverageAttackRange() : this.MoveRange;
         bool MoveOrder = false;
         this.MoveOrder = true;
         this.MoveGroupUnitsToDestination(this.MovePosition);
@@ -634,7 +634,8 @@ public class GroupOld : MonoBehaviour
         this.IsAttacking = true;
         // This dereferences Enemy, so Combatant must be live.
         this.SetTargetDirection(this.Enemy.transform.position);
-        // This must follow SetTargetDirection, which resets DistanceRange to MoveRange.
+        // SetTargetDirection has already set the attack range, as IsAttacking is set above; this
+        // sets the same value again.
         this.DistanceRange = this.GetAverageAttackRange();
     }
     public virtual void Attack(UnityScript.Lang.Array Targets)
