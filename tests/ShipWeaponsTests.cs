@@ -89,6 +89,36 @@ public class ShipWeaponsTests : LoggedScene
 		NoErrors("DroneHandler", "DroneController", "Drone", "ShipOrbit", "ShipGUI2");
 	}
 
+	// A missile drone with twenty missiles in the hold, launched while the ship holds its fire: its ten spent, it docks to
+	// rearm and a fresh one comes out with the other ten (DroneHandler.RearmingDroneLoop), which the panel counts as out
+	// and its row's recall calls home while the pirates live.
+	[Fact]
+	public void ARearmedMissileDroneIsCountedAndComesHomeAtItsRowsRecall()
+	{
+		GameObject first = null;
+		DroneHandler bay = null;
+		Scene.Play(log, DockedAtTheStation + "click Goods market\nframes 2\nclick Drones ammo\nframes 2\ntype 20\nclick Buy: 100 after Missiles\nframes 30\n" +
+			"type 1\nclick Buy: 25 after Missile Drone\nframes 30\nclick Refit ship\nframes 30\nclick Drones\nframes 2\nclick + after Missile Drone: 0 / 1\nframes 30\n" +
+			"click Internals\nframes 2\nclick Cargo ammo\nframes 2\n" + string.Concat(Enumerable.Repeat("click + after Missiles:\n", 20)) + ToPirateSpace +
+			"key LeftAlt\nframes 2\nclick HolDAttackBtn\nframes 2\nclick DronesBtn\nframes 2\nclick DroneMissAttack\nframes 60", (Action)(() =>
+			{
+				first = GameObject.Find("Drone-Missile");
+				bay = (DroneHandler)PlayerShip().GetComponent(typeof(DroneHandler));
+				Assert.Equal(10, Hold().Missiles);
+				Until(() => Hold().Missiles == 0 && GameObject.Find("Drone-Missile"), 150);
+				Assert.NotEqual(first, GameObject.Find("Drone-Missile"));
+				Frames(360);
+				Assert.Equal(1, bay.DronesDeployed);
+				Assert.Equal(GameObject.Find("Drone-Missile"), bay.MissileDrones[0]);
+			}), "click RecallDrones after DroneMissAttack", (Action)(() =>
+			{
+				Until(() => !GameObject.FindObjectsOfType(typeof(DroneController)).Any(), 30);
+			}));
+		Assert.True(GameObject.Find("Raider"));
+		Assert.Equal(1, Hold().Drones[3]);
+		NoErrors("DroneHandler", "DroneController", "Drone", "ShipGUI2");
+	}
+
 	// The missile drone launched alone at the pirates: its launcher fires when pointed at its pirate (a missile barely
 	// turns: Rocket's TrackTargetDelay and Trotation), and each of its first five missiles strikes a pirate (its blast,
 	// ExplosionAdvanced, on a pirate's hull); fired up to 30 degrees off, some flew past and ended on their fuse.

@@ -794,9 +794,14 @@ public       class DroneHandler : MonoBehaviour
                             ((Drone)gameO.GetComponent (typeof(Drone))).MotherShip = MotherShip;
                         
                             // A rearmed drone that arms successfully goes straight back at its old
-                            // target; otherwise it is returned to stock through AddDrone.
+                            // target, listed with its kind's drones out (the count and the recall
+                            // reach it); otherwise it is returned to stock through AddDrone.
                             if (DroneTarget && IsTrue (CallScript (gameO.GetComponent ("DroneController"), "ArmDrone"))) {
                                 CallScript (gameO.GetComponent ("DroneController"), "DroneAttack", DroneTarget.gameObject);
+                                if (Tnumb == 3)
+                                    MissileDrones.Add (gameO);
+                                else
+                                    CannonDrones.Add (gameO);
                                 drone.rigidbody.AddForce (Vector3.up * -3000);
                             } else {
                                 AddDrone (gameO);
