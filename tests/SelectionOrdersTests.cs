@@ -67,6 +67,32 @@ public class SelectionOrdersTests
 		Assert.DoesNotContain("at SpaceShip.", log.ToString());
 	}
 
+	// In Pirate Space the ship panel's Active Scan on (ScanOffBtn) for five seconds puts Gaius's Dominator on each
+	// pirate's TargetsPingingMe once a scan pass; then the scan off (ScanOnBtn) and a move order far off take it beyond its
+	// own radar range of them, and each pirate drops it from that list (UpdateAllSeenTargetList) without an exception.
+	[Fact]
+	public void APingerBeyondItsRadarRangeLeavesThePiratesPingList()
+	{
+		StringWriter log = new StringWriter();
+		SpaceShip[] pirates = null;
+		Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Gaius\n" +
+			"frames 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Pirate Space\nframes 1\nclick Set course\nframes 500\nclick Enter\n" +
+			"frames 900\nkey LeftAlt\nframes 2\nclick ScanOffBtn\nframes 300", (Action)(() =>
+			{
+				pirates = new[] { "Raider", "Marauder" }.Select(n => (SpaceShip)GameObject.Find(n).GetComponent(typeof(SpaceShip))).ToArray();
+				Assert.All(pirates, p => Assert.True(p.TargetsPingingMe.length > 0));
+			}), "click ScanOnBtn\nkey M\nclickat left 2000 0 2000", (Action)(() =>
+			{
+				// Some 40 s to leave the scan-off range (1000) behind: two minutes at most.
+				for (int i = 0; i < 120 && pirates.Any(p => p.TargetsPingingMe.length > 0); i++)
+				{
+					Frames(60);
+				}
+			}), "frames 60");
+		Assert.All(pirates, p => Assert.Equal(0, p.TargetsPingingMe.length));
+		Assert.DoesNotContain("at SpaceShip.", log.ToString());
+	}
+
 	// A foreign ship stays hidden on layer 11 until a player ship's radar reaches it; then it shows on layer 0 with
 	// more detail the closer it is, and hides again when the contact is lost. Its InteriorModules are left alone.
 	[Fact]

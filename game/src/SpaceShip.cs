@@ -2359,7 +2359,7 @@ public class SpaceShip : MonoBehaviour
 				}
 
 				// Add targets pinging my system, this also includes notifications via combatlink so allow player to take action
-				foreach (GameObject pings in TargetsPingingMe)
+				foreach (GameObject pings in new Array(TargetsPingingMe))
 				{
 					// For bad objects
 					if (!(bool) pings && TargetsPingingMe.length > 0)
@@ -2372,15 +2372,14 @@ public class SpaceShip : MonoBehaviour
 					if ((bool) pings && !(Vector3.Distance(pings.transform.position, transform.position) <= ((ShipStats) pings.GetComponent(typeof(ShipStats))).RadarRange) && TargetsPingingMe.length > 0 && pings)
 					{
 						i = 0;
-						foreach (GameObject dd in TargetsPingingMe)
+						foreach (GameObject dd in new Array(TargetsPingingMe))
 						{
 							// Found it, remove it
 							if (dd == pings)
 							{
 								TargetsPingingMe.RemoveAt(i);
 							}
-
-							i++;
+							else i++;
 						}
 					}
 				}
