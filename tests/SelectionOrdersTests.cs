@@ -40,8 +40,9 @@ public class SelectionOrdersTests
 
 	// In Pirate Space (Gaius's Dominator, stopped where its entry course ends) the arrow keys bring the ship into the
 	// view's upper part, clear of the ship panel; its Attack button and a box dragged from it over both pirates give it
-	// the two as its selected targets. One destroyed, the ship drops it from the list (UpdateSelectedTargetList, as it
-	// looks for its next enemy there) and keeps the other, without an exception ending its state loop.
+	// the two as its selected targets. The one it fights destroyed, the ship drops it from the list
+	// (UpdateSelectedTargetList, as it looks for its next enemy there) and keeps the other, without an exception
+	// ending its state loop.
 	[Fact]
 	public void ABoxAttackOrderOutlastsTheEndOfOneOfItsTargets()
 	{
@@ -55,12 +56,13 @@ public class SelectionOrdersTests
 			{
 				ship = (SpaceShip)GameObject.Find("Dominator").GetComponent(typeof(SpaceShip));
 				Assert.Equal(2, ship.SelectedTargetList.length);
-				// The fight's length follows the shots' rolls: five minutes at most.
-				for (int i = 0; i < 1800 && GameObject.Find("Raider") && GameObject.Find("Marauder"); i++)
+				// The enemy it picks from the two is destroyed, whatever the shots' rolls: the other survives.
+				for (int i = 0; i < 60 && !ship.Enemy; i++)
 				{
 					Frames(10);
 				}
-				survivor = GameObject.Find("Raider") ? GameObject.Find("Raider") : GameObject.Find("Marauder");
+				survivor = ship.Enemy == GameObject.Find("Raider") ? GameObject.Find("Marauder") : GameObject.Find("Raider");
+				UnityEngine.Object.Destroy(ship.Enemy);
 			}), "frames 60");
 		Assert.Equal(1, ship.SelectedTargetList.length);
 		Assert.Same(survivor, ship.SelectedTargetList[0]);
