@@ -10,6 +10,11 @@ using static Scene;
 
 public class SelectionOrdersTests
 {
+	// From the start as Gaius into Pirate Space, his ship selected.
+	const string IntoPirateSpace = "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\n" +
+		"click Gaius\nframes 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Pirate Space\nframes 1\nclick Set course\nframes 500\n" +
+		"click Enter\nframes 900\nkey LeftAlt\n";
+
 	// In Ceres' area (its talk answered, the selection cleared) a box dragged with the left button from above left of the
 	// player's ship to below right of it selects the ship (a right click on a hostile and a move order on the plane
 	// have their test in HostInputTests).
@@ -49,9 +54,7 @@ public class SelectionOrdersTests
 		StringWriter log = new StringWriter();
 		SpaceShip ship = null;
 		GameObject survivor = null;
-		Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Gaius\n" +
-			"frames 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Pirate Space\nframes 1\nclick Set course\nframes 500\nclick Enter\n" +
-			"frames 900\nkey LeftAlt\nframes 360\n" + string.Concat(Enumerable.Repeat("key DownArrow\n", 26)) +
+		Play(log, IntoPirateSpace + "frames 360\n" + string.Concat(Enumerable.Repeat("key DownArrow\n", 26)) +
 			"click AttackBtn\nframes 2\ndragat CombatCamera Dominator > 200 0 40", (Action)(() =>
 			{
 				ship = (SpaceShip)GameObject.Find("Dominator").GetComponent(typeof(SpaceShip));
@@ -77,9 +80,7 @@ public class SelectionOrdersTests
 	{
 		StringWriter log = new StringWriter();
 		SpaceShip[] pirates = null;
-		Play(log, "frames 3\nclick Start\nframes 1\nclick New Game\nframes 90\nclick Select your character\nframes 1\nclick Gaius\n" +
-			"frames 1\nclick Select\nframes 1\nclick Start\nframes 300\nclick Pirate Space\nframes 1\nclick Set course\nframes 500\nclick Enter\n" +
-			"frames 900\nkey LeftAlt\nframes 2\nclick ScanOffBtn\nframes 300", (Action)(() =>
+		Play(log, IntoPirateSpace + "frames 2\nclick ScanOffBtn\nframes 300", (Action)(() =>
 			{
 				pirates = new[] { "Raider", "Marauder" }.Select(n => (SpaceShip)GameObject.Find(n).GetComponent(typeof(SpaceShip))).ToArray();
 				Assert.All(pirates, p => Assert.True(p.TargetsPingingMe.length > 0));
